@@ -1,0 +1,46 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Web;
+using System.Web.Services;
+
+[WebService(Namespace = "http://tempuri.org/")]
+[WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
+
+public class linux : System.Web.Services.WebService
+{
+
+
+
+    public linux()
+    {
+
+    }
+
+    [WebMethod]
+    public string GetAttendance(string fromDate, string toDate, string Deviceno)
+    {
+        string xmlstr = "";
+        string connStrXML = "SERVER =db.example;DATABASE=appwebuser; User ID =sa; Pwd =<password>;";
+        
+        DataTable dt = new DataTable();
+        dt = Database.ExecuteTextDataTable(connStrXML, "select cardno,convert(char(10),Punchdatetime,103) as punchdate,convert(char(5),Punchdatetime,108) as PunchTime ,Machineno from tran_machinerawpunch  Where convert(char(10),punchdatetime,103) Between '" + SqlEscape(fromDate) + "' and '" + SqlEscape(toDate) + "'   and machineno='" + SqlEscape(Deviceno) + "' Order by  punchdatetime ,cardno");
+        dt.TableName = "punch";
+        using (TextWriter writer = new StringWriter())
+        {
+            dt.WriteXml(writer);
+            xmlstr = writer.ToString();
+        }
+        return xmlstr;
+    }
+
+    private static string SqlEscape(string value)
+    {
+        return value == null ? null : value.Replace("'", "''");
+    }
+
+
+
+
+}

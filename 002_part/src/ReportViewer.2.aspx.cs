@@ -1,0 +1,1438 @@
+using System;
+using System.Data;
+
+using System.Data.SqlClient;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using Microsoft.Reporting.WebForms;
+
+public partial class ReportViewer : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        new LocalReport().SetBasePermissionsForSandboxAppDomain(new System.Security.PermissionSet(System.Security.Permissions.PermissionState.Unrestricted));
+        Title = "Report->:Report Viewer";
+        Response.Cache.SetCacheability(HttpCacheability.NoCache);
+        if (!IsPostBack)
+        {
+            if (Database.menutype == "H")
+            {
+                ReportViewer12.Attributes.Add("class", "container-fluid");
+            }
+            else
+            {
+                ReportViewer12.Attributes.Add("class", "container");
+            }
+            if (Session["uid"] == null)
+            {
+                Response.Redirect("Default.aspx");
+                return;
+            }
+            #region Department
+            
+            if (Session["ReportName"] == "Department")
+            {
+                DataTable dt = TelreVo.BusinessObject.SelectMst_DepartmentPrint();
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DepartmentReport", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/DepartmentReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.Visible = true;
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+
+            #endregion Department
+
+            #region
+            if (Session["ReportName"] == "Desgnation")
+            {
+                DataTable dt = TelreVo.BusinessObject.SelectMst_DesignationPrint();
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DesigReport", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/DesigReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Desgnation
+
+            #region Branch
+            if (Session["ReportName"] == "Branch")
+            {
+                string strBranchPer = Session["Branch_per"].ToString();
+                if (strBranchPer.Length <= 0)
+                {
+                    strBranchPer = "0";
+                }
+                DataTable dtBranch = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), " SELECT [Branch_Name],[Address],[PhoneNo],[EmailId]  FROM dbo.Mst_Branch where BranchId in(" + strBranchPer + ") Order by [Branch_Name]  ");
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dtBranch);
+                ReportDataSource rds = new ReportDataSource("DataSetBranch", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/ReportBranch.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Branch
+
+            #region Grade
+            if (Session["ReportName"] == "Grade")
+            {
+                DataTable dtBranch = TelreVo.BusinessObject.SelectMst_GradePrint();
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dtBranch);
+                ReportDataSource rds = new ReportDataSource("DataSetGrade", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/ReportGrade.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Grade
+
+            #region EmloymentType
+            if (Session["ReportName"] == "EmploymentType")
+            {
+                DataTable dt = TelreVo.BusinessObject.SelectMst_EmploymentTypePrint();
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DataSetEmploymentType", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/ReportEmploymentType.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion EmloymentType
+
+            #region Shift
+            if (Session["ReportName"] == "ShiftDetail")
+            {
+                DataTable dt = TelreVo.BusinessObject.SelectMst_ShiftPrint();
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DataSetShiftDetails", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/ReportShiftDetails.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Shift
+
+            #region Company
+            if (Session["ReportName"] == "Company")
+            {
+                string strCompPer = "";
+                if (Session["Company_per"].ToString().Length > 0)
+                {
+                    strCompPer = Session["Company_per"].ToString();
+                }
+                else
+                {
+                    strCompPer = "0";
+                }
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), " SELECT [CompanyName],[Description],[Address],[PhoneNo] ,[Vat_No],[Pf_No],[Tan_No],[Reg_No],[Esi_No],[Pan_No]  FROM dbo.Mst_Company  Where Companyid in(" + strCompPer + ")  Order by [CompanyName] ");
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("CompanyReportDataset", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/CompanyReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Company
+
+            #region Holiday
+            if (Session["ReportName"] == "Holiday")
+            {
+                DataTable dtShift = TelreVo.BusinessObject.SelectMst_HolidayPrint();
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dtShift);
+                ReportDataSource rds = new ReportDataSource("DataSetHoliDays", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/ReportHoliDays.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Holiday
+
+            #region Leavetype
+            if (Session["ReportName"] == "LeaveType")
+            {
+                DataTable dt = TelreVo.BusinessObject.SelectMst_LeaveTypePrint();
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DataSetLeaveType", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/ReportLeaveType.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Leavetype
+
+            #region Employee
+            if (Session["ReportName"] == "Employee")
+            {
+                string strBranchPer = "";
+                if (Session["Branch_per"] != null)
+                {
+                    strBranchPer = Session["Branch_per"].ToString();
+                    if (strBranchPer.Length == 0)
+                    {
+                        strBranchPer = "0";
+                    }
+                }
+                else
+                {
+                    Session["Branch_per"] = "0";
+                    strBranchPer = "0";
+                }
+
+                DataTable dtEmployee = null;
+                if (Session["emptype"].ToString() == "ALL Employee")
+                {
+                    dtEmployee = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), "   select a.PhoneNo as ShiftName ,empname,FatherName,EmpCode,CardNo,convert(char(10),DateofJoin,103) as DateofJoin,   convert(char(10),ShiftStartDate,103) as ShiftStartDate,  b.CompanyName,c.Dept_Name,d.Desig_Name,e.Branch_Name,f.OfficeTimePolicyName,  g.ShiftName,CONVERT(varchar(5), g.StartTime, 108) AS SecondOffDayType,CONVERT(varchar(5), g.EndTime, 108)   AS SecondOffDay,a.ShiftType,g.FirstOffDay,g.SecondOffDayType,g.SecondOffDay,g.SecondWeekOffDays  From dbo.mst_employee a,dbo.Mst_Company b,dbo.Mst_Department C,dbo.Mst_Designation d,dbo.Mst_Branch e,   dbo.Mst_EmpOfficeTime f,dbo.Mst_Shift g  where a.CompanyId=b.CompanyId and a.DeptId =c.DeptId and a.DesigId=d.DesigId  and a.branchid=e.BranchId and a.OTimePoliceId =f.OTimePoliceId and a.shiftid=g.ShiftId and a.branchid in(" + strBranchPer + ")  and  a.Deptid in(" + Session["Department_per"].ToString() + ") order by EmpCode   ");
+                }
+                if (Session["emptype"].ToString() == "Active Employee")
+                {
+                    dtEmployee = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), "   select a.PhoneNo as ShiftName ,empname,FatherName,EmpCode,CardNo,convert(char(10),DateofJoin,103) as DateofJoin,   convert(char(10),ShiftStartDate,103) as ShiftStartDate,  b.CompanyName,c.Dept_Name,d.Desig_Name,e.Branch_Name,f.OfficeTimePolicyName,  g.ShiftName,CONVERT(varchar(5), g.StartTime, 108) AS SecondOffDayType,CONVERT(varchar(5), g.EndTime, 108)   AS SecondOffDay,a.ShiftType,g.FirstOffDay,g.SecondOffDayType,g.SecondOffDay,g.SecondWeekOffDays  From dbo.mst_employee a,dbo.Mst_Company b,dbo.Mst_Department C,dbo.Mst_Designation d,dbo.Mst_Branch e,   dbo.Mst_EmpOfficeTime f,dbo.Mst_Shift g  where a.CompanyId=b.CompanyId and a.DeptId =c.DeptId and a.DesigId=d.DesigId  and a.branchid=e.BranchId and a.OTimePoliceId =f.OTimePoliceId and a.shiftid=g.ShiftId and " +
+                   "  a.Active=1 and a.branchid in(" + strBranchPer + ")  and  a.Deptid in(" + Session["Department_per"].ToString() + ") order by EmpCode   ");
+                }
+                if (Session["emptype"].ToString() == "InActive Employee")
+                {
+                    dtEmployee = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), "   select a.PhoneNo as ShiftName ,empname,FatherName,EmpCode,CardNo,convert(char(10),DateofJoin,103) as DateofJoin,   convert(char(10),ShiftStartDate,103) as ShiftStartDate,  b.CompanyName,c.Dept_Name,d.Desig_Name,e.Branch_Name,f.OfficeTimePolicyName,  g.ShiftName,a.ShiftType,  convert(char(10),ReginDate,103) as  FirstOffDay,g.SecondOffDayType,g.SecondOffDay,g.SecondWeekOffDays  From dbo.mst_employee a,dbo.Mst_Company b,dbo.Mst_Department C,dbo.Mst_Designation d,dbo.Mst_Branch e,   dbo.Mst_EmpOfficeTime f,dbo.Mst_Shift g  where a.CompanyId=b.CompanyId and a.DeptId =c.DeptId and a.DesigId=d.DesigId  and a.branchid=e.BranchId and a.OTimePoliceId =f.OTimePoliceId and a.shiftid=g.ShiftId and " +
+                   "  a.Active=0 and a.branchid in(" + strBranchPer + ")  and  a.Deptid in(" + Session["Department_per"].ToString() + ") order by EmpCode   ");
+                }
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dtEmployee);
+                ReportDataSource rds = new ReportDataSource("DataSetEmployeeReport", ds.Tables[0]);
+                if (Session["emptype"].ToString() == "InActive Employee")
+                {
+                    ReportViewer1.LocalReport.ReportPath = "report/InActiveReportEmployee.rdlc";
+                }
+                else
+                {
+                    ReportViewer1.LocalReport.ReportPath = "report/ReportEmployee.rdlc";
+                }
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Employee
+
+            #region Emptimepolicy
+            if (Session["ReportName"] == "Emptimepolicy")
+            {
+                DataTable dt = TelreVo.BusinessObject.Selectmst_employeeTimePolicyPrint();
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DataSetOfficeTomePolicy", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/ReporOfficeTimePolicy.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Emptimepolicy
+
+            #region Dailyperfomence
+            if (Session["ReportName"] == "Dailyperfomence")
+            {
+                string strsql1 = "SELECT Desig_Names as  [Manual] ,me.EmpCode AS PayCode, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(NVARCHAR(5),Ta.SHIFTSTARTTIME,108),7) AS [ShiftStartTime], Right(CONVERT(NVARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(NVARCHAR(7), Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],Ta.STATUS AS Status,  dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture],dbo.convertTime(Ta.OTDURATION) AS [OTDuration],   me.Dept_Names as Department, convert(Nvarchar,ta.dateoffice,103)   as PerformanceDate,me.CompanyNames as BreakTime,   me.Branch_Names as LUNCHEARLYDEPARTURE,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,  ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE FROM dbo.Tran_Attendance AS Ta ,  dbo.Mst_Employee AS me, Temp_EmpId e where  me.EmpId = Ta.EmpId  and Ta.EmpId = e.EmpId  and cast(ta.dateoffice as Date)='" + Session["rptfrdt"].ToString().Trim() + "' and   (case when   len(ReginDate)>8 then  DATEADD(DAY , 0, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >= cast('" + Session["rptfrdt"].ToString().Trim() + "' as date) ";
+
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), strsql1);
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("ReportDailyperfomenceDs1", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/ReportDailyperfomence.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Dailyperfomence
+
+            #region DailyAttendence
+            if (Session["ReportName"] == "DailyAttendence")
+            {
+                DataSet ds = new DataSet();
+                string strsql = "SELECT Desig_Names as  [Manual] ,me.EmpCode AS PayCode, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(NVARCHAR(5),Ta.SHIFTSTARTTIME,108),7) AS [ShiftStartTime], Right(CONVERT(NVARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(NVARCHAR(7), Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],Ta.STATUS AS Status,  dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture],dbo.convertTime(Ta.OTDURATION) AS [OTDuration],   me.Dept_Names as Department, convert(Nvarchar,ta.dateoffice,103)   as PerformanceDate,me.CompanyNames as BreakTime,   me.Branch_Names as LUNCHEARLYDEPARTURE,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,  " +
+                "ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE FROM dbo.Tran_Attendance AS Ta ,  dbo.Mst_Employee AS me, Temp_EmpId e where  me.EmpId = Ta.EmpId  and Ta.EmpId = e.EmpId  and cast(ta.dateoffice as Date)='" + Session["rptfrdt"].ToString().Trim() + "'";
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), strsql);
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DataSetDailyAttendence", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/ReportDailyAttendence.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion DailyAttendence
+
+            #region NytShiftwithDate
+            if (Session["ReportName"] == "NytShiftReportWithDate")
+            {
+
+                string strsql = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,convert(char(10),IN1,103)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,103)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,103)='" + Session["rptfrdt"].ToString() + "' order by e.empcode,e.cardno   ";
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), strsql);
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DailyNytReportDataSet", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/DailyNytReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion NytShiftwithDate
+            #region NytShiftwithDate
+            if (Session["ReportName"] == "MNytShiftReportWithDate")
+            {
+
+                string strsql = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,  convert(char(10),IN1,120)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,120)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  '" + Session["rptfrdt"].ToString() + "'  And  '" + Session["rpttodt"].ToString() + "'order by e.empcode,e.cardno   ";
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), strsql);
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DailyNytReportDataSet", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/MonthlyNytReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion NytShiftwithDate
+            #region NytShiftwithDate
+            if (Session["ReportName"] == "MNytShiftReportWithDate1")
+            {
+                string strsql = "select  Distinct ROW_NUMBER() Over (Order by empcode) As [S.N.],e.empcode  'Emp ID',e.Empname as ' First Name' ,'' as 'Middle Name' ,'' as 'Last Name', convert(char(10),IN1,120) as 'Date Of Month',convert(char(5),IN1,108)as 'Arrival Time',convert(char(5),OUT2,108) as 'Departure Time',  dbo.convertTime(t.HOURSWORKED) AS 'Total working Hrs in a day' from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  '" + Session["rptfrdt"].ToString() + "'  And  '" + Session["rpttodt"].ToString() + "'order by e.empcode   ";
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), strsql);
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+
+                DataGrid dg3 = new DataGrid();
+                dg3.DataSource = dt;
+                dg3.DataBind();
+
+                string attachment = "BooksList-" + DateTime.Now.Date + ".xls";
+                attachment = attachment.Replace("/", "");
+                Response.ClearContent();
+                Response.Buffer = true;
+                Response.AddHeader("content-disposition", "attachment; filename=" + attachment);
+
+                Response.ContentType = "application/vnd.ms-excel";
+                this.EnableViewState = false;
+                System.IO.StringWriter myTextWriter = new System.IO.StringWriter();
+                System.Web.UI.HtmlTextWriter myHTML = new System.Web.UI.HtmlTextWriter(myTextWriter);
+                dg3.HeaderStyle.Font.Bold = true;
+                dg3.RenderControl(myHTML);
+                Response.Write("<style> TABLE { border:dotted 1px #999; } TD { border:dotted 1px #D5D5D5; text-align:center } </style>");
+                Response.Write(myTextWriter.ToString());
+                Response.End();
+
+                Session["ReportName"] = "";
+            }
+            #endregion NytShiftwithDate
+
+            #region DailyPresent
+            if (Session["ReportName"] == "DailyPresent")
+            {
+                Session["rptfrdt"] = Session["rptfrdt"].ToString().Replace("/", "");
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "SELECT  Desig_Names as [Manual] ,   me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7) AS [ShiftStartTime],   Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(20),Ta.OUT2,100),7)  AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],  Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLunchHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate ,Ta.LEAVECODE as leave,remark,'' onduty,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as BreakTime, dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as LUNCHEARLYDEPARTURE FROM  Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId and  len(ta.in1)>10 and convert(varchar(8),ta.dateoffice,112)=convert(varchar(8),'" + Session["rptfrdt"] + @"',112)");
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DataSetDailyPresent", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/ReportDailyPresent.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion DailyPresent
+
+            #region DailyAbsent
+            if (Session["ReportName"] == "dailyAbsent")
+            {
+                Session["rptfrdt"] = Session["rptfrdt"].ToString().Replace("/", "");
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), @"SELECT  Desig_Names as [Manual] ,   me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7) AS [ShiftStartTime],   Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(20),Ta.OUT2,100),7)  AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],  Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLunchHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate ,Ta.LEAVECODE as leave,remark,'' onduty,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as BreakTime, dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as LUNCHEARLYDEPARTURE FROM  Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId and  ta.in1 is null  and convert(varchar(8),ta.dateoffice,112)=convert(varchar(8),'" + Session["rptfrdt"] + "',112)");
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DailyAbsentReportDataSet", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/DailyAbsentReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion DailyAbsent
+
+            #region DailyPunhingreport
+            if (Session["ReportName"] == "DailyPunhingreport")
+            {
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), "SELECT    Desig_Names as [Manual], me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime], Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks], Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate, Ta.LEAVECODE as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as CompanyName,dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as Branch_Name, Ta.LUNCHLATEARRIVAL,ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED,des.Desig_name,Right(CONVERT(VARCHAR(5),Ta.punch1,108),7)    as temp1,Right(CONVERT(VARCHAR(5),Ta.punch2,108),7)    as temp2,Right(CONVERT(VARCHAR(5),Ta.punch3,108),7)    as temp3,Right(CONVERT(VARCHAR(5),Ta.punch4,108),7)    as temp4,Right(CONVERT(VARCHAR(5),Ta.Punch5,108),7) as punch5,Right(CONVERT(VARCHAR(5),Ta.Punch6,108),7) as punch6,Right(CONVERT(VARCHAR(5),Ta.Punch7,108),7) as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11,108),7) as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7) as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7) as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18 "
+                        + "FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId and des.desigid=me.desigid and convert(varchar(10),ta.dateoffice,101)='" + Session["rptfrdt"].ToString().Trim() + "'");
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("AllinOutDataSet2", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/AllInoutReportNew.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion DailyPunhingreport
+
+            if (Session["ReportName"] == "RdMonthlyInOutwithBreak")
+            {
+                string fromDate = Session["rptfrdt"].ToString();
+                string toDate = Session["rpttodt"].ToString();
+                fromDate = fromDate.Replace("/", "");
+                toDate = toDate.Replace("/", "");
+
+                string strsql = @"
+                        SELECT 
+                            Desig_Names AS Desig_name,
+                            CONVERT(char(10), ta.DateOFFICE, 103) AS PerformanceDate,
+                            me.EmpCode AS PayCode,
+                            me.CardNo,
+                            dept_names AS Department,
+                            me.EmpName AS EmployeeName,
+                            ta.SHIFTATTENDED AS Shift,
+                            me.CompanyNames AS CompanyName,
+                            me.Branch_Names AS Branch_Name,
+
+                            -- In / Out Times
+                            NULLIF(CONVERT(char(5), ta.Punch1,108),'00:00')  AS temp1,
+                            NULLIF(CONVERT(char(5), ta.Punch2,108),'00:00')  AS temp2,
+                            NULLIF(CONVERT(char(5), ta.Punch3,108),'00:00')  AS temp3,
+                            NULLIF(CONVERT(char(5), ta.Punch4,108),'00:00')  AS temp4,
+                            NULLIF(CONVERT(char(5), ta.Punch5,108),'00:00')  AS punch5,
+                            NULLIF(CONVERT(char(5), ta.Punch6,108),'00:00')  AS punch6,
+                            NULLIF(CONVERT(char(5), ta.Punch7,108),'00:00')  AS punch7,
+                            NULLIF(CONVERT(char(5), ta.Punch8,108),'00:00')  AS punch8,
+                            NULLIF(CONVERT(char(5), ta.Punch9,108),'00:00')  AS punch9,
+                            NULLIF(CONVERT(char(5), ta.Punch10,108),'00:00') AS punch10,
+                            NULLIF(CONVERT(char(5), ta.Punch11,108),'00:00') AS punch11,
+                            NULLIF(CONVERT(char(5), ta.Punch12,108),'00:00') AS punch12,
+
+                            -- Durations
+                            NULLIF(NULLIF(dbo.convertTime(CASE WHEN ta.Punch1 IS NOT NULL AND ta.Punch2 IS NOT NULL AND ta.Punch2>ta.Punch1 THEN DATEDIFF(MINUTE,ta.Punch1,ta.Punch2) ELSE 0 END),''),'00:00') AS punch13,
+                            NULLIF(NULLIF(dbo.convertTime(CASE WHEN ta.Punch3 IS NOT NULL AND ta.Punch4 IS NOT NULL AND ta.Punch4>ta.Punch3 THEN DATEDIFF(MINUTE,ta.Punch3,ta.Punch4) ELSE 0 END),''),'00:00') AS punch14,
+                            NULLIF(NULLIF(dbo.convertTime(CASE WHEN ta.Punch5 IS NOT NULL AND ta.Punch6 IS NOT NULL AND ta.Punch6>ta.Punch5 THEN DATEDIFF(MINUTE,ta.Punch5,ta.Punch6) ELSE 0 END),''),'00:00') AS punch15,
+                            NULLIF(NULLIF(dbo.convertTime(CASE WHEN ta.Punch7 IS NOT NULL AND ta.Punch8 IS NOT NULL AND ta.Punch8>ta.Punch7 THEN DATEDIFF(MINUTE,ta.Punch7,ta.Punch8) ELSE 0 END),''),'00:00') AS punch16,
+                            NULLIF(NULLIF(dbo.convertTime(CASE WHEN ta.Punch9 IS NOT NULL AND ta.Punch10 IS NOT NULL AND ta.Punch10>ta.Punch9 THEN DATEDIFF(MINUTE,ta.Punch9,ta.Punch10) ELSE 0 END),''),'00:00') AS punch17,
+                            NULLIF(NULLIF(dbo.convertTime(CASE WHEN ta.Punch11 IS NOT NULL AND ta.Punch12 IS NOT NULL AND ta.Punch12>ta.Punch11 THEN DATEDIFF(MINUTE,ta.Punch11,ta.Punch12) ELSE 0 END),''),'00:00') AS punch18,
+
+                            -- Total Working Hours
+                            ISNULL(NULLIF(dbo.convertTime(
+                                  (CASE WHEN ta.Punch1 IS NOT NULL AND ta.Punch2 IS NOT NULL AND ta.Punch2>ta.Punch1 THEN DATEDIFF(MINUTE,ta.Punch1,ta.Punch2) ELSE 0 END)
+                                + (CASE WHEN ta.Punch3 IS NOT NULL AND ta.Punch4 IS NOT NULL AND ta.Punch4>ta.Punch3 THEN DATEDIFF(MINUTE,ta.Punch3,ta.Punch4) ELSE 0 END)
+                                + (CASE WHEN ta.Punch5 IS NOT NULL AND ta.Punch6 IS NOT NULL AND ta.Punch6>ta.Punch5 THEN DATEDIFF(MINUTE,ta.Punch5,ta.Punch6) ELSE 0 END)
+                                + (CASE WHEN ta.Punch7 IS NOT NULL AND ta.Punch8 IS NOT NULL AND ta.Punch8>ta.Punch7 THEN DATEDIFF(MINUTE,ta.Punch7,ta.Punch8) ELSE 0 END)
+                                + (CASE WHEN ta.Punch9 IS NOT NULL AND ta.Punch10 IS NOT NULL AND ta.Punch10>ta.Punch9 THEN DATEDIFF(MINUTE,ta.Punch9,ta.Punch10) ELSE 0 END)
+                                + (CASE WHEN ta.Punch11 IS NOT NULL AND ta.Punch12 IS NOT NULL AND ta.Punch12>ta.Punch11 THEN DATEDIFF(MINUTE,ta.Punch11,ta.Punch12) ELSE 0 END)
+                            ),''),'00:00') AS HoursWorks,
+
+                            -- BASIC HOURS
+                            ISNULL(
+                        NULLIF(
+                        dbo.convertTime(
+                            CASE 
+                                WHEN ta.ShiftEndTime >= ta.ShiftStartTime
+                                THEN DATEDIFF(MINUTE, ta.ShiftStartTime, ta.ShiftEndTime)
+                                ELSE DATEDIFF(MINUTE, ta.ShiftStartTime, DATEADD(DAY,1,ta.ShiftEndTime))
+                            END
+                        ),
+                        ''),
+                        '00:00') AS TOTALLOSSHRS,
+
+                            -- OT 
+                            ISNULL(NULLIF(dbo.convertTime(ta.OTDuration),''),'00:00') AS OTDuration,
+
+                            ta.Status
+                        FROM dbo.Tran_Attendance ta
+                        INNER JOIN dbo.Mst_Employee me ON me.EmpId = ta.EmpId
+                        INNER JOIN dbo.Temp_EmpId e ON ta.EmpId = e.EmpId
+                        INNER JOIN dbo.Mst_Designation des ON des.desigid = me.desigid
+                        WHERE CONVERT(varchar(8), ta.DateOFFICE, 112)
+                              BETWEEN '" + fromDate + @"' AND '" + toDate + @"'
+                        ORDER BY ta.DateOFFICE";
+
+                // Execute query
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), strsql);
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+
+                // Bind to ReportViewer
+                ReportDataSource rds = new ReportDataSource("AllinOutDataSet2", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/AllInout_WithBreak.rdlc";
+                ReportViewer1.LocalReport.DataSources.Clear();
+                ReportViewer1.LocalReport.DataSources.Add(rds);
+                ReportViewer1.LocalReport.Refresh();
+
+                Session["ReportName"] = "";
+
+                return;
+            }
+
+
+            #region MonthlyPunhingreport
+            if (Session["ReportName"] == "MonthlyPunhingreport")
+            {
+                string str = Session["rptfrdt"].ToString().Substring(6, 4);
+                string fromDate = Session["rptfrdt"].ToString().Substring(3, 2) + "/" + Session["rptfrdt"].ToString().Substring(0, 2) + "/" + Session["rptfrdt"].ToString().Substring(6, 4);
+                string todate = Session["rpttodt"].ToString().Substring(3, 2) + "/" + Session["rpttodt"].ToString().Substring(0, 2) + "/" + Session["rpttodt"].ToString().Substring(6, 4);
+                string strsql = "SELECT   Desig_Names as   Desig_name ,  me.EmpCode AS PayCode, me.CardNo, dept_names as Department , me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,me.CompanyNames as CompanyName,me.Branch_Names as Branch_Name, Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks] , Ta.STATUS AS Status, me.Dept_Names as Department,convert(varchar,ta.dateoffice,103) as PerformanceDate, ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOURSWORKED,me.Desig_Names,Right(CONVERT(VARCHAR(5),Ta.punch1,108),7)    as temp1,Right(CONVERT(VARCHAR(5),Ta.punch2,108),7)    as temp2,Right(CONVERT(VARCHAR(5),Ta.punch3,108),7)    as temp3,Right(CONVERT(VARCHAR(5),Ta.punch4,108),7)    as temp4,Right(CONVERT(VARCHAR(5),Ta.Punch5,108),7) as punch5,Right(CONVERT(VARCHAR(5),Ta.Punch6,108),7) as punch6,Right(CONVERT(VARCHAR(5),Ta.Punch7,108),7) as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11, 108),7) as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7)  as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7) as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),  Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18   FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me,   dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId and Ta.EmpId = e.EmpId and des.desigid=me.desigid and  year(ta.dateoffice)=" + str + " and  convert(varchar(10),ta.dateoffice,101) between '" + Session["rptfrdt"].ToString().Trim() + "'  and '" + Session["rpttodt"].ToString() + "' order by  dateoffice";
+
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), strsql);
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("AllinOutDataSet2", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/AllInoutReportNewMonthly.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion DailyPunhing
+
+            #region Accessreportwithlocation
+            if (Session["ReportName"] == "Accessreportwithlocation")
+            {
+                string strsql = "select  t.MachineNo,Branch_name as Location,Empcode,empname as EmployeeName,convert(char(10),punchdatetime,103) as 'Visit-Date',convert(char(5),punchdatetime,108) as 'Visit-Time' from  tran_machinerawpunch t , mst_employee e, mst_machineType1 m ,mst_branch B where t.cardno=e.cardno and e.branchid=B.branchid    And  m.machineno=t.machineno and  convert(varchar(10),punchdatetime,101)  Between  '" + Session["rptfrdt"].ToString() + "' And   '" + Session["rpttodt"].ToString() + "' Order by Empcode , punchdatetime";
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), strsql);
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DailypunchingDataSet", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/AccessReportwithlocation.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Accessreportwithlocation
+
+            #region DailyOverTime
+            if (Session["ReportName"] == "DailyOverTime")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_DailyOverTimeReportPrint(Session["rptfrdt"].ToString());
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DataSetDaily_ot_Time", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/ReportDaily_ot_Time.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+
+                Session["ReportName"] = "";
+            }
+            #endregion DailyOverTimetxt
+
+            #region DailyOvertime summary
+            if (Session["ReportName"] == "Dailyovertimesummay")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_DailyOverTimeReportPrint(Session["rptfrdt"].ToString());
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DataSetDailyOT", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/ReportDailyOTSummary.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion DailyOvertimesummay
+
+            #region DailyDepartmentwiseSummary
+            if (Session["ReportName"] == "DailyDepartmentwisesummary")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_DailyDeptwiseReportPrint(Session["rptfrdt"].ToString());
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DataSetDailyDepartmentwisesummary", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/ReportDailyDepartmentwisesummary.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion DailyDepartmentwiseSummary
+
+            #region DailyLateArrival
+            if (Session["ReportName"] == "DailyLateArrival")
+            {
+                Session["rptfrdt"] = Session["rptfrdt"].ToString().Replace("/", "");
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), @"SELECT    Desig_Names as [Manual], me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7) AS [ShiftStartTime],  Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn], Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7) AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks], Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate,Ta.LEAVECODE as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime,dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL,ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId and Ta.LATEARRIVAL<>00.00 and convert(varchar(8),ta.dateoffice,112)=convert(varchar(8),'" + Session["rptfrdt"] + "',112)");
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DataSetDailyLateArrival", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/ReportDailyLateArrival.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion DailyLateArrival
+
+            #region Dailyearlydeparture
+            if (Session["ReportName"] == "DailyEarlyDeparture")
+            {
+                Session["rptfrdt"] = Session["rptfrdt"].ToString().Replace("/", "");
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), @"SELECT   Desig_Names as [Manual],  me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7) AS [ShiftStartTime],    Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn], Right(CONVERT(VARCHAR(20),Ta.OUT2,108),8) AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],    Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture],   dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay],   Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate,  Ta.LEAVECODE as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as BreakTime,  dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL,  ta.earlyarrival,ta.earlydeparture,ta.latearrival,convert(varchar(5),ta.ShiftEndTime,108) [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId and Ta.EARLYDEPARTURE<>00.00   and convert(varchar(8),ta.dateoffice,112)=convert(varchar(8),'" + Session["rptfrdt"] + @"',112)  ");
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DataSetDailyEarlyDeparture", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/ReportDailyEarlyDeparture.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Dailyearlydeparture
+
+            #region AllIn_OutReport
+            if (Session["ReportName"] == "AllIn_OutReport")
+            {
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Seelct_In_Out_Table_Print  '" + Session["rptfrdt"].ToString() + "'");
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DailyAll_InOutReportDataSet", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/DailyAll_InOutReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion AllIn_OutReport
+
+            #region OutDutyReport
+            if (Session["ReportName"] == "OutDutyReport")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString(), 3);
+                ReportDataSource rds = new ReportDataSource("TeaDailyReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/OutDutyDailyReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion OutDutyReport
+
+            #region LunchReport
+            if (Session["ReportName"] == "LunchReport")
+            {
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select Empname,e.empid,e.cardno,e.empname,b.shiftcode,branch_name,companyname,dept_name,desig_name ,convert(char(10),dateoffice,103) as dateoffice, '" + Session["rptfrdt"].ToString() + "' as fromDate,'" + Session["rptfrdt"].ToString() + "' as todate,CONVERT(char(5),Break1in,108) as Break1in,CONVERT(char(5),Break1out,108) as Break1out,CONVERT(char(5),Break2in,108) as Brach2in,CONVERT(char(5),Break2out,108) as Break1out,SUBSTRING(CONVERT(VARCHAR(20),(Break1out - Break1in),120),12,5)AS dur1, SUBSTRING(CONVERT(VARCHAR(20),(Break2out - Break2in),120),12,5)AS dur2,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from BreakDetails  b , mst_employee e ,temp_empid t,mst_department dept,mst_designation des, mst_company c,mst_branch b1 where e.empid=b.empid   and t.empid=e.empid and e.deptid=dept.deptid and e.desigid=des.desigid and e.companyid=c.companyid and e.branchid=b1.branchid and convert(char(10),dateoffice,101)='" + Session["rptfrdt"].ToString() + "'");
+                ReportDataSource rds = new ReportDataSource("NewBreakWiseReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/NewBreakWiseReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion LunchReport
+
+            #region TearReport
+            if (Session["ReportName"] == "TearReport")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString(), 1);
+                ReportDataSource rds = new ReportDataSource("TeaDailyReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/TeaDailyReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion TearReport
+
+            #region MonthlyTeaReport
+            if (Session["ReportName"] == "MonthlyTeaReport")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), 1);
+                ReportDataSource rds = new ReportDataSource("TeaDailyReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/TeaMonthlyReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion MonthlyTeaReport
+
+            #region MonthlyOutDutyReport
+            if (Session["ReportName"] == "MonthlyOutDutyReport")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), 3);
+                ReportDataSource rds = new ReportDataSource("TeaDailyReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/OutDutyMonthlyReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion MonthlyOutDutyReport
+
+            #region MonthlyLunchReport
+            if (Session["ReportName"] == "MonthlyLunchReport")
+            {
+                string strsql1 = "select Empname,e.empid,e.cardno,e.empname,b.shiftcode,e.Branch_Names as branch_name,e.CompanyNames as companyname,e.Dept_Names as dept_name,e.Desig_Names as desig_name ,convert(char(10),dateoffice,103) as dateoffice, '" + Session["rptfrdt"].ToString() + "' as fromDate,'" + Session["rpttodt"].ToString() + "' as todate,CONVERT(char(5),Break1in,108) as Break1in,CONVERT(char(5),Break1out,108) as Break1out,CONVERT(char(5),Break2in,108) as Brach2in,CONVERT(char(5),Break2out,108) as Break1out,SUBSTRING(CONVERT(VARCHAR(20),(Break1out - Break1in),120),12,5)AS dur1, SUBSTRING(CONVERT(VARCHAR(20),(Break2out - Break2in),120),12,5)AS dur2,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from BreakDetails  b , mst_employee e ,temp_empid t where e.empid=b.empid   and t.empid=e.empid and convert(char(10),dateoffice,101) BETWEEN '" + Session["rptfrdt"].ToString() + "'  AND '" + Session["rpttodt"].ToString() + "' ORDER BY  dateoffice";
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), strsql1);
+                ReportDataSource rds = new ReportDataSource("NewBreakWiseReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/monthlyNewBreakWiseReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion MonthlyLunchReport
+
+            #region DailyManualrawData
+            if (Session["ReportName"] == "Dailymanualpunch")
+            {
+                Session["rptfrdt"] = Session["rptfrdt"].ToString().Replace("/", "");
+                Session["rpttodt"] = Session["rptfrdt"];
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select ta.Tran_MachineRawPunchId, b.EmpName, b.CardNo, convert(Nvarchar, ta.punchdatetime, 103) as [PunchDate], b.Dept_Names as P_Day, b.EmpCode as Paycode, ta.MachineNo, b.Desig_Names as  isManual From Tran_MachineRawPunch ta, Mst_Employee b where ta.isManual = 'y' and b.cardno = ta.cardno  and b.empid in (select empid from Temp_EmpId)  and convert(Nvarchar, ta.punchdatetime,112)  between convert(Nvarchar, '" + Session["rptfrdt"].ToString() + "',112) and convert(Nvarchar, '" + Session["rpttodt"].ToString() + "', 112) Order By  ta.punchdatetime");
+                ReportDataSource rds = new ReportDataSource("MonthlyManualPunchDs", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/MonthlyManualPunchReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion DailyManualrawData
+
+            #region DailyMachinePunch
+            if (Session["ReportName"] == "DailyManualrawData")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_DailyMachinePunch(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString());
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DailyMachinePunchDs", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/ReportDailyMachinePunch.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion DailyMachinePunch
+
+            #region DailyManualPunch
+            if (Session["ReportName"] == "DailyMissPunch")
+            {
+                Session["rptfrdt"] = Session["rptfrdt"].ToString().Replace("/", "");
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(),"select cardno,convert(char(10),dateoffice,103) as  punchdate , '*' as misspunch,empname,e.Dept_Names as  dept_name  from   mst_employee e, tran_attendance t  , temp_empid te    where te.empid=t.empid   and   t.empid = e.empid  and  convert(varchar(10), dateoffice, 112)  between  '" + Session["rptfrdt"].ToString() + "'  and   '" + Session["rptfrdt"].ToString() + "'  and OUT2 is null  and len(in1) > 12");
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("DailyMissingPunchDs", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/DailyMissingPunchReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion DailyManualPunch
+
+            #region Monthlymainperformencenewfile
+            if (Session["ReportName"] == "Monthlymainperformencenewfile")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_monthlysubAttendenceReportPrintSmartime(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+
+                ReportDataSource rds = new ReportDataSource("Select_MonthlySubPerformanceReport_SmartimeDD", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/Select_MonthlySubPerformanceReport_SmartimeNN.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Monthlymainperformencenewfile
+            #region Monthlymainperformencenewfile
+            if (Session["ReportName"] == "MonthlymainperformencenewfileSingle")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_monthlysubAttendenceReportPrintSmartimeSingle(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+
+                ReportDataSource rds = new ReportDataSource("Select_MonthlySubPerformanceReport_SmartimeDD", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/Select_MonthlySubPerformanceReport_SmartimeNNSingle.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Monthlymainperformencenewfile
+
+            #region rdavrage
+            if (Session["ReportName"] == "RDAvrage")
+            {
+
+                string formdate = Session["rptfrdt"].ToString();
+                string todate = Session["rpttodt"].ToString();
+                formdate = formdate.Replace("/", "");
+                todate = todate.Replace("/", "");
+                string strsql = "select '" + Session["rptfrdt"].ToString() + "' as  temp1 ,'" + Session["rpttodt"].ToString() + "' as temp2,CompanyNames as CompanyNAme,Branch_Names as Branch_Name ,  b.empcode as PayCode,b.Empname as Empname, b.Desig_Names as Dept_name , sum(presentvalue)+sum(WO_VALUE) +sum( HOLIDAY_VALUE) as presentvalue, left((sum(isnull(HoursWorked,0))/60 ) / NULLIF(sum(presentvalue) ,0),4) as  WO, CAST((sum(HoursWorked) / 60) AS NVARCHAR(8)) + ' : ' +    RIGHT('0' + CAST((sum(HoursWorked) % 60)  AS NVARCHAR(2)), 2) as Hours_Worked , isnull(replicate('0',2-len(sum(otduration) /60))+ cast(sum(otduration) /60 as Nvarchar(2)),'00') +':'+isnull(replicate('0',2-len(sum(otduration)%60))+cast(sum(otduration)%60 as Nvarchar(2)),'00')  as OtHrs, ((select top 1  CONVERT(char(10), IN1,108) from tran_attendance where empid=a.empid and PRESENTVALUE=1 and LATEARRIVAL =0 AND convert(char(10),dateoffice,112) between  '" + formdate + "' and '" + todate + @"')) AS InTime,  ((select top 1  CONVERT(char(10), OUT2,108) from tran_attendance where empid=a.empid and PRESENTVALUE=1 and LATEARRIVAL =0 AND convert(char(10),dateoffice,112) between   '" + formdate + @"' and '" + todate + @"')) AS OutTime,  ISNULL((select count(IN1) from tran_attendance where empid=a.empid   AND OUT2 is null  and LEN(in1)>10  and  convert(char(10),dateoffice,112) between  '" + formdate + "' and '" + todate + @"'),0)  as Misspunch, ISNULL((select count(IN1) from tran_attendance where empid=a.empid   AND OUT2 is null  and LEN(in1)>10  and  convert(char(10),dateoffice,112) between  '" + formdate + "' and '" + todate + @"'),0)  as Leave, ISNULL((select count(IN1) from tran_attendance where empid=a.empid and HOLIDAY_VALUE>0   and LEN(in1)>10  and  convert(char(10),dateoffice,112) between  '" + formdate + "' and '" + todate + @"'),0) AS Holiday From dbo.tran_attendance a, dbo.Mst_Employee b,dbo.Temp_EmpId c where a.empid=c.empid and  a.empid=b.empid and  convert(char(10),dateoffice,112) between  '" + formdate + "' and '" + todate + "'   group by a.empid,b.empcode ,b.Empname,b.Desig_Names, CompanyNames  ,Branch_Names  ";
+
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), strsql);
+                ReportDataSource rds = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/MonthlyAvrageReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                Session["ReportName"] = "";
+            }
+            #endregion rdaverage
+
+            #region monthlymainattendence
+            if (Session["ReportName"] == "Monthlymainattendence")
+            {
+                string formdate = Session["rptfrdt"].ToString();
+                string todate = Session["rpttodt"].ToString();
+                formdate = formdate.Replace("/", "");
+                todate = todate.Replace("/", "");
+                string currentdate = Session["rptfrdt"].ToString().Substring(5, 2) + "/" + Session["rptfrdt"].ToString().Substring(8, 2) + "/" + Session["rptfrdt"].ToString().Substring(0, 4);
+                string lastdate = Session["rpttodt"].ToString().Substring(5, 2) + "/" + Session["rpttodt"].ToString().Substring(8, 2) + "/" + Session["rpttodt"].ToString().Substring(0, 4);
+                DataTable dt = null;
+                dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), @"SELECT   me.EmpCode   AS PayCode,me.Empname,me.Dept_Names as Dept_name, ta.leaveValue as Leave,ta.HoursWorked as Hours_Worked,Holiday_Value as Holiday , Wo_Value as WO , convert(char(5), Ta.IN1,108) AS [InTime],convert(char(5), Ta.OUT2,108) AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],Ta.STATUS AS Status, Ta.LATEARRIVAL as [Clatearrival], dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount],  ta.dateoffice  as PerformanceDate,dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL ,ta.LEAVEVALUE as Cleave,ta.ABSENTVALUE as CAbsent,ta.presentvalue ,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,   CONVERT(VARCHAR(5),Ta.IN1,108)  AS [InTime1] ,convert(char(5), Ta.OUT2,108) AS OutTime1,me.Branch_Names as Branch_Name ,me.CompanyNames as CompanyNAme,c.address as CompanyAddress,convert(char(10),'" + currentdate + "',103) as temp1,convert(char(10),'" + lastdate + @"',103) as temp2,left(DATENAME(dw,dateoffice),3)  as temp3,'t1' as temp4,'t1' as temp5, Desig_Names as   temp6 FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, Temp_EmpId as e,Mst_Company as c WHERE me.empid =ta.empid and  me.empid =e.empid and  convert(varchar,ta.dateoffice,112) between  '" + formdate + "'  and   '" + todate + @"'   And me.CompanyId=c.CompanyID   order By me.empid,ta.dateoffice  ");
+                ReportDataSource rds = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/MonthlyAttendanceReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                Session["ReportName"] = "";
+            }
+            #endregion monthlymainattendence
+            #region AttendanceReportWithDetails
+            if (Session["ReportName"] == "AttendanceReportWithDetails")
+            {
+                string strsql = "SELECT me.EmpCode AS PayCode,me.Empname, me.Dept_Names as Dept_name, ta.presentvalue,Ta.OTDuration as OverTime, ta.absentvalue,ta.leaveValue as Leave,Ta.SHIFTATTENDED AS Shift,isnull( ta.HoursWorked,0) as Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO,Right(CONVERT(VARCHAR(20),Ta.SHIFTSTARTTIME,100),7) AS [ShiftStartTime],isnull( convert(char(5), Ta.IN1 ,108),'') AS [InTime], isnull( convert(char(5), Ta.OUT2 ,108),'') AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],BSalary,   CASE WHEN Ta.IN1 is null THEN Ta.STATUS ELSE 'P' END      Status,  ISNULL(nullif(dbo.convertTime(LATEARRIVAL) ,'' ),'00:00')  AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival], dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],Ta.EARLYARRIVAL  as [earlyarrival1],dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], ta.dateoffice as PerformanceDate,ta.LEAVEVALUE as Cleave,  ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] ,Ta.OUT2 AS OutTime1,me.Branch_Names as Branch_Name ,me.CompanyNames as CompanyNAme, c.address as CompanyAddress, '" + Session["rptfrdt"].ToString() + "' as temp1,'" + Session["rpttodt"].ToString() + "' as temp2,left(DATENAME(dw,dateoffice),3)  as temp3, me.Desig_Names as temp4,'t1' as temp5,Desig_Names  as temp6 FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, Temp_EmpId as e,Mst_Company as c WHERE me.empid =ta.empid and  me.empid =e.empid And me.CompanyId=c.CompanyID and  cast(ta.dateoffice as date) between '" + Session["rptfrdt"].ToString() + "' and '" + Session["rpttodt"].ToString() + "'     order By me.empid,ta.dateoffice";
+
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), strsql);
+                ReportDataSource rds = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/AttendanceReportWithDetails.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion AttendanceReportWithDetails
+
+            #region monthlymainperformence
+            if (Session["ReportName"] == "Monthlymainperformence")
+            {
+                string strsql = "SELECT me.EmpCode AS PayCode,me.Empname, me.Dept_Names as Dept_name, ta.presentvalue,Ta.OTDuration as OverTime, ta.absentvalue,ta.leaveValue as Leave,Ta.SHIFTATTENDED AS Shift,ta.HoursWorked as Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO,Right(CONVERT(VARCHAR(20),Ta.SHIFTSTARTTIME,100),7) AS [ShiftStartTime], Convert(char(5), Ta.IN1,108) AS [InTime],convert(char(5), Ta.OUT2,108) AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],BSalary,Ta.STATUS AS Status,  ISNULL(nullif(dbo.convertTime(LATEARRIVAL) ,'' ),'00:00')  AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival], dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],Ta.EARLYARRIVAL  as [earlyarrival1],dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], ta.dateoffice as PerformanceDate,ta.LEAVEVALUE as Cleave,  ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] ,Ta.OUT2 AS OutTime1,me.Branch_Names as Branch_Name ,me.CompanyNames as CompanyNAme, c.address as CompanyAddress, '" + Session["rptfrdt"].ToString() + "' as temp1,'" + Session["rpttodt"].ToString() + "' as temp2,left(DATENAME(dw,dateoffice),3)  as temp3, me.Desig_Names as temp4,'t1' as temp5,Desig_Names  as temp6 FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, Temp_EmpId as e,Mst_Company as c WHERE me.empid =ta.empid and  me.empid =e.empid And me.CompanyId=c.CompanyID and  cast(ta.dateoffice as date) between '" + Session["rptfrdt"].ToString() + "' and '" + Session["rpttodt"].ToString() + "'  order By me.empid,ta.dateoffice";
+
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), strsql);
+                ReportDataSource rds = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/MonthlyPerformanceReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion monthlymainperformence
+
+            #region RdVerticalPerformance1
+            if (Session["ReportName"] == "RdVerticalPerformance1")
+            {
+                string strsql = "SELECT     me.EmpCode AS PayCode,me.Empname,me.Dept_Names as Dept_name, ta.presentvalue, ta.absentvalue,ta.leaveValue as Leave,Ta.SHIFTATTENDED AS Shift,ta.HoursWorked as Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO, convert(char(5), Ta.IN1,108) AS [InTime],convert(char(5), Ta.OUT2,108) AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],Ta.STATUS AS Status,dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival], dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],  ta.otduration as [cotduration],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],   Ta.EARLYARRIVAL  as [earlyarrival1],dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],    dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount],   ta.dateoffice as PerformanceDate, Ta.LEAVECODE as Leave1 ,   dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime,  Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL,  ta.LEAVEVALUE as Cleave,   ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,  me.Branch_Names as Branch_Name    ,me.CompanyNames as CompanyNAme,c.address as CompanyAddress,  '" + Session["rptfrdt"].ToString() + "' as temp1,'" + Session["rpttodt"].ToString() + "' as temp2,left(DATENAME(dw,dateoffice),3)  as temp3,   me.Desig_Names as temp4,   't1' as temp5, Desig_Names as   temp6 FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me,Temp_EmpId as e,Mst_Company as c WHERE me.empid =ta.empid and  me.empid =e.empid and   cast(ta.dateoffice as date) between '" + Session["rptfrdt"].ToString() + "' and '" + Session["rpttodt"].ToString() + "'  And me.CompanyId=c.CompanyID order By me.empid,ta.dateoffice";
+
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), strsql);
+                ReportDataSource rds = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/VerticalMonthlyPerformanceReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion rdverticalperformance1
+
+            #region RD_yearholiday_wo
+            if (Session["ReportName"] == "RD_yearholiday_wo")
+            {
+                string strsql = "SELECT   DATENAME(DW,CONVERT(VARCHAR(20),dateoffice,101)) as cotduration,  me.EmpCode AS PayCode,me.Empname,me.Dept_Names as Dept_name, (CASE WHEN Ta.HOURSWORKED>480 THEN 480 ELSE Ta.HOURSWORKED END) as presentvalue, dbo.convertTime( CASE WHEN Ta.HOURSWORKED>480 THEN 480 ELSE Ta.HOURSWORKED END) AS absentvalue ,ta.leaveValue as Leave,Ta.SHIFTATTENDED AS Shift,ta.HoursWorked as Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO, convert(char(5), Ta.IN1,108) AS [InTime],convert(char(5), Ta.OUT2,108) AS [OutTime],dbo.convertTime(Ta.HOURSWORKED-ta.OTDURATION) AS [LunchIn], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],Ta.STATUS AS Status,dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival], dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],   Ta.EARLYARRIVAL  as [earlyarrival1],dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],    dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount],   ta.dateoffice as PerformanceDate, Ta.LEAVECODE as Leave1 ,   dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime,  Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL,  ta.LEAVEVALUE as Cleave,   ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,( select  HolidayName   from Mst_Holiday  where CONVERT(char(10), HolidayDate ,112)=ta.DateOFFICE) as TotalEmp , Day(dateoffice) as Days,  me.Branch_Names as Branch_Name    ,me.CompanyNames as CompanyNAme,  '" + Session["rptfrdt"].ToString() + "' as temp1,'" + Session["rpttodt"].ToString() + "' as temp2,left(DATENAME(dw,dateoffice),3)  as temp3,   me.Desig_Names as temp4,   't1' as temp5, Desig_Names as   temp6 FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me,Temp_EmpId as e  WHERE me.empid =ta.empid and  me.empid =e.empid and   cast(ta.dateoffice as date) between '" + Session["rptfrdt"].ToString() + "' and '" + Session["rpttodt"].ToString() + "'      and len(in1)>10   and(ta.empid=ta.empid  and    HOLIDAY_VALUE>0  or   WO_VALUE>0  ) and len(in1)>10 order By me.empid,ta.dateoffice";
+
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), strsql);
+                ReportDataSource rds = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/Yearly_Holiday_WO.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion rd_yearholiday_wo
+
+            #region Monthlyform25
+            if (Session["ReportName"] == "Monthlyform25")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource rds = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/Form25.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Monthlyform250
+
+            #region Monthlyperformenceotsummary
+            if (Session["ReportName"] == "Monthlymainovertimesummary")
+            {
+                Session["rptfrdt"] = Session["rptfrdt"].ToString().Replace("/", "");
+                Session["rpttodt"] = Session["rpttodt"].ToString().Replace("/", "");
+
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "" +
+                    "SELECT     me.EmpCode AS PayCode,me.Empname, dept.Dept_name, ta.presentvalue,Ta.OTDuration as OverTime, ta.absentvalue,ta.leaveValue as Leave,Ta.SHIFTATTENDED AS Shift,ta.HoursWorked as Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO,Right(CONVERT(VARCHAR(20),Ta.SHIFTSTARTTIME,100),7) AS [ShiftStartTime],  Ta.IN1 AS [InTime], Ta.OUT2 AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],BSalary,Ta.STATUS AS Status,  dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival], dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],convert(char(05),Ta.OUT1,108) AS [LunchOut],convert(char(5), Ta.IN2,108) AS [LunchIn],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],Ta.EARLYARRIVAL  as [earlyarrival1],dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLunchHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], ta.dateoffice as PerformanceDate, Ta.LEAVECODE as Leave1 , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime,dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL,ta.LEAVEVALUE as Cleave,ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] ,Ta.OUT2 AS OutTime1,Branch_Name ,c.CompanyNAme,c.address as CompanyAddress, convert(char(10),'" + Session["rptfrdt"] + "', 103) as temp1,convert(char(10),'" + Session["rpttodt"] + "', 103) as temp2,left(DATENAME(dw,dateoffice),3)  as temp3,dg.desig_name as temp4,'t1' as temp5,Desig_Names as   temp6  FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, dbo.Mst_Department DEPT,Temp_EmpId as e, Mst_Branch as  b,Mst_Company as c,mst_designation dg WHERE me.empid =ta.empid and  me.empid =e.empid and me.deptid =dept.deptid and  convert(varchar,ta.dateoffice,112) between convert(varchar,'" + Session["rptfrdt"] + "', 112) and  convert(varchar,'" + Session["rpttodt"] + "', 112)  And  me.Branchid=b.branchID And me.CompanyId=c.CompanyID  and me.desigid=dg.desigid order By me.empid,ta.dateoffice ");
+
+                ReportDataSource rds = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/MonthlyPerformanceotReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Monthlyperformenceotsummary
+
+            #region E-StatffWorkingDurationreport
+            if (Session["ReportName"] == "E-StatffWorkingDurationreport")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_MonthlyPerformanceReport_Wstaff(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), "2");
+                ReportDataSource rds = new ReportDataSource("ReportSubMonthlyperformenceDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/Report_exe_Staff_monthlyperformence.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion E-StatffWorkingDurationreport
+
+            #region W-StatffWorkingDurationreport
+            if (Session["ReportName"] == "W-StatffWorkingDurationreport")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_MonthlyPerformanceReport_Wstaff(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), "1");
+                ReportDataSource rds = new ReportDataSource("ReportSubMonthlyperformenceDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/Report_exe_Staff_monthlyperformence.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion W-StatffWorkingDurationreport
+
+            #region MonthlyPresentReport
+            if (Session["ReportName"] == "monthlymainpresentreport")
+            {
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "SELECT     me.EmpCode AS PayCode,me.Empname, me.Dept_Names as Dept_name, ta.presentvalue,Ta.IN1 AS [InTime], Ta.OUT2 AS [OutTime],Ta.STATUS AS Status,ta.dateoffice  as PerformanceDate,ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(NVARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] ,Ta.OUT2 AS OutTime1,me.Branch_Names as Branch_Name , me.CompanyNames as CompanyNAme,c.address as CompanyAddress, convert(char(10),'" + Session["rptfrdt"].ToString() + "',103) as temp1,convert(char(10),'" + Session["rpttodt"].ToString() + "',103) as temp2,'t1' as temp3,'t1' as temp4,'t1' as temp5, Desig_Names as   temp6 FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, dbo.Mst_Department DEPT,Temp_EmpId as e, Mst_Branch as  b,Mst_Company as c  WHERE me.empid =ta.empid and  me.empid =e.empid and me.deptid =dept.deptid and cast(ta.dateoffice as date) between convert(varchar,'" + Session["rptfrdt"].ToString() + "',112) and  convert(varchar,'" + Session["rpttodt"].ToString() + "',112) And me.Branchid=b.branchID And me.CompanyId=c.CompanyID And ta.presentvalue>0.0   order By me.empname,ta.dateoffice");
+                dt.TableName = "ss";
+                ReportDataSource rds = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/ReportMonthlyPresent.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion MonthlyPresentReport
+
+            #region MonthlyAbsentReport
+            if (Session["ReportName"] == "monthlymainabsentreport")
+            {
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "SELECT     me.EmpCode AS PayCode,me.Empname, me.Dept_Names as Dept_name, ta.absentvalue, Ta.SHIFTATTENDED AS Shift,Ta.IN1 AS [InTime], Ta.OUT2 AS [OutTime], Ta.STATUS AS Status,  Ta.OTAMOUNT AS [OTAmount],ta.dateoffice  as PerformanceDate,ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(NVARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] , Ta.OUT2 AS OutTime1,me.Branch_Names as Branch_Name ,me.CompanyNames as CompanyNAme,c.address as CompanyAddress, convert(char(10),'" + Session["rptfrdt"].ToString() + "',103) as temp1,convert(char(10),'" + Session["rpttodt"].ToString() + "',103) as temp2,'t1' as temp3,'t1' as temp4,'t1' as temp5, Desig_Names as   temp6  FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me,Temp_EmpId as e, Mst_Branch as  b,Mst_Company as c  WHERE me.empid =ta.empid and  me.empid =e.empid  and  cast(ta.dateoffice as date) between convert(varchar,'" + Session["rptfrdt"].ToString() + "',112) and  convert(varchar,'" + Session["rpttodt"].ToString() + "',112) And  me.Branchid=b.branchID And me.CompanyId=c.CompanyID And ta.absentvalue>0  and ta.WO_VALUE<1   order By me.empid,ta.dateoffice     ");
+                dt.TableName = "ss";
+                ReportDataSource rds = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/ReportMonthlyAbsent.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion MonthlyAbsentReport
+
+            #region MonthlyearlydepartureReport
+            if (Session["ReportName"] == "Monthlymainearlydeparture")
+            {
+                string strsql1 = "SELECT  me.EmpCode AS PayCode,me.Empname, me.Dept_Names as Dept_name,Ta.SHIFTSTARTTIME AS [ShiftStartTime],Ta.IN1 AS [InTime], Ta.OUT2 AS [OutTime],Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],Ta.EARLYARRIVAL  as [earlyarrival1],dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture], CONVERT(NVARCHAR(10),ta.dateoffice,101)  as PerformanceDate, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL      , ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent   FROM dbo.Tran_Attendance AS Ta INNER JOIN dbo.Mst_Employee AS me ON Ta.EmpId = me.EmpId  join Temp_EmpId as e on e.empid=ta.empid  where cast(ta.dateoffice as date) between convert(varchar,'" + Session["rptfrdt"].ToString() + "',112) and  convert(varchar,'" + Session["rpttodt"].ToString() + "',112) and Ta.EARLYDEPARTURE<>00.00 ";
+
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), strsql1);
+                ReportDataSource rds = new ReportDataSource("ReportsubmonthlyearlydepartureDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/Reportsubmonthlyearlydeparture.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion MonthlyearlydepartureReport
+
+            #region Monthlylatearrival
+            if (Session["ReportName"] == "monthlymainlatearrival")
+            {
+                string fromdate = "";
+                string todate = "";
+                fromdate = Session["rptfrdt"].ToString().Replace("/", "");
+                todate = Session["rpttodt"].ToString().Replace("/", "");
+                string strsql = "SELECT     me.EmpCode AS PayCode,me.Empname,me.Dept_Names as Dept_name, ta.presentvalue,Ta.OTDuration as OverTime, ta.absentvalue,ta.leaveValue as Leave,Ta.SHIFTATTENDED AS Shift,ta.HoursWorked as  Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO,Right(CONVERT(NVARCHAR(20),Ta.SHIFTSTARTTIME,100),7) AS [ShiftStartTime],            convert(Nchar(5), Ta.IN1,108) AS [InTime], Ta.OUT2 AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],BSalary,            Ta.STATUS AS Status,  dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival],dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],Ta.EARLYARRIVAL  as [earlyarrival1],      dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLunchHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay],ta.dateoffice  as PerformanceDate, Ta.LEAVECODE as Leave1 , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime, dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL ,ta.LEAVEVALUE as Cleave,ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(NVARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] ,        Ta.OUT2 AS OutTime1,me.Branch_Names as Branch_Name ,me.CompanyNames as CompanyNAme,c.address as CompanyAddress,convert(Nchar(10),'" + fromdate + "',103) as temp1,convert(Nchar(10),'" + todate + @"',103) as temp2,'t1' as temp3,'t1' as temp4,'t1' as temp5,'t1' as temp6       FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, dbo.Mst_Department DEPT,Temp_EmpId as e, Mst_Branch as  b,Mst_Company as c  WHERE me.empid =ta.empid and  me.empid =e.empid and me.deptid =dept.deptid and  convert(Nvarchar,ta.dateoffice,112) between '" + fromdate + "' and  '" + todate + @"'   And  me.Branchid=b.branchID And me.CompanyId=c.CompanyID   order By me.empid,ta.dateoffice      ";
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), strsql);
+                ReportDataSource rds = new ReportDataSource("ReportsubmonthlylatearrivalDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/Reportsubmonthlylatearrival.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Monthlylatearrival
+
+            #region OptEmpwiseinExcel
+            if (Session["ReportName"] == "OptEmpwiseinExcel")
+            {
+                string fromdate = Session["rptfrdt"].ToString().Replace("/", "");
+                string todate = Session["rptfrdt"].ToString().Replace("/", "");
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), @"SELECT   convert(varchar,ta.dateoffice,103) as Date, me.EmpCode AS 'Employee Code',  me.EmpName AS 'Employee Name',dept_name as Department ,convert(char(3),Ta.SHIFTATTENDED) AS Shift,  Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)   AS [OutTime],dbo.convertTime(Ta.HOURSWORKED) AS Duration,dbo.convertTime(Ta.LATEARRIVAL) AS 'Late By', dbo.convertTime(Ta.EARLYDEPARTURE) as 'Early By',CASE WHEN ta.Status='P' THEN 'Present' ELSE 'Absent' END  as Status ,dbo.convertTime(Ta.OTDURATION) AS Overtime FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between '" + fromdate + "' and '" + todate + "' ");
+                DataSet ds = new DataSet();
+                if (dt.Rows.Count > 0)
+                {
+                    string filename = "EmployeeLIst.xls";
+                    System.IO.StringWriter tw = new System.IO.StringWriter();
+                    System.Web.UI.HtmlTextWriter hw = new System.Web.UI.HtmlTextWriter(tw);
+                    DataGrid dgGrid = new DataGrid();
+                    dgGrid.DataSource = dt;
+                    dgGrid.DataBind();
+                    dgGrid.RenderControl(hw);
+
+                    Response.ContentType = "application/vnd.ms-excel";
+                    Response.AppendHeader("Content-Disposition", "attachment; filename=" + filename + "");
+                    this.EnableViewState = false;
+                    Response.Write(tw.ToString());
+                    Response.End();
+                }
+                Session["ReportName"] = "";
+            }
+            #endregion OptEmpwiseinExcel
+
+            #region DailyEmpDateWiseSummary
+            if (Session["ReportName"] == "DailyEmpDateWiseSummary")
+            {
+                string fromdate = Session["rptfrdt"].ToString().Replace("/", "");
+                string todate = Session["rptfrdt"].ToString().Replace("/", "");
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "SELECT     me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime],   Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],   Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture],   dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],isnull(Ta.OTDURATION,0) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay],    Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate,  me.companyId as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as BreakTime,  dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL,  ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED  FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between '" + fromdate + "' and '" + todate + "' ");
+
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("ReportDailyperfomenceDs1", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/MonthlyDateWiseSummary.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+
+                Session["ReportName"] = "";
+            }
+            #endregion DailyEmpDateWiseSummary
+
+            #region MonthlyOvertimeReport
+            if (Session["ReportName"] == "MonthlyOvertimeReport")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_monthlyovertimeReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource rds = new ReportDataSource("MonthlyOvertimeDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/MonthlyOvertimeReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion MonthlyOvertimeReport
+
+            #region Monthlymisspunch
+            if (Session["ReportName"] == "MonthlyMissPunch")
+            {
+
+                DataTable dt = TelreVo.BusinessObject.Select_MonthlyMissPunch(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource rds = new ReportDataSource("MonthyMissPunchDs", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/MonthyMissPunchReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Monthlymisspunch
+            if (Session["ReportName"] == "MonthlyManualPunch")
+            {
+                Session["rptfrdt"] = Session["rptfrdt"].ToString().Replace("/", "");
+                Session["rpttodt"] = Session["rpttodt"].ToString().Replace("/", "");
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), "Select ta.Tran_MachineRawPunchId, b.EmpName, b.CardNo, convert(Nvarchar, ta.punchdatetime, 103) as [PunchDate], b.Dept_Names as P_Day, b.EmpCode as Paycode, ta.MachineNo, b.Desig_Names as  isManual From Tran_MachineRawPunch ta, Mst_Employee b where ta.isManual = 'y' and b.cardno = ta.cardno  and b.empid in (select empid from Temp_EmpId)  and convert(Nvarchar, ta.punchdatetime,112)  between convert(Nvarchar, '" + Session["rptfrdt"].ToString() + "',112) and convert(Nvarchar, '" + Session["rpttodt"].ToString() + "', 112) Order By  ta.punchdatetime");
+                ReportDataSource rds = new ReportDataSource("MonthlyManualPunchDs", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/MonthlyManualPunchReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            if (Session["ReportName"] == "MonthlyMachinePunch")
+            {
+
+                DateTime frdt = DateTime.Parse(Session["rptfrdt"].ToString());
+                DateTime todt = DateTime.Parse(Session["rpttodt"].ToString());
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "SELECT   left(Datename(weekday, dateoffice),3)  as Remark,  me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime], Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks], Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], " + todt.ToString("dd-MM-yyyy") + " AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,101) as PerformanceDate, Ta.LEAVECODE as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as CompanyName,'" + todt.ToString("dd-MM-yyyy") + "' as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as Branch_Name, Ta.LUNCHLATEARRIVAL,ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED,des.Desig_name,allpunchs    as temp1,Right(CONVERT(VARCHAR(5),Ta.punch2,108),7)    as temp2,Right(CONVERT(VARCHAR(5),Ta.punch3,108),7)    as temp3,Right(CONVERT(VARCHAR(5),Ta.punch4,108),7)    as temp4,Right(CONVERT(VARCHAR(5),Ta.Punch5,108),7) as punch5,Right(CONVERT(VARCHAR(5),Ta.Punch6,108),7) as punch6,Right(CONVERT(VARCHAR(5),Ta.Punch7,108),7) as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11,108),7) as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7) as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7) as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18 FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId and des.desigid=me.desigid and convert(varchar, ta.dateoffice,112)   between    convert(varchar,'" + frdt.ToString("yyyyMMdd") + @"',112)    and   convert(varchar,'" + todt.ToString("yyyyMMdd") + @"',112)  order by  dateoffice,me.EmpCode");
+
+                ReportDataSource rds = new ReportDataSource("AllinOutDataSet2", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/AllInoutReportNewMonthly1.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+
+            #region oldAllIn_OutReport
+            if (Session["ReportName"] == "oldAllIn_OutReport")
+            {
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select ta.Tran_MachineRawPunchId,b.EmpName,b.CardNo,convert(varchar,ta.punchdatetime,103) as [PunchDate],convert(varchar(5),ta.punchdatetime,108)  as P_Day ,  ta.isManual,b.EmpCode as Paycode,ta.MachineNo  From Tran_MachineRawPunch ta ,Mst_Employee b where  b.empid in(select empid from Temp_EmpId) and  b.cardno=ta.cardno      and convert(varchar,ta.punchdatetime,112)  between '" + Session["rptfrdt"].ToString() + "'   and '" + Session["rpttodt"].ToString() + "'   Order By  ta.punchdatetime  ");
+                ReportDataSource rds = new ReportDataSource("MonthlyMachinePunchDs", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/MonthlyMachinePunchReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion rdMonthlyMachinePunch
+            #region Monthlymisspunch
+            if (Session["ReportName"] == "Tempraturereport")
+            {
+
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), @"select    a.Machineno as Manual, b.CardNo as CardNo,EmpName as EmployeeName, b.CompanyNames as timeloss ,bs.branch_Name as TOTALLOSSHRS, EmpCode as paycode, Dept_Names as Shift, Desig_names as Leave, convert(char(10), PunchDatetime, 103) as Remark, convert(char(8), PunchDatetime, 108) as latearrival1, temp as InTime,(cast(REPLACE(temp, 'C', '') as float) * 9) / 5 + 32 as OutTime, Tran_MachineRawPunchid, ImageData as Out_imageData  from Tran_MachineRawPunch a inner join Mst_Employee b on a.CardNo = b.CardNo left join Temprature_data c on a.Tran_MachineRawPunchid = c.Tran_MachineRawPunch  inner join Mst_Branch bs on b.Branchid = bs.branchid and  len(temp) > 1 and convert(char(10), a.punchdatetime, 112) between '" + Session["rptfrdt"] + @"'    and '" + Session["rpttodt"] + @"'        order by  PunchDatetime desc");
+                ReportDataSource rds = new ReportDataSource("DailyAttendnace_PhotoReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/TempratureReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Monthlymisspunch
+
+            #region DailyMissPunch
+            if (Session["ReportName"] == "Select_LeaveDetail")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_LeaveDetail(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString());
+                ReportDataSource rds = new ReportDataSource("Select_LeaveDetailReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/Select_LeaveDetailReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion DailyMissPunch
+
+            #region RdMonthlyLeaveDetails
+            if (Session["ReportName"] == "RdMonthlyLeaveDetails")
+            {
+                string fromdate = Session["rptfrdt"].ToString().Replace("/", "");
+                string todate = Session["rptfrdt"].ToString().Replace("/", "");
+                string strSql = "select Distinct empcode,empname,convert(Nchar(10),dateofjoin,103) as dtjoin,dept_name,desig_name, convert(Nchar(10),fromdate,103) fromdate,convert(Nchar(10),todate,103) todate,d.ltypecode as leavename,datediff(d,fromdate,todate)+1 as LeaveDays,reason from mst_employee a,mst_department b,mst_designation c,mst_LeaveType d,Temp_EmpId e,mst_leaveapplication f where a.deptid=b.deptid and a.desigid=c.desigid and a.empid=e.empid and a.empid=f.empid  and f.leaveid=d.leavetypeid and approvedstatus='Approved'  and ( fromdate between '" + Session["rptfrdt"].ToString() + "' and '" + Session["rpttodt"].ToString() + "' or todate between '" + Session["rptfrdt"].ToString() + "' and '" + Session["rpttodt"].ToString() + "')  ";
+
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), strSql);
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("Select_LeaveDetailReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/Monthly_LeaveDetailReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion RdMonthlyLeaveDetails
+
+            #region YearlyAbsentReport
+            if (Session["ReportName"] == "YearlyAbsent")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_YearlyAbsentReport(Session["Year"].ToString());
+                ReportDataSource rds = new ReportDataSource("YearlyAbsentDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/YearlyAbsentReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion DailyMissPunch
+
+            #region YearlyLeaveBalRpt
+            if (Session["ReportName"] == "Select_YearlyLeaveBal")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_YearlyLeaveBal(Convert.ToInt32(Session["Year"].ToString()));
+                ReportDataSource rds = new ReportDataSource("YearlyLeave_BalReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/YearlyLeave_BalReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion YearlyLeaveBalRpt
+
+            #region YearlyPresent
+            if (Session["ReportName"] == "YearlyPresent")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_YearlyPresentReport(Session["Year"].ToString());
+                ReportDataSource rds = new ReportDataSource("YearlyPresentDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/YearlyPresentReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion YearlyPresent
+
+            #region MonthlyStatement
+            if (Session["ReportName"] == "MonthlyStatement")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource rds = new ReportDataSource("SalaryReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/SalaryReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion MonthlyStatement
+
+            #region RdEsi
+            if (Session["ReportName"] == "RdEsi")
+            {
+                DataTable dt = TelreVo.BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
+                ReportDataSource rds = new ReportDataSource("SalaryMonthlyStatementDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/ESIReport1.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion RdEsi
+
+            #region Overtime
+            if (Session["ReportName"] == "Overtime")
+            {
+                DataTable dt = TelreVo.BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
+                ReportDataSource rds = new ReportDataSource("SalaryMonthlyStatementDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/OtSalaryReport1.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Overtime
+
+            #region RdPfStatement
+            if (Session["ReportName"] == "RdPfStatement")
+            {
+                DataTable dt = TelreVo.BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
+                ReportDataSource rds = new ReportDataSource("SalaryMonthlyStatementDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/PfStatementReport1.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion RdPfStatement
+
+            #region RdMonthlyStatement
+            if (Session["ReportName"] == "RdMonthlyStatement")
+            {
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), @"   SELECT a.empid,a.empname,fathername,empcode,desig_name,dept_name,e.pfno,e.esino,f.companyname,  [MonthNo],[YearNo],[MonthDay],[Present],[Absent],[WeeklyOff],[Holidays],[PaidLeave],[PayDays],[Addtion1_Rate],[Addition2_Rate],[Addition3_Rate],[Addition4_Rate],[Addition5_Rate],[Addition6_Rate],[Addition7_Rate],[Addition8_Rate],[Addition9_Rate],[Addition10_Rate], Addition1_paid as [Addition1_Paid],[Addition2_Paid],[Addition3_Paid],[Addition4_Paid], Addition5_Paid, Addition6_Paid, Addition7_Paid,Addition8_Paid, Addition9_Paid, Addition10_Paid,[PF_Ded],[EPF_Ded],[ESI_Ded], [PPF_Ded],[Ded1_Rate],[Ded2_Rate],[Ded3_Rate],[Ded4_Rate],[Ded5_Rate],[Ded1_Ded],[Ded2_Ded],[Ded3_Ded],[Ded4_Ded],[Ded5_Ded],b.FDed1 as c1, b.FDed2 as c2, b.FDed3 as c3, b.FDed4 as c4, b.FDed5 as c5,[OTHours], b.[OTRate],[OTAmount],[Tota_Earning],[Total_Ded],[NetPay], AmtInWord,f.Addition1, f.Addition2, f.Addition3, f.Addition4, f.Addition5, f.Addition6, f.Addition7, f.Addition8, f.Addition9, f.Addition10,f.Ded1, f.Ded2, f.Ded3, f.Ded4, f.Ded5, F.FDed1, F.FDed2, F.FDed3, F.FDed4, F.FDed5, TdsAmountVal, TdsRate, b.TdsAmt, 'e' as c1, 'e' as c2, 'e' as c5, 'c' as c6, 'c' as c7, 'c' as c8, 'c' as c9, 'c' as c10, b.Loanname as c11,'c' as c12, 'c' as c13, convert(Nchar(10), getdate(), 103) as c14  FROM dbo.Mst_Employee a, dbo.Tran_PaidSalaryDetail b, dbo.Mst_Designation c, dbo.Mst_Department d, dbo.Mst_SalaryDetail e, dbo.Mst_company f, dbo.temp_empid  te  WHERE   a.desigid = c.desigid and a.deptid = d.deptid  and a.empid = b.empid and a.empid = e.empid and a.companyid = f.companyid  and a.empid = te.empid  and[MonthNo] = " + Session["rptfrdt"].ToString() + " And[YearNo] =  " + Session["rpttodt"].ToString() + " order by a.empcode ");
+                ReportDataSource rds = new ReportDataSource("MonthlySalaryStatementsDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "SalaryReports/MonthlySalaryStatements.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion RdMonthlyStatement
+
+            #region Rd_Esi_Report
+            if (Session["ReportName"] == "Rd_Esi_Report")
+            {
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), @"   SELECT a.empid,a.empname,fathername,empcode,desig_name,dept_name,e.pfno,e.esino,f.companyname,  [MonthNo],[YearNo],[MonthDay],[Present],[Absent],[WeeklyOff],[Holidays],[PaidLeave],[PayDays],[Addtion1_Rate],[Addition2_Rate],[Addition3_Rate],[Addition4_Rate],[Addition5_Rate],[Addition6_Rate],[Addition7_Rate],[Addition8_Rate],[Addition9_Rate],[Addition10_Rate], Addition1_paid as [Addition1_Paid],[Addition2_Paid],[Addition3_Paid],[Addition4_Paid], Addition5_Paid, Addition6_Paid, Addition7_Paid,Addition8_Paid, Addition9_Paid, Addition10_Paid,[PF_Ded],[EPF_Ded],[ESI_Ded], [PPF_Ded],[Ded1_Rate],[Ded2_Rate],[Ded3_Rate],[Ded4_Rate],[Ded5_Rate],[Ded1_Ded],[Ded2_Ded],[Ded3_Ded],[Ded4_Ded],[Ded5_Ded],b.FDed1 as c1, b.FDed2 as c2, b.FDed3 as c3, b.FDed4 as c4, b.FDed5 as c5,[OTHours], b.[OTRate],[OTAmount],[Tota_Earning],[Total_Ded],[NetPay], AmtInWord,f.Addition1, f.Addition2, f.Addition3, f.Addition4, f.Addition5, f.Addition6, f.Addition7, f.Addition8, f.Addition9, f.Addition10,f.Ded1, f.Ded2, f.Ded3, f.Ded4, f.Ded5, F.FDed1, F.FDed2, F.FDed3, F.FDed4, F.FDed5, TdsAmountVal, TdsRate, b.TdsAmt, 'e' as c1, 'e' as c2, f.ESI as c5, f.PPF as c6, f.ESI as c7, f.Address as c8, 'c' as c9, f.Esi_No as c10, b.Loanname as c11,'c' as c12, 'c' as c13, convert(Nchar(10), getdate(), 103) as c14  FROM dbo.Mst_Employee a, dbo.Tran_PaidSalaryDetail b, dbo.Mst_Designation c, dbo.Mst_Department d, dbo.Mst_SalaryDetail e, dbo.Mst_company f, dbo.temp_empid  te  WHERE   a.desigid = c.desigid and a.deptid = d.deptid  and a.empid = b.empid and a.empid = e.empid and a.companyid = f.companyid  and a.empid = te.empid  and[MonthNo] = " + Session["rptfrdt"].ToString() + " And[YearNo] =  " + Session["rpttodt"].ToString() + " order by a.empcode ");
+                ReportDataSource rds = new ReportDataSource("MonthlySalaryStatementsDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "SalaryReports/ESIReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Rd_Esi_Report
+
+            #region RecMonthlystatemment1
+            if (Session["ReportName"] == "RdMonthlyStatement1")
+            {
+                DataTable dt = TelreVo.BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
+                ReportDataSource rds = new ReportDataSource("MonthlySalaryStatementsDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "SalaryReports/MonthlySalaryStatements1.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion RecMonthlystatemment1
+
+            #region Rdpayslip
+            if (Session["ReportName"] == "Rdpayslip")
+            {
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), @"   SELECT a.empid,a.empname,fathername,empcode,desig_name,dept_name,e.pfno,e.esino,f.companyname,  [MonthNo],[YearNo],[MonthDay],[Present],[Absent],[WeeklyOff],[Holidays],[PaidLeave],[PayDays],[Addtion1_Rate],[Addition2_Rate],[Addition3_Rate],[Addition4_Rate],[Addition5_Rate],[Addition6_Rate],[Addition7_Rate],[Addition8_Rate],[Addition9_Rate],[Addition10_Rate], Addition1_paid as [Addition1_Paid],[Addition2_Paid],[Addition3_Paid],[Addition4_Paid], Addition5_Paid, Addition6_Paid, Addition7_Paid,Addition8_Paid, Addition9_Paid, Addition10_Paid,[PF_Ded],[EPF_Ded],[ESI_Ded], [PPF_Ded],[Ded1_Rate],[Ded2_Rate],[Ded3_Rate],[Ded4_Rate],[Ded5_Rate],[Ded1_Ded],[Ded2_Ded],[Ded3_Ded],[Ded4_Ded],[Ded5_Ded],b.FDed1 as c1, b.FDed2 as c2, b.FDed3 as c3, b.FDed4 as c4, b.FDed5 as c5,[OTHours], b.[OTRate],[OTAmount],[Tota_Earning],[Total_Ded],[NetPay], AmtInWord,f.Addition1, f.Addition2, f.Addition3, f.Addition4, f.Addition5, f.Addition6, f.Addition7, f.Addition8, f.Addition9, f.Addition10,f.Ded1, f.Ded2, f.Ded3, f.Ded4, f.Ded5, F.FDed1, F.FDed2, F.FDed3, F.FDed4, F.FDed5, TdsAmountVal, TdsRate, b.TdsAmt, 'e' as c1, 'e' as c2, 'e' as c5, 'c' as c6, 'c' as c7, 'c' as c8, 'c' as c9, 'c' as c10, b.Loanname as c11,'c' as c12, 'c' as c13, convert(Nchar(10), getdate(), 103) as c14  FROM dbo.Mst_Employee a, dbo.Tran_PaidSalaryDetail b, dbo.Mst_Designation c, dbo.Mst_Department d, dbo.Mst_SalaryDetail e, dbo.Mst_company f, dbo.temp_empid  te  WHERE   a.desigid = c.desigid and a.deptid = d.deptid  and a.empid = b.empid and a.empid = e.empid and a.companyid = f.companyid  and a.empid = te.empid  and[MonthNo] = " + Session["rptfrdt"].ToString() + " And[YearNo] =  " + Session["rpttodt"].ToString() + " order by a.empcode ");
+                ReportDataSource rds = new ReportDataSource("MonthlySalaryStatementsDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "SalaryReports/Monthly_PaySlip.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion Rdpayslip
+
+            #region RdpayslipV
+            if (Session["ReportName"] == "RdpayslipV")
+            {
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), @"   SELECT a.empid,a.empname,fathername,empcode,desig_name,dept_name,e.pfno,e.esino,f.companyname,   [MonthNo],[YearNo],[MonthDay],[Present],[Absent],[WeeklyOff],[Holidays],[PaidLeave],[PayDays],[Addtion1_Rate],[Addition2_Rate],[Addition3_Rate],[Addition4_Rate],[Addition5_Rate],[Addition6_Rate],[Addition7_Rate],[Addition8_Rate],[Addition9_Rate],[Addition10_Rate],Addition1_paid as [Addition1_Paid],[Addition2_Paid],[Addition3_Paid],[Addition4_Paid], Addition5_Paid, Addition6_Paid, Addition7_Paid,Addition8_Paid, Addition9_Paid, Addition10_Paid,[PF_Ded],[EPF_Ded],[ESI_Ded], [PPF_Ded],[Ded1_Rate],[Ded2_Rate],[Ded3_Rate],[Ded4_Rate],[Ded5_Rate],[Ded1_Ded],[Ded2_Ded],[Ded3_Ded],[Ded4_Ded],[Ded5_Ded],b.FDed1, b.FDed2, b.FDed3, b.FDed4, b.FDed5,[OTHours], b.[OTRate],[OTAmount],[Tota_Earning],[Total_Ded],[NetPay], AmtInWord,f.Addition1, f.Addition2, f.Addition3, f.Addition4, f.Addition5, f.Addition6, f.Addition7, f.Addition8, f.Addition9, f.Addition10,f.Ded1, f.Ded2, f.Ded3, f.Ded4, f.Ded5, F.FDed1, F.FDed2, F.FDed3, F.FDed4, F.FDed5, TdsAmountVal, TdsRate, b.TdsAmt, BankName as c1,BankAc_Number as c2,Bank_Ifsc_Code as c3,'s' as c4, 'e' as c5, 'c' as c6, 'c' as c7, 'c' as c8, 'c' as c9, 'c' as c10, b.Loanname as c11,'c' as c12, 'c' as c13, convert(Nchar(10), getdate(), 103) as c14 FROM dbo.Mst_Employee a, dbo.Tran_PaidSalaryDetail b, dbo.Mst_Designation c, dbo.Mst_Department d, dbo.Mst_SalaryDetail e, dbo.Mst_company f, dbo.temp_empid  te WHERE   a.desigid = c.desigid and a.deptid = d.deptid  and a.empid = b.empid and a.empid = e.empid and a.companyid = f.companyid  and a.empid = te.empid and[MonthNo] = " + Convert.ToInt32(Session["rptfrdt"].ToString()) + " And [YearNo] = " + Convert.ToInt32(Session["rpttodt"].ToString()) + " order by a.empcode       ");
+                ReportDataSource rds = new ReportDataSource("MonthlySalaryStatementsDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "SalaryReports/Monthly_PaySlipV.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion RdpayslipV
+
+            #region RDTdsDetailsReport
+            if (Session["ReportName"] == "RDTdsDetailsReport")
+            {
+                DataTable dt = TelreVo.BusinessObject.Select_TDSReport_Print(Convert.ToInt32(Session["FYear"].ToString()), Convert.ToInt32(Session["TYear"].ToString()));
+                ReportDataSource rds = new ReportDataSource("TdsDetailsReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "SalaryReports/TdsDetailsReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion RDTdsDetailsReport
+
+            #region OptLeaveTran
+            if (Session["ReportName"] == "OptLeaveTran")
+            {
+                string str4 = "Select Convert(char(10),T.dateOffice,103) as DateOffice, E.Empcode as DeptId,E.EmpName,D.Dept_Name,L.LTypeCode + ' / '+ CONVERT(varchar(10), t.LeaveValue)  + '     '+ LTypeName as LTypeCode , Desig_Names as LTypeName,    C.CompanyName,B.Branch_Name   from Tran_Attendance T,Mst_Employee E,Mst_LeaveType L,Mst_Department D,Mst_Company C,Mst_Branch B,Temp_EmpId T1    WHere T.EmpId=E.EmpId and T.LeaveCode=l.LTypeCode   ANd E.DeptId=D.DeptId and    C.companyId=E.CompanyId and b.BranchId=E.BranchId  and T.EmpId=T1.EmpId          and Convert(char(10),T.dateOffice,112)  Between  '" + Session["rptfrdt"].ToString() + "' and  '" + Session["rpttodt"].ToString() + "'  ";
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), str4);
+                ReportDataSource rds = new ReportDataSource("Monthly_Leave_TransactionDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/Monthly_Leave_Transaction.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion OptLeaveTran
+
+            #region YearlyLeaveBalance
+            if (Session["ReportName"] == "YearlyLeaveBalance")
+            {
+                string str9 = Session["rptfrdt"].ToString().Substring(0, 4);
+                string strSql = "Select Distinct  Emp.EmpCode ,emp.CardNo,emp.EmpName  ,sum(m.Opening) as Opening ,(select isnull(sum(LeaveValue),0) as TotalConsume from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=" + str9 + ") as Consume,sum(m.Opening)-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=" + str9 + ") as Balance, m.LTypeCode as Leave ,b.Branch_Name,c.CompanyName,d.Dept_Name ,desig.Desig_Name, 'temp1' as temp1,'Temp2' as temp2 ,'Temp3' as temp3,'temp4' as temp4 from  Mst_LeaveOpening m  ,Mst_Employee Emp,Mst_Branch b,Mst_company c, Mst_Department d ,Mst_Designation desig, temp_empid tt  where  YearNo=" + str9 + "  ANd m.LTypeCode<>'' and  Emp.BranchId=b.BranchId and emp.companyid=c.companyid and emp.DeptId=d.DeptId  and emp.DesigId=desig.desigid  And m.empid=emp.EmpId   and m.empid=tt.empid group by  m.LTypeCode , Emp.EmpCode,Emp.CardNo,emp.EmpName,Emp.empid,b.Branch_Name,c.CompanyName,d.Dept_Name ,desig.Desig_Name ";
+
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), strSql);
+                ReportDataSource rds = new ReportDataSource("YearlyLeaveBalanceReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "Report/YearlyLeaveBalanceReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion YearlyLeaveBalance
+
+            #region rdperformance leave
+            if (Session["ReportName"] == "DailyRdPerformancewithLeave")
+            {
+                Session["rptfrdt"] = Session["rptfrdt"].ToString().Replace("/", "");
+                string strsql = " select e.CompanyNames as temp5, e.EmpCode as PayCode,e.CardNo ,e.EmpName as [EmployeeName],d.Dept_Name as Department,b.Branch_Name,     sum(presentvalue) as Present,sum(absentvalue) as Absent,SUM(t.OTDuration) AS cOTDuration ,    dbo.convertTime(sum(t.OTDuration))  as OverTime,convert(char(10),max('" + Session["rptfrdt"] + "'),103) as [Fordate],convert(char(10),max('" + Session["rptfrdt"] + "'),103) as [Todate] ,'temp1' as temp1,  'temp2' as temp2, 'temp3' as temp3, 'temp4' as temp4,      'temp5' as temp5,Desig_Names as  [temp6]  from Tran_Attendance t , mst_employee e,Mst_Branch b,Mst_Department d where t.EmpId=e.EmpId    and b.BranchId=e.BranchId and d.DeptId=e.DeptId and convert(varchar(10),t.dateoffice,112)     between convert(varchar,'" + Session["rptfrdt"] + @"',112)      and convert(varchar(10),'" + Session["rptfrdt"] + "',112)   group by t.EmpId ,e.EmpCode,e.CardNo ,e.EmpName ,d.Dept_Name,b.Branch_Name   ,Desig_Names,e.CompanyNames   ";
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), strsql);
+                ReportDataSource rds = new ReportDataSource("MonthlyPerformanceLeaveReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/DailyPerformanceLeaveReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion rdperformance leave
+
+            #region MonthlyBreakwisePerformance
+            if (Session["ReportName"] == "MonthlyBreakwisePerformance")
+            {
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), " Select_BreakReport_Print   '" + Session["rptfrdt"].ToString() + "','" + Session["rpttodt"].ToString() + "'");
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("BreaksReportDataSet", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/BreaksReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+
+                Session["ReportName"] = "";
+            }
+            #endregion MonthlyBreakwisePerformance
+
+            #region DailyBreakwisePerformance
+            if (Session["ReportName"] == "BreakwisePerformance")
+            {
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), " Select_BreakReport_Print   '" + Session["rptfrdt"].ToString() + "','" + Session["rptfrdt"].ToString() + "'");
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("BreaksReportDataSet", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "report/DailyBreaksReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+
+                Session["ReportName"] = "";
+            }
+            #endregion DailyBreakwisePerformance
+
+            #region RDDeptwisepercentage
+            if (Session["ReportName"] == "RDDeptwisepercentage")
+            {
+                string str2 = " select isnull(sum(presentvalue),0) as presentvalue  , isnull(sum(ABSENTVALUE),0)  as ABSENTVALUE ,Dept_Names as Dept_name,Branch_Names as Branch_Name , " + DateTime.Parse(Session["rptfrdt"].ToString()).ToString("dd-MM-yyyy") + " as temp5,'temp2' as temp3, 'temp1' as temp4, 'temp1' as temp5 ,'temp1' as temp6,  count(DeptId) as Leave from Tran_Attendance t,Mst_Employee e ,temp_empid t1 where t1.empid=e.EmpId and t1.empid=t.EmpId and e.EmpId = t.EmpId  and convert(char(10),dateoffice,112) between  '" + DateTime.Parse(Session["rptfrdt"].ToString()).ToString("yyyyMMdd") + "'  and '" + DateTime.Parse(Session["rptfrdt"].ToString()).ToString("yyyyMMdd") + "' Group by Dept_Names,Branch_Names,DeptId order by Branch_Names ";
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), str2);
+                ReportDataSource rds = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/rdbranchwise.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion RDDeptwisepercentage
+
+            #region rdDistance
+            if (Session["ReportName"] == "rdDistance")
+            {
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), "select    G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,c.companyName ,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis ,Mst_company c ,temp_empid t1 Where  E.empid=t1.empid and  e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID  And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,112)  Between '" + Session["rptfrdt"].ToString() + "' and   '" + Session["rpttodt"].ToString() + "'  order by G.cardno, punchdatetime1");
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("GpsDataSet", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "Gpsreport/GPSRouting.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.Visible = true;
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion rdDistance
+
+            #region rdWorkinghrs
+            if (Session["ReportName"] == "RdWorkinghrs")
+            {
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(5),G.Punchdatetime1,108) as t1,convert(char(8),G.Punchdatetime2,108) as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c ,temp_empid t1 Where  E.empid=t1.empid and  e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,112)='" + Session["rptfrdt"].ToString() + "'  order by G.cardno");
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("GpsDataSet", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "Gpsreport/GPSDurationReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.Visible = true;
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion rdWorkinghrs
+
+            #region rdOtherReport
+
+            if (Session["ReportName"] == "RdOtherReport")
+            {
+                string physicalpath = Request.PhysicalApplicationPath.ToString();
+                string header = " Report Date from  " + Session["rptfrdt"].ToString().Substring(6, 2) + "-" + Session["rptfrdt"].ToString().Substring(4, 2) + "-" + Session["rptfrdt"].ToString().Substring(0, 4) + " To Date  " + Session["rpttodt"].ToString().Substring(6, 2) + "-" + Session["rpttodt"].ToString().Substring(4, 2) + "-" + Session["rpttodt"].ToString().Substring(0, 4) + "";
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), "select G.Cardno,G.PunchDatetime,G.location,G.lan,G.long,'file:///'+ '" + physicalpath + "'  + replace(g.imagepath,'~/','')   as ImageData,G.ImeiNo,G.temp1,G.temp2,G.AttendanceType,G.Remark1,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName , convert(char(10),G.Punchdatetime,103) +' '+ convert(char(5),G.Punchdatetime,108) as t1,convert(char(8),G.Punchdatetime,108) as t2, remark1 as t3,convert(char(10),g.punchdatetime,108) as t4, '" + header + "' as t5    from Tran_ManualPunch_loc  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c ,temp_empid t1 Where  E.empid=t1.empid and  e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID    And Convert(char(10),Punchdatetime,112)  between '" + Session["rptfrdt"].ToString() + "' and  '" + Session["rpttodt"].ToString() + "' order by G.Punchdatetime desc ,  G.cardno");
+                ReportViewer1.LocalReport.EnableExternalImages = true;
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("GpsPhotoReportDataSet", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "Gpsreport/GpsPhotoReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.Visible = true;
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion rdOtherReport
+
+            #region GPSParformenceReport
+            if (Session["ReportName"] == "GPSParformenceReport")
+            {
+                DataTable dt = (DataTable)Session["CartProducts"];
+                ReportDataSource rds = new ReportDataSource("New_Monthly_PerDataSet", dt);
+                ReportViewer1.LocalReport.ReportPath = "report/Gps_PerformanceReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+                dt.Dispose();
+                Session["CartProducts"] = null;
+                return;
+            }
+            #endregion GPSParformenceReport
+
+            #region rdmonthlyDistance
+            if (Session["ReportName"] == "rdmonthlyDistance")
+            {
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,112) between  '" + Session["rptfrdt"].ToString() + "'  and '" + Session["rpttodt"].ToString() + "'  order by Punchdatetime1,G.cardno");
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("GpsDataSet", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "Gpsreport/GPSRoutingmonthly.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.Visible = true;
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion rdmonthlydistance
+
+            #region rdmonthlyWorkinghrs
+            if (Session["ReportName"] == "RdmonthlyWorkinghrs")
+            {
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(5),G.Punchdatetime1,108) as t1,convert(char(8),G.Punchdatetime2,108) as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101) between '" + Session["rptfrdt"].ToString() + "' and '" + Session["rpttodt"].ToString() + "'  order by Punchdatetime1,G.cardno");
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("GpsDataSet", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "Gpsreport/GPSDurationMonthlyReport.rdlc";
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.Visible = true;
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion rdmonthlyWorkinghrs
+
+            #region rdmonthlyOtherReport
+            if (Session["ReportName"] == "RdmonthlyOtherReport")
+            {
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(10),G.Punchdatetime,103) +' '+ convert(char(5),G.Punchdatetime,108) as t1,convert(char(8),G.Punchdatetime,108) as t2,'t3' as t3,convert(char(10),g.punchdatetime,108) as t4,g.location  as t5 from Tran_ManualPunch_loc  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID  And ImageData is not null  And Convert(char(10),Punchdatetime,101) between '" + Session["rptfrdt"].ToString() + "' and '" + Session["rpttodt"].ToString() + "'  order by Punchdatetime,G.cardno");
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("GpsPhotoReportDataSet", ds.Tables[0]);
+                ReportViewer1.LocalReport.ReportPath = "Gpsreport/GpsPhotoMonthlyReport.rdlc";
+
+                this.ReportViewer1.LocalReport.DataSources.Add(rds);
+                this.ReportViewer1.Visible = true;
+                this.ReportViewer1.LocalReport.Refresh();
+                Session["ReportName"] = "";
+            }
+            #endregion rdmonthlyOtherReport
+        }
+    }
+}

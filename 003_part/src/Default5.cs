@@ -1,0 +1,38 @@
+public partial class Default5 {
+    
+    /// <summary>
+    /// Button1 control.
+    /// </summary>
+    /// <remarks>
+    /// Auto-generated field.
+    /// To modify move field declaration from designer file to code-behind file.
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.Button Button1;
+    
+    /// <summary>
+    /// form1 control.
+    /// </summary>
+    /// <remarks>
+    /// Auto-generated field.
+    /// To modify move field declaration from designer file to code-behind file.
+    /// </remarks>
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    
+    /// <summary>
+    /// Profile property.
+    /// </summary>
+    protected new global::System.Web.Profile.DefaultProfile Profile {
+        get {
+            return ((global::System.Web.Profile.DefaultProfile)(this.Context.Profile));
+        }
+    }
+    
+    /// <summary>
+    /// ApplicationInstance property.
+    /// </summary>
+    protected global::ASP.global_asax ApplicationInstance {
+        get {
+            return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
+        }
+    }
+}

@@ -1,0 +1,4808 @@
+using System;
+using System.Data;
+using System.Data.OleDb;
+using System.Text;
+using System.Data.SqlClient;
+using System.IO;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
+using FKWeb;
+using System.Drawing;
+using System.Collections.Generic;
+using System.Configuration;
+using static FKWeb.FKWebTools;
+using Ionic.Zip;
+using System.Threading;
+
+public partial class S_Hardware : System.Web.UI.Page
+{
+    public static int TimerCount = 0;
+    public static int recordcount = 0;
+    public static int deletedevice = 0;
+
+    public static string ptransactionid="0";
+    public static string sUserPriv1 = "";
+    private const int SET_USER_PROFILE = 7;
+
+     String msDbConn;
+    SqlConnection msqlConn;
+    private const int GET_USER_LIST = 0;
+    private const int GET_USER_INFO = 1;
+    private const int SET_USER_INFO = 2;
+    private const int DEL_USER_INFO = 3;
+    private const int ALL_DEL = 4;
+    private const int ENABLE_USER  = 11;
+
+    private const int SET_REMOTE_ENROLL = 4;
+    private const int CMD_NONE = -1;
+    private const int GET_USER_ID_LIST = 0;
+    private const int GET_ALL_USER_INFO = 5;
+    private const int SET_ALL_USER_INFO = 6;
+    private const int SET_USER_NAME = 7;
+    private const int SET_USER_PRIVILEGE = 8;
+    private const int COPY_ALL_USER_INFO = 9;
+    private const int INIT_DB = 10;
+    private string mDevId;
+ 
+    private string mUserId;
+     private string mTransId;
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+
+            Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+            Database._WF_APPLICATION1 = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+            try
+            {
+                string testing = Session["con"].ToString().Trim();
+            }
+            catch (Exception ee1)
+            {
+                Response.Redirect("default.aspx");
+
+            }
+            WebSocketLoader.loaddevice();
+            if (deletedevice==0)
+            {
+                deletedevice = 1;
+            }
+            
+            if (Database.menutype == "H")
+            {
+                usermanger12.Attributes.Add("class", "container-fluid");
+            }
+            else
+            {
+                usermanger12.Attributes.Add("class", "container");
+            }
+            try
+            {
+                Database.ExecuteText(Session["con"].ToString().Trim(), "CREATE TABLE [dbo].[tbl_realtime_enroll_data]" +
+                    "([id][int] IDENTITY(1, 1) NOT NULL,[update_time][datetime] NOT NULL,  [device_id][nvarchar](24) NOT NULL," +
+                    "[user_id][nvarchar](24) NOT NULL, [user_data][varbinary](max) NULL) ON[PRIMARY] TEXTIMAGE_ON[PRIMARY]");
+            }
+            catch (Exception ee3)
+            {
+
+            }
+            try
+            {
+                Database.ExecuteText(Session["con"].ToString().Trim(), " Alter table tbl_realtime_enroll_data Add  Model Nvarchar(50)");
+            }
+            catch (Exception ee)
+            {
+
+            }
+            DataTable dt12 = Database.ExecuteTextDataTable(Session["con"].ToString().Trim(), @"  Select  Machineno +'-'+ MachineIp  +' / '+ pwd  as  Machineno , MachineIp from dbo.mst_machineType1 m , dbo.mst_branch b where m.branchid=b.branchId   and b.BranchId in(" + Session["Branch_per"].ToString() + @")  and MachineType in (" + WebSocketLoader.M60devicelist + ") order by cast( MachineNo as int) ");
+
+             if (dt12.Rows.Count > 0)
+            {
+                for (int i = 0; i <= dt12.Rows.Count - 1; i++)
+                {
+                    DataTable dt13 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  device_id,last_update_time  from  tbl_fkdevice_status where device_id='" + dt12.Rows[i]["MachineIp"].ToString() + "'");
+                    if (dt13.Rows.Count > 0 && dt13.Rows.Count > 0)
+                    {
+                        DateTime d52 = DateTime.Now;
+                        DateTime d53 = DateTime.Parse(dt13.Rows[0]["last_update_time"].ToString());
+                        if (d52.Ticks - d53.Ticks < 1800000000)
+                        {
+                            dt12.Rows[i]["Machineno"] = dt12.Rows[i]["Machineno"].ToString() + " - " + "Online";
+                        }
+                        else
+                        {
+                            dt12.Rows[i]["Machineno"] = dt12.Rows[i]["Machineno"].ToString() + " - Offline";
+                        }
+
+                    }
+                    else
+                    {
+                        dt12.Rows[i]["Machineno"] = dt12.Rows[i]["Machineno"].ToString() + " - Offline";
+                    }
+
+                }
+
+            }
+            Device_List.DataSource = dt12;
+            Device_List.DataValueField = "MachineIp";
+            Device_List.DataTextField = "Machineno";
+            Device_List.DataBind();
+
+
+            lstBoxTest.DataSource = dt12;
+            lstBoxTest.DataValueField = "MachineIp";
+            lstBoxTest.DataTextField = "Machineno";
+            lstBoxTest.DataBind();
+
+
+            CboEmp_selection.Text = "Active Employee";
+            binddata("Active Employee");
+
+            try
+            {
+                Database.tempconstr =Session["con"].ToString();
+            }
+            catch (Exception d5)
+            {
+                Response.Redirect("default.aspx");
+            }
+        }
+        
+    }
+
+    protected void EnableUserFunc(bool bFlag)
+    {
+        Database.tempconstr = Session["con"].ToString();
+        string test = Device_List.SelectedValue.ToString();
+
+        foreach (GridViewRow s in Grid1.Rows)
+        {
+            CheckBox checkBox = ((CheckBox)s.FindControl("cbRows"));
+            if (checkBox.Checked)
+            {
+                int enrollnumber = System.Convert.ToInt32(Grid1.DataKeys[s.RowIndex].Value);
+                DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  user_id,user_data  from tbl_realtime_enroll_data where id=" + enrollnumber + "" + "");
+                try
+                {
+                    Session["operation"] =  ENABLE_USER;
+                    string userID = dt.Rows[0]["user_id"].ToString();
+
+                    string bEnable = "OFF";
+                    if (bFlag )
+                    {
+                        bEnable = "ON";
+                    }
+                    FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+                    var jsonData = new JObject { { "user_id", userID }, { "enable_flag", bEnable } }.ToString(Formatting.None);
+                 
+
+                    byte[] aData = new byte[] { };
+                    wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aData);
+                    msqlConn = new SqlConnection(Database._WF_APPLICATION);
+                    if (msqlConn.State == System.Data.ConnectionState.Open)
+                    {
+                        msqlConn.Close();
+                    }
+                    msqlConn.Open();
+
+                    foreach (ListItem item in lstBoxTest.Items)
+                    {
+                        if (item.Selected == true)
+                        {
+                            var device_id = item.Value.ToString(); ;
+                            mTransIdTxt.Text = FKWebTools.MakeCmd(msqlConn, "ENABLE_USER", device_id,aData);
+                            Enables(false);
+                            System.Threading.Thread.Sleep(5000);
+                        }
+
+                    }
+                    
+                }
+                catch (Exception ykykyk)
+                {
+
+                }
+            }
+        }
+        System.Threading.Thread.Sleep(2000);
+        String strScript2 = "<script> alert('Message: User Delete Successfully')</script>";
+        Page.RegisterStartupScript("vv", strScript2.ToString());
+
+
+    }
+
+    public void devicestatus(string Devicesrno)
+    {
+        WebSocketLoader.devicestatus(Devicesrno);
+    }
+
+    private static DataTable QueryWithDeviceId(string connectionString, string sql, string deviceId)
+    {
+        DataTable dt = new DataTable();
+        using (SqlConnection conn = new SqlConnection(connectionString))
+        using (SqlDataAdapter da = new SqlDataAdapter(sql, conn))
+        {
+            da.SelectCommand.Parameters.AddWithValue("@device_id", deviceId);
+            da.Fill(dt);
+        }
+        return dt;
+    }
+
+    private static void ExecuteWithDeviceId(string connectionString, string sql, string deviceId)
+    {
+        using (SqlConnection conn = new SqlConnection(connectionString))
+        using (SqlCommand cmd = new SqlCommand(sql, conn))
+        {
+            cmd.Parameters.AddWithValue("@device_id", deviceId);
+            conn.Open();
+            cmd.ExecuteNonQuery();
+        }
+    }
+
+    void binddata(string type)
+    {
+        Label16.Text = "";
+        string ty = "";
+        if (type == "Active Employee")
+        {
+            ty = " and  active=1  ";
+        }
+        if (type == "All Employee")
+        {
+            ty = " ";
+
+        }
+        if (type == "Not Active Employee")
+        {
+            ty = " and  active=0  ";
+        }
+        DataTable dt1 = new DataTable();
+        try
+        {
+            dt1 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select id,update_time,device_id,user_id,  '' as user_type, '' as  EnrollmentBackup ,user_data,EmpName ,Dept_Names,Desig_Names  from tbl_realtime_enroll_data D,Mst_Employee  where Model='M60'"+ " and  cast(user_id as Bigint )  =cast(CardNo as Bigint )" + ty + @" 
+                                                   order by      cast(user_id as Bigint )  desc ");
+            try
+                {
+                    for (int x = 0; x <= dt1.Rows.Count-1; x++)
+                    {
+                        string UserPrivilege1 = getdataforadmin((byte[])dt1.Rows[x]["user_data"], Device_List.SelectedValue.ToString(),
+                                  dt1.Rows[x]["user_id"].ToString());
+                        string backupenroll1 = getdataNew((byte[])dt1.Rows[x]["user_data"], Device_List.SelectedValue.ToString(),
+                                  dt1.Rows[x]["user_id"].ToString());
+                        dt1.Rows[x]["user_type"] = UserPrivilege1;
+                        if (UserPrivilege1 == "USER" || UserPrivilege1 == "0")
+                        {
+                            dt1.Rows[x]["user_type"] = "User";
+                            dt1.Rows[x]["EnrollmentBackup"] = "( " + backupenroll1 + " )"; ;
+                        }
+                        else if (UserPrivilege1 == "1" || UserPrivilege1 == "MANAGER")
+                        {
+                            dt1.Rows[x]["user_type"] = "MANAGER";
+                            dt1.Rows[x]["EnrollmentBackup"] = " ( " + backupenroll1 + " )"; ;
+                        }
+
+
+                    }
+                }
+                catch (Exception L)
+                {
+                     
+
+                }
+  
+
+            Grid1.ShowHeader = true;
+            Grid1.DataSource = dt1;
+            Grid1.ShowHeaderWhenEmpty = true;
+            Grid1.DataBind();
+            StatusTxt.Text = "Total :" + dt1.Rows.Count.ToString() + " Record Found ";
+        }
+        catch (Exception ee)
+        {
+            
+        }
+    }
+
+    protected void Button1_Click(object sender, EventArgs e)
+    {
+
+        msqlConn = new SqlConnection(Database._WF_APPLICATION);
+        if (msqlConn.State == System.Data.ConnectionState.Open)
+        {
+            msqlConn.Close();
+        }
+        msqlConn.Open();
+        try
+        {
+
+            String mDevId = Device_List.SelectedValue.ToString();
+            FKWebTools.mPhoto = null;
+             Session["operation"] =  SET_USER_INFO;
+            JObject json_UserInfo = new JObject();
+            JArray json_EnrollDataArray = new JArray();
+            FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+            string Password = this.Password.Text;
+             Password = "";
+            string CardNum = this.CardNum.Text;
+            CardNum = "4026219";
+            int nDataIndex = 1;
+
+
+            string userID1= this.UserID.Text;
+            userID1 = "4";
+            string UserName1 = this.UserName.Text;
+            string   UserPriv = this.UserPriv.SelectedItem.Text;
+            this.UserPhoto.ImageUrl = ".\\photo\\" + this.mDevId + "_" + userID1 + ".jpg";
+            json_UserInfo.Add("user_id", userID1);
+            json_UserInfo.Add("user_name", UserName1);
+            json_UserInfo.Add("user_privilege", UserPriv);
+
+            if (FKWebTools.mPhoto != null)
+            {
+
+                if (FKWebTools.mPhoto.Length != 0)
+                {
+                    json_UserInfo.Add("user_photo", FKWebTools.GetBinIndexString(nDataIndex++));
+
+                }
+            }
+            if (CardNum.Length > 0)
+            {
+                JObject json_MfData = new JObject();
+                json_MfData.Add("backup_number", FKWebTools.BACKUP_CARD);
+                json_MfData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                json_EnrollDataArray.Add(json_MfData);
+            }
+
+            json_UserInfo.Add("enroll_data_array", json_EnrollDataArray);
+            string jsonData = json_UserInfo.ToString(Formatting.None);
+            byte[] aData = new byte[] { };
+            byte[] aTemp = new byte[] { };
+
+            if (CardNum.Length > 0)
+            {
+                byte[] bMfData1 = new byte[] { };
+                wfFkCmd.CreateBSCommBufferFromString(CardNum, ref bMfData1);
+                FKWebTools.ConcateByteArray(ref aData, bMfData1);
+            }
+
+            wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aTemp);
+            FKWebTools.ConcateByteArray(ref aTemp, aData);
+            mTransIdTxt.Text = FKWebTools.MakeCmd(msqlConn, "SET_USER_INFO", mDevId, aTemp);
+            Enables(false);
+        }
+        catch (Exception ee1)
+        {
+            StatusTxt.Text = ee1.ToString();
+        }
+         
+        Response.Redirect("welcome.aspx");
+
+
+    }
+
+    private void DisplayUserInfo(string mDevId, string enroll1, string constr)
+    {
+        SqlConnection msqlConn;
+        string transactionid;
+
+        FKWebCmdTrans wfFkCmd;
+        SqlDataReader reader;
+        string bsCmdResult_defn = null;
+        SqlParameter par;
+        try
+        {
+            msqlConn = new SqlConnection(constr);
+            if (msqlConn.State == System.Data.ConnectionState.Open)
+            {
+                msqlConn.Close();
+            }
+            msqlConn.Open();
+            transactionid = ptransactionid;
+            wfFkCmd = new FKWebCmdTrans();
+            if (transactionid.Length == 0)
+                return;
+            string cmdstatus = "select trans_id, cmd_code from tbl_fkcmd_trans where trans_id='" + transactionid + "' AND status='RESULT'";
+            SqlCommand cmd = new SqlCommand(cmdstatus, msqlConn);
+            reader = cmd.ExecuteReader();
+            transactionid = "";
+            if (reader.HasRows)
+            {
+                if (reader.Read())
+                {
+
+                    transactionid = reader.GetString(0);
+                    reader.GetString(1);
+                }
+            }
+            reader.Close();
+
+            if (transactionid.Length == 0) return;
+            string query = "select @cmd_result=cmd_result from tbl_fkcmd_trans_cmd_result where trans_id='" + transactionid + "'";
+            string display = "select cmd_result from tbl_fkcmd_trans_cmd_result where trans_id='" + transactionid + "'";
+            SqlCommand getCmdResult = new SqlCommand(query, msqlConn);
+            par = new SqlParameter("@cmd_result", SqlDbType.VarBinary);
+            par.Direction = ParameterDirection.Output;
+            par.Size = -1;
+            getCmdResult.Parameters.Add(par);
+            getCmdResult.ExecuteNonQuery();
+            byte[] bytCmdResult = (byte[])par.Value;
+            byte[] abyData = new byte[] { };
+            wfFkCmd.GetStringAndBinaryFromBSCommBuffer(bytCmdResult, ref bsCmdResult_defn, ref abyData);
+             DataTable display13= Database.ExecuteTextDataTable(constr, display);
+             
+            JObject json_UserInfo = JObject.Parse(bsCmdResult_defn);
+            string userid = json_UserInfo["user_id"].ToString();
+            string username = json_UserInfo["user_name"].ToString();
+            InsertRealtimeEnrollData(mDevId, userid, bytCmdResult, Session["con"].ToString(), username);
+         
+
+        }
+        catch (Exception ee123)
+        {
+            try
+            {
+                Database.ExecuteText(constr, "alter PROCEDURE[dbo].[usp_set_cmd_result] @dev_id varchar(24),@trans_id varchar(16),@return_code varchar(128), @cmd_result_bin varbinary(max) AS BEGIN SET NOCOUNT ON;" + "   if @dev_id is null or len(@dev_id) = 0 return -1 " +
+                    "   if @trans_id is null or len(@trans_id) = 0 return -1  begin transaction  BEGIN TRY " + "   select trans_id from tbl_fkcmd_trans where trans_id = @trans_id and status = 'RUN' if @@ROWCOUNT != 1 begin  return -2 end " + "   delete from tbl_fkcmd_trans_cmd_result where trans_id = @trans_id" + "   if len(@cmd_result_bin) > 0 begin insert into tbl_fkcmd_trans_cmd_result(trans_id, device_id, cmd_result) values(@trans_id, @dev_id, @cmd_result_bin) end " + "   update tbl_fkcmd_trans set status = 'RESULT', return_code = @return_code, update_time = GETDATE() where trans_id = @trans_id and device_id = @dev_id and status = 'RUN' END TRY BEGIN CATCH rollback transaction  return -3  END CATCH  if @@error <> 0" + "  begin rollback transaction  return -3 end commit transaction return 0 END");
+
+            }
+            catch (Exception pyw)
+            {
+
+            }
+        }
+    }
+
+    public static string sReplicate1(String sVal, int maxlength)
+    {
+        int Length, j;
+        string temp1 = "";
+        Length = maxlength - sVal.ToString().Length;
+        for (j = 0; j < Length; j++)
+        {
+            temp1 = temp1 + "0";
+        }
+        temp1 = temp1 + sVal.ToString().Trim();
+        return temp1;
+    }
+
+    public void InsertRealtimeEnrollData(string asDevId, string asUserId, byte[] abytUserData, string constr, string user_name)
+    {
+
+        string employeementstatus=Database.insert_employee(asUserId, constr, user_name, asDevId);
+        Label9.Text = employeementstatus;
+
+        try
+        {
+            try
+            {
+                Database.ExecuteText(constr, "delete from tbl_realtime_enroll_data where  user_id='" + asUserId + "'");
+            }
+            catch(Exception y33)
+            {
+
+            }
+            SqlConnection objConn = new SqlConnection(constr);
+            objConn.Open();
+
+            SqlCommand comm = new SqlCommand(
+                "INSERT INTO tbl_realtime_enroll_data"
+                + "(update_time, device_id, user_id, user_data,Model)"
+                + "VALUES('"
+                + FKWeb.FKWebTools.TimeToString(System.DateTime.Now) + "', "
+                + "@dev_id, @user_id, @user_data,@Model)", objConn);
+
+            comm.Parameters.Add("@dev_id", SqlDbType.VarChar).Value = asDevId;
+            comm.Parameters.Add("@user_id", SqlDbType.VarChar).Value = asUserId;
+            SqlParameter userdataparam = new SqlParameter("@user_data", SqlDbType.VarBinary);
+            userdataparam.Direction = ParameterDirection.Input;
+            userdataparam.Size = abytUserData.Length;
+            userdataparam.Value = abytUserData;
+            comm.Parameters.Add(userdataparam);
+            comm.Parameters.Add("@Model", SqlDbType.VarChar).Value = "M60";
+            comm.ExecuteNonQuery();
+            objConn.Close();
+            objConn.Dispose();
+    }
+    catch (Exception ye)
+    {
+
+    }
+    }
+
+    private void getuseridByenrollnumbner(int id)
+    {
+
+        try
+        {
+            byte[] bytFormContent = new byte[] { };
+            JObject json_UserId = new JObject();
+            string jsonData;
+            FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+            msqlConn = new SqlConnection(Database._WF_APPLICATION);
+            if (msqlConn.State == System.Data.ConnectionState.Open)
+            {
+                msqlConn.Close();
+            }
+            msqlConn.Open();
+            int id11 = id;
+            string userID = id11.ToString();
+            json_UserId.Add("user_id", userID);
+            jsonData = json_UserId.ToString(Formatting.None);
+            this.UserPhoto.ImageUrl = null;
+            wfFkCmd.CreateBSCommBufferFromString(jsonData, ref bytFormContent);
+            
+            string promotedata123 = FKWebTools.MakeCmd(msqlConn, "GET_USER_INFO",
+                Device_List.SelectedValue.ToString(), bytFormContent);
+
+            mTransIdTxt.Text = promotedata123;
+
+            ptransactionid = promotedata123;
+            Session["trans_id"] = ptransactionid;
+            Session["operation"] = 1.ToString();
+        }
+        catch (Exception e)
+        {
+
+        }
+
+    }
+
+    private void getuserid(int id)
+    {
+        string  path1 = WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
+        if (this.DropDownList1.Items.Count > 0)
+        {
+            try
+            {
+                byte[] bytFormContent = new byte[] { };
+                JObject json_UserId = new JObject();
+                string jsonData;
+                FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+
+                int id11 = recordcount;
+                string userID = this.DropDownList1.Items[id11].Value.ToString();
+                json_UserId.Add("user_id", userID);
+                jsonData = json_UserId.ToString(Formatting.None);
+                Label17.Text = jsonData;
+                this.UserPhoto.ImageUrl = null;
+                wfFkCmd.CreateBSCommBufferFromString(jsonData, ref bytFormContent);
+
+                string promotedata123 = FKWebTools.MakeCmd2024(path1, "GET_USER_INFO",
+                    Device_List.SelectedValue.ToString(), bytFormContent);
+
+                mTransIdTxt.Text = promotedata123;
+
+                ptransactionid = promotedata123;
+                Session["trans_id"] = ptransactionid;
+                Session["operation"] =  GET_USER_INFO.ToString();
+            }
+            catch (Exception e)
+            {
+
+            }
+        }
+    }
+
+    protected void Btnadd_Click(object sender, EventArgs e)
+    {
+        TimerCount = 0;
+        
+        this.DropDownList1.SelectedIndex = 0;
+
+        recordcount = 0;
+        this.mDevId = ((string)(this.Session["dev_id"]));
+
+        getuserid(recordcount);
+        Timer.Enabled = true;
+    }
+
+     
+
+    protected void Button2_Click(object sender, EventArgs e)
+    {
+        binddata(CboEmp_selection.Text.Trim());
+        String strScript = "<script> alert('Message: Load From Database Complete')</script>";
+        Page.RegisterStartupScript("vv", strScript.ToString());
+    }
+    protected void Button4_Click(object sender, EventArgs e)
+    {
+        String mDevId = Device_List.SelectedValue.ToString();
+        String mDevId1 = mDevId;
+        foreach (GridViewRow s in Grid1.Rows)
+        {
+            CheckBox checkBox = ((CheckBox)s.FindControl("cbRows"));
+            if (checkBox.Checked)
+            {
+                try
+                { 
+                    this.Password.Text = "";
+                    this.CardNum.Text = "";
+                    this.UserName.Text = "";
+
+                    Session["operation"] = SET_USER_INFO;
+
+                    JObject json_UserInfo = new JObject();
+                    JArray json_EnrollDataArray = new JArray();
+                    FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+                    string Password = this.Password.Text;
+                    string CardNum = this.CardNum.Text;
+                    int nDataIndex = 1;
+
+                    int i = System.Convert.ToInt32(Grid1.DataKeys[s.RowIndex].Value);
+                    SqlConnection objConn = new SqlConnection(Session["con"].ToString());
+                    SqlDataAdapter sqlda = new SqlDataAdapter("select user_Data,user_id    as enrollnumber   from  tbl_realtime_enroll_data  where id=" + i + " ", objConn);
+                    
+                    DataSet ds = new DataSet();
+                    sqlda.Fill(ds, "s");
+                    getdata((byte[])ds.Tables["s"].Rows[0]["user_Data"], mDevId,
+                         ds.Tables["s"].Rows[0]["enrollnumber"].ToString());
+
+                    byte[] aFaceData = new byte[] { };
+                    string bsCmdResult_defn = "";
+                    wfFkCmd.GetStringAndBinaryFromBSCommBuffer((byte[])ds.Tables["s"].Rows[0]["user_Data"], ref bsCmdResult_defn, ref aFaceData);
+
+                    JObject json_UserInfo1 = JObject.Parse(bsCmdResult_defn);
+                    this.UserID.Text = json_UserInfo1["user_id"].ToString();
+                    this.UserName.Text = json_UserInfo1["user_name"].ToString();
+
+
+                    string userID = this.UserID.Text;
+                    string UserName1 = this.UserName.Text;
+                    this.UserPriv.SelectedItem.Text = "User";
+                    string UserPriv1 = this.UserPriv.SelectedItem.Text;
+                    UserPriv1 = "User";
+                    json_UserInfo.Add("user_id", userID);
+                    json_UserInfo.Add("user_name", UserName1);
+                    json_UserInfo.Add("user_privilege", UserPriv1);
+
+                    
+                    if (FKWebTools.mPhoto.Length != 0)
+                    {
+                        json_UserInfo.Add("user_photo", FKWebTools.GetBinIndexString(nDataIndex++));
+                    }
+
+                    for (i = 0; i <= FKWebTools.BACKUP_FP_9; i++)
+                    {
+                        if (FKWebTools.mFinger[i].Length != 0)
+                        {
+                            JObject json_FpData = new JObject();
+                            json_FpData.Add("backup_number", i);
+                            json_FpData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                            json_EnrollDataArray.Add(json_FpData);
+                        }
+                    }
+
+                
+                    if (Password.Length > 0)
+                    {
+                        JObject json_PwdData = new JObject();
+                        json_PwdData.Add("backup_number", FKWebTools.BACKUP_PSW);
+                        json_PwdData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                        json_EnrollDataArray.Add(json_PwdData);
+                    }
+
+                    if (CardNum.Length > 0)
+                    {
+                        JObject json_MfData = new JObject();
+                        json_MfData.Add("backup_number", FKWebTools.BACKUP_CARD);
+                        json_MfData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                        json_EnrollDataArray.Add(json_MfData);
+                    }
+
+                    if (FKWebTools.mFace.Length != 0)
+                    {
+                        JObject json_Face = new JObject();
+                        json_Face.Add("backup_number", FKWebTools.BACKUP_FACE);
+                        json_Face.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                        json_EnrollDataArray.Add(json_Face);
+                    }
+
+                    json_UserInfo.Add("enroll_data_array", json_EnrollDataArray);
+                    string jsonData = json_UserInfo.ToString(Formatting.None);
+                    byte[] aData = new byte[] { };
+                    byte[] aTemp = new byte[] { };
+
+                    if (FKWebTools.mPhoto.Length != 0)
+                    {
+                        FKWebTools.AppendBinaryData(ref aData, FKWebTools.mPhoto);
+                    }
+
+                    for (i = 0; i <= FKWebTools.BACKUP_FP_9; i++)
+                    {
+                        if (FKWebTools.mFinger[i].Length != 0)
+                        {
+                            FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFinger[i]);
+                        }
+                    }
+
+                    if (Password.Length > 0)
+                    {
+                        byte[] bPwdData = new byte[] { };
+                        wfFkCmd.CreateBSCommBufferFromString(Password, ref bPwdData);
+                        FKWebTools.ConcateByteArray(ref aData, bPwdData);
+                    }
+
+                    if (CardNum.Length > 0)
+                    {
+                        byte[] bMfData = new byte[] { };
+                        wfFkCmd.CreateBSCommBufferFromString(CardNum, ref bMfData);
+                        FKWebTools.ConcateByteArray(ref aData, bMfData);
+                    }
+
+                    if (FKWebTools.mFace.Length != 0)
+                    {
+                        FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFace);
+                    }
+
+                    wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aTemp);
+                    FKWebTools.ConcateByteArray(ref aTemp, aData);
+                    msqlConn = new SqlConnection(Database._WF_APPLICATION);
+                    if (msqlConn.State == System.Data.ConnectionState.Open)
+                    {
+                        msqlConn.Close();
+                    }
+                    msqlConn.Open();
+                    mTransIdTxt.Text = FKWebTools.MakeCmd(msqlConn, "SET_USER_INFO", mDevId, aTemp);
+                    System.Threading.Thread.Sleep(5000);
+                    Enables(false);
+
+
+
+
+
+                }
+                catch (Exception hfhh)
+                {
+                    StatusTxt.Text = hfhh.ToString();
+                }
+            }
+        }
+        string strScript2 = "<script> alert('Message: Admin Remove Successfully')</script>";
+        Page.RegisterStartupScript("vv", strScript2.ToString());
+    }
+    protected void Button3_Click(object sender, EventArgs e)
+    {
+        TimerCount = 0;
+         
+        try
+        {
+             
+            string mDevId;
+          
+            mDevId = Device_List.SelectedValue.ToString();
+            mTransIdTxt.Text = FKWebTools.MakeCmd2024(WebSocketLoader.devicestatus(
+                Device_List.SelectedValue.ToString()), "CLEAR_LOG_DATA", mDevId, null);
+            StatusTxt.Text = "Success : All of log data has been deleted!";
+        }
+        catch (Exception xx)
+        {
+            StatusTxt.Text = "Error: All of log data delete operation failed!";
+        }
+        System.Threading.Thread.Sleep(1200);
+        String strScript2 = "<script> alert('Message: Log Clear Successfully')</script>";
+        Page.RegisterStartupScript("vv", strScript2.ToString());
+    }
+
+    private string getdataforadmin(byte[] bytCmdResult, string mDevId, string mUserId)
+    {
+        string bsCmdResult_defn = null;
+        byte[] abyData;
+        FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+        abyData = new byte[] { };
+
+        wfFkCmd.GetStringAndBinaryFromBSCommBuffer(bytCmdResult, ref bsCmdResult_defn, ref abyData);
+
+        JObject json_UserInfo = JObject.Parse(bsCmdResult_defn);
+
+        string  userPriv1 = json_UserInfo["user_privilege"].ToString();
+            return userPriv1;
+
+
+         
+    }
+    private string getdataNew(byte[] bytCmdResult, string mDevId, string mUserId)
+    {
+      string r = "";
+        string r1 = "";
+        string bsCmdResult_defn = null;
+        byte[] abyData;
+        FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+        abyData = new byte[] { };
+
+        wfFkCmd.GetStringAndBinaryFromBSCommBuffer(bytCmdResult, ref bsCmdResult_defn, ref abyData);
+        bsCmdResult_defn = bsCmdResult_defn.Replace("null", "[{\"backup_number\":30,\"enroll_data\":\"BIN_2\"}]");
+        JObject json_UserInfo = JObject.Parse(bsCmdResult_defn);
+         
+        string userPriv1 = json_UserInfo["user_privilege"].ToString();
+     
+
+         
+        
+        UserPriv.SelectedIndex = UserPriv.Items.IndexOf(this.UserPriv.Items.FindByText(userPriv1));
+
+        try
+        {
+            if (userPriv1 == "0")
+            {
+                userPriv1 = "User";
+            }
+            sUserPriv1 = this.UserPriv.Items.FindByText(userPriv1).Text;
+        }
+        catch (Exception Y)
+        {
+
+        }
+        int fingerIndex = 0;
+        int mngrBackupNumber = BACKUP_MAX + 1;
+        int[] objIndexBackupNumberRelMap = new int[mngrBackupNumber];
+        for (int i = 0; i < mngrBackupNumber; ++i)
+        {
+            objIndexBackupNumberRelMap[i] = -1;
+            if (i <= BACKUP_FP_9)
+            {
+                FKWebTools.mFinger[i] = new byte[] { };
+            }
+        }
+
+        FKWebTools.mFace = new byte[] { };
+        FKWebTools.mPhoto = new byte[] { };
+        try
+        {
+            string dataStrPhoto = json_UserInfo["user_photo"].ToString();
+            if (dataStrPhoto.Length != 0)
+            {
+                fingerIndex = FKWebTools.GetBinIndex(dataStrPhoto) - 1;
+                objIndexBackupNumberRelMap[fingerIndex] = FKWebTools.BACKUP_USER_PHOTO;
+            }
+        }
+        catch (Exception i1)
+        {
+
+        }
+        string dStr = "";
+        JArray json_EnrollDataArray = null;
+        try
+        {
+            json_EnrollDataArray = JArray.Parse(json_UserInfo["enroll_data_array"].ToString());
+        }
+        catch (Exception rw)
+        {
+
+        }
+        foreach (JObject itemEnrollObj in json_EnrollDataArray.Children<JObject>())
+        {
+            int nBackupNum = System.Convert.ToInt32(itemEnrollObj["backup_number"].ToString());
+            fingerIndex = FKWebTools.GetBinIndex(itemEnrollObj["enroll_data"].ToString()) - 1;
+            objIndexBackupNumberRelMap[fingerIndex] = nBackupNum;
+            dStr = (dStr + ":" + System.Convert.ToInt32(fingerIndex) + "-" + System.Convert.ToInt32(nBackupNum));
+        }
+        for (int i = 0; i < mngrBackupNumber; ++i)
+        {
+
+            if (objIndexBackupNumberRelMap[i] != -1)
+            {
+                if (objIndexBackupNumberRelMap[i] == FKWebTools.BACKUP_USER_PHOTO)
+                {
+                    byte[] bytTemp = new byte[] { };
+                    int nSize = FKWebTools.GetBinarySize(abyData, ref abyData);
+                    FKWebTools.GetBinaryData(abyData, nSize, ref bytTemp, ref abyData);
+                    FKWebTools.mPhoto = new byte[nSize];
+                    FKWebTools1.mPhoto = new byte[nSize];
+                    System.Array.Copy(bytTemp, FKWebTools.mPhoto, nSize);
+                    FKWebTools1.mPhoto = FKWebTools.mPhoto;
+
+                    string imageBase64 = Convert.ToBase64String(FKWebTools1.mPhoto);
+                    this.UserPhoto.ImageUrl = "data:image/jpg;base64," + imageBase64;
+
+
+                    if (r.Contains("Face") == false)
+                    {
+                        r = r + "Face -";
+                    }
+                }
+                else if (objIndexBackupNumberRelMap[i] == FKWebTools.BACKUP_PSW)
+                {
+                    if (r.Contains("Pin") == false)
+                    {
+                        r = r + "Pin -";
+                    }
+
+                    byte[] bytTempPWD = new byte[] { };
+                    Password.Text = wfFkCmd.GetStringFromBSCommBuffer(abyData);
+
+                    int nSize = FKWebTools.GetBinarySize(abyData, ref abyData);
+                    FKWebTools.GetBinaryData(abyData, nSize, ref bytTempPWD, ref abyData);
+                }
+                else if (objIndexBackupNumberRelMap[i] == FKWebTools.BACKUP_CARD)
+                {
+
+
+                    if (r.Contains("Card") == false)
+                    {
+                        r = r + "Card -";
+                    }
+                    byte[] bytTempMFCard = new byte[] { };
+                    CardNum.Text = wfFkCmd.GetStringFromBSCommBuffer(abyData);
+
+                    int nSize = FKWebTools.GetBinarySize(abyData, ref abyData);
+                    FKWebTools.GetBinaryData(abyData, nSize, ref bytTempMFCard, ref abyData);
+                }
+                else if (objIndexBackupNumberRelMap[i] == FKWebTools.BACKUP_FACE)
+                {
+                    if (r.Contains("Face") == false)
+                    {
+                        r = r + "Face -";
+                    }
+
+                    byte[] bytTempFace = new byte[] { };
+
+                    int nSize = FKWebTools.GetBinarySize(abyData, ref abyData);
+
+                    FKWebTools.GetBinaryData(abyData, nSize, ref bytTempFace, ref abyData);
+                    Face.Checked = true;
+                    FKWebTools.mFace = new byte[nSize];
+                    System.Array.Copy(bytTempFace, FKWebTools.mFace, nSize);
+                }
+                else if ((objIndexBackupNumberRelMap[i] >= FKWebTools.BACKUP_FP_0) && (objIndexBackupNumberRelMap[i] <= FKWebTools.BACKUP_FP_9))
+                {
+                    byte[] bytTempFpData = new byte[] { };
+
+                    int nSize = FKWebTools.GetBinarySize(abyData, ref abyData);
+                    FKWebTools.GetBinaryData(abyData, nSize, ref bytTempFpData, ref abyData);
+                    Fp.Checked = true;
+                    FKWebTools.mFinger[objIndexBackupNumberRelMap[i]] = new byte[nSize];
+                    System.Array.Copy(bytTempFpData, FKWebTools.mFinger[objIndexBackupNumberRelMap[i]], nSize);
+
+                   
+                    if (r.Contains("Finger") == false)
+                    {
+                        r = r + "Finger -";
+                    }
+                }
+                r = r + r1;
+            }
+        }
+        return r;
+    }
+    private void getdata(byte[] bytCmdResult, string mDevId, string mUserId)
+    {
+        string bsCmdResult_defn = null;
+        byte[] abyData;
+        FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+        abyData = new byte[] { };
+
+        wfFkCmd.GetStringAndBinaryFromBSCommBuffer(bytCmdResult, ref bsCmdResult_defn, ref abyData);
+        bsCmdResult_defn = bsCmdResult_defn.Replace("null", "[{\"backup_number\":30,\"enroll_data\":\"BIN_2\"}]");
+       JObject json_UserInfo = JObject.Parse(bsCmdResult_defn);
+
+        this.UserID.Text = json_UserInfo["user_id"].ToString();
+        this.UserName.Text = json_UserInfo["user_name"].ToString();
+        string userPriv1 = json_UserInfo["user_privilege"].ToString();
+     
+        this.UserPriv.SelectedIndex = UserPriv.Items.IndexOf(this.UserPriv.Items.FindByText(userPriv1));
+
+        try
+        {
+            if(userPriv1 == "0")
+            {
+                userPriv1 = "User";
+            }
+            sUserPriv1 = this.UserPriv.Items.FindByText(userPriv1).Text;
+        }
+        catch(Exception Y)
+        {
+
+        }
+
+        int fingerIndex = 0;
+        int mngrBackupNumber = BACKUP_MAX + 1;
+        int[] objIndexBackupNumberRelMap = new int[mngrBackupNumber];
+        for (int i = 0; i < mngrBackupNumber; ++i)
+        {
+            objIndexBackupNumberRelMap[i] = -1;
+            if (i <= BACKUP_FP_9)
+            {
+                FKWebTools.mFinger[i] = new byte[] { };
+            }
+        }
+
+        FKWebTools.mFace = new byte[] { };
+        FKWebTools.mPhoto = new byte[] { };
+        try
+        {
+            string dataStrPhoto = json_UserInfo["user_photo"].ToString();
+            if (dataStrPhoto.Length != 0)
+            {
+                fingerIndex = FKWebTools.GetBinIndex(dataStrPhoto) - 1;
+                objIndexBackupNumberRelMap[fingerIndex] = FKWebTools.BACKUP_USER_PHOTO;
+            }
+        }
+        catch (Exception i1)
+        {
+
+        }
+        string dStr = "";
+        JArray json_EnrollDataArray = null;
+        try
+        {
+            json_EnrollDataArray = JArray.Parse(json_UserInfo["enroll_data_array"].ToString());
+        }
+        catch (Exception rw)
+        {
+
+        }
+        foreach (JObject itemEnrollObj in json_EnrollDataArray.Children<JObject>())
+        {
+            int nBackupNum = System.Convert.ToInt32(itemEnrollObj["backup_number"].ToString());
+            fingerIndex = FKWebTools.GetBinIndex(itemEnrollObj["enroll_data"].ToString()) - 1;
+            objIndexBackupNumberRelMap[fingerIndex] = nBackupNum;
+            dStr = (dStr + ":" + System.Convert.ToInt32(fingerIndex) + "-" + System.Convert.ToInt32(nBackupNum));
+        }
+        Fp.Checked = false;
+        Face.Checked = false;
+        StatusTxt.Text = dStr;
+
+        for (int i = 0; i < mngrBackupNumber; ++i)
+        {
+
+            if (objIndexBackupNumberRelMap[i] != -1)
+            {
+                if (objIndexBackupNumberRelMap[i] == FKWebTools.BACKUP_USER_PHOTO)
+                {
+                    byte[] bytTemp = new byte[] { };
+                    int nSize = FKWebTools.GetBinarySize(abyData, ref abyData);
+                    FKWebTools.GetBinaryData(abyData, nSize, ref bytTemp, ref abyData);
+                    FKWebTools.mPhoto = new byte[nSize];
+                    FKWebTools1.mPhoto = new byte[nSize];
+                    System.Array.Copy(bytTemp, FKWebTools.mPhoto, nSize);
+                    FKWebTools1.mPhoto = FKWebTools.mPhoto;
+                         
+                    string imageBase64 = Convert.ToBase64String(FKWebTools1.mPhoto);
+                    this.UserPhoto.ImageUrl = "data:image/jpg;base64," + imageBase64;
+                }
+                else if (objIndexBackupNumberRelMap[i] == FKWebTools.BACKUP_PSW)
+                {
+                    byte[] bytTempPWD = new byte[] { };
+                    this.Password.Text = wfFkCmd.GetStringFromBSCommBuffer(abyData);
+
+                    int nSize = FKWebTools.GetBinarySize(abyData, ref abyData);
+                    FKWebTools.GetBinaryData(abyData, nSize, ref bytTempPWD, ref abyData);
+                }
+                else if (objIndexBackupNumberRelMap[i] == FKWebTools.BACKUP_CARD)
+                {
+                    byte[] bytTempMFCard = new byte[] { };
+                    CardNum.Text = wfFkCmd.GetStringFromBSCommBuffer(abyData);
+
+                    int nSize = FKWebTools.GetBinarySize(abyData, ref abyData);
+                    FKWebTools.GetBinaryData(abyData, nSize, ref bytTempMFCard, ref abyData);
+                }
+                else if (objIndexBackupNumberRelMap[i] == FKWebTools.BACKUP_FACE)
+                {
+                    byte[] bytTempFace = new byte[] { };
+
+                    int nSize = FKWebTools.GetBinarySize(abyData, ref abyData);
+
+                    FKWebTools.GetBinaryData(abyData, nSize, ref bytTempFace, ref abyData);
+                    this.Face.Checked = true;
+                    FKWebTools.mFace = new byte[nSize];
+                    System.Array.Copy(bytTempFace, FKWebTools.mFace, nSize);
+                }
+                else if ((objIndexBackupNumberRelMap[i] >= FKWebTools.BACKUP_FP_0) && (objIndexBackupNumberRelMap[i] <= FKWebTools.BACKUP_FP_9))
+                {
+                    byte[] bytTempFpData = new byte[] { };
+
+                    int nSize = FKWebTools.GetBinarySize(abyData, ref abyData);
+                    FKWebTools.GetBinaryData(abyData, nSize, ref bytTempFpData, ref abyData);
+                    Fp.Checked = true;
+                    FKWebTools.mFinger[objIndexBackupNumberRelMap[i]] = new byte[nSize];
+                    System.Array.Copy(bytTempFpData, FKWebTools.mFinger[objIndexBackupNumberRelMap[i]], nSize);
+                }
+            }
+        }
+
+
+    }
+
+    public override void VerifyRenderingInServerForm(Control control)
+    {
+    }
+
+    public override bool EnableEventValidation
+    {
+        get { return false; }
+        set { }
+    }
+
+    private void getdata1(byte[] bytCmdResult, string mDevId, string mUserId,int type)
+    {
+        string bsCmdResult_defn = null;
+        byte[] abyData;
+        FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+        abyData = new byte[] { };
+
+        wfFkCmd.GetStringAndBinaryFromBSCommBuffer(bytCmdResult, ref bsCmdResult_defn, ref abyData);
+        if(type==1)
+        {
+            bsCmdResult_defn = bsCmdResult_defn.ToString().Replace("USER", "MANAGER");
+            bsCmdResult_defn = bsCmdResult_defn.ToString().Replace("OPERATOR", "MANAGER");
+            bsCmdResult_defn = bsCmdResult_defn.ToString().Replace("REGISTER", "MANAGER");
+        }
+        else
+        {
+            bsCmdResult_defn = bsCmdResult_defn.ToString().Replace("MANAGER", "USER");
+            bsCmdResult_defn = bsCmdResult_defn.ToString().Replace("OPERATOR", "USER");
+            bsCmdResult_defn = bsCmdResult_defn.ToString().Replace("REGISTER", "USER");
+        }
+        JObject json_UserInfo = JObject.Parse(bsCmdResult_defn);
+
+        this.UserID.Text = json_UserInfo["user_id"].ToString();
+        this.UserName.Text = json_UserInfo["user_name"].ToString();
+
+
+        if(type==1)
+        {
+            this.UserPriv.SelectedIndex = 1;
+        }
+        else
+        {
+            this.UserPriv.SelectedIndex = 0;
+        }
+
+        int fingerIndex = 0;
+        int mngrBackupNumber = BACKUP_MAX + 1;
+        int[] objIndexBackupNumberRelMap = new int[mngrBackupNumber];
+        for (int i = 0; i < mngrBackupNumber; ++i)
+        {
+            objIndexBackupNumberRelMap[i] = -1;
+            if (i <= BACKUP_FP_9)
+            {
+                FKWebTools.mFinger[i] = new byte[] { };
+            }
+        }
+
+        FKWebTools.mFace = new byte[] { };
+        FKWebTools.mPhoto = new byte[] { };
+        try
+        {
+            string dataStrPhoto = json_UserInfo["user_photo"].ToString();
+            if (dataStrPhoto.Length != 0)
+            {
+                fingerIndex = FKWebTools.GetBinIndex(dataStrPhoto) - 1;
+                objIndexBackupNumberRelMap[fingerIndex] = FKWebTools.BACKUP_USER_PHOTO;
+            }
+        }
+        catch (Exception i1)
+        {
+
+        }
+    }
+
+    public bool CreateBSCommBufferFromString(string asCmdParamText, out byte[] abytBuffer)
+    {
+        abytBuffer = new byte[4];
+        Array.Clear(abytBuffer, 0, 4);
+        try
+        {
+            if (asCmdParamText.Length == 0)
+                return true;
+            byte[] aContent = System.Text.Encoding.UTF8.GetBytes(asCmdParamText);
+            byte[] aLength = BitConverter.GetBytes(Convert.ToUInt32(aContent.Length + 1));
+            abytBuffer = new byte[4 + aContent.Length + 1];
+            aLength.CopyTo(abytBuffer, 0);
+            aContent.CopyTo(abytBuffer, 4);
+            abytBuffer[4 + aContent.Length] = 0;
+            return true;
+        }
+        catch
+        {
+            abytBuffer = new byte[4];
+            Array.Clear(abytBuffer, 0, 4);
+            return false;
+        }
+    }
+     
+    protected void Button5_Click(object sender, EventArgs e)
+    {
+
+        try
+        {
+            try
+            {
+                SqlConnection objConn = new SqlConnection(Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString);
+                objConn.Open();
+                SqlDataAdapter sqlda = new SqlDataAdapter(" select  user_id,user_data  from tbl_realtime_enroll_data ", objConn);
+                DataSet ds = new DataSet();
+                sqlda.Fill(ds, "s");
+                objConn.Close();
+                if (ds.Tables[0].Rows.Count > 0)
+                {
+                    for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
+                    {
+                            Session["operation"] = SET_USER_INFO;
+                            JObject json_UserInfo = new JObject();
+                            JArray json_EnrollDataArray = new JArray();
+                            FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+
+                            int nDataIndex = 1;
+                            string userID = ds.Tables[0].Rows[0]["user_id"].ToString();
+                            this.Password.Text = "";
+                            this.CardNum.Text = "";
+                            this.UserName.Text = "";
+                           
+                            string passWord12hhgj = this.Password.Text;
+                            string cardNum12 = this.CardNum.Text;
+                            UserPriv.SelectedIndex = 0;
+
+                            Session["operation"] = SET_USER_INFO.ToString();
+                      
+                            getdata((byte[])ds.Tables[0].Rows[0]["user_Data"], Device_List.SelectedValue.ToString(),userID);
+
+
+                            string username11 = "";
+
+                            string UserPriv1 = "User";
+                            passWord12hhgj = Password.Text;
+                            cardNum12 = CardNum.Text;
+                            if (sUserPriv1.Length > 1)
+                            {
+                                UserPriv1 = sUserPriv1;
+                            }
+
+                            json_UserInfo.Add("user_id", userID);
+
+
+                            try
+                            {
+                                DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname,isnull(cardno1,'') as cardno1   from  mst_employee  where cast(cardno as int)='" + int.Parse(userID) + "'");
+
+                                username11 = userID;
+                                if (dt44.Rows.Count > 0)
+                                {
+                                    username11 = dt44.Rows[0]["empname"].ToString();
+
+                                    if (dt44.Rows[0]["cardno1"].ToString().Length > 3)
+                                    {
+                                        cardNum12 = dt44.Rows[0]["cardno1"].ToString();
+                                        CardNum.Text = dt44.Rows[0]["cardno1"].ToString();
+                                    }
+                                }
+                            }
+                            catch (Exception fdfd)
+                            {
+                                username11 = userID.ToString();
+                            }
+                            json_UserInfo.Add("user_name", username11);
+                            json_UserInfo.Add("user_privilege", UserPriv1);
+
+
+
+
+                            if (FKWebTools.mPhoto.Length != 0)
+                            {
+                                json_UserInfo.Add("user_photo", FKWebTools.GetBinIndexString(nDataIndex++));
+                            }
+
+                            for (int ii = 0; ii <= FKWebTools.BACKUP_FP_9; ii++)
+                            {
+                                try
+                                {
+                                    if (FKWebTools.mFinger[ii].Length != 0)
+                                    {
+                                        JObject json_FpData = new JObject();
+                                        json_FpData.Add("backup_number", ii);
+                                        json_FpData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                        json_EnrollDataArray.Add(json_FpData);
+                                    }
+                                }
+                                catch (Exception dfdfd)
+                                {
+
+                                }
+                            }
+
+                            if (passWord12hhgj.Length > 0)
+                            {
+                                JObject json_PwdData = new JObject();
+                                json_PwdData.Add("backup_number", FKWebTools.BACKUP_PSW);
+                                json_PwdData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                json_EnrollDataArray.Add(json_PwdData);
+                            }
+
+                            if (cardNum12.Length > 0)
+                            {
+                                JObject json_MfData = new JObject();
+                                json_MfData.Add("backup_number", FKWebTools.BACKUP_CARD);
+                                json_MfData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                json_EnrollDataArray.Add(json_MfData);
+                            }
+
+                            if (FKWebTools.mFace.Length != 0)
+                            {
+                                JObject json_Face = new JObject();
+                                json_Face.Add("backup_number", FKWebTools.BACKUP_FACE);
+                                json_Face.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                json_EnrollDataArray.Add(json_Face);
+                            }
+
+                            json_UserInfo.Add("enroll_data_array", json_EnrollDataArray);
+                            string jsonData = json_UserInfo.ToString(Formatting.None);
+                            byte[] aData = new byte[] { };
+                            byte[] aTemp = new byte[] { };
+
+                            if (FKWebTools.mPhoto.Length != 0)
+                            {
+                                FKWebTools.AppendBinaryData(ref aData, FKWebTools.mPhoto);
+                            }
+                            try
+                            {
+                                for (int ii = 0; ii <= FKWebTools.BACKUP_FP_9; ii++)
+                                {
+                                    if (FKWebTools.mFinger[ii].Length != 0)
+                                    {
+                                        FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFinger[ii]);
+                                    }
+                                }
+                            }
+                            catch (Exception yk)
+                            {
+
+                            }
+                            if (passWord12hhgj.Length > 0)
+                            {
+                                byte[] bPwdData = new byte[] { };
+                                CreateBSCommBufferFromString(passWord12hhgj, out bPwdData);
+                                FKWebTools.ConcateByteArray(ref aData, bPwdData);
+                            }
+
+                            if (cardNum12.Length > 0)
+                            {
+                                byte[] bMfData = new byte[] { };
+                                CreateBSCommBufferFromString(cardNum12, out bMfData);
+                                FKWebTools.ConcateByteArray(ref aData, bMfData);
+                            }
+
+                            if (FKWebTools.mFace.Length != 0)
+                            {
+                                FKWebTools.AppendBinaryData(ref aData, FKWebTools1.mFace);
+                            }
+
+                            CreateBSCommBufferFromString(jsonData, out aTemp);
+                            FKWebTools.ConcateByteArray(ref aTemp, aData);
+                            msqlConn = new SqlConnection(Database._WF_APPLICATION);
+                            if (msqlConn.State == System.Data.ConnectionState.Open)
+                            {
+                                msqlConn.Close();
+                            }
+                            msqlConn.Open();
+                            string mDevId = Device_List.SelectedValue.ToString();
+                            mTransIdTxt.Text = FKWebTools.MakeCmd(msqlConn, "SET_USER_INFO", mDevId, aTemp);
+                            System.Threading.Thread.Sleep(4000);
+
+                    }
+                }
+            }
+            catch (Exception EE)
+            {
+
+            }
+        }
+        catch (Exception er)
+        {
+
+        }
+
+
+
+    }
+    public string GetStringFromBSCommBuffer(byte[] abytBSComm)
+    {
+        if (abytBSComm.Length < 4)
+            return "";
+        try
+        {
+            string asCmdParamText;
+            int length = BitConverter.ToInt32(abytBSComm, 0);
+            if (length > abytBSComm.Length - 4)
+                return "";
+            if (length == 0)
+                return "";
+            if (abytBSComm[4 + length - 1] == 0)
+                asCmdParamText = System.Text.Encoding.UTF8.GetString(abytBSComm, 4, length - 1);
+            else
+                asCmdParamText = System.Text.Encoding.UTF8.GetString(abytBSComm, 4, length);
+            return asCmdParamText;
+        }
+        catch
+        {
+            return "";
+        }
+    }
+    
+    void Enables(bool flag)
+    {
+         
+    }
+     
+      protected void Button6_Click(object sender, EventArgs e)
+    {
+        int x = 0;
+        foreach (object lstItem in lstBoxTest.Items)
+        {
+            if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
+            {
+                x = 1;
+
+            }
+
+        }
+        if (x == 1)
+        {
+
+            foreach (ListItem item in lstBoxTest.Items)
+            {
+
+                if (item.Selected == true)
+                {
+                    string path1 = WebSocketLoader.devicestatus(item.Value.ToString());
+                }
+
+            }
+        }
+
+
+
+        if (x == 0)
+        {
+            string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
+            Page.RegisterStartupScript("vv", strScript.ToString());
+            return;
+        }
+
+        devicestatus(Device_List.SelectedValue.ToString());
+        
+        TimerCount = 0;
+        Database.tempconstr = Session["con"].ToString();
+        string test = Device_List.SelectedValue.ToString();
+
+        foreach (GridViewRow s in Grid1.Rows)
+        {
+            CheckBox checkBox = ((CheckBox)s.FindControl("cbRows"));
+            if (checkBox.Checked)
+            {
+                int enrollnumber = System.Convert.ToInt32(Grid1.DataKeys[s.RowIndex].Value);
+                DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  user_id,user_data  from tbl_realtime_enroll_data where id=" + enrollnumber + "" + "");
+                try
+                {
+                    Session["operation"] =  ALL_DEL;
+                    string userID = dt.Rows[0]["user_id"].ToString();
+
+                    FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+                    var jsonData = new JObject { { "user_id", userID } }.ToString(Formatting.None);
+                    byte[] aData = new byte[] { };
+
+                    wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aData);
+
+
+                    foreach (ListItem item in lstBoxTest.Items)
+                    {
+                        if (item.Selected == true)
+                        {
+                            var device_id = item.Value.ToString(); ;
+                            mTransIdTxt.Text = FKWebTools.MakeCmd2024(WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString()), "CLEAR_ENROLL_DATA", Device_List.SelectedValue.ToString(), null);
+                            devicestatus(item.Value.ToString());
+                            System.Threading.Thread.Sleep(1000);
+                            Label16.Text = "User :" + userID.ToString() + " Upload Delete from  Device: " + item.Value.ToString();
+                        }
+
+                    }
+                }
+                catch (Exception ykykyk)
+                {
+
+                }
+            }
+        }
+        string strScript2 = "<script> alert('Message: All User Delete Successfully from Selected Device')</script>";
+        Page.RegisterStartupScript("vv", strScript2.ToString());
+
+
+    }
+    protected void Button7_Click(object sender, EventArgs e)
+    {
+        Database.tempconstr = Session["con"].ToString();
+        string test = Device_List.SelectedValue.ToString();
+        foreach (GridViewRow s in Grid1.Rows)
+        {
+            CheckBox checkBox = ((CheckBox)s.FindControl("cbRows"));
+            if (checkBox.Checked)
+            {
+                int enrollnumber = System.Convert.ToInt32(Grid1.DataKeys[s.RowIndex].Value);
+                DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Delete from tbl_realtime_enroll_data where id=" + enrollnumber + "" + "");
+
+            }
+        }
+        System.Threading.Thread.Sleep(5000);
+        binddata(CboEmp_selection.Text.Trim());
+        String strScript2 = "<script> alert('Message: Delete from DataBase Complete')</script>";
+        Page.RegisterStartupScript("vv", strScript2.ToString());
+    }
+    protected void btnsettime_Click(object sender, EventArgs e)
+    {
+    }
+    protected void BtnDeleteUser_Click(object sender, EventArgs e)
+    {
+        int x = 0;
+        foreach (object lstItem in lstBoxTest.Items)
+        {
+            if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
+            {
+                x = 1;
+
+            }
+
+        }
+        if (x == 1)
+        {
+
+            foreach (ListItem item in lstBoxTest.Items)
+            {
+
+                if (item.Selected == true)
+                {
+                    string path1 = WebSocketLoader.devicestatus(item.Value.ToString());
+                }
+            }
+        }
+
+
+
+        if (x == 0)
+        {
+            string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
+            Page.RegisterStartupScript("vv", strScript.ToString());
+            return;
+        }
+        devicestatus(Device_List.SelectedValue.ToString());
+         
+        TimerCount = 0;
+        Database.tempconstr = Session["con"].ToString();
+        string test = Device_List.SelectedValue.ToString();
+
+        foreach (GridViewRow s in Grid1.Rows)
+        {
+            CheckBox checkBox = ((CheckBox)s.FindControl("cbRows"));
+            if (checkBox.Checked)
+            {
+                int enrollnumber = System.Convert.ToInt32(Grid1.DataKeys[s.RowIndex].Value);
+                DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  user_id,user_data  from tbl_realtime_enroll_data where id=" + enrollnumber + "" + "");
+                try
+                {
+                    Session["operation"] =  3;
+                    string userID = dt.Rows[0]["user_id"].ToString();
+
+                    FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+                    var jsonData = new JObject { { "user_id", userID } }.ToString(Formatting.None);
+                    byte[] aData = new byte[] { };
+
+                    wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aData);
+
+
+                    foreach (ListItem item in lstBoxTest.Items)
+                    {
+                        if (item.Selected == true)
+                        {
+                            var device_id = item.Value.ToString(); ;
+                            mTransIdTxt.Text = FKWebTools.MakeCmd2024(WebSocketLoader.devicestatus(item.Value.ToString()), "DELETE_USER", item.Value.ToString(), aData);
+                            devicestatus(item.Value.ToString());
+                            System.Threading.Thread.Sleep(1000);
+                            Label16.Text = "User :" + userID.ToString() + " Upload Delete from  Device: " + item.Value.ToString();
+                        }
+
+                    }
+
+
+
+                }
+                catch (Exception ykykyk)
+                {
+
+                }
+            }
+        }
+        System.Threading.Thread.Sleep(2000);
+        String strScript2 = "<script> alert('Message: User Delete Successfully from Selected Device')</script>";
+        Page.RegisterStartupScript("vv", strScript2.ToString());
+
+
+    }
+    protected void btnsetuser_Click(object sender, EventArgs e)
+    {
+    }
+    protected void Button8_Click(object sender, EventArgs e)
+    {
+        DataTable dt1 = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select empid as Id,'1' as EMachineNumber,cardno as EnrollNumber,'11' as FingerNumber,'0' as Privilige,'0' as pwd, Cardno1 as fpData  from Mst_employee where  len(Cardno1)>4 Order by EnrollNumber");
+        Grid1.ShowHeaderWhenEmpty = true;
+        Grid1.DataSource = dt1;
+        Grid1.DataBind();
+        if (Session["language"] == "Chiness")
+        {
+            Grid1.EmptyDataText = " 无数据";
+        }
+        else
+        {
+            Grid1.EmptyDataText = "No Data Found";
+        }
+        String strScript = "<script> alert('Message: Load From Database Complete')</script>";
+        Page.RegisterStartupScript("vv", strScript.ToString());
+    }
+    protected void Button9_Click(object sender, EventArgs e)
+    {
+
+
+
+    }
+    protected void Device_List_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        try
+        {
+            string testip1 = Device_List.SelectedValue.ToString();
+
+            DataTable dt11 = QueryWithDeviceId(Session["con"].ToString(), " select  MachineIP,MachineType,MachineNo  from dbo.mst_machineType1  where   MachineIP=@device_id", testip1);
+            if (dt11.Rows.Count > 0)
+            {
+                LDev_ID.Text = dt11.Rows[0]["MachineType"].ToString();
+                LDev_Name.Text = dt11.Rows[0]["MachineIP"].ToString();
+
+            }
+        }
+        catch (Exception ee)
+        {
+
+        }
+    }
+
+    private void select_device(string Devicesno)
+    {
+        Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+        SqlConnection conn = new SqlConnection(Database._WF_APPLICATION);
+        conn.Open();
+
+        string sel = Devicesno;
+        LDev_Name.Text = Device_List.SelectedItem.Text + ":" + Device_List.SelectedItem.Value;
+        int flag = 0;
+        SqlCommand cmd = new SqlCommand("select * from tbl_fkdevice_status where device_id=@device_id", conn);
+        cmd.Parameters.AddWithValue("@device_id", sel);
+        SqlDataReader reader = cmd.ExecuteReader();
+        DateTime d1 = DateTime.Now;
+        try
+        {
+            if (reader.HasRows == true)
+            {
+                if (reader.Read() == true)
+                {
+                    flag = 1;
+                    LDev_Name.Text = reader.GetString(1);
+
+                    JObject dev_infor = JObject.Parse(reader.GetString(5));
+
+                    DateTime d2 = reader.GetDateTime(3);
+                    long interva = (d1.Ticks - d2.Ticks);
+                    UpdateTimeTxt.Text = Convert.ToString(d2);
+                    if (interva > 2 * 60 * 60 * 1000 * (long)1000)
+                    {
+                        reader.Close();
+                        FKWebTools.CheckDeviceLives(conn, StatusImg, UpdateTimeTxt, Devicesno);
+
+                        return;
+
+
+                    }
+                }
+            }
+            if (flag == 0)
+            {
+                LDev_ID.Text = Devicesno;
+                LDev_Name.Text = Device_List.SelectedItem.Text;
+            }
+
+            reader.Close();
+
+            FKWebTools.CheckDeviceLives(conn, StatusImg, UpdateTimeTxt, Devicesno);
+
+
+        }
+        catch (Exception ee1)
+        {
+            reader.Close();
+
+        }
+
+
+        conn.Close();
+
+    }
+
+    protected void Button1_Click1(object sender, EventArgs e)
+    {
+        string path1 = WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
+        Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+        SqlConnection conn = new SqlConnection(path1);
+        conn.Open();
+        try
+        {
+            DataTable dt12 = Database.ExecuteTextDataTable(path1, "ALter Table  tbl_fkdevice_status Add  FK_URL Nvarchar(500)");
+
+        }
+        catch (Exception Y)
+        {
+
+        }
+
+
+        SqlCommand cmd = new SqlCommand("select connected,last_update_time,FK_URL from tbl_fkdevice_status where device_id=@device_id", conn);
+        cmd.Parameters.AddWithValue("@device_id", Device_List.SelectedValue.ToString());
+        SqlDataReader reader = cmd.ExecuteReader();
+        try
+        {
+            if (reader.HasRows == true)
+            {
+                if (reader.Read() == true)
+                {
+                    if (reader.GetInt32(0) == 1)
+                    {
+
+                        Session["dev_id"] = Device_List.SelectedValue.ToString();
+
+                        DateTime d2, d1 = DateTime.Now;
+                        d2 = reader.GetDateTime(1);
+                        if (d1.Ticks - d2.Ticks > 30 * 60 * 1000 * (long)1000)
+                        {
+                            reader.Close();
+
+                            try
+                            {
+                                SqlCommand updCmd = new SqlCommand("UPDATE tbl_fkdevice_status SET connected='1' where device_id=@device_id", msqlConn);
+                                updCmd.Parameters.AddWithValue("@device_id", Device_List.SelectedValue.ToString());
+                                updCmd.ExecuteNonQuery();
+                            }
+                            catch (Exception)
+                            {
+                            }
+    
+                            this.Panel2.Visible = false;
+                            this.Button3.Visible = false;
+                            this.Button4.Visible = false;
+                            Btnadd.Visible = true;
+                            StatusImg.ImageUrl = "~/images/redon.png";
+                            String strScript = "<script> alert('Message:  Device not Connected')</script>";
+                            Page.RegisterStartupScript("vv", strScript.ToString());
+
+
+                            return;
+                        }
+                        {
+
+                            
+                            StatusImg.ImageUrl = "~/images/greenon.png";
+                            var db = new SqlConnectionStringBuilder(Session["con"].ToString());
+                            string DB_dt = db.InitialCatalog;
+
+                            Button3.Visible = true;
+                            Button4.Visible = true;
+
+                            this.Panel2.Visible = false;
+                            String strScript = "<script> alert('Message:  Device Connected Successfully')</script>";
+                            Page.RegisterStartupScript("vv", strScript.ToString());
+
+                            Btnadd.Visible = true;
+                            return;
+
+                        }
+                    }
+                    else
+                    {
+                        this.Panel2.Visible = false;
+                        this.Button3.Visible = false;
+                        this.Button4.Visible = false;
+                        Btnadd.Visible = true;
+                        StatusImg.ImageUrl = "~/images/redon.png";
+                        String strScript = "<script> alert('Message:  Device No')</script>";
+                        Page.RegisterStartupScript("vv", strScript.ToString());
+                        return;
+
+
+                    }
+                }
+
+            }
+            else
+            {
+                this.Panel2.Visible = false;
+                this.Button3.Visible = false;
+                this.Button4.Visible = false;
+                Btnadd.Visible = true;
+                StatusImg.ImageUrl = "~/images/redon.png";
+                String strScript = "<script> alert('Message:  Device Not  Connected')</script>";
+                Page.RegisterStartupScript("vv", strScript.ToString());
+
+
+            }
+            reader.Close();
+        }
+        catch
+        {
+            reader.Close();
+        }
+
+        conn.Close();
+    }
+
+    public void emptyUserListTable(string deviceid)
+    {
+        msqlConn = new SqlConnection(WebSocketLoader.devicestatus(deviceid));
+        if (msqlConn.State == System.Data.ConnectionState.Open)
+        {
+            msqlConn.Close();
+        }
+        try
+        {
+            msqlConn.Open();
+        }
+        catch (Exception yy)
+        {
+            return;
+        }
+        Session["operation"] = 0.ToString();
+        Session["trans_id"] =  mTransIdTxt.Text = FKWebTools.MakeCmd(msqlConn, "GET_USER_ID_LIST", deviceid, null);
+        ptransactionid = mTransIdTxt.Text;
+    }
+
+    private DataRow CreateRow(String Text, String Value, DataTable dt)
+    {
+        DataRow row = dt.NewRow();
+        row[0] = Text;
+        row[1] = Value;
+        return row;
+    }
+
+    public void refresh_page(string deviceid)
+    {
+        UserList.DataSource = GetUserList(deviceid, checkbox.Checked);
+        UserList.DataTextField = "UserName";
+        UserList.DataValueField = "UserID";
+        UserList.DataBind();
+
+        DropDownList1.DataSource = GetUserList(deviceid, checkbox.Checked);
+        DropDownList1.DataTextField = "UserName";
+        DropDownList1.DataValueField = "UserID";
+        DropDownList1.DataBind();
+    }
+
+    public System.Collections.ICollection GetUserList(string Deviceid,bool uniquerecord)
+    {
+         
+            msqlConn = new SqlConnection(WebSocketLoader.devicestatus(Deviceid));
+            if (msqlConn.State == System.Data.ConnectionState.Open)
+            {
+                msqlConn.Close();
+            }
+            string filter123 = " SELECT DISTINCT * FROM(" + @" select DISTINCT cast( user_id as numeric) as user_id from tbl_user where  dev_id=@device_id Union all " + 
+                " select DISTINCT cast( user_id as numeric)  as  user_id from tbl_fkcmd_trans_cmd_result_user_id_list where  device_id=@device_id ) a" ;
+            DataTable dt23=QueryWithDeviceId(WebSocketLoader.devicestatus(Deviceid), filter123, Deviceid);
+            DataTable dt = new DataTable();
+            int rec = 0;
+            dt.Columns.Add(new DataColumn("UserName", typeof(string)));
+            dt.Columns.Add(new DataColumn("UserID", typeof(string)));
+           if (dt23.Rows.Count > 0)
+            {
+                for (int i = 0; i <= dt23.Rows.Count - 1; i++)
+                {
+                    rec = rec + 1;
+
+                    if (uniquerecord == true)
+                    {
+                        if (Database.ExecuteTextDataTable(Session["con"].ToString(), " select Distinct  user_id from  tbl_realtime_enroll_data where user_id=" + dt23.Rows[i]["user_id"].ToString() + " ").Rows.Count <= 0)
+                        {
+                            dt.Rows.Add(CreateRow( dt23.Rows[i]["user_id"].ToString(), dt23.Rows[i]["user_id"].ToString(), dt));
+
+                        }
+
+                    }
+                    else
+                    {
+                        dt.Rows.Add(CreateRow( dt23.Rows[i]["user_id"].ToString(), dt23.Rows[i]["user_id"].ToString(), dt));
+                    }
+
+                }
+            }
+
+            return new DataView(dt);
+        
+        
+    }
+
+    protected void Button11_Click(object sender, EventArgs e)
+    {
+        if (LDev_ID.Text.Trim() == "New FaceId 401" || LDev_ID.Text.Trim() == "RS-9" ||
+            LDev_ID.Text.Trim() == "Pro-1400" || LDev_ID.Text.Trim() == "Pro-1400T" || LDev_ID.Text.Trim() == "Pro-1100")
+        {
+            String mDevId = Device_List.SelectedValue.ToString();
+            String mDevId1 = mDevId;
+            foreach (GridViewRow s in Grid1.Rows)
+            {
+                CheckBox checkBox = ((CheckBox)s.FindControl("cbRows"));
+                if (checkBox.Checked)
+                {
+                    try
+                    {
+                        Session["operation"] =  SET_USER_INFO;
+
+                        JObject json_UserInfo = new JObject();
+                        JArray json_EnrollDataArray = new JArray();
+                        FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+                        string Password = this.Password.Text;
+                        string CardNum = this.CardNum.Text;
+                        int nDataIndex = 1;
+
+                        int i = System.Convert.ToInt32(Grid1.DataKeys[s.RowIndex].Value);
+                        SqlConnection objConn = new SqlConnection(Session["con"].ToString());
+                        SqlDataAdapter sqlda = new SqlDataAdapter("select * from TblEnroll  where id=" + i + @" 
+                                                    and   Model='M60'", objConn);
+                        DataSet ds = new DataSet();
+                        sqlda.Fill(ds, "s");
+                        getdata((byte[])ds.Tables["s"].Rows[0]["user_Data"], mDevId,
+                             ds.Tables["s"].Rows[0]["enrollnumber"].ToString());
+
+
+
+                        string userID = ds.Tables["s"].Rows[0]["enrollnumber"].ToString();
+                        string UserName1 = this.UserName.Text;
+                        string UserPriv1 = this.UserPriv.SelectedItem.Text;
+                        this.UserPhoto.ImageUrl = ".\\photo\\" + mDevId1 + "_" + userID + ".jpg";
+
+                        DataTable dt23 = Database.ExecuteTextDataTable(Session["con"].ToString(), "select  empname,cardno1    from  mst_employee  where cardno=" + userID + "");
+                        json_UserInfo.Add("user_id", userID);
+                        if (dt23.Rows.Count > 0)
+                        {
+                            json_UserInfo.Add("user_name", dt23.Rows[0]["empname"].ToString());
+                            CardNum = dt23.Rows[0]["cardno1"].ToString();
+                        }
+                        else
+                        {
+                            json_UserInfo.Add("user_name", userID);
+                        }
+                        json_UserInfo.Add("user_privilege", UserPriv1);
+
+                        if (FKWebTools.mPhoto.Length != 0)
+                        {
+                            json_UserInfo.Add("user_photo", FKWebTools.GetBinIndexString(nDataIndex++));
+                        }
+
+                        for (i = 0; i <= FKWebTools.BACKUP_FP_9; i++)
+                        {
+
+                            if (FKWebTools.mFinger[i].Length != 0)
+                            {
+                                JObject json_FpData = new JObject();
+                                json_FpData.Add("backup_number", i);
+                                json_FpData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                json_EnrollDataArray.Add(json_FpData);
+                            }
+                        }
+
+                        if (Password.Length > 0)
+                        {
+                            JObject json_PwdData = new JObject();
+                            json_PwdData.Add("backup_number", FKWebTools.BACKUP_PSW);
+                            json_PwdData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                            json_EnrollDataArray.Add(json_PwdData);
+                        }
+
+                        if (CardNum.Length > 0)
+                        {
+                            JObject json_MfData = new JObject();
+                            json_MfData.Add("backup_number", FKWebTools.BACKUP_CARD);
+                            json_MfData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                            json_EnrollDataArray.Add(json_MfData);
+                        }
+
+                        if (FKWebTools.mFace.Length != 0)
+                        {
+                            JObject json_Face = new JObject();
+                            json_Face.Add("backup_number", FKWebTools.BACKUP_FACE);
+                            json_Face.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                            json_EnrollDataArray.Add(json_Face);
+                        }
+
+                        json_UserInfo.Add("enroll_data_array", json_EnrollDataArray);
+                        string jsonData = json_UserInfo.ToString(Formatting.None);
+                        byte[] aData = new byte[] { };
+                        byte[] aTemp = new byte[] { };
+
+                        if (FKWebTools.mPhoto.Length != 0)
+                        {
+                            FKWebTools.AppendBinaryData(ref aData, FKWebTools.mPhoto);
+                        }
+
+                        for (i = 0; i <= FKWebTools.BACKUP_FP_9; i++)
+                        {
+                            if (FKWebTools.mFinger[i].Length != 0)
+                            {
+                                FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFinger[i]);
+                            }
+                        }
+
+                        if (Password.Length > 0)
+                        {
+                            byte[] bPwdData = new byte[] { };
+                            wfFkCmd.CreateBSCommBufferFromString(Password, ref bPwdData);
+                            FKWebTools.ConcateByteArray(ref aData, bPwdData);
+                        }
+
+                        if (CardNum.Length > 0)
+                        {
+                            byte[] bMfData = new byte[] { };
+                            wfFkCmd.CreateBSCommBufferFromString(CardNum, ref bMfData);
+                            FKWebTools.ConcateByteArray(ref aData, bMfData);
+                        }
+
+                        if (FKWebTools.mFace.Length != 0)
+                        {
+                            FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFace);
+                        }
+
+                        wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aTemp);
+                        FKWebTools.ConcateByteArray(ref aTemp, aData);
+                        msqlConn = new SqlConnection(Database._WF_APPLICATION);
+                        if (msqlConn.State == System.Data.ConnectionState.Open)
+                        {
+                            msqlConn.Close();
+                        }
+                        msqlConn.Open();
+                        mTransIdTxt.Text = FKWebTools.MakeCmd(msqlConn, "SET_USER_INFO", mDevId, aTemp);
+                        Enables(false);
+
+                    }
+                    catch (Exception 
+                        hfhh)
+                    {
+                        StatusTxt.Text = hfhh.ToString();
+                    }
+                }
+            }
+            String strScript2 = "<script> alert('Message: Card  Data upload')</script>";
+            Page.RegisterStartupScript("vv", strScript2.ToString());
+            return;
+        }
+    }
+    protected void Button12_Click(object sender, EventArgs e)
+    {
+        string path1 = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+
+
+        int x = 0;
+        string mDevId1 = Device_List.SelectedValue.ToString();
+        string mDevId = mDevId1;
+        foreach (object lstItem in lstBoxTest.Items)
+        {
+            if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
+            {
+                x = 1;
+
+            }
+
+        }
+        if (x == 1)
+        {
+
+            foreach (ListItem item in lstBoxTest.Items)
+            {
+
+                if (item.Selected == true && item.Text.Contains("- Online"))
+                {
+                    string path11 = WebSocketLoader.devicestatus(item.Value.ToString());
+                }
+
+            }
+        }
+
+
+
+        if (x == 0)
+        {
+            string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
+            Page.RegisterStartupScript("vv", strScript.ToString());
+            return;
+        }
+
+
+        foreach (GridViewRow s in Grid1.Rows)
+        {
+            CheckBox checkBox = ((CheckBox)s.FindControl("cbRows"));
+            if (checkBox.Checked)
+            {
+                try
+                {
+                    Session["operation"] =  SET_USER_INFO;
+
+                    JObject json_UserInfo = new JObject();
+                    JArray json_EnrollDataArray = new JArray();
+                    FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+                    string passWord = this.Password.Text;
+                    string cardNum = this.CardNum.Text;
+                    int nDataIndex = 1;
+
+                    int i = System.Convert.ToInt32(Grid1.DataKeys[s.RowIndex].Value);
+                    SqlConnection objConn = new SqlConnection(Session["con"].ToString());
+                    SqlDataAdapter sqlda = new SqlDataAdapter(" select user_Data,user_id as enrollnumber   from  tbl_realtime_enroll_data  where id=" + i + @" 
+                                                    and   Model='M60'", objConn);
+
+                    DataSet ds = new DataSet();
+                    sqlda.Fill(ds, "s");
+
+                    getdata((byte[])ds.Tables["s"].Rows[0]["user_Data"], mDevId,
+                       ds.Tables["s"].Rows[0]["enrollnumber"].ToString());
+
+                    byte[] aFaceData = new byte[] { };
+                    byte[] aTemp = new byte[] { };
+
+                    string bsCmdResult_defn = "";
+                    wfFkCmd.GetStringAndBinaryFromBSCommBuffer((byte[])ds.Tables["s"].Rows[0]["user_Data"], ref bsCmdResult_defn, ref aFaceData);
+
+                    JObject json_UserInfo1 = JObject.Parse(bsCmdResult_defn);
+                    this.UserID.Text = json_UserInfo1["user_id"].ToString();
+                    this.UserName.Text = json_UserInfo1["user_name"].ToString();
+
+
+                    string userID = this.UserID.Text;
+                    string UserName1 = this.UserName.Text;
+                    string UserPriv1 = json_UserInfo1["user_privilege"].ToString();
+                    if (UserPriv1 == "0" || UserPriv1 == "1" )
+                    {
+                        UserPriv1 = "0";
+                    }
+                    if (UserPriv1 == "Manager" || UserPriv1 == "User")
+                    {
+                        UserPriv1 = "Manager";
+                    }
+                    json_UserInfo.Add("user_id", userID);
+                    json_UserInfo.Add("user_name", UserName1);
+                    json_UserInfo.Add("user_privilege", UserPriv1);
+
+                    if (FKWebTools.mPhoto.Length != 0)
+                    {
+                        json_UserInfo.Add("user_photo", FKWebTools.GetBinIndexString(nDataIndex++));
+                    }
+
+                    for (i = 0; i <= FKWebTools.BACKUP_FP_9; i++)
+                    {
+                        if (FKWebTools.mFinger[i].Length != 0)
+                        {
+                            JObject json_FpData = new JObject();
+                            json_FpData.Add("backup_number", i);
+                            json_FpData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                            json_EnrollDataArray.Add(json_FpData);
+                        }
+                    }
+
+                 
+
+                    if (passWord.Length > 0)
+                    {
+                        JObject json_PwdData = new JObject();
+                        json_PwdData.Add("backup_number", FKWebTools.BACKUP_PSW);
+                        json_PwdData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                        json_EnrollDataArray.Add(json_PwdData);
+                    }
+
+                    if (cardNum.Length > 0)
+                    {
+                        JObject json_MfData = new JObject();
+                        json_MfData.Add("backup_number", FKWebTools.BACKUP_CARD);
+                        json_MfData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                        json_EnrollDataArray.Add(json_MfData);
+                    }
+
+                    if (FKWebTools.mFace.Length != 0)
+                    {
+                        JObject json_Face = new JObject();
+                        json_Face.Add("backup_number", FKWebTools.BACKUP_FACE);
+                        json_Face.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                        json_EnrollDataArray.Add(json_Face);
+                    }
+
+                    json_UserInfo.Add("enroll_data_array", json_EnrollDataArray);
+                    string jsonData = json_UserInfo.ToString(Formatting.None);
+                    byte[] aData = new byte[] { };
+                    
+
+                    if (FKWebTools.mPhoto.Length != 0)
+                    {
+                        FKWebTools.AppendBinaryData(ref aData, FKWebTools.mPhoto);
+                    }
+
+                    for (i = 0; i <= FKWebTools.BACKUP_FP_9; i++)
+                    {
+                        if (FKWebTools.mFinger[i].Length != 0)
+                        {
+                            FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFinger[i]);
+                        }
+                    }
+
+                    if (passWord.Length > 0)
+                    {
+                        byte[] bPwdData = new byte[] { };
+                        wfFkCmd.CreateBSCommBufferFromString(passWord, ref bPwdData);
+                        FKWebTools.ConcateByteArray(ref aData, bPwdData);
+                    }
+
+                    if (cardNum.Length > 0)
+                    {
+                        byte[] bMfData = new byte[] { };
+                        wfFkCmd.CreateBSCommBufferFromString(cardNum, ref bMfData);
+                        FKWebTools.ConcateByteArray(ref aData, bMfData);
+                    }
+
+                    if (FKWebTools.mFace.Length != 0)
+                    {
+                        FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFace);
+                    }
+
+                    wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aTemp);
+                    FKWebTools.ConcateByteArray(ref aTemp, aData);
+                    msqlConn = new SqlConnection(Database._WF_APPLICATION);
+                    if (msqlConn.State == System.Data.ConnectionState.Open)
+                    {
+                        msqlConn.Close();
+                    }
+                    msqlConn.Open();
+
+
+                    foreach (ListItem item in lstBoxTest.Items)
+                    {
+                        if (item.Selected == true && item.Text.Contains("- Online"))
+                        {
+                            var device_id = item.Value.ToString(); ;
+                            WebSocketLoader.devicestatus(item.Value.ToString());
+
+                             
+                            mTransIdTxt.Text = FKWebTools.MakeCmd(msqlConn, "SET_USER_INFO", item.Value, aTemp);
+                            System.Threading.Thread.Sleep(5000);
+                            Enables(false);
+
+                            Label16.Text = "User :" + userID.ToString() + " Upload complete in Device: " + item.Value.ToString();
+                             
+                        }
+                    }
+                    msqlConn.Close();
+                }
+                catch (Exception ber)
+                {
+                    StatusTxt.Text = ber.ToString();
+                }
+            }
+        }
+        String strScript2 = "<script> alert('Message: Admin Set Successfully')</script>";
+        Page.RegisterStartupScript("vv", strScript2.ToString());
+    }
+
+    protected void Timer_Watch(object sender, EventArgs e)
+    {
+
+        string path1 = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+        SqlConnection conn = new SqlConnection(path1);
+
+        if (conn.State == System.Data.ConnectionState.Open)
+        {
+            conn.Close();
+        }
+        try
+        {
+            conn.Open();
+        }
+        catch (Exception eew)
+        {
+            Timer.Enabled = false;
+            return;
+
+        }
+
+        if (ptransactionid.ToString().Length == 0)
+        {
+            if ((string)Session["trans_id"] == null)
+            {
+                return;
+
+            }
+                
+        }
+        SqlCommand cmd = new SqlCommand("select status,cmd_code from tbl_fkcmd_trans where trans_id='" + ptransactionid + "'", conn);
+        SqlDataReader reader = cmd.ExecuteReader();
+        try
+        {
+            if (reader.HasRows == true)
+            {
+                if (reader.Read() == true)
+                {
+                    if (reader.GetString(0) == "RESULT" || reader.GetString(0) == "CANCELLED")
+                    {
+                        StatusTxt.Text = reader.GetString(0) + " : OK!";
+
+                        Timer.Enabled = false;
+                        if (reader.GetString(1) == "GET_USER_INFO")
+                        {
+                            Timer.Enabled = false;
+                            DisplayUserInfo(Device_List.SelectedValue.ToString(),this.DropDownList1.Items[recordcount].Value,path1);
+                            WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
+                            Timer.Enabled = true;
+                            try
+                            {
+
+                                Label16.Text = "User :" + this.DropDownList1.Items[recordcount].Value + " download ";
+
+                                recordcount = recordcount + 1;
+                                this.DropDownList1.SelectedIndex = recordcount;
+                                getuserid(recordcount);
+
+
+
+                            }
+                            catch (Exception tth)
+                            {
+                                if (tth.Message.Contains("'DropDownList1' has a SelectedIndex which is invalid ") == true)
+                                {
+                                    Timer.Enabled = false;
+                                    return;
+                                }
+                                Label16.Text = "Total : " + DropDownList1.Items.Count.ToString() + " Record Download";
+
+                                Timer.Enabled = false;
+                                return;
+                            }
+
+                        }
+                        if (reader.GetString(1) == "GET_USER_ID_LIST")
+                        {
+                            reader.Close();
+
+                            refresh_page(Device_List.SelectedValue.ToString());
+                            Timer.Enabled = false;
+                            Label16.Text = "Total : " + DropDownList1.Items.Count.ToString() + "  User List Download ";
+
+                            Timer.Enabled = false;
+                            return;
+
+
+                        }
+                    }
+                    else
+                    {
+                        Label16.Text = "       Device Status: " + reader.GetString(0) + "&nbsp;&nbsp;&nbsp; Current Time :" + DateTime.Now.ToString("HH:mm:ss tt");
+
+                    }
+                }
+
+                reader.Close();
+
+            }
+        }
+        catch (Exception te)
+        {
+
+            StatusTxt.Text = StatusTxt.Text + te.ToString();
+
+            reader.Close();
+            Timer.Enabled = false;
+            return;
+        }
+
+        UserPhoto.ImageUrl = ".\\photo\\" + mDevId + "_" + this.UserID.Text + ".jpg";
+    }
+
+    protected void Button8_Click1(object sender, EventArgs e)
+    {
+         TimerCount = 0;
+        Timer.Enabled = true;
+        Session["operation"] =  "0";
+        WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
+        StatusTxt.Text = "";
+        ExecuteWithDeviceId(Database._WF_APPLICATION, "Delete from  tbl_fkcmd_trans_cmd_result_user_id_list  where device_id=@device_id", Device_List.SelectedValue.ToString());
+        try
+        {
+            ExecuteWithDeviceId(Database._WF_APPLICATION, "Delete from  tbl_user  where dev_id=@device_id", Device_List.SelectedValue.ToString());
+        }
+        catch (Exception eyt)
+        {
+            try
+            {
+                Database.ExecuteText(Database._WF_APPLICATION, " CREATE TABLE [dbo].[tbl_user]([u_id][int] IDENTITY(1, 1) NOT NULL," +
+
+                 "       [dev_id][varchar](50) NOT NULL,   [user_id][varchar](50) NOT NULL,[name][varchar](50) NOT NULL," +
+                " [privilige][varchar](24) NOT NULL,      [regtime][datetime] NOT NULL, [note][varbinary](max) NULL) ");
+
+            }
+            catch (Exception wuw)
+            {
+
+            }
+        }
+         emptyUserListTable(Device_List.SelectedValue.ToString());
+    }
+
+    protected void Button9_Click1(object sender, EventArgs e)
+    {
+
+        var db = new SqlConnectionStringBuilder(Session["con"].ToString());
+        string DB_dt = db.InitialCatalog;
+        string path1 = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+
+        TimerCount = 0;
+        string path11 = WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
+
+
+
+
+        foreach (GridViewRow s in Grid1.Rows)
+        {
+            CheckBox checkBox = ((CheckBox)s.FindControl("cbRows"));
+            if (checkBox.Checked)
+            {
+                try
+                {
+                    this.UserPhoto.ImageUrl = null;
+                }
+                catch (Exception er)
+                {
+
+                }
+                try
+                {
+                try
+                {
+                    SqlConnection objConn = new SqlConnection(Session["con"].ToString());
+
+
+                    DataTable dt23 = QueryWithDeviceId(Database._WF_APPLICATION, @" SELECT DISTINCT * FROM(" + @" select DISTINCT cast( user_id as numeric) as user_id from tbl_user where  dev_id=@device_id Union all " +
+                " select DISTINCT cast(user_id as numeric) as user_id from tbl_fkcmd_trans_cmd_result_user_id_list where  device_id = @device_id ) a", Device_List.SelectedValue.ToString());
+
+                    objConn.Open();
+                    int i = System.Convert.ToInt32(Grid1.DataKeys[s.RowIndex].Value);
+                    SqlDataAdapter sqlda = new SqlDataAdapter(" select  user_id,user_data  from tbl_realtime_enroll_data  where id=" + i + " ", objConn);
+                    DataSet ds = new DataSet();
+                    sqlda.Fill(ds, "s");
+                    objConn.Close();
+                    if (ds.Tables[0].Rows.Count > 0)
+                    {
+                        for (int x = 0; x < ds.Tables[0].Rows.Count; x++)
+                        {
+                            this.Password.Text = "";
+                            this.CardNum.Text = "";
+                            this.UserName.Text = "";
+                            string userID = ds.Tables[0].Rows[0]["user_id"].ToString();
+
+                            int rec = 1;
+                            if (checkbox.Checked == true)
+                            {
+                                try
+                                {
+                                    if (dt23.Select("user_id='" + userID + "'")[0]["user_id"].ToString().Length > 0)
+                                    {
+                                        rec = 0;
+                                    }
+                                    else
+                                    {
+                                        rec = 1;
+                                    }
+                                }
+                                catch (Exception er)
+                                {
+                                    rec = 1;
+                                }
+                            }
+
+
+                            if (rec == 1)
+                            {
+                                Session["operation"] =  SET_USER_INFO.ToString();
+                                JObject json_UserInfo = new JObject();
+                                JArray json_EnrollDataArray = new JArray();
+                                FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+
+                                string password = "";
+                                string cardNum = "";
+
+
+
+                                int nDataIndex = 1;
+
+                                string UserPriv = "User";
+                                getdata((byte[])ds.Tables[0].Rows[0]["user_Data"], Device_List.SelectedValue.ToString(), userID);
+
+                                string username11;
+                                username11 = "";
+                                password = Password.Text;
+                                cardNum = CardNum.Text;
+
+                                if (sUserPriv1.Length > 1)
+                                {
+                                    UserPriv = sUserPriv1;
+                                }
+
+                                json_UserInfo.Add("user_id", userID);
+
+
+                                try
+                                {
+                                    DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname,isnull(cardno1,'') as cardno1   from  mst_employee  where cast(cardno as int)='" + int.Parse(userID) + "'");
+
+                                    username11 = userID;
+                                    if (dt44.Rows.Count > 0)
+                                    {
+                                        username11 = dt44.Rows[0]["empname"].ToString();
+
+                                        if(dt44.Rows[0]["cardno1"].ToString().Length>3)
+                                        {
+                                            cardNum = dt44.Rows[0]["cardno1"].ToString();
+                                            this.CardNum.Text = dt44.Rows[0]["cardno1"].ToString();
+                                        }
+                                    }
+                                }
+                                catch (Exception fdfd)
+                                {
+                                    username11 = userID.ToString();
+                                }
+                                json_UserInfo.Add("user_name", username11);
+                                json_UserInfo.Add("user_privilege", UserPriv);
+
+
+                                if (FKWebTools.mPhoto.Length != 0)
+                                {
+                                    json_UserInfo.Add("user_photo", FKWebTools.GetBinIndexString(nDataIndex++));
+                                }
+
+                                try
+                                {
+                                    for (int ii = 0; ii <= FKWebTools.BACKUP_FP_9; ii++)
+                                    {
+                                        if (FKWebTools.mFinger[ii].Length != 0)
+                                        {
+                                            JObject json_FpData = new JObject();
+                                            json_FpData.Add("backup_number", ii);
+                                            json_FpData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                            json_EnrollDataArray.Add(json_FpData);
+                                        }
+                                    }
+                                }
+                                catch (Exception fffg)
+                                {
+
+                                }
+
+                                if (password.Length > 0)
+                                {
+                                    JObject json_PwdData = new JObject();
+                                    json_PwdData.Add("backup_number", FKWebTools.BACKUP_PSW);
+                                    json_PwdData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                    json_EnrollDataArray.Add(json_PwdData);
+                                }
+
+                                if (cardNum.Length > 0)
+                                {
+                                    JObject json_MfData = new JObject();
+                                    json_MfData.Add("backup_number", FKWebTools.BACKUP_CARD);
+                                    json_MfData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                    json_EnrollDataArray.Add(json_MfData);
+                                }
+
+                                if (FKWebTools.mFace.Length != 0)
+                                {
+                                    JObject json_Face = new JObject();
+                                    json_Face.Add("backup_number", FKWebTools.BACKUP_FACE);
+                                    json_Face.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                    json_EnrollDataArray.Add(json_Face);
+                                }
+
+                                json_UserInfo.Add("enroll_data_array", json_EnrollDataArray);
+                                string jsonData = json_UserInfo.ToString(Formatting.None);
+                                byte[] aData = new byte[] { };
+                                byte[] aTemp = new byte[] { };
+
+                                if (FKWebTools.mPhoto.Length != 0)
+                                {
+                                    FKWebTools.AppendBinaryData(ref aData, FKWebTools.mPhoto);
+                                }
+                                try
+                                {
+                                    for (int ii = 0; ii <= FKWebTools.BACKUP_FP_9; ii++)
+                                    {
+                                        if (FKWebTools.mFinger[ii].Length != 0)
+                                        {
+                                            FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFinger[ii]);
+                                        }
+                                    }
+                                }
+                                catch (Exception eees)
+                                {
+
+                                }
+
+                                if (password.Length > 0)
+                                {
+                                    byte[] bPwdData = new byte[] { };
+                                    CreateBSCommBufferFromString(password, out bPwdData);
+                                    FKWebTools.ConcateByteArray(ref aData, bPwdData);
+                                }
+
+                                if (cardNum.Length > 0)
+                                {
+                                    byte[] bMfData = new byte[] { };
+                                    CreateBSCommBufferFromString(cardNum, out bMfData);
+                                    FKWebTools.ConcateByteArray(ref aData, bMfData);
+                                }
+
+                                if (FKWebTools.mFace.Length != 0)
+                                {
+                                    FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFace);
+                                }
+
+                                CreateBSCommBufferFromString(jsonData, out aTemp);
+                                FKWebTools.ConcateByteArray(ref aTemp, aData);
+                                Password.Text = "";
+                                CardNum.Text = "";
+                                UserName.Text = "";
+                                mTransIdTxt.Text = FKWebTools.MakeCmd2024(path1, "SET_USER_INFO", Device_List.SelectedValue.ToString(), aTemp);
+                                try
+                                {
+                                    Database.ExecuteText(Database._WF_APPLICATION, " update  tbl_fkcmd_trans   set DBName='" + DB_dt + "',UserCode='" + userID + "' where  trans_id='" + mTransIdTxt.Text + "'");
+                                }
+                                catch (Exception ed1)
+                                {
+                                    Database.ExecuteText(Database._WF_APPLICATION, " alter table  tbl_fkcmd_trans Add DBName Nvarchar(255),UserCode Nvarchar(15)");
+
+                                }
+                                System.Threading.Thread.Sleep(4000);
+
+
+
+                            }
+
+                        }
+                    }
+                }
+                catch (Exception ww)
+                {
+
+                }
+                }
+                catch (Exception erwww)
+                {
+                    return;
+                }
+            }
+        }
+        Label16.Text = "All upload upload complete";
+
+    }
+
+    protected void btnuploadPhoto_Click(object sender, EventArgs e)
+    {
+
+        if (txtremoteENrollnumber.Text.Trim() == "")
+        {
+            String strScript123 = "<script> alert('Message: Required Enroll Number')</script>";
+            Page.RegisterStartupScript("vv", strScript123.ToString());
+            return;
+        }
+
+        if (txtremoteName.Text.Trim() == "")
+        {
+            String strScript123 = "<script> alert('Message: Required User Name')</script>";
+            Page.RegisterStartupScript("vv", strScript123.ToString());
+            return;
+        }
+        msqlConn = new SqlConnection(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString);
+        if (msqlConn.State == System.Data.ConnectionState.Open)
+        {
+            msqlConn.Close();
+        }
+
+        msqlConn.Open();
+
+        if (FileUpload1.HasFile)
+        {
+            HttpPostedFile postedFile = FileUpload1.PostedFile;
+            string path = Path.GetExtension(Path.GetFileName(FileUpload1.PostedFile.FileName));
+            int fileSize = postedFile.ContentLength;
+            string path123 = WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
+            Device_List.SelectedValue.ToString();
+
+
+
+
+            Stream fs = FileUpload1.PostedFile.InputStream;
+            BinaryReader br = new BinaryReader(fs);
+            Byte[] bytes = br.ReadBytes((Int32)fs.Length);
+            string base64String = Convert.ToBase64String(bytes, 0, bytes.Length);
+            bytes = Database.resizeimage_withsize(bytes, 300, 400);
+            if (bytes.Length > 32768)
+            {
+                String strScript = "<script> alert('File Size to to Big (Size will be less then 32 KB and Image size less then 1280 X800)')</script>";
+                Page.RegisterStartupScript("vv", strScript.ToString());
+                return;
+
+            }
+
+            FKWebTools1.mPhoto = bytes;
+
+
+
+            try
+            {
+                Session["operation"] = "ENROLL_USER_PHOTO";
+
+                JObject json_UserInfo = new JObject();
+                JArray json_EnrollDataArray = new JArray();
+                FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+
+
+
+                string passWord = "";
+                string cardNum = "";
+
+
+
+                int nDataIndex = 1;
+                string userID = txtremoteENrollnumber.Text;
+                string UserName1 = txtremoteName.Text;
+                string UserPriv1 = this.UserPriv.SelectedItem.Text;
+                FKWebTools.BACKUP_FP_9 = 9;
+                json_UserInfo.Add("user_id", userID);
+                json_UserInfo.Add("user_name", UserName1);
+                json_UserInfo.Add("user_privilege", UserPriv1);
+
+
+                if (FKWebTools1.mPhoto.Length != 0)
+                {
+                    json_UserInfo.Add("user_photo", FKWebTools1.GetBinIndexString(nDataIndex++));
+                }
+
+                if (passWord.Length > 0)
+                {
+                    JObject json_PwdData = new JObject();
+                    json_PwdData.Add("backup_number", FKWebTools.BACKUP_PSW);
+                    json_PwdData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                    json_EnrollDataArray.Add(json_PwdData);
+                }
+
+                if (cardNum.Length > 0)
+                {
+                    JObject json_MfData = new JObject();
+                    json_MfData.Add("backup_number", FKWebTools.BACKUP_CARD);
+                    json_MfData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                    json_EnrollDataArray.Add(json_MfData);
+                }
+
+                json_UserInfo.Add("enroll_data_array", json_EnrollDataArray);
+                string jsonData = json_UserInfo.ToString(Formatting.None);
+                byte[] aData = new byte[] { };
+                byte[] aTemp = new byte[] { };
+
+                if (FKWebTools1.mPhoto.Length != 0)
+                {
+                    FKWebTools.AppendBinaryData(ref aData, bytes);
+                }
+
+                if (passWord.Length > 0)
+                {
+                    byte[] bPwdData = new byte[] { };
+                    wfFkCmd.CreateBSCommBufferFromString(passWord, ref bPwdData);
+                    FKWebTools.ConcateByteArray(ref aData, bPwdData);
+                }
+
+                if (cardNum.Length > 0)
+                {
+                    byte[] bMfData = new byte[] { };
+                    wfFkCmd.CreateBSCommBufferFromString(cardNum, ref bMfData);
+                    FKWebTools.ConcateByteArray(ref aData, bMfData);
+                }
+
+                wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aTemp);
+                FKWebTools.ConcateByteArray(ref aTemp, aData);
+
+                string x = "0";
+                foreach (ListItem item in lstBoxTest.Items)
+                {
+                    if (item.Selected == true)
+                    {
+                        x = "1";
+                        string path1 = WebSocketLoader.devicestatus(item.Value.ToString());
+                        mTransIdTxt.Text = FKWebTools.MakeCmd2024(path1, "ENROLL_USER_PHOTO", item.Value.ToString(), aTemp);
+                        Label16.Text = "User :" + userID.ToString() + " Upload complete in Device: " + item.Value.ToString();
+
+                    }
+                }
+                if (x == "0")
+                {
+                    String strScript123 = "<script> alert('Message: Please Select Device to upload Enroll Photo')</script>";
+                    Page.RegisterStartupScript("vv", strScript123.ToString());
+
+                }
+            }
+            catch (Exception hnhn)
+            {
+                Label16.Text = hnhn.ToString();
+            }
+
+        }
+
+    }
+
+    protected void btnviewphoto_Click(object sender, EventArgs e)
+    {
+
+    }
+    protected void btnref_Click(object sender, EventArgs e)
+    {
+    }
+
+    protected void btnshowfromDB_Click(object sender, EventArgs e)
+    {
+
+
+        foreach (GridViewRow s in Grid1.Rows)
+        {
+            CheckBox checkBox = ((CheckBox)s.FindControl("cbRows"));
+            if (checkBox.Checked)
+            {
+                try
+                {
+                    this.UserPhoto.ImageUrl = null;
+                }
+                catch (Exception er)
+                {
+
+                }
+                try
+                {
+                try
+                {
+                    SqlConnection objConn = new SqlConnection(Session["con"].ToString());
+                    objConn.Open();
+                    int i = System.Convert.ToInt32(Grid1.DataKeys[s.RowIndex].Value);
+                    SqlDataAdapter sqlda = new SqlDataAdapter(" select  user_id,user_data  from tbl_realtime_enroll_data  where id=" + i + " ", objConn);
+                    DataSet ds = new DataSet();
+                    sqlda.Fill(ds, "s");
+                    objConn.Close();
+                    if (ds.Tables[0].Rows.Count > 0)
+                    {
+                        for (int x = 0; x < ds.Tables[0].Rows.Count; x++)
+                        {
+                            this.Password.Text = "";
+                            this.CardNum.Text = "";
+                            this.UserName.Text = "";
+                            string userID = ds.Tables[0].Rows[0]["user_id"].ToString();
+                            Session["operation"] = SET_USER_INFO.ToString();
+                            JObject json_UserInfo = new JObject();
+                            JArray json_EnrollDataArray = new JArray();
+                            FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+
+
+                            int nDataIndex = 1;
+                            string UserPriv = "User";
+                            string username11;
+                            username11 = "";
+                            string password = "";
+                            string cardNum = "";
+
+                            getdata((byte[])ds.Tables[0].Rows[0]["user_Data"], Device_List.SelectedValue.ToString(), userID);
+
+
+
+                            username11 = userID;
+
+
+                            json_UserInfo.Add("user_id", userID);
+
+                            try
+                            {
+                                DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname  from  mst_employee  where cast(cardno as int)='" + userID + "'");
+
+                                username11 = userID;
+                                if (dt44.Rows.Count > 0)
+                                {
+                                    username11 = dt44.Rows[0]["empname"].ToString();
+                                }
+                            }
+                            catch (Exception fdfd)
+                            {
+
+                            }
+                            json_UserInfo.Add("user_name", username11);
+                            json_UserInfo.Add("user_privilege", UserPriv);
+
+
+
+                            if (FKWebTools.mPhoto.Length != 0)
+                            {
+                                json_UserInfo.Add("user_photo", FKWebTools.GetBinIndexString(nDataIndex++));
+                            }
+
+                            try
+                            {
+                                for (int ii = 0; ii <= FKWebTools.BACKUP_FP_9; ii++)
+                                {
+                                    if (FKWebTools.mFinger[ii].Length != 0)
+                                    {
+                                        JObject json_FpData = new JObject();
+                                        json_FpData.Add("backup_number", ii);
+                                        json_FpData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                        json_EnrollDataArray.Add(json_FpData);
+                                    }
+                                }
+                            }
+                            catch (Exception fffg)
+                            {
+
+                            }
+
+
+                            if (password.Length > 0)
+                            {
+                                JObject json_PwdData = new JObject();
+                                json_PwdData.Add("backup_number", FKWebTools1.BACKUP_PSW);
+                                json_PwdData.Add("enroll_data", FKWebTools1.GetBinIndexString(nDataIndex++));
+                                json_EnrollDataArray.Add(json_PwdData);
+                            }
+
+                            if (cardNum.Length > 0)
+                            {
+                                JObject json_MfData = new JObject();
+                                json_MfData.Add("backup_number", FKWebTools1.BACKUP_CARD);
+                                json_MfData.Add("enroll_data", FKWebTools1.GetBinIndexString(nDataIndex++));
+                                json_EnrollDataArray.Add(json_MfData);
+                            }
+
+                            if (FKWebTools.mFace.Length != 0)
+                            {
+                                JObject json_Face = new JObject();
+                                json_Face.Add("backup_number", FKWebTools1.BACKUP_FACE);
+                                json_Face.Add("enroll_data", FKWebTools1.GetBinIndexString(nDataIndex++));
+                                json_EnrollDataArray.Add(json_Face);
+                            }
+
+                            json_UserInfo.Add("enroll_data_array", json_EnrollDataArray);
+                            string jsonData = json_UserInfo.ToString(Formatting.None);
+                            byte[] aData = new byte[] { };
+                            byte[] aTemp = new byte[] { };
+
+                            if (FKWebTools.mPhoto.Length != 0)
+                            {
+                                FKWebTools.AppendBinaryData(ref aData, FKWebTools.mPhoto);
+                            }
+                            try
+                            {
+                                for (int ii = 0; ii <= FKWebTools.BACKUP_FP_9; ii++)
+                                {
+                                    if (FKWebTools.mFinger[ii].Length != 0)
+                                    {
+                                        FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFinger[ii]);
+                                    }
+                                }
+                            }
+                            catch (Exception eees)
+                            {
+
+                            }
+
+                            if (password.Length > 0)
+                            {
+                                byte[] bPwdData = new byte[] { };
+                                CreateBSCommBufferFromString(password, out bPwdData);
+                                FKWebTools.ConcateByteArray(ref aData, bPwdData);
+                            }
+
+                            if (cardNum.Length > 0)
+                            {
+                                byte[] bMfData = new byte[] { };
+                                CreateBSCommBufferFromString(cardNum, out bMfData);
+                                FKWebTools.ConcateByteArray(ref aData, bMfData);
+                            }
+
+                            if (FKWebTools.mFace.Length != 0)
+                            {
+                                FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFace);
+                            }
+
+                            CreateBSCommBufferFromString(jsonData, out aTemp);
+                            FKWebTools.ConcateByteArray(ref aTemp, aData);
+
+                        }
+                    }
+                }
+                catch (Exception dfrf)
+                {
+
+                }
+                }
+                catch (Exception er)
+                {
+                    return;
+                }
+            }
+        }
+    }
+
+    protected void Btndisableuser_Click(object sender, EventArgs e)
+    {
+        TimerCount = 0;
+        string Devicesrno = Device_List.SelectedValue.ToString();
+        int x = 0;
+        foreach (object lstItem in lstBoxTest.Items)
+        {
+            if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
+            {
+                x = 1;
+
+            }
+
+        }
+        if (x == 1)
+        {
+
+            foreach (ListItem item in lstBoxTest.Items)
+            {
+
+                if (item.Selected == true && item.Text.Contains("- Online"))
+                {
+                    devicestatus(item.Value.ToString());
+                }
+
+            }
+        }
+
+
+
+        if (x == 0)
+        {
+            string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
+            Page.RegisterStartupScript("vv", strScript.ToString());
+            return;
+        }
+
+
+        foreach (GridViewRow s in Grid1.Rows)
+        {
+            CheckBox checkBox = ((CheckBox)s.FindControl("cbRows"));
+            if (checkBox.Checked)
+            {
+
+                int i = System.Convert.ToInt32(Grid1.DataKeys[s.RowIndex].Value);
+
+                try
+                {
+                    DataTable dt23 = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  user_id  from tbl_realtime_enroll_data where id=" + i + "" + "");
+                    if (dt23.Rows.Count > 0)
+                    {
+                        try
+                        {
+                            DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select EMpname,Dept_Names from Mst_employee  where cast( cardno as int) = " + int.Parse(dt23.Rows[0]["user_id"].ToString()) + "" + "");
+
+                            if (dt.Rows.Count > 0)
+                            {
+                                try
+                                {
+                                    Session["operation"] =  SET_USER_PROFILE;
+                                    string userID = dt23.Rows[0]["user_id"].ToString();
+                                    FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+                                    var jsonData = new JObject { { "user_id", userID },
+                                                { "user_name",  dt.Rows[0]["EMpname"].ToString()},
+                                                { "user_privilege", UserPriv.SelectedItem.Text.Trim() },
+                                                { "user_depart_id",  dt.Rows[0]["Dept_Names"].ToString()},
+                                                { "user_enabled", "0"},
+                                                 { "User_Date_Range","NoUse"},
+                                                { "From_Date", "2020-01-01"},
+                                                  { "To_Date","2030-01-01"},
+
+                                        }.ToString(Formatting.None);
+                                    while (jsonData.Contains("\r\n "))
+                                    {
+                                        jsonData.Replace("\r\n ", "\r\n");
+                                    }
+                                    jsonData.Replace("\r\n", "");
+                                    byte[] aData = new byte[] { };
+
+                                    wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aData);
+
+
+                                    
+                                    foreach (ListItem item in lstBoxTest.Items)
+                                    {
+
+                                        if (item.Selected == true && item.Text.Contains("- Online"))
+                                        {
+                                            mTransIdTxt.Text = FKWebTools.MakeCmd2024(Database._WF_APPLICATION, "SET_USER_PROFILE", item.Value.ToString(), aData);
+
+                                            
+                                        }
+
+                                    }
+
+                                    Enables(false);
+
+                                    System.Threading.Thread.Sleep(2000);
+                                }
+                                catch (Exception ykykyk)
+                                {
+
+                                }
+                            }
+
+
+                        }
+                        catch (Exception ee)
+                        {
+                            StatusTxt.Text = ee.ToString();
+
+                        }
+                    }
+                }
+                catch (Exception vd)
+                {
+
+                }
+
+            }
+        }
+        System.Threading.Thread.Sleep(2000);
+
+        String strScript2 = "<script> alert('Message: User Successfully disabled in device')</script>";
+        Page.RegisterStartupScript("vv", strScript2.ToString());
+
+
+    }
+
+    protected void btnenableuser_Click(object sender, EventArgs e)
+    {
+        TimerCount = 0;
+        string Devicesrno = Device_List.SelectedValue.ToString();
+        int x = 0;
+        foreach (object lstItem in lstBoxTest.Items)
+        {
+            if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
+            {
+                x = 1;
+
+            }
+
+        }
+        if (x == 1)
+        {
+
+            foreach (ListItem item in lstBoxTest.Items)
+            {
+
+                if (item.Selected == true)
+                {
+                    devicestatus(item.Value.ToString());
+                }
+
+            }
+        }
+
+
+
+        if (x == 0)
+        {
+            string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
+            Page.RegisterStartupScript("vv", strScript.ToString());
+            return;
+        }
+
+
+        foreach (GridViewRow s in Grid1.Rows)
+        {
+            CheckBox checkBox = ((CheckBox)s.FindControl("cbRows"));
+            if (checkBox.Checked)
+            {
+
+                int i = System.Convert.ToInt32(Grid1.DataKeys[s.RowIndex].Value);
+
+                try
+                {
+                    DataTable dt23 = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  user_id  from tbl_realtime_enroll_data where id=" + i + "" + "");
+                    if (dt23.Rows.Count > 0)
+                    {
+                        try
+                        {
+                            DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select EMpname,Dept_Names from Mst_employee  where cast( cardno as int) = " + int.Parse(dt23.Rows[0]["user_id"].ToString()) + "" + "");
+
+                            if (dt.Rows.Count > 0)
+                            {
+                                try
+                                {
+                                    Session["operation"] =  SET_USER_PROFILE;
+                                    string userID = dt23.Rows[0]["user_id"].ToString();
+                                    FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+                                    var jsonData = new JObject { { "user_id", userID },
+                                                { "user_name", dt.Rows[0]["EMpname"].ToString()},
+                                                { "user_privilege", UserPriv.SelectedItem.Text.Trim() },
+                                                { "user_depart_id",  dt.Rows[0]["Dept_Names"].ToString()},
+                                                { "user_enabled", "1"},
+                                                 { "User_Date_Range","Use"},
+                                                { "From_Date", "2020-01-01"},
+                                                  { "To_Date","2030-01-01"},
+
+                                        }.ToString(Formatting.None);
+                                    while (jsonData.Contains("\r\n "))
+                                    {
+                                        jsonData.Replace("\r\n ", "\r\n");
+                                    }
+                                    jsonData.Replace("\r\n", "");
+                                    byte[] aData = new byte[] { };
+
+                                    wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aData);
+
+
+                                    var device_id = Device_List.SelectedValue.ToString(); ;
+                                    foreach (ListItem item in lstBoxTest.Items)
+                                    {
+
+                                        if (item.Selected == true && item.Text.Contains("- Online"))
+                                        {
+                                            mTransIdTxt.Text = FKWebTools.MakeCmd2024(Database._WF_APPLICATION, "SET_USER_PROFILE", item.Value.ToString(), aData);
+                                        }
+
+                                    }
+
+                                    Enables(false);
+
+                                    System.Threading.Thread.Sleep(2000);
+                                }
+                                catch (Exception ykykyk)
+                                {
+
+                                }
+                            }
+
+                        }
+                        catch (Exception ee)
+                        {
+                            StatusTxt.Text = ee.ToString();
+
+                        }
+                    }
+                }
+                catch (Exception vd)
+                {
+
+                }
+
+            }
+        }
+        System.Threading.Thread.Sleep(2000);
+
+        String strScript2 = "<script> alert('Message: User Successfully Enable in device')</script>";
+        Page.RegisterStartupScript("vv", strScript2.ToString());
+
+
+    }
+
+    protected void Btnuploadname_Click(object sender, EventArgs e)
+    {
+        TimerCount = 0;
+        string Devicesrno = Device_List.SelectedValue.ToString();
+        int x = 0;
+        foreach (object lstItem in lstBoxTest.Items)
+        {
+            if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
+            {
+                x = 1;
+
+            }
+
+        }
+        if (x == 1)
+        {
+
+            foreach (ListItem item in lstBoxTest.Items)
+            {
+
+                if (item.Selected == true)
+                {
+                    devicestatus(item.Value.ToString());
+                }
+
+            }
+        }
+
+
+
+        if (x == 0)
+        {
+            string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
+            Page.RegisterStartupScript("vv", strScript.ToString());
+            return;
+        }
+
+
+        foreach (GridViewRow s in Grid1.Rows)
+        {
+            CheckBox checkBox = ((CheckBox)s.FindControl("cbRows"));
+            if (checkBox.Checked)
+            {
+
+                int i = System.Convert.ToInt32(Grid1.DataKeys[s.RowIndex].Value);
+
+                try
+                {
+                    DataTable dt23 = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  user_id  from tbl_realtime_enroll_data where id=" + i + "" + "");
+                    if (dt23.Rows.Count > 0)
+                    {
+                        try
+                        {
+                            DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select EMpname,Dept_Names from Mst_employee  where cast( cardno as int) = " + int.Parse(dt23.Rows[0]["user_id"].ToString()) + "" + "");
+
+                            if (dt.Rows.Count > 0)
+                            {
+                                try
+                                {
+                                    Session["operation"] =  SET_USER_PROFILE;
+                                    string userID = dt23.Rows[0]["user_id"].ToString();
+                                    FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+                                    var jsonData = new JObject { { "user_id", userID },
+                                                { "user_name", dt.Rows[0]["EMpname"].ToString()},
+                                                { "user_privilege", UserPriv.SelectedItem.Text.Trim() },
+                                                { "user_depart_id",  dt.Rows[0]["Dept_Names"].ToString()},
+                                                { "user_enabled", "1"},
+                                                 { "User_Date_Range","Use"},
+                                                { "From_Date", "2020-01-01"},
+                                                  { "To_Date","2030-01-01"},
+
+                                        }.ToString(Formatting.None);
+                                    while (jsonData.Contains("\r\n "))
+                                    {
+                                        jsonData.Replace("\r\n ", "\r\n");
+                                    }
+                                    jsonData.Replace("\r\n", "");
+                                    byte[] aData = new byte[] { };
+
+                                    wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aData);
+
+
+                                    var device_id = Device_List.SelectedValue.ToString(); ;
+                                    foreach (ListItem item in lstBoxTest.Items)
+                                    {
+
+                                        if (item.Selected == true && item.Text.Contains("- Online"))
+                                        {
+                                            mTransIdTxt.Text = FKWebTools.MakeCmd2024(Database._WF_APPLICATION, "SET_USER_PROFILE", item.Value.ToString(), aData);
+                                        }
+
+                                    }
+
+                                    Enables(false);
+
+                                    System.Threading.Thread.Sleep(2000);
+                                }
+                                catch (Exception ykykyk)
+                                {
+
+                                }
+                            }
+
+                        }
+                        catch (Exception ee)
+                        {
+                            StatusTxt.Text = ee.ToString();
+
+                        }
+                    }
+                }
+                catch (Exception vd)
+                {
+
+                }
+
+            }
+        }
+        System.Threading.Thread.Sleep(2000);
+
+        String strScript2 = "<script> alert('Message: User Name upload Complete')</script>";
+        Page.RegisterStartupScript("vv", strScript2.ToString());
+
+
+    }
+    protected void Grid1_DataBound(object sender, EventArgs e)
+    {
+
+    }
+    protected void Grid1_RowCommand(object sender, GridViewCommandEventArgs e)
+    {
+        this.Password.Text = "";
+        this.CardNum.Text = "";
+        this.UserName.Text = "";
+        try
+        {
+            this.UserPhoto.ImageUrl = null;
+        }
+        catch (Exception er)
+        {
+
+        }
+        if (e.CommandName == "viewdetails")
+        {
+
+
+            int id55 = 0;
+            try
+            {
+                id55 = Convert.ToInt32(e.CommandArgument.ToString());
+            }
+            catch (Exception eer)
+            {
+                id55 = 0;
+            }
+
+            try
+            {
+            try
+            {
+                SqlConnection objConn = new SqlConnection(Session["con"].ToString());
+                objConn.Open();
+                SqlDataAdapter sqlda = new SqlDataAdapter(" select  user_id,user_data  from tbl_realtime_enroll_data  where id=" + id55 + " ", objConn);
+                DataSet ds = new DataSet();
+                sqlda.Fill(ds, "s");
+                objConn.Close();
+                if (ds.Tables[0].Rows.Count > 0)
+                {
+                    for (int x = 0; x < ds.Tables[0].Rows.Count; x++)
+                    {
+                      string   userID123 = ds.Tables[0].Rows[0]["user_id"].ToString();
+                        Session["operation"] = SET_USER_INFO.ToString();
+                        JObject json_UserInfo = new JObject();
+                        JArray json_EnrollDataArray = new JArray();
+                        FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+
+                        string username11;
+                        username11 = "";
+                        string password = "";
+                        string cardNum = "";
+                        string UserPriv = "User";
+
+                        int nDataIndex = 1;
+
+                        getdata((byte[])ds.Tables[0].Rows[0]["user_Data"], Device_List.SelectedValue.ToString(), userID123);
+
+
+
+
+
+                        username11 = userID123;
+
+
+                        json_UserInfo.Add("user_id", userID123);
+
+                        try
+                        {
+                            DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname  from  mst_employee  where cast(cardno as int)='" + userID123 + "'");
+
+                            username11 = userID123;
+                            if (dt44.Rows.Count > 0)
+                            {
+                                username11 = dt44.Rows[0]["empname"].ToString();
+                            }
+                        }
+                        catch (Exception fdfd)
+                        {
+
+                        }
+                        json_UserInfo.Add("user_name", username11);
+                        json_UserInfo.Add("user_privilege", UserPriv);
+
+
+
+                        if (FKWebTools.mPhoto.Length != 0)
+                        {
+                            json_UserInfo.Add("user_photo", FKWebTools.GetBinIndexString(nDataIndex++));
+                        }
+
+                        try
+                        {
+                            for (int ii = 0; ii <= FKWebTools.BACKUP_FP_9; ii++)
+                            {
+                                if (FKWebTools.mFinger[ii].Length != 0)
+                                {
+                                    JObject json_FpData = new JObject();
+                                    json_FpData.Add("backup_number", ii);
+                                    json_FpData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                    json_EnrollDataArray.Add(json_FpData);
+                                }
+                            }
+                        }
+                        catch (Exception fffg)
+                        {
+
+                        }
+
+
+                        if (password.Length > 0)
+                        {
+                            JObject json_PwdData = new JObject();
+                            json_PwdData.Add("backup_number", FKWebTools1.BACKUP_PSW);
+                            json_PwdData.Add("enroll_data", FKWebTools1.GetBinIndexString(nDataIndex++));
+                            json_EnrollDataArray.Add(json_PwdData);
+                        }
+
+                        if (cardNum.Length > 0)
+                        {
+                            JObject json_MfData = new JObject();
+                            json_MfData.Add("backup_number", FKWebTools1.BACKUP_CARD);
+                            json_MfData.Add("enroll_data", FKWebTools1.GetBinIndexString(nDataIndex++));
+                            json_EnrollDataArray.Add(json_MfData);
+                        }
+
+                        if (FKWebTools.mFace.Length != 0)
+                        {
+                            JObject json_Face = new JObject();
+                            json_Face.Add("backup_number", FKWebTools1.BACKUP_FACE);
+                            json_Face.Add("enroll_data", FKWebTools1.GetBinIndexString(nDataIndex++));
+                            json_EnrollDataArray.Add(json_Face);
+                        }
+
+                        json_UserInfo.Add("enroll_data_array", json_EnrollDataArray);
+                        string jsonData = json_UserInfo.ToString(Formatting.None);
+
+                        byte[] aData = new byte[] { };
+                        byte[] aTemp = new byte[] { };
+
+                        if (FKWebTools.mPhoto.Length != 0)
+                        {
+                            FKWebTools.AppendBinaryData(ref aData, FKWebTools.mPhoto);
+                        }
+                        try
+                        {
+                            for (int ii = 0; ii <= FKWebTools.BACKUP_FP_9; ii++)
+                            {
+                                if (FKWebTools.mFinger[ii].Length != 0)
+                                {
+                                    FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFinger[ii]);
+                                }
+                            }
+                        }
+                        catch (Exception eees)
+                        {
+
+                        }
+
+                        if (password.Length > 0)
+                        {
+                            byte[] bPwdData = new byte[] { };
+                            CreateBSCommBufferFromString(password, out bPwdData);
+                            FKWebTools.ConcateByteArray(ref aData, bPwdData);
+                        }
+
+                        if (cardNum.Length > 0)
+                        {
+                            byte[] bMfData = new byte[] { };
+                            CreateBSCommBufferFromString(cardNum, out bMfData);
+                            FKWebTools.ConcateByteArray(ref aData, bMfData);
+                        }
+
+                        if (FKWebTools.mFace.Length != 0)
+                        {
+                            FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFace);
+                        }
+
+                        CreateBSCommBufferFromString(jsonData, out aTemp);
+                        FKWebTools.ConcateByteArray(ref aTemp, aData);
+
+                    }
+                }
+            }
+            catch (Exception dfrf)
+            {
+
+            }
+            }
+            catch (Exception er)
+            {
+                return;
+            }
+            ScriptManager.RegisterStartupScript(this, this.GetType(),
+            "show", "userdetail1();", true);
+            return;
+        }
+
+    }
+
+    protected void Button11_Click1(object sender, EventArgs e)
+    {
+        if (this.UserID.Text.Length > 0)
+        {
+            try
+            {
+                this.UserPhoto.ImageUrl = null;
+            }
+            catch (Exception erv)
+            {
+
+            }
+            try
+            {
+                SqlConnection objConn = new SqlConnection(Session["con"].ToString());
+
+                if (objConn.State == System.Data.ConnectionState.Open)
+                {
+                    objConn.Close();
+                }
+                objConn.Open();
+                SqlDataAdapter sqlda = new SqlDataAdapter(" select  user_id,user_data  from tbl_realtime_enroll_data  where user_id=@user_id ", objConn);
+                sqlda.SelectCommand.Parameters.Add("@user_id", SqlDbType.BigInt).Value = long.Parse(this.UserID.Text.Trim());
+                DataSet ds = new DataSet();
+                sqlda.Fill(ds, "s");
+                objConn.Close();
+                if (ds.Tables[0].Rows.Count > 0)
+                {
+                    for (int x = 0; x < ds.Tables[0].Rows.Count; x++)
+                    {
+
+
+                        string userID = ds.Tables[0].Rows[0]["user_id"].ToString();
+                        Session["operation"] = SET_USER_INFO.ToString();
+                        JObject json_UserInfo = new JObject();
+                        JArray json_EnrollDataArray = new JArray();
+                        FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+
+                        int nDataIndex = 1;
+
+
+
+                        string username = "";
+                        username = this.UserName.Text;
+                        string UserPriv12 = this.UserPriv.Text;
+                        getdata((byte[])ds.Tables[0].Rows[0]["user_Data"],
+                            Device_List.SelectedValue.ToString(), userID);
+
+                        this.UserName.Text = username;
+                        string password = this.Password.Text.Trim();
+                        string cardNum = this.CardNum.Text.Trim();
+                        json_UserInfo.Add("user_id", userID);
+                        json_UserInfo.Add("user_name", username);
+                        json_UserInfo.Add("user_privilege", UserPriv12);
+
+
+
+                        if (FKWebTools.mPhoto.Length != 0)
+                        {
+                            json_UserInfo.Add("user_photo", FKWebTools.GetBinIndexString(nDataIndex++));
+                        }
+
+                        try
+                        {
+                            for (int ii = 0; ii <= FKWebTools.BACKUP_FP_9; ii++)
+                            {
+                                if (FKWebTools.mFinger[ii].Length != 0)
+                                {
+                                    JObject json_FpData = new JObject();
+                                    json_FpData.Add("backup_number", ii);
+                                    json_FpData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                    json_EnrollDataArray.Add(json_FpData);
+                                }
+                            }
+                        }
+                        catch (Exception fffg)
+                        {
+
+                        }
+
+                        if (password.Length > 0)
+                        {
+                            JObject json_PwdData = new JObject();
+                            json_PwdData.Add("backup_number", FKWebTools1.BACKUP_PSW);
+                            json_PwdData.Add("enroll_data", FKWebTools1.GetBinIndexString(nDataIndex++));
+                            json_EnrollDataArray.Add(json_PwdData);
+                        }
+
+                        if (cardNum.Length > 0)
+                        {
+                            JObject json_MfData = new JObject();
+                            json_MfData.Add("backup_number", FKWebTools1.BACKUP_CARD);
+                            json_MfData.Add("enroll_data", FKWebTools1.GetBinIndexString(nDataIndex++));
+                            json_EnrollDataArray.Add(json_MfData);
+                        }
+
+                        if (FKWebTools.mFace.Length != 0)
+                        {
+                            JObject json_Face = new JObject();
+                            json_Face.Add("backup_number", FKWebTools1.BACKUP_FACE);
+                            json_Face.Add("enroll_data", FKWebTools1.GetBinIndexString(nDataIndex++));
+                            json_EnrollDataArray.Add(json_Face);
+                        }
+
+                        json_UserInfo.Add("enroll_data_array", json_EnrollDataArray);
+                        string jsonData = json_UserInfo.ToString(Formatting.None);
+                        byte[] aData = new byte[] { };
+                        byte[] aTemp = new byte[] { };
+
+                        if (FKWebTools.mPhoto.Length != 0)
+                        {
+                            FKWebTools.AppendBinaryData(ref aData, FKWebTools.mPhoto);
+                        }
+                        try
+                        {
+                            for (int ii = 0; ii <= FKWebTools.BACKUP_FP_9; ii++)
+                            {
+                                if (FKWebTools.mFinger[ii].Length != 0)
+                                {
+                                    FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFinger[ii]);
+                                }
+                            }
+                        }
+                        catch (Exception eees)
+                        {
+
+                        }
+
+                        if (password.Length > 0)
+                        {
+                            byte[] bPwdData = new byte[] { };
+                            CreateBSCommBufferFromString(password, out bPwdData);
+                            FKWebTools.ConcateByteArray(ref aData, bPwdData);
+                        }
+
+                        if (cardNum.Length > 0)
+                        {
+                            byte[] bMfData = new byte[] { };
+                            CreateBSCommBufferFromString(cardNum, out bMfData);
+                            FKWebTools.ConcateByteArray(ref aData, bMfData);
+                        }
+
+                        if (FKWebTools.mFace.Length != 0)
+                        {
+                            FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFace);
+                        }
+
+                        CreateBSCommBufferFromString(jsonData, out aTemp);
+                        FKWebTools.ConcateByteArray(ref aTemp, aData);
+                        msqlConn = new SqlConnection(Database._WF_APPLICATION);
+                        if (msqlConn.State == System.Data.ConnectionState.Open)
+                        {
+                            msqlConn.Close();
+                        }
+                        msqlConn.Open();
+                        mTransIdTxt.Text = FKWebTools.MakeCmd(msqlConn, "SET_USER_INFO", Device_List.SelectedValue.ToString(), aTemp);
+                        System.Threading.Thread.Sleep(7000);
+                        dds.InnerText = "Upload complete";
+                        try
+                        {
+                            getuseridByenrollnumbner(int.Parse(this.UserID.Text.Trim()));
+                        }
+                        catch (Exception e66)
+                        {
+
+                        }
+
+
+
+
+                    }
+                }
+            }
+            catch (Exception ere)
+            {
+
+            }
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "show", "userdetails111();", true);
+            return;
+        }
+    }
+
+    protected void BtnOpenDoor_Click(object sender, EventArgs e)
+    {
+        TimerCount = 0;
+        msqlConn = new SqlConnection(WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString()));
+        try
+        {
+            if (msqlConn.State == System.Data.ConnectionState.Closed)
+            {
+                msqlConn.Open();
+            }
+        }
+        catch (Exception ey)
+        {
+            return;
+        }
+        mDevId = Device_List.SelectedValue.ToString();
+       
+        try
+       {
+            string set_Door_comm = "1";
+        JObject j12 = new JObject();
+        FKWebCmdTrans wfFkCmd =
+        new FKWebCmdTrans();
+        j12.Add("set_Door_comm", set_Door_comm);
+        string jsonData = j12.ToString(Formatting.None);
+        byte[] aData = new byte[] { };
+        wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aData);
+        mTransIdTxt.Text = FKWebTools.MakeCmd(msqlConn,
+        "OPEN_DOOR", mDevId, aData);
+        System.Threading.Thread.Sleep(1200);
+        String strScript2 = "<script> alert('Message: Door Open Successfully')</script>";
+        Page.RegisterStartupScript("vv", strScript2.ToString());
+    }
+       catch
+        {
+           
+         StatusTxt.Text = "Error: OPEN_DOOR ail!";
+    }
+}
+
+    protected void Button17_Click(object sender, EventArgs e)
+    {
+        try
+        {
+
+            mDevId = Device_List.SelectedValue.ToString();
+            msqlConn = new SqlConnection(Database._WF_APPLICATION);
+            if (msqlConn.State == System.Data.ConnectionState.Closed)
+            {
+                msqlConn.Open();
+            }
+            if(txtremoteENrollnumber.Text=="")
+            {
+                try
+                {
+                    int xx = int.Parse(txtremoteENrollnumber.Text);
+                }
+                catch(Exception eew)
+                {
+                    String strScript11 = "<script> alert('Message: Required Enroll Number in Numaric format !')</script>";
+                    Page.RegisterStartupScript("vv", strScript11.ToString());
+                    txtremoteENrollnumber.Focus();
+                    return;
+                }
+                String strScript1 = "<script> alert('Message: Required Enroll Number !')</script>";
+                Page.RegisterStartupScript("vv", strScript1.ToString());
+                txtremoteENrollnumber.Focus();
+                return;
+            }
+            Session["operation"] = SET_REMOTE_ENROLL.ToString();
+            JObject json_UserInfo = new JObject();
+            JArray json_EnrollDataArray = new JArray();
+            FKWebCmdTrans wfFkCmd =
+            new FKWebCmdTrans();
+            string userID = txtremoteENrollnumber.Text;
+            string username = txtremoteName.Text;
+
+            string UserPriv = DropDownList3.SelectedItem.Text;
+            json_UserInfo.Add("user_id", userID);
+            json_UserInfo.Add("user_name", username);
+            json_UserInfo.Add("user_privilege", UserPriv);
+            json_UserInfo.Add("backup_number", cbo_remote_backupnumber.SelectedValue.ToString());
+            string jsonData = json_UserInfo.ToString(Formatting.None);
+            byte[] aData = new byte[] { };
+            byte[] aTemp = new byte[] { };
+            wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aTemp);
+            FKWebTools.ConcateByteArray(ref aTemp, aData);
+            if (cbo_remote_backupnumber.SelectedValue.ToString() != "10" && Face1.Checked == true)
+            {
+                var path123 = WebSocketLoader.devicestatus(mDevId);
+                mTransIdTxt.Text = FKWebTools.MakeCmd2024( path123, "SET_REMOTE_ENROLL", mDevId, aTemp);
+            }
+        }
+        catch (Exception ee1)
+        {
+            StatusTxt.Text = ee1.ToString();
+        }
+        System.Threading.Thread.Sleep(1200);
+        String strScript = "<script> alert('Message: Remote Enroll Successfully Send to Device !')</script>";
+        Page.RegisterStartupScript("vv", strScript.ToString());
+
+        return;
+    }
+
+    protected void Btn_Settime_Click(object sender, EventArgs e)
+    {
+        int x = 0;
+        foreach (object lstItem in lstBoxTest.Items)
+        {
+            if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
+            {
+                x = 1;
+
+            }
+
+        }
+        if (x == 1)
+        {
+
+            foreach (ListItem item in lstBoxTest.Items)
+            {
+
+                if (item.Selected == true)
+                {
+                    devicestatus(item.Value.ToString());
+                }
+
+            }
+        }
+
+
+
+        if (x == 0)
+        {
+            string strScript = "<script> alert('Message: Please select Device from Multiple  Device List ')</script>";
+            Page.RegisterStartupScript("vv", strScript.ToString());
+            return;
+        }
+        foreach (ListItem item in lstBoxTest.Items)
+        {
+
+            if (item.Selected == true && item.Text.Contains("- Online"))
+            {
+
+
+                try
+                {
+                    DataTable dt = QueryWithDeviceId(Session["con"].ToString(), "select  TimeZone1  from   Mst_MachineType1 where MachineIp=@device_id ", item.Value.ToString().Trim());
+                    if (dt.Rows.Count > 0)
+                    {
+
+                        string gg;
+                        DateTime w1 = System.DateTime.Now;
+                        if (dt.Rows[0]["TimeZone1"].ToString() == "Default value")
+                        {
+                            gg = w1.ToString("yyyy-MM-dd HH:mm:ss");
+                        }
+                        else
+                        {
+                            gg = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(w1, TimeZoneInfo.Local.Id, dt.Rows[0]["TimeZone1"].ToString()).ToString("yyyy-MM-dd HH:mm:ss");
+                        }
+                        WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
+                        JObject json_Time = new JObject();
+                        json_Time.Add("time", FKWebTools.GetFKTimeString14(System.DateTime.Parse(gg)));
+                        FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+
+                        string jsonData = json_Time.ToString(Formatting.None);
+                        byte[] aData = new byte[] { };
+                        wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aData);
+                        var path123 = WebSocketLoader.devicestatus(item.Value.ToString());
+                        mTransIdTxt.Text = FKWebTools.MakeCmd2024(path123, "SET_TIME", item.Value.ToString(), aData);
+                    }
+                }
+                catch (Exception ff)
+                {
+                    StatusTxt.Text = "Error: Set time fail!" + ff.ToString();
+                }
+
+            }
+        }
+        Label16.Text = "Time successfully  Set in All Connected Device";
+
+
+    }
+
+    protected void Btn_ExportUserList_Click(object sender, EventArgs e)
+    {
+
+        if (DropDownList1.Items.Count == 0)
+        {
+            this.Label16.Text = "Please Download User List from Device First";
+            String strScript = "<script> alert('Message:Please Download User List from Device First')</script>";
+            Page.RegisterStartupScript("vv", strScript.ToString());
+            return;
+        }
+
+        DropDownList1.SelectedIndex = 0;
+
+        string filter1 = "";
+        for (int x = 0; x <= DropDownList1.Items.Count - 1; x++)
+        {
+            filter1 = filter1 + DropDownList1.Items[x].Text.Trim() + ",";
+        }
+        if (filter1.Length > 1)
+        {
+            if (filter1[filter1.Length - 1].ToString() == ",")
+            {
+                filter1 = filter1.Remove(filter1.Length - 1);
+            }
+            if (filter1.Length > 0)
+            {
+               
+                    string attachment = string.Empty;
+
+                    string bb = "";
+                    string filter11 = "";
+
+                    if (Session["Branch_per"] != null)
+                    {
+                        bb = Session["Branch_per"].ToString();
+                        if (bb.Length == 0)
+                        {
+                            bb = "0";
+                        }
+                    }
+                    else
+                    {
+                        Session["Branch_per"] = "0";
+                    }
+
+                    if (Session["Department_per"] != null)
+                    {
+                        filter11 = Session["Department_per"].ToString();
+                        if (filter11.Length == 0)
+                        {
+                            filter11 = "0";
+                        }
+                    }
+                    else
+                    {
+                        Session["Department_per"] = "0";
+                    }
+                    string qry = " SELECT [EmpName],FatherName,[EmpCode],cardno , [cardno1] as ProximityCardNo,EmailAddress AS EmailID,a.PhoneNo,Dept_Names as Department,Desig_Names AS Designation, d.Branch_Name as BranchName,Ep.OfficeTimePolicyName as OfficeTimePolicy,CONVERT(char(10), DateofBirth, 103) as DateOfBirth,  CONVERT(char(10), DateofJoin, 103) as DateOfJoin, CONVERT(char(10), ShiftStartDate, 103) as ShiftStartDate,ShiftCode,FirstOffDay as WeeklyOff,CompanyNames as CompanyName FROM dbo.mst_employee a, dbo.[mst_DEpartment] b, dbo.[mst_designation] c, dbo.mst_branch d, Mst_EmpOfficeTime Ep  where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and Ep.OTimePoliceId=a.OTimePoliceId  and a.branchId in("+ bb + ") and a.DeptId in("+ filter11 + ") and  a.active=1 and  cast( cardno as decimal )     in(" + filter1 + ") Order by Branch_NAme, Empcode";
+
+
+                DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), qry);
+                foreach (string rr in " EmpName,FatherName,EmpCode,CardNo,ProximityCardNo,EmailID,PhoneNo,Department,Designation,BranchName,OfficeTimePolicy,DateOfBirth,DateOfJoin,ShiftStartDate,ShiftCode,WeeklyOff,CompanyName,".Split(new char[] { ',' }))
+                {
+
+                    attachment += rr + ",";
+
+
+                }
+
+                attachment += "\r\n";
+                if (dt.Rows.Count > 0)
+                {
+
+                    foreach (DataRow dr1 in dt.Rows)
+                    {
+                        foreach (DataColumn dc12 in dt.Columns)
+                        {
+                            attachment = attachment + dr1[dc12.ColumnName].ToString().Replace(",", ";") + ",";
+                        }
+                        attachment += "\r\n";
+                    }
+                }
+                Response.Clear();
+                Response.Buffer = true;
+                Response.AddHeader("content-disposition",
+                 "attachment;filename=Device_ActiveList.csv");
+                Response.Charset = "";
+                Response.ContentType = "application/text";
+                Response.Output.Write(attachment);
+                Response.Flush();
+                Response.End();
+
+            }
+        
+        }
+    }
+
+    protected void BtnUploadZip_Click(object sender, EventArgs e)
+    {
+           
+        
+        string x = "0";
+        foreach (object lstItem in lstBoxTest.Items)
+        {
+            if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
+            {
+                x = "1";
+
+            }
+
+        }
+        if (x == "0")
+        {
+            string strScript12 = "<script> alert('Message: Please Select Device to upload Enroll Photo from .Zip File')</script>";
+            Page.RegisterStartupScript("vv", strScript12.ToString());
+
+            return;
+
+        }
+        if (FileUpload1.HasFile)
+        {
+             try
+            {
+                HttpPostedFile postedFile = FileUpload1.PostedFile;
+                string path = Path.GetExtension(Path.GetFileName(FileUpload1.PostedFile.FileName));
+                int fileSize = postedFile.ContentLength;
+                if (fileSize > 0)
+                {
+                    if (path != ".zip")
+                    {
+                        string strScript12 = "<script> alert('Message: Invalid File format')</script>";
+                        Page.RegisterStartupScript("vv", strScript12.ToString());
+                        return;
+                    }
+                }
+                
+                if (path == ".zip")
+                {
+                    if (fileSize > 100000000)
+                    {
+                        String strScript = "<script> alert('File Size to to Big (Size will be less then 100 MB)')</script>";
+                        Page.RegisterStartupScript("vv", strScript.ToString());
+                        return;
+
+                    }
+                    Stream fs = FileUpload1.PostedFile.InputStream;
+                    Byte[] bytes = new BinaryReader(fs).ReadBytes((Int32)fs.Length);
+
+                     
+                    try
+                    {
+                        
+
+                        var db = new SqlConnectionStringBuilder(Session["con"].ToString());
+                        string DB_dt = db.InitialCatalog;
+                        string filePath = Server.MapPath("~/UserPhoto/" + DB_dt + "/" + DateTime.Now.ToString("yyyyMMddHHmm") + path);
+                        string FolderPath = Server.MapPath("~/UserPhoto/" + DB_dt);
+                        File.WriteAllBytes(filePath, bytes);
+                        using (ZipFile zip = ZipFile.Read(filePath))
+                        {
+                            foreach (ZipEntry zipitem in zip)
+                            {
+                                
+                                string filename = zipitem.FileName.ToString();
+                                try
+                                {
+                                    string filename1 = filename.Split(new char[]{'/' })[1].ToString();
+                                    if (filename1.Trim().Length > 0)
+                                    {
+                                        filename1 = filename1.Replace("LF", "");
+                                        filename1 = filename1.Split(new char[] { '.' })[0];
+
+                                        var ms = zipitem.OpenReader();
+                                        MemoryStream memoryStream = new MemoryStream();
+                                        ms.CopyTo(memoryStream);
+                                        string base64String = Convert.ToBase64String(memoryStream.ToArray());
+                                        
+                                        foreach (ListItem item in lstBoxTest.Items)
+                                        {
+                                            if (item.Selected == true)
+                                            {
+                                                x = "1";
+                                                WebSocketLoader.devicestatus(item.Value.ToString());
+                                                Android_New ga1 = new Android_New();
+                                                ga1.Enroll_Photo_InDevice("RB-Series", item.Value.ToString(), filename1, filename1, "USER", base64String);
+                                                Label16.Text = "User :" + filename1.ToString() + " Upload complete in Device: " + item.Value.ToString();
+                                            }
+                                        }
+                                    }
+                                }
+                                catch (Exception hh)
+                                {
+
+                                }
+                            }
+                            
+                        }
+                    }
+                    catch (Exception yy)
+                    {
+
+                    }
+                    
+                }
+                else
+                {
+                    Response.Write("<script>alert('unsupported File format');</script>");
+                }
+            }
+           
+
+            catch (Exception ex)
+            {
+                Response.Write("<script>alert('" + ex.Message + "');</script>");
+            }
+        }
+        
+         
+    }
+
+    protected void BtnClearAllAdmin_Click(object sender, EventArgs e)
+    {
+        TimerCount = 0;
+        string Devicesrno = Device_List.SelectedValue.ToString();
+        int x = 0;
+        foreach (object lstItem in lstBoxTest.Items)
+        {
+            if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
+            {
+                x = 1;
+
+            }
+
+        }
+        if (x == 1)
+        {
+
+            foreach (ListItem item in lstBoxTest.Items)
+            {
+
+                if (item.Selected == true)
+                {
+                    devicestatus(item.Value.ToString());
+                }
+
+            }
+        }
+
+
+
+        if (x == 0)
+        {
+            string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
+            Page.RegisterStartupScript("vv", strScript.ToString());
+            return;
+        }
+
+        try
+        {
+           
+
+            foreach (ListItem item in lstBoxTest.Items)
+            {
+
+                if (item.Selected == true && item.Text.Contains("- Online"))
+                {
+                    Session["operation"] = "CLEAR_ALL_ADMIN";
+                    mTransIdTxt.Text = FKWebTools.MakeCmd2024(Database._WF_APPLICATION, "CLEAR_ALL_ADMIN", item.Value.ToString(), null);
+                }
+
+            }
+
+           
+            Enables(false);
+            System.Threading.Thread.Sleep(2000);
+
+        }
+        catch (Exception ee1)
+        {
+            StatusTxt.Text = ee1.ToString();
+        }
+        System.Threading.Thread.Sleep(3000);
+        String strScript2 = "<script> alert('Message: Admin Successfully Removed from Device')</script>";
+        Page.RegisterStartupScript("vv", strScript2.ToString());
+    }
+
+    protected void chkall_CheckedChanged(object sender, EventArgs e)
+    {
+
+    }
+
+    protected void Button10_Click(object sender, EventArgs e)
+    {
+
+
+        var db = new SqlConnectionStringBuilder(Session["con"].ToString());
+        string DB_dt = db.InitialCatalog;
+        string path1 = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+        TimerCount = 0;
+        int x = 0;
+        WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
+
+        foreach (object lstItem in lstBoxTest.Items)
+        {
+            if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
+            {
+                x = 1;
+
+            }
+
+        }
+        if (x == 1)
+        {
+
+            foreach (ListItem item in lstBoxTest.Items)
+            {
+
+                if (item.Selected == true && item.Text.Contains("- Online"))
+                {
+                    path1 = WebSocketLoader.devicestatus(item.Value.ToString());
+                }
+
+            }
+        }
+
+
+
+        if (x == 0)
+        {
+            string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
+            Page.RegisterStartupScript("vv", strScript.ToString());
+            return;
+        }
+
+
+
+        foreach (GridViewRow s in Grid1.Rows)
+        {
+            CheckBox checkBox = ((CheckBox)s.FindControl("cbRows"));
+            if (checkBox.Checked)
+            {
+                try
+                {
+                    this.UserPhoto.ImageUrl = null;
+                }
+                catch (Exception er)
+                {
+
+                }
+                try
+                {
+                try
+                {
+                    SqlConnection objConn = new SqlConnection(Session["con"].ToString());
+                    objConn.Open();
+                    int i = System.Convert.ToInt32(Grid1.DataKeys[s.RowIndex].Value);
+                    SqlDataAdapter sqlda = new SqlDataAdapter(" select  user_id,user_data  from tbl_realtime_enroll_data  where id=" + i + " ", objConn);
+                    DataSet ds = new DataSet();
+                    sqlda.Fill(ds, "s");
+                    objConn.Close();
+                    if (ds.Tables[0].Rows.Count > 0)
+                    {
+                        for (int k = 0; k < ds.Tables[0].Rows.Count; k++)
+                        {
+                            Password.Text = "";
+                            CardNum.Text = "";
+                            UserName.Text = "";
+                            string userID = ds.Tables[0].Rows[0]["user_id"].ToString();
+                            Session["operation"] = "ENROLL_USER_PHOTO";
+                            JObject json_UserInfo = new JObject();
+                            JArray json_EnrollDataArray = new JArray();
+                            FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+
+                            string passWord = "";
+                            string cardNum = "";
+                            int nDataIndex = 1;
+                            string UserPriv = "User";
+                            getdata((byte[])ds.Tables[0].Rows[0]["user_Data"], Device_List.SelectedValue.ToString(), userID);
+                            if (FKWebTools.mPhoto.Length != 0)
+                            {
+                                FKWebTools.mPhoto = Database.resizeimage_withsize(FKWebTools.mPhoto, 300, 400);
+                                string username11 = "";
+                                passWord = Password.Text;
+                                cardNum = CardNum.Text;
+                                if (sUserPriv1.Length > 1)
+                                {
+                                    UserPriv = sUserPriv1;
+                                }
+
+                                json_UserInfo.Add("user_id", userID);
+                                try
+                                {
+                                    DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname,isnull(cardno1,'') as cardno1   from  mst_employee  where cast(cardno as int)='" + int.Parse(userID) + "'");
+
+                                    username11 = userID;
+                                    if (dt44.Rows.Count > 0)
+                                    {
+                                        username11 = dt44.Rows[0]["empname"].ToString();
+
+                                        if (dt44.Rows[0]["cardno1"].ToString().Length > 3)
+                                        {
+                                            cardNum = dt44.Rows[0]["cardno1"].ToString();
+                                            CardNum.Text = dt44.Rows[0]["cardno1"].ToString();
+                                        }
+                                    }
+                                }
+                                catch (Exception fdfd)
+                                {
+                                    username11 = userID.ToString();
+                                }
+                                json_UserInfo.Add("user_name", username11);
+                                json_UserInfo.Add("user_privilege", UserPriv);
+
+
+
+                                if (FKWebTools.mPhoto.Length != 0)
+                                {
+                                    json_UserInfo.Add("user_photo", FKWebTools.GetBinIndexString(nDataIndex++));
+                                }
+                                try
+                                {
+                                    for (int ii = 0; ii <= FKWebTools.BACKUP_FP_9; ii++)
+                                    {
+                                        if (FKWebTools.mFinger[ii].Length != 0)
+                                        {
+                                            JObject json_FpData = new JObject();
+                                            json_FpData.Add("backup_number", ii);
+                                            json_FpData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                            json_EnrollDataArray.Add(json_FpData);
+                                        }
+                                    }
+                                }
+                                catch (Exception fffg)
+                                {
+
+                                }
+                                if (passWord.Length > 0)
+                                {
+                                    JObject json_PwdData = new JObject();
+                                    json_PwdData.Add("backup_number", FKWebTools.BACKUP_PSW);
+                                    json_PwdData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                    json_EnrollDataArray.Add(json_PwdData);
+                                }
+
+                                if (cardNum.Length > 0)
+                                {
+                                    JObject json_MfData = new JObject();
+                                    json_MfData.Add("backup_number", FKWebTools.BACKUP_CARD);
+                                    json_MfData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                    json_EnrollDataArray.Add(json_MfData);
+                                }
+
+                                if (FKWebTools.mFace.Length != 0)
+                                {
+                                    JObject json_Face = new JObject();
+                                    json_Face.Add("backup_number", FKWebTools.BACKUP_FACE);
+                                    json_Face.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                    json_EnrollDataArray.Add(json_Face);
+                                }
+
+                                json_UserInfo.Add("enroll_data_array", json_EnrollDataArray);
+                                string jsonData = json_UserInfo.ToString(Formatting.None);
+                                byte[] aData = new byte[] { };
+                                byte[] aTemp = new byte[] { };
+
+                                if (FKWebTools.mPhoto.Length != 0)
+                                {
+                                    FKWebTools.AppendBinaryData(ref aData, FKWebTools.mPhoto);
+                                }
+                                try
+                                {
+                                    for (int ii = 0; ii <= FKWebTools.BACKUP_FP_9; ii++)
+                                    {
+                                        if (FKWebTools.mFinger[ii].Length != 0)
+                                        {
+                                            FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFinger[ii]);
+                                        }
+                                    }
+                                }
+                                catch (Exception eees)
+                                {
+
+                                }
+                                if (passWord.Length > 0)
+                                {
+                                    byte[] bPwdData = new byte[] { };
+                                    CreateBSCommBufferFromString(passWord, out bPwdData);
+                                    FKWebTools.ConcateByteArray(ref aData, bPwdData);
+                                }
+
+                                if (cardNum.Length > 0)
+                                {
+                                    byte[] bMfData = new byte[] { };
+                                    CreateBSCommBufferFromString(cardNum, out bMfData);
+                                    FKWebTools.ConcateByteArray(ref aData, bMfData);
+                                }
+
+                                if (FKWebTools.mFace.Length != 0)
+                                {
+                                    FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFace);
+                                }
+
+                                CreateBSCommBufferFromString(jsonData, out aTemp);
+                                FKWebTools.ConcateByteArray(ref aTemp, aData);
+                                Password.Text = "";
+                                CardNum.Text = "";
+                                UserName.Text = "";
+                                foreach (ListItem item in lstBoxTest.Items)
+                                {
+
+                                    if (item.Selected == true && item.Text.Contains("- Online"))
+                                    {
+                                        WebSocketLoader.devicestatus(item.Value);
+                                        mTransIdTxt.Text = FKWebTools.MakeCmd2024(path1, "SET_USER_INFO", item.Value.ToString(), aTemp);
+                                        try
+                                        {
+                                            Database.ExecuteText(Database._WF_APPLICATION, " update  tbl_fkcmd_trans   set DBName='" + DB_dt + "',UserCode='" + userID + "' where  trans_id='" + mTransIdTxt.Text + "'");
+                                        }
+                                        catch (Exception ed1)
+                                        {
+                                            Database.ExecuteText(Database._WF_APPLICATION, " alter table  tbl_fkcmd_trans Add DBName Nvarchar(255),UserCode Nvarchar(15)");
+
+                                        }
+                                        System.Threading.Thread.Sleep(3000);
+                                        Label16.Text = "User :" + userID.ToString() + " Upload complete in Device: " + item.Value.ToString();
+
+
+
+
+
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+                catch (Exception ww)
+                {
+
+                }
+                }
+                catch (Exception erwww)
+                {
+                    return;
+                }
+            }
+        }
+        Label16.Text = "All upload upload complete";
+
+
+    }
+
+    protected void Btn_UploadPhotoDbEnrollPhoto_Click(object sender, EventArgs e)
+    {
+
+
+        var db = new SqlConnectionStringBuilder(Session["con"].ToString());
+        string DB_dt = db.InitialCatalog;
+        string path1 = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+
+
+        TimerCount = 0;
+        int x = 0;
+        WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
+
+        foreach (object lstItem in lstBoxTest.Items)
+        {
+            if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
+            {
+                x = 1;
+
+            }
+
+        }
+        if (x == 1)
+        {
+
+            foreach (ListItem item in lstBoxTest.Items)
+            {
+
+                if (item.Selected == true && item.Text.Contains("- Online"))
+                {
+                    path1 = WebSocketLoader.devicestatus(item.Value.ToString());
+                }
+
+            }
+        }
+
+
+
+        if (x == 0)
+        {
+            string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
+            Page.RegisterStartupScript("vv", strScript.ToString());
+            return;
+        }
+
+        foreach (GridViewRow s in Grid1.Rows)
+        {
+            CheckBox checkBox = ((CheckBox)s.FindControl("cbRows"));
+            if (checkBox.Checked)
+            {
+                try
+                {
+                    this.UserPhoto.ImageUrl = null;
+                }
+                catch (Exception er)
+                {
+
+                }
+                try
+                {
+                try
+                {
+                    SqlConnection objConn = new SqlConnection(Session["con"].ToString());
+                    objConn.Open();
+                    int i = System.Convert.ToInt32(Grid1.DataKeys[s.RowIndex].Value);
+                    SqlDataAdapter sqlda = new SqlDataAdapter(" select  user_id,user_data  from tbl_realtime_enroll_data  where id=" + i + " ", objConn);
+                    DataSet ds = new DataSet();
+                    sqlda.Fill(ds, "s");
+                    objConn.Close();
+                    if (ds.Tables[0].Rows.Count > 0)
+                    {
+                        for (int k = 0; k < ds.Tables[0].Rows.Count; k++)
+                        {
+                            Password.Text = "";
+                            CardNum.Text = "";
+                            UserName.Text = "";
+                            string userID = ds.Tables[0].Rows[0]["user_id"].ToString();
+                            Session["operation"] = "ENROLL_USER_PHOTO";
+                            JObject json_UserInfo = new JObject();
+                            JArray json_EnrollDataArray = new JArray();
+                            FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
+
+                            string passWord = "";
+                            string cardNum = "";
+                            int nDataIndex = 1;
+                            string UserPriv = "User";
+                            getdata((byte[])ds.Tables[0].Rows[0]["user_Data"], Device_List.SelectedValue.ToString(), userID);
+                            if (FKWebTools.mPhoto.Length != 0)
+                            {
+                                FKWebTools.mPhoto = Database.resizeimage_withsize(FKWebTools.mPhoto, 300, 400);
+
+                                string username11 = "";
+                                passWord = Password.Text;
+                                cardNum = CardNum.Text;
+                                if (sUserPriv1.Length > 1)
+                                {
+                                    UserPriv = sUserPriv1;
+                                }
+
+                                json_UserInfo.Add("user_id", userID);
+                                try
+                                {
+                                    DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname,isnull(cardno1,'') as cardno1   from  mst_employee  where cast(cardno as int)='" + int.Parse(userID) + "'");
+
+                                    username11 = userID;
+                                    if (dt44.Rows.Count > 0)
+                                    {
+                                        username11 = dt44.Rows[0]["empname"].ToString();
+
+                                        if (dt44.Rows[0]["cardno1"].ToString().Length > 3)
+                                        {
+                                            cardNum = dt44.Rows[0]["cardno1"].ToString();
+                                            CardNum.Text = dt44.Rows[0]["cardno1"].ToString();
+                                        }
+                                    }
+                                }
+                                catch (Exception fdfd)
+                                {
+                                    username11 = userID.ToString();
+                                }
+                                json_UserInfo.Add("user_name", username11);
+                                json_UserInfo.Add("user_privilege", UserPriv);
+
+
+
+                                if (FKWebTools.mPhoto.Length != 0)
+                                {
+                                    json_UserInfo.Add("user_photo", FKWebTools.GetBinIndexString(nDataIndex++));
+                                }
+                                try
+                                {
+                                    for (int ii = 0; ii <= FKWebTools.BACKUP_FP_9; ii++)
+                                    {
+                                        if (FKWebTools.mFinger[ii].Length != 0)
+                                        {
+                                            JObject json_FpData = new JObject();
+                                            json_FpData.Add("backup_number", ii);
+                                            json_FpData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                            json_EnrollDataArray.Add(json_FpData);
+                                        }
+                                    }
+                                }
+                                catch (Exception fffg)
+                                {
+
+                                }
+                                if (passWord.Length > 0)
+                                {
+                                    JObject json_PwdData = new JObject();
+                                    json_PwdData.Add("backup_number", FKWebTools.BACKUP_PSW);
+                                    json_PwdData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                    json_EnrollDataArray.Add(json_PwdData);
+                                }
+
+                                if (cardNum.Length > 0)
+                                {
+                                    JObject json_MfData = new JObject();
+                                    json_MfData.Add("backup_number", FKWebTools.BACKUP_CARD);
+                                    json_MfData.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                    json_EnrollDataArray.Add(json_MfData);
+                                }
+
+                                if (FKWebTools.mFace.Length != 0)
+                                {
+                                    JObject json_Face = new JObject();
+                                    json_Face.Add("backup_number", FKWebTools.BACKUP_FACE);
+                                    json_Face.Add("enroll_data", FKWebTools.GetBinIndexString(nDataIndex++));
+                                    json_EnrollDataArray.Add(json_Face);
+                                }
+
+                                json_UserInfo.Add("enroll_data_array", json_EnrollDataArray);
+                                string jsonData = json_UserInfo.ToString(Formatting.None);
+                                byte[] aData = new byte[] { };
+                                byte[] aTemp = new byte[] { };
+
+                                if (FKWebTools.mPhoto.Length != 0)
+                                {
+                                    FKWebTools.AppendBinaryData(ref aData, FKWebTools.mPhoto);
+                                }
+                                try
+                                {
+                                    for (int ii = 0; ii <= FKWebTools.BACKUP_FP_9; ii++)
+                                    {
+                                        if (FKWebTools.mFinger[ii].Length != 0)
+                                        {
+                                            FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFinger[ii]);
+                                        }
+                                    }
+                                }
+                                catch (Exception eees)
+                                {
+
+                                }
+                                if (passWord.Length > 0)
+                                {
+                                    byte[] bPwdData = new byte[] { };
+                                    CreateBSCommBufferFromString(passWord, out bPwdData);
+                                    FKWebTools.ConcateByteArray(ref aData, bPwdData);
+                                }
+
+                                if (cardNum.Length > 0)
+                                {
+                                    byte[] bMfData = new byte[] { };
+                                    CreateBSCommBufferFromString(cardNum, out bMfData);
+                                    FKWebTools.ConcateByteArray(ref aData, bMfData);
+                                }
+
+                                if (FKWebTools.mFace.Length != 0)
+                                {
+                                    FKWebTools.AppendBinaryData(ref aData, FKWebTools.mFace);
+                                }
+
+                                CreateBSCommBufferFromString(jsonData, out aTemp);
+                                FKWebTools.ConcateByteArray(ref aTemp, aData);
+                                Password.Text = "";
+                                CardNum.Text = "";
+                                UserName.Text = "";
+                                foreach (ListItem item in lstBoxTest.Items)
+                                {
+
+                                    if (item.Selected == true && item.Text.Contains("- Online"))
+                                    {
+                                        WebSocketLoader.devicestatus(item.Value);
+                                        mTransIdTxt.Text = FKWebTools.MakeCmd2024(path1, "ENROLL_USER_PHOTO", item.Value.ToString(), aTemp);
+                                        try
+                                        {
+                                            Database.ExecuteText(Database._WF_APPLICATION, " update  tbl_fkcmd_trans   set DBName='" + DB_dt + "',UserCode='" + userID + "' where  trans_id='" + mTransIdTxt.Text + "'");
+                                        }
+                                        catch (Exception ed1)
+                                        {
+                                            Database.ExecuteText(Database._WF_APPLICATION, " alter table  tbl_fkcmd_trans Add DBName Nvarchar(255),UserCode Nvarchar(15)");
+
+                                        }
+                                        System.Threading.Thread.Sleep(3000);
+                                        Label16.Text = "User :" + userID.ToString() + " Upload complete in Device: " + item.Value.ToString();
+
+
+
+
+
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+                catch (Exception ww)
+                {
+
+                }
+                }
+                catch (Exception erwww)
+                {
+                    return;
+                }
+            }
+        }
+        Label16.Text = "All upload upload complete";
+    }
+
+    protected void CboEmp_selection_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        
+            binddata(CboEmp_selection.Text.Trim());
+        
+    }
+}

@@ -1,0 +1,117 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Data;
+using System.Data.SqlClient;
+using System.Net;
+
+public class otplogin : System.Web.UI.Page
+{
+    protected Label lblmob;
+    protected HtmlInputText first;
+    protected HtmlInputText second;
+    protected HtmlInputText third;
+    protected HtmlInputText fourth;
+    protected HtmlInputText fifth;
+    protected HtmlInputText sixth;
+    protected Label wrongpass;
+    protected LinkButton LinkButton1;
+    protected Button btn_process;
+    protected HtmlForm form1;
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        Response.Cache.SetCacheability(System.Web.HttpCacheability.NoCache);
+        if (!IsPostBack)
+        {
+            if (System.Web.HttpContext.Current.Session["UidMob"] == null)
+            {
+                Response.Redirect("default.aspx");
+            }
+            lblmob.Text = System.Web.HttpContext.Current.Session["UidMob"].ToString();
+        }
+    }
+    protected void btn_process_Click(object sender, EventArgs e)
+    {
+        if (first.Value.Length > 0 && second.Value.Length > 0 && third.Value.Length > 0 && fourth.Value.Length > 0 && fifth.Value.Length > 0 && sixth.Value.Length > 0)
+
+        {
+            string otp = first.Value.ToString() + second.Value.ToString() + third.Value.ToString() + fourth.Value.ToString() + fifth.Value.ToString() + sixth.Value.ToString();
+            string mono = System.Web.HttpContext.Current.Session["UidMob"].ToString().Replace("'", "''");
+
+            DataTable IPls = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  MObileno,OTP_pwd from    user_info where       OTP_Validity>=getdate()  and MObileno ='" + mono + "'  ");
+
+            if (IPls.Rows.Count > 0)
+            {
+                if (IPls.Rows[0]["OTP_pwd"].ToString() == otp)
+                {
+                    Database.ExecuteText(Database._WF_APPLICATION, "update    user_info  set  OTP_pwd='" + "f" + "53f6" + "" + "@" + System.DateTime.Now.ToString("mmddyyyhhmmss") + "+" + "rls" + "'    where  MObileno ='" + mono + "'  ");
+                    DataTable ds6 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  Mobileno,user_type,DB_number  from user_info  where Mobileno='" + System.Web.HttpContext.Current.Session["UidMob"].ToString().Replace("'", "''") + "' ");
+                    if (ds6.Rows.Count > 0)
+                    {
+                        if (ds6.Rows[0]["user_type"].ToString() == "1")
+                        {
+                            SqlConnectionStringBuilder Builder = new SqlConnectionStringBuilder(Database._WF_APPLICATION);
+                            string str6 = Builder.InitialCatalog;
+                            System.Web.HttpContext.Current.Session["con"] = Database._WF_APPLICATION.Replace(str6, ds6.Rows[0]["DB_number"].ToString());
+                            DataTable ds1 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select  top 1 user_id,Company_per, branch_per, department_per   from mst_user where Parent_User_Id = 1");
+                            Session["Branch_per"] = ds1.Rows[0]["branch_per"].ToString();
+                            Session["Department_per"] = ds1.Rows[0]["department_per"].ToString();
+                            Session["uid"] = ds1.Rows[0]["user_id"].ToString();
+                            Session["DisplayName"] = System.Web.HttpContext.Current.Session["UidMob"].ToString();
+                            Session["Company_per"] = ds1.Rows[0]["Company_per"].ToString();
+                            Response.Redirect("Welcome.aspx");
+                        }
+                        if (ds6.Rows[0]["user_type"].ToString() == "0")
+                        {
+
+                            SqlConnectionStringBuilder Builder1 = new SqlConnectionStringBuilder(Database._WF_APPLICATION);
+                            string str61 = Builder1.InitialCatalog;
+                            System.Web.HttpContext.Current.Session["con"] = Database._WF_APPLICATION.Replace(str61, ds6.Rows[0]["DB_number"].ToString());
+                            Session["uid"] = System.Web.HttpContext.Current.Session["UidMob"].ToString();
+                            Session["Branch_per"] = "0";
+                            Session["Department_per"] = "0";
+                            Session["Company_per"] = "0";
+                            Session["DisplayName"] = System.Web.HttpContext.Current.Session["UidMob"].ToString();
+                            Response.Redirect("EmployeeProfile.aspx");
+                        }
+                    }
+                }
+                else
+                {
+                    wrongpass.Text = "You have entered wrong OTP. Try again!";
+                }
+            }
+            else
+            {
+                wrongpass.Text = "Verification OTP expired. Please try again!";
+            }
+
+        }
+    }
+    protected void LinkButton1_Click(object sender, EventArgs e)
+    {
+
+        string Mono = Session["UidMob"].ToString();
+
+        string genertedOTP = TelreVo.BusinessObjectNew.loginOTP_User_info(Mono);
+        if (genertedOTP.Length == 6)
+        {
+
+            System.Web.HttpContext.Current.Session["UidMob"] = Mono;
+            System.Web.HttpContext.Current.Session["Otp"] = genertedOTP.Trim();
+            try
+            {
+                WebRequest wReqq = WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=YOUR_SMS_USER&password=YOUR_SMS_PASSWORD&senderid=YOUR_SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + Mono.Trim() + "&text=" + genertedOTP + " is your verification code for signup on Staff-Khata Cloud Attendance Software. Do not share the details&route=7");
+                WebResponse wRess = wReqq.GetResponse();
+                wRess.Close();
+            }
+            catch (Exception e4)
+            {
+            }
+            Response.Redirect("otplogin.aspx");
+        }
+    }
+}

@@ -1,0 +1,123 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+
+public partial class Emp_Changepwd : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        Response.Cache.SetCacheability(HttpCacheability.NoCache);
+        //   Avoid the page getting cached by various browsers
+
+        if (!Page.IsPostBack)
+        {
+
+            if (Session["language"] == "English")
+            {
+
+                lblChangePassword.Text = "Change Password";
+                lblOldPassword.Text = "Old Password";
+                lblNewPassword.Text = "New Password";
+                cmdsave.Text = "Save";
+                cmdcancel.Text = "Cancel";
+            }
+            else if (Session["language"] == "Thai")
+            {
+                lblChangePassword.Text = "เปลี่ยนรหัสผ่าน";
+                lblOldPassword.Text = "รหัสผ่านเก่า";
+                lblNewPassword.Text = "รหัสผ่านใหม่";
+                cmdsave.Text = "حفظ";
+                cmdcancel.Text = "ยกเลิก";
+            }
+            else if (Session["language"] == "Arabic")
+            {
+                lblChangePassword.Text = "تغيير كلمة السر";
+                lblOldPassword.Text = "كلمة السر القديمة";
+                lblNewPassword.Text = "كلمة السر الجديدة";
+                cmdsave.Text = "حفظ";
+                cmdcancel.Text = "إلغاء";
+
+            }
+
+            if (Session["utype"] == null)
+            {
+                Response.Redirect("Default.aspx");
+                return;
+            }
+
+        }
+
+
+    }
+
+    protected void cmdsave_Click(object sender, EventArgs e)
+    {
+        if (Session["utype"].ToString() == "admin")
+        {
+
+            try
+            {
+
+                if (TelreVo.BusinessObject.ValidatePassword(int.Parse(Session["uid"].ToString()), txtOld.Text).Rows.Count > 0)
+                {
+
+                    TelreVo.BusinessObject.ChangePassword(txtNew.Text, int.Parse(Session["uid"].ToString()));
+
+                    string message11 = "<script> alert('Message: Your Password Successfully Changed')</script>";
+                    this.Page.RegisterStartupScript("vv", message11.ToString());
+
+
+                }
+
+                else
+                {
+                    string message11 = "<script> alert('Error: Your Old Password not matched to database please try again ')</script>";
+                    this.Page.RegisterStartupScript("vv", message11.ToString());
+                }
+            }
+            catch (Exception E)
+            {
+
+                string message11 = "<script> alert('" + E.Message.ToString() + " ')</script>";
+                this.Page.RegisterStartupScript("vv", message11.ToString());
+            }
+
+        }
+        else
+        {
+            try
+            {
+
+                if (TelreVo.BusinessObject.Select_Emp_ValidatePassword(Session["empcode"].ToString(), txtOld.Text).Rows.Count > 0)
+                {
+
+                    TelreVo.BusinessObject.Update_EmpPassword(txtNew.Text, Session["empcode"].ToString());
+
+                    string message11 = "<script> alert('Message: Your Password Successfully Changed')</script>";
+                    this.Page.RegisterStartupScript("vv", message11.ToString());
+
+
+                }
+
+                else
+                {
+                    string message11 = "<script> alert('Error: Your Old Password not matched to database please try again ')</script>";
+                    this.Page.RegisterStartupScript("vv", message11.ToString());
+                }
+            }
+            catch (Exception E)
+            {
+
+                string message11 = "<script> alert('" + E.Message.ToString() + " ')</script>";
+                this.Page.RegisterStartupScript("vv", message11.ToString());
+            }
+        }
+
+    }
+    protected void cmdcancel_Click(object sender, EventArgs e)
+    {
+        Response.Redirect("EmployeeProfile.aspx");
+    }
+}

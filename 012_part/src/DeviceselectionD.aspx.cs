@@ -1,0 +1,285 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Data;
+using System.Data.OleDb;
+using ATF2Enrol;
+using ATF2Enrol.Data;
+public partial class DeviceselectionD : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        Response.Cache.SetCacheability(HttpCacheability.NoCache);
+        if (!IsPostBack)
+        {
+            WebSocketLoader.loaddevice();
+            CheckRights();
+            if (Database.menutype == "H" ){
+            userlist12.Attributes.Add("class", "container-fluid");
+        }
+        else
+        {
+            userlist12.Attributes.Add("class", "container");
+
+        }
+            string lang = (string)Session["language"];
+            Page.Title = "Device selection";
+           
+            if (Session["uid"] == null)
+            {
+                Response.Redirect("Default.aspx");
+                return;
+            }
+
+            DataTable DT = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select distinct MachineType from mst_machineType1");
+
+
+            DropDownList1.DataSource = DT;
+            DropDownList1.DataTextField = "MachineType";
+            DropDownList1.DataValueField = "MachineType";
+            DropDownList1.DataBind();
+
+            
+        }
+    }
+    private void CheckRights()
+    {
+    if (Session["uid"] == null)
+    {
+        return;
+    }
+    DataTable dtrights = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id='" + Session["uid"].ToString().Trim().Replace("'", "''") + "'");
+    if (dtrights.Rows.Count > 0)
+    {
+        string singrights = "";
+        int myright = 101;
+        bool permit = false;
+        string rightss = dtrights.Rows[0]["per"].ToString();
+        for (int i = 0; i < rightss.Length; i++)
+        {
+            if (rightss[i].ToString() == ",")
+            {
+                if (myright == Convert.ToInt32(singrights))
+                {
+                    permit = true;
+                }
+                singrights = "";
+            }
+            else
+            {
+                singrights = singrights + rightss[i].ToString().Trim();
+            }
+
+        }
+
+        if (permit == false)
+        {
+            Response.Redirect("welcome.aspx");
+        }
+    }
+
+    }
+    protected void BtnDel_Click(object sender, EventArgs e)
+    {
+        
+    }
+    protected void Button1_Click(object sender, EventArgs e)
+    {
+        Response.Redirect("Welcome.aspx");
+    }
+    protected void Btnadd_Click(object sender, EventArgs e)
+    {
+        if (DropDownList1.Text == "AT-Series")
+        {
+            Response.Redirect("Download52.aspx");
+        }
+         if (DropDownList1.Text == "RT-Series" || 
+            DropDownList1.Text == "S04 Controler(T)" || 
+            DropDownList1.Text == "S02 Controler(T)" || 
+            DropDownList1.Text == "T60" || 
+            DropDownList1.Text == "C101W" || 
+            DropDownList1.Text == "C121" || 
+            DropDownList1.Text == "T61N" || 
+            DropDownList1.Text == "RS10 Old" || 
+            DropDownList1.Text == "RS70 Old" || 
+            DropDownList1.Text == "T52" || 
+            DropDownList1.Text == "T16" || 
+            DropDownList1.Text == "T28-Old" || 
+            DropDownList1.Text == "T62" || 
+            DropDownList1.Text == "T61" || 
+            DropDownList1.Text == "RS20 Old"
+             )
+        { 
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "dd", @"alert('Message: This Device Model Not support Hardware Setup !')", true);
+            return;
+        }
+        if (DropDownList1.Text == "All Finger/Face Device" || 
+            DropDownList1.Text == "AP-Series" || 
+            DropDownList1.Text == "RP-Series" || 
+            DropDownList1.Text == "PRO 1400" || 
+            DropDownList1.Text == "PRO 1400T" || 
+            DropDownList1.Text == "T52 F(Wifi)" || 
+            DropDownList1.Text == "T52F +(Wifi)" || 
+            DropDownList1.Text == "RS 9" || 
+            DropDownList1.Text ==  "RS 20 New(Wifi)"||
+            DropDownList1.Text == "T401F+ (Wifi)" ||
+            DropDownList1.Text == "PRO 1100" ||
+            DropDownList1.Text == "PRO 1700" || 
+            DropDownList1.Text == "PRO 1800" || 
+            DropDownList1.Text == "T401F +" || 
+            DropDownList1.Text == "T401F (New)" || 
+            DropDownList1.Text == "RS20+" || 
+            DropDownList1.Text == "C101(NRT) WIFI" || 
+            DropDownList1.Text == "T62 F" || 
+            DropDownList1.Text == "T61 F" || 
+            DropDownList1.Text == "T71F" ||
+             DropDownList1.Text == "Pro1100+"
+            )
+        {
+            Response.Redirect("Download_P.aspx");
+        }
+
+        if (DropDownList1.Text == "EN-Face/Finger" || DropDownList1.Text == "EN-Finger")
+        {
+            Response.Redirect("Download_M.aspx");
+        }
+
+        if (WebSocketLoader.M60devicelist.Contains(DropDownList1.Text))
+        {
+            Response.Redirect("Download_M.aspx");
+        }
+
+        if (DropDownList1.Text == "AB-Series" || 
+            DropDownList1.Text == "RB-Series" || 
+            DropDownList1.Text == "PRO 1100F" || 
+            DropDownList1.Text == "PRO 1400F" || 
+            DropDownList1.Text == "RS 910(18 Digit)" || 
+            DropDownList1.Text == "RS 910" || 
+            DropDownList1.Text == "T501 Mini" ||
+            DropDownList1.Text == "T304F Mini" ||
+            DropDownList1.Text == "RS 9N" ||
+            DropDownList1.Text == "RS 9W" ||
+            DropDownList1.Text == "T 304F+" ||
+            DropDownList1.Text == "RS 70F" ||
+            DropDownList1.Text == "T 28F"
+            )
+        {
+            Response.Redirect("Download_M.aspx");
+        }
+
+        if (DropDownList1.Text == "PRO 1600")
+        {
+         Response.Redirect("Download_Pro1600.aspx");
+        }
+        if (DropDownList1.Text == "AF-Series" ||
+            DropDownList1.Text == "RF-Series" ||
+            DropDownList1.Text == "PRO 2 K" || 
+            DropDownList1.Text == "PRO 1400+" || 
+            DropDownList1.Text == "PRO 1500" || 
+            DropDownList1.Text == "Pro1800+" || 
+            DropDownList1.Text == "Pro 1900" || 
+            DropDownList1.Text == "Pro T52F")
+        {
+            Response.Redirect("DownloadPro2k.aspx");
+        }
+
+         if (DropDownList1.Text == "AMF 20" || DropDownList1.Text == "AMF 70")
+         {
+             Response.Redirect("Download52.aspx");
+         }
+
+         if (DropDownList1.Text == "AMF 30" ||
+             DropDownList1.Text == "AMF 23" || 
+             DropDownList1.Text == "AMF T52F+" || 
+             DropDownList1.Text == "AMF T52F" || 
+             DropDownList1.Text == "AMF 800" || 
+            DropDownList1.Text == "AMF 22" || 
+            DropDownList1.Text == "AMF 40" || 
+            DropDownList1.Text == "AMF 50" ||
+            DropDownList1.Text == "AMF 1400T" ||
+            DropDownList1.Text == "AMF 1800" ||
+            DropDownList1.Text == "AMF 1001" ||
+            DropDownList1.Text == "AMF 1100" ||
+            DropDownList1.Text == "AMF 1400" ||
+            DropDownList1.Text == "AMF 1700" ||
+            DropDownList1.Text == "AMF 700" 
+             )
+         {
+             Response.Redirect("Download_P.aspx");
+         }
+
+         if (DropDownList1.Text == "AMF 28" || 
+             DropDownList1.Text == "AMF 2K" || 
+             DropDownList1.Text == "AMF 1900T" ||
+             DropDownList1.Text == "AMF 1500" || 
+             DropDownList1.Text == "AMF 1900" 
+             )
+         {
+             Response.Redirect("DownloadPro2k.aspx");
+         }
+
+
+         if ( DropDownList1.Text == "S04 Controler(HF)" || 
+            DropDownList1.Text == "S02 Controler(HF)" || 
+            DropDownList1.Text == "HF60" || 
+            DropDownList1.Text == "C101HF" || 
+            DropDownList1.Text == "HF121" || 
+            DropDownList1.Text == "HF61N" || 
+            DropDownList1.Text == "HF10 Old" || 
+            DropDownList1.Text == "HF70 Old" || 
+            DropDownList1.Text == "HF52" || 
+            DropDownList1.Text == "HF16" || 
+            DropDownList1.Text == "HF28-Old" || 
+            DropDownList1.Text == "HF62" || 
+            DropDownList1.Text == "HF61" || 
+            DropDownList1.Text == "HF20 Old")
+         {
+             Response.Redirect("Download52.aspx");
+         }
+          
+      
+         if (DropDownList1.Text == "HF PRO 1400" || 
+             DropDownList1.Text == "HF PRO 1400T" || 
+             DropDownList1.Text == "HF52 F(Wifi)" || 
+             DropDownList1.Text == "HF52F +(Wifi)" || 
+             DropDownList1.Text == "HF 9" || 
+             DropDownList1.Text == "HF 20 New(Wifi)" || 
+             DropDownList1.Text == "HF401F+ (Wifi)" || 
+             DropDownList1.Text == "HF PRO 1100" || 
+             DropDownList1.Text == "HF PRO 1700" || 
+             DropDownList1.Text == "HF PRO 1800" || 
+             DropDownList1.Text == "HF401F +" || 
+             DropDownList1.Text == "HF401F (New)" || 
+             DropDownList1.Text == "HF20+" || 
+             DropDownList1.Text == "HF101(NRT) WIFI" || 
+             DropDownList1.Text == "HF61 F" || 
+             DropDownList1.Text == "HF71F" || 
+             DropDownList1.Text == "HF Pro1100+")
+         {
+             Response.Redirect("Download_P.aspx");
+         }
+
+       
+
+         if (DropDownList1.Text == "HF Pro 1900T" || 
+             DropDownList1.Text == "HF Pro 1900" || 
+             DropDownList1.Text == "HF PRO 1001" || 
+             DropDownList1.Text == "HF70 New" || 
+             DropDownList1.Text == "HF28 New" || 
+             DropDownList1.Text == "HF PRO 1500" ||
+             DropDownList1.Text == "HF PRO 2 K") 
+         {
+             Response.Redirect("DownloadPro2k.aspx");
+             return;
+         }
+
+         ScriptManager.RegisterStartupScript(this, this.GetType(), "dd", @"alert('Message: This Device Model Not support Hardware Setup !')", true);
+      
+    }
+    protected void DropDownList1_SelectedIndexChanged(object sender, EventArgs e)
+    {
+
+    }
+}
