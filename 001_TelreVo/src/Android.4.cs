@@ -18,10 +18,12 @@ using Microsoft.VisualBasic;
 
 public partial class Android : System.Web.Services.WebService
 {
+#if LEFT_OUT // the same helper is built from Android.3.cs
     private static string EscapeSqlText(string value)
     {
         return value == null ? null : value.Replace("'", "''");
     }
+#endif
 
     [WebMethod]
     [ScriptMethod(UseHttpGet = true, ResponseFormat = ResponseFormat.Json)]

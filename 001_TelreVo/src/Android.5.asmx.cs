@@ -27,10 +27,12 @@ using RestSharp;
 
 public partial class Android : System.Web.Services.WebService
 {
+#if LEFT_OUT // the same helper is built from Android.asmx.cs
     private static string SqlText(string value)
     {
         return value == null ? null : value.Replace("'", "''");
     }
+#endif
 
     [WebMethod]
     [System.Web.Script.Services.ScriptMethod(UseHttpGet = true, ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]

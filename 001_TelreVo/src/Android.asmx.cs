@@ -19,7 +19,7 @@ using System.Drawing.Imaging;
 
 [WebService(Namespace = "http://tempuri.org/")]
 [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
-public class Android : System.Web.Services.WebService
+public partial class Android : System.Web.Services.WebService
 {
     private string sReplicate(string sVal, int maxlength)
     {

@@ -863,8 +863,10 @@ public partial class Android : System.Web.Services.WebService
         return fullPath;
     }
 
+#if LEFT_OUT // the same helper is built from Android.asmx.cs
     private static string SqlText(string value)
     {
         return value == null ? "" : value.Replace("'", "''");
     }
+#endif
 }

@@ -21,10 +21,12 @@ using FirebaseAdmin.Messaging;
 public partial class Android_New : System.Web.Services.WebService
 {
 
+#if LEFT_OUT // the same helper is built from Android_New.cs
     private static string EscapeSqlText(string value)
     {
         return value == null ? null : value.Replace("'", "''");
     }
+#endif
 
     [WebMethod]
     [System.Web.Script.Services.ScriptMethod(UseHttpGet = true, ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]

@@ -15,10 +15,12 @@ using System.Web.UI.WebControls;
 
 public partial class Android_New : System.Web.Services.WebService
 {
+#if LEFT_OUT // the same helper is built from Android_New.cs
     private static string EscapeSqlText(string value)
     {
         return value == null ? null : value.Replace("'", "''");
     }
+#endif
 
     private static string KeepIdListChars(string value)
     {

@@ -20,7 +20,6 @@ using System.Net.Mail;
 using System.IO;
 using System.Net.NetworkInformation;
 
-using SchoolAdminBLL;
 using Microsoft.Win32;
 using System.Data.SqlTypes;
 using System.Security.AccessControl;

@@ -691,10 +691,12 @@ public partial class Android_New : System.Web.Services.WebService {
     }
     #endregion
 
+#if LEFT_OUT // the same helper is built from Android_New.cs
     private static string EscapeSqlText(string value)
     {
         return value == null ? "" : value.Replace("'", "''");
     }
+#endif
 
     private static string ToSqlNumber(string value)
     {

@@ -394,6 +394,12 @@ public partial class Android_New : System.Web.Services.WebService
         }
         return FormMassage;
     }
+    private readonly System.Text.RegularExpressions.Regex _sqlScriptSplitRegEx
+     = new System.Text.RegularExpressions.Regex(@"^\s*GO\s*$",
+     System.Text.RegularExpressions.RegexOptions.IgnoreCase |
+     System.Text.RegularExpressions.RegexOptions.Multiline |
+     System.Text.RegularExpressions.RegexOptions.Compiled);
+
     public void ExecuteSqlScript(string scriptText, string constr)
     {
         if (String.IsNullOrEmpty(scriptText))
@@ -433,7 +439,7 @@ public partial class Android_New : System.Web.Services.WebService
         dt = Database.ExecuteTextDataTable(Constr, "select isnull(Max(companyId),0)as companyId from dbo.mst_company");
         DataTable Mst_Company = QueryWithParameters(Constr, "Select * from Mst_COmpany   Where CompanyName=@CompanyName", new Dictionary<string, object> { { "@CompanyName", CompanyNAme.Trim() } });
         abc[0] = "Message: This Record Alaready Exist";
-        TelreVo.BusinessObject.InsertMst_Company_Android(Constr, CompanyNAme, "", addresss, Phoneno, "", "", "", "", "", "", "", 0, 0, 0, "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", 0);
+        TelreVo.BusinessObject.InsertMst_Company_Android(Constr, CompanyNAme, "", addresss, Phoneno, "", "", "", "", "", "", "", 0, 0, 0, "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", 0);
         if (dt.Rows.Count > 0)
         {
             if (dt.Rows[0]["companyId"].ToString() == "0")

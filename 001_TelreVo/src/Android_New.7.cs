@@ -19,10 +19,12 @@ using System.Xml.Schema;
 
 public partial class Android_New : System.Web.Services.WebService
 {
+#if LEFT_OUT // the same helper is built from Android_New.2.asmx.cs
     private static string SqlText(string value)
     {
         return value == null ? "" : value.Replace("'", "''");
     }
+#endif
 
     private static string SqlNumber(string value)
     {

@@ -811,4 +811,19 @@ string user_privilege, string backup_number)
 
         return st;
     }
+    /// <summary>
+    /// Attendance_Process for one employee: builds the roster days and recalculates them.
+    /// </summary>
+    private string Attendance_Process_ByEmpid(string loginname, string UserName, string FromDate, string ToDate, string Empid)
+    {
+        string constr = loginname == "5550123456" ? setcon() : setcon_Multiuser(loginname.Trim());
+        DataTable HolidayAdd = Database.ExecuteTextDataTable(constr, @"SELECT holidaydate,empid  from Mst_Holiday where    convert(char(10) ,holidaydate,112)  between  '" + DateTime.Parse(FromDate).ToString("yyyyMMdd") + "' and  '" + DateTime.Parse(ToDate).ToString("yyyyMMdd") + "'");
+        DataTable dtcheckapi = Database.ExecuteTextDataTable(constr, @"Select * from  Sms_Api");
+        DataTable Mst_allshift = Database.ExecuteTextDataTable(constr, @"Select * from mst_shift order by shiftcode");
+        Process_Data.GenerateDutyRegisterforMonthFast(double.Parse(Empid), DateTime.Parse(ToDate), DateTime.Parse(ToDate), constr, 0);
+        Process_Data.CalculateAttendanceFast(double.Parse(Empid), DateTime.Parse(FromDate), DateTime.Parse(ToDate), constr, dtcheckapi, Mst_allshift, 0, HolidayAdd.Rows.Count > 0 ? 1 : 0);
+        LateArrival(Empid, DateTime.Parse(FromDate).Month, DateTime.Parse(FromDate).Year, constr, dtcheckapi, Mst_allshift);
+        OtinDays(Empid, DateTime.Parse(FromDate).Month, DateTime.Parse(FromDate).Year, constr);
+        return "Attendance Process Complete";
+    }
 }

@@ -16,7 +16,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
 using TelreVo;
-using SelmeLioIntegratedERP.BusinessObject_UI;
 using Zaltezo._7;
 using System.Web.UI;
 

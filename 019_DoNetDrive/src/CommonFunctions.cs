@@ -151,6 +151,13 @@ public class CommonFunctions
         }
     }
     /// <summary>
+    /// Push to the newer mobile app, sent the same way.
+    /// </summary>
+    public System.Threading.Tasks.Task SendNotificationFromFirebaseCloud_NewMobileapp(string message, string deviceId, string title, int type, string imageurl)
+    {
+        return SendNotificationFromFirebaseCloud(message, deviceId, title, type, imageurl);
+    }
+    /// <summary>
     /// Scales a base64 image to fit inside lnWidth x lnHeight, keeping the aspect ratio, and
     /// returns a PNG as base64. Returns null when decoding fails.
     /// </summary>

@@ -10,15 +10,12 @@ using Zaltezo._7;
 using DoNetDrive.Protocol.Door8800;
 using DoNetDrive.Core.Connector;
 using DoNetDrive.Protocol.Transaction;
-using Common;
 using DotNetty.Buffers;
-using static Common.CommandRespond;
-using static Common.ManageDatabase;
 using DoNetDrive.Core.Connector.TCPServer.Client;
 using System.Net.Mail;
 using System.Net.Sockets;
 
-public class Database
+public partial class Database
 {
     #region Fields (26)
 

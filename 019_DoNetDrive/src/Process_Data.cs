@@ -6,7 +6,7 @@ using System.Collections;
 using Microsoft.VisualBasic;
 
 
-public static class Process_Data
+public static partial class Process_Data
 {
 
     /// <summary>

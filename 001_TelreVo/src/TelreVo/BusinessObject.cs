@@ -9,7 +9,7 @@ using System.Configuration;
 
 namespace TelreVo
 {
-public class BusinessObject
+public partial class BusinessObject
 {
 
 	public BusinessObject()

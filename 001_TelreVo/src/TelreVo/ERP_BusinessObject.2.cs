@@ -1,7 +1,6 @@
 using System.Data;
 using System.Data.SqlClient;
 using System.Web;
-using System.Web.HtmlControls;
 using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
