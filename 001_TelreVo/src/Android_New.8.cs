@@ -17,7 +17,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Google.Apis.Auth;
 using RestSharp;
-using Org.BouncyCastle.Utilities;
 using FirebaseAdmin;
 using Google.Apis.Auth.OAuth2;
 

@@ -28,3 +28,13 @@ public class Global : HttpApplication
         WebSocketLoader.loaddevice();
     }
 }
+
+namespace ASP
+{
+    /// <summary>
+    /// The application class under the name the pages' designer files give it.
+    /// </summary>
+    public class global_asax : Global
+    {
+    }
+}

@@ -18,6 +18,7 @@ using System.Web.UI.HtmlControls;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using iTextSharp.text.html.simpleparser;
+using HTMLWorker = iTextSharp.text.html.simpleparser.HtmlWorker;
 /// <summary>
 /// Sends e-mail messages and invoice PDFs.
 /// </summary>

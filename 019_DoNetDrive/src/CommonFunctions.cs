@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using WebApplication1.Models;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
@@ -293,6 +292,7 @@ public class CommonFunctions
     /// Returns a number from min up to max, with max excluded. When max equals min, Random.Next
     /// returns min; when max is below min, Random.Next throws.
     /// </summary>
+#if !NETFRAMEWORK // RandomNumberGenerator.GetInt32 is not in .NET Framework; the site does not call this
     public static int GetRandomNumber(int min, int max)
     {
         int functionReturnValue = 0;
@@ -300,6 +300,7 @@ public class CommonFunctions
         functionReturnValue = Convert.ToInt32(Math.Round(new decimal(rndNumber)));
         return functionReturnValue;
     }
+#endif
 
     public static bool IsValidEMailAddress(string emailAddress)
     {

@@ -1553,7 +1553,7 @@ public static partial class Process_Data
 									{
 										isAdjustment = 0;
 									}
-									string[] holidayEmpIds = dtholiday.Rows[0]["empid"].ToString().Split(',', StringSplitOptions.None);
+									string[] holidayEmpIds = dtholiday.Rows[0]["empid"].ToString().Split(new[] { ',' }, StringSplitOptions.None);
 									string stringToFind = dt3.Rows[0]["Empid"].ToString();
 									string foundEmpId = Array.Find(holidayEmpIds, element => element == stringToFind);
 									// isworkingholiday holds over to later days whenever it is not
