@@ -15,6 +15,9 @@ public class ConnectMachine : System.Web.Services.WebService
     {
     }
 
+    // The database server the fixed addresses stood for: a setting that points at this machine.
+    private static readonly string DbServer = System.Configuration.ConfigurationManager.ConnectionStrings["DbServer"].ConnectionString;
+
     private static string BuildConnectionString(string server, string database)
     {
         SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
@@ -54,7 +57,7 @@ public class ConnectMachine : System.Web.Services.WebService
     [WebMethod]
     public System.Data.DataTable Select_AllEmployeeId(string con)
     {
-        con = con.Replace("203.0.113.20", "203.0.113.10");
+        con = con.Replace("203.0.113.20", DbServer);
         System.Data.DataTable result = new System.Data.DataTable("Employee");
         
         result.Columns.Add("Empid", typeof(string));
@@ -72,7 +75,7 @@ public class ConnectMachine : System.Web.Services.WebService
     [WebMethod]
     public string MarkAttendance(System.Data.DataTable dt, int mno, string con)
     {
-        con = con.Replace("203.0.113.20", "203.0.113.10");
+        con = con.Replace("203.0.113.20", DbServer);
         SqlConnection myconn = new SqlConnection(con);
         string CardNo;
         string cdt;
@@ -247,7 +250,7 @@ public class ConnectMachine : System.Web.Services.WebService
     [WebMethod]
     public System.Data.DataTable GetAttendance(string fromDate, string toDate,  string loginname,string Machineno)
     {
-        string Connstr = BuildConnectionString("192.168.98.121", loginname.Trim());
+        string Connstr = BuildConnectionString(DbServer, loginname.Trim());
         System.Data.DataTable Dt = new System.Data.DataTable();
         System.Data.DataTable dtAll = QueryTable(Connstr, "select * from tran_MAchinerawpunch Where convert(char(10),punchdatetime,101) Between @fromDate and @toDate  and machineno=@machineno", new SqlParameter("@fromDate", fromDate), new SqlParameter("@toDate", toDate.Trim()), new SqlParameter("@machineno", Machineno));
 
@@ -261,7 +264,7 @@ public class ConnectMachine : System.Web.Services.WebService
     [WebMethod]
     public System.Data.DataTable GetAttendanceB(string Empcode, string Date, string loginname)
     {
-        string Connstr = BuildConnectionString("203.0.113.10", loginname.Trim());
+        string Connstr = BuildConnectionString(DbServer, loginname.Trim());
         System.Data.DataTable Dt = new System.Data.DataTable();
         
         string datet = Date.Substring(6, 4) + "/" + Date.Substring(3, 2) + "/" + Date.Substring(0, 2);
@@ -275,7 +278,7 @@ public class ConnectMachine : System.Web.Services.WebService
     [WebMethod]
     public int InsertAttendance(string Empcode, string Date, string In, string Out, string loginname)
     {
-        string Connstr = BuildConnectionString("203.0.113.10", loginname.Trim());
+        string Connstr = BuildConnectionString(DbServer, loginname.Trim());
 
 
 
@@ -334,7 +337,7 @@ public class ConnectMachine : System.Web.Services.WebService
     [WebMethod]
     public System.Data.DataTable GetDataTable(string query, string con)
     {
-        con = con.Replace("203.0.113.20", "203.0.113.10");
+        con = con.Replace("203.0.113.20", DbServer);
         System.Data.DataTable dt1 = new System.Data.DataTable();
         System.Data.DataTable dtAll = Database.ExecuteTextDataTable(con, query);
 
@@ -349,7 +352,7 @@ public class ConnectMachine : System.Web.Services.WebService
     [WebMethod]
     public void InsertData(string query, string con)
     {
-        con = con.Replace("203.0.113.20", "203.0.113.10");
+        con = con.Replace("203.0.113.20", DbServer);
         
         
         Database.ExecuteText(con, query);
@@ -358,7 +361,7 @@ public class ConnectMachine : System.Web.Services.WebService
     [WebMethod]
     public void InsertDatawithparametrers(string query, string con,object ob1)
     {
-        con = con.Replace("203.0.113.20", "203.0.113.10");
+        con = con.Replace("203.0.113.20", DbServer);
 
         SqlConnection myconn = new SqlConnection(con);
         myconn.Open();
@@ -374,7 +377,7 @@ public class ConnectMachine : System.Web.Services.WebService
     [WebMethod]
     public void CalculateAttendance1(DateTime mNDate, DateTime MxDate, string conn)
     {
-        conn = conn.Replace("203.0.113.20", "203.0.113.10");
+        conn = conn.Replace("203.0.113.20", DbServer);
         DataTable dtemp = AttendanceCalculation.Select_AllEmployeeId1(conn);
         
         AttendanceCalculation.RemoveDuplicatePunch(mNDate, MxDate, conn);
@@ -387,7 +390,7 @@ public class ConnectMachine : System.Web.Services.WebService
     [WebMethod]
     public void RemoveDuplicate(DateTime d1, DateTime d2, string con)
     {
-        con = con.Replace("203.0.113.20", "203.0.113.10");
+        con = con.Replace("203.0.113.20", DbServer);
         AttendanceCalculation.RemoveDuplicatePunch(d1, d2, con);
 
     }

@@ -30,7 +30,7 @@ public class Vtp : System.Web.Services.WebService
     public string[] VTPIMEICheck(string IMEINo)
     {
         string[] Res = new string[1];
-        string con = "SERVER =203.0.113.10;Database=selmeliowebuser;uid=sa;pwd=<PASSWORD>;MultipleActiveResultSets=True;";
+        string con = "SERVER =" + System.Configuration.ConfigurationManager.ConnectionStrings["DbServer"].ConnectionString + ";Database=selmeliowebuser;uid=sa;pwd=<PASSWORD>;MultipleActiveResultSets=True;";
         try
         {
             int ROW = CountImeiRows(con, IMEINo.Trim());
