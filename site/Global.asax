@@ -1,0 +1,1 @@
+<%@ Application Inherits="Global" Language="C#" %>
