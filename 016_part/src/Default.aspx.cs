@@ -8,7 +8,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Dorvoza.FingerkeeperCloud.Web;
 
 public partial class _Default : System.Web.UI.Page
 {
