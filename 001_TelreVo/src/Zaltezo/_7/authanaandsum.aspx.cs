@@ -3,11 +3,6 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.Web;
-using System.Web.Security;
-using System.Web.UI;
-using System.Web.UI.HtmlControls;
-using System.Web.UI.WebControls;
-using System.Web.UI.WebControls.WebParts;
 
 namespace Zaltezo._7
 {
