@@ -1,0 +1,16 @@
+public partial class AccountExpireMessage
+{
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    protected global::System.Web.UI.WebControls.Label acc;
+    protected global::System.Web.UI.WebControls.Label Label1;
+    protected global::System.Web.UI.WebControls.Label Label12;
+    protected global::System.Web.UI.WebControls.LinkButton LinkButton1;
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl div1;
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl div2;
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl div3;
+    protected global::System.Web.UI.WebControls.Label Label2;
+    protected global::System.Web.UI.WebControls.Label Label3;
+    protected global::System.Web.UI.WebControls.Label Label4;
+    protected global::System.Web.UI.WebControls.Label Label5;
+    protected global::System.Web.UI.WebControls.Label Lblsupportno;
+}

@@ -1,0 +1,13 @@
+public partial class ApprovePunch
+{
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl approvepunch;
+    protected global::System.Web.UI.WebControls.Label lblApprovedEmployeeManualPunch;
+    protected global::System.Web.UI.WebControls.Label lblSelectMonth;
+    protected global::System.Web.UI.WebControls.TextBox txtdate;
+    protected global::System.Web.UI.WebControls.Panel Panel6;
+    protected global::Heidarpour.WebControlUI.DatePicker txtdate1;
+    protected global::System.Web.UI.WebControls.Button Btnadd;
+    protected global::System.Web.UI.WebControls.Button BtnDel;
+    protected global::System.Web.UI.WebControls.Button Button1;
+    protected global::System.Web.UI.WebControls.GridView Grid1;
+}

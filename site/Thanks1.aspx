@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Thanks1" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <title>Payment</title>
+</head>
+<body id="main135" runat="server">
+    <form id="form1" runat="server">
+        <p><asp:Label ID="lblbrand" runat="server" /> <asp:Label ID="Label3" runat="server" /> <asp:Label ID="lblemail" runat="server" /></p>
+        <div id="ss4" runat="server">
+            <p>Thank you, your payment is received.</p>
+            <asp:GridView ID="GridView1" runat="server" OnSelectedIndexChanged="GridView1_SelectedIndexChanged" />
+        </div>
+        <div id="printablediv" runat="server">
+            <p>Your payment is not complete.</p>
+        </div>
+        <p>Transaction <asp:Label ID="TXNID" runat="server" />, status <asp:Label ID="ORDERID" runat="server" />, amount <asp:Label ID="lblamount" runat="server" /></p>
+        <p>Corporate Id <asp:Label ID="Label4" runat="server" />, users <asp:Label ID="Label5" runat="server" />, date <asp:Label ID="Label6" runat="server" /></p>
+        <asp:Button ID="btnpayment" runat="server" Text="Pay again" OnClick="btnpayment_Click" />
+        <asp:LinkButton ID="LinkButton1" runat="server" Text="Home" OnClick="LinkButton1_Click" />
+        <p>Bill no <asp:TextBox ID="TextBox1" runat="server" /> <asp:Button ID="Button1" runat="server" Text="Send bill" OnClick="Button1_Click" /></p>
+    </form>
+</body>
+</html>
