@@ -10,7 +10,6 @@ using System.Web.UI.WebControls.WebParts;
 
 using System.Data.Sql; 
 using System.Data.SqlClient;
-using SelmelioDateTime;
 
 public partial class GetImage : System.Web.UI.Page
 {

@@ -11,7 +11,7 @@ using System.Text;
 
 
 
-public partial class SendSms : System.Web.UI.Page
+public partial class Send_Sms : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {

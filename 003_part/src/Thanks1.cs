@@ -13,7 +13,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Configuration;
 using System.IO;
-using SelmelioDateTime;
 using System.Net;
 
 using Newtonsoft.Json.Linq;

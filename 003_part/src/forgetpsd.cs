@@ -70,7 +70,7 @@ public partial class forgetpsd {
     /// Auto-generated field.
     /// To modify move field declaration from designer file to code-behind file.
     /// </remarks>
-    protected global::System.Web.UI.HtmlControls.HtmlElement main128;
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl main128;
     
     /// <summary>
     /// Profile property.

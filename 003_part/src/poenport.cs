@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 
 using System.Data.Sql;
 using System.Data.SqlClient;
-using SelmelioDateTime;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using System.Net.Mail;

@@ -6,13 +6,11 @@ using System.IO;
 
 using System.Data.Sql;
 using System.Data.SqlClient;
-using SelmelioDateTime;
 using System.Data;
 using System.Net;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 
-using OtpNet;
 using TelreVo;
 using System.Runtime.Serialization.Json;
 public partial class verifypass : System.Web.UI.Page
