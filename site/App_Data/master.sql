@@ -402,3 +402,42 @@ BEGIN CATCH
     RETURN
 END CATCH
 GO
+
+-- Raw punches and devices, read here by the ERP export (Data_ForErp).
+CREATE TABLE [dbo].[Tran_MachineRawPunch] (
+    [Tran_MachineRawPunchId] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [CardNo] nvarchar(50) NULL,
+    [PunchDatetime] datetime NULL,
+    [MachineNo] nvarchar(50) NULL,
+    [IsManual] nvarchar(5) NULL,
+    [P_Day] nvarchar(5) NULL,
+    [temp] nvarchar(50) NULL,
+    [inOut] nvarchar(10) NULL,
+    [DeviceIp_SRNo] nvarchar(255) NULL,
+    [Paycode] nvarchar(50) NULL,
+    [remark] nvarchar(255) NULL,
+    [EmailId] nvarchar(255) NULL,
+    [GpsAddress] nvarchar(500) NULL,
+    [V_Name] nvarchar(255) NULL,
+    [V_Address] nvarchar(255) NULL,
+    [V_PhoneNo] nvarchar(50) NULL,
+    [SendData] int NULL,
+    [viewinfo] int NULL,
+    [showData] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[mst_machineType1] (
+    [MachineId] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [MachineNo] nvarchar(50) NULL,
+    [MachineType] nvarchar(100) NULL,
+    [MachineIp] nvarchar(255) NULL,
+    [Port] nvarchar(50) NULL,
+    [pwd] varchar(50) NULL,
+    [BranchId] int NULL,
+    [UserId] int NULL,
+    [IsDyndns] nvarchar(50) NULL,
+    [In_out] nvarchar(10) NULL,
+    [TimeZone1] nvarchar(100) NULL
+)
+GO
