@@ -49,6 +49,11 @@ namespace Microsoft.Reporting.WebForms
         {
         }
 
+        // No report expressions run here, so there is no sandbox to grant permissions to.
+        public void SetBasePermissionsForSandboxAppDomain(System.Security.PermissionSet permissions)
+        {
+        }
+
         public byte[] Render(string format)
         {
             string mimeType, encoding, fileNameExtension;
