@@ -33,6 +33,9 @@
         <p>Users <asp:DropDownList ID="UserList" runat="server" /> <asp:DropDownList ID="DropDownList1" runat="server" /></p>
 
         <asp:Panel ID="Panel2" runat="server">
+            <p>Select a device and connect it first.</p>
+        </asp:Panel>
+        <div>
             <p>User ID <asp:TextBox ID="UserID" runat="server" /> Name <asp:TextBox ID="UserName" runat="server" />
                Password <asp:TextBox ID="Password" runat="server" /> Card <asp:TextBox ID="CardNum" runat="server" />
                Privilege <asp:DropDownList ID="UserPriv" runat="server">
@@ -44,7 +47,7 @@
             <p><asp:Button ID="Button11" runat="server" Text="Show user" OnClick="Button11_Click1" />
                <asp:Button ID="btnviewphoto" runat="server" Text="View photo" OnClick="btnviewphoto_Click" />
                <asp:Button ID="btnsetuser" runat="server" Text="Set user" OnClick="btnsetuser_Click" /></p>
-        </asp:Panel>
+        </div>
         <p><asp:Button ID="Button5" runat="server" Text="Upload all stored users" OnClick="Button5_Click" />
            <asp:Button ID="Button4" runat="server" Text="Upload checked users" Visible="false" OnClick="Button4_Click" />
            <asp:Button ID="ButtonUploadFace" runat="server" Text="Upload checked users (face devices)" OnClick="Button11_Click" />

@@ -13,6 +13,7 @@
 </head>
 <body id="main127" runat="server">
     <form id="form1" runat="server">
+        <asp:ScriptManager ID="ScriptManager1" runat="server" />
         <h3>Sign up: <asp:Label ID="lblcompanyname" runat="server" /></h3>
         <p>Free for <asp:Label ID="lblfreeuser" runat="server" /> users and <asp:Label ID="lblmonths" runat="server" /> months.</p>
         <div id="Pricelist" runat="server"><a href="NewPrice.aspx">Price list</a></div>
