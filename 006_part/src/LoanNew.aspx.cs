@@ -234,7 +234,7 @@ public partial class LoanNew : System.Web.UI.Page
                 var titleStyle = FontFactory.GetFont("Helvetica-Bold", 14);
                 var headingStyle = FontFactory.GetFont("Helvetica-Bold", 10);
                 var normalStyle = FontFactory.GetFont("Helvetica", 8);
-                var amountStyle = FontFactory.GetFont("Helvetica-Bold", 9, BaseColor.BLUE);
+                var amountStyle = FontFactory.GetFont("Helvetica-Bold", 9, BaseColor.Blue);
 
 
                 // Title
@@ -393,7 +393,7 @@ public partial class LoanNew : System.Web.UI.Page
             PdfWriter.GetInstance(doc, stream);
             doc.Open();
 
-            var titleFont = FontFactory.GetFont("Helvetica-Bold", 16, BaseColor.ORANGE);
+            var titleFont = FontFactory.GetFont("Helvetica-Bold", 16, BaseColor.Orange);
             var normalFont = FontFactory.GetFont("Helvetica", 11);
             var boldFont = FontFactory.GetFont("Helvetica-Bold", 11);
 
@@ -1438,7 +1438,7 @@ public partial class LoanNew : System.Web.UI.Page
 
             // Company Name
             string companyName = dt.Rows.Count > 0 ? "Company: " + dt.Rows[0]["CompanyName"].ToString() : "Company Name";
-            Font companyFont = FontFactory.GetFont("Arial", 10, Font.BOLD, BaseColor.BLUE);
+            Font companyFont = FontFactory.GetFont("Arial", 10, Font.BOLD, BaseColor.Blue);
             doc.Add(new Paragraph(companyName, companyFont) { Alignment = Element.ALIGN_LEFT, SpacingAfter = 5 });
 
             // Table
@@ -1452,7 +1452,7 @@ public partial class LoanNew : System.Web.UI.Page
             table.SetWidths(widths);
 
             // Table Header
-            Font cellFont = FontFactory.GetFont("Arial", 10, Font.BOLD, BaseColor.WHITE);
+            Font cellFont = FontFactory.GetFont("Arial", 10, Font.BOLD, BaseColor.White);
             foreach (DataColumn col in dtOutput.Columns)
             {
                 PdfPCell cell = new PdfPCell(new Phrase(col.ColumnName, cellFont))
@@ -1466,7 +1466,7 @@ public partial class LoanNew : System.Web.UI.Page
 
             // Data Cell
 
-            Font dataFont = FontFactory.GetFont("Arial", 9, Font.NORMAL, BaseColor.BLACK);
+            Font dataFont = FontFactory.GetFont("Arial", 9, Font.NORMAL, BaseColor.Black);
             bool alternate = false;
 
             foreach (DataRow row in dtOutput.Rows)
@@ -1475,7 +1475,7 @@ public partial class LoanNew : System.Web.UI.Page
                 {
                     PdfPCell dataCell = new PdfPCell(new Phrase(item?.ToString() ?? "", dataFont))
                     {
-                        BackgroundColor = alternate ? new BaseColor(230, 230, 230) : BaseColor.WHITE,
+                        BackgroundColor = alternate ? new BaseColor(230, 230, 230) : BaseColor.White,
                         Padding = 5
                     };
                     table.AddCell(dataCell);
@@ -1484,8 +1484,8 @@ public partial class LoanNew : System.Web.UI.Page
             }
 
             // Grand Total
-            Font footerFont = FontFactory.GetFont("Arial", 9, Font.BOLD, BaseColor.BLACK);
-            BaseColor footerBg = BaseColor.WHITE;
+            Font footerFont = FontFactory.GetFont("Arial", 9, Font.BOLD, BaseColor.Black);
+            BaseColor footerBg = BaseColor.White;
 
             table.AddCell(new PdfPCell(new Phrase("Grand Total", footerFont))
             {

@@ -882,7 +882,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
             #region Enroll
             try
             {
-                Process_Data.insert_employee(asUserId, constr, user_name, asDevId);
+                Database.insert_employee(asUserId, constr, user_name, asDevId);
             }
             catch (Exception ex)
             { }

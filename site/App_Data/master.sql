@@ -441,3 +441,14 @@ CREATE TABLE [dbo].[mst_machineType1] (
     [TimeZone1] nvarchar(100) NULL
 )
 GO
+
+-- Users stored from the devices, read here by the device page (Pro_PHardware).
+CREATE TABLE [dbo].[tbl_realtime_enroll_data] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [update_time] datetime NOT NULL,
+    [device_id] nvarchar(24) NOT NULL,
+    [user_id] nvarchar(24) NOT NULL,
+    [user_data] varbinary(max) NULL,
+    [Model] nvarchar(50) NULL
+)
+GO

@@ -1,0 +1,19 @@
+<%@ Page Title="Repair Shift Errors" Language="C#" MasterPageFile="~/Realtimesite.Master" AutoEventWireup="true" Inherits="GenrateErrorSift" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
+</asp:Content>
+<asp:Content ID="Content2" ContentPlaceHolderID="MainContent" runat="server">
+    <h3>Employees with fewer than 28 attendance rows this month</h3>
+    <asp:Button ID="Btnadd" runat="server" Text="Generate" OnClick="Btnadd_Click" />
+    <asp:Button ID="Button1" runat="server" Text="Close" OnClick="Button1_Click" />
+    <asp:GridView ID="Grid1" runat="server" AutoGenerateColumns="false" DataKeyNames="empid" OnDataBound="Grid1_DataBound">
+        <Columns>
+            <asp:TemplateField HeaderText="Select">
+                <ItemTemplate><asp:CheckBox ID="cbRows" runat="server" /></ItemTemplate>
+            </asp:TemplateField>
+            <asp:BoundField DataField="Empcode" HeaderText="Employee Code" />
+            <asp:BoundField DataField="EmpName" HeaderText="Employee Name" />
+            <asp:BoundField DataField="count" HeaderText="Rows" />
+            <asp:BoundField DataField="ShiftStartDate" HeaderText="Shift Start Date" />
+        </Columns>
+    </asp:GridView>
+</asp:Content>
