@@ -624,7 +624,7 @@ CREATE TABLE [dbo].[Tran_ManualPunch_loc] (
     [ImeiNo] varchar(130) NULL,
     [remark1] nvarchar(500) NULL,
     [imagepath] nvarchar(500) NULL,
-    [ImageData] nvarchar(max) NULL,
+    [ImageData] varbinary(max) NULL,
     [AttendanceType] nvarchar(50) NULL,
     [temp1] nvarchar(255) NULL,
     [temp2] nvarchar(50) NULL
