@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using Microsoft.Reporting.WebForms;
-using HEIDARPOUR.Classes;
 public class Arabic_Emp_ReportViewer : System.Web.UI.Page
 {
 

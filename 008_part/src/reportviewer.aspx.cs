@@ -9,14 +9,13 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using TelreVo;
-using TelreVo .ReportDataset;
 using System.IO;
 using System.Drawing;
 using System.Drawing.Imaging;
 using Microsoft.Reporting.WebForms;
 using System.Data.SqlClient;
 
-public partial class ReportViewer : System.Web.UI.Page
+public partial class ReportViewer_vietnamese : System.Web.UI.Page
 {
     private string comp_name;
     private string comp_address;

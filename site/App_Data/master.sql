@@ -1,4 +1,4 @@
--- The master database (connection string SqlConnFkWeb, catalog TelreVoMaster; TelreVoBackup holds the
+-- The master database (connection string SqlConnFkWeb, catalog selmeliowebuser; selmeliowebuserBackup holds the
 -- copy of User_Info): the companies signed up, sign-up OTPs, devices, the FK command queue, partners,
 -- prices and payments. scripts/start-site runs it once on an empty data folder, split on GO lines.
 
