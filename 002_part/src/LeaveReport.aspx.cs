@@ -1002,7 +1002,7 @@ public partial class LeaveReport : System.Web.UI.Page
                     gv.RenderControl(hw);
                     StringReader sr = new StringReader(sw.ToString());
                     iTextSharp.text.Document pdfDoc = new iTextSharp.text.Document(iTextSharp.text.PageSize.A4, 10f, 10f, 10f, 0.0F);
-                    iTextSharp.text.html.simpleparser.HTMLWorker htmlparser = new iTextSharp.text.html.simpleparser.HTMLWorker(pdfDoc);
+                    iTextSharp.text.html.simpleparser.HtmlWorker htmlparser = new iTextSharp.text.html.simpleparser.HtmlWorker(pdfDoc);
                     iTextSharp.text.pdf.PdfWriter.GetInstance(pdfDoc, Response.OutputStream);
                     pdfDoc.Open();
                     htmlparser.Parse(sr);

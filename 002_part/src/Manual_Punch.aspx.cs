@@ -62,9 +62,9 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
     protected System.Web.UI.WebControls.Panel PanelTxtPunchDate;
     protected System.Web.UI.WebControls.TextBox TxtPunchDate;
     protected System.Web.UI.WebControls.Label Label2;
-    protected System.Web.UI.HtmlControls.HtmlInputGenericControl txttime;
+    protected System.Web.UI.HtmlControls.HtmlInputText txttime; // Mono has no HtmlInputGenericControl
     protected System.Web.UI.WebControls.Label lblOutTime;
-    protected System.Web.UI.HtmlControls.HtmlInputGenericControl TxtOutTime;
+    protected System.Web.UI.HtmlControls.HtmlInputText TxtOutTime; // Mono has no HtmlInputGenericControl
     protected System.Web.UI.WebControls.Label lblRemark;
     protected System.Web.UI.WebControls.TextBox txtremark;
     protected System.Web.UI.WebControls.Label Label8;

@@ -12,7 +12,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using Microsoft.Reporting.WebForms;
 using System.Collections.Generic;
-using BusinessObject;
 using System.Web.Services;
 using System.Web.Script.Serialization;
 
@@ -26,7 +25,7 @@ public partial class NewReportViewer : System.Web.UI.Page
     protected System.Web.UI.WebControls.Button cmdsave;
     protected System.Web.UI.WebControls.Button cmdcancel;
     protected Microsoft.Reporting.WebForms.ReportViewer ReportViewer1;
-    protected System.Web.UI.HtmlControls.HtmlIframe frmPrint;
+    protected System.Web.UI.HtmlControls.HtmlGenericControl frmPrint; // Mono has no HtmlIframe
     protected System.Web.UI.WebControls.ObjectDataSource ObjectDataSource1;
 
     protected System.Web.UI.HtmlControls.HtmlGenericControl ReportViewer12;
