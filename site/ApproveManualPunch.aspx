@@ -14,7 +14,9 @@
            <asp:Button ID="BtnDel" runat="server" Text="Delete" OnClick="BtnDel_Click" OnClientClick="return confirm('Delete the checked punches?');" />
            <asp:Button ID="Button2" runat="server" Text="Shrink photos" OnClick="Button2_Click" />
            <asp:Button ID="Button1" runat="server" Text="Close" OnClick="Button1_Click" /></p>
-        <asp:GridView ID="Grid1" runat="server" AutoGenerateColumns="false" DataKeyNames="id" OnDataBound="Grid1_DataBound">
+        <%-- Grid1_DataBound (an empty filter row put into the grid's table) is not wired: under Mono the extra
+             row shifts the rows' view state and every postback of the grid fails with InvalidCastException. --%>
+        <asp:GridView ID="Grid1" runat="server" AutoGenerateColumns="false" DataKeyNames="id">
             <Columns>
                 <asp:TemplateField HeaderText="Select">
                     <ItemTemplate><asp:CheckBox ID="cbRows" runat="server" /></ItemTemplate>

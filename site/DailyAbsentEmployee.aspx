@@ -7,10 +7,12 @@
         <asp:Button ID="BtnImportFromExcel" runat="server" Text="Export CSV" OnClick="BtnImportFromExcel_Click" />
         <asp:Button ID="BtnDel" runat="server" Text="Delete" OnClick="BtnDel_Click" OnClientClick="return confirm('Delete the checked employees?');" />
         <asp:Button ID="Button1" runat="server" Text="Close" OnClick="Button1_Click" />
+        <%-- pnlRows: Mono keeps view state for the search row Grid1_DataBound inserts; on a postback that state lands on
+             the first cell of the first row, which a panel takes and a check box cannot. --%>
         <asp:GridView ID="Grid1" runat="server" AutoGenerateColumns="false" DataKeyNames="EmpId" OnSelectedIndexChanged="Grid1_SelectedIndexChanged" OnDataBound="Grid1_DataBound" OnRowDataBound="Grid1_RowDataBound">
             <Columns>
                 <asp:TemplateField HeaderText="Select">
-                    <ItemTemplate><asp:CheckBox ID="cbRows" runat="server" /></ItemTemplate>
+                    <ItemTemplate><asp:Panel ID="pnlRows" runat="server"><asp:CheckBox ID="cbRows" runat="server" /></asp:Panel></ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField DataField="EmpCode" HeaderText="Employee Code" />
                 <asp:BoundField DataField="EmployeeName" HeaderText="Employee Name" />

@@ -1,4 +1,4 @@
-<%@ Page Title="Visitor Dashboard" Language="C#" MasterPageFile="~/Realtimesite.Master" AutoEventWireup="true" Inherits="Vtms" %>
+<%@ Page Title="Visitor Dashboard" Language="C#" MasterPageFile="~/Visitor.master" AutoEventWireup="true" Inherits="Vtms" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
     <script type="text/javascript">
         function startcam() {
@@ -16,6 +16,7 @@
     </script>
 </asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="MainContent" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <h3>Visitor Management</h3>
     <asp:Button ID="btnVertical" runat="server" Text="Vertical menu" OnClick="btnVertical_Click" />
     <asp:Button ID="btnHorzental" runat="server" Text="Horizontal menu" OnClick="btnHorzental_Click" />
@@ -32,9 +33,9 @@
     <p>Accessories <asp:TextBox ID="txtAccessories" runat="server" /></p>
     <p>Issued card no. <asp:TextBox ID="txtNumberofIssueCard" runat="server" />
        Valid for <asp:DropDownList ID="cbocarddvalidity" runat="server">
-           <asp:ListItem>1 Hour</asp:ListItem>
-           <asp:ListItem>4 Hours</asp:ListItem>
-           <asp:ListItem>1 Day</asp:ListItem>
+           <asp:ListItem Value="01:00" Text="1 Hour" />
+           <asp:ListItem Value="04:00" Text="4 Hours" />
+           <asp:ListItem Value="08:00" Text="8 Hours" />
        </asp:DropDownList></p>
     <p>Status <asp:DropDownList ID="cboStatus" runat="server">
            <asp:ListItem>Sign In</asp:ListItem>

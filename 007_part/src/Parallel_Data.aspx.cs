@@ -13,8 +13,6 @@ using System.Data.Odbc;
 using Zaltezo._7;
 using Microsoft.Reporting.WebForms;
 using System.Data.OleDb;
-using Zaltezo._7.Settings;
-using BLL;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 

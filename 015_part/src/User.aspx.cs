@@ -10,7 +10,7 @@ using System.Data.SqlClient;
 using System.Data;
 using System.IO;
 
-public partial class User : System.Web.UI.Page
+public partial class Admin_User : System.Web.UI.Page
 {
     private static Boolean setConsoleColor;
 

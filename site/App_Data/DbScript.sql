@@ -423,7 +423,8 @@ CREATE TABLE [dbo].[Tran_MachineRawPunch] (
     [V_PhoneNo] nvarchar(50) NULL,
     [SendData] int NULL,
     [viewinfo] int NULL,
-    [showData] int NULL
+    [showData] int NULL,
+    [Dateime1] datetime NULL DEFAULT (getdate())
 )
 GO
 
@@ -481,7 +482,7 @@ CREATE TABLE [dbo].[Tran_Attendance] (
     [MGatePass] nvarchar(20) NULL,
     [Flag] nvarchar(10) NULL,
     [Remark] nvarchar(150) NULL,
-    [allpunchs] nvarchar(500) NULL,
+    [allpunchs] nvarchar(4000) NULL,
     [Punch1] datetime NULL,
     [Punch2] datetime NULL,
     [Punch3] datetime NULL,
@@ -1138,24 +1139,34 @@ GO
 
 -- A new company's first rows: its administrator (renamed by sign-up), the company (renamed by
 -- sign-up), a branch, department, designation, shift, office-time policy and the company rules.
+-- Each is made only in an empty table: UpdateDB.upgradeDBs runs this script again on a company's
+-- database to bring it up to date.
 
+IF NOT EXISTS (SELECT 1 FROM Mst_Company)
 INSERT INTO Mst_Company(CompanyName, Description, Address, PhoneNo, EmailId, PF, FPF, ESI, PPF) VALUES ('DEMO', '', '', '', '', 0, 0, 0, 0)
 GO
+IF NOT EXISTS (SELECT 1 FROM Mst_Branch)
 INSERT INTO Mst_Branch(Branch_Name, Address, PhoneNo, EmailId, CompanyId, By_User) VALUES ('Head Office', '', '', '', 1, 1)
 GO
+IF NOT EXISTS (SELECT 1 FROM Mst_Department)
 INSERT INTO Mst_Department(Dept_Name, Dept_Description, By_User) VALUES ('General', '', 1)
 GO
+IF NOT EXISTS (SELECT 1 FROM Mst_Designation)
 INSERT INTO Mst_Designation(Desig_Name, Desig_Description, By_User) VALUES ('General', '', 1)
 GO
+IF NOT EXISTS (SELECT 1 FROM Mst_Shift)
 INSERT INTO Mst_Shift(ShiftCode, ShiftName, StartTime, EndTime, ShiftDuration, Break1Begun, Break1End, Break1Duration, Break2Begun, Break2End, Break2Duration, ShiftType, By_User)
 VALUES ('GEN', 'General', 9.00, 18.00, 9.00, 13.00, 14.00, 1.00, 0, 0, 0, 'Fixed', 1)
 GO
+IF NOT EXISTS (SELECT 1 FROM Mst_EmpOfficeTime)
 INSERT INTO Mst_EmpOfficeTime(OfficeTimePolicyName, LateHour, EarlyHour, DayMaxworkHour, PresentDuration, HalfDayWorkHour, HalfDayAbsentHour, RoundClock, TimeLoss, HalfDay, ShortLeave, cl, OverStay, OverTime, OTRate, RequiredPunch, SinglePunchValue, AbsentonSinglePunch, LateSettingEnable, NoOfLateInAMonth, maxotsetting, chkativelate, chkActiveEralygoing, chkIsRotate, By_User)
 VALUES ('General', 0.10, 0.10, 16.00, 4.00, 4.00, 2.00, 0, 0, 1, 0, 0, 0, 0, 0, 2, 0, 0, 0, 0, 0, 0, 0, 0, 1)
 GO
+IF NOT EXISTS (SELECT 1 FROM Mst_CorpPolicy)
 INSERT INTO Mst_CorpPolicy(DuplidatePunchMin, MaxEarlyComming, MaxLateGoing, MinPresentForWO, AWAasAAA, OTFormula, WorkHrCalc, ShowPayroll, AbsentonSinglePunch, SalCalMode)
 VALUES (0.02, 2, 6, 4, 0, 1, 1, 0, 0, 0)
 GO
+IF NOT EXISTS (SELECT 1 FROM Mst_User)
 INSERT INTO Mst_User(User_Login_Id, User_Name, User_Password, Parent_User_Id, User_Enabled, per, Branch_per, Company_per, Department_per, dept_per, AllowAccess, leaveaccess)
 VALUES ('admin', 'admin', 'admin', 1, 1, '1,5,9,2,10,3,7,4,8,26,37,28,29,30,31,32,33,332,100,101,102,103,41,42,43,44,34,35,36,334,333,51,52,53,54,', '1', '1', '1', '1', '1', '1')
 GO
@@ -4816,4 +4827,121 @@ CREATE PROCEDURE [dbo].[Update_All_In_Out_Table]
 AS
 SET NOCOUNT ON
 UPDATE All_In_Out_Table SET Duration = DATEDIFF(MINUTE, intime, OutTime) WHERE intime IS NOT NULL AND OutTime IS NOT NULL
+GO
+
+-- Objects the code creates itself -----------------------------------------------------------------
+
+-- The code makes each of these when a call fails and the SqlException's Message equals SQL Server's
+-- text word for word (ex.Message == "Could not find stored procedure 'X'." ...). Under Mono the
+-- Message holds each server error twice, so that comparison never holds and the object is never
+-- made. They are made here instead, in the code's own text:
+--   Process_Data_1                       001_TelreVo/src/Process_Data.2.cs:3241 (the same text at
+--                                        019_DoNetDrive/src/Process_Data.3.cs:2937)
+--   Process_Data_1_2                     001_TelreVo/src/Process_Data.3.cs:3141 (and :3159)
+--   Insert_LoginNewram                   001_TelreVo/src/Android_New.asmx.cs:808
+--   Insert_Tran_ManualPunch_New_2026_2   019_DoNetDrive/src/Database.cs:468 (and :423)
+--   Third_PartyApi and its first row     019_DoNetDrive/src/Database.cs:459 and :461 (made there with
+--                                        Insert_Tran_ManualPunch_New_2026_2, which reads it), with the columns
+--                                        the code adds by ALTER TABLE and reads (txtJsonArrayName,
+--                                        cboJsonType, txtJsonArrayLength, Lblvalue1, TxtValue1:
+--                                        002_part/src/Manual_Punch.aspx.cs:113, :122, :994, :1005)
+--   EmployeeBonus                        014_part/src/Bonus.aspx.cs:206
+--   Tran_Attendance.allpunchs            nvarchar(4000) above, as the code widens it on a truncation
+--                                        error (001_TelreVo/src/Process_Data.3.cs:3084,
+--                                        Process_Data.cs:3141, Process_Data.2.cs:3191)
+
+Create    PROCEDURE [dbo].[Process_Data_1] @Empid  Nvarchar(25),
+@FromDate Nvarchar(25), @Todate  Nvarchar(25) , @temp   Nvarchar(10), @temp1 Nvarchar(10)
+as begin
+select  chkativelate, chkActiveEralygoing, txtLate1, txtLate2, txtLate3, txtLate4, cboLateded1, cboLateded2, cboLateded3, cboLateded4, txtEalry1, txtEalry2, txtEalry3, txtEalry4, cboEarlyded1, cboEarlyded2, cboEarlyded3, cboEarlyded4,
+a.adminnotification, a.BranchId, a.EmailAddress, a.DeviceToken, a.type, a.empid, a.empname, b.LateSettingEnable, twoshiftinaday, s1.absentonsinglePunch, a.EmpCode, a.CardNo, Empname, a.phoneno, s1.shifttype as checkshift, a.OTimePoliceId, b.maxotsetting,
+b.Maxotintmonth, IgnoreOTSetting, WorkHrCalc, Maxotintmonth, a.ShiftId, a.ShiftType, a.ShiftPatternId, a.IsAutoShift, a.Auto_Shifts, a.FirstOffDay, ShiftStartDate, b.LateHour, EarlyHour, b.DayMaxworkHour, b.PresentDuration, b.HalfDayWorkHour, b.HalfDayAbsentHour, b.RoundClock, b.TimeLoss, b.HalfDay, b.cl as ShortLeave, b.OverStay, b.OverTime, b.OTRate, b.RequiredPunch,
+b.SinglePunchValue, s1.DuplidatePunchMin, s1.MaxEarlyComming, s1.MaxLateGoing, s1.MaxEarlyComming2, s1.MaxLateGoing2, s1.LunchDeductAccordingtopunch, s1.LunchDeduct_lunchbreakexceeds,
+s1.MinPresentForWO, AWAasAAA, 'False' as HLAasAAA, otformula, b.OfficeTimePolicyName from Mst_Employee a, mst_shift s1, Mst_EmpOfficeTime b  where a.OTimePoliceId = b.OTimePoliceId and
+(case when   len(ReginDate) > 8 then  DATEADD(DAY, 0, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= cast(@Todate as date)
+and a.shiftid = s1.shiftid and a.EmpId = @Empid
+Select * from Sms_Api end
+GO
+
+Create    PROCEDURE [dbo].[Process_Data_1_2] @Empid  Nvarchar(25),   @FromDate Nvarchar(25), @Todate  Nvarchar(25) , @temp   Nvarchar(max), @temp1 Nvarchar(max), @temp2 Nvarchar(max),@temp3 Nvarchar(max)   as begin select  chkativelate, chkActiveEralygoing, txtLate1, txtLate2,  txtLate3, txtLate4, cboLateded1, cboLateded2, cboLateded3, cboLateded4, txtEalry1, txtEalry2, txtEalry3,txtEalry4, cboEarlyded1, cboEarlyded2, cboEarlyded3, cboEarlyded4, a.adminnotification, a.BranchId, a.EmailAddress, a.DeviceToken, a.type, a.empid, a.empname, b.LateSettingEnable, twoshiftinaday, s1.absentonsinglePunch, a.EmpCode, a.CardNo, Empname, a.phoneno, s1.shifttype as checkshift, a.OTimePoliceId, b.maxotsetting, b.Maxotintmonth, IgnoreOTSetting, WorkHrCalc, Maxotintmonth, a.ShiftId,   a.ShiftType, a.ShiftPatternId, a.IsAutoShift, a.Auto_Shifts, a.FirstOffDay, ShiftStartDate, b.LateHour, EarlyHour, b.DayMaxworkHour, b.PresentDuration, b.HalfDayWorkHour,b.HalfDayAbsentHour, b.RoundClock, b.TimeLoss, b.HalfDay, b.cl as ShortLeave, b.OverStay, b.OverTime, b.OTRate,  b.RequiredPunch,  b.SinglePunchValue,s1.DuplidatePunchMin, s1.MaxEarlyComming, s1.MaxLateGoing, s1.MaxEarlyComming2, s1.MaxLateGoing2, s1.LunchDeductAccordingtopunch, s1.LunchDeduct_lunchbreakexceeds, s1.MinPresentForWO, AWAasAAA,'False' as HLAasAAA, otformula, b.OfficeTimePolicyName from Mst_Employee a, mst_shift s1, Mst_EmpOfficeTime b  where a.OTimePoliceId = b.OTimePoliceId and(case when   len(ReginDate) > 8 then  DATEADD(DAY, 0, cast(ReginDate as datetime))  else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= cast(@Todate as date) and a.shiftid = s1.shiftid and a.EmpId = @Empid Select * from Sms_Api     EXEC(@temp) EXEC(@temp1)  EXEC(@temp2) EXEC(@temp3) end
+GO
+
+CREATE PROCEDURE [dbo].[Insert_LoginNewram]
+    @username NVARCHAR(100),
+    @pwd NVARCHAR(100),
+    @loginname NVARCHAR(100)
+AS
+BEGIN
+    SET NOCOUNT ON;
+
+    SELECT
+        '1' AS Status,
+        'Admin' AS UserType,
+        User_Name,
+        CASE WHEN CHARINDEX('32', per) > 0 THEN '1' ELSE '0' END AS Per,
+        DB_NAME() AS Catalog,
+        '' AS ActiveGeo,
+        'Admin login successful' AS Message,
+        ISNULL(email, '') AS email,
+        ISNULL(Mobile, '') AS Mobile
+    FROM mst_user
+    WHERE user_login_id = @username AND user_password = @pwd;
+
+    IF @@ROWCOUNT = 0
+    BEGIN
+        SELECT
+            '1' AS Status,
+            'Emp' AS UserType,
+            Empname AS User_Name,
+            '0' AS Per,
+            DB_NAME() AS Catalog,
+            ISNULL(ActiveGeo, '') AS ActiveGeo,
+            'Welcome: ' + Empname + ' login successful' AS Message,
+            '' AS email,
+            '' AS Mobile
+        FROM mst_Employee
+        WHERE empcode = @username AND pwd = @pwd AND active = 1;
+
+        IF @@ROWCOUNT = 0
+        BEGIN
+            SELECT
+                'no' AS Status,
+                'no' AS UserType,
+                'no' AS User_Name,
+                'no' AS Per,
+                'no' AS Catalog,
+                'no' AS ActiveGeo,
+                'Invalid User Name Or password' AS Message,
+                '' AS email,
+                '' AS Mobile;
+        END
+    END
+END
+GO
+
+Create Table Third_PartyApi (Chk_IsuploadEmpcode int,Chk_upload_Manual_punch int ,Chk_uploadMobile_Att int, Chk_ActiveParallelDB int  ,CBODatabasetype text,txtportno text,txtserverName text,txtdatabasename text,txtusername text,txtpwd text,TxtTableName Nvarchar(Max),txtempcode text,chktxtempcode int,CboEmpcodetype text,txtdigit text,txtLogDateTime text,chktxtLogDateTime int,txtLogDateTimeformat text,txtLogDate text,chktxtLogDate int,txtLogDateFormat text,txtLogTime text,chktxtLogTime int,txtLogTimeFormat text,txtDownloadDateTime text,chktxtDownloadDateTime int,DownloadDateTimeFormat text,txtDirection text,chktxtDirection int,txtin text,txtout text,txtDeviceSerialNumber text,chktxtDeviceSerialNumber int,txtdeviceid text,txtDeviceipAddress text,chktxtDeviceipAddress int,chktxtdeviceid int ,CboDataSendingFormat text,
+    txtJsonArrayName Nvarchar(125), cboJsonType Nvarchar(80) , txtJsonArrayLength Nvarchar(8), Lblvalue1 Nvarchar(2000), TxtValue1 Nvarchar(max))
+GO
+
+IF NOT EXISTS (SELECT 1 FROM Third_PartyApi)
+Insert into Third_PartyApi(Chk_ActiveParallelDB) Values(0)
+GO
+
+Create PROCEDURE [dbo].[Insert_Tran_ManualPunch_New_2026_2] @Cardno Nvarchar(15), @PunchDatetime Nvarchar(25),@machineno Nvarchar(8), @ISManual Nvarchar(5), @P_Day Nvarchar(2), @temp Nvarchar(5), @inOut Nvarchar(5), @DeviceIp_SRNo Nvarchar(50), @STATUS   Bigint OUTPUT, @STATUS1 Bigint OUTPUT, @STATUS2 Bigint OUTPUT, @STATUS3 Bigint OUTPUT, @STATUS4   Bigint OUTPUT, @STATUS5 Bigint OUTPUT,@STATUS6 Bigint OUTPUT,@STATUS7 Nvarchar(50) OUTPUT AS SET NOCOUNT ON DECLARE @ErrorNo   INT  Begin try SELECT @STATUS = 0   BEGIN TRAN btrninsert select @STATUS = count(cardno) from tran_machinerawpunch  where cardno = @Cardno  and PunchDatetime = @PunchDatetime  and DeviceIp_SRNo = @DeviceIp_SRNo select @machineno = Machineno ,@STATUS7=pwd from Mst_MachineType1     where MAchineip = @DeviceIp_SRNo IF @STATUS = 0    BEGIN select @STATUS = isnull(max(Tran_MachineRawPunchId), 0) + 1   from tran_machinerawpunch   insert  into tran_machinerawpunch(cardno, PunchDateTime,    machineno, ISManual, P_Day, temp, inOut, DeviceIp_SRNo)  Values(@Cardno, @PunchDatetime, @machineno, @ISManual, @P_Day, @temp, @inOut, @DeviceIp_SRNo)  SELECT @STATUS2 = 0, @STATUS3 = 0, @STATUS4 = 0, @STATUS5 = 0  SELECT @STATUS1 = empid  from mst_employee  where cardno = @Cardno  SELECT @STATUS5 =  case when IsNIghtshift = 'Yes' then 1 else 0 end from  mst_shift where  shiftcode = (select  top 1   shiftcode from mst_employee where CardNo = @Cardno ) select @STATUS2 = empid from Tran_Attendance where convert(char(10), dateoffice, 112) = convert(char(10), cast(@PunchDatetime as date), 112) and empid = @STATUS1 select @STATUS3 = cast (Chk_ActiveParallelDB as int) from    Third_PartyApi IF @inOut='In' select @STATUS4=1 IF @inOut='Out' SELECT @STATUS4=2 else SELECT @STATUS4=3  select @STATUS6= cast( @machineno as int) end COMMIT  TRAN btrninsert SET NOCOUNT OFF RETURN End try BEGIN CATCH ErrorHandler: SET NOCOUNT OFF SELECT @STATUS = -1,@STATUS1 = 0,@STATUS2 = 0,@STATUS3 = 0,@STATUS4 = 0 ,@STATUS5 = 0  ROLLBACK TRAN btrninsert RETURN  END CATCH
+GO
+
+CREATE TABLE [dbo].[EmployeeBonus](
+[BonusID] [int] IDENTITY(1,1) NOT NULL,
+[EmployeeID] [int] NULL,
+[BonusAmount] [decimal](10, 2) NULL,
+[BonusType] [nvarchar](100) NULL,
+[BonusDate] [date] NULL,
+[Remarks] [nvarchar](255) NULL,
+[Remarks1] [nvarchar](255) NULL,
+[ON_Date] [datetime] NULL   DEFAULT (getdate()),
+[ISApproved] [int] NULL   DEFAULT ((0)),
+[ApprovedBy] [int] NULL,
+PRIMARY KEY CLUSTERED
+( [BonusID] ASC )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON)
+ ON [PRIMARY]) ON [PRIMARY]
 GO

@@ -30,7 +30,7 @@ CREATE TABLE [dbo].[User_Info] (
     [paymentmode] int NULL,
     [Lastlogin] datetime NULL,
     [Type1] nvarchar(100) NULL,
-    [user_price] numeric(18,2) NULL,
+    [user_price] int NULL,
     [WhatsappAPi] nvarchar(max) NULL,
     [MobileNO] nvarchar(50) NULL,
     [Email_id] nvarchar(255) NULL,
@@ -451,4 +451,44 @@ CREATE TABLE [dbo].[tbl_realtime_enroll_data] (
     [user_data] varbinary(max) NULL,
     [Model] nvarchar(50) NULL
 )
+GO
+
+-- Objects the code creates itself -----------------------------------------------------------------
+
+-- The code makes each of these when a call fails and the SqlException's Message equals SQL Server's
+-- text word for word (ex.Message == "Invalid object name 'X'." ...). Under Mono the Message holds
+-- each server error twice, so that comparison never holds and the object is never made. They are
+-- made here instead, in the code's own text:
+--   Insert_setcon_Multiuser   001_TelreVo/src/Android_New.asmx.cs:401
+--   DeviceList                005_part/src/MachineManagement.aspx.cs:413 (the same text at
+--                             001_TelreVo/src/Android_New.8.cs:165; SqlConnFkWeb_SSA, this database)
+
+CREATE PROCEDURE [dbo].[Insert_setcon_Multiuser]
+    @Domain NVARCHAR(100)
+AS
+BEGIN
+    SET NOCOUNT ON;
+
+    DECLARE @SQLconstr NVARCHAR(MAX);
+
+    SELECT TOP 1 @SQLconstr = SQLconstr
+    FROM User_Info
+    WHERE companyPhone IS NOT NULL
+      AND Domain = @Domain
+      AND Active = 1;
+
+    BEGIN TRY
+        UPDATE User_Info
+        SET Lastlogin = GETDATE()
+        WHERE Domain = @Domain;
+    END TRY
+    BEGIN CATCH
+        -- Ignore errors
+    END CATCH
+
+    SELECT ISNULL(@SQLconstr, '') AS SQLconstr;
+END
+GO
+
+CREATE TABLE[dbo].[DeviceList]( [DeviceSrno][varchar](60) NULL,  [Remark][varchar](50) NULL, [Srno][int] IDENTITY(1, 1) NOT NULL, [on_date][datetime] NULL CONSTRAINT[DF_DeviceList_on_date]  DEFAULT(getdate()) ) ON[PRIMARY]
 GO
