@@ -124,10 +124,10 @@ public partial class EmployeeFieldtracking : Page, IRequiresSessionState
         catch (Exception)
         {
         }
-        DataTable cards = RssDatabase.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select    t.Cardno from Tran_ManualPunch_loc T, mst_employee e  Where convert(char(10),Punchdatetime,112)  between '" + dtreport + "'  and  '" + dtreport + "'  and t.cardno=e.cardno  Order by    Cardno,Punchdatetime");
+        DataTable cards = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select    t.Cardno from Tran_ManualPunch_loc T, mst_employee e  Where convert(char(10),Punchdatetime,112)  between '" + dtreport + "'  and  '" + dtreport + "'  and t.cardno=e.cardno  Order by    Cardno,Punchdatetime");
         for (int i = 0; i <= (cards.Rows.Count - 1); i++)
         {
-            DataTable punches = RssDatabase.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  * from Tran_ManualPunch_loc Where convert(char(10),Punchdatetime,112)='" + dtreport + "'  ANd  Cardno='" + cards.Rows[i]["Cardno"].ToString().Replace("'", "''") + "' Order by Punchdatetime ,Cardno ");
+            DataTable punches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  * from Tran_ManualPunch_loc Where convert(char(10),Punchdatetime,112)='" + dtreport + "'  ANd  Cardno='" + cards.Rows[i]["Cardno"].ToString().Replace("'", "''") + "' Order by Punchdatetime ,Cardno ");
             if (punches.Rows.Count > 0)
             {
                 Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Delete   from GprReportRowData    Where convert(char(10),Punchdatetime1,112)='" + dtreport + "'  And Cardno='" + cards.Rows[i]["Cardno"].ToString().Replace("'", "''") + "'");

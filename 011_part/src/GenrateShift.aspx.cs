@@ -851,7 +851,7 @@ public partial class GenrateShift : System.Web.UI.Page
                     dt2 = DateTime.Parse(TxtfromDate.Text.Substring(6, 4) + "-" + TxtfromDate.Text.Substring(3, 2) + "-" + daysInMonth);
                     int month = int.Parse(TxtfromDate.Text.Substring(0, 2));
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Delete Tran_Attendance Where  year(DateOffice)=" + dt1.Year + "    and Empid=" + int.Parse(demo.Rows[i]["Empid"].ToString()) + "  and month(DateOffice)=" + month + " ");
-                    TelreVo.Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(demo.Rows[i]["Empid"].ToString()), dt1, dt2, HttpContext.Current.Session["con"].ToString(),1);
+                    Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(demo.Rows[i]["Empid"].ToString()), dt1, dt2, HttpContext.Current.Session["con"].ToString(),1);
                 }
 
 
@@ -1162,7 +1162,7 @@ public partial class GenrateShift : System.Web.UI.Page
 
                     int month = int.Parse(TxtfromDate.Text.Substring(0, 2));
 
-                    TelreVo.Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(demo.Rows[i]["Empid"].ToString()), dt1, dt2, HttpContext.Current.Session["con"].ToString(),0);
+                    Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(demo.Rows[i]["Empid"].ToString()), dt1, dt2, HttpContext.Current.Session["con"].ToString(),0);
 
 
                 }
@@ -1277,7 +1277,7 @@ public partial class GenrateShift : System.Web.UI.Page
                     dt2 = DateTime.Parse(TxtfromDate.Text.Substring(6, 4) + "-" + TxtfromDate.Text.Substring(3, 2) + "-" + daysInMonth);
                     int month = int.Parse(TxtfromDate.Text.Substring(0, 2));
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Delete Tran_Attendance Where  year(DateOffice)=" + dt1.Year + "    and Empid=" + int.Parse(demo.Rows[i]["Empid"].ToString()) + "  and month(DateOffice)=" + month + " ");
-                    TelreVo.Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(demo.Rows[i]["Empid"].ToString()), dt1, dt2, HttpContext.Current.Session["con"].ToString(),1);
+                    Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(demo.Rows[i]["Empid"].ToString()), dt1, dt2, HttpContext.Current.Session["con"].ToString(),1);
                 }
 
 

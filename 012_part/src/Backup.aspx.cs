@@ -7,11 +7,7 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Net.Sockets;
 using System.Web.UI.WebControls.WebParts;
-using ATF2Enrol;
-using ATF2Enrol.Classes;
-using ATF2Enrol.Data;
 using System.Security.Cryptography;
-using ATF_Classes;
 
 public partial class backupdb : System.Web.UI.Page
 {

@@ -5,8 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
 using System.Data.OleDb;
-using ATF2Enrol;
-using ATF2Enrol.Data;
 public partial class DeviceselectionD : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)

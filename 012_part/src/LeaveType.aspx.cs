@@ -20,7 +20,6 @@ using System.Linq;
 using System.Web.UI.DataVisualization.Charting;
 using System.Web;
 using System.Xml;
-using System.Json;
 using System.Data;
 using System.Dynamic;
 

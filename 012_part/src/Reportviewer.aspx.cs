@@ -12,7 +12,7 @@ using Microsoft.Reporting.WebForms;
 using TelreVo;
 using System.IO;
 
-public partial class ReportViewer : System.Web.UI.Page
+public partial class ReportViewer_Spanish : System.Web.UI.Page
 {
     private string comp_name, comp_address, comp_phone;
 

@@ -1516,6 +1516,8 @@ namespace SqlServerStandIn
             string real = server.FindDatabase(db) ?? throw new TsqlError(911, $"Database '{db}' does not exist. Make sure that the name is entered correctly.");
             var dev = s.Devices.FirstOrDefault() ?? throw new TsqlError(3206, "No entry in sysdevices for backup device. Update sysdevices and rerun statement.");
             string path = SqlType.ToText(Eval(dev.PhysicalDevice, out _));
+            // SQL Server takes a backslash as a folder separator too.
+            path = System.Text.RegularExpressions.Regex.Replace(path, @"[\\/]+", "/");
             string dir = Path.GetDirectoryName(path);
             if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
                 throw new TsqlError(3201, $"Cannot open backup device '{path}'. Operating system error 3(The system cannot find the path specified.).");

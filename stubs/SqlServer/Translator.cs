@@ -230,8 +230,7 @@ namespace SqlServerStandIn
                 {
                     string e;
                     if (o.Expression is ColumnReferenceExpression cr && cr.MultiPartIdentifier?.Count == 1 && scope.Outputs != null
-                        && scope.Outputs.Any(c => string.Equals(c.Name, cr.MultiPartIdentifier.Identifiers[0].Value, StringComparison.OrdinalIgnoreCase))
-                        && !scope.Sources.Any(src => src.Cols.Any(c => string.Equals(c.Name, cr.MultiPartIdentifier.Identifiers[0].Value, StringComparison.OrdinalIgnoreCase))))
+                        && scope.Outputs.Any(c => string.Equals(c.Name, cr.MultiPartIdentifier.Identifiers[0].Value, StringComparison.OrdinalIgnoreCase)))
                         e = Q(cr.MultiPartIdentifier.Identifiers[0].Value);
                     else if (o.Expression is IntegerLiteral il) e = il.Value;
                     else e = Expr(o.Expression, scope).Sql;

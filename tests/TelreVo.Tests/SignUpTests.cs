@@ -15,10 +15,21 @@ namespace TelreVo.Tests
             return prefix + DateTime.Now.ToString("HHmmssfff");
         }
 
-        // Job J010-01: a new company signs up on the web: the OTP mail, its database built from
-        // DbScript.sql with the admin entered, and its master User_Info row.
+        // Job J010-01: a new company signs up on the web: the OTP mail (a wrong OTP refused), its
+        // database built from DbScript.sql with the admin entered, and its master User_Info row.
         [Fact]
         public async Task CompanySignsUpOnTheWeb()
+        {
+            string corporateId = await SignUpOnTheWeb("boss", "Secret1");
+            DataTable info = Data.Table(Data.Master, "select CompanyEmail from User_Info where Domain=@d", ("@d", corporateId));
+            Assert.Equal(corporateId + "@example.com", info.Rows[0]["CompanyEmail"]);
+            DataTable admin = Data.Table(corporateId, "select User_Login_Id from mst_user");
+            Assert.Equal("boss", admin.Rows[0]["User_Login_Id"]);
+            Assert.Equal("Web Test Co", Data.Table(corporateId, "select companyname from mst_company").Rows[0][0]);
+        }
+
+        /// <summary>Signs a new company up on signup.aspx as its owner does; returns its corporate id.</summary>
+        public static async Task<string> SignUpOnTheWeb(string user, string password)
         {
             string corporateId = Unique("web");
             string email = corporateId + "@example.com";
@@ -26,29 +37,23 @@ namespace TelreVo.Tests
             {
                 Page page = await site.Get("signup.aspx");
                 Assert.True(page.Status == HttpStatusCode.OK, page.Message);
-                Dictionary<string, string> company = new Dictionary<string, string>
+                page = await site.PostBack(page, "Button2", new Dictionary<string, string>
                 {
                     ["txtcompanyname"] = "Web Test Co", ["txtcompanyaddress"] = "1 Test Road",
                     ["txtemail"] = email, ["txtphone"] = "555" + DateTime.Now.ToString("HHmmssf")
-                };
-                page = await site.PostBack(page, "Button2", company);
-                System.IO.File.WriteAllText("/tmp/su.html", page.Html);
+                });
                 string otp = Regex.Match(Data.LastMail(email), @"\d{6}").Value;
-
-                page = await site.PostBack(page, "verify", new Dictionary<string, string> { ["TextBox1"] = "000000" == otp ? "111111" : "000000" });
-                Assert.Contains("Invalid OTP", page.Html);
+                Page wrong = await site.PostBack(page, "verify", new Dictionary<string, string> { ["TextBox1"] = otp == "000000" ? "111111" : "000000" });
+                Assert.Contains("Invalid OTP", wrong.Html);
                 page = await site.PostBack(page, "verify", new Dictionary<string, string> { ["TextBox1"] = otp });
                 page = await site.PostBack(page, "BtnLogin", new Dictionary<string, string>
                 {
-                    ["LoginName"] = corporateId, ["txtuid"] = "boss", ["txtpwd"] = "Secret1", ["txt_confirm_pass"] = "Secret1"
+                    ["LoginName"] = corporateId, ["txtuid"] = user, ["txtpwd"] = password, ["txt_confirm_pass"] = password
                 });
                 Assert.True(page.Status == HttpStatusCode.OK, page.Message);
+                Assert.Contains("versign();", page.Html);
             }
-            DataTable info = Data.Table(Data.Master, "select Domain, CompanyEmail, freesub_month from User_Info where Domain=@d", ("@d", corporateId));
-            Assert.Equal(email, info.Rows[0]["CompanyEmail"]);
-            DataTable admin = Data.Table(corporateId, "select User_Login_Id, User_Password from mst_user");
-            Assert.Equal("boss", admin.Rows[0]["User_Login_Id"]);
-            Assert.Equal("Web Test Co", Data.Table(corporateId, "select companyname from mst_company").Rows[0][0]);
+            return corporateId;
         }
 
         // Jobs J003-03/04/05 and the dashboard (J004 welcome): a company signs up with a mobile
@@ -71,7 +76,6 @@ namespace TelreVo.Tests
                 page = await site.PostBack(page, "btn_process", digits);
                 Assert.Equal("createpasswd.aspx", page.Path, ignoreCase: true);
                 page = await site.PostBack(page, "btn_process", new Dictionary<string, string> { ["paswd"] = "Secret1", ["passwd"] = "Secret1" });
-                System.IO.File.WriteAllText("/tmp/cp.html", page.Path + "\n" + page.Html);
                 Assert.Contains("password successfully created", page.Html);
 
                 page = await site.Get("mobilelogin.aspx");
