@@ -19,7 +19,7 @@ namespace TelreVo.Tests
 
         public static DataTable Table(string database, string sql, params (string Name, object Value)[] parameters)
         {
-            using (SqlConnection connection = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=" + database + ";User ID=sa;Password=stand-in;Encrypt=false"))
+            using (SqlConnection connection = new SqlConnection("Data Source=" + (Environment.GetEnvironmentVariable("TELREVO_SQL") ?? "127.0.0.1,1433") + ";Initial Catalog=" + database + ";User ID=sa;Password=stand-in;Encrypt=false"))
             using (SqlCommand command = new SqlCommand(sql, connection))
             {
                 foreach ((string name, object value) in parameters)

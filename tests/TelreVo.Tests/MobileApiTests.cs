@@ -24,7 +24,7 @@ namespace TelreVo.Tests
         [Fact]
         public async Task AdminLogsInFromTheApp()
         {
-            string corporateId = await SignUpTests.SignUpOnTheWeb("boss", "Secret1");
+            string corporateId = await Companies.SignUpOnTheWeb("boss", "Secret1");
             string[] login = await Call("LoginNew", ("loginname", corporateId), ("username", "boss"), ("pwd", "Secret1"));
             Assert.Equal("1", login[0]);
             Assert.Equal("Admin", login[1]);
