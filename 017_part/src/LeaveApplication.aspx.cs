@@ -8,7 +8,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml;
-using TelreVo.BusinessObject;
+using TelreVo;
 using System.IO;
 using System.Net.Mail;
 

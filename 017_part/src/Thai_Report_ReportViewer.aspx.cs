@@ -31,7 +31,7 @@ public class Thai_ReportViewer : System.Web.UI.Page
     protected Button cmdsave;
     protected Button cmdcancel;
     protected ReportViewer ReportViewer1;
-    protected System.Web.UI.HtmlControls.HtmlIframe frmPrint;
+    protected System.Web.UI.HtmlControls.HtmlGenericControl frmPrint; // Mono has no HtmlIframe
     protected ObjectDataSource ObjectDataSource1;
     protected void Page_Load(object sender, EventArgs e)
     {

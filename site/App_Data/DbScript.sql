@@ -175,7 +175,7 @@ CREATE TABLE [dbo].[Mst_Shift] (
     [OTFormula] int NULL DEFAULT (1),
     [WorkHrCalc] int NULL DEFAULT (1),
     [ShowPayroll] bit NULL DEFAULT (0),
-    [AbsentonSinglePunch] bit NULL DEFAULT (0),
+    [AbsentonSinglePunch] int NULL DEFAULT (0),
     [SalCalMode] bit NULL DEFAULT (0),
     [twoshiftinaday] nvarchar(10) NULL,
     [IsNIghtshift] nvarchar(15) NULL,
@@ -909,6 +909,7 @@ GO
 -- Visitors.
 CREATE TABLE [dbo].[Visitorinfo] (
     [id] int IDENTITY(1,1) NOT NULL,
+    [Branchid] int NULL,
     [NumberofPersons] nvarchar(10) NULL,
     [VisitorName] nvarchar(255) NULL,
     [Deptid] int NULL,
@@ -2197,7 +2198,11 @@ CREATE PROCEDURE [dbo].[Select_Mst_Shift]
     @ShiftId int
 AS
 SET NOCOUNT ON
-SELECT * FROM Mst_Shift WHERE ShiftId = @ShiftId
+SELECT ShiftId, ShiftCode, ShiftName, dbo.FmtTime(StartTime) AS StartTime, dbo.FmtTime(EndTime) AS EndTime,
+    dbo.FmtTime(ShiftDuration) AS ShiftDuration, dbo.FmtTime(Break1Begun) AS Break1Begun, dbo.FmtTime(Break1End) AS Break1End,
+    dbo.FmtTime(Break1Duration) AS Break1Duration, dbo.FmtTime(Break2Begun) AS Break2Begun, dbo.FmtTime(Break2End) AS Break2End,
+    dbo.FmtTime(Break2Duration) AS Break2Duration
+FROM Mst_Shift WHERE ShiftId = @ShiftId
 GO
 
 CREATE PROCEDURE [dbo].[Select_Mst_Shift_All]
