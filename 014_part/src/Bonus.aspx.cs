@@ -751,7 +751,7 @@ END AS Remarks1
 
             // Add Company Name (Header)
             string company = dt.Rows.Count > 0 ? "Company: " + dt.Rows[0]["CompanyName"].ToString() : "Company Name";
-            Font companyFont = FontFactory.GetFont("Arial", 10, Font.BOLD, BaseColor.BLUE);
+            Font companyFont = FontFactory.GetFont("Arial", 10, Font.BOLD, BaseColor.Blue);
             document.Add(new Paragraph(company, companyFont)
             {
                 Alignment = Element.ALIGN_LEFT,
@@ -766,7 +766,7 @@ END AS Remarks1
             table.SetWidths(columnWidths);
 
             // Header style
-            Font headerFont = FontFactory.GetFont("Arial", 10, Font.BOLD, BaseColor.WHITE);
+            Font headerFont = FontFactory.GetFont("Arial", 10, Font.BOLD, BaseColor.White);
             foreach (DataColumn column in exportTable.Columns)
             {
                 PdfPCell headerCell = new PdfPCell(new Phrase(column.ColumnName, headerFont))
@@ -779,7 +779,7 @@ END AS Remarks1
             }
 
             // Row alternate color
-            Font cellFont = FontFactory.GetFont("Arial", 9, Font.NORMAL, BaseColor.BLACK);
+            Font cellFont = FontFactory.GetFont("Arial", 9, Font.NORMAL, BaseColor.Black);
             bool alternate = false;
             foreach (DataRow row in exportTable.Rows)
             {
@@ -787,7 +787,7 @@ END AS Remarks1
                 {
                     PdfPCell cell = new PdfPCell(new Phrase(value?.ToString() ?? "", cellFont))
                     {
-                        BackgroundColor = (alternate ? new BaseColor(230, 230, 230) : BaseColor.WHITE),
+                        BackgroundColor = (alternate ? new BaseColor(230, 230, 230) : BaseColor.White),
                         Padding = 5
                     };
                     table.AddCell(cell);

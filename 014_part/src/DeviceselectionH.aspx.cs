@@ -10,9 +10,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 
 
-using BusinessLogic;
 using System.Net.Sockets;
-using clsIT;
 using System.Data;
 public partial class DeviceselectionH : System.Web.UI.Page
 {

@@ -52,7 +52,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
 
             }
 
-            DataTable Dt = TelreVo.Database.ExecuteTextDataTable((string)Session["con"], "select  * from  config  where ID=(select MAX(Id) from config)");
+            DataTable Dt = Database.ExecuteTextDataTable((string)Session["con"], "select  * from  config  where ID=(select MAX(Id) from config)");
             if (Dt.Rows.Count > 0)
             {
 
@@ -207,7 +207,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
             }
 
 
-            DataTable dtMachine = TelreVo.Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select MachineNo from dbo.mst_machineType1 ");
+            DataTable dtMachine = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select MachineNo from dbo.mst_machineType1 ");
 
             DropDownList1.DataSource = dtMachine;
             DropDownList1.DataTextField = "MachineNo";            
@@ -230,7 +230,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
             {
 
                 rights = Session["Company_per"].ToString();
-                DataTable dtcompany = TelreVo.Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + rights + ")  order By CompanyId ");
+                DataTable dtcompany = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + rights + ")  order By CompanyId ");
                 chkcompanylist.DataSource = dtcompany;
                 chkcompanylist.DataTextField = dtcompany.Columns[1].ToString();
                 chkcompanylist.DataValueField = dtcompany.Columns[0].ToString();
@@ -255,7 +255,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
             }
             string Strsql1 = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + str1 + ") Order By  Branch_Name ";
 
-            dtBig = TelreVo.Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), Strsql1);
+            dtBig = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), Strsql1);
 
             Chkshiftlist.DataSource = dtBig;
             Chkshiftlist.DataTextField = dtBig.Columns[1].ToString();
@@ -264,18 +264,18 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
 
 
 
-              dtDept = TelreVo.Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + str1 + "))  and  Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
+              dtDept = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + str1 + "))  and  Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
             chkdepartmentlist.DataSource = dtDept;
             chkdepartmentlist.DataTextField = dtDept.Columns[1].ToString();
             chkdepartmentlist.DataValueField = dtDept.Columns[0].ToString();
             chkdepartmentlist.DataBind();
 
-            dtDesignation = TelreVo.Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_designation  Order by  Desig_name");
+            dtDesignation = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_designation  Order by  Desig_name");
             ChkDesignationList.DataSource = dtDesignation;
             ChkDesignationList.DataTextField = dtDesignation.Columns[1].ToString();
             ChkDesignationList.DataValueField = dtDesignation.Columns[0].ToString();
             ChkDesignationList.DataBind();
-            dtMain = TelreVo.Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " Select 'OFF' as id, 'WEEK OFF' as ShiftCode union all select ShiftCode as id,ShiftCode  from  mst_shift  order by ShiftCode ");
+            dtMain = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " Select 'OFF' as id, 'WEEK OFF' as ShiftCode union all select ShiftCode as id,ShiftCode  from  mst_shift  order by ShiftCode ");
 
             CheckBoxList1.DataSource = dtMain;
             CheckBoxList1.DataTextField = dtMain.Columns[1].ToString();
@@ -385,7 +385,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
                 {
                     Session["Branch_per"] = "0";
                 }
-                DataTable dtemp = TelreVo.Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE() and empid=" + Session["empid"] + " Order By Empname");
+                DataTable dtemp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE() and empid=" + Session["empid"] + " Order By Empname");
                 chkemployeelist.DataSource = dtemp;
                 chkemployeelist.DataTextField = dtemp.Columns[1].ToString();
                 chkemployeelist.DataValueField = dtemp.Columns[0].ToString();
@@ -523,7 +523,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
         {
             if (Session["uid"].ToString() != "emp")
             {
-              pages = TelreVo.Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), ("Select per from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim())).Rows[0]["per"].ToString();
+              pages = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), ("Select per from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim())).Rows[0]["per"].ToString();
             }
             else
             {
@@ -670,7 +670,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
             {
                 Session["Branch_per"] = "0";
             }
-            DataTable dtemp = TelreVo.Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE() and empid=" + Session["empid"] + " Order By Empname");
+            DataTable dtemp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE() and empid=" + Session["empid"] + " Order By Empname");
             if (dtemp.Rows.Count > 0)
             {
                 chkemployeelist.DataSource = dtemp;
@@ -783,7 +783,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
             DataTable dtemp = null;
             if (RadioButton2.Checked)
             {
-                 dtemp = TelreVo.Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,LOWER(empname) +'('+Empcode +')'  as Empname  from dbo.mst_employee where active=1  and len(ReginDate)<8 and Active=1   " + qry1 + "" + qry2 + "" + qry3 + "" + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname");
+                 dtemp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,LOWER(empname) +'('+Empcode +')'  as Empname  from dbo.mst_employee where active=1  and len(ReginDate)<8 and Active=1   " + qry1 + "" + qry2 + "" + qry3 + "" + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname");
             }
             else
             {
@@ -799,7 +799,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
 
                 strsql = strsql.Remove(strsql.Length - 1);
                 strsql = strsql + ")";
-                dtemp = TelreVo.Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE() and empid=" + Session["empid"] + " Order By Empname");                              
+                dtemp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE() and empid=" + Session["empid"] + " Order By Empname");                              
             }            
              
             if (dtemp.Rows.Count>0)
@@ -839,7 +839,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
             qry1 = qry1 + ")";
             try
             {
-                dtBig = TelreVo.Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), ("Select * from Mst_Branch Where  (" + qry1 + ") order by Branch_Name"));
+                dtBig = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), ("Select * from Mst_Branch Where  (" + qry1 + ") order by Branch_Name"));
                 Chkshiftlist.DataSource = dtBig;
                 Chkshiftlist.DataTextField = dtBig.Columns[1].ToString();
                 Chkshiftlist.DataValueField = dtBig.Columns[0].ToString();
@@ -851,7 +851,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
         }
         else
         {
-            dtDept = TelreVo.Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
+            dtDept = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
             chkdepartmentlist.DataSource = dtDept;
             chkdepartmentlist.DataTextField = dtDept.Columns[1].ToString();
             chkdepartmentlist.DataValueField = dtDept.Columns[0].ToString();
@@ -882,7 +882,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
             try
             {
 
-                dtDept = TelreVo.Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere BranchId in (" + str1 + ")   and  Deptid in(" + Session["Department_per"].ToString() + ") order BY Dept_name");
+                dtDept = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere BranchId in (" + str1 + ")   and  Deptid in(" + Session["Department_per"].ToString() + ") order BY Dept_name");
 
                 chkdepartmentlist.DataSource = dtDept;
                 chkdepartmentlist.DataTextField = dtDept.Columns[1].ToString();
@@ -895,7 +895,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
         }
         else
         {
-            dtDept = TelreVo.Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
+            dtDept = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
             chkdepartmentlist.DataSource = dtDept;
             chkdepartmentlist.DataTextField = dtDept.Columns[1].ToString();
             chkdepartmentlist.DataValueField = dtDept.Columns[0].ToString();
@@ -1244,7 +1244,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
                 string fDate11 = txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2) + "/" + txtdate.Text.Substring(6, 4);
 
 
-                DataTable dt = TelreVo.Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  left(CONVERT(char(10),punchdatetime,103),2) +right(CONVERT(char(5),punchdatetime,103),2)+RIGHT( year(punchdatetime),2)+ CASE WHEN len(right(MachineNo,2)) =1 THEN  '0'+right(MachineNo,2) ELSE right(MachineNo,2) END   + left(CONVERT(char(5),punchdatetime,108),2)+right(CONVERT(char(5),punchdatetime,108),2)+' '+CardNo from  Tran_MachineRawPunch  Where    CONVERT(char(10),punchdatetime,101)='" + fDate11.ToString().Replace("'", "''") + "'   and  machineno='"+DropDownList1.Text.Replace("'", "''")+"' Order by MachineNo");
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  left(CONVERT(char(10),punchdatetime,103),2) +right(CONVERT(char(5),punchdatetime,103),2)+RIGHT( year(punchdatetime),2)+ CASE WHEN len(right(MachineNo,2)) =1 THEN  '0'+right(MachineNo,2) ELSE right(MachineNo,2) END   + left(CONVERT(char(5),punchdatetime,108),2)+right(CONVERT(char(5),punchdatetime,108),2)+' '+CardNo from  Tran_MachineRawPunch  Where    CONVERT(char(10),punchdatetime,101)='" + fDate11.ToString().Replace("'", "''") + "'   and  machineno='"+DropDownList1.Text.Replace("'", "''")+"' Order by MachineNo");
 
 
                 string dx = string.Empty;
@@ -1480,7 +1480,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
         if (SelectAllCommany.Checked)
         {
             DataTable dtBig;
-            dtBig = TelreVo.Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch order by CompanyID");
+            dtBig = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch order by CompanyID");
             Chkshiftlist.DataSource = dtBig;
             Chkshiftlist.DataTextField = dtBig.Columns[1].ToString();
             Chkshiftlist.DataValueField = dtBig.Columns[0].ToString();

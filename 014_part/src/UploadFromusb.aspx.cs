@@ -54,7 +54,7 @@ public partial class UploadFromUsb : System.Web.UI.Page
                     lblToDate.Text = ds.Tables["Uploadfromusb"].Rows[0]["lblToDate"].ToString();
                 }
             }
-            string device = WebSocketLoader.devicemodel;
+            string device = WebSocketLoader.devicemodel.ToString();
 
             DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select distinct MachineType from mst_machineType1");
             DropDownList1.DataSource = dtt;

@@ -816,7 +816,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
             if (active.Checked) 
             {
                 strUserList =Convert.ToInt32(Grid1.DataKeys[row.RowIndex].Value).ToString();
-                String ApiUrl = FcardServiceUrl + "api/Hardware/UploadUserEnrolldata";
+                String ApiUrl = FcardServiceUrl + (Grid1.Rows[row.RowIndex].Cells[3].Text == "Yes" ? "api/Hardware/UploadUserEnrolldataFace" : "api/Hardware/UploadUserEnrolldataFinger");
                 String postData = "{\"DeviceSrNo\":\"" + Device_List.SelectedValue.ToString() + "\"}";
                 String Resultdata = webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim() + "&UserList=" + strUserList, ApiUrl);
 

@@ -10,10 +10,8 @@ using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 
 
-using BusinessLogic;
 using System.Xml;
 using System.Net.Sockets;
-using clsIT;
 public partial class usersList : System.Web.UI.Page
 {
     private void CheckRights()
