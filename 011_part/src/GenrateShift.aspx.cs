@@ -849,7 +849,7 @@ public partial class GenrateShift : System.Web.UI.Page
                     DateTime dt2;
                     int daysInMonth = DateTime.DaysInMonth(dt1.Year, dt1.Month);
                     dt2 = DateTime.Parse(TxtfromDate.Text.Substring(6, 4) + "-" + TxtfromDate.Text.Substring(3, 2) + "-" + daysInMonth);
-                    int month = int.Parse(TxtfromDate.Text.Substring(0, 2));
+                    int month = int.Parse(TxtfromDate.Text.Substring(3, 2));
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Delete Tran_Attendance Where  year(DateOffice)=" + dt1.Year + "    and Empid=" + int.Parse(demo.Rows[i]["Empid"].ToString()) + "  and month(DateOffice)=" + month + " ");
                     Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(demo.Rows[i]["Empid"].ToString()), dt1, dt2, HttpContext.Current.Session["con"].ToString(),1);
                 }
@@ -1275,7 +1275,7 @@ public partial class GenrateShift : System.Web.UI.Page
                     DateTime dt2;
                     int daysInMonth = DateTime.DaysInMonth(dt1.Year, dt1.Month);
                     dt2 = DateTime.Parse(TxtfromDate.Text.Substring(6, 4) + "-" + TxtfromDate.Text.Substring(3, 2) + "-" + daysInMonth);
-                    int month = int.Parse(TxtfromDate.Text.Substring(0, 2));
+                    int month = int.Parse(TxtfromDate.Text.Substring(3, 2));
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Delete Tran_Attendance Where  year(DateOffice)=" + dt1.Year + "    and Empid=" + int.Parse(demo.Rows[i]["Empid"].ToString()) + "  and month(DateOffice)=" + month + " ");
                     Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(demo.Rows[i]["Empid"].ToString()), dt1, dt2, HttpContext.Current.Session["con"].ToString(),1);
                 }
