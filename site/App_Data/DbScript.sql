@@ -2719,13 +2719,15 @@ CREATE PROCEDURE [dbo].[Insert_mst_employee]
 AS
 SET NOCOUNT ON
 BEGIN TRY
-    IF EXISTS (SELECT EmpId FROM Mst_Employee WHERE EmpCode = @EmpCode)
-        SELECT @STATUS = 1
+    -- As the code's own text of this procedure (BusinessObject.5.cs): -1 for a code or card on file,
+    -- else the new EmpId.
+    IF EXISTS (SELECT EmpId FROM Mst_Employee WHERE EmpCode = @EmpCode OR CardNo = @CardNo)
+        SELECT @STATUS = -1
     ELSE
     BEGIN
         INSERT INTO Mst_Employee(EmpName, FatherName, EmpCode, pwd, CardNo, CompanyId, DeptId, DesigId, BranchId, OTimePoliceId, DateofJoin, ShiftId, ShiftType, ShiftPatternId, SuperiourName, IsAutoShift, Auto_Shifts, FirstOffDay, SecondOffDayType, SecondOffDay, HalfDayShiftId, SecondWeekOffDays, ShiftRemaindays, CDays, ShiftStartDate, ShiftCode, HalfDayShiftCode, By_User, EmailAddress, BSalary, Active)
         VALUES (@EmpName, @FatherName, @EmpCode, @pwd, @CardNo, @CompanyId, @DeptId, @DesigId, @BranchId, @OTimePoliceId, @DateofJoin, @ShiftId, @ShiftType, @ShiftPatternId, @SuperiourName, @IsAutoShift, @Auto_Shifts, @FirstOffDay, @SecondOffDayType, @SecondOffDay, @HalfDayShiftId, @SecondWeekOffDays, @ShiftRemaindays, @CDays, @ShiftStartDate, @ShiftCode, @HalfDayShiftCode, @By_User, @EmailAddress, @BSalary, 1)
-        SELECT @STATUS = 0
+        SELECT @STATUS = SCOPE_IDENTITY()
     END
 END TRY
 BEGIN CATCH

@@ -134,7 +134,10 @@ namespace TelreVo.Tests
                 }
                 else if (kind == "select")
                 {
-                    fields[name] = SelectedOption(match.Index + match.Length);
+                    // A select with no options sends nothing, as a browser does.
+                    string selected = SelectedOption(match.Index + match.Length);
+                    if (selected != null)
+                        fields[name] = selected;
                 }
                 else if (kind == "textarea")
                 {
@@ -183,7 +186,7 @@ namespace TelreVo.Tests
                     return value;
                 first ??= value;
             }
-            return first ?? "";
+            return first;
         }
 
         private string OptionText(int start)
