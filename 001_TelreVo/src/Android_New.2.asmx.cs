@@ -116,7 +116,7 @@ public partial class Android_New : System.Web.Services.WebService {
                     body = body.Replace("Ph: (000)00000000,(000)00000001", phoneno1);
                     body = body.Replace("info@company.example", emailno);
                     SendEmail send = new SendEmail();
-                    send.sendmail_Admin(tbl.Rows[0]["companyemail"].ToString(), body, "Attendance Management Password Recover");
+                    send.sendmail_Admin(emailid.Trim(), body, "Attendance Management Password Recover");
                     send.Dispose();
                     strValue = "Your Login Details send your email Please check your email";
                 }

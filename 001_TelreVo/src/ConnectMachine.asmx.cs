@@ -301,7 +301,7 @@ public class ConnectMachine : System.Web.Services.WebService
                 paycode = dt.Rows[i]["empcode"].ToString();
 
 
-                ExecuteCommand(Connstr, "Delete from  dbo.Tran_MachineRawPunch Where  convert(char(10),punchdatetime,101)=@punchdate And cardno=@cardno", new SqlParameter("@punchdate", datet), new SqlParameter("@cardno", dt.Rows[i]["Cardno"].ToString()));
+                ExecuteCommand(Connstr, "Delete from  dbo.Tran_MachineRawPunch Where  convert(char(10),punchdatetime,111)=@punchdate And cardno=@cardno", new SqlParameter("@punchdate", datet), new SqlParameter("@cardno", dt.Rows[i]["Cardno"].ToString()));
 
 
 

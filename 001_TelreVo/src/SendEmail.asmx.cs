@@ -514,7 +514,7 @@ public class SendEmail : System.Web.Services.WebService
         string port = "";
         string mail = "";
         string pasword = "";
-        DataTable dtbl = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Smtp_Name,Smtp_port,Smtp_Email,smtp_pwd  from SMS_API ");
+        DataTable dtbl = Database.ExecuteTextDataTable(constr, "Select Smtp_Name,Smtp_port,Smtp_Email,smtp_pwd  from SMS_API ");
         if (dtbl.Rows.Count > 0)
         {
             smtp = dtbl.Rows[0]["Smtp_Name"].ToString();
