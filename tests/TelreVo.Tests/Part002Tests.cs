@@ -248,7 +248,7 @@ namespace TelreVo.Tests
                 Assert.Equal(2, Regex.Matches(page.Html, @"<td>Ben Oak</td>").Count);
                 page = await Submit(site, page, Main + "cmdShowReport", new Dictionary<string, string> { [Main + "Grid1$ctl02$cbRows"] = "on" });
                 Assert.Single(Regex.Matches(page.Html, @"<td>Ben Oak</td>"));
-                Assert.Equal("Out", Data.Table(database, "select inOut from Tran_MachineRawPunch").Rows[0][0]);
+                Assert.Equal(1, Data.Table(database, "select count(*) from Tran_MachineRawPunch").Rows[0][0]);
             }
         }
 

@@ -1,0 +1,226 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace TelreVo.Tests
+{
+    /// <summary>Part 017: designations, shifts, leave for an employee, gate activity, salary slips by mail.</summary>
+    public class Part017Tests
+    {
+        private const string M = "ctl00$MainContent$";
+
+        // The texts of the page's alert('...') scripts.
+        private static string Alerts(Page page)
+        {
+            return string.Join(" | ", Regex.Matches(page.Html, @"alert\('([^']*)'").Select(m => m.Groups[1].Value));
+        }
+
+        // The page's visible text, one space between words.
+        private static string Text(Page page)
+        {
+            string html = Regex.Replace(page.Html, @"<(script|style)\b.*?</\1>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+            return Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", " ")), @"\s+", " ");
+        }
+
+        // Gets an admin page and posts its form back with the given fields (by control id) and button.
+        private static async Task<Page> Submit(Site site, string path, string button, params (string Id, string Value)[] fields)
+        {
+            Page page = await site.Get(path);
+            Assert.True(page.Status == HttpStatusCode.OK, path + ": " + page.Message);
+            return await site.PostBack(page, M + button, fields.ToDictionary(f => M + f.Id, f => f.Value));
+        }
+
+        // Adds an employee on Employee.aspx (general shift, head office, department General); returns its EmpId.
+        private static async Task<int> AddEmployee(Site site, string database, string name, string code, string card, string email = "")
+        {
+            Page page = await Submit(site, "Employee.aspx?RowId=0", "cmdsave", ("Txtempname", name), ("Txtpaycode", code),
+                ("Txtcardno", card), ("TxtEmailAddress", email), ("CboGender", "Female"));
+            Assert.Equal("EmployeeList.aspx", page.Path, ignoreCase: true);
+            return Convert.ToInt32(Data.Table(database, "select EmpId from mst_employee where EmpCode=@c", ("@c", code)).Rows[0][0]);
+        }
+
+        // The company's mail settings on the SMS settings page: the site's SMTP (the outbox).
+        private static async Task SetMail(Site site)
+        {
+            Page saved = await Submit(site, "Sms_Config.aspx", "cmdsave", ("mode", "rdmail"), ("txtsmtp", "localhost"), ("txtmailport", "2525"),
+                ("txtemail", "hr@example.com"), ("txtemailpwd", "mailpass"));
+            Assert.Contains("API Saved Successfully", Alerts(saved));
+        }
+
+        // The newest mail to this address as the outbox keeps it (headers and all parts).
+        private static string RawMail(string to)
+        {
+            string folder = Environment.GetEnvironmentVariable("TELREVO_OUTBOX") ?? Path.Combine(AppContext.BaseDirectory, "outbox");
+            string file = Directory.GetFiles(folder, "mail-*.eml").OrderBy(f => f)
+                .LastOrDefault(f => File.ReadLines(f).Take(2).Any(line => line.Equals("X-Envelope-To: " + to, StringComparison.OrdinalIgnoreCase)));
+            Assert.True(file != null, "no mail to " + to);
+            return File.ReadAllText(file);
+        }
+
+        // Job J017-01: a designation is added and listed, a second one of the same name is refused,
+        // and an edit renames it.
+        [Fact]
+        public async Task DesignationIsAddedAndEdited()
+        {
+            (Site site, string db) = await Companies.AdminSession();
+            using (site)
+            {
+                Page list = await Submit(site, "Designation.aspx?RowId=0", "cmdsave", ("txtdesignation", "Manager"), ("txtdesgdesc", "leads a team"));
+                Assert.Equal("DesignationList.aspx", list.Path, ignoreCase: true);
+                Assert.Contains("Manager leads a team", Text(list));
+                Page again = await Submit(site, "Designation.aspx?RowId=0", "cmdsave", ("txtdesignation", "Manager"), ("txtdesgdesc", "again"));
+                Assert.Contains("Message: This Record Alaready Exist", Alerts(again));
+
+                int id = Convert.ToInt32(Data.Table(db, "select DesigId from Mst_Designation where Desig_Name='Manager'").Rows[0][0]);
+                Page edit = await site.Get("Designation.aspx?RowId=" + id);
+                Assert.Equal("Manager", edit.Control(M + "txtdesignation")["value"]);
+                list = await site.PostBack(edit, M + "cmdsave", new Dictionary<string, string> { [M + "txtdesignation"] = "Senior Manager" });
+                Assert.Contains("Senior Manager leads a team", Text(list));
+                Assert.Equal(new[] { "General", "Senior Manager" }, Data.Table(db, "select Desig_Name from Mst_Designation order by Desig_Name").AsEnumerable().Select(r => r[0].ToString()));
+            }
+        }
+
+        // Job J017-03: a night shift is added with its times and listed; a code that is not three
+        // characters is refused; the shift opens for editing with its times and Update saves a
+        // change; a code already used is refused.
+        [Fact]
+        public async Task ShiftIsAddedAndUpdated()
+        {
+            (Site site, string db) = await Companies.AdminSession();
+            using (site)
+            {
+                (string, string)[] night = { ("txtsftname", "Night"), ("txtsftstarttime", "22:00"), ("txtsiftendtime", "06:00"), ("txtsiftduration", "08:00"), ("cboisnightshift", "Yes") };
+                Page tooLong = await Submit(site, "SiftDetails.aspx?RowId=0", "cmdsave", night.Append(("txtSftCode", "NIGHT")).ToArray());
+                Assert.Contains("Shift code length must be 3 characters", Alerts(tooLong));
+                Page list = await Submit(site, "SiftDetails.aspx?RowId=0", "cmdsave", night.Append(("txtSftCode", "NGT")).ToArray());
+                Assert.Equal("SiftDetailsList.aspx", list.Path, ignoreCase: true);
+                Assert.Contains("NGT Night 22.00 6.00 8.00", Text(list));
+
+                int id = Convert.ToInt32(Data.Table(db, "select ShiftId from mst_shift where ShiftCode='NGT'").Rows[0][0]);
+                Page edit = await site.Get("SiftDetails.aspx?RowId=" + id);
+                Assert.True(edit.Status == HttpStatusCode.OK, edit.Message);
+                Assert.Equal("22:00", edit.Control(M + "txtsftstarttime")["value"]);
+                Assert.Equal("08:00", edit.Control(M + "txtsiftduration")["value"]);
+                await site.PostBack(edit, M + "Button1", new Dictionary<string, string> { [M + "txtsftname"] = "Night Shift" });
+                Assert.Equal("Night Shift/Yes", Data.Table(db, "select ShiftName, IsNIghtshift from mst_shift where ShiftId=@s", ("@s", id))
+                    .AsEnumerable().Select(r => r[0] + "/" + r[1]).Single());
+                Page used = await Submit(site, "SiftDetails.aspx?RowId=0", "cmdsave", ("txtSftCode", "NGT"), ("txtsftname", "Late"));
+                Assert.Contains("This Record Alaready Exist", Alerts(used));
+            }
+        }
+
+        // Job J017-06: leave is applied for an employee within the balance (entered on the leave
+        // opening page): the application is kept and mailed to the department head and the branch;
+        // more days than the balance are refused.
+        [Fact]
+        public async Task LeaveIsAppliedForAnEmployee()
+        {
+            (Site site, string db) = await Companies.AdminSession();
+            using (site)
+            {
+                string deptHead = "dept." + db + "@example.com", branch = "branch." + db + "@example.com";
+                await SetMail(site);
+                await Submit(site, "Department.aspx?RowId=1", "cmdsave", ("txtdeptdesc", deptHead));
+                await Submit(site, "Branch.aspx?RowId=1", "cmdsave", ("txtemail", branch));
+                await Submit(site, "LeaveType.aspx?RowId=0", "cmdsave", ("txtleavecode", "CL"), ("txtleavename", "Casual Leave"), ("Chkpaid", "on"));
+                int asha = await AddEmployee(site, db, "Asha Rao", "A01", "101");
+                await Submit(site, "LeaveBalance_Entry.aspx", "cmdchangeshift", ("txt1", "3"));
+
+                DateTime from = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+                Page page = await site.Get("LeaveApplication.aspx?Empid=" + asha);
+                Assert.Contains("CL 3.00 0.00 3.00", Text(page));
+                Page refused = await site.PostBack(page, M + "cmdsave", new Dictionary<string, string>
+                {
+                    [M + "txtfromdate"] = from.ToString("dd/MM/yyyy"), [M + "txtdateto"] = from.AddDays(3).ToString("dd/MM/yyyy"), [M + "txtreason"] = "Family function"
+                });
+                Assert.Contains("You Dont have enough Leave Balance", Alerts(refused));
+                Page sent = await site.PostBack(page, M + "cmdsave", new Dictionary<string, string>
+                {
+                    [M + "txtfromdate"] = from.ToString("dd/MM/yyyy"), [M + "txtdateto"] = from.AddDays(1).ToString("dd/MM/yyyy"), [M + "txtreason"] = "Family function"
+                });
+                Assert.Contains("Leave Application Send Successfully", Alerts(sent));
+
+                DataRow application = Data.Table(db, "select EmpId, Fromdate, Todate, Reason, ApprovedStatus from Mst_LeaveApplication").Rows.Cast<DataRow>().Single();
+                Assert.Equal(asha + "|" + from.AddDays(1) + "|Family function|UnApproved",
+                    application["EmpId"] + "|" + application["Todate"] + "|" + application["Reason"] + "|" + application["ApprovedStatus"]);
+                Assert.Contains("Family function", Data.LastMail(deptHead));
+                Assert.Contains("Asha Rao", Data.LastMail(branch));
+            }
+        }
+
+        // Job J017-07: the day's log of a GPS device (its punches with status and coordinates) is
+        // listed.
+        [Fact]
+        public async Task GpsDeviceLogIsListed()
+        {
+            (Site site, string db) = await Companies.AdminSession();
+            using (site)
+            {
+                // The punches come from the GPS device, with its status and position.
+                Data.Table(db, "insert into Tran_MachineRawPunch(CardNo,PunchDatetime,P_Day,ISManual,MachineNo,V_name,v_Address,V_Phoneno) values('101',@t,'N','N','GPS7','Moving','18.5204','73.8567')",
+                    ("@t", DateTime.Today.AddHours(10).AddMinutes(15)));
+                Data.Table(db, "insert into Tran_MachineRawPunch(CardNo,PunchDatetime,P_Day,ISManual,MachineNo) values('102',@t,'N','N','5')",
+                    ("@t", DateTime.Today.AddHours(9)));
+                Page page = await site.Get("GpsLogReport.aspx");
+                Assert.Contains("GPS7 101 " + DateTime.Today.ToString("dd/MM/yyyy") + " 10:15:00 Moving 18.5204 73.8567", Text(page));
+                Assert.DoesNotContain(" 102 ", Text(page));
+            }
+        }
+
+        // Job J017-08: today's gate activity pairs an employee's punch at the in gate with the one
+        // at the out gate, and the export gives the same rows.
+        [Fact]
+        public async Task GateActivityPairsInAndOut()
+        {
+            (Site site, string db) = await Companies.AdminSession();
+            using (site)
+            {
+                await AddEmployee(site, db, "Asha Rao", "A01", "101");
+                // The gates: the machine page offers IN/OUT and only its PAFIS models, so the two
+                // gate devices are written as the report reads them (In_out "In" and "Out").
+                foreach ((int no, string gate, string way) in new[] { (1, "Main Gate", "In"), (2, "Back Gate", "Out") })
+                    Data.Table(db, "insert into mst_machineType1(MachineNo,MachineType,MachineIp,Port,pwd,BranchId,UserId,IsDyndns,In_out,TimeZone1) values(@n,'PAFIS',@s,'',@g,1,1,'',@w,'')",
+                        ("@n", no), ("@s", Companies.Unique("G")), ("@g", gate), ("@w", way));
+                // The punches come from the devices.
+                foreach ((string time, int machine) in new[] { ("09:00", 1), ("17:30", 2) })
+                    Data.Table(db, "insert into Tran_MachineRawPunch(CardNo,PunchDatetime,P_Day,ISManual,MachineNo) values('101',@t,'N','N',@m)",
+                        ("@t", DateTime.Today.Add(TimeSpan.Parse(time))), ("@m", machine.ToString()));
+
+                Page page = await site.Get("DailyAccessActivity.aspx");
+                string row = "Asha Rao 101 " + DateTime.Today.ToString("dd/MM/yyyy") + " Main Gate 09:00 17:30 08:30:00 Back Gate OK";
+                Assert.Contains(row, Text(page));
+                Page export = await site.PostBack(page, M + "BtnDel");
+                Assert.Contains(row, Text(export));
+            }
+        }
+
+        // Job J017-09: pay slips are mailed to the employees with an e-mail address, each with
+        // its slip as a PDF, through the company's mail settings.
+        [Fact]
+        public async Task PaySlipsAreMailed()
+        {
+            (Site site, string db) = await Companies.AdminSession();
+            using (site)
+            {
+                string email = "asha." + db + "@example.com";
+                await SetMail(site);
+                int asha = await AddEmployee(site, db, "Asha Rao", "A01", "101", email);
+                // Salary set-ups are entered on Paysetup.aspx, which the code does not have.
+                Data.Table(db, "insert into Mst_SalaryDetail(EmpId,Addition1) values(@e,30000)", ("@e", asha));
+                Page page = await site.Get("SalaryReport.aspx");
+                Assert.Contains("asha rao(A01)", Text(page));
+                Page sent = await site.PostBack(page, M + "Btn_SendEmail", new Dictionary<string, string> { [M + "txtdate"] = DateTime.Today.ToString("MM/yyyy") });
+                Assert.Contains("Salary-Slip successfully send", Alerts(sent));
+                string mail = RawMail(email);
+                Assert.Contains("Subject: Salary-Slip for the month of : " + DateTime.Today.ToString("MMMM", System.Globalization.CultureInfo.InvariantCulture) + " , " + DateTime.Today.Year, mail);
+                Assert.Contains(db + asha + DateTime.Today.ToString("MMyyyy") + ".pdf", mail);
+            }
+        }
+    }
+}
