@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -323,18 +322,10 @@ namespace TelreVo.Tests
             return site;
         }
 
-        // The form a browser posts for this button: fields of the content page are named
-        // ctl00$MainContent$<ID>; a select with no options (the master's language list) sends nothing.
-        private static Dictionary<string, string> Form(Page page, string button, IDictionary<string, string> values)
+        // Fields of the content page are named ctl00$MainContent$<ID>.
+        private static Dictionary<string, string> Named(IDictionary<string, string> values)
         {
-            Dictionary<string, string> form = page.Fields();
-            foreach (Match empty in Regex.Matches(page.Html, @"<select\b[^>]*\bname=""([^""]+)""[^>]*>\s*</select>"))
-                form.Remove(empty.Groups[1].Value);
-            foreach (KeyValuePair<string, string> value in values ?? new Dictionary<string, string>())
-                form[Name(value.Key)] = value.Value;
-            if (button != null)
-                form[Name(button)] = page.Buttons().TryGetValue(Name(button), out string text) ? text : button;
-            return form;
+            return (values ?? new Dictionary<string, string>()).ToDictionary(v => Name(v.Key), v => v.Value);
         }
 
         private static string Name(string id)
@@ -344,7 +335,7 @@ namespace TelreVo.Tests
 
         private static Task<Page> Click(Site site, Page page, string button, IDictionary<string, string> values = null)
         {
-            return site.Post(new Uri(page.Url, page.FormAction()).ToString(), Form(page, button, values));
+            return site.PostBack(page, Name(button), Named(values));
         }
 
         // Posts the form with a file, as a browser's file field sends it.
@@ -353,7 +344,11 @@ namespace TelreVo.Tests
             using (MultipartFormDataContent body = new MultipartFormDataContent())
             using (HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = site.Cookies }) { Timeout = TimeSpan.FromMinutes(5) })
             {
-                foreach (KeyValuePair<string, string> field in Form(page, button, values))
+                Dictionary<string, string> form = page.Fields();
+                foreach (KeyValuePair<string, string> value in Named(values))
+                    form[value.Key] = value.Value;
+                form[Name(button)] = page.Buttons()[Name(button)];
+                foreach (KeyValuePair<string, string> field in form)
                 {
                     StringContent part = new StringContent(field.Value);
                     part.Headers.ContentType = null;
