@@ -433,30 +433,13 @@ namespace TelreVo.Tests
             return Regex.Matches(before, "name=\"([^\"]*cbRows)\"").Last().Groups[1].Value;
         }
 
-        /// <summary>
-        /// Posts a page back with a button of the page's content (or, with no button, the control a
-        /// __doPostBack names) as a browser does: a select with no options, or a multiple select
-        /// with none selected, is not sent.
-        /// </summary>
+        // Posts a page back with a button of the page's content (or, with no button, the control a
+        // __doPostBack names).
         private static Task<Page> Save(Site site, Page page, string button, Dictionary<string, string> fields = null, string eventTarget = null)
         {
-            Dictionary<string, string> form = page.Fields();
-            foreach (Match select in Regex.Matches(page.Html, "<select name=\"([^\"]+)\"([^>]*)>(.*?)</select>", RegexOptions.Singleline))
-                if (!select.Groups[3].Value.Contains("<option") || (select.Groups[2].Value.Contains("multiple") && !select.Groups[3].Value.Contains("selected")))
-                    form.Remove(select.Groups[1].Value);
-            foreach (KeyValuePair<string, string> field in fields ?? new Dictionary<string, string>())
-                form[field.Key] = field.Value;
-            if (eventTarget != null)
-            {
-                form["__EVENTTARGET"] = eventTarget;
-                form["__EVENTARGUMENT"] = "";
-            }
             if (button != null)
-            {
-                Assert.True(page.Buttons().TryGetValue(M(button), out string text), page.Path + " has no " + button + ": " + page.Message);
-                form[M(button)] = text;
-            }
-            return site.Post(new Uri(page.Url, page.FormAction()).ToString(), form);
+                Assert.True(page.Buttons().ContainsKey(M(button)), page.Path + " has no " + button + ": " + page.Message);
+            return site.PostBack(page, button == null ? null : M(button), fields, eventTarget);
         }
 
         private static async Task<Page> AddEmployee(Site site, string name, string card, string code, string phone)

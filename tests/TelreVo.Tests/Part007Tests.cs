@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 using Xunit;
+using static TelreVo.Tests.AdminPages;
 
 namespace TelreVo.Tests
 {
@@ -297,67 +296,6 @@ namespace TelreVo.Tests
         private static string ShiftOn(string db, int empId, DateTime day)
         {
             return Data.Table(db, "select Shift from Tran_Attendance where EmpId=@e and DateOffice=@d", ("@e", empId), ("@d", day)).Rows[0][0].ToString().Trim();
-        }
-
-        // Adds an employee on Employee.aspx as the admin does; returns its id.
-        private static async Task<int> AddEmployee(Site site, string db, string name, string code, string phone = "")
-        {
-            Page page = await site.Get("Employee.aspx?RowId=0");
-            await Click(site, page, "cmdsave", new Dictionary<string, string>
-            {
-                ["Txtempname"] = name, ["Txtpaycode"] = code, ["Txtcardno"] = code, ["CboGender"] = "Male", ["TxtDOJ"] = "01/01/2020", ["TxtPhoneNo"] = phone
-            });
-            return Convert.ToInt32(Data.Table(db, "select EmpId from Mst_Employee where EmpCode=@c", ("@c", code)).Rows[0][0]);
-        }
-
-        // The employee signed in on the site with his mobile number. No page of the site gives an
-        // employee a login (the mobile app's own sign-up does), so his login row is written as the
-        // master database keeps it.
-        private static async Task<Site> EmployeeSession(string db, string phone)
-        {
-            Data.Table(Data.Master, "insert into User_Info(MobileNO, user_pwd, user_type, DB_number, Domain, Active) values (@m, 'Emp1', 0, @d, @d, 1)", ("@m", phone), ("@d", db));
-            Site site = new Site();
-            Page page = await Companies.SignIn(site, phone, "Emp1");
-            Assert.Equal("EmployeeProfile.aspx", page.Path, ignoreCase: true);
-            return site;
-        }
-
-        // Fields of the content page are named ctl00$MainContent$<ID>.
-        private static Dictionary<string, string> Named(IDictionary<string, string> values)
-        {
-            return (values ?? new Dictionary<string, string>()).ToDictionary(v => Name(v.Key), v => v.Value);
-        }
-
-        private static string Name(string id)
-        {
-            return id.StartsWith("ctl00$") ? id : "ctl00$MainContent$" + id;
-        }
-
-        private static Task<Page> Click(Site site, Page page, string button, IDictionary<string, string> values = null)
-        {
-            return site.PostBack(page, Name(button), Named(values));
-        }
-
-        // Posts the form with a file, as a browser's file field sends it.
-        private static async Task<Page> Upload(Site site, Page page, string button, string fileField, string fileName, string content, IDictionary<string, string> values = null)
-        {
-            using (MultipartFormDataContent body = new MultipartFormDataContent())
-            using (HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = site.Cookies }) { Timeout = TimeSpan.FromMinutes(5) })
-            {
-                Dictionary<string, string> form = page.Fields();
-                foreach (KeyValuePair<string, string> value in Named(values))
-                    form[value.Key] = value.Value;
-                form[Name(button)] = page.Buttons()[Name(button)];
-                foreach (KeyValuePair<string, string> field in form)
-                {
-                    StringContent part = new StringContent(field.Value);
-                    part.Headers.ContentType = null;
-                    body.Add(part, field.Key);
-                }
-                body.Add(new ByteArrayContent(Encoding.UTF8.GetBytes(content)), Name(fileField), fileName);
-                using (HttpResponseMessage response = await client.PostAsync(new Uri(page.Url, page.FormAction()), body))
-                    return await Page.Read(response);
-            }
         }
     }
 }

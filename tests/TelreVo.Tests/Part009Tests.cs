@@ -31,11 +31,6 @@ namespace TelreVo.Tests
             return site.Post(new Uri(page.Url, page.FormAction()).ToString(), form);
         }
 
-        private static string Text(Page page, string id)
-        {
-            return WebUtility.HtmlDecode(Regex.Match(page.Html, "id=\"" + id + "\"[^>]*>([^<]*)<").Groups[1].Value);
-        }
-
         // Adds an employee on Employee.aspx as the admin does.
         private static async Task AddEmployee(Site site, string name, string card)
         {
@@ -57,9 +52,9 @@ namespace TelreVo.Tests
             using (site)
             {
                 Page page = await site.Get("Welcome.aspx");
-                Assert.Equal("TelreVo", Text(page, "ctl00_lblbrand"));
-                Assert.Equal("DEMO", Text(page, "ctl00_LblCompanyName"));
-                Assert.Equal("(30) DAYS REMAINING  for 10 User's (Free User)", Text(page, "ctl00_Lblsub").Trim());
+                Assert.Equal("TelreVo", page.TextOf("ctl00_lblbrand"));
+                Assert.Equal("DEMO", page.TextOf("ctl00_LblCompanyName"));
+                Assert.Equal("(30) DAYS REMAINING  for 10 User's (Free User)", page.TextOf("ctl00_Lblsub").Trim());
                 Page search = await PostBack(site, page, null, new Dictionary<string, string> { ["ctl00$txtsearch"] = "Asha" }, "ctl00$txtsearch");
                 Assert.Equal("employeeList.aspx", search.Path, ignoreCase: true);
                 Assert.Equal("?searchemp=Asha", search.Url.Query);
@@ -77,7 +72,7 @@ namespace TelreVo.Tests
             using (site)
             {
                 await AddEmployee(site, "Asha Rao", "101");
-                Assert.Equal("0", Text(await site.Get("Welcome.aspx"), "ctl00_lblgpscount"));
+                Assert.Equal("0", (await site.Get("Welcome.aspx")).TextOf("ctl00_lblgpscount"));
                 string card = Data.Table(database, "select CardNo from mst_employee").Rows[0][0].ToString();
                 // The punches of the mobile app.
                 Data.Table(database, "insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,location,imagepath,temp2) values"
@@ -85,8 +80,8 @@ namespace TelreVo.Tests
                     + " (@c,@today,'Gate','GPSPUNCH/3.Jpg',1), (@c,@yesterday,'Gate','GPSPUNCH/4.Jpg',null)",
                     ("@c", card), ("@today", DateTime.Now), ("@yesterday", DateTime.Now.AddDays(-1)));
                 Page page = await site.Get("Welcome.aspx");
-                Assert.Equal("2", Text(page, "ctl00_lblgpscount"));
-                Assert.Equal("0", Text(page, "ctl00_lblleavecount"));
+                Assert.Equal("2", page.TextOf("ctl00_lblgpscount"));
+                Assert.Equal("0", page.TextOf("ctl00_lblleavecount"));
             }
         }
 
@@ -104,7 +99,7 @@ namespace TelreVo.Tests
                 Data.Table(Data.Master, "update User_Info set On_Date=DATEADD(day,-34,On_Date) where Domain=@d", ("@d", database));
                 Page page = await site.Get("Welcome.aspx");
                 Assert.Equal("Welcome.aspx", page.Path, ignoreCase: true);
-                Assert.Equal("-4 DAYS REMAINING", Text(page, "ctl00_lbldayspending").Trim());
+                Assert.Equal("-4 DAYS REMAINING", page.TextOf("ctl00_lbldayspending").Trim());
                 Data.Table(Data.Master, "update User_Info set On_Date=DATEADD(day,-1,On_Date) where Domain=@d", ("@d", database));
                 Assert.Equal("AccountExpireMessage.aspx", (await site.Get("Welcome.aspx")).Path, ignoreCase: true);
 
@@ -131,12 +126,12 @@ namespace TelreVo.Tests
                 string phone = Companies.Unique("7");
                 Dictionary<string, string> contact = new Dictionary<string, string> { ["ctl00$txtemailid"] = email, ["ctl00$txtphoneno"] = phone };
                 page = await PostBack(site, page, "ctl00$Btn_SendOTP", contact);
-                Assert.Equal("We have send OTP on your Email id", Text(page, "ctl00_ddd"));
+                Assert.Equal("We have send OTP on your Email id", page.TextOf("ctl00_ddd"));
                 string otp = Regex.Match(Data.LastMail(email), @"\d{6}").Value;
 
                 contact["ctl00$txtPhoneOtp"] = otp == "000000" ? "111111" : "000000";
                 Page wrong = await PostBack(site, page, "ctl00$save", contact);
-                Assert.Equal("Invalid OTP please try Another", Text(wrong, "ctl00_ddd"));
+                Assert.Equal("Invalid OTP please try Another", wrong.TextOf("ctl00_ddd"));
                 contact["ctl00$txtPhoneOtp"] = otp;
                 page = await PostBack(site, page, "ctl00$save", contact);
                 Assert.Equal("Welcome.aspx", page.Path, ignoreCase: true);

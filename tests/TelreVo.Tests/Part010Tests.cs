@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Net;
-using System.Net.Http;
-using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
@@ -37,11 +35,6 @@ namespace TelreVo.Tests
             if (button != null)
                 form[button] = page.Buttons()[button];
             return site.Post(new Uri(page.Url, page.FormAction()).ToString(), form);
-        }
-
-        private static string Text(Page page, string id)
-        {
-            return WebUtility.HtmlDecode(Regex.Match(page.Html, "id=\"" + id + "\"[^>]*>([^<]*)<").Groups[1].Value);
         }
 
         private static string Alert(Page page)
@@ -80,9 +73,9 @@ namespace TelreVo.Tests
             using (site)
             {
                 Page page = await site.Get("EmployeeProfile.aspx");
-                Assert.Equal("TelreVo", Text(page, "ctl00_lblbrand"));
-                Assert.Equal("Welcome, " + mobile, Text(page, "ctl00_lblprofile"));
-                Assert.Equal("TelreVo attendance and HR", Text(page, "ctl00_lblfotter"));
+                Assert.Equal("TelreVo", page.TextOf("ctl00_lblbrand"));
+                Assert.Equal("Welcome, " + mobile, page.TextOf("ctl00_lblprofile"));
+                Assert.Equal("TelreVo attendance and HR", page.TextOf("ctl00_lblfotter"));
                 Page loggedOut = await PostBack(site, page, null, null, "ctl00$lbllogout");
                 Assert.Equal("default.aspx", loggedOut.Path, ignoreCase: true);
                 Assert.Equal("Default.aspx", (await site.Get("EmployeeProfile.aspx")).Path, ignoreCase: true);
@@ -103,13 +96,13 @@ namespace TelreVo.Tests
                 page = await site.PostBack(page, "btn_process", new Dictionary<string, string> { ["txtmobile"] = mobile });
                 page = await site.PostBack(page, null, null, "loginwithotp");
                 Assert.Equal("otplogin.aspx", page.Path, ignoreCase: true);
-                Assert.Equal(mobile, Text(page, "lblmob"));
+                Assert.Equal(mobile, page.TextOf("lblmob"));
 
                 Page wrong = await site.PostBack(page, "btn_process", Digits(Otp(mobile) == "000000" ? "111111" : "000000"));
-                Assert.Equal("You have entered wrong OTP. Try again!", Text(wrong, "wrongpass"));
+                Assert.Equal("You have entered wrong OTP. Try again!", wrong.TextOf("wrongpass"));
                 Data.Table(Data.Master, "update User_Info set OTP_Validity=DATEADD(minute,-1,getdate()) where Mobileno=@m", ("@m", mobile));
                 Page expired = await site.PostBack(page, "btn_process", Digits(Otp(mobile)));
-                Assert.Equal("Verification OTP expired. Please try again!", Text(expired, "wrongpass"));
+                Assert.Equal("Verification OTP expired. Please try again!", expired.TextOf("wrongpass"));
 
                 page = await site.PostBack(page, null, null, "LinkButton1");
                 Assert.Equal("otplogin.aspx", page.Path, ignoreCase: true);
@@ -119,7 +112,7 @@ namespace TelreVo.Tests
                 Assert.NotEqual("otplogin.aspx", signedIn.Path, StringComparer.OrdinalIgnoreCase);
                 Assert.Equal("AccountExpireMessage1.aspx", (await site.Get("AccountExpireMessage1.aspx")).Path, ignoreCase: true);
                 Page again = await site.PostBack(page, "btn_process", Digits(otp));
-                Assert.Equal("You have entered wrong OTP. Try again!", Text(again, "wrongpass"));
+                Assert.Equal("You have entered wrong OTP. Try again!", again.TextOf("wrongpass"));
             }
         }
 
@@ -153,7 +146,7 @@ namespace TelreVo.Tests
             {
                 Page page = await site.Get("RssPayment.aspx?loginname=" + corporateId + "&Tranid=1");
                 Assert.Equal("RssPayment.aspx", page.Path, ignoreCase: true);
-                Assert.Equal(corporateId, Text(page, "lblAccountName"));
+                Assert.Equal(corporateId, page.TextOf("lblAccountName"));
                 Assert.Equal((price, price * 0.18m, price * 1.18m), Amounts(page));
 
                 Page discounted = await site.PostBack(page, null, new Dictionary<string, string> { ["txtdiscountCode"] = coupon }, "txtdiscountCode");
@@ -170,7 +163,7 @@ namespace TelreVo.Tests
         // The amount, tax and total the checkout shows.
         private static (decimal, decimal, decimal) Amounts(Page page)
         {
-            return (decimal.Parse(Text(page, "Label2")), decimal.Parse(Text(page, "lblservicetax")), decimal.Parse(Text(page, "lblpaidamount")));
+            return (decimal.Parse(page.TextOf("Label2")), decimal.Parse(page.TextOf("lblservicetax")), decimal.Parse(page.TextOf("lblpaidamount")));
         }
 
         // Job J010-05: the vendor adds device serials that qualify for the free year, one by one
@@ -188,8 +181,8 @@ namespace TelreVo.Tests
                 Assert.Equal("this Serial no Already in database", Alert(await site.PostBack(page, "Button1", new Dictionary<string, string> { ["txtserialno"] = serial })));
                 Assert.Equal("Required Serial No", Alert(await site.PostBack(page, "Button1", new Dictionary<string, string> { ["txtserialno"] = " " })));
 
-                Page uploaded = await Upload(page, "UploadExl", "FileUpload1", "serials.csv", "Serial,Remark\r\n" + serial + ",again\r\n" + second + ",new\r\n");
-                Assert.Equal("file successfully uploaded....", Text(uploaded, "msg"));
+                Page uploaded = await site.PostBackWithFile(page, "UploadExl", null, "FileUpload1", "serials.csv", "Serial,Remark\r\n" + serial + ",again\r\n" + second + ",new\r\n");
+                Assert.Equal("file successfully uploaded....", uploaded.TextOf("msg"));
                 Assert.Contains(second, uploaded.Html);
                 await site.PostBack(uploaded, "UploadExl0");
                 Assert.Equal(1, Data.Table(Data.Master, "select count(*) from DeviceList where DeviceSrno=@s", ("@s", serial)).Rows[0][0]);
@@ -198,19 +191,6 @@ namespace TelreVo.Tests
         }
 
         // Posts a page back with a file, as a browser sends a form with a file input (multipart).
-        private static async Task<Page> Upload(Page page, string button, string fileField, string fileName, string content)
-        {
-            using (HttpClient client = new HttpClient())
-            using (MultipartFormDataContent form = new MultipartFormDataContent())
-            {
-                foreach (KeyValuePair<string, string> field in page.Fields())
-                    form.Add(new StringContent(field.Value), field.Key);
-                form.Add(new StringContent(page.Buttons()[button]), button);
-                form.Add(new ByteArrayContent(Encoding.UTF8.GetBytes(content)), fileField, fileName);
-                using (HttpResponseMessage response = await client.PostAsync(new Uri(page.Url, page.FormAction()), form))
-                    return await Page.Read(response);
-            }
-        }
 
         // Job J010-06: a customer deletes its own account with its corporate id, user name and
         // password; a wrong password deletes nothing.
@@ -256,7 +236,7 @@ namespace TelreVo.Tests
             using (site)
             {
                 Page page = await site.Get("AccountExpireMessage1.aspx");
-                Assert.Equal("Your Account is Expire Please Renew Your Account", Text(page, "lblmsg"));
+                Assert.Equal("Your Account is Expire Please Renew Your Account", page.TextOf("lblmsg"));
                 Assert.Equal("Default.aspx", (await site.PostBack(page, null, null, "LinkButton11111")).Path, ignoreCase: true);
                 Assert.Equal("Default.aspx", (await site.Get("AccountExpireMessage1.aspx")).Path, ignoreCase: true);
             }

@@ -33,11 +33,6 @@ namespace TelreVo.Tests
             return site.Post(new Uri(page.Url, page.FormAction()).ToString(), form);
         }
 
-        private static string Text(Page page, string id)
-        {
-            return WebUtility.HtmlDecode(Regex.Match(page.Html, "id=\"" + id + "\"[^>]*>([^<]*)<").Groups[1].Value);
-        }
-
         private static string Alert(Page page)
         {
             return Regex.Match(page.Html, @"alert\('([^']*)'\)").Groups[1].Value.Trim();
@@ -120,14 +115,14 @@ namespace TelreVo.Tests
                     Page checkIn = await PostBack(site, page, Main + "BtnSave", new Dictionary<string, string> { [Main + "HiddenField1"] = Photo });
                     // A company's first check-in makes the procedure it needs (the code creates
                     // Insert_DeskAttendance when it is missing) and asks for the photo again.
-                    if (Text(checkIn, "ctl00_MainContent_LblResult").StartsWith("Message: Required to Capture Photo"))
+                    if (checkIn.TextOf("ctl00_MainContent_LblResult").StartsWith("Message: Required to Capture Photo"))
                         checkIn = await PostBack(site, page, Main + "BtnSave", new Dictionary<string, string> { [Main + "HiddenField1"] = Photo });
-                    Assert.StartsWith("Message: Desk Attendance In Mark Successfully !", Text(checkIn, "ctl00_MainContent_LblResult"));
+                    Assert.StartsWith("Message: Desk Attendance In Mark Successfully !", checkIn.TextOf("ctl00_MainContent_LblResult"));
                     DataRow desk = Data.Table(database, "select Empid, EntryTime, ExitTime from DeskAttendance").Rows[0];
                     Assert.Equal((empId, DateTime.Today, true), (Convert.ToInt32(desk[0]), Convert.ToDateTime(desk[1]).Date, desk[2] is DBNull));
 
                     Page checkOut = await PostBack(site, checkIn, Main + "BtnSave", new Dictionary<string, string> { [Main + "HiddenField1"] = Photo });
-                    Assert.Equal("Message: Desk Attendance Out Mark Successfully !", Text(checkOut, "ctl00_MainContent_LblResult"));
+                    Assert.Equal("Message: Desk Attendance Out Mark Successfully !", checkOut.TextOf("ctl00_MainContent_LblResult"));
                     desk = Data.Table(database, "select count(*), max(ExitTime) from DeskAttendance").Rows[0];
                     Assert.Equal((1, DateTime.Today), (Convert.ToInt32(desk[0]), Convert.ToDateTime(desk[1]).Date));
                 }
@@ -172,7 +167,7 @@ namespace TelreVo.Tests
 
                 Dictionary<string, string> month = new Dictionary<string, string> { [Main + "TxtfromDate"] = first.AddDays(14).ToString("dd/MM/yyyy") };
                 page = await PostBack(site, page, Main + "cmdsave", month);
-                Assert.Equal("Shift Genrate Successfully", Text(page, "ctl00_MainContent_Label3").Trim());
+                Assert.Equal("Shift Genrate Successfully", page.TextOf("ctl00_MainContent_Label3").Trim());
                 await PostBack(site, page, Main + "cmdsave", month);
                 DataRow roster = Data.Table(database, "select count(*), count(distinct DateOffice), min(DateOffice), sum(case when Shift='OFF' then 1 else 0 end) from Tran_Attendance where " + lastMonth, range).Rows[0];
                 int days = DateTime.DaysInMonth(first.Year, first.Month);
@@ -197,7 +192,7 @@ namespace TelreVo.Tests
                     + " (@c,@t1,'12.9716','77.5946','MG Road','visit A',''), (@c,@t2,'12.9352','77.6245','Koramangala','visit B','')",
                     ("@c", card), ("@t1", DateTime.Today.AddHours(9).AddMinutes(5)), ("@t2", DateTime.Today.AddHours(11).AddMinutes(40)));
                 Page page = await site.Get("EmployeeFieldtracking.aspx");
-                Assert.Equal("Total : 1  Record Found", Text(page, "ctl00_MainContent_msg"));
+                Assert.Equal("Total : 1  Record Found", page.TextOf("ctl00_MainContent_msg"));
                 double dLat = (12.9352 - 12.9716) * Math.PI / 180, dLng = (77.6245 - 77.5946) * Math.PI / 180;
                 double a = Math.Pow(Math.Sin(dLat / 2), 2) + Math.Cos(12.9716 * Math.PI / 180) * Math.Cos(12.9352 * Math.PI / 180) * Math.Pow(Math.Sin(dLng / 2), 2);
                 double km = 6371 * 2 * Math.Atan2(Math.Sqrt(a), Math.Sqrt(1 - a));
@@ -206,7 +201,7 @@ namespace TelreVo.Tests
                 Assert.Contains("MG Road to Koramangala", page.Html);
 
                 page = await PostBack(site, page, Main + "cmdShowReport", new Dictionary<string, string> { [Main + "txtdate"] = DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") });
-                Assert.Equal("No Data Found Given Date", Text(page, "ctl00_MainContent_msg"));
+                Assert.Equal("No Data Found Given Date", page.TextOf("ctl00_MainContent_msg"));
             }
         }
     }

@@ -36,11 +36,6 @@ namespace TelreVo.Tests
             return site.Post(new Uri(page.Url, page.FormAction()).ToString(), form);
         }
 
-        private static string Text(Page page, string id)
-        {
-            return WebUtility.HtmlDecode(Regex.Match(page.Html, "id=\"" + id + "\"[^>]*>([^<]*)<").Groups[1].Value);
-        }
-
         private static string Alert(Page page)
         {
             return Regex.Match(page.Html, @"alert\('Message: ?([^']*)'\)").Groups[1].Value.Trim();
@@ -196,7 +191,7 @@ namespace TelreVo.Tests
             using (Site site = new Site())
             {
                 Page page = await site.Get("Licence.aspx");
-                Assert.Equal("License Remaining days :-1 Version RBI_2025_05", Text(page, "Lblsub"));
+                Assert.Equal("License Remaining days :-1 Version RBI_2025_05", page.TextOf("Lblsub"));
                 Assert.Matches("^[A-Z]{10}$", page.Control("TextBox1")["value"]);
                 Assert.NotNull(page.Control("TextBox2"));
                 Assert.Equal("Required  Registration key", Alert(await site.PostBack(page, "Button2")));

@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
@@ -31,11 +30,6 @@ namespace TelreVo.Tests
         }
 
         // The page's visible text, one space between words.
-        private static string Text(Page page)
-        {
-            string html = Regex.Replace(page.Html, @"<(script|style)\b.*?</\1>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase);
-            return Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", " ")), @"\s+", " ");
-        }
 
         // The name of the check box in the grid row that shows this text.
         private static string RowBox(Page page, string text)
@@ -60,21 +54,9 @@ namespace TelreVo.Tests
         }
 
         // Posts an admin page back as a form with a file (multipart), with the given fields and button.
-        private static async Task<Page> Upload(Site site, Page page, string button, string fileField, string fileName, string content, params (string Id, string Value)[] fields)
+        private static Task<Page> Upload(Site site, Page page, string button, string fileField, string fileName, string content, params (string Id, string Value)[] fields)
         {
-            Dictionary<string, string> form = page.Fields();
-            foreach (KeyValuePair<string, string> field in Form(fields))
-                form[field.Key] = field.Value;
-            form[M + button] = page.Buttons()[M + button];
-            using (HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = site.Cookies }))
-            using (MultipartFormDataContent body = new MultipartFormDataContent())
-            {
-                foreach (KeyValuePair<string, string> field in form)
-                    body.Add(new StringContent(field.Value), field.Key);
-                body.Add(new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(content)), M + fileField, fileName);
-                using (HttpResponseMessage response = await client.PostAsync(page.Url, body))
-                    return await Page.Read(response);
-            }
+            return site.PostBackWithFile(page, M + button, Form(fields), M + fileField, fileName, content);
         }
 
         // Gets a page and posts its form back with the given fields and button.
@@ -119,11 +101,11 @@ namespace TelreVo.Tests
             {
                 await AddEmployee(site, db, "Asha Rao", "A01", "101");
                 Page page = await site.Get("DailyAbsentEmployee.aspx");
-                Assert.Contains("A01 Asha Rao Head Office General General", Text(page));
+                Assert.Contains("A01 Asha Rao Head Office General General", page.Text);
                 Page csv = await Click(site, page, "BtnImportFromExcel");
                 Assert.Contains("A01,Asha Rao,Head Office,General,General,", csv.Html);
                 page = await site.PostBack(page, M + "BtnDel", new Dictionary<string, string> { [RowBox(page, "A01")] = "on" });
-                Assert.DoesNotContain("Asha Rao", Text(page));
+                Assert.DoesNotContain("Asha Rao", page.Text);
                 Assert.Equal(0, Data.Table(db, "select count(*) from mst_employee").Rows[0][0]);
             }
         }
@@ -145,8 +127,8 @@ namespace TelreVo.Tests
                 Page process = await Submit(site, "ManualProcess.aspx", "cmdShowReport", ("txtdate", Today), ("txttodate", Today));
                 Assert.Contains("Attendance Process Complete", Alerts(process));
                 Page page = await site.Get("DailyPresentEmployees.aspx");
-                Assert.Contains("A01 Asha Rao Head Office General General 09:05", Text(page));
-                Assert.DoesNotContain("Ravi Kumar", Text(page));
+                Assert.Contains("A01 Asha Rao Head Office General General 09:05", page.Text);
+                Assert.DoesNotContain("Ravi Kumar", page.Text);
                 Page csv = await Click(site, page, "BtnImportFromExcel");
                 Assert.Contains("A01,Asha Rao,", csv.Html);
                 Assert.Contains("09:05", csv.Html);
@@ -174,7 +156,7 @@ namespace TelreVo.Tests
                 Assert.Contains("Enter Machine No!", Alerts(refused));
                 Page done = await Upload(site, page, "Button1", "FileUpload1", "GLG_001.TXT", log,
                     ("DropDownList1", "T52"), ("txtmachineno", "7"), ("txtfromData", Today), ("txttoDate", Today));
-                Assert.Contains("File Upload Complete", Text(done));
+                Assert.Contains("File Upload Complete", done.Text);
                 Assert.Contains("00001001&lt;-----------------------&gt;", done.Html);
                 DataTable punches = Data.Table(db, "select CardNo, MachineNo from Tran_MachineRawPunch order by PunchDatetime");
                 Assert.Equal(new[] { "00001001/7", "00001002/7" }, punches.AsEnumerable().Select(r => r[0] + "/" + r[1]));
@@ -203,8 +185,8 @@ namespace TelreVo.Tests
                 Assert.Contains("This Branch Already Use in Machine List First Delete Machine from this branch!", Alerts(refused));
                 page = await site.Get("BranchList.aspx");
                 page = await site.PostBack(page, M + "BtnDel", new Dictionary<string, string> { [RowBox(page, "South")] = "on" });
-                Assert.Contains("North", Text(page));
-                Assert.DoesNotContain("South", Text(page));
+                Assert.Contains("North", page.Text);
+                Assert.DoesNotContain("South", page.Text);
                 Assert.Equal(new[] { "Head Office", "North" }, Data.Table(db, "select Branch_Name from mst_branch order by Branch_Name").AsEnumerable().Select(r => r[0].ToString()));
             }
         }
@@ -227,7 +209,7 @@ namespace TelreVo.Tests
                 Page noType = await AddBonus(site, ravi, "", "700");
                 Assert.Contains("select Bonus Type.", Alerts(noType));
 
-                string list = Text(await site.Get("Bonus.aspx"));
+                string list = (await site.Get("Bonus.aspx")).Text;
                 Assert.Contains("Asha Rao / " + asha + " General 1,500.00 Festival Bonus " + Today, list);
                 Assert.Contains("Ravi Kumar / " + ravi + " General 900.00 Performance Bonus " + Today, list);
                 Assert.Equal(2, Data.Table(db, "select count(*) from EmployeeBonus").Rows[0][0]);
@@ -307,8 +289,8 @@ namespace TelreVo.Tests
                 await site.PostBack(login, "Button1", new Dictionary<string, string> { ["ddlLanguage"] = "English" });
                 Page report = await Submit(site, "Master.aspx", "cmdsave", ("master", "optDepartment"));
                 Assert.Equal("ReportViewer.aspx", report.Path, ignoreCase: true);
-                Assert.Contains("DepartmentReport", Text(report));
-                Assert.Contains("Stores stores@example.com", Text(report));
+                Assert.Contains("DepartmentReport", report.Text);
+                Assert.Contains("Stores stores@example.com", report.Text);
             }
         }
 
@@ -325,10 +307,10 @@ namespace TelreVo.Tests
                 foreach ((int emp, int basic) in new[] { (asha, 30000), (ravi, 25000) })
                     Data.Table(db, "insert into Mst_SalaryDetail(EmpId,Addition1) values(@e,@b)", ("@e", emp), ("@b", basic));
                 Page page = await site.Get("PaySetupList.aspx");
-                Assert.Contains("A01 Asha Rao 30000", Text(page));
+                Assert.Contains("A01 Asha Rao 30000", page.Text);
                 page = await site.PostBack(page, M + "BtnDel", new Dictionary<string, string> { [RowBox(page, "A01")] = "on" });
-                Assert.DoesNotContain("Asha Rao", Text(page));
-                Assert.Contains("R02 Ravi Kumar 25000", Text(page));
+                Assert.DoesNotContain("Asha Rao", page.Text);
+                Assert.Contains("R02 Ravi Kumar 25000", page.Text);
                 Assert.Equal(ravi, Convert.ToInt32(Data.Table(db, "select EmpId from Mst_SalaryDetail").Rows.Cast<DataRow>().Single()[0]));
             }
         }
@@ -344,12 +326,12 @@ namespace TelreVo.Tests
                 Page added = await Submit(site, "User.aspx?RowId=0", "cmdsave", ("txtuserid", "clerk"), ("txtusername", "Clerk One"),
                     ("txtemail", "clerk@example.com"), ("txtmobile", "5551234567"), ("txtNew2", "pw1"));
                 Assert.Equal("usersList.aspx", added.Path, ignoreCase: true);
-                Assert.Contains("clerk Clerk One clerk@example.com 5551234567", Text(added));
+                Assert.Contains("clerk Clerk One clerk@example.com 5551234567", added.Text);
                 Page refused = await site.PostBack(added, M + "BtnDel", new Dictionary<string, string> { [RowBox(added, "admin")] = "on" });
                 Assert.Contains("This Record Can not be delete", Alerts(refused));
                 Page page = await site.Get("usersList.aspx");
                 page = await site.PostBack(page, M + "BtnDel", new Dictionary<string, string> { [RowBox(page, "clerk")] = "on" });
-                Assert.DoesNotContain("Clerk One", Text(page));
+                Assert.DoesNotContain("Clerk One", page.Text);
                 Assert.Equal("admin", Data.Table(db, "select User_Login_Id from mst_user").Rows.Cast<DataRow>().Single()[0]);
             }
         }
@@ -367,8 +349,8 @@ namespace TelreVo.Tests
                 Page page = await site.Get("DepartmentList.aspx");
                 Dictionary<string, string> both = new Dictionary<string, string> { [RowBox(page, "General")] = "on", [RowBox(page, "Stores")] = "on" };
                 page = await site.PostBack(page, M + "BtnDel", both);
-                Assert.Contains("General", Text(page));
-                Assert.DoesNotContain("Stores", Text(page));
+                Assert.Contains("General", page.Text);
+                Assert.DoesNotContain("Stores", page.Text);
                 Assert.Equal("General", Data.Table(db, "select Dept_Name from mst_department").Rows.Cast<DataRow>().Single()[0]);
             }
         }
@@ -412,8 +394,8 @@ namespace TelreVo.Tests
                 Assert.Equal("EmployeeProfile.aspx", (await Companies.SignIn(site, phone, "Emp1")).Path, ignoreCase: true);
                 Page page = await Submit(site, "convence_Register.aspx", "Btnsave", ("txtdate", Today), ("Txtconvenceheadname", "Taxi to client"), ("txtamount", "250"));
                 page = await Click(site, page, "Btnsave", ("txtdate", Today), ("Txtconvenceheadname", "Bus fare"), ("txtamount", "40"));
-                Assert.Contains(Today + " Taxi to client 250 Not Approved", Text(page));
-                Assert.Contains(Today + " Bus fare 40 Not Approved", Text(page));
+                Assert.Contains(Today + " Taxi to client 250 Not Approved", page.Text);
+                Assert.Contains(Today + " Bus fare 40 Not Approved", page.Text);
                 Assert.Equal(new[] { asha + "/Taxi to client/250", asha + "/Bus fare/40" },
                     Data.Table(db, "select Empid, Remakr1, Amount from mst_convence_Register order by id").AsEnumerable().Select(r => r[0] + "/" + r[1] + "/" + r[2]));
             }

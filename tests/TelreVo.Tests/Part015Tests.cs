@@ -25,11 +25,6 @@ namespace TelreVo.Tests
         }
 
         // The page's visible text, one space between words.
-        private static string Text(Page page)
-        {
-            string html = Regex.Replace(page.Html, @"<(script|style)\b.*?</\1>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase);
-            return Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", " ")), @"\s+", " ");
-        }
 
         // The text of the grid row that shows this corporate id.
         private static string Row(Page page, string domain)
@@ -94,7 +89,7 @@ namespace TelreVo.Tests
             {
                 Page login = await other.Get("adminlogin.aspx");
                 Page wrong = await Click(other, login, "btnlogin", ("txtuser", "admin"), ("txtpwd", "nope"));
-                Assert.Contains("Login Id Or Password does not exist !", Text(wrong));
+                Assert.Contains("Login Id Or Password does not exist !", wrong.Text);
             }
             (Site site, Page page) = await BackOffice();
             using (site)
@@ -196,7 +191,7 @@ namespace TelreVo.Tests
                 Page unknown = await Click(site, page, "Button1", payment.Append(("Textcorprateid", domain + "x")).ToArray());
                 Assert.Contains("Message: this Corporate id not found in Database", Alerts(unknown));
                 Page renewed = await Click(site, page, "Button1", payment.Append(("Textcorprateid", domain)).ToArray());
-                Assert.Contains("Corporate id :" + domain + " Renew done", Text(renewed));
+                Assert.Contains("Corporate id :" + domain + " Renew done", renewed.Text);
                 Assert.Equal(DateTime.Today + "/40/12/1", Data.Table(Data.Master, "select On_Date, users, freesub_month, Active from User_Info where Domain=@d", ("@d", domain))
                     .AsEnumerable().Select(r => r[0] + "/" + r[1] + "/" + r[2] + "/" + r[3]).Single());
                 Assert.Contains("Corporate id : " + domain, Data.LastMail("accounts@vendor.example"));
@@ -225,10 +220,10 @@ namespace TelreVo.Tests
                     using (HttpResponseMessage response = await client.PostAsync(page.Url, body))
                         page = await Page.Read(response);
                 }
-                Assert.Contains("file successfully uploaded....", Text(page));
+                Assert.Contains("file successfully uploaded....", page.Text);
                 Assert.Contains(domain + " closed", Row(page, domain));
                 page = await Click(site, page, "UploadExl0");
-                Assert.Contains("update Complete", Text(page));
+                Assert.Contains("update Complete", page.Text);
                 Assert.Equal("2", Column("select Active", domain));
             }
         }
@@ -282,7 +277,7 @@ namespace TelreVo.Tests
             using (site)
             {
                 Page page = await site.Get("Whatsapp_Req.aspx");
-                Assert.Contains("Shop " + number + " Ravi " + number + " 1 Main Road " + domain, Text(page));
+                Assert.Contains("Shop " + number + " Ravi " + number + " 1 Main Road " + domain, page.Text);
                 page = await ClickRowLink(site, page, number, "Edit");
                 string box = Regex.Match(page.Html, @"name=""([^""]*txtempid)""").Groups[1].Value;
                 page = await ClickRowLink(site, page, number, "Update", box, "called back");
@@ -305,10 +300,10 @@ namespace TelreVo.Tests
             {
                 Page login = await site.Get("partnerlogin.aspx");
                 Page wrong = await Click(site, login, "btnlogin", ("txtpartnerid", partner.ToString()), ("txtpwd", "nope"));
-                Assert.Contains("Partner id Or Password does not exist !", Text(wrong));
+                Assert.Contains("Partner id Or Password does not exist !", wrong.Text);
                 Page board = await Click(site, login, "btnlogin", ("txtpartnerid", partner.ToString()), ("txtpwd", "p7pass"));
                 Assert.Equal("Partner_Board.aspx", board.Path, ignoreCase: true);
-                Assert.Contains("Partner Seven", Text(board));
+                Assert.Contains("Partner Seven", board.Text);
                 Assert.Null(Row(board, domain));
 
                 await Click(site, board, "Button3", ("TextBox1", domain));
@@ -340,7 +335,7 @@ namespace TelreVo.Tests
                     using (Site again = new Site())
                     {
                         Page login = await again.Get("adminlogin.aspx");
-                        Assert.Contains("does not exist", Text(await Click(again, login, "btnlogin", ("txtuser", "admin"), ("txtpwd", AdminPassword))));
+                        Assert.Contains("does not exist", (await Click(again, login, "btnlogin", ("txtuser", "admin"), ("txtpwd", AdminPassword))).Text);
                         Assert.Equal("admin.aspx", (await Click(again, login, "btnlogin", ("txtuser", "admin"), ("txtpwd", "Vendor2"))).Path, ignoreCase: true);
                     }
                 }

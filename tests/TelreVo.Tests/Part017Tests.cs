@@ -22,11 +22,6 @@ namespace TelreVo.Tests
         }
 
         // The page's visible text, one space between words.
-        private static string Text(Page page)
-        {
-            string html = Regex.Replace(page.Html, @"<(script|style)\b.*?</\1>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase);
-            return Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", " ")), @"\s+", " ");
-        }
 
         // Gets an admin page and posts its form back with the given fields (by control id) and button.
         private static async Task<Page> Submit(Site site, string path, string button, params (string Id, string Value)[] fields)
@@ -73,7 +68,7 @@ namespace TelreVo.Tests
             {
                 Page list = await Submit(site, "Designation.aspx?RowId=0", "cmdsave", ("txtdesignation", "Manager"), ("txtdesgdesc", "leads a team"));
                 Assert.Equal("DesignationList.aspx", list.Path, ignoreCase: true);
-                Assert.Contains("Manager leads a team", Text(list));
+                Assert.Contains("Manager leads a team", list.Text);
                 Page again = await Submit(site, "Designation.aspx?RowId=0", "cmdsave", ("txtdesignation", "Manager"), ("txtdesgdesc", "again"));
                 Assert.Contains("Message: This Record Alaready Exist", Alerts(again));
 
@@ -81,7 +76,7 @@ namespace TelreVo.Tests
                 Page edit = await site.Get("Designation.aspx?RowId=" + id);
                 Assert.Equal("Manager", edit.Control(M + "txtdesignation")["value"]);
                 list = await site.PostBack(edit, M + "cmdsave", new Dictionary<string, string> { [M + "txtdesignation"] = "Senior Manager" });
-                Assert.Contains("Senior Manager leads a team", Text(list));
+                Assert.Contains("Senior Manager leads a team", list.Text);
                 Assert.Equal(new[] { "General", "Senior Manager" }, Data.Table(db, "select Desig_Name from Mst_Designation order by Desig_Name").AsEnumerable().Select(r => r[0].ToString()));
             }
         }
@@ -100,7 +95,7 @@ namespace TelreVo.Tests
                 Assert.Contains("Shift code length must be 3 characters", Alerts(tooLong));
                 Page list = await Submit(site, "SiftDetails.aspx?RowId=0", "cmdsave", night.Append(("txtSftCode", "NGT")).ToArray());
                 Assert.Equal("SiftDetailsList.aspx", list.Path, ignoreCase: true);
-                Assert.Contains("NGT Night 22.00 6.00 8.00", Text(list));
+                Assert.Contains("NGT Night 22.00 6.00 8.00", list.Text);
 
                 int id = Convert.ToInt32(Data.Table(db, "select ShiftId from mst_shift where ShiftCode='NGT'").Rows[0][0]);
                 Page edit = await site.Get("SiftDetails.aspx?RowId=" + id);
@@ -134,7 +129,7 @@ namespace TelreVo.Tests
 
                 DateTime from = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
                 Page page = await site.Get("LeaveApplication.aspx?Empid=" + asha);
-                Assert.Contains("CL 3.00 0.00 3.00", Text(page));
+                Assert.Contains("CL 3.00 0.00 3.00", page.Text);
                 Page refused = await site.PostBack(page, M + "cmdsave", new Dictionary<string, string>
                 {
                     [M + "txtfromdate"] = from.ToString("dd/MM/yyyy"), [M + "txtdateto"] = from.AddDays(3).ToString("dd/MM/yyyy"), [M + "txtreason"] = "Family function"
@@ -168,8 +163,8 @@ namespace TelreVo.Tests
                 Data.Table(db, "insert into Tran_MachineRawPunch(CardNo,PunchDatetime,P_Day,ISManual,MachineNo) values('102',@t,'N','N','5')",
                     ("@t", DateTime.Today.AddHours(9)));
                 Page page = await site.Get("GpsLogReport.aspx");
-                Assert.Contains("GPS7 101 " + DateTime.Today.ToString("dd/MM/yyyy") + " 10:15:00 Moving 18.5204 73.8567", Text(page));
-                Assert.DoesNotContain(" 102 ", Text(page));
+                Assert.Contains("GPS7 101 " + DateTime.Today.ToString("dd/MM/yyyy") + " 10:15:00 Moving 18.5204 73.8567", page.Text);
+                Assert.DoesNotContain(" 102 ", page.Text);
             }
         }
 
@@ -194,9 +189,9 @@ namespace TelreVo.Tests
 
                 Page page = await site.Get("DailyAccessActivity.aspx");
                 string row = "Asha Rao 101 " + DateTime.Today.ToString("dd/MM/yyyy") + " Main Gate 09:00 17:30 08:30:00 Back Gate OK";
-                Assert.Contains(row, Text(page));
+                Assert.Contains(row, page.Text);
                 Page export = await site.PostBack(page, M + "BtnDel");
-                Assert.Contains(row, Text(export));
+                Assert.Contains(row, export.Text);
             }
         }
 
@@ -214,7 +209,7 @@ namespace TelreVo.Tests
                 // Salary set-ups are entered on Paysetup.aspx, which the code does not have.
                 Data.Table(db, "insert into Mst_SalaryDetail(EmpId,Addition1) values(@e,30000)", ("@e", asha));
                 Page page = await site.Get("SalaryReport.aspx");
-                Assert.Contains("asha rao(A01)", Text(page));
+                Assert.Contains("asha rao(A01)", page.Text);
                 Page sent = await site.PostBack(page, M + "Btn_SendEmail", new Dictionary<string, string> { [M + "txtdate"] = DateTime.Today.ToString("MM/yyyy") });
                 Assert.Contains("Salary-Slip successfully send", Alerts(sent));
                 string mail = RawMail(email);

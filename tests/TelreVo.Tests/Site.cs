@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 
@@ -51,6 +52,30 @@ namespace TelreVo.Tests
         /// </summary>
         public Task<Page> PostBack(Page page, string button, IDictionary<string, string> fields = null, string eventTarget = null)
         {
+            return Post(new Uri(page.Url, page.FormAction()).ToString(), Form(page, button, fields, eventTarget));
+        }
+
+        /// <summary>Posts a page back as PostBack does, as a form with a file (multipart), as a browser's file field sends it.</summary>
+        public async Task<Page> PostBackWithFile(Page page, string button, IDictionary<string, string> fields, string fileField, string fileName, string content)
+        {
+            using (MultipartFormDataContent body = new MultipartFormDataContent())
+            {
+                foreach (KeyValuePair<string, string> field in Form(page, button, fields, null))
+                {
+                    StringContent part = new StringContent(field.Value);
+                    part.Headers.ContentType = null;
+                    body.Add(part, field.Key);
+                }
+                body.Add(new ByteArrayContent(Encoding.UTF8.GetBytes(content)), fileField, fileName);
+                using (HttpResponseMessage response = await client.PostAsync(new Uri(page.Url, page.FormAction()), body))
+                    return await Page.Read(response);
+            }
+        }
+
+        // The page's form fields as they are, with the given ones changed, and the clicked button or
+        // the control a __doPostBack names.
+        private static Dictionary<string, string> Form(Page page, string button, IDictionary<string, string> fields, string eventTarget)
+        {
             Dictionary<string, string> form = page.Fields();
             if (fields != null)
                 foreach (KeyValuePair<string, string> field in fields)
@@ -62,7 +87,7 @@ namespace TelreVo.Tests
             }
             if (button != null)
                 form[button] = page.Buttons().TryGetValue(button, out string text) ? text : button;
-            return Post(new Uri(page.Url, page.FormAction()).ToString(), form);
+            return form;
         }
 
         public void Dispose()
@@ -107,6 +132,22 @@ namespace TelreVo.Tests
         /// <summary>The page's address relative to the site, e.g. "licence.aspx".</summary>
         public string Path => Url.AbsolutePath.TrimStart('/');
 
+        /// <summary>The page's text as a reader sees it: no markup, scripts or styles; spaces run together.</summary>
+        public string Text
+        {
+            get
+            {
+                string html = Regex.Replace(Html, @"<(script|style)\b.*?</\1>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+                return Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", " ")), @"\s+", " ");
+            }
+        }
+
+        /// <summary>The text of the element with this id (a label's span).</summary>
+        public string TextOf(string id)
+        {
+            return WebUtility.HtmlDecode(Regex.Match(Html, "id=\"" + id + "\"[^>]*>([^<]*)<").Groups[1].Value);
+        }
+
         /// <summary>Attributes of the input, select or textarea with this name, or null.</summary>
         public Dictionary<string, string> Control(string name)
         {
@@ -134,8 +175,8 @@ namespace TelreVo.Tests
                 }
                 else if (kind == "select")
                 {
-                    // A select with no options sends nothing, as a browser does.
-                    string selected = SelectedOption(match.Index + match.Length);
+                    // A select with no options, or a multiple one with none selected, sends nothing, as a browser does.
+                    string selected = SelectedOption(match.Index + match.Length, a.ContainsKey("multiple"));
                     if (selected != null)
                         fields[name] = selected;
                 }
@@ -173,8 +214,8 @@ namespace TelreVo.Tests
                 .Select(m => Attributes(m.Groups[2].Value));
         }
 
-        // The selected option of the select that starts at this point (else its first).
-        private string SelectedOption(int start)
+        // The selected option of the select that starts at this point (else its first, unless multiple).
+        private string SelectedOption(int start, bool multiple)
         {
             int end = Html.IndexOf("</select>", start, StringComparison.OrdinalIgnoreCase);
             string first = null;
@@ -186,7 +227,7 @@ namespace TelreVo.Tests
                     return value;
                 first ??= value;
             }
-            return first;
+            return multiple ? null : first;
         }
 
         private string OptionText(int start)
