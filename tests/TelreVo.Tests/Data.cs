@@ -30,14 +30,20 @@ namespace TelreVo.Tests
             }
         }
 
-        /// <summary>The text of the newest mail sent to this address.</summary>
-        public static string LastMail(string to)
+        /// <summary>The newest mail sent to this address as the outbox keeps it (headers and all parts).</summary>
+        public static string RawMail(string to)
         {
             string folder = Environment.GetEnvironmentVariable("TELREVO_OUTBOX") ?? Path.Combine(AppContext.BaseDirectory, "outbox");
             string file = Directory.GetFiles(folder, "mail-*.eml").OrderBy(f => f)
                 .LastOrDefault(f => File.ReadLines(f).Take(2).Any(line => line.Equals("X-Envelope-To: " + to, StringComparison.OrdinalIgnoreCase)));
             Assert.True(file != null, "no mail to " + to);
-            string mail = File.ReadAllText(file);
+            return File.ReadAllText(file);
+        }
+
+        /// <summary>The text of the newest mail sent to this address.</summary>
+        public static string LastMail(string to)
+        {
+            string mail = RawMail(to);
             int body = mail.IndexOf("\r\n\r\n", StringComparison.Ordinal) >= 0 ? mail.IndexOf("\r\n\r\n", StringComparison.Ordinal) : mail.IndexOf("\n\n", StringComparison.Ordinal);
             string text = mail.Substring(body).Trim();
             return Regex.IsMatch(mail, @"Content-Transfer-Encoding: base64", RegexOptions.IgnoreCase)

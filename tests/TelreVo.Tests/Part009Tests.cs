@@ -12,30 +12,11 @@ namespace TelreVo.Tests
     {
         private const string Main = "ctl00$MainContent$";
 
-        // Posts a page back as a browser does; a select without options (the master's country
-        // list) sends nothing, as a browser sends nothing for it.
-        private static Task<Page> PostBack(Site site, Page page, string button, Dictionary<string, string> fields = null, string eventTarget = null)
-        {
-            Dictionary<string, string> form = page.Fields();
-            foreach (Match empty in Regex.Matches(page.Html, @"<select\b[^>]*\bname=""([^""]+)""[^>]*>\s*</select>"))
-                form.Remove(WebUtility.HtmlDecode(empty.Groups[1].Value));
-            foreach (KeyValuePair<string, string> field in fields ?? new Dictionary<string, string>())
-                form[field.Key] = field.Value;
-            if (eventTarget != null)
-            {
-                form["__EVENTTARGET"] = eventTarget;
-                form["__EVENTARGUMENT"] = "";
-            }
-            if (button != null)
-                form[button] = page.Buttons()[button];
-            return site.Post(new Uri(page.Url, page.FormAction()).ToString(), form);
-        }
-
         // Adds an employee on Employee.aspx as the admin does.
         private static async Task AddEmployee(Site site, string name, string card)
         {
             Page page = await site.Get("Employee.aspx?RowId=0");
-            page = await PostBack(site, page, Main + "cmdsave", new Dictionary<string, string>
+            page = await site.PostBack(page, Main + "cmdsave", new Dictionary<string, string>
             {
                 [Main + "Txtempname"] = name, [Main + "Txtpaycode"] = "E" + card, [Main + "Txtcardno"] = card, [Main + "CboGender"] = "Female"
             });
@@ -55,7 +36,7 @@ namespace TelreVo.Tests
                 Assert.Equal("TelreVo", page.TextOf("ctl00_lblbrand"));
                 Assert.Equal("DEMO", page.TextOf("ctl00_LblCompanyName"));
                 Assert.Equal("(30) DAYS REMAINING  for 10 User's (Free User)", page.TextOf("ctl00_Lblsub").Trim());
-                Page search = await PostBack(site, page, null, new Dictionary<string, string> { ["ctl00$txtsearch"] = "Asha" }, "ctl00$txtsearch");
+                Page search = await site.PostBack(page, null, new Dictionary<string, string> { ["ctl00$txtsearch"] = "Asha" }, "ctl00$txtsearch");
                 Assert.Equal("employeeList.aspx", search.Path, ignoreCase: true);
                 Assert.Equal("?searchemp=Asha", search.Url.Query);
             }
@@ -125,15 +106,15 @@ namespace TelreVo.Tests
                 string email = database + "@example.com";
                 string phone = Companies.Unique("7");
                 Dictionary<string, string> contact = new Dictionary<string, string> { ["ctl00$txtemailid"] = email, ["ctl00$txtphoneno"] = phone };
-                page = await PostBack(site, page, "ctl00$Btn_SendOTP", contact);
+                page = await site.PostBack(page, "ctl00$Btn_SendOTP", contact);
                 Assert.Equal("We have send OTP on your Email id", page.TextOf("ctl00_ddd"));
                 string otp = Regex.Match(Data.LastMail(email), @"\d{6}").Value;
 
                 contact["ctl00$txtPhoneOtp"] = otp == "000000" ? "111111" : "000000";
-                Page wrong = await PostBack(site, page, "ctl00$save", contact);
+                Page wrong = await site.PostBack(page, "ctl00$save", contact);
                 Assert.Equal("Invalid OTP please try Another", wrong.TextOf("ctl00_ddd"));
                 contact["ctl00$txtPhoneOtp"] = otp;
-                page = await PostBack(site, page, "ctl00$save", contact);
+                page = await site.PostBack(page, "ctl00$save", contact);
                 Assert.Equal("Welcome.aspx", page.Path, ignoreCase: true);
                 Assert.DoesNotContain("opmod();", page.Html);
                 System.Data.DataRow info = Data.Table(Data.Master, "select CompanyEmail,companyPhone,paymentmode from User_Info where Domain=@d", ("@d", database)).Rows[0];

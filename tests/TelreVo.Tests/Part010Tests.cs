@@ -18,25 +18,6 @@ namespace TelreVo.Tests
     {
         private const string Main = "ctl00$MainContent$";
 
-        // Posts a page back as a browser does; a select without options (the admin master's
-        // country list) sends nothing, as a browser sends nothing for it.
-        private static Task<Page> PostBack(Site site, Page page, string button, Dictionary<string, string> fields = null, string eventTarget = null)
-        {
-            Dictionary<string, string> form = page.Fields();
-            foreach (Match empty in Regex.Matches(page.Html, @"<select\b[^>]*\bname=""([^""]+)""[^>]*>\s*</select>"))
-                form.Remove(WebUtility.HtmlDecode(empty.Groups[1].Value));
-            foreach (KeyValuePair<string, string> field in fields ?? new Dictionary<string, string>())
-                form[field.Key] = field.Value;
-            if (eventTarget != null)
-            {
-                form["__EVENTTARGET"] = eventTarget;
-                form["__EVENTARGUMENT"] = "";
-            }
-            if (button != null)
-                form[button] = page.Buttons()[button];
-            return site.Post(new Uri(page.Url, page.FormAction()).ToString(), form);
-        }
-
         private static string Alert(Page page)
         {
             return Regex.Match(page.Html, @"alert\('Message: ?([^']*)'\)").Groups[1].Value;
@@ -48,7 +29,7 @@ namespace TelreVo.Tests
         {
             string mobile = Companies.Unique("6");
             Page page = await admin.Get("Employee.aspx?RowId=0");
-            page = await PostBack(admin, page, Main + "cmdsave", new Dictionary<string, string>
+            page = await admin.PostBack(page, Main + "cmdsave", new Dictionary<string, string>
             {
                 [Main + "Txtempname"] = "Asha Rao", [Main + "Txtpaycode"] = "E101", [Main + "Txtcardno"] = "101",
                 [Main + "TxtPhoneNo"] = mobile, [Main + "CboGender"] = "Female"
@@ -76,7 +57,7 @@ namespace TelreVo.Tests
                 Assert.Equal("TelreVo", page.TextOf("ctl00_lblbrand"));
                 Assert.Equal("Welcome, " + mobile, page.TextOf("ctl00_lblprofile"));
                 Assert.Equal("TelreVo attendance and HR", page.TextOf("ctl00_lblfotter"));
-                Page loggedOut = await PostBack(site, page, null, null, "ctl00$lbllogout");
+                Page loggedOut = await site.PostBack(page, null, null, "ctl00$lbllogout");
                 Assert.Equal("default.aspx", loggedOut.Path, ignoreCase: true);
                 Assert.Equal("Default.aspx", (await site.Get("EmployeeProfile.aspx")).Path, ignoreCase: true);
             }
@@ -220,7 +201,7 @@ namespace TelreVo.Tests
             using (site)
             {
                 Page page = await site.Get("ConvenceClaimPage.aspx");
-                await PostBack(site, page, Main + "Btnsave", new Dictionary<string, string> { [Main + "Txtconvenceheadname"] = "Taxi to client", [Main + "txtamount"] = "250" });
+                await site.PostBack(page, Main + "Btnsave", new Dictionary<string, string> { [Main + "Txtconvenceheadname"] = "Taxi to client", [Main + "txtamount"] = "250" });
                 DataRow claim = Data.Table(database, "select c.Remakr1, c.Amount from mst_convence_Register c, mst_employee e where c.Empid=e.Empid and e.EmpName='Asha Rao'").Rows[0];
                 Assert.Equal(("Taxi to client", 250m), (claim[0].ToString(), Convert.ToDecimal(claim[1])));
                 Assert.Matches("Taxi to client</td><td>250[.0]*</td><td>[^<]*</td><td>Not Approved", (await site.Get("ConvenceClaimPage.aspx")).Html);

@@ -14,25 +14,6 @@ namespace TelreVo.Tests
     {
         private const string Main = "ctl00$MainContent$";
 
-        // Posts a page back as a browser does; a select without options (the admin master's
-        // country list) sends nothing, as a browser sends nothing for it.
-        private static Task<Page> PostBack(Site site, Page page, string button, Dictionary<string, string> fields = null, string eventTarget = null)
-        {
-            Dictionary<string, string> form = page.Fields();
-            foreach (Match empty in Regex.Matches(page.Html, @"<select\b[^>]*\bname=""([^""]+)""[^>]*>\s*</select>"))
-                form.Remove(WebUtility.HtmlDecode(empty.Groups[1].Value));
-            foreach (KeyValuePair<string, string> field in fields ?? new Dictionary<string, string>())
-                form[field.Key] = field.Value;
-            if (eventTarget != null)
-            {
-                form["__EVENTTARGET"] = eventTarget;
-                form["__EVENTARGUMENT"] = "";
-            }
-            if (button != null)
-                form[button] = page.Buttons()[button];
-            return site.Post(new Uri(page.Url, page.FormAction()).ToString(), form);
-        }
-
         private static string Alert(Page page)
         {
             return Regex.Match(page.Html, @"alert\('([^']*)'\)").Groups[1].Value.Trim();
@@ -48,7 +29,7 @@ namespace TelreVo.Tests
             };
             foreach (KeyValuePair<string, string> field in more ?? new Dictionary<string, string>())
                 fields[field.Key] = field.Value;
-            page = await PostBack(site, page, Main + "cmdsave", fields);
+            page = await site.PostBack(page, Main + "cmdsave", fields);
             Assert.Equal("EmployeeList.aspx", page.Path, ignoreCase: true);
             DataRow employee = Data.Table(database, "select EmpId, CardNo from mst_employee where EmpName='Asha Rao'").Rows[0];
             return (Convert.ToInt32(employee[0]), employee[1].ToString());
@@ -68,20 +49,20 @@ namespace TelreVo.Tests
                 Data.Table(database, "insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,location,remark1,imagepath) values"
                     + " (@c,@t1,'MG Road','visit A','GPSPUNCH/1.Jpg'), (@c,@t2,'Hebbal','visit B','GPSPUNCH/2.Jpg')", ("@c", card), ("@t1", morning), ("@t2", noon));
                 Page page = await site.Get("ApproveManualPunch.aspx");
-                page = await PostBack(site, page, null, new Dictionary<string, string> { [Main + "CheckBox2"] = "on" }, Main + "CheckBox2");
+                page = await site.PostBack(page, null, new Dictionary<string, string> { [Main + "CheckBox2"] = "on" }, Main + "CheckBox2");
                 Assert.Contains("MG Road", page.Html);
                 Assert.Contains("Hebbal", page.Html);
                 // The list is newest first: noon's punch, then the morning's.
                 string[] boxes = Regex.Matches(page.Html, @"name=""([^""]*cbRows)""").Select(m => m.Groups[1].Value).ToArray();
                 Assert.Equal(2, boxes.Length);
 
-                page = await PostBack(site, page, Main + "Btnadd", new Dictionary<string, string> { [boxes[1]] = "on" });
+                page = await site.PostBack(page, Main + "Btnadd", new Dictionary<string, string> { [boxes[1]] = "on" });
                 Assert.DoesNotContain("MG Road", page.Html);
                 Assert.Equal("G", Data.Table(database, "select IsManual from Tran_MachineRawPunch where CardNo=@c and PunchDatetime=@t", ("@c", card), ("@t", morning)).Rows[0][0]);
                 Assert.Equal("1", Data.Table(database, "select temp2 from Tran_ManualPunch_loc where PunchDatetime=@t", ("@t", morning)).Rows[0][0].ToString());
 
                 boxes = Regex.Matches(page.Html, @"name=""([^""]*cbRows)""").Select(m => m.Groups[1].Value).ToArray();
-                page = await PostBack(site, page, Main + "BtnDel", new Dictionary<string, string> { [boxes.Single()] = "on" });
+                page = await site.PostBack(page, Main + "BtnDel", new Dictionary<string, string> { [boxes.Single()] = "on" });
                 Assert.DoesNotContain("Hebbal", page.Html);
                 Assert.Equal(0, Data.Table(database, "select count(*) from Tran_ManualPunch_loc where PunchDatetime=@t", ("@t", noon)).Rows[0][0]);
                 Assert.Equal(1, Data.Table(database, "select count(*) from Tran_MachineRawPunch").Rows[0][0]);
@@ -108,20 +89,20 @@ namespace TelreVo.Tests
                     Assert.Equal("EmployeeProfile.aspx", (await Companies.SignIn(site, mobile, "EmpPw1")).Path, ignoreCase: true);
                     Page page = await site.Get("DeskAttendance.aspx");
                     Assert.Equal("Asha Rao", page.Control(Main + "TxtemployeeName")["value"]);
-                    Page noPhoto = await PostBack(site, page, Main + "BtnSave");
+                    Page noPhoto = await site.PostBack(page, Main + "BtnSave");
                     Assert.Contains("openModal1();", noPhoto.Html);
                     Assert.Equal(0, Data.Table(database, "select count(*) from DeskAttendance").Rows[0][0]);
 
-                    Page checkIn = await PostBack(site, page, Main + "BtnSave", new Dictionary<string, string> { [Main + "HiddenField1"] = Photo });
+                    Page checkIn = await site.PostBack(page, Main + "BtnSave", new Dictionary<string, string> { [Main + "HiddenField1"] = Photo });
                     // A company's first check-in makes the procedure it needs (the code creates
                     // Insert_DeskAttendance when it is missing) and asks for the photo again.
                     if (checkIn.TextOf("ctl00_MainContent_LblResult").StartsWith("Message: Required to Capture Photo"))
-                        checkIn = await PostBack(site, page, Main + "BtnSave", new Dictionary<string, string> { [Main + "HiddenField1"] = Photo });
+                        checkIn = await site.PostBack(page, Main + "BtnSave", new Dictionary<string, string> { [Main + "HiddenField1"] = Photo });
                     Assert.StartsWith("Message: Desk Attendance In Mark Successfully !", checkIn.TextOf("ctl00_MainContent_LblResult"));
                     DataRow desk = Data.Table(database, "select Empid, EntryTime, ExitTime from DeskAttendance").Rows[0];
                     Assert.Equal((empId, DateTime.Today, true), (Convert.ToInt32(desk[0]), Convert.ToDateTime(desk[1]).Date, desk[2] is DBNull));
 
-                    Page checkOut = await PostBack(site, checkIn, Main + "BtnSave", new Dictionary<string, string> { [Main + "HiddenField1"] = Photo });
+                    Page checkOut = await site.PostBack(checkIn, Main + "BtnSave", new Dictionary<string, string> { [Main + "HiddenField1"] = Photo });
                     Assert.Equal("Message: Desk Attendance Out Mark Successfully !", checkOut.TextOf("ctl00_MainContent_LblResult"));
                     desk = Data.Table(database, "select count(*), max(ExitTime) from DeskAttendance").Rows[0];
                     Assert.Equal((1, DateTime.Today), (Convert.ToInt32(desk[0]), Convert.ToDateTime(desk[1]).Date));
@@ -137,10 +118,10 @@ namespace TelreVo.Tests
             using (site)
             {
                 Page page = await site.Get("Emp_Changepwd.aspx");
-                Page wrong = await PostBack(site, page, Main + "cmdsave", new Dictionary<string, string> { [Main + "txtOld"] = "nope", [Main + "txtNew"] = "admin2" });
+                Page wrong = await site.PostBack(page, Main + "cmdsave", new Dictionary<string, string> { [Main + "txtOld"] = "nope", [Main + "txtNew"] = "admin2" });
                 Assert.Equal("Error: Your Old Password not matched to database please try again", Alert(wrong));
                 Assert.Equal("admin", Data.Table(database, "select User_Password from mst_user where User_Id=1").Rows[0][0]);
-                Page changed = await PostBack(site, page, Main + "cmdsave", new Dictionary<string, string> { [Main + "txtOld"] = "admin", [Main + "txtNew"] = "admin2" });
+                Page changed = await site.PostBack(page, Main + "cmdsave", new Dictionary<string, string> { [Main + "txtOld"] = "admin", [Main + "txtNew"] = "admin2" });
                 Assert.Equal("Message: Your Password Successfully Changed", Alert(changed));
                 Assert.Equal("admin2", Data.Table(database, "select User_Password from mst_user where User_Id=1").Rows[0][0]);
             }
@@ -161,14 +142,14 @@ namespace TelreVo.Tests
                 string lastMonth = "Empid=@e and DateOffice>=@from and DateOffice<@to";
                 (string, object)[] range = { ("@e", empId), ("@from", first), ("@to", first.AddMonths(1)) };
                 Page page = await site.Get("GenrateShift.aspx");
-                Page noDate = await PostBack(site, page, Main + "cmdsave");
+                Page noDate = await site.PostBack(page, Main + "cmdsave");
                 Assert.Equal("Message: Select Month First", Alert(noDate));
                 Assert.Equal(0, Data.Table(database, "select count(*) from Tran_Attendance where " + lastMonth, range).Rows[0][0]);
 
                 Dictionary<string, string> month = new Dictionary<string, string> { [Main + "TxtfromDate"] = first.AddDays(14).ToString("dd/MM/yyyy") };
-                page = await PostBack(site, page, Main + "cmdsave", month);
+                page = await site.PostBack(page, Main + "cmdsave", month);
                 Assert.Equal("Shift Genrate Successfully", page.TextOf("ctl00_MainContent_Label3").Trim());
-                await PostBack(site, page, Main + "cmdsave", month);
+                await site.PostBack(page, Main + "cmdsave", month);
                 DataRow roster = Data.Table(database, "select count(*), count(distinct DateOffice), min(DateOffice), sum(case when Shift='OFF' then 1 else 0 end) from Tran_Attendance where " + lastMonth, range).Rows[0];
                 int days = DateTime.DaysInMonth(first.Year, first.Month);
                 // The employee's weekly off (Sunday, the page's default) is OFF; every other day has the shift GEN.
@@ -200,7 +181,7 @@ namespace TelreVo.Tests
                 Assert.Matches(@"Total time 0?2:35,", page.Html);
                 Assert.Contains("MG Road to Koramangala", page.Html);
 
-                page = await PostBack(site, page, Main + "cmdShowReport", new Dictionary<string, string> { [Main + "txtdate"] = DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") });
+                page = await site.PostBack(page, Main + "cmdShowReport", new Dictionary<string, string> { [Main + "txtdate"] = DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") });
                 Assert.Equal("No Data Found Given Date", page.TextOf("ctl00_MainContent_msg"));
             }
         }

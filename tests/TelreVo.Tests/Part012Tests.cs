@@ -17,25 +17,6 @@ namespace TelreVo.Tests
     {
         private const string Main = "ctl00$MainContent$";
 
-        // Posts a page back as a browser does; a select without options (the admin master's
-        // country list) sends nothing, as a browser sends nothing for it.
-        private static Task<Page> PostBack(Site site, Page page, string button, Dictionary<string, string> fields = null, string eventTarget = null)
-        {
-            Dictionary<string, string> form = page.Fields();
-            foreach (Match empty in Regex.Matches(page.Html, @"<select\b[^>]*\bname=""([^""]+)""[^>]*>\s*</select>"))
-                form.Remove(WebUtility.HtmlDecode(empty.Groups[1].Value));
-            foreach (KeyValuePair<string, string> field in fields ?? new Dictionary<string, string>())
-                form[field.Key] = field.Value;
-            if (eventTarget != null)
-            {
-                form["__EVENTTARGET"] = eventTarget;
-                form["__EVENTARGUMENT"] = "";
-            }
-            if (button != null)
-                form[button] = page.Buttons()[button];
-            return site.Post(new Uri(page.Url, page.FormAction()).ToString(), form);
-        }
-
         private static string Alert(Page page)
         {
             return Regex.Match(page.Html, @"alert\('Message: ?([^']*)'\)").Groups[1].Value.Trim();
@@ -57,7 +38,7 @@ namespace TelreVo.Tests
                 await vendor.PostBack(list, "Button1", new Dictionary<string, string> { ["txtserialno"] = serial });
             }
             Page page = await site.Get("MachineManagement.aspx?RowId=0");
-            page = await PostBack(site, page, Main + "cmdsave", new Dictionary<string, string> { [Main + "txtmachineno"] = "1", [Main + "txtmachineip"] = serial });
+            page = await site.PostBack(page, Main + "cmdsave", new Dictionary<string, string> { [Main + "txtmachineno"] = "1", [Main + "txtmachineip"] = serial });
             Assert.Equal("MachineList.aspx", page.Path, ignoreCase: true);
             return serial;
         }
@@ -71,10 +52,10 @@ namespace TelreVo.Tests
             using (site)
             {
                 Page page = await site.Get("EmployeePolicy.aspx?RowId=0");
-                page = await PostBack(site, page, Main + "cmdsave", new Dictionary<string, string> { [Main + "txtpolicyname"] = "Night" });
+                page = await site.PostBack(page, Main + "cmdsave", new Dictionary<string, string> { [Main + "txtpolicyname"] = "Night" });
                 Assert.Equal("EmployeepolicyList.aspx", page.Path, ignoreCase: true);
                 page = await site.Get("Employee.aspx?RowId=0");
-                page = await PostBack(site, page, Main + "cmdsave", new Dictionary<string, string>
+                page = await site.PostBack(page, Main + "cmdsave", new Dictionary<string, string>
                 {
                     [Main + "Txtempname"] = "Asha Rao", [Main + "Txtcardno"] = "101", [Main + "CboGender"] = "Female"
                 });
@@ -85,7 +66,7 @@ namespace TelreVo.Tests
                 Assert.Contains(">Night</a>", page.Html);
                 // Sorted by name: General (the employee's), then Night.
                 string[] boxes = CheckBoxes(page);
-                page = await PostBack(site, page, Main + "BtnDel", boxes.ToDictionary(b => b, b => "on"));
+                page = await site.PostBack(page, Main + "BtnDel", boxes.ToDictionary(b => b, b => "on"));
                 Assert.DoesNotContain(">Night</a>", page.Html);
                 Assert.Contains(">General</a>", page.Html);
                 Assert.Equal("General", Data.Table(database, "select OfficeTimePolicyName from Mst_EmpOfficeTime").Rows.Cast<DataRow>().Single()[0]);
@@ -101,18 +82,18 @@ namespace TelreVo.Tests
             using (site)
             {
                 Page page = await site.Get("LeaveType.aspx?RowId=0");
-                Assert.Equal("Leave Code Must be 3 Char Only", Alert(await PostBack(site, page, Main + "cmdsave", Leave("CASL"))));
+                Assert.Equal("Leave Code Must be 3 Char Only", Alert(await site.PostBack(page, Main + "cmdsave", Leave("CASL"))));
                 Dictionary<string, string> casual = Leave("CL");
                 casual[Main + "Chkpaid"] = "on";
-                Assert.Equal("LeaveTypeList.aspx", (await PostBack(site, page, Main + "cmdsave", casual)).Path, ignoreCase: true);
+                Assert.Equal("LeaveTypeList.aspx", (await site.PostBack(page, Main + "cmdsave", casual)).Path, ignoreCase: true);
                 DataRow saved = Data.Table(database, "select LTypeName, AccrualType, Paid from Mst_LeaveType where LTypeCode='CL'").Rows[0];
                 Assert.Equal(("Leave CL", "Yearly", true), (saved[0].ToString(), saved[1].ToString(), Convert.ToBoolean(saved[2])));
-                Assert.Equal("This Record Alaready Exist", Alert(await PostBack(site, page, Main + "cmdsave", Leave("CL"))));
+                Assert.Equal("This Record Alaready Exist", Alert(await site.PostBack(page, Main + "cmdsave", Leave("CL"))));
 
                 for (int i = 2; i <= 10; i++)
-                    await PostBack(site, await site.Get("LeaveType.aspx?RowId=0"), Main + "cmdsave", Leave("L" + i));
+                    await site.PostBack(await site.Get("LeaveType.aspx?RowId=0"), Main + "cmdsave", Leave("L" + i));
                 Assert.Equal(10, Data.Table(database, "select count(*) from Mst_LeaveType").Rows[0][0]);
-                Assert.Equal("Maximum 10 leave can be add", Alert(await PostBack(site, page, Main + "cmdsave", Leave("L11"))));
+                Assert.Equal("Maximum 10 leave can be add", Alert(await site.PostBack(page, Main + "cmdsave", Leave("L11"))));
                 Assert.Equal(10, Data.Table(database, "select count(*) from Mst_LeaveType").Rows[0][0]);
             }
         }
@@ -130,7 +111,7 @@ namespace TelreVo.Tests
             using (site)
             {
                 Page page = await site.Get("Backup.aspx");
-                page = await PostBack(site, page, Main + "Atbadd");
+                page = await site.PostBack(page, Main + "Atbadd");
                 Assert.Equal("Back up complete", Alert(page));
                 string today = DateTime.Now.ToString("dd_MMM_yyyy", System.Globalization.CultureInfo.InvariantCulture);
                 Assert.Matches("<option value=\"" + Data.Master + today + @"_\d\d_\d\d_\d\d\.Bak\"">", page.Html);
@@ -148,7 +129,7 @@ namespace TelreVo.Tests
                 await AddDevice(site);
                 Page page = await site.Get("DeviceselectionD.aspx");
                 Assert.Equal("PAFIS", page.Fields()[Main + "DropDownList1"]);
-                page = await PostBack(site, page, Main + "Btnadd");
+                page = await site.PostBack(page, Main + "Btnadd");
                 Assert.Equal("DeviceselectionD.aspx", page.Path, ignoreCase: true);
                 Assert.Equal("This Device Model Not support Hardware Setup !", Alert(page));
             }
@@ -171,7 +152,7 @@ namespace TelreVo.Tests
                 Assert.Equal("Truck 7", page.Fields()[Main + "cbodeptname"]);
                 Assert.Equal(new[] { "12.9352, 77.6245", "12.9716, 77.5946" }, Points(page));
 
-                page = await PostBack(site, page, Main + "cmdShowReport", new Dictionary<string, string> { [Main + "txtdate"] = DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") });
+                page = await site.PostBack(page, Main + "cmdShowReport", new Dictionary<string, string> { [Main + "txtdate"] = DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") });
                 Assert.Equal(new[] { "12.9352, 77.6245", "12.9716, 77.5946", "13.0358, 77.5970" }, Points(page));
             }
         }

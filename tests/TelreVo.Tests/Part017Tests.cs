@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -46,16 +45,6 @@ namespace TelreVo.Tests
             Page saved = await Submit(site, "Sms_Config.aspx", "cmdsave", ("mode", "rdmail"), ("txtsmtp", "localhost"), ("txtmailport", "2525"),
                 ("txtemail", "hr@example.com"), ("txtemailpwd", "mailpass"));
             Assert.Contains("API Saved Successfully", Alerts(saved));
-        }
-
-        // The newest mail to this address as the outbox keeps it (headers and all parts).
-        private static string RawMail(string to)
-        {
-            string folder = Environment.GetEnvironmentVariable("TELREVO_OUTBOX") ?? Path.Combine(AppContext.BaseDirectory, "outbox");
-            string file = Directory.GetFiles(folder, "mail-*.eml").OrderBy(f => f)
-                .LastOrDefault(f => File.ReadLines(f).Take(2).Any(line => line.Equals("X-Envelope-To: " + to, StringComparison.OrdinalIgnoreCase)));
-            Assert.True(file != null, "no mail to " + to);
-            return File.ReadAllText(file);
         }
 
         // Job J017-01: a designation is added and listed, a second one of the same name is refused,
@@ -212,7 +201,7 @@ namespace TelreVo.Tests
                 Assert.Contains("asha rao(A01)", page.Text);
                 Page sent = await site.PostBack(page, M + "Btn_SendEmail", new Dictionary<string, string> { [M + "txtdate"] = DateTime.Today.ToString("MM/yyyy") });
                 Assert.Contains("Salary-Slip successfully send", Alerts(sent));
-                string mail = RawMail(email);
+                string mail = Data.RawMail(email);
                 Assert.Contains("Subject: Salary-Slip for the month of : " + DateTime.Today.ToString("MMMM", System.Globalization.CultureInfo.InvariantCulture) + " , " + DateTime.Today.Year, mail);
                 Assert.Contains(db + asha + DateTime.Today.ToString("MMyyyy") + ".pdf", mail);
             }
