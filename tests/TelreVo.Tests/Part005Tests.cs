@@ -79,7 +79,7 @@ namespace TelreVo.Tests
         }
 
         // The site's folder on this machine (the repository's site/, beside the tests).
-        private static string SiteFolder()
+        internal static string SiteFolder()
         {
             for (System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(System.AppContext.BaseDirectory); dir != null; dir = dir.Parent)
                 if (System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, "site", "Web.config")))
