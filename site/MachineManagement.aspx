@@ -17,8 +17,8 @@
         <p><asp:Label ID="lblInOutOnlyforAccessControl" runat="server" Text="In/Out (only for access control)" />
            <asp:DropDownList ID="DropDownList1" runat="server">
                <asp:ListItem Value=""></asp:ListItem>
-               <asp:ListItem>IN</asp:ListItem>
-               <asp:ListItem>OUT</asp:ListItem>
+               <asp:ListItem Value="In">IN</asp:ListItem>
+               <asp:ListItem Value="Out">OUT</asp:ListItem>
            </asp:DropDownList></p>
         <p>Linked devices <asp:ListBox ID="txtDeviceId" runat="server" SelectionMode="Multiple" /></p>
         <p><asp:Label ID="lblSelectCountrieTimeZone" runat="server" Text="Time zone" />

@@ -223,6 +223,25 @@ namespace TelreVo.Tests
             Assert.Equal("success", Data.Table(Data.Master, sql, ("@t", transaction)).Rows[0][0]);
         }
 
+        // J003-09 to J003-11: the pay button hands the order to the gateway (MakePayment.aspx, a
+        // stand-in that never takes a payment), which returns unpaid to Thanks.aspx: nothing is renewed.
+        [Fact]
+        public async Task PayButtonReturnsUnpaidFromTheGateway()
+        {
+            string corporateId = await Companies.SignUpOnTheWeb("boss", "Secret1");
+            string account = string.Join("|", Account(corporateId).ItemArray);
+            using (Site site = new Site())
+            {
+                Page page = await site.PostBack(await site.Get("CloudPayment.aspx?loginname=" + corporateId), "btnpayment");
+                Assert.Equal("MakePayment.aspx", page.Path);
+                Assert.Contains("Account " + corporateId + ", users 0, amount 2360", page.Text);
+                page = await site.PostBack(page, "back");
+                Assert.Equal("Thanks.aspx", page.Path);
+                Assert.Contains("Your payment is not complete.", page.Html);
+            }
+            Assert.Equal(account, string.Join("|", Account(corporateId).ItemArray));
+        }
+
         // J003-12: the second return page renews a paid account and records the payment with a
         // 20 % commission; an unpaid return changes nothing.
         [Fact]
@@ -274,6 +293,7 @@ namespace TelreVo.Tests
                     ["txtName"] = "Vera Visitor", ["txtaddress"] = "2 Gate St", ["no"] = "5550001", ["txtemail"] = "vera@example.com"
                 });
                 Assert.Equal("RegThanks.html", page.Path);
+                Assert.Equal(HttpStatusCode.OK, page.Status);
                 DataRow row = Data.Table(corporateId, "select V_Name, V_Address, V_PhoneNo, EmailId from Tran_MachineRawPunch where Tran_MachineRawPunchId=@p", ("@p", punch)).Rows[0];
                 Assert.Equal(("Vera Visitor", "2 Gate St", "5550001", "vera@example.com"),
                     ((string)row["V_Name"], (string)row["V_Address"], (string)row["V_PhoneNo"], (string)row["EmailId"]));

@@ -122,7 +122,8 @@ namespace TelreVo.Tests
         }
 
         // J004-07: a new company is saved and granted to the admin; the same name again is refused,
-        // and an empty form asks to check the input.
+        // and an empty form asks to check the input. The form lands on the company list, whose row
+        // opens the company for editing.
         [Fact]
         public async Task CompanyIsAddedAndGrantedToTheAdmin()
         {
@@ -134,6 +135,9 @@ namespace TelreVo.Tests
                 Assert.Equal("CompanyList.aspx", page.Path, ignoreCase: true);
                 object id = Data.Table(database, "select CompanyId from Mst_Company where CompanyName='Second Co'").Rows[0][0];
                 Assert.Equal("1," + id, Data.Table(database, "select Company_per from mst_user").Rows[0][0]);
+                page = await Save(admin, await admin.Get("Company.aspx?RowId=0"), "cmdsave", new Dictionary<string, string>(company) { [M("txtComname")] = "Third Co" });
+                Assert.Contains("Second Co 2 Road 12345 Third Co 2 Road 12345", page.Text);
+                Assert.Equal("2 Road", (await admin.Get(page.Link("Second Co"))).Fields()[M("txtComaddress")]);
 
                 page = await Save(admin, await admin.Get("Company.aspx?RowId=0"), "cmdsave", company);
                 Assert.Contains("Message: This Record Alaready Exist", page.Html);
@@ -143,7 +147,8 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-08: an activity is added, then opened with its values and renamed.
+        // J004-08: two activities are added and listed, then one is opened from the list with its
+        // values and renamed.
         [Fact]
         public async Task ActivityIsAddedAndEdited()
         {
@@ -151,12 +156,14 @@ namespace TelreVo.Tests
             using (admin)
             {
                 await Save(admin, await admin.Get("ActivityMaster.aspx?RowId=0"), "cmdsave", new Dictionary<string, string> { [M("txtdept")] = "Site visit", [M("txtdeptdesc")] = "Client office" });
-                object id = Data.Table(database, "select ActivityID from ActivityList where ActivityName='Site visit'").Rows[0][0];
-                Page page = await admin.Get("ActivityMaster.aspx?RowId=" + id);
+                Page page = await Save(admin, await admin.Get("ActivityMaster.aspx?RowId=0"), "cmdsave", new Dictionary<string, string> { [M("txtdept")] = "Stock count", [M("txtdeptdesc")] = "Warehouse" });
+                Assert.Equal("ActivityList.aspx", page.Path, ignoreCase: true);
+                Assert.Contains("Site visit Client office Stock count Warehouse", page.Text);
+                page = await admin.Get(page.Link("Site visit"));
                 Assert.Equal("Client office", page.Fields()[M("txtdeptdesc")]);
                 await Save(admin, page, "cmdsave", new Dictionary<string, string> { [M("txtdept")] = "Client visit" });
-                DataTable activities = Data.Table(database, "select ActivityName,ActivityAddress from ActivityList");
-                Assert.Single(activities.Rows);
+                DataTable activities = Data.Table(database, "select ActivityName,ActivityAddress from ActivityList order by ActivityID");
+                Assert.Equal(2, activities.Rows.Count);
                 Assert.Equal("Client visit", activities.Rows[0]["ActivityName"]);
                 Assert.Equal("Client office", activities.Rows[0]["ActivityAddress"]);
             }

@@ -282,7 +282,7 @@ namespace TelreVo.Tests
             string serial = Companies.Unique("SN");
             Data.Table(Data.Master, "insert into DeviceList(DeviceSrno, Remark) values (@s, 'test device')", ("@s", serial));
             Page page = await site.Get("MachineManagement.aspx?RowId=0");
-            page = await Click(site, page, "cmdsave", new Dictionary<string, string> { ["txtmachineip"] = serial, ["txtportno"] = "7005", ["txtpwd"] = name, ["DropDownList1"] = "IN" });
+            page = await Click(site, page, "cmdsave", new Dictionary<string, string> { ["txtmachineip"] = serial, ["txtportno"] = "7005", ["txtpwd"] = name, ["DropDownList1"] = "In" });
             Assert.Equal("MachineList.aspx", page.Path, ignoreCase: true);
             return serial;
         }

@@ -125,7 +125,8 @@ namespace TelreVo.Tests
         }
 
         // Job J008-08: the admin adds a holiday for the chosen employees: it is kept with their ids,
-        // their day becomes a holiday (HLD), and an employee left out keeps the day as it was.
+        // their day becomes a holiday (HLD), and an employee left out keeps the day as it was. A
+        // second holiday lands on the holiday list with the first, whose row opens it for editing.
         [Fact]
         public async Task AdminAddsAHolidayForChosenStaff()
         {
@@ -143,6 +144,10 @@ namespace TelreVo.Tests
             Assert.Equal("Founders Day|" + chosen, string.Join("|", Data.Table(db, "select HolidayName, Empid from Mst_Holiday").Rows.Cast<DataRow>().Single().ItemArray));
             Assert.Equal("HLD", StatusOn(db, chosen, day));
             Assert.Equal("A", StatusOn(db, other, day));
+            page = await Click(site, await site.Get("Holiday.aspx?RowId=0"), "cmdShowReport", new Dictionary<string, string> { ["txtholidayname"] = "Harvest Day", ["txtholidate"] = day.AddDays(1).ToString("dd/MM/yyyy") });
+            Assert.Contains("Founders Day " + day.ToString("dd/MM/yyyy") + " Closed Harvest Day " + day.AddDays(1).ToString("dd/MM/yyyy"), page.Text);
+            page = await site.Get(page.Link("Founders Day"));
+            Assert.Equal(day.ToString("dd/MM/yyyy"), page.Control("ctl00$MainContent$txtholidate")["value"]);
         }
 
         // Job J008-09: the admin re-processes last month's first working days: a day punched on time
@@ -276,6 +281,7 @@ namespace TelreVo.Tests
                 Assert.Contains("Wedding", page.Html);
                 page = await Click(head, page, "cmdsave", new Dictionary<string, string> { ["cboStatus"] = "Approved", ["Txtremark"] = "Enjoy" });
                 Assert.Equal("empLeaveApplicationList.aspx", page.Path, ignoreCase: true);
+                Assert.Contains("Asha Rao Casual Leave " + from.ToString("dd/MM/yyyy") + " " + from.AddDays(1).ToString("dd/MM/yyyy") + " Wedding Approved", page.Text);
             }
             DataRow application = Data.Table(db, "select ApprovedStatus, Remark, ApprovedDate from Mst_LeaveApplication where RwId=" + rowId).Rows[0];
             Assert.Equal("Approved|Enjoy", application["ApprovedStatus"] + "|" + application["Remark"]);

@@ -158,7 +158,7 @@ namespace TelreVo.Tests
         }
 
         // Job J017-08: today's gate activity pairs an employee's punch at the in gate with the one
-        // at the out gate, and the export gives the same rows.
+        // at the out gate, and the export gives the same rows; so does the daily access report (J007-04).
         [Fact]
         public async Task GateActivityPairsInAndOut()
         {
@@ -166,11 +166,15 @@ namespace TelreVo.Tests
             using (site)
             {
                 await AddEmployee(site, db, "Asha Rao", "A01", "101");
-                // The gates: the machine page offers IN/OUT and only its PAFIS models, so the two
-                // gate devices are written as the report reads them (In_out "In" and "Out").
-                foreach ((int no, string gate, string way) in new[] { (1, "Main Gate", "In"), (2, "Back Gate", "Out") })
-                    Data.Table(db, "insert into mst_machineType1(MachineNo,MachineType,MachineIp,Port,pwd,BranchId,UserId,IsDyndns,In_out,TimeZone1) values(@n,'PAFIS',@s,'',@g,1,1,'',@w,'')",
-                        ("@n", no), ("@s", Companies.Unique("G")), ("@g", gate), ("@w", way));
+                // The gates, added on the machine page as an IN and an OUT device; each is one the
+                // vendor lists for the free year (DeviceList, kept by the vendor).
+                foreach ((string no, string gate, string way) in new[] { ("1", "Main Gate", "In"), ("2", "Back Gate", "Out") })
+                {
+                    string serial = Companies.Unique("G");
+                    Data.Table(Data.Master, "insert into DeviceList(DeviceSrno, Remark) values (@s, 'test device')", ("@s", serial));
+                    Page machine = await Submit(site, "MachineManagement.aspx?RowId=0", "cmdsave", ("txtmachineno", no), ("txtmachineip", serial), ("txtpwd", gate), ("DropDownList1", way));
+                    Assert.Equal("MachineList.aspx", machine.Path, ignoreCase: true);
+                }
                 // The punches come from the devices.
                 foreach ((string time, int machine) in new[] { ("09:00", 1), ("17:30", 2) })
                     Data.Table(db, "insert into Tran_MachineRawPunch(CardNo,PunchDatetime,P_Day,ISManual,MachineNo) values('101',@t,'N','N',@m)",
@@ -181,6 +185,7 @@ namespace TelreVo.Tests
                 Assert.Contains(row, page.Text);
                 Page export = await site.PostBack(page, M + "BtnDel");
                 Assert.Contains(row, export.Text);
+                Assert.Contains("Asha Rao 101 " + DateTime.Today.ToString("dd/MM/yyyy") + " Main Gate 09:00 17:30 08:30:00 Back Gate OK", (await site.Get("DailyAccessReport.aspx")).Text);
             }
         }
 

@@ -148,6 +148,12 @@ namespace TelreVo.Tests
             return WebUtility.HtmlDecode(Regex.Match(Html, "id=\"" + id + "\"[^>]*>([^<]*)<").Groups[1].Value);
         }
 
+        /// <summary>The address of the link that shows this text (a list row's link).</summary>
+        public string Link(string text)
+        {
+            return WebUtility.HtmlDecode(Regex.Match(Html, "href=\"([^\"]*)\"[^>]*>" + Regex.Escape(text) + "</a>").Groups[1].Value);
+        }
+
         /// <summary>Attributes of the input, select or textarea with this name, or null.</summary>
         public Dictionary<string, string> Control(string name)
         {
