@@ -149,7 +149,7 @@ public partial class Android_New : System.Web.Services.WebService
                         {
 
 
-                            RunSafeCommand(Data_Base_Con, "Insert Into MachineDetails(Domain,srno) Values(@Domain,@Device_SerialNo)", new SqlParameter("@Domain", getConStr), new SqlParameter("@Device_SerialNo", Device_SerialNo));
+                            RunSafeCommand(Data_Base_Con, "Insert Into MachineDetails(Domain,srno,loginID) Values(@Domain,@Device_SerialNo,@loginID)", new SqlParameter("@Domain", getConStr), new SqlParameter("@Device_SerialNo", Device_SerialNo), new SqlParameter("@loginID", loginname.Trim()));
 
                             getConStr = setcon_Multiuser(loginname.Trim());
                             RunSafeCommand(getConStr, "Insert into dbo.mst_machineType1(MachineNo,MachineType,MachineIp,Port,pwd,BranchId,UserId,IsDyndns,In_out,TimeZone1) Values(@Deviceno,@Device_Model,@Device_SerialNo,@DevicePort,@Device_Name," + Branchid + ",1,@Srno_for_synchronizationEnrollment, @Device_In_Out_Mode,@TimeZone)", DeviceParameters(Deviceno, Device_SerialNo, Device_In_Out_Mode, Device_Model, Device_Name, Srno_for_synchronizationEnrollment, DevicePort, TimeZone));

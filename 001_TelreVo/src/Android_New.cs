@@ -740,7 +740,7 @@ public partial class Android_New : System.Web.Services.WebService
 
             String dateY = Date1;
             dateY = Date1.Substring(6, 4) + Date1.Substring(3, 2) + Date1.Substring(0, 2);
-            String strqry = "select   EmpName as 'Emp Name', EmpCode as 'Emp Code', Dept_Names as Department, convert(char(10),PunchDatetime,103) as Punch_Date,convert(char(8),PunchDatetime,108) as Punch_Time,(cast( REPLACE(temp, 'C','') as float  )*9)/5+32 as Temp_In_Celsius, '' as 'Temp_In_Fahrenheit',Tran_MachineRawPunchid,ImageData  from  Tran_MachineRawPunch a inner join Mst_Employee b on a.CardNo=b.CardNo inner join Temprature_data c on a.Tran_MachineRawPunchid=c.Tran_MachineRawPunch and  len(temp)>1  and  b.Branch_per and convert(char(10),a.punchdatetime,112)='" + EscapeSqlText(dateY) + "' and  b.Branchid in(" + comp + ")   and  b.Deptid in(" + dept + ")    order by  PunchDatetime desc ";
+            String strqry = "select   EmpName as 'Emp Name', EmpCode as 'Emp Code', Dept_Names as Department, convert(char(10),PunchDatetime,103) as Punch_Date,convert(char(8),PunchDatetime,108) as Punch_Time,(cast( REPLACE(temp, 'C','') as float  )*9)/5+32 as Temp_In_Celsius, '' as 'Temp_In_Fahrenheit',Tran_MachineRawPunchid,ImageData  from  Tran_MachineRawPunch a inner join Mst_Employee b on a.CardNo=b.CardNo inner join Temprature_data c on a.Tran_MachineRawPunchid=c.Tran_MachineRawPunch and  len(temp)>1  and convert(char(10),a.punchdatetime,112)='" + EscapeSqlText(dateY) + "' and  b.Branchid in(" + comp + ")   and  b.Deptid in(" + dept + ")    order by  PunchDatetime desc ";
 
             dt1 = Database.ExecuteTextDataTable(strconn1, strqry);
         }

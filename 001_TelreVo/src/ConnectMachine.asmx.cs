@@ -267,7 +267,7 @@ public class ConnectMachine : System.Web.Services.WebService
         string Connstr = BuildConnectionString(DbServer, loginname.Trim());
         System.Data.DataTable Dt = new System.Data.DataTable();
         
-        string datet = Date.Substring(6, 4) + "/" + Date.Substring(3, 2) + "/" + Date.Substring(0, 2);
+        string datet = Date.Substring(3, 2) + "/" + Date.Substring(0, 2) + "/" + Date.Substring(6, 4);
         System.Data.DataTable dtAll = QueryTable(Connstr, "select Empcode,convert(char(10),punchdatetime,103) as Date,min(convert(char(5),punchdatetime,108)) as InTime,max(convert(char(10),punchdatetime,108)) as OutTime from tran_MAchinerawpunch t, Mst_EMployee E Where convert(char(10),punchdatetime,101) Between @fromDate and @toDate And t.cardno=e.cardno  and e.empcode=@empcode", new SqlParameter("@fromDate", datet), new SqlParameter("@toDate", datet.Trim()), new SqlParameter("@empcode", Empcode.Trim()));
 
         dtAll.TableName = "ss";

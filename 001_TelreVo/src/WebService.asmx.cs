@@ -36,7 +36,7 @@ public class WebService : System.Web.Services.WebService
     /// taken as the value and column 1 as the shown text. All the list methods below read their
     /// tables the same way.
     /// </summary>
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectCompanyList(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.SelectMst_CompanyList();
@@ -124,7 +124,7 @@ public class WebService : System.Web.Services.WebService
     /// Lists departments from the business layer. Only the column positions are relied on, not the
     /// column names.
     /// </summary>
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectDepartmentList(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.SelectMst_DepartmentList();
@@ -142,7 +142,7 @@ public class WebService : System.Web.Services.WebService
     /// Lists every branch, unlike BindBranch, which filters by company and by the user's Branch_per
     /// list.
     /// </summary>
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectBranchList(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.SelectMst_BranchList();
@@ -156,7 +156,7 @@ public class WebService : System.Web.Services.WebService
         }
         return ddlRecords.ToArray();
     }
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectBankList(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.SelectMst_BankList();
@@ -170,7 +170,7 @@ public class WebService : System.Web.Services.WebService
         }
         return ddlRecords.ToArray();
     }
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectGradeList(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.SelectMst_GradeList();
@@ -184,7 +184,7 @@ public class WebService : System.Web.Services.WebService
         }
         return ddlRecords.ToArray();
     }
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectEmploymentTypeList(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.SelectMst_EmploymentTypeList();
@@ -198,7 +198,7 @@ public class WebService : System.Web.Services.WebService
         }
         return ddlRecords.ToArray();
     }
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectDesigntionList(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.SelectMst_DesignationList();
@@ -216,7 +216,7 @@ public class WebService : System.Web.Services.WebService
     /// Fills this list from the leave type table, so its entries match SelectLeaveTYpeList and
     /// SelectMst_Leave_Name.
     /// </summary>
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectHolidayList(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.SelectMst_LeaveTypeList();
@@ -230,7 +230,7 @@ public class WebService : System.Web.Services.WebService
         }
         return ddlRecords.ToArray();
     }
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectShiftDetailList(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.SelectMst_ShiftList();
@@ -244,7 +244,7 @@ public class WebService : System.Web.Services.WebService
         }
         return ddlRecords.ToArray();
     }
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectSectionList(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.SelectMst_SectionList();
@@ -258,7 +258,7 @@ public class WebService : System.Web.Services.WebService
         }
         return ddlRecords.ToArray();
     }
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectLeaveTYpeList(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.SelectMst_LeaveTypeList();
@@ -272,7 +272,7 @@ public class WebService : System.Web.Services.WebService
         }
         return ddlRecords.ToArray();
     }
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectShiftTypeList(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.Select_ShifttypeList();
@@ -302,7 +302,7 @@ public class WebService : System.Web.Services.WebService
         }
         return ddlRecords.ToArray();
     }
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectweekdayNamesList(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.Select_weekdayNamesList();
@@ -318,7 +318,7 @@ public class WebService : System.Web.Services.WebService
     }
 
 
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectIIWOtypeList(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.Select_IIWOtypeList();
@@ -332,7 +332,7 @@ public class WebService : System.Web.Services.WebService
         }
         return ddlRecords.ToArray();
     }
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectMst_EmpOfficeTimeList(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.SelectMst_EmpOfficeTimeList();
@@ -346,7 +346,7 @@ public class WebService : System.Web.Services.WebService
         }
         return ddlRecords.ToArray();
     }
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectMst_MachineTypeList(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.SelectMst_MachineTypeList();
@@ -360,7 +360,7 @@ public class WebService : System.Web.Services.WebService
         }
         return ddlRecords.ToArray();
     }
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectMst_Shift_List1(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.SelectMst_ShiftList1();
@@ -374,7 +374,7 @@ public class WebService : System.Web.Services.WebService
         }
         return ddlRecords.ToArray();
     }
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectMst_UserList(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.SelectMst_UserList();
@@ -419,7 +419,7 @@ public class WebService : System.Web.Services.WebService
     /// Shifts for employee half-day entry come from their own business-layer query, separate from
     /// the other shift lists.
     /// </summary>
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectMst_ShiftDetails_ForEmpHday(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.SelectMst_ShiftListforEmpHalfday();
@@ -433,7 +433,7 @@ public class WebService : System.Web.Services.WebService
         }
         return ddlRecords.ToArray();
     }
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public AjaxControlToolkit.CascadingDropDownNameValue[] SelectMst_Leave_Name(string knownCategoryValues, string category)
     {
         DataTable dtbl = TelreVo.BusinessObject.SelectMst_LeaveTypeList();

@@ -504,7 +504,7 @@ CREATE TABLE [dbo].[Tran_Attendance] (
     [Sms1] int NULL,
     [Sms2] int NULL,
     [Sms3] int NULL,
-    [latesms1] int NULL,
+    [latesms1] int NULL DEFAULT (0),
     [Sms1Text] varchar(5000) NULL,
     [Sms2Text] varchar(5000) NULL,
     [Sms3Text] varchar(5000) NULL,
