@@ -42,15 +42,20 @@ namespace TelreVo.Tests
             return JsonDocument.Parse(await Call(action, fields)).RootElement.GetProperty("status").GetString();
         }
 
-        // A new company with a terminal of its own: the machine row the site keeps for it in the
-        // master database (serial, the company's database, its corporate id), and the terminal
+        // A new company with a terminal of its own: added from the mobile app (its serial on the
+        // free-offer list), which keeps its machine row in the master database, and the terminal
         // connected and known to the service.
         private static async Task<(string Company, Terminal Device)> CompanyWithTerminal(Func<byte, byte, byte[], byte[]> answers = null)
         {
             string company = await Companies.SignUpOnTheWeb("boss", "Secret1");
             string serial = Companies.Unique("FC");
-            string database = Data.Table(Data.Master, "select SQLconstr from User_Info where Domain=@d", ("@d", company)).Rows[0][0].ToString();
-            Data.Table(Data.Master, "insert into MachineDetails(Srno, Domain, loginID, Active) values(@s, @c, @d, 1)", ("@s", serial), ("@c", database), ("@d", company));
+            Data.Table(Data.Master, "insert into DeviceList(DeviceSrno) values(@s)", ("@s", serial));
+            using (Site site = new Site())
+                Assert.Contains("Device Add Successfully", (await site.Post("Android_New.asmx/AddDevice", new Dictionary<string, string>
+                {
+                    ["loginname"] = company, ["username"] = "boss", ["Deviceno"] = "2", ["Device_SerialNo"] = serial, ["Device_In_Out_Mode"] = "IN", ["Device_Model"] = "FCARD",
+                    ["Branchid"] = "1", ["Device_Name"] = "Door", ["Srno_for_synchronizationEnrollment"] = "", ["DevicePort"] = "9001", ["TimeZone"] = ""
+                })).Html);
             Terminal device = new Terminal(serial, answers);
             await Until(async () => await Status("connectdevice", ("DeviceSrNo", serial)) == "success", "the terminal is not known to the service");
             return (company, device);
@@ -359,7 +364,8 @@ namespace TelreVo.Tests
 
         // Jobs J019-06 and J019-08: the terminal's new records are read and stored as punches of
         // that terminal, and today's make the day of the employee with that card; the read index
-        // is set back to the start; the clock is set.
+        // is set back to the start; the clock is set. With the company's SMS alerts on (the "in"
+        // alert of a later run off), the day's first punch sends the employee's "in" SMS, once.
         [Fact]
         public async Task DownloadsLogsAsPunches()
         {
@@ -367,10 +373,22 @@ namespace TelreVo.Tests
             using (device)
             {
                 await AddEmployee(company, "10000101");
+                string phone = Companies.Unique("9");
+                using (Site site = new Site())
+                {
+                    Assert.Contains("update successfully", (await site.Post("Android_New.asmx/Update_employeePhone", new Dictionary<string, string>
+                        { ["loginname"] = company, ["username"] = "E1", ["Phoneno"] = phone })).Html);
+                    Assert.Contains("save successfully", (await site.Post("Android_New.asmx/Sms_Config", new Dictionary<string, string>
+                    {
+                        ["loginname"] = company, ["username"] = "boss", ["S_API"] = "http://127.0.0.1:8025/sms?to=MNO&msg=MSG", ["SenderID"] = "", ["Uname"] = "", ["pwd"] = "",
+                        ["Active"] = "1", ["inSms"] = "Arrived", ["OutSms"] = "Left", ["AbsentSms"] = "", ["instat"] = "0", ["OutStat"] = "0", ["AbsentStat"] = "0", ["andriodstate"] = "0",
+                        ["LateStat"] = "0", ["Latesms"] = "", ["Smtp_Name"] = "", ["Smtp_port"] = "", ["Smtp_Email"] = "", ["smtp_pwd"] = ""
+                    })).Html);
+                }
                 Assert.Equal("success", await Status("DownloadLogs", ("DeviceSrNo", device.Serial)));
                 await Until(() => Data.Table(company, "select CardNo from Tran_MachineRawPunch where DeviceIp_SRNo=@s", ("@s", device.Serial)).Rows.Count == 2, "the records were not stored");
                 Assert.Equal((byte)1, device.Command(0x08, 0x06).Data[0]);
-                await Until(() => Data.Table(company, "select In1 from Tran_Attendance t, Mst_Employee e where t.EmpId=e.EmpId and e.CardNo='10000101' and convert(char(10),DateOffice,112)=@d and In1 is not null",
+                await Until(() => Data.Table(company, "select In1 from Tran_Attendance t, Mst_Employee e where t.EmpId=e.EmpId and e.CardNo='10000101' and convert(char(10),DateOffice,112)=@d and In1 is not null and Out2 is not null",
                     ("@d", DateTime.Today.ToString("yyyyMMdd"))).Rows.Count == 1, "today's punches made no attendance");
 
                 Assert.Equal("success", await Status("RepairLogIndex", ("DeviceSrNo", device.Serial)));
@@ -384,6 +402,8 @@ namespace TelreVo.Tests
                 await Until(() => device.Command(0x02, 0x02).Data != null, "the clock was not set");
                 byte[] clock = device.Command(0x02, 0x02).Data;
                 Assert.Equal(Bcd(DateTime.Now.Day, DateTime.Now.Month, DateTime.Now.Year % 100), clock.Skip(4).ToArray());
+                Assert.Single(Directory.GetFiles(Environment.GetEnvironmentVariable("TELREVO_OUTBOX") ?? "outbox", "http-*.http"),
+                    f => File.ReadLines(f).First().Contains("to=" + phone + "&msg=Arrived"));
             }
         }
 

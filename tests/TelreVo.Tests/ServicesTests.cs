@@ -148,7 +148,8 @@ namespace TelreVo.Tests
         }
 
         // Job J001-11: the daily report lists each employee's times, status and hours for a day;
-        // the monthly one sums each employee's present days; an employee sees his own month.
+        // the monthly one sums each employee's present days; an employee sees his own month; the
+        // temperature report lists the day's device punches with a body temperature.
         [Fact]
         public async Task DailyAndMonthlyReports()
         {
@@ -170,6 +171,15 @@ namespace TelreVo.Tests
             Assert.Equal("1.00", monthly[0].Element("In1").Value);
             List<XElement> own = Rows(await Text("Employee_MonthlyAttendance", ("loginname", company), ("username", "E1"), ("Date1", day.ToString("yyyy-MM-dd"))));
             Assert.Equal("P", own.Single(r => r.Element("DateOFFICE").Value == day.ToString("dd/MM/yyyy")).Element("status").Value.Trim());
+            // A device's punch with the temperature it took, and its photo.
+            Data.Table(company, "insert into Tran_MachineRawPunch(CardNo, PunchDatetime, MachineNo, IsManual, temp) values('00000101', @t, 1, 'N', '36.5C'); " +
+                "insert into Temprature_data(Imagedata, tran_machinerawpunch) values('', SCOPE_IDENTITY())", ("@t", day.ToString("yyyy-MM-dd ") + "08:55"));
+            foreach (string service in new[] { "Android_New.asmx", "Android.asmx" })
+            {
+                XElement temperature = Rows((await Post(service, "Daily_Temp_Report", ("loginname", company), ("username", "boss"), ("Date1", day.ToString("dd/MM/yyyy")))).Value).Single();
+                Assert.Equal("E1", temperature.Element("Emp_x0020_Code").Value);
+                Assert.Equal("08:55:00", temperature.Element("Punch_Time").Value);
+            }
         }
 
         // Job J001-12 and its rules: punches from a device are processed for a day: in and out on
@@ -416,7 +426,7 @@ namespace TelreVo.Tests
             Data.Table(Data.Master, "insert into DeviceList(DeviceSrno) values(@s)", ("@s", serial));
             (string Name, object Value)[] device(string number, string srno) => new (string, object)[]
             {
-                ("loginname", company), ("username", "boss"), ("Deviceno", number), ("Device_SerialNo", srno), ("Device_In_Out_Mode", "IN"), ("Device_Model", "FCARD"),
+                ("loginname", company), ("username", "boss"), ("Deviceno", number), ("Device_SerialNo", srno), ("Device_In_Out_Mode", "IN"), ("Device_Model", "PAFIS"),
                 ("Branchid", 1), ("Device_Name", "Front door"), ("Srno_for_synchronizationEnrollment", ""), ("DevicePort", "9001"), ("TimeZone", "")
             };
             string number = await Text("GetLastDeviceid", ("loginname", company), ("username", "boss"));
@@ -428,6 +438,12 @@ namespace TelreVo.Tests
             JsonElement added = JsonDocument.Parse(await Text("getDeviceList", ("loginname", company), ("username", "boss"))).RootElement.EnumerateArray().Single();
             Assert.Equal(serial, added.GetProperty("Device_SerialNo").GetString());
             Assert.Equal("Front door", added.GetProperty("Device_Name").GetString());
+            // Job J001-22: a user enrolled on the device from the app (once it has checked in) becomes an employee of the company.
+            await AddEmployee(company, "E1", "101", "Alice");
+            Data.Table(Data.Master, "insert into tbl_fkdevice_status(device_id, device_name, connected, last_update_time) values(@d, 'PAFIS', 1, getdate())", ("@d", serial));
+            Assert.StartsWith("User :205 Upload complete", await Text("Enroll_Photo_InDevice", ("DeviceModelNo", "PAFIS"), ("SerialNumber", serial), ("EnrollNumber", "205"),
+                ("EmployeeName", "Ravi"), ("user_privilege", "USER"), ("ImageBase64", "AQID")));
+            Assert.Equal("Ravi", Data.Table(company, "select EmpName from Mst_Employee where CardNo='00000205'").Rows[0][0]);
         }
         // Job J001-03: an admin who forgot his password gets his sign-in details by mail at the
         // company's address (an unknown address gets none); he changes it from the app and signs
@@ -461,7 +477,8 @@ namespace TelreVo.Tests
         }
 
         // Job J001-26: the pages' cascading drop-downs list the signed-in admin's companies, and the
-        // branches of the chosen company among his; without a session there is nothing to list.
+        // branches of the chosen company among his, and the lists of his company's database;
+        // without a session there is nothing to list.
         [Fact]
         public async Task DropDownsOfTheSignedInAdmin()
         {
@@ -477,6 +494,12 @@ namespace TelreVo.Tests
                 Assert.Equal(new[] { "Head Office" }, XDocument.Parse(branches.Html).Root.Elements().Select(e => e.Element(ns + "name").Value));
                 Page none = await site.Post("WebService.asmx/BindBranch", new Dictionary<string, string> { ["knownCategoryValues"] = "Company:2;", ["category"] = "Branch" });
                 Assert.Empty(XDocument.Parse(none.Html).Root.Elements());
+                foreach ((string method, string name) in new[] { ("SelectBranchList", "Head Office"), ("SelectDepartmentList", "General") })
+                {
+                    Page list = await site.Post("WebService.asmx/" + method, new Dictionary<string, string> { ["knownCategoryValues"] = "", ["category"] = "" });
+                    Assert.True(list.Status == HttpStatusCode.OK, method + ": " + list.Message);
+                    Assert.Contains(name, XDocument.Parse(list.Html).Root.Elements().Select(e => e.Element(ns + "name").Value));
+                }
             }
             using (Site stranger = new Site())
             {
@@ -499,8 +522,8 @@ namespace TelreVo.Tests
         }
 
         // Job J001-28: a device client uploads punches (one already there is not stored twice) and
-        // reads a device's punches back; a day's in and out entered for an employee replace that
-        // day's earlier entry.
+        // reads a device's punches and an employee's day back; a day's in and out entered for an
+        // employee replace that day's earlier entry.
         [Fact]
         public async Task DeviceClientUploadsPunches()
         {
@@ -513,11 +536,25 @@ namespace TelreVo.Tests
             Assert.Equal("Attendance Already Marked that Day", (await Post("ConnectMachine.asmx", "SetData1", ("cardno", "00000101"), ("pudatetime", at), ("machineno", "7"), ("constr", connection))).Value);
             XElement punches = await Post("ConnectMachine.asmx", "GetAttendance", ("fromDate", day.ToString("MM/dd/yyyy")), ("toDate", day.ToString("MM/dd/yyyy")), ("loginname", company), ("Machineno", "7"));
             Assert.Equal("00000101", punches.Descendants("CardNo").Single().Value);
+            XElement byDay = await Post("ConnectMachine.asmx", "GetAttendanceB", ("Empcode", "E1"), ("Date", day.ToString("dd/MM/yyyy")), ("loginname", company));
+            Assert.Equal("09:01", byDay.Descendants("InTime").Single().Value);
             foreach ((string inTime, string outTime) in new[] { ("09:10", "17:40"), ("09:20", "18:05") })
                 Assert.Equal("1", (await Post("ConnectMachine.asmx", "InsertAttendance", ("Empcode", "E1"), ("Date", day.ToString("dd/MM/yyyy")),
                     ("In", inTime), ("Out", outTime), ("loginname", company))).Value);
             DataTable entered = Data.Table(company, "select convert(char(5),PunchDatetime,108) as T from Tran_MachineRawPunch where IsManual='P' order by PunchDatetime");
             Assert.Equal(new[] { "09:20", "18:05" }, entered.Rows.Cast<DataRow>().Select(r => r["T"].ToString()));
+        }
+
+        // Job J001-31: a device's punches on the days asked are exported from the punch database.
+        [Fact]
+        public async Task DevicePunchesAreExported()
+        {
+            string machine = Companies.Unique("7");
+            foreach (string at in new[] { "2026-01-05 09:00", "2026-01-07 09:30" })
+                Data.Table("appwebuser", "insert into Tran_MachineRawPunch(CardNo, PunchDatetime, MachineNo) values('00000101', @t, @m)", ("@t", at), ("@m", machine));
+            XElement punch = Rows((await Post("linux.asmx", "GetAttendance", ("fromDate", "05/01/2026"), ("toDate", "06/01/2026"), ("Deviceno", machine))).Value).Single();
+            Assert.Equal("00000101", punch.Element("cardno").Value);
+            Assert.Equal("09:00", punch.Element("PunchTime").Value);
         }
 
         // Job J001-29: one manual punch is stored by card number in the main database; an unknown
