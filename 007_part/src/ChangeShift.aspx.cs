@@ -1908,8 +1908,8 @@ public partial class ChangeShift : Page
     private void UpdateProduct(string RecId, string date, string shiftNmae)
     {
         RecId = Database.sReplicate1(RecId, 2);
-        string dd = CommonFunctions.PrefixZero(int.Parse(date), 2);
-        string DATEdt = (txtdate11.Text.Substring(6, 4) + txtdate11.Text.Substring(3, 2) + dd);
+        // Column N of the grid is the N-th day from the range's start (bindshift fills it so).
+        string DATEdt = DateTime.Parse(txtdate11.Text.Substring(6, 4) + "-" + txtdate11.Text.Substring(3, 2) + "-" + txtdate11.Text.Substring(0, 2)).AddDays(int.Parse(date) - 1).ToString("yyyyMMdd");
 
         try
         {

@@ -442,7 +442,7 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
             string strinsert = "";
             string strvalue = "";
             strinsert = "INSERT INTO Mst_LeaveApplication (EmpId,Fromdate,Todate,Reason,Leaveid,Dur1, Dur2, Dur3, Dur4, ApprovedStatus, ApprovedBy, ApplicationDate,StartTime,EndTime)  ";
-            strvalue = " VALUES  (" + int.Parse(txtpaycode.Text) + ",'" + strfromdate.Replace("'", "''") + "','" + strtodate.Replace("'", "''") + "','" + txtreason.Text.ToString().Replace("'", "''") + "'," + int.Parse(cboleavename.SelectedValue) + ",'" + strquartar + "', '" + strHalfday + "', '" + strthriday + "', '" + strfordday + "','UnApproved', " + Superiorid + ", getdate(), '" + TxtHours.Value.Replace("'", "''") + "','" + TxttoHours.Value.Replace("'", "''") + "')";
+            strvalue = " VALUES  (" + empid + ",'" + strfromdate.Replace("'", "''") + "','" + strtodate.Replace("'", "''") + "','" + txtreason.Text.ToString().Replace("'", "''") + "'," + int.Parse(cboleavename.SelectedValue) + ",'" + strquartar + "', '" + strHalfday + "', '" + strthriday + "', '" + strfordday + "','UnApproved', " + Superiorid + ", getdate(), '" + TxtHours.Value.Replace("'", "''") + "','" + TxttoHours.Value.Replace("'", "''") + "')";
 
             string strcompany = strinsert + strvalue;
             try

@@ -145,6 +145,8 @@ CREATE TABLE [dbo].[Mst_Designation] (
 GO
 
 -- Shift times are hours.minutes (9.30 is 09:30).
+-- ShiftType is in Mst_Employee too: attendance processing reads both in one query (s1.shifttype,
+-- a.ShiftType), so a query naming ShiftType over both tables unqualified is ambiguous.
 CREATE TABLE [dbo].[Mst_Shift] (
     [ShiftId] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [ShiftCode] nvarchar(10) NULL,
@@ -888,7 +890,7 @@ CREATE TABLE [dbo].[mst_convence_Register] (
     [convinceDate] datetime NULL,
     [Amount] int NULL,
     [Description] nvarchar(255) NULL,
-    [ISimage] int NULL,
+    [ISimage] int NULL DEFAULT (0),
     [Approvedby] int NULL,
     [Approved_Desc] nvarchar(255) NULL,
     [on_date] datetime NULL DEFAULT (getdate()),

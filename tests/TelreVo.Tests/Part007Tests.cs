@@ -33,7 +33,8 @@ namespace TelreVo.Tests
         }
 
         // Job J007-02: the admin exports the roster as CSV, edits it and imports it back: a day takes
-        // the code written for it, and a code that is not three letters long is passed over.
+        // the code written for it, and a code that is not three letters long is passed over; in the
+        // roster grid from a later start, the first column's edit changes the start's own day.
         [Fact]
         public async Task AdminEditsTheRosterThroughCsv()
         {
@@ -54,10 +55,15 @@ namespace TelreVo.Tests
             Assert.True(page.Status == System.Net.HttpStatusCode.OK, page.Message);
             Assert.Equal("OFF", ShiftOn(db, empId, day1));
             Assert.Equal("GEN", ShiftOn(db, empId, day2));
+            string day = day2.ToString("dd/MM/yyyy"), grid = "ctl00$MainContent$GridView1";
+            page = await Click(site, page, "cmdShowReport11", new Dictionary<string, string> { ["txtdate11"] = day, ["txttodate11"] = day });
+            page = await site.PostBack(page, null, new Dictionary<string, string> { ["__EVENTTARGET"] = grid, ["__EVENTARGUMENT"] = "Edit$0" });
+            await site.PostBack(page, null, new Dictionary<string, string> { [grid + "$ctl02$ddlSubCategories1"] = "0" }, grid + "$ctl02$ctl00");
+            Assert.Equal("OFF", ShiftOn(db, empId, day2));
         }
 
         // Job J007-03: an employee files two conveyance claims; the admin sees both, approves one
-        // (its amount makes the approved total) and tries to delete both: the approved claim stays.
+        // (its amount makes the approved total) and deletes both: only the approved claim stays.
         [Fact]
         public async Task AdminApprovesConveyanceClaims()
         {
@@ -81,12 +87,12 @@ namespace TelreVo.Tests
             page = await Click(site, page, "BtnAdd", new Dictionary<string, string> { ["Grid1$ctl03$cbRows"] = "on" });
             Assert.Equal("350", page.Control("ctl00$MainContent$TextBox4")["value"]);
             page = await Click(site, page, "BtnDel", new Dictionary<string, string> { ["Grid1$ctl02$cbRows"] = "on", ["Grid1$ctl03$cbRows"] = "on" });
-            Assert.Equal("Taxi to client|1", string.Join(";", Data.Table(db, "select Remakr1, ISimage from mst_convence_Register where ISimage=1").Rows.Cast<DataRow>().Select(r => r[0] + "|" + r[1])));
+            Assert.Equal("Taxi to client|1", string.Join(";", Data.Table(db, "select Remakr1, ISimage from mst_convence_Register").Rows.Cast<DataRow>().Select(r => r[0] + "|" + r[1])));
         }
 
         // Job J007-05: an employee applies for leave on the site: the application is kept unapproved
-        // and mailed to the heads of his branch and department; a request beyond his leave balance is
-        // refused.
+        // under his id, shown for approval, and mailed to the heads of his branch and department; a
+        // request beyond his leave balance is refused.
         [Fact]
         public async Task EmployeeAppliesForLeave()
         {
@@ -104,7 +110,7 @@ namespace TelreVo.Tests
             page = await site.Get("LeaveType.aspx?RowId=0");
             await Click(site, page, "cmdsave", new Dictionary<string, string> { ["txtleavecode"] = "CL", ["txtleavename"] = "Casual Leave", ["Chkpaid"] = "on" });
             string phone = Companies.Unique("8");
-            await AddEmployee(site, db, "Asha Rao", "101", phone);
+            int empId = await AddEmployee(site, db, "Asha Rao", "101", phone);
             page = await site.Get("LeaveBalance_Entry.aspx");
             await Click(site, page, "cmdchangeshift", new Dictionary<string, string> { ["txt1"] = "2" });
 
@@ -122,8 +128,9 @@ namespace TelreVo.Tests
                 page = await Click(employee, page, "cmdsave", leave);
                 Assert.Contains("Leave Application Send Successfully", page.Html);
             }
-            DataRow application = Data.Table(db, "select Reason, Fromdate, Todate, ApprovedStatus, Dur4 from Mst_LeaveApplication").Rows.Cast<DataRow>().Single();
-            Assert.Equal("Family function|UnApproved|Full Day", application["Reason"] + "|" + application["ApprovedStatus"] + "|" + application["Dur4"]);
+            DataRow application = Data.Table(db, "select Reason, Fromdate, Todate, ApprovedStatus, Dur4, EmpId, RwId from Mst_LeaveApplication").Rows.Cast<DataRow>().Single();
+            Assert.Equal("Family function|UnApproved|Full Day|" + empId, application["Reason"] + "|" + application["ApprovedStatus"] + "|" + application["Dur4"] + "|" + application["EmpId"]);
+            Assert.Equal("Asha Rao", (await site.Get("LeaveApproval.aspx?RowId=" + application["RwId"])).Control("ctl00$MainContent$txtName")["value"]);
             Assert.Equal(from.AddDays(1), (DateTime)application["Todate"]);
             Assert.Contains("Asha Rao", Data.LastMail(branchHead));
             Assert.Contains("Family function", Data.LastMail(deptHead));
