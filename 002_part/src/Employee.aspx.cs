@@ -1649,7 +1649,7 @@ public partial class Employee : System.Web.UI.Page
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update dbo.mst_employee  Set ReginDate='" + SqlSafe(anst2.Trim()) + "' ,active=0 where  empid=" + empid + "" ?? "");
                 }
                 else
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update dbo.mst_employee  Set ReginDate=null  ,active=1 where  empid=" + empid + "" ?? "");
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update dbo.mst_employee  Set ReginDate=''  ,active=1 where  empid=" + empid + "" ?? "");
 
                 try
                 {
@@ -1779,7 +1779,7 @@ public partial class Employee : System.Web.UI.Page
             // Clear ReginDate if needed
             try
             {
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "UPDATE dbo.Mst_Employee SET ReginDate = NULL WHERE EmpId = " + srtaus);
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "UPDATE dbo.Mst_Employee SET ReginDate = '' WHERE EmpId = " + srtaus);
             }
             catch { }
 

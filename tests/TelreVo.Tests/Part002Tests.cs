@@ -40,16 +40,6 @@ namespace TelreVo.Tests
             return Convert.ToInt32(Data.Table(database, "select EmpId from Mst_Employee where EmpCode=@c", ("@c", code)).Rows[0][0]);
         }
 
-        // Saves the employee again on the older form (EmployeeOLd.aspx), which stores an active
-        // employee's resignation date as '' as the mobile app does; Employee.aspx stores NULL, which
-        // the employee list and the LWP report (len(ReginDate) < n) leave out.
-        private static async Task Resave(Site site, int empId)
-        {
-            Page page = await site.Get("EmployeeOLd.aspx?RowId=" + empId);
-            page = await Submit(site, page, Main + "cmdsave", new Dictionary<string, string>());
-            Assert.Equal("EmployeeList.aspx", page.Path);
-        }
-
         private static string Alert(Page page)
         {
             return Regex.Match(page.Html, @"alert\('([^']*)'\)").Groups[1].Value;
@@ -81,7 +71,7 @@ namespace TelreVo.Tests
         }
 
         // J002-01 rules: an employee without a gender is refused with its message; a second
-        // employee with a code already used is not stored.
+        // employee with a code already used is not stored, nor one beyond the account's users.
         [Fact]
         public async Task EmployeeFormRefusesNoGenderAndAUsedCode()
         {
@@ -103,6 +93,15 @@ namespace TelreVo.Tests
                     [Main + "Txtempname"] = "Other Person", [Main + "Txtpaycode"] = "E001", [Main + "Txtcardno"] = "00001002", [Main + "CboGender"] = "Male"
                 });
                 Assert.Equal(1, Data.Table(database, "select count(*) from Mst_Employee").Rows[0][0]);
+                // The account's users, as the vendor sets them: the one employee fills them.
+                Data.Table(Data.Master, "update User_Info set users=1 where Domain=@d", ("@d", database));
+                page = await site.Get("Employee.aspx?RowId=0");
+                Page full = await Submit(site, page, Main + "cmdsave", new Dictionary<string, string>
+                {
+                    [Main + "Txtempname"] = "Other Person", [Main + "Txtpaycode"] = "E002", [Main + "Txtcardno"] = "00001002", [Main + "CboGender"] = "Male"
+                });
+                Assert.Equal("Message:  you Cant Add more then 1 Users:", Alert(full));
+                Assert.Equal(1, Data.Table(database, "select count(*) from Mst_Employee").Rows[0][0]);
             }
         }
 
@@ -115,7 +114,6 @@ namespace TelreVo.Tests
             using (site)
             {
                 int empId = await AddEmployee(site, database, "Ben Oak", "E002", "00001002");
-                await Resave(site, empId);
                 Page page = await site.Get("ChangeShiftNew.aspx");
                 Assert.Contains("Total Employee :1", page.Html);
                 page = await Submit(site, page, null, new Dictionary<string, string> { ["__EVENTTARGET"] = Main + "Grid1$ctl02$lnkShift", ["__EVENTARGUMENT"] = "" });
@@ -140,7 +138,6 @@ namespace TelreVo.Tests
             using (site)
             {
                 int empId = await AddEmployee(site, database, "Ben Oak", "E002", "00001002");
-                await Resave(site, empId);
                 Page page = await site.Get("ChangeShiftNew.aspx");
                 page = await Submit(site, page, null, new Dictionary<string, string> { ["__EVENTTARGET"] = Main + "Grid1$ctl02$lnkShift", ["__EVENTARGUMENT"] = "" });
                 Page tooLong = await Submit(site, page, Main + "generatedate", new Dictionary<string, string> { [Main + "fromdate"] = "01/01/2020", [Main + "todate"] = "15/02/2020" });
@@ -160,8 +157,6 @@ namespace TelreVo.Tests
             {
                 int ben = await AddEmployee(site, database, "Ben Oak", "E002", "00001002");
                 int cy = await AddEmployee(site, database, "Cy Lee", "E003", "00001003");
-                await Resave(site, ben);
-                await Resave(site, cy);
                 Page page = await site.Get("ChangeShiftNew.aspx");
                 Assert.Contains("Total Employee :2", page.Html);
                 Page csv = await Submit(site, page, Main + "Button2", new Dictionary<string, string>());
@@ -187,7 +182,6 @@ namespace TelreVo.Tests
             using (site)
             {
                 int empId = await AddEmployee(site, database, "Ben Oak", "E002", "00001002");
-                await Resave(site, empId);
                 Page page = await site.Get("LeaveReport.aspx");
                 Assert.True(page.Status == HttpStatusCode.OK, page.Message);
                 Page excel = await Submit(site, page, Main + "cmdShowReport", new Dictionary<string, string> { [Main + "report"] = "Rdlwp" });
