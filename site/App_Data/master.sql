@@ -230,7 +230,7 @@ CREATE TABLE [dbo].[Cloud_Renew_Tran] (
     [Mobileno] nvarchar(50) NULL,
     [EmailAddress] nvarchar(255) NULL,
     [GSTNumber] nvarchar(50) NULL,
-    [noofmonth] int NULL,
+    [noofmonth] nvarchar(50) NULL,
     [users] int NULL,
     [Amount] numeric(18,2) NULL,
     [Discount] numeric(18,2) NULL,

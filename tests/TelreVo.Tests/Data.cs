@@ -30,12 +30,12 @@ namespace TelreVo.Tests
             }
         }
 
-        /// <summary>The newest mail sent to this address as the outbox keeps it (headers and all parts).</summary>
+        /// <summary>The newest mail sent to this address (one of its recipients) as the outbox keeps it (headers and all parts).</summary>
         public static string RawMail(string to)
         {
             string folder = Environment.GetEnvironmentVariable("TELREVO_OUTBOX") ?? Path.Combine(AppContext.BaseDirectory, "outbox");
             string file = Directory.GetFiles(folder, "mail-*.eml").OrderBy(f => f)
-                .LastOrDefault(f => File.ReadLines(f).Take(2).Any(line => line.Equals("X-Envelope-To: " + to, StringComparison.OrdinalIgnoreCase)));
+                .LastOrDefault(f => File.ReadLines(f).Take(2).Any(line => line.StartsWith("X-Envelope-To: ") && line.Substring(15).Split(", ").Contains(to, StringComparer.OrdinalIgnoreCase)));
             Assert.True(file != null, "no mail to " + to);
             return File.ReadAllText(file);
         }

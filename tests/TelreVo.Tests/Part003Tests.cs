@@ -200,7 +200,8 @@ namespace TelreVo.Tests
         }
 
         // J003-11 rules: an unpaid return changes nothing and marks its transaction; a paid upgrade
-        // (its transaction as the payment page stores it) adds users to the account and marks it paid.
+        // (its transaction as the payment page stores it) adds users to the account, marks it paid,
+        // and shows and mails its invoice.
         [Fact]
         public async Task PaymentReturnUpgradesOnlyWhenPaid()
         {
@@ -221,6 +222,8 @@ namespace TelreVo.Tests
             Assert.Equal("Account Successfully upgrade.", Label(paid, "lblresult"));
             Assert.Equal(15, Convert.ToInt32(Account(corporateId)["users"]));
             Assert.Equal("success", Data.Table(Data.Master, sql, ("@t", transaction)).Rows[0][0]);
+            Assert.Contains("Cloud software - for 5 users", paid.Text);
+            Assert.Contains("Cloud software - for 5 users", Data.LastMail(corporateId + "@example.com"));
         }
 
         // J003-09 to J003-11: the pay button hands the order to the gateway (MakePayment.aspx, a
