@@ -41,7 +41,7 @@ public partial class ConvenceClaimPage : System.Web.UI.Page
     protected void Btnsave_Click(object sender, EventArgs e)
     {
 
-        string dateok = "2021-09-20";
+        string dateok = DateTime.Now.ToString("yyyy-MM-dd");
       if(empcvfile.HasFile)
         {
            

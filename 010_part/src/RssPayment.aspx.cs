@@ -386,7 +386,7 @@ public class RssPayment : System.Web.UI.Page
                     b = 5;
                 }
             
-                cc = b == 0 ? 0 : (amount / b);
+                cc = b == 0 ? 0 : (amount * b / 100);
                 amount = amount - cc;
                 totalamount = amount + ((amount * Database.tax) / 100);
                 lblpaidamount.Text = (amount + ((amount * Database.tax) / 100)).ToString();

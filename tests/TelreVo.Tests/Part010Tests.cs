@@ -110,7 +110,7 @@ namespace TelreVo.Tests
         }
 
         // Job J010-04: the checkout prices the company's package with the tax (18 %); a
-        // dealer's coupon takes its discount off, an expired coupon none; paying goes on to the
+        // dealer's coupon takes its 30 % off, an expired coupon none; paying goes on to the
         // payment page.
         [Fact]
         public async Task CheckoutPricesThePackageWithTaxAndCoupons()
@@ -131,7 +131,7 @@ namespace TelreVo.Tests
                 Assert.Equal((price, price * 0.18m, price * 1.18m), Amounts(page));
 
                 Page discounted = await site.PostBack(page, null, new Dictionary<string, string> { ["txtdiscountCode"] = coupon }, "txtdiscountCode");
-                decimal net = price - price / 30;
+                decimal net = price - price * 30 / 100;
                 Assert.Equal((net, net * 0.18m, net * 1.18m), Amounts(discounted));
                 Page late = await site.PostBack(page, null, new Dictionary<string, string> { ["txtdiscountCode"] = expired }, "txtdiscountCode");
                 Assert.Equal((price, price * 0.18m, price * 1.18m), Amounts(late));
@@ -191,7 +191,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J010-07: an employee claims a conveyance amount; the claim is listed as not approved.
+        // Job J010-07: an employee claims a conveyance amount; the claim is listed, dated today, as not approved.
         [Fact]
         public async Task EmployeeClaimsConveyance()
         {
@@ -204,7 +204,7 @@ namespace TelreVo.Tests
                 await site.PostBack(page, Main + "Btnsave", new Dictionary<string, string> { [Main + "Txtconvenceheadname"] = "Taxi to client", [Main + "txtamount"] = "250" });
                 DataRow claim = Data.Table(database, "select c.Remakr1, c.Amount from mst_convence_Register c, mst_employee e where c.Empid=e.Empid and e.EmpName='Asha Rao'").Rows[0];
                 Assert.Equal(("Taxi to client", 250m), (claim[0].ToString(), Convert.ToDecimal(claim[1])));
-                Assert.Matches("Taxi to client</td><td>250[.0]*</td><td>[^<]*</td><td>Not Approved", (await site.Get("ConvenceClaimPage.aspx")).Html);
+                Assert.Matches("Taxi to client</td><td>250[.0]*</td><td>" + DateTime.Today.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "</td><td>Not Approved", (await site.Get("ConvenceClaimPage.aspx")).Html);
             }
         }
 
