@@ -16,6 +16,7 @@
         <p><asp:Label ID="Label4" runat="server" Text="Request Key" /> <asp:TextBox ID="TextBox1" runat="server" /></p>
         <p><asp:Label ID="Label5" runat="server" Text="Registration Key" /> <asp:TextBox ID="TextBox2" runat="server" /></p>
         <asp:Button ID="Button2" runat="server" Text="Register" OnClick="Button2_Click" />
+        <asp:Button ID="Button1" runat="server" Text="one year free subscription" OnClick="Button1_Click" />
         <asp:Button ID="Btn2" runat="server" Text="Get Licence" OnClick="Btn2_Click" />
         <p><img id="ff" runat="server" alt="" /> <asp:Label ID="lblemail" runat="server" /> <asp:Label ID="lblphoneno" runat="server" /></p>
         <p><asp:Label ID="lblFooter" runat="server" /></p>

@@ -13,6 +13,7 @@ public partial class Licence
     protected global::System.Web.UI.WebControls.Label Label5;
     protected global::System.Web.UI.WebControls.TextBox TextBox2;
     protected global::System.Web.UI.WebControls.Button Button2;
+    protected global::System.Web.UI.WebControls.Button Button1;
     protected global::System.Web.UI.WebControls.Button Btn2;
     protected global::System.Web.UI.HtmlControls.HtmlImage ff;
     protected global::System.Web.UI.WebControls.Label lblemail;
