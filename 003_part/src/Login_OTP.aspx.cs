@@ -115,6 +115,13 @@ public partial class otpverify : System.Web.UI.Page
 
                 string strFile = File.ReadAllText(MapPath("~/App_Data/DbScript.sql"));
                 ExecuteSqlScript(strFile, constr);
+                // The company's connection string, which every other sign-up writes and its readers read.
+                using (SqlCommand upd = new SqlCommand("update user_info set SQLconstr=@constr where MobileNO=@mobile and user_type=1", con))
+                {
+                    upd.Parameters.AddWithValue("@constr", constr);
+                    upd.Parameters.AddWithValue("@mobile", MobileNO);
+                    upd.ExecuteNonQuery();
+                }
 
             }
             catch (System.Exception ex)

@@ -56,6 +56,7 @@ public partial class verifypass : System.Web.UI.Page
 
     protected void btn_process_Click(object sender, EventArgs e)
     {
+        Session["language"] = "English";
 
 
         DataTable dt = QuerySql(Database._WF_APPLICATION, "select  Mobileno,user_type,DB_number  from user_info  where Mobileno=@Mobileno and user_pwd=@user_pwd ", new SqlParameter("@Mobileno", Convert.ToString(System.Web.HttpContext.Current.Session["UidMob"])), new SqlParameter("@user_pwd", paswd.Value.ToString().Trim()));
@@ -84,6 +85,8 @@ public partial class verifypass : System.Web.UI.Page
                 Session["user_type"] = "admin";
                 Session["Company_per"] = dta.Rows[0]["Company_per"].ToString();
                 Session["utype"] = "admin";
+                // The visitor pages' access, from the company's User_Info row (the one matched above).
+                Session["VisitorAccess"] = QuerySql(Database._WF_APPLICATION, "select VisitorAccess from user_info where Mobileno=@Mobileno", new SqlParameter("@Mobileno", Convert.ToString(System.Web.HttpContext.Current.Session["UidMob"]))).Rows[0]["VisitorAccess"].ToString();
 
                 try
                 {
@@ -123,6 +126,7 @@ public partial class verifypass : System.Web.UI.Page
 
                 System.Web.HttpContext.Current.Session["con"] = Database._WF_APPLICATION.Replace(dt9, dt.Rows[0]["DB_number"].ToString());
                 Session["user_type"] = "user";
+                Session["utype"] = "emp";
                 Session["uid"] = System.Web.HttpContext.Current.Session["UidMob"].ToString();
 
                 DataTable dtcheck = QuerySql(System.Web.HttpContext.Current.Session["con"].ToString(), "select empid,empcode from  mst_employee  where  phoneno=@phoneno", new SqlParameter("@phoneno", System.Web.HttpContext.Current.Session["UidMob"].ToString().Trim()));
@@ -131,10 +135,16 @@ public partial class verifypass : System.Web.UI.Page
                     Session["empid"] = dtcheck.Rows[0]["empid"].ToString();
                     Session["empcode"] = dtcheck.Rows[0]["empcode"].ToString();
                 }
-                Session["empcode"] = "0";
+                else
+                    Session["empcode"] = "0";
                 Session["Branch_per"] = "0";
                 Session["Department_per"] = "0";
                 Session["Company_per"] = "0";
+                // The company and the rights the admin master page reads (its licence check, its menus): none for an employee.
+                Session["DbName"] = dt.Rows[0]["DB_number"].ToString();
+                Session["fullaccess"] = "0";
+                Session["AllowAccess"] = "0";
+                Session["leaveaccess"] = "0";
 
                 Session["DisplayName"] = System.Web.HttpContext.Current.Session["UidMob"].ToString();
                 Response.Redirect("EmployeeProfile.aspx");

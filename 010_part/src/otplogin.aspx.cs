@@ -35,6 +35,7 @@ public class otplogin : System.Web.UI.Page
     }
     protected void btn_process_Click(object sender, EventArgs e)
     {
+        Session["language"] = "English";
         if (first.Value.Length > 0 && second.Value.Length > 0 && third.Value.Length > 0 && fourth.Value.Length > 0 && fifth.Value.Length > 0 && sixth.Value.Length > 0)
 
         {
@@ -62,6 +63,15 @@ public class otplogin : System.Web.UI.Page
                             Session["uid"] = ds1.Rows[0]["user_id"].ToString();
                             Session["DisplayName"] = System.Web.HttpContext.Current.Session["UidMob"].ToString();
                             Session["Company_per"] = ds1.Rows[0]["Company_per"].ToString();
+                            // The rest of the keys the admin master page reads, as verifypass sets them.
+                            DataTable ds2 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select  top 1 leaveaccess,AllowAccess,dept_per   from mst_user where Parent_User_Id = 1");
+                            Session["DbName"] = ds6.Rows[0]["DB_number"].ToString();
+                            Session["user_type"] = "admin";
+                            Session["utype"] = "admin";
+                            Session["fullaccess"] = ds2.Rows[0]["dept_per"].ToString();
+                            Session["AllowAccess"] = ds2.Rows[0]["AllowAccess"].ToString();
+                            Session["leaveaccess"] = ds2.Rows[0]["leaveaccess"].ToString();
+                            Session["VisitorAccess"] = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select VisitorAccess from user_info where Mobileno=@Mobileno", new SqlParameter[] { new SqlParameter("@Mobileno", System.Web.HttpContext.Current.Session["UidMob"].ToString()) }).Rows[0]["VisitorAccess"].ToString();
                             Response.Redirect("Welcome.aspx");
                         }
                         if (ds6.Rows[0]["user_type"].ToString() == "0")
