@@ -9,7 +9,7 @@ namespace TelreVo.Tests
     /// <summary>The mobile app's API (Android_New.asmx), called as the app calls it: plain HTTP POST.</summary>
     public class MobileApiTests
     {
-        private static async Task<string[]> Call(string method, params (string Name, string Value)[] arguments)
+        internal static async Task<string[]> Call(string method, params (string Name, string Value)[] arguments)
         {
             using (Site site = new Site())
             {

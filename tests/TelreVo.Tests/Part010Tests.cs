@@ -90,7 +90,7 @@ namespace TelreVo.Tests
                 string otp = Otp(mobile);
                 Assert.Matches(@"^\d{6}$", otp);
                 Page signedIn = await site.PostBack(page, "btn_process", Digits(otp));
-                Assert.NotEqual("otplogin.aspx", signedIn.Path, StringComparer.OrdinalIgnoreCase);
+                Assert.Equal("Welcome.aspx", signedIn.Path, ignoreCase: true);
                 Assert.Equal("AccountExpireMessage1.aspx", (await site.Get("AccountExpireMessage1.aspx")).Path, ignoreCase: true);
                 Page again = await site.PostBack(page, "btn_process", Digits(otp));
                 Assert.Equal("You have entered wrong OTP. Try again!", again.TextOf("wrongpass"));

@@ -124,6 +124,18 @@ namespace TelreVo.Tests
                 Page changed = await site.PostBack(page, Main + "cmdsave", new Dictionary<string, string> { [Main + "txtOld"] = "admin", [Main + "txtNew"] = "admin2" });
                 Assert.Equal("Message: Your Password Successfully Changed", Alert(changed));
                 Assert.Equal("admin2", Data.Table(database, "select User_Password from mst_user where User_Id=1").Rows[0][0]);
+
+                // An employee signed in with his mobile number changes his own: the old one is his code.
+                string phone = Companies.Unique("8");
+                await AddEmployee(site, database, new Dictionary<string, string> { [Main + "TxtPhoneNo"] = phone });
+                using (Site employee = await AdminPages.EmployeeSession(database, phone))
+                {
+                    page = await employee.Get("Emp_Changepwd.aspx");
+                    Assert.Equal("Emp_Changepwd.aspx", page.Path, ignoreCase: true);
+                    changed = await employee.PostBack(page, Main + "cmdsave", new Dictionary<string, string> { [Main + "txtOld"] = "E101", [Main + "txtNew"] = "emp2" });
+                    Assert.Equal("Message: Your Password Successfully Changed", Alert(changed));
+                    Assert.Equal("emp2", Data.Table(database, "select pwd from mst_employee where EmpCode='E101'").Rows[0][0]);
+                }
             }
         }
 

@@ -276,7 +276,7 @@ namespace TelreVo.Tests
         }
 
         // Job J014-14: the master-data report chooser opens the report viewer of the language
-        // chosen on the sign-in page, with the chosen report (the company's departments).
+        // the sign-in sets, with the chosen report (the company's departments).
         [Fact]
         public async Task MasterReportOpensTheViewer()
         {
@@ -284,9 +284,6 @@ namespace TelreVo.Tests
             using (site)
             {
                 await Submit(site, "Department.aspx?RowId=0", "cmdsave", ("txtdept", "Stores"), ("txtdeptdesc", "stores@example.com"));
-                // The language is chosen on the sign-in page (its Sign in, with no user name, only sets it).
-                Page login = await site.Get("loginnew.aspx");
-                await site.PostBack(login, "Button1", new Dictionary<string, string> { ["ddlLanguage"] = "English" });
                 Page report = await Submit(site, "Master.aspx", "cmdsave", ("master", "optDepartment"));
                 Assert.Equal("ReportViewer.aspx", report.Path, ignoreCase: true);
                 Assert.Contains("DepartmentReport", report.Text);

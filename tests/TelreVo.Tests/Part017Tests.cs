@@ -70,6 +70,36 @@ namespace TelreVo.Tests
             }
         }
 
+        // Jobs J007-13 and J017-02: in a company with visitor access (VisitorAccess 1) two visitors
+        // are registered on Vtms.aspx and the visitor report lists them; with 0 the visitor pages
+        // send the admin back to the dashboard.
+        [Fact]
+        public async Task VisitorsAreRegisteredAndReported()
+        {
+            (Site site, string db) = await Companies.AdminSession();
+            using (site)
+            {
+                string mobile = db.Substring(2);
+                // The company's visitor access is the vendor's setting: no page of the site sets it.
+                Data.Table(Data.Master, "update User_Info set VisitorAccess=0 where Mobileno=@m", ("@m", mobile));
+                Assert.Equal("welcome.aspx", (await Companies.SignIn(site, mobile, "Secret1")).Path, ignoreCase: true);
+                Assert.Equal("welcome.aspx", (await site.Get("vtms.aspx")).Path, ignoreCase: true);
+                Data.Table(Data.Master, "update User_Info set VisitorAccess=1 where Mobileno=@m", ("@m", mobile));
+                await Companies.SignIn(site, mobile, "Secret1");
+                await AddEmployee(site, db, "Asha Rao", "A01", "101");
+                foreach ((string name, string phone) in new[] { ("Vera Visitor", "5550001"), ("Omar Guest", "5550002") })
+                {
+                    Page saved = await Submit(site, "vtms.aspx", "BtnSave", ("txtVisitorName", name), ("txtContactNumber", phone),
+                        ("txtVisitorCompany", "Acme"), ("txtIdProof", "ID-" + phone), ("visitper", "Meeting"));
+                    Assert.Equal("vtms.aspx", saved.Path, ignoreCase: true);
+                }
+                string today = DateTime.Today.ToString("dd/MM/yyyy");
+                Page report = await Submit(site, "VisitorReport.aspx", "btnSubmit", ("txtfromdate", today), ("txttodate", today));
+                Assert.Contains("Omar Guest 5550002 Acme Meeting", report.Text);
+                Assert.Contains("Vera Visitor 5550001 Acme Meeting", report.Text);
+            }
+        }
+
         // Job J017-03: a night shift is added with its times and listed; a code that is not three
         // characters is refused; the shift opens for editing with its times and Update saves a
         // change; a code already used is refused.

@@ -35,6 +35,11 @@ namespace TelreVo.Tests
                 Assert.True(page.Status == HttpStatusCode.OK, page.Message);
                 Assert.Contains("DAYS REMAINING", page.Html);
                 Assert.Equal(1, Data.Table("sk" + mobile, "select count(*) from mst_company").Rows[0][0]);
+                // Its first user logs in from the app (J001-02) and its renewal is quoted (J003-09).
+                Assert.Equal("1", (await MobileApiTests.Call("LoginNew", ("loginname", "sk" + mobile), ("username", "admin"), ("pwd", "admin")))[0]);
+                Page quote = await site.Get("CloudPayment.aspx?loginname=sk" + mobile);
+                Assert.Equal("CloudPayment.aspx", quote.Path, ignoreCase: true);
+                Assert.Equal("2360", quote.TextOf("lblpaidamount"));
             }
         }
     }
