@@ -262,10 +262,9 @@ namespace TelreVo.Tests
                 Assert.Equal("Message: Leave Balance Successfully update", Alert(page));
 
                 page = await site.Get("LeaveReport.aspx");
-                await Submit(site, page, Main + "cmdShowReport", new Dictionary<string, string> { [Main + "report"] = "OptLeaveBalance" });
-                // The leave report opens the viewer only for a session language, which the mobile
-                // sign-in does not set; the viewer is opened as its new-window link does.
-                page = await site.Get("ReportViewer.aspx");
+                page = await Submit(site, page, Main + "cmdShowReport", new Dictionary<string, string> { [Main + "report"] = "OptLeaveBalance" });
+                // The viewer of the session's language (the sign-in sets English).
+                Assert.Equal("ReportViewer.aspx", page.Path, ignoreCase: true);
                 Assert.True(page.Status == HttpStatusCode.OK, page.Message);
                 string text = Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(page.Html, "<[^>]+>", " ")), @"\s+", " ");
                 Assert.Contains("YearlyLeaveBalanceReportDataSet", text);

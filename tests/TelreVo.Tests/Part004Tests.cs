@@ -299,7 +299,11 @@ namespace TelreVo.Tests
             (Site admin, string database) = await Companies.AdminSession();
             using (admin)
             {
-                await Save(admin, await admin.Get("Master.aspx"), "cmdsave", new Dictionary<string, string> { [M("master")] = "optDepartment" });
+                Page master = await admin.Get("Master.aspx");
+                // A language the report page has no viewer for (chosen on the sign-in page, whose Sign in
+                // with no user name only sets it) leaves the chosen report to this viewer.
+                await admin.PostBack(await admin.Get("loginnew.aspx"), "Button1", new Dictionary<string, string> { ["ddlLanguage"] = "French" });
+                await Save(admin, master, "cmdsave", new Dictionary<string, string> { [M("master")] = "optDepartment" });
                 Page page = await admin.Get("ReportViewer_Macedonian.aspx");
                 Assert.True(page.Status == HttpStatusCode.OK, page.Message);
                 Assert.Contains("DepartmentReport", page.Html);
