@@ -1,4 +1,4 @@
-<%@ Page Title="Change Password" Language="C#" MasterPageFile="~/Realtimesite.Master" AutoEventWireup="true" Inherits="Emp_Changepwd" %>
+<%@ Page Title="Change Password" Language="C#" MasterPageFile="~/EmpSite.master" AutoEventWireup="true" Inherits="Emp_Changepwd" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
 </asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="MainContent" runat="server">

@@ -140,11 +140,6 @@ public partial class verifypass : System.Web.UI.Page
                 Session["Branch_per"] = "0";
                 Session["Department_per"] = "0";
                 Session["Company_per"] = "0";
-                // The company and the rights the admin master page reads (its licence check, its menus): none for an employee.
-                Session["DbName"] = dt.Rows[0]["DB_number"].ToString();
-                Session["fullaccess"] = "0";
-                Session["AllowAccess"] = "0";
-                Session["leaveaccess"] = "0";
 
                 Session["DisplayName"] = System.Web.HttpContext.Current.Session["UidMob"].ToString();
                 Response.Redirect("EmployeeProfile.aspx");

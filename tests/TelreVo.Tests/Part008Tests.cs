@@ -29,6 +29,20 @@ namespace TelreVo.Tests
             Assert.Equal("Sunday|None|Sunday||Non", Settings(db, other));
         }
 
+        // Job J008-01: the employee report chosen on Master.aspx in an Arabic session opens the Arabic
+        // viewer with the employees and their shift type.
+        [Fact]
+        public async Task ArabicEmployeeReportListsTheEmployees()
+        {
+            var (site, db) = await Companies.AdminSession();
+            await AddEmployee(site, db, "Asha Rao", "101");
+            Page login = await site.Get("loginnew.aspx");
+            await site.PostBack(login, "Button1", new Dictionary<string, string> { ["ddlLanguage"] = "Arabic" });
+            Page report = await Click(site, await site.Get("Master.aspx"), "cmdsave", new Dictionary<string, string> { ["master"] = "optEmployee" });
+            Assert.Equal("Arabic_ReportViewer.aspx", report.Path, ignoreCase: true);
+            Assert.Matches("Asha Rao .*101 .*Fixed", report.Text);
+        }
+
         // Job J008-03: for the chosen employees the admin switches GPS tracking on and moves their
         // shift over a date range; an employee left out keeps both.
         [Fact]

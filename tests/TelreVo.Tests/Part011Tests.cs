@@ -110,29 +110,24 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J011-04: the admin changes the password with the old one; a wrong old password changes nothing.
+        // Job J011-04: an employee signed in with his mobile number changes his password on the
+        // employee's page (the old one is his code); a wrong old password changes nothing.
         [Fact]
-        public async Task AdminChangesThePassword()
+        public async Task EmployeeChangesThePassword()
         {
             var (site, database) = await Companies.AdminSession();
             using (site)
             {
-                Page page = await site.Get("Emp_Changepwd.aspx");
-                Page wrong = await site.PostBack(page, Main + "cmdsave", new Dictionary<string, string> { [Main + "txtOld"] = "nope", [Main + "txtNew"] = "admin2" });
-                Assert.Equal("Error: Your Old Password not matched to database please try again", Alert(wrong));
-                Assert.Equal("admin", Data.Table(database, "select User_Password from mst_user where User_Id=1").Rows[0][0]);
-                Page changed = await site.PostBack(page, Main + "cmdsave", new Dictionary<string, string> { [Main + "txtOld"] = "admin", [Main + "txtNew"] = "admin2" });
-                Assert.Equal("Message: Your Password Successfully Changed", Alert(changed));
-                Assert.Equal("admin2", Data.Table(database, "select User_Password from mst_user where User_Id=1").Rows[0][0]);
-
-                // An employee signed in with his mobile number changes his own: the old one is his code.
                 string phone = Companies.Unique("8");
                 await AddEmployee(site, database, new Dictionary<string, string> { [Main + "TxtPhoneNo"] = phone });
                 using (Site employee = await AdminPages.EmployeeSession(database, phone))
                 {
-                    page = await employee.Get("Emp_Changepwd.aspx");
+                    Page page = await employee.Get("Emp_Changepwd.aspx");
                     Assert.Equal("Emp_Changepwd.aspx", page.Path, ignoreCase: true);
-                    changed = await employee.PostBack(page, Main + "cmdsave", new Dictionary<string, string> { [Main + "txtOld"] = "E101", [Main + "txtNew"] = "emp2" });
+                    Page wrong = await employee.PostBack(page, Main + "cmdsave", new Dictionary<string, string> { [Main + "txtOld"] = "nope", [Main + "txtNew"] = "emp2" });
+                    Assert.Equal("Error: Your Old Password not matched to database please try again", Alert(wrong));
+                    Assert.Equal("E101", Data.Table(database, "select pwd from mst_employee where EmpCode='E101'").Rows[0][0]);
+                    Page changed = await employee.PostBack(page, Main + "cmdsave", new Dictionary<string, string> { [Main + "txtOld"] = "E101", [Main + "txtNew"] = "emp2" });
                     Assert.Equal("Message: Your Password Successfully Changed", Alert(changed));
                     Assert.Equal("emp2", Data.Table(database, "select pwd from mst_employee where EmpCode='E101'").Rows[0][0]);
                 }
