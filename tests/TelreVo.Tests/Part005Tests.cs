@@ -387,14 +387,10 @@ namespace TelreVo.Tests
             using (site)
             {
                 await Click(site, await site.Get("Department.aspx?RowId=0"), "cmdsave", new Dictionary<string, string> { ["txtdept"] = "Stores", ["txtdeptdesc"] = "stores@example.com" });
-                Page master = await site.Get("Master.aspx");
-                // A language the report page has no viewer for (chosen on the sign-in page, whose Sign in
-                // with no user name only sets it) leaves the chosen report to this viewer; the site has
-                // the labels of English only (App_Data/English.xml), which the viewer's menu then reads.
-                await site.PostBack(await site.Get("loginnew.aspx"), "Button1", new Dictionary<string, string> { ["ddlLanguage"] = "French" });
-                await Click(site, master, "cmdsave", new Dictionary<string, string> { ["master"] = "optDepartment" });
-                await site.PostBack(await site.Get("loginnew.aspx"), "Button1", new Dictionary<string, string> { ["ddlLanguage"] = "English" });
-                Page report = await site.Get("Turkish_ReportViewer.aspx");
+                // The language is chosen on the sign-in page (its Sign in, with no user name, only sets it).
+                await site.PostBack(await site.Get("loginnew.aspx"), "Button1", new Dictionary<string, string> { ["ddlLanguage"] = "Turkish" });
+                Page report = await Click(site, await site.Get("Master.aspx"), "cmdsave", new Dictionary<string, string> { ["master"] = "optDepartment" });
+                Assert.Equal("Turkish_ReportViewer.aspx", report.Path, ignoreCase: true);
                 Assert.True(report.Status == HttpStatusCode.OK, report.Message);
                 Assert.Contains("<h3>DepartmentReport</h3>", report.Html);
                 Assert.Contains("<td>Stores</td><td>stores@example.com</td>", report.Html);
