@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -60,8 +61,10 @@ namespace TelreVo.Tests
             Page page = await site.Get("mobilelogin.aspx");
             page = await site.PostBack(page, "btn_process", new Dictionary<string, string> { ["txtmobile"] = mobile });
             Assert.Equal("Login_OTP.aspx", page.Path, ignoreCase: true);
-            // The OTP goes out by SMS, to a gateway written into the code; the test reads it where the site keeps it.
-            string otp = Data.Table(Data.Master, "select OTP_pwd from User_Info where Mobileno=@m", ("@m", mobile)).Rows[0][0].ToString();
+            // The OTP goes out by SMS, to the gateway written into the code (the outbox stands in for it).
+            string sms = Data.Requests("&number=" + mobile + "&").LastOrDefault() ?? "no SMS to " + mobile;
+            string otp = Regex.Match(sms, @"&text=(\d{6}) is your verification code for signup on Staff-Khata Cloud Attendance Software\. Do not share the details&route=7$").Groups[1].Value;
+            Assert.True(otp.Length == 6, sms);
             Dictionary<string, string> digits = new Dictionary<string, string>();
             string[] boxes = { "first", "second", "third", "fourth", "fifth", "sixth" };
             for (int i = 0; i < 6; i++)

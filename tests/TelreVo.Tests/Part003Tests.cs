@@ -276,6 +276,24 @@ namespace TelreVo.Tests
             Assert.Equal((40, 12), (Convert.ToInt32(Account(corporateId)["users"]), Convert.ToInt32(Account(corporateId)["freesub_month"])));
         }
 
+        // J003-14: the admin uploads a CSV of mobile numbers and sends a message: one request to the
+        // bulk-SMS gateway a number.
+        [Fact]
+        public async Task AdminSendsAnSmsToEachNumberOfACsv()
+        {
+            using (Site site = (await Companies.AdminSession()).Site)
+            {
+                string first = Companies.Unique("9"), second = Companies.Unique("9");
+                Page page = await AdminPages.Upload(site, await site.Get("SendSms.aspx"), "UploadExl", "FileUpload1", "numbers.csv",
+                    "Mobile\r\n" + first + "\r\n" + second + "\r\n", new Dictionary<string, string> { ["TextBox1"] = "Office closed today" });
+                Assert.Equal("file successfully uploaded....", page.TextOf("ctl00_MainContent_msg"));
+                page = await AdminPages.Click(site, page, "Button1");
+                Assert.Equal("Sms Send", page.TextOf("ctl00_MainContent_msg"));
+                foreach (string number in new[] { first, second })
+                    Assert.Single(Data.Requests("&destination=" + number + "&source=SENDER_ID&message=Office closed today"));
+            }
+        }
+
         // J003-16: a visitor whose temperature a device took opens the link, sees the temperature and
         // fills in name, address, phone and e-mail, which are stored with the punch.
         [Fact]
