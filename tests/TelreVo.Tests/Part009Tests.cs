@@ -92,7 +92,7 @@ namespace TelreVo.Tests
         }
 
         // Job J009-05: when the vendor asks for it (paymentmode 1), the master opens the
-        // verification box; the OTP sent by mail verifies the company's e-mail and phone; a wrong
+        // verification box; the OTP sent by SMS and mail verifies the company's e-mail and phone; a wrong
         // OTP is refused.
         [Fact]
         public async Task AdminVerifiesTheCompanyEmailAndPhoneByOtp()
@@ -107,7 +107,7 @@ namespace TelreVo.Tests
                 string phone = Companies.Unique("7");
                 Dictionary<string, string> contact = new Dictionary<string, string> { ["ctl00$txtemailid"] = email, ["ctl00$txtphoneno"] = phone };
                 page = await site.PostBack(page, "ctl00$Btn_SendOTP", contact);
-                Assert.Equal("We have send OTP on your Email id", page.TextOf("ctl00_ddd"));
+                Assert.Equal("We have send OTP on your Phone & Email id", page.TextOf("ctl00_ddd"));
                 string otp = Regex.Match(Data.LastMail(email), @"\d{6}").Value;
 
                 contact["ctl00$txtPhoneOtp"] = otp == "000000" ? "111111" : "000000";
