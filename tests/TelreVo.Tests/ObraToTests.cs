@@ -402,8 +402,7 @@ namespace TelreVo.Tests
                 await Until(() => device.Command(0x02, 0x02).Data != null, "the clock was not set");
                 byte[] clock = device.Command(0x02, 0x02).Data;
                 Assert.Equal(Bcd(DateTime.Now.Day, DateTime.Now.Month, DateTime.Now.Year % 100), clock.Skip(4).ToArray());
-                Assert.Single(Directory.GetFiles(Environment.GetEnvironmentVariable("TELREVO_OUTBOX") ?? "outbox", "http-*.http"),
-                    f => File.ReadLines(f).First().Contains("to=" + phone + "&msg=Arrived"));
+                Assert.Single(Data.Requests("to=" + phone + "&msg=Arrived"));
             }
         }
 
