@@ -1,8 +1,8 @@
-<%@ Page Title="Daily Report" Language="C#" MasterPageFile="~/EmpSite.master" AutoEventWireup="true" Inherits="Emp_Daily" %>
+<%@ Page Title="Daily Report" Language="C#" MasterPageFile="~/Blank.master" AutoEventWireup="true" Inherits="Emp_Daily" %>
 <%@ Register Assembly="Heidarpour.WebControlUI" Namespace="Heidarpour.WebControlUI" TagPrefix="rhp" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
 </asp:Content>
-<asp:Content ID="Content2" ContentPlaceHolderID="MainContent" runat="server">
+<asp:Content ID="Content2" ContentPlaceHolderID="body" runat="server">
     <div id="daily12" runat="server">
         <h3><asp:Label ID="lblDailyReport" runat="server" Text="Daily Report" /></h3>
         <p><asp:Label ID="lblReportDate" runat="server" Text="Report Date" /> (dd/MM/yyyy)

@@ -1,8 +1,8 @@
-<%@ Page Title="Leave Report" Language="C#" MasterPageFile="~/Realtimesite.Master" AutoEventWireup="true" Inherits="LeaveReport" %>
+<%@ Page Title="Leave Report" Language="C#" MasterPageFile="~/Blank.master" AutoEventWireup="true" Inherits="LeaveReport" %>
 <%@ Register Assembly="Heidarpour.WebControlUI" Namespace="Heidarpour.WebControlUI" TagPrefix="rhp" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
 </asp:Content>
-<asp:Content ID="Content2" ContentPlaceHolderID="MainContent" runat="server">
+<asp:Content ID="Content2" ContentPlaceHolderID="body" runat="server">
     <div id="leave12" runat="server">
         <h3><asp:Label ID="lblMonthlyReport" runat="server" Text="Leave Report" /></h3>
         <p><asp:Label ID="lblReportDate" runat="server" Text="From date" /> <asp:TextBox ID="txtdate" runat="server" OnTextChanged="txtdate_TextChanged1" /> <rhp:DatePicker ID="txtdate1" runat="server" />

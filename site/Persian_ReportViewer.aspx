@@ -1,8 +1,8 @@
-<%@ Page Title="Report Viewer" Language="C#" MasterPageFile="~/Realtimesite.Master" AutoEventWireup="true" Inherits="Persian_ReportViewer" %>
+<%@ Page Title="Report Viewer" Language="C#" MasterPageFile="~/Blank.master" AutoEventWireup="true" Inherits="Persian_ReportViewer" %>
 <%@ Register Assembly="Microsoft.ReportViewer.WebForms" Namespace="Microsoft.Reporting.WebForms" TagPrefix="rsweb" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
 </asp:Content>
-<asp:Content ID="Content2" ContentPlaceHolderID="MainContent" runat="server">
+<asp:Content ID="Content2" ContentPlaceHolderID="body" runat="server">
     <div dir="rtl">
         <asp:Button ID="cmdsave" runat="server" Text="بازگشت" OnClick="cmdsave_Click" />
         <asp:Button ID="cmdcancel" runat="server" Text="بستن" OnClick="cmdcancel_Click" />

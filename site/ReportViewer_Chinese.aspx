@@ -1,8 +1,8 @@
-<%@ Page Title="Report Viewer" Language="C#" MasterPageFile="~/Realtimesite.Master" AutoEventWireup="true" Inherits="ReportViewer_Chinese" %>
+<%@ Page Title="Report Viewer" Language="C#" MasterPageFile="~/Blank.master" AutoEventWireup="true" Inherits="ReportViewer_Chinese" %>
 <%@ Register Assembly="Microsoft.ReportViewer.WebForms" Namespace="Microsoft.Reporting.WebForms" TagPrefix="rsweb" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
 </asp:Content>
-<asp:Content ID="Content2" ContentPlaceHolderID="MainContent" runat="server">
+<asp:Content ID="Content2" ContentPlaceHolderID="body" runat="server">
     <div id="ReportViewer13" runat="server">
         <asp:Button ID="cmdsave" runat="server" Text="Back" OnClick="cmdsave_Click" />
         <asp:Button ID="cmdcancel" runat="server" Text="Close" OnClick="cmdcancel_Click" />

@@ -1,10 +1,11 @@
-<%@ Page Title="Salary Report" Language="C#" MasterPageFile="~/Realtimesite.Master" AutoEventWireup="true" Inherits="SalaryReport" %>
+<%@ Page Title="Salary Report" Language="C#" MasterPageFile="~/Blank.master" AutoEventWireup="true" Inherits="SalaryReport" %>
 <%@ Register Assembly="AjaxControlToolkit" Namespace="AjaxControlToolkit" TagPrefix="ajaxToolkit" %>
 <%@ Register Assembly="Heidarpour.WebControlUI" Namespace="Heidarpour.WebControlUI" TagPrefix="rhp" %>
 <%@ Register Assembly="Microsoft.ReportViewer.WebForms" Namespace="Microsoft.Reporting.WebForms" TagPrefix="rsweb" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
 </asp:Content>
-<asp:Content ID="Content2" ContentPlaceHolderID="MainContent" runat="server">
+<asp:Content ID="Content2" ContentPlaceHolderID="body" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <div id="Salaryreport" runat="server">
         <h3><asp:Label ID="lblSalaryReport" runat="server" Text="Salary Report" /></h3>
         <p><asp:Label ID="lblSelectMonth" runat="server" Text="Select Month" /> <asp:Label ID="lblForMonth" runat="server" Text="For Month" /> (MM/yyyy)

@@ -153,7 +153,7 @@ public partial class Map : System.Web.UI.Page
     {
         Hidden1.Value = "0";
         string fromdate = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
-        string todate = (txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2));
+        string todate = (txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2));
         try
         {
             

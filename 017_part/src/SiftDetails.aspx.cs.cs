@@ -708,10 +708,10 @@ public partial class SiftDetails : System.Web.UI.Page
         if (rowid == 0)
         {
             insert = BusinessObject.InsertMst_Shift(txtSftCode.Text.ToString().Trim(), txtsftname.Text.ToString().Trim(), start, end, duration, break1begin, break1end, break1duration, break2begin, break2end, break2duration, Convert.ToInt32(Session["uid"].ToString()), HttpContext.Current.Session["con"].ToString());
-            // After the insert, the highest ShiftId is taken as the new row, and the follow-up
-            // updates target it. This assumes the new shift received the largest id.
+            // Once the shift is inserted (status 0), the highest ShiftId is the new row, and the
+            // follow-up updates target it.
             DataTable dtshiftid = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Max(ShiftId) as ShiftId  from mst_shift");
-            if (dtshiftid.Rows.Count > 0)
+            if (insert == 0 && dtshiftid.Rows.Count > 0)
             {
                 //Update other field.
                 int shifttype = 0;
@@ -1204,7 +1204,7 @@ public partial class SiftDetails : System.Web.UI.Page
         {
             insert = BusinessObject.InsertMst_Shift(txtSftCode.Text.ToString().Trim(), txtsftname.Text.ToString().Trim(), start, end, duration, break1begin, break1end, break1duration, break2begin, break2end, break2duration, Convert.ToInt32(Session["uid"].ToString()), HttpContext.Current.Session["con"].ToString());
             DataTable dtshiftid = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Max(ShiftId) as ShiftId  from mst_shift");
-            if (dtshiftid.Rows.Count > 0)
+            if (insert == 0 && dtshiftid.Rows.Count > 0)
             {
                 //Update other field.
                 int shifttype = 0;

@@ -264,7 +264,7 @@ public partial class VisitorReport : System.Web.UI.Page
 
      Response.ContentType = "application/text";
      Grid1.AllowPaging = false;
-     Grid1.DataBind();    
+     Submit(null, EventArgs.Empty);
 
      StringBuilder csv = new StringBuilder();
      for (int k = 0; k < Grid1.Columns.Count; k++)

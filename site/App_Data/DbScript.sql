@@ -2780,7 +2780,6 @@ BEGIN TRY
             EmpName = @EmpName,
             FatherName = @FatherName,
             EmpCode = @EmpCode,
-            pwd = @pwd,
             CardNo = @CardNo,
             CompanyId = @CompanyId,
             DeptId = @DeptId,

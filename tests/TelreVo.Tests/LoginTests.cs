@@ -32,7 +32,9 @@ namespace TelreVo.Tests
         // on fresh data, at TELREVO_LOCAL_URL): with no registration it sends the visitor to the licence
         // page, whose free year starts the licence; then loginnew signs the installation's user in, in
         // Arabic (App_Data/Arabic.xml's labels; a report chosen on Master.aspx opens in the Arabic
-        // viewer), and Update database runs on the installation's database.
+        // viewer), and Update database runs on the installation's database; an employee added and
+        // edited there signs in with his password, in Chinese and in Arabic, and his daily report
+        // opens in that language's viewer.
         [Fact]
         public async Task LocalEditionRegistersItsFreeYearThenSignsIn()
         {
@@ -61,7 +63,30 @@ namespace TelreVo.Tests
                 page = await AdminPages.Click(site, page, "cmdsave", new Dictionary<string, string> { ["master"] = "optDepartment" });
                 Assert.Equal("Arabic_ReportViewer.aspx", page.Path, ignoreCase: true);
                 Assert.Matches(@"DepartmentReport .* General ", page.Text);
+
+                // An employee is added, then edited (his password, his code, stays).
+                page = await AdminPages.Click(site, await site.Get(new Uri(local, "Employee.aspx?RowId=0").ToString()), "cmdsave", new Dictionary<string, string>
+                {
+                    ["Txtempname"] = "Li Wei", ["Txtpaycode"] = "L01", ["Txtcardno"] = "L01", ["CboGender"] = "Male", ["TxtDOJ"] = "01/01/2020"
+                });
+                Assert.Equal("EmployeeList.aspx", page.Path, ignoreCase: true);
+                page = await site.Get(new Uri(local, "Employee.aspx?RowId=" + Data.Table("telrevolocal", "select EmpId from mst_employee where EmpCode='L01'").Rows[0][0]).ToString());
+                page = await AdminPages.Click(site, page, "cmdsave", new Dictionary<string, string> { ["Txtempname"] = "Li Wei Chen" });
+                Assert.Equal("EmployeeList.aspx", page.Path, ignoreCase: true);
             }
+            // The employee signs in at loginnew with his code and password, and his daily report
+            // (Emp_Daily) opens in the viewer of his language.
+            foreach ((string language, string viewer) in new[] { ("Chiness", "ReportViewer_Chinese.aspx"), ("Arabic", "Arabic_ReportViewer.aspx") })
+                using (Site employee = new Site())
+                {
+                    Page page = await employee.Get(new Uri(local, "loginnew.aspx").ToString());
+                    page = await employee.PostBack(page, "Button1", new Dictionary<string, string> { ["TextBox2"] = "L01", ["TextBox3"] = "L01", ["ddlLanguage"] = language });
+                    Assert.Equal("EmployeeProfile.aspx", page.Path, ignoreCase: true);
+                    page = await employee.Get(new Uri(local, "Emp_Daily.aspx").ToString());
+                    page = await employee.PostBack(page, "ctl00$body$cmdShowReport", new Dictionary<string, string> { ["ctl00$body$report"] = "optattendence" });
+                    Assert.Equal(viewer, page.Path, ignoreCase: true);
+                    Assert.Contains("L01 L01 Li Wei Chen Li Wei Chen", page.Text);
+                }
         }
     }
 }

@@ -14,6 +14,9 @@ namespace TelreVo.Tests
     {
         private const string Main = "ctl00$MainContent$";
 
+        // The leave report is under Blank.master, whose content place holder is "body".
+        private const string Body = "ctl00$body$";
+
         // Posts a page of the admin master back as a browser does: a select without options (the
         // master's country list) sends nothing.
         private static Task<Page> Submit(Site site, Page page, string button, Dictionary<string, string> fields)
@@ -184,7 +187,7 @@ namespace TelreVo.Tests
                 int empId = await AddEmployee(site, database, "Ben Oak", "E002", "00001002");
                 Page page = await site.Get("LeaveReport.aspx");
                 Assert.True(page.Status == HttpStatusCode.OK, page.Message);
-                Page excel = await Submit(site, page, Main + "cmdShowReport", new Dictionary<string, string> { [Main + "report"] = "Rdlwp" });
+                Page excel = await Submit(site, page, Body + "cmdShowReport", new Dictionary<string, string> { [Body + "report"] = "Rdlwp" });
                 object absent = Data.Table(database, "select sum(AbsentValue) from Tran_Attendance where EmpId=@e and DateOffice between @f and @t",
                     ("@e", empId), ("@f", new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1)), ("@t", DateTime.Today)).Rows[0][0];
                 Assert.Matches(@"<td>1</td><td>E002</td><td>Ben Oak</td><td>" + DateTime.Today.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) + "</td><td>" + Convert.ToDecimal(absent).ToString("0.00", CultureInfo.InvariantCulture) + "</td>", excel.Html);
@@ -200,9 +203,9 @@ namespace TelreVo.Tests
             {
                 await AddEmployee(site, database, "Ben Oak", "E002", "00001002");
                 Page page = await site.Get("LeaveReport.aspx");
-                Page noEmployee = await Submit(site, page, Main + "cmdShowReport", new Dictionary<string, string> { [Main + "emp"] = "optFewEmployee" });
+                Page noEmployee = await Submit(site, page, Body + "cmdShowReport", new Dictionary<string, string> { [Body + "emp"] = "optFewEmployee" });
                 Assert.Equal("Message: Please select employee name", Alert(noEmployee));
-                Page badDate = await Submit(site, page, Main + "cmdShowReport", new Dictionary<string, string> { [Main + "txtdate"] = "2026-01-01" });
+                Page badDate = await Submit(site, page, Body + "cmdShowReport", new Dictionary<string, string> { [Body + "txtdate"] = "2026-01-01" });
                 Assert.Equal("Message: Please select fromdate to Todate", Alert(badDate));
             }
         }
@@ -262,7 +265,7 @@ namespace TelreVo.Tests
                 Assert.Equal("Message: Leave Balance Successfully update", Alert(page));
 
                 page = await site.Get("LeaveReport.aspx");
-                page = await Submit(site, page, Main + "cmdShowReport", new Dictionary<string, string> { [Main + "report"] = "OptLeaveBalance" });
+                page = await Submit(site, page, Body + "cmdShowReport", new Dictionary<string, string> { [Body + "report"] = "OptLeaveBalance" });
                 // The viewer of the session's language (the sign-in sets English).
                 Assert.Equal("ReportViewer.aspx", page.Path, ignoreCase: true);
                 Assert.True(page.Status == HttpStatusCode.OK, page.Message);

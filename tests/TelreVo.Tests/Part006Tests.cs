@@ -54,9 +54,10 @@ namespace TelreVo.Tests
                 Data.Table(db, "insert into Tran_ManualPunch_loc(Cardno, PunchDatetime, lan, long, location, imagepath) values('101', @t, '12.97', '77.59', @p, @i)",
                     ("@t", System.DateTime.Now.ToString("yyyy-MM-dd ") + time), ("@p", place), ("@i", "~/GPSPUNCH/" + db + "/" + time.Replace(":", "") + ".Jpg"));
             string today = System.DateTime.Now.ToString("dd/MM/yyyy");
-            Page report = await Click(site, await site.Get("LeaveReport.aspx"), null, new Dictionary<string, string> { ["emp"] = "optFewEmployee" }, "optFewEmployee");
-            Match asha = Regex.Match(report.Html, @"name=""ctl00\$MainContent\$(chkemployeelist\$\d+)"" value=""(\d+)"" /><label[^>]*>asha\(101\)<");
-            await Click(site, report, "cmdShowReport", new Dictionary<string, string> { ["txtdate"] = today, ["txttodate"] = today, [asha.Groups[1].Value] = asha.Groups[2].Value });
+            // The leave report is under Blank.master: its fields are named ctl00$body$<ID>.
+            Page report = await site.PostBack(await site.Get("LeaveReport.aspx"), null, new Dictionary<string, string> { ["ctl00$body$emp"] = "optFewEmployee" }, "ctl00$body$optFewEmployee");
+            Match asha = Regex.Match(report.Html, @"name=""(ctl00\$body\$chkemployeelist\$\d+)"" value=""(\d+)"" /><label[^>]*>asha\(101\)<");
+            await site.PostBack(report, "ctl00$body$cmdShowReport", new Dictionary<string, string> { ["ctl00$body$txtdate"] = today, ["ctl00$body$txttodate"] = today, [asha.Groups[1].Value] = asha.Groups[2].Value });
             Assert.Single(Data.Table(db, "select EmpId from temp_empid").Rows);
             return today;
         }

@@ -111,7 +111,7 @@ namespace TelreVo.Tests
         }
 
         // Job J011-04: an employee signed in with his mobile number changes his password on the
-        // employee's page (the old one is his code); a wrong old password changes nothing.
+        // employee's page, from his menu (the old one is his code); a wrong old password changes nothing.
         [Fact]
         public async Task EmployeeChangesThePassword()
         {
@@ -122,7 +122,9 @@ namespace TelreVo.Tests
                 await AddEmployee(site, database, new Dictionary<string, string> { [Main + "TxtPhoneNo"] = phone });
                 using (Site employee = await AdminPages.EmployeeSession(database, phone))
                 {
-                    Page page = await employee.Get("Emp_Changepwd.aspx");
+                    // The employee menu's "Change Password".
+                    string link = Regex.Match((await employee.Get("EmployeeProfile.aspx")).Html, @"<a href=""([^""]+)""><span id=""ctl00_Label4"">").Groups[1].Value;
+                    Page page = await employee.Get(link);
                     Assert.Equal("Emp_Changepwd.aspx", page.Path, ignoreCase: true);
                     Page wrong = await employee.PostBack(page, Main + "cmdsave", new Dictionary<string, string> { [Main + "txtOld"] = "nope", [Main + "txtNew"] = "emp2" });
                     Assert.Equal("Error: Your Old Password not matched to database please try again", Alert(wrong));

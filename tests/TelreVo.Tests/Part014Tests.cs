@@ -291,6 +291,74 @@ namespace TelreVo.Tests
             }
         }
 
+        // Jobs J014-15, J008-06 and J017-09 (the employee's branch): the admin's menu opens the
+        // daily report page, whose attendance report shows the company's rows in the English
+        // viewer; an employee signed in with his mobile number sees only his own row there, and
+        // his own salary statement.
+        [Fact]
+        public async Task DailyReportShowsTheAdminTheCompanyAndTheEmployeeHisOwnRow()
+        {
+            (Site admin, string db) = await Companies.AdminSession();
+            string phone = Companies.Unique("8");
+            using (admin)
+            {
+                await AdminPages.AddEmployee(admin, db, "Asha Rao", "A01", phone);
+                await AdminPages.AddEmployee(admin, db, "Ben Oak", "B02");
+                Assert.Contains("<a href=\"Emp_Daily.aspx\">", (await admin.Get("Welcome.aspx")).Html);
+                Page report = await DailyAttendance(admin);
+                Assert.Contains("A01 Asha Rao GEN A", report.Text);
+                Assert.Contains("B02 Ben Oak GEN A", report.Text);
+            }
+            // A month's salary as the salary processing leaves it (no page of the site processes it).
+            Data.Table(db, "insert into Mst_SalaryDetail(EmpId,Addition1) select EmpId, 30000 from mst_employee");
+            Data.Table(db, "insert into Tran_PaidSalaryDetail(EmpId,MonthNo,YearNo,NetPay) select EmpId, @m, @y, 30000 from mst_employee", ("@m", DateTime.Today.Month), ("@y", DateTime.Today.Year));
+            using (Site employee = await AdminPages.EmployeeSession(db, phone))
+            {
+                Page report = await DailyAttendance(employee);
+                Assert.Contains("A01 Asha Rao GEN A", report.Text);
+                Assert.DoesNotContain("Ben Oak", report.Text);
+                Page salary = await employee.Get("SalaryReport.aspx");
+                salary = await employee.PostBack(salary, "ctl00$body$cmdShowReport", new Dictionary<string, string> { ["ctl00$body$txtdate"] = DateTime.Today.ToString("MM/yyyy") });
+                Assert.Equal("ReportViewer.aspx", salary.Path, ignoreCase: true);
+                Assert.Contains("MonthlySalaryStatements", salary.Text);
+                Assert.Contains("Asha Rao A01", salary.Text);
+                Assert.DoesNotContain("Ben Oak", salary.Text);
+            }
+        }
+
+        // The daily report page (under Blank.master, fields ctl00$body$<ID>): today's attendance report.
+        private static async Task<Page> DailyAttendance(Site site)
+        {
+            Page page = await site.Get("Emp_Daily.aspx");
+            Assert.Equal("Emp_Daily.aspx", page.Path, ignoreCase: true);
+            Page report = await site.PostBack(page, "ctl00$body$cmdShowReport", new Dictionary<string, string> { ["ctl00$body$report"] = "optattendence" });
+            Assert.Equal("Emp_ReportViewer.aspx", report.Path, ignoreCase: true);
+            Assert.Contains("ReportDailyAttendence", report.Text);
+            return report;
+        }
+
+        // Job J014-03: the menu's GPS map: View Map for a day shows that day's GPS punches of the
+        // employees of the last report (temp_empid); the page opened again keeps the day.
+        [Fact]
+        public async Task GpsMapShowsTheDaysPunches()
+        {
+            (Site site, string db) = await Companies.AdminSession();
+            using (site)
+            {
+                int asha = await AddEmployee(site, db, "Asha Rao", "A01", "101");
+                Data.Table(db, "insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,location,imagepath,lan,long) values ('101',@t,'MG Road','GPSPUNCH/1.Jpg','12.97','77.59')", ("@t", DateTime.Today.AddHours(10)));
+                Data.Table(db, "insert into temp_empid(empid) values(@e)", ("@e", asha));
+                Assert.Contains("<a href=\"map.aspx\">", (await site.Get("Welcome.aspx")).Html);
+                Page map = await site.Get("map.aspx");
+                Page shown = await site.PostBack(map, "cmdShowReport", new Dictionary<string, string> { ["txtdate"] = Today });
+                Assert.True(shown.Status == HttpStatusCode.OK, shown.Message);
+                map = await site.Get("map.aspx");
+                Assert.Equal(Today, map.Control("txtdate")["value"]);
+                shown = await site.PostBack(map, "cmdShowReport", new Dictionary<string, string> { ["cbodeptname"] = "0" });
+                Assert.Contains(Today + " 10:00 Asha Rao MG Road", shown.Text);
+            }
+        }
+
         // Job J014-16: the salary set-ups are listed and the checked one deleted.
         [Fact]
         public async Task PaySetupListDeletesCheckedSetup()

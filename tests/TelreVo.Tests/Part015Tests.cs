@@ -80,7 +80,7 @@ namespace TelreVo.Tests
 
         // Job J015-01 (and the back-office sign-in): a wrong password is refused; the dashboard
         // lists the new company, blocks and unblocks it, and updates its account (date, months,
-        // users); the update needs a corporate id.
+        // users); the update needs a corporate id; Delete removes the company.
         [Fact]
         public async Task DashboardBlocksAndUpdatesAnAccount()
         {
@@ -108,6 +108,12 @@ namespace TelreVo.Tests
                     .AsEnumerable().Select(r => ((DateTime)r[0]).ToString("yyyy-MM-dd") + "/" + r[1] + "/" + r[2]).Single());
                 Page missing = await Click(site, page, "Button2", ("TextBox1", ""), ("TextBox2", "25"));
                 Assert.Contains("Required Corporate ID", Alerts(missing));
+
+                // Delete drops the company's database and its master User_Info row.
+                Page deleted = await ClickRowLink(site, page, domain, "Delete");
+                Assert.Contains(domain + " Domain Delete Successfully", deleted.Text);
+                Assert.Equal(0, Data.Table(Data.Master, "select count(*) from User_Info where Domain=@d", ("@d", domain)).Rows[0][0]);
+                Assert.Throws<Microsoft.Data.SqlClient.SqlException>(() => Data.Table(domain, "select count(*) from mst_company"));
             }
         }
 

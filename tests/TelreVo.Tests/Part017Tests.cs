@@ -71,8 +71,8 @@ namespace TelreVo.Tests
         }
 
         // Jobs J007-13 and J017-02: in a company with visitor access (VisitorAccess 1) two visitors
-        // are registered on Vtms.aspx and the visitor report lists them; with 0 the visitor pages
-        // send the admin back to the dashboard.
+        // are registered on Vtms.aspx and the visitor report lists and exports them; with 0 the
+        // visitor pages send the admin back to the dashboard.
         [Fact]
         public async Task VisitorsAreRegisteredAndReported()
         {
@@ -97,12 +97,17 @@ namespace TelreVo.Tests
                 Page report = await Submit(site, "VisitorReport.aspx", "btnSubmit", ("txtfromdate", today), ("txttodate", today));
                 Assert.Contains("Omar Guest 5550002 Acme Meeting", report.Text);
                 Assert.Contains("Vera Visitor 5550001 Acme Meeting", report.Text);
+                // The CSV export holds the rows of the form's filter, under the grid's header.
+                Page csv = await site.PostBack(report, M + "btnExport");
+                string[] lines = csv.Html.Split("\r\n", StringSplitOptions.RemoveEmptyEntries);
+                Assert.StartsWith("Photo,Visitor,Contact Number,Company,", lines[0]);
+                Assert.Equal(new[] { "Omar Guest,5550002,Acme,Meeting", "Vera Visitor,5550001,Acme,Meeting" }, lines.Skip(1).Select(l => string.Join(",", l.Split(',').Skip(1).Take(4))));
             }
         }
 
         // Job J017-03: a night shift is added with its times and listed; a code that is not three
         // characters is refused; the shift opens for editing with its times and Update saves a
-        // change; a code already used is refused.
+        // change; a code already used is refused and changes no shift.
         [Fact]
         public async Task ShiftIsAddedAndUpdated()
         {
@@ -126,6 +131,9 @@ namespace TelreVo.Tests
                     .AsEnumerable().Select(r => r[0] + "/" + r[1]).Single());
                 Page used = await Submit(site, "SiftDetails.aspx?RowId=0", "cmdsave", ("txtSftCode", "NGT"), ("txtsftname", "Late"));
                 Assert.Contains("This Record Alaready Exist", Alerts(used));
+                // The refused form (a day shift) leaves the newest shift as it was.
+                Assert.Equal("Night Shift/Yes", Data.Table(db, "select ShiftName, IsNIghtshift from mst_shift where ShiftId=@s", ("@s", id))
+                    .AsEnumerable().Select(r => r[0] + "/" + r[1]).Single());
             }
         }
 
@@ -234,7 +242,8 @@ namespace TelreVo.Tests
                 Data.Table(db, "insert into Mst_SalaryDetail(EmpId,Addition1) values(@e,30000)", ("@e", asha));
                 Page page = await site.Get("SalaryReport.aspx");
                 Assert.Contains("asha rao(A01)", page.Text);
-                Page sent = await site.PostBack(page, M + "Btn_SendEmail", new Dictionary<string, string> { [M + "txtdate"] = DateTime.Today.ToString("MM/yyyy") });
+                // The salary report is under Blank.master: its fields are named ctl00$body$<ID>.
+                Page sent = await site.PostBack(page, "ctl00$body$Btn_SendEmail", new Dictionary<string, string> { ["ctl00$body$txtdate"] = DateTime.Today.ToString("MM/yyyy") });
                 Assert.Contains("Salary-Slip successfully send", Alerts(sent));
                 string mail = Data.RawMail(email);
                 Assert.Contains("Subject: Salary-Slip for the month of : " + DateTime.Today.ToString("MMMM", System.Globalization.CultureInfo.InvariantCulture) + " , " + DateTime.Today.Year, mail);
