@@ -32,16 +32,29 @@ namespace TelreVo.Tests
         public CookieContainer Cookies { get; }
 
         /// <summary>Gets a page (path relative to the site, e.g. "loginnew.aspx").</summary>
-        public async Task<Page> Get(string path)
+        public Task<Page> Get(string path)
         {
-            using (HttpResponseMessage response = await client.GetAsync(path))
-                return await Page.Read(response);
+            return Send(() => client.GetAsync(path));
         }
 
         /// <summary>Posts form fields (a service's HTTP POST, or a form of its own).</summary>
-        public async Task<Page> Post(string path, IEnumerable<KeyValuePair<string, string>> fields)
+        public Task<Page> Post(string path, IEnumerable<KeyValuePair<string, string>> fields)
         {
-            using (HttpResponseMessage response = await client.PostAsync(path, new FormUrlEncodedContent(fields)))
+            FormUrlEncodedContent body = new FormUrlEncodedContent(fields);
+            return Send(() => client.PostAsync(path, body));
+        }
+
+        // nginx answers 502 when Mono's FastCGI server drops the connection of a request it was sent
+        // (seen once in CI); it sends a GET once more itself, not a POST: here either goes once more.
+        private static async Task<Page> Send(Func<Task<HttpResponseMessage>> send)
+        {
+            HttpResponseMessage response = await send();
+            if (response.StatusCode == HttpStatusCode.BadGateway)
+            {
+                response.Dispose();
+                response = await send();
+            }
+            using (response)
                 return await Page.Read(response);
         }
 
@@ -67,8 +80,7 @@ namespace TelreVo.Tests
                     body.Add(part, field.Key);
                 }
                 body.Add(new ByteArrayContent(Encoding.UTF8.GetBytes(content)), fileField, fileName);
-                using (HttpResponseMessage response = await client.PostAsync(new Uri(page.Url, page.FormAction()), body))
-                    return await Page.Read(response);
+                return await Send(() => client.PostAsync(new Uri(page.Url, page.FormAction()), body));
             }
         }
 
