@@ -46,14 +46,20 @@ namespace TelreVo.Tests
 
         // nginx answers 502 when Mono's FastCGI server drops the connection of a request it was sent
         // (seen once in CI); it sends a GET once more itself, not a POST: here either goes once more.
+        // Mono's thread aborts (Response.Redirect ends a request so) now and then reach another
+        // request's thread under load: its 500 page goes once more too, as the 502.
         private static async Task<Page> Send(Func<Task<HttpResponseMessage>> send)
         {
-            HttpResponseMessage response = await send();
-            if (response.StatusCode == HttpStatusCode.BadGateway)
-            {
-                response.Dispose();
-                response = await send();
-            }
+            Page page = await Read(await send());
+            if (page.Status == HttpStatusCode.BadGateway || page.Status == HttpStatusCode.InternalServerError && MonoAborts.Contains(page.Message))
+                page = await Read(await send());
+            return page;
+        }
+
+        private static readonly string[] MonoAborts = { "Thread was being aborted.", "Unable to reset abort because no abort was requested." };
+
+        private static async Task<Page> Read(HttpResponseMessage response)
+        {
             using (response)
                 return await Page.Read(response);
         }
