@@ -63,6 +63,8 @@ public partial class Android : System.Web.Services.WebService
             " select b.*,c.shiftduration ,a.TourAmt  from Mst_Employee a,dbo.Mst_SalaryDetail b,Mst_Shift C  where a.active=1 and a.EmpId=b.Empid and a.shiftid=c.shiftid   order by a.empcode   ");
             for (int IJK = 0; IJK < dTTT.Rows.Count; IJK++)
             {
+                try
+                {
                 DataTable SDSDSD2 = null;
                 DataTable SDSDSD3 = null;
 
@@ -88,7 +90,7 @@ public partial class Android : System.Web.Services.WebService
                     try
                     {
 
-                        DataTable dtconvence = Database.ExecuteTextDataTable(constr, "select  sum(amount) as total   from mst_convence_Register   where  isImage =1   and     Empid=" + dTTT.Rows[IJK]["empid"].ToString().Trim() + " And Month(Convincedate)=" + (int.Parse(Dt1) - 1) + "  And year(Convincedate)=" + Dt2 + " ");
+                        DataTable dtconvence = Database.ExecuteTextDataTable(constr, "select  sum(amount) as total   from mst_convence_Register   where  isImage =1   and     Empid=" + dTTT.Rows[IJK]["empid"].ToString().Trim() + " And Month(Convincedate)=" + new DateTime(int.Parse(Dt2), int.Parse(Dt1), 1).AddMonths(-1).Month + "  And year(Convincedate)=" + new DateTime(int.Parse(Dt2), int.Parse(Dt1), 1).AddMonths(-1).Year + " ");
                         if (dtconvence.Rows.Count > 0)
                         {
                             ConvenceAmt = decimal.Parse(dtconvence.Rows[0]["total"].ToString());
@@ -220,7 +222,9 @@ public partial class Android : System.Web.Services.WebService
 
                     if (LoanDt.Rows.Count > 0)
                     {
-                        FDed5 = decimal.Parse(LoanDt.Rows[0]["Amount"].ToString());
+                        FDed5 = 0;
+                        foreach (DataRow loanrow in LoanDt.Rows)
+                        { FDed5 = FDed5 + decimal.Parse(loanrow["Amount"].ToString()); }
                         int LoanTrcTypoe = int.Parse(LoanDt.Rows[0]["loan_type"].ToString());
                         LoanGrid = LoanDt.Rows[0]["loan_Name"].ToString();
                     }
@@ -444,7 +448,7 @@ public partial class Android : System.Web.Services.WebService
                         int NoMOnthDays = System.DateTime.DaysInMonth(oldestDateInApril.Year, oldestDateInApril.Month);
 
 
-                        PfAmount = ((Earningpf * decimal.Parse(dTTT.Rows[IJK]["Pf"].ToString())) / 100) / NoMOnthDays * TotalPresent;
+                        PfAmount = ((Earningpf * decimal.Parse(dTTT.Rows[IJK]["Pf"].ToString())) / 100);
                         pf = (Earningpf * Epf) / 100;
                         esi = (EarningEsi * decimal.Parse(dTTT.Rows[IJK]["esi"].ToString())) / 100;
                         PfEmployer = (Earningpf * Epf) / 100;
@@ -460,7 +464,7 @@ public partial class Android : System.Web.Services.WebService
 
                         try
                         {
-                            if (int.Parse(arryesI[1].Substring(0, 2)) > 0)
+                            if (esi > esivalue)
                             {
                                 esi = esivalue + 1;
                             }
@@ -514,7 +518,7 @@ public partial class Android : System.Web.Services.WebService
 
                         try
                         {
-                            if (int.Parse(arryesI[1].Substring(0, 2)) > 0)
+                            if (esi > esivalue)
                             {
                                 esi = esivalue + 1;
                             }
@@ -562,7 +566,7 @@ public partial class Android : System.Web.Services.WebService
 
                         try
                         {
-                            if (int.Parse(arryesI[1].Substring(0, 2)) > 0)
+                            if (esi > esivalue)
                             {
                                 esi = esivalue + 1;
                             }
@@ -654,6 +658,8 @@ public partial class Android : System.Web.Services.WebService
                     }
                     TdsOnMOnth = TdsOnMOnth + TdsAmt;
                     Deduction = Deduction + TdsOnMOnth;
+                    NetPay = Math.Round(GrossPay - Deduction);
+                    ssL = NUmtoWord(Convert.ToInt32(NetPay));
 
 
                     TelreVo.BusinessObject.InsertTran_PaidSalaryDetailMobile(Empid, UseMonthNo, Useyear, NoOfDays, presenty, often, Rest, Holiday, Leave, TotalPresent, Shift1, Shift2, Shift3, Shift4, Shift5, Shift6, Shift7, Shift8, Shift9, Shift10, Payable1, Payable2, Payable3, Payable4, Payable5, Payable6, Payable7, Payable8, Payable9, Payable10, Fshift1, Fshift2, Fshift3, Fshift4, Fshift5, FPayable1, FPayable2, FPayable3, FPayable4, FPayable5, FDed1, FDed2, FDed3, FDed4, FDed5, PfAmount, pf, PfEmployer, esi, TdsOnMOnth, Setpper, TdsOnMOnth, oTminuts, OtHourRate * OtPayableRate * 60, OtAmount, GrossPay, Deduction, NetPay, ssL, constr);
@@ -662,11 +668,14 @@ public partial class Android : System.Web.Services.WebService
                     if (LoanDt.Rows.Count > 0)
                         try
                         {
-                            Database.ExecuteText(constr, "update   Loan_Transaction Set IsPaid='1'  Where Empid=" + dTTT.Rows[IJK]["empid"].ToString() + " And Month(On_Date)=" + Dt1 + "");
+                            Database.ExecuteText(constr, "update   Loan_Transaction Set IsPaid='1'  Where Empid=" + dTTT.Rows[IJK]["empid"].ToString() + " And Month(On_Date)=" + Dt1 + " And Year(On_Date)=" + Dt2 + "");
                         }
                         catch (Exception ex)
                         { }
                 }
+                }
+                catch (Exception ex)
+                { }
             }
 
 
