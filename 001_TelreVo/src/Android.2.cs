@@ -187,6 +187,10 @@ public partial class Android : System.Web.Services.WebService
 
             DT_list1 = Database.ExecuteTextDataTable(str_con1, "select Empcode,EmpName,GpsActive from  Mst_employee where   Branchid in(" + Branch1 + ")   and  Deptid in(" + Dept1 + ")  order BY Empname");
         }
+        else
+        {
+            DT_list1 = new DataTable();
+        }
        
         DT_list1.TableName = "report";
         string _xmlString = String.Empty;
@@ -384,7 +388,7 @@ public partial class Android : System.Web.Services.WebService
 
             string D2 = Date1;
             D2 = D2.Substring(3, 2) + "/" + D2.Substring(0, 2) + "/" + D2.Substring(6, 4);
-            DT_list1 = Database.ExecuteTextDataTable(str_con1, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and convert(char(10),dateoffice,101)  between  '" + SqlLiteral(fromdate.Trim()) + "' and '" + SqlLiteral(todate) + "' and  e.Branchid in(" + Branch1 + ")   and  e.Deptid in(" + Dept1 + ")  And e.Active=1  group by  EmpCode  ");
+            DT_list1 = Database.ExecuteTextDataTable(str_con1, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and convert(char(8),dateoffice,112)  between  convert(char(8),convert(datetime,'" + SqlLiteral(fromdate.Trim()) + "',101),112) and convert(char(8),convert(datetime,'" + SqlLiteral(todate.Trim()) + "',101),112) and  e.Branchid in(" + Branch1 + ")   and  e.Deptid in(" + Dept1 + ")  And e.Active=1  group by  EmpCode  ");
         }
         else
         {
