@@ -194,6 +194,8 @@ public partial class Android : System.Web.Services.WebService
                                 }
                                 catch (Exception ex)
                                 {
+                                    retdata[0] = ex.ToString();
+                                    return retdata;
                                 }
                                 Process_Data.CalculateAttendanceFast(EmpId, DateTime.Parse(temp2), DateTime.Parse(temp2), str134, dsAPI, dssft, 0, 0);
                             }
@@ -370,7 +372,7 @@ public partial class Android : System.Web.Services.WebService
                 SqlConnectionStringBuilder objs1 = new SqlConnectionStringBuilder(str134);
                 string DatabaseName = objs1.InitialCatalog;
                 byte[] imageBytes = Convert.FromBase64String(str);
-                System.IO.File.WriteAllBytes(Server.MapPath("~/UserPhoto/" + DatabaseName + "/" + EmpCode.Trim() + ".Jpg"), imageBytes);
+                System.IO.File.WriteAllBytes(UserPhotoPath(DatabaseName, EmpCode.Trim() + ".Jpg"), imageBytes);
                 retdata[0] = "Profile Photo Update Successfully";
                 try
                 {
@@ -422,7 +424,7 @@ public partial class Android : System.Web.Services.WebService
                 SqlConnectionStringBuilder objs1 = new SqlConnectionStringBuilder(str134);
                 string DatabaseName = objs1.InitialCatalog;
                 byte[] imageBytes = Convert.FromBase64String(str);
-                System.IO.File.WriteAllBytes(Server.MapPath("~/UserPhoto/" + DatabaseName + "/" + EmpCode.Trim() + "_1.Jpg"), imageBytes);
+                System.IO.File.WriteAllBytes(UserPhotoPath(DatabaseName, EmpCode.Trim() + "_1.Jpg"), imageBytes);
                 retdata[0] = "Profile Photo Update Successfully";
                 try
                 {
@@ -472,9 +474,8 @@ public partial class Android : System.Web.Services.WebService
         string Branchid = "";
         string connstr = "";
         string Departmentid = "";
-        if (loginname == "5550001234")
+        connstr = loginname == "5550001234" ? setcon() : setcon_Multiuser(loginname.Trim());
         {
-            connstr = setcon();
             string BranchList = "";
             DataTable dtper = Database.ExecuteTextDataTable(connstr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
             if (dtper.Rows.Count > 0)
@@ -583,15 +584,29 @@ public partial class Android : System.Web.Services.WebService
         }
         if (logintype.Trim() == "admin" || logintype.Trim() == "Admin")
         {
-            Database.ExecuteTextDataTable(str, "Update  mst_user Set user_password='" + EscapeSqlText(newpwd) + "' where user_login_id ='" + EscapeSqlText(username.Trim()) + "'  ");
-            retdata[0] = "Your Password Successfully Changed";
+            if (Database.ExecuteTextDataTable(str, "Select user_login_id from mst_user where user_login_id ='" + EscapeSqlText(username.Trim()) + "' and user_password='" + EscapeSqlText(oldpwd) + "'").Rows.Count > 0)
+            {
+                Database.ExecuteTextDataTable(str, "Update  mst_user Set user_password='" + EscapeSqlText(newpwd) + "' where user_login_id ='" + EscapeSqlText(username.Trim()) + "'  ");
+                retdata[0] = "Your Password Successfully Changed";
+            }
+            else
+            {
+                retdata[0] = "Old Password is incorrect";
+            }
         }
         else
         {
             try
             {
-                Database.ExecuteTextDataTable(str, "Update  mst_employee Set pwd='" + EscapeSqlText(newpwd) + "' where empcode ='" + EscapeSqlText(username.Trim()) + "'  ");
-                retdata[0] = "Your Password Successfully Changed";
+                if (Database.ExecuteTextDataTable(str, "Select empcode from mst_employee where empcode ='" + EscapeSqlText(username.Trim()) + "' and pwd='" + EscapeSqlText(oldpwd) + "'").Rows.Count > 0)
+                {
+                    Database.ExecuteTextDataTable(str, "Update  mst_employee Set pwd='" + EscapeSqlText(newpwd) + "' where empcode ='" + EscapeSqlText(username.Trim()) + "'  ");
+                    retdata[0] = "Your Password Successfully Changed";
+                }
+                else
+                {
+                    retdata[0] = "Old Password is incorrect";
+                }
             }
             catch (Exception ex)
             {

@@ -446,8 +446,8 @@ namespace TelreVo.Tests
             Assert.Equal("Ravi", Data.Table(company, "select EmpName from Mst_Employee where CardNo='00000205'").Rows[0][0]);
         }
         // Job J001-03: an admin who forgot his password gets his sign-in details by mail at the
-        // company's address (an unknown address gets none); he changes it from the app and signs
-        // in with the new one only.
+        // company's address (an unknown address gets none); he changes it from the app (not with a
+        // wrong old password) and signs in with the new one only.
         [Fact]
         public async Task ForgottenAndChangedPassword()
         {
@@ -457,6 +457,11 @@ namespace TelreVo.Tests
             string mail = Data.LastMail(company + "@example.com");
             Assert.Contains("Your Corporate Id: " + company, mail);
             Assert.Contains("Password: Secret1", mail);
+            // A wrong old password changes nothing, on either service.
+            Assert.Equal("Old Password is incorrect", (await Strings("ChangePassword", ("loginname", company), ("username", "boss"),
+                ("oldpwd", "Wrong1"), ("newpwd", "Other1"), ("logintype", "Admin")))[0]);
+            Assert.Equal("Old Password is incorrect", (await Post("Android.asmx", "ChangePassword", ("loginname", company), ("username", "boss"), ("pwd", ""),
+                ("oldpwd", "Wrong1"), ("newpwd", "Other1"), ("logintype", "Admin"))).Elements().First().Value);
             Assert.Equal("Your Password Successfully Changed", (await Strings("ChangePassword", ("loginname", company), ("username", "boss"),
                 ("oldpwd", "Secret1"), ("newpwd", "Secret2"), ("logintype", "Admin")))[0]);
             Assert.Equal("1", (await Strings("LoginNew", ("loginname", company), ("username", "boss"), ("pwd", "Secret2")))[0]);
