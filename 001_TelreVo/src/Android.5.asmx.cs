@@ -443,6 +443,10 @@ public partial class Android : System.Web.Services.WebService
         if (dt.Rows.Count > 0)
         {
             string branch = dt.Rows[0]["Branch_per"].ToString();
+            if (branch.Trim().Length == 0)
+            {
+                branch = "0";
+            }
             if (branch[branch.Length - 1].ToString() == ",")
             {
                 branch = branch.Remove(branch.Length - 1);
@@ -565,6 +569,10 @@ public partial class Android : System.Web.Services.WebService
         if (dt.Rows.Count > 0)
         {
             string branch = dt.Rows[0]["Branch_per"].ToString();
+            if (branch.Trim().Length == 0)
+            {
+                branch = "0";
+            }
             if (branch[branch.Length - 1].ToString() == ",")
             {
                 branch = branch.Remove(branch.Length - 1);
