@@ -98,10 +98,10 @@ public partial class Android : System.Web.Services.WebService
            + " where  t.Machineno=m.machineno  and  e.cardno=t.cardno and e.deptid=d.deptid  "
            + " and convert(char(10),punchdatetime,103) Between '" + as1.Trim() + "' and  '" + as1.Trim() + "' and  year(punchdatetime)=" + Ctryear + "   and ismanual='N' and  e.Branchid in (" + BranchId + ")   and  e.Deptid in  (" + deptid + ") order by   punchdatetime ");
 
-            if (dt.Rows.Count != 1)
+            if (dt.Rows.Count > 0)
             {
 
-                if (dt.Rows.Count > 1)
+                if (dt.Rows.Count > 0)
                 {
                     for (int j = 0; j <= dt.Rows.Count; j += 2)
                     {
@@ -135,7 +135,7 @@ public partial class Android : System.Web.Services.WebService
                                 }
                                 try
                                 {
-                                    if (dt.Rows[j]["machineip"].ToString().Trim() == "In" && dt.Rows[j + 1]["machineip"].ToString().Trim() == "In")
+                                    if (!(dt.Rows[j]["Cardno"].ToString() == dt.Rows[j + 1]["Cardno"].ToString() && dt.Rows[j + 1]["machineip"].ToString().Trim() == "Out"))
                                     {
                                         j--;
                                     }
@@ -149,19 +149,10 @@ public partial class Android : System.Web.Services.WebService
                             }
                             else if (dt.Rows[j]["machineip"].ToString().Trim() == "Out")
                             {
-                                try
-                                {
-                                    if (dt.Rows[j]["machineip"].ToString().Trim() == "Out" && dt.Rows[j + 1]["machineip"].ToString().Trim() == "Out")
-                                    {
-                                        j--;
-                                    }
-                                }
-                                catch (Exception ex)
-                                {
-                                }
                                 dr["out"] = dt.Rows[j]["punchTime"].ToString();
                                 dr["punchdate"] = dt.Rows[j]["punchdate"].ToString();
                                 dr["OutGateName"] = dt.Rows[j]["pwd"].ToString();
+                                j--;
                             }
                             else if (dt.Rows[j]["machineip"].ToString().Trim() == "In/Out")
                             {
@@ -449,7 +440,7 @@ public partial class Android : System.Web.Services.WebService
         string BranchId = "";
         string deptid = "";
         string CompanyId = "";
-        DataTable dt = null;
+        DataTable dt = new DataTable();
         string con = "";
         if (loginname == "9000012345")
         {
