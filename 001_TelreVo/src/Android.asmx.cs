@@ -285,7 +285,7 @@ public partial class Android : System.Web.Services.WebService
                 }
                 else
                 {
-                    DataTable dt2 = Database.ExecuteTextDataTable(CONSTR, "Select Empname,ActiveGeo from mst_Employee where empcode = '" + SqlText(username.Trim()) + "' and pwd = '" + SqlText(pwd.Trim()) + "'");
+                    DataTable dt2 = Database.ExecuteTextDataTable(CONSTR, "Select Empname,ActiveGeo from mst_Employee where empcode = '" + SqlText(username.Trim()) + "' and pwd = '" + SqlText(pwd.Trim()) + "' and active=1");
                     if (dt2.Rows.Count > 0)
                     {
                         UserDet[0] = "1";
@@ -424,7 +424,7 @@ public partial class Android : System.Web.Services.WebService
                 }
                 else
                 {
-                    DataTable dt2 = Database.ExecuteTextDataTable(CONSTR, "Select Empname,ActiveGeo from mst_Employee where empcode = '" + SqlText(username.Trim()) + "' and pwd = '" + SqlText(pwd.Trim()) + "'");
+                    DataTable dt2 = Database.ExecuteTextDataTable(CONSTR, "Select Empname,ActiveGeo from mst_Employee where empcode = '" + SqlText(username.Trim()) + "' and pwd = '" + SqlText(pwd.Trim()) + "' and active=1");
                     if (dt2.Rows.Count > 0)
                     {
                         UserDet[0] = "1";
@@ -623,10 +623,10 @@ public partial class Android : System.Web.Services.WebService
         {
             try
             {
-                DataTable dtSingleUser = Database.ExecuteTextDataTable(setcon_Multiuser(loginname.Trim()), "Select  * from mst_user  Order by user_id");
+                DataTable dtSingleUser = Database.ExecuteTextDataTable(setcon_Multiuser(dt.Rows[0]["domain"].ToString().Trim()), "Select  * from mst_user  Order by user_id");
                 if (dtSingleUser.Rows.Count > 0)
                 {
-                    string body = "Your Corporate Id: " + dt.Rows[0]["SqlCon"].ToString() + "";
+                    string body = "Your Corporate Id: " + dt.Rows[0]["domain"].ToString() + "";
 
                     body = body + " </br>User Name: " + dtSingleUser.Rows[0]["user_login_id"].ToString();
                     body = body + " </br> Password: " + dtSingleUser.Rows[0]["user_password"].ToString();
@@ -868,14 +868,16 @@ public partial class Android : System.Web.Services.WebService
                 {
                     String strsql2 = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + dtget.Rows[0]["cardno"].ToString() + "','" + DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
                     Database.ExecuteTextDataTable(CONSTR, strsql2);
-                    Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(dtget.Rows[0]["empid"].ToString()), DateTime.Parse(DateTime.Now.ToString("MM/dd/yyyy")), DateTime.Parse(DateTime.Now.ToString("MM/dd/yyyy")), CONSTR, 0);
+                    Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(dtget.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, CONSTR, 0);
                     DataTable dtSMS_API = Database.ExecuteTextDataTable(CONSTR, "Select * from  Sms_Api");
                     DataTable dtShift = Database.ExecuteTextDataTable(CONSTR, "Select * from mst_shift order by shiftcode");
                     DataTable dtOffice = Database.ExecuteTextDataTable(CONSTR, "Select * from Mst_EmpOfficeTime");
-                    AttendanceCalculation.CalculateAttendanceFast(int.Parse(dtget.Rows[0]["empid"].ToString()), DateTime.Parse(DateTime.Now.ToString("MM/dd/yyyy")), DateTime.Parse(DateTime.Now.ToString("MM/dd/yyyy")), CONSTR, dtShift, dtSMS_API, 0, dtOffice);
+                    AttendanceCalculation.CalculateAttendanceFast(int.Parse(dtget.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, CONSTR, dtShift, dtSMS_API, 0, dtOffice);
                 }
                 catch (Exception er)
                 {
+                    users[0] = er.ToString();
+                    return users;
                 }
             }
             users[0] = LocationAddress;
@@ -889,18 +891,18 @@ public partial class Android : System.Web.Services.WebService
                 {
                     String strsql2 = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + dtget.Rows[0]["cardno"].ToString() + "','" + DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
                     Database.ExecuteTextDataTable(CONSTR, strsql2);
-                    Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(dtget.Rows[0]["empid"].ToString()), DateTime.Parse(DateTime.Now.ToString("MM/dd/yyyy")), DateTime.Parse(DateTime.Now.ToString("MM/dd/yyyy")), CONSTR, 0);
+                    Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(dtget.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, CONSTR, 0);
                     DataTable dtSMS_API = Database.ExecuteTextDataTable(CONSTR, "Select * from  Sms_Api");
                     DataTable dtShift = Database.ExecuteTextDataTable(CONSTR, "Select * from mst_shift order by shiftcode");
                     DataTable dtOffice = Database.ExecuteTextDataTable(CONSTR, "Select * from Mst_EmpOfficeTime");
-                    AttendanceCalculation.CalculateAttendanceFast(int.Parse(dtget.Rows[0]["empid"].ToString()), DateTime.Parse(DateTime.Now.ToString("MM/dd/yyyy")), DateTime.Parse(DateTime.Now.ToString("MM/dd/yyyy")), CONSTR, dtShift, dtSMS_API, 0, dtOffice);
+                    AttendanceCalculation.CalculateAttendanceFast(int.Parse(dtget.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, CONSTR, dtShift, dtSMS_API, 0, dtOffice);
                 }
+                users[0] = "Attendance Mark Done";
             }
             catch (Exception sdd)
             {
                 users[0] = sdd.ToString();
             }
-            users[0] = "Attendance Mark Done";
         }
         return users;
     }
