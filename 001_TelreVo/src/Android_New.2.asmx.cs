@@ -358,15 +358,16 @@ public partial class Android_New : System.Web.Services.WebService {
                 {
                     string query1 = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + SqlText(tbl.Rows[0]["cardno"].ToString()) + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
                     Database.ExecuteTextDataTable(con, query1);
-                    Process_Data.GenerateDutyRegisterforMonthFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), con, 0);
+                    Process_Data.GenerateDutyRegisterforMonthFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, 0);
                     DataTable tb11 = Database.ExecuteTextDataTable(con, "Select * from  Sms_Api");
                     DataTable tb12 = Database.ExecuteTextDataTable(con, "Select * from mst_shift order by shiftcode");
                     DataTable tb13 = Database.ExecuteTextDataTable(con, "Select * from Mst_EmpOfficeTime");
-                    AttendanceCalculation.CalculateAttendanceFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), con, tb12, tb11, 0, tb13);
+                    AttendanceCalculation.CalculateAttendanceFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, tb12, tb11, 0, tb13);
                 }
                 catch (Exception ef)
                 {
-
+                    responseString[0] = ef.ToString();
+                    return responseString;
                 }
             }
 
@@ -382,17 +383,18 @@ public partial class Android_New : System.Web.Services.WebService {
                 {
                     string query1 = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + SqlText(tbl.Rows[0]["cardno"].ToString()) + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
                     Database.ExecuteTextDataTable(con, query1);
-                    Process_Data.GenerateDutyRegisterforMonthFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), con, 0);
+                    Process_Data.GenerateDutyRegisterforMonthFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, 0);
                     DataTable tb11 = Database.ExecuteTextDataTable(con, "Select * from  Sms_Api");
                     DataTable tb12 = Database.ExecuteTextDataTable(con, "Select * from mst_shift order by shiftcode");
                     DataTable tb13 = Database.ExecuteTextDataTable(con, "Select * from Mst_EmpOfficeTime");
-                    AttendanceCalculation.CalculateAttendanceFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), con, tb12, tb11, 0, tb13);
+                    AttendanceCalculation.CalculateAttendanceFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, tb12, tb11, 0, tb13);
 
                 }
             }
             catch (Exception e2x)
             {
                 responseString[0] = e2x.ToString();
+                return responseString;
             }
             responseString[0] = "Attendance Mark Done";
         }
@@ -460,7 +462,8 @@ public partial class Android_New : System.Web.Services.WebService {
                 }
                 catch (Exception ef)
                 {
-
+                    responseString[0] = ef.ToString();
+                    return responseString;
                 }
             }
 
@@ -476,17 +479,18 @@ public partial class Android_New : System.Web.Services.WebService {
                 {
                     string query1 = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + SqlText(tbl.Rows[0]["cardno"].ToString()) + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
                     Database.ExecuteTextDataTable(con, query1);
-                    Process_Data.GenerateDutyRegisterforMonthFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), con, 0);
+                    Process_Data.GenerateDutyRegisterforMonthFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, 0);
                     DataTable tb11 = Database.ExecuteTextDataTable(con, "Select * from  Sms_Api");
                     DataTable tb12 = Database.ExecuteTextDataTable(con, "Select * from mst_shift order by shiftcode");
                     DataTable tb13 = Database.ExecuteTextDataTable(con, "Select * from Mst_EmpOfficeTime");
-                    AttendanceCalculation.CalculateAttendanceFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), con, tb12, tb11, 0, tb13);
+                    AttendanceCalculation.CalculateAttendanceFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, tb12, tb11, 0, tb13);
 
                 }
             }
             catch (Exception e2x)
             {
                 responseString[0] = e2x.ToString();
+                return responseString;
             }
             responseString[0] = "Attendance Mark Done";
         }
