@@ -77,7 +77,7 @@ using System.Drawing.Imaging;
                 ds4 = Database.ExecuteTextDataTable(strcon, "select Branch_Names,CompanyNames,dept_Names,desig_Names , Empcode,EmpName,GpsActive, '" + path2 + "'+ cast(Empid as Nvarchar)+'.Jpg'   as Imagepath  from  Mst_employee where   Branchid in(" + Branch + ")   and  Deptid in(" + Department + ")  order BY Empname");
             }
 
-            return ConvertDataTabletoString(ds4);
+            return ConvertDataTabletoString(ds4 ?? new DataTable());
         }
 
 
@@ -262,7 +262,7 @@ using System.Drawing.Imaging;
                 { Department = "0"; }
                 string s = Date1;
                 s = s.Substring(3, 2) + "/" + s.Substring(0, 2) + "/" + s.Substring(6, 4);
-                ds4 = Database.ExecuteTextDataTable(strcon, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and convert(char(10),dateoffice,101)  between  '" + fromdate.Trim().Replace("'", "''") + "' and '" + (todate ?? "").Replace("'", "''") + "' and  e.Branchid in(" + Branch + ")   and  e.Deptid in(" + Department + ")  And e.Active=1  group by  EmpCode  ");
+                ds4 = Database.ExecuteTextDataTable(strcon, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and convert(datetime,convert(char(10),dateoffice,101),101)  between  convert(datetime,'" + fromdate.Trim().Replace("'", "''") + "',101) and convert(datetime,'" + (todate ?? "").Replace("'", "''") + "',101) and  e.Branchid in(" + Branch + ")   and  e.Deptid in(" + Department + ")  And e.Active=1  group by  EmpCode  ");
             }
             else
             {
