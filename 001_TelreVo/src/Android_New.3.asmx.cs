@@ -262,7 +262,7 @@ public partial class Android_New : System.Web.Services.WebService
                 SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(COnstr);
                 string DatabaseName = (string)builder.InitialCatalog;
                 byte[] bytes = Convert.FromBase64String(str);
-                System.IO.File.WriteAllBytes(Server.MapPath("~/UserPhoto/" + DatabaseName + "/" + username.Trim() + "_1.Jpg"), bytes);
+                System.IO.File.WriteAllBytes(Server.MapPath("~/UserPhoto/" + DatabaseName + "/" + Path.GetFileName(username.Trim()) + "_1.Jpg"), bytes);
                 att[0] = "Profile Photo Update Successfully";
                 try
                 {
@@ -640,15 +640,31 @@ public partial class Android_New : System.Web.Services.WebService
 
         if (logintype.Trim() == "admin" || logintype.Trim() == "Admin")
         {
-            Database.ExecuteTextDataTable(COnstr, "Update  mst_user Set user_password='" + EscapeSqlText(newpwd) + "' where user_login_id ='" + EscapeSqlText(username.Trim()) + "'  ");
-            days[0] = "Your Password Successfully Changed";
+            DataTable dtchk = Database.ExecuteTextDataTable(COnstr, "Select user_login_id from mst_user where user_login_id ='" + EscapeSqlText(username.Trim()) + "' and user_password='" + EscapeSqlText(oldpwd) + "'  ");
+            if (dtchk.Rows.Count > 0)
+            {
+                Database.ExecuteTextDataTable(COnstr, "Update  mst_user Set user_password='" + EscapeSqlText(newpwd) + "' where user_login_id ='" + EscapeSqlText(username.Trim()) + "'  ");
+                days[0] = "Your Password Successfully Changed";
+            }
+            else
+            {
+                days[0] = "Old Password is incorrect";
+            }
         }
         else
         {
             try
             {
-                Database.ExecuteTextDataTable(COnstr, "Update  mst_employee Set pwd='" + EscapeSqlText(newpwd) + "' where empcode ='" + EscapeSqlText(username.Trim()) + "'  ");
-                days[0] = "Your Password Successfully Changed";
+                DataTable dtchk = Database.ExecuteTextDataTable(COnstr, "Select empcode from mst_employee where empcode ='" + EscapeSqlText(username.Trim()) + "' and pwd='" + EscapeSqlText(oldpwd) + "'  ");
+                if (dtchk.Rows.Count > 0)
+                {
+                    Database.ExecuteTextDataTable(COnstr, "Update  mst_employee Set pwd='" + EscapeSqlText(newpwd) + "' where empcode ='" + EscapeSqlText(username.Trim()) + "'  ");
+                    days[0] = "Your Password Successfully Changed";
+                }
+                else
+                {
+                    days[0] = "Old Password is incorrect";
+                }
 
 
             }
