@@ -70,6 +70,8 @@ public partial class Android_New : System.Web.Services.WebService
 
             for (int ii = 0; ii < dtempsalary.Rows.Count; ii++)
             {
+                try
+                {
                 System.Data.DataTable dtempatten = null; System.Data.DataTable dtempatten1 = null;
                 dtempatten = Database.ExecuteTextDataTable(constr, " select isnull(sum(HoursWorked),0) as HoursWorked,isnull(sum(otduration),0) as OTMintus,isnull(sum(Presentvalue),0) as Present,isnull(sum(absentvalue),0) as Absent, isnull(sum(Wo_Value),0) as Weekoff,isnull(sum(Holiday_Value),0) as Holiday,isnull(sum(LeaveAmount),0) as Leave      from Tran_Attendance where empid =" + decimal.Parse(dtempsalary.Rows[ii]["empid"].ToString()) + "  and  month(dateoffice)=" + Monthino + "  and   Year(dateoffice)=" + yearNo + "   ");
 
@@ -105,7 +107,7 @@ public partial class Android_New : System.Web.Services.WebService
 
                     try
                     {
-                        System.Data.DataTable conven = Database.ExecuteTextDataTable(constr, "select  sum(amount) as total   from mst_convence_Register   where  isImage =1   and     Empid=" + dtempsalary.Rows[ii]["empid"].ToString().Trim() + " And Month(Convincedate)=" + ((int.Parse(month)) - 1).ToString() + "  And year(Convincedate)=" + Year + " ");
+                        System.Data.DataTable conven = Database.ExecuteTextDataTable(constr, "select  sum(amount) as total   from mst_convence_Register   where  isImage =1   and     Empid=" + dtempsalary.Rows[ii]["empid"].ToString().Trim() + " And Month(Convincedate)=" + new System.DateTime(int.Parse(Year), int.Parse(month), 1).AddMonths(-1).Month + "  And year(Convincedate)=" + new System.DateTime(int.Parse(Year), int.Parse(month), 1).AddMonths(-1).Year + " ");
                         if (conven.Rows.Count > 0)
                         {
                             convence = decimal.Parse(conven.Rows[0]["total"].ToString());
@@ -223,7 +225,9 @@ public partial class Android_New : System.Web.Services.WebService
 
                     if (dtloan.Rows.Count > 0)
                     {
-                        Fded5 = decimal.Parse(dtloan.Rows[0]["Amount"].ToString());
+                        Fded5 = 0;
+                        foreach (System.Data.DataRow loanrow in dtloan.Rows)
+                        { Fded5 = Fded5 + decimal.Parse(loanrow["Amount"].ToString()); }
                         int loantype = int.Parse(dtloan.Rows[0]["loan_type"].ToString());
                         employeename = dtloan.Rows[0]["loan_Name"].ToString();
                     }
@@ -454,7 +458,7 @@ public partial class Android_New : System.Web.Services.WebService
                     {
                         System.DateTime getdate = System.DateTime.Parse(fromdate);
                         int hh = System.DateTime.DaysInMonth(getdate.Year, getdate.Month);
-                        pfdeduction = pfbase * Pfamt / 100 / hh * Total;
+                        pfdeduction = pfbase * Pfamt / 100;
                         epfcontribution = pfbase * EPfamt / 100;
                         esideduction = esibase * Esiamt / 100;
 
@@ -466,7 +470,7 @@ public partial class Android_New : System.Web.Services.WebService
                         int intEsiAmt = int.Parse(arrEsiAmt[0]);
                         try
                         {
-                            if (int.Parse(arrEsiAmt[1].Substring(0, 2)) > 0)
+                            if (esideduction > intEsiAmt)
                             { esideduction = intEsiAmt + 1; }
                         }
                         catch (Exception ex)
@@ -508,7 +512,7 @@ public partial class Android_New : System.Web.Services.WebService
                         int intEsiAmt = int.Parse(arrEsiAmt[0]);
                         try
                         {
-                            if (int.Parse(arrEsiAmt[1].Substring(0, 2)) > 0)
+                            if (esideduction > intEsiAmt)
                             { esideduction = intEsiAmt + 1; }
                         }
                         catch (Exception ex)
@@ -548,7 +552,7 @@ public partial class Android_New : System.Web.Services.WebService
                         int intEsiAmt = int.Parse(arrEsiAmt[0]);
                         try
                         {
-                            if (int.Parse(arrEsiAmt[1].Substring(0, 2)) > 0)
+                            if (esideduction > intEsiAmt)
                             { esideduction = intEsiAmt + 1; }
                         }
                         catch (Exception ex)
@@ -622,17 +626,23 @@ public partial class Android_New : System.Web.Services.WebService
                     }
                     tdsdeduction = tdsdeduction + tdsamt;
                     Deduction = Deduction + tdsdeduction;
+                    NetSalary = Math.Round(Earning - Deduction, 0);
+                    numInWords = NUmtoWord(Convert.ToInt32(NetSalary));
                     TelreVo.BusinessObject.InsertTran_PaidSalaryDetailMobile(EmplId, monthnos, yearnos, totaldays, present, absent, Weekoff, Holiday, Leave, Total, Add1, Add2, Add3, Add4, Add5, add6, add7, add8, add9, add10, Earning1, Earning2, Earning3, Earning4, Earning5, Earning6, Earning7, Earning8, Earning9, Earning10, Sub1, Sub2, Sub3, Sub4, Sub5, Deduct1, Deduct2, Deduct3, Deduct4, Deduct5, Fded1, Fded2, Fded3, Fded4, Fded5, pfdeduction, epfcontribution, epfdeduction, esideduction, tdsdeduction, tdsper, tdsdeduction, mintues, ot * otrateperhour * new decimal(60), otamount, Earning, Deduction, NetSalary, numInWords, constr);
                     Database.ExecuteText(constr, "Update Tran_PaidSalaryDetail Set OTHours='" + otmintues + "' ,Loanname='" + employeename.Replace("'", "''") + "' Where Empid=" + EmplId + " And monthno=" + monthnos + " And yearno=" + yearnos + "");
                     employeename = "";
                     try
                     {
                         if (dtloan.Rows.Count > 0)
-                        { Database.ExecuteText(constr, "update   Loan_Transaction Set IsPaid='1'  Where Empid=" + dtempsalary.Rows[ii]["empid"].ToString() + " And Month(On_Date)=" + month + ""); }
+                        { Database.ExecuteText(constr, "update   Loan_Transaction Set IsPaid='1'  Where Empid=" + dtempsalary.Rows[ii]["empid"].ToString() + " And Month(On_Date)=" + month + " And year(On_Date)=" + Year + ""); }
                     }
                     catch (Exception ex)
                     {
                     }
+                }
+                }
+                catch (Exception ex)
+                {
                 }
             }
         }
@@ -760,7 +770,7 @@ public partial class Android_New : System.Web.Services.WebService
             string datefrom = Date1;
             datefrom = datefrom.Substring(3, 2) + "/" + datefrom.Substring(0, 2) + "/" + datefrom.Substring(6, 4);
 
-            dt = Database.ExecuteTextDataTable(constr, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and year(DateOFFICE)=" + datefrom.Substring(6, 4) + " and MONTH(dateoffice)=" + datefrom.Substring(0, 2) + " and  e.Branchid in(" + branchid + ")   and  e.Deptid in(" + depname + ") And e.Active=1  group by  EmpCode  ");
+            dt = Database.ExecuteTextDataTable(constr, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and year(DateOFFICE)=" + int.Parse(datefrom.Substring(6, 4)) + " and MONTH(dateoffice)=" + int.Parse(datefrom.Substring(0, 2)) + " and  e.Branchid in(" + branchid + ")   and  e.Deptid in(" + depname + ") And e.Active=1  group by  EmpCode  ");
         }
         else
         {
