@@ -75,7 +75,7 @@ public partial class Android_New : System.Web.Services.WebService
             return str_a;
 
         }
-        DataTable br = Database.ExecuteTextDataTable(constring, "select branchid from  mst_branch where  branchid in(" + KeepIdListChars(branch_access) + ")");
+        DataTable br = Database.ExecuteTextDataTable(constring, "select branchid from  mst_branch where  branchid in(" + (string.IsNullOrEmpty(KeepIdListChars(branch_access)) ? "0" : KeepIdListChars(branch_access)) + ")");
         string allpermited = "";
         if (br.Rows.Count > 0)
 
@@ -106,7 +106,7 @@ public partial class Android_New : System.Web.Services.WebService
             try
             {
                 Database.ExecuteText(constring, "Insert into dbo.mst_employee(branch_access,empname,Fathername,empcode,cardno,Companyid,deptid,desigid,Branchid,OTimePoliceId,Shiftid,shiftcode,ShiftStartDate,DateOfJoin,ReginDate,pwd,firstoffday,isautoshift,PhoneNo,DateofBirth,EmailAddress,cardno1,ActiveGeo,minuts,SecondOffDaytype,SecondOffDay,HalfDayShiftID,SecondWeekOffDays) " +
-                                                                        "values('" + branch_access + "', '" + EscapeSqlText(Employeename) + "','','" + EscapeSqlText(Empcode) + "','" + EscapeSqlText(sReplicate(Cardno, 8)) + "'," + CompanyID + "," + deptid + "," + degig_id + "," + Branchid + "," + PolicyId + "," + shiftId + ",'" + EscapeSqlText(shiftcode) + "','" + System.DateTime.Now.ToString("01/01/yyyy") + "','" + System.DateTime.Now.ToString("01/01/yyyy") + "','','" + EscapeSqlText(Empcode) + "','Sunday',0,'','','',''," + ActiveGeo + ",60,'" + EscapeSqlText(SecondOffDaytype) + "','" + EscapeSqlText(SecondOffDay) + "'," + HalfDayShiftID + ",'" + EscapeSqlText(SecondWeekOffDays) + "')");
+                                                                        "values('" + branch_access + "', '" + EscapeSqlText(Employeename) + "','','" + EscapeSqlText(Empcode) + "','" + EscapeSqlText(sReplicate(Cardno, 8)) + "'," + CompanyID + "," + deptid + "," + degig_id + "," + Branchid + "," + PolicyId + "," + shiftId + ",'" + EscapeSqlText(shiftcode) + "','" + System.DateTime.Now.ToString("01/01/yyyy") + "','" + System.DateTime.Now.ToString("01/01/yyyy") + "','','" + EscapeSqlText(Empcode) + "','" + EscapeSqlText(FirstOffDay) + "',0,'" + EscapeSqlText(Phoneno) + "','','',''," + ActiveGeo + ",60,'" + EscapeSqlText(SecondOffDaytype) + "','" + EscapeSqlText(SecondOffDay) + "'," + HalfDayShiftID + ",'" + EscapeSqlText(SecondWeekOffDays) + "')");
 
                 Database.ExecuteText(constring, "update dbo.mst_employee set AttendanceMode= '" + EscapeSqlText(temp1) + "', superiourname=1,adminnotification='" + EscapeSqlText(allownotification) + "',  shifttype='Fixed',shiftpatternid='',isautoshift=0,auto_shifts='',shiftremaindays=0,cdays=7  ,imagepath='',  by_user =1,bsalary='" + BasicSalary + "', active=1 where empcode='" + EscapeSqlText(Empcode) + "' ");
 
@@ -179,7 +179,7 @@ public partial class Android_New : System.Web.Services.WebService
         }
 
 
-        DataTable br = Database.ExecuteTextDataTable(constring, "select branchid from  mst_branch where  branchid in(" + KeepIdListChars(branch_access) + ")");
+        DataTable br = Database.ExecuteTextDataTable(constring, "select branchid from  mst_branch where  branchid in(" + (string.IsNullOrEmpty(KeepIdListChars(branch_access)) ? "0" : KeepIdListChars(branch_access)) + ")");
         string allpermited = "";
         if (br.Rows.Count > 0)
 
