@@ -213,9 +213,9 @@ public partial class Android_New : System.Web.Services.WebService
             dt_.Columns.Add(new DataColumn("FromDate", System.Type.GetType("System.String")));
             dt_.Columns.Add(new DataColumn("Todate", System.Type.GetType("System.String")));
             dtemp = Database.ExecuteTextDataTable(conspinner, "select  tran_machinerawpunchid, convert(char(10),punchdatetime,103) as punchdate,m.pwd, (select In_out from mst_machineType1  where  Machineno=t.machineno) as machineip, convert(char(5),punchdatetime,108) as punchTime,e.empname,e.empcode,e.cardno,dept_name,(select machineno from  tran_machinerawpunch where tran_machinerawpunchid=t.tran_machinerawpunchid) as Machineno from tran_machinerawpunch t,Mst_employee e,mst_department d ,mst_machineType1 m where  t.Machineno=m.machineno and  e.cardno=t.cardno and e.deptid=d.deptid    and convert(char(10),punchdatetime,103) Between '" + DateS2.Trim() + "' and  '" + DateS2.Trim() + "' and  year(punchdatetime)=" + year + "   and ismanual='N' and  e.Branchid in(" + Branch + ")   and  e.Deptid in(" + Dept + ") order by   punchdatetime ");
-            if ((dtemp.Rows.Count != 1))
+            if ((dtemp.Rows.Count > 0))
             {
-                if (dtemp.Rows.Count > 1)
+                if (dtemp.Rows.Count > 0)
                 {
                     for (int i = 0; i <= dtemp.Rows.Count; i += 2)
                     {
@@ -250,7 +250,7 @@ public partial class Android_New : System.Web.Services.WebService
                                 }
                                 try
                                 {
-                                    if (dtemp.Rows[i]["machineip"].ToString().Trim() == "In" && dtemp.Rows[i + 1]["machineip"].ToString().Trim() == "In")
+                                    if (!(dtemp.Rows[i]["Cardno"].ToString() == dtemp.Rows[i + 1]["Cardno"].ToString() && dtemp.Rows[i + 1]["machineip"].ToString().Trim() == "Out"))
                                     {
                                         i = i - 1;
                                     }
@@ -261,9 +261,12 @@ public partial class Android_New : System.Web.Services.WebService
                             }
                             else if (dtemp.Rows[i]["machineip"].ToString().Trim() == "Out")
                             {
+                                dr1["out"] = dtemp.Rows[i]["punchTime"].ToString();
+                                dr1["punchdate"] = dtemp.Rows[i]["punchdate"].ToString();
+                                dr1["OutGateName"] = dtemp.Rows[i]["pwd"].ToString();
                                 try
                                 {
-                                    if (dtemp.Rows[i]["machineip"].ToString().Trim() == "Out" && dtemp.Rows[i + 1]["machineip"].ToString().Trim() == "Out")
+                                    if (dtemp.Rows[i]["machineip"].ToString().Trim() == "Out")
                                     {
                                         i = i - 1;
                                     }
@@ -271,9 +274,6 @@ public partial class Android_New : System.Web.Services.WebService
                                 catch (Exception ex3)
                                 {
                                 }
-                                dr1["out"] = dtemp.Rows[i]["punchTime"].ToString();
-                                dr1["punchdate"] = dtemp.Rows[i]["punchdate"].ToString();
-                                dr1["OutGateName"] = dtemp.Rows[i]["pwd"].ToString();
                             }
                             else if (dtemp.Rows[i]["machineip"].ToString().Trim() == "In/Out")
                             {
@@ -796,7 +796,7 @@ public partial class Android_New : System.Web.Services.WebService
         string Branch = "";
         string Dept = "";
 
-        DataTable dt = null;
+        DataTable dt = new DataTable();
         string spinnerc = "";
         if (loginname == "5550100100")
         {
