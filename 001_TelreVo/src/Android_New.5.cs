@@ -666,6 +666,7 @@ public partial class Android_New : System.Web.Services.WebService {
         DataTable dt = Database.ExecuteTextDataTable(strDataBaseConnection, "select user_login_id from mst_user   Where  user_login_id='" + EscapeSqlText(username.Trim()) + "'");
         if (dt.Rows.Count > 0)
         {
+            ToSqlNumber(Active); ToSqlNumber(instat); ToSqlNumber(OutStat); ToSqlNumber(AbsentStat); ToSqlNumber(andriodstate); ToSqlNumber(LateStat);
             Database.ExecuteText(strDataBaseConnection, "Delete from  SMS_API");
             try
             {
