@@ -197,7 +197,7 @@ public partial class Android_New : System.Web.Services.WebService
         {
             try
             {
-                if (Database.ExecuteTextDataTable(Constr, "select  ShiftCode  from Mst_Shift  where  ShiftCode='" + SqlText(Shiftcode.Trim()) + "'").Rows.Count > 1)
+                if (Database.ExecuteTextDataTable(Constr, "select  ShiftCode  from Mst_Shift  where  ShiftCode='" + SqlText(Shiftcode.Trim()) + "' and ShiftId<>" + SqlNumber(shiftID)).Rows.Count > 0)
                 {
                     Result = "This Shift Code Already Exist in Database";
 
@@ -311,8 +311,8 @@ public partial class Android_New : System.Web.Services.WebService
         }
         try
         {
-            string str = "Insert into dbo.Mst_EmpOfficeTime(OfficeTimePolicyName,LateHour,EarlyHour,DayMaxworkHour,PresentDuration,HalfDayWorkHour,HalfDayAbsentHour,RoundClock,TimeLoss,HalfDay,ShortLeave,OverStay,OverTime,OTRate,RequiredPunch,SinglePunchValue,By_User,LateSettingEnable,NoOfLateInAMonth,MarkifLate,LateTime,EnableShowLunchAsOt,ShowLunchAsOtTime,LateArrival,Showforlate,EarlyDept,Showforealry ) ";
-            string str2 = " Values('" + SqlText(OfficeTimePolicyName) + "'," + SqlNumber(LateHour) + "," + SqlNumber(EarlyHour) + "," + DayMaxworkHour + "," + SqlNumber(PresentDuration) + "," + SqlNumber(HalfDayWorkHour) + "," + SqlNumber(HalfDayWorkHour) + "," + RoundClock + ",1,1,1,1,1,0," + SqlNumber(RequiredPunch) + "," + SqlNumber(SinglePunchValue) + ",1," + SqlNumber(LateSettingEnable) + ",'" + SqlText(NoOfLateInAMonth) + "','" + SqlText(MarkifLate) + "','" + SqlText(Latetime) + "', 0,'00:00','00:00',0,'00:00',0)";
+            string str = "Insert into dbo.Mst_EmpOfficeTime(OfficeTimePolicyName,LateHour,EarlyHour,DayMaxworkHour,PresentDuration,HalfDayWorkHour,HalfDayAbsentHour,RoundClock,TimeLoss,HalfDay,ShortLeave,OverStay,OverTime,OTRate,RequiredPunch,SinglePunchValue,By_User,LateSettingEnable,NoOfLateInAMonth,MarkifLate,LateTime,EnableShowLunchAsOt,ShowLunchAsOtTime,LateArrival,Showforlate,EarlyDept,Showforealry,IgnoreOTSetting ) ";
+            string str2 = " Values('" + SqlText(OfficeTimePolicyName) + "'," + SqlNumber(LateHour) + "," + SqlNumber(EarlyHour) + "," + DayMaxworkHour + "," + SqlNumber(PresentDuration) + "," + SqlNumber(HalfDayWorkHour) + "," + SqlNumber(HalfDayWorkHour) + "," + RoundClock + ",1,1,1,1,1,0," + SqlNumber(RequiredPunch) + "," + SqlNumber(SinglePunchValue) + ",1," + SqlNumber(LateSettingEnable) + ",'" + SqlText(NoOfLateInAMonth) + "','" + SqlText(MarkifLate) + "','" + SqlText(Latetime) + "', " + SqlNumber(EnableShowLunchAsOt) + ",'00:00','00:00',0,'00:00',0,'" + SqlText(IgnoreOTSetting) + "')";
             Database.ExecuteText(Constr, str + str2);
             Result = "Inserted";
         }
@@ -433,6 +433,10 @@ public partial class Android_New : System.Web.Services.WebService
                     Companyid = "0";
                 }
             }
+            else
+            {
+                Companyid = "0";
+            }
 
         }
         else
@@ -471,6 +475,10 @@ public partial class Android_New : System.Web.Services.WebService
                 {
                     Branchid = "0";
                 }
+            }
+            else
+            {
+                Branchid = "0";
             }
 
         }
@@ -545,6 +553,10 @@ public partial class Android_New : System.Web.Services.WebService
                 Departmentid = "0";
             }
 
+        }
+        else
+        {
+            Departmentid = "0";
         }
 
         Dt1 = Database.ExecuteTextDataTable(Constr, "select DeptId,Dept_Name   from  Mst_Department    where  Deptid in(" + Departmentid + ")   order by Dept_Name ");
