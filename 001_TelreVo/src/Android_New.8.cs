@@ -259,6 +259,12 @@ public partial class Android_New : System.Web.Services.WebService
             }
         }
 
+        Branch_Per = Branch_Per.TrimEnd(',');
+        if (Branch_Per.Length == 0)
+        {
+            Branch_Per = "0";
+        }
+
         Dt = Database.ExecuteTextDataTable(getConStr, "Select  MachineId ,  MachineNo,MachineType,MachineIp as Device_SerialNo,Port as  DevicePort ,pwd as Device_Name,b.BranchId,UserId,IsDyndns as  Srno_for_synchronizationEnrollment,In_out as Device_In_Out_Mode ,TimeZone1 as  TimeZone   from dbo.mst_machineType1 m , dbo.mst_branch b where m.branchid=b.branchId and  b.BranchId in(" + Branch_Per + ") order BY MachineNo ");
 
         return ConvertDataTabletoString(Dt);
@@ -461,6 +467,10 @@ public partial class Android_New : System.Web.Services.WebService
         {
 
             string str1 = Dt_perm.Rows[0]["Branch_per"].ToString();
+            if (str1.Trim().Length == 0)
+            {
+                str1 = "0";
+            }
             if (str1[Strings.Len(str1) - 1].ToString() == ",")
             {
                 str1 = str1.Remove(Strings.Len(str1) - 1);
@@ -549,6 +559,10 @@ public partial class Android_New : System.Web.Services.WebService
         {
 
             string str1 = Dt_perm.Rows[0]["Branch_per"].ToString();
+            if (str1.Trim().Length == 0)
+            {
+                str1 = "0";
+            }
             if (str1[Strings.Len(str1) - 1].ToString() == ",")
             {
                 str1 = str1.Remove(Strings.Len(str1) - 1);
@@ -651,7 +665,8 @@ public partial class Android_New : System.Web.Services.WebService
                 }
                 catch (Exception ex)
                 {
-
+                    Returnmsg = ex.Message.ToString();
+                    return Returnmsg;
                 }
 
             }
@@ -701,6 +716,10 @@ public partial class Android_New : System.Web.Services.WebService
         {
 
             string str1 = Dt_perm.Rows[0]["Branch_per"].ToString();
+            if (str1.Trim().Length == 0)
+            {
+                str1 = "0";
+            }
             if (str1[Strings.Len(str1) - 1].ToString() == ",")
             {
                 str1 = str1.Remove(Strings.Len(str1) - 1);
