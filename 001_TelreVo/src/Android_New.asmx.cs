@@ -1071,7 +1071,7 @@ public partial class Android_New : System.Web.Services.WebService
             }
             else
             {
-                DataTable sv_check1 = Database.ExecuteTextDataTable(constr, "Select Empname,ActiveGeo from mst_Employee where empcode = @username and pwd = @pwd", new SqlParameter[] { new SqlParameter("@username", username.Trim()), new SqlParameter("@pwd", pwd.Trim()) });
+                DataTable sv_check1 = Database.ExecuteTextDataTable(constr, "Select Empname,ActiveGeo from mst_Employee where empcode = @username and pwd = @pwd and active=1", new SqlParameter[] { new SqlParameter("@username", username.Trim()), new SqlParameter("@pwd", pwd.Trim()) });
 
                 if (sv_check1.Rows.Count > 0)
                 {
