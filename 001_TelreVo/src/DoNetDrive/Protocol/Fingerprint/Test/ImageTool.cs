@@ -167,9 +167,9 @@ namespace DoNetDrive.Protocol.Fingerprint.Test
         public static Bitmap ReadImageByBuf(byte[] sbuf)
         {
             Image objImage;
-            using (MemoryStream pmsSrc = new MemoryStream(sbuf))
+            MemoryStream pmsSrc = new MemoryStream(sbuf);
             {
-                // The Image is created from the stream inside the using block, and GDI+ may need
+                // The stream is left open for the image's lifetime, since GDI+ may need
                 // its stream for later work on the image.
                 objImage = Image.FromStream(pmsSrc);
             }
