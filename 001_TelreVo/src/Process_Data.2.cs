@@ -156,7 +156,7 @@ public static partial class Process_Data
                 DataTable dtAttendance = null;
                 // Days are processed in ascending date order. For auto shifts, day n reads day
                 // n-1's Out2 from this table, so the order matters.
-                string sqlStr1 = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance " +
+                string sqlStr1 = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Shift,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance " +
                     "     where empid =" + dTbl1.Rows[gIncr]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  " +
                     "'" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
                 dtAttendance = Database.ExecuteTextDataTable(con, sqlStr1);
@@ -207,9 +207,9 @@ public static partial class Process_Data
                 {
                     #region Variable Initalization 2
 
-                    int Insmsint = 0;
-                    int Outsmsint = 0;
-                    int latesms = 0;
+                    int Insmsint = dtAttendance.Rows[dIncr]["Sms1"].ToString() == "1" ? 1 : 0;
+                    int Outsmsint = dtAttendance.Rows[dIncr]["Sms2"].ToString() == "1" ? 1 : 0;
+                    int latesms = dtAttendance.Rows[dIncr]["latesms1"].ToString() == "1" ? 1 : 0;
                     int gateinout = 0;
                     string punchPhotoId = "";
                     string rawPunchPhotoId = "";
@@ -259,8 +259,8 @@ public static partial class Process_Data
                     if (dtAttendance.Rows.Count > 0)
                     {
                         shiftId = dtAttendance.Rows[dIncr]["ShiftAttended"].ToString();
-                        // A blank ShiftAttended falls back to a "Shift" column. That column is not
-                        // in this query's select list.
+                        // A blank ShiftAttended falls back to a "Shift" column. That column is
+                        // read by the attendance query above.
                         if ((dtAttendance.Rows[dIncr]["ShiftAttended"] != DBNull.Value))
                         {
                             if (dtAttendance.Rows[dIncr]["ShiftAttended"].ToString().Trim().Equals(""))
@@ -545,6 +545,9 @@ public static partial class Process_Data
                             timeStr = CommonFunctions.FmtTime("0.00");
                             foundRows[0]["MaxLateGoing2"] = "0.00";
                         }
+                        break2WindowEnd = DateTime.Parse(dDate.Date.ToString("yyyy-MM-dd") + " " + Break_2Dur);
+                        break2WindowEnd = break2WindowEnd.AddHours(double.Parse(timeStr.ToString().Trim().Substring(0, 2)));
+                        break2WindowEnd = break2WindowEnd.AddMinutes(double.Parse(timeStr.ToString().Trim().Substring(3, 2)));
                         #endregion cal
                     }
 
@@ -1008,8 +1011,8 @@ public static partial class Process_Data
                             {
                                 // Without punch-based lunch, the fixed window length is always
                                 // deducted when the worked time exceeds it.
-                                TimeSpan c = TimeSpan.Parse(sLunchBegin.Substring(11, 5));
-                                TimeSpan k = TimeSpan.Parse(sLunchEnd.Substring(11, 5));
+                                TimeSpan c = TimeSpan.Parse(sLunchBegin);
+                                TimeSpan k = TimeSpan.Parse(sLunchEnd);
                                 TimeSpan diff6 = k.Subtract(c);
                                 moutWorkDuration = diff6.Hours * 60 + diff6.Minutes;
                                 if (totalDurationMinuts > moutWorkDuration && moutWorkDuration > 0)
@@ -1210,7 +1213,7 @@ public static partial class Process_Data
 
                             }
 
-                            if (totalDurationMinuts <= minutes && minutes >= hours && hours >= 0 && shiftId != "OFF")
+                            if (totalDurationMinuts < minutes && minutes >= hours && hours >= 0 && shiftId != "OFF")
                             {
                                 status1 = "P/2";
                                 presentVal = .5;
@@ -1610,7 +1613,7 @@ public static partial class Process_Data
                             string in1Value = in1.Substring(1, in1.Length - 2);
                             string lateHour = dTbl1.Rows[0]["LateHour"].ToString().Replace(".", ":");
                             string earlyHour = dTbl1.Rows[0]["EarlyHour"].ToString().Replace(".", ":");
-                            int lateMinutes = TimeSpan.Parse(lateHour).Minutes;
+                            int lateMinutes = (int)TimeSpan.Parse(lateHour).TotalMinutes;
                             int earlyMinutes = TimeSpan.Parse(earlyHour).Minutes;
                             // Lateness is recomputed as in1 minus shift start, with negatives set
                             // to 0.
@@ -1629,8 +1632,8 @@ public static partial class Process_Data
                                     lateArrival = 0;
                                 }
                             }
-                            // Only the minute part of LateHour is tested here. A grace such as
-                            // 01.00 has 0 minutes, so it sets lateness to 0.
+                            // The whole LateHour in minutes is tested here. Only a grace of 00.00
+                            // sets lateness to 0.
                             if (lateMinutes == 0)
                             {
                                 lateArrival = 0;
@@ -2273,6 +2276,7 @@ public static partial class Process_Data
                                                         if (Database.ismultiusers == "0" && dTbl1.Rows[0]["EmailAddress"].ToString().Trim().Length > 3)
                                                         {
                                                             Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + dtAttendance.Rows[dIncr]["RowId"].ToString() + "");
+                                                            latesms = 1;
                                                             SendEmail a7 = new SendEmail();
                                                             try
                                                             {
@@ -2302,6 +2306,7 @@ public static partial class Process_Data
                                                                 CommonFunctions cm = new CommonFunctions();
                                                                 cm.SendNotificationFromFirebaseCloud(Messages11, dTbl1.Rows[0]["DeviceToken"].ToString(), "notification", 0, "");
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + dtAttendance.Rows[dIncr]["RowId"].ToString());
+                                                                latesms = 1;
                                                             }
                                                             if (dTbl1.Rows[0]["type"].ToString() == "2")
                                                             {
@@ -2322,6 +2327,7 @@ public static partial class Process_Data
                                                                         CommonFunctions cm = new CommonFunctions();
                                                                         cm.SendNotificationFromFirebaseCloud(Messages11, push.Rows[i]["DeviceToken"].ToString(), "Biometric Attendance", 1, reg);
                                                                         Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + dtAttendance.Rows[dIncr]["RowId"].ToString());
+                                                                        latesms = 1;
                                                                     }
                                                                     if (push.Rows[i]["type"].ToString() == "2")
                                                                     {
@@ -2436,6 +2442,7 @@ public static partial class Process_Data
                                                         if (Database.ismultiusers == "0" && dTbl1.Rows[0]["EmailAddress"].ToString().Trim().Length > 3)
                                                         {
                                                             Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dtAttendance.Rows[dIncr]["RowId"].ToString() + "");
+                                                            Insmsint = 1;
                                                             SendEmail a7 = new SendEmail();
                                                             try
                                                             {
@@ -2465,12 +2472,14 @@ public static partial class Process_Data
                                                                 CommonFunctions cm = new CommonFunctions();
                                                                 cm.SendNotificationFromFirebaseCloud(Messages11, dTbl1.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dtAttendance.Rows[dIncr]["RowId"].ToString());
+                                                                Insmsint = 1;
                                                             }
                                                             if (dTbl1.Rows[0]["type"].ToString() == "2")
                                                             {
                                                                 CommonFunctions cm = new CommonFunctions();
                                                                 cm.SendNotificationFromFirebaseCloud(Messages11, dTbl1.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dtAttendance.Rows[dIncr]["RowId"].ToString());
+                                                                Insmsint = 1;
                                                             }
                                                         }
                                                         DataTable push = Database.ExecuteTextDataTable(con, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dTbl1.Rows[0]["BranchId"].ToString() + "");
@@ -2481,12 +2490,14 @@ public static partial class Process_Data
                                                                 CommonFunctions cm = new CommonFunctions();
                                                                 cm.SendNotificationFromFirebaseCloud(Messages11, push.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, reg);
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dtAttendance.Rows[dIncr]["RowId"].ToString());
+                                                                Insmsint = 1;
                                                             }
                                                             if (push.Rows[0]["type"].ToString() == "2")
                                                             {
                                                                 CommonFunctions cm = new CommonFunctions();
                                                                 cm.SendNotificationFromFirebaseCloud(Messages11, push.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, reg);
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dtAttendance.Rows[dIncr]["RowId"].ToString());
+                                                                Insmsint = 1;
                                                             }
                                                         }
                                                     }
@@ -2504,7 +2515,7 @@ public static partial class Process_Data
                                                 string Messages11 = "";
                                                 if (dtAttendance.Rows[dIncr]["Sms2"].ToString() == ""
                                                     || (dtAttendance.Rows[dIncr]["Sms2"].ToString() == "0" &&
-                                                    dtSMS.Rows[0]["OutStat"].ToString() == "1" || dtAttendance.Rows[dIncr]["Sms3"].ToString() == "0"))
+                                                    dtSMS.Rows[0]["OutStat"].ToString() == "1" && dtAttendance.Rows[dIncr]["Sms3"].ToString() == "0"))
                                                 {
                                                     if (dtSMS.Rows[0]["andriodstate"].ToString() == "1")
                                                     {
@@ -2677,7 +2688,7 @@ public static partial class Process_Data
                                                         if (dTbl1.Rows[gIncr]["PhoneNo"].ToString().Length > 9)
                                                         {
                                                             SendSms.Present_OutSms(inpu, "", dtAttendance.Rows[dIncr]["RowId"].ToString(), con, Messages11);
-                                                            Outsmsint = 0;
+                                                            Outsmsint = 1;
                                                         }
                                                     }
                                                     else if (dtSMS.Rows[0]["Active"].ToString().Trim() == "2")
@@ -3051,7 +3062,7 @@ public static partial class Process_Data
                     }
                     if (manualpunch2.Length > 0)
                     {
-                        manualpunch2 = manualpunch2 = ":" + remark1;
+                        manualpunch2 = manualpunch2 + ":" + remark1;
                     }
                     else
                     {
