@@ -101,7 +101,7 @@ public static partial class Process_Data
                     // The result sets come back in this order: 0 employee and policy row, 1
                     // Sms_Api, 2 @temp, 3 @temp1 (days to process), 4 @temp2 (holidays). The table
                     // indexes below depend on this order.
-                    string attendanceQuery = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + eEmpId.ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
+                    string attendanceQuery = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Shift,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + eEmpId.ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
                     cmd.Parameters.Add("@temp1", SqlDbType.NVarChar).Value = attendanceQuery;
                     // LIKE on the id text also matches ids that merely contain this one, such as
                     // 12 inside 125. The exact match against the comma list happens later, where
@@ -224,9 +224,9 @@ public static partial class Process_Data
                 for (int j = 0; j <= dTable.Rows.Count - 1; j++)
                 {
                     // ////////Reset Declared Variables///////////
-                    int Minpresent = 0;
-                    int FillPunc = 0;
-                    int TheInsms = 0;
+                    int Minpresent = dTable.Rows[j]["Sms1"].ToString() == "1" ? 1 : 0;
+                    int FillPunc = dTable.Rows[j]["Sms2"].ToString() == "1" ? 1 : 0;
+                    int TheInsms = dTable.Rows[j]["latesms1"].ToString() == "1" ? 1 : 0;
                     int ThreefourthHrs = 0;
                     long timeaskvalue = 0;
                     string inPunchId = "";
@@ -583,10 +583,10 @@ public static partial class Process_Data
                             // only come from Out machines.
                             dbt.Rows[0]["outtime"] = DBNull.Value;
                         }
-                        if (dbtout1.Rows[0]["intime"] != DBNull.Value && dbtout1.Rows[0]["outtime"] != DBNull.Value)
+                        if (dbtout1.Rows[0]["intime"] != DBNull.Value && dbtout1.Rows[0]["outtime"] != DBNull.Value && dbt.Rows[0]["intime"] != DBNull.Value && DateTime.Parse(dbt.Rows[0]["intime"].ToString()) >= DateTime.Parse(dbtout1.Rows[0]["outtime"].ToString()))
                         {
-                            // Any Out-machine punch clears the In-machine time, so the next check
-                            // is skipped and the out time is taken on its own.
+                            // An In-machine time that is not before the last Out-machine punch is
+                            // cleared, so the out time is taken on its own.
                             dbt.Rows[0]["intime"] = DBNull.Value;
                         }
 
@@ -964,7 +964,7 @@ public static partial class Process_Data
                             }
                             else
                             {
-                                TimeSpan check1 = TimeSpan.Parse(LunchStart.Substring(11, 5)); TimeSpan check2 = TimeSpan.Parse(LunchEnd.Substring(11, 5));
+                                TimeSpan check1 = TimeSpan.Parse(LunchStart); TimeSpan check2 = TimeSpan.Parse(LunchEnd);
                                 wmin = check2.Subtract(check1).Hours * 60 + check2.Subtract(check1).Minutes;
                                 if (WorkingHours > wmin && wmin > 0)
                                 {
@@ -1119,14 +1119,14 @@ public static partial class Process_Data
                             int presentMin = presentSpan.Hours * 60 + presentSpan.Minutes;
                             // These checks run in order, and a later one overrides an earlier one.
                             // With present 08:00 and absent 04:00: 500 minutes is P, 300 is P/2,
-                            // 200 is A. Exactly 480 is P/2, because the half-day check uses <=.
+                            // 200 is A. Exactly 480 is P, because the half-day check uses <.
                             if (WorkingHours >= presentMin && shiftkind != "OFF")
                             {
                                 Status = "P";
                                 PresentValue = 1;
                                 AbsentValue = 0;
                             }
-                            if (WorkingHours <= presentMin && presentMin >= halfDayMin && halfDayMin >= 0 && shiftkind != "OFF")
+                            if (WorkingHours < presentMin && presentMin >= halfDayMin && halfDayMin >= 0 && shiftkind != "OFF")
                             {
                                 Status = "P/2";
                                 PresentValue = 0.5;
@@ -1374,9 +1374,9 @@ public static partial class Process_Data
                             string inText = nullIn1.Substring(1, nullIn1.Length - 2);
                             string lateHourText = dbo_Data.Rows[0]["LateHour"].ToString().Replace(".", ":");
                             string earlyHourText = dbo_Data.Rows[0]["EarlyHour"].ToString().Replace(".", ":");
-                            // Only the Minutes part is used. A LateHour of a whole hour, such as
-                            // 01:00, gives 0, which clears late arrival.
-                            int lateHourMinutes = TimeSpan.Parse(lateHourText).Minutes;
+                            // The whole LateHour in minutes is used. Only a LateHour of 00:00
+                            // gives 0, which clears late arrival.
+                            int lateHourMinutes = (int)TimeSpan.Parse(lateHourText).TotalMinutes;
                             int earlyHourMinutes = TimeSpan.Parse(earlyHourText).Minutes;
                             if (inText.Length > 10)
                             {
@@ -2086,6 +2086,7 @@ public static partial class Process_Data
                                                         if (Database.ismultiusers == "0" && dbo_Data.Rows[0]["EmailAddress"].ToString().Trim().Length > 3)
                                                         {
                                                             Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + dTable.Rows[j]["RowId"].ToString());
+                                                            TheInsms = 1;
                                                             SendEmail mail = new SendEmail();
                                                             try
                                                             {
@@ -2116,6 +2117,7 @@ public static partial class Process_Data
                                                                 CommonFunctions notifier = new CommonFunctions();
                                                                 notifier.SendNotificationFromFirebaseCloud(message, dbo_Data.Rows[0]["DeviceToken"].ToString(), "notification", 0, "");
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + dTable.Rows[j]["RowId"].ToString());
+                                                                TheInsms = 1;
                                                             }
                                                             if (dbo_Data.Rows[0]["type"].ToString() == "2")
                                                             {
@@ -2135,6 +2137,7 @@ public static partial class Process_Data
                                                                         CommonFunctions notifier = new CommonFunctions();
                                                                         notifier.SendNotificationFromFirebaseCloud(message, admins.Rows[k]["DeviceToken"].ToString(), "Biometric Attendance", 1, "");
                                                                         Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + dTable.Rows[j]["RowId"].ToString());
+                                                                        TheInsms = 1;
                                                                     }
                                                                     if (admins.Rows[k]["type"].ToString() == "2")
                                                                     {
@@ -2234,6 +2237,7 @@ public static partial class Process_Data
                                                         if (Database.ismultiusers == "0" && dbo_Data.Rows[0]["EmailAddress"].ToString().Trim().Length > 3)
                                                         {
                                                             Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dTable.Rows[j]["RowId"].ToString());
+                                                            Minpresent = 1;
                                                             SendEmail mail = new SendEmail();
                                                             try
                                                             {
@@ -2264,12 +2268,14 @@ public static partial class Process_Data
                                                                 CommonFunctions notifier = new CommonFunctions();
                                                                 notifier.SendNotificationFromFirebaseCloud(message, dbo_Data.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dTable.Rows[j]["RowId"].ToString());
+                                                                Minpresent = 1;
                                                             }
                                                             if (dbo_Data.Rows[0]["type"].ToString() == "2")
                                                             {
                                                                 CommonFunctions notifier = new CommonFunctions();
                                                                 notifier.SendNotificationFromFirebaseCloud(message, dbo_Data.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dTable.Rows[j]["RowId"].ToString());
+                                                                Minpresent = 1;
                                                             }
                                                         }
                                                         DataTable admins = Database.ExecuteTextDataTable(con, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dbo_Data.Rows[0]["BranchId"].ToString());
@@ -2280,12 +2286,14 @@ public static partial class Process_Data
                                                                 CommonFunctions notifier = new CommonFunctions();
                                                                 notifier.SendNotificationFromFirebaseCloud(message, admins.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, "");
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dTable.Rows[j]["RowId"].ToString());
+                                                                Minpresent = 1;
                                                             }
                                                             if (admins.Rows[0]["type"].ToString() == "2")
                                                             {
                                                                 CommonFunctions notifier = new CommonFunctions();
                                                                 notifier.SendNotificationFromFirebaseCloud(message, admins.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, "");
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dTable.Rows[j]["RowId"].ToString());
+                                                                Minpresent = 1;
                                                             }
                                                         }
                                                     }
@@ -2302,9 +2310,9 @@ public static partial class Process_Data
                                             {
                                                 string smsUrl = "";
                                                 string message = "";
-                                                // As above, the grouping means Sms3 = 0 alone is
-                                                // enough to send.
-                                                if (dTable.Rows[j]["Sms2"].ToString() == "" || (dTable.Rows[j]["Sms2"].ToString() == "0" && smsApi.Rows[0]["OutStat"].ToString() == "1" || dTable.Rows[j]["Sms3"].ToString() == "0"))
+                                                // As above, an empty Sms2 alone is enough to
+                                                // send.
+                                                if (dTable.Rows[j]["Sms2"].ToString() == "" || (dTable.Rows[j]["Sms2"].ToString() == "0" && smsApi.Rows[0]["OutStat"].ToString() == "1" && dTable.Rows[j]["Sms3"].ToString() == "0"))
                                                 {
                                                     if (smsApi.Rows[0]["andriodstate"].ToString() == "1")
                                                     {
@@ -2471,7 +2479,7 @@ public static partial class Process_Data
                                                         if (dbo_Data.Rows[i]["PhoneNo"].ToString().Length > 9)
                                                         {
                                                             SendSms.Present_OutSms(smsUrl, "", dTable.Rows[j]["RowId"].ToString(), con, message);
-                                                            FillPunc = 0;
+                                                            FillPunc = 1;
                                                         }
                                                     }
                                                     else if (smsApi.Rows[0]["Active"].ToString().Trim() == "3")
@@ -3064,8 +3072,8 @@ public static partial class Process_Data
                         }
                     }
 
-                    // One write per day. Sms1, Sms2, latesms1 and Sms3 are written as 0 unless a
-                    // notice was sent in this pass.
+                    // One write per day. Sms1, Sms2 and latesms1 stay 1 once their notice was sent,
+                    // in this pass or an earlier one. Sms3 is written as 0.
                     string Query = "   Update Tran_Attendance Set  LeaveCode ='" + EscapeSqlText(leavecd) + "' ,Ot1 =" + Ot1 + ",Ot2=" + Ot2 + ",Ot3=" + Ot3 + ", in_temp ='" + EscapeSqlText(inTemp) + "',out_temp ='" + EscapeSqlText(outTemp) + "', ShiftStartTime=" + scriptt1 + ", ShiftEndTime=" + scriptt2 + ",LunchStartTime=" + scriptt3 + ", LunchEndTime=" + scriptt4 + ", HoursWorked=" + WorkingHours + ",ExcLunchHours=" + ExcessLunch + ",OtDuration=" + OTmin + ", OsDuration=" + OstayMin + ",OtAmount=" + OTAmnt + ", EarlyArrival=" + Elyarrvl + ",EarlyDeparture=" + Elydept + ",LateArrival=" + Lytarrvl + ", LunchEarlyDeparture=" + LunchEarly + ", LunchLateArrival=" + LunchLate + ",TotalLossHrs=" + losstothepolicy + ",Status='" + EscapeSqlText(Status) + "',ShiftAttended='" + EscapeSqlText(shiftkind) + "',In1=" + FID1 + ",In2=" + nullIn2 + ",out1=" + nullOut1 + ",Out2=" + sa + ",In1Mannual='" + inmanual + "',In2Mannual='" + in2manual + "',Out1Mannual='" + outmanual + "',Out2Mannual='" + out2manual + "', leaveamount=" + LeaveValue + ", LeaveValue=" + LeaveValue + ",PresentValue=" + PresentValue + ",AbsentValue=" + AbsentValue + ",Holiday_Value=" + Holiday_Value + ",Wo_Value=" + Wo_Value + ", Sms1=" + Minpresent + ",Sms2=" + FillPunc + ",latesms1=" + TheInsms + ", Sms3=" + ThreefourthHrs + ", OutWorkDuration =" + OutWorkDuration + ",Remark='" + EscapeSqlText(pphhh) + "', allpunchs='" + EscapeSqlText(partrecord) + "' where RowId=" + dTable.Rows[j]["RowId"];
                     timeaskvalue = 0; Minpresent = 0; FillPunc = 0; TheInsms = 0; ThreefourthHrs = 0;
                     try
