@@ -21,6 +21,7 @@ public class SendData : System.Web.Services.WebService
         }
         catch (Exception ex)
         {
+            throw;
 
         }
         return "Data Upload Successfully";

@@ -514,14 +514,15 @@ namespace TelreVo.Tests
         }
 
         // Job J001-27: a caller runs its SQL on the connection it gives and reads rows back; SQL
-        // that fails is answered the same way.
+        // that fails is answered with a fault, not as uploaded.
         [Fact]
         public async Task SqlRunOnTheCallersConnection()
         {
             string company = await Companies.SignUpOnTheWeb("boss", "Secret1");
             string connection = Data.Table(Data.Master, "select SQLconstr from User_Info where Domain=@d", ("@d", company)).Rows[0][0].ToString();
             Assert.Equal("Data Upload Successfully", (await Post("SendData.asmx", "SendDataonserver", ("qry", "insert into Mst_Department(Dept_Name) values('Stores')"), ("con", connection))).Value);
-            Assert.Equal("Data Upload Successfully", (await Post("SendData.asmx", "SendDataonserver", ("qry", "insert into NoSuchTable values(1)"), ("con", connection))).Value);
+            using (Site site = new Site())
+                Assert.Equal(HttpStatusCode.InternalServerError, (await site.Post("SendData.asmx/SendDataonserver", new Dictionary<string, string> { ["qry"] = "insert into NoSuchTable values(1)", ["con"] = connection })).Status);
             XElement rows = await Post("SendData.asmx", "GetDataTable", ("qry", "select Dept_Name from Mst_Department order by DeptId"), ("con", connection));
             Assert.Equal(new[] { "General", "Stores" }, rows.Descendants("Dept_Name").Select(e => e.Value));
         }
