@@ -15,7 +15,7 @@ public class SendSms
         {
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3 | System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12;
         }
-        sendingMessageString = "https://api.telegram.org/bot"+apilToken+"/sendMessage?chat_id=" + destID + "&text=" + sendtext;
+        sendingMessageString = "https://api.telegram.org/bot"+apilToken+"/sendMessage?chat_id=" + destID + "&text=" + Uri.EscapeDataString(sendtext);
         System.Net.WebClient webClient = new System.Net.WebClient();
         if(imagepath.Length>10)//Image Message
         {
