@@ -2613,7 +2613,7 @@ CREATE PROCEDURE [dbo].[Update_Mst_User]
     @Mobile nvarchar(50),
     @On_Date datetime,
     @User_Id int,
-    @per nvarchar(200),
+    @per nvarchar(max),
     @branch_per nvarchar(max),
     @company_per nvarchar(max),
     @STATUS int OUTPUT
