@@ -187,7 +187,7 @@ namespace TelreVo
                 // The procedure name is passed exactly as written, including the schema-like
                 // segment. The error text below uses a different spelling, so a log entry does not
                 // match this literal.
-                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_dbo.mst_employee_Print", null);
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "[Select_dbo.mst_employee_Print]", null);
             }
             catch (SqlException e)
             {
