@@ -3171,6 +3171,11 @@ SET NOCOUNT ON
 SELECT * FROM Tran_MachineRawPunch WHERE CardNo = @Cardno AND CONVERT(char(10), PunchDatetime, 112) = CONVERT(char(10), @ByDate, 112) ORDER BY PunchDatetime
 GO
 
+-- A desk check-in (DeskAttendance.aspx); @STATUS is the new row's id. The code creates it only when
+-- SQL Server's error text says it is missing, which Mono's doubled message never matches.
+CREATE PROCEDURE [dbo].[Insert_DeskAttendance]  @empid int ,@PunchDatetime Nvarchar(25), @STATUS Bigint OUTPUT	as begin DECLARE @IdentityValue AS TABLE(ID INT) insert into DeskAttendance(empid,EntryTime) OUTPUT Inserted.ID INTO @IdentityValue  Values(@empid,@PunchDatetime)  SELECT @STATUS= ID FROM @IdentityValue  end
+GO
+
 -- A punch from a device, the site or the app: stored once (same card, time and device), with
 -- the device's number and direction; @STATUS is its id (0 when it was there already, -1 on an error).
 CREATE PROCEDURE [dbo].[Insert_Tran_ManualPunch]

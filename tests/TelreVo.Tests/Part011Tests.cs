@@ -94,10 +94,6 @@ namespace TelreVo.Tests
                     Assert.Equal(0, Data.Table(database, "select count(*) from DeskAttendance").Rows[0][0]);
 
                     Page checkIn = await site.PostBack(page, Main + "BtnSave", new Dictionary<string, string> { [Main + "HiddenField1"] = Photo });
-                    // A company's first check-in makes the procedure it needs (the code creates
-                    // Insert_DeskAttendance when it is missing) and asks for the photo again.
-                    if (checkIn.TextOf("ctl00_MainContent_LblResult").StartsWith("Message: Required to Capture Photo"))
-                        checkIn = await site.PostBack(page, Main + "BtnSave", new Dictionary<string, string> { [Main + "HiddenField1"] = Photo });
                     Assert.StartsWith("Message: Desk Attendance In Mark Successfully !", checkIn.TextOf("ctl00_MainContent_LblResult"));
                     DataRow desk = Data.Table(database, "select Empid, EntryTime, ExitTime from DeskAttendance").Rows[0];
                     Assert.Equal((empId, DateTime.Today, true), (Convert.ToInt32(desk[0]), Convert.ToDateTime(desk[1]).Date, desk[2] is DBNull));

@@ -31,7 +31,7 @@ public partial class BusinessObject
         year = mdate.Substring(0, 2);
         month = mdate.Substring(6, 4);
 
-        DateTime.TryParse((days + "/" + year + "/" + month), out sDate);
+        DateTime.TryParse((days + "/" + year + "/" + month), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out sDate);
         return sDate;
     }
 
@@ -378,6 +378,8 @@ public partial class BusinessObject
                 catch (Exception ex)
                 { }
             }
+            else
+                throw new DatabaseException("Error in Insert_Tran_ManualPunch_loc_1 ", exSql);
         }
         return ds;
     }
@@ -404,7 +406,8 @@ public partial class BusinessObject
         catch (SqlException exSql)
         {
 
-            Database.ExecuteText(constr, "Create  PROCEDURE [dbo].[Insert_DeskAttendance]  @empid int ,@PunchDatetime Nvarchar(25), @STATUS Bigint OUTPUT\tas begin DECLARE @IdentityValue AS TABLE(ID INT) insert into DeskAttendance(empid,EntryTime) OUTPUT Inserted.ID INTO @IdentityValue  Values(@empid,@PunchDatetime)  SELECT @STATUS= ID FROM @IdentityValue  end ");
+            if (exSql.Message.ToString() == "Could not find stored procedure 'Insert_DeskAttendance'.")
+                Database.ExecuteText(constr, "Create  PROCEDURE [dbo].[Insert_DeskAttendance]  @empid int ,@PunchDatetime Nvarchar(25), @STATUS Bigint OUTPUT\tas begin DECLARE @IdentityValue AS TABLE(ID INT) insert into DeskAttendance(empid,EntryTime) OUTPUT Inserted.ID INTO @IdentityValue  Values(@empid,@PunchDatetime)  SELECT @STATUS= ID FROM @IdentityValue  end ");
 
             throw new DatabaseException("Error in Insert_DeskAttendance ", exSql);
 
