@@ -447,7 +447,7 @@ namespace TelreVo
                    Database.MakeInParameter("@Mobile", SqlDbType.NVarChar, 50),
                    Database.MakeInParameter("@On_Date", SqlDbType.DateTime, 4),
                    Database.MakeInParameter("@User_Id", SqlDbType.Int, 4),
-                   Database.MakeInParameter("@per", SqlDbType.NVarChar, 200),
+                   Database.MakeInParameter("@per", SqlDbType.NVarChar, 8000),
                    Database.MakeInParameter("@branch_per", SqlDbType.NVarChar, 8000),
                    Database.MakeInParameter("@company_per", SqlDbType.NVarChar, 8000),
                    Database.MakeOutParameter("@STATUS",SqlDbType.Int,4)};
