@@ -71,7 +71,7 @@ namespace TelreVo
 														Database.MakeInParameter("@ISManual", SqlDbType.Char, 1),
 														Database.MakeInParameter("@PayCode", SqlDbType.NVarChar, 50),
 														Database.MakeOutParameter("@STATUS",SqlDbType.Int,4)};
-                Database.CacheParameters("Insert_Mst_EmploymentType", arParms);
+                Database.CacheParameters("Insert_Tran_MachineRawPunch", arParms);
             }
             arParms[0].Value = Cardno;
             // The string is converted to a date only when the command runs, so a date that cannot
