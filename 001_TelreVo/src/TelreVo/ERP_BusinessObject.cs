@@ -25,7 +25,7 @@ namespace TelreVo
             mmm = mdate.Substring(3, 2);
             mdd = mdate.Substring(0, 2);
             myy = mdate.Substring(6, 4);
-            DateTime.TryParse(mmm + "/" + mdd + "/" + myy, out result);
+            DateTime.TryParse(mmm + "/" + mdd + "/" + myy, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out result);
             return result;
         }
         #region Validate USER
@@ -715,10 +715,15 @@ namespace TelreVo
                             "END CATCH  ");
                         dt = Insert_GPSpunchAttendance(constr, Cardno, PunchDatetime, lan, long1, location, ImeiNo, remark1, imagepath, Attendance_Mode);
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        throw new DatabaseException("Error auto-creating SP Insert_Tran_ManualPunch_loc_1", ex);
 
                     }
+                }
+                else
+                {
+                    throw new DatabaseException("Error in Insert_GPSpunchAttendance ", err);
                 }
             }
             return dt;
@@ -760,6 +765,7 @@ namespace TelreVo
             {
 
                 #region
+                if (err.Message.Contains("Could not find stored procedure 'Insert_DeskAttendance'"))
                 Database.ExecuteText(constr, "Create  PROCEDURE [dbo].[Insert_DeskAttendance]  @empid int ,@PunchDatetime Nvarchar(25), @STATUS Bigint OUTPUT" +
                     "\tas begin DECLARE @IdentityValue AS TABLE(ID INT) insert into DeskAttendance(empid,EntryTime) OUTPUT Inserted.ID INTO @IdentityValue  " +
                     "Values(@empid,@PunchDatetime)  " +
