@@ -58,7 +58,10 @@ public class WebService : System.Web.Services.WebService
         // EnableSession on the attribute is what makes Session readable here. Both "con" (the
         // connection string) and "Company_per" must be set at sign-in, or ToString throws on null.
         // Only companies listed in Company_per are returned, ordered by id.
-        DataTable dtbl = Database.ExecuteTextDataTable(Session["con"].ToString(), " SELECT CompanyId,CompanyName  FROM [Mst_Company]  where companyId in(" + ToIdList(Session["Company_per"].ToString())+") Order by [CompanyId] "); 
+        string companyIds = ToIdList(Session["Company_per"].ToString());
+        if (companyIds.Length == 0)
+            return new AjaxControlToolkit.CascadingDropDownNameValue[0];
+        DataTable dtbl = Database.ExecuteTextDataTable(Session["con"].ToString(), " SELECT CompanyId,CompanyName  FROM [Mst_Company]  where companyId in(" + companyIds+") Order by [CompanyId] "); 
         List<AjaxControlToolkit.CascadingDropDownNameValue> ddlRecords = new List<CascadingDropDownNameValue>();
 
         for (int i = 0; i < dtbl.Rows.Count; i++)
@@ -84,13 +87,16 @@ public class WebService : System.Web.Services.WebService
         // whole number throws FormatException.
         int Company_Id = Convert.ToInt32( (CascadingDropDown.ParseKnownCategoryValuesString(knownCategoryValues)["Company"]));
         Object ob = Session["con"];
+        string branchIds = ToIdList(Session["Branch_per"].ToString());
+        if (branchIds.Length == 0)
+            return new AjaxControlToolkit.CascadingDropDownNameValue[0];
 
         // Company 0 means no company is selected. In that case every branch the user may see is
         // listed, across all companies, with Distinct guarding against repeated rows.
         if (Company_Id == 0)
         {
             // BranchId values come only from ToIdList, so each entry in the IN list is a number.
-            dtbl = Database.ExecuteTextDataTable(ob.ToString(), "Select Distinct Branchid,Branch_Name from Mst_Branch where BranchId in(" + ToIdList(Session["Branch_per"].ToString()) + ") order By Branchid ");
+            dtbl = Database.ExecuteTextDataTable(ob.ToString(), "Select Distinct Branchid,Branch_Name from Mst_Branch where BranchId in(" + branchIds + ") order By Branchid ");
             List<AjaxControlToolkit.CascadingDropDownNameValue> ddlRecords1 = new List<CascadingDropDownNameValue>();
 
             for (int i = 0; i < dtbl.Rows.Count; i++)
@@ -107,7 +113,7 @@ public class WebService : System.Web.Services.WebService
             // is an int, so concatenating it adds only digits to the text. Select * means the row
             // is read by position: column 0 must stay the id and column 1 the name, so reordering
             // the table's columns would swap value and text.
-            dtbl = Database.ExecuteTextDataTable(ob.ToString(), "Select * from Mst_Branch  where CompanyID=" + Company_Id + " And BranchId in(" + ToIdList(Session["Branch_per"].ToString()) + ")");
+            dtbl = Database.ExecuteTextDataTable(ob.ToString(), "Select * from Mst_Branch  where CompanyID=" + Company_Id + " And BranchId in(" + branchIds + ")");
             List<AjaxControlToolkit.CascadingDropDownNameValue> ddlRecords = new List<CascadingDropDownNameValue>();
 
             for (int i = 0; i < dtbl.Rows.Count; i++)
