@@ -282,16 +282,18 @@ namespace Zaltezo._7
                         {
                             // The FAILOVER_MODE settings allow up to 1800 retries at 5-second
                             // intervals, which is roughly 2.5 hours, for SELECT failover only.
-                            OracleConnection Oraclecnt = new OracleConnection("Data Source=(DESCRIPTION = (ADDRESS = (PROTOCOL = TCP)(HOST =" + txtserverName.Trim() + ")(PORT = " + txtportno.Trim() + "))     " +
+                            using (OracleConnection Oraclecnt = new OracleConnection("Data Source=(DESCRIPTION = (ADDRESS = (PROTOCOL = TCP)(HOST =" + txtserverName.Trim() + ")(PORT = " + txtportno.Trim() + "))     " +
                                                                              "  (CONNECT_DATA =       (SERVER = DEDICATED)  (SERVICE_NAME=" + txtdatabasename.Trim() + ")  " + " (FAILOVER_MODE = (TYPE = SELECT)  (METHOD = BASIC)  (RETRIES = 1800) (DELAY = 5))));" +
-                                                                     "User Id=" + txtusername.Trim() + "; Password=" + txtpwd.Trim() + "; ");
+                                                                     "User Id=" + txtusername.Trim() + "; Password=" + txtpwd.Trim() + "; "))
+                            {
                             if (Oraclecnt.State == System.Data.ConnectionState.Closed)
                             {
                                 Oraclecnt.Open();
                             }
                             OracleCommand sqlcmd = new OracleCommand(insertcmd, Oraclecnt);
-                            sqlcmd.ExecuteReader();
+                            sqlcmd.ExecuteReader().Dispose();
                             return 1;
+                            }
                         }
                         catch (Exception e)
                         {
@@ -306,7 +308,8 @@ namespace Zaltezo._7
                     {
                         try
                         {
-                            SqlConnection SQLcnt = new System.Data.SqlClient.SqlConnection("Data Source=" + txtserverName.Trim() + "; Initial Catalog=" + txtdatabasename.Trim() + ";User ID=" + txtusername.Trim() + ";Password=" + txtpwd.Trim() + ";MultipleActiveResultSets=True;Connect Timeout=120;Min Pool Size=0;Max Pool Size=500000;Pooling=true");
+                            using (SqlConnection SQLcnt = new System.Data.SqlClient.SqlConnection("Data Source=" + txtserverName.Trim() + "; Initial Catalog=" + txtdatabasename.Trim() + ";User ID=" + txtusername.Trim() + ";Password=" + txtpwd.Trim() + ";MultipleActiveResultSets=True;Connect Timeout=120;Min Pool Size=0;Max Pool Size=500000;Pooling=true"))
+                            {
 
                             // A new SqlConnection always starts Closed, so this check never finds
                             // it open.
@@ -321,6 +324,7 @@ namespace Zaltezo._7
                             cmd1.ExecuteReader();
                             SQLcnt.Close();
                             return 1;
+                            }
                         }
                         catch (Exception e)
                         {
@@ -336,7 +340,8 @@ namespace Zaltezo._7
                     {
                         try
                         {
-                            MySqlConnection SQLcnt = new MySqlConnection("Server=" + txtserverName.Trim() + ";Database=" + txtdatabasename.Trim() + ";Uid=" + txtusername.Trim() + ";Pwd=" + txtpwd.Trim() + ";");
+                            using (MySqlConnection SQLcnt = new MySqlConnection("Server=" + txtserverName.Trim() + ";Database=" + txtdatabasename.Trim() + ";Uid=" + txtusername.Trim() + ";Pwd=" + txtpwd.Trim() + ";"))
+                            {
 
                             if (SQLcnt.State == System.Data.ConnectionState.Open)
                             {
@@ -350,6 +355,7 @@ namespace Zaltezo._7
                             cmd1.ExecuteReader();
 
                             SQLcnt.Close();
+                            }
                         }
                         catch (Exception e)
                         {
@@ -575,9 +581,9 @@ namespace Zaltezo._7
                                 Mysqlcnt.Open();
                             }
                             MySqlCommand cmd1 = new MySqlCommand(insertcmd, Mysqlcnt);
-                            // The reader is not closed here, so while it is still open the same
-                            // MySqlConnection may refuse the next command.
-                            cmd1.ExecuteReader();
+                            // The reader is closed at once, so the same MySqlConnection can take
+                            // the next command.
+                            cmd1.ExecuteReader().Close();
                         }
                         catch (Exception e)
                         {
@@ -834,16 +840,18 @@ namespace Zaltezo._7
                     {
                         try
                         {
-                            OracleConnection Oraclecnt = new OracleConnection("Data Source=(DESCRIPTION = (ADDRESS = (PROTOCOL = TCP)(HOST =" + txtserverName.Trim() + ")(PORT = " + txtportno.Trim() + "))     " +
+                            using (OracleConnection Oraclecnt = new OracleConnection("Data Source=(DESCRIPTION = (ADDRESS = (PROTOCOL = TCP)(HOST =" + txtserverName.Trim() + ")(PORT = " + txtportno.Trim() + "))     " +
                                                                              "  (CONNECT_DATA =       (SERVER = DEDICATED)  (SERVICE_NAME=" + txtdatabasename.Trim() + ")  " + " (FAILOVER_MODE = (TYPE = SELECT)  (METHOD = BASIC)  (RETRIES = 1800) (DELAY = 5))));" +
-                                                                     "User Id=" + txtusername.Trim() + "; Password=" + txtpwd.Trim() + "; ");
+                                                                     "User Id=" + txtusername.Trim() + "; Password=" + txtpwd.Trim() + "; "))
+                            {
                             if (Oraclecnt.State == System.Data.ConnectionState.Closed)
                             {
                                 Oraclecnt.Open();
                             }
                             OracleCommand sqlcmd = new OracleCommand(insertcmd, Oraclecnt);
-                            // On Oracle this path never closes the connection it creates.
-                            sqlcmd.ExecuteReader();
+                            // The connection is disposed when this block ends.
+                            sqlcmd.ExecuteReader().Dispose();
+                            }
                         }
                         catch (Exception e)
                         {
@@ -856,7 +864,8 @@ namespace Zaltezo._7
                     {
                         try
                         {
-                            SqlConnection SQLcnt = new System.Data.SqlClient.SqlConnection("Data Source=" + txtserverName.Trim() + "; Initial Catalog=" + txtdatabasename.Trim() + ";User ID=" + txtusername.Trim() + ";Password=" + txtpwd.Trim() + ";MultipleActiveResultSets=True;Connect Timeout=120;Min Pool Size=0;Max Pool Size=500000;Pooling=true");
+                            using (SqlConnection SQLcnt = new System.Data.SqlClient.SqlConnection("Data Source=" + txtserverName.Trim() + "; Initial Catalog=" + txtdatabasename.Trim() + ";User ID=" + txtusername.Trim() + ";Password=" + txtpwd.Trim() + ";MultipleActiveResultSets=True;Connect Timeout=120;Min Pool Size=0;Max Pool Size=500000;Pooling=true"))
+                            {
 
                             if (SQLcnt.State == System.Data.ConnectionState.Open)
                             {
@@ -866,6 +875,7 @@ namespace Zaltezo._7
                             System.Data.SqlClient.SqlCommand cmd1 = new System.Data.SqlClient.SqlCommand(insertcmd, SQLcnt);
                             cmd1.ExecuteReader();
                             SQLcnt.Close();
+                            }
                         }
                         catch (Exception e)
                         {
@@ -879,7 +889,8 @@ namespace Zaltezo._7
                     {
                         try
                         {
-                            MySqlConnection SQLcnt = new MySqlConnection("Server=" + txtserverName.Trim() + ";Database=" + txtdatabasename.Trim() + ";Uid=" + txtusername.Trim() + ";Pwd=" + txtpwd.Trim() + ";");
+                            using (MySqlConnection SQLcnt = new MySqlConnection("Server=" + txtserverName.Trim() + ";Database=" + txtdatabasename.Trim() + ";Uid=" + txtusername.Trim() + ";Pwd=" + txtpwd.Trim() + ";"))
+                            {
 
                             if (SQLcnt.State == System.Data.ConnectionState.Open)
                             {
@@ -890,6 +901,7 @@ namespace Zaltezo._7
                             MySqlCommand cmd1 = new MySqlCommand(insertcmd, SQLcnt);
                             cmd1.ExecuteReader();
                             SQLcnt.Close();
+                            }
                         }
                         catch (Exception e)
                         {
@@ -901,6 +913,7 @@ namespace Zaltezo._7
             }
             catch (Exception e)
             {
+                insert_Error("Parallel_Data", e.Message.ToString(), Database._WF_APPLICATION);
             }
             // This is reached on success, on a switched-off parallel database, on an unknown
             // database type, and after any exception outside the insert blocks, all of which are
@@ -990,10 +1003,10 @@ namespace Zaltezo._7
                     txtdigit = dt.Rows[0]["txtdigit"].ToString();
                     txtLogDateTime = dt.Rows[0]["txtLogDateTime"].ToString();
                     string chktxtLogDateTime1 = dt.Rows[0]["chktxtLogDateTime"].ToString();
-                    // This flag is the opposite of the others: every value except the exact text
-                    // "False" turns it on, including NULL, 0 and 1. The other flags turn on only
-                    // for "1".
-                    if (chktxtLogDateTime1 == "False")
+                    // This flag is the opposite of the others: every value except the text
+                    // "False" or "0" turns it on, including NULL and 1. The other flags turn on
+                    // only for "1".
+                    if (chktxtLogDateTime1 == "False" || chktxtLogDateTime1 == "0")
                     {
                         chktxtLogDateTime = false;
                     }
