@@ -38,11 +38,13 @@ namespace Zaltezo._7
                         request.AddParameter("id", APIID.Trim());
 
                         RestSharp.IRestResponse response = client.Execute(request);
-                        response.ResponseStatus.ToString();
-                        response.Content.ToString();
+                        insert_Error("Third Party API", response.ResponseStatus.ToString() + ":" + response.Content + ":" + data, sqlconstr);
 
                     }
-                    catch (Exception) { }
+                    catch (Exception ex)
+                    {
+                        insert_Error("Third Party API", ex.Message.ToString() + ":" + data, sqlconstr);
+                    }
 
                 }
                 catch (Exception) { }
@@ -112,7 +114,10 @@ namespace Zaltezo._7
                         }
                     }
                 }
-                catch (Exception) { }
+                catch (Exception ex)
+                {
+                    insert_Error("Third Party API", ex.Message.ToString() + ":" + JsaonData, sqlconstr);
+                }
 
             }
             catch (Exception) { }
@@ -186,7 +191,7 @@ namespace Zaltezo._7
                     }
                     digit = dtdata.Rows[0]["txtdigit"].ToString();
                     objlogdatetime = dtdata.Rows[0]["txtLogDateTime"].ToString();
-                    chklogdatetime = dtdata.Rows[0]["chktxtLogDateTime"].ToString() == "False" ? false : true;
+                    chklogdatetime = dtdata.Rows[0]["chktxtLogDateTime"].ToString() == "False" || dtdata.Rows[0]["chktxtLogDateTime"].ToString() == "0" ? false : true;
                     objlogdatetimeformat = dtdata.Rows[0]["txtLogDateTimeformat"].ToString();
                     objlogdate = dtdata.Rows[0]["txtLogDate"].ToString();
                     chkobjlogdate = (dtdata.Rows[0]["chktxtLogDate"].ToString() == "1");
@@ -272,6 +277,10 @@ namespace Zaltezo._7
                                     {
                                         post_data = post_data + Database.sReplicate1(int.Parse(cardno).ToString(), int.Parse(digit)) + "&";
                                     }
+                                }
+                                else
+                                {
+                                    post_data = post_data + Database.sReplicate1(int.Parse(cardno).ToString(), int.Parse(digit)) + "&";
                                 }
 
 
@@ -619,7 +628,7 @@ namespace Zaltezo._7
                     }
                     digit = dtdata.Rows[0]["txtdigit"].ToString();
                     objlogdatetime = dtdata.Rows[0]["txtLogDateTime"].ToString();
-                    chklogdatetime = dtdata.Rows[0]["chktxtLogDateTime"].ToString() == "False" ? false : true;
+                    chklogdatetime = dtdata.Rows[0]["chktxtLogDateTime"].ToString() == "False" || dtdata.Rows[0]["chktxtLogDateTime"].ToString() == "0" ? false : true;
                     objlogdatetimeformat = dtdata.Rows[0]["txtLogDateTimeformat"].ToString();
                     objlogdate = dtdata.Rows[0]["txtLogDate"].ToString();
                     chkobjlogdate = (dtdata.Rows[0]["chktxtLogDate"].ToString() == "1");
