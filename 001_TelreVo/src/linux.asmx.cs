@@ -25,7 +25,7 @@ public class linux : System.Web.Services.WebService
         string connStrXML = "SERVER =" + System.Configuration.ConfigurationManager.ConnectionStrings["DbServer"].ConnectionString + ";DATABASE=appwebuser; User ID =sa; Pwd =<password>;";
         
         DataTable dt = new DataTable();
-        dt = Database.ExecuteTextDataTable(connStrXML, "select cardno,convert(char(10),Punchdatetime,103) as punchdate,convert(char(5),Punchdatetime,108) as PunchTime ,Machineno from tran_machinerawpunch  Where convert(char(10),punchdatetime,103) Between '" + SqlEscape(fromDate) + "' and '" + SqlEscape(toDate) + "'   and machineno='" + SqlEscape(Deviceno) + "' Order by  punchdatetime ,cardno");
+        dt = Database.ExecuteTextDataTable(connStrXML, "select cardno,convert(char(10),Punchdatetime,103) as punchdate,convert(char(5),Punchdatetime,108) as PunchTime ,Machineno from tran_machinerawpunch  Where punchdatetime >= convert(datetime,'" + SqlEscape(fromDate) + "',103) and punchdatetime < dateadd(day,1,convert(datetime,'" + SqlEscape(toDate) + "',103))   and machineno='" + SqlEscape(Deviceno) + "' Order by  punchdatetime ,cardno");
         dt.TableName = "punch";
         using (TextWriter writer = new StringWriter())
         {
