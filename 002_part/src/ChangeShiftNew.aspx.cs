@@ -251,6 +251,7 @@ public partial class ChangeShiftNew : System.Web.UI.Page
                             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(Context.Session["Con"].ToString());
                             string database = builder.InitialCatalog;
 
+                            System.IO.Directory.CreateDirectory(Server.MapPath("~/UserPhoto/" + database));
                             System.IO.File.WriteAllBytes(Server.MapPath("~/UserPhoto/" + database +"/"    + dt1.Rows[i]["empcode"].ToString().Trim() + ".Jpg"), imgDatas);
 
                             string url = "~/UserPhoto/" + database + "/" + dt1.Rows[i]["empcode"].ToString().Trim() + ".Jpg";
@@ -362,6 +363,10 @@ public partial class ChangeShiftNew : System.Web.UI.Page
                 }
 
             }
+            if (pernew.Length > 0 && checkper == Convert.ToInt32(pernew))
+            {
+                blncheck = true;
+            }
             if (blncheck==false)
             {
                 Response.Redirect("welcome.aspx");
@@ -417,6 +422,7 @@ public partial class ChangeShiftNew : System.Web.UI.Page
         else
         {
             Session["Branch_per"] = "0";
+            str_branchpermission = "0";
         }
 
         string str_DEpartmentpermission = "";
@@ -432,6 +438,7 @@ public partial class ChangeShiftNew : System.Web.UI.Page
         else
         {
             Session["Department_per"] = "0";
+            str_DEpartmentpermission = "0";
         }
         string str = "SELECT [EmpId],[EmpName] as  EmpName,[Cardno],[EmpCode],[Dept_Name],[Desig_Name],pwd  as [DateofJoin],d.Branch_Name as Branch" ;
          str = str + "  FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d   ";
@@ -535,6 +542,7 @@ public partial class ChangeShiftNew : System.Web.UI.Page
         else
         {
             Session["Branch_per"] = "0";
+            str_branchpermission = "0";
         }
 
         string str_DEpartmentpermission = "";
@@ -550,6 +558,7 @@ public partial class ChangeShiftNew : System.Web.UI.Page
         else
         {
             Session["Department_per"] = "0";
+            str_DEpartmentpermission = "0";
         }
 
         string str = "SELECT [EmpName],[Cardno],[EmpCode],[Dept_Name],[Desig_Name],d.Branch_Name as Branch";
