@@ -271,7 +271,8 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
     private void select_device(string Devicesno)
     {
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
-        SqlConnection msqlConn = new SqlConnection(Database._WF_APPLICATION);
+        using (SqlConnection msqlConn = new SqlConnection(Database._WF_APPLICATION))
+        {
         msqlConn.Open();
         string devId = Devicesno;
         LDev_Name.Text = Device_List.SelectedItem.Text + ":" + Device_List.SelectedItem.Value;
@@ -310,6 +311,7 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
             devReader.Close();
         }
         msqlConn.Close();
+        }
     }
 
     protected void Button1_Click1(object sender, EventArgs e)
@@ -329,6 +331,8 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
             {
                 if (devListReader.GetInt32(0) == 1)
                 {
+                    devListReader.Close();
+                    msqlConn.Close();
                     Session["dev_id"] = Device_List.SelectedValue.ToString();
                     LDev_Name.Text = Device_List.SelectedValue.ToString();
                     deviceSRno.Text = Device_List.SelectedValue.ToString();
@@ -341,6 +345,8 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
                 }
                 else
                 {
+                    devListReader.Close();
+                    msqlConn.Close();
                    String MessageBox2 = "<script> alert('Message:  Device Not Connected')</script>";
                     Page.RegisterStartupScript("vv", MessageBox2.ToString());
     
@@ -544,6 +550,7 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
                 StatusTxt.Text = erro.ToString();
             }
         }
+        msqlConn.Close();
     }
 
     private void Enables(bool flag)
@@ -568,7 +575,7 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
         if (strTransId.Length == 0)
         {
             strTransId = (string)Session["trans_id"];
-            if ((string)Session["trans_id"] == null) return;
+            if ((string)Session["trans_id"] == null) { msqlConn.Close(); return; }
         }
 
         SqlCommand Cmd = new SqlCommand("select status " + "from tbl_fkcmd_trans where trans_id=@trans_id", msqlConn);
@@ -587,7 +594,7 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
                         StatusTxt.Text = devListReader.GetString(0) + " : OK!";
                         Timer.Enabled = false;
 
-                        if ((int)Session["operation"] == GET_USER_INFO) return;
+                        if ((int)Session["operation"] == GET_USER_INFO) { devListReader.Close(); msqlConn.Close(); return; }
                     }
                     else
                     {
@@ -602,6 +609,7 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
             StatusTxt.Text = StatusTxt.Text + ex.ToString();
             devListReader.Close();
         }
+        msqlConn.Close();
     }
 
     protected void Button3_Click(object sender, EventArgs e)
@@ -721,6 +729,7 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
                 catch (Exception erro)
                 {
                 }
+                msqlConn.Close();
             
           
         }
