@@ -21,10 +21,10 @@ using AjaxControlToolkit;
 public partial class LeaveReport : System.Web.UI.Page
 {
  
-    public static string qry1;
-    public static string qry2;
-    public static string qry3;
-    public static string qry4 = "";
+    public string qry1;
+    public string qry2;
+    public string qry3;
+    public string qry4 = "";
     public static TimeSpan totaltime;
     public static TimeSpan totaltime1;
     protected void Page_Load(object sender, EventArgs e)
@@ -339,6 +339,10 @@ public partial class LeaveReport : System.Web.UI.Page
                 }
                 else
                     r = r + cn.ToString().Trim();
+            }
+            if (r.Length > 0 && chk1 == Convert.ToInt32(r))
+            {
+                chk = true;
             }
         }
         catch (Exception ex)
@@ -917,6 +921,7 @@ public partial class LeaveReport : System.Web.UI.Page
             Response.AddHeader("content-disposition", "attachment; filename=AttendanceSummary.xls");
             Response.BinaryWrite(MyStream.ToArray());
             MyStream.Dispose();
+            Response.End();
             return;
 
         }
@@ -1016,7 +1021,7 @@ public partial class LeaveReport : System.Web.UI.Page
             {
                  fromdate = txtdate.Text.Substring(6, 4);
 
-                DataTable dt11 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select ROW_NUMBER() Over (Order by EmpCode) As SNo ,EmpCode,CardNo,EmpName,LeaveCode,LeaveInCash as LeaveEnCash,CONVERT(char(10),Date1,103) as LeaveEnCashDate from LeaveIncash l,Mst_Employee e ,Temp_EmpId t where e.EmpId=l.empid and e.EmpId=t.EmpId    and  e.Deptid in(" + Session["Department_per"].ToString() + ")");
+                DataTable dt11 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select ROW_NUMBER() Over (Order by EmpCode) As SNo ,EmpCode,CardNo,EmpName,LeaveCode,LeaveInCash as LeaveEnCash,CONVERT(char(10),Date1,103) as LeaveEnCashDate from LeaveIncash l,Mst_Employee e ,Temp_EmpId t where e.EmpId=l.empid and e.EmpId=t.EmpId    and  e.Deptid in(" + Session["Department_per"].ToString() + ") and year(Date1)=" + fromdate);
 
 
                 System.Data.DataSet ds11 = new System.Data.DataSet();
@@ -1202,7 +1207,8 @@ public partial class LeaveReport : System.Web.UI.Page
         }
         if (SelectAllCommany.Checked == true)
         {
-            DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch order by CompanyID");
+            string Branchids = (Session["Branch_per"] != null && Session["Branch_per"].ToString().Length > 0) ? Session["Branch_per"].ToString() : "0";
+            DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + Branchids + ") order by CompanyID");
             Chkshiftlist.DataSource = dt;
             Chkshiftlist.DataTextField = dt.Columns[1].ToString();
             Chkshiftlist.DataValueField = dt.Columns[0].ToString();
