@@ -9,10 +9,10 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
     // #############################################
     public static TimeSpan totaltime;
     public static TimeSpan totaltime1;
-    public static string qry1;
-    public static string qry2;
-    public static string qry3;
-    public static string qry4 = "";
+    public string qry1;
+    public string qry2;
+    public string qry3;
+    public string qry4 = "";
 
     protected System.Web.UI.WebControls.Label lblManualPunch;
     protected System.Web.UI.WebControls.Label Label7;
@@ -449,6 +449,11 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
                     val = val + c.ToString().Trim();
                 }
             }
+            int lastValue;
+            if (int.TryParse(val, out lastValue) && lastValue == checkvalue)
+            {
+                ch = true;
+            }
         }
         catch (Exception)
         {
@@ -750,6 +755,7 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
             else
             {
                 Session["Branch_per"] = "0";
+                str2 = "0";
             }
             System.Data.DataTable dt5;
             dt5 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,LOWER(empname) +'('+Empcode +')'   as Empname  from dbo.mst_employee where    (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()  and branchid in(" + str2 + ")  " + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
@@ -871,7 +877,7 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
     {
         try
         {
-            if (Session["language"] == "Persian")
+            if (Convert.ToString(Session["language"]) == "Persian")
             {
                 this.TxtPunchDate.Text = Database.getEnglishDate(this.TxtPunchDate1.Text.Substring(0, 4), this.TxtPunchDate1.Text.Substring(5, 2), this.TxtPunchDate1.Text.Substring(8, 2), "dd/MM/yyyy");
             }
@@ -1178,21 +1184,27 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
                                 "INSERT INTO dbo.Tran_MachineRawPunch ([CardNo],[PunchDatetime],[P_Day],[ISManual],[PayCode],Remark,inOut,Machineno) VALUES('" + bioMetricID + "', '" + outDateTime.Replace("'", "''") + "','N','Y','" + payCode + "','" + txtremark.Text.Trim().Replace("'", "''") + "','Out','" + deviceId.Replace("'", "''") + "')"
                             );
                             anyInserted = true;
-                            if (uploadMobileAttendance)
+                            try
                             {
-                                System.Data.DataTable checkDataTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  txtJsonArrayName  from  Third_PartyApi");
-                                if (checkDataTable.Rows.Count > 0)
+                                if (uploadMobileAttendance)
                                 {
-                                    string txtJsonArrayName = checkDataTable.Rows[0]["txtJsonArrayName"].ToString();
-                                    if (txtJsonArrayName.Trim() == "Third Party Api" || txtJsonArrayName.Trim() == "")
+                                    System.Data.DataTable checkDataTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  txtJsonArrayName  from  Third_PartyApi");
+                                    if (checkDataTable.Rows.Count > 0)
                                     {
-                                        Zaltezo._7.ThirtPartyApi.insert_DatainERPmanual_New(bioMetricID, deviceId, PWWcoded, bioMetricIP, DateTime.Parse(outDateTime), "Out", HttpContext.Current.Session["con"].ToString());
-                                    }
-                                    else
-                                    {
-                                        Zaltezo._7.ThirtPartyApi.insert_DatainERPmanual_New_API(bioMetricID, deviceId, PWWcoded, bioMetricIP, DateTime.Parse(outDateTime), "Out", HttpContext.Current.Session["con"].ToString(), txtJsonArrayName);
+                                        string txtJsonArrayName = checkDataTable.Rows[0]["txtJsonArrayName"].ToString();
+                                        if (txtJsonArrayName.Trim() == "Third Party Api" || txtJsonArrayName.Trim() == "")
+                                        {
+                                            Zaltezo._7.ThirtPartyApi.insert_DatainERPmanual_New(bioMetricID, deviceId, PWWcoded, bioMetricIP, DateTime.Parse(outDateTime), "Out", HttpContext.Current.Session["con"].ToString());
+                                        }
+                                        else
+                                        {
+                                            Zaltezo._7.ThirtPartyApi.insert_DatainERPmanual_New_API(bioMetricID, deviceId, PWWcoded, bioMetricIP, DateTime.Parse(outDateTime), "Out", HttpContext.Current.Session["con"].ToString(), txtJsonArrayName);
+                                        }
                                     }
                                 }
+                            }
+                            catch
+                            {
                             }
                             if (Database.ismultiusers == "0" && Zaltezo._7.ERPtable.Chk_upload_Manual_punch && Zaltezo._7.ERPtable.Chk_ActiveParallelDB)
                             {
@@ -1238,7 +1250,7 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
     {
         try
         {
-            if (Session["language"] == "Persian")
+            if (Convert.ToString(Session["language"]) == "Persian")
             {
                 this.txtfromdate.Text = Database.getEnglishDate(this.txtfromdate1.Text.Substring(0, 4), this.txtfromdate1.Text.Substring(5, 2), this.txtfromdate1.Text.Substring(8, 2), "dd/MM/yyyy");
                 this.txttodate.Text = Database.getEnglishDate(this.txttodate1.Text.Substring(0, 4), this.txttodate1.Text.Substring(5, 2), this.txttodate1.Text.Substring(8, 2), "dd/MM/yyyy");
