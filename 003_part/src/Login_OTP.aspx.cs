@@ -64,7 +64,7 @@ public partial class otpverify : System.Web.UI.Page
             }
         }
         catch (Exception ex)
-        { }
+        { throw; }
     }
 
     private void createDB(string DBname,string  MobileNO)
@@ -101,12 +101,14 @@ public partial class otpverify : System.Web.UI.Page
             con.ConnectionString = Database._WF_APPLICATION;
 
             SqlCommand cmd = new SqlCommand(" CREATE DATABASE [" + DBname.Replace("]", "]]") + "]", con);
+            bool created = false;
 
             try
             {
                 con.Open();
                 //it creates the DB...  
                 cmd.ExecuteNonQuery();
+                created = true;
                 SqlConnectionStringBuilder connectionStringBuilder
       = new SqlConnectionStringBuilder(Database._WF_APPLICATION);
                 string s_con = connectionStringBuilder.InitialCatalog.ToString();
@@ -126,6 +128,24 @@ public partial class otpverify : System.Web.UI.Page
             }
             catch (System.Exception ex)
             {
+                using (SqlConnection undo = new SqlConnection(Database._WF_APPLICATION))
+                {
+                    undo.Open();
+                    if (created)
+                    {
+                        SqlConnection.ClearAllPools();
+                        using (SqlCommand drop = new SqlCommand("DROP DATABASE [" + DBname.Replace("]", "]]") + "]", undo))
+                        {
+                            drop.ExecuteNonQuery();
+                        }
+                    }
+                    using (SqlCommand reset = new SqlCommand("update user_info set DB_number='' where MobileNO=@mobile and user_type=1", undo))
+                    {
+                        reset.Parameters.AddWithValue("@mobile", MobileNO);
+                        reset.ExecuteNonQuery();
+                    }
+                }
+                throw;
             }
 
 
@@ -133,6 +153,7 @@ public partial class otpverify : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            throw;
         }
       
 
@@ -158,7 +179,15 @@ public partial class otpverify : System.Web.UI.Page
                 {
                     if (DT.Rows[0]["user_type"].ToString().Trim() == "1" && DT.Rows[0]["DB_number"].ToString().Length == 0)
                     {
-                        createDB("sk" + MobileNO, MobileNO);
+                        try
+                        {
+                            createDB("sk" + MobileNO, MobileNO);
+                        }
+                        catch (Exception)
+                        {
+                            wrongpass.Text = "Account setup failed. Please try again!";
+                            return;
+                        }
                     }
                     using (SqlConnection conn = new SqlConnection(Database._WF_APPLICATION))
                     using (SqlCommand cmd = new SqlCommand("update    user_info  set  OTP_pwd=@otp    where  MObileno =@mobile  ", conn))
