@@ -18,6 +18,7 @@ public partial class Send_Sms : System.Web.UI.Page
     }
     private void FillDataInTemp()
     {
+        int failed = 0;
 
         for (int i = 0; i <= GridView1.Rows.Count - 1; i++)
         {
@@ -31,13 +32,14 @@ public partial class Send_Sms : System.Web.UI.Page
                     {
 
                         System.Net.WebRequest req = System.Net.WebRequest.Create("http://203.0.113.52:8080/sendsms/bulksms?username=SMS_USERNAME&password=SMS_PASSWORD&type=0&dlr=1"
-                                + "&destination=" + pnoff + "&source=SENDER_ID&message=" + this.TextBox1.Value.Trim() + "");
+                                + "&destination=" + Uri.EscapeDataString(pnoff) + "&source=SENDER_ID&message=" + Uri.EscapeDataString(this.TextBox1.Value.Trim()) + "");
                         req.GetResponse().Close();
                         msg.Text = "Sms Send";
                     }
                 }
                 catch (Exception ex)
                 {
+                    failed++;
 
                 }
 
@@ -45,6 +47,10 @@ public partial class Send_Sms : System.Web.UI.Page
             }
 
 
+        }
+        if (failed > 0)
+        {
+            msg.Text = failed + " Sms Not Send";
         }
 
     }
@@ -129,7 +135,8 @@ public partial class Send_Sms : System.Web.UI.Page
     {
 
 
-        StreamReader streamReader = new StreamReader(Server.MapPath("~/Databasebackup").ToString() + "/" + filename.Trim());
+        using (StreamReader streamReader = new StreamReader(Server.MapPath("~/Databasebackup").ToString() + "/" + filename.Trim()))
+        {
         string[] headers = streamReader.ReadLine().Split(',');
         DataTable dt = new DataTable();
 
@@ -152,6 +159,7 @@ public partial class Send_Sms : System.Web.UI.Page
 
         GridView1.DataSource = dt;
         GridView1.DataBind();
+        }
 
 
     }
@@ -174,11 +182,11 @@ public partial class Send_Sms : System.Web.UI.Page
         {
             String ss = Path.GetFileName(FileUpload1.PostedFile.FileName);
             String savePath = "Databasebackup";
-            String fileName = ss;
+            String fileName = Guid.NewGuid().ToString("N") + ".csv";
 
 
 
-            location = Path.Combine(Path.Combine(Request.PhysicalApplicationPath, savePath), Path.GetFileName(FileUpload1.PostedFile.FileName));
+            location = Path.Combine(Path.Combine(Request.PhysicalApplicationPath, savePath), fileName);
 
             FileUpload1.PostedFile.SaveAs(location);
 
