@@ -98,10 +98,10 @@ public partial class Thanks1 : System.Web.UI.Page
                 try
                 {
                     ExecuteSql(Database._WF_APPLICATION, "update   Cloud_Renew_Tran  set  payment_status='success' where TRan_id=@TRan_id", new SqlParameter("@TRan_id", TXNID.Text));
-                    ExecuteSql(Database._WF_APPLICATION, "update   Cloud_Renew_Tran  set  payment_status='success' ,InvoiceNUmber='BRIRALIN/21-22/'+ cast((select  id from    Cloud_Renew_Tran where payment_status='success'  )  as Nvarchar) where TRan_id=@TRan_id", new SqlParameter("@TRan_id", TXNID.Text));
+                    ExecuteSql(Database._WF_APPLICATION, "update   Cloud_Renew_Tran  set  payment_status='success' ,InvoiceNUmber='BRIRALIN/21-22/'+ cast(id  as Nvarchar) where TRan_id=@TRan_id", new SqlParameter("@TRan_id", TXNID.Text));
 
 
-                    DataTable GetOrderDetails1 = QuerySql(Database._WF_APPLICATION, "select InvoiceNUmber, id, convert(char(10),PaymentDate,103) as in_date, TRan_id,Domain,Payamount_withoutTAX,TaxAmount,Payamount_withTAX,PaymentDate,Mobileno,Address,EmailAddress,noofmonth,Amount,users,GSTNumber,payment_status,companyName,Contactperson, CASE WHEN left(GSTNumber,2)='07' or len(GSTNumber)=0   THEN    cast(TaxAmount/2 as int)  ELSE 0 END  as 'CGST',CASE  WHEN left(GSTNumber,2)='07'  or len(GSTNumber)=0 THEN    cast(TaxAmount/2 as int) ELSE 0 END  as 'SGST', CASE WHEN left(GSTNumber,2)!='07'  or len(GSTNumber)>1  THEN    TaxAmount  ELSE 0 END  as 'IGST' from Cloud_Renew_Tran  where TRan_id=@TRan_id ", new SqlParameter("@TRan_id", TXNID.Text));
+                    DataTable GetOrderDetails1 = QuerySql(Database._WF_APPLICATION, "select InvoiceNUmber, id, convert(char(10),PaymentDate,103) as in_date, TRan_id,Domain,Payamount_withoutTAX,TaxAmount,Payamount_withTAX,PaymentDate,Mobileno,Address,EmailAddress,noofmonth,Amount,users,GSTNumber,payment_status,companyName,Contactperson, CASE WHEN left(GSTNumber,2)='07' or len(GSTNumber)=0   THEN    cast(TaxAmount/2 as int)  ELSE 0 END  as 'CGST',CASE  WHEN left(GSTNumber,2)='07'  or len(GSTNumber)=0 THEN    cast(TaxAmount/2 as int) ELSE 0 END  as 'SGST', CASE WHEN left(GSTNumber,2)!='07'  and len(GSTNumber)>1  THEN    TaxAmount  ELSE 0 END  as 'IGST' from Cloud_Renew_Tran  where TRan_id=@TRan_id ", new SqlParameter("@TRan_id", TXNID.Text));
 
                    
                     GridView1.DataSource = GetOrderDetails1;
@@ -243,7 +243,7 @@ public partial class Thanks1 : System.Web.UI.Page
 
     protected void Button1_Click(object sender, EventArgs e)
     {
-       DataTable GetOrderDetails1 = QuerySql(Database._WF_APPLICATION, "select  InvoiceNUmber,id, convert(char(10),PaymentDate,103) as in_date, TRan_id,Domain,Payamount_withoutTAX,TaxAmount,Payamount_withTAX,PaymentDate,Mobileno,Address,EmailAddress,noofmonth,Amount,users,GSTNumber,payment_status,companyName,Contactperson, CASE WHEN left(GSTNumber,2)='07' or len(GSTNumber)=0   THEN    cast(TaxAmount/2 as int)  ELSE 0 END  as 'CGST',CASE  WHEN left(GSTNumber,2)='07'  or len(GSTNumber)=0 THEN    cast(TaxAmount/2 as int) ELSE 0 END  as 'SGST', CASE WHEN left(GSTNumber,2)!='07'  or len(GSTNumber)>1  THEN    TaxAmount  ELSE 0 END  as 'IGST' from Cloud_Renew_Tran    where id=@id ", new SqlParameter("@id", TextBox1.Text.Trim()));
+       DataTable GetOrderDetails1 = QuerySql(Database._WF_APPLICATION, "select  InvoiceNUmber,id, convert(char(10),PaymentDate,103) as in_date, TRan_id,Domain,Payamount_withoutTAX,TaxAmount,Payamount_withTAX,PaymentDate,Mobileno,Address,EmailAddress,noofmonth,Amount,users,GSTNumber,payment_status,companyName,Contactperson, CASE WHEN left(GSTNumber,2)='07' or len(GSTNumber)=0   THEN    cast(TaxAmount/2 as int)  ELSE 0 END  as 'CGST',CASE  WHEN left(GSTNumber,2)='07'  or len(GSTNumber)=0 THEN    cast(TaxAmount/2 as int) ELSE 0 END  as 'SGST', CASE WHEN left(GSTNumber,2)!='07'  and len(GSTNumber)>1  THEN    TaxAmount  ELSE 0 END  as 'IGST' from Cloud_Renew_Tran    where id=@id ", new SqlParameter("@id", TextBox1.Text.Trim()));
        GridView1.DataSource = GetOrderDetails1;
         GridView1.DataBind();
         printablediv.Visible = false;
