@@ -133,6 +133,9 @@ public partial class signup : System.Web.UI.Page
                     }
                     catch (Exception)
                     {
+                        string stfile2 = "<script> alert('" + "Message: Account Created, but the verification email could not be sent ! Please contact support to activate it." + "')</script>";
+                        this.Page.RegisterStartupScript("vv", stfile2.ToString());
+                        return;
                     }
 
                     string stfile1 = "<script> alert('" + "Message: Account Successfully  Created  ! Please  Verify to Active From Your Email !" + "')</script>";
@@ -149,7 +152,7 @@ public partial class signup : System.Web.UI.Page
             catch (Exception eg)
             {
                 string ss = eg.ToString();
-                string stfile1 = "<script> alert('" + "Message: " + ss.ToString() + "')</script>";
+                string stfile1 = "<script> alert('" + "Message: Account could not be created ! Please try again." + "')</script>";
                 this.Page.RegisterStartupScript("vv", stfile1.ToString());
                 return;
             }
@@ -281,8 +284,9 @@ public partial class signup : System.Web.UI.Page
         catch (Exception e)
         {
             string ss = e.ToString();
-            string stfile1 = "<script> alert('" + "Message: " + ss.ToString() + "')</script>";
+            string stfile1 = "<script> alert('" + "Message: Database setup failed ! Please try again." + "')</script>";
             this.Page.RegisterStartupScript("vv", stfile1.ToString());
+            throw;
         }
     }
 
