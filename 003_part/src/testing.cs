@@ -20,6 +20,7 @@ public partial class testing : System.Web.UI.Page
     }
     protected void Btnget_Click(object sender, EventArgs e)
     {
+        if (!Request.IsLocal) return;
         DataTable dt = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, TextBox1.Text);
         GridView1.DataSource = dt;
         GridView1.DataBind();
@@ -27,6 +28,7 @@ public partial class testing : System.Web.UI.Page
     }
     protected void btnset_Click(object sender, EventArgs e)
     {
+        if (!Request.IsLocal) return;
         Database.ExecuteText(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, TextBox1.Text);
     }
 
