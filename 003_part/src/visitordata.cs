@@ -55,7 +55,8 @@ public partial class visitordata : System.Web.UI.Page
 
             string dt9 = connectionStringBuilder.InitialCatalog;
 
-            string constr = fixedConn1.Replace(dt9, dbname);
+            connectionStringBuilder.InitialCatalog = dbname;
+            string constr = connectionStringBuilder.ConnectionString;
 
 
 
@@ -97,7 +98,8 @@ public partial class visitordata : System.Web.UI.Page
 
         string dt9 = connectionStringBuilder.InitialCatalog;
 
-        string constr = fixedConn1.Replace(dt9, dbname);
+        connectionStringBuilder.InitialCatalog = dbname;
+        string constr = connectionStringBuilder.ConnectionString;
 
         try
         {
@@ -115,7 +117,7 @@ public partial class visitordata : System.Web.UI.Page
      catch(Exception qww
             )
         {
-
+            throw;
         }
 
         Response.Redirect("RegThanks.html");
