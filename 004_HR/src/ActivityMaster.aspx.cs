@@ -49,6 +49,7 @@ using TelreVo;
                     String csname12 = "vv";
                     String cstext12 = "<script> alert('Message: Please check your input')</script>";
                     Page.RegisterStartupScript(csname12, cstext12.ToString());
+                    return;
                 }
             }
             else
@@ -62,6 +63,7 @@ using TelreVo;
                     String csname12 = "vv";
                     String cstext12 = "<script> alert('Message: Please check your input')</script>";
                     Page.RegisterStartupScript(csname12, cstext12.ToString());
+                    return;
                 }
             }
 
