@@ -129,8 +129,9 @@ public partial class AdvanceList : System.Web.UI.Page
         }
         else
         {
-            // With no Branch_per in session the query filters on branchId in(), which is not valid
-            // SQL; "0" is only stored for the next request.
+            // With no Branch_per in session "0" is used for this query and stored for the next
+            // request.
+            Branchper="0";
             Session["Branch_per"]="0";
         }
         string SQL ="SELECT [EmpId],[EmpName],[Cardno],[EmpCode],[Dept_Name],[Desig_Name],convert(char(10),[DateofJoin],103) as [DateofJoin],d.Branch_Name as Branch" +
@@ -143,9 +144,8 @@ public partial class AdvanceList : System.Web.UI.Page
             Grid1.DataBind();
             GridView1.DataSource = dt;
             GridView1.DataBind();
-            // Compares object references, not string contents, so this may be false even when the
-            // session value is "Persian".
-            if (Session["language"] == "Persian")
+            // Compares the session value's string contents with "Persian".
+            if ("Persian".Equals(Session["language"]))
                 {
                     for (int i = 0; i <= Grid1.Rows.Count - 1; i++)
                     {
