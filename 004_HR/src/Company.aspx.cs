@@ -389,6 +389,8 @@ if (txtppf.Text.IndexOfAny(MyChar) >= 0)
                     {
                         DataTable dtcompanyck = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
                             "select isnull(Max(companyId),0)as companyId from dbo.mst_company");
+                        if (txtppf.Text.Length <= 0)
+                        { txtppf.Text = "0.0"; }
 
 
                         flag = TelreVo.BusinessObject.InsertMst_Company(txtComname.Text.Trim(), txtComReg.Text, 
@@ -429,6 +431,7 @@ if (txtppf.Text.IndexOfAny(MyChar) >= 0)
                         String csname12 = "vv";
                         String cstext12 = "<script> alert('Message: Please check your input')</script>";
                         Page.RegisterStartupScript(csname12, cstext12.ToString());
+                        return;
                     }
                 }
                 else
@@ -451,6 +454,7 @@ if (txtppf.Text.IndexOfAny(MyChar) >= 0)
                         String csname12 = "vv";
                         String cstext12 = "<script> alert('Message: Please check your input')</script>";
                         Page.RegisterStartupScript(csname12, cstext12.ToString());
+                        return;
                     }
 
                 }

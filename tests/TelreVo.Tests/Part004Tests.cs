@@ -121,8 +121,8 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-07: a new company is saved and granted to the admin; the same name again is refused,
-        // and an empty form asks to check the input. The form lands on the company list, whose row
+        // J004-07: a new company is saved (its PF left blank or not) and granted to the admin; the same
+        // name again is refused, and an empty form asks to check the input. The form lands on the company list, whose row
         // opens the company for editing.
         [Fact]
         public async Task CompanyIsAddedAndGrantedToTheAdmin()
@@ -135,7 +135,7 @@ namespace TelreVo.Tests
                 Assert.Equal("CompanyList.aspx", page.Path, ignoreCase: true);
                 object id = Data.Table(database, "select CompanyId from Mst_Company where CompanyName='Second Co'").Rows[0][0];
                 Assert.Equal("1," + id, Data.Table(database, "select Company_per from mst_user").Rows[0][0]);
-                page = await Save(admin, await admin.Get("Company.aspx?RowId=0"), "cmdsave", new Dictionary<string, string>(company) { [M("txtComname")] = "Third Co" });
+                page = await Save(admin, await admin.Get("Company.aspx?RowId=0"), "cmdsave", new Dictionary<string, string>(company) { [M("txtComname")] = "Third Co", [M("txtppf")] = "" });
                 Assert.Contains("Second Co 2 Road 12345 Third Co 2 Road 12345", page.Text);
                 Assert.Equal("2 Road", (await admin.Get(page.Link("Second Co"))).Fields()[M("txtComaddress")]);
 
