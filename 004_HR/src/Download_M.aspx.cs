@@ -233,6 +233,7 @@ public partial class Download_M : System.Web.UI.Page
                     {
                         reader.Close();
                         FKWeb.FKWebTools.CheckDeviceLives(con, StatusImg, UpdateTimeTxt, sndid);
+                        con.Close();
                         return;
                     }
                 }
@@ -315,6 +316,7 @@ public partial class Download_M : System.Web.UI.Page
                         StatusImg.ImageUrl = "~/images/redon.png";
                         string myStringVariablemsg = "<script> alert('Message:  Device Not  Connected')</script>";
                         this.Page.RegisterStartupScript("vv", myStringVariablemsg.ToString());
+                        con.Close();
                         return;
                     }
                     else
@@ -354,6 +356,8 @@ public partial class Download_M : System.Web.UI.Page
                         }
                         string myStringVariablemsg = "<script> alert('Message:  Device Connected Successfully')</script>";
                         this.Page.RegisterStartupScript("vv", myStringVariablemsg.ToString());
+                        reader.Close();
+                        con.Close();
                         return;
                     }
 
@@ -366,6 +370,8 @@ public partial class Download_M : System.Web.UI.Page
                 StatusImg.ImageUrl = "~/images/redon.png";
                 string myStringVariablemsg = "<script> alert('Message:  Device Not  Connected')</script>";
                 this.Page.RegisterStartupScript("vv", myStringVariablemsg.ToString());
+                reader.Close();
+                con.Close();
                 return;
             }
             reader.Close();
