@@ -418,7 +418,7 @@ public partial class EmployeeOLd : System.Web.UI.Page
                         {
                             cboSWOff.SelectedValue = "4";
                         }
-                        if (dt.Rows[0]["SecondOffDay"].ToString().Trim() == "Thrusday")
+                        if (dt.Rows[0]["SecondOffDay"].ToString().Trim() == "Thursday")
                         {
                             cboSWOff.SelectedValue = "5";
                         }
@@ -714,6 +714,8 @@ public partial class EmployeeOLd : System.Web.UI.Page
                 Session["Imagename"] = null;
                 if (dtid.Rows.Count > 0)
                 {
+                    if (output != -1 && output != 9)
+                        empid = Convert.ToInt32(dtid.Rows[0]["Empid"].ToString());
                     try
                     {
                         if (Session["language"] == "Persian")
@@ -834,6 +836,7 @@ public partial class EmployeeOLd : System.Web.UI.Page
             {
                 string SD = "<script> alert('Message: Please check your input')</script>";
                 Page.RegisterStartupScript("vv", SD.ToString());
+                return;
             }
         }
         else // update
@@ -853,12 +856,13 @@ public partial class EmployeeOLd : System.Web.UI.Page
             }
              try
             {
-                DataTable dt8 = SelectParameterized(" select * from  mst_employee  Where CardNo=@cardno" +
-                   "  or  empcode=@empcode ",
+                DataTable dt8 = SelectParameterized(" select * from  mst_employee  Where (CardNo=@cardno" +
+                   "  or  empcode=@empcode) and empid<>@empid ",
                    new SqlParameter("@cardno", Txtcardno.Text.Trim()),
-                   new SqlParameter("@empcode", Txtpaycode.Text.Trim()));
+                   new SqlParameter("@empcode", Txtpaycode.Text.Trim()),
+                   new SqlParameter("@empid", empid));
 
-                if (dt8.Rows.Count > 2)
+                if (dt8.Rows.Count > 0)
                 {
                     string SD1 = "<script> alert('Message: This Cardno OR Empcode Already Used')</script>";
                     Page.RegisterStartupScript("vv", SD1.ToString());
@@ -1008,18 +1012,15 @@ public partial class EmployeeOLd : System.Web.UI.Page
                 catch (Exception ex)
                 {
                 }
-                string cc1 = "12/31/" + txtshiftstartdate.Text.Substring(6, 4);
-                    string bbb2 = txtshiftstartdate.Text.Substring(3, 2) + "/" + txtshiftstartdate.Text.Substring(0, 2) +
-                        "/" + txtshiftstartdate.Text.Substring(6, 4);
                 
             }
             catch (Exception r)
             {
-                string xx1 = "<script> alert('Message: Your Record Successfully Saved')</script>";
+                string xx1 = "<script> alert('Message: Please check your input')</script>";
                 Page.RegisterStartupScript("vv", xx1.ToString());
                 
                 System.Threading.Thread.Sleep(200);
-                this.Response.Redirect("Employee.aspx?RowId=0");
+                return;
             }
         }
 
@@ -1121,7 +1122,7 @@ public partial class EmployeeOLd : System.Web.UI.Page
                 {
                     cboSWOff.SelectedValue = "4";
                 }
-                if (dt4.Rows[0]["SecondOffDay"].ToString().Trim() == "Thrusday")
+                if (dt4.Rows[0]["SecondOffDay"].ToString().Trim() == "Thursday")
                 {
                     cboSWOff.SelectedValue = "5";
                 }
