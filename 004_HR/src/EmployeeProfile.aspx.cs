@@ -133,9 +133,17 @@ public partial class EmployeeProfile : System.Web.UI.Page
     private string Getchatid(string Token)
     {
         string Chatid = "";
-        System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3 | System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12;
+        System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
         HttpWebRequest SSSqlWebReq = (HttpWebRequest)WebRequest.Create("https://api.telegram.org/bot" + Token + "/getUpdates");
-        HttpWebResponse myHttpWebResponse = (HttpWebResponse)SSSqlWebReq.GetResponse();
+        HttpWebResponse myHttpWebResponse;
+        try
+        {
+            myHttpWebResponse = (HttpWebResponse)SSSqlWebReq.GetResponse();
+        }
+        catch (WebException)
+        {
+            return Chatid;
+        }
         Stream SiteStream = myHttpWebResponse.GetResponseStream();
         StreamReader SSSqlReader = new StreamReader(SiteStream);
         string jsondata = SSSqlReader.ReadToEnd();
@@ -302,7 +310,8 @@ public partial class EmployeeProfile : System.Web.UI.Page
                     " And  month(DateOffice)=" + System.DateTime.Now.Month + "  and    e.empid=" + Session["empid"].ToString() + "");
                 if (countabsent.Rows.Count > 0)
                 {
-                    lblabsent.Text = countabsent.Rows[0]["Empid"].ToString().Substring(0, 2);
+                    object absentSum = countabsent.Rows[0]["Empid"];
+                    lblabsent.Text = absentSum == DBNull.Value ? "0" : Convert.ToDecimal(absentSum).ToString("0.##");
                 }
             }
             catch (Exception ex)
@@ -327,12 +336,12 @@ public partial class EmployeeProfile : System.Web.UI.Page
                 con.Open();
                 cmd.ExecuteNonQuery();
             }
+            string txt = "<script> alert('Message: Employee master update successfully')</script>";
+            this.Page.RegisterStartupScript("vv", txt.ToString());
         }
         catch (Exception ex)
         {
 
         }
-        string txt = "<script> alert('Message: Employee master update successfully')</script>";
-        this.Page.RegisterStartupScript("vv", txt.ToString());
     }
 }
