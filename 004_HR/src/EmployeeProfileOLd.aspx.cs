@@ -225,10 +225,8 @@ public partial class EmployeeProfileOLd : System.Web.UI.Page
                "  and    e.empid=" + Session["empid"].ToString() + "");
                 if (dt.Rows.Count > 0)
                 {
-                    // Only the first two characters of the absent sum are kept, e.g. "3.50" shows
-                    // "3."; a NULL or one-character result throws and the catch leaves the label
-                    // unchanged.
-                    lblabsent.Text=dt.Rows[0]["Empid"].ToString().Substring(0,2);
+                    object absentSum = dt.Rows[0]["Empid"];
+                    lblabsent.Text = absentSum == DBNull.Value ? "0" : Convert.ToDecimal(absentSum).ToString("0.##");
                 }
             }
             catch(Exception Exopbk)
