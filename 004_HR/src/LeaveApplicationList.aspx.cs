@@ -29,7 +29,8 @@ public partial class LeaveApplicationList : System.Web.UI.Page
                 {
                     if (s == ',')
                     {
-                        if (res == Convert.ToInt32(sr))
+                        int val;
+                        if (int.TryParse(sr, out val) && res == val)
                         {
                             res1 = true;
                         }
@@ -109,10 +110,12 @@ public partial class LeaveApplicationList : System.Web.UI.Page
         if (dt.Rows.Count > 0)
         {
             string sr = dt.Rows[0]["Branch_per"].ToString();
-            if (sr[sr.Length - 1].ToString() == ",")
+            if (sr.Length > 0 && sr[sr.Length - 1].ToString() == ",")
             {
                 sr = sr.Remove(sr.Length - 1);
             }
+            if (sr.Length == 0)
+                sr = "0";
 
             string sr1 = "";
 
