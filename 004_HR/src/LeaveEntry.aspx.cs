@@ -50,6 +50,11 @@ public partial class LeaveEntry : System.Web.UI.Page
         if (!Page.IsPostBack)
         {
             txtyear.Text = DateTime.Now.ToString("yyyy");
+            if (HttpContext.Current.Session["con"] == null)
+            {
+                Response.Redirect("default.aspx");
+                return;
+            }
 
 
             DataTable dtLeave = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), " SELECT LTypeCode as [LeaveTypeId],[LTypeCode] FROM [Mst_LeaveType]  Order by [LTypeCode]  ");
@@ -540,13 +545,14 @@ public partial class LeaveEntry : System.Web.UI.Page
                 int tyear = System.Convert.ToInt32(txtyear.Text) - 1;
 
                 DataTable dtcount2 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select Temp1,  m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + tyear + "  and m.LtypeCode='" + Label1.Text + "' ");
+                decimal carry1 = 0;
                 for (int ii = 0; ii <= dtcount2.Rows.Count - 1; ii++)
                 {
                     try
                     {
-                        if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt1.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
+                        if (System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim()) > 0 && txt1.ToolTip.Trim() == "Yes" && dtcount2.Rows[ii]["Temp1"].ToString().Trim() != "1")
                         {
-                            txt1.Text = (System.Convert.ToDecimal(txt1.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
+                            carry1 = carry1 + System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim());
                             Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label1.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
@@ -557,11 +563,11 @@ public partial class LeaveEntry : System.Web.UI.Page
                 }
                 if (Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + YearNo + " and EmpId=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label1.Text + "' ").Rows.Count > 0)
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + System.Convert.ToDecimal(txt1.Text) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + Label1.Text + "'");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + (System.Convert.ToDecimal(txt1.Text) + carry1) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + Label1.Text + "'");
                 }
                 else
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + Label1.ToolTip.ToString() + "," + YearNo + "," + System.Convert.ToDecimal(txt1.Text) + ",'" + Label1.Text + "') ");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + Label1.ToolTip.ToString() + "," + YearNo + "," + (System.Convert.ToDecimal(txt1.Text) + carry1) + ",'" + Label1.Text + "') ");
 
                 }
             }
@@ -574,13 +580,14 @@ public partial class LeaveEntry : System.Web.UI.Page
             {
                 int tyear = System.Convert.ToInt32(txtyear.Text) - 1;
                 DataTable dtcount2 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select Temp1, m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + tyear + "  and m.LtypeCode='" + Label3.Text + "'");
+                decimal carry2 = 0;
                 for (int ii = 0; ii <= dtcount2.Rows.Count - 1; ii++)
                 {
                     try
                     {
-                        if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt2.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
+                        if (System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim()) > 0 && txt2.ToolTip.Trim() == "Yes" && dtcount2.Rows[ii]["Temp1"].ToString().Trim() != "1")
                         {
-                            txt2.Text = (System.Convert.ToDecimal(txt2.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
+                            carry2 = carry2 + System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim());
                             Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label3.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
@@ -591,11 +598,11 @@ public partial class LeaveEntry : System.Web.UI.Page
                 }
                 if (Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + YearNo + " and EmpId=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label3.Text + "' ").Rows.Count > 0)
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set Opening=Opening+" + System.Convert.ToDecimal(txt2.Text) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + Label3.Text + "'");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set Opening=Opening+" + (System.Convert.ToDecimal(txt2.Text) + carry2) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + Label3.Text + "'");
                 }
                 else
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + Label3.ToolTip.ToString() + "," + YearNo + "," + System.Convert.ToDecimal(txt2.Text) + ",'" + Label3.Text + "') ");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + Label3.ToolTip.ToString() + "," + YearNo + "," + (System.Convert.ToDecimal(txt2.Text) + carry2) + ",'" + Label3.Text + "') ");
 
                 }
             }
@@ -608,13 +615,14 @@ public partial class LeaveEntry : System.Web.UI.Page
             {
                 int tyear = System.Convert.ToInt32(txtyear.Text) - 1;
                 DataTable dtcount2 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select Temp1, m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + tyear + "  and m.LtypeCode='" + Label4.Text + "'");
+                decimal carry3 = 0;
                 for (int ii = 0; ii <= dtcount2.Rows.Count - 1; ii++)
                 {
                     try
                     {
-                        if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt3.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
+                        if (System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim()) > 0 && txt3.ToolTip.Trim() == "Yes" && dtcount2.Rows[ii]["Temp1"].ToString().Trim() != "1")
                         {
-                            txt3.Text = (System.Convert.ToDecimal(txt3.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
+                            carry3 = carry3 + System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim());
                             Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label4.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
@@ -625,11 +633,11 @@ public partial class LeaveEntry : System.Web.UI.Page
                 }
                 if (Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + YearNo + " and EmpId=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label4.Text + "' ").Rows.Count > 0)
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + System.Convert.ToDecimal(txt3.Text) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + Label4.Text + "'");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + (System.Convert.ToDecimal(txt3.Text) + carry3) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + Label4.Text + "'");
                 }
                 else
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + Label4.ToolTip.ToString() + "," + YearNo + "," + System.Convert.ToDecimal(txt3.Text) + ",'" + Label4.Text + "') ");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + Label4.ToolTip.ToString() + "," + YearNo + "," + (System.Convert.ToDecimal(txt3.Text) + carry3) + ",'" + Label4.Text + "') ");
 
                 }
             }
@@ -641,13 +649,14 @@ public partial class LeaveEntry : System.Web.UI.Page
             {
                 int tyear = System.Convert.ToInt32(txtyear.Text) - 1;
                 DataTable dtcount2 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select Temp1,m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + tyear + "  and m.LtypeCode='" + Label5.Text + "'");
+                decimal carry4 = 0;
                 for (int ii = 0; ii <= dtcount2.Rows.Count - 1; ii++)
                 {
                     try
                     {
-                        if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt4.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
+                        if (System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim()) > 0 && txt4.ToolTip.Trim() == "Yes" && dtcount2.Rows[ii]["Temp1"].ToString().Trim() != "1")
                         {
-                            txt4.Text = (System.Convert.ToDecimal(txt4.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
+                            carry4 = carry4 + System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim());
                             Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label5.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
@@ -658,11 +667,11 @@ public partial class LeaveEntry : System.Web.UI.Page
                 }
                 if (Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + YearNo + " and EmpId=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label5.Text + "' ").Rows.Count > 0)
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set Opening=Opening+" + System.Convert.ToDecimal(txt4.Text) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + Label5.Text + "'");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set Opening=Opening+" + (System.Convert.ToDecimal(txt4.Text) + carry4) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + Label5.Text + "'");
                 }
                 else
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + Label5.ToolTip.ToString() + "," + YearNo + "," + System.Convert.ToDecimal(txt4.Text) + ",'" + Label5.Text + "') ");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + Label5.ToolTip.ToString() + "," + YearNo + "," + (System.Convert.ToDecimal(txt4.Text) + carry4) + ",'" + Label5.Text + "') ");
                 }
             }
         }
@@ -673,13 +682,14 @@ public partial class LeaveEntry : System.Web.UI.Page
 
                 int tyear = System.Convert.ToInt32(txtyear.Text) - 1;
                 DataTable dtcount2 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select Temp1, m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + tyear + "  and m.LtypeCode='" + Label6.Text + "'");
+                decimal carry5 = 0;
                 for (int ii = 0; ii <= dtcount2.Rows.Count - 1; ii++)
                 {
                     try
                     {
-                        if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt5.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
+                        if (System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim()) > 0 && txt5.ToolTip.Trim() == "Yes" && dtcount2.Rows[ii]["Temp1"].ToString().Trim() != "1")
                         {
-                            txt5.Text = (System.Convert.ToDecimal(txt5.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
+                            carry5 = carry5 + System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim());
                             Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label6.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
@@ -690,11 +700,11 @@ public partial class LeaveEntry : System.Web.UI.Page
                 }
                 if (Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + YearNo + " and EmpId=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label6.Text + "' ").Rows.Count > 0)
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set Opening=Opening+" + System.Convert.ToDecimal(txt5.Text) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + Label6.Text + "'");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set Opening=Opening+" + (System.Convert.ToDecimal(txt5.Text) + carry5) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + Label6.Text + "'");
                 }
                 else
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + Label6.ToolTip.ToString() + "," + YearNo + "," + System.Convert.ToDecimal(txt5.Text) + ",'" + Label6.Text + "') ");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + Label6.ToolTip.ToString() + "," + YearNo + "," + (System.Convert.ToDecimal(txt5.Text) + carry5) + ",'" + Label6.Text + "') ");
                 }
             }
         }
@@ -704,13 +714,14 @@ public partial class LeaveEntry : System.Web.UI.Page
             {
                 int tyear = System.Convert.ToInt32(txtyear.Text) - 1;
                 DataTable dtcount2 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select Temp1,m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + tyear + "  and m.LtypeCode='" + Label8.Text + "'");
+                decimal carry6 = 0;
                 for (int ii = 0; ii <= dtcount2.Rows.Count - 1; ii++)
                 {
                     try
                     {
-                        if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt6.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
+                        if (System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim()) > 0 && txt6.ToolTip.Trim() == "Yes" && dtcount2.Rows[ii]["Temp1"].ToString().Trim() != "1")
                         {
-                            txt6.Text = (System.Convert.ToDecimal(txt6.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
+                            carry6 = carry6 + System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim());
                             Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label8.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
@@ -721,11 +732,11 @@ public partial class LeaveEntry : System.Web.UI.Page
                 }
                 if (Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + YearNo + " and EmpId=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label8.Text + "' ").Rows.Count > 0)
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + System.Convert.ToDecimal(txt6.Text) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + Label8.Text + "'");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + (System.Convert.ToDecimal(txt6.Text) + carry6) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + Label8.Text + "'");
                 }
                 else
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + Label8.ToolTip.ToString() + "," + YearNo + "," + System.Convert.ToDecimal(txt6.Text) + ",'" + Label8.Text + "') ");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + Label8.ToolTip.ToString() + "," + YearNo + "," + (System.Convert.ToDecimal(txt6.Text) + carry6) + ",'" + Label8.Text + "') ");
                 }
             }
         }
@@ -735,13 +746,14 @@ public partial class LeaveEntry : System.Web.UI.Page
             {
                 int tyear = System.Convert.ToInt32(txtyear.Text) - 1;
                 DataTable dtcount2 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select Temp1,m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + tyear + "  and m.LtypeCode='" + lbltxt7.Text + "'");
+                decimal carry7 = 0;
                 for (int ii = 0; ii <= dtcount2.Rows.Count - 1; ii++)
                 {
                     try
                     {
-                        if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt7.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
+                        if (System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim()) > 0 && txt7.ToolTip.Trim() == "Yes" && dtcount2.Rows[ii]["Temp1"].ToString().Trim() != "1")
                         {
-                            txt7.Text = (System.Convert.ToDecimal(txt7.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
+                            carry7 = carry7 + System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim());
                             Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + lbltxt7.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
@@ -752,11 +764,11 @@ public partial class LeaveEntry : System.Web.UI.Page
                 }
                 if (Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + YearNo + " and EmpId=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + lbltxt7.Text + "' ").Rows.Count > 0)
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + System.Convert.ToDecimal(txt7.Text) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + lbltxt7.Text + "'");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + (System.Convert.ToDecimal(txt7.Text) + carry7) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + lbltxt7.Text + "'");
                 }
                 else
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + lbltxt7.ToolTip.ToString() + "," + YearNo + "," + System.Convert.ToDecimal(txt7.Text) + ",'" + lbltxt7.Text + "') ");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + lbltxt7.ToolTip.ToString() + "," + YearNo + "," + (System.Convert.ToDecimal(txt7.Text) + carry7) + ",'" + lbltxt7.Text + "') ");
                 }
             }
         }
@@ -766,13 +778,14 @@ public partial class LeaveEntry : System.Web.UI.Page
             {
                 int tyear = System.Convert.ToInt32(txtyear.Text) - 1;
                 DataTable dtcount2 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select Temp1,m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + tyear + "  and m.LtypeCode='" + lbltxt8.Text + "'");
+                decimal carry8 = 0;
                 for (int ii = 0; ii <= dtcount2.Rows.Count - 1; ii++)
                 {
                     try
                     {
-                        if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt8.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
+                        if (System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim()) > 0 && txt8.ToolTip.Trim() == "Yes" && dtcount2.Rows[ii]["Temp1"].ToString().Trim() != "1")
                         {
-                            txt8.Text = (System.Convert.ToDecimal(txt8.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
+                            carry8 = carry8 + System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim());
                             Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + lbltxt8.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
@@ -783,11 +796,11 @@ public partial class LeaveEntry : System.Web.UI.Page
                 }
                 if (Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + YearNo + " and EmpId=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + lbltxt8.Text + "' ").Rows.Count > 0)
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + System.Convert.ToDecimal(txt8.Text) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + lbltxt8.Text + "'");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + (System.Convert.ToDecimal(txt8.Text) + carry8) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + lbltxt8.Text + "'");
                 }
                 else
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + lbltxt8.ToolTip.ToString() + "," + YearNo + "," + System.Convert.ToDecimal(txt8.Text) + ",'" + lbltxt8.Text + "') ");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + lbltxt8.ToolTip.ToString() + "," + YearNo + "," + (System.Convert.ToDecimal(txt8.Text) + carry8) + ",'" + lbltxt8.Text + "') ");
                 }
             }
         }
@@ -797,13 +810,14 @@ public partial class LeaveEntry : System.Web.UI.Page
             {
                 int tyear = System.Convert.ToInt32(txtyear.Text) - 1;
                 DataTable dtcount2 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select Temp1,m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + tyear + "  and m.LtypeCode='" + lbltxt9.Text + "'");
+                decimal carry9 = 0;
                 for (int ii = 0; ii <= dtcount2.Rows.Count - 1; ii++)
                 {
                     try
                     {
-                        if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt9.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
+                        if (System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim()) > 0 && txt9.ToolTip.Trim() == "Yes" && dtcount2.Rows[ii]["Temp1"].ToString().Trim() != "1")
                         {
-                            txt9.Text = (System.Convert.ToDecimal(txt9.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
+                            carry9 = carry9 + System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim());
                             Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + lbltxt9.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
@@ -814,11 +828,11 @@ public partial class LeaveEntry : System.Web.UI.Page
                 }
                 if (Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + YearNo + " and EmpId=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + lbltxt9.Text + "' ").Rows.Count > 0)
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + System.Convert.ToDecimal(txt9.Text) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + lbltxt9.Text + "'");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + (System.Convert.ToDecimal(txt9.Text) + carry9) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + lbltxt9.Text + "'");
                 }
                 else
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + lbltxt9.ToolTip.ToString() + "," + YearNo + "," + System.Convert.ToDecimal(txt9.Text) + ",'" + lbltxt9.Text + "') ");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + lbltxt9.ToolTip.ToString() + "," + YearNo + "," + (System.Convert.ToDecimal(txt9.Text) + carry9) + ",'" + lbltxt9.Text + "') ");
                 }
             }
         }
@@ -828,13 +842,14 @@ public partial class LeaveEntry : System.Web.UI.Page
             {
                 int tyear = System.Convert.ToInt32(txtyear.Text) - 1;
                 DataTable dtcount2 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select Temp1,m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and year(DateOffice)=" + tyear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + tyear + "  and m.LtypeCode='" + lbltxt10.Text + "'");
+                decimal carry10 = 0;
                 for (int ii = 0; ii <= dtcount2.Rows.Count - 1; ii++)
                 {
                     try
                     {
-                        if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt10.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
+                        if (System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim()) > 0 && txt10.ToolTip.Trim() == "Yes" && dtcount2.Rows[ii]["Temp1"].ToString().Trim() != "1")
                         {
-                            txt10.Text = (System.Convert.ToDecimal(txt10.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
+                            carry10 = carry10 + System.Convert.ToDecimal(dtcount2.Rows[ii]["Balance"].ToString().Trim());
                             Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + lbltxt10.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
@@ -845,11 +860,11 @@ public partial class LeaveEntry : System.Web.UI.Page
                 }
                 if (Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + YearNo + " and EmpId=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + lbltxt10.Text + "' ").Rows.Count > 0)
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + System.Convert.ToDecimal(txt10.Text) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + lbltxt10.Text + "'");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + (System.Convert.ToDecimal(txt10.Text) + carry10) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + lbltxt10.Text + "'");
                 }
                 else
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + lbltxt10.ToolTip.ToString() + "," + YearNo + "," + System.Convert.ToDecimal(txt10.Text) + ",'" + lbltxt10.Text + "') ");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) Values(" + dtemp.Rows[p]["Empid"].ToString() + "," + lbltxt10.ToolTip.ToString() + "," + YearNo + "," + (System.Convert.ToDecimal(txt10.Text) + carry10) + ",'" + lbltxt10.Text + "') ");
                 }
             }
         }
@@ -1035,7 +1050,7 @@ public partial class LeaveEntry : System.Web.UI.Page
                         if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt1.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
                         {
                             txt1.Text = (System.Convert.ToDecimal(txt1.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
-                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label1.Text + "'  and YearNo=" + tyear + " ");
+                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1=NULL where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label1.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
                     catch (Exception ex)
@@ -1064,7 +1079,7 @@ public partial class LeaveEntry : System.Web.UI.Page
                         if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt2.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
                         {
                             txt2.Text = (System.Convert.ToDecimal(txt2.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
-                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label3.Text + "'  and YearNo=" + tyear + " ");
+                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1=NULL where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label3.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
                     catch (Exception ex)
@@ -1074,7 +1089,7 @@ public partial class LeaveEntry : System.Web.UI.Page
                 }
                 if (Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + YearNo + " and EmpId=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label3.Text + "' ").Rows.Count > 0)
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set Opening=Opening+" + System.Convert.ToDecimal(txt2.Text) + " where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + Label3.Text + "'");
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set Opening=0 where   Empid=" + dtemp.Rows[p]["Empid"].ToString() + " and YearNo=" + YearNo + "  and LtypeCode='" + Label3.Text + "'");
                 }
                 else
                 {
@@ -1097,7 +1112,7 @@ public partial class LeaveEntry : System.Web.UI.Page
                         if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt3.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
                         {
                             txt3.Text = (System.Convert.ToDecimal(txt3.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
-                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label4.Text + "'  and YearNo=" + tyear + " ");
+                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1=NULL where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label4.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
                     catch (Exception ex)
@@ -1129,7 +1144,7 @@ public partial class LeaveEntry : System.Web.UI.Page
                         if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt4.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
                         {
                             txt4.Text = (System.Convert.ToDecimal(txt4.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
-                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label5.Text + "'  and YearNo=" + tyear + " ");
+                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1=NULL where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label5.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
                     catch (Exception ex)
@@ -1161,7 +1176,7 @@ public partial class LeaveEntry : System.Web.UI.Page
                         if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt5.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
                         {
                             txt5.Text = (System.Convert.ToDecimal(txt5.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
-                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label6.Text + "'  and YearNo=" + tyear + " ");
+                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1=NULL where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label6.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
                     catch (Exception ex)
@@ -1192,7 +1207,7 @@ public partial class LeaveEntry : System.Web.UI.Page
                         if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt6.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
                         {
                             txt6.Text = (System.Convert.ToDecimal(txt6.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
-                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label8.Text + "'  and YearNo=" + tyear + " ");
+                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1=NULL where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + Label8.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
                     catch (Exception ex)
@@ -1223,7 +1238,7 @@ public partial class LeaveEntry : System.Web.UI.Page
                         if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt7.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
                         {
                             txt7.Text = (System.Convert.ToDecimal(txt7.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
-                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + lbltxt7.Text + "'  and YearNo=" + tyear + " ");
+                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1=NULL where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + lbltxt7.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
                     catch (Exception ex)
@@ -1254,7 +1269,7 @@ public partial class LeaveEntry : System.Web.UI.Page
                         if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt8.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
                         {
                             txt8.Text = (System.Convert.ToDecimal(txt8.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
-                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + lbltxt8.Text + "'  and YearNo=" + tyear + " ");
+                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1=NULL where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + lbltxt8.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
                     catch (Exception ex)
@@ -1285,7 +1300,7 @@ public partial class LeaveEntry : System.Web.UI.Page
                         if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt9.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
                         {
                             txt9.Text = (System.Convert.ToDecimal(txt9.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
-                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + lbltxt9.Text + "'  and YearNo=" + tyear + " ");
+                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1=NULL where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + lbltxt9.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
                     catch (Exception ex)
@@ -1316,7 +1331,7 @@ public partial class LeaveEntry : System.Web.UI.Page
                         if (System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim()) > 0 && txt10.ToolTip.Trim() == "Yes" && dtcount2.Rows[p]["Temp1"].ToString().Trim() != "1")
                         {
                             txt10.Text = (System.Convert.ToDecimal(txt10.Text) + System.Convert.ToDecimal(dtcount2.Rows[p]["Balance"].ToString().Trim())).ToString();
-                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1='1' where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + lbltxt10.Text + "'  and YearNo=" + tyear + " ");
+                            Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "update    Mst_LeaveOpening set Temp1=NULL where empid=" + dtemp.Rows[p]["Empid"].ToString() + " and LtypeCode='" + lbltxt10.Text + "'  and YearNo=" + tyear + " ");
                         }
                     }
                     catch (Exception ex)

@@ -208,7 +208,7 @@ namespace TelreVo.Tests
         }
 
         // J004-11: opening leave balances: refused with no employee chosen; each save adds to the
-        // balance; the reset sets it to nought.
+        // balance; the reset sets every leave type's to nought.
         [Fact]
         public async Task LeaveOpeningBalanceAddsUpAndResets()
         {
@@ -216,17 +216,19 @@ namespace TelreVo.Tests
             using (admin)
             {
                 await AddLeaveType(admin, "CL", "Casual");
+                await AddLeaveType(admin, "SL", "Sick");
                 await AddEmployee(admin, "Asha Rao", "00000011", "E1", Companies.Unique("7"));
                 Page page = await admin.Get("LeaveEntry.aspx");
                 Page refused = await Save(admin, page, "BtnAdd", new Dictionary<string, string> { [M("txt1")] = "5" });
                 Assert.Contains("Message: Please select any one employee", refused.Html);
 
-                page = await Save(admin, page, "BtnAdd", new Dictionary<string, string> { [M("lstBoxTest")] = "1", [M("txt1")] = "5" });
+                page = await Save(admin, page, "BtnAdd", new Dictionary<string, string> { [M("lstBoxTest")] = "1", [M("txt1")] = "5", [M("txt2")] = "3" });
                 Assert.Contains("Message: Leave Balance Successfully update", page.Html);
                 page = await Save(admin, page, "BtnAdd", new Dictionary<string, string> { [M("lstBoxTest")] = "1", [M("txt1")] = "2" });
                 Assert.Equal(7m, Data.Table(database, "select Opening from Mst_LeaveOpening where EmpId=1 and LtypeCode='CL' and YearNo=@y", ("@y", DateTime.Today.Year)).Rows[0][0]);
                 await Save(admin, page, "Btn_Remove", new Dictionary<string, string> { [M("lstBoxTest")] = "1" });
                 Assert.Equal(0m, Data.Table(database, "select Opening from Mst_LeaveOpening where EmpId=1 and LtypeCode='CL'").Rows[0][0]);
+                Assert.Equal(0m, Data.Table(database, "select Opening from Mst_LeaveOpening where EmpId=1 and LtypeCode='SL'").Rows[0][0]);
             }
         }
 
