@@ -39,6 +39,8 @@ public partial class MachineManagements : Page, System.Web.SessionState.IRequire
         { "RS20+", "DeviceModel/Pafis/RS20_.jpg" },
         { "RS61 F", "DeviceModel/Pafis/T61F.jpg" },
         { "RS71F", "DeviceModel/Pafis/T71f.jpg" },
+        { "T61 F", "DeviceModel/Pafis/T61F.jpg" },
+        { "T71F", "DeviceModel/Pafis/T71f.jpg" },
         { "Pro1100+", "DeviceModel/Pafis/Pro1100_.jpg" },
         { "PRO 1400+", "DeviceModel/Promodel/pro1400_plash.png" },
         { "Pro T52F", "DeviceModel/Promodel/t52fpro.png" },
@@ -408,6 +410,7 @@ public partial class MachineManagements : Page, System.Web.SessionState.IRequire
             return;
         }
 
+        bool saved = false;
         try
         {
             string sql = "Insert into dbo.mst_machineType1(MachineNo,MachineType,MachineIp,Port,pwd,BranchId,UserId,IsDyndns,In_out,TimeZone1) Values('"
@@ -422,11 +425,29 @@ public partial class MachineManagements : Page, System.Web.SessionState.IRequire
                 + SqlText(DropDownList1.Text) + "','"
                 + SqlText(DropDownList2.Text.Trim()) + "')";
             Database.ExecuteText(CompanyConnection, sql);
+            saved = true;
             Alert("Record Successfully Save!");
             Response.Redirect("MachineList.aspx");
         }
         catch (Exception ex)
         {
+            if (!saved)
+            {
+                try
+                {
+                    using (System.Data.SqlClient.SqlConnection con = new System.Data.SqlClient.SqlConnection(Database._WF_APPLICATION))
+                    using (System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand("Delete from MachineDetails Where Domain=@domain and srno=@srno", con))
+                    {
+                        cmd.Parameters.AddWithValue("@domain", CompanyConnection.Trim());
+                        cmd.Parameters.AddWithValue("@srno", txtmachineip.Text.Trim());
+                        con.Open();
+                        cmd.ExecuteNonQuery();
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
             Alert(" " + ex.ToString());
         }
     }
@@ -471,9 +492,10 @@ public partial class MachineManagements : Page, System.Web.SessionState.IRequire
         productimg.Src = "DeviceModel/Pafis/Pro%201800.jpg";
 
         string model = cbomachinetype.Text;
-        if (model == "RS101(NRT) WIFI")
+        if (model == "RS101(NRT) WIFI" || model == "C101(NRT) WIFI")
         {
             productimg.Src = "DeviceModel/Pafis/RS20_.jpg";
+            productimg.Visible = true;
             return;
         }
 
@@ -509,7 +531,7 @@ public partial class MachineManagements : Page, System.Web.SessionState.IRequire
         }
         if (IsOneOf(model, "RS 910", "RS 910(18 Digit)", "T304F Mini", "PRO 1400", "PRO 1400T", "T52 F(Wifi)", "T52F +(Wifi)",
             "RS 9", "RS 20 New(Wifi)", "T401F+ (Wifi)", "PRO 1100", "PRO 1700", "PRO 1800", "T401F +", "T401F (New)",
-            "RS20+", "RS101(NRT) WIFI", "RS61 F", "RS71F", "Pro1100+"))
+            "RS20+", "RS101(NRT) WIFI", "RS61 F", "RS71F", "Pro1100+", "C101(NRT) WIFI", "T61 F", "T71F"))
         {
             if (model == "RS 910(18 Digit)")
             {
@@ -535,7 +557,7 @@ public partial class MachineManagements : Page, System.Web.SessionState.IRequire
             txtportno.Text = Setting("FaceDevicePort");
         }
         if (IsOneOf(model, "S04 Controler(HF)", "S02 Controler(HF)", "HF60", "HF101W", "HF121", "HF61N", "HF10 Old",
-            "RS70 Old", "HF52", "HF16", "T28-Old", "HF62", "T61", "HF20 Old"))
+            "RS70 Old", "HF52", "HF16", "T28-Old", "HF62", "T61", "HF20 Old", "HF70 Old", "HF28-Old", "HF61"))
         {
             txttimezone.Visible = true;
             txtportno.Text = Setting("FingerDevicePort");
