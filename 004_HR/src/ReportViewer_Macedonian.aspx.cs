@@ -233,7 +233,7 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
 
             if (Session["ReportName"] == "MNytShiftReportWithDate")
             {
-                string Mannual = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,  convert(char(10),IN1,120)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,120)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  '" + Session["rptfrdt"].ToString() + "'  And  '" + Session["rpttodt"].ToString() + "'order by e.empcode,e.cardno   ";               
+                string Mannual = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,  convert(char(10),IN1,120)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,120)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And cast(t.dateoffice as date)  Between  convert(date,'" + Session["rptfrdt"].ToString() + "',101)  And  convert(date,'" + Session["rpttodt"].ToString() + "',101) order by e.empcode,e.cardno   ";               
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), Mannual);
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
@@ -444,7 +444,7 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             }
             if (Session["ReportName"] == "MonthlyOutDutyReport")
             {
-                DataTable dt = BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), 1);
+                DataTable dt = BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), 3);
                 ReportDataSource rds = new ReportDataSource("TeaDailyReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Report_Macedonian/OutDutyMonthlyReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
@@ -643,7 +643,7 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             {
            
                  string rptfrdt1 = Session["rptfrdt"].ToString().Replace("/","");
-                string rpttodt1 = Session["rptfrdt"].ToString().Replace("/", "");
+                string rpttodt1 = Session["rpttodt"].ToString().Replace("/", "");
                
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT   convert(varchar,ta.dateoffice,103) as Date, me.EmpCode AS 'Employee Code',  me.EmpName AS 'Employee Name',dept_name as Department ,convert(char(3),Ta.SHIFTATTENDED) AS Shift,  Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)   AS [OutTime],dbo.convertTime(Ta.HOURSWORKED) AS Duration,dbo.convertTime(Ta.LATEARRIVAL) AS 'Late By', dbo.convertTime(Ta.EARLYDEPARTURE) as 'Early By',CASE WHEN ta.Status='P' THEN 'Present' ELSE 'Absent' END  as Status ,dbo.convertTime(Ta.OTDURATION) AS Overtime FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between '" + rptfrdt1 + "' and '" + rpttodt1 + "' ");
                 DataSet ds = new DataSet();
@@ -856,7 +856,7 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             if (Session["ReportName"] == "OptLeaveTran")
             {
 
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Convert(char(10),T.dateOffice,103) as DateOffice, E.Empcode as DeptId,E.EmpName,D.Dept_Name,L.LTypeCode + ' / '+ CONVERT(varchar(10), t.LeaveValue) as LTypeCode ,l.LTypeName,    C.CompanyName,B.Branch_Name   from Tran_Attendance T,Mst_Employee E,Mst_LeaveType L,Mst_Department D,Mst_Company C,Mst_Branch B,Temp_EmpId T1    WHere T.EmpId=E.EmpId and T.LeaveCode=l.LTypeCode   ANd E.DeptId=D.DeptId and    C.companyId=E.CompanyId and b.BranchId=E.BranchId  and T.EmpId=T1.EmpId      and year(t.dateoffice)=" + Session["year"].ToString() + "   and Convert(char(10),T.dateOffice,103)  Between  '" + Session["rptfrdt"].ToString() + "' and  '" + Session["rpttodt"].ToString() + "'  ");
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Convert(char(10),T.dateOffice,103) as DateOffice, E.Empcode as DeptId,E.EmpName,D.Dept_Name,L.LTypeCode + ' / '+ CONVERT(varchar(10), t.LeaveValue) as LTypeCode ,l.LTypeName,    C.CompanyName,B.Branch_Name   from Tran_Attendance T,Mst_Employee E,Mst_LeaveType L,Mst_Department D,Mst_Company C,Mst_Branch B,Temp_EmpId T1    WHere T.EmpId=E.EmpId and T.LeaveCode=l.LTypeCode   ANd E.DeptId=D.DeptId and    C.companyId=E.CompanyId and b.BranchId=E.BranchId  and T.EmpId=T1.EmpId      and year(t.dateoffice)=" + Session["year"].ToString() + "   and cast(T.dateOffice as date)  Between  convert(date,'" + Session["rptfrdt"].ToString() + "',103) and  convert(date,'" + Session["rpttodt"].ToString() + "',103)  ");
                 ReportDataSource rds = new ReportDataSource("Monthly_Leave_TransactionDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Report_Macedonian/Monthly_Leave_Transaction.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
