@@ -125,7 +125,7 @@ public partial class SiftNotGenrate : System.Web.UI.Page
                     DataTable dtsms = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from  Sms_Api");
                     DataTable dtShift2 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from mst_shift order by shiftcode");
                     DataTable dtOfftime = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from Mst_EmpOfficeTime");
-                    AttendanceCalculation.CalculateAttendanceFast(empid, DateTime.Parse(DateTime.Now.ToString("MM/01/yyyy")), DateTime.Parse(DateTime.Now.ToString("MM/" + daysCount.ToString() + "/yyyy")), System.Web.HttpContext.Current.Session["con"].ToString(), dtShift2, dtsms, 0, dtOfftime);
+                    AttendanceCalculation.CalculateAttendanceFast(empid, new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1), new DateTime(DateTime.Now.Year, DateTime.Now.Month, daysCount), System.Web.HttpContext.Current.Session["con"].ToString(), dtShift2, dtsms, 0, dtOfftime);
                 }
                 catch (Exception)
                 {
