@@ -60,7 +60,7 @@ public partial class ApprovePunch : System.Web.UI.Page
                 }
             }
 
-            if (Session["language"] == "Persian")
+            if (Convert.ToString(Session["language"]) == "Persian")
             {
                 txtdate.Visible = false;
                 Panel6.Visible = true;
@@ -79,7 +79,7 @@ public partial class ApprovePunch : System.Web.UI.Page
 
 
                 string query = "Select t.id, e.cardno,e.empname,e.Empcode,COnvert(Char(10),t.Punchdatetime,103) as PunchDate,convert(char(5),t.PunchDatetime,108) as Time1,location from Tran_ManualPunch_loc  T,Mst_Employee E Where t.cardno=e.cardNo and e.BranchId in(" + branchper + ")  "
-                    + " And  Temp2 is NUll and  AttendanceType=1 and  COnvert(Char(10),t.Punchdatetime,112) ='" + DateTime.Now.ToString("yyyyMMdd") + "' "
+                    + " And  Temp2 is NUll and  AttendanceType=1 and  COnvert(Char(10),t.Punchdatetime,112) ='" + DateTime.Parse(Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "' "
                      + "  and  E.Deptid in(" + Session["Department_per"].ToString() + ")  Order By  Punchdatetime  Desc  ";
 
 
