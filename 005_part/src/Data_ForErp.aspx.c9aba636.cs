@@ -219,7 +219,8 @@ public class Data_ForErp : System.Web.UI.Page
                         cnt.Open();
                     // The date is bound as dd/MM/yyyy text and read back with the matching to_date
                     // mask. The time of day goes into TIME separately as HH:mm:ss text.
-                    OracleCommand oec = new OracleCommand("insert into " + OracleTableName + " (CARDNO,OFFICEPUNCH,TIME,INOUT,MC_NO,P_DAY,ISMANUAL) values(:cardno, to_date(:officepunch,'dd/mm/yyyy'),:ptime,:inout,:mcno,:pday,:ismanual)", cnt);
+                    using (OracleCommand oec = new OracleCommand("insert into " + OracleTableName + " (CARDNO,OFFICEPUNCH,TIME,INOUT,MC_NO,P_DAY,ISMANUAL) values(:cardno, to_date(:officepunch,'dd/mm/yyyy'),:ptime,:inout,:mcno,:pday,:ismanual)", cnt))
+                    {
                     oec.BindByName = true;
                     oec.Parameters.Add("cardno", EMPCODE);
                     oec.Parameters.Add("officepunch", OFFICEPUNCH.ToString("dd/MM/yyyy"));
@@ -229,7 +230,10 @@ public class Data_ForErp : System.Web.UI.Page
                     // P_DAY is always written as an empty string and ISMANUAL as "N".
                     oec.Parameters.Add("pday", pday);
                     oec.Parameters.Add("ismanual", ismanual);
-                    OracleDataReader orc1 = oec.ExecuteReader();
+                    using (OracleDataReader orc1 = oec.ExecuteReader())
+                    {
+                    }
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -321,6 +325,8 @@ public class Data_ForErp : System.Web.UI.Page
 
 
 
+            try
+            {
             DT_Lates = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
                                        @"select   *  from Tran_MachineRawPunch where      convert(varchar, punchdatetime,112)   Between   '" + fdate + "'  and   '" + tdate + "' order by  punchdatetime ");
 
@@ -335,6 +341,11 @@ public class Data_ForErp : System.Web.UI.Page
                 string Srno = DT_Lates.Rows[j]["DeviceIp_SRNo"].ToString();
                 DateTime Date_Time = DateTime.Parse(DT_Lates.Rows[j]["punchdatetime"].ToString());
                 Save_Data_inOracle(Cardno_, Date_Time, INOUT, Srno, cnt);
+            }
+            }
+            finally
+            {
+                cnt.Dispose();
             }
 
 
@@ -426,12 +437,13 @@ public class Data_ForErp : System.Web.UI.Page
                     }
 
                     // The alert is registered only when the whole loop finishes. Any failure on
-                    // one row stops the remaining rows, and no message is shown.
+                    // one row stops the remaining rows, and a failure message is shown.
                     string script = "<script> alert('Message: Data Transfer Complete')</script>";
                     Page.RegisterStartupScript("vv", script.ToString());
                 }
                 catch (Exception)
                 {
+                    Page.RegisterStartupScript("vv", "<script> alert('Message: Data Transfer Failed')</script>");
 
                 }
 
@@ -474,7 +486,7 @@ public class Data_ForErp : System.Web.UI.Page
                             DateTime Date_Time = DateTime.Parse(dtt.Rows[j]["punchdatetime"].ToString());
                        
                             DataTable DTK = Database.ExecuteTextDataTable(fullpath,
-                           @"Select EmployeeNumber from  Attendance Where EmployeeNumber=" + Cardno_ + " and AttDateandTime= '" + Date_Time.ToString("MMM dd yyyy HH:mm:ss") + "'");
+                           @"Select EmployeeNumber from  Attendance Where EmployeeNumber=" + Cardno_ + " and AttDateandTime= '" + Date_Time.ToString("MMM dd yyyy HH:mm") + "'");
                             if (DTK.Rows.Count <= 0)
                             {
                                 // The stored time keeps only hours and minutes, so two punches in
@@ -497,7 +509,7 @@ public class Data_ForErp : System.Web.UI.Page
                     }
                     catch (Exception)
                     {
-
+                        Page.RegisterStartupScript("vv", "<script> alert('Message: Data Transfer Failed')</script>");
                     }
 
 
@@ -522,17 +534,17 @@ public class Data_ForErp : System.Web.UI.Page
                            @"Select TicketNo from  AttenInfo Where TicketNo=" + Cardno_ + " and EntryDate= '" + Date_Time.ToString("MMM dd yyyy HH:mm:ss") + "'");
                                 if (DTK.Rows.Count <= 0)
                                 {
-                                    // Unlike the other targets, this count covers every row for
-                                    // the ticket on all dates, not just the punch's day. The I/O
-                                    // flag therefore alternates across days.
+                                    // Like the other targets, this count covers only the ticket's
+                                    // rows on the punch's day, so the I/O flag starts again each
+                                    // day.
                                     int totalcount = int.Parse(Database.ExecuteTextDataTable(fullpath,
-                      @"Select  isnull( count(TicketNo),0) as total from  AttenInfo Where TicketNo=" + Cardno_ + " ").Rows[0]["total"].ToString());
+                      @"Select  isnull( count(TicketNo),0) as total from  AttenInfo Where TicketNo=" + Cardno_ + " and convert(char(10), EntryDate,112)= '" + Date_Time.ToString("yyyyMMdd") + "'").Rows[0]["total"].ToString());
 
 
 
                                     // With an even total the punch is 'I', and with an odd total
                                     // it is 'O'. For example, a ticket that already has five rows
-                                    // gets 'O'.
+                                    // on that day gets 'O'.
                                     if (totalcount == 0)
                                     {
                                         Database.ExecuteText(fullpath,
@@ -566,6 +578,7 @@ public class Data_ForErp : System.Web.UI.Page
                         }
                         catch (Exception)
                         {
+                            Page.RegisterStartupScript("vv", "<script> alert('Message: Data Transfer Failed')</script>");
                         }
 
                     }
@@ -644,6 +657,7 @@ public class Data_ForErp : System.Web.UI.Page
                             }
                             catch (Exception)
                             {
+                                Page.RegisterStartupScript("vv", "<script> alert('Message: Data Transfer Failed')</script>");
                             }
                         }
                     }
@@ -836,10 +850,10 @@ public class Data_ForErp : System.Web.UI.Page
                         string Machineno = dtt.Rows[j]["machineno"].ToString();
                         DateTime Date_Time = DateTime.Parse(dtt.Rows[j]["punchdatetime"].ToString());
                        
-                        // The duplicate check compares to the second, while the insert below keeps
+                        // The duplicate check compares to the minute, as the insert below keeps
                         // only minutes.
                         DataTable DTK = Database.ExecuteTextDataTable(fullpath,
-                       @"Select EmployeeNumber from  Attendance Where EmployeeNumber=" + Cardno_ + " and AttDateandTime= '" + Date_Time.ToString("MMM dd yyyy HH:mm:ss") + "'");
+                       @"Select EmployeeNumber from  Attendance Where EmployeeNumber=" + Cardno_ + " and AttDateandTime= '" + Date_Time.ToString("MMM dd yyyy HH:mm") + "'");
                         if (DTK.Rows.Count <= 0)
                         {
                             Database.ExecuteText(fullpath,
@@ -860,7 +874,7 @@ public class Data_ForErp : System.Web.UI.Page
                 }
                 catch (Exception)
                 {
-
+                    Page.RegisterStartupScript("vv", "<script> alert('Message: Data Transfer Failed')</script>");
                 }
 
 
@@ -885,9 +899,9 @@ public class Data_ForErp : System.Web.UI.Page
                        @"Select TicketNo from  AttenInfo Where TicketNo=" + Cardno_ + " and EntryDate= '" + Date_Time.ToString("MMM dd yyyy HH:mm:ss") + "'");
                             if (DTK.Rows.Count <= 0)
                             {
-                                // The count spans all dates for the ticket, not one day.
+                                // This count covers only the ticket's rows on the punch's day.
                                 int totalcount = int.Parse(Database.ExecuteTextDataTable(fullpath,
-                  @"Select  isnull( count(TicketNo),0) as total from  AttenInfo Where TicketNo=" + Cardno_ + " ").Rows[0]["total"].ToString());
+                  @"Select  isnull( count(TicketNo),0) as total from  AttenInfo Where TicketNo=" + Cardno_ + " and convert(char(10), EntryDate,112)= '" + Date_Time.ToString("yyyyMMdd") + "'").Rows[0]["total"].ToString());
 
 
 
@@ -924,6 +938,7 @@ public class Data_ForErp : System.Web.UI.Page
                     }
                     catch (Exception)
                     {
+                        Page.RegisterStartupScript("vv", "<script> alert('Message: Data Transfer Failed')</script>");
                     }
 
                 }
@@ -997,6 +1012,7 @@ public class Data_ForErp : System.Web.UI.Page
                         }
                         catch (Exception)
                         {
+                            Page.RegisterStartupScript("vv", "<script> alert('Message: Data Transfer Failed')</script>");
                         }
                     }
                 }
