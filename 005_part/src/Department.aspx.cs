@@ -106,7 +106,7 @@ public partial class Department : System.Web.UI.Page
                         string isql5 = "Update dbo.mst_user set Department_per=Department_per+','+convert(varchar(10),(select Max(deptid) from dbo.mst_department)) where Parent_user_id=1";
                         Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), isql5);
                         
-                        string isql6 = "Update dbo.mst_user set Department_per=Department_per+','+convert(varchar(10),(select Max(deptid) from dbo.mst_department)) where Parent_user_id=" + Convert.ToInt32(Session["uid"].ToString()) + "";
+                        string isql6 = "Update dbo.mst_user set Department_per=Department_per+','+convert(varchar(10),(select Max(deptid) from dbo.mst_department)) where user_id=" + Convert.ToInt32(Session["uid"].ToString()) + " or Parent_user_id=" + Convert.ToInt32(Session["uid"].ToString()) + "";
                         Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), isql6);
                         DataTable dtUser = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select * from dbo.mst_user where user_Id=" + Convert.ToInt32(Session["uid"].ToString()) + "");
                         if (dtUser.Rows.Count > 0)
@@ -121,6 +121,7 @@ public partial class Department : System.Web.UI.Page
             {
                 string strscript = "<script> alert('Message: " + "Please check your input" + "')</script>";
                 Page.RegisterStartupScript("vv", strscript.ToString());
+                return;
             }
         }
         else
@@ -133,6 +134,7 @@ public partial class Department : System.Web.UI.Page
             {
                 string strscript = "<script> alert('Message: " + "Please check your input" + "')</script>";
                 Page.RegisterStartupScript("vv", strscript.ToString());
+                return;
             }
         }
         if (result == 1)
