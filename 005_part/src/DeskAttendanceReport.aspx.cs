@@ -58,7 +58,7 @@ public partial class DeskAttendanceReport : System.Web.UI.Page, IRequiresSession
             }
 
             // Session values are of type object, so == compares references, not string contents.
-            if (Session["language"] == "Persian")
+            if (Convert.ToString(Session["language"]) == "Persian")
             {
                 txtdate.Visible = false;
                 Panel6.Visible = true;
@@ -113,10 +113,9 @@ public partial class DeskAttendanceReport : System.Web.UI.Page, IRequiresSession
             // of 5 or less are skipped.
             string selectedDate = (date1.Substring(6, 4) + date1.Substring(0, 2) + date1.Substring(3, 2)).Replace("'", "''");
 
-            // Two dates are filtered: the desk entry must fall on the picked day, but the
-            // Tran_Attendance row must be from the server's today. For a past date, rows only
-            // appear if a device row exists for today.
-            string sql = " select  Dept_Names,Desig_Names, convert(char(5), entrytime, 108) as Desk_Check_In  ,convert(char(5), Exittime, 108) as Desk_Check_Out, convert(char(5), in1, 108) as Device_In_Punch  ,convert(char(5), out2, 108) as Device_Out_Punch ,EmpCode,EmpName ,t.EmpId, D.id from  Mst_Employee m, Tran_Attendance  t , DeskAttendance D  where m.empid = t.empid and m.empid = d.empid  and  convert(char(10), dateoffice,112)='" + DateTime.Now.ToString("yyyyMMdd") + "' and convert(char(10), Entrytime,112)='" + selectedDate + "'      and Branchid in(" + Branch_per + ")   order by  entrytime Desc";
+            // Two dates are filtered: the desk entry and the Tran_Attendance row must both fall
+            // on the picked day.
+            string sql = " select  Dept_Names,Desig_Names, convert(char(5), entrytime, 108) as Desk_Check_In  ,convert(char(5), Exittime, 108) as Desk_Check_Out, convert(char(5), in1, 108) as Device_In_Punch  ,convert(char(5), out2, 108) as Device_Out_Punch ,EmpCode,EmpName ,t.EmpId, D.id from  Mst_Employee m, Tran_Attendance  t , DeskAttendance D  where m.empid = t.empid and m.empid = d.empid  and  convert(char(10), dateoffice,112)='" + selectedDate + "' and convert(char(10), Entrytime,112)='" + selectedDate + "'      and Branchid in(" + Branch_per + ")   order by  entrytime Desc";
 
             DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), sql);
             Grid1.DataSource = dt;
@@ -213,7 +212,7 @@ public partial class DeskAttendanceReport : System.Web.UI.Page, IRequiresSession
 
     protected void txtdate1_TextChanged(object sender, EventArgs e)
     {
-        if (Session["language"] == "Persian")
+        if (Convert.ToString(Session["language"]) == "Persian")
         {
             try
             {
