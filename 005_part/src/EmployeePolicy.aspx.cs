@@ -498,6 +498,7 @@ public partial class EmployeePolicy : System.Web.UI.Page
             {
               string  script1 = "<script> alert('Message: Please check your input')</script>";
               this.Page.RegisterStartupScript("vv", script1.ToString());
+              return;
             }
         }
         else
@@ -534,6 +535,7 @@ public partial class EmployeePolicy : System.Web.UI.Page
             {
                 string	script1 = "<script> alert('Message: Please check your input')</script>";
                 this.Page.RegisterStartupScript("vv", script1.ToString());
+                return;
             }
         }
 
