@@ -137,6 +137,7 @@ public partial class LeaveApproval : System.Web.UI.Page, System.Web.SessionState
 
 
                 empid = Convert.ToInt32(dttemp.Rows[0]["Empid"].ToString());
+                ViewState["empid"] = Convert.ToDouble(dttemp.Rows[0]["Empid"].ToString());
                 TxtHours.Value = dttemp.Rows[0]["StartTime"].ToString();
                 TxttoHours.Value = dttemp.Rows[0]["EndTime"].ToString();
 
@@ -223,6 +224,7 @@ public partial class LeaveApproval : System.Web.UI.Page, System.Web.SessionState
                 emailaddress = dttemp.Rows[0]["EmailAddress"].ToString();
                 cboStatus.Text = dttemp.Rows[0]["ApprovedStatus"].ToString();
                 cname = dttemp.Rows[0]["Companyname"].ToString();
+                ViewState["cname"] = dttemp.Rows[0]["Companyname"].ToString();
 
             }
 
@@ -233,6 +235,7 @@ public partial class LeaveApproval : System.Web.UI.Page, System.Web.SessionState
     {
 
         char[] arrCharInput = { '=', '<', '>' };
+        double empid = ViewState["empid"] == null ? 0 : Convert.ToDouble(ViewState["empid"]);
 
         if (TxtEmail.Text.IndexOfAny(arrCharInput) >= 0)
         {
@@ -294,7 +297,7 @@ public partial class LeaveApproval : System.Web.UI.Page, System.Web.SessionState
                 {
                     path = path.Replace("The PriroTix Co.Limited", dtCompany.Rows[0]["CompanyName"].ToString());
                 }
-                string EmailSubject = "<b>Leave Application Status:</b><br><br><b>Leave Application from </b>" + txtfromdate.Text + " to " + txtdateto.Text + "<br><br><b>Employee Code:</b> </br> " + txtpaycode.Text + "<br><br><b>Employee Name: </b>" + txtName.Text + "<br><br><b>Department:</b> " + txtdepartment.Text + "<br><br><b>Leave Name:</b> " + cboleavename.SelectedItem.Text.ToString() + "<br>Status :" + cboStatus.Text + " <br><br><b>Remark:</b> " + Txtremark.Text + "<br><br><br><br><br><b>Thanks,</b><br><br><br>" + cname;
+                string EmailSubject = "<b>Leave Application Status:</b><br><br><b>Leave Application from </b>" + txtfromdate.Text + " to " + txtdateto.Text + "<br><br><b>Employee Code:</b> </br> " + txtpaycode.Text + "<br><br><b>Employee Name: </b>" + txtName.Text + "<br><br><b>Department:</b> " + txtdepartment.Text + "<br><br><b>Leave Name:</b> " + cboleavename.SelectedItem.Text.ToString() + "<br>Status :" + cboStatus.Text + " <br><br><b>Remark:</b> " + Txtremark.Text + "<br><br><br><br><br><b>Thanks,</b><br><br><br>" + Convert.ToString(ViewState["cname"]);
                 path = path.Replace("The PriroTix Co.Limited", "");
                 path = path.Replace("Codehere", EmailSubject);
 
@@ -377,8 +380,8 @@ public partial class LeaveApproval : System.Web.UI.Page, System.Web.SessionState
                 String EndDate = "";
                 if (Session["language"] == "Persian")
                 {
-                    StartDate = Database.getEnglishDate(txtfromdate.Text.Substring(0, 4), txtfromdate.Text.Substring(5, 2), txtfromdate.Text.Substring(8, 2), "MM/dd/yyyy");
-                    EndDate = Database.getEnglishDate(txtdateto.Text.Substring(0, 4), txtdateto.Text.Substring(5, 2), txtdateto.Text.Substring(8, 2), "MM/dd/yyyy");
+                    StartDate = Database.getEnglishDate(txtfromdate1.Text.Substring(0, 4), txtfromdate1.Text.Substring(5, 2), txtfromdate1.Text.Substring(8, 2), "MM/dd/yyyy");
+                    EndDate = Database.getEnglishDate(txtdateto1.Text.Substring(0, 4), txtdateto1.Text.Substring(5, 2), txtdateto1.Text.Substring(8, 2), "MM/dd/yyyy");
 
                 }
                 else
@@ -487,6 +490,7 @@ public partial class LeaveApproval : System.Web.UI.Page, System.Web.SessionState
 
             txtcardno.Text = dttemp.Rows[0]["CardNo"].ToString();
             empid = Convert.ToDouble(dttemp.Rows[0]["Empid"].ToString());
+            ViewState["empid"] = Convert.ToDouble(dttemp.Rows[0]["Empid"].ToString());
             txtName.Text = dttemp.Rows[0]["empname"].ToString();
             txtfarther.Text = dttemp.Rows[0]["Fathername"].ToString();
             txtdepartment.Text = dttemp.Rows[0]["Dept_Name"].ToString();
@@ -497,6 +501,7 @@ public partial class LeaveApproval : System.Web.UI.Page, System.Web.SessionState
             txtName.Text = "";
             txtfarther.Text = "";
             empid = 0;
+            ViewState["empid"] = 0d;
         }
        
     }
