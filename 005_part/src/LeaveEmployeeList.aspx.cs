@@ -112,6 +112,7 @@ public partial class LeaveEmployeeList : System.Web.UI.Page
         else
         {
             Session["Department_per"] = "0";
+            per = "0";
         }
 
         string Branch_per = "";
@@ -126,6 +127,7 @@ public partial class LeaveEmployeeList : System.Web.UI.Page
         else
         {
             Session["Branch_per"] = "0";
+            Branch_per = "0";
         }
        
         string isql2 = @"SELECT [EmpId],[EmpName],[Cardno],[EmpCode],[Dept_Name],[Desig_Name],convert(char(10),[DateofJoin],103) as [DateofJoin],d.Branch_Name as Branch  FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d    where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in(" + Branch_per + ")  and a.DeptId in(" + per + ")     Order by Branch_NAme,Empcode";
