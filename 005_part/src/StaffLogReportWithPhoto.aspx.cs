@@ -58,7 +58,7 @@ public partial class StaffLogReportWithPhoto : System.Web.UI.Page
                 {
                     Database.ExecuteText(Context.Session["con"].ToString(), "ALTER TABLE tran_machinerawpunch ALTER COLUMN punchdatetime Datetime");
                     Database.ExecuteText(Context.Session["con"].ToString(), "CREATE TABLE [dbo].[Temprature_data]( [id][bigint] IDENTITY(1, 1) NOT NULL,[Imagedata][nvarchar](max) NULL, [tran_machinerawpunch][bigint] NULL) ON[PRIMARY] TEXTIMAGE_ON[PRIMARY]");
-                    Database.ExecuteText(Context.Session["con"].ToString(), " alter table  tran_attendance  add in_temp  Nvarchar(20),in_temp  Nvarchar(20),out_temp Nvarchar(20)");
+                    Database.ExecuteText(Context.Session["con"].ToString(), " alter table  tran_attendance  add in_temp  Nvarchar(20),out_temp Nvarchar(20)");
                     Database.ExecuteText(Context.Session["con"].ToString(), " alter table  tran_machinerawpunch add temp  Nvarchar(30)");
                 }
                 catch (Exception dr)
@@ -369,6 +369,7 @@ public partial class StaffLogReportWithPhoto : System.Web.UI.Page
             HtmlTextWriter hw = new HtmlTextWriter(sw);
 
             Grid1.AllowPaging = false;
+            Binddata(txtdate.Text);
 
 
             Grid1.HeaderRow.BackColor = Color.White;
