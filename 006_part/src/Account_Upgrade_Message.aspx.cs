@@ -210,6 +210,7 @@ public partial class AccountUpgradeMessage : System.Web.UI.Page
         else
         {
             Session["Branch_per"] = "0";
+            strworkingbranch = "0";
         }
 
         string txtserch = "";
@@ -346,6 +347,7 @@ public partial class AccountUpgradeMessage : System.Web.UI.Page
 
     protected void BtnDel_Click(object sender, EventArgs e)
     {
+        CheckRights();
         foreach (GridViewRow row in Grid1.Rows)
         {
             CheckBox chkRow = (row.Cells[0].FindControl("cbRows") as CheckBox);
