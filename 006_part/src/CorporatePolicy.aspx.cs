@@ -189,6 +189,8 @@ public partial class CorporatePolicy : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            string str1 = "<script> alert('Message: Settings could not be saved. Check the values entered and the hours calculation option :')</script>";
+            this.Page.RegisterStartupScript("vv", str1.ToString());
         }
     }
     protected void Button2_Click(object sender, EventArgs e)
