@@ -51,6 +51,11 @@ public partial class Download52 : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Session["uid"] == null)
+        {
+            Response.Redirect("Default.aspx");
+            return;
+        }
         if (!IsPostBack)
         {
             if (Database.menutype == "H")
