@@ -58,7 +58,7 @@ public partial class EmployeeList : System.Web.UI.Page
             comp = "";
             // Session["Company_per"] holds a comma list of ids pasted straight into IN(...); an
             // empty string skips the company list, leaving it unbound.
-            if (Session["Company_per"].ToString().Length>0)
+            if (Session["Company_per"] != null && Session["Company_per"].ToString().Length>0)
             {
                 Branch_per = Session["Company_per"].ToString().ToString();
             comp = Session["Company_per"].ToString().ToString();
@@ -302,10 +302,21 @@ public partial class EmployeeList : System.Web.UI.Page
         string Qryp;
         Qryp = "";
 
+        string Branch_per = Convert.ToString(Session["Branch_per"]);
+        if (Branch_per.Length == 0)
+        {
+            Branch_per = ("0");
+        }
+        string Department_per = Convert.ToString(Session["Department_per"]);
+        if (Department_per.Length == 0)
+        {
+            Department_per = ("0");
+        }
+
  
             // Inner joins drop employees with no matching department, designation or branch; the
-            // pwd column appears under the DateofJoin heading.
-            Qryp = "SELECT [EmpId],[EmpName] as EmpName,[Cardno],[EmpCode],[Dept_Name],[Desig_Name],pwd  as [DateofJoin],d.Branch_Name as Branch  FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d    where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId   and  a.active=0  Order by Branch_NAme,Empcode";
+            // DateofJoin heading is left blank.
+            Qryp = "SELECT [EmpId],[EmpName] as EmpName,[Cardno],[EmpCode],[Dept_Name],[Desig_Name],''  as [DateofJoin],d.Branch_Name as Branch  FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d    where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId   and  a.active=0 and a.branchId in(" + Branch_per + ")  and a.DeptId in(" + Department_per + ")  Order by Branch_NAme,Empcode";
         
 
         DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), Qryp);
