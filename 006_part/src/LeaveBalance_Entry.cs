@@ -21,14 +21,14 @@ using TelreVo;
 /// Summary description for LeaveBalance_Entry
 /// </summary>
 public partial class LeaveBalance_Entry : System.Web.UI.Page {
-    public static string qry1;
-    public static string qry2;
-    public static string qry3;
-    public static string qry4 = "";
-    public static string qry5;
-    public static string qry6;
-    public static string shiftcode;
-    public static string empid;
+    public string qry1;
+    public string qry2;
+    public string qry3;
+    public string qry4 = "";
+    public string qry5;
+    public string qry6;
+    public string shiftcode;
+    public string empid;
     protected void Page_Load(object sender, EventArgs e) {
         Response.Cache.SetCacheability(HttpCacheability.NoCache);
 
@@ -617,7 +617,7 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
 
         if (txt1.Visible == true) {
-            string opening1 = txt1.Text;
+            string opening1 = txt1.Text.Trim().Length == 0 ? "0" : txt1.Text;
             DataTable emp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
             for (int j = 0; j <= emp.Rows.Count - 1; j++) {
                 txt1.Text = opening1;
@@ -663,7 +663,7 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
 
         if (txt2.Visible == true) {
-            string opening2 = txt2.Text;
+            string opening2 = txt2.Text.Trim().Length == 0 ? "0" : txt2.Text;
             DataTable emp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
             for (int j = 0; j <= emp.Rows.Count - 1; j++) {
                 txt2.Text = opening2;
@@ -701,7 +701,7 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
         #region Leave3
 
         if (txt3.Visible == true) {
-            string opening3 = txt3.Text;
+            string opening3 = txt3.Text.Trim().Length == 0 ? "0" : txt3.Text;
             DataTable emp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
             for (int j = 0; j <= emp.Rows.Count - 1; j++) {
                 txt3.Text = opening3;
@@ -738,7 +738,7 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
         #region Leave4
 
         if (txt4.Visible == true) {
-            string opening4 = txt4.Text;
+            string opening4 = txt4.Text.Trim().Length == 0 ? "0" : txt4.Text;
             DataTable emp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
             for (int j = 0; j <= emp.Rows.Count - 1; j++) {
                 txt4.Text = opening4;
@@ -774,7 +774,7 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
 
         if (txt5.Visible == true) {
-            string opening5 = txt5.Text;
+            string opening5 = txt5.Text.Trim().Length == 0 ? "0" : txt5.Text;
             DataTable emp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
             for (int j = 0; j <= emp.Rows.Count - 1; j++) {
                 txt5.Text = opening5;
@@ -810,7 +810,7 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
         #region Leave6
 
         if (txt6.Visible == true) {
-            string opening6 = txt6.Text;
+            string opening6 = txt6.Text.Trim().Length == 0 ? "0" : txt6.Text;
             DataTable emp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
             for (int j = 0; j <= emp.Rows.Count - 1; j++) {
                 txt6.Text = opening6;

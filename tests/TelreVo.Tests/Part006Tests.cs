@@ -198,6 +198,9 @@ namespace TelreVo.Tests
                 Page saved = await Click(site, page, "cmdchangeshift", new Dictionary<string, string> { ["txtyear"] = "2026", ["txt1"] = "5" });
                 Assert.Contains("Leave Balance Successfully update", saved.Html);
                 await Click(site, await site.Get("LeaveBalance_Entry.aspx"), "cmdchangeshift", new Dictionary<string, string> { ["txtyear"] = "2026", ["txt1"] = "1.5" });
+                // A box left blank adds nothing.
+                saved = await Click(site, await site.Get("LeaveBalance_Entry.aspx"), "cmdchangeshift", new Dictionary<string, string> { ["txtyear"] = "2026", ["txt1"] = "" });
+                Assert.Contains("Leave Balance Successfully update", saved.Html);
                 foreach (int empId in new[] { asha, ravi })
                     Assert.Equal(6.5m, System.Convert.ToDecimal(Data.Table(db, "select Opening from Mst_LeaveOpening where EmpId=@e and YearNo=2026 and LTypeCode='CL'", ("@e", empId)).Rows[0][0]));
             }
