@@ -121,6 +121,8 @@ public partial class LoanNew : System.Web.UI.Page
         catch (Exception ex)
         {
             Response.Redirect("Default.aspx", false);
+            Context.ApplicationInstance.CompleteRequest();
+            return;
         }
 
         if (!IsPostBack)
