@@ -182,6 +182,7 @@ public partial class LogManager : System.Web.UI.Page
 
     protected void Button3_Click(object sender, EventArgs e)
     {
+        int nFailed = 0;
         for (int i = 0; i <= Grid1.Rows.Count - 1; i++)
         {
             try
@@ -191,10 +192,15 @@ public partial class LogManager : System.Web.UI.Page
             }
             catch (Exception ex)
             {
+                nFailed++;
 
             }
         }
-        if (Grid1.Rows.Count > 0)
+        if (nFailed > 0)
+        {
+            StatusTxt.Text = "Fail! Attendance Save: " + nFailed + " row(s) not saved";
+        }
+        else if (Grid1.Rows.Count > 0)
         {
             string str1 = "<script> alert('Message: Attendance Save Successfully')</script>";
             this.Page.RegisterStartupScript("vv", str1.ToString());
