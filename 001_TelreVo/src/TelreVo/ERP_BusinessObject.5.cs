@@ -679,7 +679,7 @@ namespace TelreVo
         {
             try
             {
-                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_dbo.mst_employee_Print", null);
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "[Select_dbo.mst_employee_Print]", null);
 
             }
             catch (SqlException e)
