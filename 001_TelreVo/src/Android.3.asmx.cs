@@ -200,7 +200,7 @@ public partial class Android : System.Web.Services.WebService
 
         if ((QueryTable(sdocSQLconnection, "select user_login_id from mst_user   Where  user_login_id=@UserLoginId", new SqlParameter("@UserLoginId", username.Trim())).Rows.Count > 0))
         {
-
+            foreach (string v in new[] { Active, instat, OutStat, AbsentStat, andriodstate, LateStat }) if (v != null && v.Trim() != "") int.Parse(v);
             Database.ExecuteText(sdocSQLconnection, "Delete from  SMS_API");
             try
             {

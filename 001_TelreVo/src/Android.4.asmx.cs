@@ -311,12 +311,13 @@ public partial class Android : System.Web.Services.WebService
             }
             try
             {
-                SqlCommand cmd16 = new SqlCommand("Insert into dbo.mst_employee(branch_access,empname,Fathername,empcode,cardno,Companyid,deptid,desigid,Branchid,OTimePoliceId,Shiftid,shiftcode,ShiftStartDate,DateOfJoin,ReginDate,pwd,firstoffday,isautoshift,PhoneNo,DateofBirth,EmailAddress,cardno1,ActiveGeo,minuts) values(@branch_access, @empname,'',@empcode,@cardno," + companyid + "," + deptid + "," + desgid + "," + branchid + "," + otimepoliceId + "," + sr.Replace("&nbsp;", "") + ",@shiftcode,'" + (DateTime.Now).ToString("01/01/yyyy") + "','" + (DateTime.Now).ToString("01/01/yyyy") + "','',@empcode,'Sunday',0,'','','',''," + ActiveGeo + ",60)", conn);
+                SqlCommand cmd16 = new SqlCommand("Insert into dbo.mst_employee(branch_access,empname,Fathername,empcode,cardno,Companyid,deptid,desigid,Branchid,OTimePoliceId,Shiftid,shiftcode,ShiftStartDate,DateOfJoin,ReginDate,pwd,firstoffday,isautoshift,PhoneNo,DateofBirth,EmailAddress,cardno1,ActiveGeo,minuts) values(@branch_access, @empname,'',@empcode,@cardno," + companyid + "," + deptid + "," + desgid + "," + branchid + "," + otimepoliceId + "," + sr.Replace("&nbsp;", "") + ",@shiftcode,'" + (DateTime.Now).ToString("01/01/yyyy") + "','" + (DateTime.Now).ToString("01/01/yyyy") + "','',@empcode,'Sunday',0,@phoneno,'','',''," + ActiveGeo + ",60)", conn);
                 cmd16.Parameters.AddWithValue("@branch_access", branch_access ?? "");
                 cmd16.Parameters.AddWithValue("@empname", Employeename ?? "");
                 cmd16.Parameters.AddWithValue("@empcode", Empcode ?? "");
                 cmd16.Parameters.AddWithValue("@cardno", sReplicate(Cardno, 8) ?? "");
                 cmd16.Parameters.AddWithValue("@shiftcode", Shift ?? "");
+                cmd16.Parameters.AddWithValue("@phoneno", Phoneno ?? "");
                 cmd16.ExecuteReader();
 
                 string shiftcode = "";

@@ -53,16 +53,18 @@ public partial class Android : System.Web.Services.WebService
                     Database.ExecuteTextDataTable(tran_string, Str1);
 
                     Process_Data.GenerateDutyRegisterforMonthFast(Convert.ToInt32( Dt.Rows[0]["empid"].ToString())
-                        ,DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), tran_string, 0);
+                        ,DateTime.Today, DateTime.Today, tran_string, 0);
                     DataTable Dtsms =Database.ExecuteTextDataTable(tran_string, "Select * from  Sms_Api");
                     DataTable dts = Database.ExecuteTextDataTable(tran_string, "Select * from mst_shift order by shiftcode");
                     DataTable dtOffice = Database.ExecuteTextDataTable(tran_string, "Select * from Mst_EmpOfficeTime");
 
                     AttendanceCalculation.CalculateAttendanceFast(Convert.ToInt32( Dt.Rows[0]["empid"].ToString())
-                        , DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), tran_string, dts, Dtsms, 0, dtOffice);
+                        , DateTime.Today, DateTime.Today, tran_string, dts, Dtsms, 0, dtOffice);
                 }
                 catch (Exception er)
                 {
+                    stringArray[0] = er.ToString();
+                    return stringArray;
                 }
                 stringArray[0] = Loaction1;
                 JObject json2 = new JObject();
@@ -90,13 +92,13 @@ public partial class Android : System.Web.Services.WebService
                     Database.ExecuteTextDataTable(tran_string, Str1);
 
                      Process_Data.GenerateDutyRegisterforMonthFast(Convert.ToInt32(Dt.Rows[0]["empid"].ToString())
-                         , DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), tran_string, 0);
+                         , DateTime.Today, DateTime.Today, tran_string, 0);
                     DataTable Dtsms = Database.ExecuteTextDataTable(tran_string, "Select * from  Sms_Api");
                     DataTable dts = Database.ExecuteTextDataTable(tran_string, "Select * from mst_shift order by shiftcode");
                     DataTable dtOffice = Database.ExecuteTextDataTable(tran_string, "Select * from Mst_EmpOfficeTime");
 
                     AttendanceCalculation.CalculateAttendanceFast(Convert.ToInt32(Dt.Rows[0]["empid"].ToString())
-                        , DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), tran_string, dts, Dtsms, 0, dtOffice);
+                        , DateTime.Today, DateTime.Today, tran_string, dts, Dtsms, 0, dtOffice);
 
 
 
@@ -180,6 +182,8 @@ public partial class Android : System.Web.Services.WebService
                 }
                 catch (Exception er)
                 {
+                    stringArray[0] = er.ToString();
+                    return stringArray;
                 }
             }
             stringArray[0] = Loaction1;
@@ -196,19 +200,20 @@ public partial class Android : System.Web.Services.WebService
                     Database.ExecuteTextDataTable(tran_string, Str1);
 
                      Process_Data.GenerateDutyRegisterforMonthFast(Convert.ToInt32(Dt.Rows[0]["empid"].ToString())
-                         , DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), tran_string, 0);
+                         , DateTime.Today, DateTime.Today, tran_string, 0);
                     DataTable Dtsms = Database.ExecuteTextDataTable(tran_string, "Select * from  Sms_Api");
                     DataTable dts = Database.ExecuteTextDataTable(tran_string, "Select * from mst_shift order by shiftcode");
                     DataTable dtOffice = Database.ExecuteTextDataTable(tran_string, "Select * from Mst_EmpOfficeTime");
 
                     AttendanceCalculation.CalculateAttendanceFast(Convert.ToInt32(Dt.Rows[0]["empid"].ToString())
-                        , DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), DateTime.Parse(System.DateTime.Now.ToString("MM/dd/yyyy")), tran_string, dts, Dtsms, 0, dtOffice);
+                        , DateTime.Today, DateTime.Today, tran_string, dts, Dtsms, 0, dtOffice);
 
                 }
             }
             catch (Exception ee)
             {
                 stringArray[0] = ee.ToString();
+                return stringArray;
             }
             stringArray[0] = "Attendance Mark Done";
         }
