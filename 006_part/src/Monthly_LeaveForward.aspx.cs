@@ -13,17 +13,17 @@ using System.Xml;
 
 public partial class Monthly_LeaveForward :System.Web.UI.Page 
 {
-    public static string qry1;
-    public static string qry2;
-    public static string qry3;
-    public static string qry4 = "";
-    public static string qry5;
+    public string qry1;
+    public string qry2;
+    public string qry3;
+    public string qry4 = "";
+    public string qry5;
    
    
-    public static string qry6;
+    public string qry6;
 
-   public static string shiftcode;
-   public static  string empid;
+   public string shiftcode;
+   public  string empid;
   
 
 
@@ -736,6 +736,7 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
 
 
       
+        foreach (TextBox box in new[] { txt1, txt2, txt3, txt4, txt5, txt6 }) if (box.Text.Trim().Length == 0) box.Text = "0";
         inyear = Convert.ToInt32(txtyear.Text);
         if (txt1.Visible == true)
         {
