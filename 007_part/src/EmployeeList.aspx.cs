@@ -339,6 +339,7 @@ public partial class EmployeeList : System.Web.UI.Page
         else
         {
             Session["Branch_per"] = "0";
+            strbo = "0";
         }
         string strdept = "";
         if (Session["Department_per"] != null)
@@ -352,6 +353,7 @@ public partial class EmployeeList : System.Web.UI.Page
         else
         {
             Session["Department_per"] = "0";
+            strdept = "0";
         }
         string strsearch = "";
         if (Request.QueryString["searchemp"] != null)
@@ -732,6 +734,7 @@ public partial class EmployeeList : System.Web.UI.Page
         else
         {
             Session["Branch_per"] = "0";
+            strbo = "0";
         }
         string strdept = "";
         if (Session["Department_per"] != null)
@@ -745,6 +748,7 @@ public partial class EmployeeList : System.Web.UI.Page
         else
         {
             Session["Department_per"] = "0";
+            strdept = "0";
         }
 
 

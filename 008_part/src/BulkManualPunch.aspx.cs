@@ -262,6 +262,7 @@ public partial class BulkManualPunch : System.Web.UI.Page
         else
         {
             Session["Branch_per"]="0";
+            bb = "0";
             
         }
 
@@ -280,6 +281,7 @@ public partial class BulkManualPunch : System.Web.UI.Page
         else
         {
             Session["Department_per"] = "0";
+            dd = "0";
         }
 
          string   sql = "SELECT [EmpId],[EmpName] as  EmpName,[Cardno],[EmpCode],[Dept_Name],[Desig_Name],pwd  as [DateofJoin],d.Branch_Name as Branch  FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d " +
@@ -399,6 +401,7 @@ public partial class BulkManualPunch : System.Web.UI.Page
         else
         {
             Session["Branch_per"] = "0";
+            bb = "0";
 
         }
 
@@ -417,6 +420,7 @@ public partial class BulkManualPunch : System.Web.UI.Page
         else
         {
             Session["Department_per"] = "0";
+            dd = "0";
         }
 
 
