@@ -155,6 +155,7 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
             txtdateto.Text = DateTime.Today.ToString("dd/MM/yyyy");
 
             empid = Convert.ToInt32(Session["empid"].ToString());
+            ViewState["empid"] = Convert.ToInt32(Session["empid"].ToString());
             string strdate = txtfromdate.Text.Substring(6, 4).ToString();
             DataTable datatablevv4k = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select sum(m.Opening) as Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + strdate + ") as Consume,sum(m.Opening)-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + strdate + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + empid + " and YearNo=" + strdate + "  Group BY m.LTypeCode");
             GridView1.EmptyDataText = "No Data Found";
@@ -254,6 +255,7 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
 
     protected void cmdsave_Click(object sender, EventArgs e)
     {
+        double empid = ViewState["empid"] == null ? 0 : Convert.ToDouble(ViewState["empid"]);
 
         string strfromdate = txtfromdate.Text.ToString().Substring(6, 4) + "/" + txtfromdate.Text.ToString().Substring(3, 2) + "/" + txtfromdate.Text.ToString().Substring(0, 2);
 
@@ -483,6 +485,7 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
         {
             txtcardno.Text = emp.Rows[0]["CardNo"].ToString();
             empid = Convert.ToDouble(emp.Rows[0]["Empid"].ToString());
+            ViewState["empid"] = Convert.ToDouble(emp.Rows[0]["Empid"].ToString());
             txtName.Text = emp.Rows[0]["empname"].ToString();
             txtfarther.Text = emp.Rows[0]["Fathername"].ToString();
             Superiorid = int.Parse(emp.Rows[0]["SuperiourName"].ToString());
@@ -494,6 +497,7 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
             txtName.Text = "";
             txtfarther.Text = "";
             empid = 0;
+            ViewState["empid"] = 0d;
             Superiorid = 0;
             txtdepartment.Text = "";
             string asd = "<script> alert('Message: No Employee Found')</script>";
