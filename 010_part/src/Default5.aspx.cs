@@ -543,7 +543,7 @@ public partial class signup : System.Web.UI.Page
             }
             catch (Exception er)
             {
-                ScriptManager.RegisterStartupScript(this, GetType(), "dd", "alert('" + "Message:" + er.ToString() + " !');sig();", true);
+                ScriptManager.RegisterStartupScript(this, GetType(), "dd", "alert('" + "Message: Account could not be created ! Please try again." + "');sig();", true);
                 ScriptManager.RegisterStartupScript(this, GetType(), "hideload", "sig();", true);
                 return;
 
@@ -688,7 +688,7 @@ public partial class signup : System.Web.UI.Page
         {
 
             ScriptManager.RegisterStartupScript(this, GetType(), "hideload", "sig();", true);
-            string script22 = "<script> alert('" + "Message: " + ex1.ToString() + "');sig();</script>";
+            string script22 = "<script> alert('" + "Message: Database setup failed ! Please try again." + "');sig();</script>";
             Page.RegisterStartupScript("vv", script22.ToString());
         }
 
