@@ -68,7 +68,7 @@ public partial class GpsLogReport : System.Web.UI.Page
                 {
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "ALTER TABLE tran_machinerawpunch ALTER COLUMN punchdatetime Datetime");
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "CREATE TABLE [dbo].[Temprature_data]( [id][bigint] IDENTITY(1, 1) NOT NULL,[Imagedata][nvarchar](max) NULL, [tran_machinerawpunch][bigint] NULL) ON[PRIMARY] TEXTIMAGE_ON[PRIMARY]");
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " alter table  tran_attendance  add in_temp  Nvarchar(20),in_temp  Nvarchar(20),out_temp Nvarchar(20)");
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " alter table  tran_attendance  add in_temp  Nvarchar(20),out_temp Nvarchar(20)");
 
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " alter table  tran_machinerawpunch add temp  Nvarchar(30)");
 
