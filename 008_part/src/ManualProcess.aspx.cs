@@ -16,10 +16,10 @@ public partial class ManualProcess : System.Web.UI.Page
 {
     public static TimeSpan totaltime;
     public static TimeSpan totaltime1;
-    public static string qry1;
-    public static string qry2;
-    public static string qry3;
-    public static string qry4 = "";
+    public string qry1;
+    public string qry2;
+    public string qry3;
+    public string qry4 = "";
 
     #region "Shift"
 

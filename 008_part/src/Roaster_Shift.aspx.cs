@@ -17,9 +17,9 @@ public partial class Roaster_Shift : System.Web.UI.Page
 {
     public static TimeSpan totaltime;
     public static TimeSpan totaltime1;
-    public static string qry4 = "";
+    public string qry4 = "";
 
-    public static string qry1, qry2, qry3;
+    public string qry1, qry2, qry3;
     protected void Page_Load(object sender, EventArgs e)
     {
         Response.Cache.SetCacheability(HttpCacheability.NoCache);

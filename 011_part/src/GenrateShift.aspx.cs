@@ -19,12 +19,12 @@ using System.Web.Services;
 public partial class GenrateShift : System.Web.UI.Page
 {
     
-    public static string qry4 = "";
+    public string qry4 = "";
     public static TimeSpan totaltime;
     public static TimeSpan totaltime1;
-    public static string qry1;
-    public static string qry2;
-    public static string qry3;
+    public string qry1;
+    public string qry2;
+    public string qry3;
     protected void Page_Load(object sender, EventArgs e)
     {
         Response.Cache.SetCacheability(HttpCacheability.NoCache);

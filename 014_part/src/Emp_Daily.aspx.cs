@@ -13,9 +13,9 @@ using System.Xml;
 
 public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
 {
-    public static string qry1;
-    public static string qry2;
-    public static string qry3, qry4 = "";
+    public string qry1;
+    public string qry2;
+    public string qry3, qry4 = "";
 
     private string Encryptdata(string password)
     {

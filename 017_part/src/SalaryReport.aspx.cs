@@ -23,12 +23,12 @@ public partial class SalaryReport : System.Web.UI.Page
 {
     public static TimeSpan totaltime;
     public static TimeSpan totaltime1;
-    public static string qry4 = "";
+    public string qry4 = "";
 
 
-    public static string qry1;
-    public static string qry2;
-    public static string qry3;
+    public string qry1;
+    public string qry2;
+    public string qry3;
 
     protected System.Web.UI.WebControls.Label lblSalaryReport;
     protected System.Web.UI.WebControls.Label lblSelectMonth;
