@@ -16,10 +16,10 @@ public partial class ChangeShift : Page
 {
     public static TimeSpan totaltime;
     public static TimeSpan totaltime1;
-    public static string qry1;
-    public static string qry2;
-    public static string qry3;
-    public static string qry4 = "";
+    public string qry1;
+    public string qry2;
+    public string qry3;
+    public string qry4 = "";
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -2145,7 +2145,7 @@ public partial class ChangeShift : Page
 
             string dtf = System.DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss");
 
-            string file1 = (dtf + System.IO.Path.GetFileName(FileUpload1.PostedFile.FileName));
+            string file1 = (dtf + Guid.NewGuid().ToString("N") + ".csv");
             string rootPath = "Databasebackup"; //Folder Name
             string savePathExcel = file1;
             Save_Path_Shift = System.IO.Path.Combine(System.IO.Path.Combine(Request.PhysicalApplicationPath, rootPath), System.IO.Path.GetFileName(savePathExcel));

@@ -10,7 +10,7 @@ using Aspose.Excel;
 
 public partial class UploadManual_Punch : System.Web.UI.Page
 {
-    public static string qry1, qry2, qry3, qry4 = "";
+    public string qry1, qry2, qry3, qry4 = "";
     public static TimeSpan totaltime, totaltime1;
 
     protected void Page_Load(object sender, EventArgs e)
@@ -203,7 +203,7 @@ public partial class UploadManual_Punch : System.Web.UI.Page
 
             string folderPath = "Databasebackup";
          
-            string CompleteName = getTime + Path.GetFileName(FileUpload1.PostedFile.FileName);
+            string CompleteName = getTime + Guid.NewGuid().ToString("N") + ".csv";
             strFilePath = Path.Combine(Path.Combine(Request.PhysicalApplicationPath, folderPath), Path.GetFileName(CompleteName));
             FileUpload1.PostedFile.SaveAs(strFilePath);
             msg.Text = "file successfully uploaded....";

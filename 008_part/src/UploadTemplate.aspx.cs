@@ -287,7 +287,7 @@ public partial class UploadTemplate : System.Web.UI.Page
             string strFolder;
             string strFile;
             strFolder = "Databasebackup";
-            strFile = strFileName + FileUpload1.PostedFile.FileName;
+            strFile = strFileName + Guid.NewGuid().ToString("N") + ".csv";
             strFileNewName = System.IO.Path.Combine(System.IO.Path.Combine(Request.PhysicalApplicationPath, strFolder), System.IO.Path.GetFileName(strFile));
             FileUpload1.PostedFile.SaveAs(strFileNewName);
             msg.Text = "file successfully uploaded....";
@@ -364,7 +364,7 @@ public partial class UploadTemplate : System.Web.UI.Page
                                         Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), sSQL);
                                    
 
-                                        sSQL = "Update dbo.mst_user set Department_per=Department_per+','+convert(varchar(10),(select Max(deptid) from dbo.mst_department)) where Parent_user_id=" + Session["uid"].ToString() + "";
+                                        sSQL = "Update dbo.mst_user set Department_per=Department_per+','+convert(varchar(10),(select Max(deptid) from dbo.mst_department)) where user_id=" + Session["uid"].ToString() + " or Parent_user_id=" + Session["uid"].ToString() + "";
                                         Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), sSQL);
 
                                         DataTable user_dept_per1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Department_per from dbo.mst_user where user_Id=" + Session["uid"].ToString() + "");

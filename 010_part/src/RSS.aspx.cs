@@ -107,7 +107,7 @@ public partial class RSS : System.Web.UI.Page
 
             string folderPath = "Databasebackup";
             string nnn = "";
-            nnn = today + FileUpload1.PostedFile.FileName;
+            nnn = today + Guid.NewGuid().ToString("N") + ".csv";
             // Save the Uploaded File to the Server.
             string strFileName = "";
             strFileName = Path.Combine(Path.Combine(Request.PhysicalApplicationPath, folderPath), Path.GetFileName(nnn));

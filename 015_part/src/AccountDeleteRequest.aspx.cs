@@ -84,7 +84,7 @@ public partial class AccountDeleteRequest : System.Web.UI.Page
         {
             string file_name = DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss");
             string folderPath = "Databasebackup";
-            string file_name1 = file_name + FileUpload1.PostedFile.FileName;
+            string file_name1 = file_name + Guid.NewGuid().ToString("N") + ".csv";
             targetPath = System.IO.Path.Combine(System.IO.Path.Combine(Request.PhysicalApplicationPath, folderPath), System.IO.Path.GetFileName(file_name1));
             FileUpload1.PostedFile.SaveAs(targetPath);
             msg.Text = "file successfully uploaded....";
