@@ -168,12 +168,12 @@ public static partial class Process_Data
                 // or not a leave or holiday flag applies.
                 if (rslve.Rows.Count > 0 || isholiday==1 )
                 {
-                    cmdstrdat = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + dtgetinout.Rows[j]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
+                    cmdstrdat = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Shift,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + dtgetinout.Rows[j]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
                     rsRaw = Database.ExecuteTextDataTable(con, cmdstrdat);
                 }
                 else
                 {
-                    cmdstrdat = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + dtgetinout.Rows[j]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
+                    cmdstrdat = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Shift,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + dtgetinout.Rows[j]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
                     rsRaw = Database.ExecuteTextDataTable(con, cmdstrdat);
                 }
                 if (rsRaw.Rows.Count > 0)
@@ -203,9 +203,9 @@ public static partial class Process_Data
                 // previous-out logic below depends on that order.
                 for (rowno = 0; rowno <= rsRaw.Rows.Count - 1; rowno++)
                 {
-                    int Sms1 = 0;
-                    int Sms2 = 0;
-                    int latesms1 = 0;
+                    int Sms1 = rsRaw.Rows[rowno]["Sms1"].ToString() == "1" ? 1 : 0;
+                    int Sms2 = rsRaw.Rows[rowno]["Sms2"].ToString() == "1" ? 1 : 0;
+                    int latesms1 = rsRaw.Rows[rowno]["latesms1"].ToString() == "1" ? 1 : 0;
                     int Sms3 = 0;
                     string rcdid = "";
                     string imgstixcolock = "";
@@ -602,6 +602,9 @@ public static partial class Process_Data
                         {
                             sistart = CommonFunctions.FmtTime("0.00");
                         }
+                        aftertime2 = DateTime.Parse(staticdate.Date.ToString("yyyy-MM-dd") + " " + HC2Start);
+                        aftertime2 = aftertime2.AddHours(double.Parse(sistart.ToString().Trim().Substring(0, 2)));
+                        aftertime2 = aftertime2.AddMinutes(double.Parse(sistart.ToString().Trim().Substring(3, 2)));
                     }
 
                     DataTable dtout = null;
@@ -1166,12 +1169,12 @@ public static partial class Process_Data
                             // These three checks run in order and the last one that matches wins.
                             // For example, with PresentDuration 08:00 and HalfDayAbsentHour 04:00:
                             // 500 minutes gives P, 300 gives P/2 and 200 gives A. Exactly 480
-                            // matches the second check's <= and ends as P/2.
+                            // fails the second check's < and stays P.
                             if (HoursWorked >= T1P && getins != "OFF")
                             {
                                 status = "P"; PresentValue = 1; AbsentValue = 0;
                             }
-                            if (HoursWorked <= T1P && T1P >= T1H && T1H >= 0 && getins != "OFF")
+                            if (HoursWorked < T1P && T1P >= T1H && T1H >= 0 && getins != "OFF")
                             {
                                 status = "P/2"; PresentValue = 0.5; AbsentValue = 0.5;
                             }
@@ -1511,7 +1514,7 @@ public static partial class Process_Data
                             string inDateTime = In1.Substring(1, In1.Length - 2);
                             string lateHour = dtgetinout.Rows[0]["LateHour"].ToString().Replace(".", ":");
                             string earlyHour = dtgetinout.Rows[0]["EarlyHour"].ToString().Replace(".", ":");
-                            int lateMin = TimeSpan.Parse(lateHour).Minutes;
+                            int lateMin = (int)TimeSpan.Parse(lateHour).TotalMinutes;
                             int earlyMin = TimeSpan.Parse(earlyHour).Minutes;
                             if (inDateTime.Length > 10)
                             {
@@ -1530,8 +1533,8 @@ public static partial class Process_Data
                                     LateArrivalbank = 0;
                                 }
                             }
-                            // Only the minutes part of LateHour is tested, so a tolerance such as
-                            // "01:00" (0 minutes part) clears late arrival for the day.
+                            // The whole LateHour in minutes is tested, so only a tolerance of
+                            // "00:00" clears late arrival for the day.
                             if (lateMin == 0)
                             {
                                 LateArrivalbank = 0;
@@ -2191,6 +2194,7 @@ public static partial class Process_Data
                                                             // For e-mail the flag is stored before sending, so a
                                                             // failed send is not tried again on the next run.
                                                             Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + rsRaw.Rows[rowno]["RowId"].ToString() + "");
+                                                            latesms1 = 1;
                                                             SendEmail sndm = new SendEmail();
                                                             try
                                                             {
@@ -2223,6 +2227,7 @@ public static partial class Process_Data
                                                                 CommonFunctions cmet = new CommonFunctions();
                                                                 cmet.SendNotificationFromFirebaseCloud(abc, dtgetinout.Rows[0]["DeviceToken"].ToString(), "notification", 0, "");
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + rsRaw.Rows[rowno]["RowId"].ToString() + "");
+                                                                latesms1 = 1;
                                                             }
                                                             if (dtgetinout.Rows[0]["type"].ToString() == "2")
                                                             {
@@ -2244,6 +2249,7 @@ public static partial class Process_Data
                                                                         CommonFunctions cmet = new CommonFunctions();
                                                                         cmet.SendNotificationFromFirebaseCloud(abc, dtfirerootadmin.Rows[jk]["DeviceToken"].ToString(), "Biometric Attendance", 1, profilePic);
                                                                         Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + rsRaw.Rows[rowno]["RowId"].ToString() + "");
+                                                                        latesms1 = 1;
                                                                     }
                                                                     if (dtfirerootadmin.Rows[jk]["type"].ToString() == "2")
                                                                     {
@@ -2365,6 +2371,7 @@ public static partial class Process_Data
                                                         if (dtgetinout.Rows[0]["EmailAddress"].ToString().Trim().Length > 3)
                                                         {
                                                             Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + rsRaw.Rows[rowno]["RowId"].ToString() + "");
+                                                            Sms1 = 1;
                                                             SendEmail sndm = new SendEmail();
                                                             try
                                                             {
@@ -2396,12 +2403,14 @@ public static partial class Process_Data
                                                                 CommonFunctions cmet = new CommonFunctions();
                                                                 cmet.SendNotificationFromFirebaseCloud(abc, dtgetinout.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + rsRaw.Rows[rowno]["RowId"].ToString() + "");
+                                                                Sms1 = 1;
                                                             }
                                                             if (dtgetinout.Rows[0]["type"].ToString() == "2")
                                                             {
                                                                 CommonFunctions cmet = new CommonFunctions();
                                                                 cmet.SendNotificationFromFirebaseCloud(abc, dtgetinout.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + rsRaw.Rows[rowno]["RowId"].ToString() + "");
+                                                                Sms1 = 1;
                                                             }
                                                         }
 
@@ -2413,12 +2422,14 @@ public static partial class Process_Data
                                                                 CommonFunctions cmet = new CommonFunctions();
                                                                 cmet.SendNotificationFromFirebaseCloud(abc, rsRootU.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, profilePic);
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + rsRaw.Rows[rowno]["RowId"].ToString() + "");
+                                                                Sms1 = 1;
                                                             }
                                                             if (rsRootU.Rows[0]["type"].ToString() == "2")
                                                             {
                                                                 CommonFunctions cmet = new CommonFunctions();
                                                                 cmet.SendNotificationFromFirebaseCloud(abc, rsRootU.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, profilePic);
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + rsRaw.Rows[rowno]["RowId"].ToString() + "");
+                                                                Sms1 = 1;
                                                             }
                                                         }
                                                     }
@@ -2439,7 +2450,7 @@ public static partial class Process_Data
                                                 // An out notice is sent only when there is an out
                                                 // time and the Sms2, OutStat and Sms3 flags allow
                                                 // it.
-                                                if (rsRaw.Rows[rowno]["Sms2"].ToString() == "" || (rsRaw.Rows[rowno]["Sms2"].ToString() == "0" && dtcheckapi.Rows[0]["OutStat"].ToString() == "1" || rsRaw.Rows[rowno]["Sms3"].ToString() == "0"))
+                                                if (rsRaw.Rows[rowno]["Sms2"].ToString() == "" || (rsRaw.Rows[rowno]["Sms2"].ToString() == "0" && dtcheckapi.Rows[0]["OutStat"].ToString() == "1" && rsRaw.Rows[rowno]["Sms3"].ToString() == "0"))
                                                 {
                                                     if (dtcheckapi.Rows[0]["andriodstate"].ToString() == "1")
                                                     {
@@ -2622,9 +2633,7 @@ public static partial class Process_Data
                                                         if (dtgetinout.Rows[j]["PhoneNo"].ToString().Length > 9)
                                                         {
                                                             SendSms.Present_OutSms(abcOut, "", rsRaw.Rows[rowno]["RowId"].ToString(), con, imgname);
-                                                            // Sms2 is set to 0 after sending, so the stored flag
-                                                            // does not block later out notices.
-                                                            Sms2 = 0;
+                                                            Sms2 = 1;
                                                         }
                                                     }
                                                     else if (dtcheckapi.Rows[0]["Active"].ToString().Trim() == "3")

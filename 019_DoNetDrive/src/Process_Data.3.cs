@@ -154,7 +154,7 @@ public static partial class Process_Data
 				// Only days that already have a Tran_Attendance row are processed. This method
 				// never creates rows. The ascending order matters because the auto-shift code
 				// reads Out2 from the previous row.
-				string attendanceSql = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + dt3.Rows[empRow]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
+				string attendanceSql = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Shift,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + dt3.Rows[empRow]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
 				dt = Database.ExecuteTextDataTable(con, attendanceSql);
 
 				if (dt3.Rows[0]["IsAutoShift"].ToString() == "True")
@@ -175,9 +175,9 @@ public static partial class Process_Data
 				// because the variables are declared outside the loop.
 				while (i <= dt.Rows.Count - 1)
 				{
-					int smsIn = 0;
-					int smsOut = 0;
-					int smsLate = 0;
+					int smsIn = dt.Rows[i]["Sms1"].ToString() == "1" ? 1 : 0;
+					int smsOut = dt.Rows[i]["Sms2"].ToString() == "1" ? 1 : 0;
+					int smsLate = dt.Rows[i]["latesms1"].ToString() == "1" ? 1 : 0;
 					int sms3 = 0;
 					string remark = "";
 
@@ -222,9 +222,8 @@ public static partial class Process_Data
 					holidayend = "";
 					ERR = "";
 
-					// An empty ShiftAttended that is not DBNull falls back to a "Shift" column.
-					// That column is not selected in attendanceSql, so the fallback depends on the
-					// returned row carrying it.
+					// An empty ShiftAttended that is not DBNull falls back to the "Shift" column
+					// selected in attendanceSql.
 					if (dt.Rows.Count > 0)
 					{
 						valHlf1 = dt.Rows[i]["ShiftAttended"].ToString();
@@ -526,6 +525,11 @@ public static partial class Process_Data
 						// lunch-deduction code uses them as minute offsets that widen the lunch
 						// punch window.
 						s11 = holidaystart;
+						try { holidaystart = CommonFunctions.FmtTime(dr55[0]["MaxLateGoing2"].ToString().Replace(":", ".")); }
+						catch (Exception) { holidaystart = CommonFunctions.FmtTime("0.00"); }
+						BK2end = DateTime.Parse(dtt.Date.ToString("yyyy-MM-dd") + " " + s11);
+						BK2end = BK2end.AddHours(Double.Parse(holidaystart.Trim().Substring(0, 2)));
+						BK2end = BK2end.AddMinutes(Double.Parse(holidaystart.Trim().Substring(3, 2)));
 
 						#endregion
 					}
@@ -937,11 +941,8 @@ public static partial class Process_Data
 							}
 							else
 							{
-								// This branch expects lunchStart to be a full timestamp, but it
-								// holds "HH:mm" by now. Substring(11,5) then throws, the exception
-								// is swallowed, and no lunch is deducted.
-								TimeSpan bk11 = TimeSpan.Parse(lunchStart.Substring(11, 5));
-								TimeSpan bk21 = TimeSpan.Parse(lunchEnd.Substring(11, 5));
+								TimeSpan bk11 = TimeSpan.Parse(lunchStart);
+								TimeSpan bk21 = TimeSpan.Parse(lunchEnd);
 								lunchDeduct = bk21.Subtract(bk11).Hours * 60 + bk21.Subtract(bk11).Minutes;
 
 								if (WorkingDur > lunchDeduct)
@@ -1106,8 +1107,8 @@ public static partial class Process_Data
 							int presenthour = tspre.Hours * 60 + tspre.Minutes;
 
 							// These checks run in order and later ones win. At least presenthour
-							// gives P. At most presenthour gives P/2, which also catches exactly
-							// presenthour. Below halfdayabsenthour gives A. Example: with
+							// gives P. Less than presenthour gives P/2, so exactly presenthour
+							// stays P. Below halfdayabsenthour gives A. Example: with
 							// PresentDuration 08:00 and HalfDayAbsentHour 04:00, 300 minutes gives
 							// P/2 and 200 minutes gives A.
 							if (WorkingDur >= presenthour && valHlf1 != "OFF")
@@ -1116,7 +1117,7 @@ public static partial class Process_Data
 								PresentValue = 1;
 								AbsentValue = 0;
 							}
-							if ((WorkingDur <= presenthour) && (presenthour >= halfdayhour) && (halfdayhour >= 0 && valHlf1 != "OFF"))
+							if ((WorkingDur < presenthour) && (presenthour >= halfdayhour) && (halfdayhour >= 0 && valHlf1 != "OFF"))
 							{
 								outday = "P/2";
 								PresentValue = 0.5;
@@ -1344,8 +1345,6 @@ public static partial class Process_Data
 						}
 						if (dt3.Rows[0]["twoShiftinaday"].ToString().Trim() == "1")
 						{
-							// BK2end is never assigned, so this window ends at DateTime's default
-							// value.
 							dtBreak2 = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno ='" + cardNo + "' and punchdatetime Between  '" + BK2beg.ToString("yyyy-MM-dd HH:mm") + "' and '" + BK2end.ToString("yyyy-MM-dd HH:mm") + "'  " + fsql);
 							if (dtBreak2.Rows[0]["intime"] != DBNull.Value)
 							{
@@ -1445,9 +1444,9 @@ public static partial class Process_Data
 							string inValue = I.Substring(1, I.Length - 2);
 							string lateHour = dt3.Rows[0]["LateHour"].ToString().Replace(".", ":");
 							string earlyHour = dt3.Rows[0]["EarlyHour"].ToString().Replace(".", ":");
-							// TimeSpan.Parse(...).Minutes ignores whole hours. A grace of exactly
-							// 1:00 therefore reads as 0 and disables late marking.
-							int lateGrace = TimeSpan.Parse(lateHour).Minutes;
+							// The whole grace in minutes is used, so only a grace of 00:00
+							// disables late marking.
+							int lateGrace = (int)TimeSpan.Parse(lateHour).TotalMinutes;
 							int earlyGrace = TimeSpan.Parse(earlyHour).Minutes;
 							if (inValue.Length > 10)
 							{
@@ -2105,6 +2104,7 @@ public static partial class Process_Data
 															CommonFunctions gc = new CommonFunctions();
 															gc.SendNotificationFromFirebaseCloud(sendsmsstring, dt3.Rows[0]["DeviceToken"].ToString(), "notification", 0, "");
 															Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + dt.Rows[i]["RowId"].ToString());
+															smsLate = 1;
 														}
 														if (dt3.Rows[0]["type"].ToString() == "2")
 														{
@@ -2124,6 +2124,7 @@ public static partial class Process_Data
 																	CommonFunctions gc = new CommonFunctions();
 																	gc.SendNotificationFromFirebaseCloud(sendsmsstring, dds.Rows[i5d]["DeviceToken"].ToString(), "Biometric Attendance", 1, name);
 																	Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + dt.Rows[i]["RowId"].ToString());
+																	smsLate = 1;
 																}
 																if (dds.Rows[i5d]["type"].ToString() == "2")
 																{
@@ -2212,12 +2213,14 @@ public static partial class Process_Data
 															CommonFunctions gc = new CommonFunctions();
 															gc.SendNotificationFromFirebaseCloud(sendsmsstring, dt3.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
 															Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dt.Rows[i]["RowId"].ToString());
+															smsIn = 1;
 														}
 														if (dt3.Rows[0]["type"].ToString() == "2")
 														{
 															CommonFunctions gc = new CommonFunctions();
 															gc.SendNotificationFromFirebaseCloud(sendsmsstring, dt3.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
 															Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dt.Rows[i]["RowId"].ToString());
+															smsIn = 1;
 														}
 													}
 													DataTable dds = Database.ExecuteTextDataTable(con, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dt3.Rows[0]["BranchId"].ToString());
@@ -2228,12 +2231,14 @@ public static partial class Process_Data
 															CommonFunctions gc = new CommonFunctions();
 															gc.SendNotificationFromFirebaseCloud(sendsmsstring, dds.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, name);
 															Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dt.Rows[i]["RowId"].ToString());
+															smsIn = 1;
 														}
 														if (dds.Rows[0]["type"].ToString() == "2")
 														{
 															CommonFunctions gc = new CommonFunctions();
 															gc.SendNotificationFromFirebaseCloud(sendsmsstring, dds.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, name);
 															Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dt.Rows[i]["RowId"].ToString());
+															smsIn = 1;
 														}
 													}
 												}
@@ -2252,10 +2257,7 @@ public static partial class Process_Data
 										{
 											string sendsmsapi = "";
 											string sendsmsstring = "";
-											// The || and && grouping means the out alert also goes
-											// out whenever Sms3 is 0, whatever Sms2 and OutStat
-											// hold.
-											if (dt.Rows[i]["Sms2"].ToString() == "" || (dt.Rows[i]["Sms2"].ToString() == "0" && dtSms.Rows[0]["OutStat"].ToString() == "1" || dt.Rows[i]["Sms3"].ToString() == "0"))
+											if (dt.Rows[i]["Sms2"].ToString() == "" || (dt.Rows[i]["Sms2"].ToString() == "0" && dtSms.Rows[0]["OutStat"].ToString() == "1" && dt.Rows[i]["Sms3"].ToString() == "0"))
 											{
 												if (dtSms.Rows[0]["andriodstate"].ToString() == "1")
 												{
@@ -2373,9 +2375,7 @@ public static partial class Process_Data
 													if (dt3.Rows[empRow]["PhoneNo"].ToString().Length > 9)
 													{
 														SendSms.Present_OutSms(sendsmsapi, "", dt.Rows[i]["RowId"].ToString(), con, sendsmsstring);
-														// smsOut stays 0 after sending, so Sms2 is saved as
-														// 0 and the out alert can repeat on the next run.
-														smsOut = 0;
+														smsOut = 1;
 													}
 												}
 												else if (dtSms.Rows[0]["Active"].ToString().Trim() == "3")

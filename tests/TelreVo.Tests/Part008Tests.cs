@@ -166,19 +166,20 @@ namespace TelreVo.Tests
 
         // Job J008-09: the admin re-processes last month's first working days: a day punched on time
         // becomes present (P), a day begun forty minutes after the shift's start present but late
-        // (P-LT), and a working day with no punch absent (A). The punches come from a device.
+        // (P-LT), a working day with no punch absent (A), and a day of exactly the policy's present
+        // duration (four hours) present. The punches come from a device.
         [Fact]
         public async Task AdminProcessesAttendance()
         {
             var (site, db) = await Companies.AdminSession();
             int empId = await AddEmployee(site, db, "Asha Rao", "101");
             DateTime month = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(-1);
-            DateTime[] days = Enumerable.Range(0, 7).Select(d => month.AddDays(d)).Where(d => d.DayOfWeek != DayOfWeek.Sunday).Take(3).ToArray();
-            DevicePunches(db, "101", days[0].AddHours(8.95), days[0].AddHours(18.1), days[1].AddHours(9.67), days[1].AddHours(18.05));
+            DateTime[] days = Enumerable.Range(0, 7).Select(d => month.AddDays(d)).Where(d => d.DayOfWeek != DayOfWeek.Sunday).Take(4).ToArray();
+            DevicePunches(db, "101", days[0].AddHours(8.95), days[0].AddHours(18.1), days[1].AddHours(9.67), days[1].AddHours(18.05), days[3].AddHours(9), days[3].AddHours(13));
             Page page = await site.Get("ManualProcess.aspx");
-            page = await Click(site, page, "cmdShowReport", new Dictionary<string, string> { ["txtdate"] = days[0].ToString("dd/MM/yyyy"), ["txttodate"] = days[2].ToString("dd/MM/yyyy") });
+            page = await Click(site, page, "cmdShowReport", new Dictionary<string, string> { ["txtdate"] = days[0].ToString("dd/MM/yyyy"), ["txttodate"] = days[3].ToString("dd/MM/yyyy") });
             Assert.Contains("Attendance Process Complete", page.Html);
-            Assert.Equal(new[] { "P", "P-LT", "A" }, days.Select(d => StatusOn(db, empId, d)));
+            Assert.Equal(new[] { "P", "P-LT", "A", "P" }, days.Select(d => StatusOn(db, empId, d)));
         }
 
         // Job J008-10: the admin builds a shift pattern (night, then general) and generates a daily
