@@ -28,15 +28,15 @@ public class SendSms
     }
 
     /// <summary>
-    /// Sends the text to an admin chat without marking any attendance row. The text goes into the
-    /// URL without encoding, so characters such as &amp; or # cut the message short.
+    /// Sends the text to an admin chat without marking any attendance row. The text is escaped
+    /// into the URL.
     /// </summary>
     public static string TelegramSendMessagetoAdmin(string rwid, string constr, string apilToken, string destID, string sendtext, string imagepath,string empname)
     {
         if (sendtext.Contains("https"))
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
 
-        var sendurl = "https://api.telegram.org/bot" + apilToken + "/sendMessage?chat_id=" + destID + "&text=" + sendtext;
+        var sendurl = "https://api.telegram.org/bot" + apilToken + "/sendMessage?chat_id=" + destID + "&text=" + Uri.EscapeDataString(sendtext);
 
         WebClient client11 = new WebClient();
         // A photo is sent only when imagepath is longer than 10 characters. SendPhoto is not
@@ -56,7 +56,7 @@ public class SendSms
         // The row is marked as sent before the request goes out, so it stays marked even when the
         // call to Telegram throws.
         Database.ExecuteText(constr, "update Tran_Attendance Set Sms1=1,Sms1Text='" + SqlText(sendtext) + "' WHere RowId='" + SqlText(rwid) + "'");
-        var sendurl = "https://api.telegram.org/bot" + apilToken + "/sendMessage?chat_id=" + destID + "&text=" + sendtext;
+        var sendurl = "https://api.telegram.org/bot" + apilToken + "/sendMessage?chat_id=" + destID + "&text=" + Uri.EscapeDataString(sendtext);
         WebClient client11 = new WebClient();
         if (imagepath.Length > 10)
         {
@@ -76,7 +76,7 @@ public class SendSms
 
         Database.ExecuteText(constr, "update Tran_Attendance Set latesms1=1,latesmstext='" + SqlText(sendtext) + "' WHere RowId='" + SqlText(rwid) + "'");
         Database.ExecuteText(constr, "update Tran_Attendance Set Sms1=1,Sms1Text='" + SqlText(sendtext) + "' WHere RowId='" + SqlText(rwid) + "'");
-        var sendurl = "https://api.telegram.org/bot" + apilToken + "/sendMessage?chat_id=" + destID + "&text=" + sendtext;
+        var sendurl = "https://api.telegram.org/bot" + apilToken + "/sendMessage?chat_id=" + destID + "&text=" + Uri.EscapeDataString(sendtext);
         WebClient client11 = new WebClient();
         if (imagepath.Length > 10)
         {
@@ -95,7 +95,7 @@ public class SendSms
 
         Database.ExecuteText(constr, "update Tran_Attendance Set Sms2=1,Sms2Text='" + SqlText(sendtext) + "'  WHere RowId='" + SqlText(rwid) + "'");
         Database.ExecuteText(constr, "update Tran_Attendance Set Sms1=1,Sms1Text='" + SqlText(sendtext) + "' WHere RowId='" + SqlText(rwid) + "'");
-        var sendurl = "https://api.telegram.org/bot" + apilToken + "/sendMessage?chat_id=" + destID + "&text=" + sendtext;
+        var sendurl = "https://api.telegram.org/bot" + apilToken + "/sendMessage?chat_id=" + destID + "&text=" + Uri.EscapeDataString(sendtext);
         WebClient client11 = new WebClient();
         if (imagepath.Length > 10)
         {
