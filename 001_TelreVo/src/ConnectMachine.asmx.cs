@@ -252,7 +252,7 @@ public class ConnectMachine : System.Web.Services.WebService
     {
         string Connstr = BuildConnectionString(DbServer, loginname.Trim());
         System.Data.DataTable Dt = new System.Data.DataTable();
-        System.Data.DataTable dtAll = QueryTable(Connstr, "select * from tran_MAchinerawpunch Where convert(char(10),punchdatetime,101) Between @fromDate and @toDate  and machineno=@machineno", new SqlParameter("@fromDate", fromDate), new SqlParameter("@toDate", toDate.Trim()), new SqlParameter("@machineno", Machineno));
+        System.Data.DataTable dtAll = QueryTable(Connstr, "select * from tran_MAchinerawpunch Where punchdatetime >= convert(datetime,@fromDate,101) and punchdatetime < dateadd(day,1,convert(datetime,@toDate,101))  and machineno=@machineno", new SqlParameter("@fromDate", fromDate), new SqlParameter("@toDate", toDate.Trim()), new SqlParameter("@machineno", Machineno));
 
         dtAll.TableName = "ss";
 
