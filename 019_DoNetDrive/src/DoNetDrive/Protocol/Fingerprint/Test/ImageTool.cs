@@ -154,8 +154,10 @@ namespace DoNetDrive.Protocol.Fingerprint.Test
         public static Bitmap ReadImageByBuf(byte[] sbuf)
         {
             Bitmap orig;
-            using (System.IO.MemoryStream buf = new System.IO.MemoryStream(sbuf))
+            System.IO.MemoryStream buf = new System.IO.MemoryStream(sbuf);
             {
+                // The stream is left open for the image's lifetime, since GDI+ may need
+                // its stream for later work on the image.
                 orig = (Bitmap)Image.FromStream(buf);
             }
 
