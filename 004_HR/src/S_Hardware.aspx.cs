@@ -1697,7 +1697,7 @@ public partial class S_Hardware : System.Web.UI.Page
                     {
                         reader.Close();
                         FKWebTools.CheckDeviceLives(conn, StatusImg, UpdateTimeTxt, Devicesno);
-
+                        conn.Close();
                         return;
 
 
@@ -1838,8 +1838,10 @@ public partial class S_Hardware : System.Web.UI.Page
         {
             reader.Close();
         }
-
-        conn.Close();
+        finally
+        {
+            conn.Close();
+        }
     }
 
     public void emptyUserListTable(string deviceid)
@@ -2316,6 +2318,7 @@ public partial class S_Hardware : System.Web.UI.Page
         {
             if ((string)Session["trans_id"] == null)
             {
+                conn.Close();
                 return;
 
             }

@@ -1466,6 +1466,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
                 {
                     por_db_reader.Close();
                     FKWebTools.CheckDeviceLives(por_db_conn, StatusImg, UpdateTimeTxt, sDevId);
+                    por_db_conn.Close();
                     return;
                 }
             }
@@ -1575,7 +1576,10 @@ public partial class Pro_PHardware : System.Web.UI.Page
         {
             por_db_reader.Close();
         }
-        por_db_conn.Close();
+        finally
+        {
+            por_db_conn.Close();
+        }
     }
 
     public void emptyUserListTable(string deviceid)
@@ -2627,7 +2631,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
         if (ptransactionid.ToString().Length == 0)
         {
             if ((string)Session["trans_id"] == null)
-                return;
+            { por_db_conn.Close(); return; }
         }
         SqlCommand por_db_comm = new SqlCommand("select status,cmd_code from tbl_fkcmd_trans where trans_id='" + ptransactionid + "'"
         , por_db_conn);
