@@ -671,7 +671,7 @@ public partial class Employee : System.Web.UI.Page
                                 cboSWOff.SelectedValue = "3";
                             if (dtEmp.Rows[0]["SecondOffDay"].ToString().Trim() == "Wednesday")
                                 cboSWOff.SelectedValue = "4";
-                            if (dtEmp.Rows[0]["SecondOffDay"].ToString().Trim() == "Thrusday")
+                            if (dtEmp.Rows[0]["SecondOffDay"].ToString().Trim() == "Thursday")
                                 cboSWOff.SelectedValue = "5";
                             if (dtEmp.Rows[0]["SecondOffDay"].ToString().Trim() == "Friday")
                                 cboSWOff.SelectedValue = "6";
@@ -1608,8 +1608,8 @@ public partial class Employee : System.Web.UI.Page
             }
             try
             {
-                DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  CardNo  from  mst_employee  Where CardNo='" + SqlSafe(Txtcardno.Text.Trim()) + "'  or  empcode='" + SqlSafe(Txtpaycode.Text.Trim()) + "' ");
-                if (dt2.Rows.Count > 2)
+                DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  CardNo  from  mst_employee  Where (CardNo='" + SqlSafe(Txtcardno.Text.Trim()) + "'  or  empcode='" + SqlSafe(Txtpaycode.Text.Trim()) + "') and empid<>" + empid);
+                if (dt2.Rows.Count > 0)
                 {
                     string msg55 = "<script> alert('Message: This Cardno OR Empcode Already Used')</script>";
                     Page.RegisterStartupScript("vv", msg55.ToString());
@@ -1843,7 +1843,7 @@ public partial class Employee : System.Web.UI.Page
                     cboSWOff.SelectedValue = "3";
                 if (dtshift.Rows[0]["SecondOffDay"].ToString().Trim() == "Wednesday")
                     cboSWOff.SelectedValue = "4";
-                if (dtshift.Rows[0]["SecondOffDay"].ToString().Trim() == "Thrusday")
+                if (dtshift.Rows[0]["SecondOffDay"].ToString().Trim() == "Thursday")
                     cboSWOff.SelectedValue = "5";
                 if (dtshift.Rows[0]["SecondOffDay"].ToString().Trim() == "Friday")
                     cboSWOff.SelectedValue = "6";
@@ -2198,6 +2198,7 @@ public partial class Employee : System.Web.UI.Page
                         {
                             dr.Close();
                             FKWeb.FKWebTools.CheckDeviceLives(conn, StatusImg, UpdateTimeTxt, o_devID);
+                            conn.Close();
                             return;
                         }
                     }
@@ -2265,8 +2266,10 @@ public partial class Employee : System.Web.UI.Page
                 dr.Close();
 
             }
-
-            conn.Close();
+            finally
+            {
+                conn.Close();
+            }
         }
     }
     #endregion
@@ -2720,9 +2723,11 @@ public partial class Employee : System.Web.UI.Page
     {
         string teletoken = "";
         string url = "https://api.telegram.org/bot" + Token + "/getUpdates";
-        ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+        ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
         HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-        HttpWebResponse httpResponse = (HttpWebResponse)request.GetResponse();
+        HttpWebResponse httpResponse;
+        try { httpResponse = (HttpWebResponse)request.GetResponse(); }
+        catch (WebException) { return teletoken; }
         string responseStr;
         Stream resStream = httpResponse.GetResponseStream();
         StreamReader sr = new StreamReader(resStream);

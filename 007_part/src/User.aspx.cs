@@ -1176,9 +1176,12 @@ public partial class User : System.Web.UI.Page
     private string Getchatid(string Token)
     {
         string str = "";
-        ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+        ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
         WebRequest objRequest = (WebRequest)WebRequest.Create("https://api.telegram.org/bot" + Token + "/getUpdates");
-        Stream ss = ((HttpWebResponse)objRequest.GetResponse()).GetResponseStream();
+        HttpWebResponse httpResponse;
+        try { httpResponse = (HttpWebResponse)objRequest.GetResponse(); }
+        catch (WebException) { return str; }
+        Stream ss = httpResponse.GetResponseStream();
         StreamReader sr = new StreamReader(ss);
         string stt = sr.ReadToEnd();
         ss.Close();
