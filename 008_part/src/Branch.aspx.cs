@@ -161,6 +161,7 @@ public class Branch : System.Web.UI.Page
             {
                 string popup_script = "<script> alert('Message: Please check your input')</script>";
                 Page.RegisterStartupScript("vv", popup_script.ToString());
+                return;
 
             }
         }
@@ -174,6 +175,7 @@ public class Branch : System.Web.UI.Page
             {
                 string popup_script = "<script> alert('Message: Please check your input')</script>";
                 Page.RegisterStartupScript("vv", popup_script.ToString());
+                return;
 
             }
            

@@ -83,6 +83,7 @@ public partial class Designation : System.Web.UI.Page
            {
                duplicatealert = "<script> alert('Message: Please check your input')</script>";
                this.Page.RegisterStartupScript("vv", duplicatealert.ToString());
+               return;
            }
        }
        else
@@ -95,6 +96,7 @@ public partial class Designation : System.Web.UI.Page
            {
                duplicatealert1 = "<script> alert('Message: Please check your input')</script>";
                this.Page.RegisterStartupScript("vv", duplicatealert1.ToString());
+               return;
            }
        }
        string duplicatealert5;

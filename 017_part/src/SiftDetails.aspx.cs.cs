@@ -752,9 +752,8 @@ public partial class SiftDetails : System.Web.UI.Page
         }
         else
         {
-            // On the edit path, any exception from the update or the follow-up SQL only raises a
-            // "check your input" alert. Then insert is still 0, so the code goes on to the success
-            // message and redirect.
+            // On the edit path, any exception from the update or the follow-up SQL raises a
+            // "check your input" alert and ends the save there.
             try
             {
                 insert = BusinessObject.UpdateMst_Shift(txtSftCode.Text.ToString().Trim(), txtsftname.Text.ToString().Trim(), start, end, duration, break1begin, break1end, break1duration, break2begin, break2end, break2duration, Convert.ToInt32(Session["uid"].ToString()), rowid, HttpContext.Current.Session["con"].ToString());
@@ -793,6 +792,7 @@ public partial class SiftDetails : System.Web.UI.Page
             {
                 string msg521 = "<script> alert('Message: Please check your input')</script>";
                 Page.RegisterStartupScript("vv", msg521.ToString());
+                return;
             }
         }
         // InsertMst_Shift/UpdateMst_Shift return 1 when the record already exists and 9 when the

@@ -37,6 +37,7 @@ public partial class VisitorReport : System.Web.UI.Page
            else
            {
                Session["Branch_per"]= "0";
+               BranchPermission = "0";
            }
 
            System.Data.DataTable t = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  branchid,branch_name   from  mst_Branch where   BranchId in(" + BranchPermission + ") order by branch_name");
@@ -143,6 +144,7 @@ public partial class VisitorReport : System.Web.UI.Page
        else
        {
            Session["Branch_per"] = "0";
+           BranchPermission = "0";
        }
 
        System.Data.DataTable dt4 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  empid,empname+'/'+empcode as empname from  mst_employee   where   BranchId in(" + BranchPermission + ")  " + checked1 + "   and  Deptid in(" + Session["Department_per"].ToString() + ") order by Empname ");
