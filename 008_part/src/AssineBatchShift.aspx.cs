@@ -13,10 +13,10 @@ using System.Net.Mail;
 
 public partial class AssineBatchShift : System.Web.UI.Page
 {
-    public static string qry1;
-    public static string qry2;
-    public static string qry3;
-    public static string qry4 = "";
+    public string qry1;
+    public string qry2;
+    public string qry3;
+    public string qry4 = "";
 
 
     public static TimeSpan totaltime;
@@ -527,7 +527,7 @@ public partial class AssineBatchShift : System.Web.UI.Page
                     this.cboSWOff.SelectedValue = "3";
                 if (shiftTable.Rows[0]["SecondOffDay"].ToString().Trim() == "Wednesday")
                     this.cboSWOff.SelectedValue = "4";
-                if (shiftTable.Rows[0]["SecondOffDay"].ToString().Trim() == "Thrusday")
+                if (shiftTable.Rows[0]["SecondOffDay"].ToString().Trim() == "Thursday")
                     this.cboSWOff.SelectedValue = "5";
                 if (shiftTable.Rows[0]["SecondOffDay"].ToString().Trim() == "Friday")
                     this.cboSWOff.SelectedValue = "6";

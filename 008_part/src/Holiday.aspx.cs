@@ -13,10 +13,10 @@ using System.Globalization;
 
 public class Holiday : System.Web.UI.Page
 {
-    public static string qry1;
-    public static string qry2;
-    public static string qry3;
-    public static string qry4 = "";
+    public string qry1;
+    public string qry2;
+    public string qry3;
+    public string qry4 = "";
 
     protected Label lblAddEditHoliDay;
     protected HtmlGenericControl cardheadergreen;
