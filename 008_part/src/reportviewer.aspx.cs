@@ -1319,8 +1319,8 @@ public partial class ReportViewer_vietnamese : System.Web.UI.Page
             if (Session["ReportName"] == "OptLeaveTran")
             {
                 // The year is numeric-filtered and placed without quotes. The date range compares
-                // style 103 dd/mm/yyyy text. E.Empcode is returned under the alias DeptId.
-                String SpName = "Select Convert(char(10),T.dateOffice,103) as DateOffice, E.Empcode as DeptId,E.EmpName,D.Dept_Name,L.LTypeCode + ' / '+ CONVERT(varchar(10), t.LeaveValue) as LTypeCode ,l.LTypeName,    C.CompanyName,B.Branch_Name   from Tran_Attendance T,Mst_Employee E,Mst_LeaveType L,Mst_Department D,Mst_Company C,Mst_Branch B,Temp_EmpId T1    WHere T.EmpId=E.EmpId and T.LeaveCode=l.LTypeCode   ANd E.DeptId=D.DeptId and    C.companyId=E.CompanyId and b.BranchId=E.BranchId  and T.EmpId=T1.EmpId      and year(t.dateoffice)=" + SqlNumbers(Session["year"].ToString()) + "   and Convert(char(10),T.dateOffice,103)  Between  '" + SqlText(Session["rptfrdt"].ToString()) + "' and  '" + SqlText(Session["rpttodt"].ToString()) + "'  ";  
+                // style 112 yyyymmdd text. E.Empcode is returned under the alias DeptId.
+                String SpName = "Select Convert(char(10),T.dateOffice,103) as DateOffice, E.Empcode as DeptId,E.EmpName,D.Dept_Name,L.LTypeCode + ' / '+ CONVERT(varchar(10), t.LeaveValue) as LTypeCode ,l.LTypeName,    C.CompanyName,B.Branch_Name   from Tran_Attendance T,Mst_Employee E,Mst_LeaveType L,Mst_Department D,Mst_Company C,Mst_Branch B,Temp_EmpId T1    WHere T.EmpId=E.EmpId and T.LeaveCode=l.LTypeCode   ANd E.DeptId=D.DeptId and    C.companyId=E.CompanyId and b.BranchId=E.BranchId  and T.EmpId=T1.EmpId      and year(t.dateoffice)=" + SqlNumbers(Session["year"].ToString()) + "   and Convert(char(10),T.dateOffice,112)  Between  '" + SqlText(Session["rptfrdt"].ToString()) + "' and  '" + SqlText(Session["rpttodt"].ToString()) + "'  ";  
 
                 DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), SpName);
                 ReportDataSource rds = new ReportDataSource("Monthly_Leave_TransactionDataSet", dt);

@@ -1034,8 +1034,8 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
             if (Convert.ToString(Session["ReportName"]) == "OptLeaveTran")
             {
                 // Convert.ToInt32 of a missing "year" entry gives 0, which limits the rows to year
-                // 0. The dates are compared as style 103 text.
-                string query1 = "Select Convert(char(10),T.dateOffice,103) as DateOffice, E.Empcode as DeptId,E.EmpName,D.Dept_Name,L.LTypeCode + ' / '+ CONVERT(varchar(10), t.LeaveValue) as LTypeCode ,l.LTypeName,    C.CompanyName,B.Branch_Name   from Tran_Attendance T,Mst_Employee E,Mst_LeaveType L,Mst_Department D,Mst_Company C,Mst_Branch B,Temp_EmpId T1    WHere T.EmpId=E.EmpId and T.LeaveCode=l.LTypeCode   ANd E.DeptId=D.DeptId and    C.companyId=E.CompanyId and b.BranchId=E.BranchId  and T.EmpId=T1.EmpId      and year(t.dateoffice)=" + Convert.ToInt32(Session["year"]) + "   and Convert(char(10),T.dateOffice,103)  Between  '" + SqlText(Session["rptfrdt"]) + "' and  '" + SqlText(Session["rpttodt"]) + "'  ";
+                // 0. The dates are compared as style 112 (yyyymmdd) text.
+                string query1 = "Select Convert(char(10),T.dateOffice,103) as DateOffice, E.Empcode as DeptId,E.EmpName,D.Dept_Name,L.LTypeCode + ' / '+ CONVERT(varchar(10), t.LeaveValue) as LTypeCode ,l.LTypeName,    C.CompanyName,B.Branch_Name   from Tran_Attendance T,Mst_Employee E,Mst_LeaveType L,Mst_Department D,Mst_Company C,Mst_Branch B,Temp_EmpId T1    WHere T.EmpId=E.EmpId and T.LeaveCode=l.LTypeCode   ANd E.DeptId=D.DeptId and    C.companyId=E.CompanyId and b.BranchId=E.BranchId  and T.EmpId=T1.EmpId      and year(t.dateoffice)=" + Convert.ToInt32(Session["year"]) + "   and Convert(char(10),T.dateOffice,112)  Between  '" + SqlText(Session["rptfrdt"]) + "' and  '" + SqlText(Session["rpttodt"]) + "'  ";
                 DataTable outdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query1);
 
                 ReportDataSource datasetd = new ReportDataSource("Monthly_Leave_TransactionDataSet", outdt);

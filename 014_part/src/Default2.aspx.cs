@@ -932,7 +932,7 @@ public partial class ReportViewer_Chinese : System.Web.UI.Page
 
             if (Session["ReportName"] == "OptLeaveTran")
             {
-                string SQL = "Select Convert(char(10),T.dateOffice,103) as DateOffice, E.Empcode as DeptId,E.EmpName,D.Dept_Name,L.LTypeCode + ' / '+ CONVERT(varchar(10), t.LeaveValue) as LTypeCode ,l.LTypeName,    C.CompanyName,B.Branch_Name   from Tran_Attendance T,Mst_Employee E,Mst_LeaveType L,Mst_Department D,Mst_Company C,Mst_Branch B,Temp_EmpId T1    WHere T.EmpId=E.EmpId and T.LeaveCode=l.LTypeCode   ANd E.DeptId=D.DeptId and    C.companyId=E.CompanyId and b.BranchId=E.BranchId  and T.EmpId=T1.EmpId  and Convert(char(10),T.dateOffice,103)  Between  '" +Session["rptfrdt"].ToString()+ "' and  '"+Session["rpttodt"].ToString()+"'  " ;
+                string SQL = "Select Convert(char(10),T.dateOffice,103) as DateOffice, E.Empcode as DeptId,E.EmpName,D.Dept_Name,L.LTypeCode + ' / '+ CONVERT(varchar(10), t.LeaveValue) as LTypeCode ,l.LTypeName,    C.CompanyName,B.Branch_Name   from Tran_Attendance T,Mst_Employee E,Mst_LeaveType L,Mst_Department D,Mst_Company C,Mst_Branch B,Temp_EmpId T1    WHere T.EmpId=E.EmpId and T.LeaveCode=l.LTypeCode   ANd E.DeptId=D.DeptId and    C.companyId=E.CompanyId and b.BranchId=E.BranchId  and T.EmpId=T1.EmpId  and Convert(char(10),T.dateOffice,112)  Between  '" +Session["rptfrdt"].ToString()+ "' and  '"+Session["rpttodt"].ToString()+"'  " ;
 
                 DataTable dt=Database.ExecuteTextDataTable(Session["con"].ToString(),SQL);
                 ReportDataSource reportDataSource = new ReportDataSource("Monthly_Leave_TransactionDataSet", dt);

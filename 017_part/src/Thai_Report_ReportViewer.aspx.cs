@@ -897,10 +897,10 @@ public class Thai_ReportViewer : System.Web.UI.Page
             if (Session["ReportName"] == "OptLeaveTran")
             {
                 // The leave column joins the type code with the day value. For example, a half day
-                // shows as "code / 0.5". The date filter compares style 103 text (dd/mm/yyyy) with
-                // BETWEEN, so the order is decided by day first, then month. @year keeps the range
-                // inside one calendar year.
-                string Sqlstr = "Select Convert(char(10),T.dateOffice,103) as DateOffice, E.Empcode as DeptId,E.EmpName,D.Dept_Name,L.LTypeCode + ' / '+ CONVERT(varchar(10), t.LeaveValue) as LTypeCode ,l.LTypeName,    C.CompanyName,B.Branch_Name   from Tran_Attendance T,Mst_Employee E,Mst_LeaveType L,Mst_Department D,Mst_Company C,Mst_Branch B,Temp_EmpId T1    WHere T.EmpId=E.EmpId and T.LeaveCode=l.LTypeCode   ANd E.DeptId=D.DeptId and    C.companyId=E.CompanyId and b.BranchId=E.BranchId  and T.EmpId=T1.EmpId      and year(t.dateoffice)=@year   and Convert(char(10),T.dateOffice,103)  Between  @fromDate and  @toDate  ";
+                // shows as "code / 0.5". The date filter compares style 112 text (yyyymmdd), the
+                // form of rptfrdt and rpttodt, with BETWEEN. @year keeps the range inside one
+                // calendar year.
+                string Sqlstr = "Select Convert(char(10),T.dateOffice,103) as DateOffice, E.Empcode as DeptId,E.EmpName,D.Dept_Name,L.LTypeCode + ' / '+ CONVERT(varchar(10), t.LeaveValue) as LTypeCode ,l.LTypeName,    C.CompanyName,B.Branch_Name   from Tran_Attendance T,Mst_Employee E,Mst_LeaveType L,Mst_Department D,Mst_Company C,Mst_Branch B,Temp_EmpId T1    WHere T.EmpId=E.EmpId and T.LeaveCode=l.LTypeCode   ANd E.DeptId=D.DeptId and    C.companyId=E.CompanyId and b.BranchId=E.BranchId  and T.EmpId=T1.EmpId      and year(t.dateoffice)=@year   and Convert(char(10),T.dateOffice,112)  Between  @fromDate and  @toDate  ";
                 DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), Sqlstr, new SqlParameter("@year", Session["year"].ToString()), new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
                 ReportDataSource RepDataSource = new ReportDataSource("Monthly_Leave_TransactionDataSet", Resource1);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/Monthly_Leave_Transaction.rdlc";
