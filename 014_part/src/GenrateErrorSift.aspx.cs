@@ -109,11 +109,9 @@ public partial class GenrateErrorSift : System.Web.UI.Page
                     DataTable ddlsmsgetway = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Sms_Api");
                     DataTable dtsifttable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from mst_shift order by shiftcode");
                     DataTable officedtl = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_EmpOfficeTime");
-                    // The MM/01/yyyy and MM/days/yyyy strings are read back with DateTime.Parse
-                    // under the server culture. This gives the first and last day of the month
-                    // only when that culture reads month first. A failure for one employee is
-                    // swallowed and the loop moves to the next.
-                    AttendanceCalculation.CalculateAttendanceFast(id, DateTime.Parse(DateTime.Now.ToString("MM/01/yyyy")), DateTime.Parse(DateTime.Now.ToString("MM/" + days.ToString() + "/yyyy")), System.Web.HttpContext.Current.Session["con"].ToString(), dtsifttable, ddlsmsgetway, 0, officedtl);
+                    // The range is the first to the last day of the current month. A failure for
+                    // one employee is swallowed and the loop moves to the next.
+                    AttendanceCalculation.CalculateAttendanceFast(id, new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1), new DateTime(DateTime.Now.Year, DateTime.Now.Month, days), System.Web.HttpContext.Current.Session["con"].ToString(), dtsifttable, ddlsmsgetway, 0, officedtl);
                 }
                 catch (Exception e1)
                 {
