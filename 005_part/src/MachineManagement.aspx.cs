@@ -476,7 +476,21 @@ public partial class MachineManagement : System.Web.UI.Page
             }
             catch (Exception ex)
             {
-
+                if (!(ex is System.Threading.ThreadAbortException) && Database.ismultiusers == "1")
+                {
+                    try
+                    {
+                        using (SqlConnection con = new SqlConnection(Database._WF_APPLICATION))
+                        using (SqlCommand cmd = new SqlCommand("Delete from MachineDetails Where Domain=@domain and srno=@srno", con))
+                        {
+                            cmd.Parameters.AddWithValue("@domain", HttpContext.Current.Session["con"].ToString().Trim());
+                            cmd.Parameters.AddWithValue("@srno", txtmachineip.Text.Trim());
+                            con.Open();
+                            cmd.ExecuteNonQuery();
+                        }
+                    }
+                    catch (Exception) { }
+                }
                 string stscript = "<script> alert('Message: " + ex.ToString() + "')</script>";
                 this.Page.RegisterStartupScript("vv", stscript.ToString());
             }
