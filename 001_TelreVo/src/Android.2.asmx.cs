@@ -90,7 +90,8 @@ public partial class Android : System.Web.Services.WebService
                     try
                     {
 
-                        DataTable dtconvence = Database.ExecuteTextDataTable(constr, "select  sum(amount) as total   from mst_convence_Register   where  isImage =1   and     Empid=" + dTTT.Rows[IJK]["empid"].ToString().Trim() + " And Month(Convincedate)=" + new DateTime(int.Parse(Dt2), int.Parse(Dt1), 1).AddMonths(-1).Month + "  And year(Convincedate)=" + new DateTime(int.Parse(Dt2), int.Parse(Dt1), 1).AddMonths(-1).Year + " ");
+                        DateTime lastMonth = new DateTime(int.Parse(Dt2), int.Parse(Dt1), 1).AddMonths(-1);
+                        DataTable dtconvence = Database.ExecuteTextDataTable(constr, "select  sum(amount) as total   from mst_convence_Register   where  isImage =1   and     Empid=" + dTTT.Rows[IJK]["empid"].ToString().Trim() + " And Month(Convincedate)=" + lastMonth.Month + "  And year(Convincedate)=" + lastMonth.Year + " ");
                         if (dtconvence.Rows.Count > 0)
                         {
                             ConvenceAmt = decimal.Parse(dtconvence.Rows[0]["total"].ToString());

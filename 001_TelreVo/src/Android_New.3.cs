@@ -107,7 +107,8 @@ public partial class Android_New : System.Web.Services.WebService
 
                     try
                     {
-                        System.Data.DataTable conven = Database.ExecuteTextDataTable(constr, "select  sum(amount) as total   from mst_convence_Register   where  isImage =1   and     Empid=" + dtempsalary.Rows[ii]["empid"].ToString().Trim() + " And Month(Convincedate)=" + new System.DateTime(int.Parse(Year), int.Parse(month), 1).AddMonths(-1).Month + "  And year(Convincedate)=" + new System.DateTime(int.Parse(Year), int.Parse(month), 1).AddMonths(-1).Year + " ");
+                        System.DateTime lastMonth = new System.DateTime(int.Parse(Year), int.Parse(month), 1).AddMonths(-1);
+                        System.Data.DataTable conven = Database.ExecuteTextDataTable(constr, "select  sum(amount) as total   from mst_convence_Register   where  isImage =1   and     Empid=" + dtempsalary.Rows[ii]["empid"].ToString().Trim() + " And Month(Convincedate)=" + lastMonth.Month + "  And year(Convincedate)=" + lastMonth.Year + " ");
                         if (conven.Rows.Count > 0)
                         {
                             convence = decimal.Parse(conven.Rows[0]["total"].ToString());
