@@ -35,8 +35,8 @@ public partial class Map1 : System.Web.UI.Page
                 string d1 = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
 
                 string d2 = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
-                string sql1 = " Select 0 as empid, 'Select All' as empname union all  SELECT empid, empname+'/'+empcode as empname from  mst_employee where  BranchId in(" + msdepart + ")  and  cardno in(select distinct cardno from Tran_ManualPunch_loc where convert(char(10), punchdatetime, 112) between '" + d1 + "' and  '" + d2 + "') Order by  empid";
-                DataTable dt1 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), sql1);
+                string sql1 = " Select 0 as empid, 'Select All' as empname union all  SELECT empid, empname+'/'+empcode as empname from  mst_employee where  BranchId in(" + msdepart + ")  and  cardno in(select distinct cardno from Tran_ManualPunch_loc where convert(char(10), punchdatetime, 112) between @d1 and  @d2) Order by  empid";
+                DataTable dt1 = this.GetData(sql1, new SqlParameter("@d1", d1), new SqlParameter("@d2", d2));
                 cbodeptname.DataSource = dt1;
                 cbodeptname.DataTextField = "empname";
                 cbodeptname.DataValueField = "empid";
@@ -78,9 +78,9 @@ public partial class Map1 : System.Web.UI.Page
     {
         try
         {
-            string d11 = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
+            string d11 = txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2);
 
-            string d22 = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
+            string d22 = txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2);
             DataTable dt;
             string servweradd = "https://app.example/";
             if (cbodeptname.SelectedValue.ToString().Trim()=="0")
