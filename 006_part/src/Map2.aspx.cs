@@ -144,6 +144,8 @@ public partial class Map2 : System.Web.UI.Page
         string fulltodate = (txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2)).Replace("'", "''");
 
 
+        txtdate.Text = txttodate.Text;
+
         string query1 = " Select 0 as empid, 'Select All' as empname union all  " +
             " SELECT empid, empname+'/'+empcode as empname from  mst_employee where  BranchId in(" + strworkingbranch + ")  and " +
         " cardno in(select distinct cardno from Tran_ManualPunch_loc where convert(char(10), punchdatetime, 112) between '" + fulltodate + "' and  '" + fullfromdate + "') " +
