@@ -318,6 +318,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
                         string mDevId = Device_List.SelectedValue.ToString();
 
                         mTransIdTxt.Text =  FKWeb.FKWebTools.MakeCmd(msqlConn, "SET_USER_INFO", mDevId, bytBSComm1);
+                        msqlConn.Close();
                         System.Threading.Thread.Sleep(4000);              
 
                     }
@@ -817,7 +818,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
         por_decoder_db_conn.Open();
 
         // read transaction_id
-        string transaction_id = ptransactionid;
+        string transaction_id = Convert.ToString(Session["trans_id"]);
         FKWebCmdTrans fkWebCmdTrans = new FKWebCmdTrans();
         if (transaction_id.Length == 0)
             return;
@@ -978,7 +979,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
                 msqlConn.Open();
 
 
-                int a = int.Parse(DropDownList1.Items[recordcount].Value);
+                int a = int.Parse(DropDownList1.Items[Convert.ToInt32(Session["recordcount"])].Value);
                 string mUserId = a.ToString();
 
                 jsonRoot.Add("user_id", mUserId);
@@ -1004,7 +1005,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
         string constring = devicestatus(Device_List.SelectedValue.ToString());
 
         DropDownList1.SelectedIndex = 0;
-        recordcount = 0;
+        Session["recordcount"] = 0;
         mDevId = (string)Session["dev_id"];
         getuserid(recordcount);
         Timer.Enabled = true;
@@ -1058,8 +1059,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
 
                     string userId = UserID.Text;
                     string userName = UserName.Text;
-                    UserPriv.SelectedItem.Text = "USER";
-                    string userPrivilege = UserPriv.SelectedItem.Text;
+                    UserPriv.SelectedIndex = UserPriv.Items.IndexOf(UserPriv.Items.FindByText("USER"));
+                    string userPrivilege = "USER";
 
 
                     jsonRoot.Add("user_id", userId);
@@ -1190,8 +1191,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
 
                     string userId = UserID.Text;
                     string userName = UserName.Text;
-                    UserPriv.SelectedItem.Text = "MANAGER";
-                    string userPrivilege = UserPriv.SelectedItem.Text;
+                    UserPriv.SelectedIndex = UserPriv.Items.IndexOf(UserPriv.Items.FindByText("MANAGER"));
+                    string userPrivilege = "MANAGER";
 
                     jsonRoot.Add("user_id", userId);
                     jsonRoot.Add("user_name", userName);
@@ -1517,8 +1518,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
                         if (dtnow.Ticks - dtupdate.Ticks > 7200000000L)
                         {
                             por_db_reader.Close();
-                            string sqlupdate = "UPDATE tbl_fkdevice_status SET connected='1' where device_id='" + sDevId + "'";
-                            FKWebTools.ExecuteSimpleCmd(msqlConn, sqlupdate);
+                            string sqlupdate = "UPDATE tbl_fkdevice_status SET connected='0' where device_id='" + sDevId + "'";
+                            FKWebTools.ExecuteSimpleCmd(por_db_conn, sqlupdate);
                             Panel2.Visible = false;
                             Button3.Visible = false;
                             Button4.Visible = false;
@@ -2621,6 +2622,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
         string constr = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
         SqlConnection por_db_conn = new SqlConnection(constr);
+        Unload += (s, a) => por_db_conn.Dispose();
         if (por_db_conn.State == ConnectionState.Open)
         {
             por_db_conn.Close();
@@ -2628,12 +2630,12 @@ public partial class Pro_PHardware : System.Web.UI.Page
         por_db_conn.Open();
         string transactionid = mTransIdTxt.Text;
 
-        if (ptransactionid.ToString().Length == 0)
+        if (Convert.ToString(Session["trans_id"]).Length == 0)
         {
             if ((string)Session["trans_id"] == null)
             { por_db_conn.Close(); return; }
         }
-        SqlCommand por_db_comm = new SqlCommand("select status,cmd_code from tbl_fkcmd_trans where trans_id='" + ptransactionid + "'"
+        SqlCommand por_db_comm = new SqlCommand("select status,cmd_code from tbl_fkcmd_trans where trans_id='" + Convert.ToString(Session["trans_id"]) + "'"
         , por_db_conn);
         SqlDataReader por_db_reader = por_db_comm.ExecuteReader();
         try
@@ -2649,15 +2651,15 @@ public partial class Pro_PHardware : System.Web.UI.Page
                         if (por_db_reader.GetString(1) == "GET_USER_INFO")
                         {
                             Timer.Enabled = false;
-                            DisplayUserInfo(Device_List.SelectedValue.ToString(), DropDownList1.Items[recordcount].Value, constr);
+                            DisplayUserInfo(Device_List.SelectedValue.ToString(), DropDownList1.Items[Convert.ToInt32(Session["recordcount"])].Value, constr);
                             Timer.Enabled = true;
 
                             try
                             {
-                                Label16.Text = "User :" + DropDownList1.Items[recordcount].Value + " download";
-                                recordcount = recordcount + 1;
-                                DropDownList1.SelectedIndex = recordcount;
-                                getuserid(recordcount);
+                                Label16.Text = "User :" + DropDownList1.Items[Convert.ToInt32(Session["recordcount"])].Value + " download";
+                                Session["recordcount"] = Convert.ToInt32(Session["recordcount"]) + 1;
+                                DropDownList1.SelectedIndex = Convert.ToInt32(Session["recordcount"]);
+                                getuserid(Convert.ToInt32(Session["recordcount"]));
 
                             }
                             catch (Exception ex)
@@ -2722,7 +2724,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
         }
         UserPhoto.ImageUrl = ".\\photo\\" + mDevId + "_" + UserID.Text + ".jpg";
 
-        if (ptransactionid == "0")
+        if (Convert.ToString(Session["trans_id"]) == "0")
         {
             Timer.Enabled = false;
         }
@@ -2982,6 +2984,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
                                         }
                                     }
                                     #endregion MultipleDevice Enroll
+                                    msqlConn.Close();
 
                                 }
 
