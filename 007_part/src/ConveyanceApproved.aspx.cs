@@ -59,12 +59,15 @@ public class ConveyanceApproved : System.Web.UI.Page
                     per += o.ToString().Trim();
                 }
             }
-            // When no Mst_user row matches, blnFound is never tested, so the user stays on the
-            // page.
+            // When no Mst_user row matches, the else branch below sends the user away too.
             if (blnFound == false)
             {
                 Response.Redirect("welcome.aspx");
             }
+        }
+        else
+        {
+            Response.Redirect("welcome.aspx");
         }
     }
 
@@ -97,6 +100,12 @@ public class ConveyanceApproved : System.Web.UI.Page
             {
                 paysetuplist12.Attributes.Add("class", "container");
             }
+            // This session check runs before the two DDL calls below, which read Session["con"].
+            if (Session["uid"] == null || Session["con"] == null)
+            {
+                Response.Redirect("Default.aspx");
+                return;
+            }
             string strcon = HttpContext.Current.Session["con"].ToString();
             try
             {
@@ -115,13 +124,6 @@ public class ConveyanceApproved : System.Web.UI.Page
             }
             catch (Exception ex1)
             { }
-            // This session check runs after the two DDL calls above, which already read
-            // Session["con"].
-            if (Session["uid"] == null)
-            {
-                Response.Redirect("Default.aspx");
-                return;
-            }
             // The rights check must run before any data is bound, because a redirect ends the
             // request.
             CheckRights();
@@ -316,7 +318,7 @@ public class ConveyanceApproved : System.Web.UI.Page
                 Autoid = Convert.ToDecimal(this.Grid1.DataKeys[gvRow.RowIndex].Value);
                  // Approval sets isImage to 1. The approved total and the delete guard both test
                  // that same column.
-                 Database.ExecuteText(HttpContext.Current.Session["con"].ToString()," Update mst_convence_Register  set  isImage =1  ,Approvedby='" + Session["uid"].ToString().Trim() + "'   from mst_convence_Register where id="+Autoid+"" );
+                 Database.ExecuteText(HttpContext.Current.Session["con"].ToString()," Update mst_convence_Register  set  isImage =1  ,Approvedby='" + Session["uid"].ToString().Trim() + "', Approveddate=getdate()   from mst_convence_Register where id="+Autoid+"" );
 
             }
 
