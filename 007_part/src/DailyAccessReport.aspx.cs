@@ -12,6 +12,7 @@ using Oracle.ManagedDataAccess.Client;
 using System.Data.SqlClient;
 using Microsoft.Reporting.WebForms;
 using System.Data;
+using System.Globalization;
 using Heidarpour.WebControlUI;
 using Excel = Aspose.Excel;
 
@@ -78,7 +79,11 @@ public partial class DailyAccessReport : System.Web.UI.Page
     }
     private void BindData(string date)
     {
-        DateTime Dt = DateTime.Parse(date);
+        DateTime Dt;
+        if (!DateTime.TryParseExact(date, "M/d/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out Dt))
+        {
+            return;
+        }
         try
         {
             Database.dtpublic = null;
@@ -209,6 +214,7 @@ public partial class DailyAccessReport : System.Web.UI.Page
                                         {
                                             if (dt.Rows[i]["machineip"].ToString().Trim() == "Out")
                                             {
+                                                int outRow = i;
                                                 try
                                                 {
                                                     if (dt.Rows[i]["machineip"].ToString().Trim() == "Out" && dt.Rows[i + 1]["machineip"].ToString().Trim() == "Out")
@@ -226,9 +232,9 @@ public partial class DailyAccessReport : System.Web.UI.Page
 
                                                 }
 
-                                                drow["out"] = dt.Rows[i]["punchTime"].ToString();
-                                                drow["punchdate"] = dt.Rows[i]["punchdate"].ToString();
-                                                drow["OutGateName"] = dt.Rows[i]["pwd"].ToString();
+                                                drow["out"] = dt.Rows[outRow]["punchTime"].ToString();
+                                                drow["punchdate"] = dt.Rows[outRow]["punchdate"].ToString();
+                                                drow["OutGateName"] = dt.Rows[outRow]["pwd"].ToString();
                                             }
                                             else
                                             {
