@@ -690,15 +690,14 @@ public partial class EmployeeList : System.Web.UI.Page
             try
             {
 
-                Database.ExecuteText(Session["con"].ToString(), "delete from  Tran_PaidSalaryDetail where  empid in (" + strEmpIds + ")");
+                Database.ExecuteText(Session["con"].ToString(), "SET XACT_ABORT ON; BEGIN TRAN; delete from  Tran_PaidSalaryDetail where  empid in (" + strEmpIds + "); delete from  Mst_employee where  empid in (" + strEmpIds + "); COMMIT TRAN;");
             }
             catch (Exception e1)
-            { }
-            try
             {
-                Database.ExecuteText(Session["con"].ToString(), "delete from  Mst_employee where  empid in (" + strEmpIds + ")");
+                Binddata();
+                this.Page.RegisterStartupScript("vv", "<script> alert('Message: Employee could not be deleted')</script>");
+                return;
             }
-            catch (Exception e2) { }
         }
         ERPtable.insert_Erp_Log("Employee Delete", "Total :" + strNames + " Employee Delete by :" + Session["DisplayName"].ToString(), Session["con"].ToString());
         Binddata();
@@ -904,7 +903,7 @@ public partial class EmployeeList : System.Web.UI.Page
         {
             if (mx.Message.ToString().ToString().Contains("Invalid object name 'tbl_fkdevice_status'."))
             {
-                Database.ExecuteText(Session["con"].ToString().Trim(), "CREATE TABLE [dbo].[tbl_fkdevice_status]([device_id][varchar](24) NOT NULL,  [device_name][varchar](24) NOT NULL, [connected][int] NOT NULL,  [last_update_time][datetime] NOT NULL, [last_update_fk_time][datetime] NULL,  [device_info][varchar](max) NULL, [FK_URL][nvarchar](max) NULL,   [SQL_constr][nvarchar](2000) NULL,CONSTRAINT[PK_tbl_fkdevice_status] PRIMARY KEY NONCLUSTERED([device_id] ASC )WITH(PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON, OPTIMIZE_FOR_SEQUENTIAL_KEY = OFF) ON[PRIMARY]");
+                Database.ExecuteText(Database._WF_APPLICATION, "CREATE TABLE [dbo].[tbl_fkdevice_status]([device_id][varchar](24) NOT NULL,  [device_name][varchar](24) NOT NULL, [connected][int] NOT NULL,  [last_update_time][datetime] NOT NULL, [last_update_fk_time][datetime] NULL,  [device_info][varchar](max) NULL, [FK_URL][nvarchar](max) NULL,   [SQL_constr][nvarchar](2000) NULL,CONSTRAINT[PK_tbl_fkdevice_status] PRIMARY KEY NONCLUSTERED([device_id] ASC )WITH(PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON, OPTIMIZE_FOR_SEQUENTIAL_KEY = OFF) ON[PRIMARY]");
             }
 
         }
