@@ -212,6 +212,10 @@ public partial class Parallel_Data : System.Web.UI.Page
                 Response.Redirect("welcome.aspx");
             }
         }
+        else
+        {
+            Response.Redirect("welcome.aspx");
+        }
     }
 
     private string sReplicate(string sVal, int maxlength)
@@ -342,12 +346,11 @@ public partial class Parallel_Data : System.Web.UI.Page
         //-------------------TABLE CREATION-------------
         try
         {
-            string scmd = "Delete  from  Erp_tableName";
-            Database.ExecuteTextDataTable(Database._WF_APPLICATION, scmd);
-            Database.ExecuteText(Database._WF_APPLICATION, "Insert into Erp_tableName (Chk_IsuploadEmpcode,Chk_upload_Manual_punch ,Chk_uploadMobile_Att,Chk_ActiveParallelDB ,CBODatabasetype,txtportno,txtserverName,txtdatabasename,txtusername,txtpwd,TxtTableName,txtempcode,chktxtempcode,CboEmpcodetype,txtdigit,txtLogDateTime,txtLogDateTimeformat,chktxtLogDateTime,txtLogDate,chktxtLogDate,txtLogDateFormat,txtLogTime,chktxtLogTime,txtLogTimeFormat    ,txtDownloadDateTime ,chktxtDownloadDateTime ,DownloadDateTimeFormat ,txtDirection ,chktxtDirection ,txtin ,txtout ,txtDeviceSerialNumber ,chktxtDeviceSerialNumber ,txtdeviceid ,txtDeviceipAddress,chktxtDeviceipAddress,chktxtdeviceid)   " +
+            string scmd = "SET XACT_ABORT ON; BEGIN TRAN; Delete  from  Erp_tableName; ";
+            Database.ExecuteText(Database._WF_APPLICATION, scmd + "Insert into Erp_tableName (Chk_IsuploadEmpcode,Chk_upload_Manual_punch ,Chk_uploadMobile_Att,Chk_ActiveParallelDB ,CBODatabasetype,txtportno,txtserverName,txtdatabasename,txtusername,txtpwd,TxtTableName,txtempcode,chktxtempcode,CboEmpcodetype,txtdigit,txtLogDateTime,txtLogDateTimeformat,chktxtLogDateTime,txtLogDate,chktxtLogDate,txtLogDateFormat,txtLogTime,chktxtLogTime,txtLogTimeFormat    ,txtDownloadDateTime ,chktxtDownloadDateTime ,DownloadDateTimeFormat ,txtDirection ,chktxtDirection ,txtin ,txtout ,txtDeviceSerialNumber ,chktxtDeviceSerialNumber ,txtdeviceid ,txtDeviceipAddress,chktxtDeviceipAddress,chktxtdeviceid)   " +
                 "Values("+ 
 getval(Chk_IsuploadEmpcode)+", "+getval(Chk_upload_Manual_punch)+","+getval(Chk_uploadMobile_Att)+","+getval(Chk_ActiveParallelDB)+" ,'" +sqltext(CBODatabasetype.Text.Trim())+"','"+sqltext(txtportno.Text.Trim()) +"','"+ sqltext(txtserverName.Text.Trim())+"','"+ sqltext(txtdatabasename.Text.Trim())+"','"+ sqltext(txtusername.Text.Trim())+"','"+ sqltext(txtpwd.Text.Trim())+"','"+ sqltext(TxtTableName.Text.Trim())+"','"+ sqltext(txtempcode.Text.Trim())+"',"+getval(chktxtempcode)+",'"+
-sqltext(CboEmpcodetype.Text.Trim()) + "','" + sqltext(txtdigit.Text.Trim()) + "','" + sqltext(txtLogDateTime.Text.Trim()) + "','" + sqltext(txtLogDateTimeformat.Text.Trim()) + "'," + getval(chktxtLogDateTime) + ", '" + sqltext(txtLogDate.Text.Trim()) + "'," + getval(chktxtLogDate) + ",'" + sqltext(txtLogDateFormat.Text.Trim()) + "' ,'" + sqltext(txtLogTime.Text.Trim()) + "'," + getval(chktxtLogTime) + ",'" + sqltext(txtLogTimeFormat.Text.Trim()) + "','" + sqltext(txtDownloadDateTime.Text.Trim()) + "' ,"+getval(chktxtDownloadDateTime)+",'" + sqltext(DownloadDateTimeFormat.Text.Trim()) + "' ,'" + sqltext(txtDirection.Text.Trim()) + "'," + getval(chktxtDirection) + ",'" + sqltext(txtin.Text.Trim()) + "','" +sqltext(txtout.Text.Trim()) + "','" + sqltext(txtDeviceSerialNumber.Text.Trim()) + "'," + getval(chktxtDeviceSerialNumber) + ",'" + sqltext(txtdeviceid.Text.Trim()) + "','" + sqltext(txtDeviceipAddress.Text.Trim()) + "'," + getval(chktxtDeviceipAddress)  +","+getval(chktxtdeviceid )+")");
+sqltext(CboEmpcodetype.Text.Trim()) + "','" + sqltext(txtdigit.Text.Trim()) + "','" + sqltext(txtLogDateTime.Text.Trim()) + "','" + sqltext(txtLogDateTimeformat.Text.Trim()) + "'," + getval(chktxtLogDateTime) + ", '" + sqltext(txtLogDate.Text.Trim()) + "'," + getval(chktxtLogDate) + ",'" + sqltext(txtLogDateFormat.Text.Trim()) + "' ,'" + sqltext(txtLogTime.Text.Trim()) + "'," + getval(chktxtLogTime) + ",'" + sqltext(txtLogTimeFormat.Text.Trim()) + "','" + sqltext(txtDownloadDateTime.Text.Trim()) + "' ,"+getval(chktxtDownloadDateTime)+",'" + sqltext(DownloadDateTimeFormat.Text.Trim()) + "' ,'" + sqltext(txtDirection.Text.Trim()) + "'," + getval(chktxtDirection) + ",'" + sqltext(txtin.Text.Trim()) + "','" +sqltext(txtout.Text.Trim()) + "','" + sqltext(txtDeviceSerialNumber.Text.Trim()) + "'," + getval(chktxtDeviceSerialNumber) + ",'" + sqltext(txtdeviceid.Text.Trim()) + "','" + sqltext(txtDeviceipAddress.Text.Trim()) + "'," + getval(chktxtDeviceipAddress)  +","+getval(chktxtdeviceid )+"); COMMIT TRAN;");
         }
         catch (Exception eess)
         {
@@ -365,6 +368,12 @@ sqltext(CboEmpcodetype.Text.Trim()) + "','" + sqltext(txtdigit.Text.Trim()) + "'
 
 
             ERPtable.insert_Error("Parallel_Data", "SQL " + eess.Message.ToString(), Database._WF_APPLICATION);
+            if (!eess.Message.Contains("Invalid column name 'Chk_IsuploadEmpcode'."))
+            {
+                string st = "<script> alert('Message: " + HttpUtility.JavaScriptStringEncode(eess.Message.ToString()) + "')</script>";
+                this.Page.RegisterStartupScript("vv", st.ToString());
+                return;
+            }
         }
         //-------------------TABLE CREATION-------------
 
