@@ -15,13 +15,13 @@ public partial class RealtimeLogView : System.Web.UI.Page, System.Web.SessionSta
     public static int OLdRecord;    
     protected void Page_Load(object sender, EventArgs e)
     {
-        // This runs on every load, so each request starts from "Dateime1 Desc". gvLog_Sorting
-        // expects the "column direction" form, split on a single space.
-        ViewState["SortExpression"] = "Dateime1 Desc";
+        // The first request starts from "Dateime1 Desc" and later requests keep the chosen sort.
+        // gvLog_Sorting expects the "column direction" form, split on a single space.
+        if (ViewState["SortExpression"] == null)
+            ViewState["SortExpression"] = "Dateime1 Desc";
 
         // A photo link from the grid reloads this page with these query values. BindGridView runs
-        // afterwards and overwrites the photo and labels with the newest punch whenever that punch
-        // has a photo.
+        // afterwards and leaves the chosen photo and labels in place.
         if (Request["log_image"] != null)
         {            
             UserPhoto.ImageUrl = Request["log_image"].ToString();
@@ -92,8 +92,9 @@ public partial class RealtimeLogView : System.Web.UI.Page, System.Web.SessionSta
                             dt.Rows[i]["log_image"] = "<a href = \"" + HttpUtility.HtmlAttributeEncode("RealtimeLogView.aspx?log_image=" + HttpUtility.UrlEncode(photoPath) + "&Att=" + HttpUtility.UrlEncode(dt.Rows[i]["Punchdatetime"].ToString())
                                   + "&UserID=" + HttpUtility.UrlEncode(dt.Rows[i]["Cardno"].ToString()) + "&DeviceName=" + HttpUtility.UrlEncode(dt.Rows[i]["DeviceName"].ToString()) + "&SerialNo=" + HttpUtility.UrlEncode(dt.Rows[i]["DeviceSrno"].ToString())) + "\">View</" + "a>";
                             // Row 0 is the newest punch by the query order, not by the view's
-                            // sort. It only fills the panel when that punch has a photo.
-                            if (i == 0)
+                            // sort. It only fills the panel when that punch has a photo and no
+                            // photo link was chosen.
+                            if (i == 0 && Request["log_image"] == null)
                             {
                                 UserPhoto.ImageUrl = photoPath;
                                 LblEnrollID.Text = HttpUtility.HtmlEncode(dt.Rows[0]["CardNo"].ToString());
