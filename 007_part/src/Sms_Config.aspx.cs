@@ -43,7 +43,8 @@ public partial class Sms_Config : System.Web.UI.Page
                 Object o = strcheckper[i];
                 if (o.ToString() == ",")
                 {
-                    if (formID == Convert.ToInt32(UserRights)) { FormRight = true; }
+                    int parsedRight;
+                    if (int.TryParse(UserRights, out parsedRight) && formID == parsedRight) { FormRight = true; }
 
                     UserRights = "";
                 }
@@ -440,14 +441,14 @@ public partial class Sms_Config : System.Web.UI.Page
             }
         }
 
-            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Delete from  SMS_API");
+        string replaceSmsApi = "SET XACT_ABORT ON; BEGIN TRAN; Delete from  SMS_API; ";
 
         try
-        { Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Insert INto SMS_API(S_API ,SenderID ,Uname ,pwd ,Active,inSms,OutSms,AbsentSms,instat,OutStat,AbsentStat,andriodstate,LateStat,Latesms, Smtp_Name,Smtp_port,Smtp_Email,smtp_pwd,chtemp) Values('" + SqlText(txtsmsApi.Value.Trim()) + "','','','',"
-         + activessms + ",N'" + SqlText(txtinsms.Value.Trim()) + "',N'" + SqlText(txtoutsms.Value.Trim()) + "',N'" + SqlText(txtabsent.Text.Trim()) + "'," + insms + "," + outsms + "," + absentsms + "," + CheckBox11 + "," + latesms + ",N'" + SqlText(txtLate.Value.Trim()) + "','" + SqlText(txtsmtp.Text.Trim()) + "','" + SqlText(txtmailport.Text.Trim()) + "','" + SqlText(txtemail.Text.Trim()) + "','" + SqlText(txtemailpwd.Text.Trim()) + "','" + chtemp1 + "')"); }
+        { Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), replaceSmsApi + "Insert INto SMS_API(S_API ,SenderID ,Uname ,pwd ,Active,inSms,OutSms,AbsentSms,instat,OutStat,AbsentStat,andriodstate,LateStat,Latesms, Smtp_Name,Smtp_port,Smtp_Email,smtp_pwd,chtemp) Values('" + SqlText(txtsmsApi.Value.Trim()) + "','','','',"
+         + activessms + ",N'" + SqlText(txtinsms.Value.Trim()) + "',N'" + SqlText(txtoutsms.Value.Trim()) + "',N'" + SqlText(txtabsent.Text.Trim()) + "'," + insms + "," + outsms + "," + absentsms + "," + CheckBox11 + "," + latesms + ",N'" + SqlText(txtLate.Value.Trim()) + "','" + SqlText(txtsmtp.Text.Trim()) + "','" + SqlText(txtmailport.Text.Trim()) + "','" + SqlText(txtemail.Text.Trim()) + "','" + SqlText(txtemailpwd.Text.Trim()) + "','" + chtemp1 + "'); COMMIT"); }
         catch (Exception ex)
-        { Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Insert INto SMS_API(S_API ,SenderID ,Uname ,pwd ,Active,inSms,OutSms,AbsentSms,instat,OutStat,AbsentStat,andriodstate,LateStat,Latesms,chtemp) Values('" + SqlText(txtsmsApi.Value.Trim()) + "','','','',"
-         + activessms + ",N'" + SqlText(txtinsms.Value.Trim()) + "',N'" + SqlText(txtoutsms.Value.Trim()) + "',N'" + SqlText(txtabsent.Text.Trim()) + "'," + insms + "," + outsms + "," + absentsms + "," + CheckBox11 + "," + latesms + ",N'" + SqlText(txtLate.Value.Trim()) + "','" + chtemp1 + "')"); } activessms = 0;
+        { Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), replaceSmsApi + "Insert INto SMS_API(S_API ,SenderID ,Uname ,pwd ,Active,inSms,OutSms,AbsentSms,instat,OutStat,AbsentStat,andriodstate,LateStat,Latesms,chtemp) Values('" + SqlText(txtsmsApi.Value.Trim()) + "','','','',"
+         + activessms + ",N'" + SqlText(txtinsms.Value.Trim()) + "',N'" + SqlText(txtoutsms.Value.Trim()) + "',N'" + SqlText(txtabsent.Text.Trim()) + "'," + insms + "," + outsms + "," + absentsms + "," + CheckBox11 + "," + latesms + ",N'" + SqlText(txtLate.Value.Trim()) + "','" + chtemp1 + "'); COMMIT"); } activessms = 0;
 
 
 
