@@ -483,12 +483,12 @@ public partial class User : System.Web.UI.Page
 
                             pv[cp] = (System.Convert.ToInt32(buff));
                             buff = "";
+                            cp = cp + 1;
                         }
                         else
                         {
                             buff += c.ToString();
                         }
-                        cp = cp + 1;
                     }
                     if (s == "0")
                     {
@@ -901,6 +901,7 @@ public partial class User : System.Web.UI.Page
 
                                 System.Data.DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select isnull(Max(User_Id),0)as useridd from dbo.mst_user");
 
+                                user_id = (System.Convert.ToInt32(dt.Rows[0]["useridd"].ToString()));
                                 string sql1 = "Update dbo.mst_user set dept_per='1'  where user_id='" + dt.Rows[0]["useridd"].ToString() + "'";
                                 Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), sql1);
 
