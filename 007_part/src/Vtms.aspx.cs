@@ -13,7 +13,11 @@ using System.Drawing;
 using System.IO;
 public partial class Vtms : System.Web.UI.Page
 {
-    public static int Rwid = 0;
+    public int Rwid
+    {
+        get { return ViewState["Rwid"] == null ? 0 : (int)ViewState["Rwid"]; }
+        set { ViewState["Rwid"] = value; }
+    }
 
     public DataTable DataTable
     {
@@ -92,6 +96,7 @@ public partial class Vtms : System.Web.UI.Page
             else
             {
                 Session["Branch_per"] = "0";
+                Branch_per = "0";
             }
 
             DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + Branch_per + ")) order by dept_name");
