@@ -613,7 +613,7 @@ public partial class Emp_ReportViewer : System.Web.UI.Page
 
             if (Session["ReportName"] == "MonthlyOutDutyReport")
             {
-                DataTable dt = TelreVo.BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), 1);
+                DataTable dt = TelreVo.BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), 3);
 
                 ReportDataSource rptDatasource = new Microsoft.Reporting.WebForms.ReportDataSource("TeaDailyReportDataSet", dt);
 
@@ -712,7 +712,7 @@ public partial class Emp_ReportViewer : System.Web.UI.Page
                 temmp2 = temmp2.Replace("/", "");
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select '" + Session["rptfrdt"].ToString() + "' as  temp1 ,'" + Session["rpttodt"].ToString() + "' as temp2,CompanyNames as CompanyNAme,Branch_Names as Branch_Name ,  " +
                  "b.empcode as PayCode,b.Empname as Empname, b.Desig_Names as Dept_name , sum(presentvalue)+sum(WO_VALUE) +sum( HOLIDAY_VALUE) as presentvalue, left((sum(isnull(HoursWorked,0))/60 ) / NULLIF(sum(presentvalue) ,0),4) as  WO, CAST((sum(HoursWorked) / 60) AS NVARCHAR(8)) + ' : ' +    RIGHT('0' + CAST((sum(HoursWorked) % 60)  AS NVARCHAR(2)), 2) as Hours_Worked , isnull(replicate('0',2-len(sum(otduration) /60))+ cast(sum(otduration) /60 as Nvarchar(2)),'00') +':'+isnull(replicate('0',2-len(sum(otduration)%60))+cast(sum(otduration)%60 as Nvarchar(2)),'00')  as OtHrs,  ((select top 1   CONVERT(char(10), IN1,108) from tran_attendance where empid=a.empid and PRESENTVALUE=1 and LATEARRIVAL =0 AND convert(char(10),dateoffice,112) between  '" + temmp + "' and '" + temmp2 + "')) AS InTime,  ((select top 1  CONVERT(char(10), OUT2,108) from tran_attendance where empid=a.empid and PRESENTVALUE=1 and LATEARRIVAL =0 AND convert(char(10),dateoffice,112) between   '" + temmp + "' and '" + temmp2 + "')) AS OutTime,  ISNULL((select count(IN1) from tran_attendance where empid=a.empid   AND OUT2 is null  and LEN(in1)>10  and  convert(char(10),dateoffice,112) between  '" + temmp + "' and '" + temmp2 + "'),0)  as Misspunch,  " +
-                 " ISNULL((select count(IN1) from tran_attendance where empid=a.empid   AND OUT2 is null  and LEN(in1)>10  and  convert(char(10),dateoffice,112) between  '" + temmp + "' and '" + temmp2 + "'),0)  as Leave, ISNULL((select count(IN1) from tran_attendance where empid=a.empid and HOLIDAY_VALUE>0   and LEN(in1)>10  and  convert(char(10),dateoffice,112) between  '" + temmp + "' and '" + temmp2 + "'),0)  AS Holiday  " +
+                 " ISNULL((select sum(LEAVEVALUE) from tran_attendance where empid=a.empid  and  convert(char(10),dateoffice,112) between  '" + temmp + "' and '" + temmp2 + "'),0)  as Leave, ISNULL((select count(IN1) from tran_attendance where empid=a.empid and HOLIDAY_VALUE>0   and LEN(in1)>10  and  convert(char(10),dateoffice,112) between  '" + temmp + "' and '" + temmp2 + "'),0)  AS Holiday  " +
                  " From dbo.tran_attendance a, dbo.Mst_Employee b,dbo.Temp_EmpId c where a.empid=c.empid and  a.empid=b.empid and  convert(char(10),dateoffice,112) between  '" + temmp + "' and '" + temmp2 + "'   group by a.empid,b.empcode ,b.Empname,b.Desig_Names, CompanyNames  ,Branch_Names  ");
                 ReportDataSource rptDatasource = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "report/MonthlyAvrageReport.rdlc";
@@ -1424,7 +1424,7 @@ And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    DataTable dtReport = null;
+                    DataTable dtReport = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Tran_PaidSalaryDetailPrint1sendmail " + Convert.ToInt32(Session["rptfrdt"].ToString()) + "," + Convert.ToInt32(Session["rpttodt"].ToString()) + "," + Convert.ToInt32(dt.Rows[i]["empid"].ToString()));
                     ReportDataSource rptDatasource = new Microsoft.Reporting.WebForms.ReportDataSource("MonthlySalaryStatementsDataSet", dtReport);
                     ReportViewer1.LocalReport.ReportPath = "SalaryReports/Monthly_PaySlip.rdlc";
                     ReportViewer1.LocalReport.DataSources.Add(rptDatasource);
