@@ -74,6 +74,11 @@ public partial class Event_log : System.Web.UI.Page
     }
     protected void Btn_delete_Click(object sender, EventArgs e)
     {
+        if (Session["uid"] == null || Session["con"] == null)
+        {
+            Response.Redirect("Default.aspx");
+            return;
+        }
         Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), "Truncate table  insert_Erp_Log ");
         Binddata();
     }
@@ -105,7 +110,8 @@ public partial class Event_log : System.Web.UI.Page
             {
                 //add separator
 
-                sb.Append(Grid1.Rows[i].Cells[k].Text.Replace(",", "") + ',');
+                string cell = System.Web.HttpUtility.HtmlDecode(Grid1.Rows[i].Cells[k].Text.Replace("&nbsp;", "")).Replace(",", "");
+                sb.Append((cell.IndexOfAny(new[] { '"', '\r', '\n' }) < 0 ? cell : "\"" + cell.Replace("\"", "\"\"") + "\"") + ',');
             }
             //append new line
             sb.Append("\r\n");
