@@ -86,6 +86,11 @@ public partial class updatedb : System.Web.UI.Page
     }
     protected void Btnadd_Click(object sender, EventArgs e)
     {
+        if (Session["con"] == null)
+        {
+            Response.Redirect("Default.aspx");
+            return;
+        }
         string  _WF_Com;
         _WF_Com = HttpContext.Current.Session["con"].ToString();
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
