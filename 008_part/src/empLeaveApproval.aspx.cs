@@ -5,9 +5,21 @@ using System.Web;
 
 public partial class empLeaveApproval : System.Web.UI.Page
 {
-    public static double empid;
-    public static string emailaddress;
-    public static string cname;
+    public double empid
+    {
+        get { return ViewState["empid"] == null ? 0 : (double)ViewState["empid"]; }
+        set { ViewState["empid"] = value; }
+    }
+    public string emailaddress
+    {
+        get { return (string)ViewState["emailaddress"]; }
+        set { ViewState["emailaddress"] = value; }
+    }
+    public string cname
+    {
+        get { return (string)ViewState["cname"]; }
+        set { ViewState["cname"] = value; }
+    }
     protected void Page_Load(object sender, EventArgs e)
     {
         Response.Cache.SetCacheability(HttpCacheability.NoCache);
