@@ -1104,7 +1104,7 @@ public partial class RealtimeSite : System.Web.UI.MasterPage
             if (System.Configuration.ConfigurationManager.ConnectionStrings["IsOem"].ConnectionString == "0")
             {
                 string message ="Thank you for choosing Contoso Attendance. Your verification otp is "+ verificationcode +".";
-                System.Net.WebRequest req = System.Net.WebRequest.Create("http://sms-gateway.example/api/mt/SendSMS?user=SMS_USER&password=SMS_PASSWORD&senderid=SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + txtphoneno.Text.Trim() + "&text=" + message + "&route=7");
+                System.Net.WebRequest req = System.Net.WebRequest.Create("http://sms-gateway.example/api/mt/SendSMS?user=SMS_USER&password=SMS_PASSWORD&senderid=SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(txtphoneno.Text.Trim()) + "&text=" + message + "&route=7");
                 req.Timeout = 5000;
                 System.Net.WebResponse resp = req.GetResponse();
                 resp.Close();
