@@ -31,6 +31,11 @@ public partial class EmpSite : System.Web.UI.MasterPage
             lblmessage.Text = lblfotter.Text;
         
 
+            if (Session["empid"] == null || Session["con"] == null)
+            {
+                Response.Redirect("Default.aspx");
+            }
+
             if (!IsPostBack)
             {
 
