@@ -91,7 +91,8 @@ public class otplogin : System.Web.UI.Page
                 }
                 else
                 {
-                    wrongpass.Text = "You have entered wrong OTP. Try again!";
+                    Database.ExecuteText(Database._WF_APPLICATION, "update    user_info  set  OTP_pwd='" + "f" + "53f6" + "" + "@" + System.DateTime.Now.ToString("mmddyyyhhmmss") + "+" + "rls" + "'    where  MObileno ='" + mono + "'  ");
+                    wrongpass.Text = "You have entered wrong OTP. Please resend OTP and try again!";
                 }
             }
             else
