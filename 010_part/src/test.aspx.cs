@@ -12,6 +12,11 @@ public partial class test : System.Web.UI.Page
 
     protected void Button1_Click(object sender, EventArgs e)
     {
+        if (Session["uid"] == null)
+        {
+            Response.StatusCode = 401;
+            return;
+        }
         TelreVo.BusinessObject.Insert_Tran_ManualPunch("Data Source=" + System.Configuration.ConfigurationManager.ConnectionStrings["DbServer"].ConnectionString + ";Initial Catalog=appdb;User ID=sa;Password=<password>;Min Pool Size=0;Max Pool Size=2000000;Pooling=true;MultipleActiveResultSets=True;", "00000001", "Mar 01 2022 23:50:04", "1", "N", "N", "", "", "RSS1100921");
 }
 }
