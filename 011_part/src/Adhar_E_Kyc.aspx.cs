@@ -110,7 +110,7 @@ public partial class Adhar_E_Kyc : System.Web.UI.Page
                     string abc1 = jObject.ToString();
                     try
                     {
-                        reference_id = jObject.Root["referenceId"].ToString();
+                        Session["reference_id"] = jObject.Root["referenceId"].ToString();
                     }
                     catch (Exception ex)
                     {
@@ -166,12 +166,13 @@ public partial class Adhar_E_Kyc : System.Web.UI.Page
     }
     protected void Btn_UpdateImagein_device_Click(object sender, EventArgs e)
     {
-        SqlConnection myConnFKWEB1 = new SqlConnection(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString);
+        using (SqlConnection myConnFKWEB1 = new SqlConnection(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString))
+        {
         if (myConnFKWEB1.State == ConnectionState.Open)
         { myConnFKWEB1.Close(); }
         myConnFKWEB1.Open();
 
-        byte[] bphoto = System.Convert.FromBase64String(Base64Image.Replace("data:image/jpeg;base64,", ""));
+        byte[] bphoto = System.Convert.FromBase64String(Convert.ToString(Session["Base64Image"]).Replace("data:image/jpeg;base64,", ""));
         bphoto = Database.resizeimage_withsize(bphoto, 300, 400);
         if (bphoto.Length > 32768)
         {
@@ -260,10 +261,12 @@ public partial class Adhar_E_Kyc : System.Web.UI.Page
         {
 
         }
+        }
     }
 
     protected void Btn_verify_otp_Click(object sender, EventArgs e)
     {
+        string reference_id = Convert.ToString(Session["reference_id"]);
         if (reference_id.Length > 10)
         {
             string json = "{\"share_code\":\"2345\",\"aadhaar_otp\":\"" + otp.Text.Trim() + "\",\"reference_id\":\"" + reference_id + "\"}";
@@ -294,6 +297,7 @@ public partial class Adhar_E_Kyc : System.Web.UI.Page
                         this.output.Src = jObject.Root["photo_link"].ToString();
                         LblAdharNo.InnerText = aadhaar.Value.ToString();
                         Base64Image = jObject.Root["photo_link"].ToString();
+                        Session["Base64Image"] = Base64Image;
 
                     }
                     catch (Exception ex)
