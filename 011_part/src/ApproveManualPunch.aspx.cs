@@ -8,6 +8,7 @@ using System.IO;
 using System.Data;
 using System.Drawing.Imaging;
 using System.Drawing;
+using System.Globalization;
 
 public partial class ApproveManualPunch : System.Web.UI.Page
 {
@@ -227,7 +228,7 @@ public partial class ApproveManualPunch : System.Web.UI.Page
                 {
                     try
                     {
-                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + dt.Rows[0]["Cardno"].ToString().Replace("'", "''") + "','" + dt.Rows[0]["PunchDatetime"].ToString() + "','N','G','1')");
+                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + dt.Rows[0]["Cardno"].ToString().Replace("'", "''") + "','" + Convert.ToDateTime(dt.Rows[0]["PunchDatetime"]).ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "','N','G','1')");
                         DataTable ee = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  Empid from  Dbo.Mst_Employee where  cardno='" + dt.Rows[0]["Cardno"].ToString().Replace("'", "''") + "'");
                         if (ee.Rows.Count > 0)
                         {
@@ -253,7 +254,9 @@ public partial class ApproveManualPunch : System.Web.UI.Page
 
                     }
                     catch (Exception es)
-                    { }
+                    {
+                        this.Page.RegisterStartupScript("vv", "<script> alert('Message: Some punches could not be approved')</script>");
+                    }
 
                 }
 
@@ -424,7 +427,7 @@ public partial class ApproveManualPunch : System.Web.UI.Page
             try
             {
 
-                txtdate.Text = Database.getEnglishDate(txtdate.Text.Substring(0, 4), txtdate.Text.Substring(5, 2), txtdate.Text.Substring(8, 2), "MM/dd/yyyy");
+                txtdate.Text = Database.getEnglishDate(txtdate.Text.Substring(0, 4), txtdate.Text.Substring(5, 2), txtdate.Text.Substring(8, 2), "dd/MM/yyyy");
 
             }
 
@@ -495,7 +498,7 @@ public partial class ApproveManualPunch : System.Web.UI.Page
             Bitmap newBitmap = new Bitmap(newWidth, newHeight);
 
 
-            resizeImagenew(startBitmap, 80, 80).Save(NewMemoryStream, ImageFormat.Jpeg);
+            resizeImagenew(startBitmap, newWidth, newHeight).Save(NewMemoryStream, ImageFormat.Jpeg);
 
 
 
