@@ -54,6 +54,11 @@ public partial class Emp_Changepwd : System.Web.UI.Page
 
     protected void cmdsave_Click(object sender, EventArgs e)
     {
+        if (Session["utype"] == null)
+        {
+            Response.Redirect("Default.aspx");
+            return;
+        }
         if (Session["utype"].ToString() == "admin")
         {
 
