@@ -89,8 +89,13 @@ public partial class EmployeeFieldtracking : Page, IRequiresSessionState
                 base.Response.Redirect("welcome.aspx");
             }
         }
+        catch (System.Threading.ThreadAbortException)
+        {
+            throw;
+        }
         catch (Exception)
         {
+            base.Response.Redirect("welcome.aspx");
         }
     }
     private double deg2rad(double deg)
@@ -190,7 +195,7 @@ public partial class EmployeeFieldtracking : Page, IRequiresSessionState
         {
             this.Session["Department_per"] = "0";
         }
-        string cmdText = "select  top 1    (select   dbo.convertTime(sum(cast( Dur as int)))    from     GprReportRowData where CardNo=E.Cardno and    Convert(char(10), Punchdatetime1, 112)   between '" + date + "'  and  '" + date + "' ) as Dur2,   (select cast(sum(Distance) as decimal(10,2))    from     GprReportRowData where CardNo=E.Cardno and    Convert(char(10), Punchdatetime1, 112)   between '" + date + "'  and  '" + date + "' ) as Distance,  Punchdatetime1, G.cardno,E.empname,e.EmpCode,e.phoneno,Dis.Desig_name,D.dept_name,c.companyName   from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis ,Mst_company c   Where     e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID     And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,112) between '" + date + "'  and  '" + date + "'  order by G.cardno";
+        string cmdText = "select  distinct    (select   dbo.convertTime(sum(cast( Dur as int)))    from     GprReportRowData where CardNo=E.Cardno and    Convert(char(10), Punchdatetime1, 112)   between '" + date + "'  and  '" + date + "' ) as Dur2,   (select cast(sum(Distance) as decimal(10,2))    from     GprReportRowData where CardNo=E.Cardno and    Convert(char(10), Punchdatetime1, 112)   between '" + date + "'  and  '" + date + "' ) as Distance,  min(Punchdatetime1) over (partition by G.cardno) as Punchdatetime1, G.cardno,E.empname,e.EmpCode,e.phoneno,Dis.Desig_name,D.dept_name,c.companyName   from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis ,Mst_company c   Where     e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID     And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,112) between '" + date + "'  and  '" + date + "'  order by G.cardno";
         DataTable result = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), cmdText);
         if (result.Rows.Count > 0)
         {
