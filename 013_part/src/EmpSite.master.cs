@@ -25,6 +25,10 @@ public partial class EmpSite : System.Web.UI.MasterPage
 
         }
         s2.Text = ConfigurationManager.ConnectionStrings["CompanyName"].ConnectionString;
+        if (Session["empid"] == null || Session["con"] == null)
+        {
+            Response.Redirect("Default.aspx");
+        }
         if (!IsPostBack)
         {
             if (Database.menutype == "H")
