@@ -640,7 +640,8 @@ END AS Remarks1
                     // Employee id stored with the bonus
                     string empCode = reader["EmployeeID"].ToString().Trim();
                     // Set ddlEmployee selected value based on EmpId
-                    ddlEmployee.SelectedValue = empCode;
+                    if (ddlEmployee.Items.FindByValue(empCode) != null)
+                        ddlEmployee.SelectedValue = empCode;
                     // The dropdown is reloaded and then reselected, because the list may be empty
                     // after btnCancel_Click cleared it; the value is only selected if that
                     // employee is still active.
