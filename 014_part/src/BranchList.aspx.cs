@@ -96,6 +96,10 @@ public partial class BranchList : System.Web.UI.Page
     {
         DataTable dt;
         string Branch_per = Session["Branch_per"].ToString();
+        if (Branch_per.Trim() == "")
+        {
+            Branch_per = "NULL";
+        }
         string sql = " SELECT [BranchId],[Branch_Name],[Address],[PhoneNo],[EmailId]  "
           + " FROM dbo.Mst_Branch where BranchId in(" + Branch_per + ") Order by [Branch_Name] ";
 
