@@ -125,6 +125,7 @@ public partial class DailyPresentEmployee : System.Web.UI.Page
         else
         {
             Session["Branch_per"] = "0";
+            branch = "0";
         }
         string department = "";
         department = Session["Department_per"].ToString();
@@ -189,6 +190,7 @@ public partial class DailyPresentEmployee : System.Web.UI.Page
         else
         {
             Session["Branch_per"] = "0";
+            branch = "0";
         }
         string department = "";
         department = Session["Department_per"].ToString();
