@@ -16,6 +16,10 @@ public partial class DeviceselectionEP : System.Web.UI.Page
         Response.Cache.SetCacheability(HttpCacheability.NoCache);
         if (!IsPostBack)
         {
+            if (Session["uid"] == null)
+            {
+                Response.Redirect("Default.aspx");
+            }
             CheckRights();
             if (Database.menutype == "H")
             {
