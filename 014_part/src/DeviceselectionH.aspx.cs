@@ -22,6 +22,11 @@ public partial class DeviceselectionH : System.Web.UI.Page
         if (!IsPostBack)
         {
             WebSocketLoader.loaddevice();
+            if (Session["uid"] == null)
+            {
+                Response.Redirect("Default.aspx");
+                return;
+            }
             CheckRights();
             if (Database.menutype == "H")
             {
