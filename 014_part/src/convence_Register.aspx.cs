@@ -81,6 +81,7 @@ public partial class convence_Register : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            ClientScript.RegisterStartupScript(GetType(), "saveError", "alert('The entry could not be saved. Please check the date and amount and try again.');", true);
         }
 
     }
