@@ -75,6 +75,11 @@ public partial class empChangepwd : System.Web.UI.Page
 
     protected void cmdsave_Click(object sender, EventArgs e)
     {
+        if (Session["utype"] == null)
+        {
+            Response.Redirect("Default.aspx");
+            return;
+        }
         if (Session["utype"].ToString() == "admin")
         {
             try
