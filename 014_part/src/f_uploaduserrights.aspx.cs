@@ -285,6 +285,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
         }
         FKWeb.FKWebTools.mFace = new byte[0];
         FKWeb.FKWebTools.mPhoto = new byte[0];
+        FKWeb.FKWebTools1.mPhoto = new byte[0];
 
 
         try
@@ -506,7 +507,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
             }
         }
         // Drops the trailing comma left by the loop, giving for example "5,7" for rows 5 and 7.
-        if (strFront.Substring(strFront.Length - 1, 1).ToString() == ",")
+        if (strFront.Length > 0 && strFront.Substring(strFront.Length - 1, 1).ToString() == ",")
         {
             strFront = strFront.Remove(strFront.Length - 1);
 
