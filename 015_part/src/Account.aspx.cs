@@ -42,14 +42,15 @@ public partial class Account : System.Web.UI.Page
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
+        if (Session["adminlogin"] == null)
+        {
+            Response.Redirect("default.aspx");
+            return;
+        }
+
         if (!IsPostBack)
         {
             main123.Attributes.Add("class",Database.colorcss);
-            
-            if (Session["adminlogin"] == null)
-            {
-                Response.Redirect("default.aspx");
-            }
         }
     }
 
