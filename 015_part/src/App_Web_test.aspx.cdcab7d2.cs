@@ -121,7 +121,11 @@ public class Admin_test : global::System.Web.UI.Page, global::System.Web.Session
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
         // Runs the same query as the recent free-sign-up export, with a CreateDate of 16 June 2024
         // or later.
-        Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  Distinct replace(u.CompanyName, '', '') as CompanyName, replace(CompanyAddress, ',', '') as CompanyAddress, replace(CompanyEmail, ',', '') as CompanyEmail, CAST(CompanyPhone AS NVarchar) as CompanyPhone, domain as COrporateid, convert(char(10), CreateDate, 103) as CreateDate, totaluser, u.Partnerid, R.CompanyName as PartnerCompanyName, R.Email as PartnerEmail, R.Engineer1Mobile as PartnerNO from user_info u, PelviTixSupportList R where totaluser > 5 and  u.Partnerid = r.Partnerid and convert(char(10), u.on_date, 112) = convert(char(10), u.CreateDate, 112)  and convert(char(10), u.CreateDate, 112) >= '20240616'");
+        DataTable dt = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  Distinct replace(u.CompanyName, '', '') as CompanyName, replace(CompanyAddress, ',', '') as CompanyAddress, replace(CompanyEmail, ',', '') as CompanyEmail, CAST(CompanyPhone AS NVarchar) as CompanyPhone, domain as COrporateid, convert(char(10), CreateDate, 103) as CreateDate, totaluser, u.Partnerid, R.CompanyName as PartnerCompanyName, R.Email as PartnerEmail, R.Engineer1Mobile as PartnerNO from user_info u, PelviTixSupportList R where totaluser > 5 and  u.Partnerid = r.Partnerid and convert(char(10), u.on_date, 112) = convert(char(10), u.CreateDate, 112)  and convert(char(10), u.CreateDate, 112) >= '20240616'");
+        Grid1.DataSource = dt;
+        Grid1.ShowHeaderWhenEmpty = true;
+        Grid1.EmptyDataText = "No Data Found";
+        Grid1.DataBind();
     }
     
     /// <summary>
