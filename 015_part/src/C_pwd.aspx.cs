@@ -28,6 +28,11 @@ public partial class C_pwd : System.Web.UI.Page
 
     protected void Button1_Click(object sender, EventArgs e)
     {
+        if (Session["Partnerid"] == null)
+        {
+            Response.Redirect("default.aspx");
+            return;
+        }
         if (Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select Partnerid ,pwd,Email from PelviTixSupportList  where pwd ='" + TextBox1.Text.Trim().Replace("'", "''")+"'  and Partnerid=" + Session["Partnerid"].ToString() ?? "").Rows.Count > 0)
         {
             Database.ExecuteText(Database._WF_APPLICATION, "Update PelviTixSupportList  set pwd='"+TextBox2.Text.Trim().Replace("'", "''")+"'     where  Partnerid=" + Session["Partnerid"].ToString() ?? "");
