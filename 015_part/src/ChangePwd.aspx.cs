@@ -36,7 +36,7 @@ public partial class changepsd : System.Web.UI.Page
         String cstext1 = "";
         if (dt.Rows.Count > 0)
         {
-            string sql = "Update Mst_user  set User_pwd='" + SqlText(TextBox2.Text.Trim()) + "'";
+            string sql = "Update Mst_user  set User_pwd='" + SqlText(TextBox2.Text.Trim()) + "' where User_pwd ='" + SqlText(TextBox1.Text.Trim()) + "'";
             Database.ExecuteText(Database._WF_APPLICATION, sql);
             cstext1 = "<script> alert('Message: Password Update Successfully')</script>";
             Page.RegisterStartupScript("vv", cstext1.ToString());
