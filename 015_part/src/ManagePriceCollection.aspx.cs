@@ -145,6 +145,11 @@ public partial class Admin_ManagePriceCollection : System.Web.UI.Page
 
     protected void Button2_Click(object sender, EventArgs e)
     {
+        if (Session["adminlogin"] == null)
+        {
+            Response.Redirect("default.aspx");
+            return;
+        }
         if (txtDefineUserCount1.Text.Trim() == "")
         {
             string csname1 = "<script> alert('Define User First')</script>";
@@ -264,8 +269,6 @@ public partial class Admin_ManagePriceCollection : System.Web.UI.Page
 
 
 
-        Database.ExecuteTextDataTable(Database._WF_APPLICATION, "delete from Mst_PriceCollectionManage");
-
         using (SqlConnection con = new SqlConnection(Database._WF_APPLICATION))
         using (SqlCommand cmd = new SqlCommand("insert into  Mst_PriceCollectionManage values(@UserDefine1,@Amount1,@UserDefine2,@Amount2,@UserDefine3,@Amount3,@UserDefine4,@Amount4,@UserDefine5,@Amount5,@UserDefine6,@Amount6)", con))
         {
@@ -282,7 +285,16 @@ public partial class Admin_ManagePriceCollection : System.Web.UI.Page
             cmd.Parameters.AddWithValue("@UserDefine6", txtDefineUserCount6.Text.ToString().Trim());
             cmd.Parameters.AddWithValue("@Amount6", txtPrice6.Text.ToString().Trim());
             con.Open();
-            cmd.ExecuteNonQuery();
+            using (SqlTransaction tran = con.BeginTransaction())
+            {
+                using (SqlCommand delCmd = new SqlCommand("delete from Mst_PriceCollectionManage", con, tran))
+                {
+                    delCmd.ExecuteNonQuery();
+                }
+                cmd.Transaction = tran;
+                cmd.ExecuteNonQuery();
+                tran.Commit();
+            }
         }
 
         string csname11 = "<script> alert('Message-Price Updated Done')</script>";
