@@ -259,7 +259,7 @@ public class Partner_Board : System.Web.UI.Page, System.Web.SessionState.IRequir
                 {
                     string user = dt3.Rows[0]["User_Login_Id"].ToString();
                     string pass = dt3.Rows[0]["User_Password"].ToString();
-                    txtmessage.Text = "UserName:  " + user + "     &    Password  :  " + pass;
+                    txtmessage.Text = "UserName:  " + HttpUtility.HtmlEncode(user) + "     &amp;    Password  :  " + HttpUtility.HtmlEncode(pass);
                 }
             }
             catch (Exception ex2)
@@ -427,7 +427,7 @@ public class Partner_Board : System.Web.UI.Page, System.Web.SessionState.IRequir
                 {
                     string user = dt3.Rows[0]["User_Login_Id"].ToString();
                     string pass = dt3.Rows[0]["User_Password"].ToString();
-                    txtmessage.Text = "UserName:  " + user + "     &    Password  :  " + pass;
+                    txtmessage.Text = "UserName:  " + HttpUtility.HtmlEncode(user) + "     &amp;    Password  :  " + HttpUtility.HtmlEncode(pass);
                 }
             }
             catch (Exception ex2)
