@@ -119,12 +119,12 @@ public partial class Admin_User : System.Web.UI.Page
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+        if (Session["adminlogin"] == null)
+        {
+            Response.Redirect("default.aspx");
+        }
         if (!IsPostBack)
         {
-            if (Session["adminlogin"] == null)
-            {
-                Response.Redirect("default.aspx");
-            }
             Database.domain = ConfigurationManager.ConnectionStrings["domain"].ConnectionString;
             lblcompany.Text = ConfigurationManager.ConnectionStrings["CompanyName"].ConnectionString;
             try
