@@ -47,13 +47,12 @@ public partial class ViewDailyAccount : System.Web.UI.Page
     {
         Database._WF_APPLICATION = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
         Database._WF_APPLICATION = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+        if (Session["adminlogin"] == null)
+        {
+            Response.Redirect("default.aspx");
+        }
         if (!Page.IsPostBack)
         {
-            if (Session["adminlogin"] == null)
-            {
-                Response.Redirect("default.aspx");
-            }
-
             Database.domain = System.Configuration.ConfigurationManager.ConnectionStrings["domain"].ConnectionString;
             lblcompany.Text = System.Configuration.ConfigurationManager.ConnectionStrings["CompanyName"].ConnectionString;
         
@@ -429,6 +428,7 @@ public partial class ViewDailyAccount : System.Web.UI.Page
     }
     protected void Button4_Click(object sender, EventArgs e)
     {
+        string scope = Session["adminlogin"].ToString() == "yes" ? "" : " and type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "'";
         if (TxtCorporateid.Text.Trim().Length > 1)
         {
             Database._WF_APPLICATION = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
@@ -436,11 +436,13 @@ public partial class ViewDailyAccount : System.Web.UI.Page
             {
                 if (TxtCorporateid.Text.Length > 0)
                 {
-                    Database.ExecuteText(Database._WF_APPLICATION, "Update user_info set Active=2 where  domain= '" + SqlText(TxtCorporateid.Text.Trim()) + "' ");
+                    Database.ExecuteText(Database._WF_APPLICATION, "Update user_info set Active=2 where  domain= '" + SqlText(TxtCorporateid.Text.Trim()) + "' " + scope);
                 }
             }
             catch (Exception)
             {
+                Page.RegisterStartupScript("vv", "<script> alert('Account could not be deleted')</script>");
+                return;
             }
 
             string cstext1 = "<script> alert('Account Deleted Successfully')</script>";
