@@ -36,10 +36,10 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString; Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+        if (Session["adminlogin"] == null) { Response.Redirect("default.aspx"); }
         if (!IsPostBack)
         {
 
-            if (Session["adminlogin"] == null) { Response.Redirect("default.aspx"); }
 
             Database.domain = ConfigurationManager.ConnectionStrings["domain"].ConnectionString; lblcompany.Text = ConfigurationManager.ConnectionStrings["CompanyName"].ConnectionString;
             DataTable dtck = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select * from colors");
@@ -140,7 +140,7 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
 
         DataTable dt1 = Database.ExecuteTextDataTable(connectionString, "select  MONTH(On_Date) as Month_number,count(Domain) as Total_User,sum(isnull(user_price,0))  as user_price  from User_info u1 where convert(char(10), On_Date, 112) < '20220331' and totaluser >0 Group by MONTH(On_Date)    order by   MONTH(On_Date)       ");
 
-        DataTable dt2 = Database.ExecuteTextDataTable(connectionString, " select    count(Domain) as Total_Num_Of_Renewval,sum(isnull(user_price,0))  as user_price  from User_info u1 where convert(char(10), On_Date, 112) < '20220331' and year(On_Date) in (2021, 2022)      and  convert(char(10), On_Date, 112) <> convert(char(10), CreateDate, 112) and totaluser >0  Group by MONTH(On_Date)   order by   MONTH(On_Date) desc ");
+        DataTable dt2 = Database.ExecuteTextDataTable(connectionString, " select    count(Domain) as Total_Num_Of_Renewval,sum(isnull(user_price,0))  as user_price  from User_info u1 where convert(char(10), On_Date, 112) < '20220331' and year(On_Date) in (2021, 2022)      and  convert(char(10), On_Date, 112) <> convert(char(10), CreateDate, 112) and totaluser >0  Group by MONTH(On_Date)   order by   MONTH(On_Date) ");
 
         DataTable dt3 = Database.ExecuteTextDataTable(connectionString, " select top 1 0 as Loss_User from user_info      ");
 
@@ -231,7 +231,7 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
 
         DataTable dt1 = Database.ExecuteTextDataTable(connectionString, "select  MONTH(On_Date) as Month_number,count(Domain) as Total_User,sum(isnull(user_price,0))  as user_price  from User_info u1 where convert(char(10), On_Date, 112) > '20220331'  and totaluser >0 Group by MONTH(On_Date)  order by   MONTH(On_Date)     ");
 
-        DataTable dt2 = Database.ExecuteTextDataTable(connectionString, " select    count(Domain) as Total_Num_Of_Renewval,sum(isnull(user_price,0))  as user_price  from User_info u1 where convert(char(10), CreateDate , 112) < '20210331'  and year(On_Date) in (2022, 2023)      and  convert(char(10), On_Date, 112) <> convert(char(10), CreateDate, 112) and totaluser >0 Group by MONTH(On_Date)  order by   MONTH(On_Date) desc");
+        DataTable dt2 = Database.ExecuteTextDataTable(connectionString, " select    count(Domain) as Total_Num_Of_Renewval,sum(isnull(user_price,0))  as user_price  from User_info u1 where convert(char(10), CreateDate , 112) < '20210331'  and year(On_Date) in (2022, 2023)      and  convert(char(10), On_Date, 112) <> convert(char(10), CreateDate, 112) and totaluser >0 Group by MONTH(On_Date)  order by   MONTH(On_Date)");
 
         DataTable dt3 = Database.ExecuteTextDataTable(connectionString, " select top 1 0 as Loss_User from user_info      ");
 
