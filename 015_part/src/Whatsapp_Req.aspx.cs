@@ -85,8 +85,26 @@ public partial class Whatsapp_Req : System.Web.UI.Page
                 try
                 {
                     Database.ExecuteText(Database._WF_APPLICATION, "CReate Table Whatsapp_Request(id int   identity(1,1),CompanyName Nvarchar(255),PersonName Nvarchar(255),Whatsappnumber Nvarchar(20),Address1 Nvarchar(255),Corporateid Nvarchar(255),on_date datetime)");
+                }
+                catch (Exception ex)
+                {
+                }
+                try
+                {
                     Database.ExecuteText(Database._WF_APPLICATION, "ALTER TABLE Whatsapp_Request ADD  Remark Nvarchar(255)");
+                }
+                catch (Exception ex)
+                {
+                }
+                try
+                {
                     Database.ExecuteText(Database._WF_APPLICATION, "ALTER TABLE Whatsapp_Request ADD  Emailid Nvarchar(255),temp1 Nvarchar(255),temp2 Nvarchar(255)");
+                }
+                catch (Exception ex)
+                {
+                }
+                try
+                {
                     Database.ExecuteText(Database._WF_APPLICATION, "ALTER TABLE Whatsapp_Request ADD CONSTRAINT DF_on_date DEFAULT GETDATE() FOR on_date");
                 }
                 catch (Exception ex)
