@@ -767,6 +767,10 @@ public partial class admin : System.Web.UI.Page
         string sdate = TextBox3.Text.Trim();
         string changestr = TextBox4.Text.Trim();
 
+        if (sdate == "" || changestr == "" || TextBox3.Text.Length < 10 || TextBox4.Text.Length < 10)
+        {
+            return;
+        }
         sdate = TextBox3.Text.Substring(6, 4) + TextBox3.Text.Substring(3, 2) + TextBox3.Text.Substring(0, 2);
         changestr = TextBox4.Text.Substring(6, 4) + TextBox4.Text.Substring(3, 2) + TextBox4.Text.Substring(0, 2);
 
@@ -816,6 +820,10 @@ public partial class admin : System.Web.UI.Page
 
         string sdate = TextBox3.Text.Trim();
         string changestr = TextBox4.Text.Trim();
+        if (sdate == "" || changestr == "" || TextBox3.Text.Length < 10 || TextBox4.Text.Length < 10)
+        {
+            return;
+        }
         sdate = TextBox3.Text.Substring(6, 4) + TextBox3.Text.Substring(3, 2) + TextBox3.Text.Substring(0, 2);
         changestr = TextBox4.Text.Substring(6, 4) + TextBox4.Text.Substring(3, 2) + TextBox4.Text.Substring(0, 2);
         if (sdate.Trim() == "" || changestr.Trim() == "")
