@@ -186,6 +186,9 @@ public partial class DailyAccessActivity : System.Web.UI.Page
                                     }
                                     else if (dt.Rows[i]["machineip"].ToString().Trim() == "Out")
                                     {
+                                        F1["out"] = dt.Rows[i]["punchTime"].ToString();
+                                        F1["punchdate"] = dt.Rows[i]["punchdate"].ToString();
+                                        F1["OutGateName"] = dt.Rows[i]["pwd"].ToString();
                                         try
                                         {
                                             if (dt.Rows[i]["machineip"].ToString().Trim() == "Out" && dt.Rows[i + 1]["machineip"].ToString().Trim() == "Out")
@@ -201,9 +204,6 @@ public partial class DailyAccessActivity : System.Web.UI.Page
                                         catch (Exception e2)
                                         {
                                         }
-                                        F1["out"] = dt.Rows[i]["punchTime"].ToString();
-                                        F1["punchdate"] = dt.Rows[i]["punchdate"].ToString();
-                                        F1["OutGateName"] = dt.Rows[i]["pwd"].ToString();
                                     }
                                     else if (dt.Rows[i]["machineip"].ToString().Trim() == "In/Out")
                                     {
@@ -279,6 +279,8 @@ public partial class DailyAccessActivity : System.Web.UI.Page
         }
         catch (Exception e)
         {
+            System.Diagnostics.Trace.TraceError(e.ToString());
+            ClientScript.RegisterStartupScript(GetType(), "BindDataError", "alert('Unable to load the report.');", true);
         }
     }
 
