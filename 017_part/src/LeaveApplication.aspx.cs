@@ -14,8 +14,8 @@ using System.Net.Mail;
 
 public partial class LeaveApplication : System.Web.UI.Page
 {
-  public static int Superiorid;
-  public static double empid = 0;
+  public int Superiorid;
+  public double empid = 0;
   protected void Page_Load(object sender, EventArgs e)
     {
 
@@ -244,6 +244,13 @@ public partial class LeaveApplication : System.Web.UI.Page
 
         int Day = 0;
 
+        if (this.txtfromdate.Value.Length < 10 || this.txtdateto.Value.Length < 10)
+        {
+            string confirmValue1 = "<script> alert('Message: Specify From Date and To Date')</script>";
+            Page.RegisterStartupScript("vv", confirmValue1.ToString());
+            return;
+        }
+
 
         Fromdate = this.txtfromdate.Value.ToString().Substring(6, 4) + "/" + this.txtfromdate.Value.ToString().Substring(3, 2) + "/" + this.txtfromdate.Value.ToString().Substring(0, 2);
         Todate = this.txtdateto.Value.Substring(6, 4) + "/" + this.txtdateto.Value.Substring(3, 2) + "/" + this.txtdateto.Value.Substring(0, 2);
@@ -416,10 +423,16 @@ public partial class LeaveApplication : System.Web.UI.Page
         try
         {
             int Empid = Convert.ToInt32(Request.QueryString["Empid"].ToString());
+            int superior = 1;
+            DataTable dtSuperior = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select SuperiourName from Mst_Employee Where EmpId=" + Empid);
+            if (dtSuperior.Rows.Count > 0 && dtSuperior.Rows[0]["SuperiourName"].ToString() != "")
+            {
+                superior = int.Parse(dtSuperior.Rows[0]["SuperiourName"].ToString());
+            }
             string query1 = "";
             string query2 = "";
             query1 = "INSERT INTO Mst_LeaveApplication (EmpId,Fromdate,Todate,Reason,Leaveid,Dur1, Dur2, Dur3, Dur4, ApprovedStatus, ApprovedBy, ApplicationDate,StartTime,EndTime)  ";
-            query2 = " VALUES  (" + Empid + ",'" + Fromdate.Replace("'", "''") + "','" + Todate.Replace("'", "''") + "','" + txtreason.Text.ToString().Replace("'", "''") + "'," + int.Parse(cboleavename.SelectedValue) + ",'" + Quarter + "', '" + Halfday + "', '" + Threeday + "', '" + Fullday + "','UnApproved', " + Superiorid + ", getdate(), '" + TxtHours.Value.Replace("'", "''") + "','" + TxttoHours.Value.Replace("'", "''") + "')";
+            query2 = " VALUES  (" + Empid + ",'" + Fromdate.Replace("'", "''") + "','" + Todate.Replace("'", "''") + "','" + txtreason.Text.ToString().Replace("'", "''") + "'," + int.Parse(cboleavename.SelectedValue) + ",'" + Quarter + "', '" + Halfday + "', '" + Threeday + "', '" + Fullday + "','UnApproved', " + superior + ", getdate(), '" + TxtHours.Value.Replace("'", "''") + "','" + TxttoHours.Value.Replace("'", "''") + "')";
             string query = query1 + query2;
             try
             {
@@ -433,6 +446,10 @@ public partial class LeaveApplication : System.Web.UI.Page
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  mst_LeaveApplication set StartTime='00:00',EndTime='00:00'");
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), query);
                 }
+                else
+                {
+                    throw;
+                }
             }
 
             this.txtfromdate.Value = "";
@@ -443,7 +460,11 @@ public partial class LeaveApplication : System.Web.UI.Page
             Page.RegisterStartupScript("vv", confirmValue.ToString());
 
         }
-        catch (Exception ex) { }
+        catch (Exception ex)
+        {
+            string confirmValue = "<script> alert('Message: Leave Application could not be saved')</script>";
+            Page.RegisterStartupScript("vv", confirmValue.ToString());
+        }
     }
     protected void txtpaycode_TextChanged(object sender, EventArgs e)
     {
