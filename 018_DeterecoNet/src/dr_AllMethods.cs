@@ -161,11 +161,10 @@ namespace DeterecoNet
 
     public static bool drn_last_error(out string last_error)
     {
-      // The native side fills a fixed 255-character buffer; Trim removes leading and trailing
-      // whitespace but not trailing NUL characters.
+      // The native side fills a fixed 255-character buffer; the text ends at the first NUL.
       char[] temp = new char[255];
       bool errflag = dr_last_error(temp);
-      last_error = new string(temp).Trim();
+      last_error = new string(temp).Split('\0')[0].Trim();
       return errflag;
     }
 
@@ -418,6 +417,7 @@ namespace DeterecoNet
       IntPtr pImage = b.GetHbitmap();
       img = Image.FromHbitmap(pImage);
       DeleteObject(pImage);
+      b.Dispose();
     }
 
     private static void DataFromImage(ref Image image, int frame_width, int frame_height, out byte[] image_data)
@@ -435,6 +435,7 @@ namespace DeterecoNet
           image_data[(frame_width * y) + x] = b.GetPixel(x, y).R;
         }
       }
+      b.Dispose();
     }
 
     public static bool drn_detect_faces(ref Image image, int image_width, int image_height, out Rectangle[] out_face_rect)
@@ -547,7 +548,7 @@ namespace DeterecoNet
         temp);
       if (errflag)
       {
-        facemodel_name = new string(temp).Trim();
+        facemodel_name = new string(temp).Split('\0')[0].Trim();
       }
       return errflag;
     }
