@@ -34,8 +34,9 @@ public class CommonFunctions
             byte[] bytes =convert;
             Image image;
             using (MemoryStream ms = new MemoryStream(bytes))
+            using (Image loImage = Image.FromStream(ms))
             {
-                image = Image.FromStream(ms);
+                image = new Bitmap(loImage);
             }
             // A fixed 40x40 output, so a 400x200 source is squashed to 40x40 rather than scaled to
             // 40x20.
@@ -171,7 +172,10 @@ public class CommonFunctions
             var bitmapData = Convert.FromBase64String(lcFilename);
             var streamBitmap = new MemoryStream(bitmapData);
             streamBitmap.Position = 0;
-            loBMP = (Bitmap)System.Drawing.Image.FromStream(streamBitmap);
+            using (var loImage = System.Drawing.Image.FromStream(streamBitmap))
+            {
+                loBMP = new Bitmap(loImage);
+            }
             streamBitmap.Close();
             streamBitmap = null;
             bitmapData = null;
