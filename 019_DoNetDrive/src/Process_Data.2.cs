@@ -109,12 +109,12 @@ public static partial class Process_Data
                 string str3 = "";
                 if (leaveToday.Rows.Count > 0 || isholiday == 1)
                 {
-                    str3 = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + dt.Rows[0]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") +   "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
+                    str3 = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Shift,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + dt.Rows[0]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") +   "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
                     dtin = Database.ExecuteTextDataTable(con, str3);
                 }
                 else
                 {
-                    str3 = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + dt.Rows[0]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") +   "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
+                    str3 = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Shift,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + dt.Rows[0]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") +   "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
                     dtin = Database.ExecuteTextDataTable(con, str3);
                 }
                 if (dtin.Rows.Count > 0)
@@ -226,8 +226,7 @@ public static partial class Process_Data
                             try
                             {
                                 // A code missing from Mst_allshift makes shiftRows[0] throw. The
-                                // empty catch then leaves shiftRows as it was for the previous
-                                // day, or null on the first day.
+                                // catch then takes the employee's default shift.
                                 shiftRows = Mst_allshift.Select("Shiftcode='" + Shif + "'");
                                 if (Shif.Trim() == "OFF")
                                 { 
@@ -237,6 +236,7 @@ public static partial class Process_Data
                             }
                             catch (Exception)
                             {
+                                shiftRows = Mdtshift.Select("Shiftcode='" + Mdtshift.Rows[0]["Shiftcode"].ToString() + "'");
                             }
                         }
                     }
@@ -581,6 +581,9 @@ public static partial class Process_Data
                         {
                             timeText = CommonFunctions.FmtTime("0.00");
                         }
+                        CheckDate5 = DateTime.Parse(workDate.Date.ToString("yyyy-MM-dd") + " " + break2End);
+                        CheckDate5 = CheckDate5.AddHours(double.Parse(timeText.ToString().Trim().Substring(0, 2)));
+                        CheckDate5 = CheckDate5.AddMinutes(double.Parse(timeText.ToString().Trim().Substring(3, 2)));
                     }
 
                     DataTable punchSummary = null;
@@ -738,14 +741,14 @@ public static partial class Process_Data
                                 // WorkHrCalc decides how hours are counted. 1 adds up punch pairs.
                                 // 2 takes first in to last out and deducts only lunch taken beyond
                                 // the schedule. 3 takes first in to last out and deducts lunch.
-                                mw = Mdtshift.Rows[0]["WorkHrCalc"].ToString();
+                                mw = shiftRows[0]["WorkHrCalc"].ToString();
                             }
                         }
                         else
                         {
                             if (Mdtshift.Rows.Count > 0)
                             {
-                                mw = Mdtshift.Rows[0]["WorkHrCalc"].ToString();
+                                mw = shiftRows[0]["WorkHrCalc"].ToString();
                             }
                         }
                     }
@@ -755,7 +758,7 @@ public static partial class Process_Data
                         {
                             if (Mdtshift.Rows.Count > 0)
                             {
-                                mw = Mdtshift.Rows[0]["WorkHrCalc"].ToString();
+                                mw = shiftRows[0]["WorkHrCalc"].ToString();
                             }
 
                         }
@@ -763,7 +766,7 @@ public static partial class Process_Data
                         {
                             if (Mdtshift.Rows.Count > 0)
                             {
-                                mw = Mdtshift.Rows[0]["WorkHrCalc"].ToString();
+                                mw = shiftRows[0]["WorkHrCalc"].ToString();
                             }
                             
                         }
@@ -956,8 +959,8 @@ public static partial class Process_Data
                             {
                                 // Without punch-based lunch, the scheduled lunch length is
                                 // deducted.
-                                TimeSpan lunchBegin = TimeSpan.Parse(lunchStart.Substring(11, 5));
-                                TimeSpan lunchFinish = TimeSpan.Parse(lunchEnd.Substring(11, 5));
+                                TimeSpan lunchBegin = TimeSpan.Parse(lunchStart);
+                                TimeSpan lunchFinish = TimeSpan.Parse(lunchEnd);
                                 lunchDeduct = lunchFinish.Subtract(lunchBegin).Hours * 60 + lunchFinish.Subtract(lunchBegin).Minutes;
 
                                 if (hoursWorked > lunchDeduct && lunchDeduct > 0)
@@ -1307,6 +1310,8 @@ public static partial class Process_Data
                             break1Punches = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno ='" + SqlText(dt.Rows[0]["CardNo"].ToString()) + "' and punchdatetime Between  '" + CheckDate2.ToString() + "' and '" + CheckDate3.ToString() + "'");
                             if (break1Punches != null && break1Punches.Rows[0]["intime"] != DBNull.Value)
                             {
+                                break1In = DateTime.Parse(break1Punches.Rows[0]["intime"].ToString());
+                                break1Out = DateTime.Parse(break1Punches.Rows[0]["outtime"].ToString());
                                 TimeSpan timetaken = TimeSpan.Parse(DateTime.Parse(break1Punches.Rows[0]["intime"].ToString()).ToString("HH:mm:ss"));
                                 TimeSpan timetaken1 = TimeSpan.Parse(DateTime.Parse(break1Punches.Rows[0]["outtime"].ToString()).ToString("HH:mm:ss"));
                                 int xx2 = timetaken.Hours * 60 + timetaken.Minutes;
@@ -1338,6 +1343,8 @@ public static partial class Process_Data
                             
                             if (break2Punches.Rows[0]["intime"] != DBNull.Value)
                             {
+                                break2In = DateTime.Parse(break2Punches.Rows[0]["intime"].ToString());
+                                break2Out = DateTime.Parse(break2Punches.Rows[0]["outtime"].ToString());
                                 TimeSpan timetaken = TimeSpan.Parse(DateTime.Parse(break2Punches.Rows[0]["intime"].ToString()).ToString("HH:mm:ss"));
                                 TimeSpan timetaken1 = TimeSpan.Parse(DateTime.Parse(break2Punches.Rows[0]["outtime"].ToString()).ToString("HH:mm:ss"));
                                 int xx2 = timetaken.Hours * 60 + timetaken.Minutes;
@@ -1652,9 +1659,9 @@ public static partial class Process_Data
                     int gio = 0;
                     DataTable s2 = null;
                     // Approved leave covering the date is looked up again, this time with its type
-                    // code and duration fields. FromDate and ToDate must both fall in workDate's
-                    // year, and only the first row is used.
-                    s2 = Database.ExecuteTextDataTable(con,"select Paid,LeaveID,Dur2,b.LTypeCode,Dur1,Dur2,Dur4,Dur3,Holiday as isholiday,Weekoff as iswo from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + workDate.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + workDate.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)=" + workDate.Year.ToString() + "  and  year(Todate)=" + workDate.Year.ToString() + "  ANd Empid=" + dt.Rows[0]["empid"].ToString());
+                    // code and duration fields, including leave that crosses a year end, and only
+                    // the first row is used.
+                    s2 = Database.ExecuteTextDataTable(con,"select Paid,LeaveID,Dur2,b.LTypeCode,Dur1,Dur2,Dur4,Dur3,Holiday as isholiday,Weekoff as iswo from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + workDate.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + workDate.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + workDate.Year.ToString() + "  and  year(Todate)>=" + workDate.Year.ToString() + "  ANd Empid=" + dt.Rows[0]["empid"].ToString());
                     if (s2.Rows.Count > 0)
                     {
                         // Leave not flagged for holidays removes the holiday credit, and pop
@@ -1900,11 +1907,11 @@ public static partial class Process_Data
                                     {
                                         // Leave is checked for the day before first, and for the
                                         // day after only when the day before has none.
-                                        hk = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayBefore.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayBefore.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)=" + dayBefore.Year.ToString() + "  and  year(Todate)=" + dayBefore.Year.ToString() + "  ANd Empid=" + dt.Rows[0]["empid"].ToString());
+                                        hk = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayBefore.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayBefore.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + dayBefore.Year.ToString() + "  and  year(Todate)>=" + dayBefore.Year.ToString() + "  ANd Empid=" + dt.Rows[0]["empid"].ToString());
 
                                         if (hk.Rows[0]["empid"].ToString().Trim() == "0")
                                         {
-                                            hk = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + checknm.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + checknm.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)=" + checknm.Year.ToString() + "  and  year(Todate)=" + checknm.Year.ToString() + "  ANd Empid=" + dt.Rows[0]["empid"].ToString());
+                                            hk = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + checknm.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + checknm.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + checknm.Year.ToString() + "  and  year(Todate)>=" + checknm.Year.ToString() + "  ANd Empid=" + dt.Rows[0]["empid"].ToString());
                                         }
                                     }
                                 }
@@ -2415,7 +2422,7 @@ public static partial class Process_Data
                                             {
                                                 string outApi = "";
                                                 string outMessage = "";
-                                                if (dtin.Rows[it]["Sms2"].ToString() == "" || (dtin.Rows[it]["Sms2"].ToString() == "0" && dtcheckapi.Rows[0]["OutStat"].ToString() == "1" || dtin.Rows[it]["Sms3"].ToString() == "0"))
+                                                if (dtin.Rows[it]["Sms2"].ToString() == "" || (dtin.Rows[it]["Sms2"].ToString() == "0" && dtcheckapi.Rows[0]["OutStat"].ToString() == "1" && dtin.Rows[it]["Sms3"].ToString() == "0"))
                                                 {
                                                     // With andriodstate 1, the day's punch count decides
                                                     // the message: an even count sends the out message
@@ -2612,6 +2619,7 @@ public static partial class Process_Data
                                                     }
                                                     else if (dtcheckapi.Rows[0]["Active"].ToString().Trim() == "3")
                                                     {
+                                                        Database.ExecuteText(con, "update Tran_Attendance Set Sms2=1 WHere RowId=" + dtin.Rows[it]["RowId"].ToString());
                                                         outMessage = outMessage.Replace("Name#", " " + dt.Rows[0]["Empname"].ToString());
                                                         outMessage = outMessage.Replace("Date#", " " + out2.Substring(1, 10));
                                                         outMessage = outMessage.Replace("Time#", " " + out2.Substring(12, 5));
@@ -3059,7 +3067,7 @@ public static partial class Process_Data
 
                     if (remark.Length > 0)
                     {
-                        remark = remark = ":" + punchRemark;
+                        remark = remark + ":" + punchRemark;
                     }
                     else
                     {
