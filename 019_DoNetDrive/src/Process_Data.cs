@@ -72,7 +72,7 @@ public static partial class Process_Data
 
         try
         {
-            DataTable _dt = Database.ExecuteTextDataTable(constr, "select empid from mst_employee where  cardno='" + sReplicate1(cardno, 8).Replace("'", "''") + "' ");
+            DataTable _dt = Database.ExecuteTextDataTable(constr, "select empid from mst_employee where  cardno='" + sReplicate1(cardno.Trim(), 8).Replace("'", "''") + "' ");
 
             if (_dt.Rows.Count <= 0)
             {
@@ -415,10 +415,9 @@ public static partial class Process_Data
 
                                         {
 
-                                            // This branch slices at `ind` rather than `ind - 1`,
-                                            // so it starts one character later than the usual day
-                                            // slice and can pick up the comma that follows a code.
-                                            DayShift = RSFt.Substring(ind , 3);
+                                            // This branch slices at `ind - 1`, the same as the
+                                            // usual day slice.
+                                            DayShift = RSFt.Substring(ind - 1, 3);
                                         }
 
 
