@@ -120,12 +120,12 @@ using WebApplication1.Models;
                     string qry = "";
                     if (dtforchk.Rows.Count > 0 || isholiday == 1)
                     {
-                        qry = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + dtleavecode.Rows[0]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
+                        qry = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Shift,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + dtleavecode.Rows[0]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
                         dt8 = Database.ExecuteTextDataTable(con, qry);
                     }
                     else
                     {
-                        qry = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + dtleavecode.Rows[0]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
+                        qry = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Shift,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + dtleavecode.Rows[0]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
                         dt8 = Database.ExecuteTextDataTable(con, qry);
                     }
 
@@ -163,6 +163,7 @@ using WebApplication1.Models;
                         presentval = 0; PresentValue = 0; AbsentValue = 0; Holiday_Value = 0; WOvalue = 0; OutWorkDuration = 0;
                         HoursPresent = 0; excpLunchHours = 0; HoursWorkdur = 0; tmprunbreak = 0;
                         HoursWorked = 0;
+                        ishld = false;
                         CauseofShortfall = "";
                         if (dt8.Rows.Count > 0)
                         {
@@ -197,13 +198,14 @@ using WebApplication1.Models;
                                 try
                                 {
                                     // If the attended code has no matching row, ddt2[0] throws,
-                                    // the catch leaves ddt2 as it was, and shiftap keeps the code
-                                    // from the register.
+                                    // the catch takes the assigned shift's row, and shiftap keeps
+                                    // the code from the register.
                                     ddt2 = ShiftDetails.Select("Shiftcode='" + shiftap + "'");     // take current shift from monthly
                                     shiftap = ddt2[0]["Shiftcode"].ToString();
                                 }
                                 catch (Exception)
                                 {
+                                    ddt2 = dt2.Select("Shiftcode='" + dt2.Rows[0]["Shiftcode"].ToString() + "'");
                                 }
                             }
                         }
@@ -580,14 +582,14 @@ using WebApplication1.Models;
                             {
                                 if (dt2.Rows.Count > 0)
                                 {
-                                    sht1 = dt2.Rows[0]["WorkHrCalc"].ToString();
+                                    sht1 = ddt2[0]["WorkHrCalc"].ToString();
                                 }
                             }
                             else
                             {
                                 if (dt2.Rows.Count > 0)
                                 {
-                                    sht1 = dt2.Rows[0]["WorkHrCalc"].ToString();
+                                    sht1 = ddt2[0]["WorkHrCalc"].ToString();
                                 }
                             }
                         }
@@ -597,14 +599,14 @@ using WebApplication1.Models;
                             {
                                 if (dt2.Rows.Count > 0)
                                 {
-                                    sht1 = dt2.Rows[0]["WorkHrCalc"].ToString();
+                                    sht1 = ddt2[0]["WorkHrCalc"].ToString();
                                 }
                             }
                             else
                             {
                                 if (dt2.Rows.Count > 0)
                                 {
-                                    sht1 = dt2.Rows[0]["WorkHrCalc"].ToString();
+                                    sht1 = ddt2[0]["WorkHrCalc"].ToString();
                                 }
                             }
                         }
@@ -1302,9 +1304,8 @@ using WebApplication1.Models;
                                         // if employee id exist for particular holiday
                                         if (dtempmst1.Rows.Count > 0 && (dtleavecode.Rows[0]["Empid"].ToString().Trim() == val))
                                         {
-                                            // ishld stays set from an earlier day when the lookup
-                                            // throws or finds no row, because it is not reset at
-                                            // the start of each day.
+                                            // ishld is cleared at the start of each day, so it
+                                            // stays false when the lookup throws or finds no row.
                                             ishld = true;
                                         }
                                         else
@@ -1368,10 +1369,9 @@ using WebApplication1.Models;
                         // once ot calc then calc leave
                         DataTable d11 = null;
                         DateTime Onlypunchdate4 = DateTime.Parse(dt8.Rows[k]["DateOffice"].ToString());
-                        // Only approved leave covering this date, with both its from and to dates
-                        // in this date's year, is found. Leave that crosses a year end does not
-                        // match. Row 0 decides when several overlap.
-                        string strpay11 = "select Paid,LeaveID,Dur2,b.LTypeCode,Dur1,Dur2,Dur4,Dur3,Holiday as isholiday,Weekoff as iswo from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + edate.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + edate.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)=" + Onlypunchdate4.Year + "  and  year(Todate)=" + Onlypunchdate4.Year + "  ANd Empid=" + dtleavecode.Rows[0]["empid"].ToString();
+                        // Only approved leave covering this date is found, including leave that
+                        // crosses a year end. Row 0 decides when several overlap.
+                        string strpay11 = "select Paid,LeaveID,Dur2,b.LTypeCode,Dur1,Dur2,Dur4,Dur3,Holiday as isholiday,Weekoff as iswo from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + edate.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + edate.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + Onlypunchdate4.Year + "  and  year(Todate)>=" + Onlypunchdate4.Year + "  ANd Empid=" + dtleavecode.Rows[0]["empid"].ToString();
                         d11 = Database.ExecuteTextDataTable(con, strpay11);
                         if (d11.Rows.Count > 0)
                         {
@@ -2035,10 +2035,9 @@ using WebApplication1.Models;
                                                 {
                                                     string tempapi11 = "";
                                                     string smsbody11 = "";
-                                                    // The out alert is sent when Sms2 is empty, when
-                                                    // Sms2 is "0" with OutStat on, or whenever Sms3 is
-                                                    // "0".
-                                                    if (dt8.Rows[k]["Sms2"].ToString() == "" || (dt8.Rows[k]["Sms2"].ToString() == "0" && sAPiData1.Rows[0]["OutStat"].ToString() == "1" || dt8.Rows[k]["Sms3"].ToString() == "0"))
+                                                    // The out alert is sent when Sms2 is empty, or when
+                                                    // Sms2 is "0" with OutStat on and Sms3 "0".
+                                                    if (dt8.Rows[k]["Sms2"].ToString() == "" || (dt8.Rows[k]["Sms2"].ToString() == "0" && sAPiData1.Rows[0]["OutStat"].ToString() == "1" && dt8.Rows[k]["Sms3"].ToString() == "0"))
                                                     {
                                                         if (sAPiData1.Rows[0]["andriodstate"].ToString() == "1")
                                                         {
@@ -2243,6 +2242,7 @@ using WebApplication1.Models;
                                                         }
                                                         else if (sAPiData1.Rows[0]["Active"].ToString().Trim() == "3") // Admin Panel notification
                                                         {
+                                                            Database.ExecuteText(con, "update Tran_Attendance Set Sms2=1 WHere RowId=" + dt8.Rows[k]["RowId"].ToString() + "");
                                                             smsbody11 = smsbody11.Replace("Name#", " " + dtleavecode.Rows[0]["Empname"].ToString());
                                                             smsbody11 = smsbody11.Replace("Date#", " " + out2.Substring(1, 10));
                                                             smsbody11 = smsbody11.Replace("Time#", " " + out2.Substring(12, 5));
