@@ -166,12 +166,12 @@ public static partial class Process_DataAttendance
 
                 if (dt2.Rows.Count > 0 || isholiday == 1)
                 {
-                    Atten_Sql = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + ds3.Rows[m]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
+                    Atten_Sql = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Shift,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + ds3.Rows[m]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
                     ds1 = Database.ExecuteTextDataTable(con, Atten_Sql);
                 }
                 else
                 {
-                    Atten_Sql = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + ds3.Rows[m]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
+                    Atten_Sql = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Shift,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + ds3.Rows[m]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
                     ds1 = Database.ExecuteTextDataTable(con, Atten_Sql);
 
                 }
@@ -266,10 +266,12 @@ public static partial class Process_DataAttendance
                         {
                             try
                             {
-                                // If the code matches no shift, DA[0] throws. The catch leaves DA
+                                // If the code matches no shift, DAFound[0] throws. The catch leaves DA
                                 // and Shift as they were, and the shift times below then come from
                                 // the previous DA.
-                                DA = Dt.Select("Shiftcode='" + Shift + "'");
+                                DataRow[] DAFound = Dt.Select("Shiftcode='" + Shift + "'");
+                                Shift = DAFound[0]["Shiftcode"].ToString();
+                                DA = DAFound;
                                 if (Shift.Trim() == "OFF")
                                 {
                                     DA = Dt.Select("Shiftcode='" + DtPlus.Rows[0]["Shiftcode"].ToString() + "'");
@@ -698,7 +700,7 @@ public static partial class Process_DataAttendance
                         {
                             if (DtPlus.Rows.Count > 0)
                             {
-                                twoshiftstrings = DtPlus.Rows[0]["WorkHrCalc"].ToString();
+                                twoshiftstrings = DA[0]["WorkHrCalc"].ToString();
                                 isNoauto = DtPlus.Rows[0]["DuplidatePunchMin"].ToString();
                             }
                         }
@@ -706,7 +708,7 @@ public static partial class Process_DataAttendance
                         {
                             if (DtPlus.Rows.Count > 0)
                             {
-                                twoshiftstrings = DtPlus.Rows[0]["WorkHrCalc"].ToString();
+                                twoshiftstrings = DA[0]["WorkHrCalc"].ToString();
                                 isNoauto = DtPlus.Rows[0]["DuplidatePunchMin"].ToString();
                             }
                         }
@@ -717,7 +719,7 @@ public static partial class Process_DataAttendance
                         {
                             if (DtPlus.Rows.Count > 0)
                             {
-                                twoshiftstrings = DtPlus.Rows[0]["WorkHrCalc"].ToString();
+                                twoshiftstrings = DA[0]["WorkHrCalc"].ToString();
                                 isNoauto = DtPlus.Rows[0]["DuplidatePunchMin"].ToString();
                             }
                         }
@@ -726,7 +728,7 @@ public static partial class Process_DataAttendance
 
                             if (DtPlus.Rows.Count > 0)
                             {
-                                twoshiftstrings = DtPlus.Rows[0]["WorkHrCalc"].ToString();
+                                twoshiftstrings = DA[0]["WorkHrCalc"].ToString();
                                 isNoauto = DtPlus.Rows[0]["DuplidatePunchMin"].ToString();
 
                             }
@@ -1559,9 +1561,9 @@ public static partial class Process_DataAttendance
                     }
 
                     DateTime mdate1 = DateTime.Parse(ds1.Rows[k]["DateOffice"].ToString());
-                    // Only approved leave that starts and ends in the same calendar year as this
-                    // day is picked up.
-                    DataTable ds4 = Database.ExecuteTextDataTable(con, "select Paid,LeaveID,Dur2,b.LTypeCode,Dur1,Dur2,Dur4,Dur3,Holiday as isholiday,Weekoff as iswo from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + OACtrlDate.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + OACtrlDate.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)=" + mdate1.Year.ToString() + "  and  year(Todate)=" + mdate1.Year.ToString() + "  ANd Empid=" + ds3.Rows[0]["empid"].ToString());
+                    // Approved leave covering this day is picked up, including leave that crosses
+                    // a year end.
+                    DataTable ds4 = Database.ExecuteTextDataTable(con, "select Paid,LeaveID,Dur2,b.LTypeCode,Dur1,Dur2,Dur4,Dur3,Holiday as isholiday,Weekoff as iswo from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + OACtrlDate.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + OACtrlDate.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + mdate1.Year.ToString() + "  and  year(Todate)>=" + mdate1.Year.ToString() + "  ANd Empid=" + ds3.Rows[0]["empid"].ToString());
                     if (ds4.Rows.Count > 0)
                     {
                         // During leave, the holiday and week-off flags survive only when the leave
@@ -2262,9 +2264,9 @@ public static partial class Process_DataAttendance
                                             {
                                                 string sUnicodeString = "";
                                                 string str1 = "";
-                                                // Because of the || operators, Sms3 at 0 alone is
+                                                // Because of the || operator, an empty Sms2 alone is
                                                 // enough to send the out message.
-                                                if (ds1.Rows[k]["Sms2"].ToString() == "" || (ds1.Rows[k]["Sms2"].ToString() == "0" && DtSMS.Rows[0]["OutStat"].ToString() == "1" || ds1.Rows[k]["Sms3"].ToString() == "0"))
+                                                if (ds1.Rows[k]["Sms2"].ToString() == "" || (ds1.Rows[k]["Sms2"].ToString() == "0" && DtSMS.Rows[0]["OutStat"].ToString() == "1" && ds1.Rows[k]["Sms3"].ToString() == "0"))
                                                 {
                                                     Sms2 = "1";
                                                     if (DtSMS.Rows[0]["andriodstate"].ToString() == "1")
