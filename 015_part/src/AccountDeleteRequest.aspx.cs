@@ -106,6 +106,7 @@ public partial class AccountDeleteRequest : System.Web.UI.Page
     protected void UploadExl0_Click(object sender, EventArgs e)
     {
         Database._WF_APPLICATION = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+        bool updateFailed = false;
         if (GridView1.Rows.Count > 0)
         {
             for (int i = 0; i <= GridView1.Rows.Count - 1; i++)
@@ -116,11 +117,12 @@ public partial class AccountDeleteRequest : System.Web.UI.Page
                 }
                 catch (Exception)
                 {
+                    updateFailed = true;
                 }
 
             }
         }
 
-        msg.Text = "update Complete";
+        msg.Text = updateFailed ? "update failed for some rows" : "update Complete";
     }
 }
