@@ -22,12 +22,9 @@ public partial class changepsd : System.Web.UI.Page
         main143.Attributes.Add("class", Database.colorcss);
         Database._WF_APPLICATION = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
         Database._WF_APPLICATION = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
-        if (!Page.IsPostBack)
+        if (Session["adminlogin"] == null)
         {
-            if (Session["adminlogin"] == null)
-            {
-                Response.Redirect("default.aspx");
-            }
+            Response.Redirect("default.aspx");
         }
     }
     protected void Button1_Click(object sender, EventArgs e)

@@ -41,12 +41,12 @@ public partial class ExpireAccount : System.Web.UI.Page
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
+        if (Session["adminlogin"] == null)
+        {
+            Response.Redirect("default.aspx");
+        }
         if (!IsPostBack)
         {
-            if (Session["adminlogin"] == null)
-            {
-                Response.Redirect("default.aspx");
-            }
             Database.domain = ConfigurationManager.ConnectionStrings["domain"].ConnectionString;
             lblcompany.Text = ConfigurationManager.ConnectionStrings["CompanyName"].ConnectionString;
             DataTable dt = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select * from colors");

@@ -136,13 +136,12 @@ public class Partner_Board : System.Web.UI.Page, System.Web.SessionState.IRequir
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
+        if (Session["Partnerid"] == null)
+        {
+            Response.Redirect("default.aspx");
+        }
         if (!IsPostBack)
         {
-            if (Session["Partnerid"] == null)
-            {
-                Response.Redirect("default.aspx");
-
-            }
             try
             {
                 Database.ExecuteText(Database._WF_APPLICATION, "Alter table PelviTixSupportList Add Add  Bankname Nvarchar(255), nameinBank Nvarchar(255),Bankphoneno Nvarchar(50),BankAcountno  Nvarchar(80),IfscCode  Nvarchar(80), BankAddrress  Nvarchar(80)");

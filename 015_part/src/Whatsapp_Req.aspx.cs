@@ -37,10 +37,9 @@ public partial class Whatsapp_Req : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString; Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+        if (Session["adminlogin"] == null) { Response.Redirect("default.aspx"); }
         if (!IsPostBack)
         {
-
-            if (Session["adminlogin"] == null) { Response.Redirect("default.aspx"); }
 
             Database.domain = ConfigurationManager.ConnectionStrings["domain"].ConnectionString; lblcompany.Text = ConfigurationManager.ConnectionStrings["CompanyName"].ConnectionString;
             try

@@ -56,6 +56,10 @@ public partial class admin : System.Web.UI.Page
         Database._WF_APPLICATION = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
         Database._WF_APPLICATION = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
+        if (Session["adminlogin"] == null)
+        {
+            Response.Redirect("default.aspx");
+        }
         if (!IsPostBack)
         {
             Session["upgradeAccount"] = "No";
@@ -84,11 +88,6 @@ public partial class admin : System.Web.UI.Page
 
             DataTable dtcolor;
             Database.ExecuteText(Database._WF_APPLICATION, "update  User_info set lastlogin=on_date where   lastlogin is null ");
-
-            if (Session["adminlogin"] == null)
-            {
-                Response.Redirect("default.aspx");
-            }
 
 
             Database.domain = System.Configuration.ConfigurationManager.ConnectionStrings["domain"].ConnectionString;
@@ -264,7 +263,7 @@ public partial class admin : System.Web.UI.Page
                     {
                         string User_Login_Id = dt1.Rows[0]["User_Login_Id"].ToString();
                         string User_Password = dt1.Rows[0]["User_Password"].ToString();
-                        txtmessage.Text = "UserName:  " + User_Login_Id + "     &    Password  :  " + User_Password + "";
+                        txtmessage.Text = "UserName:  " + HttpUtility.HtmlEncode(User_Login_Id) + "     &amp;    Password  :  " + HttpUtility.HtmlEncode(User_Password) + "";
                     }
                 }
                 else
@@ -570,7 +569,7 @@ public partial class admin : System.Web.UI.Page
                     {
                         string User_Login_Id = dt1.Rows[0]["User_Login_Id"].ToString();
                         string User_Password = dt1.Rows[0]["User_Password"].ToString();
-                        txtmessage.Text = "UserName:  " + User_Login_Id + "     &    Password  :  " + User_Password + "";
+                        txtmessage.Text = "UserName:  " + HttpUtility.HtmlEncode(User_Login_Id) + "     &amp;    Password  :  " + HttpUtility.HtmlEncode(User_Password) + "";
                     }
                 }
                 else
@@ -969,7 +968,8 @@ public partial class admin : System.Web.UI.Page
         }
         catch (Exception)
         {
-
+            this.Page.RegisterStartupScript("vv", "<script> alert('Account could not be deleted')</script>");
+            return;
         }
         string GG1 = @"<script> alert('Account Deleted Successfully')</script>";
         this.Page.RegisterStartupScript("vv", GG1.ToString());
