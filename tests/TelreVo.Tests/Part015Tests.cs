@@ -96,6 +96,7 @@ namespace TelreVo.Tests
             {
                 Assert.Contains(domain + " " + Today, Row(page, domain));
                 Assert.Contains("Active", Row(page, domain));
+                Assert.Equal(HttpStatusCode.OK, (await Click(site, page, "Button3", ("TextBox3", ""), ("TextBox4", ""))).Status);
                 page = await ClickRowLink(site, page, domain, "Block / Unblock");
                 Assert.Equal("0", Column("select Active", domain));
                 Assert.Contains("Block", Row(page, domain));
@@ -179,6 +180,9 @@ namespace TelreVo.Tests
                 Assert.Contains("Message:  Process Complete", Alerts(done));
                 Assert.Equal("1", Column("select PaymentMode", free));
                 Assert.Equal("", Column("select PaymentMode", renewed));
+                // A free account of more than five users with a partner is on the list of recent free accounts.
+                Data.Table(Data.Master, "insert into PelviTixSupportList(CompanyName) values('Partner Six'); update User_Info set totaluser=6, Partnerid=SCOPE_IDENTITY() where Domain=@d", ("@d", free));
+                Assert.Contains(free, Row(await Click(site, page, "Button2"), free));
             }
         }
 
@@ -256,6 +260,9 @@ namespace TelreVo.Tests
                 Assert.Equal("10/1001/60/6001", row[0] + "/" + Convert.ToInt32(row[1]) + "/" + row[2] + "/" + Convert.ToInt32(row[3]));
                 Page shown = await site.Get("ManagePriceCollection.aspx");
                 Assert.Equal("6001.00", shown.Control("txtPrice6")["value"]);
+                // A price that is no number fails the save and leaves the stored prices as they were.
+                await Click(site, page, "Button2", prices.Select(p => p.Item1 == "txtPrice6" ? (p.Item1, "six") : p).ToArray());
+                Assert.Equal(6001, Convert.ToInt32(Data.Table(Data.Master, "select Amount6 from Mst_PriceCollectionManage").Rows.Cast<DataRow>().Single()[0]));
             }
         }
 
@@ -325,19 +332,22 @@ namespace TelreVo.Tests
         }
 
         // Job J015-13: the vendor admin changes the back-office password (a wrong old one is
-        // refused) and signs in with the new one; the test puts the old one back.
+        // refused; another back-office user keeps its own) and signs in with the new one; the test
+        // puts the old one back.
         [Fact]
         public async Task BackOfficePasswordIsChanged()
         {
             (Site site, _) = await BackOffice();
             using (site)
             {
+                Data.Table(Data.Master, "insert into Mst_user(UserName,User_pwd) values('support','Support9')");
                 Page page = await site.Get("ChangePwd.aspx");
                 Assert.Contains("Message:Invalid Old Password", Alerts(await Click(site, page, "Button1", ("TextBox1", "nope"), ("TextBox2", "Vendor2"))));
                 Page changed = await Click(site, page, "Button1", ("TextBox1", AdminPassword), ("TextBox2", "Vendor2"));
                 Assert.Contains("Message: Password Update Successfully", Alerts(changed));
                 try
                 {
+                    Assert.Equal("Support9", Data.Table(Data.Master, "select User_pwd from Mst_user where UserName='support'").Rows[0][0]);
                     using (Site again = new Site())
                     {
                         Page login = await again.Get("adminlogin.aspx");
@@ -348,6 +358,7 @@ namespace TelreVo.Tests
                 finally
                 {
                     await Click(site, await site.Get("ChangePwd.aspx"), "Button1", ("TextBox1", "Vendor2"), ("TextBox2", AdminPassword));
+                    Data.Table(Data.Master, "delete from Mst_user where UserName='support'");
                 }
             }
         }
