@@ -214,7 +214,7 @@ public partial class signup : System.Web.UI.Page
         foreach (CultureInfo ci in CultureInfo.GetCultures(CultureTypes.SpecificCultures))
         {
             RegionInfo ri = new RegionInfo(ci.LCID);
-            if (ri.EnglishName.ToUpper().Contains(country.ToUpper()))
+            if (string.Equals(ri.EnglishName, country, StringComparison.OrdinalIgnoreCase))
                 cc = ri.TwoLetterISORegionName;
 
         }
@@ -413,6 +413,15 @@ public partial class signup : System.Web.UI.Page
         string pd = txtPartnerid.Text.Trim();
         Database._WF_APPLICATION1 = Convert.ToString(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"]);
         Database._WF_APPLICATION = Convert.ToString(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"]);
+        if (Convert.ToString(ConfigurationManager.ConnectionStrings["IsOem"]) != "1" && QueryTable(Database._WF_APPLICATION, "select    OTP  from ValidOTP    where EMail=@EMail and mobileno=@Mobileno    and OTP=@OTP",
+            new SqlParameter("@EMail", txtemail.Text.Trim()),
+            new SqlParameter("@Mobileno", txtphone.Text.Trim()),
+            new SqlParameter("@OTP", TextBox1.Text.Trim())).Rows.Count == 0)
+        {
+            invotp.Text = "Invalid OTP please try Another";
+            ScriptManager.RegisterStartupScript(this, GetType(), "dd", "alert('" + "Message: Invalid OTP please try Another" + "');sig();", true);
+            return;
+        }
         #region NewCode
         if (QueryTable(Database._WF_APPLICATION1, "Select domain from user_info Where domain=@Domain", new SqlParameter("@Domain", LoginName.Text.Trim())).Rows.Count > 0)
         {
@@ -483,7 +492,7 @@ public partial class signup : System.Web.UI.Page
 
                 string[] tokens = null;
                 tokens = DropDownList1.SelectedItem.Text.ToString().Split(new char[] { '-' });
-                string phone = "+" + tokens[1] + txtphone.Text.Trim();
+                string phone = "+" + (tokens.Length > 1 ? tokens[tokens.Length - 1] : DropDownList1.SelectedItem.Value.TrimStart('+')) + txtphone.Text.Trim();
                 phone = Regex.Replace(phone, @"\t|\n|\r", "");
                 string SqlStr1 = "Insert into User_Info(CompanyName,CompanyAddress,CompanyEmail,companyPhone,SecurityQuestion,SecirityAns,Sqlcon,remark,Domain,UserId,Pwd,Account_type,on_date,active,DomainName,freesub_month,users,Partnerid,SQLconstr,VisitorAccess)";
                 string SqlStr2 = "Values(@CompanyName,@CompanyAddress,@CompanyEmail,@CompanyPhone,'','',@Sqlcon,'',@Domain,@UserId,@Pwd,7,GetDate(),@Active,@DomainName," + Database.freesub_month + "," + Database.freesub_employee + ",@Partnerid,@SQLconstr,0)";
@@ -690,6 +699,7 @@ public partial class signup : System.Web.UI.Page
             ScriptManager.RegisterStartupScript(this, GetType(), "hideload", "sig();", true);
             string script22 = "<script> alert('" + "Message: Database setup failed ! Please try again." + "');sig();</script>";
             Page.RegisterStartupScript("vv", script22.ToString());
+            throw;
         }
 
     }
@@ -802,7 +812,7 @@ public partial class signup : System.Web.UI.Page
 
             string[] tokens = null;
             tokens = DropDownList1.SelectedItem.Text.ToString().Split(new char[] { '-' });
-            string phone = "+" + tokens[1] + txtphone.Text.Trim();
+            string phone = "+" + (tokens.Length > 1 ? tokens[tokens.Length - 1] : DropDownList1.SelectedItem.Value.TrimStart('+')) + txtphone.Text.Trim();
             phone = Regex.Replace(phone, @"\t|\n|\r", "");
             try
             {
@@ -832,7 +842,7 @@ public partial class signup : System.Web.UI.Page
                 {
                     if (Pricelist.Visible)
                     {
-                        WebRequest _URL = WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=SMS_USER&password=SMS_PASSWORD&senderid=SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + phone.Trim() + "&text=" + otp + " is your verification code for signup on attendance-portal.example Cloud Attendance Software.&route=7");
+                        WebRequest _URL = WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=SMS_USER&password=SMS_PASSWORD&senderid=SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(phone.Trim()) + "&text=" + otp + " is your verification code for signup on attendance-portal.example Cloud Attendance Software.&route=7");
                         _URL.Timeout = 5000;
                         _URL.GetResponse().Close();
                     }
@@ -934,7 +944,7 @@ public partial class signup : System.Web.UI.Page
 
                     try
                     {
-                        WebRequest _URL = WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=SMS_USER&password=SMS_PASSWORD&senderid=SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + txtphone.Text.Trim() + "&text=" + otp + " is your verification code for signup on attendance-portal.example Cloud Attendance Software.&route=7");
+                        WebRequest _URL = WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=SMS_USER&password=SMS_PASSWORD&senderid=SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(txtphone.Text.Trim()) + "&text=" + otp + " is your verification code for signup on attendance-portal.example Cloud Attendance Software.&route=7");
                         _URL.GetResponse().Close();
                     }
                     catch(Exception)
