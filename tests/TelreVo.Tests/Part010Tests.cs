@@ -60,11 +60,14 @@ namespace TelreVo.Tests
                 Page loggedOut = await site.PostBack(page, null, null, "ctl00$lbllogout");
                 Assert.Equal("default.aspx", loggedOut.Path, ignoreCase: true);
                 Assert.Equal("Default.aspx", (await site.Get("EmployeeProfile.aspx")).Path, ignoreCase: true);
+                // A page of the master posted back after the log out goes to the sign-in page too.
+                Assert.Equal("Default.aspx", (await site.PostBack(page, null)).Path, ignoreCase: true);
             }
         }
 
-        // Job J010-03: the admin signs in with an OTP instead of the password: a wrong OTP and an
-        // expired one are refused, a new OTP is sent on request and signs in once.
+        // Job J010-03: the admin signs in with an OTP instead of the password: a wrong OTP (after
+        // which the OTP sent no longer signs in) and an expired one are refused, a new OTP is sent
+        // on request and signs in once.
         [Fact]
         public async Task AdminSignsInWithAMobileOtp()
         {
@@ -79,8 +82,10 @@ namespace TelreVo.Tests
                 Assert.Equal("otplogin.aspx", page.Path, ignoreCase: true);
                 Assert.Equal(mobile, page.TextOf("lblmob"));
 
-                Page wrong = await site.PostBack(page, "btn_process", Digits(Otp(mobile) == "000000" ? "111111" : "000000"));
-                Assert.Equal("You have entered wrong OTP. Try again!", wrong.TextOf("wrongpass"));
+                string sent = Otp(mobile);
+                Page wrong = await site.PostBack(page, "btn_process", Digits(sent == "000000" ? "111111" : "000000"));
+                Assert.Equal("You have entered wrong OTP. Please resend OTP and try again!", wrong.TextOf("wrongpass"));
+                Assert.Equal("You have entered wrong OTP. Please resend OTP and try again!", (await site.PostBack(page, "btn_process", Digits(sent))).TextOf("wrongpass"));
                 Data.Table(Data.Master, "update User_Info set OTP_Validity=DATEADD(minute,-1,getdate()) where Mobileno=@m", ("@m", mobile));
                 Page expired = await site.PostBack(page, "btn_process", Digits(Otp(mobile)));
                 Assert.Equal("Verification OTP expired. Please try again!", expired.TextOf("wrongpass"));
@@ -93,7 +98,7 @@ namespace TelreVo.Tests
                 Assert.Equal("Welcome.aspx", signedIn.Path, ignoreCase: true);
                 Assert.Equal("AccountExpireMessage1.aspx", (await site.Get("AccountExpireMessage1.aspx")).Path, ignoreCase: true);
                 Page again = await site.PostBack(page, "btn_process", Digits(otp));
-                Assert.Equal("You have entered wrong OTP. Try again!", again.TextOf("wrongpass"));
+                Assert.Equal("You have entered wrong OTP. Please resend OTP and try again!", again.TextOf("wrongpass"));
             }
         }
 

@@ -186,6 +186,15 @@ namespace TelreVo.Tests
                 Assert.Matches(@"Total time 0?2:35,", page.Html);
                 Assert.Contains("MG Road to Koramangala", page.Html);
 
+                // A second employee's trip of the same day: both employees are listed.
+                await AddEmployee(site, database, new Dictionary<string, string> { [Main + "Txtempname"] = "Ravi Kumar", [Main + "Txtpaycode"] = "E102", [Main + "Txtcardno"] = "102" });
+                string card2 = Data.Table(database, "select CardNo from mst_employee where EmpCode='E102'").Rows[0][0].ToString();
+                Data.Table(database, "insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,remark1,imagepath) values"
+                    + " (@c,@t1,'12.9716','77.5946','MG Road','visit C',''), (@c,@t2,'12.9352','77.6245','Koramangala','visit D','')",
+                    ("@c", card2), ("@t1", DateTime.Today.AddHours(10)), ("@t2", DateTime.Today.AddHours(12)));
+                page = await site.PostBack(page, Main + "cmdShowReport", new Dictionary<string, string> { [Main + "txtdate"] = DateTime.Today.ToString("dd/MM/yyyy") });
+                Assert.Equal("Total : 2  Record Found", page.TextOf("ctl00_MainContent_msg"));
+
                 page = await site.PostBack(page, Main + "cmdShowReport", new Dictionary<string, string> { [Main + "txtdate"] = DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") });
                 Assert.Equal("No Data Found Given Date", page.TextOf("ctl00_MainContent_msg"));
             }
