@@ -745,7 +745,7 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
             {
 
                 int preyear = Convert.ToInt32(txtyear.Text) - 1;
-                string prebelance = "0";
+                string prebelance = txt1.Text;
                 DataTable dtleave = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.LtypeCode, sum(m.Opening) as Opening  ,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dt.Rows[i]["Empid"].ToString() + " and year(DateOffice)=" + preyear + ") as Consume,sum(m.Opening)-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dt.Rows[i]["Empid"].ToString() + " and year(DateOffice)=" + preyear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + dt.Rows[i]["Empid"].ToString() + " and YearNo=" + preyear + "  and m.LtypeCode='" + Label1.Text+"' group by   m.LtypeCode,m.Opening");
                 for (int lev = 0; lev <= dtleave.Rows.Count - 1; lev++)
                 {
@@ -772,26 +772,28 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
                   {
                       Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]" +
                                             "([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode]) " +
-                                            "Values(" + dt.Rows[i]["Empid"].ToString() + "," + Label1.ToolTip.ToString() + "," + inyear + "," + Convert.ToDecimal(txt1.Text) + ",'" + Label1.Text + "') ");
+                                            "Values(" + dt.Rows[i]["Empid"].ToString() + "," + Label1.ToolTip.ToString() + "," + inyear + "," + Convert.ToDecimal(prebelance) + ",'" + Label1.Text + "') ");
                   }
           }
             txt1.Text = "0";
         }
         if (txt2.Visible == true)
         {
+            string opening2 = txt2.Text;
             DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
             for (int i = 0; i <= dt.Rows.Count - 1; i++)
             {
                 int preyear = Convert.ToInt32(txtyear.Text) - 1;
                 DataTable dtleave = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dt.Rows[i]["Empid"].ToString() + " and year(DateOffice)=" + preyear + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dt.Rows[i]["Empid"].ToString() + " and year(DateOffice)=" + preyear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + dt.Rows[i]["Empid"].ToString() + " and YearNo=" + preyear + "  and m.LtypeCode='" + Label3.Text + "'");
+                txt2.Text = opening2;
                 for (int lev = 0; lev <= dtleave.Rows.Count - 1; lev++)
                 {
                     try
                     {
-                        if (Convert.ToDecimal(dtleave.Rows[i]["Balance"].ToString().Trim()) > 0 && txt2.ToolTip.Trim() == "Yes")
+                        if (Convert.ToDecimal(dtleave.Rows[lev]["Balance"].ToString().Trim()) > 0 && txt2.ToolTip.Trim() == "Yes")
                         {
                             txt2.Text = (Convert.ToDecimal(txt2.Text) + Convert.ToDecimal(dtleave.
-                                Rows[i]["Balance"].ToString().Trim())).ToString();
+                                Rows[lev]["Balance"].ToString().Trim())).ToString();
                         }
                     }
                     catch (Exception exp)
@@ -818,19 +820,21 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
         }
         if (txt3.Visible == true)
         {
+            string opening3 = txt3.Text;
             DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
             for (int i = 0; i <= dt.Rows.Count - 1; i++)
             {
                 int preyear = Convert.ToInt32(txtyear.Text) - 1;
                 DataTable dtleave = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dt.Rows[i]["Empid"].ToString() + " and year(DateOffice)=" + preyear + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dt.Rows[i]["Empid"].ToString() + " and year(DateOffice)=" + preyear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + dt.Rows[i]["Empid"].ToString() + " and YearNo=" + preyear + "  and m.LtypeCode='"+Label4.Text+"'");
+                txt3.Text = opening3;
                 for (int lev = 0; lev <= dtleave.Rows.Count - 1; lev++)
                 {
                     try
                     {
-                        if (Convert.ToDecimal(dtleave.Rows[i]["Balance"].ToString().Trim()) > 0 && txt3.ToolTip.Trim() == "Yes")
+                        if (Convert.ToDecimal(dtleave.Rows[lev]["Balance"].ToString().Trim()) > 0 && txt3.ToolTip.Trim() == "Yes")
                         {
                             txt3.Text = (Convert.ToDecimal(txt3.Text) + Convert.ToDecimal(dtleave.
-                                Rows[i]["Balance"].ToString().Trim())).ToString();
+                                Rows[lev]["Balance"].ToString().Trim())).ToString();
                         }
                     }
                     catch (Exception exp)
@@ -857,19 +861,21 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
         }
         if (txt4.Visible == true)
         {
+            string opening4 = txt4.Text;
             DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
             for (int i = 0; i <= dt.Rows.Count - 1; i++)
             {
                 int preyear = Convert.ToInt32(txtyear.Text) - 1;
                 DataTable dtleave = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dt.Rows[i]["Empid"].ToString() + " and year(DateOffice)=" + preyear + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dt.Rows[i]["Empid"].ToString() + " and year(DateOffice)=" + preyear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + dt.Rows[i]["Empid"].ToString() + " and YearNo=" + preyear + "  and m.LtypeCode='"+Label5.Text+"'");
+                txt4.Text = opening4;
                 for (int lev = 0; lev <= dtleave.Rows.Count - 1; lev++)
                 {
                     try
                     {
-                        if (Convert.ToDecimal(dtleave.Rows[i]["Balance"].ToString().Trim()) > 0 && txt4.ToolTip.Trim() == "Yes")
+                        if (Convert.ToDecimal(dtleave.Rows[lev]["Balance"].ToString().Trim()) > 0 && txt4.ToolTip.Trim() == "Yes")
                         {
                             txt4.Text = (Convert.ToDecimal(txt4.Text) + Convert.ToDecimal(dtleave.
-                                Rows[i]["Balance"].ToString().Trim())).ToString();
+                                Rows[lev]["Balance"].ToString().Trim())).ToString();
                         }
                     }
                     catch (Exception exp)
@@ -896,19 +902,21 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
         }
         if (txt5.Visible == true)
         {
+            string opening5 = txt5.Text;
             DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
             for (int i = 0; i <= dt.Rows.Count - 1; i++)
             {
                 int preyear = Convert.ToInt32(txtyear.Text) - 1;
                 DataTable dtleave = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dt.Rows[i]["Empid"].ToString() + " and year(DateOffice)=" + preyear + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dt.Rows[i]["Empid"].ToString() + " and year(DateOffice)=" + preyear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + dt.Rows[i]["Empid"].ToString() + " and YearNo=" + preyear + "  and m.LtypeCode='"+Label6.Text+"'");
+                txt5.Text = opening5;
                 for (int lev = 0; lev <= dtleave.Rows.Count - 1; lev++)
                 {
                     try
                     {
-                        if (Convert.ToDecimal(dtleave.Rows[i]["Balance"].ToString().Trim()) > 0 && txt5.ToolTip.Trim() == "Yes")
+                        if (Convert.ToDecimal(dtleave.Rows[lev]["Balance"].ToString().Trim()) > 0 && txt5.ToolTip.Trim() == "Yes")
                         {
                             txt5.Text = (Convert.ToDecimal(txt5.Text) + Convert.ToDecimal(dtleave.
-                                Rows[i]["Balance"].ToString().Trim())).ToString();
+                                Rows[lev]["Balance"].ToString().Trim())).ToString();
                         }
                     }
                     catch (Exception exp)
@@ -935,19 +943,21 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
         }
         if (txt6.Visible == true)
         {
+            string opening6 = txt6.Text;
             DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
             for (int i = 0; i <= dt.Rows.Count - 1; i++)
             {
                 int preyear = Convert.ToInt32(txtyear.Text) - 1;
                 DataTable dtleave = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dt.Rows[i]["Empid"].ToString() + " and year(DateOffice)=" + preyear + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + dt.Rows[i]["Empid"].ToString() + " and year(DateOffice)=" + preyear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + dt.Rows[i]["Empid"].ToString() + " and YearNo=" + preyear + "  and m.LtypeCode='"+Label8.Text+"'");
+                txt6.Text = opening6;
                 for (int lev = 0; lev <= dtleave.Rows.Count - 1; lev++)
                 {
                     try
                     {
-                        if (Convert.ToDecimal(dtleave.Rows[i]["Balance"].ToString().Trim()) > 0 && txt6.ToolTip.Trim() == "Yes")
+                        if (Convert.ToDecimal(dtleave.Rows[lev]["Balance"].ToString().Trim()) > 0 && txt6.ToolTip.Trim() == "Yes")
                         {
                             txt6.Text = (Convert.ToDecimal(txt6.Text) + Convert.ToDecimal(dtleave.
-                                Rows[i]["Balance"].ToString().Trim())).ToString();
+                                Rows[lev]["Balance"].ToString().Trim())).ToString();
                         }
                     }
                     catch (Exception exp)
