@@ -215,18 +215,30 @@ namespace TelreVo.Tests
             using (site)
             {
                 int empId = await AddEmployee(site, db, "Asha", "101");
+                int ravi = await AddEmployee(site, db, "Ravi", "102");
                 await Click(site, await site.Get("LeaveType.aspx?RowId=0"), "cmdsave", new Dictionary<string, string>
                 {
                     ["txtleavecode"] = "EL", ["txtleavename"] = "Earned", ["txtLeaveType"] = "Monthly", ["chkleavecarryforward"] = "on"
                 });
+                await Click(site, await site.Get("LeaveType.aspx?RowId=0"), "cmdsave", new Dictionary<string, string>
+                {
+                    ["txtleavecode"] = "SL", ["txtleavename"] = "Sick", ["txtLeaveType"] = "Monthly", ["chkleavecarryforward"] = "on"
+                });
                 Page page = await site.Get("Monthly_LeaveForward.aspx");
                 Assert.Contains(">EL<", page.Html);
-                await Click(site, page, "cmdchangeshift", new Dictionary<string, string> { ["txtyear"] = "2025", ["txt1"] = "4" });
-                Assert.Equal(4m, System.Convert.ToDecimal(Data.Table(db, "select Opening from Mst_LeaveOpening where EmpId=@e and YearNo=2025", ("@e", empId)).Rows[0][0]));
+                await Click(site, page, "cmdchangeshift", new Dictionary<string, string> { ["txtyear"] = "2025", ["txt1"] = "4", ["txt2"] = "3" });
+                Assert.Equal(4m, System.Convert.ToDecimal(Data.Table(db, "select Opening from Mst_LeaveOpening where EmpId=@e and YearNo=2025 and LtypeCode='EL'", ("@e", empId)).Rows[0][0]));
+                // Ravi has no EL left from last year and more SL than Asha.
+                Data.Table(db, "delete from Mst_LeaveOpening where EmpId=@e and YearNo=2025 and LtypeCode='EL'", ("@e", ravi));
+                Data.Table(db, "update Mst_LeaveOpening set Opening=5 where EmpId=@e and YearNo=2025 and LtypeCode='SL'", ("@e", ravi));
                 // January's accrued opening, which the month's roster run writes.
-                Data.Table(db, "insert into Mst_LeaveOpening(EmpId, LeaveTypeId, YearNo, Opening, LtypeCode, Month_No) select @e, LeaveTypeId, 2026, 1, 'EL', 1 from Mst_LeaveType where LTypeCode='EL'", ("@e", empId));
-                await Click(site, await site.Get("Monthly_LeaveForward.aspx"), "cmdchangeshift", new Dictionary<string, string> { ["txtyear"] = "2026", ["txt1"] = "1" });
+                foreach (int e in new[] { empId, ravi })
+                    Data.Table(db, "insert into Mst_LeaveOpening(EmpId, LeaveTypeId, YearNo, Opening, LtypeCode, Month_No) select @e, LeaveTypeId, 2026, 1, 'EL', 1 from Mst_LeaveType where LTypeCode='EL'", ("@e", e));
+                await Click(site, await site.Get("Monthly_LeaveForward.aspx"), "cmdchangeshift", new Dictionary<string, string> { ["txtyear"] = "2026", ["txt1"] = "1", ["txt2"] = "1" });
                 Assert.Equal(6m, System.Convert.ToDecimal(Data.Table(db, "select Opening from Mst_LeaveOpening where EmpId=@e and YearNo=2026 and Month_No=1", ("@e", empId)).Rows[0][0]));
+                // Each gets the entered opening and his own carried balance.
+                foreach ((int e, string code, decimal opening) in new[] { (ravi, "EL", 2m), (empId, "SL", 4m), (ravi, "SL", 6m) })
+                    Assert.Equal(opening, System.Convert.ToDecimal(Data.Table(db, "select Opening from Mst_LeaveOpening where EmpId=@e and YearNo=2026 and LtypeCode=@c", ("@e", e), ("@c", code)).Rows[0][0]));
             }
         }
 
@@ -324,6 +336,10 @@ namespace TelreVo.Tests
                 Assert.Contains("Details of : Asha GPS Punch", route.Html);
                 Assert.Matches("1\\. " + today + " 09:15[\\s\\S]*Depot[\\s\\S]*2\\. " + today + " 11:40[\\s\\S]*Client office", route.Html);
                 Assert.Contains("\"lat\": '12.97', \"lng\": '77.59', \"description\": 'Depot', \"image\": 'https://app.example/GPSPUNCH/" + db + "/0915.Jpg'", route.Html);
+                // Opened on another day, the map shows the markers of the day the list was loaded for.
+                await Click(site, route, "Button1", new Dictionary<string, string> { ["txttodate"] = "01/01/2020" });
+                page = await Click(site, await site.Get("Map1.aspx"), "cmdShowReport", new Dictionary<string, string> { ["txttodate"] = today });
+                Assert.Contains("'Client office'", (await Click(site, page, null, new Dictionary<string, string> { ["cbodeptname"] = empId }, "cbodeptname")).Html);
             }
         }
 
@@ -341,6 +357,10 @@ namespace TelreVo.Tests
                 Page markers = await Click(site, page, null, new Dictionary<string, string> { ["cbodeptname"] = empId, ["txtdate"] = today }, "cbodeptname");
                 Assert.Contains("\"description\": 'Depot'", markers.Html);
                 Assert.Contains("\"description\": 'Client office'", markers.Html);
+                // Opened on another day, the map shows the markers of the day the list was loaded for.
+                await Click(site, markers, "Button1", new Dictionary<string, string> { ["txttodate"] = "01/01/2020" });
+                page = await Click(site, await site.Get("Map2.aspx"), "cmdShowReport", new Dictionary<string, string> { ["txttodate"] = today });
+                Assert.Contains("'Client office'", (await Click(site, page, null, new Dictionary<string, string> { ["cbodeptname"] = empId }, "cbodeptname")).Html);
             }
         }
 
@@ -362,6 +382,11 @@ namespace TelreVo.Tests
                 Assert.Contains("\"user_name\":\"Asha\"", command);
                 Assert.Contains("\"backup_number\":0", command);
                 Assert.Contains("\u0007\u0007\u0007\u0007", command);
+                // The privilege list still offers USER.
+                Assert.Contains(">USER</option>", pushed.Html);
+                // A device silent for twenty minutes is not connected.
+                Data.Table(Data.Master, "update tbl_fkdevice_status set last_update_time=dateadd(minute, -20, getdate()) where device_id=@d", ("@d", serial));
+                Assert.Contains("Device Not  Connected", (await Click(site, page, "Button1")).Html);
             }
         }
 
