@@ -75,6 +75,8 @@ public partial class DailyAccessReport : System.Web.UI.Page
             if (Checked == false)
                 Response.Redirect("welcome.aspx");
         }
+        else
+            Response.Redirect("welcome.aspx");
 
     }
     private void BindData(string date)

@@ -283,6 +283,10 @@ public partial class EmployeeList : System.Web.UI.Page
 
 
         }
+        else
+        {
+            Response.Redirect("welcome.aspx");
+        }
     }
     public DataTable ExecuteTextDataTable_DirectCommand(string connectionString,
                                           string commandtext)

@@ -60,6 +60,10 @@ public partial class Sms_Config : System.Web.UI.Page
                 Response.Redirect("welcome.aspx");
             }
         }
+        else
+        {
+            Response.Redirect("welcome.aspx");
+        }
 
 
 
