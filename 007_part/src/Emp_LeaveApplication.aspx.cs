@@ -14,7 +14,11 @@ using System.Runtime.CompilerServices;
 
 public partial class Emp_LeaveApplication : System.Web.UI.Page
 {
-    public static int Superiorid;
+    public int Superiorid
+    {
+        get { return ViewState["Superiorid"] == null ? 0 : (int)ViewState["Superiorid"]; }
+        set { ViewState["Superiorid"] = value; }
+    }
     public static double empid;
     protected void Page_Load(object sender, EventArgs e)
     {
