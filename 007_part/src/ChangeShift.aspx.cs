@@ -324,8 +324,13 @@ public partial class ChangeShift : Page
                 Response.Redirect("welcome.aspx");
             }
         }
+        catch (System.Threading.ThreadAbortException)
+        {
+            throw;
+        }
         catch (Exception ex)
         {
+            Response.Redirect("welcome.aspx");
         }
     }
 
@@ -754,6 +759,8 @@ public partial class ChangeShift : Page
         }
         catch (Exception ex)
         {
+            String mgs1 = "<script> alert('Message: Shift Change Failed.')</script>";
+            Page.RegisterStartupScript("vv", mgs1.ToString());
         }
     }
 
@@ -867,7 +874,7 @@ public partial class ChangeShift : Page
 
     protected void ChkDesignationList_SelectedIndexChanged(object sender, EventArgs e)
     {
-        fillemployee();
+        fillemployeeDesig();
     }
 
     protected void optFewEmployee_CheckedChanged(object sender, EventArgs e)
@@ -1048,8 +1055,8 @@ public partial class ChangeShift : Page
                 {
                     DataTable dt_att =
                         Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]),
-                            "Select  day(Dateoffice) as Dateoffice,  shift as  Status    from Tran_Attendance " +
-                            "where convert(varchar,dateoffice,112) between  '" + str_edate + "'  and   '" + str_tdate +
+                            "Select  datediff(day, '" + str_edate.Replace("'", "''") + "', Dateoffice) + 1 as Dateoffice,  shift as  Status    from Tran_Attendance " +
+                            "where convert(varchar,dateoffice,112) between  '" + str_edate.Replace("'", "''") + "'  and   '" + str_tdate.Replace("'", "''") +
                             "'  and empid=" + ds_1.Rows[j]["empid"].ToString() + "   Order by Dateoffice ");
 
                     if (dt_att.Rows.Count > 0)
@@ -1069,7 +1076,7 @@ public partial class ChangeShift : Page
                                 {
                                     if (dt_att.Rows.Count > 0 && dt_att.Rows[k]["Status"].ToString().Length > 0)
                                     {
-                                        string kk = (k + 1).ToString();
+                                        string kk = dt_att.Rows[k]["Dateoffice"].ToString();
                                         dr_excel[kk] = dt_att.Rows[k]["Status"].ToString();
                                     }
                                 }
@@ -1161,9 +1168,9 @@ public partial class ChangeShift : Page
                     {
                         DataTable dt_att =
                             Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]),
-                                "Select  day(Dateoffice) as Dateoffice,  shift as  Status    from Tran_Attendance " +
-                                "where convert(varchar,dateoffice,112) between  '" + str_edate + "'  and   '" +
-                                str_tdate +
+                                "Select  datediff(day, '" + str_edate.Replace("'", "''") + "', Dateoffice) + 1 as Dateoffice,  shift as  Status    from Tran_Attendance " +
+                                "where convert(varchar,dateoffice,112) between  '" + str_edate.Replace("'", "''") + "'  and   '" +
+                                str_tdate.Replace("'", "''") +
                                 "'  and empid=" + ds_1.Rows[j]["empid"].ToString() + "   Order by Dateoffice ");
 
                         if (dt_att.Rows.Count > 0)
@@ -1183,7 +1190,7 @@ public partial class ChangeShift : Page
                                     {
                                         if (dt_att.Rows.Count > 0 && dt_att.Rows[k]["Status"].ToString().Length > 0)
                                         {
-                                            string kk = (k + 1).ToString();
+                                            string kk = dt_att.Rows[k]["Dateoffice"].ToString();
                                             dr_excel[kk] = dt_att.Rows[k]["Status"].ToString();
                                         }
                                     }
@@ -2004,14 +2011,18 @@ public partial class ChangeShift : Page
             {
                 if (delim == ",")
                 {
-                    headers = str.ReadLine().Split(',');
-                    headers[0] = headers[2].ToString();
+                    if (headers.Length > 2)
+                    {
+                        headers[0] = headers[2].ToString();
+                    }
 
                 }
                 else if (delim == ";")
                 {
-                    headers = str.ReadLine().Split(';');
-                    headers[0] = headers[2].ToString();
+                    if (headers.Length > 2)
+                    {
+                        headers[0] = headers[2].ToString();
+                    }
 
                 }
                 else
