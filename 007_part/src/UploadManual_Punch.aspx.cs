@@ -257,7 +257,7 @@ public partial class UploadManual_Punch : System.Web.UI.Page
                 }
                 catch (Exception ex)
                 {
-                    string strEr = "<script> alert('Message:" + ex.ToString() + "')</script>";
+                    string strEr = "<script> alert('Message:" + HttpUtility.JavaScriptStringEncode(ex.ToString()) + "')</script>";
                     this.Page.RegisterStartupScript("vv", strEr.ToString());
                     return;
 
