@@ -60,6 +60,10 @@ namespace TelreVo.Tests
             page = await site.PostBack(page, null, new Dictionary<string, string> { ["__EVENTTARGET"] = grid, ["__EVENTARGUMENT"] = "Edit$0" });
             await site.PostBack(page, null, new Dictionary<string, string> { [grid + "$ctl02$ddlSubCategories1"] = "0" }, grid + "$ctl02$ctl00");
             Assert.Equal("OFF", ShiftOn(db, empId, day2));
+            // A line that does not match the header (here a blank one) is passed over; the next still counts.
+            row[2] = "GEN";
+            await Upload(site, page, "btnupload", "FileUpload1", "roster.csv", csv[0] + "\r\n\r\n" + string.Join(",", row) + "\r\n", dates);
+            Assert.Equal("GEN", ShiftOn(db, empId, day1));
         }
 
         // Job J007-03: an employee files two conveyance claims; the admin sees both, approves one
@@ -86,6 +90,7 @@ namespace TelreVo.Tests
             Assert.Contains("Bus to depot", page.Html);
             page = await Click(site, page, "BtnAdd", new Dictionary<string, string> { ["Grid1$ctl03$cbRows"] = "on" });
             Assert.Equal("350", page.Control("ctl00$MainContent$TextBox4")["value"]);
+            Assert.Equal(1, Data.Table(db, "select * from mst_convence_Register where Approveddate is not null").Rows.Count);
             page = await Click(site, page, "BtnDel", new Dictionary<string, string> { ["Grid1$ctl02$cbRows"] = "on", ["Grid1$ctl03$cbRows"] = "on" });
             Assert.Equal("Taxi to client|1", string.Join(";", Data.Table(db, "select Remakr1, ISimage from mst_convence_Register").Rows.Cast<DataRow>().Select(r => r[0] + "|" + r[1])));
         }
@@ -261,6 +266,12 @@ namespace TelreVo.Tests
             Page badMail = await Click(site, page, "cmdsave", user);
             Assert.Contains("Invalid email format!", badMail.Html);
             Assert.Equal(1, Data.Table(db, "select * from Mst_User where User_Login_Id like 'clerk%'").Rows.Count);
+            // A user with full department access keeps the admin notification chosen for him.
+            user["txtuserid"] = "desk";
+            user["txtemail"] = "desk@example.com";
+            user["CheckBox11"] = user["Chknotification"] = "on";
+            await Click(site, await site.Get("User.aspx?RowId=0"), "cmdsave", user);
+            Assert.Equal("1|1", string.Join("|", Data.Table(db, "select dept_per, adminnotification from Mst_User where User_Login_Id='desk'").Rows[0].ItemArray.Select(v => v.ToString().Trim())));
         }
 
         // Job J007-12: the admin uploads a CSV of manual punches, checks it, and saves it: each row's
