@@ -57,6 +57,10 @@ public partial class Master : System.Web.UI.Page
 
         if (!IsPostBack)
         {
+            if (Session["uid"] == null)
+            {
+                Response.Redirect("Default.aspx");
+            }
             #region
 
             if (Database.menutype == "H")

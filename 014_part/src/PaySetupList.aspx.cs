@@ -58,6 +58,10 @@ public partial class PaySetupList : System.Web.UI.Page
         Response.Cache.SetCacheability(System.Web.HttpCacheability.NoCache);
         if (!IsPostBack)
         {
+            if (Session["uid"] == null)
+            {
+                Response.Redirect("Default.aspx");
+            }
             if (Database.menutype == "H")
             {
                 paysetuplist12.Attributes.Add("class", "container-fluid");

@@ -25,6 +25,10 @@ public partial class UploadFromUsb : System.Web.UI.Page
         if (!IsPostBack)
         {
             WebSocketLoader.loaddevice();
+            if (Session["uid"] == null)
+            {
+                Response.Redirect("Default.aspx");
+            }
             if (Database.menutype == "H")
             {
                 uploadfromusb.Attributes.Add("class", "container-fluid");

@@ -58,6 +58,10 @@ public partial class usersList : System.Web.UI.Page
         Response.Cache.SetCacheability(System.Web.HttpCacheability.NoCache);
         if (!IsPostBack)
         {
+            if (Session["uid"] == null)
+            {
+                Response.Redirect("Default.aspx");
+            }
             updateDB();
             if (Database.menutype == "H")
             {
