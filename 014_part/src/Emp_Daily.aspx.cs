@@ -970,7 +970,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
 
 
             fDate = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2);
-            tdate = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" + j.ToString();
+            tdate = Convert.ToDateTime(fDate).AddDays(1).ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
 
             if (optFewEmployee.Checked)
             {
