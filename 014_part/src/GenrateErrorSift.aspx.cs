@@ -86,6 +86,7 @@ public partial class GenrateErrorSift : System.Web.UI.Page
     /// </summary>
     protected void Btnadd_Click(object sender, EventArgs e)
     {
+        string failed = "";
         foreach (GridViewRow gr in Grid1.Rows)
         {
             bool checkstart = ((CheckBox)gr.FindControl("cbRows")).Checked;
@@ -110,14 +111,19 @@ public partial class GenrateErrorSift : System.Web.UI.Page
                     DataTable dtsifttable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from mst_shift order by shiftcode");
                     DataTable officedtl = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_EmpOfficeTime");
                     // The range is the first to the last day of the current month. A failure for
-                    // one employee is swallowed and the loop moves to the next.
+                    // one employee is recorded and reported, and the loop moves to the next.
                     AttendanceCalculation.CalculateAttendanceFast(id, new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1), new DateTime(DateTime.Now.Year, DateTime.Now.Month, days), System.Web.HttpContext.Current.Session["con"].ToString(), dtsifttable, ddlsmsgetway, 0, officedtl);
                 }
                 catch (Exception e1)
                 {
+                    failed += id + ",";
 
                 }
             }
+        }
+        if (failed != "")
+        {
+            ClientScript.RegisterStartupScript(GetType(), "rebuildfailed", "alert('Attendance could not be rebuilt for employee ids: " + failed.TrimEnd(',') + "');", true);
         }
         // Rebinds so employees whose month now has 28 or more rows drop off the list.
         Binddata();
