@@ -145,7 +145,7 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
     {
         string strbranch = "";
         // An empty branch list becomes "0" so the IN clause stays valid. If the key is missing,
-        // strbranch stays empty for this request and only the session is set to "0".
+        // both strbranch and the session are set to "0".
         if (Session["Branch_per"]!=null)
         {
             strbranch = Session["Branch_per"].ToString();
@@ -157,6 +157,7 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
         else
         {
             Session["Branch_per"] = "0";
+            strbranch = "0";
         }
         // Department_per must exist and hold a comma-separated list of ids, because it is used
         // as-is inside IN(...).
@@ -220,6 +221,7 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
         else
         {
             Session["Branch_per"] = "0";
+            strbranch = "0";
         }
         string strdepartment = Session["Department_per"].ToString();
         DataTable dtemployee = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT     me.EmpCode, me.EmpName AS [EmployeeName],Branch_Names as Branch , Dept_Names  as   [Dept_Name],Desig_Names as [Desig_Name], Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime],  Ta.STATUS AS Status  FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department where    me.DeptId = dbo.Mst_Department.DeptId and    Ta.IN1  is null and   (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()   and  Ta.EmpId = me.EmpId  and  me.branchId in(" + strbranch + ")    and me.DeptId in(" + strdepartment + ") and convert(varchar(10),ta.dateoffice,112)='" + DateTime.Parse(HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "' order by dateoffice");
