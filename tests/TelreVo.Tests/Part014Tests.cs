@@ -252,6 +252,10 @@ namespace TelreVo.Tests
                 Assert.Equal("F_uploadUserRights.aspx", (await ChooseModel(site, "UploadUserRights.aspx", "PRO 2 K")).Path, ignoreCase: true);
                 Assert.Contains("This Device Model Not support Access Control in Cloud !", Alerts(await ChooseModel(site, "UploadUserRights.aspx", "PRO 1400")));
             }
+            // A visitor without a session is sent to sign in.
+            using (Site stranger = new Site())
+                foreach (string path in new[] { "Deviceselection.aspx", "DeviceselectionH.aspx" })
+                    Assert.Equal("Default.aspx", (await stranger.Get(path)).Path, ignoreCase: true);
         }
 
         // Job J014-13: the FCARD users page lists the company's FCARD devices, and its device
@@ -272,6 +276,8 @@ namespace TelreVo.Tests
                 Assert.Contains("Device Not Connected", Alerts(connect));
                 Page download = await Click(site, page, "BtnDownloaduser", ("Device_List", serial));
                 Assert.Contains("Message: Device Not Connected", Alerts(download));
+                Page none = await Click(site, page, "btndeletefromdb", ("Device_List", serial));
+                Assert.True(none.Status == HttpStatusCode.OK, none.Message);
             }
         }
 
@@ -459,6 +465,8 @@ namespace TelreVo.Tests
                 Assert.Equal("EmployeeProfile.aspx", (await Companies.SignIn(site, phone, "Emp1")).Path, ignoreCase: true);
                 Page page = await Submit(site, "convence_Register.aspx", "Btnsave", ("txtdate", Today), ("Txtconvenceheadname", "Taxi to client"), ("txtamount", "250"));
                 page = await Click(site, page, "Btnsave", ("txtdate", Today), ("Txtconvenceheadname", "Bus fare"), ("txtamount", "40"));
+                Page unsaved = await Click(site, page, "Btnsave", ("txtdate", Today), ("Txtconvenceheadname", "Tea"), ("txtamount", "12.50"));
+                Assert.Contains("The entry could not be saved", Alerts(unsaved));
                 Assert.Contains(Today + " Taxi to client 250 Not Approved", page.Text);
                 Assert.Contains(Today + " Bus fare 40 Not Approved", page.Text);
                 Assert.Equal(new[] { asha + "/Taxi to client/250", asha + "/Bus fare/40" },
