@@ -149,7 +149,7 @@ public static partial class Process_Data
 				// further down.
 				string cardNo = dt3.Rows[0]["CardNo"].ToString().Replace("'", "''");
 
-				checkHoliday = 0;
+				checkHoliday = 1;
 
 				// Only days that already have a Tran_Attendance row are processed. This method
 				// never creates rows. The ascending order matters because the auto-shift code
@@ -236,8 +236,8 @@ public static partial class Process_Data
 					dtt = DateTime.Parse(dt.Rows[i]["DateOffice"].ToString());
 
 					// For OFF, IGN and WO days the shift times come from the employee's default
-					// ShiftId. Every other code is looked up by Shiftcode, and a failed lookup is
-					// swallowed, so dr55 can keep the previous day's shift.
+					// ShiftId. Every other code is looked up by Shiftcode, and a failed lookup
+					// falls back to the employee's default ShiftId.
 					if (valHlf1 == "OFF" || valHlf1 == "IGN" || valHlf1 == "WO")
 					{
 						dr55 = dtshiftinaday.Select("ShiftId='" + dt3.Rows[0]["ShiftId"].ToString().Trim() + "'");
@@ -257,6 +257,7 @@ public static partial class Process_Data
 							}
 							catch (Exception)
 							{
+								dr55 = dtshiftinaday.Select("ShiftId='" + dt3.Rows[0]["ShiftId"].ToString().Trim() + "'");
 							}
 						}
 					}
@@ -742,18 +743,17 @@ public static partial class Process_Data
 						{
 							if (dtshiftinaday.Rows.Count > 0)
 							{
-								// Both branches read WorkHrCalc from the first row of
-								// dtshiftinaday, not from the chosen shift dr55. 1 sums paired
-								// punches, 2 deducts lunch only when it runs over, and 3 always
-								// deducts lunch.
-								lunchin = dtshiftinaday.Rows[0]["WorkHrCalc"].ToString();
+								// Both branches read WorkHrCalc from the chosen shift dr55. 1 sums
+								// paired punches, 2 deducts lunch only when it runs over, and 3
+								// always deducts lunch.
+								lunchin = dr55[0]["WorkHrCalc"].ToString();
 							}
 						}
 						else
 						{
 							if (dtshiftinaday.Rows.Count > 0)
 							{
-								lunchin = dtshiftinaday.Rows[0]["WorkHrCalc"].ToString();
+								lunchin = dr55[0]["WorkHrCalc"].ToString();
 							}
 						}
 					}
@@ -763,14 +763,14 @@ public static partial class Process_Data
 						{
 							if (dtshiftinaday.Rows.Count > 0)
 							{
-								lunchin = dtshiftinaday.Rows[0]["WorkHrCalc"].ToString();
+								lunchin = dr55[0]["WorkHrCalc"].ToString();
 							}
 						}
 						else
 						{
 							if (dtshiftinaday.Rows.Count > 0)
 							{
-								lunchin = dtshiftinaday.Rows[0]["WorkHrCalc"].ToString();
+								lunchin = dr55[0]["WorkHrCalc"].ToString();
 							}
 						}
 					}
@@ -1315,11 +1315,13 @@ public static partial class Process_Data
 					{
 						if (dt3.Rows[0]["twoShiftinaday"].ToString().Trim() == "1")
 						{
-							// The CBK values are never assigned, so Break1in, Break1Out, Break2in
-							// and Break2Out are written as DateTime's default value.
+							// The CBK values take the first and last punch of each break window
+							// for Break1in, Break1Out, Break2in and Break2Out.
 							dtBreak1 = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno ='" + cardNo + "' and punchdatetime Between  '" + BK1beg.ToString() + "' and '" + BK1end.ToString() + "'");
 							if (dtBreak1 != null && dtBreak1.Rows[0]["intime"] != DBNull.Value)
 							{
+								CBK1beg = DateTime.Parse(dtBreak1.Rows[0]["intime"].ToString());
+								CBK1end = DateTime.Parse(dtBreak1.Rows[0]["outtime"].ToString());
 								TimeSpan breakIn = TimeSpan.Parse(DateTime.Parse(dtBreak1.Rows[0]["intime"].ToString()).ToString("HH:mm:ss"));
 								TimeSpan breakOut = TimeSpan.Parse(DateTime.Parse(dtBreak1.Rows[0]["outtime"].ToString()).ToString("HH:mm:ss"));
 								int breakInMin = breakIn.Hours * 60 + breakIn.Minutes;
@@ -1348,6 +1350,8 @@ public static partial class Process_Data
 							dtBreak2 = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno ='" + cardNo + "' and punchdatetime Between  '" + BK2beg.ToString("yyyy-MM-dd HH:mm") + "' and '" + BK2end.ToString("yyyy-MM-dd HH:mm") + "'  " + fsql);
 							if (dtBreak2.Rows[0]["intime"] != DBNull.Value)
 							{
+								CBK2beg = DateTime.Parse(dtBreak2.Rows[0]["intime"].ToString());
+								CBK2end = DateTime.Parse(dtBreak2.Rows[0]["outtime"].ToString());
 								if (dtBreak2.Rows[0]["intime"].ToString() == dtBreak2.Rows[0]["outtime"].ToString())
 								{
 									Database.ExecuteText(con, "Update Tran_Attendance Set Break2Shiftin='" + dtBreak2.Rows[0]["intime"].ToString() + "' ,Break2in='" + CBK2beg.ToString() + "' where   RowId=" + dt.Rows[i]["RowId"]);
@@ -1531,8 +1535,8 @@ public static partial class Process_Data
 					#endregion
 
 					#region Holiday
-					// checkHoliday is set to 0 before the loop and never changes, so this holiday
-					// block does not run.
+					// checkHoliday is set to 1 before the loop, so this holiday block runs for
+					// each day.
 					if (checkHoliday == 1)
 					{
 						dt1 = Database.ExecuteTextDataTable(con, "SELECT holidaydate as holidayDate,Empid,IsAdjustment  from dbo.Mst_Holiday where convert(char(8),holidaydate,112)='" + dtt.ToString("yyyyMMdd") + "'");
@@ -1629,12 +1633,12 @@ public static partial class Process_Data
 					int leaveNotWo = 0;
 					DataTable dtleave = null;
 					DateTime leaveDate = DateTime.Parse(dt.Rows[i]["DateOffice"].ToString());
-					// Only approved leave that covers this date and starts and ends within the
-					// same calendar year matches. Only the first matching row is used.
+					// Only approved leave that covers this date matches, including leave that
+					// crosses a year end. Only the first matching row is used.
 					dtleave = Database.ExecuteTextDataTable(con, "select Paid,LeaveID,Dur2,b.LTypeCode,Dur1,Dur2,Dur4,Dur3,Holiday as isholiday,Weekoff as iswo from " +
 								"  Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112)" +
-								" <='" + dtt.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dtt.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)="
-								+ leaveDate.Year.ToString() + "  and  year(Todate)=" + leaveDate.Year.ToString() + "  ANd Empid=" +
+								" <='" + dtt.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dtt.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<="
+								+ leaveDate.Year.ToString() + "  and  year(Todate)>=" + leaveDate.Year.ToString() + "  ANd Empid=" +
 								dt3.Rows[0]["empid"].ToString());
 					if (dtleave.Rows.Count > 0)
 					{
@@ -1847,10 +1851,10 @@ public static partial class Process_Data
 									}
 									if (dtAround.Rows[0]["empid"].ToString().Trim() == "0")
 									{
-										dtAround = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayBefore.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayBefore.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)=" + dayBefore.Year.ToString() + "  and  year(Todate)=" + dayBefore.Year.ToString() + "  ANd Empid=" + dt3.Rows[0]["empid"].ToString());
+										dtAround = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayBefore.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayBefore.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + dayBefore.Year.ToString() + "  and  year(Todate)>=" + dayBefore.Year.ToString() + "  ANd Empid=" + dt3.Rows[0]["empid"].ToString());
 										if (dtAround.Rows[0]["empid"].ToString().Trim() == "0")
 										{
-											dtAround = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayAfter.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayAfter.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)=" + dayAfter.Year.ToString() + "  and  year(Todate)=" + dayAfter.Year.ToString() + "  ANd Empid=" + dt3.Rows[0]["empid"].ToString());
+											dtAround = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayAfter.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayAfter.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + dayAfter.Year.ToString() + "  and  year(Todate)>=" + dayAfter.Year.ToString() + "  ANd Empid=" + dt3.Rows[0]["empid"].ToString());
 										}
 									}
 								}
@@ -2380,6 +2384,7 @@ public static partial class Process_Data
 												}
 												else if (dtSms.Rows[0]["Active"].ToString().Trim() == "3")
 												{
+													smsOut = 1;
 													sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[empRow]["Empname"].ToString());
 													sendsmsstring = sendsmsstring.Replace("Date#", " " + O.Substring(1, 10));
 													sendsmsstring = sendsmsstring.Replace("Time#", " " + O.Substring(12, 5));
@@ -2805,7 +2810,7 @@ public static partial class Process_Data
 
 					// RoundClock takes overtime out of HoursWorked, so the two are not counted
 					// twice.
-					if (bool.Parse(dt3.Rows[0]["RoundClock"].ToString()) && OTduration > 0)
+					if (bool.Parse(dt3.Rows[0]["RoundClock"].ToString()) && OTduration > 0 && WorkingDur > 0)
 					{
 						WorkingDur = WorkingDur - OTduration;
 					}
