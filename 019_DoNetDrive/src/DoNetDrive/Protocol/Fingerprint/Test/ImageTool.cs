@@ -126,7 +126,7 @@ namespace DoNetDrive.Protocol.Fingerprint.Test
                         ms.Dispose();
                         iQua = iQua - 2;
                     }
-                } while ((bOk == false));
+                } while ((bOk == false) && (iQua >= 0));
             }
 
             return bResult;
