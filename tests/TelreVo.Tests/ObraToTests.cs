@@ -366,6 +366,7 @@ namespace TelreVo.Tests
         // that terminal, and today's make the day of the employee with that card; the read index
         // is set back to the start; the clock is set. With the company's SMS alerts on (the "in"
         // alert of a later run off), the day's first punch sends the employee's "in" SMS, once.
+        // Today is the employee's holiday, so the worked day is present on a holiday (POH).
         [Fact]
         public async Task DownloadsLogsAsPunches()
         {
@@ -373,6 +374,7 @@ namespace TelreVo.Tests
             using (device)
             {
                 await AddEmployee(company, "10000101");
+                Data.Table(company, "insert into Mst_Holiday(HolidayName, HolidayDate, EmpId, IsAdjustment) select 'Fair', @d, cast(EmpId as nvarchar(20)), 0 from Mst_Employee where CardNo='10000101'", ("@d", DateTime.Today));
                 string phone = Companies.Unique("9");
                 using (Site site = new Site())
                 {
@@ -390,6 +392,8 @@ namespace TelreVo.Tests
                 Assert.Equal((byte)1, device.Command(0x08, 0x06).Data[0]);
                 await Until(() => Data.Table(company, "select In1 from Tran_Attendance t, Mst_Employee e where t.EmpId=e.EmpId and e.CardNo='10000101' and convert(char(10),DateOffice,112)=@d and In1 is not null and Out2 is not null",
                     ("@d", DateTime.Today.ToString("yyyyMMdd"))).Rows.Count == 1, "today's punches made no attendance");
+                Assert.Equal("POH", Data.Table(company, "select Status from Tran_Attendance t, Mst_Employee e where t.EmpId=e.EmpId and e.CardNo='10000101' and convert(char(10),DateOffice,112)=@d",
+                    ("@d", DateTime.Today.ToString("yyyyMMdd"))).Rows[0][0]);
 
                 Assert.Equal("success", await Status("RepairLogIndex", ("DeviceSrNo", device.Serial)));
                 await Until(() => device.Command(0x08, 0x03).Data != null, "the read index was not set");
