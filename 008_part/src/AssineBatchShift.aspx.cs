@@ -1155,7 +1155,10 @@ public partial class AssineBatchShift : System.Web.UI.Page
         }
         if (!this.SelectAllCommany.Checked)
             return;
-        DataTable dataTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch order by CompanyID");
+        string branchempid = "0";
+        if (Session["Branch_per"] != null && Session["Branch_per"].ToString().Length > 0)
+            branchempid = Session["Branch_per"].ToString();
+        DataTable dataTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + branchempid + ") order by CompanyID");
         this.Chkshiftlist.DataSource = (object)dataTable;
         this.Chkshiftlist.DataTextField = dataTable.Columns[1].ToString();
         this.Chkshiftlist.DataValueField = dataTable.Columns[0].ToString();
@@ -1424,7 +1427,7 @@ public partial class AssineBatchShift : System.Web.UI.Page
                          ",[FirstOffDay]='" + this.cboFWOff.SelectedItem.Text.ToString().Trim().Replace("'", "''") + "',[SecondOffDayType]='" + this.cboSWOtype.SelectedItem.Text.ToString().Trim().Replace("'", "''") +
                          "',[SecondOffDay]='" + this.cboSWOff.SelectedItem.Text.ToString().Trim().Replace("'", "''") + "',[HalfDayShiftId]=" + int.Parse(this.cbohalfdayshift.SelectedValue.ToString().Trim()) +
                          ",[SecondWeekOffDays]='" + secondWeekOffDays.Trim() + "',[ShiftCode]='" + this.cboshiftname.SelectedItem.Text.Trim().Replace("'", "''") + "',[HalfDayShiftCode] ='" +
-                         this.cbohalfdayshift.SelectedItem.Text.Trim().Substring(0, 3).Replace("'", "''") + "',[ShiftType]='" + this.cboshifttype.SelectedItem.Text.Trim().Replace("'", "''") + "',[ShiftPatternId]='" +
+                         new string(this.cbohalfdayshift.SelectedItem.Text.Trim().Take(3).ToArray()).Replace("'", "''") + "',[ShiftType]='" + this.cboshifttype.SelectedItem.Text.Trim().Replace("'", "''") + "',[ShiftPatternId]='" +
                          this.lblshiftorder.Text.Trim().Replace("'", "''") + "',[ShiftRemaindays]=" + Convert.ToInt32(this.ShiftRemainDays.Text) + ",[CDays]=" + Convert.ToInt32(this.ShiftDays.Text) +
                          "  Where Empid=" + dataTable.Rows[index]["Empid"].ToString();
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), cmdText);
