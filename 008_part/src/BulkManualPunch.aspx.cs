@@ -204,7 +204,8 @@ public partial class BulkManualPunch : System.Web.UI.Page
             {
                 if (ss.ToString() == ",")
                 {
-                    if (IsValidUser == Convert.ToInt32(st))
+                    int tok;
+                    if (int.TryParse(st, out tok) && IsValidUser == tok)
                     {
                         FindPer = true;
                     }
@@ -741,6 +742,7 @@ public partial class BulkManualPunch : System.Web.UI.Page
 
                 
 
+                bool saveFailed = false;
                 for (int i=0;i <= Tdate.Subtract(Fdate).Days;i++)
                 {
                     string remark = "";
@@ -769,7 +771,7 @@ public partial class BulkManualPunch : System.Web.UI.Page
                         }
                         catch (Exception ex)
                         {
-
+                            saveFailed = true;
                         }
                         try
                         {
@@ -787,7 +789,7 @@ public partial class BulkManualPunch : System.Web.UI.Page
                         }
                         catch (Exception ex)
                         {
-
+                            saveFailed = true;
                         }
 
 
@@ -795,7 +797,7 @@ public partial class BulkManualPunch : System.Web.UI.Page
                 }
 
 
-                string popup111 = "<script> alert('Message : Attendance Log Successfully Save.')</script>";
+                string popup111 = saveFailed ? "<script> alert('Message : Some punches could not be saved.')</script>" : "<script> alert('Message : Attendance Log Successfully Save.')</script>";
                 Page.RegisterStartupScript("vv", popup111.ToString());
                 return;
             }      
