@@ -555,13 +555,15 @@ public class Holiday : System.Web.UI.Page
                             {
                                  chkadjust3 = 0;
                             }
-                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " INSERT INTO [Mst_Holiday]" + "([HolidayName],[HolidayDate],[CompId],[Description],[IsAdjustment],[AdjustmentDate],[By_User],Empid) VALUES " + "(N'" + txtholidayname.Text.ToString().Trim().Replace("'", "''") + "','" + todt.Replace("'", "''") + "',1" + ",'" + txtholidaydesc.Text.ToString().Replace("'", "''") + "'" + "," + chkadjust3 + ",'" + Effectivedate1 + "'" + "," + Convert.ToInt32(Session["uid"].ToString()) + ",'" + qry1.ToString() + "')");
-                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update  TRan_Attendance set Status='HLD',Holiday_value=1,absentvalue=0,presentvalue=0,leavevalue=0  WHere  DateOffice='" + todt.Replace("'", "''") + "' And Empid in(" + qry1 + ")");
+                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " INSERT INTO [Mst_Holiday]" + "([HolidayName],[HolidayDate],[CompId],[Description],[IsAdjustment],[AdjustmentDate],[By_User],Empid) VALUES " + "(N'" + txtholidayname.Text.ToString().Trim().Replace("'", "''") + "','" + todt.Replace("'", "''") + "',1" + ",N'" + txtholidaydesc.Text.ToString().Replace("'", "''") + "'" + "," + chkadjust3 + ",'" + Effectivedate1 + "'" + "," + Convert.ToInt32(Session["uid"].ToString()) + ",'" + qry1.ToString() + "')");
+                            if (qry1.Length > 0)
+                                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update  TRan_Attendance set Status='HLD',Holiday_value=1,absentvalue=0,presentvalue=0,leavevalue=0  WHere  DateOffice='" + todt.Replace("'", "''") + "' And Empid in(" + qry1 + ")");
                             }
                         }
 
                     catch (Exception ex)
                     {
+                        res = 9;
                         string popup = "<script> alert('Message: Please check your input')</script>";
                         this.Page.RegisterStartupScript("vv", popup.ToString());
                     }
@@ -571,11 +573,16 @@ public class Holiday : System.Web.UI.Page
                     try
                     {
                         res = BusinessObject.UpdateMst_Holiday(txtholidayname.Text, todt, Int32.Parse("1"),txtholidaydesc.Text.ToString() ,chkadjust.Checked, Effectivedate1,Convert.ToInt32(Session["uid"].ToString()), Rec_id);
+                        if (res != 1 && res != 9)
+                        {
                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update dbo.Mst_Holiday Set Empid='" + qry1 + "'  Where HolidayId=" + Rec_id + "");
-                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update  TRan_Attendance set Status='HLD',Holiday_value=1,absentvalue=0,presentvalue=0,leavevalue=0  WHere  DateOffice='" + todt.Replace("'", "''") + "' And Empid in(" + qry1 + ")");
+                            if (qry1.Length > 0)
+                                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update  TRan_Attendance set Status='HLD',Holiday_value=1,absentvalue=0,presentvalue=0,leavevalue=0  WHere  DateOffice='" + todt.Replace("'", "''") + "' And Empid in(" + qry1 + ")");
+                        }
                     }
                     catch (Exception ex)
                     {
+                        res = 9;
                         string popup = "<script> alert('Message: Please check your input')</script>";
                         this.Page.RegisterStartupScript("vv", popup.ToString());
                     }
@@ -605,6 +612,8 @@ public class Holiday : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            string popup = "<script> alert('Message: Please check your input')</script>";
+            this.Page.RegisterStartupScript("vv", popup.ToString());
         }
     }
     protected void btnClose_Click(object sender, EventArgs e)
@@ -925,7 +934,12 @@ public class Holiday : System.Web.UI.Page
     {
         if (SelectAllCommany.Checked == true)
         {
-            DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch order by CompanyID");
+            string Branchsy = "0";
+            if (Session["Branch_per"] != null && Session["Branch_per"].ToString().Length > 0)
+            {
+                Branchsy = Session["Branch_per"].ToString();
+            }
+            DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + Branchsy + ") order by CompanyID");
             Chkshiftlist.DataSource = dt3;
             Chkshiftlist.DataTextField = dt3.Columns[1].ToString();
             Chkshiftlist.DataValueField = dt3.Columns[0].ToString();
