@@ -1668,8 +1668,13 @@ public partial class ManualProcess : System.Web.UI.Page
         if (SelectAllCommany.Checked)
         {
 
+            string branchper = "0";
+            if (Session["Branch_per"] != null && Session["Branch_per"].ToString().Length > 0)
+            {
+                branchper = Session["Branch_per"].ToString();
+            }
             DataTable dt7 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
-            "Select * from Mst_Branch order by CompanyID");
+            "Select * from Mst_Branch where BranchId in(" + branchper + ") order by CompanyID");
             Chkshiftlist.DataSource = dt7;
             Chkshiftlist.DataTextField = dt7.Columns[1].ToString();
             Chkshiftlist.DataValueField = dt7.Columns[0].ToString();
@@ -2202,7 +2207,7 @@ public partial class ManualProcess : System.Web.UI.Page
 
 
 
-        if (id1[id1.Length - 1].ToString() == ",")
+        if (id1.Length > 0 && id1[id1.Length - 1].ToString() == ",")
         {
             id1 = id1.Remove(id1.Length - 1);
         }
@@ -2259,7 +2264,7 @@ public partial class ManualProcess : System.Web.UI.Page
 
 
 
-        if (dt_general.Rows.Count > 0)
+        if (dt_general != null && dt_general.Rows.Count > 0)
         {
 
 
@@ -2434,7 +2439,7 @@ public partial class ManualProcess : System.Web.UI.Page
 
 
 
-        if (id1[id1.Length - 1].ToString() == ",")
+        if (id1.Length > 0 && id1[id1.Length - 1].ToString() == ",")
         {
             id1 = id1.Remove(id1.Length - 1);
         }
@@ -2483,7 +2488,7 @@ public partial class ManualProcess : System.Web.UI.Page
 
 
 
-        if (dt_general.Rows.Count > 0)
+        if (dt_general != null && dt_general.Rows.Count > 0)
         {
 
 
