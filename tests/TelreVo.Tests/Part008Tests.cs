@@ -12,11 +12,13 @@ namespace TelreVo.Tests
     public class Part008Tests
     {
         // Job J008-02: the admin sets the week-off and half-day shift of the chosen employees in one
-        // batch; an employee left out keeps his own settings.
+        // batch; an employee left out keeps his own settings; a half-day shift of a two-letter code
+        // is set too.
         [Fact]
         public async Task AdminSetsWeekOffsForChosenStaff()
         {
             var (site, db) = await Companies.AdminSession();
+            Data.Table(db, "insert into Mst_Shift(ShiftCode, ShiftName, StartTime, EndTime, ShiftDuration, ShiftType) values ('HD', 'Half Day', 9.00, 13.00, 4.00, 'Fixed')");
             int chosen = await AddEmployee(site, db, "Asha Rao", "101");
             int other = await AddEmployee(site, db, "Bala Nair", "102");
             Page page = await ChooseEmployee(site, "AssineBatchShift.aspx", chosen);
@@ -27,6 +29,9 @@ namespace TelreVo.Tests
             Assert.Contains("Shift Update Successuly", page.Html);
             Assert.Equal("Saturday|Full|Sunday|2,4,|GEN", Settings(db, chosen));
             Assert.Equal("Sunday|None|Sunday||Non", Settings(db, other));
+            string halfDay = Data.Table(db, "select ShiftId from Mst_Shift where ShiftCode='HD'").Rows[0][0].ToString();
+            await Click(site, page, "Btnupdate", new Dictionary<string, string> { ["chkemployeelist$0"] = chosen.ToString(), ["cbohalfdayshift"] = halfDay });
+            Assert.EndsWith("|HD", Settings(db, chosen));
         }
 
         // Job J008-01: the employee report chosen on Master.aspx in an Arabic session opens the Arabic
@@ -96,7 +101,7 @@ namespace TelreVo.Tests
 
         // Job J008-05: the admin opens one employee's days over a range, types in and out times and
         // saves them: they become manual punches of the employee's card; saving the same times again
-        // adds no second copy.
+        // adds no second copy; a mistyped time is not reported as saved.
         [Fact]
         public async Task AdminEntersBulkManualPunches()
         {
@@ -112,6 +117,8 @@ namespace TelreVo.Tests
             Page saved = await Click(site, page, "btnsavelog", times);
             Assert.Contains("Attendance Log Successfully Save.", saved.Html);
             await Click(site, page, "btnsavelog", times);
+            Page mistyped = await Click(site, page, "btnsavelog", new Dictionary<string, string>(range) { ["in1"] = "25:00" });
+            Assert.Contains("Some punches could not be saved.", mistyped.Html);
             DataTable punches = Data.Table(db, "select CardNo, PunchDatetime, ISManual, Remark from Tran_MachineRawPunch order by PunchDatetime");
             Assert.Equal(new[]
             {
@@ -120,12 +127,14 @@ namespace TelreVo.Tests
         }
 
         // Job J008-07: the admin reads today's event log (an employee deletion is in it), exports it
-        // as CSV and clears it.
+        // as CSV, with each message as written, and clears it.
         [Fact]
         public async Task AdminReadsExportsAndClearsTheEventLog()
         {
             var (site, db) = await Companies.AdminSession();
             Page log = await site.Get("Event_log.aspx");
+            // A branch deletion logged earlier today, as BranchList.aspx logs it.
+            Data.Table(db, "insert into insert_Erp_Log(Command_Name, Error_Name, on_date) values ('Branch Delete', 'R&D Branch Deleted by :Admin', @d)", ("@d", DateTime.Today));
             int empId = await AddEmployee(site, db, "Asha Rao", "101");
             Page list = await site.Get("EmployeeList.aspx");
             await Click(site, list, "BtnDel", new Dictionary<string, string> { ["HiddenField1"] = empId + "," });
@@ -133,6 +142,7 @@ namespace TelreVo.Tests
             Assert.Contains("Employee Delete", log.Html);
             string csv = (await Click(site, log, "BtnExport")).Html;
             Assert.StartsWith("Command,Message,Date,\r\nEmployee Delete,Total :1 Employee Delete by :", csv);
+            Assert.Contains("\r\nBranch Delete,R&D Branch Deleted by :Admin,", csv);
             log = await Click(site, log, "Btn_delete");
             Assert.DoesNotContain("Employee Delete", log.Html);
             Assert.Equal(0, Data.Table(db, "select * from insert_Erp_Log").Rows.Count);

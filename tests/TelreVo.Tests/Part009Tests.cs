@@ -106,6 +106,9 @@ namespace TelreVo.Tests
                 string email = database + "@example.com";
                 string phone = Companies.Unique("7");
                 Dictionary<string, string> contact = new Dictionary<string, string> { ["ctl00$txtemailid"] = email, ["ctl00$txtphoneno"] = phone };
+                // A number typed with its country code reaches the SMS gateway as typed.
+                page = await site.PostBack(page, "ctl00$Btn_SendOTP", new Dictionary<string, string>(contact) { ["ctl00$txtphoneno"] = "+91" + phone });
+                Assert.Single(Data.Requests("&number=%2B91" + phone + "&"));
                 page = await site.PostBack(page, "ctl00$Btn_SendOTP", contact);
                 Assert.Equal("We have send OTP on your Phone & Email id", page.TextOf("ctl00_ddd"));
                 string otp = Regex.Match(Data.LastMail(email), @"\d{6}").Value;
