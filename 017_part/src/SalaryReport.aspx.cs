@@ -881,6 +881,7 @@ public partial class SalaryReport : System.Web.UI.Page
             Response.AddHeader("content-disposition", "attachment; filename=" + "SALARY_" + DateTime.Now.ToString("ddMMyyyy_HHmm") + ".xls");
             Response.BinaryWrite(stream.ToArray());
             stream.Dispose();
+            Response.End();
         }
         else
         {
@@ -1124,9 +1125,9 @@ public partial class SalaryReport : System.Web.UI.Page
             qry3 = "";
         }
         qry4 = "";
-        if (qry1.Length == 0 && qry2.Length == 0 && qry3.Length == 0)
+        if (qry1.Length == 0)
         {
-            qry4 = "e.empid=s.empid  ";
+            qry1 = "e.empid=s.empid  ";
         }
         try
         {
@@ -1334,6 +1335,7 @@ public partial class SalaryReport : System.Web.UI.Page
             DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT a.empid,a.empname,fathername,empcode,desig_name,dept_name,e.pfno,e.esino,f.companyname,        [MonthNo],[YearNo],[MonthDay],[Present],[Absent],[WeeklyOff],[Holidays],[PaidLeave],[PayDays],[Addtion1_Rate],[Addition2_Rate],[Addition3_Rate],[Addition4_Rate],[Addition5_Rate],[Addition6_Rate],[Addition7_Rate],[Addition8_Rate],[Addition9_Rate],[Addition10_Rate],Addition1_paid as [Addition1_Paid],[Addition2_Paid],[Addition3_Paid],[Addition4_Paid], Addition5_Paid, Addition6_Paid, Addition7_Paid,Addition8_Paid, Addition9_Paid, Addition10_Paid,[PF_Ded],[EPF_Ded],[ESI_Ded], [PPF_Ded],[Ded1_Rate],[Ded2_Rate],[Ded3_Rate],[Ded4_Rate],[Ded5_Rate],[Ded1_Ded],[Ded2_Ded],[Ded3_Ded],[Ded4_Ded],[Ded5_Ded],b.FDed1, b.FDed2, b.FDed3, b.FDed4, b.FDed5,[OTHours], b.[OTRate],[OTAmount],[Tota_Earning],[Total_Ded],[NetPay], AmtInWord,f.Addition1, f.Addition2, f.Addition3, f.Addition4, f.Addition5, f.Addition6, f.Addition7, f.Addition8, f.Addition9, f.Addition10,f.Ded1, f.Ded2, f.Ded3, f.Ded4, f.Ded5, F.FDed1, F.FDed2, F.FDed3, F.FDed4, F.FDed5, TdsAmountVal, TdsRate, b.TdsAmt,'e' as c1, 'e' as c2, 's' as c3, 's' as c4, 'e' as c5, 'c' as c6, 'c' as c7, 'c' as c8, 'c' as c9, 'c' as c10, b.Loanname as c11,'c' as c12, 'c' as c13, convert(Nchar(10), getdate(), 103) as c14 FROM dbo.Mst_Employee a, dbo.Tran_PaidSalaryDetail b, dbo.Mst_Designation c, dbo.Mst_Department d, dbo.Mst_SalaryDetail e, dbo.Mst_company f, dbo.temp_empid  te WHERE   a.desigid = c.desigid and a.deptid = d.deptid  and a.empid = b.empid and a.empid = e.empid and a.companyid = f.companyid  and a.empid = te.empid and[MonthNo] = " + int.Parse(monthno) + " And[YearNo] = " + int.Parse(yearno) + "  and a.empid =" + empid + " order by a.empcode");
             Microsoft.Reporting.WebForms.ReportDataSource rds = new Microsoft.Reporting.WebForms.ReportDataSource("MonthlySalaryStatementsDataSet", dt);
             ReportViewer1.LocalReport.ReportPath = "SalaryReports/Monthly_PaySlip.rdlc";
+            ReportViewer1.LocalReport.DataSources.Clear();
             ReportViewer1.LocalReport.DataSources.Add(rds);
             ReportViewer1.LocalReport.Refresh();
             Session["ReportName"] = "";
