@@ -167,6 +167,8 @@ namespace TelreVo.Tests
                     [M + "txtfromdate"] = from.ToString("dd/MM/yyyy"), [M + "txtdateto"] = from.AddDays(1).ToString("dd/MM/yyyy"), [M + "txtreason"] = "Family function"
                 });
                 Assert.Contains("Leave Application Send Successfully", Alerts(sent));
+                // The saved form comes back with its dates cleared: saving it again asks for them.
+                Assert.Contains("Specify From Date and To Date", Alerts(await site.PostBack(sent, M + "cmdsave")));
 
                 DataRow application = Data.Table(db, "select EmpId, Fromdate, Todate, Reason, ApprovedStatus from Mst_LeaveApplication").Rows.Cast<DataRow>().Single();
                 Assert.Equal(asha + "|" + from.AddDays(1) + "|Family function|UnApproved",
@@ -204,6 +206,7 @@ namespace TelreVo.Tests
             using (site)
             {
                 await AddEmployee(site, db, "Asha Rao", "A01", "101");
+                await AddEmployee(site, db, "Ravi Kumar", "R01", "102");
                 // The gates, added on the machine page as an IN and an OUT device; each is one the
                 // vendor lists for the free year (DeviceList, kept by the vendor).
                 foreach ((string no, string gate, string way) in new[] { ("1", "Main Gate", "In"), ("2", "Back Gate", "Out") })
@@ -217,10 +220,16 @@ namespace TelreVo.Tests
                 foreach ((string time, int machine) in new[] { ("09:00", 1), ("17:30", 2) })
                     Data.Table(db, "insert into Tran_MachineRawPunch(CardNo,PunchDatetime,P_Day,ISManual,MachineNo) values('101',@t,'N','N',@m)",
                         ("@t", DateTime.Today.Add(TimeSpan.Parse(time))), ("@m", machine.ToString()));
+                // Ravi's day begins with a punch at the out gate.
+                foreach ((string time, int machine) in new[] { ("08:00", 2), ("09:00", 1), ("18:00", 2) })
+                    Data.Table(db, "insert into Tran_MachineRawPunch(CardNo,PunchDatetime,P_Day,ISManual,MachineNo) values('102',@t,'N','N',@m)",
+                        ("@t", DateTime.Today.Add(TimeSpan.Parse(time))), ("@m", machine.ToString()));
 
                 Page page = await site.Get("DailyAccessActivity.aspx");
                 string row = "Asha Rao 101 " + DateTime.Today.ToString("dd/MM/yyyy") + " Main Gate 09:00 17:30 08:30:00 Back Gate OK";
                 Assert.Contains(row, page.Text);
+                Assert.Contains("Ravi Kumar 102 " + DateTime.Today.ToString("dd/MM/yyyy") + " 08:00 Back Gate Mis Punch", page.Text);
+                Assert.Contains("Ravi Kumar 102 " + DateTime.Today.ToString("dd/MM/yyyy") + " Main Gate 09:00 18:00 09:00:00 Back Gate OK", page.Text);
                 Page export = await site.PostBack(page, M + "BtnDel");
                 Assert.Contains(row, export.Text);
                 Assert.Contains("Asha Rao 101 " + DateTime.Today.ToString("dd/MM/yyyy") + " Main Gate 09:00 17:30 08:30:00 Back Gate OK", (await site.Get("DailyAccessReport.aspx")).Text);
@@ -235,19 +244,32 @@ namespace TelreVo.Tests
             (Site site, string db) = await Companies.AdminSession();
             using (site)
             {
-                string email = "asha." + db + "@example.com";
+                string email = "asha." + db + "@example.com", benEmail = "ben." + db + "@example.com";
                 await SetMail(site);
                 int asha = await AddEmployee(site, db, "Asha Rao", "A01", "101", email);
-                // Salary set-ups are entered on Paysetup.aspx, which the code does not have.
-                Data.Table(db, "insert into Mst_SalaryDetail(EmpId,Addition1) values(@e,30000)", ("@e", asha));
+                await AddEmployee(site, db, "Ben Oak", "B02", "102", benEmail);
+                // Salary set-ups are entered on Paysetup.aspx, which the code does not have; the month's
+                // pay is as the salary processing leaves it.
+                Data.Table(db, "insert into Mst_SalaryDetail(EmpId,Addition1) select EmpId, 30000 from mst_employee");
+                Data.Table(db, "insert into Tran_PaidSalaryDetail(EmpId,MonthNo,YearNo,NetPay) select EmpId, @m, @y, 30000 from mst_employee", ("@m", DateTime.Today.Month), ("@y", DateTime.Today.Year));
                 Page page = await site.Get("SalaryReport.aspx");
                 Assert.Contains("asha rao(A01)", page.Text);
+                // The bank upload is the spreadsheet alone.
+                Page bank = await site.PostBack(page, "ctl00$body$cmdShowReport", new Dictionary<string, string> { ["ctl00$body$txtdate"] = DateTime.Today.ToString("MM/yyyy"), ["ctl00$body$report"] = "RdBankupload" });
+                Assert.StartsWith("PK", bank.Html);
+                Assert.DoesNotContain("__VIEWSTATE", bank.Html);
+                page = await site.Get("SalaryReport.aspx");
                 // The salary report is under Blank.master: its fields are named ctl00$body$<ID>.
                 Page sent = await site.PostBack(page, "ctl00$body$Btn_SendEmail", new Dictionary<string, string> { ["ctl00$body$txtdate"] = DateTime.Today.ToString("MM/yyyy") });
                 Assert.Contains("Salary-Slip successfully send", Alerts(sent));
                 string mail = Data.RawMail(email);
                 Assert.Contains("Subject: Salary-Slip for the month of : " + DateTime.Today.ToString("MMMM", System.Globalization.CultureInfo.InvariantCulture) + " , " + DateTime.Today.Year, mail);
                 Assert.Contains(db + asha + DateTime.Today.ToString("MMyyyy") + ".pdf", mail);
+                // Each slip holds its own employee's pay only.
+                Match pdf = Regex.Match(Data.RawMail(benEmail), @"\.pdf[^\n]*\n(?:[^\r\n]+\r?\n)*\r?\n([A-Za-z0-9+/=\r\n]+)");
+                string slip = System.Text.Encoding.Latin1.GetString(Convert.FromBase64String(Regex.Replace(pdf.Groups[1].Value, @"\s", "")));
+                Assert.Contains("Ben Oak", slip);
+                Assert.DoesNotContain("Asha Rao", slip);
             }
         }
     }
