@@ -927,7 +927,7 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
     protected void SelectAllCommany_CheckedChanged(object sender, EventArgs e) {
         if (SelectAllCommany.Checked) {
             DataTable dt = new DataTable();
-            dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch order by CompanyID");
+            dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
             Chkshiftlist.DataSource = dt;
             Chkshiftlist.DataTextField = dt.Columns[1].ToString();
             Chkshiftlist.DataValueField = dt.Columns[0].ToString();

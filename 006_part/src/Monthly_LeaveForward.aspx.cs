@@ -1083,7 +1083,7 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
     {
         if (SelectAllCommany.Checked)
         {
-            DataTable dtBranch = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch order by CompanyID");
+            DataTable dtBranch = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
             Chkshiftlist.DataSource = dtBranch;
             Chkshiftlist.DataTextField = dtBranch.Columns[1].ToString();
             Chkshiftlist.DataValueField = dtBranch.Columns[0].ToString();

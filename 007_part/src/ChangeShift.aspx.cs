@@ -788,7 +788,7 @@ public partial class ChangeShift : Page
         }
         if (SelectAllCommany.Checked == true)
         {
-            DataTable dt1 = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select * from Mst_Branch order by CompanyID");
+            DataTable dt1 = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
             Chkshiftlist.DataSource = dt1;
             Chkshiftlist.DataTextField = dt1.Columns[1].ToString();
             Chkshiftlist.DataValueField = dt1.Columns[0].ToString();

@@ -1480,7 +1480,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
         if (SelectAllCommany.Checked)
         {
             DataTable dtBig;
-            dtBig = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch order by CompanyID");
+            dtBig = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
             Chkshiftlist.DataSource = dtBig;
             Chkshiftlist.DataTextField = dtBig.Columns[1].ToString();
             Chkshiftlist.DataValueField = dtBig.Columns[0].ToString();

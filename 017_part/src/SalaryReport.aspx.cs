@@ -996,7 +996,7 @@ public partial class SalaryReport : System.Web.UI.Page
         }
         if (SelectAllCommany.Checked == true)
         {
-            System.Data.DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch order by CompanyID");
+            System.Data.DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
             Chkshiftlist.DataSource = dt2;
             Chkshiftlist.DataTextField = dt2.Columns[1].ToString();
             Chkshiftlist.DataValueField = dt2.Columns[0].ToString();
