@@ -881,7 +881,7 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
         }
 
         qry4 = "";
-        if (qry1.Length == 0 && qry2.Length == 0 && qry3.Length == 0) {
+        if (qry1.Length == 0) {
             qry4 = "empid=empid ";
         }
 
@@ -889,7 +889,7 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
         try {
 
             DataTable dtemp2 = new DataTable();
-            dtemp2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,empname   from dbo.Mst_Employee where " + qry1 + qry2 + qry3 + qry4);
+            dtemp2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,empname   from dbo.Mst_Employee where " + qry4 + qry1 + qry2 + qry3);
             chkemployeelist.DataSource = dtemp2;
             chkemployeelist.DataTextField = dtemp2.Columns[1].ToString();
             chkemployeelist.DataValueField = dtemp2.Columns[0].ToString();

@@ -1027,14 +1027,14 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
         }
 
         qry4 = "";
-        if (qry1.Length == 0 && qry2.Length == 0 && qry3.Length == 0)
+        if (qry1.Length == 0)
         {
             qry4 = "empid=empid ";
         }
         try
         {
           
-                string fillemp = "Select empid,empname   from dbo.Mst_Employee where " + qry1 + qry2 + qry3 + qry4;
+                string fillemp = "Select empid,empname   from dbo.Mst_Employee where " + qry4 + qry1 + qry2 + qry3;
                 DataTable dsemployee = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), fillemp);
                 chkemployeelist.DataSource = dsemployee;
                 chkemployeelist.DataTextField = dsemployee.Columns[1].ToString();
