@@ -260,6 +260,12 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
     protected void cmdsave_Click(object sender, EventArgs e)
     {
         double empid = ViewState["empid"] == null ? 0 : Convert.ToDouble(ViewState["empid"]);
+        if (txtfromdate.Text.Length < 10 || txtdateto.Text.Length < 10)
+        {
+            string asd1 = "<script> alert('Message: Specify From Date and To Date')</script>";
+            this.Page.RegisterStartupScript("vv", asd1.ToString());
+            return;
+        }
 
         string strfromdate = txtfromdate.Text.ToString().Substring(6, 4) + "/" + txtfromdate.Text.ToString().Substring(3, 2) + "/" + txtfromdate.Text.ToString().Substring(0, 2);
 
@@ -462,6 +468,10 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "alter  Table  mst_LeaveApplication Add StartTime Nvarchar(7),EndTime Nvarchar(7)");
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  mst_LeaveApplication set StartTime='00:00',EndTime='00:00'");
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), strcompany);
+                }
+                else
+                {
+                    throw;
                 }
             }
 
