@@ -278,7 +278,7 @@ public partial class VisitorReport : System.Web.UI.Page
      {
          for (int k = 0; k < Grid1.Columns.Count; k++)
          {
-             csv.Append(Grid1.Rows[i].Cells[k].Text + ",");
+             csv.Append(System.Web.HttpUtility.HtmlDecode(Grid1.Rows[i].Cells[k].Text.Replace("&nbsp;", "")) + ",");
          }
          csv.Append("\r\n");
      }
