@@ -182,7 +182,7 @@ public class Update_Details : System.Web.UI.Page
             if (System.Configuration.ConfigurationManager.ConnectionStrings["IsOem"].ConnectionString == "0")
             {
                 string pp2 = "Thank you for choosing Contoso Systems. Your verification otp is " + otp + ".";
-                WebRequest request = WebRequest.Create("http://sms-gateway.example/api/mt/SendSMS?user=<SMS_USER>&password=<SMS_PASSWORD>&senderid=<SENDER_ID>&channel=Trans&DCS=0&flashsms=0&number=" + txtphoneno.Text.Trim() + "&text=" + pp2 + "&route=7");
+                WebRequest request = WebRequest.Create("http://sms-gateway.example/api/mt/SendSMS?user=<SMS_USER>&password=<SMS_PASSWORD>&senderid=<SENDER_ID>&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(txtphoneno.Text.Trim()) + "&text=" + pp2 + "&route=7");
 
                 request.Timeout = 5000;
                 request.GetResponse().Close();

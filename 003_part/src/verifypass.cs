@@ -177,7 +177,7 @@ public partial class verifypass : System.Web.UI.Page
             try
             {
 
-                WebRequest request = WebRequest.Create("http://sms-gateway.example/api/mt/SendSMS?user=<SMS_USER>&password=<SMS_PASSWORD>&senderid=<SMS_SENDER_ID>&channel=Trans&DCS=0&flashsms=0&number=" + account.Trim() + "&text=" + okk + " is your verification code for signup on Staff-Khata Cloud Attendance Software. Do not share the details&route=7");
+                WebRequest request = WebRequest.Create("http://sms-gateway.example/api/mt/SendSMS?user=<SMS_USER>&password=<SMS_PASSWORD>&senderid=<SMS_SENDER_ID>&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(account.Trim()) + "&text=" + okk + " is your verification code for signup on Staff-Khata Cloud Attendance Software. Do not share the details&route=7");
                 WebResponse response = request.GetResponse();
                 response.Close();
 

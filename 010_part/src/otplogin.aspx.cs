@@ -115,7 +115,7 @@ public class otplogin : System.Web.UI.Page
             System.Web.HttpContext.Current.Session["Otp"] = genertedOTP.Trim();
             try
             {
-                WebRequest wReqq = WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=YOUR_SMS_USER&password=YOUR_SMS_PASSWORD&senderid=YOUR_SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + Mono.Trim() + "&text=" + genertedOTP + " is your verification code for signup on Staff-Khata Cloud Attendance Software. Do not share the details&route=7");
+                WebRequest wReqq = WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=YOUR_SMS_USER&password=YOUR_SMS_PASSWORD&senderid=YOUR_SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(Mono.Trim()) + "&text=" + genertedOTP + " is your verification code for signup on Staff-Khata Cloud Attendance Software. Do not share the details&route=7");
                 WebResponse wRess = wReqq.GetResponse();
                 wRess.Close();
             }
