@@ -309,7 +309,7 @@ public partial class Download_M : System.Web.UI.Page
                     if (dt.Ticks - lastupdat.Ticks > 1800000000)
                     {
                         reader.Close();
-                        string updstr = "UPDATE tbl_fkdevice_status SET connected='1' where device_id='" + Device_List.SelectedValue.ToString().Replace("'", "''") + "'";
+                        string updstr = "UPDATE tbl_fkdevice_status SET connected='0' where device_id='" + Device_List.SelectedValue.ToString().Replace("'", "''") + "'";
                         FKWeb.FKWebTools.ExecuteSimpleCmd(con, updstr);
                         Button3.Visible = false;
                         Button4.Visible = false;

@@ -402,7 +402,7 @@ public partial class S_Hardware : System.Web.UI.Page
                 msqlConn.Close();
             }
             msqlConn.Open();
-            transactionid = ptransactionid;
+            transactionid = Convert.ToString(Session["trans_id"]);
             wfFkCmd = new FKWebCmdTrans();
             if (transactionid.Length == 0)
                 return;
@@ -564,7 +564,7 @@ public partial class S_Hardware : System.Web.UI.Page
                 string jsonData;
                 FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
 
-                int id11 = recordcount;
+                int id11 = Convert.ToInt32(Session["recordcount"]);
                 string userID = this.DropDownList1.Items[id11].Value.ToString();
                 json_UserId.Add("user_id", userID);
                 jsonData = json_UserId.ToString(Formatting.None);
@@ -594,10 +594,10 @@ public partial class S_Hardware : System.Web.UI.Page
         
         this.DropDownList1.SelectedIndex = 0;
 
-        recordcount = 0;
+        Session["recordcount"] = 0;
         this.mDevId = ((string)(this.Session["dev_id"]));
 
-        getuserid(recordcount);
+        getuserid(0);
         Timer.Enabled = true;
     }
 
@@ -653,7 +653,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
                     string userID = this.UserID.Text;
                     string UserName1 = this.UserName.Text;
-                    this.UserPriv.SelectedItem.Text = "User";
+                    this.UserPriv.SelectedIndex = UserPriv.Items.IndexOf(this.UserPriv.Items.FindByText("User"));
                     string UserPriv1 = this.UserPriv.SelectedItem.Text;
                     UserPriv1 = "User";
                     json_UserInfo.Add("user_id", userID);
@@ -1766,7 +1766,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
                             try
                             {
-                                SqlCommand updCmd = new SqlCommand("UPDATE tbl_fkdevice_status SET connected='1' where device_id=@device_id", msqlConn);
+                                SqlCommand updCmd = new SqlCommand("UPDATE tbl_fkdevice_status SET connected='0' where device_id=@device_id", conn);
                                 updCmd.Parameters.AddWithValue("@device_id", Device_List.SelectedValue.ToString());
                                 updCmd.ExecuteNonQuery();
                             }
@@ -2314,7 +2314,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
         }
 
-        if (ptransactionid.ToString().Length == 0)
+        if (Convert.ToString(Session["trans_id"]).Length == 0)
         {
             if ((string)Session["trans_id"] == null)
             {
@@ -2324,7 +2324,7 @@ public partial class S_Hardware : System.Web.UI.Page
             }
                 
         }
-        SqlCommand cmd = new SqlCommand("select status,cmd_code from tbl_fkcmd_trans where trans_id='" + ptransactionid + "'", conn);
+        SqlCommand cmd = new SqlCommand("select status,cmd_code from tbl_fkcmd_trans where trans_id='" + Convert.ToString(Session["trans_id"]) + "'", conn);
         SqlDataReader reader = cmd.ExecuteReader();
         try
         {
@@ -2340,17 +2340,17 @@ public partial class S_Hardware : System.Web.UI.Page
                         if (reader.GetString(1) == "GET_USER_INFO")
                         {
                             Timer.Enabled = false;
-                            DisplayUserInfo(Device_List.SelectedValue.ToString(),this.DropDownList1.Items[recordcount].Value,path1);
+                            DisplayUserInfo(Device_List.SelectedValue.ToString(),this.DropDownList1.Items[Convert.ToInt32(Session["recordcount"])].Value,path1);
                             WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
                             Timer.Enabled = true;
                             try
                             {
 
-                                Label16.Text = "User :" + this.DropDownList1.Items[recordcount].Value + " download ";
+                                Label16.Text = "User :" + this.DropDownList1.Items[Convert.ToInt32(Session["recordcount"])].Value + " download ";
 
-                                recordcount = recordcount + 1;
-                                this.DropDownList1.SelectedIndex = recordcount;
-                                getuserid(recordcount);
+                                Session["recordcount"] = Convert.ToInt32(Session["recordcount"]) + 1;
+                                this.DropDownList1.SelectedIndex = Convert.ToInt32(Session["recordcount"]);
+                                getuserid(Convert.ToInt32(Session["recordcount"]));
 
 
 
