@@ -201,7 +201,15 @@ public partial class otpverify : System.Web.UI.Page
                }
                 else
                 {
-                    wrongpass.Text = "You have entered wrong OTP. Try again!";
+                    using (SqlConnection conn = new SqlConnection(Database._WF_APPLICATION))
+                    using (SqlCommand cmd = new SqlCommand("update    user_info  set  OTP_pwd=@otp    where  MObileno =@mobile  ", conn))
+                    {
+                        cmd.Parameters.AddWithValue("@otp", "f53f6@" + DateTime.Now.ToString("mmddyyyhhmmss") + "+rls");
+                        cmd.Parameters.AddWithValue("@mobile", MobileNO);
+                        conn.Open();
+                        cmd.ExecuteNonQuery();
+                    }
+                    wrongpass.Text = "You have entered wrong OTP. Please resend OTP and try again!";
                 }
 
             }
@@ -236,7 +244,7 @@ public partial class otpverify : System.Web.UI.Page
             try
             {
 
-                WebRequest request = WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=SMS_USER&password=SMS_PASSWORD&senderid=SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + MobileNO.Trim() + "&text=" + OTPval + " is your verification code for signup on Staff-Khata Cloud Attendance Software. Do not share the details&route=7");
+                WebRequest request = WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=SMS_USER&password=SMS_PASSWORD&senderid=SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(MobileNO.Trim()) + "&text=" + OTPval + " is your verification code for signup on Staff-Khata Cloud Attendance Software. Do not share the details&route=7");
 
                 WebResponse response = request.GetResponse();
 
