@@ -291,7 +291,7 @@ public static partial class Process_Data
                             }
                             shiftId = foundRows[0]["Shiftcode"].ToString();
                         }
-                        catch (Exception) { }
+                        catch (Exception) { foundRows = dtShift.Select("ShiftId='" + dTbl1.Rows[0]["ShiftId"].ToString().Trim() + "'"); }
 
                     }
                     #region Premium Reduce
@@ -1454,7 +1454,8 @@ public static partial class Process_Data
                             dtPunchTime2 = QueryWithParameters(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno =@CardNo and punchdatetime Between  '" + lunchWindowStart.ToString() + "' and '" + lunchWindowEnd.ToString() + "'", new SqlParameter("@CardNo", dTbl1.Rows[0]["CardNo"].ToString()));
                             if (dtPunchTime2 != null && dtPunchTime2.Rows[0]["intime"] != DBNull.Value)
                             {
-
+                                break1In = DateTime.Parse(dtPunchTime2.Rows[0]["intime"].ToString());
+                                break1Out = DateTime.Parse(dtPunchTime2.Rows[0]["outtime"].ToString());
                                 TimeSpan t1 = TimeSpan.Parse(DateTime.Parse(dtPunchTime2.Rows[0]["intime"].ToString()).ToString("HH:mm:ss"));
                                 TimeSpan fg = TimeSpan.Parse(DateTime.Parse(dtPunchTime2.Rows[0]["outtime"].ToString()).ToString("HH:mm:ss"));
                                 int min1 = t1.Hours * 60 + t1.Minutes;
@@ -1487,7 +1488,8 @@ public static partial class Process_Data
                             dtPunchTime = QueryWithParameters(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno =@CardNo and punchdatetime Between  '" + break2WindowStart.ToString("yyyy-MM-dd HH:mm") + "' and '" + break2WindowEnd.ToString("yyyy-MM-dd HH:mm") + "'  " + minpunchDate + "", new SqlParameter("@CardNo", dTbl1.Rows[0]["CardNo"].ToString()));
                             if (dtPunchTime.Rows[0]["intime"] != DBNull.Value)
                             {
-
+                                break2In = DateTime.Parse(dtPunchTime.Rows[0]["intime"].ToString());
+                                break2Out = DateTime.Parse(dtPunchTime.Rows[0]["outtime"].ToString());
                                 TimeSpan t1 = TimeSpan.Parse(DateTime.Parse(dtPunchTime.Rows[0]["intime"].ToString()).ToString("HH:mm:ss"));
                                 TimeSpan fg = TimeSpan.Parse(DateTime.Parse(dtPunchTime.Rows[0]["outtime"].ToString()).ToString("HH:mm:ss"));
                                 int min1 = t1.Hours * 60 + t1.Minutes;
@@ -1791,12 +1793,12 @@ public static partial class Process_Data
                     int isweef = 0;
                     DataTable dtLeave = null;
                     DataTable dtblleave = null;
-                    // Only approved leave covering this date is read, and both From and To dates
-                    // must fall in the day's year. Only the first row is used.
+                    // Only approved leave covering this date is read, including leave that
+                    // crosses a year end. Only the first row is used.
                     dtLeave = Database.ExecuteTextDataTable(con, "select Paid,LeaveID,Dur2,b.LTypeCode,Dur1,Dur2,Dur4,Dur3,Holiday as isholiday,Weekoff as iswo from " +
                           "  Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112)" +
                           " <='" + dDate.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dDate.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and  " +
-                          " year(Fromdate)=" + DateTime.Parse(dtAttendance.Rows[dIncr]["DateOffice"].ToString()).Year + "  and  year(Todate)=" + DateTime.Parse(dtAttendance.Rows[dIncr]["DateOffice"].ToString()).Year + "" +
+                          " year(Fromdate)<=" + DateTime.Parse(dtAttendance.Rows[dIncr]["DateOffice"].ToString()).Year + "  and  year(Todate)>=" + DateTime.Parse(dtAttendance.Rows[dIncr]["DateOffice"].ToString()).Year + "" +
                           "  ANd Empid=" + dTbl1.Rows[0]["empid"].ToString() + "");
                     if (dtLeave.Rows.Count > 0)
                     {
@@ -2007,14 +2009,14 @@ public static partial class Process_Data
                                         dtblleave = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from " +
                                                         "  Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112)" +
                                                         " <='" + date1.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + date1.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and  " +
-                                                        " year(Fromdate)=" + date1.Year + "  and  year(Todate)=" + date1.Year + "" +
+                                                        " year(Fromdate)<=" + date1.Year + "  and  year(Todate)>=" + date1.Year + "" +
                                                         "  ANd Empid=" + dTbl1.Rows[0]["empid"].ToString() + "");
                                         if (dtblleave.Rows[0]["empid"].ToString().Trim() == "0")
                                         {
                                             dtblleave = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from " +
                                                    "  Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112)" +
                                                    " <='" + afterdate1.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + afterdate1.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and  " +
-                                                   " year(Fromdate)=" + afterdate1.Year + "  and  year(Todate)=" + afterdate1.Year + "" +
+                                                   " year(Fromdate)<=" + afterdate1.Year + "  and  year(Todate)>=" + afterdate1.Year + "" +
                                                    "  ANd Empid=" + dTbl1.Rows[0]["empid"].ToString() + "");
                                         }
                                     }
@@ -2699,6 +2701,7 @@ public static partial class Process_Data
                                                     }
                                                     else if (dtSMS.Rows[0]["Active"].ToString().Trim() == "3")
                                                     {
+                                                        Outsmsint = 1;
                                                         Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[gIncr]["Empname"].ToString());
                                                         Messages11 = Messages11.Replace("Date#", " " + in2.Substring(1, 10) + "");
                                                         Messages11 = Messages11.Replace("Time#", " " + in2.Substring(12, 5) + "");
@@ -3106,7 +3109,7 @@ public static partial class Process_Data
                     // counted twice.
                     if (Boolean.Parse(dTbl1.Rows[0]["RoundClock"].ToString()) == true || dTbl1.Rows[0]["RoundClock"].ToString() == "True")
                     {
-                        if (otDuration > 0)
+                        if (otDuration > 0 && totalDurationMinuts > 0)
                         {
                             totalDurationMinuts = totalDurationMinuts - otDuration;
                         }

@@ -271,8 +271,7 @@ public static partial class Process_Data
                             try
                             {
                                 // An unknown code leaves res empty, so res[0] throws. The catch
-                                // keeps whatever res held before, which may be the previous day's
-                                // shift.
+                                // then takes the employee's assigned ShiftId.
                                 res = vdt.Select("Shiftcode='" + shiftkind + "'");
                                 if (shiftkind.Trim() == "OFF")
                                 {
@@ -282,7 +281,7 @@ public static partial class Process_Data
                                 shiftkind = res[0]["Shiftcode"].ToString();
                             }
                             catch (Exception)
-                            { }
+                            { res = vdt.Select("ShiftId='" + dbo_Data.Rows[0]["ShiftId"].ToString().Trim() + "'"); }
                         }
                     }
                     string grup = "";
@@ -1546,9 +1545,9 @@ public static partial class Process_Data
                     DateTime officeDate = DateTime.Parse(dTable.Rows[j]["DateOffice"].ToString());
                     try
                     {
-                        // Only approved leave is used, and its from and to dates must both fall in
-                        // the day's year. Leave that spans the new year is not found.
-                        leaveTable = Database.ExecuteTextDataTable(con, "select StartTime,EndTime,Paid,LeaveID,Dur2,b.LTypeCode,Dur1,Dur2,Dur4,Dur3,Holiday as isholiday,Weekoff as iswo from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + mDate.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + mDate.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)=" + officeDate.Year + "  and  year(Todate)=" + officeDate.Year + "  ANd Empid=" + dbo_Data.Rows[0]["empid"].ToString());
+                        // Only approved leave covering the day is used, including leave that
+                        // spans the new year.
+                        leaveTable = Database.ExecuteTextDataTable(con, "select StartTime,EndTime,Paid,LeaveID,Dur2,b.LTypeCode,Dur1,Dur2,Dur4,Dur3,Holiday as isholiday,Weekoff as iswo from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + mDate.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + mDate.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + officeDate.Year + "  and  year(Todate)>=" + officeDate.Year + "  ANd Empid=" + dbo_Data.Rows[0]["empid"].ToString());
                     }
                     catch (Exception ex)
                     {
@@ -1558,7 +1557,7 @@ public static partial class Process_Data
                             // con.
                             Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "alter  Table  mst_LeaveApplication Add StartTime Nvarchar(7),EndTime Nvarchar(7)");
                             Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  mst_LeaveApplication set StartTime='00:00',EndTime='00:00'");
-                            leaveTable = Database.ExecuteTextDataTable(con, "select StartTime,EndTime,Paid,LeaveID,Dur2,b.LTypeCode,Dur1,Dur2,Dur4,Dur3,Holiday as isholiday,Weekoff as iswo from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + mDate.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + mDate.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)=" + officeDate.Year + "  and  year(Todate)=" + officeDate.Year + "  ANd Empid=" + dbo_Data.Rows[0]["empid"].ToString());
+                            leaveTable = Database.ExecuteTextDataTable(con, "select StartTime,EndTime,Paid,LeaveID,Dur2,b.LTypeCode,Dur1,Dur2,Dur4,Dur3,Holiday as isholiday,Weekoff as iswo from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + mDate.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + mDate.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + officeDate.Year + "  and  year(Todate)>=" + officeDate.Year + "  ANd Empid=" + dbo_Data.Rows[0]["empid"].ToString());
                         }
                     }
                     // Only the first matching leave row is applied.
@@ -1776,10 +1775,10 @@ public static partial class Process_Data
                                     }
                                     if (punchCount.Rows[0]["empid"].ToString().Trim() == "0")
                                     {
-                                        punchCount = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayBefore.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayBefore.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)=" + dayBefore.Year + "  and  year(Todate)=" + dayBefore.Year + "  ANd Empid=" + dbo_Data.Rows[0]["empid"].ToString());
+                                        punchCount = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayBefore.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayBefore.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + dayBefore.Year + "  and  year(Todate)>=" + dayBefore.Year + "  ANd Empid=" + dbo_Data.Rows[0]["empid"].ToString());
                                         if (punchCount.Rows[0]["empid"].ToString().Trim() == "0")
                                         {
-                                            punchCount = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayAfter.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayAfter.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)=" + dayAfter.Year + "  and  year(Todate)=" + dayAfter.Year + "  ANd Empid=" + dbo_Data.Rows[0]["empid"].ToString());
+                                            punchCount = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayAfter.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayAfter.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + dayAfter.Year + "  and  year(Todate)>=" + dayAfter.Year + "  ANd Empid=" + dbo_Data.Rows[0]["empid"].ToString());
                                         }
                                     }
                                 }
@@ -1850,10 +1849,10 @@ public static partial class Process_Data
                                         }
                                         if (punchCount.Rows[0]["empid"].ToString().Trim() == "0")
                                         {
-                                            punchCount = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayBefore.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayBefore.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)=" + dayBefore.Year + "  and  year(Todate)=" + dayBefore.Year + "  ANd Empid=" + dbo_Data.Rows[0]["empid"].ToString());
+                                            punchCount = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayBefore.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayBefore.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + dayBefore.Year + "  and  year(Todate)>=" + dayBefore.Year + "  ANd Empid=" + dbo_Data.Rows[0]["empid"].ToString());
                                             if (punchCount.Rows[0]["empid"].ToString().Trim() == "0")
                                             {
-                                                punchCount = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayAfter.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayAfter.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)=" + dayAfter.Year + "  and  year(Todate)=" + dayAfter.Year + "  ANd Empid=" + dbo_Data.Rows[0]["empid"].ToString());
+                                                punchCount = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayAfter.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayAfter.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + dayAfter.Year + "  and  year(Todate)>=" + dayAfter.Year + "  ANd Empid=" + dbo_Data.Rows[0]["empid"].ToString());
                                             }
                                         }
                                     }
@@ -2484,6 +2483,7 @@ public static partial class Process_Data
                                                     }
                                                     else if (smsApi.Rows[0]["Active"].ToString().Trim() == "3")
                                                     {
+                                                        FillPunc = 1;
                                                         message = message.Replace("Name#", " " + dbo_Data.Rows[i]["Empname"].ToString());
                                                         message = message.Replace("Date#", " " + nullOut2.Substring(1, 10));
                                                         message = message.Replace("Time#", " " + nullOut2.Substring(12, 5));
@@ -2995,7 +2995,7 @@ public static partial class Process_Data
                             OTmin = WorkingHours;
                             WorkingHours = 0;
                         }
-                        if (OTmin > 0 && shiftkind != "OFF")
+                        if (OTmin > 0 && shiftkind != "OFF" && WorkingHours > 0)
                         {
                             WorkingHours -= OTmin;
                         }

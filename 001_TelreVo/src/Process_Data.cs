@@ -282,13 +282,13 @@ public static partial class Process_Data
                             try
                             {
                                 // When the code is not found in Mst_allshift, rsIgn[0] throws and
-                                // the catch keeps whatever rsIgn already held, which may be the
-                                // previous day's shift.
+                                // the catch takes the employee's assigned shift.
                                 rsIgn = Mst_allshift.Select("Shiftcode='" + getins + "'");
                                 getins = rsIgn[0]["Shiftcode"].ToString();
                             }
                             catch (Exception)
                             {
+                                rsIgn = Mst_allshift.Select("ShiftId=" + dtgetinout.Rows[0]["ShiftId"].ToString().Trim() + "");
                             }
                         }
                     }
@@ -1379,6 +1379,8 @@ public static partial class Process_Data
                             rsEmployee = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno ='" + dtgetinout.Rows[0]["CardNo"].ToString().Replace("'", "''") + "' and punchdatetime Between  '" + dttemp.ToString() + "' and '" + aftertime.ToString() + "'");
                             if (rsEmployee != null && rsEmployee.Rows[0]["intime"] != DBNull.Value)
                             {
+                                TmpTime = DateTime.Parse(rsEmployee.Rows[0]["intime"].ToString());
+                                MyTimeOut = DateTime.Parse(rsEmployee.Rows[0]["outtime"].ToString());
                                 DateTime tt = DateTime.Parse(rsEmployee.Rows[0]["intime"].ToString());
                                 TimeSpan tt1 = TimeSpan.Parse(tt.ToString("HH:mm:ss"));
                                 tt = DateTime.Parse(rsEmployee.Rows[0]["outtime"].ToString());
@@ -1405,6 +1407,8 @@ public static partial class Process_Data
                             rsEmpDet = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno ='" + dtgetinout.Rows[0]["CardNo"].ToString().Replace("'", "''") + "' and punchdatetime Between  '" + dttemp2.ToString("yyyy-MM-dd HH:mm") + "' and '" + aftertime2.ToString("yyyy-MM-dd HH:mm") + "'  " + cmdstrdat + "");
                             if (rsEmpDet.Rows[0]["intime"] != DBNull.Value)
                             {
+                                HCStart = DateTime.Parse(rsEmpDet.Rows[0]["intime"].ToString());
+                                HCEnd = DateTime.Parse(rsEmpDet.Rows[0]["outtime"].ToString());
                                 DateTime tt = DateTime.Parse(rsEmpDet.Rows[0]["intime"].ToString());
                                 TimeSpan tt1 = TimeSpan.Parse(tt.ToString("HH:mm:ss"));
                                 tt = DateTime.Parse(rsEmpDet.Rows[0]["outtime"].ToString());
@@ -1702,9 +1706,9 @@ public static partial class Process_Data
                     int leaveOverWo = 0;
                     DataTable dtLeave = null;
                     DateTime dateOffice = DateTime.Parse(rsRaw.Rows[rowno]["DateOffice"].ToString());
-                    // Leave is matched only when both its start and end fall in the office date's
-                    // year. A leave that spans the new year is not found.
-                    dtLeave = Database.ExecuteTextDataTable(con, "select Paid,LeaveID,Dur2,b.LTypeCode,Dur1,Dur2,Dur4,Dur3,Holiday as isholiday,Weekoff as iswo from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + staticdate.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + staticdate.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)=" + dateOffice.Year + "  and  year(Todate)=" + dateOffice.Year + "  ANd Empid=" + dtgetinout.Rows[0]["empid"].ToString() + "");
+                    // Leave covering the office date is matched, including leave that spans the
+                    // new year.
+                    dtLeave = Database.ExecuteTextDataTable(con, "select Paid,LeaveID,Dur2,b.LTypeCode,Dur1,Dur2,Dur4,Dur3,Holiday as isholiday,Weekoff as iswo from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + staticdate.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + staticdate.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + dateOffice.Year + "  and  year(Todate)>=" + dateOffice.Year + "  ANd Empid=" + dtgetinout.Rows[0]["empid"].ToString() + "");
                     if (dtLeave.Rows.Count > 0)
                     {
                         // A leave on a holiday keeps the holiday only if the leave type counts
@@ -1923,10 +1927,10 @@ public static partial class Process_Data
                                     }
                                     if (dtcount.Rows[0]["empid"].ToString().Trim() == "0")
                                     {
-                                        dtcount = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + prevDay.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + prevDay.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)=" + prevDay.Year + "  and  year(Todate)=" + prevDay.Year + "  ANd Empid=" + dtgetinout.Rows[0]["empid"].ToString() + "");
+                                        dtcount = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + prevDay.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + prevDay.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + prevDay.Year + "  and  year(Todate)>=" + prevDay.Year + "  ANd Empid=" + dtgetinout.Rows[0]["empid"].ToString() + "");
                                         if (dtcount.Rows[0]["empid"].ToString().Trim() == "0")
                                         {
-                                            dtcount = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + nextDay.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + nextDay.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)=" + nextDay.Year + "  and  year(Todate)=" + nextDay.Year + "  ANd Empid=" + dtgetinout.Rows[0]["empid"].ToString() + "");
+                                            dtcount = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + nextDay.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + nextDay.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + nextDay.Year + "  and  year(Todate)>=" + nextDay.Year + "  ANd Empid=" + dtgetinout.Rows[0]["empid"].ToString() + "");
                                         }
                                     }
                                 }
@@ -2638,6 +2642,7 @@ public static partial class Process_Data
                                                     }
                                                     else if (dtcheckapi.Rows[0]["Active"].ToString().Trim() == "3")
                                                     {
+                                                        Sms2 = 1;
                                                         imgname = imgname.Replace("Name#", " " + dtgetinout.Rows[j]["Empname"].ToString());
 
                                                         imgname = imgname.Replace("Date#", " " + Out2.Substring(1, 10));
@@ -3063,7 +3068,7 @@ public static partial class Process_Data
 
                     // With RoundClock, overtime minutes are taken out of HoursWorked so they are
                     // not counted twice.
-                    if (bool.Parse(dtgetinout.Rows[0]["RoundClock"].ToString()) && otDur > 0)
+                    if (bool.Parse(dtgetinout.Rows[0]["RoundClock"].ToString()) && otDur > 0 && HoursWorked > 0)
                     {
                         HoursWorked = HoursWorked - otDur;
                     }
