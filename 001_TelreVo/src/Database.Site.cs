@@ -140,7 +140,7 @@ public partial class Database
     public static string insert_employee(string cardno, string constr, string user_name, string DeviceSrNo)
     {
         Process_Data.insert_employee(cardno, constr, user_name);
-        DataTable dt = ExecuteTextDataTable(constr, "select EmpName from mst_employee where cardno=@cardno", new SqlParameter[] { new SqlParameter("@cardno", Process_Data.sReplicate1(cardno, 8)) });
+        DataTable dt = ExecuteTextDataTable(constr, "select EmpName from mst_employee where cardno=@cardno", new SqlParameter[] { new SqlParameter("@cardno", Process_Data.sReplicate1(cardno.Trim(), 8)) });
         return dt.Rows.Count > 0 ? "Employee : " + dt.Rows[0]["EmpName"].ToString() : "Employee not added : " + cardno;
     }
 
