@@ -16,8 +16,8 @@ namespace DoNetDrive.Protocol.Fingerprint.Test
         {
             using (Bitmap img = ReadImageByBuf(bImage))
             {
-                // A null result means the image already fits every limit, so the caller's original
-                // bytes are returned unchanged.
+                // A null result means the image already fits every limit, or no quality fits the
+                // byte limit, so the caller's original bytes are returned unchanged.
                 byte[] bObj = ConvertImage(img, bImage.Length, iMaxWidth, iMaxHeight, iMaxSize, bPadding);
                 if (bObj == null)
                 {
@@ -110,8 +110,8 @@ namespace DoNetDrive.Protocol.Fingerprint.Test
                 long lQuality = 100;
                 bool blCkObkSize = false;
 
-                // Once quality falls below zero the encoder parameter is out of range, so a limit
-                // too small for any quality ends in an exception rather than a result.
+                // The loop stops once quality falls below zero, so a limit too small for any
+                // quality gives no result (null).
                 do
                 {
                     EncoderParameter encPar = new EncoderParameter(bjgEncoder, lQuality);
@@ -138,7 +138,7 @@ namespace DoNetDrive.Protocol.Fingerprint.Test
                     }
 
                 }
-                while (!blCkObkSize);
+                while (!blCkObkSize && lQuality >= 0);
 
             }
             return picArr;
