@@ -814,7 +814,7 @@ public partial class Android : System.Web.Services.WebService
             // create the new Bitmap  
             Bitmap newBitmap = new Bitmap(newWidth, newHeight);
 
-            resizeImagenew(startBitmap, 80, 80).Save(NewMemoryStream, ImageFormat.Jpeg);
+            resizeImagenew(startBitmap, newWidth, newHeight).Save(NewMemoryStream, ImageFormat.Jpeg);
 
 
             ReturnedThumbnail = NewMemoryStream.ToArray();
