@@ -201,11 +201,11 @@ public partial class Android : System.Web.Services.WebService
         if ((QueryTable(sdocSQLconnection, "select user_login_id from mst_user   Where  user_login_id=@UserLoginId", new SqlParameter("@UserLoginId", username.Trim())).Rows.Count > 0))
         {
             foreach (string v in new[] { Active, instat, OutStat, AbsentStat, andriodstate, LateStat }) if (v != null && v.Trim() != "") int.Parse(v);
-            Database.ExecuteText(sdocSQLconnection, "Delete from  SMS_API");
+            string replaceSmsApi = "SET XACT_ABORT ON; BEGIN TRAN; Delete from  SMS_API; ";
             try
             {
 
-                i = ExecuteCommand(sdocSQLconnection, "Insert INto SMS_API(S_API ,SenderID ,Uname ,pwd ,Active,inSms,OutSms,AbsentSms,instat,OutStat,AbsentStat,andriodstate,LateStat,Latesms, Smtp_Name,Smtp_port,Smtp_Email,smtp_pwd) Values (@S_API,'','','',@Active,@inSms,@OutSms,@AbsentSms,@instat,@OutStat,@AbsentStat,@andriodstate,@LateStat,@Latesms,@Smtp_Name,@Smtp_port,@Smtp_Email,@smtp_pwd)",
+                i = ExecuteCommand(sdocSQLconnection, replaceSmsApi + "Insert INto SMS_API(S_API ,SenderID ,Uname ,pwd ,Active,inSms,OutSms,AbsentSms,instat,OutStat,AbsentStat,andriodstate,LateStat,Latesms, Smtp_Name,Smtp_port,Smtp_Email,smtp_pwd) Values (@S_API,'','','',@Active,@inSms,@OutSms,@AbsentSms,@instat,@OutStat,@AbsentStat,@andriodstate,@LateStat,@Latesms,@Smtp_Name,@Smtp_port,@Smtp_Email,@smtp_pwd); COMMIT",
                     new SqlParameter("@S_API", S_API.Trim()),
                     new SqlParameter("@Active", Active),
                     new SqlParameter("@inSms", inSms.Trim()),
@@ -225,7 +225,7 @@ public partial class Android : System.Web.Services.WebService
             catch (Exception sq)
             {
 
-                i = ExecuteCommand(sdocSQLconnection, "Insert INto SMS_API(S_API ,SenderID ,Uname ,pwd ,Active,inSms,OutSms,AbsentSms,instat,OutStat,AbsentStat,andriodstate,LateStat,Latesms) Values(@S_API,'','','',@Active,@inSms,@OutSms,@AbsentSms,@instat,@OutStat,@AbsentStat,@andriodstate,@LateStat,@Latesms)",
+                i = ExecuteCommand(sdocSQLconnection, replaceSmsApi + "Insert INto SMS_API(S_API ,SenderID ,Uname ,pwd ,Active,inSms,OutSms,AbsentSms,instat,OutStat,AbsentStat,andriodstate,LateStat,Latesms) Values(@S_API,'','','',@Active,@inSms,@OutSms,@AbsentSms,@instat,@OutStat,@AbsentStat,@andriodstate,@LateStat,@Latesms); COMMIT",
                     new SqlParameter("@S_API", S_API.Trim()),
                     new SqlParameter("@Active", Active),
                     new SqlParameter("@inSms", inSms.Trim()),

@@ -667,15 +667,15 @@ public partial class Android_New : System.Web.Services.WebService {
         if (dt.Rows.Count > 0)
         {
             ToSqlNumber(Active); ToSqlNumber(instat); ToSqlNumber(OutStat); ToSqlNumber(AbsentStat); ToSqlNumber(andriodstate); ToSqlNumber(LateStat);
-            Database.ExecuteText(strDataBaseConnection, "Delete from  SMS_API");
+            string replaceSmsApi = "SET XACT_ABORT ON; BEGIN TRAN; Delete from  SMS_API; ";
             try
             {
-                ret = Database.ExecuteText(strDataBaseConnection, "Insert INto SMS_API(S_API ,SenderID ,Uname ,pwd ,Active,inSms,OutSms,AbsentSms,instat,OutStat,AbsentStat,andriodstate,LateStat,Latesms, Smtp_Name,Smtp_port,Smtp_Email,smtp_pwd) Values ('" + EscapeSqlText(S_API.Trim()) + "','','',''," + ToSqlNumber(Active) + ",'" + EscapeSqlText(inSms.Trim()) + "','" + EscapeSqlText(OutSms.Trim()) + "','" + EscapeSqlText(AbsentSms.Trim()) + "'," + ToSqlNumber(instat) + "," + ToSqlNumber(OutStat) + "," + ToSqlNumber(AbsentStat) + "," + ToSqlNumber(andriodstate) + "," + ToSqlNumber(LateStat) + ",'" + EscapeSqlText(Latesms.Trim()) + "','" + EscapeSqlText(Smtp_Name.Trim()) + "','" + EscapeSqlText(Smtp_port.Trim()) + "','" + EscapeSqlText(Smtp_Email.Trim()) + "','" + EscapeSqlText(smtp_pwd.Trim()) + "')");
+                ret = Database.ExecuteText(strDataBaseConnection, replaceSmsApi + "Insert INto SMS_API(S_API ,SenderID ,Uname ,pwd ,Active,inSms,OutSms,AbsentSms,instat,OutStat,AbsentStat,andriodstate,LateStat,Latesms, Smtp_Name,Smtp_port,Smtp_Email,smtp_pwd) Values ('" + EscapeSqlText(S_API.Trim()) + "','','',''," + ToSqlNumber(Active) + ",'" + EscapeSqlText(inSms.Trim()) + "','" + EscapeSqlText(OutSms.Trim()) + "','" + EscapeSqlText(AbsentSms.Trim()) + "'," + ToSqlNumber(instat) + "," + ToSqlNumber(OutStat) + "," + ToSqlNumber(AbsentStat) + "," + ToSqlNumber(andriodstate) + "," + ToSqlNumber(LateStat) + ",'" + EscapeSqlText(Latesms.Trim()) + "','" + EscapeSqlText(Smtp_Name.Trim()) + "','" + EscapeSqlText(Smtp_port.Trim()) + "','" + EscapeSqlText(Smtp_Email.Trim()) + "','" + EscapeSqlText(smtp_pwd.Trim()) + "'); COMMIT");
 
             }
             catch (Exception EX)
             {
-                ret = Database.ExecuteText(strDataBaseConnection, "Insert INto SMS_API(S_API ,SenderID ,Uname ,pwd ,Active,inSms,OutSms,AbsentSms,instat,OutStat,AbsentStat,andriodstate,LateStat,Latesms) Values('" + EscapeSqlText(S_API.Trim()) + "','','',''," + ToSqlNumber(Active) + ",'" + EscapeSqlText(inSms.Trim()) + "','" + EscapeSqlText(OutSms.Trim()) + "','" + EscapeSqlText(AbsentSms.Trim()) + "'," + ToSqlNumber(instat) + "," + ToSqlNumber(OutStat) + "," + ToSqlNumber(AbsentStat) + "," + ToSqlNumber(andriodstate) + "," + ToSqlNumber(LateStat) + ",'" + EscapeSqlText(Latesms.Trim()) + "')");
+                ret = Database.ExecuteText(strDataBaseConnection, replaceSmsApi + "Insert INto SMS_API(S_API ,SenderID ,Uname ,pwd ,Active,inSms,OutSms,AbsentSms,instat,OutStat,AbsentStat,andriodstate,LateStat,Latesms) Values('" + EscapeSqlText(S_API.Trim()) + "','','',''," + ToSqlNumber(Active) + ",'" + EscapeSqlText(inSms.Trim()) + "','" + EscapeSqlText(OutSms.Trim()) + "','" + EscapeSqlText(AbsentSms.Trim()) + "'," + ToSqlNumber(instat) + "," + ToSqlNumber(OutStat) + "," + ToSqlNumber(AbsentStat) + "," + ToSqlNumber(andriodstate) + "," + ToSqlNumber(LateStat) + ",'" + EscapeSqlText(Latesms.Trim()) + "'); COMMIT");
             }
 
         }
