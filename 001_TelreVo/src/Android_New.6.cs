@@ -189,7 +189,7 @@ public partial class Android_New : System.Web.Services.WebService
 
                 try
                 {
-                    System.Net.WebRequest req = System.Net.WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=YOUR_SMS_USER&password=YOUR_SMS_PASSWORD&senderid=YOUR_SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + txtphone.Trim() + "&text=" + NewOTP + " is your verification code for signup on cloud.example  Cloud Attendance Software. Do not share the details.&route=7");
+                    System.Net.WebRequest req = System.Net.WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=YOUR_SMS_USER&password=YOUR_SMS_PASSWORD&senderid=YOUR_SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(txtphone.Trim()) + "&text=" + NewOTP + " is your verification code for signup on cloud.example  Cloud Attendance Software. Do not share the details.&route=7");
                     System.Net.WebResponse resp = req.GetResponse();
                     resp.Close();
                     req = null;
