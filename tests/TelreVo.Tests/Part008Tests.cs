@@ -177,7 +177,8 @@ namespace TelreVo.Tests
         // Job J008-09: the admin re-processes last month's first working days: a day punched on time
         // becomes present (P), a day begun forty minutes after the shift's start present but late
         // (P-LT), a working day with no punch absent (A), and a day of exactly the policy's present
-        // duration (four hours) present. The punches come from a device.
+        // duration (four hours) present. The punches come from a device. A full day's leave
+        // approved from December into January counts as leave on January's first working day.
         [Fact]
         public async Task AdminProcessesAttendance()
         {
@@ -190,6 +191,13 @@ namespace TelreVo.Tests
             page = await Click(site, page, "cmdShowReport", new Dictionary<string, string> { ["txtdate"] = days[0].ToString("dd/MM/yyyy"), ["txttodate"] = days[3].ToString("dd/MM/yyyy") });
             Assert.Contains("Attendance Process Complete", page.Html);
             Assert.Equal(new[] { "P", "P-LT", "A", "P" }, days.Select(d => StatusOn(db, empId, d)));
+            await Click(site, await site.Get("LeaveType.aspx?RowId=0"), "cmdsave", new Dictionary<string, string> { ["txtleavecode"] = "CL", ["txtleavename"] = "Casual Leave" });
+            DateTime newYear = new DateTime(DateTime.Today.Year, 1, 1);
+            newYear = newYear.DayOfWeek == DayOfWeek.Sunday ? newYear.AddDays(1) : newYear;
+            Data.Table(db, "insert into Mst_LeaveApplication(EmpId, Leaveid, Fromdate, Todate, Dur4, ApprovedStatus) select @e, LeaveTypeId, @f, @t, 'Full Day', 'Approved' from Mst_LeaveType where LTypeCode='CL'",
+                ("@e", empId), ("@f", newYear.AddDays(-3)), ("@t", newYear.AddDays(2)));
+            page = await Click(site, await site.Get("ManualProcess.aspx"), "cmdShowReport", new Dictionary<string, string> { ["txtdate"] = newYear.ToString("dd/MM/yyyy"), ["txttodate"] = newYear.ToString("dd/MM/yyyy") });
+            Assert.Equal("CL", StatusOn(db, empId, newYear));
         }
 
         // Job J008-10: the admin builds a shift pattern (night, then general) and generates a daily
