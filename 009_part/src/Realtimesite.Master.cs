@@ -661,7 +661,7 @@ public partial class RealtimeSite : System.Web.UI.MasterPage
         foreach (System.Globalization.CultureInfo cul in System.Globalization.CultureInfo.GetCultures(System.Globalization.CultureTypes.SpecificCultures))
         {
             System.Globalization.RegionInfo reg = new System.Globalization.RegionInfo(cul.LCID);
-            if ((reg.EnglishName.ToUpper().Contains(country.ToUpper())) == true)
+            if (string.Equals(reg.EnglishName, country, StringComparison.OrdinalIgnoreCase))
             {
                 countryAbb = reg.TwoLetterISORegionName;
             }
