@@ -189,26 +189,12 @@ public partial class otpverify : System.Web.UI.Page
                             return;
                         }
                     }
-                    using (SqlConnection conn = new SqlConnection(Database._WF_APPLICATION))
-                    using (SqlCommand cmd = new SqlCommand("update    user_info  set  OTP_pwd=@otp    where  MObileno =@mobile  ", conn))
-                    {
-                        cmd.Parameters.AddWithValue("@otp", "f53f6@" + DateTime.Now.ToString("mmddyyyhhmmss") + "+rls");
-                        cmd.Parameters.AddWithValue("@mobile", MobileNO);
-                        conn.Open();
-                        cmd.ExecuteNonQuery();
-                    }
+                    SpendOtp(MobileNO);
                     Response.Redirect("createpasswd.aspx");
                }
                 else
                 {
-                    using (SqlConnection conn = new SqlConnection(Database._WF_APPLICATION))
-                    using (SqlCommand cmd = new SqlCommand("update    user_info  set  OTP_pwd=@otp    where  MObileno =@mobile  ", conn))
-                    {
-                        cmd.Parameters.AddWithValue("@otp", "f53f6@" + DateTime.Now.ToString("mmddyyyhhmmss") + "+rls");
-                        cmd.Parameters.AddWithValue("@mobile", MobileNO);
-                        conn.Open();
-                        cmd.ExecuteNonQuery();
-                    }
+                    SpendOtp(MobileNO);
                     wrongpass.Text = "You have entered wrong OTP. Please resend OTP and try again!";
                 }
 
@@ -219,6 +205,18 @@ public partial class otpverify : System.Web.UI.Page
                 wrongpass.Text = "Verification OTP expired. Please try again!";
             }
 
+        }
+    }
+    // The OTP is spent: OTP_pwd takes a value that no typed code matches.
+    private void SpendOtp(string MobileNO)
+    {
+        using (SqlConnection conn = new SqlConnection(Database._WF_APPLICATION))
+        using (SqlCommand cmd = new SqlCommand("update    user_info  set  OTP_pwd=@otp    where  MObileno =@mobile  ", conn))
+        {
+            cmd.Parameters.AddWithValue("@otp", "f53f6@" + DateTime.Now.ToString("mmddyyyhhmmss") + "+rls");
+            cmd.Parameters.AddWithValue("@mobile", MobileNO);
+            conn.Open();
+            cmd.ExecuteNonQuery();
         }
     }
     protected void LinkButton1_Click(object sender, EventArgs e)
