@@ -2007,36 +2007,6 @@ public partial class ChangeShift : Page
                     dt.Rows.Add(dr);
                 }
             }
-            else
-            {
-                if (delim == ",")
-                {
-                    if (headers.Length > 2)
-                    {
-                        headers[0] = headers[2].ToString();
-                    }
-
-                }
-                else if (delim == ";")
-                {
-                    if (headers.Length > 2)
-                    {
-                        headers[0] = headers[2].ToString();
-                    }
-
-                }
-                else
-                {
-                    headers = headerLine.Split('\t');
-                    headers[0] = headers[2].ToString();
-                }
-                if (headers.Length == dt.Columns.Count && headers[0].ToString().Length > 1)
-                {
-                    DataRow dr = dt.NewRow();
-                    dr.ItemArray = headers;
-                    dt.Rows.Add(dr);
-                }
-            }
         }
         int xx = dt.Rows.Count;
 
