@@ -1155,10 +1155,7 @@ public partial class AssineBatchShift : System.Web.UI.Page
         }
         if (!this.SelectAllCommany.Checked)
             return;
-        string branchempid = "0";
-        if (Session["Branch_per"] != null && Session["Branch_per"].ToString().Length > 0)
-            branchempid = Session["Branch_per"].ToString();
-        DataTable dataTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + branchempid + ") order by CompanyID");
+        DataTable dataTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
         this.Chkshiftlist.DataSource = (object)dataTable;
         this.Chkshiftlist.DataTextField = dataTable.Columns[1].ToString();
         this.Chkshiftlist.DataValueField = dataTable.Columns[0].ToString();

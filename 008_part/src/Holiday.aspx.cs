@@ -934,12 +934,7 @@ public class Holiday : System.Web.UI.Page
     {
         if (SelectAllCommany.Checked == true)
         {
-            string Branchsy = "0";
-            if (Session["Branch_per"] != null && Session["Branch_per"].ToString().Length > 0)
-            {
-                Branchsy = Session["Branch_per"].ToString();
-            }
-            DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + Branchsy + ") order by CompanyID");
+            DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
             Chkshiftlist.DataSource = dt3;
             Chkshiftlist.DataTextField = dt3.Columns[1].ToString();
             Chkshiftlist.DataValueField = dt3.Columns[0].ToString();

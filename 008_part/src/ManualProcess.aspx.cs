@@ -1668,13 +1668,8 @@ public partial class ManualProcess : System.Web.UI.Page
         if (SelectAllCommany.Checked)
         {
 
-            string branchper = "0";
-            if (Session["Branch_per"] != null && Session["Branch_per"].ToString().Length > 0)
-            {
-                branchper = Session["Branch_per"].ToString();
-            }
             DataTable dt7 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
-            "Select * from Mst_Branch where BranchId in(" + branchper + ") order by CompanyID");
+            "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
             Chkshiftlist.DataSource = dt7;
             Chkshiftlist.DataTextField = dt7.Columns[1].ToString();
             Chkshiftlist.DataValueField = dt7.Columns[0].ToString();

@@ -357,12 +357,7 @@ public partial class Roaster_Shift : System.Web.UI.Page
       
             if (SelectAllCommany.Checked == true)
             {
-                string branchper = "0";
-                if (Session["Branch_per"] != null && Session["Branch_per"].ToString().Length > 0)
-                {
-                    branchper = Session["Branch_per"].ToString();
-                }
-                DataTable Branch = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + branchper + ") order by CompanyID");
+                DataTable Branch = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
                 Chkshiftlist.DataSource = Branch;
                 Chkshiftlist.DataTextField = Branch.Columns[1].ToString();
                 Chkshiftlist.DataValueField = Branch.Columns[0].ToString();
