@@ -18,7 +18,7 @@ using Microsoft.VisualBasic;
 
 public partial class Android : System.Web.Services.WebService
 {
-#if LEFT_OUT // the same helper is built from Android.3.cs
+#if LEFT_OUT // the same helper is built from Android.AttendanceReports.cs
     private static string EscapeSqlText(string value)
     {
         return value == null ? null : value.Replace("'", "''");
