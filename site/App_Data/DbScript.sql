@@ -2721,7 +2721,7 @@ CREATE PROCEDURE [dbo].[Insert_mst_employee]
 AS
 SET NOCOUNT ON
 BEGIN TRY
-    -- As the code's own text of this procedure (BusinessObject.5.cs): -1 for a code or card on file,
+    -- As the code's own text of this procedure (BusinessObject.EmployeeAndPolicies.cs): -1 for a code or card on file,
     -- else the new EmpId.
     IF EXISTS (SELECT EmpId FROM Mst_Employee WHERE EmpCode = @EmpCode OR CardNo = @CardNo)
         SELECT @STATUS = -1
