@@ -461,7 +461,7 @@ GO
 -- made here instead, in the code's own text:
 --   Insert_setcon_Multiuser   001_TelreVo/src/Android_New.asmx.cs:401
 --   DeviceList                005_part/src/MachineManagement.aspx.cs:413 (the same text at
---                             001_TelreVo/src/Android_New.8.cs:165; SqlConnFkWeb_SSA, this database)
+--                             001_TelreVo/src/Android_New.DevicesAndGpsApproval.cs:165; SqlConnFkWeb_SSA, this database)
 
 CREATE PROCEDURE [dbo].[Insert_setcon_Multiuser]
     @Domain NVARCHAR(100)

@@ -21,7 +21,7 @@ using FirebaseAdmin.Messaging;
 public partial class Android_New : System.Web.Services.WebService
 {
 
-#if LEFT_OUT // the same helper is built from Android_New.cs
+#if LEFT_OUT // the same helper is built from Android_New.ProfileAndDailyReports.cs
     private static string EscapeSqlText(string value)
     {
         return value == null ? null : value.Replace("'", "''");

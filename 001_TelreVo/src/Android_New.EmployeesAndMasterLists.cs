@@ -15,7 +15,7 @@ using System.Web.UI.WebControls;
 
 public partial class Android_New : System.Web.Services.WebService
 {
-#if LEFT_OUT // the same helper is built from Android_New.cs
+#if LEFT_OUT // the same helper is built from Android_New.ProfileAndDailyReports.cs
     private static string EscapeSqlText(string value)
     {
         return value == null ? null : value.Replace("'", "''");

@@ -692,7 +692,7 @@ public partial class Android_New : System.Web.Services.WebService {
     }
     #endregion
 
-#if LEFT_OUT // the same helper is built from Android_New.cs
+#if LEFT_OUT // the same helper is built from Android_New.ProfileAndDailyReports.cs
     private static string EscapeSqlText(string value)
     {
         return value == null ? "" : value.Replace("'", "''");

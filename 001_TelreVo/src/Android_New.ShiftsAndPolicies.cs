@@ -19,7 +19,7 @@ using System.Xml.Schema;
 
 public partial class Android_New : System.Web.Services.WebService
 {
-#if LEFT_OUT // the same helper is built from Android_New.2.asmx.cs
+#if LEFT_OUT // the same helper is built from Android_New.GpsMarking.cs
     private static string SqlText(string value)
     {
         return value == null ? "" : value.Replace("'", "''");
