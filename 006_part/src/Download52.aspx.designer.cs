@@ -1,4 +1,4 @@
-public partial class DownloadPro2k
+public partial class Download52
 {
     protected global::System.Web.UI.HtmlControls.HtmlGenericControl download52;
     protected global::System.Web.UI.WebControls.Label lblConnectDevice;
@@ -18,9 +18,7 @@ public partial class DownloadPro2k
     protected global::System.Web.UI.WebControls.Label lblToDate;
     protected global::System.Web.UI.WebControls.TextBox txttodate;
     protected global::System.Web.UI.WebControls.Button Button3;
-    protected global::System.Web.UI.WebControls.Button Button5;
     protected global::System.Web.UI.WebControls.Button Button4;
-    protected global::System.Web.UI.WebControls.Button BtnViewData;
-    protected global::System.Web.UI.WebControls.Label lblsms;
+    protected global::System.Web.UI.WebControls.Button BtnViewAttendnace;
     protected global::System.Web.UI.WebControls.GridView Grid1;
 }

@@ -4848,9 +4848,11 @@ GO
 -- text word for word (ex.Message == "Could not find stored procedure 'X'." ...). Under Mono the
 -- Message holds each server error twice, so that comparison never holds and the object is never
 -- made. They are made here instead, in the code's own text:
---   Process_Data_1                       001_TelreVo/src/Process_Data.2.cs:3241 (the same text at
---                                        019_DoNetDrive/src/Process_Data.3.cs:2937)
---   Process_Data_1_2                     001_TelreVo/src/Process_Data.3.cs:3141 (and :3159)
+--   Process_Data_1                       001_TelreVo/src/Process_Data.CalculateAttendanceFast_New.cs:3241
+--                                        (the same text at
+--                                        019_DoNetDrive/src/Process_Data.CalculateAttendanceFast_New2025.cs:2937)
+--   Process_Data_1_2                     001_TelreVo/src/Process_Data.CalculateAttendanceFast_New2025.cs:3141
+--                                        (and :3159)
 --   Insert_LoginNewram                   001_TelreVo/src/Android_New.asmx.cs:808
 --   Insert_Tran_ManualPunch_New_2026_2   019_DoNetDrive/src/Database.cs:468 (and :423)
 --   Third_PartyApi and its first row     019_DoNetDrive/src/Database.cs:459 and :461 (made there with
@@ -4860,8 +4862,8 @@ GO
 --                                        002_part/src/Manual_Punch.aspx.cs:113, :122, :994, :1005)
 --   EmployeeBonus                        014_part/src/Bonus.aspx.cs:206
 --   Tran_Attendance.allpunchs            nvarchar(4000) above, as the code widens it on a truncation
---                                        error (001_TelreVo/src/Process_Data.3.cs:3084,
---                                        Process_Data.cs:3141, Process_Data.2.cs:3191)
+--                                        error (001_TelreVo/src/Process_Data.CalculateAttendanceFast_New2025.cs:3084,
+--                                        Process_Data.cs:3141, Process_Data.CalculateAttendanceFast_New.cs:3191)
 
 Create    PROCEDURE [dbo].[Process_Data_1] @Empid  Nvarchar(25),
 @FromDate Nvarchar(25), @Todate  Nvarchar(25) , @temp   Nvarchar(10), @temp1 Nvarchar(10)
