@@ -593,7 +593,7 @@ public partial class ChangeShiftNew : System.Web.UI.Page
                         row = dt1.Rows[jj];
                         foreach (DataColumn currentCol in dt1.Columns)
                         {
-                            var o = row[(string)currentCol.ColumnName];
+                            var o = row[currentCol.ColumnName];
                             str_Data = str_Data + o.ToString().Replace(",", ";") + ",";
 
                         }
@@ -818,7 +818,7 @@ public partial class ChangeShiftNew : System.Web.UI.Page
                     {
                         var days = todte.Subtract(frm).Days;
                         {
-                            var loopTo = Convert.ToInt32(days);
+                            var loopTo = days;
                             for (int ik = 0; ik <= loopTo; ik++)
                             {
                                 TextBox datebox = (TextBox)(updatelogdiv.FindControl("date" + (ik + 1)));

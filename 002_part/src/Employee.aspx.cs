@@ -1398,20 +1398,20 @@ public partial class Employee : System.Web.UI.Page
 
                     try
                     {
-                        string anst12 = "";
+                        string branchAccess = "";
                         for (int i = 0; i < chkbranchccess.Items.Count; i++)
                         {
                             if (chkbranchccess.Items[i].Selected)
                             {
-                                anst12 = anst12 + chkbranchccess.Items[i].Value.ToString() + ",";
+                                branchAccess = branchAccess + chkbranchccess.Items[i].Value.ToString() + ",";
                             }
                         }
-                        anst12 = anst12.Remove(anst12.Length - 1, 1);
-                        if (anst12.Length == 0)
+                        branchAccess = branchAccess.Remove(branchAccess.Length - 1, 1);
+                        if (branchAccess.Length == 0)
                         {
-                            anst12 = "0";
+                            branchAccess = "0";
                         }
-                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set  branch_access='" + anst12 + "' where empid=" + dcn.Rows[0]["Empid"].ToString() + "" ?? "");
+                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set  branch_access='" + branchAccess + "' where empid=" + dcn.Rows[0]["Empid"].ToString() + "" ?? "");
                     }
                     catch (Exception ex)
                     {
@@ -1621,20 +1621,20 @@ public partial class Employee : System.Web.UI.Page
 
                 try
                 {
-                    string anst12 = "";
+                    string branchAccess = "";
                     for (int i = 0; i < chkbranchccess.Items.Count; i++)
                     {
                         if (chkbranchccess.Items[i].Selected)
                         {
-                            anst12 = anst12 + chkbranchccess.Items[i].Value.ToString() + ",";
+                            branchAccess = branchAccess + chkbranchccess.Items[i].Value.ToString() + ",";
                         }
                     }
-                    anst12 = anst12.Remove(anst12.Length - 1, 1);
-                    if (anst12.Length == 0)
+                    branchAccess = branchAccess.Remove(branchAccess.Length - 1, 1);
+                    if (branchAccess.Length == 0)
                     {
-                        anst12 = "0";
+                        branchAccess = "0";
                     }
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set  branch_access='" + anst12 + "' where empid=" + empid + "" ?? "");
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set  branch_access='" + branchAccess + "' where empid=" + empid + "" ?? "");
                 }
                 catch (Exception ex)
                 {

@@ -137,7 +137,7 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
             nIndex = FKWebTools.GetBinIndex(subs["enroll_data"].ToString()) - 1;
 
             indexArray[nIndex] = nBackupNumber;
-            dispStr = dispStr + ":" + Convert.ToInt32(nIndex) + "-" + Convert.ToInt32(nBackupNumber);
+            dispStr = dispStr + ":" + nIndex + "-" + nBackupNumber;
         }
 
         Fp.Checked = false;

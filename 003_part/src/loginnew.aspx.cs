@@ -1045,7 +1045,7 @@ public partial class loginnew : System.Web.UI.Page
 
 
 
-        string s111 = Database._WF_APPLICATION;
+        string connectionString = Database._WF_APPLICATION;
 
         #region
 
@@ -1198,7 +1198,7 @@ public partial class loginnew : System.Web.UI.Page
 
         try
         {
-            Database.ExecuteText(s111, "   CREATE  PROCEDURE [dbo].[Insert_convence_Register] @Empid Nvarchar(15),@PunchDatetime Nvarchar(25), @Remakr1 Nvarchar(255), @Amount int, @STATUS Bigint OUTPUT   AS SET NOCOUNT ON DECLARE @ErrorNo INT Begin try SELECT @STATUS = 0 BEGIN TRAN btrninsert select @STATUS = isnull(max(id), 0) + 1   from mst_convence_Register insert into mst_convence_Register(Empid, convinceDate, Remakr1, Amount) Values(@Empid, @PunchDatetime, @Remakr1, @Amount) COMMIT TRAN btrninsert SET NOCOUNT OFF RETURN End try BEGIN CATCH ErrorHandler: SET NOCOUNT OFF SELECT @STATUS = -1 ROLLBACK TRAN btrninsert RETURN  END CATCH ");
+            Database.ExecuteText(connectionString, "   CREATE  PROCEDURE [dbo].[Insert_convence_Register] @Empid Nvarchar(15),@PunchDatetime Nvarchar(25), @Remakr1 Nvarchar(255), @Amount int, @STATUS Bigint OUTPUT   AS SET NOCOUNT ON DECLARE @ErrorNo INT Begin try SELECT @STATUS = 0 BEGIN TRAN btrninsert select @STATUS = isnull(max(id), 0) + 1   from mst_convence_Register insert into mst_convence_Register(Empid, convinceDate, Remakr1, Amount) Values(@Empid, @PunchDatetime, @Remakr1, @Amount) COMMIT TRAN btrninsert SET NOCOUNT OFF RETURN End try BEGIN CATCH ErrorHandler: SET NOCOUNT OFF SELECT @STATUS = -1 ROLLBACK TRAN btrninsert RETURN  END CATCH ");
         }
         catch (Exception ex)
         {
@@ -1215,30 +1215,30 @@ public partial class loginnew : System.Web.UI.Page
         try
         {
             String sqlstr = "select 1 from sys.columns where name='DeviceToken' and  object_id=(select object_id from sys.objects where name='mst_user')";
-            if (Database.ExecuteTextDataTable(s111, sqlstr).Rows.Count == 0)
+            if (Database.ExecuteTextDataTable(connectionString, sqlstr).Rows.Count == 0)
             {
 
-                Database.ExecuteText(s111, "ALTER TABLE mst_user  ADD  DeviceToken VARCHAR(MAX);ALTER TABLE mst_user  ADD  type int;alter table mst_user add  adminnotification int");
+                Database.ExecuteText(connectionString, "ALTER TABLE mst_user  ADD  DeviceToken VARCHAR(MAX);ALTER TABLE mst_user  ADD  type int;alter table mst_user add  adminnotification int");
 
             }
 
 
             string sqlstr1 = "select 1 from sys.columns where name='DeviceToken' and  object_id=(select object_id from sys.objects where name='MST_EMPLOYEE')";
-            if (Database.ExecuteTextDataTable(s111, sqlstr1).Rows.Count == 0)
+            if (Database.ExecuteTextDataTable(connectionString, sqlstr1).Rows.Count == 0)
             {
 
-                Database.ExecuteText(s111, "ALTER TABLE MST_EMPLOYEE  ADD  DeviceToken VARCHAR(MAX);ALTER TABLE MST_EMPLOYEE  ADD  type int;alter table mst_employee add  adminnotification int");
+                Database.ExecuteText(connectionString, "ALTER TABLE MST_EMPLOYEE  ADD  DeviceToken VARCHAR(MAX);ALTER TABLE MST_EMPLOYEE  ADD  type int;alter table mst_employee add  adminnotification int");
 
             }
 
 
             string sqlstr2 = "select 1 from sys.objects where  name ='SplitString'";
-            if (Database.ExecuteTextDataTable(s111, sqlstr2).Rows.Count == 0)
+            if (Database.ExecuteTextDataTable(connectionString, sqlstr2).Rows.Count == 0)
             {
 
                 string sqlstr3 = "Create FUNCTION [dbo].[SplitString]  \r\n(      \r\n      @Input NVARCHAR(MAX),  \r\n      @Character CHAR(1)  \r\n)  \r\nRETURNS @Output TABLE (  \r\n      Item NVARCHAR(1000)  \r\n)  \r\nAS  \r\nBEGIN  \r\n      DECLARE @StartIndex INT, @EndIndex INT  \r\n   \r\n      SET @StartIndex = 1  \r\n      IF SUBSTRING(@Input, LEN(@Input) - 1, LEN(@Input)) <> @Character  \r\n      BEGIN  \r\n            SET @Input = @Input + @Character  \r\n      END  \r\n   \r\n      WHILE CHARINDEX(@Character, @Input) > 0  \r\n      BEGIN  \r\n            SET @EndIndex = CHARINDEX(@Character, @Input)  \r\n             \r\n            INSERT INTO @Output(Item)  \r\n            SELECT SUBSTRING(@Input, @StartIndex, @EndIndex - 1)  \r\n             \r\n            SET @Input = SUBSTRING(@Input, @EndIndex + 1, LEN(@Input))  \r\n      END  \r\n   \r\n      RETURN  \r\nEND\r\n";
 
-                Database.ExecuteText(s111, sqlstr3);
+                Database.ExecuteText(connectionString, sqlstr3);
 
             }
         }

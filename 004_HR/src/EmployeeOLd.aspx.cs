@@ -695,7 +695,7 @@ public partial class EmployeeOLd : System.Web.UI.Page
                     TxtEmailAddress.Text = "";
                 }
 
-                output = (int)BusinessObject.Insertmst_employee(Txtempname.Text.ToString().Trim(),
+                output = BusinessObject.Insertmst_employee(Txtempname.Text.ToString().Trim(),
                     txtfartherhusname.Text.ToString().Trim(), Txtpaycode.Text.ToString().Trim(),
                     Txtpaycode.Text.ToString().Trim(),
                      Txtcardno.Text.ToString().Trim(), int.Parse(cbocompnayname.SelectedValue.ToString().Trim()),
@@ -869,7 +869,7 @@ public partial class EmployeeOLd : System.Web.UI.Page
                     return;
                 }
 
-                output = (int)BusinessObject.Updatemst_employee(Txtempname.Text.ToString().Trim(),
+                output = BusinessObject.Updatemst_employee(Txtempname.Text.ToString().Trim(),
                          txtfartherhusname.Text.ToString().Trim(), Txtpaycode.Text.ToString().Trim(), TxtDOJ.Text,
                      Txtcardno.Text.ToString().Trim(), int.Parse(cbocompnayname.SelectedValue.ToString()), int.Parse(cbodeptname.SelectedValue.ToString()),
                     int.Parse(cbodesignation.SelectedValue.ToString()), int.Parse(cbobranchname.SelectedValue.ToString()), int.Parse(cboofficetimepolicy.SelectedValue.ToString()),

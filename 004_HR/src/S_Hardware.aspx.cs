@@ -536,12 +536,12 @@ public partial class S_Hardware : System.Web.UI.Page
             this.UserPhoto.ImageUrl = null;
             wfFkCmd.CreateBSCommBufferFromString(jsonData, ref bytFormContent);
             
-            string promotedata123 = FKWebTools.MakeCmd(msqlConn, "GET_USER_INFO",
+            string transId = FKWebTools.MakeCmd(msqlConn, "GET_USER_INFO",
                 Device_List.SelectedValue.ToString(), bytFormContent);
 
-            mTransIdTxt.Text = promotedata123;
+            mTransIdTxt.Text = transId;
 
-            ptransactionid = promotedata123;
+            ptransactionid = transId;
             Session["trans_id"] = ptransactionid;
             Session["operation"] = 1.ToString();
         }
@@ -572,12 +572,12 @@ public partial class S_Hardware : System.Web.UI.Page
                 this.UserPhoto.ImageUrl = null;
                 wfFkCmd.CreateBSCommBufferFromString(jsonData, ref bytFormContent);
 
-                string promotedata123 = FKWebTools.MakeCmd2024(path1, "GET_USER_INFO",
+                string transId = FKWebTools.MakeCmd2024(path1, "GET_USER_INFO",
                     Device_List.SelectedValue.ToString(), bytFormContent);
 
-                mTransIdTxt.Text = promotedata123;
+                mTransIdTxt.Text = transId;
 
-                ptransactionid = promotedata123;
+                ptransactionid = transId;
                 Session["trans_id"] = ptransactionid;
                 Session["operation"] =  GET_USER_INFO.ToString();
             }
@@ -799,8 +799,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
         JObject json_UserInfo = JObject.Parse(bsCmdResult_defn);
 
-        string  userPriv1 = json_UserInfo["user_privilege"].ToString();
-            return userPriv1;
+            return json_UserInfo["user_privilege"].ToString();
 
 
          
@@ -879,7 +878,7 @@ public partial class S_Hardware : System.Web.UI.Page
             int nBackupNum = System.Convert.ToInt32(itemEnrollObj["backup_number"].ToString());
             fingerIndex = FKWebTools.GetBinIndex(itemEnrollObj["enroll_data"].ToString()) - 1;
             objIndexBackupNumberRelMap[fingerIndex] = nBackupNum;
-            dStr = (dStr + ":" + System.Convert.ToInt32(fingerIndex) + "-" + System.Convert.ToInt32(nBackupNum));
+            dStr = (dStr + ":" + fingerIndex + "-" + nBackupNum);
         }
         for (int i = 0; i < mngrBackupNumber; ++i)
         {
@@ -1041,7 +1040,7 @@ public partial class S_Hardware : System.Web.UI.Page
             int nBackupNum = System.Convert.ToInt32(itemEnrollObj["backup_number"].ToString());
             fingerIndex = FKWebTools.GetBinIndex(itemEnrollObj["enroll_data"].ToString()) - 1;
             objIndexBackupNumberRelMap[fingerIndex] = nBackupNum;
-            dStr = (dStr + ":" + System.Convert.ToInt32(fingerIndex) + "-" + System.Convert.ToInt32(nBackupNum));
+            dStr = (dStr + ":" + fingerIndex + "-" + nBackupNum);
         }
         Fp.Checked = false;
         Face.Checked = false;
@@ -1234,7 +1233,7 @@ public partial class S_Hardware : System.Web.UI.Page
                             this.CardNum.Text = "";
                             this.UserName.Text = "";
                            
-                            string passWord12hhgj = this.Password.Text;
+                            string password = this.Password.Text;
                             string cardNum12 = this.CardNum.Text;
                             UserPriv.SelectedIndex = 0;
 
@@ -1243,10 +1242,10 @@ public partial class S_Hardware : System.Web.UI.Page
                             getdata((byte[])ds.Tables[0].Rows[0]["user_Data"], Device_List.SelectedValue.ToString(),userID);
 
 
-                            string username11 = "";
+                            string userName = "";
 
                             string UserPriv1 = "User";
-                            passWord12hhgj = Password.Text;
+                            password = Password.Text;
                             cardNum12 = CardNum.Text;
                             if (sUserPriv1.Length > 1)
                             {
@@ -1260,10 +1259,10 @@ public partial class S_Hardware : System.Web.UI.Page
                             {
                                 DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname,isnull(cardno1,'') as cardno1   from  mst_employee  where cast(cardno as int)='" + int.Parse(userID) + "'");
 
-                                username11 = userID;
+                                userName = userID;
                                 if (dt44.Rows.Count > 0)
                                 {
-                                    username11 = dt44.Rows[0]["empname"].ToString();
+                                    userName = dt44.Rows[0]["empname"].ToString();
 
                                     if (dt44.Rows[0]["cardno1"].ToString().Length > 3)
                                     {
@@ -1274,9 +1273,9 @@ public partial class S_Hardware : System.Web.UI.Page
                             }
                             catch (Exception fdfd)
                             {
-                                username11 = userID.ToString();
+                                userName = userID.ToString();
                             }
-                            json_UserInfo.Add("user_name", username11);
+                            json_UserInfo.Add("user_name", userName);
                             json_UserInfo.Add("user_privilege", UserPriv1);
 
 
@@ -1305,7 +1304,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                 }
                             }
 
-                            if (passWord12hhgj.Length > 0)
+                            if (password.Length > 0)
                             {
                                 JObject json_PwdData = new JObject();
                                 json_PwdData.Add("backup_number", FKWebTools.BACKUP_PSW);
@@ -1352,10 +1351,10 @@ public partial class S_Hardware : System.Web.UI.Page
                             {
 
                             }
-                            if (passWord12hhgj.Length > 0)
+                            if (password.Length > 0)
                             {
                                 byte[] bPwdData = new byte[] { };
-                                CreateBSCommBufferFromString(passWord12hhgj, out bPwdData);
+                                CreateBSCommBufferFromString(password, out bPwdData);
                                 FKWebTools.ConcateByteArray(ref aData, bPwdData);
                             }
 
@@ -1582,7 +1581,7 @@ public partial class S_Hardware : System.Web.UI.Page
                 DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  user_id,user_data  from tbl_realtime_enroll_data where id=" + enrollnumber + "" + "");
                 try
                 {
-                    Session["operation"] =  3;
+                    Session["operation"] =  DEL_USER_INFO;
                     string userID = dt.Rows[0]["user_id"].ToString();
 
                     FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
@@ -2526,8 +2525,8 @@ public partial class S_Hardware : System.Web.UI.Page
                                 string UserPriv = "User";
                                 getdata((byte[])ds.Tables[0].Rows[0]["user_Data"], Device_List.SelectedValue.ToString(), userID);
 
-                                string username11;
-                                username11 = "";
+                                string userName;
+                                userName = "";
                                 password = Password.Text;
                                 cardNum = CardNum.Text;
 
@@ -2543,10 +2542,10 @@ public partial class S_Hardware : System.Web.UI.Page
                                 {
                                     DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname,isnull(cardno1,'') as cardno1   from  mst_employee  where cast(cardno as int)='" + int.Parse(userID) + "'");
 
-                                    username11 = userID;
+                                    userName = userID;
                                     if (dt44.Rows.Count > 0)
                                     {
-                                        username11 = dt44.Rows[0]["empname"].ToString();
+                                        userName = dt44.Rows[0]["empname"].ToString();
 
                                         if(dt44.Rows[0]["cardno1"].ToString().Length>3)
                                         {
@@ -2557,9 +2556,9 @@ public partial class S_Hardware : System.Web.UI.Page
                                 }
                                 catch (Exception fdfd)
                                 {
-                                    username11 = userID.ToString();
+                                    userName = userID.ToString();
                                 }
-                                json_UserInfo.Add("user_name", username11);
+                                json_UserInfo.Add("user_name", userName);
                                 json_UserInfo.Add("user_privilege", UserPriv);
 
 
@@ -2897,8 +2896,8 @@ public partial class S_Hardware : System.Web.UI.Page
 
                             int nDataIndex = 1;
                             string UserPriv = "User";
-                            string username11;
-                            username11 = "";
+                            string userName;
+                            userName = "";
                             string password = "";
                             string cardNum = "";
 
@@ -2906,7 +2905,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
 
-                            username11 = userID;
+                            userName = userID;
 
 
                             json_UserInfo.Add("user_id", userID);
@@ -2915,17 +2914,17 @@ public partial class S_Hardware : System.Web.UI.Page
                             {
                                 DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname  from  mst_employee  where cast(cardno as int)='" + userID + "'");
 
-                                username11 = userID;
+                                userName = userID;
                                 if (dt44.Rows.Count > 0)
                                 {
-                                    username11 = dt44.Rows[0]["empname"].ToString();
+                                    userName = dt44.Rows[0]["empname"].ToString();
                                 }
                             }
                             catch (Exception fdfd)
                             {
 
                             }
-                            json_UserInfo.Add("user_name", username11);
+                            json_UserInfo.Add("user_name", userName);
                             json_UserInfo.Add("user_privilege", UserPriv);
 
 
@@ -3471,8 +3470,8 @@ public partial class S_Hardware : System.Web.UI.Page
                         JArray json_EnrollDataArray = new JArray();
                         FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
 
-                        string username11;
-                        username11 = "";
+                        string userName;
+                        userName = "";
                         string password = "";
                         string cardNum = "";
                         string UserPriv = "User";
@@ -3485,7 +3484,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
 
-                        username11 = userID123;
+                        userName = userID123;
 
 
                         json_UserInfo.Add("user_id", userID123);
@@ -3494,17 +3493,17 @@ public partial class S_Hardware : System.Web.UI.Page
                         {
                             DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname  from  mst_employee  where cast(cardno as int)='" + userID123 + "'");
 
-                            username11 = userID123;
+                            userName = userID123;
                             if (dt44.Rows.Count > 0)
                             {
-                                username11 = dt44.Rows[0]["empname"].ToString();
+                                userName = dt44.Rows[0]["empname"].ToString();
                             }
                         }
                         catch (Exception fdfd)
                         {
 
                         }
-                        json_UserInfo.Add("user_name", username11);
+                        json_UserInfo.Add("user_name", userName);
                         json_UserInfo.Add("user_privilege", UserPriv);
 
 
@@ -4371,7 +4370,7 @@ public partial class S_Hardware : System.Web.UI.Page
                             if (FKWebTools.mPhoto.Length != 0)
                             {
                                 FKWebTools.mPhoto = Database.resizeimage_withsize(FKWebTools.mPhoto, 300, 400);
-                                string username11 = "";
+                                string userName = "";
                                 passWord = Password.Text;
                                 cardNum = CardNum.Text;
                                 if (sUserPriv1.Length > 1)
@@ -4384,10 +4383,10 @@ public partial class S_Hardware : System.Web.UI.Page
                                 {
                                     DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname,isnull(cardno1,'') as cardno1   from  mst_employee  where cast(cardno as int)='" + int.Parse(userID) + "'");
 
-                                    username11 = userID;
+                                    userName = userID;
                                     if (dt44.Rows.Count > 0)
                                     {
-                                        username11 = dt44.Rows[0]["empname"].ToString();
+                                        userName = dt44.Rows[0]["empname"].ToString();
 
                                         if (dt44.Rows[0]["cardno1"].ToString().Length > 3)
                                         {
@@ -4398,9 +4397,9 @@ public partial class S_Hardware : System.Web.UI.Page
                                 }
                                 catch (Exception fdfd)
                                 {
-                                    username11 = userID.ToString();
+                                    userName = userID.ToString();
                                 }
-                                json_UserInfo.Add("user_name", username11);
+                                json_UserInfo.Add("user_name", userName);
                                 json_UserInfo.Add("user_privilege", UserPriv);
 
 
@@ -4633,7 +4632,7 @@ public partial class S_Hardware : System.Web.UI.Page
                             {
                                 FKWebTools.mPhoto = Database.resizeimage_withsize(FKWebTools.mPhoto, 300, 400);
 
-                                string username11 = "";
+                                string userName = "";
                                 passWord = Password.Text;
                                 cardNum = CardNum.Text;
                                 if (sUserPriv1.Length > 1)
@@ -4646,10 +4645,10 @@ public partial class S_Hardware : System.Web.UI.Page
                                 {
                                     DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname,isnull(cardno1,'') as cardno1   from  mst_employee  where cast(cardno as int)='" + int.Parse(userID) + "'");
 
-                                    username11 = userID;
+                                    userName = userID;
                                     if (dt44.Rows.Count > 0)
                                     {
-                                        username11 = dt44.Rows[0]["empname"].ToString();
+                                        userName = dt44.Rows[0]["empname"].ToString();
 
                                         if (dt44.Rows[0]["cardno1"].ToString().Length > 3)
                                         {
@@ -4660,9 +4659,9 @@ public partial class S_Hardware : System.Web.UI.Page
                                 }
                                 catch (Exception fdfd)
                                 {
-                                    username11 = userID.ToString();
+                                    userName = userID.ToString();
                                 }
-                                json_UserInfo.Add("user_name", username11);
+                                json_UserInfo.Add("user_name", userName);
                                 json_UserInfo.Add("user_privilege", UserPriv);
 
 

@@ -67,7 +67,7 @@ public partial class MachineList : System.Web.UI.Page
                 // is never matched. An empty entry from ",," makes Convert.ToInt32 throw.
                 if (Tmp.ToString() == ",")
                 {
-                    if ((Int32)100 == Convert.ToInt32(Tmpvalue))
+                    if (100 == Convert.ToInt32(Tmpvalue))
                     {
                         FoundPermission = true;
 

@@ -133,7 +133,7 @@ public partial class SiftDetailsList : System.Web.UI.Page
 
                 if (Tmp.ToString() == ",")
                 {
-                    if ((Int32)7 == Convert.ToInt32(Tmpvalue))
+                    if (7 == Convert.ToInt32(Tmpvalue))
                     {
                         FoundPermission = true;
 

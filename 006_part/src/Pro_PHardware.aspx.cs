@@ -444,7 +444,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
             int backupnumber = Convert.ToInt32(jsonFPData["backup_number"].ToString());
             binfileindex = FKWebTools.GetBinIndex(jsonFPData["enroll_data"].ToString()) - 1;
             BackupNumberArray[binfileindex] = backupnumber;
-            fpinfostring += ":" + Convert.ToInt32(binfileindex) + "-" + Convert.ToInt32(backupnumber);
+            fpinfostring += ":" + binfileindex + "-" + backupnumber;
 
         }
         Fp.Checked = false;
@@ -643,7 +643,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
         string mDevId = Device_List.SelectedValue.ToString();
         try
         {
-            Session["operation"] = 4;
+            Session["operation"] = ALL_DEL;
             msqlConn = new SqlConnection(constring);
             if (msqlConn.State == ConnectionState.Open)
             {
@@ -1032,7 +1032,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
                     UserName.Text = "";
 
 
-                    Session["operation"] = 2;
+                    Session["operation"] = SET_USER_INFO;
                     JObject jsonRoot = new JObject();
                     JArray fpArray = new JArray();
                     FKWebCmdTrans fkWebCmdTrans = new FKWebCmdTrans();
@@ -1166,7 +1166,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
             {
                 try
                 {
-                    Session["operation"] = 2;
+                    Session["operation"] = SET_USER_INFO;
                     JObject jsonRoot = new JObject();
                     JArray fpArray = new JArray();
                     FKWebCmdTrans fkWebCmdTrans = new FKWebCmdTrans();
@@ -1365,7 +1365,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
                 DataTable dt1 = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  user_id,user_data  from tbl_realtime_enroll_data where id=" + userid + "");
                 try
                 {
-                    Session["operation"] = 3;
+                    Session["operation"] = DEL_USER_INFO;
 
                     string sUserId = dt1.Rows[0]["user_id"].ToString();
 
@@ -1718,7 +1718,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
                 {
                     try
                     {
-                        Session["operation"] = 2;
+                        Session["operation"] = SET_USER_INFO;
                         JObject jsonRoot = new JObject();
                         JArray fpArray = new JArray();
                         FKWebCmdTrans fkWebCmdTrans = new FKWebCmdTrans();
@@ -1861,7 +1861,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
                                             StatusTxt.Text = por_db_reader.GetString(0) + " : OK!";
                                             Enables(true);
                                             done = 1;
-                                            if ((int)Session["operation"] == 1)
+                                            if ((int)Session["operation"] == GET_USER_INFO)
                                             {
                                                 por_db_reader.Close();
                                             }
@@ -2537,7 +2537,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
 
             try
             {
-                Session["operation"] = 2;
+                Session["operation"] = SET_USER_INFO;
                 JObject jsonRoot = new JObject();
                 JArray fpArray = new JArray();
                 FKWebCmdTrans fkWebCmdTrans = new FKWebCmdTrans();
@@ -2825,7 +2825,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
 
 
                                     getdata((byte[])ds1.Tables[0].Rows[0]["user_data"], Device_List.SelectedValue.ToString(), mUserId);
-                                    string username123 = "";
+                                    string userName = "";
                                     password = Password.Text;
                                     cardNumber = CardNum.Text;
 
@@ -2846,22 +2846,22 @@ public partial class Pro_PHardware : System.Web.UI.Page
 
 
                                         DataTable dt = SelectByUserId(Session["con"].ToString(), " Select empname,isnull(cardno1,'') as cardno1   from  mst_employee  where cast(cardno as int)=@user_id", mUserId);
-                                        username123 = mUserId;
+                                        userName = mUserId;
                                         if (dt.Rows.Count > 0)
                                         {
-                                            username123 = dt.Rows[0]["empname"].ToString();
+                                            userName = dt.Rows[0]["empname"].ToString();
                                         }
                                     }
                                     catch (Exception ex)
                                     {
-                                        username123 = mUserId.ToString();
+                                        userName = mUserId.ToString();
 
                                     }
                                     #endregion RowCustom
 
 
 
-                                    jsonRoot.Add("user_name", username123);
+                                    jsonRoot.Add("user_name", userName);
                                     jsonRoot.Add("user_privilege", username);
 
                                     if (FKWebTools.mPhoto.Length > 0)

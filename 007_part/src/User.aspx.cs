@@ -142,8 +142,8 @@ public partial class User : System.Web.UI.Page
                 System.Data.DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct b.Branchid,b.Branch_Name+ '('+c.companyName+ ')' as Branch_Name from dbo.Mst_Branch  b ,dbo.mst_company c  where b.companyId=c.CompanyId and  BranchId in(" + Session["Branch_per"].ToString() + ") order By BranchId ");
 
                 this.CheckBoxList1.DataSource = dt;
-                this.CheckBoxList1.DataTextField = (string)dt.Columns[1].ToString();
-                this.CheckBoxList1.DataValueField = (string)dt.Columns[0].ToString();
+                this.CheckBoxList1.DataTextField = dt.Columns[1].ToString();
+                this.CheckBoxList1.DataValueField = dt.Columns[0].ToString();
                 this.CheckBoxList1.DataBind();
 
 
@@ -161,8 +161,8 @@ public partial class User : System.Web.UI.Page
                 System.Data.DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Dept_name,deptid from  mst_department  where  deptid in(" + Session["Department_per"].ToString() + ") ");
 
                 this.chkdepartment.DataSource = dt1;
-                this.chkdepartment.DataTextField = (string)dt1.Columns[0].ToString();
-                this.chkdepartment.DataValueField = (string)dt1.Columns[1].ToString();
+                this.chkdepartment.DataTextField = dt1.Columns[0].ToString();
+                this.chkdepartment.DataValueField = dt1.Columns[1].ToString();
                 this.chkdepartment.DataBind();
 
 
@@ -187,8 +187,8 @@ public partial class User : System.Web.UI.Page
                 System.Data.DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + com_list + ")  order By CompanyId ");
 
                 this.CheckBoxList2.DataSource = dt2;
-                this.CheckBoxList2.DataTextField = (string)dt2.Columns[1].ToString();
-                this.CheckBoxList2.DataValueField = (string)dt2.Columns[0].ToString();
+                this.CheckBoxList2.DataTextField = dt2.Columns[1].ToString();
+                this.CheckBoxList2.DataValueField = dt2.Columns[0].ToString();
                 this.CheckBoxList2.DataBind();
             }
             catch (Exception)
@@ -362,8 +362,8 @@ public partial class User : System.Web.UI.Page
                     System.Data.DataTable dt11 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct b.Branchid,b.Branch_Name+ '('+c.companyName+ ')' as Branch_Name from dbo.Mst_Branch  b ,dbo.mst_company c  where b.companyId=c.CompanyId and  BranchId in(" + Session["Branch_per"].ToString() + ") order By Branchid ");
 
                     this.CheckBoxList1.DataSource = dt11;
-                    this.CheckBoxList1.DataTextField = (string)dt11.Columns[1].ToString();
-                    this.CheckBoxList1.DataValueField = (string)dt11.Columns[0].ToString();
+                    this.CheckBoxList1.DataTextField = dt11.Columns[1].ToString();
+                    this.CheckBoxList1.DataValueField = dt11.Columns[0].ToString();
                     this.CheckBoxList1.DataBind();
 
                 }

@@ -78,8 +78,8 @@ public class otplogin : System.Web.UI.Page
                         {
 
                             SqlConnectionStringBuilder Builder1 = new SqlConnectionStringBuilder(Database._WF_APPLICATION);
-                            string str61 = Builder1.InitialCatalog;
-                            System.Web.HttpContext.Current.Session["con"] = Database._WF_APPLICATION.Replace(str61, ds6.Rows[0]["DB_number"].ToString());
+                            string dbName = Builder1.InitialCatalog;
+                            System.Web.HttpContext.Current.Session["con"] = Database._WF_APPLICATION.Replace(dbName, ds6.Rows[0]["DB_number"].ToString());
                             Session["uid"] = System.Web.HttpContext.Current.Session["UidMob"].ToString();
                             Session["Branch_per"] = "0";
                             Session["Department_per"] = "0";

@@ -102,8 +102,8 @@ public partial class LeaveType : System.Web.UI.Page
     }
     protected void cmdsave_Click(object sender, EventArgs e)
     {
-        string str123;
-        str123 = txtLeaveType.Text.Trim();
+        string accrualType;
+        accrualType = txtLeaveType.Text.Trim();
         decimal dg = 0.0M;
         if (txtleavecode.Text.ToString().Trim().Length == 0)
         {
@@ -113,8 +113,8 @@ public partial class LeaveType : System.Web.UI.Page
 
         if (txtleavecode.Text.ToString().Trim().Length > 3)
         {
-            string s155 = "<script> alert('Message: Leave Code Must be 3 Char Only')</script>";
-            Page.RegisterStartupScript("vv", s155.ToString());
+            string script = "<script> alert('Message: Leave Code Must be 3 Char Only')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             txtleavecode.Focus();
             return;
         }
@@ -161,13 +161,13 @@ public partial class LeaveType : System.Web.UI.Page
                 {
                     iResult = BusinessObject.InsertMst_LeaveType(txtleavecode.Text.ToString().Trim(),
                         txtleavename.Text.ToString().Trim(),
-                        Chkweekly.Checked, ChkHoliday.Checked, chkleavecarryforward.Checked, str123,
+                        Chkweekly.Checked, ChkHoliday.Checked, chkleavecarryforward.Checked, accrualType,
                             0.0M, 0.0M, 0.0M, dg, 0.0M, Chkpaid.Checked, Convert.ToInt32(Session["uid"].ToString()), System.Web.HttpContext.Current.Session["con"].ToString());
                 }
                 else
                 {
-                    string s155 = "<script> alert('Message: Maximum 10 leave can be add')</script>";
-                    Page.RegisterStartupScript("vv", s155.ToString());
+                    string script = "<script> alert('Message: Maximum 10 leave can be add')</script>";
+                    Page.RegisterStartupScript("vv", script.ToString());
                     return;
                 }
 
@@ -176,8 +176,8 @@ public partial class LeaveType : System.Web.UI.Page
             }
             catch (Exception ex)
             {
-                string s155 = "<script> alert('Message: Please check your input')</script>";
-                Page.RegisterStartupScript("vv", s155.ToString());
+                string script = "<script> alert('Message: Please check your input')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
 
@@ -193,7 +193,7 @@ public partial class LeaveType : System.Web.UI.Page
             if (usedCnt > 0) { Page.RegisterStartupScript("msg", "<script>alert('This leave is already used in current year. Update not allowed.');</script>"); return; }
             iResult = BusinessObject.UpdateMst_LeaveType(txtleavecode.Text.ToString().Trim(),
                     txtleavename.Text.ToString().Trim(),
-                    Chkweekly.Checked, ChkHoliday.Checked, chkleavecarryforward.Checked, str123,
+                    Chkweekly.Checked, ChkHoliday.Checked, chkleavecarryforward.Checked, accrualType,
                         decimal.Parse("0.0"), decimal.Parse("0.0"), decimal.Parse("0.0"), dg, decimal.Parse("0.0"), Chkpaid.Checked, Convert.ToInt32(Session["uid"].ToString()), newid, System.Web.HttpContext.Current.Session["con"].ToString());
         }
 
@@ -201,16 +201,16 @@ public partial class LeaveType : System.Web.UI.Page
 
         if (iResult == 1)
         {
-            string s155 = "<script> alert('Message: This Record Alaready Exist')</script>";
-            Page.RegisterStartupScript("vv", s155.ToString());
+            string script = "<script> alert('Message: This Record Alaready Exist')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             txtleavecode.Focus();
             return;
 
         }
         if (iResult == 9)
         {
-            string s155 = "<script> alert('Message: Error In Executing Query')</script>";
-            Page.RegisterStartupScript("vv", s155.ToString());
+            string script = "<script> alert('Message: Error In Executing Query')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             txtleavecode.Focus();
             return;
 

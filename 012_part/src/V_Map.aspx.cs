@@ -70,8 +70,8 @@ public partial class V_Map : System.Web.UI.Page
                         DataTable dt = null;
                         if (cbodeptname.SelectedValue.ToString().Trim() == "0")
                         {
-                            string s155 = "<script> alert('Message: Sorry you cant get all Vehicle Route Map')</script>";
-                            Page.RegisterStartupScript("vv", s155.ToString());
+                            string script = "<script> alert('Message: Sorry you cant get all Vehicle Route Map')</script>";
+                            Page.RegisterStartupScript("vv", script.ToString());
                             return;
                         }
                         dt = GetData("select ISNULL( EmpName,'Not Added') as  EmpName, GpsAddress,'~/Image/RedVehicle.png' as ImageData ,@DeviceName as Name," +
@@ -88,8 +88,8 @@ public partial class V_Map : System.Web.UI.Page
                         rptMarkers12.DataBind();
                         if (dt.Rows.Count <= 0)
                         {
-                            string s155 = "<script> alert('Message:  No Data Found')</script>";
-                            Page.RegisterStartupScript("vv", s155.ToString());
+                            string script = "<script> alert('Message:  No Data Found')</script>";
+                            Page.RegisterStartupScript("vv", script.ToString());
                             return;
                         }
                     }
@@ -168,16 +168,16 @@ public partial class V_Map : System.Web.UI.Page
             DataTable dt = null;
             if (cbodeptname.SelectedValue.ToString().Trim() == "0")
             {
-                string s155 = "<script> alert('Message: Sorry you cant get all Vehicle Route Map')</script>";
-                Page.RegisterStartupScript("vv", s155.ToString());
+                string script = "<script> alert('Message: Sorry you cant get all Vehicle Route Map')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
-            string data23 = "";
+            string photoPath = "";
             try
             {
                 SqlConnectionStringBuilder builder1 = new SqlConnectionStringBuilder(System.Web.HttpContext.Current.Session["con"].ToString());
                 string dataBaseName = builder1.InitialCatalog;
-                data23 = "UserPhoto/" + dataBaseName + "/";
+                photoPath = "UserPhoto/" + dataBaseName + "/";
             }
             catch (Exception ex)
             {
@@ -187,7 +187,7 @@ public partial class V_Map : System.Web.UI.Page
                       "convert(char(8),PunchDatetime,108) as time1,V_name as status,v_Address as Latitude ," +
                      "V_Phoneno as Longitude , V_name as  Description   FROM Tran_MachineRawPunch as t LEFT JOIN Mst_Employee  as e ON t.CardNo = e.CardNo   where convert(char(10),t.punchdatetime,112) Between @FromDate and @ToDate   and len(V_name)>0 and " +
                      " DeviceIp_SRNo=( select distinct  MachineIp from mst_machineType1 where  IsDyndns=@DeviceName) order by  PunchDatetime desc ",
-                     new SqlParameter("@PhotoPath", data23),
+                     new SqlParameter("@PhotoPath", photoPath),
                      new SqlParameter("@DeviceName", cbodeptname.SelectedValue.ToString()),
                      new SqlParameter("@FromDate", frdt),
                      new SqlParameter("@ToDate", todt));
@@ -197,8 +197,8 @@ public partial class V_Map : System.Web.UI.Page
             rptMarkers12.DataBind();
             if (dt.Rows.Count <= 0)
             {
-                string s155 = "<script> alert('Message:  No Data Found')</script>";
-                Page.RegisterStartupScript("vv", s155.ToString());
+                string script = "<script> alert('Message:  No Data Found')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
 
             }
 
@@ -223,16 +223,16 @@ public partial class V_Map : System.Web.UI.Page
             DataTable dt = null;
             if (cbodeptname.SelectedValue.ToString().Trim() == "0")
             {
-                string s155 = "<script> alert('Message: Sorry you cant get all Vehicle Route Map')</script>";
-                Page.RegisterStartupScript("vv", s155.ToString());
+                string script = "<script> alert('Message: Sorry you cant get all Vehicle Route Map')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
-            string data23 = "";
+            string photoPath = "";
             try
             {
                 SqlConnectionStringBuilder builder1 = new SqlConnectionStringBuilder(System.Web.HttpContext.Current.Session["con"].ToString());
                 string dataBaseName = builder1.InitialCatalog;
-                data23 = "UserPhoto/" + dataBaseName + "/";
+                photoPath = "UserPhoto/" + dataBaseName + "/";
             }
             catch (Exception ex)
             {
@@ -242,7 +242,7 @@ public partial class V_Map : System.Web.UI.Page
                       "convert(char(8),PunchDatetime,108) as time1,V_name as status,v_Address as Latitude ," +
                      "V_Phoneno as Longitude , V_name as  Description   FROM Tran_MachineRawPunch as t LEFT JOIN Mst_Employee  as e ON t.CardNo = e.CardNo   where convert(char(10),t.punchdatetime,112) Between @FromDate and @ToDate   and len(V_name)>0 and " +
                      " DeviceIp_SRNo=( select distinct  MachineIp from mst_machineType1 where  IsDyndns=@DeviceName) order by  PunchDatetime desc ",
-                     new SqlParameter("@PhotoPath", data23),
+                     new SqlParameter("@PhotoPath", photoPath),
                      new SqlParameter("@DeviceName", cbodeptname.SelectedValue.ToString()),
                      new SqlParameter("@FromDate", frdt),
                      new SqlParameter("@ToDate", todt));
@@ -252,8 +252,8 @@ public partial class V_Map : System.Web.UI.Page
             rptMarkers12.DataBind();
             if (dt.Rows.Count <= 0)
             {
-                string s155 = "<script> alert('Message:  No Data Found')</script>";
-                Page.RegisterStartupScript("vv", s155.ToString());
+                string script = "<script> alert('Message:  No Data Found')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
 
             }
 
@@ -278,16 +278,16 @@ public partial class V_Map : System.Web.UI.Page
             DataTable dt = null;
             if (cbodeptname.SelectedValue.ToString().Trim() == "0")
             {
-                string s155 = "<script> alert('Message: Sorry you cant get all Vehicle Route Map')</script>";
-                Page.RegisterStartupScript("vv", s155.ToString());
+                string script = "<script> alert('Message: Sorry you cant get all Vehicle Route Map')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
-            string data23 = "";
+            string photoPath = "";
             try
             {
                 SqlConnectionStringBuilder builder1 = new SqlConnectionStringBuilder(System.Web.HttpContext.Current.Session["con"].ToString());
                 string dataBaseName = builder1.InitialCatalog;
-                data23 = "UserPhoto/" + dataBaseName + "/";
+                photoPath = "UserPhoto/" + dataBaseName + "/";
             }
             catch (Exception ex)
             {
@@ -297,7 +297,7 @@ public partial class V_Map : System.Web.UI.Page
                       "convert(char(8),PunchDatetime,108) as time1,V_name as status,v_Address as Latitude ," +
                      "V_Phoneno as Longitude , V_name as  Description   FROM Tran_MachineRawPunch as t LEFT JOIN Mst_Employee  as e ON t.CardNo = e.CardNo   where convert(char(10),t.punchdatetime,112) Between @FromDate and @ToDate   and len(V_name)>0 and " +
                      " DeviceIp_SRNo=( select distinct  MachineIp from mst_machineType1 where  IsDyndns=@DeviceName) order by  PunchDatetime desc ",
-                     new SqlParameter("@PhotoPath", data23),
+                     new SqlParameter("@PhotoPath", photoPath),
                      new SqlParameter("@DeviceName", cbodeptname.SelectedValue.ToString()),
                      new SqlParameter("@FromDate", frdt),
                      new SqlParameter("@ToDate", todt));
@@ -307,8 +307,8 @@ public partial class V_Map : System.Web.UI.Page
             rptMarkers12.DataBind();
             if (dt.Rows.Count <= 0)
             {
-                string s155 = "<script> alert('Message:  No Data Found')</script>";
-                Page.RegisterStartupScript("vv", s155.ToString());
+                string script = "<script> alert('Message:  No Data Found')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
 
             }
 

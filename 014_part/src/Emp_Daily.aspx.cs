@@ -1739,9 +1739,9 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
         {
             try
             {
-                foreach (ListItem item12 in chkcompanylist.Items)
+                foreach (ListItem item in chkcompanylist.Items)
                 {
-                    item12.Selected = true;
+                    item.Selected = true;
                 }
             }
             catch (Exception ex)
@@ -1753,9 +1753,9 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
         {
             try
             {
-                foreach (ListItem item12 in chkcompanylist.Items)
+                foreach (ListItem item in chkcompanylist.Items)
                 {
-                    item12.Selected = false;
+                    item.Selected = false;
                 }
             }
             catch (Exception ex)
@@ -1770,9 +1770,9 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
         {
             try
             {
-                foreach (ListItem item12 in Chkshiftlist.Items)
+                foreach (ListItem item in Chkshiftlist.Items)
                 {
-                    item12.Selected = true;
+                    item.Selected = true;
                 }
             }
             catch (Exception ex)
@@ -1784,9 +1784,9 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
         {
             try
             {
-                foreach (ListItem item12 in Chkshiftlist.Items)
+                foreach (ListItem item in Chkshiftlist.Items)
                 {
-                    item12.Selected = false;
+                    item.Selected = false;
                 }
             }
             catch (Exception ex)
@@ -1801,9 +1801,9 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
         {
             try
             {
-                foreach (ListItem item12 in chkdepartmentlist.Items)
+                foreach (ListItem item in chkdepartmentlist.Items)
                 {
-                    item12.Selected = true;
+                    item.Selected = true;
                 }
             }
             catch (Exception ex)
@@ -1815,9 +1815,9 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
         {
             try
             {
-                foreach (ListItem item12 in chkdepartmentlist.Items)
+                foreach (ListItem item in chkdepartmentlist.Items)
                 {
-                    item12.Selected = false;
+                    item.Selected = false;
                 }
             }
             catch (Exception ex)
@@ -1832,9 +1832,9 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
         {
             try
             {
-                foreach (ListItem item12 in ChkDesignationList.Items)
+                foreach (ListItem item in ChkDesignationList.Items)
                 {
-                    item12.Selected = true;
+                    item.Selected = true;
                 }
             }
             catch (Exception ex)
@@ -1846,9 +1846,9 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
         {
             try
             {
-                foreach (ListItem item12 in ChkDesignationList.Items)
+                foreach (ListItem item in ChkDesignationList.Items)
                 {
-                    item12.Selected = false;
+                    item.Selected = false;
                 }
             }
             catch (Exception ex)
@@ -1863,9 +1863,9 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
         {
             try
             {
-                foreach (ListItem item12 in chkemployeelist.Items)
+                foreach (ListItem item in chkemployeelist.Items)
                 {
-                    item12.Selected = true;
+                    item.Selected = true;
                 }
             }
             catch (Exception ex)
@@ -1877,9 +1877,9 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
         {
             try
             {
-                foreach (ListItem item12 in chkemployeelist.Items)
+                foreach (ListItem item in chkemployeelist.Items)
                 {
-                    item12.Selected = false;
+                    item.Selected = false;
                 }
             }
             catch (Exception ex)

@@ -323,7 +323,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
             index = FKWebTools.GetBinIndex(((System.Object)item["enroll_data"]).ToString()) - 1;
             intBackupNum[index] = backup_number;
 
-            lblMessageMsg = lblMessageMsg + ":" + Convert.ToInt32(index) + "-" + Convert.ToInt32(backup_number);
+            lblMessageMsg = lblMessageMsg + ":" + index + "-" + backup_number;
         }
 
         // The binary tail is consumed front to back. Each GetBinarySize and GetBinaryData pair

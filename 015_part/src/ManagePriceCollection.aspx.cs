@@ -31,7 +31,7 @@ public partial class Admin_ManagePriceCollection : System.Web.UI.Page
 
            try
            {
-               string str12 = "CREATE TABLE [dbo].[Mst_PriceCollectionManage](" +
+               string createPriceCollectionTable = "CREATE TABLE [dbo].[Mst_PriceCollectionManage](" +
 	"\t[id] [int] IDENTITY(1,1) NOT NULL," +
 	"\t[UserDefine1] varchar(100) null,"+
 	"\t[Amount1] [numeric](10, 2) NOT NULL,"+
@@ -49,7 +49,7 @@ public partial class Admin_ManagePriceCollection : System.Web.UI.Page
 
                
 
-               Database.ExecuteTextDataTable(Database._WF_APPLICATION,str12);
+               Database.ExecuteTextDataTable(Database._WF_APPLICATION,createPriceCollectionTable);
            }
            catch (Exception)
            {
@@ -57,9 +57,9 @@ public partial class Admin_ManagePriceCollection : System.Web.UI.Page
            try
            {
 
-               string str123 = "Create table Mst_CloudPrice(id int Identity(1,1), Total_User int,Amount int,User_Des Nvarchar(255),Gst int,reamrk1 Nvarchar(10)))";
+               string createCloudPriceTable = "Create table Mst_CloudPrice(id int Identity(1,1), Total_User int,Amount int,User_Des Nvarchar(255),Gst int,reamrk1 Nvarchar(10)))";
 
-               Database.ExecuteTextDataTable(Database._WF_APPLICATION, str123);
+               Database.ExecuteTextDataTable(Database._WF_APPLICATION, createCloudPriceTable);
            }
            catch (Exception)
            {

@@ -192,8 +192,7 @@ public class CommonFunctions
                 var ms = new MemoryStream();
                 bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                 var r1 = ms.ToArray();
-                var s = Convert.ToBase64String(r1);
-                return s;
+                return Convert.ToBase64String(r1);
             }
             // The longer side sets the ratio. For example, an 800x600 image with a 200x200 box
             // gives a ratio of 0.25 and an output of 200x150; the short side is truncated, not
@@ -233,8 +232,7 @@ public class CommonFunctions
         var ms1 = new MemoryStream();
         bmpOut.Save(ms1, System.Drawing.Imaging.ImageFormat.Png);
         var r = ms1.ToArray();
-        var s1 = Convert.ToBase64String(r);
-        return s1;
+        return Convert.ToBase64String(r);
     }
 
     /// <summary>
@@ -428,8 +426,7 @@ public class CommonFunctions
 
     public static bool ThumbnailCallback()
     {
-        bool tumbCallback = false;
-        return tumbCallback;
+        return false;
     }
 
     /// <summary>

@@ -750,8 +750,7 @@ MakeOutParameter("@STATUS",SqlDbType.BigInt, 20)
         {
             conn.Open();
             command = new SqlCommand(commandText, conn);
-            SqlDataReader dataReader = command.ExecuteReader(CommandBehavior.CloseConnection);
-            return dataReader;
+            return command.ExecuteReader(CommandBehavior.CloseConnection);
         }
         catch (Exception ex)
         {

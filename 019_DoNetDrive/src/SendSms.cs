@@ -38,14 +38,14 @@ public class SendSms
 
         var sendurl = "https://api.telegram.org/bot" + apilToken + "/sendMessage?chat_id=" + destID + "&text=" + Uri.EscapeDataString(sendtext);
 
-        WebClient client11 = new WebClient();
+        WebClient client = new WebClient();
         // A photo is sent only when imagepath is longer than 10 characters. SendPhoto is not
         // awaited, so it can finish after the text message, or fail without notice.
         if (imagepath.Length > 10)
         {
             SendPhoto(destID, imagepath, apilToken, empname);
         }
-        return client11.DownloadString(sendurl);
+        return client.DownloadString(sendurl);
     }
 
     public static string TelegramSendMessageinSms(string rwid, string constr, string apilToken, string destID, string sendtext, string imagepath, string empname)
@@ -57,12 +57,12 @@ public class SendSms
         // call to Telegram throws.
         Database.ExecuteText(constr, "update Tran_Attendance Set Sms1=1,Sms1Text='" + SqlText(sendtext) + "' WHere RowId='" + SqlText(rwid) + "'");
         var sendurl = "https://api.telegram.org/bot" + apilToken + "/sendMessage?chat_id=" + destID + "&text=" + Uri.EscapeDataString(sendtext);
-        WebClient client11 = new WebClient();
+        WebClient client = new WebClient();
         if (imagepath.Length > 10)
         {
             SendPhoto(destID, imagepath, apilToken, empname);
         }
-        return client11.DownloadString(sendurl);
+        return client.DownloadString(sendurl);
     }
 
     /// <summary>
@@ -77,12 +77,12 @@ public class SendSms
         Database.ExecuteText(constr, "update Tran_Attendance Set latesms1=1,latesmstext='" + SqlText(sendtext) + "' WHere RowId='" + SqlText(rwid) + "'");
         Database.ExecuteText(constr, "update Tran_Attendance Set Sms1=1,Sms1Text='" + SqlText(sendtext) + "' WHere RowId='" + SqlText(rwid) + "'");
         var sendurl = "https://api.telegram.org/bot" + apilToken + "/sendMessage?chat_id=" + destID + "&text=" + Uri.EscapeDataString(sendtext);
-        WebClient client11 = new WebClient();
+        WebClient client = new WebClient();
         if (imagepath.Length > 10)
         {
             SendPhoto(destID, imagepath, apilToken, empname);
         }
-        return client11.DownloadString(sendurl);
+        return client.DownloadString(sendurl);
     }
 
     /// <summary>
@@ -96,12 +96,12 @@ public class SendSms
         Database.ExecuteText(constr, "update Tran_Attendance Set Sms2=1,Sms2Text='" + SqlText(sendtext) + "'  WHere RowId='" + SqlText(rwid) + "'");
         Database.ExecuteText(constr, "update Tran_Attendance Set Sms1=1,Sms1Text='" + SqlText(sendtext) + "' WHere RowId='" + SqlText(rwid) + "'");
         var sendurl = "https://api.telegram.org/bot" + apilToken + "/sendMessage?chat_id=" + destID + "&text=" + Uri.EscapeDataString(sendtext);
-        WebClient client11 = new WebClient();
+        WebClient client = new WebClient();
         if (imagepath.Length > 10)
         {
             SendPhoto(destID, imagepath, apilToken, empname);
         }
-        return client11.DownloadString(sendurl);
+        return client.DownloadString(sendurl);
     }
 
 
