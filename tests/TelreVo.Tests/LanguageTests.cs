@@ -11,7 +11,7 @@ namespace TelreVo.Tests
         // The languages loginnew.aspx offers, by the names its code puts in Session["language"].
         private static readonly string[] Languages = { "Arabic", "Persian", "Turkish", "Thai", "Chiness", "vietnamese", "Spanish", "Danish", "Swedish", "Norwegian", "French" };
 
-        // Issue 23: the admin pages read their labels from App_Data/<language>.xml, so each offered
+        // The admin pages read their labels from App_Data/<language>.xml, so each offered
         // language has a file holding every label of English.xml, each with text.
         [Fact]
         public void EveryLanguageFileHoldsEveryLabel()

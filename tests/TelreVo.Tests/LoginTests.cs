@@ -10,7 +10,7 @@ namespace TelreVo.Tests
 {
     public class LoginTests
     {
-        // Job: the sign-in page shows its form (user name, password, sign in), or, where the
+        // The sign-in page shows its form (user name, password, sign in), or, where the
         // licence check finds no days left, sends the visitor to the licence page.
         [Fact]
         public async Task LoginPageShowsTheSignInForm()
@@ -28,7 +28,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Jobs J013-01, J003-01, J003-02, J014-14, J008-01 in the local edition (scripts/test starts it,
+        // The local edition (scripts/test starts it,
         // on fresh data, at TELREVO_LOCAL_URL): with no registration it sends the visitor to the licence
         // page, whose free year starts the licence; then loginnew signs the installation's user in, in
         // Arabic (App_Data/Arabic.xml's labels; a report chosen on Master.aspx opens in the Arabic

@@ -19,7 +19,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J001-02: a company's admin logs in from the app with the corporate id; a wrong
+        // A company's admin logs in from the app with the corporate id; a wrong
         // password and an unknown corporate id are refused.
         [Fact]
         public async Task AdminLogsInFromTheApp()

@@ -234,7 +234,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J019-01: the site checks the link to a terminal: a serial the service has never
+        // The site checks the link to a terminal: a serial the service has never
         // heard from, and one that says its serial but is no machine of any company, are not
         // connected; a company's terminal is, until its connection closes.
         [Fact]
@@ -270,7 +270,7 @@ namespace TelreVo.Tests
             return new byte[0];
         }
 
-        // Job J019-02: the site has a terminal's persons read into the company's device users:
+        // The site has a terminal's persons read into the company's device users:
         // names, cards, administrator flag, face.
         [Fact]
         public async Task ReadsATerminalsUsers()
@@ -291,7 +291,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Jobs J019-03 and J019-04: users read from one terminal are written to another with their
+        // Users read from one terminal are written to another with their
         // names and cards; an administrator flag is set; cards are written only for users who
         // have one, and taken off; users are deleted by number.
         [Fact]
@@ -339,7 +339,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J019-05: a user's photo is read from the terminal into the company's device users,
+        // A user's photo is read from the terminal into the company's device users,
         // within 400 days of the company's start; after that, no photo is asked for.
         [Fact]
         public async Task DownloadsPhotosWithinTheSubscriptionWindow()
@@ -362,7 +362,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Jobs J019-06 and J019-08: the terminal's new records are read and stored as punches of
+        // The terminal's new records are read and stored as punches of
         // that terminal, and today's make the day of the employee with that card; the read index
         // is set back to the start; the clock is set. With the company's SMS alerts on (the "in"
         // alert of a later run off), the day's first punch sends the employee's "in" SMS, once.
@@ -410,7 +410,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J019-07: the terminal's time groups are read, written and cleared, and its door is
+        // The terminal's time groups are read, written and cleared, and its door is
         // opened; a terminal that is not connected answers with the reason.
         [Fact]
         public async Task TimeGroupsAndTheDoor()

@@ -31,7 +31,7 @@ namespace TelreVo.Tests
             return site.Post(new Uri(page.Url, page.FormAction()).ToString(), form);
         }
 
-        // Adds an employee on Employee.aspx (J002-01); returns its EmpId.
+        // Adds an employee on Employee.aspx; returns its EmpId.
         private static async Task<int> AddEmployee(Site site, string database, string name, string code, string card)
         {
             Page page = await site.Get("Employee.aspx?RowId=0");
@@ -48,7 +48,7 @@ namespace TelreVo.Tests
             return Regex.Match(page.Html, @"alert\('([^']*)'\)").Groups[1].Value;
         }
 
-        // J002-01: the admin adds an employee; it is stored with its card and gender, and its duty
+        // The admin adds an employee; it is stored with its card and gender, and its duty
         // roster for the current month is generated.
         [Fact]
         public async Task AdminAddsAnEmployee()
@@ -73,7 +73,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J002-01 rules: an employee without a gender is refused with its message; a second
+        // An employee without a gender is refused with its message; a second
         // employee with a code already used is not stored, nor one beyond the account's users.
         [Fact]
         public async Task EmployeeFormRefusesNoGenderAndAUsedCode()
@@ -108,7 +108,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J002-03: the admin opens an employee's shifts from the list, sets the first day of the
+        // The admin opens an employee's shifts from the list, sets the first day of the
         // month to another shift (OFF or GEN) and saves; the roster day changes.
         [Fact]
         public async Task AdminChangesAnEmployeesShiftForADay()
@@ -133,7 +133,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J002-03 rules: more than 31 days at once is refused, and so is a period with no roster.
+        // More than 31 days at once is refused, and so is a period with no roster.
         [Fact]
         public async Task ShiftChangeRefusesLongPeriodsAndDaysWithoutRoster()
         {
@@ -150,7 +150,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J002-04: the employee list shows the employees, exports them as CSV, and deletes the
+        // The employee list shows the employees, exports them as CSV, and deletes the
         // checked one with its roster.
         [Fact]
         public async Task EmployeeListExportsAndDeletes()
@@ -176,7 +176,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J002-07: the leave report exports the leave-without-pay days of the month as Excel
+        // The leave report exports the leave-without-pay days of the month as Excel
         // (an HTML table): the employee's absent days so far.
         [Fact]
         public async Task LeaveReportExportsLeaveWithoutPay()
@@ -194,7 +194,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J002-07 rules: "few employees" with none ticked, and a date that is not dd/MM/yyyy, are refused.
+        // "few employees" with none ticked, and a date that is not dd/MM/yyyy, are refused.
         [Fact]
         public async Task LeaveReportRefusesNoEmployeeAndABadDate()
         {
@@ -210,7 +210,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J002-08: the admin enters an IN and an OUT punch for a ticked employee, lists them and
+        // The admin enters an IN and an OUT punch for a ticked employee, lists them and
         // deletes one; entering the same punches again skips them as duplicates.
         [Fact]
         public async Task AdminEntersListsAndDeletesManualPunches()
@@ -249,7 +249,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J002-09: the report viewer renders the report the leave report chose: the yearly leave
+        // The report viewer renders the report the leave report chose: the yearly leave
         // balance, with the opening the admin entered (a leave type on LeaveType, its opening on LeaveEntry).
         [Fact]
         public async Task ReportViewerShowsTheYearlyLeaveBalance()

@@ -54,7 +54,7 @@ namespace TelreVo.Tests
                 ("@u", users), ("@a", amount), ("@d", Companies.Unique("Package "))).Rows[0][0]);
         }
 
-        // J003-06: a company recovers its login by corporate id: the page names the address and the
+        // A company recovers its login by corporate id: the page names the address and the
         // mail holds the user name and password.
         [Fact]
         public async Task CompanyRecoversItsLoginByCorporateId()
@@ -72,7 +72,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J003-06 rules: an empty corporate id, an unknown one and an unknown e-mail are refused.
+        // An empty corporate id, an unknown one and an unknown e-mail are refused.
         [Fact]
         public async Task LoginRecoveryRefusesMissingAndUnknownAccounts()
         {
@@ -88,7 +88,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J003-07: the shorter recovery page mails the login of a corporate id.
+        // The shorter recovery page mails the login of a corporate id.
         [Fact]
         public async Task ShortRecoveryPageMailsTheLogin()
         {
@@ -104,7 +104,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J003-08: a company changes its e-mail with the OTP mailed to the new address; a wrong OTP
+        // A company changes its e-mail with the OTP mailed to the new address; a wrong OTP
         // is refused.
         [Fact]
         public async Task CompanyChangesItsEmailWithAnOtp()
@@ -126,7 +126,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J003-09: the renewal quote for a company's active employees (up to 15: 2000 plus 18 % tax),
+        // The renewal quote for a company's active employees (up to 15: 2000 plus 18 % tax),
         // then for a package the company picks.
         [Fact]
         public async Task CloudPaymentQuotesRenewalAndPackage()
@@ -147,7 +147,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J003-09 rules: a dealer's coupon takes 30 % off the quote; a coupon past its end takes nothing off.
+        // A dealer's coupon takes 30 % off the quote; a coupon past its end takes nothing off.
         [Fact]
         public async Task CloudPaymentAppliesOnlyValidCoupons()
         {
@@ -168,7 +168,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J003-10: the price list shows a package's yearly price and buying it goes on to the payment page.
+        // The price list shows a package's yearly price and buying it goes on to the payment page.
         [Fact]
         public async Task PriceListSendsAPackageToPayment()
         {
@@ -184,7 +184,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J003-11: the gateway returns a paid renewal: the account is renewed for a year with the
+        // The gateway returns a paid renewal: the account is renewed for a year with the
         // paid user count, and the payment is recorded with the partner's commission (10 % off).
         [Fact]
         public async Task PaidRenewalRenewsTheAccount()
@@ -199,7 +199,7 @@ namespace TelreVo.Tests
             Assert.Equal((2360m, 2124m, "25"), ((decimal)payment["AmountWithTax"], (decimal)payment["Commission"], (string)payment["Remark"]));
         }
 
-        // J003-11 rules: an unpaid return changes nothing and marks its transaction; a paid upgrade
+        // An unpaid return changes nothing and marks its transaction; a paid upgrade
         // (its transaction as the payment page stores it) adds users to the account, marks it paid,
         // and shows and mails its invoice.
         [Fact]
@@ -226,7 +226,7 @@ namespace TelreVo.Tests
             Assert.Contains("Cloud software - for 5 users", Data.LastMail(corporateId + "@example.com"));
         }
 
-        // J003-09 to J003-11: the pay button hands the order to the gateway (MakePayment.aspx, a
+        // The pay button hands the order to the gateway (MakePayment.aspx, a
         // stand-in that never takes a payment), which returns unpaid to Thanks.aspx: nothing is renewed.
         [Fact]
         public async Task PayButtonReturnsUnpaidFromTheGateway()
@@ -245,7 +245,7 @@ namespace TelreVo.Tests
             Assert.Equal(account, string.Join("|", Account(corporateId).ItemArray));
         }
 
-        // J003-12: the second return page renews a paid account and records the payment with a
+        // The second return page renews a paid account and records the payment with a
         // 20 % commission; an unpaid return changes nothing.
         [Fact]
         public async Task SecondReturnPageRenewsWithItsCommission()
@@ -263,7 +263,7 @@ namespace TelreVo.Tests
             Assert.Equal((1000m, 800m), ((decimal)payment["AmountWithTax"], (decimal)payment["Commission"]));
         }
 
-        // J003-13: the old return page renews a paid account with the paid user count; an unpaid
+        // The old return page renews a paid account with the paid user count; an unpaid
         // return changes nothing.
         [Fact]
         public async Task OldReturnPageRenewsOnlyWhenPaid()
@@ -276,7 +276,7 @@ namespace TelreVo.Tests
             Assert.Equal((40, 12), (Convert.ToInt32(Account(corporateId)["users"]), Convert.ToInt32(Account(corporateId)["freesub_month"])));
         }
 
-        // J003-14: the admin uploads a CSV of mobile numbers and sends a message: one request to the
+        // The admin uploads a CSV of mobile numbers and sends a message: one request to the
         // bulk-SMS gateway a number.
         [Fact]
         public async Task AdminSendsAnSmsToEachNumberOfACsv()
@@ -294,7 +294,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J003-16: a visitor whose temperature a device took opens the link, sees the temperature and
+        // A visitor whose temperature a device took opens the link, sees the temperature and
         // fills in name, address, phone and e-mail, which are stored with the punch.
         [Fact]
         public async Task VisitorCompletesDetailsAfterATemperaturePunch()
@@ -321,7 +321,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J003-15: the SQL console runs a query on the master database and shows its rows.
+        // The SQL console runs a query on the master database and shows its rows.
         [Fact]
         public async Task SqlConsoleShowsAQuerysRows()
         {

@@ -18,7 +18,7 @@ namespace TelreVo.Tests
     /// </summary>
     public class Part004Tests
     {
-        // J004-17, J004-18: an employee the admin added on the site signs in with their mobile number
+        // An employee the admin added on the site signs in with their mobile number
         // and password and lands on their profile, which shows their name and code; the older
         // profile page shows them too.
         [Fact]
@@ -43,7 +43,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-19: the admin's dashboard counts today's attendance of the employees added on the site
+        // The admin's dashboard counts today's attendance of the employees added on the site
         // (one punched on a device, processed; one not), and its department chart's page method
         // answers as JSON.
         [Fact]
@@ -78,7 +78,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-13: the older employee page refuses a biometric code shorter than eight digits, and
+        // The older employee page refuses a biometric code shorter than eight digits, and
         // saves a new employee with this month's attendance days, then lists the employees.
         [Fact]
         public async Task OlderEmployeePageAddsAnEmployee()
@@ -101,7 +101,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-06: a device added on the device page is stored in the company (mst_machineType1) and
+        // A device added on the device page is stored in the company (mst_machineType1) and
         // in the master list of serials (MachineDetails); a serial already registered is refused.
         [Fact]
         public async Task DeviceIsAddedOnceBySerial()
@@ -121,7 +121,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-07: a new company is saved (its PF left blank or not) and granted to the admin; the same
+        // A new company is saved (its PF left blank or not) and granted to the admin; the same
         // name again is refused, and an empty form asks to check the input. The form lands on the company list, whose row
         // opens the company for editing.
         [Fact]
@@ -147,7 +147,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-08: two activities are added and listed, then one is opened from the list with its
+        // Two activities are added and listed, then one is opened from the list with its
         // values and renamed.
         [Fact]
         public async Task ActivityIsAddedAndEdited()
@@ -169,7 +169,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-09: deleting the ticked leave types removes the unused one and refuses the one an
+        // Deleting the ticked leave types removes the unused one and refuses the one an
         // employee applied for this year.
         [Fact]
         public async Task LeaveTypeUsedThisYearIsNotDeleted()
@@ -187,7 +187,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-10: the leave applications are listed; deleting with none ticked is refused, and a
+        // The leave applications are listed; deleting with none ticked is refused, and a
         // ticked one is deleted.
         [Fact]
         public async Task LeaveApplicationIsListedAndDeleted()
@@ -207,7 +207,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-11: opening leave balances: refused with no employee chosen; each save adds to the
+        // Opening leave balances: refused with no employee chosen; each save adds to the
         // balance; the reset sets every leave type's to nought.
         [Fact]
         public async Task LeaveOpeningBalanceAddsUpAndResets()
@@ -232,7 +232,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-12: the parameters page needs right 6 (an admin without it is sent to the dashboard);
+        // The parameters page needs right 6 (an admin without it is sent to the dashboard);
         // with it, the dashboard pop-up and temperature settings are saved.
         [Fact]
         public async Task ParametersNeedTheirRightAndAreSaved()
@@ -252,7 +252,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-14: an employee made from a device enrolment has no attendance this month; the
+        // An employee made from a device enrolment has no attendance this month; the
         // rebuild page lists only them and generates their month.
         [Fact]
         public async Task MonthIsBuiltForEmployeesWithoutAttendance()
@@ -277,7 +277,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-15: the employee list for leave deletes the ticked employee.
+        // The employee list for leave deletes the ticked employee.
         [Fact]
         public async Task EmployeeListForLeaveDeletesTheTickedEmployee()
         {
@@ -294,7 +294,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-16: the Macedonian viewer shows the master report chosen on the report page.
+        // The Macedonian viewer shows the master report chosen on the report page.
         [Fact]
         public async Task MacedonianViewerShowsTheChosenReport()
         {
@@ -313,7 +313,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-01, J004-04: the device's user list is read (GET_USER_ID_LIST), then each user's
+        // The device's user list is read (GET_USER_ID_LIST), then each user's
         // details (GET_USER_INFO): the enrolment is stored and an unknown user becomes an employee.
         [Fact]
         public async Task DeviceUsersAreReadIntoTheDatabase()
@@ -331,7 +331,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-04: the list of the employees the device holds is exported as CSV; without a user
+        // The list of the employees the device holds is exported as CSV; without a user
         // list read from the device, the export asks for one.
         [Fact]
         public async Task DeviceUserListIsExported()
@@ -356,7 +356,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-02: a stored enrolment is pushed to the chosen device (SET_USER_INFO queued); with no
+        // A stored enrolment is pushed to the chosen device (SET_USER_INFO queued); with no
         // device chosen, the page asks for one.
         [Fact]
         public async Task StoredEnrolmentIsPushedToADevice()
@@ -379,7 +379,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-03: a device that reported in connects, and the door and clock commands are queued
+        // A device that reported in connects, and the door and clock commands are queued
         // for it; a device that never reported is not connected.
         [Fact]
         public async Task DeviceConnectsAndTakesCommands()
@@ -404,7 +404,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J004-05: the log download asks the chosen online device for its logs (GET_LOG_DATA) and
+        // The log download asks the chosen online device for its logs (GET_LOG_DATA) and
         // lists the punches it sent for the dates; with no device chosen it asks for one.
         [Fact]
         public async Task DeviceLogsAreDownloaded()

@@ -39,7 +39,7 @@ namespace TelreVo.Tests
             return (int)Data.Table(Data.Master, "select min(id) from Mst_CloudPrice where User_Des='50 Users'").Rows[0][0];
         }
 
-        // Lists a device serial as eligible for the free year (the vendor's page, J010-05), then adds
+        // Lists a device serial as eligible for the free year (the vendor's page), then adds
         // the device on the device page; returns the page the save lands on.
         internal static async Task<Page> AddDevice(Site site, string serial, string number = "1")
         {
@@ -67,7 +67,7 @@ namespace TelreVo.Tests
             throw new Xunit.Sdk.XunitException("no row shows " + text);
         }
 
-        // Adds an employee on the employee page (J002-01); returns its EmpId.
+        // Adds an employee on the employee page; returns its EmpId.
         internal static async Task<int> AddEmployee(Site site, string db, string name, string card, string email = "")
         {
             Page page = await site.Get("Employee.aspx?RowId=0");
@@ -87,7 +87,7 @@ namespace TelreVo.Tests
             throw new Xunit.Sdk.XunitException("the site's folder is not beside the tests");
         }
 
-        // J005-01: the account-expired page shows the company, its staff count and the price of a
+        // The account-expired page shows the company, its staff count and the price of a
         // tier that holds them; in this edition (price list shown to many users) it offers no Renew.
         [Fact]
         public async Task AccountExpiredPageShowsThePrice()
@@ -109,7 +109,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J005-02: the admin approves a day's mobile punch (it becomes a manual raw punch, the
+        // The admin approves a day's mobile punch (it becomes a manual raw punch, the
         // attendance of the day is worked out) and deletes another.
         [Fact]
         public async Task AdminApprovesAndDeletesMobilePunches()
@@ -136,7 +136,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J005-03: the admin sends a day's punches to the company's ERP (KEKA): each punch becomes an
+        // The admin sends a day's punches to the company's ERP (KEKA): each punch becomes an
         // ERP log row whose direction alternates in/out through the day; sending again adds nothing.
         [Fact]
         public async Task AdminSendsPunchesToTheErp()
@@ -157,7 +157,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J005-04: the admin adds a department; it is saved, granted to the admin, and the page goes
+        // The admin adds a department; it is saved, granted to the admin, and the page goes
         // back to the list; the same name again is refused.
         [Fact]
         public async Task AdminAddsADepartment()
@@ -178,7 +178,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J005-05: the desk attendance report lists the day's desk check-ins and -outs of the
+        // The desk attendance report lists the day's desk check-ins and -outs of the
         // employees, with the blank picture where no photo was taken.
         [Fact]
         public async Task DeskAttendanceReportListsTheDay()
@@ -188,7 +188,7 @@ namespace TelreVo.Tests
             {
                 int empId = await AddEmployee(site, db, "Asha", "101");
                 string today = System.DateTime.Now.ToString("yyyy-MM-dd");
-                // The employee's desk check-in and -out, made on the desk page with a webcam (J011-03).
+                // The employee's desk check-in and -out, made on the desk page with a webcam.
                 Data.Table(db, "insert into DeskAttendance(Empid, EntryTime, ExitTime) values(@e, @i, @o)", ("@e", empId), ("@i", today + " 09:10"), ("@o", today + " 17:45"));
                 Page page = await site.Get("DeskAttendanceReport.aspx");
                 Assert.True(page.Status == HttpStatusCode.OK, page.Message);
@@ -198,7 +198,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J005-06: the admin adds an office-time policy; its hh:mm times are stored as hh.mm, the
+        // The admin adds an office-time policy; its hh:mm times are stored as hh.mm, the
         // half-day limit one minute under the present duration; the page goes back to the list; a
         // policy of the same name is refused.
         [Fact]
@@ -223,7 +223,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J005-07: the admin approves an employee's leave application: its status is saved, the day
+        // The admin approves an employee's leave application: its status is saved, the day
         // of paid leave is written into the recomputed attendance, the employee gets the status by
         // mail, and the page goes back to the list of applications.
         [Fact]
@@ -234,8 +234,8 @@ namespace TelreVo.Tests
             {
                 string email = Companies.Unique("asha") + "@example.com";
                 int empId = await AddEmployee(site, db, "Asha", "101", email);
-                // The company's mail server (J007 Sms_Config), a paid leave type (J012-02), its
-                // opening balance (J006-07) and the employee's application (J017-06).
+                // The company's mail server, a paid leave type, its opening balance and the
+                // employee's application.
                 await Click(site, await site.Get("Sms_Config.aspx"), "cmdsave", new Dictionary<string, string>
                 {
                     ["mode"] = "rdmail", ["txtsmtp"] = "localhost", ["txtmailport"] = "2525", ["txtemail"] = "hr@example.com", ["txtemailpwd"] = "Secret1"
@@ -264,7 +264,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J005-08: the admin deletes a checked employee from the leave employee list; the others stay.
+        // The admin deletes a checked employee from the leave employee list; the others stay.
         [Fact]
         public async Task AdminDeletesAnEmployeeFromTheLeaveList()
         {
@@ -281,7 +281,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J005-09: the admin deletes a device from the device list (also from the master list of
+        // The admin deletes a device from the device list (also from the master list of
         // devices); a device added more than 30 days ago can no longer be deleted.
         [Fact]
         public async Task AdminDeletesADevice()
@@ -305,7 +305,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J005-10: the admin adds a device: saved in the company and in the master list of devices,
+        // The admin adds a device: saved in the company and in the master list of devices,
         // back to the device list; a machine number that is not a number, a serial not listed for
         // the free year, and a serial already in use are refused.
         [Fact]
@@ -330,7 +330,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J005-11: a shift no employee uses is deleted from the shift list; the shift an employee
+        // A shift no employee uses is deleted from the shift list; the shift an employee
         // works is kept, with "This Shift Can't be Delete".
         [Fact]
         public async Task AdminDeletesAnUnusedShift()
@@ -353,7 +353,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J005-12: the staff log lists the day's device punches that came with a photo, with the
+        // The staff log lists the day's device punches that came with a photo, with the
         // temperature taken (Celsius and Fahrenheit); a punch without its photo is left out.
         [Fact]
         public async Task StaffLogListsPunchesWithPhotos()
@@ -378,7 +378,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J005-13: the Turkish report viewer shows the master report chosen on the report page
+        // The Turkish report viewer shows the master report chosen on the report page
         // (the department list) from the report's data.
         [Fact]
         public async Task TurkishViewerShowsTheDepartmentReport()

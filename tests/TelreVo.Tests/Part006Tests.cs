@@ -44,7 +44,7 @@ namespace TelreVo.Tests
         }
 
         // An employee (Asha, 101) with two GPS punches today, picked (few employees) on a report page
-        // (the leave report, J002; the daily report's page is for employees only); returns today as
+        // (the leave report; the daily report's page is for employees only); returns today as
         // the map pages take it.
         private static async Task<string> GpsPunches(Site site, string db)
         {
@@ -73,7 +73,7 @@ namespace TelreVo.Tests
             }, "btnSave");
         }
 
-        // J006-01: the account page shows the staff count and the price of a tier that holds them,
+        // The account page shows the staff count and the price of a tier that holds them,
         // and Renew goes to the payment page.
         [Fact]
         public async Task AccountPageOffersRenewal()
@@ -95,7 +95,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J006-02: the admin picks a bigger user tier: its yearly price is cut to the months left of
+        // The admin picks a bigger user tier: its yearly price is cut to the months left of
         // the subscription (a new company's one free month: one twelfth), and Pay goes to the
         // payment page as an upgrade; Pay without a tier is refused.
         [Fact]
@@ -115,7 +115,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J006-02, making room: the admin deletes checked staff from the upgrade page; they go with
+        // Making room: the admin deletes checked staff from the upgrade page; they go with
         // their attendance, and the page returns to the dashboard.
         [Fact]
         public async Task AdminDeletesStaffOnTheUpgradePage()
@@ -134,7 +134,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J006-03: the admin edits the company policy (duplicate punch window, early/late limits,
+        // The admin edits the company policy (duplicate punch window, early/late limits,
         // week-off rule, overtime formula, working hours) and goes back to the dashboard; without
         // the policy right the page sends the user to the dashboard.
         [Fact]
@@ -165,7 +165,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J006-04: the admin deletes an unused designation from the list; the one an employee holds stays.
+        // The admin deletes an unused designation from the list; the one an employee holds stays.
         [Fact]
         public async Task AdminDeletesAnUnusedDesignation()
         {
@@ -182,7 +182,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J006-07: the admin enters opening leave balances for the year for all employees; a second
+        // The admin enters opening leave balances for the year for all employees; a second
         // entry adds to the first.
         [Fact]
         public async Task AdminEntersOpeningLeaveBalances()
@@ -206,7 +206,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J006-08: with a monthly leave that carries forward, the admin enters last year's opening,
+        // With a monthly leave that carries forward, the admin enters last year's opening,
         // then this year's entry forwards last year's unused balance into January's opening.
         [Fact]
         public async Task AdminForwardsLastYearsMonthlyLeave()
@@ -242,7 +242,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J006-09: the admin gives an employee a loan: saved with its total (simple interest by the
+        // The admin gives an employee a loan: saved with its total (simple interest by the
         // month) and one EMI a month; a second loan while the first is running is refused.
         [Fact]
         public async Task AdminGivesALoan()
@@ -265,7 +265,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J006-09, paying EMIs: an advance is one EMI without interest; paying it (the page's
+        // Paying EMIs: an advance is one EMI without interest; paying it (the page's
         // MarkEmiAsPaid method) closes it, a date with no EMI is refused, and the employee can then
         // take a new loan.
         [Fact]
@@ -292,7 +292,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J006-10: from the device console's connected device, the admin asks for its logs of a
+        // From the device console's connected device, the admin asks for its logs of a
         // period (a GET_LOG_DATA command waits in the queue); once the device has answered, the
         // logs show and are saved as the company's raw punches.
         [Fact]
@@ -320,7 +320,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J006-11: the admin loads the employees with GPS punches on a day and shows one's route:
+        // The admin loads the employees with GPS punches on a day and shows one's route:
         // the punches in order with place and photo link, on the map's markers.
         [Fact]
         public async Task AdminMapsAnEmployeesGpsPunches()
@@ -343,7 +343,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J006-12: the second map page shows the markers of one employee's GPS punches of the day
+        // The second map page shows the markers of one employee's GPS punches of the day
         // when the employee is picked.
         [Fact]
         public async Task SecondMapShowsAnEmployeesMarkers()
@@ -364,7 +364,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J006-13: the admin connects an FK device that has checked in, loads the users stored from
+        // The admin connects an FK device that has checked in, loads the users stored from
         // it, and pushes a checked user (name and fingerprint) back to the device: the command waits
         // in the device queue.
         [Fact]
@@ -390,7 +390,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // J006-14: the admin sets the time of the devices picked in the list (none picked: refused)
+        // The admin sets the time of the devices picked in the list (none picked: refused)
         // and deletes a stored user from the device: each command waits in the device queue.
         [Fact]
         public async Task AdminSetsTheTimeAndDeletesAUserOnADevice()

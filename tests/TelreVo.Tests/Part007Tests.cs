@@ -11,7 +11,7 @@ namespace TelreVo.Tests
     /// <summary>Part 007's pages, driven as their users drive them.</summary>
     public class Part007Tests
     {
-        // Job J007-01: the admin changes the shift of the staff over a date range; the days in
+        // The admin changes the shift of the staff over a date range; the days in
         // the range take the new shift and a day outside it keeps its own; no shift chosen is refused.
         [Fact]
         public async Task AdminChangesTheShiftOverADateRange()
@@ -32,7 +32,7 @@ namespace TelreVo.Tests
             Assert.Equal("OFF", ShiftOn(db, empId, second));
         }
 
-        // Job J007-02: the admin exports the roster as CSV, edits it and imports it back: a day takes
+        // The admin exports the roster as CSV, edits it and imports it back: a day takes
         // the code written for it, and a code that is not three letters long is passed over; in the
         // roster grid from a later start, the first column's edit changes the start's own day.
         [Fact]
@@ -66,7 +66,7 @@ namespace TelreVo.Tests
             Assert.Equal("GEN", ShiftOn(db, empId, day1));
         }
 
-        // Job J007-03: an employee files two conveyance claims; the admin sees both, approves one
+        // An employee files two conveyance claims; the admin sees both, approves one
         // (its amount makes the approved total) and deletes both: only the approved claim stays.
         [Fact]
         public async Task AdminApprovesConveyanceClaims()
@@ -95,7 +95,7 @@ namespace TelreVo.Tests
             Assert.Equal("Taxi to client|1", string.Join(";", Data.Table(db, "select Remakr1, ISimage from mst_convence_Register").Rows.Cast<DataRow>().Select(r => r[0] + "|" + r[1])));
         }
 
-        // Job J007-05: an employee applies for leave on the site: the application is kept unapproved
+        // An employee applies for leave on the site: the application is kept unapproved
         // under his id, shown for approval, and mailed to the heads of his branch and department; a
         // request beyond his leave balance is refused.
         [Fact]
@@ -141,7 +141,7 @@ namespace TelreVo.Tests
             Assert.Contains("Family function", Data.LastMail(deptHead));
         }
 
-        // Job J007-06: the admin deletes the ticked employees from the list and exports the list as
+        // The admin deletes the ticked employees from the list and exports the list as
         // CSV: the deleted one is gone from the company and the export, the other stays in both.
         [Fact]
         public async Task AdminDeletesAnEmployeeAndExportsTheList()
@@ -159,7 +159,7 @@ namespace TelreVo.Tests
             Assert.DoesNotContain("Asha Rao", csv);
         }
 
-        // Job J007-08: the admin sets up a parallel SQL Server database for the punches: the
+        // The admin sets up a parallel SQL Server database for the punches: the
         // connection test reaches it, the settings are saved, and settings without a password are
         // refused.
         [Fact]
@@ -183,7 +183,7 @@ namespace TelreVo.Tests
             Assert.Contains("Missing Server Details", refused.Html);
         }
 
-        // Job J007-09: the live punch monitor lists the punches that reach the site after it is
+        // The live punch monitor lists the punches that reach the site after it is
         // opened, with the device's name; a punch that came earlier is not listed.
         [Fact]
         public async Task MonitorShowsPunchesSinceItOpened()
@@ -203,7 +203,7 @@ namespace TelreVo.Tests
             Assert.Contains("(Total Count:1", page.Html);
         }
 
-        // Job J007-10: the admin saves the SMS gateway, its messages and the mail server: one row of
+        // The admin saves the SMS gateway, its messages and the mail server: one row of
         // settings, replaced by the next save and shown again on the page; a WhatsApp service request
         // is kept and mailed to the vendor, and a request with a field missing is not.
         [Fact]
@@ -240,7 +240,7 @@ namespace TelreVo.Tests
             Assert.Contains("Shop " + number, Data.LastMail("requests@vendor.example"));
         }
 
-        // Job J007-11: the admin adds a web user with its rights; the user is kept with the chosen
+        // The admin adds a web user with its rights; the user is kept with the chosen
         // departments and the page goes to the user list; the same login again is refused, and so is
         // a malformed e-mail address.
         [Fact]
@@ -274,7 +274,7 @@ namespace TelreVo.Tests
             Assert.Equal("1|1", string.Join("|", Data.Table(db, "select dept_per, adminnotification from Mst_User where User_Login_Id='desk'").Rows[0].ItemArray.Select(v => v.ToString().Trim())));
         }
 
-        // Job J007-12: the admin uploads a CSV of manual punches, checks it, and saves it: each row's
+        // The admin uploads a CSV of manual punches, checks it, and saves it: each row's
         // in and out times become manual punches of the card; a row with no times (00:00) is left out.
         [Fact]
         public async Task AdminUploadsManualPunchesFromACsv()

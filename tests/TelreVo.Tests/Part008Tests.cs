@@ -11,7 +11,7 @@ namespace TelreVo.Tests
     /// <summary>Part 008's pages, driven as their users drive them.</summary>
     public class Part008Tests
     {
-        // Job J008-02: the admin sets the week-off and half-day shift of the chosen employees in one
+        // The admin sets the week-off and half-day shift of the chosen employees in one
         // batch; an employee left out keeps his own settings; a half-day shift of a two-letter code
         // is set too.
         [Fact]
@@ -34,7 +34,7 @@ namespace TelreVo.Tests
             Assert.EndsWith("|HD", Settings(db, chosen));
         }
 
-        // Job J008-01: the employee report chosen on Master.aspx in an Arabic session opens the Arabic
+        // The employee report chosen on Master.aspx in an Arabic session opens the Arabic
         // viewer with the employees and their shift type.
         [Fact]
         public async Task ArabicEmployeeReportListsTheEmployees()
@@ -48,7 +48,7 @@ namespace TelreVo.Tests
             Assert.Matches("Asha Rao .*101 .*Fixed", report.Text);
         }
 
-        // Job J008-03: for the chosen employees the admin switches GPS tracking on and moves their
+        // For the chosen employees the admin switches GPS tracking on and moves their
         // shift over a date range; an employee left out keeps both.
         [Fact]
         public async Task AdminSwitchesGpsAndShiftForChosenStaff()
@@ -71,7 +71,7 @@ namespace TelreVo.Tests
             Assert.Equal("OFF", ShiftOn(db, other, off));
         }
 
-        // Job J008-04: the admin adds a branch: it is kept with its details, granted to the admin, and
+        // The admin adds a branch: it is kept with its details, granted to the admin, and
         // the page goes to the branch list; a second branch of the same name is refused; an edit
         // changes the branch in place.
         [Fact]
@@ -99,7 +99,7 @@ namespace TelreVo.Tests
             Assert.Equal("9 Lake Road", Data.Table(db, "select Address from Mst_Branch where BranchId=" + id).Rows[0][0]);
         }
 
-        // Job J008-05: the admin opens one employee's days over a range, types in and out times and
+        // The admin opens one employee's days over a range, types in and out times and
         // saves them: they become manual punches of the employee's card; saving the same times again
         // adds no second copy; a mistyped time is not reported as saved.
         [Fact]
@@ -126,7 +126,7 @@ namespace TelreVo.Tests
             }, punches.Rows.Cast<DataRow>().Select(r => r[0].ToString().Trim() + " " + ((DateTime)r[1]).ToString("yyyy-MM-dd HH:mm") + " " + r[2].ToString().Trim() + " " + r[3]));
         }
 
-        // Job J008-07: the admin reads today's event log (an employee deletion is in it), exports it
+        // The admin reads today's event log (an employee deletion is in it), exports it
         // as CSV, with each message as written, and clears it.
         [Fact]
         public async Task AdminReadsExportsAndClearsTheEventLog()
@@ -148,7 +148,7 @@ namespace TelreVo.Tests
             Assert.Equal(0, Data.Table(db, "select * from insert_Erp_Log").Rows.Count);
         }
 
-        // Job J008-08: the admin adds a holiday for the chosen employees: it is kept with their ids,
+        // The admin adds a holiday for the chosen employees: it is kept with their ids,
         // their day becomes a holiday (HLD), and an employee left out keeps the day as it was. A
         // second holiday lands on the holiday list with the first, whose row opens it for editing.
         [Fact]
@@ -174,7 +174,7 @@ namespace TelreVo.Tests
             Assert.Equal(day.ToString("dd/MM/yyyy"), page.Control("ctl00$MainContent$txtholidate")["value"]);
         }
 
-        // Job J008-09: the admin re-processes last month's first working days: a day punched on time
+        // The admin re-processes last month's first working days: a day punched on time
         // becomes present (P), a day begun forty minutes after the shift's start present but late
         // (P-LT), a working day with no punch absent (A), and a day of exactly the policy's present
         // duration (four hours) present. The punches come from a device. A full day's leave
@@ -200,7 +200,7 @@ namespace TelreVo.Tests
             Assert.Equal("CL", StatusOn(db, empId, newYear));
         }
 
-        // Job J008-10: the admin builds a shift pattern (night, then general) and generates a daily
+        // The admin builds a shift pattern (night, then general) and generates a daily
         // rotation from a date for the chosen employee: his working days take the pattern in turn,
         // his weekly offs stay off, and an employee left out keeps his shifts.
         [Fact]
@@ -231,7 +231,7 @@ namespace TelreVo.Tests
             Assert.DoesNotContain("NGT", before);
         }
 
-        // Job J008-11: the admin upgrades the company's database in one click, twice: it says so,
+        // The admin upgrades the company's database in one click, twice: it says so,
         // the company's data stays, and the first rows a new company gets (company, branch, shift,
         // administrator ...) are not added a second time.
         [Fact]
@@ -252,7 +252,7 @@ namespace TelreVo.Tests
             Assert.Equal("admin", Data.Table(db, "select User_Login_Id from Mst_User").Rows[0][0]);
         }
 
-        // Job J008-12: the admin imports employees from the CSV template: a new one is created with
+        // The admin imports employees from the CSV template: a new one is created with
         // his card number padded to eight digits and his new department and designation; importing
         // the row again with another name updates him instead of adding a second; a row whose branch
         // does not exist is refused.
@@ -281,7 +281,7 @@ namespace TelreVo.Tests
             Assert.Equal("Chitra S Das|00000201|Stores|Keeper|Saturday", Employees());
         }
 
-        // Job J008-13: a department head, signed in as an employee, approves a leave application
+        // A department head, signed in as an employee, approves a leave application
         // with a remark: the application is approved and dated, the applicant is mailed the status,
         // and the page goes on to the application list.
         [Fact]

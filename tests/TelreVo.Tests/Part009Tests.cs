@@ -23,7 +23,7 @@ namespace TelreVo.Tests
             Assert.Equal("EmployeeList.aspx", page.Path, ignoreCase: true);
         }
 
-        // Job J009-01: the admin master shows the brand, the company and the days left of the
+        // The admin master shows the brand, the company and the days left of the
         // trial; its search box opens the employee list; a browser without a session is sent to
         // the sign-in page.
         [Fact]
@@ -44,7 +44,7 @@ namespace TelreVo.Tests
                 Assert.Equal("Default.aspx", (await stranger.Get("Welcome.aspx")).Path, ignoreCase: true);
         }
 
-        // Job J009-02: the master counts today's GPS punches with a photo that wait for approval;
+        // The master counts today's GPS punches with a photo that wait for approval;
         // punches without a photo, already approved ones and other days' are not counted.
         [Fact]
         public async Task MasterCountsGpsPunchesWaitingForApproval()
@@ -66,7 +66,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J009-03: the subscription gate on every admin page: the trial (one month of 30.41
+        // The subscription gate on every admin page: the trial (one month of 30.41
         // days) holds until it is 4 days overdue, then the admin is sent to the expiry page; more
         // active employees than the subscription's users send the admin to the upgrade page.
         [Fact]
@@ -91,7 +91,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J009-05: when the vendor asks for it (paymentmode 1), the master opens the
+        // When the vendor asks for it (paymentmode 1), the master opens the
         // verification box; the OTP sent by SMS and mail verifies the company's e-mail and phone; a wrong
         // OTP is refused.
         [Fact]

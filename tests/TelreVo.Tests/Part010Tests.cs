@@ -12,7 +12,7 @@ namespace TelreVo.Tests
     /// <summary>
     /// Part 010: the employee master, OTP sign-in, the subscription checkout, the vendor's list of
     /// device serials, deleting an account, conveyance claims, the expiry message.
-    /// (J010-01, the web sign-up, is tested in SignUpTests.)
+    /// (The web sign-up is tested in SignUpTests.)
     /// </summary>
     public class Part010Tests
     {
@@ -43,7 +43,7 @@ namespace TelreVo.Tests
             return (site, mobile);
         }
 
-        // Job J010-02: the employee master shows the brand, the employee and the footer; log out
+        // The employee master shows the brand, the employee and the footer; log out
         // ends the session, and its pages then send the visitor to the sign-in page.
         [Fact]
         public async Task EmployeeMasterShowsTheEmployeeAndLogsOut()
@@ -65,7 +65,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J010-03: the admin signs in with an OTP instead of the password: a wrong OTP (after
+        // The admin signs in with an OTP instead of the password: a wrong OTP (after
         // which the OTP sent no longer signs in) and an expired one are refused, a new OTP is sent
         // on request and signs in once.
         [Fact]
@@ -114,7 +114,7 @@ namespace TelreVo.Tests
             return boxes.Select((box, i) => (box, i)).ToDictionary(b => b.box, b => otp[b.i].ToString());
         }
 
-        // Job J010-04: the checkout prices the company's package with the tax (18 %); a
+        // The checkout prices the company's package with the tax (18 %); a
         // dealer's coupon takes its 30 % off, an expired coupon none; paying goes on to the
         // payment page.
         [Fact]
@@ -152,7 +152,7 @@ namespace TelreVo.Tests
             return (decimal.Parse(page.TextOf("Label2")), decimal.Parse(page.TextOf("lblservicetax")), decimal.Parse(page.TextOf("lblpaidamount")));
         }
 
-        // Job J010-05: the vendor adds device serials that qualify for the free year, one by one
+        // The vendor adds device serials that qualify for the free year, one by one
         // or from a CSV file; a serial already listed, or none, is not added.
         [Fact]
         public async Task VendorListsDeviceSerialsForTheFreeYear()
@@ -178,7 +178,7 @@ namespace TelreVo.Tests
 
         // Posts a page back with a file, as a browser sends a form with a file input (multipart).
 
-        // Job J010-06: a customer deletes its own account with its corporate id, user name and
+        // A customer deletes its own account with its corporate id, user name and
         // password; a wrong password deletes nothing.
         [Fact]
         public async Task CustomerDeletesItsOwnAccount()
@@ -196,7 +196,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J010-07: an employee claims a conveyance amount; the claim is listed, dated today, as not approved.
+        // An employee claims a conveyance amount; the claim is listed, dated today, as not approved.
         [Fact]
         public async Task EmployeeClaimsConveyance()
         {
@@ -213,7 +213,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J010-08: the expiry message for a signed-in user, whose log out ends the session;
+        // The expiry message for a signed-in user, whose log out ends the session;
         // without a session the page sends the visitor to the sign-in page.
         [Fact]
         public async Task ExpiryMessageLogsTheUserOut()

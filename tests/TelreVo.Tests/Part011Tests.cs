@@ -35,7 +35,7 @@ namespace TelreVo.Tests
             return (Convert.ToInt32(employee[0]), employee[1].ToString());
         }
 
-        // Job J011-01: the admin approves a GPS punch, which becomes an attendance punch ('G')
+        // The admin approves a GPS punch, which becomes an attendance punch ('G')
         // and leaves the list, and deletes another.
         [Fact]
         public async Task AdminApprovesAndDeletesGpsPunches()
@@ -72,7 +72,7 @@ namespace TelreVo.Tests
         // A 1x1 PNG, as the page's camera script sends it.
         private const string Photo = "data:image/png;base64,iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==";
 
-        // Job J011-03: an employee checks in at the desk with a camera photo, then out; without
+        // An employee checks in at the desk with a camera photo, then out; without
         // a photo nothing is marked.
         [Fact]
         public async Task EmployeeChecksInAndOutAtTheDesk()
@@ -106,7 +106,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J011-04: an employee signed in with his mobile number changes his password on the
+        // An employee signed in with his mobile number changes his password on the
         // employee's page, from his menu (the old one is his code); a wrong old password changes nothing.
         [Fact]
         public async Task EmployeeChangesThePassword()
@@ -132,7 +132,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J011-05: the admin generates a month's duty roster: a day's row for every day of
+        // The admin generates a month's duty roster: a day's row for every day of
         // the month, the weekly offs OFF and the other days the employee's shift; generating
         // again replaces the rows; no date, no roster.
         [Fact]
@@ -164,7 +164,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J011-06: the field-tracking report pairs an employee's GPS punches of a day into
+        // The field-tracking report pairs an employee's GPS punches of a day into
         // trips and shows the total time and distance (haversine); another day has none.
         [Fact]
         public async Task AdminSeesTheDaysFieldTravel()

@@ -11,7 +11,7 @@ namespace TelreVo.Tests
 {
     /// <summary>
     /// Part 012: office-time policies, leave types, the database backup, the device chooser for
-    /// log downloads, the vehicle route map; and part 013's licence page (J013-01).
+    /// log downloads, the vehicle route map; and part 013's licence page.
     /// </summary>
     public class Part012Tests
     {
@@ -43,7 +43,7 @@ namespace TelreVo.Tests
             return serial;
         }
 
-        // Job J012-01: the list of office-time policies shows their times; the admin deletes a
+        // The list of office-time policies shows their times; the admin deletes a
         // policy, but not one an employee follows.
         [Fact]
         public async Task AdminListsAndDeletesOfficeTimePolicies()
@@ -73,7 +73,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J012-02: the admin adds leave types; a code of more than 3 letters, a code taken
+        // The admin adds leave types; a code of more than 3 letters, a code taken
         // and an eleventh type are refused.
         [Fact]
         public async Task AdminAddsLeaveTypesUpToTen()
@@ -103,7 +103,7 @@ namespace TelreVo.Tests
             return new Dictionary<string, string> { [Main + "txtleavecode"] = code, [Main + "txtleavename"] = "Leave " + code };
         }
 
-        // Job J012-04: the database is backed up into ~/Downloads, and the page lists the backup.
+        // The database is backed up into ~/Downloads, and the page lists the backup.
         [Fact]
         public async Task AdminBacksUpTheDatabase()
         {
@@ -118,7 +118,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J012-05: the chooser for log downloads offers the models of the company's devices;
+        // The chooser for log downloads offers the models of the company's devices;
         // a model without a download page is refused.
         [Fact]
         public async Task AdminChoosesADeviceModelToDownloadLogs()
@@ -135,7 +135,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J012-06: the route map of a vehicle shows its GPS points of the chosen days.
+        // The route map of a vehicle shows its GPS points of the chosen days.
         [Fact]
         public async Task AdminSeesAVehiclesRoute()
         {
@@ -163,7 +163,7 @@ namespace TelreVo.Tests
             return Regex.Matches(page.Html, @"<td>(\d+\.\d+, \d+\.\d+)</td>").Select(m => m.Groups[1].Value).ToArray();
         }
 
-        // Job J013-01: the licence page of a local install with no licence registered shows -1
+        // The licence page of a local install with no licence registered shows -1
         // days left and asks for a registration key against a request key; the form's required
         // fields are checked before anything is registered (no key is made here).
         [Fact]

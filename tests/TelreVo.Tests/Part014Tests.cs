@@ -91,7 +91,7 @@ namespace TelreVo.Tests
                 ("@m", model), ("@s", serial));
         }
 
-        // Job J014-01: today's absent list shows an employee with no punch today; the CSV export
+        // Today's absent list shows an employee with no punch today; the CSV export
         // lists the same; the delete button removes the checked employee.
         [Fact]
         public async Task AbsentListShowsExportsAndDeletes()
@@ -110,7 +110,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J014-02: after a device punch and the attendance process, today's present list
+        // After a device punch and the attendance process, today's present list
         // shows the employee with the in time, and the CSV export lists the same; an employee
         // without a punch is not on it.
         [Fact]
@@ -135,7 +135,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J014-04: a T52 device's USB log is uploaded: the punches within the dates go into the
+        // A T52 device's USB log is uploaded: the punches within the dates go into the
         // raw punches with the machine number and are listed; without a machine number the upload
         // is refused.
         [Fact]
@@ -163,7 +163,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J014-05: a branch that a machine uses is refused with the code's message and kept;
+        // A branch that a machine uses is refused with the code's message and kept;
         // a free branch is deleted.
         [Fact]
         public async Task BranchListDeletesOnlyFreeBranches()
@@ -191,7 +191,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J014-06: bonuses are added for employees and listed; the same bonus again in the
+        // Bonuses are added for employees and listed; the same bonus again in the
         // same month is refused, and a bonus without a type is refused.
         [Fact]
         public async Task BonusesAreAddedAndDuplicatesRefused()
@@ -230,7 +230,7 @@ namespace TelreVo.Tests
             return await Submit(site, path, "Btnadd", ("DropDownList1", model));
         }
 
-        // Jobs J014-10, J014-11, J014-12: the device choosers offer the company's device models
+        // The device choosers offer the company's device models
         // and lead to the page for the chosen model (photo enrolment, hardware setup, FCARD
         // users); a model a page does not serve gets its notice.
         [Fact]
@@ -258,7 +258,7 @@ namespace TelreVo.Tests
                     Assert.Equal("Default.aspx", (await stranger.Get(path)).Path, ignoreCase: true);
         }
 
-        // Job J014-13: the FCARD users page lists the company's FCARD devices, and its device
+        // The FCARD users page lists the company's FCARD devices, and its device
         // commands reach the FCARD service (ObraTo), whose answer for a device that is not online
         // the page shows.
         [Fact]
@@ -281,7 +281,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J014-14: the master-data report chooser opens the report viewer of the language
+        // The master-data report chooser opens the report viewer of the language
         // the sign-in sets, with the chosen report (the company's departments).
         [Fact]
         public async Task MasterReportOpensTheViewer()
@@ -297,7 +297,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Jobs J014-15, J008-06 and J017-09 (the employee's branch): the admin's menu opens the
+        // The admin's menu opens the
         // daily report page, whose attendance report shows the company's rows in the English
         // viewer; an employee signed in with his mobile number sees only his own row there, and
         // his own salary statement.
@@ -343,7 +343,7 @@ namespace TelreVo.Tests
             return report;
         }
 
-        // Job J014-03: the menu's GPS map: View Map for a day shows that day's GPS punches of the
+        // The menu's GPS map: View Map for a day shows that day's GPS punches of the
         // employees of the last report (temp_empid); the page opened again keeps the day.
         [Fact]
         public async Task GpsMapShowsTheDaysPunches()
@@ -365,7 +365,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J014-16: the salary set-ups are listed and the checked one deleted.
+        // The salary set-ups are listed and the checked one deleted.
         [Fact]
         public async Task PaySetupListDeletesCheckedSetup()
         {
@@ -386,7 +386,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J014-17: a web user added on User.aspx is listed and deleted; the first user (the
+        // A web user added on User.aspx is listed and deleted; the first user (the
         // company's admin) is refused.
         [Fact]
         public async Task UsersListKeepsTheAdmin()
@@ -407,7 +407,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J014-18: a new department is deleted; one an employee belongs to is kept.
+        // A new department is deleted; one an employee belongs to is kept.
         [Fact]
         public async Task DepartmentListKeepsDepartmentsInUse()
         {
@@ -426,7 +426,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J014-19: the admin changes the web password; a wrong old password is refused.
+        // The admin changes the web password; a wrong old password is refused.
         [Fact]
         public async Task AdminChangesPassword()
         {
@@ -442,7 +442,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J014-20: an employee signed in with his mobile number enters conveyance claims,
+        // An employee signed in with his mobile number enters conveyance claims,
         // which are kept for him and listed with their status.
         [Fact]
         public async Task EmployeeEntersConveyanceClaims()

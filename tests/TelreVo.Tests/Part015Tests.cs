@@ -78,7 +78,7 @@ namespace TelreVo.Tests
             return domain;
         }
 
-        // Job J015-01 (and the back-office sign-in): a wrong password is refused; the dashboard
+        // The back-office sign-in: a wrong password is refused; the dashboard
         // lists the new company, blocks and unblocks it, and updates its account (date, months,
         // users); the update needs a corporate id; Delete removes the company.
         [Fact]
@@ -118,7 +118,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Jobs J015-02 and J015-03: an account whose year runs out within the dates (its date set
+        // An account whose year runs out within the dates (its date set
         // a year back on the dashboard) is on the expiring lists of User.aspx (Admin_User) and
         // ExpireAccount; a new account is on ExpireAccount's list of accounts created in the range.
         [Fact]
@@ -146,7 +146,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J015-04: today's sign-ups show the new account with its partner and expiry; Delete
+        // Today's sign-ups show the new account with its partner and expiry; Delete
         // account marks it deleted (Active 2).
         [Fact]
         public async Task DailyAccountsListAndSoftDelete()
@@ -164,7 +164,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J015-06: asking free accounts for e-mail and phone verification flags a new (free)
+        // Asking free accounts for e-mail and phone verification flags a new (free)
         // account and leaves one renewed on another date alone.
         [Fact]
         public async Task FreeAccountsAreFlaggedForVerification()
@@ -186,7 +186,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J015-07: a manual payment renews the account (users, date, twelve months, active)
+        // A manual payment renews the account (users, date, twelve months, active)
         // and mails the accounts office; an unknown corporate id is refused.
         [Fact]
         public async Task ManualPaymentRenewsTheAccount()
@@ -208,7 +208,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J015-08: the corporate ids of an uploaded CSV are listed and their accounts marked
+        // The corporate ids of an uploaded CSV are listed and their accounts marked
         // deleted.
         [Fact]
         public async Task AccountsOfAnUploadedListAreDeleted()
@@ -238,7 +238,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J015-09: the six user-count prices are saved; a missing price is refused.
+        // The six user-count prices are saved; a missing price is refused.
         [Fact]
         public async Task PricesAreSaved()
         {
@@ -266,7 +266,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J015-10: a company's WhatsApp-service request (sent from its SMS settings page) is
+        // A company's WhatsApp-service request (sent from its SMS settings page) is
         // listed in the back-office, which saves a remark on it.
         [Fact]
         public async Task WhatsappRequestGetsARemark()
@@ -298,7 +298,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Jobs J015-11 and J015-12: a partner signs in (a wrong password refused), takes on a new
+        // A partner signs in (a wrong password refused), takes on a new
         // company by renewing it, sees it among its customers, and changes its password (a wrong
         // old one refused).
         [Fact]
@@ -331,7 +331,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J015-13: the vendor admin changes the back-office password (a wrong old one is
+        // The vendor admin changes the back-office password (a wrong old one is
         // refused; another back-office user keeps its own) and signs in with the new one; the test
         // puts the old one back.
         [Fact]

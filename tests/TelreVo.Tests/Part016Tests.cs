@@ -8,7 +8,7 @@ namespace TelreVo.Tests
     /// <summary>Part 016: the RT-series device server page, which works only before 2026.</summary>
     public class Part016Tests
     {
-        // Job J016-01: the device server answers a device's connect and log queries ("0" for a
+        // The device server answers a device's connect and log queries ("0" for a
         // device not connected) and opens its device port (ServerPort 7788) only while
         // DateTime.Now.Year < 2026; from 2026 on the page answers nothing and the port stays shut.
         [Fact]

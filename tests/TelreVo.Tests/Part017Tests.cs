@@ -47,7 +47,7 @@ namespace TelreVo.Tests
             Assert.Contains("API Saved Successfully", Alerts(saved));
         }
 
-        // Job J017-01: a designation is added and listed, a second one of the same name is refused,
+        // A designation is added and listed, a second one of the same name is refused,
         // and an edit renames it.
         [Fact]
         public async Task DesignationIsAddedAndEdited()
@@ -70,7 +70,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Jobs J007-13 and J017-02: in a company with visitor access (VisitorAccess 1) two visitors
+        // In a company with visitor access (VisitorAccess 1) two visitors
         // are registered on Vtms.aspx and the visitor report lists and exports them; with 0 the
         // visitor pages send the admin back to the dashboard.
         [Fact]
@@ -105,7 +105,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J017-03: a night shift is added with its times and listed; a code that is not three
+        // A night shift is added with its times and listed; a code that is not three
         // characters is refused; the shift opens for editing with its times and Update saves a
         // change; a code already used is refused and changes no shift.
         [Fact]
@@ -137,7 +137,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J017-06: leave is applied for an employee within the balance (entered on the leave
+        // Leave is applied for an employee within the balance (entered on the leave
         // opening page): the application is kept and mailed to the department head and the branch;
         // more days than the balance are refused.
         [Fact]
@@ -178,7 +178,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J017-07: the day's log of a GPS device (its punches with status and coordinates) is
+        // The day's log of a GPS device (its punches with status and coordinates) is
         // listed.
         [Fact]
         public async Task GpsDeviceLogIsListed()
@@ -197,8 +197,8 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J017-08: today's gate activity pairs an employee's punch at the in gate with the one
-        // at the out gate, and the export gives the same rows; so does the daily access report (J007-04).
+        // Today's gate activity pairs an employee's punch at the in gate with the one
+        // at the out gate, and the export gives the same rows; so does the daily access report.
         [Fact]
         public async Task GateActivityPairsInAndOut()
         {
@@ -236,7 +236,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J017-09: pay slips are mailed to the employees with an e-mail address, each with
+        // Pay slips are mailed to the employees with an e-mail address, each with
         // its slip as a PDF, through the company's mail settings.
         [Fact]
         public async Task PaySlipsAreMailed()

@@ -12,7 +12,7 @@ namespace TelreVo.Tests
     {
         private static readonly string[] MasterProcedures = { "select_OTP", "Insert_User_info", "loginOTP_User_info", "Insert_setcon_Multiuser" };
 
-        // Issue 4: a company signed up gets every procedure that live code calls (procedures.txt,
+        // A company signed up gets every procedure that live code calls (procedures.txt,
         // from the callers' parameter lists; "?" where a caller passes its arguments in SQL text),
         // with its callers' parameter names and OUTPUT parameters; the master's are in the master.
         [Fact]

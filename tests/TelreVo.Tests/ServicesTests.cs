@@ -74,7 +74,7 @@ namespace TelreVo.Tests
                 ("@e", empId), ("@d", day.ToString("yyyyMMdd"))).Rows[0];
         }
 
-        // Job J001-05: the admin's dashboard counts today's staff, present and absent within his
+        // The admin's dashboard counts today's staff, present and absent within his
         // branches and departments, and the trial days left; an unknown corporate id gets zeros.
         [Fact]
         public async Task DashboardCountsTodaysAttendance()
@@ -93,7 +93,7 @@ namespace TelreVo.Tests
             Assert.All(unknown, value => Assert.Equal("0", value));
         }
 
-        // Job J001-06: an employee's profile photo is stored from the app and sent back with his
+        // An employee's profile photo is stored from the app and sent back with his
         // profile; his phone number is updated.
         [Fact]
         public async Task EmployeeUpdatesPhotoAndPhone()
@@ -108,7 +108,7 @@ namespace TelreVo.Tests
             Assert.Equal("5551234", Data.Table(company, "select PhoneNo from Mst_Employee where EmpCode='E1'").Rows[0][0]);
         }
 
-        // Job J001-07: an employee punches in and out by GPS from the app: both punches are kept
+        // An employee punches in and out by GPS from the app: both punches are kept
         // with their place, and the day is worked out from them.
         [Fact]
         public async Task EmployeePunchesByGps()
@@ -129,7 +129,7 @@ namespace TelreVo.Tests
             Assert.Equal("P", row["Status"].ToString().Trim());
             Assert.Equal(570, Convert.ToInt32(row["HoursWorked"]));
         }
-        // Job J001-10: the admin marks an employee's in and out times by hand from the app: the
+        // The admin marks an employee's in and out times by hand from the app: the
         // punches are kept as manual ones and the day is worked out (present, hours worked).
         [Fact]
         public async Task AdminMarksAttendanceByHand()
@@ -147,7 +147,7 @@ namespace TelreVo.Tests
             Assert.Equal(540, Convert.ToInt32(row["HoursWorked"]));
         }
 
-        // Job J001-11: the daily report lists each employee's times, status and hours for a day;
+        // The daily report lists each employee's times, status and hours for a day;
         // the monthly one sums each employee's present days; an employee sees his own month; the
         // temperature report lists the day's device punches with a body temperature.
         [Fact]
@@ -182,7 +182,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J001-12 and its rules: punches from a device are processed for a day: in and out on
+        // Punches from a device are processed for a day: in and out on
         // time is present; 45 minutes after the shift's start is present-late with 45 minutes late;
         // within the policy's grace is not late; no punch is absent.
         [Fact]
@@ -210,7 +210,7 @@ namespace TelreVo.Tests
             Assert.Equal(0, Convert.ToInt32(carol["LateArrival"]));
             Assert.Equal("A", dan["Status"].ToString().Trim());
         }
-        // Job J001-08: the admin switches live GPS tracking on for an employee, with its interval;
+        // The admin switches live GPS tracking on for an employee, with its interval;
         // the app reads the switch, and the list shows who is tracked.
         [Fact]
         public async Task AdminSwitchesGpsTracking()
@@ -227,7 +227,7 @@ namespace TelreVo.Tests
             Assert.Equal("15", profile.GetProperty("minuts").GetString());
         }
 
-        // Job J001-09: the admin sees the day's GPS punches waiting, approves one (it leaves the
+        // The admin sees the day's GPS punches waiting, approves one (it leaves the
         // waiting list, stays in the report) and deletes the other.
         [Fact]
         public async Task AdminApprovesGpsPunches()
@@ -249,7 +249,7 @@ namespace TelreVo.Tests
             Assert.Equal("Site 09:00", report.EnumerateArray().Single().GetProperty("location").GetString());
         }
 
-        // Job J001-14: leave types are made (the code is the key); an employee without a leave
+        // Leave types are made (the code is the key); an employee without a leave
         // balance is refused; the admin applies for him, the application waits, and once approved
         // his days are marked with the leave code.
         [Fact]
@@ -275,7 +275,7 @@ namespace TelreVo.Tests
             Assert.Equal("CL", Attendance(company, alice, day)["Status"].ToString().Trim());
         }
 
-        // Job J001-15: companies and branches are added from the app; a new branch joins the
+        // Companies and branches are added from the app; a new branch joins the
         // admin's branches and belongs to the company named.
         [Fact]
         public async Task CompaniesAndBranchesAreAdded()
@@ -292,7 +292,7 @@ namespace TelreVo.Tests
             Assert.Equal("1,2", Data.Table(company, "select Branch_per from Mst_User where User_Login_Id='boss'").Rows[0][0]);
         }
 
-        // Job J001-16: departments and designations are added, renamed and listed; a name already
+        // Departments and designations are added, renamed and listed; a name already
         // there is refused; a new department joins the admin's departments, so its staff show in
         // his reports.
         [Fact]
@@ -312,7 +312,7 @@ namespace TelreVo.Tests
             Assert.Equal("Alice", daily.Single().Element("EmployeeName").Value);
         }
 
-        // Job J001-17: a shift (a three-letter code, as the duty roster reads them) and an
+        // A shift (a three-letter code, as the duty roster reads them) and an
         // office-time policy are added from the app (a shift code already there is refused); an
         // employee on the new shift is late by the minutes after its own start.
         [Fact]
@@ -344,7 +344,7 @@ namespace TelreVo.Tests
             Assert.Equal(20, Convert.ToInt32(row["LateArrival"]));
         }
 
-        // Job J001-18: a holiday is given to chosen employees: it is listed, and their day turns
+        // A holiday is given to chosen employees: it is listed, and their day turns
         // to a holiday while the others' does not; deleting it takes it off the list.
         [Fact]
         public async Task HolidaysForChosenEmployees()
@@ -364,7 +364,7 @@ namespace TelreVo.Tests
             Assert.Empty(JsonDocument.Parse(await Text("HolidayList", ("loginname", company), ("username", "boss"))).RootElement.EnumerateArray());
         }
 
-        // Job J001-19 and the trial's staff limit: employees are added, changed, listed and
+        // Employees are added, changed, listed and
         // deleted from the app; a code or card already there is refused; past the number of
         // staff the trial allows (10), no more are added.
         [Fact]
@@ -395,7 +395,7 @@ namespace TelreVo.Tests
             Assert.DoesNotContain("E1", list.EnumerateArray().Select(e => e.GetProperty("EmpCode").GetString()));
         }
 
-        // Job J001-20: the admin saves the company's SMS gateway and mail settings and reads them
+        // The admin saves the company's SMS gateway and mail settings and reads them
         // back; a user who is not an admin of the company saves nothing.
         [Fact]
         public async Task SmsAndMailSettings()
@@ -415,7 +415,7 @@ namespace TelreVo.Tests
             Assert.Equal("hr@example.com", saved.Element("Smtp_Email").Value);
         }
 
-        // Job J001-21 and the device offer: a device whose serial is on the free-subscription
+        // The device offer: a device whose serial is on the free-subscription
         // list is added and listed; a device number or serial already there is refused, and a
         // serial not on the list is refused the offer.
         [Fact]
@@ -438,14 +438,14 @@ namespace TelreVo.Tests
             JsonElement added = JsonDocument.Parse(await Text("getDeviceList", ("loginname", company), ("username", "boss"))).RootElement.EnumerateArray().Single();
             Assert.Equal(serial, added.GetProperty("Device_SerialNo").GetString());
             Assert.Equal("Front door", added.GetProperty("Device_Name").GetString());
-            // Job J001-22: a user enrolled on the device from the app (once it has checked in) becomes an employee of the company.
+            // A user enrolled on the device from the app (once it has checked in) becomes an employee of the company.
             await AddEmployee(company, "E1", "101", "Alice");
             Data.Table(Data.Master, "insert into tbl_fkdevice_status(device_id, device_name, connected, last_update_time) values(@d, 'PAFIS', 1, getdate())", ("@d", serial));
             Assert.StartsWith("User :205 Upload complete", await Text("Enroll_Photo_InDevice", ("DeviceModelNo", "PAFIS"), ("SerialNumber", serial), ("EnrollNumber", "205"),
                 ("EmployeeName", "Ravi"), ("user_privilege", "USER"), ("ImageBase64", "AQID")));
             Assert.Equal("Ravi", Data.Table(company, "select EmpName from Mst_Employee where CardNo='00000205'").Rows[0][0]);
         }
-        // Job J001-03: an admin who forgot his password gets his sign-in details by mail at the
+        // An admin who forgot his password gets his sign-in details by mail at the
         // company's address (an unknown address gets none); he changes it from the app (not with a
         // wrong old password) and signs in with the new one only.
         [Fact]
@@ -468,7 +468,7 @@ namespace TelreVo.Tests
             Assert.NotEqual("1", (await Strings("LoginNew", ("loginname", company), ("username", "boss"), ("pwd", "Secret1")))[0]);
         }
 
-        // Jobs J001-25 and J001-30: a phone's IMEI is checked against the vendor's whitelist, by
+        // A phone's IMEI is checked against the vendor's whitelist, by
         // the mobile API and by its own service.
         [Fact]
         public async Task ImeiWhitelist()
@@ -481,7 +481,7 @@ namespace TelreVo.Tests
             Assert.Equal("0", (await Post("Vtp.asmx", "VTPIMEICheck", ("IMEINo", imei + "9"))).Elements().Single().Value);
         }
 
-        // Job J001-26: the pages' cascading drop-downs list the signed-in admin's companies, and the
+        // The pages' cascading drop-downs list the signed-in admin's companies, and the
         // branches of the chosen company among his, and the lists of his company's database;
         // without a session there is nothing to list.
         [Fact]
@@ -513,7 +513,7 @@ namespace TelreVo.Tests
             }
         }
 
-        // Job J001-27: a caller runs its SQL on the connection it gives and reads rows back; SQL
+        // A caller runs its SQL on the connection it gives and reads rows back; SQL
         // that fails is answered with a fault, not as uploaded.
         [Fact]
         public async Task SqlRunOnTheCallersConnection()
@@ -527,7 +527,7 @@ namespace TelreVo.Tests
             Assert.Equal(new[] { "General", "Stores" }, rows.Descendants("Dept_Name").Select(e => e.Value));
         }
 
-        // Job J001-28: a device client uploads punches (one already there is not stored twice) and
+        // A device client uploads punches (one already there is not stored twice) and
         // reads a device's punches and an employee's day back; a day's in and out entered for an
         // employee replace that day's earlier entry.
         [Fact]
@@ -551,7 +551,7 @@ namespace TelreVo.Tests
             Assert.Equal(new[] { "09:20", "18:05" }, entered.Rows.Cast<DataRow>().Select(r => r["T"].ToString()));
         }
 
-        // Job J001-31: a device's punches on the days asked are exported from the punch database.
+        // A device's punches on the days asked are exported from the punch database.
         [Fact]
         public async Task DevicePunchesAreExported()
         {
@@ -563,7 +563,7 @@ namespace TelreVo.Tests
             Assert.Equal("09:00", punch.Element("PunchTime").Value);
         }
 
-        // Job J001-29: one manual punch is stored by card number in the main database; an unknown
+        // One manual punch is stored by card number in the main database; an unknown
         // card is refused.
         [Fact]
         public async Task ManualPunchByCardNumber()
@@ -577,7 +577,7 @@ namespace TelreVo.Tests
             Assert.Equal("2026-01-05 09:00", punch["T"]);
         }
 
-        // Job J001-32: the site's own mail goes out from its account; a company's mail goes out
+        // The site's own mail goes out from its account; a company's mail goes out
         // through the company's own SMTP settings, those the admin saved from the app.
         [Fact]
         public async Task MailIsSent()
@@ -602,7 +602,7 @@ namespace TelreVo.Tests
             Assert.Contains("hr@" + company + ".example", mail);
             Assert.Contains("Alice came in at 09:00", Data.LastMail(staff));
         }
-        // Job J001-01: a company signs up from the app: an OTP goes to its mail (a wrong OTP and a
+        // A company signs up from the app: an OTP goes to its mail (a wrong OTP and a
         // caller without the app's key are refused), its account is made, a corporate id already
         // taken is refused, and its admin signs in.
         [Fact]
@@ -622,7 +622,7 @@ namespace TelreVo.Tests
             Assert.Equal(email, Data.Table(Data.Master, "select CompanyEmail from User_Info where Domain=@d", ("@d", corporateId)).Rows[0][0]);
         }
 
-        // Job J001-04: an employee's phone registers its push token (an unknown user is refused):
+        // An employee's phone registers its push token (an unknown user is refused):
         // the app's check of the token passes for that phone only, and signing out drops it.
         [Fact]
         public async Task PhoneRegistersForPushes()
@@ -639,7 +639,7 @@ namespace TelreVo.Tests
             Assert.Equal("0", await valid(token));
         }
 
-        // Job J001-12 on the older endpoint (Android.asmx) and the rules of its attendance engine:
+        // A day processed on the older endpoint (Android.asmx) and the rules of its attendance engine:
         // processing a day of another month makes that month's roster, and works out present,
         // late (against the shift's start) and absent from device punches.
         [Fact]
@@ -663,7 +663,7 @@ namespace TelreVo.Tests
                 ("@e", dan), ("@m", day.Month), ("@y", day.Year)).Rows[0][0]));
         }
 
-        // Job J001-23: the admin saves a day time zone (its periods) and a week time zone (the day
+        // The admin saves a day time zone (its periods) and a week time zone (the day
         // zone for each weekday) for the door access, and reads them back.
         [Fact]
         public async Task AccessTimeZones()
@@ -681,7 +681,7 @@ namespace TelreVo.Tests
             Assert.Equal("0", week.Element("sun").Value);
         }
 
-        // Job J001-24: a tablet stores an employee's fingerprint templates; a second enrolment is
+        // A tablet stores an employee's fingerprint templates; a second enrolment is
         // refused unless it asks to replace them; the tablets read the templates stored after the
         // last one they have.
         [Fact]

@@ -7,7 +7,7 @@ namespace TelreVo.Tests
 {
     public class SignUpTests
     {
-        // Job J010-01: a new company signs up on the web: the OTP mail (a wrong OTP refused), its
+        // A new company signs up on the web: the OTP mail (a wrong OTP refused), its
         // database built from DbScript.sql with the admin entered, and its master User_Info row.
         [Fact]
         public async Task CompanySignsUpOnTheWeb()
@@ -19,7 +19,7 @@ namespace TelreVo.Tests
             Assert.Equal("Web Test Co", Data.Table(corporateId, "select companyname from mst_company").Rows[0][0]);
         }
 
-        // Jobs J003-03/04/05 and the dashboard (J004 welcome): a company signs up with a mobile
+        // A company signs up with a mobile
         // number and an OTP, sets its password, and its admin signs in to the dashboard; a wrong
         // password is refused.
         [Fact]
@@ -35,7 +35,7 @@ namespace TelreVo.Tests
                 Assert.True(page.Status == HttpStatusCode.OK, page.Message);
                 Assert.Contains("DAYS REMAINING", page.Html);
                 Assert.Equal(1, Data.Table("sk" + mobile, "select count(*) from mst_company").Rows[0][0]);
-                // Its first user logs in from the app (J001-02) and its renewal is quoted (J003-09).
+                // Its first user logs in from the app and its renewal is quoted.
                 Assert.Equal("1", (await MobileApiTests.Call("LoginNew", ("loginname", "sk" + mobile), ("username", "admin"), ("pwd", "admin")))[0]);
                 Page quote = await site.Get("CloudPayment.aspx?loginname=sk" + mobile);
                 Assert.Equal("CloudPayment.aspx", quote.Path, ignoreCase: true);
