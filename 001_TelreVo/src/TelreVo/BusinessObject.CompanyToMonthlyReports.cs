@@ -31,8 +31,7 @@ namespace TelreVo
                 Database.ExecuteNonQuery(constr, "Insert_Mst_Company", commandParameters);
                 // @STATUS is the 36th and last entry, at index 35. Adding or moving a parameter
                 // shifts this index. The procedure has to set @STATUS, or the parse fails.
-                int status = int.Parse(commandParameters[35].Value.ToString());
-				return status;
+                return int.Parse(commandParameters[35].Value.ToString());
 			}
 			catch(SqlException e)
 			{
@@ -60,8 +59,7 @@ namespace TelreVo
                 Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Mst_Company", commandParameters);
                 // @STATUS sits at index 36 here because @CompanyId and @PPF come before it. Moving
                 // either one shifts the index.
-                int status = int.Parse(commandParameters[36].Value.ToString());
-				return status;
+                return int.Parse(commandParameters[36].Value.ToString());
 			}
 			catch(SqlException e)
 			{
@@ -104,8 +102,7 @@ namespace TelreVo
             {
                 Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Email_Config", commandParameters);
                 // @STATUS is the eighth entry, at index 7, after the seven inputs.
-                int status = int.Parse(commandParameters[7].Value.ToString());
-                return status;
+                return int.Parse(commandParameters[7].Value.ToString());
             }
             catch (SqlException e)
             {

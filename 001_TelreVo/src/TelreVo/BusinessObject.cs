@@ -21,17 +21,17 @@ public partial class BusinessObject
 
     public static DateTime formatChardate(string mdate)
     {
+        string day;
         string year;
         string month;
-        string days;
         DateTime sDate = new DateTime();
 
 
-        days = mdate.Substring(3, 2);
-        year = mdate.Substring(0, 2);
-        month = mdate.Substring(6, 4);
+        month = mdate.Substring(3, 2);
+        day = mdate.Substring(0, 2);
+        year = mdate.Substring(6, 4);
 
-        DateTime.TryParse((days + "/" + year + "/" + month), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out sDate);
+        DateTime.TryParse((month + "/" + day + "/" + year), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out sDate);
         return sDate;
     }
 

@@ -425,32 +425,32 @@ namespace TelreVo
             // The first three rows of Mst_LeaveType supply the three leave columns of the report.
             // The query sets no order, so which codes count as first, second and third depends on
             // the order the rows come back in.
-            DataTable dtn = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),  @" select    LTypeCode   from  Mst_LeaveType");
+            DataTable dtleave = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),  @" select    LTypeCode   from  Mst_LeaveType");
             // A single space stands for a missing leave type when fewer than three rows exist. It
             // is used both as the column alias and as the value compared with the trimmed
             // LEAVECODE.
             string leave1 = " ";
             string leave2 = " ";
             string leave3 = " ";
-            if (dtn.Rows.Count > 0)
+            if (dtleave.Rows.Count > 0)
             {
                 try
                 {
                     // Rows past the third are read but not used, so leave types beyond three only
                     // show up in totalleave.
-                    for (int i = 0; i <= dtn.Rows.Count - 1; i++)
+                    for (int i = 0; i <= dtleave.Rows.Count - 1; i++)
                     {
                         if (i == 0)
                         {
-                            leave1 = dtn.Rows[i]["LTypeCode"].ToString();
+                            leave1 = dtleave.Rows[i]["LTypeCode"].ToString();
                         }
                         if (i == 1)
                         {
-                            leave2 = dtn.Rows[i]["LTypeCode"].ToString();
+                            leave2 = dtleave.Rows[i]["LTypeCode"].ToString();
                         }
                         if (i == 2)
                         {
-                            leave3 = dtn.Rows[i]["LTypeCode"].ToString();
+                            leave3 = dtleave.Rows[i]["LTypeCode"].ToString();
                         }
                     }
 

@@ -93,12 +93,7 @@ namespace TelreVo
             parms[0].Value = DeptId;
             try
             {
-                // This empty table is replaced by the result of ExecuteDataTable, so it is never
-                // returned itself.
-                DataTable dt = new DataTable();
-
-                dt = Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Department", parms);
-                return dt;
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Department", parms);
             }
             catch (SqlException sqlex)
             {
@@ -119,11 +114,7 @@ namespace TelreVo
         {
             try
             {
-                DataTable dt = new DataTable();
-
-
-                dt = Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Department_All", null);
-                return dt;
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Department_All", null);
             }
             catch (SqlException sqlex)
             {
@@ -228,12 +219,9 @@ namespace TelreVo
                 parms[1].Value = todate;
                 try
                 {
-                DataTable dt = new DataTable();
-
                 // Both dates are required on every call. A null string leaves the parameter value
                 // null rather than DBNull.
-                dt = Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_MonthlySubPerformanceReport_SmartimeSingle", parms);
-                return dt;
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_MonthlySubPerformanceReport_SmartimeSingle", parms);
                 }
                 catch (SqlException sqlex)
                 {
@@ -271,10 +259,7 @@ namespace TelreVo
             parms[1].Value = todate;
             try
             {
-                DataTable dt = new DataTable();
-
-                dt = Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_MonthlySubPerformanceReport_TerraCore_Report", parms);
-                return dt;
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_MonthlySubPerformanceReport_TerraCore_Report", parms);
             }
             catch (SqlException sqlex)
             {
@@ -352,10 +337,7 @@ namespace TelreVo
             parms[0].Value = DesigId;
             try
             {
-                DataTable dt = new DataTable();
-
-                dt = Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Designation", parms);
-                return dt;
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Designation", parms);
             }
             catch (SqlException sqlex)
             {
@@ -375,11 +357,7 @@ namespace TelreVo
         {
             try
             {
-                DataTable dt = new DataTable();
-
-
-                dt = Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Designation_All", null);
-                return dt;
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Designation_All", null);
             }
             catch (SqlException sqlex)
             {
@@ -557,10 +535,7 @@ namespace TelreVo
             parms[0].Value = BankID;
             try
             {
-                DataTable dt = new DataTable();
-
-                dt = Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Bank", parms);
-                return dt;
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Bank", parms);
             }
             catch (SqlException sqlex)
             {
@@ -580,11 +555,7 @@ namespace TelreVo
         {
             try
             {
-                DataTable dt = new DataTable();
-
-
-                dt = Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Bank_All", null);
-                return dt;
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Bank_All", null);
             }
             catch (SqlException sqlex)
             {
@@ -752,10 +723,7 @@ namespace TelreVo
             parms[0].Value = BranchId;
             try
             {
-                DataTable dt = new DataTable();
-
-                dt = Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Branch", parms);
-                return dt;
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Branch", parms);
             }
             catch (SqlException sqlex)
             {
@@ -775,11 +743,7 @@ namespace TelreVo
         {
             try
             {
-                DataTable dt = new DataTable();
-
-
-                dt = Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Branch_All", null);
-                return dt;
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Branch_All", null);
             }
             catch (SqlException sqlex)
             {
@@ -1017,10 +981,7 @@ namespace TelreVo
             parms[0].Value = CompanyId;
             try
             {
-                DataTable dt = new DataTable();
-
-                dt = Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Company", parms);
-                return dt;
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Company", parms);
             }
             catch (SqlException sqlex)
             {
@@ -1040,11 +1001,7 @@ namespace TelreVo
         {
             try
             {
-                DataTable dt = new DataTable();
-
-
-                dt = Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Company_All", null);
-                return dt;
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Company_All", null);
             }
             catch (SqlException sqlex)
             {
@@ -1170,11 +1127,7 @@ namespace TelreVo
         {
             try
             {
-                DataTable dt = new DataTable();
-
-
-                dt = Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_EmploymentType_All", null);
-                return dt;
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_EmploymentType_All", null);
             }
             catch (SqlException sqlex)
             {
@@ -1228,10 +1181,7 @@ namespace TelreVo
             parms[0].Value = EmploymentTypeId;
             try
             {
-                DataTable dt = new DataTable();
-
-                dt = Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_EmploymentType", parms);
-                return dt;
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_EmploymentType", parms);
             }
             catch (SqlException sqlex)
             {

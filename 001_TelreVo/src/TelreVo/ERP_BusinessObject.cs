@@ -39,7 +39,7 @@ namespace TelreVo
             (string ClientLoginId, string ClientLoginPassword)
         {
             // Get the cached sql parameters
-            SqlParameter[] arParams = (SqlParameter[])Database.GetCacheParameter("Select_Mst_ValidateUser");
+            SqlParameter[] arParams = Database.GetCacheParameter("Select_Mst_ValidateUser");
 
             // Check if the parameters were cached previously
             if (arParams == null)
@@ -84,7 +84,7 @@ namespace TelreVo
             (string ClientLoginId, string ClientLoginPassword)
         {
             // Get the cached sql parameters
-            SqlParameter[] arParams = (SqlParameter[])Database.GetCacheParameter("Select_Emp_ValidatePassword");
+            SqlParameter[] arParams = Database.GetCacheParameter("Select_Emp_ValidatePassword");
 
             // Check if the parameters were cached previously
             if (arParams == null)
@@ -123,7 +123,7 @@ namespace TelreVo
            (string ClientLoginId, string ClientLoginPassword, string constr)
         {
             // Get the cached sql parameters
-            SqlParameter[] arParams = (SqlParameter[])Database.GetCacheParameter("Select_Emp_ValidatePassword");
+            SqlParameter[] arParams = Database.GetCacheParameter("Select_Emp_ValidatePassword");
 
             // Check if the parameters were cached previously
             if (arParams == null)
@@ -156,9 +156,9 @@ namespace TelreVo
 
         public static int[] Select_Daily_Attendance_Count(string constr, string Att_Date, string selectBranch, string selectDepartment, string userName, string pwd)
         {
-            int[] vt = new int[9];
+            int[] counts = new int[9];
             // Get the cached sql parameters
-            SqlParameter[] arParams = (SqlParameter[])Database.GetCacheParameter("ERP_Select_Daily_Attendance_Count");
+            SqlParameter[] arParams = Database.GetCacheParameter("ERP_Select_Daily_Attendance_Count");
 
             // Check if the parameters were cached previously
             if (arParams == null)
@@ -197,16 +197,16 @@ namespace TelreVo
             try
             {
                 Database.ExecuteNonQuery(constr, "ERP_Select_Daily_Attendance_Count", arParams);
-                vt[0] = int.Parse(arParams[5].Value.ToString());
-                vt[1] = int.Parse(arParams[6].Value.ToString());
-                vt[2] = int.Parse(arParams[7].Value.ToString());
-                vt[3] = int.Parse(arParams[8].Value.ToString());
-                vt[4] = int.Parse(arParams[9].Value.ToString());
-                vt[5] = int.Parse(arParams[10].Value.ToString());
-                vt[6] = int.Parse(arParams[11].Value.ToString());
-                vt[7] = int.Parse(arParams[12].Value.ToString());
-                vt[8] = int.Parse(arParams[13].Value.ToString());
-                return vt;
+                counts[0] = int.Parse(arParams[5].Value.ToString());
+                counts[1] = int.Parse(arParams[6].Value.ToString());
+                counts[2] = int.Parse(arParams[7].Value.ToString());
+                counts[3] = int.Parse(arParams[8].Value.ToString());
+                counts[4] = int.Parse(arParams[9].Value.ToString());
+                counts[5] = int.Parse(arParams[10].Value.ToString());
+                counts[6] = int.Parse(arParams[11].Value.ToString());
+                counts[7] = int.Parse(arParams[12].Value.ToString());
+                counts[8] = int.Parse(arParams[13].Value.ToString());
+                return counts;
             }
             catch (SqlException err)
             {
@@ -373,7 +373,7 @@ namespace TelreVo
         public static int ChangePassword(string Password, int UserId)
         {
             // Get the cached sql parameters
-            SqlParameter[] arParams = (SqlParameter[])Database.GetCacheParameter("ChangePassword");
+            SqlParameter[] arParams = Database.GetCacheParameter("ChangePassword");
 
             // Check if the parameters were cached previously
             if (arParams == null)
@@ -423,7 +423,7 @@ namespace TelreVo
         public static int ChangePasswordMobile(string Password, int UserId, string constr)
         {
             // Get the cached sql parameters
-            SqlParameter[] arParams = (SqlParameter[])Database.GetCacheParameter("ChangePassword");
+            SqlParameter[] arParams = Database.GetCacheParameter("ChangePassword");
 
             // Check if the parameters were cached previously
             if (arParams == null)
@@ -472,7 +472,7 @@ namespace TelreVo
         public static int Update_EmpPassword(string Password, string UserId)
         {
             // Get the cached sql parameters
-            SqlParameter[] arParams = (SqlParameter[])Database.GetCacheParameter("Update_EmpPassword");
+            SqlParameter[] arParams = Database.GetCacheParameter("Update_EmpPassword");
 
             // Check if the parameters were cached previously
             if (arParams == null)
@@ -522,7 +522,7 @@ namespace TelreVo
         public static DataTable ValidatePassword(int UserId, string Password)
         {
             // Get the cached sql parameters
-            SqlParameter[] arParams = (SqlParameter[])Database.GetCacheParameter("Select_ValidatePassword");
+            SqlParameter[] arParams = Database.GetCacheParameter("Select_ValidatePassword");
 
             // Check if the parameters were cached previously
             if (arParams == null)
@@ -568,7 +568,7 @@ namespace TelreVo
         public static DataTable ValidatePasswordMobile(int UserId, string Password, string Str)
         {
             // Get the cached sql parameters
-            SqlParameter[] arParams = (SqlParameter[])Database.GetCacheParameter("Select_ValidatePassword");
+            SqlParameter[] arParams = Database.GetCacheParameter("Select_ValidatePassword");
 
             // Check if the parameters were cached previously
             if (arParams == null)
@@ -609,7 +609,7 @@ namespace TelreVo
         {
             Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
             // Get the cached sql parameters
-            SqlParameter[] arParams = (SqlParameter[])Database.GetCacheParameter("select_OTP");
+            SqlParameter[] arParams = Database.GetCacheParameter("select_OTP");
 
             // Check if the parameters were cached previously
             if (arParams == null)
@@ -648,17 +648,17 @@ namespace TelreVo
 
         public static DataSet Insert_GPSpunchAttendance(string constr, string Cardno, string PunchDatetime, string lan, string long1, string location, string ImeiNo, string remark1, string imagepath, string Attendance_Mode)
         {
-            DataSet dt = new DataSet();
+            DataSet ds = new DataSet();
             try
             {
-                SqlConnection con1 = new SqlConnection(constr);
+                SqlConnection con = new SqlConnection(constr);
 
 
                 SqlCommand cmd = new SqlCommand();
                 SqlDataAdapter da = new SqlDataAdapter();
 
 
-                cmd = new SqlCommand("Insert_Tran_ManualPunch_loc_1", con1);
+                cmd = new SqlCommand("Insert_Tran_ManualPunch_loc_1", con);
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("@Cardno", Cardno);
                 cmd.Parameters.AddWithValue("@PunchDatetime", PunchDatetime);
@@ -670,10 +670,10 @@ namespace TelreVo
                 cmd.Parameters.AddWithValue("@imagepath", imagepath);
                 cmd.Parameters.AddWithValue("@Attendance_Mode", Attendance_Mode);
                 da = new SqlDataAdapter(cmd);
-                da.Fill(dt);
+                da.Fill(ds);
 
-                con1.Close();
-                return dt;
+                con.Close();
+                return ds;
 
             }
             catch (SqlException err)
@@ -713,7 +713,7 @@ namespace TelreVo
                             "End try BEGIN CATCH ErrorHandler: SET NOCOUNT OFF  " +
                             "SELECT @STATUS =-1 ROLLBACK TRAN btrninsert RETURN  " +
                             "END CATCH  ");
-                        dt = Insert_GPSpunchAttendance(constr, Cardno, PunchDatetime, lan, long1, location, ImeiNo, remark1, imagepath, Attendance_Mode);
+                        ds = Insert_GPSpunchAttendance(constr, Cardno, PunchDatetime, lan, long1, location, ImeiNo, remark1, imagepath, Attendance_Mode);
                     }
                     catch (Exception ex)
                     {
@@ -726,13 +726,13 @@ namespace TelreVo
                     throw new DatabaseException("Error in Insert_GPSpunchAttendance ", err);
                 }
             }
-            return dt;
+            return ds;
         }
 
         public static int Insert_Desk_Attendance(string constr, int empid, DateTime EntryTime)
         {
             // Get the cached sql parameters
-            SqlParameter[] arParams = (SqlParameter[])Database.GetCacheParameter("Insert_DeskAttendance");
+            SqlParameter[] arParams = Database.GetCacheParameter("Insert_DeskAttendance");
 
             // Check if the parameters were cached previously
             if (arParams == null)
@@ -779,7 +779,7 @@ namespace TelreVo
         public static int Insert_Tran_ManualPunch(string constr, string Cardno, string PunchDatetime, string machineno, string ISManual, string P_Day, string temp, string inOut, string DeviceIp_SRNo)
         {
             // Get the cached sql parameters
-            SqlParameter[] arParams = (SqlParameter[])Database.GetCacheParameter("Insert_Tran_ManualPunch");
+            SqlParameter[] arParams = Database.GetCacheParameter("Insert_Tran_ManualPunch");
 
             // Check if the parameters were cached previously
             if (arParams == null)
@@ -829,7 +829,7 @@ namespace TelreVo
         public static int Insert_convence_Register(string constr, string Empid, string PunchDatetime, string Remakr1, int amount)
         {
             // Get the cached sql parameters
-            SqlParameter[] arParams = (SqlParameter[])Database.GetCacheParameter("Insert_convence_Register");
+            SqlParameter[] arParams = Database.GetCacheParameter("Insert_convence_Register");
 
             // Check if the parameters were cached previously
             if (arParams == null)
@@ -878,7 +878,7 @@ namespace TelreVo
         public static int DeleteMst_Department(int DeptId)
         {
             // Get the cached sql parameters
-            SqlParameter[] arParams = (SqlParameter[])Database.GetCacheParameter("Delete_Mst_Department");
+            SqlParameter[] arParams = Database.GetCacheParameter("Delete_Mst_Department");
 
             // Check if the parameters were cached previously
             if (arParams == null)
