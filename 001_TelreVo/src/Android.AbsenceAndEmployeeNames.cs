@@ -43,46 +43,46 @@ public partial class Android : System.Web.Services.WebService
 
         string[] retdata = new string[1];
         int i = 0;
-        string str11 = "N/A";
-        string str134 = "";
+        string locationName = "N/A";
+        string connstr = "";
         if (loginname == "5550001234")
         {
-            str134 = this.setcon();
+            connstr = this.setcon();
         }
         else
         {
-            str134 = this.setcon_Multiuser(loginname.Trim());
+            connstr = this.setcon_Multiuser(loginname.Trim());
         }
         try
         {
-            SqlConnectionStringBuilder objs1 = new SqlConnectionStringBuilder(str134);
-            string DatabaseName1 = objs1.InitialCatalog;
-            string path7a = Server.MapPath("~/GPSPUNCH/" + DatabaseName1);
-            if (!System.IO.Directory.Exists(path7a))
+            SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(connstr);
+            string DatabaseName1 = connectionBuilder.InitialCatalog;
+            string gpsPunchFolder = Server.MapPath("~/GPSPUNCH/" + DatabaseName1);
+            if (!System.IO.Directory.Exists(gpsPunchFolder))
             {
-                System.IO.Directory.CreateDirectory(path7a);
+                System.IO.Directory.CreateDirectory(gpsPunchFolder);
             }
         }
         catch (Exception ex)
         {
         }
-        str11 = temp1;
+        locationName = temp1;
         try
         {
-            str11 = str11.Replace("'", "");
-            str11 = str11.Replace("(", "");
-            str11 = str11.Replace(")", "");
-            str11 = str11.Replace("&", "");
-            str11 = str11.Replace(",", "");
+            locationName = locationName.Replace("'", "");
+            locationName = locationName.Replace("(", "");
+            locationName = locationName.Replace(")", "");
+            locationName = locationName.Replace("&", "");
+            locationName = locationName.Replace(",", "");
         }
         catch (Exception ex)
         {
         }
 
-        retdata[0] = str11;
-        if (log.Length > 1 && lan.Length > 1 && str11.Length > 0)
+        retdata[0] = locationName;
+        if (log.Length > 1 && lan.Length > 1 && locationName.Length > 0)
         {
-            DataTable dtemp = Database.ExecuteTextDataTable(str134, "select cardno,empname,Branchid,ActiveFlag,Empid,DeviceToken,type ,adminnotification From mst_employee  where Empcode='" + EscapeSqlText(username.Trim()) + "'");
+            DataTable dtemp = Database.ExecuteTextDataTable(connstr, "select cardno,empname,Branchid,ActiveFlag,Empid,DeviceToken,type ,adminnotification From mst_employee  where Empcode='" + EscapeSqlText(username.Trim()) + "'");
             if (dtemp.Rows.Count > 0)
             {
                 try
@@ -92,7 +92,7 @@ public partial class Android : System.Web.Services.WebService
                         if (dtemp.Rows[0]["adminnotification"].ToString() == "1")
                         {
                             string p = "";
-                            p = " Gps Attendance Mark From :" + str11.ToString() + ", Remark : " + remark1;
+                            p = " Gps Attendance Mark From :" + locationName.ToString() + ", Remark : " + remark1;
                             if (dtemp.Rows[0]["type"].ToString() == "1")
                             {
                                 CommonFunctions obj = new CommonFunctions();
@@ -110,7 +110,7 @@ public partial class Android : System.Web.Services.WebService
                 {
                 } try
                 {
-                    DataTable dtemp1 = Database.ExecuteTextDataTable(str134, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dtemp.Rows[i]["Branchid"].ToString() + "  and len(DeviceToken)>10");
+                    DataTable dtemp1 = Database.ExecuteTextDataTable(connstr, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dtemp.Rows[i]["Branchid"].ToString() + "  and len(DeviceToken)>10");
                     if (dtemp1.Rows.Count > 0)
                     {
                         for (int j = 0; j <= dtemp1.Rows.Count - 1; j++)
@@ -118,7 +118,7 @@ public partial class Android : System.Web.Services.WebService
                             if (dtemp1.Rows[j]["adminnotification"].ToString() == "1")
                             {
                                 string p = "";
-                                p = "Gps Attendance Mark From :" + str11.ToString() + ", Remark : " + remark1;
+                                p = "Gps Attendance Mark From :" + locationName.ToString() + ", Remark : " + remark1;
                                 if (dtemp1.Rows[j]["type"].ToString() == "1")
                                 {
                                     CommonFunctions obj = new CommonFunctions();
@@ -142,29 +142,29 @@ public partial class Android : System.Web.Services.WebService
                     string DatabaseName = "";
                     try
                     {
-                        SqlConnectionStringBuilder objs1 = new SqlConnectionStringBuilder(str134);
-                        DatabaseName = objs1.InitialCatalog;
-                        string path7 = Server.MapPath("~/GPSPUNCH/" + DatabaseName);
-                        if (!System.IO.Directory.Exists(path7))
+                        SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(connstr);
+                        DatabaseName = connectionBuilder.InitialCatalog;
+                        string gpsPunchFolder = Server.MapPath("~/GPSPUNCH/" + DatabaseName);
+                        if (!System.IO.Directory.Exists(gpsPunchFolder))
                         {
-                            System.IO.Directory.CreateDirectory(path7);
+                            System.IO.Directory.CreateDirectory(gpsPunchFolder);
                         }
                     }
                     catch (Exception ex)
                     {
                     }
 
-                    string path77 = "~/GPSPUNCH/" + DatabaseName + "/";
+                    string gpsPunchVirtualPath = "~/GPSPUNCH/" + DatabaseName + "/";
                     int maxid = 0;
 
                     if (Photo.Length > 100)
                     {
                         if (maxid > 0)
                         {
-                            SqlConnectionStringBuilder objs = new SqlConnectionStringBuilder(str134);
+                            SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(connstr);
                             byte[] imageBytes = Convert.FromBase64String(Photo);
                             imageBytes = CreateThumbnail(imageBytes, 50);
-                            string DatabaseName1 = objs.InitialCatalog;
+                            string DatabaseName1 = connectionBuilder.InitialCatalog;
                             System.IO.File.WriteAllBytes(Server.MapPath("~/GPSPUNCH/" + DatabaseName1 + "/" + maxid.ToString() + ".Jpg"), imageBytes);
                         }
                     }
@@ -176,28 +176,28 @@ public partial class Android : System.Web.Services.WebService
                             double EmpId = double.Parse(dtemp.Rows[0]["empid"].ToString());
                             try
                             {
-                                DataTable dsAPI = Database.ExecuteTextDataTable(str134, "Select * from  Sms_Api");
-                                DataTable dssft = Database.ExecuteTextDataTable(str134, "Select * from mst_shift order by shiftcode");
+                                DataTable dsAPI = Database.ExecuteTextDataTable(connstr, "Select * from  Sms_Api");
+                                DataTable dssft = Database.ExecuteTextDataTable(connstr, "Select * from mst_shift order by shiftcode");
 
                                 try
                                 {
-                                    Process_Data.GenerateDutyRegisterforMonthFast(EmpId, DateTime.Parse(temp2), DateTime.Parse(temp2), str134, 0);
+                                    Process_Data.GenerateDutyRegisterforMonthFast(EmpId, DateTime.Parse(temp2), DateTime.Parse(temp2), connstr, 0);
                                 }
                                 catch (Exception ex)
                                 {
                                 }
                                 try
                                 {
-                                     Database.ExecuteText(str134, "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + dtemp.Rows[0]["cardno"].ToString() + "','" + DateTime.Parse(temp2.ToString()).ToString("yyyy-MM-dd HH:mm:ss") + "','N','G','1')");
+                                     Database.ExecuteText(connstr, "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + dtemp.Rows[0]["cardno"].ToString() + "','" + DateTime.Parse(temp2.ToString()).ToString("yyyy-MM-dd HH:mm:ss") + "','N','G','1')");
  
-                                    Database.ExecuteText(str134, " Update Tran_ManualPunch_loc Set temp2=1  Where id=" + maxid + "");
+                                    Database.ExecuteText(connstr, " Update Tran_ManualPunch_loc Set temp2=1  Where id=" + maxid + "");
                                 }
                                 catch (Exception ex)
                                 {
                                     retdata[0] = ex.ToString();
                                     return retdata;
                                 }
-                                Process_Data.CalculateAttendanceFast(EmpId, DateTime.Parse(temp2), DateTime.Parse(temp2), str134, dsAPI, dssft, 0, 0);
+                                Process_Data.CalculateAttendanceFast(EmpId, DateTime.Parse(temp2), DateTime.Parse(temp2), connstr, dsAPI, dssft, 0, 0);
                             }
                             catch (Exception ex)
                             {
@@ -342,23 +342,23 @@ public partial class Android : System.Web.Services.WebService
     public string[] UpdateEmpPhoto(string loginname, string EmpCode, string Photo)
     {
         string[] retdata = new string[1];
-        string str134 = "";
+        string connstr = "";
         if (loginname == "5550001234")
         {
-            str134 = this.setcon();
+            connstr = this.setcon();
         }
         else
         {
-            str134 = this.setcon_Multiuser(loginname.Trim());
+            connstr = this.setcon_Multiuser(loginname.Trim());
         }
         try
         {
-            SqlConnectionStringBuilder objs1 = new SqlConnectionStringBuilder(str134);
-            string DatabaseName1 = objs1.InitialCatalog;
-            string path7a = Server.MapPath("~/UserPhoto/" + DatabaseName1);
-            if (!System.IO.Directory.Exists(path7a))
+            SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(connstr);
+            string DatabaseName1 = connectionBuilder.InitialCatalog;
+            string userPhotoFolder = Server.MapPath("~/UserPhoto/" + DatabaseName1);
+            if (!System.IO.Directory.Exists(userPhotoFolder))
             {
-                System.IO.Directory.CreateDirectory(path7a);
+                System.IO.Directory.CreateDirectory(userPhotoFolder);
             }
         }
         catch (Exception ex)
@@ -369,14 +369,14 @@ public partial class Android : System.Web.Services.WebService
             String str = Photo.ToString();
             if (str.Length > 10)
             {
-                SqlConnectionStringBuilder objs1 = new SqlConnectionStringBuilder(str134);
-                string DatabaseName = objs1.InitialCatalog;
+                SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(connstr);
+                string DatabaseName = connectionBuilder.InitialCatalog;
                 byte[] imageBytes = Convert.FromBase64String(str);
                 System.IO.File.WriteAllBytes(UserPhotoPath(DatabaseName, EmpCode.Trim() + ".Jpg"), imageBytes);
                 retdata[0] = "Profile Photo Update Successfully";
                 try
                 {
-                    Database.ExecuteText(str134, "update mst_employee  set  ProfilePic=null  Where Empcode='" + EscapeSqlText(EmpCode.Trim()) + "'");
+                    Database.ExecuteText(connstr, "update mst_employee  set  ProfilePic=null  Where Empcode='" + EscapeSqlText(EmpCode.Trim()) + "'");
                 }
                 catch (Exception ex)
                 {
@@ -394,23 +394,23 @@ public partial class Android : System.Web.Services.WebService
     public string[] UpdateEmpPhoto_user(string loginname, string EmpCode, string Photo)
     {
         string[] retdata = new string[1];
-        string str134 = "";
+        string connstr = "";
         if (loginname == "5550001234")
         {
-            str134 = this.setcon();
+            connstr = this.setcon();
         }
         else
         {
-            str134 = this.setcon_Multiuser(loginname.Trim());
+            connstr = this.setcon_Multiuser(loginname.Trim());
         }
         try
         {
-            SqlConnectionStringBuilder objs1 = new SqlConnectionStringBuilder(str134);
-            string DatabaseName1 = objs1.InitialCatalog;
-            string path7a = Server.MapPath("~/UserPhoto/" + DatabaseName1);
-            if (!System.IO.Directory.Exists(path7a))
+            SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(connstr);
+            string DatabaseName1 = connectionBuilder.InitialCatalog;
+            string userPhotoFolder = Server.MapPath("~/UserPhoto/" + DatabaseName1);
+            if (!System.IO.Directory.Exists(userPhotoFolder))
             {
-                System.IO.Directory.CreateDirectory(path7a);
+                System.IO.Directory.CreateDirectory(userPhotoFolder);
             }
         }
         catch (Exception ex)
@@ -421,14 +421,14 @@ public partial class Android : System.Web.Services.WebService
             String str = Photo.ToString();
             if (str.Length > 10)
             {
-                SqlConnectionStringBuilder objs1 = new SqlConnectionStringBuilder(str134);
-                string DatabaseName = objs1.InitialCatalog;
+                SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(connstr);
+                string DatabaseName = connectionBuilder.InitialCatalog;
                 byte[] imageBytes = Convert.FromBase64String(str);
                 System.IO.File.WriteAllBytes(UserPhotoPath(DatabaseName, EmpCode.Trim() + "_1.Jpg"), imageBytes);
                 retdata[0] = "Profile Photo Update Successfully";
                 try
                 {
-                    Database.ExecuteText(str134, "update mst_employee  set  ProfilePic=null  Where Empcode='" + EscapeSqlText(EmpCode.Trim()) + "'");
+                    Database.ExecuteText(connstr, "update mst_employee  set  ProfilePic=null  Where Empcode='" + EscapeSqlText(EmpCode.Trim()) + "'");
                 }
                 catch (Exception ex)
                 {
@@ -737,16 +737,16 @@ public partial class Android : System.Web.Services.WebService
     public string[] GetleaveCode(string loginname, string username)
     {
         string[] retdata;
-        string strleavecode = "";
+        string connstr = "";
         if (loginname == "5550001234")
         {
-            strleavecode = setcon();
+            connstr = setcon();
         }
         else
         {
-            strleavecode = setcon_Multiuser(loginname.Trim());
+            connstr = setcon_Multiuser(loginname.Trim());
         }
-        System.Data.DataTable dtleavecode = Database.ExecuteTextDataTable(strleavecode, "Select LTypeCode from Mst_LeaveType Order by  LTypeCode ");
+        System.Data.DataTable dtleavecode = Database.ExecuteTextDataTable(connstr, "Select LTypeCode from Mst_LeaveType Order by  LTypeCode ");
 
         retdata = new string[dtleavecode.Rows.Count + 1];
         retdata[0] = dtleavecode.Rows.Count.ToString();
@@ -764,16 +764,16 @@ public partial class Android : System.Web.Services.WebService
         string[] retdata;
         string Branchid = "";
         string Departmentid = "";
-        string strleavecode = "";
+        string connstr = "";
         if (loginname == "5550001234")
         {
-            strleavecode = setcon();
+            connstr = setcon();
         }
         else
         {
-            strleavecode = setcon_Multiuser(loginname.Trim());
+            connstr = setcon_Multiuser(loginname.Trim());
         }
-        DataTable dtper = Database.ExecuteTextDataTable(strleavecode, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
+        DataTable dtper = Database.ExecuteTextDataTable(connstr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
         if (dtper.Rows.Count > 0)
         {
             string BranchList = "";
@@ -804,24 +804,24 @@ public partial class Android : System.Web.Services.WebService
                 Departmentid = "0";
             }
             BranchList = Branchid;
-            System.Data.DataTable dtleavecode = Database.ExecuteTextDataTable(strleavecode, "Select Empcode +' : ' +Empname as EmployeeName from Mst_employee where      Branchid in(" + Branchid + ") " +
+            System.Data.DataTable employeeNames = Database.ExecuteTextDataTable(connstr, "Select Empcode +' : ' +Empname as EmployeeName from Mst_employee where      Branchid in(" + Branchid + ") " +
 "   and  Deptid in(" + Departmentid + ")   Order by empcode  ");
 
-            retdata = new string[dtleavecode.Rows.Count + 1];
-            retdata[0] = dtleavecode.Rows.Count.ToString();
-            for (int k = 0; k <= dtleavecode.Rows.Count - 1; k++)
+            retdata = new string[employeeNames.Rows.Count + 1];
+            retdata[0] = employeeNames.Rows.Count.ToString();
+            for (int k = 0; k <= employeeNames.Rows.Count - 1; k++)
             {
-                retdata[k + 1] = dtleavecode.Rows[k]["EmployeeName"].ToString();
+                retdata[k + 1] = employeeNames.Rows[k]["EmployeeName"].ToString();
             }
         }
         else
         {
-            System.Data.DataTable dtleavecode = Database.ExecuteTextDataTable(strleavecode, "Select Empcode +' : ' +Empname as EmployeeName from Mst_employee where empcode='" + EscapeSqlText(username) + "' Order by empcode  ");
-            retdata = new string[dtleavecode.Rows.Count + 1];
-            retdata[0] = dtleavecode.Rows.Count.ToString();
-            for (int k = 0; k <= dtleavecode.Rows.Count - 1; k++)
+            System.Data.DataTable employeeNames = Database.ExecuteTextDataTable(connstr, "Select Empcode +' : ' +Empname as EmployeeName from Mst_employee where empcode='" + EscapeSqlText(username) + "' Order by empcode  ");
+            retdata = new string[employeeNames.Rows.Count + 1];
+            retdata[0] = employeeNames.Rows.Count.ToString();
+            for (int k = 0; k <= employeeNames.Rows.Count - 1; k++)
             {
-                retdata[k + 1] = dtleavecode.Rows[k]["EmployeeName"].ToString();
+                retdata[k + 1] = employeeNames.Rows[k]["EmployeeName"].ToString();
             }
         }
         return retdata;
@@ -835,22 +835,22 @@ public partial class Android : System.Web.Services.WebService
     public string[] GetEmployeeNamenew(string loginname, string username)
     {
         string[] retdata;
-        string strleavecode = "";
+        string connstr = "";
         if (loginname == "5550001234")
         {
-            strleavecode = setcon();
+            connstr = setcon();
         }
         else
         {
-            strleavecode = setcon_Multiuser(loginname.Trim());
+            connstr = setcon_Multiuser(loginname.Trim());
         }
-        System.Data.DataTable dtleavecode = Database.ExecuteTextDataTable(strleavecode, "Select Empcode +' : ' +Empname as EmployeeName from Mst_employee    Order by empcode  ");
+        System.Data.DataTable employeeNames = Database.ExecuteTextDataTable(connstr, "Select Empcode +' : ' +Empname as EmployeeName from Mst_employee    Order by empcode  ");
 
-        retdata = new string[dtleavecode.Rows.Count + 1];
-        retdata[0] = dtleavecode.Rows.Count.ToString();
-        for (int k = 0; k <= dtleavecode.Rows.Count - 1; k++)
+        retdata = new string[employeeNames.Rows.Count + 1];
+        retdata[0] = employeeNames.Rows.Count.ToString();
+        for (int k = 0; k <= employeeNames.Rows.Count - 1; k++)
         {
-            retdata[k + 1] = dtleavecode.Rows[k]["EmployeeName"].ToString();
+            retdata[k + 1] = employeeNames.Rows[k]["EmployeeName"].ToString();
         }
         return retdata;
     }
@@ -861,22 +861,22 @@ public partial class Android : System.Web.Services.WebService
     public string[] GetEmployeeNamenew_getbycode(string loginname, string username)
     {
         string[] retdata;
-        string strleavecode = "";
+        string connstr = "";
         if (loginname == "5550001234")
         {
-            strleavecode = setcon();
+            connstr = setcon();
         }
         else
         {
-            strleavecode = setcon_Multiuser(loginname.Trim());
+            connstr = setcon_Multiuser(loginname.Trim());
         }
-        System.Data.DataTable dtleavecode = Database.ExecuteTextDataTable(strleavecode, "Select Empcode +' : ' +Empname as EmployeeName from Mst_employee where empcode='" + EscapeSqlText(username) + "' Order by empcode  ");
+        System.Data.DataTable employeeNames = Database.ExecuteTextDataTable(connstr, "Select Empcode +' : ' +Empname as EmployeeName from Mst_employee where empcode='" + EscapeSqlText(username) + "' Order by empcode  ");
 
-        retdata = new string[dtleavecode.Rows.Count + 1];
-        retdata[0] = dtleavecode.Rows.Count.ToString();
-        for (int k = 0; k <= dtleavecode.Rows.Count - 1; k++)
+        retdata = new string[employeeNames.Rows.Count + 1];
+        retdata[0] = employeeNames.Rows.Count.ToString();
+        for (int k = 0; k <= employeeNames.Rows.Count - 1; k++)
         {
-            retdata[k + 1] = dtleavecode.Rows[k]["EmployeeName"].ToString();
+            retdata[k + 1] = employeeNames.Rows[k]["EmployeeName"].ToString();
         }
         return retdata;
     }

@@ -30,11 +30,11 @@ public partial class Android : System.Web.Services.WebService
         DataTable dt = null;
         DataTable dtrec = new DataTable();
 
-        string[] ll = null;
-        ll = Date1.Split('/');
-        Date1 = sReplicate(ll[0].ToString(), 2) + "/" + sReplicate(ll[1].ToString(), 2) + "/" + ll[2].ToString();
-        int Ctryear;
-        Ctryear = DateTime.Parse(Date1).Year;
+        string[] dateParts = null;
+        dateParts = Date1.Split('/');
+        Date1 = sReplicate(dateParts[0].ToString(), 2) + "/" + sReplicate(dateParts[1].ToString(), 2) + "/" + dateParts[2].ToString();
+        int reportYear;
+        reportYear = DateTime.Parse(Date1).Year;
 
         string con = "";
         if (loginname == "9000012345")
@@ -46,8 +46,8 @@ public partial class Android : System.Web.Services.WebService
             con = setcon_Multiuser(loginname.Trim());
         }
         DataTable dt1 = Database.ExecuteTextDataTable(con, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlLiteral(username) + "'");
-        String as1 = Date1;
-        as1 = as1.Substring(3, 2) + "/" + as1.Substring(0, 2) + "/" + as1.Substring(6, 4);
+        String reportDate = Date1;
+        reportDate = reportDate.Substring(3, 2) + "/" + reportDate.Substring(0, 2) + "/" + reportDate.Substring(6, 4);
         if (dt1.Rows.Count > 0)
         {
             string str = "";
@@ -96,7 +96,7 @@ public partial class Android : System.Web.Services.WebService
            + " convert(char(5),punchdatetime,108) as punchTime,e.empname,e.empcode,e.cardno,dept_name,(select machineno from  tran_machinerawpunch where tran_machinerawpunchid=t.tran_machinerawpunchid) as Machineno "
             + " from tran_machinerawpunch t,Mst_employee e,mst_department d ,mst_machineType1 m "
            + " where  t.Machineno=m.machineno  and  e.cardno=t.cardno and e.deptid=d.deptid  "
-           + " and convert(char(10),punchdatetime,103) Between '" + as1.Trim() + "' and  '" + as1.Trim() + "' and  year(punchdatetime)=" + Ctryear + "   and ismanual='N' and  e.Branchid in (" + BranchId + ")   and  e.Deptid in  (" + deptid + ") order by   punchdatetime ");
+           + " and convert(char(10),punchdatetime,103) Between '" + reportDate.Trim() + "' and  '" + reportDate.Trim() + "' and  year(punchdatetime)=" + reportYear + "   and ismanual='N' and  e.Branchid in (" + BranchId + ")   and  e.Deptid in  (" + deptid + ") order by   punchdatetime ");
 
             if (dt.Rows.Count > 0)
             {
@@ -808,10 +808,10 @@ public partial class Android : System.Web.Services.WebService
 
 
         var body = new { data = new { message = message, is_background = false, title = title, user_id = user_id, check_in_time = "", Description = add, alert_id = 1, image = "" }, to = deviceId };
-        var serializer = JsonConvert.SerializeObject(body);
+        var jsonBody = JsonConvert.SerializeObject(body);
         using (var streamWriter = new StreamWriter(request.GetRequestStream()))
         {
-            streamWriter.Write(serializer);
+            streamWriter.Write(jsonBody);
             streamWriter.Flush();
         }
         using (var streamReader = new StreamReader(((HttpWebResponse)request.GetResponse()).GetResponseStream()))

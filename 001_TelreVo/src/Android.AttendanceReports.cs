@@ -25,7 +25,7 @@ public partial class Android : System.Web.Services.WebService
     [ScriptMethod(UseHttpGet = true, ResponseFormat = ResponseFormat.Json)]
     public string MonthlyDatewise(string loginname, string username, string Date1)
     {
-        string Admincardno = "";
+        string branchIds = "";
         string DXML = "";
         System.Data.DataTable dtemp = null;
     
@@ -51,14 +51,14 @@ public partial class Android : System.Web.Services.WebService
         {
 
             string combineBranchName = "";
-            if (dt_1.Rows[0]["Branch_per"].ToString().Trim() != "") { Admincardno = dt_1.Rows[0]["Branch_per"].ToString().Trim(); if (combineBranchName.Length > 0) { combineBranchName = "," + combineBranchName; } if (Admincardno.Length == 0) { Admincardno = "0"; } } else { Admincardno = "0"; }
+            if (dt_1.Rows[0]["Branch_per"].ToString().Trim() != "") { branchIds = dt_1.Rows[0]["Branch_per"].ToString().Trim(); if (combineBranchName.Length > 0) { combineBranchName = "," + combineBranchName; } if (branchIds.Length == 0) { branchIds = "0"; } } else { branchIds = "0"; }
 
             string dept = "";
             if (dt_1.Rows[0]["Department_per"].ToString().Trim() != "") { dept = dt_1.Rows[0]["Department_per"].ToString().Trim(); if (dept.Length == 0) { dept = "0"; } } else { dept = "0"; }
 
             string Date2 = Date1;
             Date2 = Date2.Substring(3, 2) + "/" + Date2.Substring(0, 2) + "/" + Date2.Substring(6, 4);
-            dtemp = Database.ExecuteTextDataTable(Conn_1, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and year(DateOFFICE)=" + int.Parse(Date2.Substring(6, 4)) + " and MONTH(dateoffice)=" + int.Parse(Date2.Substring(0, 2)) + " and  e.Branchid in(" + Admincardno + ")   and  e.Deptid in(" + dept + ") And e.Active=1  group by  EmpCode  ");
+            dtemp = Database.ExecuteTextDataTable(Conn_1, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and year(DateOFFICE)=" + int.Parse(Date2.Substring(6, 4)) + " and MONTH(dateoffice)=" + int.Parse(Date2.Substring(0, 2)) + " and  e.Branchid in(" + branchIds + ")   and  e.Deptid in(" + dept + ") And e.Active=1  group by  EmpCode  ");
         }
         else
         {
@@ -162,7 +162,7 @@ public partial class Android : System.Web.Services.WebService
     [ScriptMethod(UseHttpGet = true, ResponseFormat = ResponseFormat.Json)]
       public string Update_employeePhone(string loginname, string username, string Phoneno)
       {
-          string Admincardno = "";
+          string message = "";
           string Conn = "";
 
           if (loginname == "5550000000")
@@ -179,7 +179,7 @@ public partial class Android : System.Web.Services.WebService
           try
           {
               Database.ExecuteText(Conn, "update mst_employee  set  phoneno='" + EscapeSqlText(Phoneno) + "' where empcode='" + EscapeSqlText(username) + "'");
-              Admincardno = "Phone Number update successfully";
+              message = "Phone Number update successfully";
 
 
 
@@ -187,7 +187,7 @@ public partial class Android : System.Web.Services.WebService
           catch (Exception)
           {
           }
-          return Admincardno;
+          return message;
       
       }
 
@@ -197,7 +197,7 @@ public partial class Android : System.Web.Services.WebService
       public string DailyPresent(string loginname, string username, string Date1)
       {
 
-          string Admincardno = "";
+          string branchIds = "";
           string DXML = "";
           System.Data.DataTable dtemp = null;
           String[] str = null;
@@ -220,14 +220,14 @@ public partial class Android : System.Web.Services.WebService
           {
 
               string combineBranchName = "";
-              if (dt_1.Rows[0]["Branch_per"].ToString().Trim() != "") { Admincardno = dt_1.Rows[0]["Branch_per"].ToString().Trim(); if (combineBranchName.Length > 0) { combineBranchName = "," + combineBranchName; } if (Admincardno.Length == 0) { Admincardno = "0"; } } else { Admincardno = "0"; }
+              if (dt_1.Rows[0]["Branch_per"].ToString().Trim() != "") { branchIds = dt_1.Rows[0]["Branch_per"].ToString().Trim(); if (combineBranchName.Length > 0) { combineBranchName = "," + combineBranchName; } if (branchIds.Length == 0) { branchIds = "0"; } } else { branchIds = "0"; }
 
               string dept = "";
               if (dt_1.Rows[0]["Department_per"].ToString().Trim() != "") { dept = dt_1.Rows[0]["Department_per"].ToString().Trim(); if (dept.Length == 0) { dept = "0"; } } else { dept = "0"; }
 
               string Date2 = Date1;
               Date2 = Date2.Substring(3, 2) + "/" + Date2.Substring(0, 2) + "/" + Date2.Substring(6, 4);
-              dtemp = Database.ExecuteTextDataTable(Conn_1, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status, CASE WHEN dbo.convertTime(Ta.HOURSWORKED) ='' THEN '00:00' ELSE dbo.convertTime(Ta.HOURSWORKED) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and  me.Branchid in(" + Admincardno + ")   and  me.Deptid in(" + dept + ")  And convert(char(10),dateoffice,101)='" + EscapeSqlText(Date2) + "' and me.active=1 And  len(Ta.IN1)>6 order by Empcode");
+              dtemp = Database.ExecuteTextDataTable(Conn_1, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status, CASE WHEN dbo.convertTime(Ta.HOURSWORKED) ='' THEN '00:00' ELSE dbo.convertTime(Ta.HOURSWORKED) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and  me.Branchid in(" + branchIds + ")   and  me.Deptid in(" + dept + ")  And convert(char(10),dateoffice,101)='" + EscapeSqlText(Date2) + "' and me.active=1 And  len(Ta.IN1)>6 order by Empcode");
 
            
 
@@ -295,19 +295,19 @@ public partial class Android : System.Web.Services.WebService
 
             else
             {
-                String[] Empid ;
-                Empid= Employeename.Split(':');
+                String[] employeeNameParts ;
+                employeeNameParts= Employeename.Split(':');
 
-                dtemp = Database.ExecuteTextDataTable(Conn_1, "Select e.empcode as Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(Date2) + "'  and e.Empcode='" + EscapeSqlText(Empid[0].ToString().Trim()) + "' order by Punchdatetime desc");
+                dtemp = Database.ExecuteTextDataTable(Conn_1, "Select e.empcode as Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(Date2) + "'  and e.Empcode='" + EscapeSqlText(employeeNameParts[0].ToString().Trim()) + "' order by Punchdatetime desc");
 
             }
         }
         else
         {
-            String[] Empid;
-            Empid = Employeename.Split(':');
+            String[] employeeNameParts;
+            employeeNameParts = Employeename.Split(':');
 
-            dtemp = Database.ExecuteTextDataTable(Conn_1, "Select e.empcode as Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(Date2) + "'  and e.Empcode='" + EscapeSqlText(Empid[0].ToString().Trim()) + "' order by Punchdatetime desc");
+            dtemp = Database.ExecuteTextDataTable(Conn_1, "Select e.empcode as Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(Date2) + "'  and e.Empcode='" + EscapeSqlText(employeeNameParts[0].ToString().Trim()) + "' order by Punchdatetime desc");
         }
         dtemp.TableName = "norlelix";
 
@@ -366,19 +366,19 @@ public partial class Android : System.Web.Services.WebService
 
             else
             {
-                String[] Empid;
-                Empid = Employeename.Split(':');
+                String[] employeeNameParts;
+                employeeNameParts = Employeename.Split(':');
 
-                dtemp = Database.ExecuteTextDataTable(Conn_1, "Select t.Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time,ImageData from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(Date2) + "'  and e.Empcode='" + EscapeSqlText(Empid[0].ToString().Trim()) + "'");
+                dtemp = Database.ExecuteTextDataTable(Conn_1, "Select t.Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time,ImageData from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(Date2) + "'  and e.Empcode='" + EscapeSqlText(employeeNameParts[0].ToString().Trim()) + "'");
 
             }
         }
         else
         {
-            String[] Empid;
-            Empid = Employeename.Split(':');
+            String[] employeeNameParts;
+            employeeNameParts = Employeename.Split(':');
 
-            dtemp = Database.ExecuteTextDataTable(Conn_1, "Select t.Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time,ImageData from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(Date2) + "'  and e.Empcode='" + EscapeSqlText(Empid[0].ToString().Trim()) + "'");
+            dtemp = Database.ExecuteTextDataTable(Conn_1, "Select t.Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time,ImageData from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(Date2) + "'  and e.Empcode='" + EscapeSqlText(employeeNameParts[0].ToString().Trim()) + "'");
         }
         dtemp.TableName = "norlelix";
 
@@ -398,7 +398,7 @@ public partial class Android : System.Web.Services.WebService
     public string AllEmployee(string loginname, string username, string Date1)
     {
 
-        string Admincardno = "";
+        string branchIds = "";
         string DXML = "";
         System.Data.DataTable dtemp = null;
         String[] str = null;
@@ -423,14 +423,14 @@ public partial class Android : System.Web.Services.WebService
         if (dt_1.Rows.Count > 0)
         {
             string combineBranchName = "";
-            if (dt_1.Rows[0]["Branch_per"].ToString().Trim() != "") { Admincardno = dt_1.Rows[0]["Branch_per"].ToString().Trim(); if (combineBranchName.Length > 0) { combineBranchName = "," + combineBranchName; } if (Admincardno.Length == 0) { Admincardno = "0"; } } else { Admincardno = "0"; }
+            if (dt_1.Rows[0]["Branch_per"].ToString().Trim() != "") { branchIds = dt_1.Rows[0]["Branch_per"].ToString().Trim(); if (combineBranchName.Length > 0) { combineBranchName = "," + combineBranchName; } if (branchIds.Length == 0) { branchIds = "0"; } } else { branchIds = "0"; }
 
             string dept = "";
             if (dt_1.Rows[0]["Department_per"].ToString().Trim() != "") { dept = dt_1.Rows[0]["Department_per"].ToString().Trim(); if (dept.Length == 0) { dept = "0"; } } else { dept = "0"; }
 
             string Date2 = Date1;
             Date2 = Date2.Substring(3, 2) + "/" + Date2.Substring(0, 2) + "/" + Date2.Substring(6, 4);
-            dtemp = Database.ExecuteTextDataTable(Conn_1, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status, CASE WHEN dbo.convertTime(Ta.HOURSWORKED) ='' THEN '00:00' ELSE dbo.convertTime(Ta.HOURSWORKED) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and  me.Branchid in (" + Admincardno + ")   and  me.Deptid in (" + dept + ")  And convert(char(10),dateoffice,101)='" + EscapeSqlText(Date2) + "' and me.active=1 order by Empcode");
+            dtemp = Database.ExecuteTextDataTable(Conn_1, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status, CASE WHEN dbo.convertTime(Ta.HOURSWORKED) ='' THEN '00:00' ELSE dbo.convertTime(Ta.HOURSWORKED) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and  me.Branchid in (" + branchIds + ")   and  me.Deptid in (" + dept + ")  And convert(char(10),dateoffice,101)='" + EscapeSqlText(Date2) + "' and me.active=1 order by Empcode");
            
 
 
@@ -457,7 +457,7 @@ public partial class Android : System.Web.Services.WebService
     public string RegisterAdminforNotificationold(string loginname, string username, string mobileno, string DeviceToken, string type)
     {
 
-        string Admincardno = "";
+        string result = "";
         string Conn_1 = "";
 
         if (loginname == "5550000000")
@@ -483,7 +483,7 @@ public partial class Android : System.Web.Services.WebService
                 catch (Exception e1)
                 {
 
-                    Admincardno = e1.ToString();
+                    result = e1.ToString();
                 }
             }
 
@@ -496,9 +496,9 @@ public partial class Android : System.Web.Services.WebService
             catch (Exception e2)
             {
 
-                Admincardno = e2.ToString();
+                result = e2.ToString();
             }
-            Admincardno = "done";
+            result = "done";
 
 
         }
@@ -517,7 +517,7 @@ public partial class Android : System.Web.Services.WebService
                 catch (Exception e1)
                 {
 
-                    Admincardno = e1.ToString();
+                    result = e1.ToString();
                 }
 
                 try
@@ -528,16 +528,16 @@ public partial class Android : System.Web.Services.WebService
                 catch (Exception e2)
                 {
 
-                    Admincardno = e2.ToString();
+                    result = e2.ToString();
                 }
 
             }
-            Admincardno = "done";
+            result = "done";
 
 
 
         }
-        return Admincardno;
+        return result;
     
     }
 
@@ -627,7 +627,7 @@ public partial class Android : System.Web.Services.WebService
                 {
                 }
 
-                SqlConnection svg = new SqlConnection(Conn);
+                SqlConnection connection = new SqlConnection(Conn);
 
                 try
                 {
@@ -635,7 +635,7 @@ public partial class Android : System.Web.Services.WebService
                     byte[] bytes = Convert.FromBase64String(Photo);
                     bytes = CreateThumbnail(bytes,40);
                     sqlcom.CommandText = "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImageData,ImeiNo,Remark1) values(@Cardno,@PunchDatetime,@lan,@long,@location,@ImageData,@ImeiNo,@Remark1)";
-                    sqlcom.Connection = svg;
+                    sqlcom.Connection = connection;
                     sqlcom.Parameters.AddWithValue("@Cardno", dt_4.Rows[0]["cardno"].ToString());
                     sqlcom.Parameters.AddWithValue("@PunchDatetime", temp2);
                     sqlcom.Parameters.AddWithValue("@lan", lan);
@@ -644,15 +644,15 @@ public partial class Android : System.Web.Services.WebService
                     sqlcom.Parameters.AddWithValue("@ImageData", bytes);
                     sqlcom.Parameters.AddWithValue("@ImeiNo", Imei ?? "");
                     sqlcom.Parameters.AddWithValue("@Remark1", remark1 ?? "");
-                    svg.Open();
+                    connection.Open();
                     sqlcom.ExecuteNonQuery();
-                    svg.Close();
+                    connection.Close();
                     check = "Done";
                 }
                 catch (Exception es4)
                 {
                     strresult[0] = es4.ToString();
-                    svg.Close();
+                    connection.Close();
 
                 }
             }

@@ -126,19 +126,19 @@ public partial class Android : System.Web.Services.WebService
         {
 
 
-            DataTable rr = Database.ExecuteTextDataTable(constr, "select ShiftId from dbo.mst_shift Where ShiftCode='" + SqlQuote(Shift.Trim()) + "'");
+            DataTable shiftRows = Database.ExecuteTextDataTable(constr, "select ShiftId from dbo.mst_shift Where ShiftCode='" + SqlQuote(Shift.Trim()) + "'");
 
-            string sr = "0";
+            string shiftId = "0";
 
-            if (rr.Rows.Count > 0)
+            if (shiftRows.Rows.Count > 0)
             {
-                sr = rr.Rows[0]["ShiftId"].ToString();
+                shiftId = shiftRows.Rows[0]["ShiftId"].ToString();
             }
 
 
             try
             {
-                SqlCommand cmd16 = new SqlCommand("update dbo.mst_employee set  branch_access=@branch_access, minuts =60, empname=@empname,Fathername='',empcode=@empcode,cardno=@cardno,Companyid=" + companyid + ",deptid=" + deptid + ",desigid=" + desgid + ",Branchid=" + branchid + ",OTimePoliceId=" + otimepoliceId + ",Shiftid=" + sr.Replace("&nbsp;", "") + ",shiftcode=@shiftcode,ShiftStartDate='" + (DateTime.Now).ToString("01/01/yyyy") + "',DateOfJoin='" + (DateTime.Now).ToString("01/01/yyyy") + "',ReginDate='',pwd=@empcode,adminnotification=@adminnotification ,ActiveGeo=" + ActiveGeo + " where empid=@empid", conn);
+                SqlCommand cmd16 = new SqlCommand("update dbo.mst_employee set  branch_access=@branch_access, minuts =60, empname=@empname,Fathername='',empcode=@empcode,cardno=@cardno,Companyid=" + companyid + ",deptid=" + deptid + ",desigid=" + desgid + ",Branchid=" + branchid + ",OTimePoliceId=" + otimepoliceId + ",Shiftid=" + shiftId.Replace("&nbsp;", "") + ",shiftcode=@shiftcode,ShiftStartDate='" + (DateTime.Now).ToString("01/01/yyyy") + "',DateOfJoin='" + (DateTime.Now).ToString("01/01/yyyy") + "',ReginDate='',pwd=@empcode,adminnotification=@adminnotification ,ActiveGeo=" + ActiveGeo + " where empid=@empid", conn);
                 cmd16.Parameters.AddWithValue("@branch_access", branch_access ?? "");
                 cmd16.Parameters.AddWithValue("@empname", Employeename ?? "");
                 cmd16.Parameters.AddWithValue("@empcode", Empcode ?? "");
@@ -241,15 +241,15 @@ public partial class Android : System.Web.Services.WebService
             desgid = Convert.ToInt32(rd1["Desigid"].ToString());
         }
 
-        DataTable rrss = BranchIdsByName(constr, branch_access);
+        DataTable accessBranchRows = BranchIdsByName(constr, branch_access);
 
         string branch_access_ids = "";
 
-        if (rrss.Rows.Count > 0)
+        if (accessBranchRows.Rows.Count > 0)
         {
-            for (int i = 0; i <= rrss.Rows.Count - 1; i++)
+            for (int i = 0; i <= accessBranchRows.Rows.Count - 1; i++)
             {
-                branch_access_ids = branch_access_ids + rrss.Rows[i]["branchid"].ToString() + ",";
+                branch_access_ids = branch_access_ids + accessBranchRows.Rows[i]["branchid"].ToString() + ",";
 
             }
             if (branch_access_ids.Length > 0)
@@ -303,15 +303,15 @@ public partial class Android : System.Web.Services.WebService
 
             DataTable dt = Database.ExecuteTextDataTable(constr, "select ShiftId from dbo.mst_shift Where ShiftCode='" + SqlQuote(Shift.Trim()) + "'");
 
-            string sr = "0";
+            string shiftId = "0";
 
             if (dt.Rows.Count > 0)
             {
-                sr = dt.Rows[0]["ShiftId"].ToString();
+                shiftId = dt.Rows[0]["ShiftId"].ToString();
             }
             try
             {
-                SqlCommand cmd16 = new SqlCommand("Insert into dbo.mst_employee(branch_access,empname,Fathername,empcode,cardno,Companyid,deptid,desigid,Branchid,OTimePoliceId,Shiftid,shiftcode,ShiftStartDate,DateOfJoin,ReginDate,pwd,firstoffday,isautoshift,PhoneNo,DateofBirth,EmailAddress,cardno1,ActiveGeo,minuts) values(@branch_access, @empname,'',@empcode,@cardno," + companyid + "," + deptid + "," + desgid + "," + branchid + "," + otimepoliceId + "," + sr.Replace("&nbsp;", "") + ",@shiftcode,'" + (DateTime.Now).ToString("01/01/yyyy") + "','" + (DateTime.Now).ToString("01/01/yyyy") + "','',@empcode,'Sunday',0,@phoneno,'','',''," + ActiveGeo + ",60)", conn);
+                SqlCommand cmd16 = new SqlCommand("Insert into dbo.mst_employee(branch_access,empname,Fathername,empcode,cardno,Companyid,deptid,desigid,Branchid,OTimePoliceId,Shiftid,shiftcode,ShiftStartDate,DateOfJoin,ReginDate,pwd,firstoffday,isautoshift,PhoneNo,DateofBirth,EmailAddress,cardno1,ActiveGeo,minuts) values(@branch_access, @empname,'',@empcode,@cardno," + companyid + "," + deptid + "," + desgid + "," + branchid + "," + otimepoliceId + "," + shiftId.Replace("&nbsp;", "") + ",@shiftcode,'" + (DateTime.Now).ToString("01/01/yyyy") + "','" + (DateTime.Now).ToString("01/01/yyyy") + "','',@empcode,'Sunday',0,@phoneno,'','',''," + ActiveGeo + ",60)", conn);
                 cmd16.Parameters.AddWithValue("@branch_access", branch_access ?? "");
                 cmd16.Parameters.AddWithValue("@empname", Employeename ?? "");
                 cmd16.Parameters.AddWithValue("@empcode", Empcode ?? "");
@@ -321,11 +321,11 @@ public partial class Android : System.Web.Services.WebService
                 cmd16.ExecuteReader();
 
                 string shiftcode = "";
-                DataTable dtgss = Database.ExecuteTextDataTable(constr, "select ShiftCode from  dbo.Mst_Shift");
+                DataTable dtShiftCodes = Database.ExecuteTextDataTable(constr, "select ShiftCode from  dbo.Mst_Shift");
 
-                if (dtgss.Rows.Count > 0)
+                if (dtShiftCodes.Rows.Count > 0)
                 {
-                    shiftcode = dtgss.Rows[0]["ShiftCode"].ToString().Trim();
+                    shiftcode = dtShiftCodes.Rows[0]["ShiftCode"].ToString().Trim();
                 }
                 else
                 {
@@ -491,17 +491,17 @@ public partial class Android : System.Web.Services.WebService
 
             DataTable dt = Database.ExecuteTextDataTable(constr, "select ShiftId,ShiftCode from dbo.mst_shift Where ShiftCode='" + SqlQuote(Shift.Trim()) + "'");
 
-            string sr = "0";
+            string shiftId = "0";
 
             if (dt.Rows.Count > 0)
             {
-                sr = dt.Rows[0]["ShiftId"].ToString();
+                shiftId = dt.Rows[0]["ShiftId"].ToString();
             }
 
 
             try
             {
-                SqlCommand cmd16 = new SqlCommand("update dbo.mst_employee set  branch_access=@branch_access, minuts =60, empname=@empname,Fathername='',empcode=@empcode,cardno=@cardno,Companyid=" + companyid + ",deptid=" + deptid + ",desigid=" + desgid + ",Branchid=" + branchid + ",OTimePoliceId=" + otimepoliceId + ",Shiftid=" + sr.Replace("&nbsp;", "") + ",shiftcode=@shiftcode,ShiftStartDate='" + (DateTime.Now).ToString("01/01/yyyy") + "',DateOfJoin='" + (DateTime.Now).ToString("01/01/yyyy") + "',ReginDate='',pwd=@empcode,adminnotification=@adminnotification ,ActiveGeo=" + ActiveGeo + " where empid=@empid", conn);
+                SqlCommand cmd16 = new SqlCommand("update dbo.mst_employee set  branch_access=@branch_access, minuts =60, empname=@empname,Fathername='',empcode=@empcode,cardno=@cardno,Companyid=" + companyid + ",deptid=" + deptid + ",desigid=" + desgid + ",Branchid=" + branchid + ",OTimePoliceId=" + otimepoliceId + ",Shiftid=" + shiftId.Replace("&nbsp;", "") + ",shiftcode=@shiftcode,ShiftStartDate='" + (DateTime.Now).ToString("01/01/yyyy") + "',DateOfJoin='" + (DateTime.Now).ToString("01/01/yyyy") + "',ReginDate='',pwd=@empcode,adminnotification=@adminnotification ,ActiveGeo=" + ActiveGeo + " where empid=@empid", conn);
                 cmd16.Parameters.AddWithValue("@branch_access", branch_access ?? "");
                 cmd16.Parameters.AddWithValue("@empname", Employeename ?? "");
                 cmd16.Parameters.AddWithValue("@empcode", Empcode ?? "");
@@ -513,7 +513,7 @@ public partial class Android : System.Web.Services.WebService
             }
             catch (Exception)
             {
-                Dboperation = ("update dbo.mst_employee set  branch_access='" + branch_access + "', minuts =60, empname='" + Employeename + "',Fathername='',empcode='" + Empcode + "',cardno='" + sReplicate(Cardno, 8) + "',Companyid=" + companyid + ",deptid=" + deptid + ",desigid=" + desgid + ",Branchid=" + branchid + ",OTimePoliceId=" + otimepoliceId + ",Shiftid=" + sr.Replace("&nbsp;", "") + ",shiftcode='" + Shift + "',ShiftStartDate='" + (DateTime.Now).ToString("01/01/yyyy") + "',DateOfJoin='" + (DateTime.Now).ToString("01/01/yyyy") + "',ReginDate='',pwd='" + Empcode + "',adminnotification=" + allownotification + " ,ActiveGeo=" + ActiveGeo + " where empid=" + empid + "" + "").ToString();
+                Dboperation = ("update dbo.mst_employee set  branch_access='" + branch_access + "', minuts =60, empname='" + Employeename + "',Fathername='',empcode='" + Empcode + "',cardno='" + sReplicate(Cardno, 8) + "',Companyid=" + companyid + ",deptid=" + deptid + ",desigid=" + desgid + ",Branchid=" + branchid + ",OTimePoliceId=" + otimepoliceId + ",Shiftid=" + shiftId.Replace("&nbsp;", "") + ",shiftcode='" + Shift + "',ShiftStartDate='" + (DateTime.Now).ToString("01/01/yyyy") + "',DateOfJoin='" + (DateTime.Now).ToString("01/01/yyyy") + "',ReginDate='',pwd='" + Empcode + "',adminnotification=" + allownotification + " ,ActiveGeo=" + ActiveGeo + " where empid=" + empid + "" + "").ToString();
             }
 
             rd = null;//SqlDataReader
@@ -573,20 +573,20 @@ public partial class Android : System.Web.Services.WebService
         else
             constr = setcon_Multiuser(loginname.Trim());
 
-        string br = "";
+        string branchAccess = "";
         string[] Br;
         Br = new string[1];
 
         DataTable d = Database.ExecuteTextDataTable(constr, "select branch_access from  mst_employee where  empcode='" + SqlQuote(empcode) + "'");
         if (d.Rows.Count > 0)
         {
-            br = d.Rows[0]["branch_access"].ToString();
+            branchAccess = d.Rows[0]["branch_access"].ToString();
 
-            DataTable dr = Database.ExecuteTextDataTable(constr, " SELECT (STUFF(( SELECT ', ' + branch_name FROM mst_branch where  branchid in( " + br + ") FOR XML PATH('')), 1, 2, '') ) AS mst_branchs ");
+            DataTable dtBranchNames = Database.ExecuteTextDataTable(constr, " SELECT (STUFF(( SELECT ', ' + branch_name FROM mst_branch where  branchid in( " + branchAccess + ") FOR XML PATH('')), 1, 2, '') ) AS mst_branchs ");
 
-            if (dr.Rows.Count > 0)
+            if (dtBranchNames.Rows.Count > 0)
             {
-                Br[0] = dr.Rows[0]["mst_branchs"].ToString();
+                Br[0] = dtBranchNames.Rows[0]["mst_branchs"].ToString();
 
             }
             else

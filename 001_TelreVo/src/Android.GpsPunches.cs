@@ -25,9 +25,9 @@ public partial class Android : System.Web.Services.WebService
         {
             tran_string = setcon_Multiuser(loginname.Trim());
         }
-        string Loaction1 = Address;
+        string locationName = Address;
 
-        if (log.Length > 1 && lan.Length > 1 && Loaction1.Length > 1)
+        if (log.Length > 1 && lan.Length > 1 && locationName.Length > 1)
         {
             DataTable Dt;
             Dt = Database.ExecuteTextDataTable(tran_string, "select cardno,empcode,empid,EmpName From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
@@ -38,13 +38,13 @@ public partial class Android : System.Web.Services.WebService
 
                 try
                 {
-                    DateTime Date2 =DateTime.Parse(pwd);
-                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + SqlText(pwd) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(Loaction1) + "','"+SqlText(imei)+"')");
+                    DateTime punchTime =DateTime.Parse(pwd);
+                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + SqlText(pwd) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(locationName) + "','"+SqlText(imei)+"')");
 
                 }
                 catch (Exception xp)
                 {
-                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','" + SqlText(lan) + "','" + SqlText(log) + "','"+SqlText(Loaction1)+"','"+SqlText(imei)+"')");
+                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','" + SqlText(lan) + "','" + SqlText(log) + "','"+SqlText(locationName)+"','"+SqlText(imei)+"')");
                 }
 
                 try
@@ -66,16 +66,16 @@ public partial class Android : System.Web.Services.WebService
                     stringArray[0] = er.ToString();
                     return stringArray;
                 }
-                stringArray[0] = Loaction1;
+                stringArray[0] = locationName;
                 JObject json2 = new JObject();
                 json2.Add("Empcode", emcode.ToString());
                 json2.Add("EmpName", empname);
-                json2.Add("Localtion", Loaction1);
+                json2.Add("Localtion", locationName);
                 json2.Add("AttendanceStatus", "Attendnace Mark Success");
                 json2.ToString(Newtonsoft.Json.Formatting.None, new Newtonsoft.Json.JsonConverter[0]);
 
-                string abc = Newtonsoft.Json.JsonConvert.SerializeObject(json2);
-                stringArray[0] = abc;
+                string jsonText = Newtonsoft.Json.JsonConvert.SerializeObject(json2);
+                stringArray[0] = jsonText;
             }
         }
         else
@@ -105,12 +105,12 @@ public partial class Android : System.Web.Services.WebService
                     JObject json2 = new JObject();
                     json2.Add("Empcode", emcode.ToString());
                     json2.Add("EmpName", empname);
-                    json2.Add("Localtion", Loaction1);
+                    json2.Add("Localtion", locationName);
                     json2.Add("AttendanceStatus", "Attendnace Mark Success");
                     json2.ToString(Newtonsoft.Json.Formatting.None, new Newtonsoft.Json.JsonConverter[0]);
 
-                    string abc = Newtonsoft.Json.JsonConvert.SerializeObject(json2);
-                    stringArray[0] = abc;
+                    string jsonText = Newtonsoft.Json.JsonConvert.SerializeObject(json2);
+                    stringArray[0] = jsonText;
                 }
             }
             catch (Exception ee)
@@ -138,9 +138,9 @@ public partial class Android : System.Web.Services.WebService
         {
             tran_string = setcon_Multiuser(loginname.Trim());
         }
-        string Loaction1 = Address;
+        string locationName = Address;
 
-        if (log.Length > 1 && lan.Length > 1 && Loaction1.Length > 1)
+        if (log.Length > 1 && lan.Length > 1 && locationName.Length > 1)
         {
             DataTable Dt;
             Dt = Database.ExecuteTextDataTable(tran_string, "select cardno,empid From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
@@ -148,12 +148,12 @@ public partial class Android : System.Web.Services.WebService
             {
                 try
                 {
-                    DateTime Date2 = DateTime.Parse(pwd);
-                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + SqlText(date) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(Loaction1) + "','" + SqlText(imei) + "')");
+                    DateTime punchTime = DateTime.Parse(pwd);
+                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + SqlText(date) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(locationName) + "','" + SqlText(imei) + "')");
                 }
                 catch (Exception xp)
                 {
-                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + SqlText(date) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(Loaction1) + "','" + SqlText(imei) + "')");
+                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + SqlText(date) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(locationName) + "','" + SqlText(imei) + "')");
                 }
 
 
@@ -186,7 +186,7 @@ public partial class Android : System.Web.Services.WebService
                     return stringArray;
                 }
             }
-            stringArray[0] = Loaction1;
+            stringArray[0] = locationName;
         }
         else
         {
@@ -236,9 +236,9 @@ public partial class Android : System.Web.Services.WebService
         {
             tran_string = setcon_Multiuser(loginname.Trim());
         }
-        string Loaction1 =Address;
+        string locationName =Address;
 
-        if (log.Length>1 && lan.Length>1 && Loaction1.Length>1)
+        if (log.Length>1 && lan.Length>1 && locationName.Length>1)
         {
             DataTable Dt;
             Dt = Database.ExecuteTextDataTable(tran_string, "select cardno From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
@@ -247,16 +247,16 @@ public partial class Android : System.Web.Services.WebService
 
                 try
                 {
-                    DateTime Date2 = DateTime.Parse(pwd);
-                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + SqlText(pwd) + "','" + SqlText(lan) + "','" + SqlText(log) + "',N'" + SqlText(Loaction1) + "')");
+                    DateTime punchTime = DateTime.Parse(pwd);
+                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + SqlText(pwd) + "','" + SqlText(lan) + "','" + SqlText(log) + "',N'" + SqlText(locationName) + "')");
                 }
                 catch (Exception xp)
                 {
-                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','" + SqlText(lan) + "','" + SqlText(log) + "',N'"+SqlText(Loaction1)+"')");
+                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','" + SqlText(lan) + "','" + SqlText(log) + "',N'"+SqlText(locationName)+"')");
                 }
 
             }
-            stringArray[0] = Loaction1;
+            stringArray[0] = locationName;
         }
         else
         {

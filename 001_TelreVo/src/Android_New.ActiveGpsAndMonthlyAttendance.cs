@@ -25,7 +25,7 @@ using System.Drawing.Imaging;
             string Branch = "";
             string Department = "";
 
-            DataTable ds4 = null;
+            DataTable employees = null;
             string strcon="";
             if (loginname == "5550100000")
             {
@@ -36,14 +36,14 @@ using System.Drawing.Imaging;
                  strcon = setcon_Multiuser(loginname.Trim());
             }
      
-                DataTable ds7 = Database.ExecuteTextDataTable(strcon, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + (username ?? "").Replace("'", "''") + "'");
+                DataTable userPermissions = Database.ExecuteTextDataTable(strcon, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + (username ?? "").Replace("'", "''") + "'");
 
-            if (ds7.Rows.Count > 0)
+            if (userPermissions.Rows.Count > 0)
             {
                 string Company = "";
-                if (ds7.Rows[0]["Branch_per"].ToString().Trim() != "")
+                if (userPermissions.Rows[0]["Branch_per"].ToString().Trim() != "")
                 {
-                    Branch = ds7.Rows[0]["Branch_per"].ToString().Trim();
+                    Branch = userPermissions.Rows[0]["Branch_per"].ToString().Trim();
                     if (Company.Length != 0)
                         Company += ",";
                     if (Branch.Length == 0) { Branch = "0"; }
@@ -51,33 +51,33 @@ using System.Drawing.Imaging;
                 else
                 { Branch = "0"; }
 
-                if (ds7.Rows[0]["Department_per"].ToString().Trim() != "")
+                if (userPermissions.Rows[0]["Department_per"].ToString().Trim() != "")
                 {
-                    Department = ds7.Rows[0]["Department_per"].ToString().Trim();
+                    Department = userPermissions.Rows[0]["Department_per"].ToString().Trim();
                     if (Department.Length == 0) { Department = "0"; }
                 }
                 else
                 { Department = "0"; }
-                string path2 = ""; ;
+                string photoPath = ""; ;
                 try
                 {
 
                     SqlConnectionStringBuilder connBuilder = new SqlConnectionStringBuilder(strcon);
                     string dbName = connBuilder.InitialCatalog;
-                    string dbName1 = Server.MapPath("UserPhoto/" + dbName);
+                    string photoFolder = Server.MapPath("UserPhoto/" + dbName);
 
-                    if (!System.IO.Directory.Exists(dbName1))
+                    if (!System.IO.Directory.Exists(photoFolder))
                     {
-                        System.IO.Directory.CreateDirectory(dbName1);
+                        System.IO.Directory.CreateDirectory(photoFolder);
                     }
-                    path2 = "UserPhoto/" + dbName + "/";
+                    photoPath = "UserPhoto/" + dbName + "/";
                 }
                 catch (Exception) { }
 
-                ds4 = Database.ExecuteTextDataTable(strcon, "select Branch_Names,CompanyNames,dept_Names,desig_Names , Empcode,EmpName,GpsActive, '" + path2 + "'+ cast(Empid as Nvarchar)+'.Jpg'   as Imagepath  from  Mst_employee where   Branchid in(" + Branch + ")   and  Deptid in(" + Department + ")  order BY Empname");
+                employees = Database.ExecuteTextDataTable(strcon, "select Branch_Names,CompanyNames,dept_Names,desig_Names , Empcode,EmpName,GpsActive, '" + photoPath + "'+ cast(Empid as Nvarchar)+'.Jpg'   as Imagepath  from  Mst_employee where   Branchid in(" + Branch + ")   and  Deptid in(" + Department + ")  order BY Empname");
             }
 
-            return ConvertDataTabletoString(ds4 ?? new DataTable());
+            return ConvertDataTabletoString(employees ?? new DataTable());
         }
 
 
@@ -85,7 +85,7 @@ using System.Drawing.Imaging;
         [ScriptMethod(UseHttpGet = true, ResponseFormat = ResponseFormat.Json)]
         public int EmpActiveGpsStatus(string loginname, string Empcode)
         {
-            DataTable ds4 = null;
+            DataTable employeeRows = null;
             string strcon="";
             if (loginname == "5550100000")
             {
@@ -96,11 +96,11 @@ using System.Drawing.Imaging;
                  strcon = setcon_Multiuser(loginname.Trim());
             }
          
-                   ds4 = Database.ExecuteTextDataTable(strcon, "select Empcode,EmpName,GpsActive from  Mst_employee  where Empcode='" + (Empcode ?? "").Replace("'", "''") + "'");
+                   employeeRows = Database.ExecuteTextDataTable(strcon, "select Empcode,EmpName,GpsActive from  Mst_employee  where Empcode='" + (Empcode ?? "").Replace("'", "''") + "'");
           
-            if (ds4.Rows.Count > 0)
+            if (employeeRows.Rows.Count > 0)
             {
-                return int.Parse(ds4.Rows[0]["GpsActive"].ToString());
+                return int.Parse(employeeRows.Rows[0]["GpsActive"].ToString());
             }
             return 0;
         }
@@ -129,7 +129,7 @@ using System.Drawing.Imaging;
         public string Employee_MonthlyAttendance(string loginname, string username, string Date1)
         {
             string records = "";
-            DataTable ds4 = null;
+            DataTable attendance = null;
             string strcon="";
             if (loginname == "5550100000")
             {
@@ -140,15 +140,15 @@ using System.Drawing.Imaging;
                  strcon = setcon_Multiuser(loginname.Trim());
             }
            
-                 ds4 = Database.ExecuteTextDataTable(strcon, " select convert(char(10), DateOFFICE,103) as DateOFFICE , isnull(convert(char(5), in1, 108),'00:00') as intime, isnull( convert(char(5), Out2, 108),'00:00') as Outtime, case when  dbo.convertTime(HoursWorked) = '' then '00:00' else     dbo.convertTime(HoursWorked) end as HoursWorked,status from Tran_Attendance t, Mst_employee e where t.EmpId = e.empid  and e.empcode = '" + (username ?? "").Replace("'", "''") + "'  and year(Dateoffice)=  " + DateTime.Parse(Date1).Year + " and month(Dateoffice)=  " + DateTime.Parse(Date1).Month + "  and convert(char(10), Dateoffice, 112) <= '" + DateTime.Parse(Date1).ToString("yyyyMMdd") + "' order by  Dateoffice desc ");
+                 attendance = Database.ExecuteTextDataTable(strcon, " select convert(char(10), DateOFFICE,103) as DateOFFICE , isnull(convert(char(5), in1, 108),'00:00') as intime, isnull( convert(char(5), Out2, 108),'00:00') as Outtime, case when  dbo.convertTime(HoursWorked) = '' then '00:00' else     dbo.convertTime(HoursWorked) end as HoursWorked,status from Tran_Attendance t, Mst_employee e where t.EmpId = e.empid  and e.empcode = '" + (username ?? "").Replace("'", "''") + "'  and year(Dateoffice)=  " + DateTime.Parse(Date1).Year + " and month(Dateoffice)=  " + DateTime.Parse(Date1).Month + "  and convert(char(10), Dateoffice, 112) <= '" + DateTime.Parse(Date1).ToString("yyyyMMdd") + "' order by  Dateoffice desc ");
             
 
-            ds4.TableName = "Records";
+            attendance.TableName = "Records";
 
-            ds4.TableName = "Records";
+            attendance.TableName = "Records";
             using (TextWriter stringWriter = new StringWriter())
             {
-                ds4.WriteXml(stringWriter);
+                attendance.WriteXml(stringWriter);
                 records = stringWriter.ToString();
             }
             return records;
@@ -163,7 +163,7 @@ using System.Drawing.Imaging;
             string Branch = "";
             string Department = "";
 
-            DataTable ds4 = null;
+            DataTable attendance = null;
             string strcon="";
             if (loginname == "5550100000")
             {
@@ -174,14 +174,14 @@ using System.Drawing.Imaging;
                  strcon = setcon_Multiuser(loginname.Trim());
             }
           
-                DataTable ds7 = Database.ExecuteTextDataTable(strcon, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + (username ?? "").Replace("'", "''") + "'");
+                DataTable userPermissions = Database.ExecuteTextDataTable(strcon, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + (username ?? "").Replace("'", "''") + "'");
 
-            if (ds7.Rows.Count > 0)
+            if (userPermissions.Rows.Count > 0)
             {
                 string Company = "";
-                if (ds7.Rows[0]["Branch_per"].ToString().Trim() != "")
+                if (userPermissions.Rows[0]["Branch_per"].ToString().Trim() != "")
                 {
-                    Branch = ds7.Rows[0]["Branch_per"].ToString().Trim();
+                    Branch = userPermissions.Rows[0]["Branch_per"].ToString().Trim();
                     if (Company.Length != 0)
                         Company += ",";
                     if (Branch.Length == 0) { Branch = "0"; }
@@ -189,27 +189,27 @@ using System.Drawing.Imaging;
                 else
                 { Branch = "0"; }
 
-                if (ds7.Rows[0]["Department_per"].ToString().Trim() != "")
+                if (userPermissions.Rows[0]["Department_per"].ToString().Trim() != "")
                 {
-                    Department = ds7.Rows[0]["Department_per"].ToString().Trim();
+                    Department = userPermissions.Rows[0]["Department_per"].ToString().Trim();
                     if (Department.Length == 0) { Department = "0"; }
                 }
                 else
                 { Department = "0"; }
 
 
-                ds4 = Database.ExecuteTextDataTable(strcon, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,Sum(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and year(DateOFFICE)=" + DateTime.Parse(Date1).Year + " and MONTH(dateoffice)=" + DateTime.Parse(Date1).Month + " and  e.Branchid in(" + Branch + ")   and  e.Deptid in(" + Department + ") And e.Active=1  group by  EmpCode  ");
+                attendance = Database.ExecuteTextDataTable(strcon, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,Sum(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and year(DateOFFICE)=" + DateTime.Parse(Date1).Year + " and MONTH(dateoffice)=" + DateTime.Parse(Date1).Month + " and  e.Branchid in(" + Branch + ")   and  e.Deptid in(" + Department + ") And e.Active=1  group by  EmpCode  ");
             }
             else
             {
-                ds4 = MonthlyAttendanceForEmployee(loginname, username, Date1);
+                attendance = MonthlyAttendanceForEmployee(loginname, username, Date1);
             }
-            ds4.TableName = "Records";
+            attendance.TableName = "Records";
 
-            ds4.TableName = "Records";
+            attendance.TableName = "Records";
             using (TextWriter stringWriter = new StringWriter())
             {
-                ds4.WriteXml(stringWriter);
+                attendance.WriteXml(stringWriter);
                 records = stringWriter.ToString();
             }
             return records;
@@ -223,7 +223,7 @@ using System.Drawing.Imaging;
             string Branch = "";
             string Department = "";
 
-            DataTable ds4 = null;
+            DataTable attendance = null;
 
             string[] array = null;
             array = Date1.Split('/');
@@ -238,14 +238,14 @@ using System.Drawing.Imaging;
                  strcon = setcon_Multiuser(loginname.Trim());
             }
       
-                DataTable ds7 = Database.ExecuteTextDataTable(strcon, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + (username ?? "").Replace("'", "''") + "'");
+                DataTable userPermissions = Database.ExecuteTextDataTable(strcon, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + (username ?? "").Replace("'", "''") + "'");
 
-            if (ds7.Rows.Count > 0)
+            if (userPermissions.Rows.Count > 0)
             {
                 string Company = "";
-                if (ds7.Rows[0]["Branch_per"].ToString().Trim() != "")
+                if (userPermissions.Rows[0]["Branch_per"].ToString().Trim() != "")
                 {
-                    Branch = ds7.Rows[0]["Branch_per"].ToString().Trim();
+                    Branch = userPermissions.Rows[0]["Branch_per"].ToString().Trim();
                     if (Company.Length != 0)
                         Company += ",";
                     if (Branch.Length == 0) { Branch = "0"; }
@@ -253,27 +253,27 @@ using System.Drawing.Imaging;
                 else
                 { Branch = "0"; }
 
-                if (ds7.Rows[0]["Department_per"].ToString().Trim() != "")
+                if (userPermissions.Rows[0]["Department_per"].ToString().Trim() != "")
                 {
-                    Department = ds7.Rows[0]["Department_per"].ToString().Trim();
+                    Department = userPermissions.Rows[0]["Department_per"].ToString().Trim();
                     if (Department.Length == 0) { Department = "0"; }
                 }
                 else
                 { Department = "0"; }
                 string s = Date1;
                 s = s.Substring(3, 2) + "/" + s.Substring(0, 2) + "/" + s.Substring(6, 4);
-                ds4 = Database.ExecuteTextDataTable(strcon, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and convert(datetime,convert(char(10),dateoffice,101),101)  between  convert(datetime,'" + fromdate.Trim().Replace("'", "''") + "',101) and convert(datetime,'" + (todate ?? "").Replace("'", "''") + "',101) and  e.Branchid in(" + Branch + ")   and  e.Deptid in(" + Department + ")  And e.Active=1  group by  EmpCode  ");
+                attendance = Database.ExecuteTextDataTable(strcon, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and convert(datetime,convert(char(10),dateoffice,101),101)  between  convert(datetime,'" + fromdate.Trim().Replace("'", "''") + "',101) and convert(datetime,'" + (todate ?? "").Replace("'", "''") + "',101) and  e.Branchid in(" + Branch + ")   and  e.Deptid in(" + Department + ")  And e.Active=1  group by  EmpCode  ");
             }
             else
             {
-                ds4 = MonthlyAttendanceForEmployee(loginname, username, Date1);
+                attendance = MonthlyAttendanceForEmployee(loginname, username, Date1);
             }
-            ds4.TableName = "Records";
+            attendance.TableName = "Records";
 
-            ds4.TableName = "Records";
+            attendance.TableName = "Records";
             using (TextWriter stringWriter = new StringWriter())
             {
-                ds4.WriteXml(stringWriter);
+                attendance.WriteXml(stringWriter);
                 records = stringWriter.ToString();
             }
             return records;

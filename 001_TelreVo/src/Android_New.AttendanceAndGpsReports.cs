@@ -48,27 +48,27 @@ public partial class Android_New : System.Web.Services.WebService
     {
         string departmentname = "";
 
-        string employeeList = "";
+        string reportXml = "";
         string branchName = "";
 
-        System.Data.DataTable employeelist = null;
+        System.Data.DataTable reportTable = null;
         string[] temp;
         temp = Date1.Split('/');
         Date1 = sReplicate(temp[0].ToString(), 2) + "/" + sReplicate(temp[1].ToString(), 2) + "/" + temp[2].ToString();
-        string dbname = "";
+        string constr = "";
         if (loginname == "9000000000")
         {
 
-            dbname = setcon();
+            constr = setcon();
 
         }
         else
         {
 
-            dbname = setcon_Multiuser(loginname.Trim());
+            constr = setcon_Multiuser(loginname.Trim());
         }
 
-        System.Data.DataTable dtrole = Database.ExecuteTextDataTable(dbname, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSql(username) + "'");
+        System.Data.DataTable dtrole = Database.ExecuteTextDataTable(constr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSql(username) + "'");
         if (dtrole.Rows.Count > 0)
         {
             if (dtrole.Rows[0]["Branch_per"].ToString().Trim() != "")
@@ -106,26 +106,26 @@ public partial class Android_New : System.Web.Services.WebService
 
             string tempdate = Date1;
             tempdate = tempdate.Substring(3, 2) + "/" + tempdate.Substring(0, 2) + "/" + tempdate.Substring(6, 4);
-            employeelist = Database.ExecuteTextDataTable(dbname, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and year(DateOFFICE)=" + int.Parse(tempdate.Substring(6, 4)) + " and MONTH(dateoffice)=" + int.Parse(tempdate.Substring(0, 2)) + " and  e.Branchid in(" + branchName + ")   and  e.Deptid in(" + departmentname + ") And e.Active=1  group by  EmpCode  ");
+            reportTable = Database.ExecuteTextDataTable(constr, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and year(DateOFFICE)=" + int.Parse(tempdate.Substring(6, 4)) + " and MONTH(dateoffice)=" + int.Parse(tempdate.Substring(0, 2)) + " and  e.Branchid in(" + branchName + ")   and  e.Deptid in(" + departmentname + ") And e.Active=1  group by  EmpCode  ");
 
 
         }
         else
         {
-            employeelist = MonthlyAttendanceForEmployee(loginname, username, Date1);
+            reportTable = MonthlyAttendanceForEmployee(loginname, username, Date1);
 
         }
-        employeelist.TableName = "report";
+        reportTable.TableName = "report";
 
-        employeelist.TableName = "report";
+        reportTable.TableName = "report";
 
 
         using (TextWriter writer = new StringWriter())
         {
-            employeelist.WriteXml(writer);
-            employeeList = writer.ToString();
+            reportTable.WriteXml(writer);
+            reportXml = writer.ToString();
         }
-        return employeeList;
+        return reportXml;
 
     }
 
@@ -189,7 +189,7 @@ public partial class Android_New : System.Web.Services.WebService
     public string Update_employeePhone(string loginname, string username, string Phoneno)
     {
         string constr = "";
-        string s1 = "";
+        string message = "";
         if (loginname == "9000000000")
         {
 
@@ -209,11 +209,11 @@ public partial class Android_New : System.Web.Services.WebService
 
             Database.ExecuteText(constr, "update mst_employee  set  phoneno='" + EscapeSql(Phoneno) + "' where empcode='" + EscapeSql(username) + "'");
 
-            s1 = "Phone Number update successfully";
+            message = "Phone Number update successfully";
         }
         catch (Exception)
         { }
-        return s1;
+        return message;
     }
 
 
@@ -221,12 +221,12 @@ public partial class Android_New : System.Web.Services.WebService
     [System.Web.Script.Services.ScriptMethod(UseHttpGet = true, ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
     public string DailyPresent(string loginname, string username, string Date1)
     {
-        string s = "";
+        string departmentname = "";
 
-        string employeeList = "";
+        string reportXml = "";
         string branchName = "";
 
-        System.Data.DataTable employeelist = null;
+        System.Data.DataTable reportTable = null;
         string constr = "";
         if (loginname == "9000000000")
         {
@@ -262,39 +262,39 @@ public partial class Android_New : System.Web.Services.WebService
             if (dtrole.Rows[0]["Department_per"].ToString().Trim() != "")
             {
 
-                s = dtrole.Rows[0]["Department_per"].ToString().Trim();
-                if (s.Length == 0)
+                departmentname = dtrole.Rows[0]["Department_per"].ToString().Trim();
+                if (departmentname.Length == 0)
                 {
 
-                    s = "0";
+                    departmentname = "0";
                 }
 
             }
             else
             {
-                s = "0";
+                departmentname = "0";
             }
 
 
-            employeelist = Database.ExecuteTextDataTable(constr, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status, CASE WHEN dbo.convertTime(Ta.HOURSWORKED) ='' THEN '00:00' ELSE dbo.convertTime(Ta.HOURSWORKED) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and  me.Branchid in(" + branchName + ")   and  me.Deptid in(" + s + ")  And convert(char(10),dateoffice,112)='" + System.DateTime.Parse(Date1).ToString("yyyyMMdd") + "' and me.active=1 And  len(Ta.IN1)>6 order by Empcode");
+            reportTable = Database.ExecuteTextDataTable(constr, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status, CASE WHEN dbo.convertTime(Ta.HOURSWORKED) ='' THEN '00:00' ELSE dbo.convertTime(Ta.HOURSWORKED) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and  me.Branchid in(" + branchName + ")   and  me.Deptid in(" + departmentname + ")  And convert(char(10),dateoffice,112)='" + System.DateTime.Parse(Date1).ToString("yyyyMMdd") + "' and me.active=1 And  len(Ta.IN1)>6 order by Empcode");
 
         }
         else
         {
-            employeelist = DailyAttendanceForEmployee(loginname, username, Date1);
+            reportTable = DailyAttendanceForEmployee(loginname, username, Date1);
 
         }
-        employeelist.TableName = "report";
+        reportTable.TableName = "report";
 
-        employeelist.TableName = "report";
+        reportTable.TableName = "report";
 
 
         using (TextWriter writer = new StringWriter())
         {
-            employeelist.WriteXml(writer);
-            employeeList = writer.ToString();
+            reportTable.WriteXml(writer);
+            reportXml = writer.ToString();
         }
-        return employeeList;
+        return reportXml;
     }
 
     [WebMethod]
@@ -303,10 +303,10 @@ public partial class Android_New : System.Web.Services.WebService
     {
         string departmentname = "";
 
-        string employeeList = "";
+        string reportXml = "";
         string branchName = "";
 
-        System.Data.DataTable employeelist = null;
+        System.Data.DataTable reportTable = null;
         string constr = "";
         if (loginname == "9000000000")
         {
@@ -358,31 +358,31 @@ public partial class Android_New : System.Web.Services.WebService
 
             if (Empcode == "All Employee")
             {
-                employeelist = Database.ExecuteTextDataTable(constr, "Select e.empcode as Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,112)='" + System.DateTime.Parse(Date1).ToString("yyyyMMdd") + "'  and  e.Branchid in(" + branchName + ")   and  e.Deptid in(" + departmentname + ") order by Punchdatetime desc");
+                reportTable = Database.ExecuteTextDataTable(constr, "Select e.empcode as Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,112)='" + System.DateTime.Parse(Date1).ToString("yyyyMMdd") + "'  and  e.Branchid in(" + branchName + ")   and  e.Deptid in(" + departmentname + ") order by Punchdatetime desc");
 
             }
             else
             {
-                employeelist = Database.ExecuteTextDataTable(constr, "Select e.empcode as Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,112)='" + System.DateTime.Parse(Date1).ToString("yyyyMMdd") + "'  and e.Empcode='" + EscapeSql(Empcode.ToString()) + "' order by Punchdatetime desc");
+                reportTable = Database.ExecuteTextDataTable(constr, "Select e.empcode as Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,112)='" + System.DateTime.Parse(Date1).ToString("yyyyMMdd") + "'  and e.Empcode='" + EscapeSql(Empcode.ToString()) + "' order by Punchdatetime desc");
 
             }
         }
         else
         {
-            employeelist = Database.ExecuteTextDataTable(constr, "Select e.empcode as Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,112)='" + System.DateTime.Parse(Date1).ToString("yyyyMMdd") + "'  and e.Empcode='" + EscapeSql(Empcode) + "' order by Punchdatetime desc");
+            reportTable = Database.ExecuteTextDataTable(constr, "Select e.empcode as Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,112)='" + System.DateTime.Parse(Date1).ToString("yyyyMMdd") + "'  and e.Empcode='" + EscapeSql(Empcode) + "' order by Punchdatetime desc");
 
         }
-        employeelist.TableName = "report";
+        reportTable.TableName = "report";
 
-        employeelist.TableName = "report";
+        reportTable.TableName = "report";
 
 
         using (TextWriter writer = new StringWriter())
         {
-            employeelist.WriteXml(writer);
-            employeeList = writer.ToString();
+            reportTable.WriteXml(writer);
+            reportXml = writer.ToString();
         }
-        return employeeList;
+        return reportXml;
     }
 
     [WebMethod]
@@ -391,10 +391,10 @@ public partial class Android_New : System.Web.Services.WebService
     {
         string departmentname = "";
 
-        string employeeList = "";
+        string reportXml = "";
         string branchName = "";
 
-        System.Data.DataTable employeelist = null;
+        System.Data.DataTable reportTable = null;
         string constr = "";
         if (loginname == "9000000000")
         {
@@ -442,17 +442,17 @@ public partial class Android_New : System.Web.Services.WebService
             {
                 departmentname = "0";
             }
-            string dir2 = "";
+            string photoPath = "";
             try
             {
                 SqlConnectionStringBuilder builder_new = new SqlConnectionStringBuilder(constr);
                 string database_name = builder_new.InitialCatalog;
-                string serverpath2 = Server.MapPath("UserPhoto/" + database_name);
-                if (!Directory.Exists(serverpath2))
+                string photoFolder = Server.MapPath("UserPhoto/" + database_name);
+                if (!Directory.Exists(photoFolder))
                 {
-                    Directory.CreateDirectory(serverpath2);
+                    Directory.CreateDirectory(photoFolder);
                 }
-                dir2 = "UserPhoto/" + database_name + "/";
+                photoPath = "UserPhoto/" + database_name + "/";
             }
             catch (Exception)
             {
@@ -462,44 +462,44 @@ public partial class Android_New : System.Web.Services.WebService
 
             if (Empcode == "All Employee")
             {
-                employeelist = Database.ExecuteTextDataTable(constr, "Select '" + dir2 + "'+cast(Empid as Nvarchar)+'.Jpg'   as Imagepath , e.empcode as Empcode ,e.dept_names as dept_name ,desig_names as Designation,e.empname ,Lan as lat,long  ,Location ,   convert(varchar, t.Punchdatetime, 23)   + ' '+ convert(char(5),  t.Punchdatetime,108)    as log_date,Remark1 from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,112) between '" + System.DateTime.Parse(fromDate).ToString("yyyyMMdd") + "' and  '" + System.DateTime.Parse(todate).ToString("yyyyMMdd") + "'  and  e.Branchid in(" + branchName + ")   and  e.Deptid in(" + departmentname + ") order by Punchdatetime desc");
+                reportTable = Database.ExecuteTextDataTable(constr, "Select '" + photoPath + "'+cast(Empid as Nvarchar)+'.Jpg'   as Imagepath , e.empcode as Empcode ,e.dept_names as dept_name ,desig_names as Designation,e.empname ,Lan as lat,long  ,Location ,   convert(varchar, t.Punchdatetime, 23)   + ' '+ convert(char(5),  t.Punchdatetime,108)    as log_date,Remark1 from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,112) between '" + System.DateTime.Parse(fromDate).ToString("yyyyMMdd") + "' and  '" + System.DateTime.Parse(todate).ToString("yyyyMMdd") + "'  and  e.Branchid in(" + branchName + ")   and  e.Deptid in(" + departmentname + ") order by Punchdatetime desc");
             }
             else
             {
-                employeelist = Database.ExecuteTextDataTable(constr, "Select  '" + dir2 + "'+cast(Empid as Nvarchar)+'.Jpg'   as Imagepath ,  e.empcode as Empcode ,e.dept_names as dept_name ,desig_names as Designation,e.empname ,Lan as lat,long  ,Location ,   convert(varchar, t.Punchdatetime, 23)   + ' '+ convert(char(5),  t.Punchdatetime,108)   as log_date,Remark1   from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,112) between '" + System.DateTime.Parse(fromDate).ToString("yyyyMMdd") + "' and  '" + System.DateTime.Parse(todate).ToString("yyyyMMdd") + "'  and e.Empcode='" + EscapeSql(Empcode.ToString()) + "' order by Punchdatetime desc");
+                reportTable = Database.ExecuteTextDataTable(constr, "Select  '" + photoPath + "'+cast(Empid as Nvarchar)+'.Jpg'   as Imagepath ,  e.empcode as Empcode ,e.dept_names as dept_name ,desig_names as Designation,e.empname ,Lan as lat,long  ,Location ,   convert(varchar, t.Punchdatetime, 23)   + ' '+ convert(char(5),  t.Punchdatetime,108)   as log_date,Remark1   from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,112) between '" + System.DateTime.Parse(fromDate).ToString("yyyyMMdd") + "' and  '" + System.DateTime.Parse(todate).ToString("yyyyMMdd") + "'  and e.Empcode='" + EscapeSql(Empcode.ToString()) + "' order by Punchdatetime desc");
             }
         }
         else
         {
-            string dir = "";
+            string photoPath = "";
             try
             {
                 SqlConnectionStringBuilder builder_new = new SqlConnectionStringBuilder(constr);
                 string database_name = builder_new.InitialCatalog;
-                string serverpath = Server.MapPath("UserPhoto/" + database_name);
-                if (!Directory.Exists(serverpath))
+                string photoFolder = Server.MapPath("UserPhoto/" + database_name);
+                if (!Directory.Exists(photoFolder))
                 {
-                    Directory.CreateDirectory(serverpath);
+                    Directory.CreateDirectory(photoFolder);
                 }
-                dir = "UserPhoto/" + database_name + "/";
+                photoPath = "UserPhoto/" + database_name + "/";
             }
             catch (Exception)
             {
 
             }
-            employeelist = Database.ExecuteTextDataTable(constr, "Select  '" + dir + "'+cast(Empid as Nvarchar)+'.Jpg'   as Imagepath ,  e.empcode as Empcode ,e.dept_names as dept_name ,desig_names as Designation,e.empname ,Lan as lat,long  ,Location ,   convert(varchar, t.Punchdatetime, 23)   + ' '+ convert(char(5),  t.Punchdatetime,108)   as log_date  from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,112) between '" + System.DateTime.Parse(fromDate).ToString("yyyyMMdd") + "' and  '" + System.DateTime.Parse(todate).ToString("yyyyMMdd") + "'  and e.Empcode='" + EscapeSql(Empcode.ToString()) + "' order by Punchdatetime desc");
+            reportTable = Database.ExecuteTextDataTable(constr, "Select  '" + photoPath + "'+cast(Empid as Nvarchar)+'.Jpg'   as Imagepath ,  e.empcode as Empcode ,e.dept_names as dept_name ,desig_names as Designation,e.empname ,Lan as lat,long  ,Location ,   convert(varchar, t.Punchdatetime, 23)   + ' '+ convert(char(5),  t.Punchdatetime,108)   as log_date  from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,112) between '" + System.DateTime.Parse(fromDate).ToString("yyyyMMdd") + "' and  '" + System.DateTime.Parse(todate).ToString("yyyyMMdd") + "'  and e.Empcode='" + EscapeSql(Empcode.ToString()) + "' order by Punchdatetime desc");
         }
-        employeelist.TableName = "report";
+        reportTable.TableName = "report";
 
-        employeelist.TableName = "report";
+        reportTable.TableName = "report";
 
 
         using (TextWriter writer = new StringWriter())
         {
-            employeelist.WriteXml(writer);
-            employeeList = writer.ToString();
+            reportTable.WriteXml(writer);
+            reportXml = writer.ToString();
         }
-        return employeeList;
+        return reportXml;
     }
 
     [WebMethod]
@@ -507,12 +507,12 @@ public partial class Android_New : System.Web.Services.WebService
     public string GpsReportwithPhoto(string loginname, string username, string Date1, string Employeename)
     {
 
-        string s = "";
+        string departmentname = "";
 
-        string employeeList = "";
+        string reportXml = "";
         string branchName = "";
 
-        System.Data.DataTable employeelist = null;
+        System.Data.DataTable reportTable = null;
         string[] temp;
         temp = Date1.Split('/');
         Date1 = sReplicate(temp[0].ToString(), 2) + "/" + sReplicate(temp[1].ToString(), 2) + "/" + temp[2].ToString();
@@ -553,51 +553,51 @@ public partial class Android_New : System.Web.Services.WebService
             if (dtrole.Rows[0]["Department_per"].ToString().Trim() != "")
             {
 
-                s = dtrole.Rows[0]["Department_per"].ToString().Trim();
-                if (s.Length == 0)
+                departmentname = dtrole.Rows[0]["Department_per"].ToString().Trim();
+                if (departmentname.Length == 0)
                 {
 
-                    s = "0";
+                    departmentname = "0";
                 }
 
             }
             else
             {
-                s = "0";
+                departmentname = "0";
             }
 
 
             if (Employeename == "All Employee")
         {
-            employeelist = Database.ExecuteTextDataTable(constr, "Select t.Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time,ImageData from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSql(tempdate) + "'  and  e.Branchid in(" + branchName + ")   and  e.Deptid in(" + s + ")");
+            reportTable = Database.ExecuteTextDataTable(constr, "Select t.Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time,ImageData from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSql(tempdate) + "'  and  e.Branchid in(" + branchName + ")   and  e.Deptid in(" + departmentname + ")");
         }
         else
         {
             string[] split_empcode;
             split_empcode = Employeename.Split(':');
-            employeelist = Database.ExecuteTextDataTable(constr, "Select t.Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time,ImageData from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSql(tempdate) + "'  and e.Empcode='" + EscapeSql(split_empcode[0].ToString().Trim()) + "'");
+            reportTable = Database.ExecuteTextDataTable(constr, "Select t.Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time,ImageData from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSql(tempdate) + "'  and e.Empcode='" + EscapeSql(split_empcode[0].ToString().Trim()) + "'");
         }
         }
         else
         {
             string[] split_empcode;
             split_empcode = Employeename.Split(':');
-                employeelist = Database.ExecuteTextDataTable(constr, "Select t.Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time,ImageData from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSql(tempdate) + "'  and e.Empcode='" + EscapeSql(split_empcode[0].ToString().Trim()) + "'");
+                reportTable = Database.ExecuteTextDataTable(constr, "Select t.Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time,ImageData from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSql(tempdate) + "'  and e.Empcode='" + EscapeSql(split_empcode[0].ToString().Trim()) + "'");
 
             
 
         }
-        employeelist.TableName = "report";
+        reportTable.TableName = "report";
 
-        employeelist.TableName = "report";
+        reportTable.TableName = "report";
 
 
         using (TextWriter writer = new StringWriter())
         {
-            employeelist.WriteXml(writer);
-            employeeList = writer.ToString();
+            reportTable.WriteXml(writer);
+            reportXml = writer.ToString();
         }
-            return employeeList;
+            return reportXml;
         }
 
     [WebMethod]
@@ -605,12 +605,12 @@ public partial class Android_New : System.Web.Services.WebService
 
     public string AllEmployee(string loginname, string username, string Date1)
     {
-        string s = "";
+        string departmentname = "";
 
-        string employeeList = "";
+        string reportXml = "";
         string branchName = "";
 
-        System.Data.DataTable employeelist = null;
+        System.Data.DataTable reportTable = null;
        
         string[] temp;
        
@@ -651,51 +651,51 @@ public partial class Android_New : System.Web.Services.WebService
             if (dtrole.Rows[0]["Department_per"].ToString().Trim() != "")
             {
 
-                s = dtrole.Rows[0]["Department_per"].ToString().Trim();
-                if (s.Length == 0)
+                departmentname = dtrole.Rows[0]["Department_per"].ToString().Trim();
+                if (departmentname.Length == 0)
                 {
 
-                    s = "0";
+                    departmentname = "0";
                 }
 
             }
             else
             {
-                s = "0";
+                departmentname = "0";
             }
 
            
 
             string tempdate = Date1;
             tempdate = tempdate.Substring(3, 2) + "/" + tempdate.Substring(0, 2) + "/" + tempdate.Substring(6, 4);
-            employeelist = Database.ExecuteTextDataTable(constr, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status, CASE WHEN dbo.convertTime(Ta.HOURSWORKED) ='' THEN '00:00' ELSE dbo.convertTime(Ta.HOURSWORKED) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and  me.Branchid in (" + branchName + ")   and  me.Deptid in (" + s + ")  And convert(char(10),dateoffice,101)='" + EscapeSql(tempdate) + "' and me.active=1 order by Empcode");
+            reportTable = Database.ExecuteTextDataTable(constr, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status, CASE WHEN dbo.convertTime(Ta.HOURSWORKED) ='' THEN '00:00' ELSE dbo.convertTime(Ta.HOURSWORKED) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and  me.Branchid in (" + branchName + ")   and  me.Deptid in (" + departmentname + ")  And convert(char(10),dateoffice,101)='" + EscapeSql(tempdate) + "' and me.active=1 order by Empcode");
 
 
         }
         else
         {
-            employeelist = DailyAttendanceForEmployee(loginname, username, Date1);
+            reportTable = DailyAttendanceForEmployee(loginname, username, Date1);
 
         }
 
-        employeelist.TableName = "report";
+        reportTable.TableName = "report";
 
-        employeelist.TableName = "report";
+        reportTable.TableName = "report";
 
 
         using (TextWriter writer = new StringWriter())
         {
-            employeelist.WriteXml(writer);
-            employeeList = writer.ToString();
+            reportTable.WriteXml(writer);
+            reportXml = writer.ToString();
         }
-        return employeeList;
+        return reportXml;
     }
 
     [WebMethod]
     [System.Web.Script.Services.ScriptMethod(UseHttpGet = true, ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
     public string RegisterAdminforNotificationold(string loginname, string username, string mobileno, string DeviceToken, string type)
     {
-        string s = "";
+        string result = "";
 
         string constr = "";
         if (loginname == "9000000000")
@@ -721,7 +721,7 @@ public partial class Android_New : System.Web.Services.WebService
             }
             catch (Exception e1)
             {
-                s = e1.ToString();
+                result = e1.ToString();
             }
 
         }
@@ -731,9 +731,9 @@ public partial class Android_New : System.Web.Services.WebService
         }
         catch (Exception e1)
         {
-            s = e1.ToString();
+            result = e1.ToString();
         }
-        s = "done";
+        result = "done";
         }
     else
     {
@@ -745,7 +745,7 @@ public partial class Android_New : System.Web.Services.WebService
                 }
                 catch (Exception e1)
                 {
-                    s = e1.ToString();
+                    result = e1.ToString();
                 }
                 try
                 {
@@ -753,26 +753,26 @@ public partial class Android_New : System.Web.Services.WebService
                 }
                 catch (Exception e1)
                 {
-                    s = e1.ToString();
+                    result = e1.ToString();
                 }
 
             }
-            s = "done";
+            result = "done";
         
         
         }
-        return s;
+        return result;
     }
 
 
     private void genrateshiftall(string constr, string Empcode, System.DateTime temp2)
     {
-        System.Data.DataTable dtWage = Database.ExecuteTextDataTable(constr, "select Empid from mst_employee where  Active=1 ");
-        if (dtWage.Rows.Count > 0)
+        System.Data.DataTable employees = Database.ExecuteTextDataTable(constr, "select Empid from mst_employee where  Active=1 ");
+        if (employees.Rows.Count > 0)
         {
-            for (int i = 0; i <= dtWage.Rows.Count - 1; i++)
+            for (int i = 0; i <= employees.Rows.Count - 1; i++)
             {
-                Double Empid = Double.Parse(dtWage.Rows[i]["empid"].ToString());
+                Double Empid = Double.Parse(employees.Rows[i]["empid"].ToString());
                 try
                 {
 

@@ -27,18 +27,18 @@ public partial class Android_New : System.Web.Services.WebService
     string sReplicate(string sVal, int maxlength)
     {
 
-        int c = 0; string z = "";
+        int padCount = 0; string padding = "";
 
-        c = maxlength - (sVal.ToString().Length);
+        padCount = maxlength - (sVal.ToString().Length);
 
 
-        for (int i = 0; i < c; i++)
+        for (int i = 0; i < padCount; i++)
         {
 
-            z = z + "0";
+            padding = padding + "0";
         }
 
-        return z + sVal.ToString().Trim();
+        return padding + sVal.ToString().Trim();
 
     }
 
@@ -552,7 +552,7 @@ public partial class Android_New : System.Web.Services.WebService
     
     public string[] LoginNew_old(string loginname, string username, string pwd)
     {
-        string final = "";
+        string databaseName = "";
         string[] result = new string[7];
         string constr = "";
 
@@ -562,7 +562,7 @@ public partial class Android_New : System.Web.Services.WebService
         {
             constr = setcon();
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(constr);
-            final = builder.InitialCatalog;
+            databaseName = builder.InitialCatalog;
             if (WebSocketLoader.Useraccess != "yeswillwork_mobile")
             {
                 result[0] = "no";
@@ -597,11 +597,11 @@ public partial class Android_New : System.Web.Services.WebService
 
         try
         {
-            DataTable sv_res = null;
+            DataTable userIds = null;
 
             try
             {
-                sv_res = Database.ExecuteTextDataTable(constr, "Select user_id from  mst_User");
+                userIds = Database.ExecuteTextDataTable(constr, "Select user_id from  mst_User");
             }
             catch (Exception ex)
             {
@@ -615,7 +615,7 @@ public partial class Android_New : System.Web.Services.WebService
                 return result;
             }
 
-            if (sv_res.Rows.Count <= 0)
+            if (userIds.Rows.Count <= 0)
             {
                 result[0] = "no";
                 result[1] = "no";
@@ -633,17 +633,17 @@ public partial class Android_New : System.Web.Services.WebService
             Userlogin_id = username.Trim();
             user_password = pwd.Trim();
 
-            DataTable sv_check = Database.ExecuteTextDataTable(constr, "select User_Name,per,email,Mobile from  mst_user where  user_login_id=@username and user_password=@pwd", new SqlParameter[] { new SqlParameter("@username", Userlogin_id), new SqlParameter("@pwd", user_password) });
+            DataTable adminRows = Database.ExecuteTextDataTable(constr, "select User_Name,per,email,Mobile from  mst_user where  user_login_id=@username and user_password=@pwd", new SqlParameter[] { new SqlParameter("@username", Userlogin_id), new SqlParameter("@pwd", user_password) });
 
-            if (sv_check.Rows.Count > 0)
+            if (adminRows.Rows.Count > 0)
             {
-                string email = sv_check.Rows[0]["email"].ToString();
-                string mobile = sv_check.Rows[0]["Mobile"].ToString();
+                string email = adminRows.Rows[0]["email"].ToString();
+                string mobile = adminRows.Rows[0]["Mobile"].ToString();
 
                 result[0] = "1";
                 result[1] = "Admin";
-                result[2] = sv_check.Rows[0]["User_Name"].ToString();
-                if (sv_check.Rows[0]["per"].ToString().Contains("32"))
+                result[2] = adminRows.Rows[0]["User_Name"].ToString();
+                if (adminRows.Rows[0]["per"].ToString().Contains("32"))
                 {
                     result[3] = "1";
                 }
@@ -652,23 +652,23 @@ public partial class Android_New : System.Web.Services.WebService
                     result[3] = "0";
                 }
 
-                result[4] = final.ToString();
+                result[4] = databaseName.ToString();
                 result[5] = "";
                 result[6] = "Admin login successful";
             }
             else
             {
-                DataTable sv_check1 = Database.ExecuteTextDataTable(constr, "Select Empname,ActiveGeo from mst_Employee where empcode = @username and pwd = @pwd     and active=1", new SqlParameter[] { new SqlParameter("@username", username.Trim()), new SqlParameter("@pwd", pwd.Trim()) });
+                DataTable employeeRows = Database.ExecuteTextDataTable(constr, "Select Empname,ActiveGeo from mst_Employee where empcode = @username and pwd = @pwd     and active=1", new SqlParameter[] { new SqlParameter("@username", username.Trim()), new SqlParameter("@pwd", pwd.Trim()) });
 
-                if (sv_check1.Rows.Count > 0)
+                if (employeeRows.Rows.Count > 0)
                 {
                     result[0] = "1";
                     result[1] = "Emp";
-                    result[2] = sv_check1.Rows[0]["Empname"].ToString();
+                    result[2] = employeeRows.Rows[0]["Empname"].ToString();
                     result[3] = "0";
-                    result[4] = final.ToString();
-                    result[5] = sv_check1.Rows[0]["ActiveGeo"].ToString();
-                    result[6] = "welcome  :" + sv_check1.Rows[0]["Empname"].ToString() + " login successful";
+                    result[4] = databaseName.ToString();
+                    result[5] = employeeRows.Rows[0]["ActiveGeo"].ToString();
+                    result[6] = "welcome  :" + employeeRows.Rows[0]["Empname"].ToString() + " login successful";
                 }
                 else
                 {
@@ -700,13 +700,13 @@ public partial class Android_New : System.Web.Services.WebService
     {
         string[] result = new string[7];
         string constr = "";
-        string final = "";
+        string databaseName = "";
 
         if (loginname == "5550100500")
         {
             constr = setcon();
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(constr);
-            final = builder.InitialCatalog;
+            databaseName = builder.InitialCatalog;
         }
         else
         {
@@ -739,7 +739,7 @@ public partial class Android_New : System.Web.Services.WebService
         try
         {
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(constr);
-            string final1 = builder.InitialCatalog;
+            string connDatabaseName = builder.InitialCatalog;
 
             bool loginFound = false;
 
@@ -766,7 +766,7 @@ public partial class Android_New : System.Web.Services.WebService
                                 result[3] = reader["Per"].ToString();
                                 if (loginname == "5550100500")
                                 {
-                                    result[4] = reader["Catalog"]?.ToString() ?? final1;
+                                    result[4] = reader["Catalog"]?.ToString() ?? connDatabaseName;
                                 }
                                 else
                                 {
@@ -902,7 +902,7 @@ public partial class Android_New : System.Web.Services.WebService
         {
             constr = setcon();
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(constr);
-            string final = builder.InitialCatalog;
+            string databaseName = builder.InitialCatalog;
 
             if (UserType == "Admin")
             {
@@ -930,7 +930,7 @@ public partial class Android_New : System.Web.Services.WebService
             {
 
                 constr = ds1.Rows[0]["SQLconstr"].ToString();
-                string singdigit = loginname.Trim();
+                string trimmedLoginName = loginname.Trim();
 
 
                 if (UserType == "Admin")
@@ -955,7 +955,7 @@ public partial class Android_New : System.Web.Services.WebService
     [System.Web.Script.Services.ScriptMethod(UseHttpGet = true, ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
     public string[] Login(string loginname, string username, string pwd)
     {
-        string final = "";
+        string databaseName = "";
         string[] result = new string[6];
         string constr = "";
 
@@ -968,7 +968,7 @@ public partial class Android_New : System.Web.Services.WebService
 
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(constr);
 
-            final = builder.InitialCatalog;
+            databaseName = builder.InitialCatalog;
 
         }
         else
@@ -1007,10 +1007,10 @@ public partial class Android_New : System.Web.Services.WebService
 
         try
         {
-            DataTable sv_res = null;
+            DataTable userIds = null;
             try
             {
-                sv_res = Database.ExecuteTextDataTable(constr, "Select user_id from  mst_User");
+                userIds = Database.ExecuteTextDataTable(constr, "Select user_id from  mst_User");
             }
 
             catch (Exception ex)
@@ -1029,7 +1029,7 @@ public partial class Android_New : System.Web.Services.WebService
             }
 
 
-            if (sv_res.Rows.Count <= 0)
+            if (userIds.Rows.Count <= 0)
             {
                 result[0] = "no";
                 result[1] = "no";
@@ -1047,17 +1047,17 @@ public partial class Android_New : System.Web.Services.WebService
             user_password = pwd.Trim();
 
 
-            DataTable sv_check = Database.ExecuteTextDataTable(constr, "select User_Name,per,email,Mobile from  mst_user where  user_login_id=@username and user_password=@pwd", new SqlParameter[] { new SqlParameter("@username", Userlogin_id), new SqlParameter("@pwd", user_password) });
+            DataTable adminRows = Database.ExecuteTextDataTable(constr, "select User_Name,per,email,Mobile from  mst_user where  user_login_id=@username and user_password=@pwd", new SqlParameter[] { new SqlParameter("@username", Userlogin_id), new SqlParameter("@pwd", user_password) });
 
-            if (sv_check.Rows.Count > 0)
+            if (adminRows.Rows.Count > 0)
             {
-                string email = sv_check.Rows[0]["email"].ToString();
-                string mobile = sv_check.Rows[0]["Mobile"].ToString();
+                string email = adminRows.Rows[0]["email"].ToString();
+                string mobile = adminRows.Rows[0]["Mobile"].ToString();
                 upload_dataindorbetro(loginname.Trim(), Userlogin_id.Trim(), constr, email, mobile);
                 result[0] = "1";
                 result[1] = "Admin";
-                result[2] = sv_check.Rows[0]["User_Name"].ToString();
-                if (sv_check.Rows[0]["per"].ToString().Contains("32"))
+                result[2] = adminRows.Rows[0]["User_Name"].ToString();
+                if (adminRows.Rows[0]["per"].ToString().Contains("32"))
                 {
                     result[3] = "1";
                 }
@@ -1066,21 +1066,21 @@ public partial class Android_New : System.Web.Services.WebService
                     result[3] = "0";
                 }
 
-                result[4] = final.ToString();
+                result[4] = databaseName.ToString();
                 result[5] = "";
             }
             else
             {
-                DataTable sv_check1 = Database.ExecuteTextDataTable(constr, "Select Empname,ActiveGeo from mst_Employee where empcode = @username and pwd = @pwd and active=1", new SqlParameter[] { new SqlParameter("@username", username.Trim()), new SqlParameter("@pwd", pwd.Trim()) });
+                DataTable employeeRows = Database.ExecuteTextDataTable(constr, "Select Empname,ActiveGeo from mst_Employee where empcode = @username and pwd = @pwd and active=1", new SqlParameter[] { new SqlParameter("@username", username.Trim()), new SqlParameter("@pwd", pwd.Trim()) });
 
-                if (sv_check1.Rows.Count > 0)
+                if (employeeRows.Rows.Count > 0)
                 {
                     result[0] = "1";
                     result[1] = "Emp";
-                    result[2] = sv_check1.Rows[0]["Empname"].ToString();
+                    result[2] = employeeRows.Rows[0]["Empname"].ToString();
                     result[3] = "0";
-                    result[4] = final.ToString();
-                    result[5] = sv_check1.Rows[0]["ActiveGeo"].ToString();
+                    result[4] = databaseName.ToString();
+                    result[5] = employeeRows.Rows[0]["ActiveGeo"].ToString();
                 }
                 else
                 {
@@ -1111,7 +1111,7 @@ public partial class Android_New : System.Web.Services.WebService
     [System.Web.Script.Services.ScriptMethod(UseHttpGet = true, ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
     public string GetNotificationPhoto(string loginname, string username, string Mobileno, string User_id)
     {
-        string id = "";
+        string imageData = "";
         string constr = "";
 
         if (loginname == "5550100500")
@@ -1129,9 +1129,9 @@ public partial class Android_New : System.Web.Services.WebService
         DataTable dt = Database.ExecuteTextDataTable(constr, "select top 1 Imagedata from Temprature_data where tran_machinerawpunch =@User_id", new SqlParameter[] { new SqlParameter("@User_id", User_id ?? "") });
         if (dt.Rows.Count > 0)
         {
-            id = dt.Rows[0]["Imagedata"].ToString();
+            imageData = dt.Rows[0]["Imagedata"].ToString();
         }
-        return id;
+        return imageData;
     }
 
 
