@@ -59,8 +59,8 @@ public partial class Employee : System.Web.UI.Page
             string uploadPath;
             try
             {
-                SqlConnectionStringBuilder ss = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
-                Cname = ss.InitialCatalog;
+                SqlConnectionStringBuilder connectionStringBuilder = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
+                Cname = connectionStringBuilder.InitialCatalog;
                 uploadPath = Server.MapPath("~/UserPhoto/" + Cname);
                 if (!System.IO.Directory.Exists(uploadPath))
                 {
@@ -312,9 +312,9 @@ public partial class Employee : System.Web.UI.Page
                 ChkAutoshift1.DataBind();
                 if (Session["empid"] != null)
                 {
-                    string employeesssssss = Session["empid"].ToString();
+                    string empId = Session["empid"].ToString();
                     Session["empid"] = null;
-                    Response.Redirect("Employee.aspx?RowId=" + employeesssssss);
+                    Response.Redirect("Employee.aspx?RowId=" + empId);
                 }
                 else
                 {
@@ -443,11 +443,11 @@ public partial class Employee : System.Web.UI.Page
 
                                 if (!dtEmp.Rows[0]["branch_access"].ToString().Trim().Equals(""))
                                 {
-                                    string[] shifts12 = dtEmp.Rows[0]["branch_access"].ToString().Split(',');
+                                    string[] branchIds = dtEmp.Rows[0]["branch_access"].ToString().Split(',');
 
-                                    foreach (string shiftt in shifts12)
+                                    foreach (string branchId in branchIds)
                                     {
-                                        int selpatival3 = int.Parse(shiftt.ToString());
+                                        int selpatival3 = int.Parse(branchId.ToString());
                                         for (int i = 0; i < chkbranchccess.Items.Count; i++)
                                         {
 
@@ -814,95 +814,95 @@ public partial class Employee : System.Web.UI.Page
 
         if (CboGender.Text.Trim() == "Select Gender")
         {
-            string x1 = "<script> alert('Message:  Please select Gender of employee')</script>";
-            Page.RegisterStartupScript("vv", x1.ToString());
+            string script = "<script> alert('Message:  Please select Gender of employee')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
 
 
-        char[] q1 = { '=', '<', '>' };
-        if (txtaddress.Text.IndexOfAny(q1) >= 0)
+        char[] forbiddenChars = { '=', '<', '>' };
+        if (txtaddress.Text.IndexOfAny(forbiddenChars) >= 0)
         {
             txtaddress.Text = "";
             return;
         }
 
-        if (txtaddress.Text.IndexOfAny(q1) >= 0)
+        if (txtaddress.Text.IndexOfAny(forbiddenChars) >= 0)
         {
             txtaddress.Text = "";
             return;
         }
-        if (txtDateofBirth.Value.IndexOfAny(q1) >= 0)
+        if (txtDateofBirth.Value.IndexOfAny(forbiddenChars) >= 0)
         {
             txtDateofBirth.Value = "";
             return;
         }
-        if (TxtDOJ.Text.IndexOfAny(q1) >= 0)
+        if (TxtDOJ.Text.IndexOfAny(forbiddenChars) >= 0)
         {
             TxtDOJ.Text = "";
             return;
         }
-        if (TxtEmailAddress.Text.IndexOfAny(q1) >= 0)
+        if (TxtEmailAddress.Text.IndexOfAny(forbiddenChars) >= 0)
         {
             TxtEmailAddress.Text = "";
             return;
         }
-        if (Txtempname.Text.IndexOfAny(q1) >= 0)
+        if (Txtempname.Text.IndexOfAny(forbiddenChars) >= 0)
         {
             Txtempname.Text = "";
             return;
         }
-        if (txtfartherhusname.Text.IndexOfAny(q1) >= 0)
+        if (txtfartherhusname.Text.IndexOfAny(forbiddenChars) >= 0)
         {
             txtfartherhusname.Text = "";
             return;
         }
-        if (Txtpaycode.Text.IndexOfAny(q1) >= 0)
+        if (Txtpaycode.Text.IndexOfAny(forbiddenChars) >= 0)
         {
             Txtpaycode.Text = "";
             return;
         }
-        if (txtpcardno.Text.IndexOfAny(q1) >= 0)
+        if (txtpcardno.Text.IndexOfAny(forbiddenChars) >= 0)
         {
             txtpcardno.Text = "";
             return;
         }
-        if (TxtPhoneNo.Text.IndexOfAny(q1) >= 0)
+        if (TxtPhoneNo.Text.IndexOfAny(forbiddenChars) >= 0)
         {
             TxtPhoneNo.Text = "";
             return;
         }
-        if (txtreginnationdate.Text.IndexOfAny(q1) >= 0)
+        if (txtreginnationdate.Text.IndexOfAny(forbiddenChars) >= 0)
         {
             txtreginnationdate.Text = "";
             return;
         }
-        if (txtshiftstartdate.Text.IndexOfAny(q1) >= 0)
+        if (txtshiftstartdate.Text.IndexOfAny(forbiddenChars) >= 0)
         {
             txtshiftstartdate.Text = "";
             return;
         }
-        if (txtTourAmt.Text.IndexOfAny(q1) >= 0)
+        if (txtTourAmt.Text.IndexOfAny(forbiddenChars) >= 0)
         {
             txtTourAmt.Text = "";
             return;
         }
-        if (Txtvalidityend.Text.IndexOfAny(q1) >= 0)
+        if (Txtvalidityend.Text.IndexOfAny(forbiddenChars) >= 0)
         {
             Txtvalidityend.Text = "";
             return;
         }
-        if (Txtvalidityend1.Text.IndexOfAny(q1) >= 0)
+        if (Txtvalidityend1.Text.IndexOfAny(forbiddenChars) >= 0)
         {
             Txtvalidityend1.Text = "";
             return;
         }
-        if (Txtvaliditystart.Text.IndexOfAny(q1) >= 0)
+        if (Txtvaliditystart.Text.IndexOfAny(forbiddenChars) >= 0)
         {
             Txtvaliditystart.Text = "";
             return;
         }
-        if (Txtvaliditystart1.Text.IndexOfAny(q1) >= 0)
+        if (Txtvaliditystart1.Text.IndexOfAny(forbiddenChars) >= 0)
         {
             Txtvaliditystart1.Text = "";
             return;
@@ -948,12 +948,12 @@ public partial class Employee : System.Web.UI.Page
             return;
         }
 
-        int srtaus = 0;
+        int status = 0;
         string selpatid = "";
         string selshiftid = "";
         string secodetype = "";
 
-        string st1 = "1900/01/01";
+        string joinDate = "1900/01/01";
         if (cboshifttype.Text.Trim() == "3")
         {
             if (lblshiftorder.Text == "")
@@ -964,7 +964,7 @@ public partial class Employee : System.Web.UI.Page
             }
         }
 
-        string st2 = DateTime.Today.Year + "/" + DateTime.Today.Month + "/" + DateTime.Today.Day;
+        string shiftStartDate = DateTime.Today.Year + "/" + DateTime.Today.Month + "/" + DateTime.Today.Day;
         int empid = Convert.ToInt32(Request.QueryString["RowId"].ToString());
         if (selshiftid == "")
         {
@@ -981,7 +981,7 @@ public partial class Employee : System.Web.UI.Page
             {
                 try
                 {
-                    st1 = Database.getEnglishDate(TxtDOJ.Text.Substring(0, 4), TxtDOJ.Text.Substring(5, 2), TxtDOJ.Text.Substring(8, 2), "MM/dd/yyyy");
+                    joinDate = Database.getEnglishDate(TxtDOJ.Text.Substring(0, 4), TxtDOJ.Text.Substring(5, 2), TxtDOJ.Text.Substring(8, 2), "MM/dd/yyyy");
                 }
                 catch (Exception ex)
                 {
@@ -992,7 +992,7 @@ public partial class Employee : System.Web.UI.Page
             {
                 try
                 {
-                    st1 = TxtDOJ.Text.Substring(6, 4) + "/" + TxtDOJ.Text.Substring(3, 2) + "/" + TxtDOJ.Text.Substring(0, 2);
+                    joinDate = TxtDOJ.Text.Substring(6, 4) + "/" + TxtDOJ.Text.Substring(3, 2) + "/" + TxtDOJ.Text.Substring(0, 2);
                 }
                 catch (Exception ex)
                 {
@@ -1004,13 +1004,13 @@ public partial class Employee : System.Web.UI.Page
         {
             if (Session["language"] == "Persian")
             {
-                st2 = Database.getEnglishDate(txtshiftstartdate.Text.Substring(0, 4), txtshiftstartdate.Text.Substring(5, 2), txtshiftstartdate.Text.Substring(8, 2), "MM/dd/yyyy");
+                shiftStartDate = Database.getEnglishDate(txtshiftstartdate.Text.Substring(0, 4), txtshiftstartdate.Text.Substring(5, 2), txtshiftstartdate.Text.Substring(8, 2), "MM/dd/yyyy");
             }
             else
             {
                 try
                 {
-                    st2 = txtshiftstartdate.Text.Substring(6, 4) + "/" + txtshiftstartdate.Text.Substring(3, 2) + "/" + txtshiftstartdate.Text.Substring(0, 2);
+                    shiftStartDate = txtshiftstartdate.Text.Substring(6, 4) + "/" + txtshiftstartdate.Text.Substring(3, 2) + "/" + txtshiftstartdate.Text.Substring(0, 2);
                 }
                 catch (Exception ex)
                 {
@@ -1088,11 +1088,11 @@ public partial class Employee : System.Web.UI.Page
                     {
 
                     }
-                    int Ecc = int.Parse(Session["users"].ToString());
-                    if (dt2.Rows.Count >= Ecc)
+                    int userLimit = int.Parse(Session["users"].ToString());
+                    if (dt2.Rows.Count >= userLimit)
                     {
-                        string msg55 = "<script> alert('Message:  you Cant Add more then " + Ecc + " Users:')</script>";
-                        Page.RegisterStartupScript("vv", msg55.ToString());
+                        string script = "<script> alert('Message:  you Cant Add more then " + userLimit + " Users:')</script>";
+                        Page.RegisterStartupScript("vv", script.ToString());
                         return;
                     }
                 }
@@ -1108,7 +1108,7 @@ public partial class Employee : System.Web.UI.Page
                 {
                     TxtEmailAddress.Text = "";
                 }
-                srtaus = BusinessObject.Insertmst_employee(Txtempname.Text.ToString().Trim(),
+                status = BusinessObject.Insertmst_employee(Txtempname.Text.ToString().Trim(),
     txtfartherhusname.Text.ToString().Trim(),
     Txtpaycode.Text.ToString().Trim(),
     Txtpaycode.Text.ToString().Trim(),
@@ -1118,7 +1118,7 @@ public partial class Employee : System.Web.UI.Page
     int.Parse(cbodesignation.SelectedValue.ToString().Trim()),
     int.Parse(cbobranchname.SelectedValue.ToString()),
     int.Parse(cboofficetimepolicy.SelectedValue.ToString()),
-    st1.Trim(),
+    joinDate.Trim(),
     int.Parse(cboshiftname.SelectedValue.ToString()),
     cboshifttype.SelectedItem.Text.ToString().Trim(),
     lblshiftorder.Text.Trim(),
@@ -1132,7 +1132,7 @@ public partial class Employee : System.Web.UI.Page
     secodetype.Trim(),
     Convert.ToInt32(ShiftDays.Text),
     Convert.ToInt32(ShiftDays.Text),
-    st2.Trim(),
+    shiftStartDate.Trim(),
     cboshiftname.SelectedItem.Text.Trim(),
     cbohalfdayshift.SelectedItem.Text.Trim(),
     imgpath,
@@ -1140,34 +1140,34 @@ public partial class Employee : System.Web.UI.Page
     TxtEmailAddress.Text.Trim(),
     TxtLeaveOpeningBalance.Text.Trim()
 );
-                DataTable dcn = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select isnull(Max(EMpid),0) as empid from dbo.mst_employee");
+                DataTable dtLastEmp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select isnull(Max(EMpid),0) as empid from dbo.mst_employee");
 
                 if (myfile.HasFile)
                 {
                     try
                     {
-                        HttpPostedFile fe = myfile.PostedFile;
+                        HttpPostedFile postedFile = myfile.PostedFile;
                         string ext = System.IO.Path.GetExtension(System.IO.Path.GetFileName(myfile.PostedFile.FileName));
-                        int ss = fe.ContentLength;
+                        int photoSize = postedFile.ContentLength;
 
-                        if (ss > 0)
+                        if (photoSize > 0)
                         {
                             if (ext == ".png" || ext == ".jpg" || ext == ".jpeg" || ext == ".PNG" || ext == ".JPG" || ext == ".JPEG" || ext == ".gif" || ext == ".GIF" || ext == ".jpg" || ext == ".pdf" || ext == ".jpg" || ext == ".doc" || ext == ".Docx")
                             {
                             }
                             else
                             {
-                                string x1 = "<script> alert('Message: Invalid File format')</script>";
-                                Page.RegisterStartupScript("vv", x1.ToString());
+                                string script = "<script> alert('Message: Invalid File format')</script>";
+                                Page.RegisterStartupScript("vv", script.ToString());
                                 return;
                             }
                         }
                         if (ext == ".png" || ext == ".jpg" || ext == ".jpeg" || ext == ".PNG" || ext == ".JPG" || ext == ".JPEG" || ext == ".gif" || ext == ".GIF" || ext == ".jpg")
                         {
-                            if (ss > 80000)
+                            if (photoSize > 80000)
                             {
-                                string x2 = "<script> alert('File Size to to Big (Size will be less then 40 KB)')</script>";
-                                Page.RegisterStartupScript("vv", x2.ToString());
+                                string script = "<script> alert('File Size to to Big (Size will be less then 40 KB)')</script>";
+                                Page.RegisterStartupScript("vv", script.ToString());
                                 return;
                             }
 
@@ -1183,7 +1183,7 @@ public partial class Employee : System.Web.UI.Page
                             {
                                 SqlConnectionStringBuilder cs = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
                                 var processname = cs.InitialCatalog;
-                                File.WriteAllBytes(Server.MapPath("~/UserPhoto/" + processname + "/" + dcn.Rows[0]["Empid"].ToString().Trim().Trim() + ".Jpg"), bytes);
+                                File.WriteAllBytes(Server.MapPath("~/UserPhoto/" + processname + "/" + dtLastEmp.Rows[0]["Empid"].ToString().Trim().Trim() + ".Jpg"), bytes);
                             }
                             catch (Exception ex)
                             {
@@ -1207,10 +1207,10 @@ public partial class Employee : System.Web.UI.Page
                     {
 
                         string ext = System.IO.Path.GetExtension(System.IO.Path.GetFileName(empcvfile.PostedFile.FileName));
-                        int ss1 = empcvfile.PostedFile.ContentLength;
+                        int cvSize = empcvfile.PostedFile.ContentLength;
 
 
-                        if (ss1 > 0)
+                        if (cvSize > 0)
                         {
                             if (ext == ".png" || ext == ".jpg" || ext == ".jpeg" || ext == ".PNG" || ext == ".JPG" || ext == ".JPEG" || ext == ".gif" || ext == ".GIF" || ext == ".jpg" || ext == ".pdf" || ext == ".jpg" || ext == ".doc" || ext == ".Docx")
                             {
@@ -1221,10 +1221,10 @@ public partial class Employee : System.Web.UI.Page
                                 return;
                             }
                         }
-                        if (ss1 > 100000)
+                        if (cvSize > 100000)
                         {
-                            string x2 = "<script> alert('File Size to to Big (Size will be less then 100 KB)')</script>";
-                            Page.RegisterStartupScript("vv", x2.ToString());
+                            string script = "<script> alert('File Size to to Big (Size will be less then 100 KB)')</script>";
+                            Page.RegisterStartupScript("vv", script.ToString());
                             return;
                         }
 
@@ -1236,8 +1236,8 @@ public partial class Employee : System.Web.UI.Page
                             SqlConnectionStringBuilder cs = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
                             var name = cs.InitialCatalog;
 
-                            string pp = Server.MapPath("~/UserPhoto/" + name + "/" + dcn.Rows[0]["Empid"].ToString().Trim() + "_1" + ext);
-                            empcvfile.SaveAs(pp);
+                            string savePath = Server.MapPath("~/UserPhoto/" + name + "/" + dtLastEmp.Rows[0]["Empid"].ToString().Trim() + "_1" + ext);
+                            empcvfile.SaveAs(savePath);
                         }
                         catch (Exception ex)
                         {
@@ -1256,24 +1256,24 @@ public partial class Employee : System.Web.UI.Page
                     {
 
                         string ext = System.IO.Path.GetExtension(System.IO.Path.GetFileName(verifyfile.PostedFile.FileName));
-                        int ss2 = verifyfile.PostedFile.ContentLength;
+                        int verifySize = verifyfile.PostedFile.ContentLength;
 
-                        if (ss2 > 0)
+                        if (verifySize > 0)
                         {
                             if (ext == ".png" || ext == ".jpg" || ext == ".jpeg" || ext == ".PNG" || ext == ".JPG" || ext == ".JPEG" || ext == ".gif" || ext == ".GIF" || ext == ".jpg" || ext == ".pdf" || ext == ".jpg" || ext == ".doc" || ext == ".Docx")
                             {
                             }
                             else
                             {
-                                string x1 = "<script> alert('Message: Invalid File format')</script>";
-                                Page.RegisterStartupScript("vv", x1.ToString());
+                                string script = "<script> alert('Message: Invalid File format')</script>";
+                                Page.RegisterStartupScript("vv", script.ToString());
                                 return;
                             }
                         }
-                        if (ss2 > 100000)
+                        if (verifySize > 100000)
                         {
-                            string x2 = "<script> alert('File Size to to Big (Size will be less then 100 KB)')</script>";
-                            Page.RegisterStartupScript("vv", x2.ToString());
+                            string script = "<script> alert('File Size to to Big (Size will be less then 100 KB)')</script>";
+                            Page.RegisterStartupScript("vv", script.ToString());
                             return;
                         }
 
@@ -1285,8 +1285,8 @@ public partial class Employee : System.Web.UI.Page
                             SqlConnectionStringBuilder cs = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
                             var name = cs.InitialCatalog;
 
-                            string pp = Server.MapPath("~/UserPhoto/" + name + "/" + dcn.Rows[0]["Empid"].ToString().Trim() + "_2" + ext);
-                            verifyfile.SaveAs(pp);
+                            string savePath = Server.MapPath("~/UserPhoto/" + name + "/" + dtLastEmp.Rows[0]["Empid"].ToString().Trim() + "_2" + ext);
+                            verifyfile.SaveAs(savePath);
 
                         }
                         catch (Exception ex)
@@ -1302,19 +1302,19 @@ public partial class Employee : System.Web.UI.Page
 
                 Session["Imagename"] = null;
 
-                if (dcn.Rows.Count > 0)
+                if (dtLastEmp.Rows.Count > 0)
                 {
                     try
                     {
                         if (Chknotification.Checked)
                         {
-                            string anst9 = "Update mst_employee set adminnotification=1  where empid=" + dcn.Rows[0]["Empid"].ToString() + "" ?? "";
-                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), anst9);
+                            string query = "Update mst_employee set adminnotification=1  where empid=" + dtLastEmp.Rows[0]["Empid"].ToString() + "" ?? "";
+                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), query);
                         }
                         else
                         {
-                            string anst9 = "Update dbo.mst_employee set adminnotification=0  where empid=" + dcn.Rows[0]["Empid"].ToString() + "" ?? "";
-                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), anst9);
+                            string query = "Update dbo.mst_employee set adminnotification=0  where empid=" + dtLastEmp.Rows[0]["Empid"].ToString() + "" ?? "";
+                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), query);
                         }
                     }
                     catch (Exception ex)
@@ -1326,13 +1326,13 @@ public partial class Employee : System.Web.UI.Page
                     {
                         if (chkActiveFlag.Checked)
                         {
-                            string anst9 = "Update mst_employee set ActiveFlag=1  where empid=" + dcn.Rows[0]["Empid"].ToString() + "" ?? "";
-                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), anst9);
+                            string query = "Update mst_employee set ActiveFlag=1  where empid=" + dtLastEmp.Rows[0]["Empid"].ToString() + "" ?? "";
+                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), query);
                         }
                         else
                         {
-                            string anst9 = "Update dbo.mst_employee set ActiveFlag=0  where empid=" + dcn.Rows[0]["Empid"].ToString() + "" ?? "";
-                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), anst9);
+                            string query = "Update dbo.mst_employee set ActiveFlag=0  where empid=" + dtLastEmp.Rows[0]["Empid"].ToString() + "" ?? "";
+                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), query);
                         }
                     }
                     catch (Exception ex)
@@ -1348,7 +1348,7 @@ public partial class Employee : System.Web.UI.Page
 
                         newdate = txtDateofBirth.Value.Substring(6, 4) + "/" + txtDateofBirth.Value.Substring(3, 2) + "/" + txtDateofBirth.Value.Substring(0, 2);
 
-                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update Dbo.Mst_Employee  Set DateofBirth='" + SqlSafe(newdate) + "' WHere Empid=" + dcn.Rows[0]["Empid"].ToString() + "" ?? "");
+                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update Dbo.Mst_Employee  Set DateofBirth='" + SqlSafe(newdate) + "' WHere Empid=" + dtLastEmp.Rows[0]["Empid"].ToString() + "" ?? "");
                     }
                     catch (Exception ex)
                     {
@@ -1356,7 +1356,7 @@ public partial class Employee : System.Web.UI.Page
                     }
 
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(),
-    "Update Dbo.Mst_Employee  Set PhoneNo=N'" + SqlSafe(TxtPhoneNo.Text) + "',AttendanceMode='" + SqlSafe(cboMobileAttendanceMode.Text.Trim()) + "',Nationality='" + SqlSafe(txtNationality.Text.Trim()) + "' , Gender='" + SqlSafe(CboGender.Text.Trim()) + "'  WHere Empid=" + dcn.Rows[0]["Empid"].ToString() + "" ?? "");
+    "Update Dbo.Mst_Employee  Set PhoneNo=N'" + SqlSafe(TxtPhoneNo.Text) + "',AttendanceMode='" + SqlSafe(cboMobileAttendanceMode.Text.Trim()) + "',Nationality='" + SqlSafe(txtNationality.Text.Trim()) + "' , Gender='" + SqlSafe(CboGender.Text.Trim()) + "'  WHere Empid=" + dtLastEmp.Rows[0]["Empid"].ToString() + "" ?? "");
 
                     // Zone time logic
                     if ((Txtvalidityend.Text != "" && Txtvaliditystart.Text != "") || (Txtvaliditystart1.Text != "" && Txtvalidityend1.Text != ""))
@@ -1377,7 +1377,7 @@ public partial class Employee : System.Web.UI.Page
 
                         try
                         {
-                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set   weektimeZone=" + cboWeekZone.Text.Trim() + ",weektimeZone2=" + cboWeekZone2.Text.Trim() + ",weektimeZone3=" + cboWeekZone3.Text.Trim() + ",weektimeZone4=" + cboWeekZone4.Text.Trim() + "  ,Validitystart='" + SqlSafe(st.Trim()) + "' , Validityend='" + SqlSafe(en.Trim()) + "' where empid=" + dcn.Rows[0]["Empid"].ToString() + "" ?? "");
+                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set   weektimeZone=" + cboWeekZone.Text.Trim() + ",weektimeZone2=" + cboWeekZone2.Text.Trim() + ",weektimeZone3=" + cboWeekZone3.Text.Trim() + ",weektimeZone4=" + cboWeekZone4.Text.Trim() + "  ,Validitystart='" + SqlSafe(st.Trim()) + "' , Validityend='" + SqlSafe(en.Trim()) + "' where empid=" + dtLastEmp.Rows[0]["Empid"].ToString() + "" ?? "");
                         }
                         catch (Exception ex)
                         {
@@ -1388,7 +1388,7 @@ public partial class Employee : System.Web.UI.Page
 
                     try
                     {
-                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set  TeleGramapi='" + SqlSafe(txtTelegramToken.Text.Trim()) + "', chatid='" + SqlSafe(TxtTelegramchat_id.Text.Trim()) + "', verifyno ='" + SqlSafe(Txtverifyno.Text.Trim()) + "', EAddress ='" + SqlSafe(txtaddress.Text.Trim()) + "',cardno1='" + SqlSafe(txtpcardno.Text.Trim()) + "',TourAmt='" + SqlSafe(txtTourAmt.Text.Trim()) + "',WeekTimeZone5=" + zoneaccess + ",bankName='" + SqlSafe(txtbankName.Text.Trim()) + "', BankAc_number='" + SqlSafe(txtBankAc_number.Text.Trim()) + "', Bank_Ifsc_Code='" + SqlSafe(txtBank_Ifsc_Code.Text.Trim()) + "' where empid=" + dcn.Rows[0]["Empid"].ToString() + "" ?? "");
+                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set  TeleGramapi='" + SqlSafe(txtTelegramToken.Text.Trim()) + "', chatid='" + SqlSafe(TxtTelegramchat_id.Text.Trim()) + "', verifyno ='" + SqlSafe(Txtverifyno.Text.Trim()) + "', EAddress ='" + SqlSafe(txtaddress.Text.Trim()) + "',cardno1='" + SqlSafe(txtpcardno.Text.Trim()) + "',TourAmt='" + SqlSafe(txtTourAmt.Text.Trim()) + "',WeekTimeZone5=" + zoneaccess + ",bankName='" + SqlSafe(txtbankName.Text.Trim()) + "', BankAc_number='" + SqlSafe(txtBankAc_number.Text.Trim()) + "', Bank_Ifsc_Code='" + SqlSafe(txtBank_Ifsc_Code.Text.Trim()) + "' where empid=" + dtLastEmp.Rows[0]["Empid"].ToString() + "" ?? "");
 
                     }
                     catch (Exception ex)
@@ -1411,11 +1411,11 @@ public partial class Employee : System.Web.UI.Page
                         {
                             branchAccess = "0";
                         }
-                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set  branch_access='" + branchAccess + "' where empid=" + dcn.Rows[0]["Empid"].ToString() + "" ?? "");
+                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set  branch_access='" + branchAccess + "' where empid=" + dtLastEmp.Rows[0]["Empid"].ToString() + "" ?? "");
                     }
                     catch (Exception ex)
                     {
-                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set  branch_access='0' where empid=" + dcn.Rows[0]["Empid"].ToString() + "" ?? "");
+                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set  branch_access='0' where empid=" + dtLastEmp.Rows[0]["Empid"].ToString() + "" ?? "");
                     }
 
 
@@ -1438,13 +1438,13 @@ public partial class Employee : System.Web.UI.Page
                         Session["Imagename"] = null;
                     }
 
-                    AttendanceCalculation.GenerateDutyRegisterforMonth(double.Parse(dcn.Rows[0]["Empid"].ToString()), DateTime.Parse(DateTime.Now.ToShortDateString()), DateTime.Parse(DateTime.Now.ToShortDateString()), HttpContext.Current.Session["con"].ToString());
+                    AttendanceCalculation.GenerateDutyRegisterforMonth(double.Parse(dtLastEmp.Rows[0]["Empid"].ToString()), DateTime.Parse(DateTime.Now.ToShortDateString()), DateTime.Parse(DateTime.Now.ToShortDateString()), HttpContext.Current.Session["con"].ToString());
                 }
             }
             catch (Exception ex)
             {
-                string msg5 = "<script> alert('Message: Please check your input')</script>";
-                Page.RegisterStartupScript("vv", msg5.ToString());
+                string script = "<script> alert('Message: Please check your input')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
             }
         }
         else
@@ -1453,28 +1453,28 @@ public partial class Employee : System.Web.UI.Page
             {
                 try
                 {
-                    HttpPostedFile fe = myfile.PostedFile;
+                    HttpPostedFile postedFile = myfile.PostedFile;
                     string ext = System.IO.Path.GetExtension(System.IO.Path.GetFileName(myfile.PostedFile.FileName));
-                    int ss = fe.ContentLength;
+                    int photoSize = postedFile.ContentLength;
 
-                    if (ss > 0)
+                    if (photoSize > 0)
                     {
                         if (ext == ".png" || ext == ".jpg" || ext == ".jpeg" || ext == ".PNG" || ext == ".JPG" || ext == ".JPEG" || ext == ".gif" || ext == ".GIF" || ext == ".jpg" || ext == ".pdf" || ext == ".jpg" || ext == ".doc" || ext == ".Docx")
                         {
                         }
                         else
                         {
-                            string x1 = "<script> alert('Message: Invalid File format')</script>";
-                            Page.RegisterStartupScript("vv", x1.ToString());
+                            string script = "<script> alert('Message: Invalid File format')</script>";
+                            Page.RegisterStartupScript("vv", script.ToString());
                             return;
                         }
                     }
                     if (ext == ".png" || ext == ".jpg" || ext == ".jpeg" || ext == ".PNG" || ext == ".JPG" || ext == ".JPEG" || ext == ".gif" || ext == ".GIF" || ext == ".jpg")
                     {
-                        if (ss > 80000)
+                        if (photoSize > 80000)
                         {
-                            string x2 = "<script> alert('File Size to to Big (Size will be less then 40 KB)')</script>";
-                            Page.RegisterStartupScript("vv", x2.ToString());
+                            string script = "<script> alert('File Size to to Big (Size will be less then 40 KB)')</script>";
+                            Page.RegisterStartupScript("vv", script.ToString());
                             return;
                         }
 
@@ -1514,25 +1514,25 @@ public partial class Employee : System.Web.UI.Page
                 {
 
                     string ext = System.IO.Path.GetExtension(System.IO.Path.GetFileName(empcvfile.PostedFile.FileName));
-                    int ss1 = empcvfile.PostedFile.ContentLength;
+                    int cvSize = empcvfile.PostedFile.ContentLength;
 
-                    if (ss1 > 0)
+                    if (cvSize > 0)
                     {
                         if (ext == ".png" || ext == ".jpg" || ext == ".jpeg" || ext == ".PNG" || ext == ".JPG" || ext == ".JPEG" || ext == ".gif" || ext == ".GIF" || ext == ".jpg" || ext == ".pdf" || ext == ".jpg" || ext == ".doc" || ext == ".Docx")
                         {
                         }
                         else
                         {
-                            string x1 = "<script> alert('Message: Invalid File format')</script>";
-                            Page.RegisterStartupScript("vv", x1.ToString());
+                            string script = "<script> alert('Message: Invalid File format')</script>";
+                            Page.RegisterStartupScript("vv", script.ToString());
                             return;
                         }
                     }
 
-                    if (ss1 > 100000)
+                    if (cvSize > 100000)
                     {
-                        string x2 = "<script> alert('File Size to to Big (Size will be less then 100 KB)')</script>";
-                        Page.RegisterStartupScript("vv", x2.ToString());
+                        string script = "<script> alert('File Size to to Big (Size will be less then 100 KB)')</script>";
+                        Page.RegisterStartupScript("vv", script.ToString());
                         return;
                     }
 
@@ -1544,8 +1544,8 @@ public partial class Employee : System.Web.UI.Page
                         SqlConnectionStringBuilder cs = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
                         var name = cs.InitialCatalog;
 
-                        string pp = Server.MapPath("~/UserPhoto/" + name + "/" + empid.ToString().Trim() + "_1" + ext);
-                        empcvfile.SaveAs(pp);
+                        string savePath = Server.MapPath("~/UserPhoto/" + name + "/" + empid.ToString().Trim() + "_1" + ext);
+                        empcvfile.SaveAs(savePath);
                     }
                     catch (Exception ex)
                     {
@@ -1563,24 +1563,24 @@ public partial class Employee : System.Web.UI.Page
                 {
 
                     string ext = System.IO.Path.GetExtension(System.IO.Path.GetFileName(verifyfile.PostedFile.FileName));
-                    int ss2 = verifyfile.PostedFile.ContentLength;
+                    int verifySize = verifyfile.PostedFile.ContentLength;
 
-                    if (ss2 > 0)
+                    if (verifySize > 0)
                     {
                         if (ext == ".png" || ext == ".jpg" || ext == ".jpeg" || ext == ".PNG" || ext == ".JPG" || ext == ".JPEG" || ext == ".gif" || ext == ".GIF" || ext == ".jpg" || ext == ".pdf" || ext == ".jpg" || ext == ".doc" || ext == ".Docx")
                         {
                         }
                         else
                         {
-                            string x1 = "<script> alert('Message: Invalid File format')</script>";
-                            Page.RegisterStartupScript("vv", x1.ToString());
+                            string script = "<script> alert('Message: Invalid File format')</script>";
+                            Page.RegisterStartupScript("vv", script.ToString());
                             return;
                         }
                     }
-                    if (ss2 > 100000)
+                    if (verifySize > 100000)
                     {
-                        string x2 = "<script> alert('File Size to to Big (Size will be less then 100 KB)')</script>";
-                        Page.RegisterStartupScript("vv", x2.ToString());
+                        string script = "<script> alert('File Size to to Big (Size will be less then 100 KB)')</script>";
+                        Page.RegisterStartupScript("vv", script.ToString());
                         return;
                     }
 
@@ -1592,8 +1592,8 @@ public partial class Employee : System.Web.UI.Page
                         SqlConnectionStringBuilder cs = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
                         var name = cs.InitialCatalog;
 
-                        string pp = Server.MapPath("~/UserPhoto/" + name + "/" + empid + "_2" + ext);
-                        verifyfile.SaveAs(pp);
+                        string savePath = Server.MapPath("~/UserPhoto/" + name + "/" + empid + "_2" + ext);
+                        verifyfile.SaveAs(savePath);
                     }
                     catch (Exception ex)
                     {
@@ -1611,11 +1611,11 @@ public partial class Employee : System.Web.UI.Page
                 DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  CardNo  from  mst_employee  Where (CardNo='" + SqlSafe(Txtcardno.Text.Trim()) + "'  or  empcode='" + SqlSafe(Txtpaycode.Text.Trim()) + "') and empid<>" + empid);
                 if (dt2.Rows.Count > 0)
                 {
-                    string msg55 = "<script> alert('Message: This Cardno OR Empcode Already Used')</script>";
-                    Page.RegisterStartupScript("vv", msg55.ToString());
+                    string script = "<script> alert('Message: This Cardno OR Empcode Already Used')</script>";
+                    Page.RegisterStartupScript("vv", script.ToString());
                     return;
                 }
-                srtaus = BusinessObject.Updatemst_employee(Txtempname.Text.ToString().Trim(), txtfartherhusname.Text.ToString().Trim(), Txtpaycode.Text.ToString().Trim(), st1, Txtcardno.Text.ToString().Trim(), int.Parse(cbocompnayname.SelectedValue.ToString()), int.Parse(cbodeptname.SelectedValue.ToString()), int.Parse(cbodesignation.SelectedValue.ToString()), int.Parse(cbobranchname.SelectedValue.ToString()), int.Parse(cboofficetimepolicy.SelectedValue.ToString()), st1, int.Parse(cboshiftname.SelectedValue.ToString().Trim()), cboshifttype.SelectedItem.Text.ToString().Trim(), lblshiftorder.Text.Trim(), 1, ChkAutoshift.Checked, selshiftid.Trim(), cboFWOff.SelectedItem.Text.ToString().Trim(), cboSWOtype.SelectedItem.Text.Trim(), cboSWOff.SelectedItem.Text.Trim(), int.Parse(cbohalfdayshift.SelectedValue.ToString().Trim()), secodetype.Trim(), Convert.ToInt32(ShiftDays.Text), Convert.ToInt32(ShiftDays.Text.Trim()), st2.Trim(), cboshiftname.SelectedItem.Text.Trim(), cbohalfdayshift.SelectedItem.Text.Trim(), imgpath, empid, TxtEmailAddress.Text.Trim(), TxtLeaveOpeningBalance.Text.Trim());
+                status = BusinessObject.Updatemst_employee(Txtempname.Text.ToString().Trim(), txtfartherhusname.Text.ToString().Trim(), Txtpaycode.Text.ToString().Trim(), joinDate, Txtcardno.Text.ToString().Trim(), int.Parse(cbocompnayname.SelectedValue.ToString()), int.Parse(cbodeptname.SelectedValue.ToString()), int.Parse(cbodesignation.SelectedValue.ToString()), int.Parse(cbobranchname.SelectedValue.ToString()), int.Parse(cboofficetimepolicy.SelectedValue.ToString()), joinDate, int.Parse(cboshiftname.SelectedValue.ToString().Trim()), cboshifttype.SelectedItem.Text.ToString().Trim(), lblshiftorder.Text.Trim(), 1, ChkAutoshift.Checked, selshiftid.Trim(), cboFWOff.SelectedItem.Text.ToString().Trim(), cboSWOtype.SelectedItem.Text.Trim(), cboSWOff.SelectedItem.Text.Trim(), int.Parse(cbohalfdayshift.SelectedValue.ToString().Trim()), secodetype.Trim(), Convert.ToInt32(ShiftDays.Text), Convert.ToInt32(ShiftDays.Text.Trim()), shiftStartDate.Trim(), cboshiftname.SelectedItem.Text.Trim(), cbohalfdayshift.SelectedItem.Text.Trim(), imgpath, empid, TxtEmailAddress.Text.Trim(), TxtLeaveOpeningBalance.Text.Trim());
 
                 SqlConnection conn1 = new SqlConnection(HttpContext.Current.Session["con"].ToString());
 
@@ -1644,9 +1644,9 @@ public partial class Employee : System.Web.UI.Page
 
                 if (txtreginnationdate.Text.Length > 6)
                 {
-                    string anst2 = txtreginnationdate.Text.Substring(6, 4) + "-" + txtreginnationdate.Text.Substring(3, 2) + "-" + txtreginnationdate.Text.Substring(0, 2);
+                    string resignDate = txtreginnationdate.Text.Substring(6, 4) + "-" + txtreginnationdate.Text.Substring(3, 2) + "-" + txtreginnationdate.Text.Substring(0, 2);
 
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update dbo.mst_employee  Set ReginDate='" + SqlSafe(anst2.Trim()) + "' ,active=0 where  empid=" + empid + "" ?? "");
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update dbo.mst_employee  Set ReginDate='" + SqlSafe(resignDate.Trim()) + "' ,active=0 where  empid=" + empid + "" ?? "");
                 }
                 else
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update dbo.mst_employee  Set ReginDate=''  ,active=1 where  empid=" + empid + "" ?? "");
@@ -1730,13 +1730,13 @@ public partial class Employee : System.Web.UI.Page
         {
             if (Chknotification.Checked)
             {
-                string anst9 = "Update mst_employee set adminnotification=1  where empid=" + empid + "" ?? "";
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), anst9);
+                string query = "Update mst_employee set adminnotification=1  where empid=" + empid + "" ?? "";
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), query);
             }
             else
             {
-                string anst9 = "Update dbo.mst_employee set adminnotification=0  where empid=" + empid + "" ?? "";
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), anst9);
+                string query = "Update dbo.mst_employee set adminnotification=0  where empid=" + empid + "" ?? "";
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), query);
             }
         }
         catch (Exception ex)
@@ -1747,13 +1747,13 @@ public partial class Employee : System.Web.UI.Page
         {
             if (chkActiveFlag.Checked)
             {
-                string anst9 = "Update mst_employee set ActiveFlag=1  where empid=" + empid + "" ?? "";
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), anst9);
+                string query = "Update mst_employee set ActiveFlag=1  where empid=" + empid + "" ?? "";
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), query);
             }
             else
             {
-                string anst9 = "Update dbo.mst_employee set ActiveFlag=0  where empid=" + empid + "" ?? "";
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), anst9);
+                string query = "Update dbo.mst_employee set ActiveFlag=0  where empid=" + empid + "" ?? "";
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), query);
             }
         }
         catch (Exception ex)
@@ -1761,13 +1761,13 @@ public partial class Employee : System.Web.UI.Page
 
         }
 
-        if (srtaus == -1)
+        if (status == -1)
         {
             string msg = "<script> alert('Message: This Record Allready Exist')</script>";
             Page.RegisterStartupScript("vv", msg.ToString());
             return;
         }
-        else if (srtaus == 9)
+        else if (status == 9)
         {
             string msg = "<script> alert('Message: Error In Executing Query')</script>";
             Page.RegisterStartupScript("vv", msg.ToString());
@@ -1779,7 +1779,7 @@ public partial class Employee : System.Web.UI.Page
             // Clear ReginDate if needed
             try
             {
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "UPDATE dbo.Mst_Employee SET ReginDate = '' WHERE EmpId = " + srtaus);
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "UPDATE dbo.Mst_Employee SET ReginDate = '' WHERE EmpId = " + status);
             }
             catch { }
 
@@ -2054,8 +2054,8 @@ public partial class Employee : System.Web.UI.Page
                 {
                     if (myfile.PostedFile.ContentLength > 20000)
                     {
-                        string x1 = "<script> alert('File Size to to Big (Size will be less then 20 KB)')</script>";
-                        Page.RegisterStartupScript("vv", x1.ToString());
+                        string script = "<script> alert('File Size to to Big (Size will be less then 20 KB)')</script>";
+                        Page.RegisterStartupScript("vv", script.ToString());
                         return;
                     }
 
