@@ -81,11 +81,11 @@ public partial class AdvanceList : System.Web.UI.Page
      if (dt.Rows.Count>0)
      {
      //Open PRoles and Responsibility
-     string mm="";
+     string menuId="";
      // Page right number this screen requires; CheckRights looks for it in the user's
      // comma-separated per list.
-     int h=28;
-     bool  p =false;
+     int rightId=28;
+     bool  found =false;
      String per=dt.Rows[0]["per"].ToString();
      // Each number is only compared once the comma after it is read, so a final entry with no
      // trailing comma is never checked. An empty piece between two commas makes Convert.ToInt32
@@ -95,21 +95,21 @@ public partial class AdvanceList : System.Web.UI.Page
          object j=per[i];
          if(j.ToString()==",")
          {
-            // Digits are collected into mm until a comma, so "3,28," matches on the second piece.
-            if(h==Convert.ToInt32(mm))
+            // Digits are collected into menuId until a comma, so "3,28," matches on the second piece.
+            if(rightId==Convert.ToInt32(menuId))
             {
-                p=true;
+                found=true;
             }
-            mm="";
+            menuId="";
          }
          else
          {
-         mm=mm+j.ToString().Trim();    
+         menuId=menuId+j.ToString().Trim();    
          }
      }
      // A user whose per list lacks 28 is sent away; a user id with no Mst_user row gets no
      // redirect here.
-     if(!(p))
+     if(!(found))
      {
      Response.Redirect("welcome.aspx");
      }

@@ -118,10 +118,10 @@ public partial class EmployeeProfile : System.Web.UI.Page
     {
         if (txtTelegramToken.Text.Trim().Length > 5)
         {
-            string Chid = Getchatid(txtTelegramToken.Text);
-            if (Chid.Length > 3)
+            string chatId = Getchatid(txtTelegramToken.Text);
+            if (chatId.Length > 3)
             {
-                TxtTelegramchat_id.Text = Chid;
+                TxtTelegramchat_id.Text = chatId;
                 lblmessage.Text = "Telegram Token verified ";
             }
             else
@@ -132,30 +132,30 @@ public partial class EmployeeProfile : System.Web.UI.Page
     }
     private string Getchatid(string Token)
     {
-        string Chatid = "";
+        string chatId = "";
         System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-        HttpWebRequest SSSqlWebReq = (HttpWebRequest)WebRequest.Create("https://api.telegram.org/bot" + Token + "/getUpdates");
+        HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create("https://api.telegram.org/bot" + Token + "/getUpdates");
         HttpWebResponse myHttpWebResponse;
         try
         {
-            myHttpWebResponse = (HttpWebResponse)SSSqlWebReq.GetResponse();
+            myHttpWebResponse = (HttpWebResponse)webRequest.GetResponse();
         }
         catch (WebException)
         {
-            return Chatid;
+            return chatId;
         }
-        Stream SiteStream = myHttpWebResponse.GetResponseStream();
-        StreamReader SSSqlReader = new StreamReader(SiteStream);
-        string jsondata = SSSqlReader.ReadToEnd();
-        SiteStream.Close();
-        SSSqlReader.Close();
+        Stream responseStream = myHttpWebResponse.GetResponseStream();
+        StreamReader reader = new StreamReader(responseStream);
+        string jsondata = reader.ReadToEnd();
+        responseStream.Close();
+        reader.Close();
         if (jsondata.Length > 100)
         {
             try
             {
-                JObject tookenfile = JObject.Parse(jsondata);
+                JObject updates = JObject.Parse(jsondata);
 
-                foreach (JToken ToFile in tookenfile["result"])
+                foreach (JToken ToFile in updates["result"])
                 {
                     var k = ToFile["message"]["from"];
 
@@ -163,18 +163,18 @@ public partial class EmployeeProfile : System.Web.UI.Page
 
                     if (s.Length > 100)
                     {
-                        Chatid = k.Value<string>("id");
+                        chatId = k.Value<string>("id");
                         break;
                     }
                 }
             }
             catch (Exception ex)
             {
-                Chatid = "";
+                chatId = "";
             }
 
         }
-        return Chatid;
+        return chatId;
 
     }
     void bindchart()
@@ -213,24 +213,24 @@ public partial class EmployeeProfile : System.Web.UI.Page
 
         string id = Session["empcode"].ToString();
 
-        DataTable Pro = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select   TeleGramapi,chatid ,empname,Desig_name,EmailAddress,phoneno,convert(char(10),Dateofjoin,103) as Doj,EMpcode,ProfilePic,phoneno from mst_employee  e,mst_designation d  Where  e.desigid=d.desigid and empid=" + Session["empid"].ToString() + " ");
-        if (Pro.Rows.Count > 0)
+        DataTable dtProfile = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select   TeleGramapi,chatid ,empname,Desig_name,EmailAddress,phoneno,convert(char(10),Dateofjoin,103) as Doj,EMpcode,ProfilePic,phoneno from mst_employee  e,mst_designation d  Where  e.desigid=d.desigid and empid=" + Session["empid"].ToString() + " ");
+        if (dtProfile.Rows.Count > 0)
         {
-            txtTelegramToken.Text = Pro.Rows[0]["TeleGramapi"].ToString().Trim();
-            TxtTelegramchat_id.Text = Pro.Rows[0]["chatid"].ToString().Trim();
-            Lblempname.Text = Pro.Rows[0]["empname"].ToString();
-            LblEmcode.Text = Pro.Rows[0]["EMpcode"].ToString();
-            lbldesig.Text = Pro.Rows[0]["Desig_name"].ToString();
-            Lblemail.Text = Pro.Rows[0]["EmailAddress"].ToString();
-            LblMob.Text = Pro.Rows[0]["phoneno"].ToString();
-            if (Pro.Rows[0]["ProfilePic"] != null)
+            txtTelegramToken.Text = dtProfile.Rows[0]["TeleGramapi"].ToString().Trim();
+            TxtTelegramchat_id.Text = dtProfile.Rows[0]["chatid"].ToString().Trim();
+            Lblempname.Text = dtProfile.Rows[0]["empname"].ToString();
+            LblEmcode.Text = dtProfile.Rows[0]["EMpcode"].ToString();
+            lbldesig.Text = dtProfile.Rows[0]["Desig_name"].ToString();
+            Lblemail.Text = dtProfile.Rows[0]["EmailAddress"].ToString();
+            LblMob.Text = dtProfile.Rows[0]["phoneno"].ToString();
+            if (dtProfile.Rows[0]["ProfilePic"] != null)
             {
                 try
                 {
-                    SqlConnectionStringBuilder builder1 = new SqlConnectionStringBuilder(System.Web.HttpContext.Current.Session["con"].ToString());
-                    string sql_conn = builder1.InitialCatalog;
-                    Img1.Src = "~/UserPhoto/" + sql_conn + "/" + Session["empid"].ToString().Trim() + ".Jpg";
-                    if (!File.Exists(Server.MapPath("~/UserPhoto/" + sql_conn + "/" + Session["empid"].ToString().Trim() + ".Jpg")))
+                    SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(System.Web.HttpContext.Current.Session["con"].ToString());
+                    string dbName = builder.InitialCatalog;
+                    Img1.Src = "~/UserPhoto/" + dbName + "/" + Session["empid"].ToString().Trim() + ".Jpg";
+                    if (!File.Exists(Server.MapPath("~/UserPhoto/" + dbName + "/" + Session["empid"].ToString().Trim() + ".Jpg")))
                     {
                         Img1.Src = "~/images/profile-icon.png";
                     }
@@ -242,11 +242,11 @@ public partial class EmployeeProfile : System.Web.UI.Page
             }
 
         }
-        string Year = System.DateTime.Now.Year.ToString();
+        string currentYear = System.DateTime.Now.Year.ToString();
         DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + Session["empid"].ToString() +
-            " and year(DateOffice)=" + Year + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + Session["empid"].ToString() +
-            " and year(DateOffice)=" + Year + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m " +
-            " where Empid=" + Session["empid"].ToString() + " and YearNo=" + Year + "" + "");
+            " and year(DateOffice)=" + currentYear + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + Session["empid"].ToString() +
+            " and year(DateOffice)=" + currentYear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m " +
+            " where Empid=" + Session["empid"].ToString() + " and YearNo=" + currentYear + "" + "");
         GridView1.EmptyDataText = "No Data Found";
         GridView1.DataSource = dt;
         GridView1.DataBind();
@@ -256,28 +256,28 @@ public partial class EmployeeProfile : System.Web.UI.Page
         try
         {
             //------------------Employee Attendance-------------------------------------
-            DataTable dtemp1 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "SELECT     me.EmpCode, me.EmpName AS [EmployeeName],  Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],"
+            DataTable dtToday = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "SELECT     me.EmpCode, me.EmpName AS [EmployeeName],  Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],"
                 + " Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime],  Ta.STATUS AS Status  FROM dbo.Tran_Attendance AS Ta "
                 + " ,dbo.Mst_Employee AS me, dbo.Mst_Department where    me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = me.EmpId  "
                 + " and me.empid=" + Session["empid"].ToString() + " and convert(varchar(10),ta.dateoffice,101)='" + DateTime.Now.ToString("MM/dd/yyyy") + "' " +
                 " order by dateoffice");
             GridView2.EmptyDataText = "No Data Found";
-            GridView2.DataSource = dtemp1;
+            GridView2.DataSource = dtToday;
             GridView2.DataBind();
 
-            string age1 = "Select NewsText " +
+            string query = "Select NewsText " +
                          " FROM Mst_News  wHERE " +
                          "BranchId=" + Session["empid"].ToString() + "";
-            DataTable dtemp4 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), age1);
+            DataTable dtNews = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), query);
 
-            int countnews = dtemp4.Rows.Count;
+            int countnews = dtNews.Rows.Count;
             try
             {
-                DataTable countabsent = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select  sum(presentvalue) as TotalPresent    FROM Tran_Attendance t,Mst_Employee e " +
+                DataTable dtPresent = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select  sum(presentvalue) as TotalPresent    FROM Tran_Attendance t,Mst_Employee e " +
                     " wHERE LEN(IN1)>10 aND  presentvalue>0  and   year(DateOffice)=" + System.DateTime.Now.Year + " And  month(DateOffice)=" + System.DateTime.Now.Month + " and   e.empid=" + Session["empid"].ToString() + " and  e.EmpId=t.EmpId and  e.active=1");
-                if (countabsent.Rows.Count > 0)
+                if (dtPresent.Rows.Count > 0)
                 {
-                    lblPrentofmonth.Text = countabsent.Rows[0]["TotalPresent"].ToString();
+                    lblPrentofmonth.Text = dtPresent.Rows[0]["TotalPresent"].ToString();
                     if (lblPrentofmonth.Text.Trim() == "")
                     {
                         lblPrentofmonth.Text = "0";
@@ -336,8 +336,8 @@ public partial class EmployeeProfile : System.Web.UI.Page
                 con.Open();
                 cmd.ExecuteNonQuery();
             }
-            string txt = "<script> alert('Message: Employee master update successfully')</script>";
-            this.Page.RegisterStartupScript("vv", txt.ToString());
+            string script = "<script> alert('Message: Employee master update successfully')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
         catch (Exception ex)
         {

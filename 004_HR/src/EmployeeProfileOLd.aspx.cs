@@ -144,13 +144,13 @@ public partial class EmployeeProfileOLd : System.Web.UI.Page
         }
         // Leave totals cover the current calendar year only, matched against both YearNo and
         // year(DateOffice).
-        string xYear=DateTime.Now.Year.ToString();
+        string currentYear=DateTime.Now.Year.ToString();
         DataTable dt1 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(),
  "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode" +
-" and Empid=" + Session["empid"].ToString() + " and year(DateOffice)=" + xYear + ") as Consume" +
+" and Empid=" + Session["empid"].ToString() + " and year(DateOffice)=" + currentYear + ") as Consume" +
 ",m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode" +
-" and Empid=" + Session["empid"].ToString() + " and year(DateOffice)=" + xYear + ") as Balance, m.LTypeCode as Leave from " +
-" Mst_LeaveOpening m  where Empid=" + Session["empid"].ToString() + " and YearNo=" + xYear);
+" and Empid=" + Session["empid"].ToString() + " and year(DateOffice)=" + currentYear + ") as Balance, m.LTypeCode as Leave from " +
+" Mst_LeaveOpening m  where Empid=" + Session["empid"].ToString() + " and YearNo=" + currentYear);
         GridView1.EmptyDataText = "No Data Found";
         GridView1.DataSource = dt1;
         GridView1.DataBind();
@@ -162,19 +162,19 @@ public partial class EmployeeProfileOLd : System.Web.UI.Page
         {
             // Today's row is matched by formatting both sides as MM/dd/yyyy, e.g. 03/05/2024,
             // independent of time of day.
-            DataTable dt3 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(),
+            DataTable dtToday = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(),
 "SELECT     me.EmpCode, me.EmpName AS [EmployeeName],  Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime]," +
 "Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime],  Ta.STATUS AS Status  FROM " +
 " dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department where    me.DeptId = dbo.Mst_Department.DeptId and" +
 " Ta.EmpId = me.EmpId  and me.empid=" + Session["empid"].ToString() + @" and convert(varchar(10),ta.dateoffice,101)='" + System.DateTime.Now.ToString("MM/dd/yyyy") + "' order by dateoffice");
             GridView2.EmptyDataText = "No Data Found";
-            GridView2.DataSource = dt3;
+            GridView2.DataSource = dtToday;
             GridView2.DataBind();
             // The news query filters BranchId by the employee id; its count is not used after
             // this.
             string SQL = "Select NewsText  FROM Mst_News  wHERE BranchId=" + Session["empid"].ToString() + "";
-            DataTable dt4 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), SQL);
-            int count= dt4.Rows.Count;
+            DataTable dtNews = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), SQL);
+            int count= dtNews.Rows.Count;
             DataTable dt = null;
             try
             {

@@ -22,28 +22,28 @@ public partial class LeaveApplicationList : System.Web.UI.Page
             DataTable da = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
             if (da.Rows.Count > 0)
             {
-                string sr = "";
-                int res = 29;
-                bool res1 = false;
+                string menuId = "";
+                int rightId = 29;
+                bool found = false;
                 foreach (char s in da.Rows[0]["per"].ToString())
                 {
                     if (s == ',')
                     {
                         int val;
-                        if (int.TryParse(sr, out val) && res == val)
+                        if (int.TryParse(menuId, out val) && rightId == val)
                         {
-                            res1 = true;
+                            found = true;
                         }
-                        sr = "";
+                        menuId = "";
                     }
                     else
                     {
-                        sr = sr + s.ToString().Trim();
+                        menuId = menuId + s.ToString().Trim();
 
                     }
 
                 }
-                if (res1 == false)
+                if (found == false)
                 {
                     Response.Redirect("welcome.aspx");
                 }
@@ -72,8 +72,8 @@ public partial class LeaveApplicationList : System.Web.UI.Page
 
             if (Session["language"] != null)
             {
-                string xmlfilepath = Session["language"].ToString().Trim();
-                XmlTextReader textreader = new XmlTextReader(Server.MapPath("~/App_Data/" + xmlfilepath + ".xml"));
+                string language = Session["language"].ToString().Trim();
+                XmlTextReader textreader = new XmlTextReader(Server.MapPath("~/App_Data/" + language + ".xml"));
                 textreader.XmlResolver = null;
                 DataSet dataset = new DataSet();
                 dataset.ReadXml(textreader);
@@ -109,30 +109,30 @@ public partial class LeaveApplicationList : System.Web.UI.Page
         DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
         if (dt.Rows.Count > 0)
         {
-            string sr = dt.Rows[0]["Branch_per"].ToString();
-            if (sr.Length > 0 && sr[sr.Length - 1].ToString() == ",")
+            string branchIds = dt.Rows[0]["Branch_per"].ToString();
+            if (branchIds.Length > 0 && branchIds[branchIds.Length - 1].ToString() == ",")
             {
-                sr = sr.Remove(sr.Length - 1);
+                branchIds = branchIds.Remove(branchIds.Length - 1);
             }
-            if (sr.Length == 0)
-                sr = "0";
+            if (branchIds.Length == 0)
+                branchIds = "0";
 
-            string sr1 = "";
+            string deptIds = "";
 
             if (Session["Department_per"] != null)
             {
-                sr1 = Session["Department_per"].ToString();
-                if (sr1.Length == 0)
-                    sr1 = "0";
+                deptIds = Session["Department_per"].ToString();
+                if (deptIds.Length == 0)
+                    deptIds = "0";
             }
             else
             {
                 Session["Department_per"] = "0";
-                sr1 = "0";
+                deptIds = "0";
             }
             DataTable bind = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select Rwid,e.EmpName,l.Fromdate,convert(char(10),l.todate,103) as LeavetoDate,convert(char(10),l.Fromdate,103) as LeaveFromDate ,l.ApprovedStatus,l.ApplicationDate, (select Dept_name  from  Mst_Department where Mst_Department.deptid=e.deptid)as Dept_name,    l.Todate,l.Reason,c.LTypeName,l.Dur1,l.Dur2,l.Dur3,l.Dur4,l.ApprovedStatus,l.ApprovedBy   " +
                 " from  Mst_LeaveApplication l,mst_Employee e ,Mst_LeaveType c where l.Empid=e.empid  and c.LeaveTypeiD=l.leaveid   " +
-                "   And e.Branchid in (" + sr + ")   and e.DeptId in(" + sr1 + ")  order BY Fromdate     Desc ");
+                "   And e.Branchid in (" + branchIds + ")   and e.DeptId in(" + deptIds + ")  order BY Fromdate     Desc ");
             if (bind.Rows.Count > 0)
             {
                 Grid1.DataSource = bind;
@@ -182,12 +182,12 @@ public partial class LeaveApplicationList : System.Web.UI.Page
                 {
                     chkrow = true;
                     int deleteIndex = Convert.ToInt32(Grid1.DataKeys[r.RowIndex].Value);
-                    string s = ((HyperLink)r.Cells[1].Controls[0]).Text;
+                    string empName = ((HyperLink)r.Cells[1].Controls[0]).Text;
                     int i = TelreVo.BusinessObject.Delete_Mst_LeaveApplication(deleteIndex);
                     if (i == 0)
                     {
                         delcount = delcount + 1;
-                        DelEmp.Add(s);
+                        DelEmp.Add(empName);
                     }
                 }
             }

@@ -41,9 +41,9 @@ public partial class LeaveTypeList : System.Web.UI.Page
             // Language Specific
             if (Session["language"] != null)
             {
-                string msg = Session["language"].ToString().Trim();
+                string language = Session["language"].ToString().Trim();
 
-                XmlTextReader xmlreader = new XmlTextReader(Server.MapPath("~/App_Data/" + msg + ".xml"));
+                XmlTextReader xmlreader = new XmlTextReader(Server.MapPath("~/App_Data/" + language + ".xml"));
                 xmlreader.XmlResolver = null;
                 DataSet ds = new DataSet();
                 ds.ReadXml(xmlreader);
@@ -84,7 +84,7 @@ public partial class LeaveTypeList : System.Web.UI.Page
 
         string str = "";
 
-        int amt = 9;
+        int rightId = 9;
         bool chkrights = false;
         if (dtper.Rows.Count > 0)
         {
@@ -98,7 +98,7 @@ public partial class LeaveTypeList : System.Web.UI.Page
                 if (pers[i].ToString() == ",")
                 {
 
-                    if (amt == Convert.ToInt32(str))
+                    if (rightId == Convert.ToInt32(str))
                     {
                         chkrights = true;
 
@@ -156,11 +156,11 @@ public partial class LeaveTypeList : System.Web.UI.Page
             chk = ((CheckBox)rw.FindControl("cbRows"));
             if (chk.Checked)
             {
-                int nempid = Convert.ToInt32(Grid1.DataKeys[rw.RowIndex].Value);
+                int leaveTypeId = Convert.ToInt32(Grid1.DataKeys[rw.RowIndex].Value);
                 string usageCheckQuery = @" SELECT COUNT(1) AS Cnt FROM Mst_LeaveApplication WHERE LeaveId = @LeaveId
                                    AND YEAR(Fromdate) = YEAR(GETDATE())";
                 System.Data.SqlClient.SqlParameter[] usageParams = {
-                    new System.Data.SqlClient.SqlParameter("@LeaveId", nempid)
+                    new System.Data.SqlClient.SqlParameter("@LeaveId", leaveTypeId)
                 };
                 DataTable resultTable = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), usageCheckQuery, usageParams);
                 int usageCount = 0;
@@ -172,7 +172,7 @@ public partial class LeaveTypeList : System.Web.UI.Page
                     this.Page.RegisterStartupScript("msg", "<script>alert('This leave is already used in current year. Delete not allowed.');</script>");
                     continue;
                 }
-                int res = TelreVo.BusinessObject.DeleteMst_LeaveType(nempid, System.Web.HttpContext.Current.Session["con"].ToString());
+                int res = TelreVo.BusinessObject.DeleteMst_LeaveType(leaveTypeId, System.Web.HttpContext.Current.Session["con"].ToString());
             }
         }
         Binddata();

@@ -97,7 +97,7 @@ public partial class ParametersSetting :System.Web.UI.Page
 
         string str = "";
 
-        int amt = 6;
+        int rightId = 6;
         bool chkrights = false;
         if (dtper.Rows.Count > 0)
         {
@@ -111,7 +111,7 @@ public partial class ParametersSetting :System.Web.UI.Page
                 if (pers[i].ToString() == ",")
                 {
 
-                    if (amt == Convert.ToInt32(str))
+                    if (rightId == Convert.ToInt32(str))
                     {
                         chkrights = true;
 

@@ -55,7 +55,7 @@ public partial class SiftNotGenrate : System.Web.UI.Page
         if (dtrights.Rows.Count > 0)
         {
             string menuid = "";
-            int tarrthis = 43;
+            int rightId = 43;
             bool find = false;
 
             string perstr = dtrights.Rows[0]["per"].ToString();
@@ -66,7 +66,7 @@ public partial class SiftNotGenrate : System.Web.UI.Page
 
                 if (r.ToString() == ",")
                 {
-                    if (tarrthis == Convert.ToInt32(menuid))
+                    if (rightId == Convert.ToInt32(menuid))
                     {
 
                         find = true;
