@@ -87,10 +87,10 @@ public partial class AssineBatchShift : System.Web.UI.Page
             // for explict companywise autr load fileter.
 
 
-            string companyempid1 = "";
+            string companyIds = "";
             if (Session["Company_per"].ToString().Length > 0)
             {
-                companyempid1 = Session["Company_per"].ToString();
+                companyIds = Session["Company_per"].ToString();
 
 
 
@@ -98,11 +98,11 @@ public partial class AssineBatchShift : System.Web.UI.Page
 
 
                 DataTable companyTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
-                   " SELECT CompanyId,CompanyName  FROM [Mst_Company]  where companyId in(" + companyempid1 + ") Order by [CompanyId] ");
+                   " SELECT CompanyId,CompanyName  FROM [Mst_Company]  where companyId in(" + companyIds + ") Order by [CompanyId] ");
 
              
 
-                this.cbocompnayname.DataSource = (object)companyTable;
+                this.cbocompnayname.DataSource = companyTable;
                 this.cbocompnayname.DataValueField = companyTable.Columns[0].ToString();
                 this.cbocompnayname.DataTextField = companyTable.Columns[1].ToString();
                 this.cbocompnayname.DataBind();
@@ -111,56 +111,56 @@ public partial class AssineBatchShift : System.Web.UI.Page
 
 
             // for explict Department wise autr load fileter.
-            string empdept = "0";
+            string deptIds = "0";
             if (Session["Department_per"] != null)
             {
-                empdept = Session["Department_per"].ToString();
-                if (empdept.Length == 0)
-                    empdept = "0";
+                deptIds = Session["Department_per"].ToString();
+                if (deptIds.Length == 0)
+                    deptIds = "0";
             }
             else
                 Session["Department_per"] = "0";
 
             DataTable departmentTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
-                "SELECT [DeptId],[Dept_Name],[Dept_Description]  FROM [Mst_Department]  where deptid in(" + empdept + ") Order by [Dept_Name]");
-            this.cbodeptname.DataSource = (object)departmentTable;
+                "SELECT [DeptId],[Dept_Name],[Dept_Description]  FROM [Mst_Department]  where deptid in(" + deptIds + ") Order by [Dept_Name]");
+            this.cbodeptname.DataSource = departmentTable;
             this.cbodeptname.DataValueField = departmentTable.Columns[0].ToString();
             this.cbodeptname.DataTextField = departmentTable.Columns[1].ToString();
             this.cbodeptname.DataBind();
 
             DataTable branchTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct Branchid,Branch_Name from Mst_Branch where BranchId in(" + Session["Branch_per"].ToString() + ") order By Branchid ");
-            this.cbobranchname.DataSource = (object)branchTable;
+            this.cbobranchname.DataSource = branchTable;
             this.cbobranchname.DataValueField = branchTable.Columns[0].ToString();
             this.cbobranchname.DataTextField = branchTable.Columns[1].ToString();
             this.cbobranchname.DataBind();
 
 
             DataTable dataTableDesignation = TelreVo.BusinessObject.SelectMst_DesignationList();
-            this.cbodesignation.DataSource = (object)dataTableDesignation;
+            this.cbodesignation.DataSource = dataTableDesignation;
             this.cbodesignation.DataValueField = dataTableDesignation.Columns[0].ToString();
             this.cbodesignation.DataTextField = dataTableDesignation.Columns[1].ToString();
             this.cbodesignation.DataBind();
 
             DataTable officeTimeTable = TelreVo.BusinessObject.SelectMst_EmpOfficeTimeList();
-            this.cboofficetimepolicy.DataSource = (object)officeTimeTable;
+            this.cboofficetimepolicy.DataSource = officeTimeTable;
             this.cboofficetimepolicy.DataValueField = officeTimeTable.Columns[0].ToString();
             this.cboofficetimepolicy.DataTextField = officeTimeTable.Columns[1].ToString();
             this.cboofficetimepolicy.DataBind();
 
             DataTable shiftTable = TelreVo.BusinessObject.SelectMst_ShiftList();
-            this.cboshiftname.DataSource = (object)shiftTable;
+            this.cboshiftname.DataSource = shiftTable;
             this.cboshiftname.DataValueField = shiftTable.Columns[0].ToString();
             this.cboshiftname.DataTextField = shiftTable.Columns[1].ToString();
             this.cboshiftname.DataBind();
 
             DataTable halfDayShiftTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "  select 0 as ShiftId, 'None' as ShiftCode  union all   SELECT  [ShiftId],[ShiftCode]  FROM [Mst_Shift]  Order by ShiftId   ");
-            this.cbohalfdayshift.DataSource = (object)halfDayShiftTable;
+            this.cbohalfdayshift.DataSource = halfDayShiftTable;
             this.cbohalfdayshift.DataValueField = halfDayShiftTable.Columns[0].ToString();
             this.cbohalfdayshift.DataTextField = halfDayShiftTable.Columns[1].ToString();
             this.cbohalfdayshift.DataBind();
 
             DataTable secondOffTypeTable = TelreVo.BusinessObject.Select_IIWOtypeList();
-            this.cboSWOtype.DataSource = (object)secondOffTypeTable;
+            this.cboSWOtype.DataSource = secondOffTypeTable;
             this.cboSWOtype.DataValueField = secondOffTypeTable.Columns[0].ToString();
             this.cboSWOtype.DataTextField = secondOffTypeTable.Columns[1].ToString();
             this.cboSWOtype.DataBind();
@@ -169,7 +169,7 @@ public partial class AssineBatchShift : System.Web.UI.Page
 
 
 
-            this.cboFWOff.DataSource = (object)firstOffDayTable;
+            this.cboFWOff.DataSource = firstOffDayTable;
             this.cboFWOff.DataValueField = firstOffDayTable.Columns[0].ToString();
             this.cboFWOff.DataTextField = firstOffDayTable.Columns[1].ToString();
             this.cboFWOff.DataBind();
@@ -178,13 +178,13 @@ public partial class AssineBatchShift : System.Web.UI.Page
             DataTable secondOffDayTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select 1 as DayId, 'Sunday' as DayName union all select 2 as DayId, 'Monday' as DayName union all select 3 as DayId, 'Tuesday' as DayName union all select 4 as DayId, 'Wednesday' as DayName union all select 5 as DayId, 'Thursday' as DayName union all select 6 as DayId, 'Friday' as DayName union all select 7 as DayId, 'Saturday' as DayName union all select  top 1 8 as DayId, 'None' as DayName from Mst_user ");
 
 
-            this.cboSWOff.DataSource = (object)secondOffDayTable;
+            this.cboSWOff.DataSource = secondOffDayTable;
             this.cboSWOff.DataValueField = secondOffDayTable.Columns[0].ToString();
             this.cboSWOff.DataTextField = secondOffDayTable.Columns[1].ToString();
             this.cboSWOff.DataBind();
 
             DataTable autoShiftTable = TelreVo.BusinessObject.SelectMst_ShiftList();
-            this.ChkAutoshift1.DataSource = (object)autoShiftTable;
+            this.ChkAutoshift1.DataSource = autoShiftTable;
             this.ChkAutoshift1.DataTextField = autoShiftTable.Columns[1].ToString();
             this.ChkAutoshift1.DataValueField = autoShiftTable.Columns[0].ToString();
             this.ChkAutoshift1.DataBind();
@@ -213,7 +213,7 @@ public partial class AssineBatchShift : System.Web.UI.Page
                 " select top 1 '--Select--' as ShiftCode from dbo.mst_shift " +
                 " Union All " +
                 " select ShiftCode from dbo.mst_shift ");
-            Cboshift1.DataSource = (object)shiftCodeTable;
+            Cboshift1.DataSource = shiftCodeTable;
             Cboshift1.DataTextField = "ShiftCode";
             Cboshift1.DataBind();
 
@@ -221,12 +221,12 @@ public partial class AssineBatchShift : System.Web.UI.Page
             // for explict companywise autr load fileter.
             if (Session["Company_per"].ToString().Length > 0)
             {
-                companyempid1 = Session["Company_per"].ToString();
+                companyIds = Session["Company_per"].ToString();
 
 
                 DataTable companyListTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
-                    "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + companyempid1 + ")  order By CompanyId ");
-                this.chkcompanylist.DataSource = (object)companyListTable;
+                    "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + companyIds + ")  order By CompanyId ");
+                this.chkcompanylist.DataSource = companyListTable;
                 this.chkcompanylist.DataTextField = companyListTable.Columns[1].ToString();
                 this.chkcompanylist.DataValueField = companyListTable.Columns[0].ToString();
                 this.chkcompanylist.DataBind();
@@ -234,52 +234,52 @@ public partial class AssineBatchShift : System.Web.UI.Page
 
             // for explict Branch  wise autr load fileter.
 
-            string branchempid = "";
+            string branchIds = "";
 
             if (Session["Branch_per"] != null)
             {
-                branchempid = Session["Branch_per"].ToString();
-                if (branchempid.Length == 0)
-                    branchempid = "0";
+                branchIds = Session["Branch_per"].ToString();
+                if (branchIds.Length == 0)
+                    branchIds = "0";
             }
             else
             {
                 Session["Branch_per"] = "0";
 
-                branchempid = "0";
+                branchIds = "0";
             }
 
 
 
             DataTable patternTable = TelreVo.BusinessObject.SelectMst_ShiftList();
-            this.cboAddpatern.DataSource = (object)patternTable;
+            this.cboAddpatern.DataSource = patternTable;
             this.cboAddpatern.DataValueField = patternTable.Columns[0].ToString();
             this.cboAddpatern.DataTextField = patternTable.Columns[1].ToString();
             this.cboAddpatern.DataBind();
 
-            this.cboRemovepat.DataSource = (object)patternTable;
+            this.cboRemovepat.DataSource = patternTable;
             this.cboRemovepat.DataValueField = patternTable.Columns[0].ToString();
             this.cboRemovepat.DataTextField = patternTable.Columns[1].ToString();
             this.cboRemovepat.DataBind();
 
-            string selectCommandText = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + branchempid + ") Order By  Branch_Name ";
+            string selectCommandText = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + branchIds + ") Order By  Branch_Name ";
             DataTable branchListTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), selectCommandText);
-            this.Chkshiftlist.DataSource = (object)branchListTable;
+            this.Chkshiftlist.DataSource = branchListTable;
             this.Chkshiftlist.DataTextField = branchListTable.Columns[1].ToString();
             this.Chkshiftlist.DataValueField = branchListTable.Columns[0].ToString();
             this.Chkshiftlist.DataBind();
 
             DataTable departmentListTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
                 "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee " +
-                  "Where " + "  BranchId in(" + branchempid + "))  and  Deptid in(" + Session["Department_per"].ToString() + ")   order by Dept_Name");
-            this.chkdepartmentlist.DataSource = (object)departmentListTable;
+                  "Where " + "  BranchId in(" + branchIds + "))  and  Deptid in(" + Session["Department_per"].ToString() + ")   order by Dept_Name");
+            this.chkdepartmentlist.DataSource = departmentListTable;
             this.chkdepartmentlist.DataTextField = departmentListTable.Columns[1].ToString();
             this.chkdepartmentlist.DataValueField = departmentListTable.Columns[0].ToString();
             this.chkdepartmentlist.DataBind();
 
             DataTable designationListTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_designation  order by Desig_name");
 
-            this.ChkDesignationList.DataSource = (object)designationListTable;
+            this.ChkDesignationList.DataSource = designationListTable;
             this.ChkDesignationList.DataTextField = designationListTable.Columns[1].ToString();
             this.ChkDesignationList.DataValueField = designationListTable.Columns[0].ToString();
             this.ChkDesignationList.DataBind();
@@ -343,13 +343,13 @@ public partial class AssineBatchShift : System.Web.UI.Page
 
                 // for explict Branch  wise autr load fileter.
 
-                branchempid = "";
+                branchIds = "";
 
                 if (Session["Branch_per"] != null)
                 {
-                    branchempid = Session["Branch_per"].ToString();
-                    if (branchempid.Length == 0)
-                        branchempid = "0";
+                    branchIds = Session["Branch_per"].ToString();
+                    if (branchIds.Length == 0)
+                        branchIds = "0";
                 }
                 else
                 {
@@ -363,8 +363,8 @@ public partial class AssineBatchShift : System.Web.UI.Page
                     "" +
                     "Select empid,LOWER(empname) +'('+Empcode +')'   as Empname  from dbo.mst_employee where " +
                         "  (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()    " +
-                        " and branchid in(" + branchempid + ") and " + qry1 + qry2 + qry3 + qry4 + " and  Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
-                this.chkemployeelist.DataSource = (object)employeeTable;
+                        " and branchid in(" + branchIds + ") and " + qry1 + qry2 + qry3 + qry4 + " and  Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
+                this.chkemployeelist.DataSource = employeeTable;
                 this.chkemployeelist.DataTextField = employeeTable.Columns[1].ToString();
                 this.chkemployeelist.DataValueField = employeeTable.Columns[0].ToString();
                 this.chkemployeelist.DataBind();
@@ -540,7 +540,7 @@ public partial class AssineBatchShift : System.Web.UI.Page
 
 
             }
-            string[] weekOffDays = (string[])null;
+            string[] weekOffDays = null;
             if (!shiftTable.Rows[0]["SecondWeekOffDays"].ToString().Trim().Equals(""))
             {
                 weekOffDays = shiftTable.Rows[0]["SecondWeekOffDays"].ToString().Trim().Trim().Split(',');
@@ -648,7 +648,7 @@ public partial class AssineBatchShift : System.Web.UI.Page
             try
             {
                 DataTable dataTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch Where  (" + qry1 + ") Order by  Branch_Name");
-                this.Chkshiftlist.DataSource = (object)dataTable;
+                this.Chkshiftlist.DataSource = dataTable;
                 this.Chkshiftlist.DataTextField = dataTable.Columns[1].ToString();
                 this.Chkshiftlist.DataValueField = dataTable.Columns[0].ToString();
                 this.Chkshiftlist.DataBind();
@@ -662,7 +662,7 @@ public partial class AssineBatchShift : System.Web.UI.Page
             DataTable dataTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
                 "Select Distinct * from dbo.mst_Department  where "
                 + "    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
-            this.chkdepartmentlist.DataSource = (object)dataTable;
+            this.chkdepartmentlist.DataSource = dataTable;
             this.chkdepartmentlist.DataTextField = dataTable.Columns[1].ToString();
             this.chkdepartmentlist.DataValueField = dataTable.Columns[0].ToString();
             this.chkdepartmentlist.DataBind();
@@ -758,11 +758,11 @@ public partial class AssineBatchShift : System.Web.UI.Page
 
             // for explict Branch  wise autr load fileter.
 
-            string branchempid = "";
+            string branchIds = "";
 
             if (Session["Branch_per"] != null)
             {
-                branchempid = Session["Branch_per"].ToString();
+                branchIds = Session["Branch_per"].ToString();
             }
             else
             {
@@ -779,7 +779,7 @@ public partial class AssineBatchShift : System.Web.UI.Page
                     "" + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname");
             if (dataTable.Rows.Count > 0)
             {
-                this.chkemployeelist.DataSource = (object)dataTable;
+                this.chkemployeelist.DataSource = dataTable;
                 this.chkemployeelist.DataTextField = dataTable.Columns[1].ToString();
                 this.chkemployeelist.DataValueField = dataTable.Columns[0].ToString();
                 this.chkemployeelist.DataBind();
@@ -891,11 +891,11 @@ public partial class AssineBatchShift : System.Web.UI.Page
 
             // for explict Branch  wise autr load fileter.
 
-            string branchempid = "";
+            string branchIds = "";
 
             if (Session["Branch_per"] != null)
             {
-                branchempid = Session["Branch_per"].ToString();
+                branchIds = Session["Branch_per"].ToString();
             }
             else
             {
@@ -918,7 +918,7 @@ public partial class AssineBatchShift : System.Web.UI.Page
                     "" + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname");
             if (dataTable.Rows.Count > 0)
             {
-                this.chkemployeelist.DataSource = (object)dataTable;
+                this.chkemployeelist.DataSource = dataTable;
                 this.chkemployeelist.DataTextField = dataTable.Columns[1].ToString();
                 this.chkemployeelist.DataValueField = dataTable.Columns[0].ToString();
                 this.chkemployeelist.DataBind();
@@ -1010,11 +1010,11 @@ public partial class AssineBatchShift : System.Web.UI.Page
 
             // for explict Branch  wise autr load fileter.
 
-            string branchempid = "";
+            string branchIds = "";
 
             if (Session["Branch_per"] != null)
             {
-                branchempid = Session["Branch_per"].ToString();
+                branchIds = Session["Branch_per"].ToString();
             }
             else
             {
@@ -1032,7 +1032,7 @@ public partial class AssineBatchShift : System.Web.UI.Page
                     "" + qry1 + qry2 + qry3 + qry4 + "  and Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname");
             if (employeeTable.Rows.Count > 0)
             {
-                this.chkemployeelist.DataSource = (object)employeeTable;
+                this.chkemployeelist.DataSource = employeeTable;
                 this.chkemployeelist.DataTextField = employeeTable.Columns[1].ToString();
                 this.chkemployeelist.DataValueField = employeeTable.Columns[0].ToString();
                 this.chkemployeelist.DataBind();
@@ -1070,7 +1070,7 @@ public partial class AssineBatchShift : System.Web.UI.Page
             {
            
                 DataTable dataTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere BranchId in (" + branchIds + ") and Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
-                this.chkdepartmentlist.DataSource = (object)dataTable;
+                this.chkdepartmentlist.DataSource = dataTable;
                 this.chkdepartmentlist.DataTextField = dataTable.Columns[1].ToString();
                 this.chkdepartmentlist.DataValueField = dataTable.Columns[0].ToString();
                 this.chkdepartmentlist.DataBind();
@@ -1086,7 +1086,7 @@ public partial class AssineBatchShift : System.Web.UI.Page
             DataTable dataTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
                 "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere " +
                 "  Deptid in(" + Session["Department_per"].ToString() + ")  ) order by Dept_Name ");
-            this.chkdepartmentlist.DataSource = (object)dataTable;
+            this.chkdepartmentlist.DataSource = dataTable;
             this.chkdepartmentlist.DataTextField = dataTable.Columns[1].ToString();
             this.chkdepartmentlist.DataValueField = dataTable.Columns[0].ToString();
             this.chkdepartmentlist.DataBind();
@@ -1156,7 +1156,7 @@ public partial class AssineBatchShift : System.Web.UI.Page
         if (!this.SelectAllCommany.Checked)
             return;
         DataTable dataTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
-        this.Chkshiftlist.DataSource = (object)dataTable;
+        this.Chkshiftlist.DataSource = dataTable;
         this.Chkshiftlist.DataTextField = dataTable.Columns[1].ToString();
         this.Chkshiftlist.DataValueField = dataTable.Columns[0].ToString();
         this.Chkshiftlist.DataBind();

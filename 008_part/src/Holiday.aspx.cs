@@ -133,8 +133,8 @@ public class Holiday : System.Web.UI.Page
 
             int Rec_id = Convert.ToInt32(Request.QueryString["RowId"].ToString());
             DataTable dt;
-            String S1 = "Select HoliDayId,Description,HolidayName, HolidayDate  as HoliDayDate ,EmpId,IsAdjustment from   dbo.Mst_HoliDay  where Holidayid=" + Rec_id + "";
-            dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), S1);
+            String query = "Select HoliDayId,Description,HolidayName, HolidayDate  as HoliDayDate ,EmpId,IsAdjustment from   dbo.Mst_HoliDay  where Holidayid=" + Rec_id + "";
+            dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
             if (dt.Rows.Count > 0)
             {
                 if (dt.Rows[0]["IsAdjustment"].ToString() == "True")
@@ -155,41 +155,41 @@ public class Holiday : System.Web.UI.Page
                 qry4 = dt.Rows[0]["Empid"].ToString();
             }
             fun1();
-            string companyay = "";
+            string companyIds = "";
                 if (Session["Company_per"].ToString().Length>0)
                 {
-                    companyay = Session["Company_per"].ToString();
-                    String S11 = "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + companyay + ")  order By CompanyId ";
-                    DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), S11);
+                    companyIds = Session["Company_per"].ToString();
+                    String companyQuery = "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + companyIds + ")  order By CompanyId ";
+                    DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), companyQuery);
                     chkcompanylist.DataSource = dt1;
                     chkcompanylist.DataTextField = dt1.Columns[1].ToString();
                     chkcompanylist.DataValueField = dt1.Columns[0].ToString();
                     chkcompanylist.DataBind();
                 }
 
-            string Branchsy = "";
+            string branchIds = "";
             if (Session["Branch_per"] != null)
             {
-                Branchsy = Session["Branch_per"].ToString();
-                if (Branchsy.Length == 0)
+                branchIds = Session["Branch_per"].ToString();
+                if (branchIds.Length == 0)
                 {
-                    Branchsy = "0";
+                    branchIds = "0";
                 }
             }
             else
             {
                 Session["Branch_per"] = "0";
-                Branchsy = "0";
+                branchIds = "0";
             }
-            String Shift1 = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + Branchsy + ") Order By  Branch_Name ";
-            DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), Shift1);
+            String branchQuery = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + branchIds + ") Order By  Branch_Name ";
+            DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), branchQuery);
             Chkshiftlist.DataSource = dt2;
             Chkshiftlist.DataTextField = dt2.Columns[1].ToString();
             Chkshiftlist.DataValueField = dt2.Columns[0].ToString();
             Chkshiftlist.DataBind();
 
 
-            DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + Branchsy + "))  and  Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
+            DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + branchIds + "))  and  Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
             chkdepartmentlist.DataSource = dt3;
             chkdepartmentlist.DataTextField = dt3.Columns[1].ToString();
             chkdepartmentlist.DataValueField = dt3.Columns[0].ToString();
@@ -277,17 +277,17 @@ public class Holiday : System.Web.UI.Page
             {
                 if (Session["Branch_per"] != null)
                 {
-                    Branchsy = Session["Branch_per"].ToString();
-                    if (Branchsy.Length == 0)
+                    branchIds = Session["Branch_per"].ToString();
+                    if (branchIds.Length == 0)
                     {
-                        Branchsy = "0";
+                        branchIds = "0";
                     }
                 }
                 else
                 {
                     Session["Branch_per"] = "0";
                 }
-                DataTable dt5 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()   and branchid in(" + Branchsy + ") and " + qry1 + qry2 + qry3 + qry4 + "  and   Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
+                DataTable dt5 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()   and branchid in(" + branchIds + ") and " + qry1 + qry2 + qry3 + qry4 + "  and   Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
                 chkemployeelist.DataSource = dt5;
                 chkemployeelist.DataTextField = dt5.Columns[1].ToString();
                 chkemployeelist.DataValueField = dt5.Columns[0].ToString();
@@ -299,12 +299,12 @@ public class Holiday : System.Web.UI.Page
                 }
                 if (dt.Rows.Count > 0)
                 {
-                    DataTable dt55 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()   and empid in(" + dt.Rows[0]["Empid"].ToString() + ")  Order By Empname");
+                    DataTable selectedEmployees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()   and empid in(" + dt.Rows[0]["Empid"].ToString() + ")  Order By Empname");
 
                     CheckBoxList chk2 = new CheckBoxList();
-                    chk2.DataSource = dt55;
-                    chk2.DataTextField = dt55.Columns[1].ToString();
-                    chk2.DataValueField = dt55.Columns[0].ToString();
+                    chk2.DataSource = selectedEmployees;
+                    chk2.DataTextField = selectedEmployees.Columns[1].ToString();
+                    chk2.DataValueField = selectedEmployees.Columns[0].ToString();
                     chk2.DataBind();
 
                     foreach (ListItem li in chkemployeelist.Items)
@@ -449,10 +449,10 @@ public class Holiday : System.Web.UI.Page
         }
         try
         {
-            string Branchsy = "";
+            string branchIds = "";
             if (Session["Branch_per"] != null)
             {
-                Branchsy = Session["Branch_per"].ToString();
+                branchIds = Session["Branch_per"].ToString();
             }
             else
             {
@@ -530,8 +530,8 @@ public class Holiday : System.Web.UI.Page
 
                 string Effectivedate1 = "1900/01/01";
 
-                string todt;
-                todt = txtholidate.Value.Substring(6, 4) + "/" + txtholidate.Value.Substring(3, 2) + "/" + txtholidate.Value.Substring(0, 2);
+                string holidayDate;
+                holidayDate = txtholidate.Value.Substring(6, 4) + "/" + txtholidate.Value.Substring(3, 2) + "/" + txtholidate.Value.Substring(0, 2);
 
                 bool chkadjust1 = chkadjust.Checked;
 
@@ -546,18 +546,18 @@ public class Holiday : System.Web.UI.Page
                     {
                         if (res == 0)
                         {
-                            int chkadjust3 = 0;
+                            int adjustmentFlag = 0;
                             if (chkadjust.Checked)
                             {
-                                 chkadjust3 = 1;
+                                 adjustmentFlag = 1;
                             }
                             else
                             {
-                                 chkadjust3 = 0;
+                                 adjustmentFlag = 0;
                             }
-                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " INSERT INTO [Mst_Holiday]" + "([HolidayName],[HolidayDate],[CompId],[Description],[IsAdjustment],[AdjustmentDate],[By_User],Empid) VALUES " + "(N'" + txtholidayname.Text.ToString().Trim().Replace("'", "''") + "','" + todt.Replace("'", "''") + "',1" + ",N'" + txtholidaydesc.Text.ToString().Replace("'", "''") + "'" + "," + chkadjust3 + ",'" + Effectivedate1 + "'" + "," + Convert.ToInt32(Session["uid"].ToString()) + ",'" + qry1.ToString() + "')");
+                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " INSERT INTO [Mst_Holiday]" + "([HolidayName],[HolidayDate],[CompId],[Description],[IsAdjustment],[AdjustmentDate],[By_User],Empid) VALUES " + "(N'" + txtholidayname.Text.ToString().Trim().Replace("'", "''") + "','" + holidayDate.Replace("'", "''") + "',1" + ",N'" + txtholidaydesc.Text.ToString().Replace("'", "''") + "'" + "," + adjustmentFlag + ",'" + Effectivedate1 + "'" + "," + Convert.ToInt32(Session["uid"].ToString()) + ",'" + qry1.ToString() + "')");
                             if (qry1.Length > 0)
-                                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update  TRan_Attendance set Status='HLD',Holiday_value=1,absentvalue=0,presentvalue=0,leavevalue=0  WHere  DateOffice='" + todt.Replace("'", "''") + "' And Empid in(" + qry1 + ")");
+                                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update  TRan_Attendance set Status='HLD',Holiday_value=1,absentvalue=0,presentvalue=0,leavevalue=0  WHere  DateOffice='" + holidayDate.Replace("'", "''") + "' And Empid in(" + qry1 + ")");
                             }
                         }
 
@@ -572,12 +572,12 @@ public class Holiday : System.Web.UI.Page
                 {
                     try
                     {
-                        res = BusinessObject.UpdateMst_Holiday(txtholidayname.Text, todt, Int32.Parse("1"),txtholidaydesc.Text.ToString() ,chkadjust.Checked, Effectivedate1,Convert.ToInt32(Session["uid"].ToString()), Rec_id);
+                        res = BusinessObject.UpdateMst_Holiday(txtholidayname.Text, holidayDate, Int32.Parse("1"),txtholidaydesc.Text.ToString() ,chkadjust.Checked, Effectivedate1,Convert.ToInt32(Session["uid"].ToString()), Rec_id);
                         if (res != 1 && res != 9)
                         {
                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update dbo.Mst_Holiday Set Empid='" + qry1 + "'  Where HolidayId=" + Rec_id + "");
                             if (qry1.Length > 0)
-                                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update  TRan_Attendance set Status='HLD',Holiday_value=1,absentvalue=0,presentvalue=0,leavevalue=0  WHere  DateOffice='" + todt.Replace("'", "''") + "' And Empid in(" + qry1 + ")");
+                                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update  TRan_Attendance set Status='HLD',Holiday_value=1,absentvalue=0,presentvalue=0,leavevalue=0  WHere  DateOffice='" + holidayDate.Replace("'", "''") + "' And Empid in(" + qry1 + ")");
                         }
                     }
                     catch (Exception ex)
@@ -857,10 +857,10 @@ public class Holiday : System.Web.UI.Page
 
         try
         {
-            string Branchsy = "";
+            string branchIds = "";
             if (Session["Branch_per"] != null)
             {
-                Branchsy = Session["Branch_per"].ToString();
+                branchIds = Session["Branch_per"].ToString();
             }
             else
             {

@@ -28,8 +28,8 @@ public partial class ManualProcess : System.Web.UI.Page
     private void CheckRights()
     {
 
-        string rights2 = "";
-        bool pageexist = false;
+        string permissions = "";
+        bool hasRight = false;
 
         if (Session["uid"] == null)
         {
@@ -41,43 +41,43 @@ public partial class ManualProcess : System.Web.UI.Page
 
             if (Session["uid"].ToString() != "emp")
             {
-                rights2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
+                permissions = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
                "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim()).Rows[0]["per"].ToString();
             }
             else
             {
 
-                rights2 = "21,42,43,52,27";
+                permissions = "21,42,43,52,27";
             }
 
 
-            string role = "";
-            int mid = 33;
+            string token = "";
+            int requiredRight = 33;
 
 
-            foreach (char c in rights2)
+            foreach (char c in permissions)
             {
                 if (c.ToString() == ",")
                 {
-                    int roleId;
-                    if (int.TryParse(role, out roleId) && mid == roleId)
+                    int right;
+                    if (int.TryParse(token, out right) && requiredRight == right)
                     {
-                        pageexist = true;
+                        hasRight = true;
                     }
-                    role = "";
+                    token = "";
                 }
                 else
                 {
-                    role = role + c.ToString().Trim();
+                    token = token + c.ToString().Trim();
                 }
             }
         }
         catch (Exception ce)
         {
-            pageexist = false;
+            hasRight = false;
         }
 
-        if (!pageexist)
+        if (!hasRight)
         {
 
             Response.Redirect("welcome.aspx");
@@ -263,15 +263,15 @@ public partial class ManualProcess : System.Web.UI.Page
                 //----------------------------------------------------------------
                 // Company Load
                 //----------------------------------------------------------------
-                string CompPer = "";
+                string companyIds = "";
 
 
 
                 if (Session["Company_per"].ToString().Length > 0)
                 {
-                    CompPer = Session["Company_per"].ToString();
+                    companyIds = Session["Company_per"].ToString();
                     DataTable dtComp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
-                     "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + CompPer + ")  order By CompanyId ");
+                     "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + companyIds + ")  order By CompanyId ");
                     chkcompanylist.DataSource = dtComp;
                     chkcompanylist.DataTextField = dtComp.Columns[1].ToString();
                     chkcompanylist.DataValueField = dtComp.Columns[0].ToString();
@@ -285,25 +285,25 @@ public partial class ManualProcess : System.Web.UI.Page
                 //------------------------------------------------------------
                 // Branch/Location Load
                 //-------------------------------------------------------------
-                string branchper = "";
+                string branchIds = "";
                 if (Session["Branch_per"] != null)
                 {
-                    branchper = Session["Branch_per"].ToString();
-                    if (branchper.Length == 0)
+                    branchIds = Session["Branch_per"].ToString();
+                    if (branchIds.Length == 0)
                     {
-                        branchper = "0";
+                        branchIds = "0";
                     }
                 }
                 else
                 {
 
                     Session["Branch_per"] = "0";
-                    branchper = "0";
+                    branchIds = "0";
 
                 }
 
-                string chars = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + branchper + ") Order By  Branch_Name ";
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), chars);
+                string branchQuery = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + branchIds + ") Order By  Branch_Name ";
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), branchQuery);
                 Chkshiftlist.DataSource = dt;
                 Chkshiftlist.DataTextField = dt.Columns[1].ToString();
                 Chkshiftlist.DataValueField = dt.Columns[0].ToString();
@@ -315,7 +315,7 @@ public partial class ManualProcess : System.Web.UI.Page
                 //-------------------------------------
 
                 DataTable dtdept = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
-                    "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + branchper + "))  and  Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
+                    "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + branchIds + "))  and  Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
                 chkdepartmentlist.DataSource = dtdept;
                 chkdepartmentlist.DataTextField = dtdept.Columns[1].ToString();
                 chkdepartmentlist.DataValueField = dtdept.Columns[0].ToString();
@@ -436,10 +436,10 @@ public partial class ManualProcess : System.Web.UI.Page
 
                     if (Session["Branch_per"] != null)
                     {
-                        branchper = Session["Branch_per"].ToString();
-                        if (branchper.Length == 0)
+                        branchIds = Session["Branch_per"].ToString();
+                        if (branchIds.Length == 0)
                         {
-                            branchper = "0";
+                            branchIds = "0";
                         }
                     }
                     else
@@ -454,7 +454,7 @@ public partial class ManualProcess : System.Web.UI.Page
 
 
                     DataTable dtemp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
-                    "Select empid,LOWER(empname) +'('+Empcode +')'   as Empname  from dbo.mst_employee where    (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()  and branchid in(" + branchper + ") and " + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
+                    "Select empid,LOWER(empname) +'('+Empcode +')'   as Empname  from dbo.mst_employee where    (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()  and branchid in(" + branchIds + ") and " + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
                     chkemployeelist.DataSource = dtemp;
                     chkemployeelist.DataTextField = dtemp.Columns[1].ToString();
                     chkemployeelist.DataValueField = dtemp.Columns[0].ToString();
@@ -478,12 +478,12 @@ public partial class ManualProcess : System.Web.UI.Page
 
     private void ExportExcelOutDuty(string inputFile, string outputFile)
     {
-        string d1 = "";
-        string d2 = "";
-        d1 = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2);
-        d2 = txttodate.Text.Substring(6, 4) + "/" + txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2);
+        string fromDate = "";
+        string toDate = "";
+        fromDate = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2);
+        toDate = txttodate.Text.Substring(6, 4) + "/" + txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2);
 
-        DataTable dt = TelreVo.BusinessObject.Select_BreakSummaryReport(d1, d2, 3);
+        DataTable dt = TelreVo.BusinessObject.Select_BreakSummaryReport(fromDate, toDate, 3);
         Excel excel = new Excel();
 
 
@@ -495,17 +495,17 @@ public partial class ManualProcess : System.Web.UI.Page
 
         int totalrows = dt.Rows.Count;
         int totalcolums = dt.Columns.Count;
-        int ext = 0;
+        int dataRowIndex = 0;
 
 
-        d1 = txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2) + "/" + txtdate.Text.Substring(6, 4);
-        d2 = txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2) + "/" + txttodate.Text.Substring(6, 4);
-        DateTime d = DateTime.Parse(d1);
+        fromDate = txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2) + "/" + txtdate.Text.Substring(6, 4);
+        toDate = txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2) + "/" + txttodate.Text.Substring(6, 4);
+        DateTime d = DateTime.Parse(fromDate);
 
 
 
-        TimeSpan dt2 = DateTime.Parse(d2).Subtract(d);
-        int days = dt2.Days;
+        TimeSpan dateSpan = DateTime.Parse(toDate).Subtract(d);
+        int days = dateSpan.Days;
 
 
 
@@ -514,7 +514,7 @@ public partial class ManualProcess : System.Web.UI.Page
         int k = dt.Rows.Count;
 
 
-        ext = 0;
+        dataRowIndex = 0;
 
         for (int j = 0; j <= k - 1; j += System.Convert.ToInt32(dt.Rows[j + 1]["TotalEMp"].ToString()))
         {
@@ -527,30 +527,30 @@ public partial class ManualProcess : System.Web.UI.Page
 
                     if (i == 1)
                     {
-                        worksheet.Cells[rowcount, 0].PutValue(dt.Rows[ext]["Empcode"].ToString());
-                        worksheet.Cells[rowcount, 1].PutValue(dt.Rows[ext]["Empname"].ToString());
+                        worksheet.Cells[rowcount, 0].PutValue(dt.Rows[dataRowIndex]["Empcode"].ToString());
+                        worksheet.Cells[rowcount, 1].PutValue(dt.Rows[dataRowIndex]["Empname"].ToString());
                     }
 
-                    worksheet.Cells[rowcount, i + 1].PutValue(dt.Rows[ext]["OfficeDate"].ToString());
+                    worksheet.Cells[rowcount, i + 1].PutValue(dt.Rows[dataRowIndex]["OfficeDate"].ToString());
 
 
 
 
                     worksheet.Cells[rowcount + 1, 1].PutValue("InTime");
-                    worksheet.Cells[rowcount + 1, i + 1].PutValue(dt.Rows[ext]["T1"].ToString());
+                    worksheet.Cells[rowcount + 1, i + 1].PutValue(dt.Rows[dataRowIndex]["T1"].ToString());
 
 
 
 
-                    worksheet.Cells[rowcount + 2, i + 1].PutValue(dt.Rows[ext + 1]["T1"].ToString());
+                    worksheet.Cells[rowcount + 2, i + 1].PutValue(dt.Rows[dataRowIndex + 1]["T1"].ToString());
 
 
 
                     // Calculate Working Duration
 
 
-                    TimeSpan t1 = TimeSpan.Parse(dt.Rows[ext]["T1"].ToString());
-                    TimeSpan t2 = TimeSpan.Parse(dt.Rows[ext + 1]["T1"].ToString());
+                    TimeSpan t1 = TimeSpan.Parse(dt.Rows[dataRowIndex]["T1"].ToString());
+                    TimeSpan t2 = TimeSpan.Parse(dt.Rows[dataRowIndex + 1]["T1"].ToString());
                     TimeSpan t3 = t2.Subtract(t1);
 
                     worksheet.Cells[rowcount + 2, 1].PutValue("OutTime");
@@ -568,7 +568,7 @@ public partial class ManualProcess : System.Web.UI.Page
 
                 }
 
-                ext = ext + 2;
+                dataRowIndex = dataRowIndex + 2;
                 n++;
             }
 
@@ -600,11 +600,11 @@ public partial class ManualProcess : System.Web.UI.Page
 
 
 
-        String result1 = "<script>location.href='download.aspx?fn=" + filename + "&fp=" + filepath.Replace(@"\", "/") + "';</script>";
+        String script = "<script>location.href='download.aspx?fn=" + filename + "&fp=" + filepath.Replace(@"\", "/") + "';</script>";
 
         if (!IsStartupScriptRegistered("FD"))
         {
-            RegisterStartupScript("FD", result1);
+            RegisterStartupScript("FD", script);
 
         }
 
@@ -615,12 +615,12 @@ public partial class ManualProcess : System.Web.UI.Page
 
     private void ExportExcelLunchBreak(string inputFile, string outputFile)
     {
-        string d1 = "";
-        string d2 = "";
-        d1 = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2);
-        d2 = txttodate.Text.Substring(6, 4) + "/" + txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2);
+        string fromDate = "";
+        string toDate = "";
+        fromDate = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2);
+        toDate = txttodate.Text.Substring(6, 4) + "/" + txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2);
 
-        DataTable dt = TelreVo.BusinessObject.Select_BreakSummaryReport(d1, d2, 2);
+        DataTable dt = TelreVo.BusinessObject.Select_BreakSummaryReport(fromDate, toDate, 2);
         Excel excel = new Excel();
 
 
@@ -632,17 +632,17 @@ public partial class ManualProcess : System.Web.UI.Page
 
         int totalrows = dt.Rows.Count;
         int totalcolums = dt.Columns.Count;
-        int ext = 0;
+        int dataRowIndex = 0;
 
 
-        d1 = txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2) + "/" + txtdate.Text.Substring(6, 4);
-        d2 = txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2) + "/" + txttodate.Text.Substring(6, 4);
-        DateTime d = DateTime.Parse(d1);
+        fromDate = txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2) + "/" + txtdate.Text.Substring(6, 4);
+        toDate = txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2) + "/" + txttodate.Text.Substring(6, 4);
+        DateTime d = DateTime.Parse(fromDate);
 
 
 
-        TimeSpan dt2 = DateTime.Parse(d2).Subtract(d);
-        int days = dt2.Days;
+        TimeSpan dateSpan = DateTime.Parse(toDate).Subtract(d);
+        int days = dateSpan.Days;
 
 
 
@@ -651,7 +651,7 @@ public partial class ManualProcess : System.Web.UI.Page
         int k = dt.Rows.Count - 1;
 
 
-        ext = 0;
+        dataRowIndex = 0;
 
         for (int j = 0; j <= k - 1; )
         {
@@ -665,30 +665,30 @@ public partial class ManualProcess : System.Web.UI.Page
 
                     if (i == 1)
                     {
-                        worksheet.Cells[rowcount, 0].PutValue(dt.Rows[ext]["Empcode"].ToString());
-                        worksheet.Cells[rowcount, 1].PutValue(dt.Rows[ext]["Empname"].ToString());
+                        worksheet.Cells[rowcount, 0].PutValue(dt.Rows[dataRowIndex]["Empcode"].ToString());
+                        worksheet.Cells[rowcount, 1].PutValue(dt.Rows[dataRowIndex]["Empname"].ToString());
                     }
 
-                    worksheet.Cells[rowcount, i + 1].PutValue(dt.Rows[ext]["OfficeDate"].ToString());
+                    worksheet.Cells[rowcount, i + 1].PutValue(dt.Rows[dataRowIndex]["OfficeDate"].ToString());
 
 
 
 
                     worksheet.Cells[rowcount + 1, 1].PutValue("OutTime1");
-                    worksheet.Cells[rowcount + 1, i + 1].PutValue(dt.Rows[ext]["T1"].ToString());
+                    worksheet.Cells[rowcount + 1, i + 1].PutValue(dt.Rows[dataRowIndex]["T1"].ToString());
 
 
 
 
-                    worksheet.Cells[rowcount + 2, i + 1].PutValue(dt.Rows[ext + 1]["T1"].ToString());
+                    worksheet.Cells[rowcount + 2, i + 1].PutValue(dt.Rows[dataRowIndex + 1]["T1"].ToString());
 
 
 
                     // Calculate Working Duration
 
 
-                    TimeSpan t1 = TimeSpan.Parse(dt.Rows[ext]["T1"].ToString());
-                    TimeSpan t2 = TimeSpan.Parse(dt.Rows[ext + 1]["T1"].ToString());
+                    TimeSpan t1 = TimeSpan.Parse(dt.Rows[dataRowIndex]["T1"].ToString());
+                    TimeSpan t2 = TimeSpan.Parse(dt.Rows[dataRowIndex + 1]["T1"].ToString());
                     TimeSpan t3 = t2.Subtract(t1);
 
                     totaltime1 = totaltime1 + t3;
@@ -708,7 +708,7 @@ public partial class ManualProcess : System.Web.UI.Page
 
                 }
 
-                ext = ext + 2;
+                dataRowIndex = dataRowIndex + 2;
 
             }
 
@@ -741,22 +741,22 @@ public partial class ManualProcess : System.Web.UI.Page
 
 
 
-        String result1 = "<script>location.href='download.aspx?fn=" + filename + "&fp=" + filepath.Replace(@"\", "/") + "';</script>";
+        String script = "<script>location.href='download.aspx?fn=" + filename + "&fp=" + filepath.Replace(@"\", "/") + "';</script>";
 
         if (!IsStartupScriptRegistered("FD"))
         {
-            RegisterStartupScript("FD", result1);
+            RegisterStartupScript("FD", script);
 
         }
     }
 
     private void ExportExcelTeaBreak(string inputFile, string outputFile)
     {
-        string d1 = "";
-        string d2 = "";
-        d1 = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2);
-        d2 = txttodate.Text.Substring(6, 4) + "/" + txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2);
-        DataTable dt = TelreVo.BusinessObject.Select_BreakSummaryReport(d1, d2, 1);
+        string fromDate = "";
+        string toDate = "";
+        fromDate = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2);
+        toDate = txttodate.Text.Substring(6, 4) + "/" + txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2);
+        DataTable dt = TelreVo.BusinessObject.Select_BreakSummaryReport(fromDate, toDate, 1);
         Excel excel = new Excel();
 
 
@@ -768,17 +768,17 @@ public partial class ManualProcess : System.Web.UI.Page
 
         int totalrows = dt.Rows.Count;
         int totalcolums = dt.Columns.Count;
-        int ext = 0;
+        int dataRowIndex = 0;
 
 
-        d1 = txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2) + "/" + txtdate.Text.Substring(6, 4);
-        d2 = txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2) + "/" + txttodate.Text.Substring(6, 4);
-        DateTime d = DateTime.Parse(d1);
+        fromDate = txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2) + "/" + txtdate.Text.Substring(6, 4);
+        toDate = txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2) + "/" + txttodate.Text.Substring(6, 4);
+        DateTime d = DateTime.Parse(fromDate);
 
 
 
-        TimeSpan dt2 = DateTime.Parse(d2).Subtract(d);
-        int days = dt2.Days;
+        TimeSpan dateSpan = DateTime.Parse(toDate).Subtract(d);
+        int days = dateSpan.Days;
 
 
 
@@ -787,7 +787,7 @@ public partial class ManualProcess : System.Web.UI.Page
         int k = dt.Rows.Count;
 
 
-        ext = 0;
+        dataRowIndex = 0;
 
         for (int j = 0; j <= k - 1; )
         {
@@ -801,22 +801,22 @@ public partial class ManualProcess : System.Web.UI.Page
 
                     if (i == 1)
                     {
-                        worksheet.Cells[rowcount, 0].PutValue(dt.Rows[ext]["Empcode"].ToString());
-                        worksheet.Cells[rowcount, 1].PutValue(dt.Rows[ext]["Empname"].ToString());
+                        worksheet.Cells[rowcount, 0].PutValue(dt.Rows[dataRowIndex]["Empcode"].ToString());
+                        worksheet.Cells[rowcount, 1].PutValue(dt.Rows[dataRowIndex]["Empname"].ToString());
                     }
 
-                    worksheet.Cells[rowcount, i + 1].PutValue(dt.Rows[ext]["OfficeDate"].ToString());
+                    worksheet.Cells[rowcount, i + 1].PutValue(dt.Rows[dataRowIndex]["OfficeDate"].ToString());
 
 
 
 
                     worksheet.Cells[rowcount + 1, 1].PutValue("OutTime1");
-                    worksheet.Cells[rowcount + 1, i + 1].PutValue(dt.Rows[ext]["T1"].ToString());
+                    worksheet.Cells[rowcount + 1, i + 1].PutValue(dt.Rows[dataRowIndex]["T1"].ToString());
 
 
 
 
-                    worksheet.Cells[rowcount + 2, i + 1].PutValue(dt.Rows[ext + 1]["T1"].ToString());
+                    worksheet.Cells[rowcount + 2, i + 1].PutValue(dt.Rows[dataRowIndex + 1]["T1"].ToString());
 
 
 
@@ -824,8 +824,8 @@ public partial class ManualProcess : System.Web.UI.Page
                     // first duration: first out to following in
 
 
-                    TimeSpan t1 = TimeSpan.Parse(dt.Rows[ext]["T1"].ToString());
-                    TimeSpan t2 = TimeSpan.Parse(dt.Rows[ext + 1]["T1"].ToString());
+                    TimeSpan t1 = TimeSpan.Parse(dt.Rows[dataRowIndex]["T1"].ToString());
+                    TimeSpan t2 = TimeSpan.Parse(dt.Rows[dataRowIndex + 1]["T1"].ToString());
                     TimeSpan t3 = t2.Subtract(t1);
 
                     totaltime1 = totaltime1 + t3;
@@ -841,15 +841,15 @@ public partial class ManualProcess : System.Web.UI.Page
 
                     // second duration: second out to following in
 
-                    worksheet.Cells[rowcount + 4, i + 1].PutValue(dt.Rows[ext + 2]["T1"].ToString());
+                    worksheet.Cells[rowcount + 4, i + 1].PutValue(dt.Rows[dataRowIndex + 2]["T1"].ToString());
                     worksheet.Cells[rowcount + 4, 1].PutValue("OutTime2");
-                    worksheet.Cells[rowcount + 5, i + 1].PutValue(dt.Rows[ext + 3]["T1"].ToString());
+                    worksheet.Cells[rowcount + 5, i + 1].PutValue(dt.Rows[dataRowIndex + 3]["T1"].ToString());
                     worksheet.Cells[rowcount + 5, 1].PutValue("InTime2");
 
                     worksheet.Cells[rowcount + 6, 1].PutValue("Tea Dur2");
 
-                    t1 = TimeSpan.Parse(dt.Rows[ext + 2]["T1"].ToString());
-                    t2 = TimeSpan.Parse(dt.Rows[ext + 3]["T1"].ToString());
+                    t1 = TimeSpan.Parse(dt.Rows[dataRowIndex + 2]["T1"].ToString());
+                    t2 = TimeSpan.Parse(dt.Rows[dataRowIndex + 3]["T1"].ToString());
                     t3 = t2.Subtract(t1);
                     totaltime = totaltime + t3;
                     worksheet.Cells[rowcount + 6, i + 1].PutValue(t3.ToString());
@@ -882,7 +882,7 @@ public partial class ManualProcess : System.Web.UI.Page
 
                 }
 
-                ext = ext + 4;
+                dataRowIndex = dataRowIndex + 4;
 
                 rowcount = rowcount + 8;
             }
@@ -916,23 +916,23 @@ public partial class ManualProcess : System.Web.UI.Page
 
 
 
-        String result1 = "<script>location.href='download.aspx?fn=" + filename + "&fp=" + filepath.Replace(@"\", "/") + "';</script>";
+        String script = "<script>location.href='download.aspx?fn=" + filename + "&fp=" + filepath.Replace(@"\", "/") + "';</script>";
 
         if (!IsStartupScriptRegistered("FD"))
         {
-            RegisterStartupScript("FD", result1);
+            RegisterStartupScript("FD", script);
 
         }
     }
     private void ExportExcel1(string inputFile, string outputFile)
     {
-        string d1 = "";
-        string d2 = "";
+        string fromDate = "";
+        string toDate = "";
 
-        d1 = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2);
-        d2 = txttodate.Text.Substring(6, 4) + "/" + txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2);
+        fromDate = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2);
+        toDate = txttodate.Text.Substring(6, 4) + "/" + txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2);
 
-        DataTable dt = TelreVo.BusinessObject.Select_monthlysubAttendenceReportPrint(d1, d2);
+        DataTable dt = TelreVo.BusinessObject.Select_monthlysubAttendenceReportPrint(fromDate, toDate);
         Excel excel = new Excel();
 
 
@@ -944,7 +944,7 @@ public partial class ManualProcess : System.Web.UI.Page
 
         int totalrows = dt.Rows.Count;
         int totalcolums = dt.Columns.Count;
-        int ext = 0;
+        int dataRowIndex = 0;
 
 
         worksheet.Cells[0, 0].PutValue("Executive Staff Working Duration report for the perid :" + txtdate.Text + " To" + txttodate.Text);
@@ -957,15 +957,15 @@ public partial class ManualProcess : System.Web.UI.Page
 
         for (int j = 0; j <= k - 1; j = j + (System.Convert.ToInt32(dt.Rows[k - 1]["Days"].ToString()) - 1))
         {
-            ext = j;
+            dataRowIndex = j;
             for (int i = 1; i <= (System.Convert.ToInt32(dt.Rows[k - 1]["Days"].ToString()) + 1); i++) // cols
             {
                 try
                 {
                     if (i == 1)
                     {
-                        worksheet.Cells[rowcount, 0].PutValue(dt.Rows[ext]["Paycode"].ToString());
-                        worksheet.Cells[rowcount, 1].PutValue(dt.Rows[ext]["Empname"].ToString());
+                        worksheet.Cells[rowcount, 0].PutValue(dt.Rows[dataRowIndex]["Paycode"].ToString());
+                        worksheet.Cells[rowcount, 1].PutValue(dt.Rows[dataRowIndex]["Empname"].ToString());
 
                         worksheet.Cells[rowcount + 1, 1].PutValue("InTime");
                         worksheet.Cells[rowcount + 2, 1].PutValue("OutTime");
@@ -975,10 +975,10 @@ public partial class ManualProcess : System.Web.UI.Page
                     else
                     {
 
-                        worksheet.Cells[rowcount + 1, i].PutValue(dt.Rows[ext - 1]["InTime1"].ToString());
-                        worksheet.Cells[rowcount + 2, i].PutValue(dt.Rows[ext - 1]["OutTime1"].ToString());
-                        worksheet.Cells[rowcount + 3, i].PutValue(dt.Rows[ext - 1]["HoursWorks"].ToString());
-                        worksheet.Cells[rowcount + 4, i].PutValue(dt.Rows[ext - 1]["OtDuration1"].ToString());
+                        worksheet.Cells[rowcount + 1, i].PutValue(dt.Rows[dataRowIndex - 1]["InTime1"].ToString());
+                        worksheet.Cells[rowcount + 2, i].PutValue(dt.Rows[dataRowIndex - 1]["OutTime1"].ToString());
+                        worksheet.Cells[rowcount + 3, i].PutValue(dt.Rows[dataRowIndex - 1]["HoursWorks"].ToString());
+                        worksheet.Cells[rowcount + 4, i].PutValue(dt.Rows[dataRowIndex - 1]["OtDuration1"].ToString());
                     }
 
 
@@ -987,7 +987,7 @@ public partial class ManualProcess : System.Web.UI.Page
                 {
 
                 }
-                ext++;
+                dataRowIndex++;
             }
 
             rowcount = rowcount + 6;
@@ -1014,11 +1014,11 @@ public partial class ManualProcess : System.Web.UI.Page
 
         m_streamWriter.Close();
         fs.Close();
-        String result1 = "<script>location.href='download.aspx?fn=" + filename + "&fp=" + filepath.Replace(@"\", "/") + "';</script>";
+        String script = "<script>location.href='download.aspx?fn=" + filename + "&fp=" + filepath.Replace(@"\", "/") + "';</script>";
 
         if (!IsStartupScriptRegistered("FD"))
         {
-            RegisterStartupScript("FD", result1);
+            RegisterStartupScript("FD", script);
 
         }
     }
@@ -1027,12 +1027,12 @@ public partial class ManualProcess : System.Web.UI.Page
 
     private void ExportExcel(string inputFile, string outputFile)
     {
-        string d1 = "";
-        string d2 = "";
-        d1 = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2);
-        d2 = txttodate.Text.Substring(6, 4) + "/" + txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2);
+        string fromDate = "";
+        string toDate = "";
+        fromDate = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2);
+        toDate = txttodate.Text.Substring(6, 4) + "/" + txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2);
 
-        DataTable dt = TelreVo.BusinessObject.Select_monthlysubAttendenceReportPrint(d1, d2);
+        DataTable dt = TelreVo.BusinessObject.Select_monthlysubAttendenceReportPrint(fromDate, toDate);
         Excel excel = new Excel();
 
 
@@ -1044,7 +1044,7 @@ public partial class ManualProcess : System.Web.UI.Page
 
         int totalrows = dt.Rows.Count;
         int totalcolums = dt.Columns.Count;
-        int ext = 0;
+        int dataRowIndex = 0;
 
 
         worksheet.Cells[0, 0].PutValue("Executive Staff Working Duration report for the perid :" + txtdate.Text + " To" + txttodate.Text);
@@ -1057,15 +1057,15 @@ public partial class ManualProcess : System.Web.UI.Page
 
         for (int j = 0; j <= k - 1; j = j + (System.Convert.ToInt32(dt.Rows[k - 1]["Days"].ToString()) - 1))
         {
-            ext = j;
+            dataRowIndex = j;
             for (int i = 1; i <= (System.Convert.ToInt32(dt.Rows[k - 1]["Days"].ToString()) + 1); i++) // cols
             {
                 try
                 {
                     if (i == 1)
                     {
-                        worksheet.Cells[rowcount, 0].PutValue(dt.Rows[ext + 1]["Paycode"].ToString());
-                        worksheet.Cells[rowcount, 1].PutValue(dt.Rows[ext + 1]["Empname"].ToString());
+                        worksheet.Cells[rowcount, 0].PutValue(dt.Rows[dataRowIndex + 1]["Paycode"].ToString());
+                        worksheet.Cells[rowcount, 1].PutValue(dt.Rows[dataRowIndex + 1]["Empname"].ToString());
 
                         worksheet.Cells[rowcount + 1, 1].PutValue("InTime");
                         worksheet.Cells[rowcount + 2, 1].PutValue("OutTime");
@@ -1074,9 +1074,9 @@ public partial class ManualProcess : System.Web.UI.Page
                     else
                     {
 
-                        worksheet.Cells[rowcount + 1, i].PutValue(dt.Rows[ext - 1]["InTime1"].ToString());
-                        worksheet.Cells[rowcount + 2, i].PutValue(dt.Rows[ext - 1]["OutTime1"].ToString());
-                        worksheet.Cells[rowcount + 3, i].PutValue(dt.Rows[ext - 1]["HoursWorks"].ToString());
+                        worksheet.Cells[rowcount + 1, i].PutValue(dt.Rows[dataRowIndex - 1]["InTime1"].ToString());
+                        worksheet.Cells[rowcount + 2, i].PutValue(dt.Rows[dataRowIndex - 1]["OutTime1"].ToString());
+                        worksheet.Cells[rowcount + 3, i].PutValue(dt.Rows[dataRowIndex - 1]["HoursWorks"].ToString());
                     }
 
 
@@ -1085,7 +1085,7 @@ public partial class ManualProcess : System.Web.UI.Page
                 {
 
                 }
-                ext++;
+                dataRowIndex++;
             }
 
             rowcount = rowcount + 4;
@@ -1112,11 +1112,11 @@ public partial class ManualProcess : System.Web.UI.Page
 
         m_streamWriter.Close();
         fs.Close();
-        String result1 = "<script>location.href='download.aspx?fn=" + filename + "&fp=" + filepath.Replace(@"\", "/") + "';</script>";
+        String script = "<script>location.href='download.aspx?fn=" + filename + "&fp=" + filepath.Replace(@"\", "/") + "';</script>";
 
         if (!IsStartupScriptRegistered("FD"))
         {
-            RegisterStartupScript("FD", result1);
+            RegisterStartupScript("FD", script);
 
         }
     }
@@ -1321,8 +1321,8 @@ public partial class ManualProcess : System.Web.UI.Page
 
             if (Session["Branch_per"] != null)
             {
-                string branchper = Session["Branch_per"].ToString();
-                if (branchper.Length == 0)
+                string branchIds = Session["Branch_per"].ToString();
+                if (branchIds.Length == 0)
                 {
 
                 }
@@ -1481,8 +1481,8 @@ public partial class ManualProcess : System.Web.UI.Page
 
             if (Session["Branch_per"] != null)
             {
-                string branchper = Session["Branch_per"].ToString();
-                if (branchper.Length == 0)
+                string branchIds = Session["Branch_per"].ToString();
+                if (branchIds.Length == 0)
                 {
 
                 }
@@ -1590,7 +1590,7 @@ public partial class ManualProcess : System.Web.UI.Page
     private void Filldepartment()
     {
 
-        string Branchid = "";
+        string branchIds = "";
         if (Allshift1.Checked)
         {
             // department
@@ -1599,21 +1599,21 @@ public partial class ManualProcess : System.Web.UI.Page
             {
                 if (li.Selected)
                 {
-                    Branchid = Branchid + li.Value + ",";
+                    branchIds = branchIds + li.Value + ",";
                 }
             }
 
-            if (Branchid.Length > 1)
+            if (branchIds.Length > 1)
             {
-                Branchid = Branchid.Remove(Branchid.Length - 1);
-                Branchid = Branchid + ")";
+                branchIds = branchIds.Remove(branchIds.Length - 1);
+                branchIds = branchIds + ")";
             }
 
             try
             {
 
                 DataTable dtdept = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
-            "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  where BranchId in (" + Branchid + ") order by dept_name");
+            "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  where BranchId in (" + branchIds + ") order by dept_name");
                 chkdepartmentlist.DataSource = dtdept;
                 chkdepartmentlist.DataTextField = dtdept.Columns[1].ToString();
                 chkdepartmentlist.DataValueField = dtdept.Columns[0].ToString();
@@ -1896,19 +1896,19 @@ public partial class ManualProcess : System.Web.UI.Page
 
                 int dailymaxhour = int.Parse(dtsettings.Rows[0]["hrsinday"].ToString().Trim());
 
-                DataTable Dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
+                DataTable otTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
                 "select sum(OTDURATION) as otvalue from  dbo.Tran_Attendance  Where  Empid=" + Empid + "  And  month(DateOffice)   =" + Month + " and   year(DateOffice)= " + year + " and OTDURATION>0 ");
 
-                if (Dt2.Rows.Count > 0)
+                if (otTable.Rows.Count > 0)
                 {
                     try
                     {
 
-                        int totalMinute = int.Parse(Dt2.Rows[0]["otvalue"].ToString());
-                        int unused = totalMinute / Hrsforday;
+                        int totalMinute = int.Parse(otTable.Rows[0]["otvalue"].ToString());
+                        int otDays = totalMinute / Hrsforday;
 
 
-                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  dbo.Tran_Attendance  set OTamount=" + unused + "  Where  Empid=" + Empid + "  And   day(DateOffice) =15 and month(DateOffice)   =" + Month + " and   year(DateOffice)= " + year + " and OTDURATION>" + Hrsforday + " ");
+                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  dbo.Tran_Attendance  set OTamount=" + otDays + "  Where  Empid=" + Empid + "  And   day(DateOffice) =15 and month(DateOffice)   =" + Month + " and   year(DateOffice)= " + year + " and OTDURATION>" + Hrsforday + " ");
                     }
                     catch (Exception ex)
                     {
@@ -1946,33 +1946,33 @@ public partial class ManualProcess : System.Web.UI.Page
                     if (dtsettings.Rows.Count > 0)
                     {
                         string hours = dtsettings.Rows[0]["LateHour"].ToString().Replace(".", ":");
-                        int houres = int.Parse(TimeSpan.Parse(hours).Hours.ToString());
-                        int minimum = int.Parse(TimeSpan.Parse(hours).Minutes.ToString());
+                        int lateHours = int.Parse(TimeSpan.Parse(hours).Hours.ToString());
+                        int lateMinutes = int.Parse(TimeSpan.Parse(hours).Minutes.ToString());
 
                         if (dtsettings.Rows[0]["LateSettingEnable"].ToString() == "True")
                         {
 
-                            int lateminute = int.Parse(dtsettings.Rows[0]["NoOfLateInAMonth"].ToString());
+                            int lateLimit = int.Parse(dtsettings.Rows[0]["NoOfLateInAMonth"].ToString());
 
-                            DataTable Dt7 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
+                            DataTable lateTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
                            "select ShiftAttended,Remark,RowId from  dbo.Tran_Attendance  Where  Empid=" + Empid + "  And  month(DateOffice)   =" + Month + " and   year(DateOffice)= " + year + " and LateArrival>0  and PresentValue>.50     order by  DateOffice ");
 
 
 
                             int k = 0;
 
-                            if (Dt7.Rows.Count > 0 && Dt7.Rows.Count >= lateminute)
+                            if (lateTable.Rows.Count > 0 && lateTable.Rows.Count >= lateLimit)
                             {
 
-                                for (int i = 0; i <= Dt7.Rows.Count - 1; i++)
+                                for (int i = 0; i <= lateTable.Rows.Count - 1; i++)
                                 {
 
 
                                     k = k + 1;
-                                    if (k == lateminute)
+                                    if (k == lateLimit)
                                     {
 
-                                        if (!(Dt7.Rows[i]["ShiftAttended"].ToString().Trim() == "OFF" && Dt7.Rows[i]["Remark"].ToString().Trim() == "Due to Miss Punch"))
+                                        if (!(lateTable.Rows[i]["ShiftAttended"].ToString().Trim() == "OFF" && lateTable.Rows[i]["Remark"].ToString().Trim() == "Due to Miss Punch"))
                                         {
                                             string halfday = dtsettings.Rows[0]["MarkIfLate"].ToString().Trim();
                                             try
@@ -1997,7 +1997,7 @@ public partial class ManualProcess : System.Web.UI.Page
                                                 }
 
                                                 Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
-                                                "Update  dbo.Tran_Attendance Set PresentValue=" + PresentValue + ", AbsentValue='" + AbsentValue + "', Status='" + status + "', remark='Due to Late Arrival'  where RowId=" + Dt7.Rows[i]["RowId"].ToString() + " ");
+                                                "Update  dbo.Tran_Attendance Set PresentValue=" + PresentValue + ", AbsentValue='" + AbsentValue + "', Status='" + status + "', remark='Due to Late Arrival'  where RowId=" + lateTable.Rows[i]["RowId"].ToString() + " ");
                                             }
                                             catch (Exception ex)
                                             {
@@ -2031,44 +2031,44 @@ public partial class ManualProcess : System.Web.UI.Page
                     if (dtsettings.Rows.Count > 0)
                     {
                         string hours = dtsettings.Rows[0]["LateHour"].ToString().Replace(".", ":");
-                        int houres = int.Parse(TimeSpan.Parse(hours).Hours.ToString());
-                        int minimum = int.Parse(TimeSpan.Parse(hours).Minutes.ToString());
+                        int lateHours = int.Parse(TimeSpan.Parse(hours).Hours.ToString());
+                        int lateMinutes = int.Parse(TimeSpan.Parse(hours).Minutes.ToString());
 
                         if (dtsettings.Rows[0]["LateSettingEnable"].ToString() == "True")
                         {
 
-                            int lateminute = int.Parse(dtsettings.Rows[0]["NoOfLateInAMonth"].ToString());
+                            int lateLimit = int.Parse(dtsettings.Rows[0]["NoOfLateInAMonth"].ToString());
 
-                            DataTable Dt7 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
+                            DataTable lateTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
                            "select DateOffice,RowId from  dbo.Tran_Attendance  Where  Empid=" + Empid + "  And  month(DateOffice)=   " + Month + " and   year(DateOffice)= " + year + " and LateArrival>0 ");
 
                             int k = 0;
 
-                            if (Dt7.Rows.Count > 0 && Dt7.Rows.Count >= lateminute)
+                            if (lateTable.Rows.Count > 0 && lateTable.Rows.Count >= lateLimit)
                             {
-                                for (int i = 0; i <= Dt7.Rows.Count - 1; i++)
+                                for (int i = 0; i <= lateTable.Rows.Count - 1; i++)
                                 {
 
                                     k = k + 1;
-                                    if (k == lateminute)
+                                    if (k == lateLimit)
                                     {
 
 
 
                                         // check it in leave application for same date
-                                        DataTable Dt13 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
-                                        "Select   DateOffice  from  Tran_Attendance where RowId=" + Dt7.Rows[i]["RowId"].ToString() + "");
+                                        DataTable officeDateTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
+                                        "Select   DateOffice  from  Tran_Attendance where RowId=" + lateTable.Rows[i]["RowId"].ToString() + "");
 
-                                        if (Dt13.Rows.Count > 0)
+                                        if (officeDateTable.Rows.Count > 0)
                                         {
 
-                                            string dateoffice = Dt13.Rows[0]["DateOffice"].ToString().Trim();
+                                            string dateoffice = officeDateTable.Rows[0]["DateOffice"].ToString().Trim();
 
 
                                             string query = "Select * from  Dbo.Mst_LeaveApplication Where Empid=" + Empid + " And Convert(char(10),FromDate,112)='" + DateTime.Parse(dateoffice).ToString("yyyyMMdd") + "'";
-                                            DataTable Dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
+                                            DataTable leaveTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
 
-                                            if (Dt.Rows.Count == 0)
+                                            if (leaveTable.Rows.Count == 0)
                                             {
 
                                                 // Use leave type 'CL'
@@ -2081,14 +2081,14 @@ public partial class ManualProcess : System.Web.UI.Page
 
 
                                                     Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
-                                                "Update  dbo.Tran_Attendance Set  PRESENTVALUE=0,ABSENTVALUE=0,HOLIDAY_VALUE=0,WO_VALUE=0 ,Status='P/CL', remark='CL Due to Late Arrival',leavevalue=1,LeaveAmount=1 where RowId=" + Dt7.Rows[i]["RowId"].ToString() + " ");
+                                                "Update  dbo.Tran_Attendance Set  PRESENTVALUE=0,ABSENTVALUE=0,HOLIDAY_VALUE=0,WO_VALUE=0 ,Status='P/CL', remark='CL Due to Late Arrival',leavevalue=1,LeaveAmount=1 where RowId=" + lateTable.Rows[i]["RowId"].ToString() + " ");
 
                                                 }
                                                 else
                                                 {
 
                                                     Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
-                                               "Update  dbo.Tran_Attendance Set  PRESENTVALUE=0,ABSENTVALUE=0,HOLIDAY_VALUE=0,WO_VALUE=0 ,Status='P/CL', remark='CL Due to Late Arrival',leavevalue=1,LeaveAmount=1 where RowId=" + Dt7.Rows[i]["RowId"].ToString() + " ");
+                                               "Update  dbo.Tran_Attendance Set  PRESENTVALUE=0,ABSENTVALUE=0,HOLIDAY_VALUE=0,WO_VALUE=0 ,Status='P/CL', remark='CL Due to Late Arrival',leavevalue=1,LeaveAmount=1 where RowId=" + lateTable.Rows[i]["RowId"].ToString() + " ");
 
                                                 }
 
@@ -2100,7 +2100,7 @@ public partial class ManualProcess : System.Web.UI.Page
                                             // update directly
 
                                             Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
-                                                                   "Update  dbo.Tran_Attendance Set  PRESENTVALUE=0,ABSENTVALUE=0,HOLIDAY_VALUE=0,WO_VALUE=0 ,Status='P/CL', remark='CL Due to Late Arrival',leavevalue=1,LeaveAmount=1 where RowId=" + Dt7.Rows[i]["RowId"].ToString() + " ");
+                                                                   "Update  dbo.Tran_Attendance Set  PRESENTVALUE=0,ABSENTVALUE=0,HOLIDAY_VALUE=0,WO_VALUE=0 ,Status='P/CL', remark='CL Due to Late Arrival',leavevalue=1,LeaveAmount=1 where RowId=" + lateTable.Rows[i]["RowId"].ToString() + " ");
 
                                             // end directly
 
@@ -2154,13 +2154,13 @@ public partial class ManualProcess : System.Web.UI.Page
         qry4 = "";
 
         string id1 = "";
-        string d1 = "";
-        string d2 = "";
+        string fromDate = "";
+        string toDate = "";
 
         #region "employeeselection"
-        d1 = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2);
+        fromDate = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2);
 
-        d2 = txttodate.Text.Substring(6, 4) + "/" + txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2);
+        toDate = txttodate.Text.Substring(6, 4) + "/" + txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2);
 
 
 
@@ -2181,8 +2181,8 @@ public partial class ManualProcess : System.Web.UI.Page
 
             if (id1.Trim().ToString().Equals(""))
             {
-                string url = "<script> alert('Message: Please select employee name')</script>";
-                this.Page.RegisterStartupScript("vv", url.ToString());
+                string script = "<script> alert('Message: Please select employee name')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 cmdShowReport.Enabled = true;
                 return;
             }
@@ -2351,8 +2351,8 @@ public partial class ManualProcess : System.Web.UI.Page
 
             }
 
-            string url4 = "<script> alert('Message: Attendance Process Complete')</script>";
-            this.Page.RegisterStartupScript("vv", url4.ToString());
+            string script = "<script> alert('Message: Attendance Process Complete')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
 
             Label2.Text = "Process Complete";
             cmdShowReport.Enabled = true;
@@ -2372,8 +2372,8 @@ public partial class ManualProcess : System.Web.UI.Page
         qry4 = "";
 
         string id1 = "";
-        string d1 = "";
-        string d2 = "";
+        string fromDate = "";
+        string toDate = "";
 
         #region "employeeselection"
 
@@ -2398,9 +2398,9 @@ public partial class ManualProcess : System.Web.UI.Page
 
 
 
-        d1 = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2);
+        fromDate = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2);
 
-        d2 = txttodate.Text.Substring(6, 4) + "/" + txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2);
+        toDate = txttodate.Text.Substring(6, 4) + "/" + txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2);
 
         if (optFewEmployee.Checked)
         {
@@ -2416,8 +2416,8 @@ public partial class ManualProcess : System.Web.UI.Page
 
             if (id1.Trim().ToString().Equals(""))
             {
-                string url = "<script> alert('Message: Please select employee name')</script>";
-                this.Page.RegisterStartupScript("vv", url.ToString());
+                string script = "<script> alert('Message: Please select employee name')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 cmdShowReport.Enabled = true;
                 return;
             }
@@ -2571,8 +2571,8 @@ public partial class ManualProcess : System.Web.UI.Page
 
             }
 
-            string url4 = "<script> alert('Message: Attendance Process Complete')</script>";
-            this.Page.RegisterStartupScript("vv", url4.ToString());
+            string script = "<script> alert('Message: Attendance Process Complete')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
 
             Label2.Text = "Process Complete";
             cmdShowReport.Enabled = true;
