@@ -66,26 +66,26 @@ public partial class BranchList : System.Web.UI.Page
         dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
         if (dt.Rows.Count > 0)
         {
-            string old = "";
-            int employee_id = 2;
-            bool value = false;
+            string permissionNumber = "";
+            int requiredPermission = 2;
+            bool found = false;
             string rights = dt.Rows[0]["per"].ToString();
             foreach (char chr in rights)
             {
                 if (chr.ToString() == ",")
                 {
-                    if (employee_id == Convert.ToInt32(old))
+                    if (requiredPermission == Convert.ToInt32(permissionNumber))
                     {
-                        value = true;
+                        found = true;
                     }
-                    old = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    old = old + chr.ToString().Trim();
+                    permissionNumber = permissionNumber + chr.ToString().Trim();
                 }
             }
-            if (value == false)
+            if (found == false)
             {
                 Response.Redirect("welcome.aspx");
             }

@@ -107,7 +107,7 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
 
         if (dtpage.Rows.Count > 0)
         {
-            string strqry12 = "";
+            string permissionNumber = "";
             string strcheck = "8";
             bool flg = false;
             string per = dtpage.Rows[0]["per"].ToString();
@@ -118,15 +118,15 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
             {
                 if (per[i1].ToString() == ",")
                 {
-                    if (Convert.ToInt32(strcheck) == Convert.ToInt32(strqry12))
+                    if (Convert.ToInt32(strcheck) == Convert.ToInt32(permissionNumber))
                     {
                         flg = true;
                     }
-                    strqry12 = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    strqry12 = strqry12 + per[i1].ToString().Trim();
+                    permissionNumber = permissionNumber + per[i1].ToString().Trim();
                 }
             }
             if (flg == false)
@@ -208,7 +208,7 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
     /// </summary>
     protected void BtnImportFromExcel_Click(object sender, EventArgs e)
     {
-        string Listtoprint = string.Empty;
+        string csv = string.Empty;
         string strbranch = "";
         if (Session["Branch_per"] != null)
         {
@@ -230,10 +230,10 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
         string[] headers = "Employee Code,Employee Name,Branch,Dept_Name,Desig_Name,In Time,Out-Time,Status".Split(',');
         foreach (string header in headers)
         {
-            Listtoprint += header + ",";
+            csv += header + ",";
         }
         
-        Listtoprint += "\r\n";
+        csv += "\r\n";
         if (dtemployee.Rows.Count > 0)
         {
 
@@ -245,10 +245,10 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
                 {
                     // Commas inside a value are changed to semicolons so a field cannot split into
                     // two CSV columns. Each header line and row ends with a trailing comma.
-                    string dtrow = dr[dc.ColumnName].ToString().Replace(",", ";");
-                    Listtoprint += dtrow + ",";
+                    string cellValue = dr[dc.ColumnName].ToString().Replace(",", ";");
+                    csv += cellValue + ",";
                 }
-                Listtoprint += "\r\n";
+                csv += "\r\n";
 
             }
             
@@ -260,7 +260,7 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
         Response.AddHeader("content-disposition", "attachment;filename=TotalDailyAbsent.csv");
         Response.Charset = "";
         Response.ContentType = "application/text";
-        Response.Output.Write(Listtoprint);
+        Response.Output.Write(csv);
         Response.Flush();
         Response.End();
         
@@ -288,13 +288,13 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
             {
                 TableHeaderCell cell = new TableHeaderCell();
                 TextBox txtSearch = new TextBox();
-                Label txtsearch = new Label();
+                Label searchLabel = new Label();
                 if (i == 0 || i==6 )
                 {
-                    txtsearch.Attributes["placeholder"] = "";
-                    txtsearch.Width = Unit.Pixel(70);
-                    txtsearch.CssClass = "search_textbox";
-                    cell.Controls.Add(txtsearch);
+                    searchLabel.Attributes["placeholder"] = "";
+                    searchLabel.Width = Unit.Pixel(70);
+                    searchLabel.CssClass = "search_textbox";
+                    cell.Controls.Add(searchLabel);
                     row.Controls.Add(cell);
                 }
                 
@@ -334,16 +334,16 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
 
             System.Data.SqlClient.SqlConnectionStringBuilder ConnBuilder = new System.Data.SqlClient.SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
 
-            string ProductID = drv["EmpId"].ToString();
+            string empId = drv["EmpId"].ToString();
             string Dbname = ConnBuilder.InitialCatalog;
-            string strcomp = "~/UserPhoto/" + Dbname + "/" + ProductID.Trim() + ".Jpg";
-            if (!System.IO.File.Exists(Server.MapPath("~/UserPhoto/" + Dbname + "/" + ProductID.Trim() + ".Jpg")))
+            string photoUrl = "~/UserPhoto/" + Dbname + "/" + empId.Trim() + ".Jpg";
+            if (!System.IO.File.Exists(Server.MapPath("~/UserPhoto/" + Dbname + "/" + empId.Trim() + ".Jpg")))
             {
                     ((System.Web.UI.WebControls.Image)e.Row.FindControl("Image1")).ImageUrl = "~/images/profile-icon.png";
             }
             else
             {
-                ((System.Web.UI.WebControls.Image)e.Row.FindControl("Image1")).ImageUrl = strcomp;
+                ((System.Web.UI.WebControls.Image)e.Row.FindControl("Image1")).ImageUrl = photoUrl;
             } 
 
         }

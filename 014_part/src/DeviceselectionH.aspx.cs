@@ -46,10 +46,10 @@ public partial class DeviceselectionH : System.Web.UI.Page
             }
 
 
-            string strsqlBranchs = "select distinct MachineType from mst_machineType1";
+            string machineTypeSql = "select distinct MachineType from mst_machineType1";
 
-            DataTable dtBranchs = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), strsqlBranchs);
-            DropDownList1.DataSource = dtBranchs;
+            DataTable dtMachineTypes = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), machineTypeSql);
+            DropDownList1.DataSource = dtMachineTypes;
             DropDownList1.DataTextField = "MachineType";
             DropDownList1.DataValueField = "MachineType";
             DropDownList1.DataBind();
@@ -68,24 +68,24 @@ public partial class DeviceselectionH : System.Web.UI.Page
 
         if (dtuser.Rows.Count > 0)
         {
-            string no = "";
-            Int32 fun = 103;
+            string permissionNumber = "";
+            Int32 requiredPermission = 103;
             bool permit = false;
             string percode = dtuser.Rows[0]["per"].ToString();
             for (int i = 0; i < percode.Length; i++)
             {
                 if (percode[i].ToString() == ",")
                 {
-                    if (fun == Convert.ToInt32(no))
+                    if (requiredPermission == Convert.ToInt32(permissionNumber))
                     {
                         permit = true;
                     }
-                    no = "";
+                    permissionNumber = "";
 
                 }
                 else
                 {
-                    no = no + percode[i].ToString().Trim();
+                    permissionNumber = permissionNumber + percode[i].ToString().Trim();
                 }
 
             }

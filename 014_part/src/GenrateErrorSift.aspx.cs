@@ -34,27 +34,27 @@ public partial class GenrateErrorSift : System.Web.UI.Page
     /// </summary>
     private void CheckRights()
     {
-        DataTable dtryRow = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim());
+        DataTable dtUser = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim());
 
-        if (dtryRow.Rows.Count > 0)
+        if (dtUser.Rows.Count > 0)
         {
-            string strqry12 = "";
+            string permissionNumber = "";
             string strcheck = "43";
             bool flg = false;
-            string per = dtryRow.Rows[0]["per"].ToString();
+            string per = dtUser.Rows[0]["per"].ToString();
             for (int i1 = 0; i1 < per.Length; i1++)
             {
                 if (per[i1].ToString() == ",")
                 {
-                    if (Convert.ToInt32(strcheck) == Convert.ToInt32(strqry12))
+                    if (Convert.ToInt32(strcheck) == Convert.ToInt32(permissionNumber))
                     {
                         flg = true;
                     }
-                    strqry12 = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    strqry12 = strqry12 + per[i1].ToString().Trim();
+                    permissionNumber = permissionNumber + per[i1].ToString().Trim();
                 }
             }
             if (flg == false)
@@ -100,19 +100,19 @@ public partial class GenrateErrorSift : System.Web.UI.Page
                     // Gives the last day of the month, for example 29 for February 2024. It forms
                     // the end date of the calculation range.
                     int days = DateTime.DaysInMonth(DateTime.Now.Year, DateTime.Now.Month);
-                    string daaa = "Delete from  Tran_Attendance WHere empid=" + id + "  and year(dateoffice)=" + DateTime.Now.Year + "  and month(dateoffice)=" + DateTime.Now.Month + " ";
+                    string deleteMonthSql = "Delete from  Tran_Attendance WHere empid=" + id + "  and year(dateoffice)=" + DateTime.Now.Year + "  and month(dateoffice)=" + DateTime.Now.Month + " ";
                     // The delete has to run before the duty register is regenerated, or the month
                     // would hold old and new rows side by side.
-                    Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), daaa );
+                    Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), deleteMonthSql );
 
                     AttendanceCalculation.GenerateDutyRegisterforMonth(id, System.DateTime.Now, System.DateTime.Now, HttpContext.Current.Session["con"].ToString());
 
-                    DataTable ddlsmsgetway = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Sms_Api");
+                    DataTable dtSmsApi = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Sms_Api");
                     DataTable dtsifttable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from mst_shift order by shiftcode");
                     DataTable officedtl = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_EmpOfficeTime");
                     // The range is the first to the last day of the current month. A failure for
                     // one employee is recorded and reported, and the loop moves to the next.
-                    AttendanceCalculation.CalculateAttendanceFast(id, new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1), new DateTime(DateTime.Now.Year, DateTime.Now.Month, days), System.Web.HttpContext.Current.Session["con"].ToString(), dtsifttable, ddlsmsgetway, 0, officedtl);
+                    AttendanceCalculation.CalculateAttendanceFast(id, new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1), new DateTime(DateTime.Now.Year, DateTime.Now.Month, days), System.Web.HttpContext.Current.Session["con"].ToString(), dtsifttable, dtSmsApi, 0, officedtl);
                 }
                 catch (Exception e1)
                 {
@@ -146,13 +146,13 @@ public partial class GenrateErrorSift : System.Web.UI.Page
             {
                 TableHeaderCell cell = new TableHeaderCell();
                 TextBox txtSearch = new TextBox();
-                Label txtsearch = new Label();
+                Label searchLabel = new Label();
                 if (i == 0)
                 {
-                    txtsearch.Attributes["placeholder"] = "";
-                    txtsearch.Width = Unit.Pixel(70);
-                    txtsearch.CssClass = "search_textbox";
-                    cell.Controls.Add(txtsearch);
+                    searchLabel.Attributes["placeholder"] = "";
+                    searchLabel.Width = Unit.Pixel(70);
+                    searchLabel.CssClass = "search_textbox";
+                    cell.Controls.Add(searchLabel);
                     row.Controls.Add(cell);
                 }
 

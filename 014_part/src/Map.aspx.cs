@@ -55,8 +55,8 @@ public partial class Map : System.Web.UI.Page
                     string fromdate = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
                     string todate = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
                      string currpath = "https://photos.example/";
-                     string msg = "select  '" + currpath + "'  + replace(l.imagepath,'~/','')  as ImageData,convert(char(10), punchdatetime,103) as date1,convert(char(5), punchdatetime,108) as time1, Empname as Name,lan as  Latitude,long as Longitude ,location as Description   from Tran_ManualPunch_loc l  cross apply (select ImageData as '*' for xml path('')) T (baze64), mst_employee e,temp_empid s  where  e.empid=s.empid and  convert(char(10), punchdatetime,112) between @fromdate and  @todate and e.cardno=l.cardno    and  lan is not NULL and long is not NULL ";
-                    DataTable dta = GetData(msg, new SqlParameter("@fromdate", fromdate), new SqlParameter("@todate", todate));
+                     string sql = "select  '" + currpath + "'  + replace(l.imagepath,'~/','')  as ImageData,convert(char(10), punchdatetime,103) as date1,convert(char(5), punchdatetime,108) as time1, Empname as Name,lan as  Latitude,long as Longitude ,location as Description   from Tran_ManualPunch_loc l  cross apply (select ImageData as '*' for xml path('')) T (baze64), mst_employee e,temp_empid s  where  e.empid=s.empid and  convert(char(10), punchdatetime,112) between @fromdate and  @todate and e.cardno=l.cardno    and  lan is not NULL and long is not NULL ";
+                    DataTable dta = GetData(sql, new SqlParameter("@fromdate", fromdate), new SqlParameter("@todate", todate));
                     rptMarkers.DataSource = dta;
                     rptMarkers.DataBind();
                     rptMarkers12.DataSource = dta;
@@ -71,11 +71,11 @@ public partial class Map : System.Web.UI.Page
                     Response.Redirect("default.aspx");
                 }
 
-                string sql = Session["Branch_per"].ToString();
+                string strbranch = Session["Branch_per"].ToString();
                 string fromdate1 = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
                 string todate1 = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
-                string strDept = " Select 0 as empid, 'Select All' as empname union all  SELECT empid, empname+'/'+empcode as empname from  mst_employee where  BranchId in(" + sql + ")  and  cardno in(select distinct cardno from Tran_ManualPunch_loc where convert(char(10), punchdatetime, 112) between @fromdate and  @todate) Order by  empid";
-                DataTable dt = GetData(strDept, new SqlParameter("@fromdate", fromdate1), new SqlParameter("@todate", todate1));
+                string employeeSql = " Select 0 as empid, 'Select All' as empname union all  SELECT empid, empname+'/'+empcode as empname from  mst_employee where  BranchId in(" + strbranch + ")  and  cardno in(select distinct cardno from Tran_ManualPunch_loc where convert(char(10), punchdatetime, 112) between @fromdate and  @todate) Order by  empid";
+                DataTable dt = GetData(employeeSql, new SqlParameter("@fromdate", fromdate1), new SqlParameter("@todate", todate1));
                 cbodeptname.DataSource = dt;
                 cbodeptname.DataTextField = "empname";
                 cbodeptname.DataValueField = "empid";           
@@ -118,16 +118,16 @@ public partial class Map : System.Web.UI.Page
             string todate = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
             DataTable dt;
             string currpath = "https://photos.example/";
-            string msg = "select '" + currpath + "'  + replace(l.imagepath,'~/','')  as ImageData,convert(char(10), punchdatetime,103) as date1,convert(char(5), punchdatetime,108) as time1, Empname as Name,lan as  Latitude,long as Longitude ,location as Description   from Tran_ManualPunch_loc l  cross apply (select ImageData as '*' for xml path('')) T (baze64), mst_employee e,temp_empid s  where  e.empid=s.empid and  convert(char(10), punchdatetime,112) between @fromdate and  @todate and e.cardno=l.cardno     and  lan is not NULL and long is not NULL ";
+            string sql = "select '" + currpath + "'  + replace(l.imagepath,'~/','')  as ImageData,convert(char(10), punchdatetime,103) as date1,convert(char(5), punchdatetime,108) as time1, Empname as Name,lan as  Latitude,long as Longitude ,location as Description   from Tran_ManualPunch_loc l  cross apply (select ImageData as '*' for xml path('')) T (baze64), mst_employee e,temp_empid s  where  e.empid=s.empid and  convert(char(10), punchdatetime,112) between @fromdate and  @todate and e.cardno=l.cardno     and  lan is not NULL and long is not NULL ";
             
             if (cbodeptname.SelectedValue.ToString().Trim() == "0")
             {
-                dt = GetData(msg, new SqlParameter("@fromdate", fromdate), new SqlParameter("@todate", todate));
+                dt = GetData(sql, new SqlParameter("@fromdate", fromdate), new SqlParameter("@todate", todate));
             }
             else
             {
-                 msg = "select '" + currpath + "'  + replace(l.imagepath,'~/','')  as ImageData,convert(char(10), punchdatetime,103) as date1,convert(char(5), punchdatetime,108) as time1, Empname as Name,lan as  Latitude,long as Longitude ,location as Description   from Tran_ManualPunch_loc l  cross apply (select ImageData as '*' for xml path('')) T (baze64), mst_employee e,temp_empid s  where  e.empid=s.empid and  convert(char(10), punchdatetime,112) between @fromdate and  @todate and e.cardno=l.cardno    and e.empid=@empid and  lan is not NULL and long is not NULL ";
-                dt = GetData(msg, new SqlParameter("@fromdate", fromdate), new SqlParameter("@todate", todate), new SqlParameter("@empid", cbodeptname.SelectedValue.ToString()));
+                 sql = "select '" + currpath + "'  + replace(l.imagepath,'~/','')  as ImageData,convert(char(10), punchdatetime,103) as date1,convert(char(5), punchdatetime,108) as time1, Empname as Name,lan as  Latitude,long as Longitude ,location as Description   from Tran_ManualPunch_loc l  cross apply (select ImageData as '*' for xml path('')) T (baze64), mst_employee e,temp_empid s  where  e.empid=s.empid and  convert(char(10), punchdatetime,112) between @fromdate and  @todate and e.cardno=l.cardno    and e.empid=@empid and  lan is not NULL and long is not NULL ";
+                dt = GetData(sql, new SqlParameter("@fromdate", fromdate), new SqlParameter("@todate", todate), new SqlParameter("@empid", cbodeptname.SelectedValue.ToString()));
                 
             }
 
@@ -160,17 +160,17 @@ public partial class Map : System.Web.UI.Page
             Session["rptfrdt"] = txtdate.Text;
             Session["rpttodt"] = txtdate.Text;
             string currpath = "https://photos.example/";
-            string msg = "select '" + currpath + "'  + replace(l.imagepath,'~/','')  as ImageData,convert(char(10), punchdatetime,103) as date1,convert(char(5), punchdatetime,108) as time1, Empname as Name,lan as  Latitude,long as Longitude ,location as Description   from Tran_ManualPunch_loc l  cross apply (select ImageData as '*' for xml path('')) T (baze64), mst_employee e,temp_empid s  where  e.empid=s.empid and  convert(char(10), punchdatetime,112) between @fromdate and  @todate and e.cardno=l.cardno     and  lan is not NULL and long is not NULL ";
+            string sql = "select '" + currpath + "'  + replace(l.imagepath,'~/','')  as ImageData,convert(char(10), punchdatetime,103) as date1,convert(char(5), punchdatetime,108) as time1, Empname as Name,lan as  Latitude,long as Longitude ,location as Description   from Tran_ManualPunch_loc l  cross apply (select ImageData as '*' for xml path('')) T (baze64), mst_employee e,temp_empid s  where  e.empid=s.empid and  convert(char(10), punchdatetime,112) between @fromdate and  @todate and e.cardno=l.cardno     and  lan is not NULL and long is not NULL ";
             DataTable dt = null;
             if (cbodeptname.SelectedValue.ToString().Trim() == "0")
             {
-                dt = GetData(msg, new SqlParameter("@fromdate", fromdate), new SqlParameter("@todate", todate));
+                dt = GetData(sql, new SqlParameter("@fromdate", fromdate), new SqlParameter("@todate", todate));
             }
             else
             {
-                 msg = "select '" + currpath + "'  + replace(l.imagepath,'~/','')  as ImageData,convert(char(10), punchdatetime,103) as date1,convert(char(5), punchdatetime,108) as time1, Empname as Name,lan as  Latitude,long as Longitude ,location as Description   from Tran_ManualPunch_loc l  cross apply (select ImageData as '*' for xml path('')) T (baze64), mst_employee e,temp_empid s  where  e.empid=s.empid and  convert(char(10), punchdatetime,112) between @fromdate and  @todate and e.cardno=l.cardno    and e.empid=@empid and  lan is not NULL and long is not NULL ";
+                 sql = "select '" + currpath + "'  + replace(l.imagepath,'~/','')  as ImageData,convert(char(10), punchdatetime,103) as date1,convert(char(5), punchdatetime,108) as time1, Empname as Name,lan as  Latitude,long as Longitude ,location as Description   from Tran_ManualPunch_loc l  cross apply (select ImageData as '*' for xml path('')) T (baze64), mst_employee e,temp_empid s  where  e.empid=s.empid and  convert(char(10), punchdatetime,112) between @fromdate and  @todate and e.cardno=l.cardno    and e.empid=@empid and  lan is not NULL and long is not NULL ";
                
-                 dt = GetData(msg, new SqlParameter("@fromdate", fromdate), new SqlParameter("@todate", todate), new SqlParameter("@empid", cbodeptname.SelectedValue.ToString()));
+                 dt = GetData(sql, new SqlParameter("@fromdate", fromdate), new SqlParameter("@todate", todate), new SqlParameter("@empid", cbodeptname.SelectedValue.ToString()));
               
             }
            
@@ -212,9 +212,9 @@ public partial class Map : System.Web.UI.Page
             }
             else
             {
-                string msg = "select '" + currpath + "'  + replace(l.imagepath,'~/','')  as ImageData,convert(char(10), punchdatetime,103) as date1,convert(char(5), punchdatetime,108) as time1, Empname as Name,lan as  Latitude,long as Longitude ,location as Description   from Tran_ManualPunch_loc l  cross apply (select ImageData as '*' for xml path('')) T (baze64), mst_employee e,temp_empid s  where  e.empid=s.empid and  convert(char(10), punchdatetime,112) between @fromdate and  @todate and e.cardno=l.cardno    and e.empid=@empid and  lan is not NULL and long is not NULL ";
+                string sql = "select '" + currpath + "'  + replace(l.imagepath,'~/','')  as ImageData,convert(char(10), punchdatetime,103) as date1,convert(char(5), punchdatetime,108) as time1, Empname as Name,lan as  Latitude,long as Longitude ,location as Description   from Tran_ManualPunch_loc l  cross apply (select ImageData as '*' for xml path('')) T (baze64), mst_employee e,temp_empid s  where  e.empid=s.empid and  convert(char(10), punchdatetime,112) between @fromdate and  @todate and e.cardno=l.cardno    and e.empid=@empid and  lan is not NULL and long is not NULL ";
 
-                dt = GetData(msg, new SqlParameter("@fromdate", fromdate), new SqlParameter("@todate", todate), new SqlParameter("@empid", cbodeptname.SelectedValue.ToString()));
+                dt = GetData(sql, new SqlParameter("@fromdate", fromdate), new SqlParameter("@todate", todate), new SqlParameter("@empid", cbodeptname.SelectedValue.ToString()));
                
             }
             rptMarkers.DataSource = dt;

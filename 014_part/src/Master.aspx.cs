@@ -18,27 +18,27 @@ public partial class Master : System.Web.UI.Page
     private void CheckRights()
     {
 
-        DataTable dtryRow = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() );
+        DataTable dtUser = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() );
 
-        if (dtryRow.Rows.Count > 0)
+        if (dtUser.Rows.Count > 0)
         {
-            string strqry12 = "";
+            string permissionNumber = "";
             string strcheck = "41";
             bool flg = false;
-            string per = dtryRow.Rows[0]["per"].ToString();
+            string per = dtUser.Rows[0]["per"].ToString();
             for (int i1 = 0; i1 < per.Length; i1++)
             {
                 if (per[i1].ToString() == ",")
                 {
-                    if (Convert.ToInt32(strcheck) == Convert.ToInt32(strqry12))
+                    if (Convert.ToInt32(strcheck) == Convert.ToInt32(permissionNumber))
                     {
                         flg = true;
                     }
-                    strqry12 = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    strqry12 = strqry12 + per[i1].ToString().Trim();
+                    permissionNumber = permissionNumber + per[i1].ToString().Trim();
                 }
             }
             if (flg == false)

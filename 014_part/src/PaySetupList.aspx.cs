@@ -21,24 +21,24 @@ public partial class PaySetupList : System.Web.UI.Page
 
         if (dtuser.Rows.Count > 0)
         {
-            string no = "";
-            Int32 fun = 34;
+            string permissionNumber = "";
+            Int32 requiredPermission = 34;
             bool permit = false;
             string percode = dtuser.Rows[0]["per"].ToString();
             for (int i = 0; i < percode.Length; i++)
             {
                 if (percode[i].ToString() == ",")
                 {
-                    if (fun == Convert.ToInt32(no))
+                    if (requiredPermission == Convert.ToInt32(permissionNumber))
                     {
                         permit = true;
                     }
-                    no = "";
+                    permissionNumber = "";
 
                 }
                 else
                 {
-                    no = no + percode[i].ToString().Trim();
+                    permissionNumber = permissionNumber + percode[i].ToString().Trim();
                 }
 
             }
@@ -73,8 +73,8 @@ public partial class PaySetupList : System.Web.UI.Page
             }
             if (Session["language"] != null)
             {
-                String path = Session["language"].ToString().Trim();
-                XmlTextReader xmlreader = new XmlTextReader(Server.MapPath("~/App_Data/" + path + ".xml"));
+                String language = Session["language"].ToString().Trim();
+                XmlTextReader xmlreader = new XmlTextReader(Server.MapPath("~/App_Data/" + language + ".xml"));
                 xmlreader.XmlResolver = null;
                 DataSet ds1 = new DataSet();
                 ds1.ReadXml(xmlreader);

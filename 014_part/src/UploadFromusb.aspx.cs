@@ -82,26 +82,26 @@ public partial class UploadFromUsb : System.Web.UI.Page
         dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim());
         if (dt.Rows.Count > 0)
         {
-            string s = "";
+            string permissionNumber = "";
             Int32 intI = 102;
             bool f = false;
-            string a = dt.Rows[0]["per"].ToString();
+            string per = dt.Rows[0]["per"].ToString();
 
-            for (int i = 0; i < a.Length; i++)
+            for (int i = 0; i < per.Length; i++)
             {
 
-                object objChar = a[i];
+                object objChar = per[i];
                 if (objChar.ToString() == ",")
                 {
-                    if (intI == Convert.ToInt32(s))
+                    if (intI == Convert.ToInt32(permissionNumber))
                     {
                         f = true;
                     }
-                    s = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    s = s + (objChar.ToString()).Trim();
+                    permissionNumber = permissionNumber + (objChar.ToString()).Trim();
                 }
             }
             if (f == false)
@@ -130,14 +130,14 @@ public partial class UploadFromUsb : System.Web.UI.Page
     private string fsplit(string ln, int no)
     {
         int j = ln.Length;
-        string i = "";
+        string field = "";
         int k = 0;
         for (int m = 0; m < j; m++)
         {
            
             if (ln.Substring(m, 1) != "\t" && k == no)
             {
-                i = i + ln.Substring(m, 1);
+                field = field + ln.Substring(m, 1);
             }
             if (ln.Substring(m, 1) == "\t")
             {
@@ -145,11 +145,11 @@ public partial class UploadFromUsb : System.Web.UI.Page
             }
             if (k > no)
             {
-                return i;
+                return field;
             }
         }
 
-        return i;
+        return field;
     }
 
     private string SqlText(string value)
@@ -169,7 +169,7 @@ public partial class UploadFromUsb : System.Web.UI.Page
             string line;
             string cardno = "";
             msg.Text = "Please Wait.....";
-            DateTime oPunchDate;
+            DateTime punchDate;
             using (StreamReader reader = File.OpenText(lblfolderpath.Text.ToString()))
             {
                 while ((line = reader.ReadLine()) != null)
@@ -177,8 +177,8 @@ public partial class UploadFromUsb : System.Web.UI.Page
                     count = count + 1;
                     if (count > 1)
                     {
-                        string[] CHECKLINE = line.Split('\t');
-                        string outDate1 = CHECKLINE[9].ToString();
+                        string[] fields = line.Split('\t');
+                        string outDate1 = fields[9].ToString();
 
                         if (outDate1.StartsWith("0"))
                         {
@@ -186,10 +186,10 @@ public partial class UploadFromUsb : System.Web.UI.Page
                         }
                         if (outDate1.Length > 1)
                         {
-                            cardno = sReplicate(int.Parse(CHECKLINE[2].ToString()).ToString(), 8);
+                            cardno = sReplicate(int.Parse(fields[2].ToString()).ToString(), 8);
                             outDate1 = outDate1.Replace("/", "-");
                             outDate1 = outDate1.Replace("\t", "");
-                            oPunchDate = DateTime.Parse(outDate1);
+                            punchDate = DateTime.Parse(outDate1);
                             DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
 
                             DateTime todate1 = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
@@ -198,13 +198,13 @@ public partial class UploadFromUsb : System.Web.UI.Page
                             DateTime outDatee = DateTime.Parse(outDate1.ToString());
                             if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
                             {
-                                msg.Text = cardno.ToString() + "<----------------------->" + oPunchDate.ToString();
-                                ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + oPunchDate.ToString());
+                                msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
+                                ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
 
-                                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + oPunchDate + "'");
+                                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
                                 if (dtt.Rows.Count <= 0)
                                 {
-                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + oPunchDate + "','" + SqlText(txtmachineno.Text.ToString()) + "','N')");
+                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + punchDate + "','" + SqlText(txtmachineno.Text.ToString()) + "','N')");
                                 }
                             }
                         }
@@ -233,7 +233,7 @@ public partial class UploadFromUsb : System.Web.UI.Page
             string line;
             string cardno = "";
             msg.Text = "Please Wait.....";
-            DateTime pD1;
+            DateTime punchDate;
             using (StreamReader reader = File.OpenText(lblfolderpath.Text.ToString()))
             {
                 while ((line = reader.ReadLine()) != null)
@@ -241,8 +241,8 @@ public partial class UploadFromUsb : System.Web.UI.Page
                     count = count + 1;
                     if (count > 1)
                     {
-                        string[] CHECKLINE = line.Split('\t');
-                        string outDate1 = CHECKLINE[6].ToString();
+                        string[] fields = line.Split('\t');
+                        string outDate1 = fields[6].ToString();
 
                         if (outDate1.StartsWith("0"))
                         {
@@ -250,10 +250,10 @@ public partial class UploadFromUsb : System.Web.UI.Page
                         }
                         if (outDate1.Length > 1)
                         {
-                            cardno = sReplicate(int.Parse(CHECKLINE[2].ToString()).ToString(), 8);
+                            cardno = sReplicate(int.Parse(fields[2].ToString()).ToString(), 8);
                             outDate1 = outDate1.Replace("/", "-");
                             outDate1 = outDate1.Replace("\t", "");
-                            pD1 = DateTime.Parse(outDate1);
+                            punchDate = DateTime.Parse(outDate1);
                             DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
 
                             DateTime todate1 = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
@@ -262,13 +262,13 @@ public partial class UploadFromUsb : System.Web.UI.Page
                             DateTime outDatee = DateTime.Parse(outDate1.ToString());
                             if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
                             {
-                                msg.Text = cardno.ToString() + "<----------------------->" + pD1.ToString();
-                                ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + pD1.ToString());
+                                msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
+                                ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
 
-                                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + pD1 + "'");
+                                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
                                 if (dtt.Rows.Count <= 0)
                                 {
-                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + pD1 + "','" + SqlText(txtmachineno.Text.ToString()) + "','N')");
+                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + punchDate + "','" + SqlText(txtmachineno.Text.ToString()) + "','N')");
                                 }
                             }
                         }
@@ -304,10 +304,10 @@ public partial class UploadFromUsb : System.Web.UI.Page
                     if (count > 1)
                     {
                         cardno = sReplicate(fsplit(line, 2), 8);
-                        int outDate = line.Length;
-                        int ss = outDate - 1;
+                        int lineLength = line.Length;
+                        int lastIndex = lineLength - 1;
 
-                        string odate = line.Substring(ss - 22, 20);
+                        string odate = line.Substring(lastIndex - 22, 20);
                         if (odate.StartsWith("0"))
                         {
                             odate = odate.Remove(0);
@@ -338,7 +338,7 @@ public partial class UploadFromUsb : System.Web.UI.Page
             int count = 0;
             string line;
             string cardno = "";
-            DateTime pD1;
+            DateTime punchDate;
             string machineno = "1";
             msg.Text = "Please Wait.....";
             using (StreamReader reader = File.OpenText(lblfolderpath.Text.ToString()))
@@ -348,19 +348,19 @@ public partial class UploadFromUsb : System.Web.UI.Page
                     count = count + 1;
                     if (count > 1)
                     {
-                        string[] CHECKLINE = line.Split('\t');
-                        cardno = sReplicate(CHECKLINE[2].ToString(), 8);
+                        string[] fields = line.Split('\t');
+                        cardno = sReplicate(fields[2].ToString(), 8);
                         cardno = int.Parse(cardno).ToString();
                         cardno = sReplicate(cardno, 8);
 
-                        string outDate1 = CHECKLINE[6].ToString();
-                        machineno = CHECKLINE[1].ToString();
+                        string outDate1 = fields[6].ToString();
+                        machineno = fields[1].ToString();
 
                         if (outDate1.Length > 1)
                         {
                             outDate1 = outDate1.Replace("/", "-");
                             outDate1 = outDate1.Replace("\t", "");
-                            pD1 = DateTime.Parse(outDate1);
+                            punchDate = DateTime.Parse(outDate1);
 
                             DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
 
@@ -371,16 +371,16 @@ public partial class UploadFromUsb : System.Web.UI.Page
 
                             if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
                             {
-                                msg.Text = cardno.ToString() + "<----------------------->" + pD1.ToString();
-                                ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + pD1.ToString());
+                                msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
+                                ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
                                 if (machineno.ToString().Length > 6)
                                 {
                                     machineno = txtmachineno.Text;
                                 }
-                                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + pD1 + "'");
+                                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
                                 if (dtt.Rows.Count <= 0)
                                 {
-                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + pD1 + "','" + SqlText(machineno) + "','N')");
+                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + punchDate + "','" + SqlText(machineno) + "','N')");
                                 }
                             }
                         }
@@ -418,29 +418,29 @@ public partial class UploadFromUsb : System.Web.UI.Page
                 StreamReader readline = new StreamReader(lblfolderpath.Text.ToString().Trim());
                 while ((tempstring = readline.ReadLine()) != null)
                 {
-                    string[] word = new string[50000];
+                    string[] fields = new string[50000];
                     if ((i != 0) && (i != (linecount - 1)))
                     {
-                        string outDate = ""; string outtime = "";
-                        word = tempstring.Split(',');
+                        string cardno = ""; string outtime = "";
+                        fields = tempstring.Split(',');
                         outtime = tempstring.Substring(6, 19);
-                        if (word[2].ToString() == "")
+                        if (fields[2].ToString() == "")
                         {
-                            outDate = word[3].ToString();
+                            cardno = fields[3].ToString();
                         }
                         else
                         {
-                            outDate = word[2].ToString();
+                            cardno = fields[2].ToString();
 
                         }
-                        string p30 = outDate;
-                        outDate = sReplicate(p30, 8);
-                        if (word[9].ToString() == "Success")
+                        string rawCardno = cardno;
+                        cardno = sReplicate(rawCardno, 8);
+                        if (fields[9].ToString() == "Success")
                         {
-                            outtime = word[5].ToString().Trim() + " " + word[6].ToString();
-                            string k = outtime.Substring(3, 2) + "/" + outtime.Substring(0, 2) + "/" + outtime.Substring(6, 4) + " " + outtime.Substring(11, 5);
-                            ListBox1.Items.Add(outDate.ToString() + "<----------------------->" + k.ToString());
-                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_Daily_Attendance_Temp(CardNo,PunchDateTime,MachineNo) values('" + SqlText(outDate.ToString()) + "','" + SqlText(k) + "',1)");
+                            outtime = fields[5].ToString().Trim() + " " + fields[6].ToString();
+                            string punchDateTime = outtime.Substring(3, 2) + "/" + outtime.Substring(0, 2) + "/" + outtime.Substring(6, 4) + " " + outtime.Substring(11, 5);
+                            ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDateTime.ToString());
+                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_Daily_Attendance_Temp(CardNo,PunchDateTime,MachineNo) values('" + SqlText(cardno.ToString()) + "','" + SqlText(punchDateTime) + "',1)");
 
                         }
                     }
@@ -473,7 +473,7 @@ public partial class UploadFromUsb : System.Web.UI.Page
             string line;
             string cardno = "";
             msg.Text = "Please Wait.....";
-            DateTime pD1;
+            DateTime punchDate;
             using (StreamReader reader = File.OpenText(lblfolderpath.Text.ToString()))
             {
                 while ((line = reader.ReadLine()) != null)
@@ -482,15 +482,15 @@ public partial class UploadFromUsb : System.Web.UI.Page
                     if (count > 5)
                     {
                         string outDate1 = line;
-                        string[] CHECKLINE = line.Split('\t');
+                        string[] fields = line.Split('\t');
                         if (outDate1.Length > 1)
                         {
 
-                            cardno = sReplicate(int.Parse(CHECKLINE[2].ToString()).ToString(), 8);
-                            outDate1 = (CHECKLINE[9]);
+                            cardno = sReplicate(int.Parse(fields[2].ToString()).ToString(), 8);
+                            outDate1 = (fields[9]);
                             outDate1 = outDate1.Replace("/", "-");
                             outDate1 = outDate1.Replace("\t", "");
-                            pD1 = DateTime.Parse(outDate1);
+                            punchDate = DateTime.Parse(outDate1);
                             DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
 
                             DateTime todate1 = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
@@ -499,13 +499,13 @@ public partial class UploadFromUsb : System.Web.UI.Page
                             DateTime outDatee = DateTime.Parse(outDate1.ToString());
                             if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
                             {
-                                msg.Text = cardno.ToString() + "<----------------------->" + pD1.ToString();
-                                ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + pD1.ToString());
+                                msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
+                                ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
 
-                                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + pD1 + "'");
+                                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
                                 if (dtt.Rows.Count <= 0)
                                 {
-                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + pD1 + "','" + SqlText(CHECKLINE[1].ToString()) + "','N')");
+                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + punchDate + "','" + SqlText(fields[1].ToString()) + "','N')");
                                 }
                             }
                         }
@@ -531,7 +531,7 @@ public partial class UploadFromUsb : System.Web.UI.Page
             string line;
             string cardno = "";
             msg.Text = "Please Wait.....";
-            DateTime pD1;
+            DateTime punchDate;
             using (StreamReader reader = File.OpenText(lblfolderpath.Text.ToString()))
             {
                 while ((line = reader.ReadLine()) != null)
@@ -541,19 +541,19 @@ public partial class UploadFromUsb : System.Web.UI.Page
                     {
                         try
                         {
-                            int outDate = line.Length;
-                            int ss = outDate - 1;
-                            string[] CHECKLINE = line.Split('\t');
-                            string odate = line.Substring(ss - 22, 20);
+                            int lineLength = line.Length;
+                            int lastIndex = lineLength - 1;
+                            string[] fields = line.Split('\t');
+                            string odate = line.Substring(lastIndex - 22, 20);
                             if (odate.Length > 1)
                             {
-                                cardno = sReplicate(int.Parse(CHECKLINE[2].ToString()).ToString(), 8);
+                                cardno = sReplicate(int.Parse(fields[2].ToString()).ToString(), 8);
 
-                                odate = CHECKLINE[9].ToString();
+                                odate = fields[9].ToString();
 
                                 odate = odate.Replace("/", "-");
                                 odate = odate.Replace("\t", "");
-                                pD1 = DateTime.Parse(odate);
+                                punchDate = DateTime.Parse(odate);
 
                                 DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(6, 4) + "-" + txtfromData.Text.Substring(3, 2) + "-" + txtfromData.Text.Substring(0, 2));
 
@@ -563,14 +563,14 @@ public partial class UploadFromUsb : System.Web.UI.Page
                                 DateTime outDatee = DateTime.Parse(odate.ToString());
                                 if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
                                 {
-                                    msg.Text = cardno.ToString() + "<----------------------->" + pD1.ToString();
-                                    ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + pD1.ToString());
+                                    msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
+                                    ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
 
-                                    DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + pD1 + "'");
+                                    DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
 
                                     if (dtt.Rows.Count <= 0)
                                     {
-                                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual,P_Day) values('" + cardno.ToString() + "','" + pD1 + "','" + SqlText(txtmachineno.Text.ToString()) + "','N','N')");
+                                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual,P_Day) values('" + cardno.ToString() + "','" + punchDate + "','" + SqlText(txtmachineno.Text.ToString()) + "','N','N')");
 
                                     }
                                 }
@@ -601,7 +601,7 @@ public partial class UploadFromUsb : System.Web.UI.Page
             int count = 0;
             string line;
             string cardno = "";
-            DateTime pD1;
+            DateTime punchDate;
             string machineno = "1";
             msg.Text = "Please Wait.....";
             using (StreamReader reader = File.OpenText(lblfolderpath.Text.ToString()))
@@ -611,19 +611,19 @@ public partial class UploadFromUsb : System.Web.UI.Page
                     count = count + 1;
                     if (count > 1)
                     {
-                        int outDate = line.Length;
-                        int ss = outDate - 1;
-                        string[] CHECKLINE = line.Split('\t');
-                        string odate = line.Substring(ss - 22, 20);
+                        int lineLength = line.Length;
+                        int lastIndex = lineLength - 1;
+                        string[] fields = line.Split('\t');
+                        string odate = line.Substring(lastIndex - 22, 20);
                         if (odate.Length > 1)
                         {
-                            cardno = sReplicate(int.Parse(CHECKLINE[2].ToString()).ToString(), 8);
-                            odate = CHECKLINE[9].ToString();
-                            machineno = CHECKLINE[1].ToString();
+                            cardno = sReplicate(int.Parse(fields[2].ToString()).ToString(), 8);
+                            odate = fields[9].ToString();
+                            machineno = fields[1].ToString();
 
                             odate = odate.Replace("/", "-");
                             odate = odate.Replace("\t", "");
-                            pD1 = DateTime.Parse(odate);
+                            punchDate = DateTime.Parse(odate);
                             DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
 
                             DateTime todate1 = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
@@ -632,13 +632,13 @@ public partial class UploadFromUsb : System.Web.UI.Page
                             DateTime outDatee = DateTime.Parse(odate.ToString());
                             if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
                             {
-                                msg.Text = cardno.ToString() + "<----------------------->" + pD1.ToString();
-                                ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + pD1.ToString());
+                                msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
+                                ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
 
-                                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + pD1 + "'");
+                                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
                                 if (dtt.Rows.Count <= 0)
                                 {
-                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + pD1 + "','" + SqlText(machineno.Trim()) + "','N')");
+                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + punchDate + "','" + SqlText(machineno.Trim()) + "','N')");
                                 }
                             }
 
@@ -670,7 +670,7 @@ public partial class UploadFromUsb : System.Web.UI.Page
             string line;
             string cardno = "";
             msg.Text = "Please Wait.....";
-            DateTime pD1;
+            DateTime punchDate;
             using (StreamReader reader = File.OpenText(lblfolderpath.Text.ToString()))
             {
                 while ((line = reader.ReadLine()) != null)
@@ -678,18 +678,18 @@ public partial class UploadFromUsb : System.Web.UI.Page
                     count = count + 1;
                     if (count > 1)
                     {
-                        string[] CHECKLINE = line.Split('\t');
-                        string odate = CHECKLINE[7].ToString();
+                        string[] fields = line.Split('\t');
+                        string odate = fields[7].ToString();
                         if (odate.StartsWith("0"))
                         {
                             odate = odate.Remove(0);
                         }
                         if (odate.Length > 1)
                         {
-                            cardno = sReplicate(int.Parse(CHECKLINE[2].ToString()).ToString(), 8);
+                            cardno = sReplicate(int.Parse(fields[2].ToString()).ToString(), 8);
                             odate = odate.Replace("/", "-");
                             odate = odate.Replace("\t", "");
-                            pD1 = DateTime.Parse(odate);
+                            punchDate = DateTime.Parse(odate);
                             DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
 
                             DateTime todate1 = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
@@ -698,13 +698,13 @@ public partial class UploadFromUsb : System.Web.UI.Page
                             DateTime outDatee = DateTime.Parse(odate.ToString());
                             if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
                             {
-                                msg.Text = cardno.ToString() + "<----------------------->" + pD1.ToString();
-                                ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + pD1.ToString());
+                                msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
+                                ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
 
                                 DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + SqlText(odate) + "'");
                                 if (dtt.Rows.Count <= 0)
                                 {
-                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + SqlText(odate) + "','" + SqlText(CHECKLINE[1].ToString()) + "','N')");
+                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + SqlText(odate) + "','" + SqlText(fields[1].ToString()) + "','N')");
                                 }
                             }
 
@@ -733,7 +733,7 @@ public partial class UploadFromUsb : System.Web.UI.Page
             ListBox1.Items.Clear();
             int count = 0;
             string cardno = "";
-            DateTime pD1;
+            DateTime punchDate;
             using (StreamReader reader = File.OpenText(lblfolderpath.Text.ToString()))
             {
 
@@ -745,18 +745,18 @@ public partial class UploadFromUsb : System.Web.UI.Page
                     count = count + 1;
                     if (count > 1)
                     {
-                        string[] CHECKLINE = line.Split('\t');
-                        string odate = CHECKLINE[6].ToString();
+                        string[] fields = line.Split('\t');
+                        string odate = fields[6].ToString();
                         if (odate.StartsWith("0"))
                         {
                             odate = odate.Remove(0);
                         }
                         if (odate.Length > 1)
                         {
-                            cardno = sReplicate(int.Parse(CHECKLINE[2].ToString()).ToString(), 8);
+                            cardno = sReplicate(int.Parse(fields[2].ToString()).ToString(), 8);
                             odate = odate.Replace("/", "-");
                             odate = odate.Replace("\t", "");
-                            pD1 = DateTime.Parse(odate);
+                            punchDate = DateTime.Parse(odate);
                             DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
 
                             DateTime todate1 = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
@@ -765,13 +765,13 @@ public partial class UploadFromUsb : System.Web.UI.Page
                             DateTime outDatee = DateTime.Parse(odate.ToString());
                             if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
                             {
-                                msg.Text = cardno.ToString() + "<----------------------->" + pD1.ToString();
-                                ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + pD1.ToString());
+                                msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
+                                ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
 
                                 DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + SqlText(odate) + "'");
                                 if (dtt.Rows.Count <= 0)
                                 {
-                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + SqlText(odate) + "','" + SqlText(CHECKLINE[1].ToString()) + "','N')");
+                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + SqlText(odate) + "','" + SqlText(fields[1].ToString()) + "','N')");
                                 }
                             }
 
@@ -798,7 +798,7 @@ public partial class UploadFromUsb : System.Web.UI.Page
             string line;
             string cardno = "";
             msg.Text = "Please Wait.....";
-            DateTime pD1;
+            DateTime punchDate;
 
             using (StreamReader reader = File.OpenText(lblfolderpath.Text.ToString()))
             {
@@ -807,19 +807,19 @@ public partial class UploadFromUsb : System.Web.UI.Page
                     count = count + 1;
                     if (count > 1)
                     {
-                        string[] CHECKLINE = line.Split('\t');
-                        string of3 = "";
+                        string[] fields = line.Split('\t');
+                        string punchDateText = "";
                         try
                         {
-                            of3 = CHECKLINE[6].ToString();
+                            punchDateText = fields[6].ToString();
 
-                            DateTime hh = DateTime.Parse(of3);
+                            DateTime hh = DateTime.Parse(punchDateText);
                         }
                         catch (Exception eep2)
                         {
-                            of3 = CHECKLINE[7].ToString();
+                            punchDateText = fields[7].ToString();
                         }
-                        string odate = of3;
+                        string odate = punchDateText;
                         if (odate.StartsWith("0"))
                         {
                             odate = odate.Remove(0);
@@ -828,10 +828,10 @@ public partial class UploadFromUsb : System.Web.UI.Page
                         {
                             try
                             {
-                                cardno = sReplicate(int.Parse(CHECKLINE[2].ToString()).ToString(), 8);
+                                cardno = sReplicate(int.Parse(fields[2].ToString()).ToString(), 8);
                                 odate = odate.Replace("/", "-");
                                 odate = odate.Replace("\t", "");
-                                pD1 = DateTime.Parse(odate);
+                                punchDate = DateTime.Parse(odate);
                                 DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
 
                                 DateTime todate1 = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
@@ -840,12 +840,12 @@ public partial class UploadFromUsb : System.Web.UI.Page
                                 DateTime outDatee = DateTime.Parse(odate.ToString());
                                 if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
                                 {
-                                    msg.Text = cardno.ToString() + "<----------------------->" + pD1.ToString();
-                                    ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + pD1.ToString());
+                                    msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
+                                    ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
                                     DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select CardNo from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + SqlText(odate) + "'");
                                     if (dtt.Rows.Count <= 0)
                                     {
-                                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + SqlText(odate) + "','" + SqlText(CHECKLINE[1].ToString()) + "','N')");
+                                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + SqlText(odate) + "','" + SqlText(fields[1].ToString()) + "','N')");
                                     }
                                 }
                             }
@@ -906,8 +906,8 @@ public partial class UploadFromUsb : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            string msg = "<script> alert('Message: Please select fromdate to Todate')</script>";
-            this.Page.RegisterStartupScript("vv", msg.ToString());
+            string script = "<script> alert('Message: Please select fromdate to Todate')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
         ListBox1.Items.Clear();
@@ -915,14 +915,14 @@ public partial class UploadFromUsb : System.Web.UI.Page
         {
             if (txtmachineno.Text.Trim() == "")
             {
-                string msg = "<script> alert('Message: Enter Machine No!')</script>";
-                this.Page.RegisterStartupScript("vv", msg.ToString());
+                string script = "<script> alert('Message: Enter Machine No!')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
             if ((txtfromData.Text == "") || (txttoDate.Text == ""))
             {
-                string msg = "<script> alert('Message: Please enter fromDate And  TODate!')</script>";
-                this.Page.RegisterStartupScript("vv", msg.ToString());
+                string script = "<script> alert('Message: Please enter fromDate And  TODate!')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
             string pfilelog = "";
@@ -1042,29 +1042,29 @@ public partial class UploadFromUsb : System.Web.UI.Page
                 }
                 else
                 {
-                    string msg = "<script> alert('Message: Invalid LORLEZA File format!')</script>";
-                    this.Page.RegisterStartupScript("vv", msg.ToString());
+                    string script = "<script> alert('Message: Invalid LORLEZA File format!')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                     return;
                 }
             }
             else
             {
-                string msg = "<script> alert('Message: please select File!')</script>";
-                this.Page.RegisterStartupScript("vv", msg.ToString());
+                string script = "<script> alert('Message: please select File!')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
             }
         }
         catch (Exception ex)
         {
-            string msg = "<script> alert('Message: Invalid LORLEZA File!')</script>";
-            this.Page.RegisterStartupScript("vv", msg.ToString());
+            string script = "<script> alert('Message: Invalid LORLEZA File!')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
     }
     protected void cmdcancel0_Click1(object sender, EventArgs e)
     {
         ListBox1.Items.Clear();
         msg.Text = "Data Save Complete";
-        string display = "<script> alert('Message: Lorleza Log Save Successfully')</script>";
-        this.Page.RegisterStartupScript("vv", display.ToString());
+        string script = "<script> alert('Message: Lorleza Log Save Successfully')</script>";
+        this.Page.RegisterStartupScript("vv", script.ToString());
 
 
     }

@@ -21,24 +21,24 @@ public partial class usersList : System.Web.UI.Page
 
         if (dtuser.Rows.Count > 0)
         {
-            string no = "";
-            Int32 fun = 51;
+            string permissionNumber = "";
+            Int32 requiredPermission = 51;
             bool permit = false;
             string percode = dtuser.Rows[0]["per"].ToString();
             for (int i = 0; i < percode.Length; i++)
             {
                 if (percode[i].ToString() == ",")
                 {
-                    if (fun == Convert.ToInt32(no))
+                    if (requiredPermission == Convert.ToInt32(permissionNumber))
                     {
                         permit = true;
                     }
-                    no = "";
+                    permissionNumber = "";
 
                 }
                 else
                 {
-                    no = no + percode[i].ToString().Trim();
+                    permissionNumber = permissionNumber + percode[i].ToString().Trim();
                 }
 
             }
