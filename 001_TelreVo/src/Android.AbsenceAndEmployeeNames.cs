@@ -91,17 +91,17 @@ public partial class Android : System.Web.Services.WebService
                     {
                         if (dtemp.Rows[0]["adminnotification"].ToString() == "1")
                         {
-                            string p = "";
-                            p = " Gps Attendance Mark From :" + locationName.ToString() + ", Remark : " + remark1;
+                            string notice = "";
+                            notice = " Gps Attendance Mark From :" + locationName.ToString() + ", Remark : " + remark1;
                             if (dtemp.Rows[0]["type"].ToString() == "1")
                             {
-                                CommonFunctions obj = new CommonFunctions();
-                                obj.SendNotificationFromFirebaseCloud(p, dtemp.Rows[0]["DeviceToken"].ToString(), "GPS Attendance :" + dtemp.Rows[i]["Empname"].ToString(), 0, Photo);
+                                CommonFunctions commonFunctions = new CommonFunctions();
+                                commonFunctions.SendNotificationFromFirebaseCloud(notice, dtemp.Rows[0]["DeviceToken"].ToString(), "GPS Attendance :" + dtemp.Rows[i]["Empname"].ToString(), 0, Photo);
                             }
                             if (dtemp.Rows[0]["type"].ToString() == "2")
                             {
-                                CommonFunctions obj = new CommonFunctions();
-                                obj.SendNotificationFromFirebaseCloud(p, dtemp.Rows[0]["DeviceToken"].ToString(), "GPS Attendance :" + dtemp.Rows[i]["Empname"].ToString(), 0, Photo);
+                                CommonFunctions commonFunctions = new CommonFunctions();
+                                commonFunctions.SendNotificationFromFirebaseCloud(notice, dtemp.Rows[0]["DeviceToken"].ToString(), "GPS Attendance :" + dtemp.Rows[i]["Empname"].ToString(), 0, Photo);
                             }
                         }
                     }
@@ -110,24 +110,24 @@ public partial class Android : System.Web.Services.WebService
                 {
                 } try
                 {
-                    DataTable dtemp1 = Database.ExecuteTextDataTable(connstr, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dtemp.Rows[i]["Branchid"].ToString() + "  and len(DeviceToken)>10");
-                    if (dtemp1.Rows.Count > 0)
+                    DataTable adminRows = Database.ExecuteTextDataTable(connstr, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dtemp.Rows[i]["Branchid"].ToString() + "  and len(DeviceToken)>10");
+                    if (adminRows.Rows.Count > 0)
                     {
-                        for (int j = 0; j <= dtemp1.Rows.Count - 1; j++)
+                        for (int j = 0; j <= adminRows.Rows.Count - 1; j++)
                         {
-                            if (dtemp1.Rows[j]["adminnotification"].ToString() == "1")
+                            if (adminRows.Rows[j]["adminnotification"].ToString() == "1")
                             {
-                                string p = "";
-                                p = "Gps Attendance Mark From :" + locationName.ToString() + ", Remark : " + remark1;
-                                if (dtemp1.Rows[j]["type"].ToString() == "1")
+                                string notice = "";
+                                notice = "Gps Attendance Mark From :" + locationName.ToString() + ", Remark : " + remark1;
+                                if (adminRows.Rows[j]["type"].ToString() == "1")
                                 {
-                                    CommonFunctions obj = new CommonFunctions();
-                                    obj.SendNotificationFromFirebaseCloud(p, dtemp1.Rows[j]["DeviceToken"].ToString(), "GPS Attendance :" + dtemp.Rows[i]["Empname"].ToString(), 1, Photo);
+                                    CommonFunctions commonFunctions = new CommonFunctions();
+                                    commonFunctions.SendNotificationFromFirebaseCloud(notice, adminRows.Rows[j]["DeviceToken"].ToString(), "GPS Attendance :" + dtemp.Rows[i]["Empname"].ToString(), 1, Photo);
                                 }
-                                if (dtemp1.Rows[j]["type"].ToString() == "2")
+                                if (adminRows.Rows[j]["type"].ToString() == "2")
                                 {
-                                    CommonFunctions obj = new CommonFunctions();
-                                    obj.SendNotificationFromFirebaseCloud(p, dtemp1.Rows[j]["DeviceToken"].ToString(), "GPS Attendance :" + dtemp.Rows[i]["Empname"].ToString(), 1, Photo);
+                                    CommonFunctions commonFunctions = new CommonFunctions();
+                                    commonFunctions.SendNotificationFromFirebaseCloud(notice, adminRows.Rows[j]["DeviceToken"].ToString(), "GPS Attendance :" + dtemp.Rows[i]["Empname"].ToString(), 1, Photo);
                                 }
                             }
                         }
@@ -243,20 +243,20 @@ public partial class Android : System.Web.Services.WebService
         string[] dates = null;
         dates = Date1.Split(new char[] { '/' });
         Date1 = sReplicate(dates[0].ToString(), 2) + "/" + sReplicate(dates[1].ToString(), 2) + "/" + dates[2].ToString();
-        string Date12 = Date1;
-        Date12 = Date12.Substring(3, 2) + "/" + Date12.Substring(0, 2) + "/" + Date12.Substring(6, 4);
+        string usDate = Date1;
+        usDate = usDate.Substring(3, 2) + "/" + usDate.Substring(0, 2) + "/" + usDate.Substring(6, 4);
         dt1 = Database.ExecuteTextDataTable(connstr, "SELECT  '  '+me.EmpCode as EmpCode,  me.EmpName AS [EmployeeName] ,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'')  as in1,isnull(Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7),'')  AS Out1  , dbo.convertTime(Ta.HOURSWORKED) AS HoursWorks ," + d1 + " as Daysremaining   FROM dbo.Tran_Attendance AS Ta ," +
             "dbo.Mst_Employee " +
-            "AS me ,Mst_department d where  me.EmpId = Ta.EmpId  and me.EmpCode='" + EscapeSqlText(Empcode) + "'  And convert(char(10),dateoffice,101)='" + EscapeSqlText(Date12) + "'  and Presentvalue>0 and me.active=1 and me.deptid=d.deptid");
+            "AS me ,Mst_department d where  me.EmpId = Ta.EmpId  and me.EmpCode='" + EscapeSqlText(Empcode) + "'  And convert(char(10),dateoffice,101)='" + EscapeSqlText(usDate) + "'  and Presentvalue>0 and me.active=1 and me.deptid=d.deptid");
         dt1.TableName = "records";
 
         dt1.TableName = "records";
         string sXML = string.Empty;
 
-        using (TextWriter sw5 = new StringWriter())
+        using (TextWriter writer = new StringWriter())
         {
-            dt1.WriteXml(sw5);
-            str = sw5.ToString();
+            dt1.WriteXml(writer);
+            str = writer.ToString();
         }
         return str;
     }
@@ -311,13 +311,13 @@ public partial class Android : System.Web.Services.WebService
             {
                 Departmentid = "0";
             }
-            string Date12 = Date1;
+            string usDate = Date1;
 
 
-            Date12 = Date12.Substring(3, 2) + "/" + Date12.Substring(0, 2) + "/" + Date12.Substring(6, 4);
+            usDate = usDate.Substring(3, 2) + "/" + usDate.Substring(0, 2) + "/" + usDate.Substring(6, 4);
             BranchList = Branchid;
             dt1 = Database.ExecuteTextDataTable(connstr, "SELECT  '  '+me.EmpCode as EmpCode,  me.EmpName AS [EmployeeName] ,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'')  as in1,isnull(Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7),'')  AS Out1  , dbo.convertTime(Ta.HOURSWORKED) AS HoursWorks  FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,Mst_department d where  me.EmpId = Ta.EmpId  and  me.Branchid in(" + Branchid + ") " +
-    "    and  me.Deptid in(" + Departmentid + ")  And convert(char(10),dateoffice,101)='" + EscapeSqlText(Date12) + "'  " +
+    "    and  me.Deptid in(" + Departmentid + ")  And convert(char(10),dateoffice,101)='" + EscapeSqlText(usDate) + "'  " +
     " and  Ta.IN1 is null  " +
     " and me.active=1 and me.deptid=d.deptid ");
         }
@@ -329,10 +329,10 @@ public partial class Android : System.Web.Services.WebService
 
         string sXML = string.Empty;
 
-        using (TextWriter sw5 = new StringWriter())
+        using (TextWriter writer = new StringWriter())
         {
-            dt1.WriteXml(sw5);
-            str = sw5.ToString();
+            dt1.WriteXml(writer);
+            str = writer.ToString();
         }
         return str;
     }
@@ -458,12 +458,12 @@ public partial class Android : System.Web.Services.WebService
         {
             connstr = setcon_Multiuser(loginname.Trim());
         }
-        string Date12 = Date1;
-        Date12 = Date12.Substring(3, 2) + "/" + Date12.Substring(0, 2) + "/" + Date12.Substring(6, 4);
+        string usDate = Date1;
+        usDate = usDate.Substring(3, 2) + "/" + usDate.Substring(0, 2) + "/" + usDate.Substring(6, 4);
 
         return Database.ExecuteTextDataTable(connstr, "SELECT  '  '+me.EmpCode as EmpCode,  me.EmpName AS [EmployeeName] ,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'')  as in1,isnull(Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7),'')  AS Out1  , dbo.convertTime(Ta.HOURSWORKED) AS HoursWorks  FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee " +
     "AS me ,Mst_department d where  me.EmpId = Ta.EmpId  and me.EmpCode='" + EscapeSqlText(Empcode) + "'" +
-      " And convert(char(10),dateoffice,101)='" + EscapeSqlText(Date12) + "'  and Absentvalue=1 and me.active=1 and me.deptid=d.deptid ");
+      " And convert(char(10),dateoffice,101)='" + EscapeSqlText(usDate) + "'  and Absentvalue=1 and me.active=1 and me.deptid=d.deptid ");
     }
 
     [WebMethod]
@@ -510,13 +510,13 @@ public partial class Android : System.Web.Services.WebService
 
                 try
                 {
-                    DataTable dt1a = Database.ExecuteTextDataTable(connstr, "Select  (Select COUNT(*) from Mst_Employee Where active=1 and  Branchid in(" + Branchid + ") " +
+                    DataTable counts = Database.ExecuteTextDataTable(connstr, "Select  (Select COUNT(*) from Mst_Employee Where active=1 and  Branchid in(" + Branchid + ") " +
                         "   and  Deptid in(" + Departmentid + ")) as TotalEMployee , Count(*) as TotalPresent    FROM Tran_Attendance t,Mst_Employee e  wHERE LEN(IN1)>10 aND   " +
                         "convert(char(10),DateOffice,112)='" + System.DateTime.Now.ToString("yyyyMMdd") + "' and  e.Branchid in(" + Branchid + ") " +
                         "   and  e.Deptid in(" + Departmentid + ") and  e.EmpId=t.EmpId and  e.active=1");
-                    if (dt1a.Rows.Count > 0)
+                    if (counts.Rows.Count > 0)
                     {
-                        retdata[0] = dt1a.Rows[0]["TotalPresent"].ToString();
+                        retdata[0] = counts.Rows[0]["TotalPresent"].ToString();
 
                     }
                 }
@@ -525,13 +525,13 @@ public partial class Android : System.Web.Services.WebService
                 }
                 try
                 {
-                    DataTable dt1a = Database.ExecuteTextDataTable(connstr, "Select  (Select COUNT(*) from Mst_Employee Where active=1 and  Branchid in(" + Branchid + ") " +
+                    DataTable counts = Database.ExecuteTextDataTable(connstr, "Select  (Select COUNT(*) from Mst_Employee Where active=1 and  Branchid in(" + Branchid + ") " +
                         "   and  Deptid in(" + Departmentid + ")) as TotalEMployee , Count(*) as Latetotal    FROM Tran_Attendance t,Mst_Employee e  wHERE    " +
                         "convert(char(10),DateOffice,112)='" + System.DateTime.Now.ToString("yyyyMMdd") + "' And e.Branchid in(" + Branchid + ") " +
                         "   and  e.Deptid in(" + Departmentid + ") and  e.EmpId=t.EmpId  And lateArrival>0 and e.active=1 ");
-                    if (dt1a.Rows.Count > 0)
+                    if (counts.Rows.Count > 0)
                     {
-                        retdata[3] = dt1a.Rows[0]["Latetotal"].ToString();
+                        retdata[3] = counts.Rows[0]["Latetotal"].ToString();
                     }
                 }
                 catch (Exception ex)
@@ -539,11 +539,11 @@ public partial class Android : System.Web.Services.WebService
                 }
                 try
                 {
-                    DataTable dt1a = Database.ExecuteTextDataTable(connstr, "Select COUNT(Empid) as Empid from Mst_Employee Where active=1 And      Branchid in(" + Branchid + ") " +
+                    DataTable counts = Database.ExecuteTextDataTable(connstr, "Select COUNT(Empid) as Empid from Mst_Employee Where active=1 And      Branchid in(" + Branchid + ") " +
                         "   and  Deptid in(" + Departmentid + ") ");
-                    if (dt1a.Rows.Count > 0)
+                    if (counts.Rows.Count > 0)
                     {
-                        retdata[2] = dt1a.Rows[0]["Empid"].ToString();
+                        retdata[2] = counts.Rows[0]["Empid"].ToString();
                     }
                 }
                 catch (Exception ex)
@@ -551,11 +551,11 @@ public partial class Android : System.Web.Services.WebService
                 }
                 try
                 {
-                    DataTable dt1a1 = Database.ExecuteTextDataTable(connstr, "Select  (Select COUNT(*) from Mst_Employee Where active=1 and  Branchid in(" + Branchid + ") " +
+                    DataTable counts = Database.ExecuteTextDataTable(connstr, "Select  (Select COUNT(*) from Mst_Employee Where active=1 and  Branchid in(" + Branchid + ") " +
                       "   and  Deptid in(" + Departmentid + ")) as TotalEMployee , Count(*) as TOtalAbsent    FROM Tran_Attendance t,Mst_Employee e  wHERE    " +
                 "convert(char(10),DateOffice,112)='" + System.DateTime.Now.ToString("yyyyMMdd") + "' And  e.Branchid in(" + Branchid + ") " +
                 "   and  e.Deptid in(" + Departmentid + ") and  e.EmpId=t.EmpId  And IN1 is NULL and e.active=1 ");
-                    if (dt1a1.Rows.Count > 0)
+                    if (counts.Rows.Count > 0)
                     {
                         retdata[1] = (int.Parse(retdata[2]) - int.Parse(retdata[0])).ToString();
                     }
@@ -699,8 +699,8 @@ public partial class Android : System.Web.Services.WebService
             {
                 Departmentid = "0";
             }
-            string Date12 = Date1;
-            Date12 = Date12.Substring(3, 2) + "/" + Date12.Substring(0, 2) + "/" + Date12.Substring(6, 4);
+            string usDate = Date1;
+            usDate = usDate.Substring(3, 2) + "/" + usDate.Substring(0, 2) + "/" + usDate.Substring(6, 4);
 
             BranchList = Branchid;
             dt1 = Database.ExecuteTextDataTable(connstr, "Select Empid,Empname from mst_employee Where      Branchid in(" + Branchid + ") " +
@@ -714,9 +714,9 @@ public partial class Android : System.Web.Services.WebService
                 try
                 {
                     int EmpId = int.Parse(dt1.Rows[i]["Empid"].ToString());
-                    Process_Data.GenerateDutyRegisterforMonthFast(EmpId, DateTime.Parse(Date12), DateTime.Parse(Date12), connstr, 0);
+                    Process_Data.GenerateDutyRegisterforMonthFast(EmpId, DateTime.Parse(usDate), DateTime.Parse(usDate), connstr, 0);
                     DataTable dtmestroffice = Database.ExecuteTextDataTable(connstr, "Select * from Mst_EmpOfficeTime");
-                    AttendanceCalculation.CalculateAttendanceFast(EmpId, DateTime.Parse(Date12), DateTime.Parse(Date12), connstr, dssft, dsAPI, 0, dtmestroffice);
+                    AttendanceCalculation.CalculateAttendanceFast(EmpId, DateTime.Parse(usDate), DateTime.Parse(usDate), connstr, dssft, dsAPI, 0, dtmestroffice);
 
                     strdata[0] = "1";
                     strdata[1] = i.ToString() + ": Record  Procesed";

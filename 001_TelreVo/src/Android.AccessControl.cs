@@ -787,8 +787,8 @@ public partial class Android : System.Web.Services.WebService
 
      public static string SendNotificationFromFirebaseCloudPhoto(string message, string deviceId, string title, string add, string photo, string user_id = "userid")
      {
-         CommonFunctions fun = new CommonFunctions();
-         fun.SendNotificationFromFirebaseCloud(message, deviceId, title, 1, photo);
+         CommonFunctions commonFunctions = new CommonFunctions();
+         commonFunctions.SendNotificationFromFirebaseCloud(message, deviceId, title, 1, photo);
          return "ok";
      }
 
@@ -823,8 +823,8 @@ public partial class Android : System.Web.Services.WebService
 
      public static string SendNotificationFromFirebaseCloudtoIOSPhoto(string message, string deviceId, string title, string add, string photo, string user_id = "userid")
      {
-         CommonFunctions fun = new CommonFunctions();
-         fun.SendNotificationFromFirebaseCloud(message, deviceId, title, 1, photo);
+         CommonFunctions commonFunctions = new CommonFunctions();
+         commonFunctions.SendNotificationFromFirebaseCloud(message, deviceId, title, 1, photo);
          return "ok";
      }
 

@@ -26,39 +26,39 @@ public partial class Android : System.Web.Services.WebService
     public string MonthlyDatewise(string loginname, string username, string Date1)
     {
         string branchIds = "";
-        string DXML = "";
+        string xmlString = "";
         System.Data.DataTable dtemp = null;
     
           //   12/ 2/ 2019
-        String[] str = null;
-        str = Date1.Split('/');
-        Date1 = sReplicate(str[0].ToString(), 2) + "/" + sReplicate(str[1].ToString(), 2) + "/" + str[2].ToString();
+        String[] dateParts = null;
+        dateParts = Date1.Split('/');
+        Date1 = sReplicate(dateParts[0].ToString(), 2) + "/" + sReplicate(dateParts[1].ToString(), 2) + "/" + dateParts[2].ToString();
 
-        string Conn_1 = "";
+        string connstr = "";
 
         if (loginname == "5550000000")
         {
-            Conn_1 = setcon();
+            connstr = setcon();
         }
         else
         {
-            Conn_1 = setcon_Multiuser(loginname.Trim());
+            connstr = setcon_Multiuser(loginname.Trim());
 
         }
-        DataTable dt_1 = Database.ExecuteTextDataTable(Conn_1, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
+        DataTable userPermissions = Database.ExecuteTextDataTable(connstr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
 
-        if (dt_1.Rows.Count > 0)
+        if (userPermissions.Rows.Count > 0)
         {
 
             string combineBranchName = "";
-            if (dt_1.Rows[0]["Branch_per"].ToString().Trim() != "") { branchIds = dt_1.Rows[0]["Branch_per"].ToString().Trim(); if (combineBranchName.Length > 0) { combineBranchName = "," + combineBranchName; } if (branchIds.Length == 0) { branchIds = "0"; } } else { branchIds = "0"; }
+            if (userPermissions.Rows[0]["Branch_per"].ToString().Trim() != "") { branchIds = userPermissions.Rows[0]["Branch_per"].ToString().Trim(); if (combineBranchName.Length > 0) { combineBranchName = "," + combineBranchName; } if (branchIds.Length == 0) { branchIds = "0"; } } else { branchIds = "0"; }
 
             string dept = "";
-            if (dt_1.Rows[0]["Department_per"].ToString().Trim() != "") { dept = dt_1.Rows[0]["Department_per"].ToString().Trim(); if (dept.Length == 0) { dept = "0"; } } else { dept = "0"; }
+            if (userPermissions.Rows[0]["Department_per"].ToString().Trim() != "") { dept = userPermissions.Rows[0]["Department_per"].ToString().Trim(); if (dept.Length == 0) { dept = "0"; } } else { dept = "0"; }
 
-            string Date2 = Date1;
-            Date2 = Date2.Substring(3, 2) + "/" + Date2.Substring(0, 2) + "/" + Date2.Substring(6, 4);
-            dtemp = Database.ExecuteTextDataTable(Conn_1, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and year(DateOFFICE)=" + int.Parse(Date2.Substring(6, 4)) + " and MONTH(dateoffice)=" + int.Parse(Date2.Substring(0, 2)) + " and  e.Branchid in(" + branchIds + ")   and  e.Deptid in(" + dept + ") And e.Active=1  group by  EmpCode  ");
+            string usDate = Date1;
+            usDate = usDate.Substring(3, 2) + "/" + usDate.Substring(0, 2) + "/" + usDate.Substring(6, 4);
+            dtemp = Database.ExecuteTextDataTable(connstr, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and year(DateOFFICE)=" + int.Parse(usDate.Substring(6, 4)) + " and MONTH(dateoffice)=" + int.Parse(usDate.Substring(0, 2)) + " and  e.Branchid in(" + branchIds + ")   and  e.Deptid in(" + dept + ") And e.Active=1  group by  EmpCode  ");
         }
         else
         {
@@ -72,9 +72,9 @@ public partial class Android : System.Web.Services.WebService
         using (System.IO.TextWriter sw = new System.IO.StringWriter())
         {
             dtemp.WriteXml(sw);
-            DXML = sw.ToString();
+            xmlString = sw.ToString();
         }
-        return DXML;
+        return xmlString;
     }
     [WebMethod]
 
@@ -97,23 +97,23 @@ public partial class Android : System.Web.Services.WebService
             DaysLeft = Liccheckdays(loginname.Trim());
 
         }
-        String[] str = null;
-        str = Date1.Split('/');
-        Date1 = sReplicate(str[0].ToString(), 2) + "/" + sReplicate(str[1].ToString(), 2) + "/" + str[2].ToString();
+        String[] dateParts = null;
+        dateParts = Date1.Split('/');
+        Date1 = sReplicate(dateParts[0].ToString(), 2) + "/" + sReplicate(dateParts[1].ToString(), 2) + "/" + dateParts[2].ToString();
 
-        string Date2 = Date1;
-        Date2 = Date2.Substring(3, 2) + "/" + Date2.Substring(0, 2) + "/" + Date2.Substring(6, 4);
+        string usDate = Date1;
+        usDate = usDate.Substring(3, 2) + "/" + usDate.Substring(0, 2) + "/" + usDate.Substring(6, 4);
 
         string PhoneNo = "";
         try
         {
-            DataTable dt_2 = Database.ExecuteTextDataTable(Conn, "Select  empid,PhoneNo from dbo.mst_employee where EmpCode='" + EscapeSqlText(Empcode) + "'");
-            if (dt_2.Rows.Count > 0)
+            DataTable employeeRows = Database.ExecuteTextDataTable(Conn, "Select  empid,PhoneNo from dbo.mst_employee where EmpCode='" + EscapeSqlText(Empcode) + "'");
+            if (employeeRows.Rows.Count > 0)
             {
-                PhoneNo = dt_2.Rows[0]["PhoneNo"].ToString();
+                PhoneNo = employeeRows.Rows[0]["PhoneNo"].ToString();
                 try
                 {
-                    Process_Data.GenerateDutyRegisterforMonthFast(double.Parse(dt_2.Rows[0]["Empid"].ToString()), DateTime.Parse(DateTime.Now.ToShortDateString()), DateTime.Parse(DateTime.Now.ToShortDateString()), Conn, 0);
+                    Process_Data.GenerateDutyRegisterforMonthFast(double.Parse(employeeRows.Rows[0]["Empid"].ToString()), DateTime.Parse(DateTime.Now.ToShortDateString()), DateTime.Parse(DateTime.Now.ToShortDateString()), Conn, 0);
                 }
                 catch (Exception)
                 {
@@ -125,7 +125,7 @@ public partial class Android : System.Web.Services.WebService
         }
 
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
-        return Database.ExecuteTextDataTable(Conn, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'') as In1, isnull(Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7),'')  AS Out1  , Ta.STATUS AS Status,dbo.convertTime(Ta.HOURSWORKED) AS HoursWorks ," + DaysLeft + " as Daysremaining ,'" + EscapeSqlText(PhoneNo) + "' as PhoneNo FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and me.EmpCode='" + EscapeSqlText(Empcode) + "'  And convert(char(10),dateoffice,101)='" + EscapeSqlText(Date2) + "' and me.active=1");
+        return Database.ExecuteTextDataTable(Conn, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'') as In1, isnull(Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7),'')  AS Out1  , Ta.STATUS AS Status,dbo.convertTime(Ta.HOURSWORKED) AS HoursWorks ," + DaysLeft + " as Daysremaining ,'" + EscapeSqlText(PhoneNo) + "' as PhoneNo FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and me.EmpCode='" + EscapeSqlText(Empcode) + "'  And convert(char(10),dateoffice,101)='" + EscapeSqlText(usDate) + "' and me.active=1");
     }
     [WebMethod]
 
@@ -142,20 +142,20 @@ public partial class Android : System.Web.Services.WebService
             Conn = setcon_Multiuser(loginname.Trim());
 
         }
-        String[] str = null;
-        str = Date1.Split('/');
-        Date1 = sReplicate(str[0].ToString(), 2) + "/" + sReplicate(str[1].ToString(), 2) + "/" + str[2].ToString();
-        string Date2 = Date1;
-        Date2 = Date2.Substring(3, 2) + "/" + Date2.Substring(0, 2) + "/" + Date2.Substring(6, 4);
-        return Database.ExecuteTextDataTable(Conn, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and year(DateOFFICE)=" + int.Parse(Date2.Substring(6, 4)) + " and MONTH(dateoffice)=" + int.Parse(Date2.Substring(0, 2)) + "  And e.Active=1  And   e.EmpCode='" + EscapeSqlText(Empcode) + "' group by  EmpCode  ");
+        String[] dateParts = null;
+        dateParts = Date1.Split('/');
+        Date1 = sReplicate(dateParts[0].ToString(), 2) + "/" + sReplicate(dateParts[1].ToString(), 2) + "/" + dateParts[2].ToString();
+        string usDate = Date1;
+        usDate = usDate.Substring(3, 2) + "/" + usDate.Substring(0, 2) + "/" + usDate.Substring(6, 4);
+        return Database.ExecuteTextDataTable(Conn, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and year(DateOFFICE)=" + int.Parse(usDate.Substring(6, 4)) + " and MONTH(dateoffice)=" + int.Parse(usDate.Substring(0, 2)) + "  And e.Active=1  And   e.EmpCode='" + EscapeSqlText(Empcode) + "' group by  EmpCode  ");
     }
     public string ConvertDataTableToXml(DataTable table)
     {
 
-        MemoryStream str = new MemoryStream();
-        table.WriteXml(str, true);
-        str.Position = 0;
-        return new StreamReader(str).ReadToEnd();
+        MemoryStream stream = new MemoryStream();
+        table.WriteXml(stream, true);
+        stream.Position = 0;
+        return new StreamReader(stream).ReadToEnd();
     }
       [WebMethod]
 
@@ -198,36 +198,36 @@ public partial class Android : System.Web.Services.WebService
       {
 
           string branchIds = "";
-          string DXML = "";
+          string xmlString = "";
           System.Data.DataTable dtemp = null;
-          String[] str = null;
-          str = Date1.Split('/');
-          Date1 = sReplicate(str[0].ToString(), 2) + "/" + sReplicate(str[1].ToString(), 2) + "/" + str[2].ToString();
-          string Conn_1 = "";
+          String[] dateParts = null;
+          dateParts = Date1.Split('/');
+          Date1 = sReplicate(dateParts[0].ToString(), 2) + "/" + sReplicate(dateParts[1].ToString(), 2) + "/" + dateParts[2].ToString();
+          string connstr = "";
 
           if (loginname == "5550000000")
           {
-              Conn_1 = setcon();
+              connstr = setcon();
           }
           else
           {
-              Conn_1 = setcon_Multiuser(loginname.Trim());
+              connstr = setcon_Multiuser(loginname.Trim());
 
           }
-          DataTable dt_1 = Database.ExecuteTextDataTable(Conn_1, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
+          DataTable userPermissions = Database.ExecuteTextDataTable(connstr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
 
-          if (dt_1.Rows.Count > 0)
+          if (userPermissions.Rows.Count > 0)
           {
 
               string combineBranchName = "";
-              if (dt_1.Rows[0]["Branch_per"].ToString().Trim() != "") { branchIds = dt_1.Rows[0]["Branch_per"].ToString().Trim(); if (combineBranchName.Length > 0) { combineBranchName = "," + combineBranchName; } if (branchIds.Length == 0) { branchIds = "0"; } } else { branchIds = "0"; }
+              if (userPermissions.Rows[0]["Branch_per"].ToString().Trim() != "") { branchIds = userPermissions.Rows[0]["Branch_per"].ToString().Trim(); if (combineBranchName.Length > 0) { combineBranchName = "," + combineBranchName; } if (branchIds.Length == 0) { branchIds = "0"; } } else { branchIds = "0"; }
 
               string dept = "";
-              if (dt_1.Rows[0]["Department_per"].ToString().Trim() != "") { dept = dt_1.Rows[0]["Department_per"].ToString().Trim(); if (dept.Length == 0) { dept = "0"; } } else { dept = "0"; }
+              if (userPermissions.Rows[0]["Department_per"].ToString().Trim() != "") { dept = userPermissions.Rows[0]["Department_per"].ToString().Trim(); if (dept.Length == 0) { dept = "0"; } } else { dept = "0"; }
 
-              string Date2 = Date1;
-              Date2 = Date2.Substring(3, 2) + "/" + Date2.Substring(0, 2) + "/" + Date2.Substring(6, 4);
-              dtemp = Database.ExecuteTextDataTable(Conn_1, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status, CASE WHEN dbo.convertTime(Ta.HOURSWORKED) ='' THEN '00:00' ELSE dbo.convertTime(Ta.HOURSWORKED) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and  me.Branchid in(" + branchIds + ")   and  me.Deptid in(" + dept + ")  And convert(char(10),dateoffice,101)='" + EscapeSqlText(Date2) + "' and me.active=1 And  len(Ta.IN1)>6 order by Empcode");
+              string usDate = Date1;
+              usDate = usDate.Substring(3, 2) + "/" + usDate.Substring(0, 2) + "/" + usDate.Substring(6, 4);
+              dtemp = Database.ExecuteTextDataTable(connstr, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status, CASE WHEN dbo.convertTime(Ta.HOURSWORKED) ='' THEN '00:00' ELSE dbo.convertTime(Ta.HOURSWORKED) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and  me.Branchid in(" + branchIds + ")   and  me.Deptid in(" + dept + ")  And convert(char(10),dateoffice,101)='" + EscapeSqlText(usDate) + "' and me.active=1 And  len(Ta.IN1)>6 order by Empcode");
 
            
 
@@ -244,9 +244,9 @@ public partial class Android : System.Web.Services.WebService
           using (System.IO.TextWriter sw = new System.IO.StringWriter())
           {
               dtemp.WriteXml(sw);
-              DXML = sw.ToString();
+              xmlString = sw.ToString();
           }
-          return DXML;
+          return xmlString;
       
       }
 
@@ -255,42 +255,42 @@ public partial class Android : System.Web.Services.WebService
     [ScriptMethod(UseHttpGet = true, ResponseFormat = ResponseFormat.Json)]
     public string GpsReport(string loginname, string username, string Date1,string Employeename)
     {
-        string DXML = "";
+        string xmlString = "";
         System.Data.DataTable dtemp = null;
-        String[] str = null;
+        String[] dateParts = null;
              //04/09/2020
-        str = Date1.Split('/');
-        Date1 = sReplicate(str[0].ToString(), 2) + "/" + sReplicate(str[1].ToString(), 2) + "/" + str[2].ToString();
+        dateParts = Date1.Split('/');
+        Date1 = sReplicate(dateParts[0].ToString(), 2) + "/" + sReplicate(dateParts[1].ToString(), 2) + "/" + dateParts[2].ToString();
 
-        string Conn_1 = "";
+        string connstr = "";
 
         if (loginname == "5550000000")
         {
-            Conn_1 = setcon();
+            connstr = setcon();
 
         }
         else
         {
-            Conn_1 = setcon_Multiuser(loginname.Trim());
+            connstr = setcon_Multiuser(loginname.Trim());
 
         }
         string Branchid = "";
         string dept1 = "";
-        DataTable dt_1 = Database.ExecuteTextDataTable(Conn_1, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
-        string Date2 = Date1;
-        Date2 = Date2.Substring(3, 2) + "/" + Date2.Substring(0, 2) + "/" + Date2.Substring(6, 4);
+        DataTable userPermissions = Database.ExecuteTextDataTable(connstr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
+        string usDate = Date1;
+        usDate = usDate.Substring(3, 2) + "/" + usDate.Substring(0, 2) + "/" + usDate.Substring(6, 4);
 
-        if (dt_1.Rows.Count > 0)
+        if (userPermissions.Rows.Count > 0)
         {
             string combineBranchName = "";
-            if (dt_1.Rows[0]["Branch_per"].ToString().Trim() != "") { Branchid = dt_1.Rows[0]["Branch_per"].ToString().Trim(); if (combineBranchName.Length > 0) { combineBranchName = "," + combineBranchName; } if (Branchid.Length == 0){ Branchid = "0"; } } else { Branchid = "0"; }
+            if (userPermissions.Rows[0]["Branch_per"].ToString().Trim() != "") { Branchid = userPermissions.Rows[0]["Branch_per"].ToString().Trim(); if (combineBranchName.Length > 0) { combineBranchName = "," + combineBranchName; } if (Branchid.Length == 0){ Branchid = "0"; } } else { Branchid = "0"; }
 
-            if (dt_1.Rows[0]["Department_per"].ToString().Trim() != "") { dept1 = dt_1.Rows[0]["Department_per"].ToString().Trim(); if (dept1.Length == 0) { dept1 = "0"; } } else { dept1 = "0"; }
+            if (userPermissions.Rows[0]["Department_per"].ToString().Trim() != "") { dept1 = userPermissions.Rows[0]["Department_per"].ToString().Trim(); if (dept1.Length == 0) { dept1 = "0"; } } else { dept1 = "0"; }
             if (Employeename == "All Employee")
             {
 
 
-                dtemp = Database.ExecuteTextDataTable(Conn_1, "Select e.empcode as Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(Date2) + "'  and  e.Branchid in(" + Branchid + ")   and  e.Deptid in(" + dept1 + ") order by Punchdatetime desc");
+                dtemp = Database.ExecuteTextDataTable(connstr, "Select e.empcode as Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(usDate) + "'  and  e.Branchid in(" + Branchid + ")   and  e.Deptid in(" + dept1 + ") order by Punchdatetime desc");
             }
 
             else
@@ -298,7 +298,7 @@ public partial class Android : System.Web.Services.WebService
                 String[] employeeNameParts ;
                 employeeNameParts= Employeename.Split(':');
 
-                dtemp = Database.ExecuteTextDataTable(Conn_1, "Select e.empcode as Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(Date2) + "'  and e.Empcode='" + EscapeSqlText(employeeNameParts[0].ToString().Trim()) + "' order by Punchdatetime desc");
+                dtemp = Database.ExecuteTextDataTable(connstr, "Select e.empcode as Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(usDate) + "'  and e.Empcode='" + EscapeSqlText(employeeNameParts[0].ToString().Trim()) + "' order by Punchdatetime desc");
 
             }
         }
@@ -307,7 +307,7 @@ public partial class Android : System.Web.Services.WebService
             String[] employeeNameParts;
             employeeNameParts = Employeename.Split(':');
 
-            dtemp = Database.ExecuteTextDataTable(Conn_1, "Select e.empcode as Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(Date2) + "'  and e.Empcode='" + EscapeSqlText(employeeNameParts[0].ToString().Trim()) + "' order by Punchdatetime desc");
+            dtemp = Database.ExecuteTextDataTable(connstr, "Select e.empcode as Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(usDate) + "'  and e.Empcode='" + EscapeSqlText(employeeNameParts[0].ToString().Trim()) + "' order by Punchdatetime desc");
         }
         dtemp.TableName = "norlelix";
 
@@ -317,51 +317,51 @@ public partial class Android : System.Web.Services.WebService
         using (System.IO.TextWriter sw = new System.IO.StringWriter())
         {
             dtemp.WriteXml(sw);
-            DXML = sw.ToString();
+            xmlString = sw.ToString();
         }
-        return DXML;
+        return xmlString;
     }
 
     [WebMethod]
     [ScriptMethod(UseHttpGet = true, ResponseFormat = ResponseFormat.Json)]
     public string GpsReportwithPhoto(string loginname, string username, string Date1, string Employeename)
     {
-        string DXML = "";
+        string xmlString = "";
         System.Data.DataTable dtemp = null;
-        String[] str = null;
+        String[] dateParts = null;
         //04/09/2020
-        str = Date1.Split('/');
-        Date1 = sReplicate(str[0].ToString(), 2) + "/" + sReplicate(str[1].ToString(), 2) + "/" + str[2].ToString();
+        dateParts = Date1.Split('/');
+        Date1 = sReplicate(dateParts[0].ToString(), 2) + "/" + sReplicate(dateParts[1].ToString(), 2) + "/" + dateParts[2].ToString();
 
-        string Conn_1 = "";
+        string connstr = "";
 
         if (loginname == "5550000000")
         {
-            Conn_1 = setcon();
+            connstr = setcon();
 
         }
         else
         {
-            Conn_1 = setcon_Multiuser(loginname.Trim());
+            connstr = setcon_Multiuser(loginname.Trim());
 
         }
         string Branchid = "";
         string dept1 = "";
-        DataTable dt_1 = Database.ExecuteTextDataTable(Conn_1, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
-        string Date2 = Date1;
-        Date2 = Date2.Substring(3, 2) + "/" + Date2.Substring(0, 2) + "/" + Date2.Substring(6, 4);
+        DataTable userPermissions = Database.ExecuteTextDataTable(connstr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
+        string usDate = Date1;
+        usDate = usDate.Substring(3, 2) + "/" + usDate.Substring(0, 2) + "/" + usDate.Substring(6, 4);
 
-        if (dt_1.Rows.Count > 0)
+        if (userPermissions.Rows.Count > 0)
         {
             string combineBranchName = "";
-            if (dt_1.Rows[0]["Branch_per"].ToString().Trim() != "") { Branchid = dt_1.Rows[0]["Branch_per"].ToString().Trim(); if (combineBranchName.Length > 0) { combineBranchName = "," + combineBranchName; } if (Branchid.Length == 0) { Branchid = "0"; } } else { Branchid = "0"; }
+            if (userPermissions.Rows[0]["Branch_per"].ToString().Trim() != "") { Branchid = userPermissions.Rows[0]["Branch_per"].ToString().Trim(); if (combineBranchName.Length > 0) { combineBranchName = "," + combineBranchName; } if (Branchid.Length == 0) { Branchid = "0"; } } else { Branchid = "0"; }
 
-            if (dt_1.Rows[0]["Department_per"].ToString().Trim() != "") { dept1 = dt_1.Rows[0]["Department_per"].ToString().Trim(); if (dept1.Length == 0) { dept1 = "0"; } } else { dept1 = "0"; }
+            if (userPermissions.Rows[0]["Department_per"].ToString().Trim() != "") { dept1 = userPermissions.Rows[0]["Department_per"].ToString().Trim(); if (dept1.Length == 0) { dept1 = "0"; } } else { dept1 = "0"; }
             if (Employeename == "All Employee")
             {
 
 
-                dtemp = Database.ExecuteTextDataTable(Conn_1, "Select t.Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time,ImageData from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(Date2) + "'  and  e.Branchid in(" + Branchid + ")   and  e.Deptid in(" + dept1 + ")");
+                dtemp = Database.ExecuteTextDataTable(connstr, "Select t.Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time,ImageData from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(usDate) + "'  and  e.Branchid in(" + Branchid + ")   and  e.Deptid in(" + dept1 + ")");
             }
 
             else
@@ -369,7 +369,7 @@ public partial class Android : System.Web.Services.WebService
                 String[] employeeNameParts;
                 employeeNameParts = Employeename.Split(':');
 
-                dtemp = Database.ExecuteTextDataTable(Conn_1, "Select t.Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time,ImageData from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(Date2) + "'  and e.Empcode='" + EscapeSqlText(employeeNameParts[0].ToString().Trim()) + "'");
+                dtemp = Database.ExecuteTextDataTable(connstr, "Select t.Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time,ImageData from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(usDate) + "'  and e.Empcode='" + EscapeSqlText(employeeNameParts[0].ToString().Trim()) + "'");
 
             }
         }
@@ -378,7 +378,7 @@ public partial class Android : System.Web.Services.WebService
             String[] employeeNameParts;
             employeeNameParts = Employeename.Split(':');
 
-            dtemp = Database.ExecuteTextDataTable(Conn_1, "Select t.Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time,ImageData from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(Date2) + "'  and e.Empcode='" + EscapeSqlText(employeeNameParts[0].ToString().Trim()) + "'");
+            dtemp = Database.ExecuteTextDataTable(connstr, "Select t.Cardno,e.empname ,Location ,convert(char(5),t.Punchdatetime,108) as Time,ImageData from Tran_ManualPunch_loc t ,Mst_employee e Where t.cardno=e.cardno And Convert(char(10), t.Punchdatetime,101)='" + EscapeSqlText(usDate) + "'  and e.Empcode='" + EscapeSqlText(employeeNameParts[0].ToString().Trim()) + "'");
         }
         dtemp.TableName = "norlelix";
 
@@ -388,9 +388,9 @@ public partial class Android : System.Web.Services.WebService
         using (System.IO.TextWriter sw = new System.IO.StringWriter())
         {
             dtemp.WriteXml(sw);
-            DXML = sw.ToString();
+            xmlString = sw.ToString();
         }
-        return DXML;
+        return xmlString;
     }
 
     [WebMethod]
@@ -399,38 +399,38 @@ public partial class Android : System.Web.Services.WebService
     {
 
         string branchIds = "";
-        string DXML = "";
+        string xmlString = "";
         System.Data.DataTable dtemp = null;
-        String[] str = null;
+        String[] dateParts = null;
         //04/09/2020
-        str = Date1.Split('/');
-        Date1 = sReplicate(str[0].ToString(), 2) + "/" + sReplicate(str[1].ToString(), 2) + "/" + str[2].ToString();
+        dateParts = Date1.Split('/');
+        Date1 = sReplicate(dateParts[0].ToString(), 2) + "/" + sReplicate(dateParts[1].ToString(), 2) + "/" + dateParts[2].ToString();
 
-        string Conn_1 = "";
+        string connstr = "";
 
         if (loginname == "5550000000")
         {
-            Conn_1 = setcon();
+            connstr = setcon();
 
         }
         else
         {
-            Conn_1 = setcon_Multiuser(loginname.Trim());
+            connstr = setcon_Multiuser(loginname.Trim());
 
         }
-        DataTable dt_1 = Database.ExecuteTextDataTable(Conn_1, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
+        DataTable userPermissions = Database.ExecuteTextDataTable(connstr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
 
-        if (dt_1.Rows.Count > 0)
+        if (userPermissions.Rows.Count > 0)
         {
             string combineBranchName = "";
-            if (dt_1.Rows[0]["Branch_per"].ToString().Trim() != "") { branchIds = dt_1.Rows[0]["Branch_per"].ToString().Trim(); if (combineBranchName.Length > 0) { combineBranchName = "," + combineBranchName; } if (branchIds.Length == 0) { branchIds = "0"; } } else { branchIds = "0"; }
+            if (userPermissions.Rows[0]["Branch_per"].ToString().Trim() != "") { branchIds = userPermissions.Rows[0]["Branch_per"].ToString().Trim(); if (combineBranchName.Length > 0) { combineBranchName = "," + combineBranchName; } if (branchIds.Length == 0) { branchIds = "0"; } } else { branchIds = "0"; }
 
             string dept = "";
-            if (dt_1.Rows[0]["Department_per"].ToString().Trim() != "") { dept = dt_1.Rows[0]["Department_per"].ToString().Trim(); if (dept.Length == 0) { dept = "0"; } } else { dept = "0"; }
+            if (userPermissions.Rows[0]["Department_per"].ToString().Trim() != "") { dept = userPermissions.Rows[0]["Department_per"].ToString().Trim(); if (dept.Length == 0) { dept = "0"; } } else { dept = "0"; }
 
-            string Date2 = Date1;
-            Date2 = Date2.Substring(3, 2) + "/" + Date2.Substring(0, 2) + "/" + Date2.Substring(6, 4);
-            dtemp = Database.ExecuteTextDataTable(Conn_1, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status, CASE WHEN dbo.convertTime(Ta.HOURSWORKED) ='' THEN '00:00' ELSE dbo.convertTime(Ta.HOURSWORKED) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and  me.Branchid in (" + branchIds + ")   and  me.Deptid in (" + dept + ")  And convert(char(10),dateoffice,101)='" + EscapeSqlText(Date2) + "' and me.active=1 order by Empcode");
+            string usDate = Date1;
+            usDate = usDate.Substring(3, 2) + "/" + usDate.Substring(0, 2) + "/" + usDate.Substring(6, 4);
+            dtemp = Database.ExecuteTextDataTable(connstr, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status, CASE WHEN dbo.convertTime(Ta.HOURSWORKED) ='' THEN '00:00' ELSE dbo.convertTime(Ta.HOURSWORKED) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and  me.Branchid in (" + branchIds + ")   and  me.Deptid in (" + dept + ")  And convert(char(10),dateoffice,101)='" + EscapeSqlText(usDate) + "' and me.active=1 order by Empcode");
            
 
 
@@ -447,9 +447,9 @@ public partial class Android : System.Web.Services.WebService
         using (System.IO.TextWriter sw = new System.IO.StringWriter())
         {
             dtemp.WriteXml(sw);
-            DXML = sw.ToString();
+            xmlString = sw.ToString();
         }
-        return DXML;
+        return xmlString;
     }
 [WebMethod]
 
@@ -458,26 +458,26 @@ public partial class Android : System.Web.Services.WebService
     {
 
         string result = "";
-        string Conn_1 = "";
+        string connstr = "";
 
         if (loginname == "5550000000")
         {
-            Conn_1 = setcon();
+            connstr = setcon();
         }
         else
         {
-            Conn_1 = setcon_Multiuser(loginname.Trim());
+            connstr = setcon_Multiuser(loginname.Trim());
 
         }
         if (type == "0")
         {
 
-            DataTable dt_1 = Database.ExecuteTextDataTable(Conn_1, "Select empcode from mst_Employee where empcode= '" + EscapeSqlText(username) + "'");
-            if (dt_1.Rows.Count > 0)
+            DataTable employeeRows = Database.ExecuteTextDataTable(connstr, "Select empcode from mst_Employee where empcode= '" + EscapeSqlText(username) + "'");
+            if (employeeRows.Rows.Count > 0)
             {
                 try
                 {
-                    Database.ExecuteText(Conn_1, "Alter table  mst_Employee add  empDeviceToken varchar(400)  ");
+                    Database.ExecuteText(connstr, "Alter table  mst_Employee add  empDeviceToken varchar(400)  ");
 
                 }
                 catch (Exception e1)
@@ -490,7 +490,7 @@ public partial class Android : System.Web.Services.WebService
 
             try
             {
-                Database.ExecuteText(Conn_1, "Update   mst_Employee set   empDeviceToken ='" + EscapeSqlText(DeviceToken) + "' where  empcode= '" + EscapeSqlText(username) + "' ");
+                Database.ExecuteText(connstr, "Update   mst_Employee set   empDeviceToken ='" + EscapeSqlText(DeviceToken) + "' where  empcode= '" + EscapeSqlText(username) + "' ");
 
             }
             catch (Exception e2)
@@ -505,13 +505,13 @@ public partial class Android : System.Web.Services.WebService
         else
         {
 
-            DataTable dt_1 = Database.ExecuteTextDataTable(Conn_1, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
-            if (dt_1.Rows.Count > 0)
+            DataTable userPermissions = Database.ExecuteTextDataTable(connstr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
+            if (userPermissions.Rows.Count > 0)
             {
 
                 try
                 {
-                    Database.ExecuteText(Conn_1, "Alter table  mst_Employee add  AdminDeviceToken varchar(400)  ");
+                    Database.ExecuteText(connstr, "Alter table  mst_Employee add  AdminDeviceToken varchar(400)  ");
 
                 }
                 catch (Exception e1)
@@ -522,7 +522,7 @@ public partial class Android : System.Web.Services.WebService
 
                 try
                 {
-                    Database.ExecuteText(Conn_1, "Update   mst_Employee set   AdminDeviceToken ='" + EscapeSqlText(DeviceToken) + "'   ");
+                    Database.ExecuteText(connstr, "Update   mst_Employee set   AdminDeviceToken ='" + EscapeSqlText(DeviceToken) + "'   ");
 
                 }
                 catch (Exception e2)
@@ -591,27 +591,27 @@ public partial class Android : System.Web.Services.WebService
         {
 
 
-            System.Data.DataTable dt_4 = Database.ExecuteTextDataTable(Conn, "select BranchId,EmpCode,Empname,cardno From mst_employee  where Empcode='" + EscapeSqlText(username.Trim()) + "'");
-            if (dt_4.Rows.Count > 0)
+            System.Data.DataTable employeeRows = Database.ExecuteTextDataTable(Conn, "select BranchId,EmpCode,Empname,cardno From mst_employee  where Empcode='" + EscapeSqlText(username.Trim()) + "'");
+            if (employeeRows.Rows.Count > 0)
             {
                 try
                 {
-                    System.Data.DataTable dt_3 = Database.ExecuteTextDataTable(Conn, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dt_4.Rows[0]["Branchid"].ToString() + "  and len(DeviceToken)>10");
-                    if (dt_3.Rows.Count > 0 && dt_3.Rows[0]["adminnotification"].ToString() == "1")
+                    System.Data.DataTable adminRows = Database.ExecuteTextDataTable(Conn, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + employeeRows.Rows[0]["Branchid"].ToString() + "  and len(DeviceToken)>10");
+                    if (adminRows.Rows.Count > 0 && adminRows.Rows[0]["adminnotification"].ToString() == "1")
                     {
 
                         // send message to admin that punch has been done empname + location + time +photo
 
-                        if (dt_3.Rows[0]["type"].ToString() == "1")
+                        if (adminRows.Rows[0]["type"].ToString() == "1")
                         {
                             check = "ok";
-                            CommonFunctions CF = new CommonFunctions();
-                            CF.SendNotificationFromFirebaseCloud("GPS Punch(" + dt_4.Rows[0]["EmpCode"].ToString() + "  " + dt_4.Rows[0]["Empname"].ToString() + ")", dt_3.Rows[0]["DeviceToken"].ToString(), "Attendance punch on : " + DateTime.Parse(temp2).ToShortTimeString() + " at location " + LocationName + "", 1, Photo);
+                            CommonFunctions commonFunctions = new CommonFunctions();
+                            commonFunctions.SendNotificationFromFirebaseCloud("GPS Punch(" + employeeRows.Rows[0]["EmpCode"].ToString() + "  " + employeeRows.Rows[0]["Empname"].ToString() + ")", adminRows.Rows[0]["DeviceToken"].ToString(), "Attendance punch on : " + DateTime.Parse(temp2).ToShortTimeString() + " at location " + LocationName + "", 1, Photo);
                         }
-                        if (dt_3.Rows[0]["type"].ToString() == "2")
+                        if (adminRows.Rows[0]["type"].ToString() == "2")
                         {
-                            CommonFunctions CF = new CommonFunctions();
-                            CF.SendNotificationFromFirebaseCloud("GPS Punch(" + dt_4.Rows[0]["EmpCode"].ToString() + "  " + dt_4.Rows[0]["Empname"].ToString() + ")", dt_3.Rows[0]["DeviceToken"].ToString(), "Attendance punch on : " + DateTime.Parse(temp2).ToShortTimeString() + " at location " + LocationName + "", 1, Photo);
+                            CommonFunctions commonFunctions = new CommonFunctions();
+                            commonFunctions.SendNotificationFromFirebaseCloud("GPS Punch(" + employeeRows.Rows[0]["EmpCode"].ToString() + "  " + employeeRows.Rows[0]["Empname"].ToString() + ")", adminRows.Rows[0]["DeviceToken"].ToString(), "Attendance punch on : " + DateTime.Parse(temp2).ToShortTimeString() + " at location " + LocationName + "", 1, Photo);
 
 
 
@@ -636,7 +636,7 @@ public partial class Android : System.Web.Services.WebService
                     bytes = CreateThumbnail(bytes,40);
                     sqlcom.CommandText = "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImageData,ImeiNo,Remark1) values(@Cardno,@PunchDatetime,@lan,@long,@location,@ImageData,@ImeiNo,@Remark1)";
                     sqlcom.Connection = connection;
-                    sqlcom.Parameters.AddWithValue("@Cardno", dt_4.Rows[0]["cardno"].ToString());
+                    sqlcom.Parameters.AddWithValue("@Cardno", employeeRows.Rows[0]["cardno"].ToString());
                     sqlcom.Parameters.AddWithValue("@PunchDatetime", temp2);
                     sqlcom.Parameters.AddWithValue("@lan", lan);
                     sqlcom.Parameters.AddWithValue("@long", log);

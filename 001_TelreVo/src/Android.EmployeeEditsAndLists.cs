@@ -29,11 +29,11 @@ public partial class Android : System.Web.Services.WebService
         int branchid = 0;
         int otimepoliceId = 0;
 
-        SqlDataReader rd;
-        SqlDataReader rd1;
-        SqlDataReader rd2;
-        SqlDataReader rd3;
-        SqlDataReader rd4;
+        SqlDataReader deptReader;
+        SqlDataReader desigReader;
+        SqlDataReader branchReader;
+        SqlDataReader companyReader;
+        SqlDataReader policyReader;
         string Dboperation = "Update";
         string constr = "";
         if (loginname == "5550100000")
@@ -72,50 +72,50 @@ public partial class Android : System.Web.Services.WebService
         }
         SqlConnection conn = new SqlConnection(constr);
         conn.Open();
-        SqlCommand cmd = new SqlCommand("Select * from dbo.Mst_Department where Dept_Name=@name", conn);
-        cmd.Parameters.AddWithValue("@name", Department.Trim());
-        rd = null;//SqlDataReader
-        rd = cmd.ExecuteReader();
-        if (rd.Read() == true)
+        SqlCommand deptCommand = new SqlCommand("Select * from dbo.Mst_Department where Dept_Name=@name", conn);
+        deptCommand.Parameters.AddWithValue("@name", Department.Trim());
+        deptReader = null;//SqlDataReader
+        deptReader = deptCommand.ExecuteReader();
+        if (deptReader.Read() == true)
         {
-            deptid = Convert.ToInt32(rd["Deptid"].ToString());
+            deptid = Convert.ToInt32(deptReader["Deptid"].ToString());
         }
 
-        SqlCommand cmd1 = new SqlCommand("Select * from dbo.Mst_Designation where Desig_name=@name", conn);
-        cmd1.Parameters.AddWithValue("@name", Designation.Trim());
-        rd1 = null;
-        rd1 = cmd1.ExecuteReader();
-        if (rd1.Read() == true)
+        SqlCommand desigCommand = new SqlCommand("Select * from dbo.Mst_Designation where Desig_name=@name", conn);
+        desigCommand.Parameters.AddWithValue("@name", Designation.Trim());
+        desigReader = null;
+        desigReader = desigCommand.ExecuteReader();
+        if (desigReader.Read() == true)
         {
-            desgid = Convert.ToInt32(rd1["Desigid"].ToString());
+            desgid = Convert.ToInt32(desigReader["Desigid"].ToString());
         }
 
-        SqlCommand cmd2 = new SqlCommand("select Branchid from dbo.mst_Branch where Branch_name=@name", conn);
-        cmd2.Parameters.AddWithValue("@name", Branch.Trim());
-        rd2 = null;
-        rd2 = cmd2.ExecuteReader();
-        if (rd2.Read() == true)
+        SqlCommand branchCommand = new SqlCommand("select Branchid from dbo.mst_Branch where Branch_name=@name", conn);
+        branchCommand.Parameters.AddWithValue("@name", Branch.Trim());
+        branchReader = null;
+        branchReader = branchCommand.ExecuteReader();
+        if (branchReader.Read() == true)
         {
-            branchid = Convert.ToInt32(rd2["Branchid"].ToString());
+            branchid = Convert.ToInt32(branchReader["Branchid"].ToString());
         }
 
-        SqlCommand cmd3 = new SqlCommand("select CompanyID from dbo.mst_company where Companyname=@name", conn);
-        cmd3.Parameters.AddWithValue("@name", Company.Trim());
-        rd3 = null;
-        rd3 = cmd3.ExecuteReader();
-        if (rd3.Read() == true)
+        SqlCommand companyCommand = new SqlCommand("select CompanyID from dbo.mst_company where Companyname=@name", conn);
+        companyCommand.Parameters.AddWithValue("@name", Company.Trim());
+        companyReader = null;
+        companyReader = companyCommand.ExecuteReader();
+        if (companyReader.Read() == true)
         {
-            companyid = Convert.ToInt32(rd3["CompanyID"].ToString());
+            companyid = Convert.ToInt32(companyReader["CompanyID"].ToString());
         }
         else
         { companyid = 1; }
-        SqlCommand cmd4 = new SqlCommand("select OTimePoliceId from dbo.Mst_EmpOfficeTime where OfficeTimePolicyName=@name", conn);
-        cmd4.Parameters.AddWithValue("@name", OfficeTimePolicy.Trim());
-        rd4 = null;
-        rd4 = cmd4.ExecuteReader();
-        if (rd4.Read() == true)
+        SqlCommand policyCommand = new SqlCommand("select OTimePoliceId from dbo.Mst_EmpOfficeTime where OfficeTimePolicyName=@name", conn);
+        policyCommand.Parameters.AddWithValue("@name", OfficeTimePolicy.Trim());
+        policyReader = null;
+        policyReader = policyCommand.ExecuteReader();
+        if (policyReader.Read() == true)
         {
-            otimepoliceId = Convert.ToInt32(rd4["OTimePoliceId"].ToString());
+            otimepoliceId = Convert.ToInt32(policyReader["OTimePoliceId"].ToString());
         }
         else
         {
@@ -138,26 +138,26 @@ public partial class Android : System.Web.Services.WebService
 
             try
             {
-                SqlCommand cmd16 = new SqlCommand("update dbo.mst_employee set  branch_access=@branch_access, minuts =60, empname=@empname,Fathername='',empcode=@empcode,cardno=@cardno,Companyid=" + companyid + ",deptid=" + deptid + ",desigid=" + desgid + ",Branchid=" + branchid + ",OTimePoliceId=" + otimepoliceId + ",Shiftid=" + shiftId.Replace("&nbsp;", "") + ",shiftcode=@shiftcode,ShiftStartDate='" + (DateTime.Now).ToString("01/01/yyyy") + "',DateOfJoin='" + (DateTime.Now).ToString("01/01/yyyy") + "',ReginDate='',pwd=@empcode,adminnotification=@adminnotification ,ActiveGeo=" + ActiveGeo + " where empid=@empid", conn);
-                cmd16.Parameters.AddWithValue("@branch_access", branch_access ?? "");
-                cmd16.Parameters.AddWithValue("@empname", Employeename ?? "");
-                cmd16.Parameters.AddWithValue("@empcode", Empcode ?? "");
-                cmd16.Parameters.AddWithValue("@cardno", sReplicate(Cardno, 8) ?? "");
-                cmd16.Parameters.AddWithValue("@shiftcode", Shift ?? "");
-                cmd16.Parameters.AddWithValue("@adminnotification", allownotification ?? "");
-                cmd16.Parameters.AddWithValue("@empid", empid ?? "");
-                cmd16.ExecuteReader();
+                SqlCommand saveCommand = new SqlCommand("update dbo.mst_employee set  branch_access=@branch_access, minuts =60, empname=@empname,Fathername='',empcode=@empcode,cardno=@cardno,Companyid=" + companyid + ",deptid=" + deptid + ",desigid=" + desgid + ",Branchid=" + branchid + ",OTimePoliceId=" + otimepoliceId + ",Shiftid=" + shiftId.Replace("&nbsp;", "") + ",shiftcode=@shiftcode,ShiftStartDate='" + (DateTime.Now).ToString("01/01/yyyy") + "',DateOfJoin='" + (DateTime.Now).ToString("01/01/yyyy") + "',ReginDate='',pwd=@empcode,adminnotification=@adminnotification ,ActiveGeo=" + ActiveGeo + " where empid=@empid", conn);
+                saveCommand.Parameters.AddWithValue("@branch_access", branch_access ?? "");
+                saveCommand.Parameters.AddWithValue("@empname", Employeename ?? "");
+                saveCommand.Parameters.AddWithValue("@empcode", Empcode ?? "");
+                saveCommand.Parameters.AddWithValue("@cardno", sReplicate(Cardno, 8) ?? "");
+                saveCommand.Parameters.AddWithValue("@shiftcode", Shift ?? "");
+                saveCommand.Parameters.AddWithValue("@adminnotification", allownotification ?? "");
+                saveCommand.Parameters.AddWithValue("@empid", empid ?? "");
+                saveCommand.ExecuteReader();
             }
             catch (Exception ex)
             {
                 Dboperation = ex.ToString();
             }
 
-            rd = null;//SqlDataReader
-            rd1 = null;
-            rd2 = null;
-            rd3 = null;
-            rd4 = null;
+            deptReader = null;//SqlDataReader
+            desigReader = null;
+            branchReader = null;
+            companyReader = null;
+            policyReader = null;
             conn.Close();
 
 
@@ -186,11 +186,11 @@ public partial class Android : System.Web.Services.WebService
         Dboperation[0] = "insert";
 
         SqlConnection conn;
-        SqlDataReader rd;
-        SqlDataReader rd1;
-        SqlDataReader rd2;
-        SqlDataReader rd3;
-        SqlDataReader rd4;
+        SqlDataReader deptReader;
+        SqlDataReader desigReader;
+        SqlDataReader branchReader;
+        SqlDataReader companyReader;
+        SqlDataReader policyReader;
         string constr = "";
         if (loginname == "5550100000")
             constr = setcon();
@@ -224,21 +224,21 @@ public partial class Android : System.Web.Services.WebService
         }
         conn = new SqlConnection(constr);
         conn.Open();
-        SqlCommand cmd = new SqlCommand("Select * from dbo.Mst_Department where Dept_Name=@name", conn);
-        cmd.Parameters.AddWithValue("@name", Department.Trim());
-        rd = null;//SqlDataReader
-        rd = cmd.ExecuteReader();
-        if (rd.Read() == true)
+        SqlCommand deptCommand = new SqlCommand("Select * from dbo.Mst_Department where Dept_Name=@name", conn);
+        deptCommand.Parameters.AddWithValue("@name", Department.Trim());
+        deptReader = null;//SqlDataReader
+        deptReader = deptCommand.ExecuteReader();
+        if (deptReader.Read() == true)
         {
-            deptid = Convert.ToInt32(rd["Deptid"].ToString());
+            deptid = Convert.ToInt32(deptReader["Deptid"].ToString());
         }
-        SqlCommand cmd1 = new SqlCommand("Select * from dbo.Mst_Designation where Desig_name=@name", conn);
-        cmd1.Parameters.AddWithValue("@name", Designation.Trim());
-        rd1 = null;
-        rd1 = cmd1.ExecuteReader();
-        if (rd1.Read() == true)
+        SqlCommand desigCommand = new SqlCommand("Select * from dbo.Mst_Designation where Desig_name=@name", conn);
+        desigCommand.Parameters.AddWithValue("@name", Designation.Trim());
+        desigReader = null;
+        desigReader = desigCommand.ExecuteReader();
+        if (desigReader.Read() == true)
         {
-            desgid = Convert.ToInt32(rd1["Desigid"].ToString());
+            desgid = Convert.ToInt32(desigReader["Desigid"].ToString());
         }
 
         DataTable accessBranchRows = BranchIdsByName(constr, branch_access);
@@ -266,32 +266,32 @@ public partial class Android : System.Web.Services.WebService
 
 
 
-        SqlCommand cmd2 = new SqlCommand("select Branchid from dbo.mst_Branch where Branch_name=@name", conn);
-        cmd2.Parameters.AddWithValue("@name", Branch.Trim());
-        rd2 = null;
-        rd2 = cmd2.ExecuteReader();
-        if (rd2.Read() == true)
+        SqlCommand branchCommand = new SqlCommand("select Branchid from dbo.mst_Branch where Branch_name=@name", conn);
+        branchCommand.Parameters.AddWithValue("@name", Branch.Trim());
+        branchReader = null;
+        branchReader = branchCommand.ExecuteReader();
+        if (branchReader.Read() == true)
         {
-            branchid = Convert.ToInt32(rd2["Branchid"].ToString());
+            branchid = Convert.ToInt32(branchReader["Branchid"].ToString());
         }
 
-        SqlCommand cmd3 = new SqlCommand("select CompanyID from dbo.mst_company where Companyname=@name", conn);
-        cmd3.Parameters.AddWithValue("@name", Company.Trim());
-        rd3 = null;
-        rd3 = cmd3.ExecuteReader();
-        if (rd3.Read() == true)
+        SqlCommand companyCommand = new SqlCommand("select CompanyID from dbo.mst_company where Companyname=@name", conn);
+        companyCommand.Parameters.AddWithValue("@name", Company.Trim());
+        companyReader = null;
+        companyReader = companyCommand.ExecuteReader();
+        if (companyReader.Read() == true)
         {
-            companyid = Convert.ToInt32(rd3["CompanyID"].ToString());
+            companyid = Convert.ToInt32(companyReader["CompanyID"].ToString());
         }
         else
         { companyid = 1; }
-        SqlCommand cmd4 = new SqlCommand("select OTimePoliceId from dbo.Mst_EmpOfficeTime where OfficeTimePolicyName=@name", conn);
-        cmd4.Parameters.AddWithValue("@name", OfficeTimePolicy.Trim());
-        rd4 = null;
-        rd4 = cmd4.ExecuteReader();
-        if (rd4.Read() == true)
+        SqlCommand policyCommand = new SqlCommand("select OTimePoliceId from dbo.Mst_EmpOfficeTime where OfficeTimePolicyName=@name", conn);
+        policyCommand.Parameters.AddWithValue("@name", OfficeTimePolicy.Trim());
+        policyReader = null;
+        policyReader = policyCommand.ExecuteReader();
+        if (policyReader.Read() == true)
         {
-            otimepoliceId = Convert.ToInt32(rd4["OTimePoliceId"].ToString());
+            otimepoliceId = Convert.ToInt32(policyReader["OTimePoliceId"].ToString());
         }
         else
         {
@@ -311,14 +311,14 @@ public partial class Android : System.Web.Services.WebService
             }
             try
             {
-                SqlCommand cmd16 = new SqlCommand("Insert into dbo.mst_employee(branch_access,empname,Fathername,empcode,cardno,Companyid,deptid,desigid,Branchid,OTimePoliceId,Shiftid,shiftcode,ShiftStartDate,DateOfJoin,ReginDate,pwd,firstoffday,isautoshift,PhoneNo,DateofBirth,EmailAddress,cardno1,ActiveGeo,minuts) values(@branch_access, @empname,'',@empcode,@cardno," + companyid + "," + deptid + "," + desgid + "," + branchid + "," + otimepoliceId + "," + shiftId.Replace("&nbsp;", "") + ",@shiftcode,'" + (DateTime.Now).ToString("01/01/yyyy") + "','" + (DateTime.Now).ToString("01/01/yyyy") + "','',@empcode,'Sunday',0,@phoneno,'','',''," + ActiveGeo + ",60)", conn);
-                cmd16.Parameters.AddWithValue("@branch_access", branch_access ?? "");
-                cmd16.Parameters.AddWithValue("@empname", Employeename ?? "");
-                cmd16.Parameters.AddWithValue("@empcode", Empcode ?? "");
-                cmd16.Parameters.AddWithValue("@cardno", sReplicate(Cardno, 8) ?? "");
-                cmd16.Parameters.AddWithValue("@shiftcode", Shift ?? "");
-                cmd16.Parameters.AddWithValue("@phoneno", Phoneno ?? "");
-                cmd16.ExecuteReader();
+                SqlCommand saveCommand = new SqlCommand("Insert into dbo.mst_employee(branch_access,empname,Fathername,empcode,cardno,Companyid,deptid,desigid,Branchid,OTimePoliceId,Shiftid,shiftcode,ShiftStartDate,DateOfJoin,ReginDate,pwd,firstoffday,isautoshift,PhoneNo,DateofBirth,EmailAddress,cardno1,ActiveGeo,minuts) values(@branch_access, @empname,'',@empcode,@cardno," + companyid + "," + deptid + "," + desgid + "," + branchid + "," + otimepoliceId + "," + shiftId.Replace("&nbsp;", "") + ",@shiftcode,'" + (DateTime.Now).ToString("01/01/yyyy") + "','" + (DateTime.Now).ToString("01/01/yyyy") + "','',@empcode,'Sunday',0,@phoneno,'','',''," + ActiveGeo + ",60)", conn);
+                saveCommand.Parameters.AddWithValue("@branch_access", branch_access ?? "");
+                saveCommand.Parameters.AddWithValue("@empname", Employeename ?? "");
+                saveCommand.Parameters.AddWithValue("@empcode", Empcode ?? "");
+                saveCommand.Parameters.AddWithValue("@cardno", sReplicate(Cardno, 8) ?? "");
+                saveCommand.Parameters.AddWithValue("@shiftcode", Shift ?? "");
+                saveCommand.Parameters.AddWithValue("@phoneno", Phoneno ?? "");
+                saveCommand.ExecuteReader();
 
                 string shiftcode = "";
                 DataTable dtShiftCodes = Database.ExecuteTextDataTable(constr, "select ShiftCode from  dbo.Mst_Shift");
@@ -338,11 +338,11 @@ public partial class Android : System.Web.Services.WebService
                 Dboperation[0]= ex.ToString();
             }
 
-            rd = null;//SqlDataReader
-            rd1 = null;
-            rd2 = null;
-            rd3 = null;
-            rd4 = null;
+            deptReader = null;//SqlDataReader
+            desigReader = null;
+            branchReader = null;
+            companyReader = null;
+            policyReader = null;
             conn.Close();
             DataTable chkemps = Database.ExecuteTextDataTable(constr, "Select isnull(Max(EMpid),0) as empid from dbo.mst_employee");
 
@@ -377,11 +377,11 @@ public partial class Android : System.Web.Services.WebService
         int branchid = 0;
         int otimepoliceId = 0;
 
-        SqlDataReader rd;
-        SqlDataReader rd1;
-        SqlDataReader rd2;
-        SqlDataReader rd3;
-        SqlDataReader rd4;
+        SqlDataReader deptReader;
+        SqlDataReader desigReader;
+        SqlDataReader branchReader;
+        SqlDataReader companyReader;
+        SqlDataReader policyReader;
         string Dboperation = "Update";
         string constr = "";
         if (loginname == "5550100000")
@@ -435,50 +435,50 @@ public partial class Android : System.Web.Services.WebService
         }
         SqlConnection conn = new SqlConnection(constr);
         conn.Open();
-        SqlCommand cmd = new SqlCommand("Select * from dbo.Mst_Department where Dept_Name=@name", conn);
-        cmd.Parameters.AddWithValue("@name", Department.Trim());
-        rd = null;//SqlDataReader
-        rd = cmd.ExecuteReader();
-        if (rd.Read() == true)
+        SqlCommand deptCommand = new SqlCommand("Select * from dbo.Mst_Department where Dept_Name=@name", conn);
+        deptCommand.Parameters.AddWithValue("@name", Department.Trim());
+        deptReader = null;//SqlDataReader
+        deptReader = deptCommand.ExecuteReader();
+        if (deptReader.Read() == true)
         {
-            deptid = Convert.ToInt32(rd["Deptid"].ToString());
+            deptid = Convert.ToInt32(deptReader["Deptid"].ToString());
         }
 
-        SqlCommand cmd1 = new SqlCommand("Select * from dbo.Mst_Designation where Desig_name=@name", conn);
-        cmd1.Parameters.AddWithValue("@name", Designation.Trim());
-        rd1 = null;
-        rd1 = cmd1.ExecuteReader();
-        if (rd1.Read() == true)
+        SqlCommand desigCommand = new SqlCommand("Select * from dbo.Mst_Designation where Desig_name=@name", conn);
+        desigCommand.Parameters.AddWithValue("@name", Designation.Trim());
+        desigReader = null;
+        desigReader = desigCommand.ExecuteReader();
+        if (desigReader.Read() == true)
         {
-            desgid = Convert.ToInt32(rd1["Desigid"].ToString());
+            desgid = Convert.ToInt32(desigReader["Desigid"].ToString());
         }
 
-        SqlCommand cmd2 = new SqlCommand("select Branchid from dbo.mst_Branch where Branch_name=@name", conn);
-        cmd2.Parameters.AddWithValue("@name", Branch.Trim());
-        rd2 = null;
-        rd2 = cmd2.ExecuteReader();
-        if (rd2.Read() == true)
+        SqlCommand branchCommand = new SqlCommand("select Branchid from dbo.mst_Branch where Branch_name=@name", conn);
+        branchCommand.Parameters.AddWithValue("@name", Branch.Trim());
+        branchReader = null;
+        branchReader = branchCommand.ExecuteReader();
+        if (branchReader.Read() == true)
         {
-            branchid = Convert.ToInt32(rd2["Branchid"].ToString());
+            branchid = Convert.ToInt32(branchReader["Branchid"].ToString());
         }
 
-        SqlCommand cmd3 = new SqlCommand("select CompanyID from dbo.mst_company where Companyname=@name", conn);
-        cmd3.Parameters.AddWithValue("@name", Company.Trim());
-        rd3 = null;
-        rd3 = cmd3.ExecuteReader();
-        if (rd3.Read() == true)
+        SqlCommand companyCommand = new SqlCommand("select CompanyID from dbo.mst_company where Companyname=@name", conn);
+        companyCommand.Parameters.AddWithValue("@name", Company.Trim());
+        companyReader = null;
+        companyReader = companyCommand.ExecuteReader();
+        if (companyReader.Read() == true)
         {
-            companyid = Convert.ToInt32(rd3["CompanyID"].ToString());
+            companyid = Convert.ToInt32(companyReader["CompanyID"].ToString());
         }
         else
         { companyid = 1; }
-        SqlCommand cmd4 = new SqlCommand("select OTimePoliceId from dbo.Mst_EmpOfficeTime where OfficeTimePolicyName=@name", conn);
-        cmd4.Parameters.AddWithValue("@name", OfficeTimePolicy.Trim());
-        rd4 = null;
-        rd4 = cmd4.ExecuteReader();
-        if (rd4.Read() == true)
+        SqlCommand policyCommand = new SqlCommand("select OTimePoliceId from dbo.Mst_EmpOfficeTime where OfficeTimePolicyName=@name", conn);
+        policyCommand.Parameters.AddWithValue("@name", OfficeTimePolicy.Trim());
+        policyReader = null;
+        policyReader = policyCommand.ExecuteReader();
+        if (policyReader.Read() == true)
         {
-            otimepoliceId = Convert.ToInt32(rd4["OTimePoliceId"].ToString());
+            otimepoliceId = Convert.ToInt32(policyReader["OTimePoliceId"].ToString());
         }
         else
         {
@@ -501,26 +501,26 @@ public partial class Android : System.Web.Services.WebService
 
             try
             {
-                SqlCommand cmd16 = new SqlCommand("update dbo.mst_employee set  branch_access=@branch_access, minuts =60, empname=@empname,Fathername='',empcode=@empcode,cardno=@cardno,Companyid=" + companyid + ",deptid=" + deptid + ",desigid=" + desgid + ",Branchid=" + branchid + ",OTimePoliceId=" + otimepoliceId + ",Shiftid=" + shiftId.Replace("&nbsp;", "") + ",shiftcode=@shiftcode,ShiftStartDate='" + (DateTime.Now).ToString("01/01/yyyy") + "',DateOfJoin='" + (DateTime.Now).ToString("01/01/yyyy") + "',ReginDate='',pwd=@empcode,adminnotification=@adminnotification ,ActiveGeo=" + ActiveGeo + " where empid=@empid", conn);
-                cmd16.Parameters.AddWithValue("@branch_access", branch_access ?? "");
-                cmd16.Parameters.AddWithValue("@empname", Employeename ?? "");
-                cmd16.Parameters.AddWithValue("@empcode", Empcode ?? "");
-                cmd16.Parameters.AddWithValue("@cardno", sReplicate(Cardno, 8) ?? "");
-                cmd16.Parameters.AddWithValue("@shiftcode", Shift ?? "");
-                cmd16.Parameters.AddWithValue("@adminnotification", allownotification ?? "");
-                cmd16.Parameters.AddWithValue("@empid", empid ?? "");
-                cmd16.ExecuteReader();
+                SqlCommand saveCommand = new SqlCommand("update dbo.mst_employee set  branch_access=@branch_access, minuts =60, empname=@empname,Fathername='',empcode=@empcode,cardno=@cardno,Companyid=" + companyid + ",deptid=" + deptid + ",desigid=" + desgid + ",Branchid=" + branchid + ",OTimePoliceId=" + otimepoliceId + ",Shiftid=" + shiftId.Replace("&nbsp;", "") + ",shiftcode=@shiftcode,ShiftStartDate='" + (DateTime.Now).ToString("01/01/yyyy") + "',DateOfJoin='" + (DateTime.Now).ToString("01/01/yyyy") + "',ReginDate='',pwd=@empcode,adminnotification=@adminnotification ,ActiveGeo=" + ActiveGeo + " where empid=@empid", conn);
+                saveCommand.Parameters.AddWithValue("@branch_access", branch_access ?? "");
+                saveCommand.Parameters.AddWithValue("@empname", Employeename ?? "");
+                saveCommand.Parameters.AddWithValue("@empcode", Empcode ?? "");
+                saveCommand.Parameters.AddWithValue("@cardno", sReplicate(Cardno, 8) ?? "");
+                saveCommand.Parameters.AddWithValue("@shiftcode", Shift ?? "");
+                saveCommand.Parameters.AddWithValue("@adminnotification", allownotification ?? "");
+                saveCommand.Parameters.AddWithValue("@empid", empid ?? "");
+                saveCommand.ExecuteReader();
             }
             catch (Exception)
             {
                 Dboperation = ("update dbo.mst_employee set  branch_access='" + branch_access + "', minuts =60, empname='" + Employeename + "',Fathername='',empcode='" + Empcode + "',cardno='" + sReplicate(Cardno, 8) + "',Companyid=" + companyid + ",deptid=" + deptid + ",desigid=" + desgid + ",Branchid=" + branchid + ",OTimePoliceId=" + otimepoliceId + ",Shiftid=" + shiftId.Replace("&nbsp;", "") + ",shiftcode='" + Shift + "',ShiftStartDate='" + (DateTime.Now).ToString("01/01/yyyy") + "',DateOfJoin='" + (DateTime.Now).ToString("01/01/yyyy") + "',ReginDate='',pwd='" + Empcode + "',adminnotification=" + allownotification + " ,ActiveGeo=" + ActiveGeo + " where empid=" + empid + "" + "").ToString();
             }
 
-            rd = null;//SqlDataReader
-            rd1 = null;
-            rd2 = null;
-            rd3 = null;
-            rd4 = null;
+            deptReader = null;//SqlDataReader
+            desigReader = null;
+            branchReader = null;
+            companyReader = null;
+            policyReader = null;
             conn.Close();
 
         }
@@ -614,12 +614,12 @@ public partial class Android : System.Web.Services.WebService
             constr = setcon();
         else
             constr = setcon_Multiuser(loginname.Trim());
-        DataTable dc = Database.ExecuteTextDataTable(constr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlQuote(username) + "'");
-        if (dc.Rows.Count > 0)
+        DataTable userPermissions = Database.ExecuteTextDataTable(constr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlQuote(username) + "'");
+        if (userPermissions.Rows.Count > 0)
         {
-            if (dc.Rows[0]["Department_per"].ToString().Trim() != "")
+            if (userPermissions.Rows[0]["Department_per"].ToString().Trim() != "")
             {
-                Department_per = dc.Rows[0]["Department_per"].ToString().Trim();
+                Department_per = userPermissions.Rows[0]["Department_per"].ToString().Trim();
                 if (Department_per.Length == 0)
                 { Department_per = "0"; }
             }
@@ -745,10 +745,10 @@ public partial class Android : System.Web.Services.WebService
         ds1.TableName = "records";
 
         ds1.TableName = "records";
-        using (System.IO.TextWriter stm = new System.IO.StringWriter())
+        using (System.IO.TextWriter writer = new System.IO.StringWriter())
         {
-            ds1.WriteXml(stm);
-            xml1 = stm.ToString();
+            ds1.WriteXml(writer);
+            xml1 = writer.ToString();
         }
 
         return xml1;
@@ -788,10 +788,10 @@ public partial class Android : System.Web.Services.WebService
         ds1.TableName = "records";
 
         ds1.TableName = "records";
-        using (System.IO.TextWriter stm = new System.IO.StringWriter())
+        using (System.IO.TextWriter writer = new System.IO.StringWriter())
         {
-            ds1.WriteXml(stm);
-            xml1 = stm.ToString();
+            ds1.WriteXml(writer);
+            xml1 = writer.ToString();
         }
 
         return xml1;
@@ -842,10 +842,10 @@ public partial class Android : System.Web.Services.WebService
         ds1.TableName = "records";
 
         ds1.TableName = "records";
-        using (System.IO.TextWriter stm = new System.IO.StringWriter())
+        using (System.IO.TextWriter writer = new System.IO.StringWriter())
         {
-            ds1.WriteXml(stm);
-            xml1 = stm.ToString();
+            ds1.WriteXml(writer);
+            xml1 = writer.ToString();
         }
 
         return xml1;
@@ -892,10 +892,10 @@ public partial class Android : System.Web.Services.WebService
         ds1.TableName = "records";
 
         ds1.TableName = "records";
-        using (System.IO.TextWriter stm = new System.IO.StringWriter())
+        using (System.IO.TextWriter writer = new System.IO.StringWriter())
         {
-            ds1.WriteXml(stm);
-            xml1 = stm.ToString();
+            ds1.WriteXml(writer);
+            xml1 = writer.ToString();
         }
 
         return xml1;

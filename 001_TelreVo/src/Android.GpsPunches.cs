@@ -29,37 +29,37 @@ public partial class Android : System.Web.Services.WebService
 
         if (log.Length > 1 && lan.Length > 1 && locationName.Length > 1)
         {
-            DataTable Dt;
-            Dt = Database.ExecuteTextDataTable(tran_string, "select cardno,empcode,empid,EmpName From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
-            if (Dt.Rows.Count>0)
+            DataTable employeeRows;
+            employeeRows = Database.ExecuteTextDataTable(tran_string, "select cardno,empcode,empid,EmpName From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
+            if (employeeRows.Rows.Count>0)
             {
-                emcode =Dt.Rows[0]["empcode"].ToString();
-                empname = Dt.Rows[0]["EmpName"].ToString();
+                emcode =employeeRows.Rows[0]["empcode"].ToString();
+                empname = employeeRows.Rows[0]["EmpName"].ToString();
 
                 try
                 {
                     DateTime punchTime =DateTime.Parse(pwd);
-                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + SqlText(pwd) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(locationName) + "','"+SqlText(imei)+"')");
+                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + employeeRows.Rows[0]["cardno"].ToString() + "','" + SqlText(pwd) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(locationName) + "','"+SqlText(imei)+"')");
 
                 }
-                catch (Exception xp)
+                catch (Exception ex)
                 {
-                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','" + SqlText(lan) + "','" + SqlText(log) + "','"+SqlText(locationName)+"','"+SqlText(imei)+"')");
+                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + employeeRows.Rows[0]["cardno"].ToString() + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','" + SqlText(lan) + "','" + SqlText(log) + "','"+SqlText(locationName)+"','"+SqlText(imei)+"')");
                 }
 
                 try
                 {
-                    string Str1 = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + Dt.Rows[0]["cardno"].ToString() + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
-                    Database.ExecuteTextDataTable(tran_string, Str1);
+                    string insertPunchSql = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + employeeRows.Rows[0]["cardno"].ToString() + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
+                    Database.ExecuteTextDataTable(tran_string, insertPunchSql);
 
-                    Process_Data.GenerateDutyRegisterforMonthFast(Convert.ToInt32( Dt.Rows[0]["empid"].ToString())
+                    Process_Data.GenerateDutyRegisterforMonthFast(Convert.ToInt32( employeeRows.Rows[0]["empid"].ToString())
                         ,DateTime.Today, DateTime.Today, tran_string, 0);
                     DataTable Dtsms =Database.ExecuteTextDataTable(tran_string, "Select * from  Sms_Api");
-                    DataTable dts = Database.ExecuteTextDataTable(tran_string, "Select * from mst_shift order by shiftcode");
+                    DataTable shifts = Database.ExecuteTextDataTable(tran_string, "Select * from mst_shift order by shiftcode");
                     DataTable dtOffice = Database.ExecuteTextDataTable(tran_string, "Select * from Mst_EmpOfficeTime");
 
-                    AttendanceCalculation.CalculateAttendanceFast(Convert.ToInt32( Dt.Rows[0]["empid"].ToString())
-                        , DateTime.Today, DateTime.Today, tran_string, dts, Dtsms, 0, dtOffice);
+                    AttendanceCalculation.CalculateAttendanceFast(Convert.ToInt32( employeeRows.Rows[0]["empid"].ToString())
+                        , DateTime.Today, DateTime.Today, tran_string, shifts, Dtsms, 0, dtOffice);
                 }
                 catch (Exception er)
                 {
@@ -67,14 +67,14 @@ public partial class Android : System.Web.Services.WebService
                     return stringArray;
                 }
                 stringArray[0] = locationName;
-                JObject json2 = new JObject();
-                json2.Add("Empcode", emcode.ToString());
-                json2.Add("EmpName", empname);
-                json2.Add("Localtion", locationName);
-                json2.Add("AttendanceStatus", "Attendnace Mark Success");
-                json2.ToString(Newtonsoft.Json.Formatting.None, new Newtonsoft.Json.JsonConverter[0]);
+                JObject json = new JObject();
+                json.Add("Empcode", emcode.ToString());
+                json.Add("EmpName", empname);
+                json.Add("Localtion", locationName);
+                json.Add("AttendanceStatus", "Attendnace Mark Success");
+                json.ToString(Newtonsoft.Json.Formatting.None, new Newtonsoft.Json.JsonConverter[0]);
 
-                string jsonText = Newtonsoft.Json.JsonConvert.SerializeObject(json2);
+                string jsonText = Newtonsoft.Json.JsonConvert.SerializeObject(json);
                 stringArray[0] = jsonText;
             }
         }
@@ -82,34 +82,34 @@ public partial class Android : System.Web.Services.WebService
         {
             try
             {
-                DataTable Dt;
-                Dt = Database.ExecuteTextDataTable(tran_string, "select  cardno,empcode,empid,EmpName   From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
-                if (Dt.Rows.Count > 0)
+                DataTable employeeRows;
+                employeeRows = Database.ExecuteTextDataTable(tran_string, "select  cardno,empcode,empid,EmpName   From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
+                if (employeeRows.Rows.Count > 0)
                 {
-                    emcode = Dt.Rows[0]["empcode"].ToString();
-                    empname = Dt.Rows[0]["EmpName"].ToString();
-                    string Str1 = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + Dt.Rows[0]["cardno"].ToString() + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
-                    Database.ExecuteTextDataTable(tran_string, Str1);
+                    emcode = employeeRows.Rows[0]["empcode"].ToString();
+                    empname = employeeRows.Rows[0]["EmpName"].ToString();
+                    string insertPunchSql = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + employeeRows.Rows[0]["cardno"].ToString() + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
+                    Database.ExecuteTextDataTable(tran_string, insertPunchSql);
 
-                     Process_Data.GenerateDutyRegisterforMonthFast(Convert.ToInt32(Dt.Rows[0]["empid"].ToString())
+                     Process_Data.GenerateDutyRegisterforMonthFast(Convert.ToInt32(employeeRows.Rows[0]["empid"].ToString())
                          , DateTime.Today, DateTime.Today, tran_string, 0);
                     DataTable Dtsms = Database.ExecuteTextDataTable(tran_string, "Select * from  Sms_Api");
-                    DataTable dts = Database.ExecuteTextDataTable(tran_string, "Select * from mst_shift order by shiftcode");
+                    DataTable shifts = Database.ExecuteTextDataTable(tran_string, "Select * from mst_shift order by shiftcode");
                     DataTable dtOffice = Database.ExecuteTextDataTable(tran_string, "Select * from Mst_EmpOfficeTime");
 
-                    AttendanceCalculation.CalculateAttendanceFast(Convert.ToInt32(Dt.Rows[0]["empid"].ToString())
-                        , DateTime.Today, DateTime.Today, tran_string, dts, Dtsms, 0, dtOffice);
+                    AttendanceCalculation.CalculateAttendanceFast(Convert.ToInt32(employeeRows.Rows[0]["empid"].ToString())
+                        , DateTime.Today, DateTime.Today, tran_string, shifts, Dtsms, 0, dtOffice);
 
 
 
-                    JObject json2 = new JObject();
-                    json2.Add("Empcode", emcode.ToString());
-                    json2.Add("EmpName", empname);
-                    json2.Add("Localtion", locationName);
-                    json2.Add("AttendanceStatus", "Attendnace Mark Success");
-                    json2.ToString(Newtonsoft.Json.Formatting.None, new Newtonsoft.Json.JsonConverter[0]);
+                    JObject json = new JObject();
+                    json.Add("Empcode", emcode.ToString());
+                    json.Add("EmpName", empname);
+                    json.Add("Localtion", locationName);
+                    json.Add("AttendanceStatus", "Attendnace Mark Success");
+                    json.ToString(Newtonsoft.Json.Formatting.None, new Newtonsoft.Json.JsonConverter[0]);
 
-                    string jsonText = Newtonsoft.Json.JsonConvert.SerializeObject(json2);
+                    string jsonText = Newtonsoft.Json.JsonConvert.SerializeObject(json);
                     stringArray[0] = jsonText;
                 }
             }
@@ -142,39 +142,39 @@ public partial class Android : System.Web.Services.WebService
 
         if (log.Length > 1 && lan.Length > 1 && locationName.Length > 1)
         {
-            DataTable Dt;
-            Dt = Database.ExecuteTextDataTable(tran_string, "select cardno,empid From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
-            if (Dt.Rows.Count>0)
+            DataTable employeeRows;
+            employeeRows = Database.ExecuteTextDataTable(tran_string, "select cardno,empid From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
+            if (employeeRows.Rows.Count>0)
             {
                 try
                 {
                     DateTime punchTime = DateTime.Parse(pwd);
-                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + SqlText(date) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(locationName) + "','" + SqlText(imei) + "')");
+                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + employeeRows.Rows[0]["cardno"].ToString() + "','" + SqlText(date) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(locationName) + "','" + SqlText(imei) + "')");
                 }
-                catch (Exception xp)
+                catch (Exception ex)
                 {
-                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + SqlText(date) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(locationName) + "','" + SqlText(imei) + "')");
+                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + employeeRows.Rows[0]["cardno"].ToString() + "','" + SqlText(date) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(locationName) + "','" + SqlText(imei) + "')");
                 }
 
 
                 try
                 {
-                    string Str1 = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + Dt.Rows[0]["cardno"].ToString() + "','" + SqlText(date) + "','N','G','1')";
-                    Database.ExecuteTextDataTable(tran_string, Str1)
+                    string insertPunchSql = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + employeeRows.Rows[0]["cardno"].ToString() + "','" + SqlText(date) + "','N','G','1')";
+                    Database.ExecuteTextDataTable(tran_string, insertPunchSql)
 
 
                         ;
 
-                     Process_Data.GenerateDutyRegisterforMonthFast(Convert.ToInt32(Dt.Rows[0]["empid"].ToString())
+                     Process_Data.GenerateDutyRegisterforMonthFast(Convert.ToInt32(employeeRows.Rows[0]["empid"].ToString())
                          , DateTime.Parse(date), DateTime.Parse(date), tran_string, 0)
 
                         ;
                     DataTable Dtsms = Database.ExecuteTextDataTable(tran_string, "Select * from  Sms_Api");
-                    DataTable dts = Database.ExecuteTextDataTable(tran_string, "Select * from mst_shift order by shiftcode");
+                    DataTable shifts = Database.ExecuteTextDataTable(tran_string, "Select * from mst_shift order by shiftcode");
                     DataTable dtOffice = Database.ExecuteTextDataTable(tran_string, "Select * from Mst_EmpOfficeTime");
 
-                    AttendanceCalculation.CalculateAttendanceFast(Convert.ToInt32(Dt.Rows[0]["empid"].ToString())
-                        , DateTime.Parse(date), DateTime.Parse(date), tran_string, dts, Dtsms, 0, dtOffice);
+                    AttendanceCalculation.CalculateAttendanceFast(Convert.ToInt32(employeeRows.Rows[0]["empid"].ToString())
+                        , DateTime.Parse(date), DateTime.Parse(date), tran_string, shifts, Dtsms, 0, dtOffice);
 
 
 
@@ -192,21 +192,21 @@ public partial class Android : System.Web.Services.WebService
         {
             try
             {
-                DataTable Dt;
-                Dt = Database.ExecuteTextDataTable(tran_string, "select cardno,empid From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
-                if (Dt.Rows.Count > 0)
+                DataTable employeeRows;
+                employeeRows = Database.ExecuteTextDataTable(tran_string, "select cardno,empid From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
+                if (employeeRows.Rows.Count > 0)
                 {
-                    string Str1 = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + Dt.Rows[0]["cardno"].ToString() + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
-                    Database.ExecuteTextDataTable(tran_string, Str1);
+                    string insertPunchSql = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + employeeRows.Rows[0]["cardno"].ToString() + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
+                    Database.ExecuteTextDataTable(tran_string, insertPunchSql);
 
-                     Process_Data.GenerateDutyRegisterforMonthFast(Convert.ToInt32(Dt.Rows[0]["empid"].ToString())
+                     Process_Data.GenerateDutyRegisterforMonthFast(Convert.ToInt32(employeeRows.Rows[0]["empid"].ToString())
                          , DateTime.Today, DateTime.Today, tran_string, 0);
                     DataTable Dtsms = Database.ExecuteTextDataTable(tran_string, "Select * from  Sms_Api");
-                    DataTable dts = Database.ExecuteTextDataTable(tran_string, "Select * from mst_shift order by shiftcode");
+                    DataTable shifts = Database.ExecuteTextDataTable(tran_string, "Select * from mst_shift order by shiftcode");
                     DataTable dtOffice = Database.ExecuteTextDataTable(tran_string, "Select * from Mst_EmpOfficeTime");
 
-                    AttendanceCalculation.CalculateAttendanceFast(Convert.ToInt32(Dt.Rows[0]["empid"].ToString())
-                        , DateTime.Today, DateTime.Today, tran_string, dts, Dtsms, 0, dtOffice);
+                    AttendanceCalculation.CalculateAttendanceFast(Convert.ToInt32(employeeRows.Rows[0]["empid"].ToString())
+                        , DateTime.Today, DateTime.Today, tran_string, shifts, Dtsms, 0, dtOffice);
 
                 }
             }
@@ -240,19 +240,19 @@ public partial class Android : System.Web.Services.WebService
 
         if (log.Length>1 && lan.Length>1 && locationName.Length>1)
         {
-            DataTable Dt;
-            Dt = Database.ExecuteTextDataTable(tran_string, "select cardno From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
-            if ( Dt.Rows.Count>0)
+            DataTable employeeRows;
+            employeeRows = Database.ExecuteTextDataTable(tran_string, "select cardno From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
+            if ( employeeRows.Rows.Count>0)
             {
 
                 try
                 {
                     DateTime punchTime = DateTime.Parse(pwd);
-                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + SqlText(pwd) + "','" + SqlText(lan) + "','" + SqlText(log) + "',N'" + SqlText(locationName) + "')");
+                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location) values('" + employeeRows.Rows[0]["cardno"].ToString() + "','" + SqlText(pwd) + "','" + SqlText(lan) + "','" + SqlText(log) + "',N'" + SqlText(locationName) + "')");
                 }
-                catch (Exception xp)
+                catch (Exception ex)
                 {
-                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location) values('" + Dt.Rows[0]["cardno"].ToString() + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','" + SqlText(lan) + "','" + SqlText(log) + "',N'"+SqlText(locationName)+"')");
+                    Database.ExecuteTextDataTable(tran_string, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location) values('" + employeeRows.Rows[0]["cardno"].ToString() + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','" + SqlText(lan) + "','" + SqlText(log) + "',N'"+SqlText(locationName)+"')");
                 }
 
             }
@@ -308,16 +308,16 @@ public partial class Android : System.Web.Services.WebService
 
         try
         {
-            SqlConnectionStringBuilder builder1 = new SqlConnectionStringBuilder(tran_string);
+            SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(tran_string);
 
-            string fname1 = builder1.InitialCatalog;
+            string databaseName = connectionBuilder.InitialCatalog;
 
             /* create folder   if not exit*/
-            string strDirectory1;
-            strDirectory1 = Server.MapPath("~/UserPhoto/" + fname1 + "");
-            if (!System.IO.Directory.Exists(strDirectory1))
+            string userPhotoFolder;
+            userPhotoFolder = Server.MapPath("~/UserPhoto/" + databaseName + "");
+            if (!System.IO.Directory.Exists(userPhotoFolder))
             {
-                System.IO.Directory.CreateDirectory(strDirectory1);
+                System.IO.Directory.CreateDirectory(userPhotoFolder);
             }
         }
         catch (Exception we)
@@ -325,35 +325,35 @@ public partial class Android : System.Web.Services.WebService
 
         try
         {
-            SqlConnectionStringBuilder builder1 = new SqlConnectionStringBuilder(tran_string);
+            SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(tran_string);
 
-            string fname1 = builder1.InitialCatalog;
+            string databaseName = connectionBuilder.InitialCatalog;
 
             /* create folder   if not exit*/
-            string strDirectory1;
-            strDirectory1 = Server.MapPath("~/GPSPUNCH/" + fname1 + "");
-            if (!System.IO.Directory.Exists(strDirectory1))
+            string gpsPunchFolder;
+            gpsPunchFolder = Server.MapPath("~/GPSPUNCH/" + databaseName + "");
+            if (!System.IO.Directory.Exists(gpsPunchFolder))
             {
-                System.IO.Directory.CreateDirectory(strDirectory1);
+                System.IO.Directory.CreateDirectory(gpsPunchFolder);
             }
         }
         catch (Exception we)
         { }
 
 
-       DataTable dmn =  Database.ExecuteTextDataTable(tran_string, " Select ProfilePic, isnull(minuts,60) as minuts , isnull(lat,0) as lat , isnull(log,0) as log , isnull(Arera,0) as Arera from Mst_employee e ,mst_branch b Where e.branchid=b.branchid and  EmpCode='" + SqlText(Empcode) + "'");
-        if (dmn.Rows.Count > 0)
+       DataTable employeeGeo =  Database.ExecuteTextDataTable(tran_string, " Select ProfilePic, isnull(minuts,60) as minuts , isnull(lat,0) as lat , isnull(log,0) as log , isnull(Arera,0) as Arera from Mst_employee e ,mst_branch b Where e.branchid=b.branchid and  EmpCode='" + SqlText(Empcode) + "'");
+        if (employeeGeo.Rows.Count > 0)
         {
             try
             {
-                Byte[] bytes2 = (Byte[])dmn.Rows[0]["ProfilePic"];
-                if (bytes2.Length != 0)
+                Byte[] photoBytes = (Byte[])employeeGeo.Rows[0]["ProfilePic"];
+                if (photoBytes.Length != 0)
                 {
-                    string SaveAsBase64String = Convert.ToBase64String(bytes2, 0, bytes2.Length);
+                    string photoBase64 = Convert.ToBase64String(photoBytes, 0, photoBytes.Length);
                     SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
                     string fname = builder.InitialCatalog;
 
-                    File.WriteAllBytes(UserPhotoPath(fname, Empcode.Trim() + ".Jpg"), bytes2);
+                    File.WriteAllBytes(UserPhotoPath(fname, Empcode.Trim() + ".Jpg"), photoBytes);
 
                     try
                     {
@@ -362,7 +362,7 @@ public partial class Android : System.Web.Services.WebService
                     catch (Exception e)
                     { }
 
-                    stringArray[0] = SaveAsBase64String;
+                    stringArray[0] = photoBase64;
                 }
                 else
                 {
@@ -376,21 +376,21 @@ public partial class Android : System.Web.Services.WebService
             }
 
 
-            SqlConnectionStringBuilder builder2 = new SqlConnectionStringBuilder(tran_string);
-            string fname2 = builder2.InitialCatalog;
+            SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(tran_string);
+            string databaseName = connectionBuilder.InitialCatalog;
            
             try
             {
-                stringArray[0] = GetBase64StringForImage(UserPhotoPath(fname2, Empcode.Trim() + ".jpg"));
+                stringArray[0] = GetBase64StringForImage(UserPhotoPath(databaseName, Empcode.Trim() + ".jpg"));
             }
             catch (Exception se)
             {
                 stringArray[0] = "";
             }
-            stringArray[1] = dmn.Rows[0]["minuts"].ToString();
-            stringArray[2] = dmn.Rows[0]["lat"].ToString();
-            stringArray[3] = dmn.Rows[0]["log"].ToString();
-            stringArray[4] = dmn.Rows[0]["Arera"].ToString();
+            stringArray[1] = employeeGeo.Rows[0]["minuts"].ToString();
+            stringArray[2] = employeeGeo.Rows[0]["lat"].ToString();
+            stringArray[3] = employeeGeo.Rows[0]["log"].ToString();
+            stringArray[4] = employeeGeo.Rows[0]["Arera"].ToString();
 
             return stringArray;
         }
@@ -423,16 +423,16 @@ public partial class Android : System.Web.Services.WebService
 
         try
         {
-            SqlConnectionStringBuilder builder1 = new SqlConnectionStringBuilder(tran_string);
+            SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(tran_string);
 
-            string fname1 = builder1.InitialCatalog;
+            string databaseName = connectionBuilder.InitialCatalog;
 
             /* create folder   if not exit*/
-            string strDirectory1;
-            strDirectory1 = Server.MapPath("~/UserPhoto/" + fname1 + "");
-            if (!System.IO.Directory.Exists(strDirectory1))
+            string userPhotoFolder;
+            userPhotoFolder = Server.MapPath("~/UserPhoto/" + databaseName + "");
+            if (!System.IO.Directory.Exists(userPhotoFolder))
             {
-                System.IO.Directory.CreateDirectory(strDirectory1);
+                System.IO.Directory.CreateDirectory(userPhotoFolder);
             }
         }
         catch (Exception we)
@@ -440,31 +440,31 @@ public partial class Android : System.Web.Services.WebService
 
         try
         {
-            SqlConnectionStringBuilder builder1 = new SqlConnectionStringBuilder(tran_string);
+            SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(tran_string);
 
-            string fname1 = builder1.InitialCatalog;
+            string databaseName = connectionBuilder.InitialCatalog;
 
             /* create folder   if not exit*/
-            string strDirectory1;
-            strDirectory1 = Server.MapPath("~/GPSPUNCH/" + fname1 + "");
-            if (!System.IO.Directory.Exists(strDirectory1))
+            string gpsPunchFolder;
+            gpsPunchFolder = Server.MapPath("~/GPSPUNCH/" + databaseName + "");
+            if (!System.IO.Directory.Exists(gpsPunchFolder))
             {
-                System.IO.Directory.CreateDirectory(strDirectory1);
+                System.IO.Directory.CreateDirectory(gpsPunchFolder);
             }
         }
         catch (Exception we)
         { }
 
 
-       DataTable dmn =  Database.ExecuteTextDataTable(tran_string, " Select  isnull( branch_access,0) as branch_access , ProfilePic,minuts,lat,log,Arera,chk1,chk2,chk3,chk4,chk5,lat2,log2,lat3,log3,lat4,log4,lat5,log5,e.Branchid from Mst_employee e ,mst_branch b Where e.branchid=b.branchid and  EmpCode='" + SqlText(Empcode) + "'");
-        if (dmn.Rows.Count > 0)
+       DataTable employeeGeo =  Database.ExecuteTextDataTable(tran_string, " Select  isnull( branch_access,0) as branch_access , ProfilePic,minuts,lat,log,Arera,chk1,chk2,chk3,chk4,chk5,lat2,log2,lat3,log3,lat4,log4,lat5,log5,e.Branchid from Mst_employee e ,mst_branch b Where e.branchid=b.branchid and  EmpCode='" + SqlText(Empcode) + "'");
+        if (employeeGeo.Rows.Count > 0)
         {
-            SqlConnectionStringBuilder builder2 = new SqlConnectionStringBuilder(tran_string);
-            string fname2 = builder2.InitialCatalog;
+            SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(tran_string);
+            string databaseName = connectionBuilder.InitialCatalog;
 
             try
             {
-                stringArray[0] = GetBase64StringForImage(UserPhotoPath(fname2, Empcode.Trim() + "_1.Jpg"));
+                stringArray[0] = GetBase64StringForImage(UserPhotoPath(databaseName, Empcode.Trim() + "_1.Jpg"));
             }
             catch (Exception se)
             {
@@ -479,13 +479,13 @@ public partial class Android : System.Web.Services.WebService
                 }
             }
 
-            stringArray[1] = dmn.Rows[0]["minuts"].ToString();
-            stringArray[2] = dmn.Rows[0]["lat"].ToString();
-            stringArray[3] = dmn.Rows[0]["log"].ToString();
-            stringArray[4] = dmn.Rows[0]["Arera"].ToString();
-            stringArray[5] = dmn.Rows[0]["chk1"].ToString();
+            stringArray[1] = employeeGeo.Rows[0]["minuts"].ToString();
+            stringArray[2] = employeeGeo.Rows[0]["lat"].ToString();
+            stringArray[3] = employeeGeo.Rows[0]["log"].ToString();
+            stringArray[4] = employeeGeo.Rows[0]["Arera"].ToString();
+            stringArray[5] = employeeGeo.Rows[0]["chk1"].ToString();
 
-            DataTable dmn1 = Database.ExecuteTextDataTable(tran_string, "select isnull(Arera,0) as Arera, isnull(lat,0) as lat ,isnull( log,0) as log , isnull (chk1,0) as  chk1 from Mst_Branch  where Branchid in(" + dmn.Rows[0]["branch_access"].ToString() + ")   ");
+            DataTable areaRows = Database.ExecuteTextDataTable(tran_string, "select isnull(Arera,0) as Arera, isnull(lat,0) as lat ,isnull( log,0) as log , isnull (chk1,0) as  chk1 from Mst_Branch  where Branchid in(" + employeeGeo.Rows[0]["branch_access"].ToString() + ")   ");
 
             stringArray[6] = "0";
             stringArray[7] = "0";
@@ -501,35 +501,35 @@ public partial class Android : System.Web.Services.WebService
             stringArray[16] = "0";
             stringArray[17] = "0";
 
-            if (dmn1.Rows.Count>0)
+            if (areaRows.Rows.Count>0)
             {
-                for (int i = 0; i <= dmn1.Rows.Count - 1; i++)
+                for (int i = 0; i <= areaRows.Rows.Count - 1; i++)
                 {
                     try
                     {
                         if (i == 0)
                         {
-                            stringArray[6] = dmn1.Rows[i]["Arera"].ToString();
-                            stringArray[10] = dmn1.Rows[i]["lat"].ToString();
-                            stringArray[11] = dmn1.Rows[i]["log"].ToString();
+                            stringArray[6] = areaRows.Rows[i]["Arera"].ToString();
+                            stringArray[10] = areaRows.Rows[i]["lat"].ToString();
+                            stringArray[11] = areaRows.Rows[i]["log"].ToString();
                         }
                         if (i == 1)
                         {
-                            stringArray[7] = dmn1.Rows[i]["Arera"].ToString();
-                            stringArray[12] = dmn1.Rows[i]["lat"].ToString();
-                            stringArray[13] = dmn1.Rows[i]["log"].ToString();
+                            stringArray[7] = areaRows.Rows[i]["Arera"].ToString();
+                            stringArray[12] = areaRows.Rows[i]["lat"].ToString();
+                            stringArray[13] = areaRows.Rows[i]["log"].ToString();
                         }
                         if (i == 2)
                         {
-                            stringArray[8] = dmn1.Rows[i]["Arera"].ToString();
-                            stringArray[14] = dmn1.Rows[i]["lat"].ToString();
-                            stringArray[15] = dmn1.Rows[i]["log"].ToString();
+                            stringArray[8] = areaRows.Rows[i]["Arera"].ToString();
+                            stringArray[14] = areaRows.Rows[i]["lat"].ToString();
+                            stringArray[15] = areaRows.Rows[i]["log"].ToString();
                         }
                         if (i == 3)
                         {
-                            stringArray[9] = dmn1.Rows[i]["Arera"].ToString();
-                            stringArray[16] = dmn1.Rows[i]["lat"].ToString();
-                            stringArray[17] = dmn1.Rows[i]["log"].ToString();
+                            stringArray[9] = areaRows.Rows[i]["Arera"].ToString();
+                            stringArray[16] = areaRows.Rows[i]["lat"].ToString();
+                            stringArray[17] = areaRows.Rows[i]["log"].ToString();
                         }
 
                     }
@@ -565,13 +565,13 @@ public partial class Android : System.Web.Services.WebService
 
         try
         {
-            string SaveAsBase64String = Photo.ToString();
-            if (SaveAsBase64String.Length > 10)
+            string photoBase64 = Photo.ToString();
+            if (photoBase64.Length > 10)
             {
-                SqlConnectionStringBuilder builder1 = new SqlConnectionStringBuilder(tran_string);
-                byte[] bytes = Convert.FromBase64String(SaveAsBase64String);
-                string fname1 = builder1.InitialCatalog;
-                File.WriteAllBytes(UserPhotoPath(fname1, Empcode.Trim() + ".Jpg"), bytes);
+                SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(tran_string);
+                byte[] bytes = Convert.FromBase64String(photoBase64);
+                string databaseName = connectionBuilder.InitialCatalog;
+                File.WriteAllBytes(UserPhotoPath(databaseName, Empcode.Trim() + ".Jpg"), bytes);
 
 
                 try
@@ -587,8 +587,8 @@ public partial class Android : System.Web.Services.WebService
         catch (Exception es)
         { }
 
-        SqlConnection Cm;
-        Cm = new SqlConnection(tran_string);
+        SqlConnection con;
+        con = new SqlConnection(tran_string);
         try
         {
             SqlCommand cmd = new SqlCommand();
@@ -605,16 +605,16 @@ public partial class Android : System.Web.Services.WebService
             cmd.Parameters.AddWithValue("@Mobile", Mobile ?? "");
             cmd.Parameters.AddWithValue("@Email", Email ?? "");
             cmd.Parameters.AddWithValue("@Empcode", Empcode ?? "");
-            cmd.Connection = Cm;
-            Cm.Open();
+            cmd.Connection = con;
+            con.Open();
             cmd.ExecuteNonQuery();
-            Cm.Close();
+            con.Close();
             stringArray[0] = "Record Updated";
         }
         catch (Exception ex)
         {
             stringArray[0] = ex.ToString();
-            Cm.Close();
+            con.Close();
 
         }
         return stringArray;
@@ -642,13 +642,13 @@ public partial class Android : System.Web.Services.WebService
         {
             tran_string = setcon_Multiuser(loginname.Trim());
         }
-        DataTable Dt1 = Database.ExecuteTextDataTable(tran_string, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlText(username) + "'");
+        DataTable userPermissions = Database.ExecuteTextDataTable(tran_string, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlText(username) + "'");
 
-        if (Dt1.Rows.Count>0)
+        if (userPermissions.Rows.Count>0)
         {
-            if (Dt1.Rows[0]["Branch_per"].ToString().Trim() != "")
+            if (userPermissions.Rows[0]["Branch_per"].ToString().Trim() != "")
             {
-                Branch_per = Dt1.Rows[0]["Branch_per"].ToString().Trim();
+                Branch_per = userPermissions.Rows[0]["Branch_per"].ToString().Trim();
 
                 if (Branch_per.Length == 0)
                 {
@@ -659,9 +659,9 @@ public partial class Android : System.Web.Services.WebService
             {
                 Branch_per = "0";
             }
-            if (Dt1.Rows[0]["Department_per"].ToString().Trim() != "")
+            if (userPermissions.Rows[0]["Department_per"].ToString().Trim() != "")
             {
-                Department_per = Dt1.Rows[0]["Department_per"].ToString().Trim();
+                Department_per = userPermissions.Rows[0]["Department_per"].ToString().Trim();
                 if (Department_per.Length == 0)
                 {
                     Department_per = "0";
@@ -671,10 +671,10 @@ public partial class Android : System.Web.Services.WebService
             {
                 Department_per = "0";
             }
-            String Date11 = Date1;
-            Date11 = Date1.Substring(6, 4) + Date1.Substring(3, 2) + Date1.Substring(0, 2);
-            string str1 = "select   EmpName as 'Emp Name', EmpCode as 'Emp Code', Dept_Names as Department, convert(char(10),PunchDatetime,103) as Punch_Date,convert(char(8),PunchDatetime,108) as Punch_Time,(cast( REPLACE(temp, 'C','') as float  )*9)/5+32 as Temp_In_Celsius, '' as 'Temp_In_Fahrenheit',Tran_MachineRawPunchid,ImageData  from  Tran_MachineRawPunch a inner join Mst_Employee b on a.CardNo=b.CardNo inner join Temprature_data c on a.Tran_MachineRawPunchid=c.Tran_MachineRawPunch and  len(temp)>1  and convert(char(10),a.punchdatetime,112)='" + SqlText(Date11) + "' and  b.Branchid in(" + Branch_per + ")   and  b.Deptid in(" + Department_per + ")    order by  PunchDatetime desc ";
-            Dt = Database.ExecuteTextDataTable(tran_string, str1);
+            String compactDate = Date1;
+            compactDate = Date1.Substring(6, 4) + Date1.Substring(3, 2) + Date1.Substring(0, 2);
+            string reportQuery = "select   EmpName as 'Emp Name', EmpCode as 'Emp Code', Dept_Names as Department, convert(char(10),PunchDatetime,103) as Punch_Date,convert(char(8),PunchDatetime,108) as Punch_Time,(cast( REPLACE(temp, 'C','') as float  )*9)/5+32 as Temp_In_Celsius, '' as 'Temp_In_Fahrenheit',Tran_MachineRawPunchid,ImageData  from  Tran_MachineRawPunch a inner join Mst_Employee b on a.CardNo=b.CardNo inner join Temprature_data c on a.Tran_MachineRawPunchid=c.Tran_MachineRawPunch and  len(temp)>1  and convert(char(10),a.punchdatetime,112)='" + SqlText(compactDate) + "' and  b.Branchid in(" + Branch_per + ")   and  b.Deptid in(" + Department_per + ")    order by  PunchDatetime desc ";
+            Dt = Database.ExecuteTextDataTable(tran_string, reportQuery);
         }
         Dt.TableName = "tabledata";
         Dt.TableName = "tabledata";
@@ -714,13 +714,13 @@ public partial class Android : System.Web.Services.WebService
         {
             tran_string = setcon_Multiuser(loginname.Trim());
         }
-        DataTable Dt1 = Database.ExecuteTextDataTable(tran_string, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlText(username) + "'");
+        DataTable userPermissions = Database.ExecuteTextDataTable(tran_string, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlText(username) + "'");
 
-        if (Dt1.Rows.Count > 0)
+        if (userPermissions.Rows.Count > 0)
         {
-            if (Dt1.Rows[0]["Branch_per"].ToString().Trim() != "")
+            if (userPermissions.Rows[0]["Branch_per"].ToString().Trim() != "")
             {
-                Branch_per = Dt1.Rows[0]["Branch_per"].ToString().Trim();
+                Branch_per = userPermissions.Rows[0]["Branch_per"].ToString().Trim();
 
                 if (Branch_per.Length == 0)
                 {
@@ -731,9 +731,9 @@ public partial class Android : System.Web.Services.WebService
             {
                 Branch_per = "0";
             }
-            if (Dt1.Rows[0]["Department_per"].ToString().Trim() != "")
+            if (userPermissions.Rows[0]["Department_per"].ToString().Trim() != "")
             {
-                Department_per = Dt1.Rows[0]["Department_per"].ToString().Trim();
+                Department_per = userPermissions.Rows[0]["Department_per"].ToString().Trim();
                 if (Department_per.Length == 0)
                 {
                     Department_per = "0";
@@ -744,11 +744,11 @@ public partial class Android : System.Web.Services.WebService
                 Department_per = "0";
             }
 
-            String Date11 = Date1;
-            Date11 = Date11.Substring(3, 2) + "/" + Date11.Substring(0, 2) + "/" + Date11.Substring(6, 4);
+            String compactDate = Date1;
+            compactDate = compactDate.Substring(3, 2) + "/" + compactDate.Substring(0, 2) + "/" + compactDate.Substring(6, 4);
 
 
-            Dt = Database.ExecuteTextDataTable(tran_string, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status,CASE WHEN dbo.convertTime(Ta.HOURSWORKED) ='' THEN '00:00' ELSE dbo.convertTime(Ta.HOURSWORKED) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and  me.Branchid in(" + Branch_per + ")   and  me.Deptid in(" + Department_per + ") And convert(char(10),dateoffice,101)='" + SqlText(Date11) + "' and me.active=1  order by Empcode");
+            Dt = Database.ExecuteTextDataTable(tran_string, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status,CASE WHEN dbo.convertTime(Ta.HOURSWORKED) ='' THEN '00:00' ELSE dbo.convertTime(Ta.HOURSWORKED) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and  me.Branchid in(" + Branch_per + ")   and  me.Deptid in(" + Department_per + ") And convert(char(10),dateoffice,101)='" + SqlText(compactDate) + "' and me.active=1  order by Empcode");
         }
         else
         {

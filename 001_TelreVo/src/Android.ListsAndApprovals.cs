@@ -44,9 +44,9 @@ public partial class Android : System.Web.Services.WebService
         DataTable dt1 = null;
         string Constr = "";
         string Dept = "";
-        string[] nn = null;
-        nn = Date1.Split('/');
-        Date1 = nn[2].ToString() + sReplicate(nn[1].ToString(), 2) + sReplicate(nn[0].ToString(), 2);
+        string[] dateParts = null;
+        dateParts = Date1.Split('/');
+        Date1 = dateParts[2].ToString() + sReplicate(dateParts[1].ToString(), 2) + sReplicate(dateParts[0].ToString(), 2);
 
         if (loginname == "9000000000")
         {
@@ -634,13 +634,13 @@ public partial class Android : System.Web.Services.WebService
         {
         }
 
-        string status1 = "Approved";
+        string statusText = "Approved";
 
         if (status == 1)
         {
-            status1 = "Approved";
+            statusText = "Approved";
             json= "Approved";
-            Database.ExecuteText(Constr, "update  Mst_LeaveApplication set     [ApprovedStatus]='" + status1 +
+            Database.ExecuteText(Constr, "update  Mst_LeaveApplication set     [ApprovedStatus]='" + statusText +
                                                   "', [ApprovedDate]=GetDate() ,ApprovedBy='"+SqlText(username)+ "'  where [RwId] =" + leaveid + " ");
 
             DataTable dtnotification = Database.ExecuteTextDataTable(Constr, " select Fromdate,Todate,EmpCode,DeviceToken,a.empid,Leaveid,type from mst_employee a inner join " +
@@ -677,12 +677,12 @@ public partial class Android : System.Web.Services.WebService
 
         if (status == 0)
         {
-            status1 = "UnApproved";
+            statusText = "UnApproved";
             json = "UnApproved";
             DataTable dtnotification = Database.ExecuteTextDataTable(Constr, " select * from mst_employee a inner join " +
                                                                             " Mst_LeaveApplication b on a.empid=b.empid where b.rwid=" + leaveid + "");
 
-            Database.ExecuteText(Constr, "update  Mst_LeaveApplication set     [ApprovedStatus]='" + status1 +
+            Database.ExecuteText(Constr, "update  Mst_LeaveApplication set     [ApprovedStatus]='" + statusText +
                                                   "', [ApprovedDate]=GetDate(),ApprovedBy='" + SqlText(username) + "'   where [RwId] =" + leaveid + "");
             Database.ExecuteText(Constr, "Delete  from   Mst_LeaveApplication    where [RwId] =" + leaveid + "");
             if (dtnotification.Rows[0]["adminnotification"].ToString() == "1")
@@ -709,7 +709,7 @@ public partial class Android : System.Web.Services.WebService
 
         if (status == 2)
         {
-            status1 = "Delete";
+            statusText = "Delete";
             json = "Delete";
             Database.ExecuteText(Constr, "Delete  from   Mst_LeaveApplication    where [RwId] =" + leaveid + "");
         }

@@ -40,22 +40,22 @@ public partial class Android : System.Web.Services.WebService
 
 
 
-        string[] sSplitTime = null;
-        sSplitTime = intime.Split(':');
+        string[] inParts = null;
+        inParts = intime.Split(':');
 
         if (intime.Length > 3)
         {
-            intime = sReplicate(sSplitTime[0].ToString(), 2) + ":" + sReplicate(sSplitTime[1].ToString(), 2);
+            intime = sReplicate(inParts[0].ToString(), 2) + ":" + sReplicate(inParts[1].ToString(), 2);
 
         }
 
 
-        string[] sSplitTime1 = null;
-        sSplitTime1 = OutTime.Split(':');
+        string[] outParts = null;
+        outParts = OutTime.Split(':');
 
         if (OutTime.Length > 3)
         {
-            OutTime = sReplicate(sSplitTime1[0].ToString(), 2) + ":" + sReplicate(sSplitTime1[1].ToString(), 2);
+            OutTime = sReplicate(outParts[0].ToString(), 2) + ":" + sReplicate(outParts[1].ToString(), 2);
 
         }
 
@@ -126,12 +126,12 @@ public partial class Android : System.Web.Services.WebService
 
             System.Data.DataTable dtSMS = Database.ExecuteTextDataTable(sdocSQLconnection, "Select * from  Sms_Api");
 
-            System.Data.DataTable dtShiftfast1 = Database.ExecuteTextDataTable(sdocSQLconnection, "Select * from mst_shift order by shiftcode");
+            System.Data.DataTable shifts = Database.ExecuteTextDataTable(sdocSQLconnection, "Select * from mst_shift order by shiftcode");
 
             System.Data.DataTable dtOfficetime = Database.ExecuteTextDataTable(sdocSQLconnection, "Select * from Mst_EmpOfficeTime");
 
 
-            AttendanceCalculation.CalculateAttendanceFast(int.Parse(dtempdetails.Rows[i]["Empid"].ToString()), currentDate, currentDate, sdocSQLconnection, dtShiftfast1, dtSMS, 1, dtOfficetime);
+            AttendanceCalculation.CalculateAttendanceFast(int.Parse(dtempdetails.Rows[i]["Empid"].ToString()), currentDate, currentDate, sdocSQLconnection, shifts, dtSMS, 1, dtOfficetime);
 
 
         }
@@ -419,13 +419,13 @@ public partial class Android : System.Web.Services.WebService
 
             if (dt.Rows[0]["companyId"].ToString() == "0")
             {
-                string s2 = "Update dbo.mst_user set company_per=company_per+convert(varchar(2),(select Max(companyId) from dbo.mst_company)) where user_id=1";
-                Database.ExecuteTextDataTable(sdocSQLconnection, s2);
+                string companyPermissionSql = "Update dbo.mst_user set company_per=company_per+convert(varchar(2),(select Max(companyId) from dbo.mst_company)) where user_id=1";
+                Database.ExecuteTextDataTable(sdocSQLconnection, companyPermissionSql);
             }
             else
             {
-                string s2 = "Update dbo.mst_user set company_per=company_per+','+convert(varchar(2),(select Max(companyId) from dbo.mst_company)) where user_id=1";
-                Database.ExecuteTextDataTable(sdocSQLconnection, s2);
+                string companyPermissionSql = "Update dbo.mst_user set company_per=company_per+','+convert(varchar(2),(select Max(companyId) from dbo.mst_company)) where user_id=1";
+                Database.ExecuteTextDataTable(sdocSQLconnection, companyPermissionSql);
             }
 
         }
@@ -561,14 +561,14 @@ public partial class Android : System.Web.Services.WebService
                 {
                     if (dt.Rows[0]["BranchId"].ToString() == "0")
                     {
-                        string dd = "Update dbo.mst_user set Branch_per=Branch_per+convert(varchar(2),(select Max(BranchId) from dbo.Mst_Branch)) where user_id=1";
-                        Database.ExecuteText(sdocSQLconnection, dd);
+                        string branchPermissionSql = "Update dbo.mst_user set Branch_per=Branch_per+convert(varchar(2),(select Max(BranchId) from dbo.Mst_Branch)) where user_id=1";
+                        Database.ExecuteText(sdocSQLconnection, branchPermissionSql);
                     }
                     else
                     {
 
-                        string dd = "Update dbo.mst_user set Branch_per=Branch_per+','+convert(varchar(2),(select Max(BranchId) from dbo.Mst_Branch)) where user_id=1";
-                        Database.ExecuteText(sdocSQLconnection, dd);
+                        string branchPermissionSql = "Update dbo.mst_user set Branch_per=Branch_per+','+convert(varchar(2),(select Max(BranchId) from dbo.Mst_Branch)) where user_id=1";
+                        Database.ExecuteText(sdocSQLconnection, branchPermissionSql);
                     }
                 }
                 s[0] = "Inserted";
@@ -811,24 +811,24 @@ public partial class Android : System.Web.Services.WebService
 
         conn.Open();
 
-        SqlCommand cmd1 = new SqlCommand("Select * from dbo.Mst_Department where Dept_Name=@DeptName", conn);
-        cmd1.Parameters.AddWithValue("@DeptName", Department.Trim());
-        SqlDataReader dr1;
-        dr1 = null;
-        dr1 = cmd1.ExecuteReader();
-        if (dr1.Read())
+        SqlCommand deptCommand = new SqlCommand("Select * from dbo.Mst_Department where Dept_Name=@DeptName", conn);
+        deptCommand.Parameters.AddWithValue("@DeptName", Department.Trim());
+        SqlDataReader deptReader;
+        deptReader = null;
+        deptReader = deptCommand.ExecuteReader();
+        if (deptReader.Read())
         {
-            iDeptid = System.Convert.ToInt32(dr1["Deptid"].ToString());
+            iDeptid = System.Convert.ToInt32(deptReader["Deptid"].ToString());
         }
 
-        SqlCommand cmd2 = new SqlCommand("Select * from dbo.Mst_Designation where Desig_name=@DesigName", conn);
-        cmd2.Parameters.AddWithValue("@DesigName", Designation.Trim());
-        SqlDataReader dr2;
-        dr2 = null;
-        dr2 = cmd2.ExecuteReader();
-        if (dr2.Read())
+        SqlCommand desigCommand = new SqlCommand("Select * from dbo.Mst_Designation where Desig_name=@DesigName", conn);
+        desigCommand.Parameters.AddWithValue("@DesigName", Designation.Trim());
+        SqlDataReader desigReader;
+        desigReader = null;
+        desigReader = desigCommand.ExecuteReader();
+        if (desigReader.Read())
         {
-            iDesigid = System.Convert.ToInt32(dr2["Desigid"].ToString());
+            iDesigid = System.Convert.ToInt32(desigReader["Desigid"].ToString());
         }
 
 
@@ -870,38 +870,38 @@ public partial class Android : System.Web.Services.WebService
 
 
 
-        SqlCommand cmd3 = new SqlCommand("select Branchid from dbo.mst_Branch where Branch_name=@BranchName", conn);
-        cmd3.Parameters.AddWithValue("@BranchName", Branch.Trim());
-        SqlDataReader dr3;
-        dr3 = null;
-        dr3 = cmd3.ExecuteReader();
-        if (dr3.Read())
+        SqlCommand branchCommand = new SqlCommand("select Branchid from dbo.mst_Branch where Branch_name=@BranchName", conn);
+        branchCommand.Parameters.AddWithValue("@BranchName", Branch.Trim());
+        SqlDataReader branchReader;
+        branchReader = null;
+        branchReader = branchCommand.ExecuteReader();
+        if (branchReader.Read())
         {
-            iBranchid = System.Convert.ToInt32(dr3["Branchid"].ToString());
+            iBranchid = System.Convert.ToInt32(branchReader["Branchid"].ToString());
         }
 
-        SqlCommand cmd4 = new SqlCommand("select CompanyID from dbo.mst_company where Companyname=@CompanyName", conn);
-        cmd4.Parameters.AddWithValue("@CompanyName", Company.Trim());
-        SqlDataReader dr4;
-        dr4 = null;
-        dr4 = cmd4.ExecuteReader();
-        if (dr4.Read())
+        SqlCommand companyCommand = new SqlCommand("select CompanyID from dbo.mst_company where Companyname=@CompanyName", conn);
+        companyCommand.Parameters.AddWithValue("@CompanyName", Company.Trim());
+        SqlDataReader companyReader;
+        companyReader = null;
+        companyReader = companyCommand.ExecuteReader();
+        if (companyReader.Read())
         {
-            COmpanyid = System.Convert.ToInt32(dr4["CompanyID"].ToString());
+            COmpanyid = System.Convert.ToInt32(companyReader["CompanyID"].ToString());
         }
         else
         {
             COmpanyid = 1;
         }
 
-        SqlCommand cmd5 = new SqlCommand("select OTimePoliceId from dbo.Mst_EmpOfficeTime where OfficeTimePolicyName=@PolicyName", conn);
-        cmd5.Parameters.AddWithValue("@PolicyName", OfficeTimePolicy.Trim());
-        SqlDataReader dr5;
-        dr5 = null;
-        dr5 = cmd5.ExecuteReader();
-        if (dr5.Read())
+        SqlCommand policyCommand = new SqlCommand("select OTimePoliceId from dbo.Mst_EmpOfficeTime where OfficeTimePolicyName=@PolicyName", conn);
+        policyCommand.Parameters.AddWithValue("@PolicyName", OfficeTimePolicy.Trim());
+        SqlDataReader policyReader;
+        policyReader = null;
+        policyReader = policyCommand.ExecuteReader();
+        if (policyReader.Read())
         {
-            OtimePolicid = System.Convert.ToInt32(dr5["OTimePoliceId"].ToString());
+            OtimePolicid = System.Convert.ToInt32(policyReader["OTimePoliceId"].ToString());
         }
         else
         {
@@ -991,11 +991,11 @@ public partial class Android : System.Web.Services.WebService
             }
 
 
-            dr1 = null;
-            dr2 = null;
-            dr3 = null;
-            dr4 = null;
-            dr5 = null;
+            deptReader = null;
+            desigReader = null;
+            branchReader = null;
+            companyReader = null;
+            policyReader = null;
             conn.Close();
 
 

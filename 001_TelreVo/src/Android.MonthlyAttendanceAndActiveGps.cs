@@ -60,24 +60,24 @@ public partial class Android : System.Web.Services.WebService
         {
             if (part[i] != 0)
             {
-                int n1 = part[i] % 10;
-                int n2 = part[i] / 10;
-                int n3 = part[i] / 100;
-                n2 -= (10 * (n3));
+                int onesDigit = part[i] % 10;
+                int tensDigit = part[i] / 10;
+                int hundreds = part[i] / 100;
+                tensDigit -= (10 * (hundreds));
 
-                if (n3 > 0)
-                    strword.Append(digit1[n3] + "Hundred ");
-                if (n1 > 0 || n2 > 0)
+                if (hundreds > 0)
+                    strword.Append(digit1[hundreds] + "Hundred ");
+                if (onesDigit > 0 || tensDigit > 0)
                 {
-                    if (n3 > 0 || i == 0)
+                    if (hundreds > 0 || i == 0)
                         strword.Append("and ");
 
-                    if (n2 == 0)
-                        strword.Append(digit1[n1]);
-                    else if (n2 == 1)
-                        strword.Append(digit2[n1]);
+                    if (tensDigit == 0)
+                        strword.Append(digit1[onesDigit]);
+                    else if (tensDigit == 1)
+                        strword.Append(digit2[onesDigit]);
                     else
-                        strword.Append(tens[n2 - 2] + digit1[n1]);
+                        strword.Append(tens[tensDigit - 2] + digit1[onesDigit]);
                 }
 
                 if (i != 0)
@@ -98,55 +98,55 @@ public partial class Android : System.Web.Services.WebService
     public string DailyLateAttendance(string loginname, string username, string Date1)
     {
 
-        string str_con1 = "";
-        string Branch1 = "";
-        string Dept1 = "";
+        string connstr = "";
+        string branchIds = "";
+        string deptIds = "";
 
-        string[] splitdob3 = null;
-        DataTable DT_list1 = null;
-        splitdob3 = Date1.Split('/');
-        Date1 = sReplicate(splitdob3[0].ToString(), 2) + "/" + sReplicate(splitdob3[1].ToString(), 2) + "/" + splitdob3[2].ToString();
+        string[] dateParts = null;
+        DataTable reportRows = null;
+        dateParts = Date1.Split('/');
+        Date1 = sReplicate(dateParts[0].ToString(), 2) + "/" + sReplicate(dateParts[1].ToString(), 2) + "/" + dateParts[2].ToString();
 
       
         if (loginname == "9000000000")
         {
-            str_con1 = setcon();
+            connstr = setcon();
         }
        
-        else { str_con1 = setcon_Multiuser(loginname.Trim()); }
+        else { connstr = setcon_Multiuser(loginname.Trim()); }
 
-        DataTable dt_user = Database.ExecuteTextDataTable(str_con1, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlLiteral(username) + "'");
+        DataTable dt_user = Database.ExecuteTextDataTable(connstr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlLiteral(username) + "'");
         if (dt_user.Rows.Count > 0)
         {
             if (dt_user.Rows[0]["Branch_per"].ToString().Trim() != "")
             {
-                Branch1 = dt_user.Rows[0]["Branch_per"].ToString().Trim();
-                if (Branch1.Length == 0) { Branch1 = "0"; }
+                branchIds = dt_user.Rows[0]["Branch_per"].ToString().Trim();
+                if (branchIds.Length == 0) { branchIds = "0"; }
             }
-            else { Branch1 = "0"; }
+            else { branchIds = "0"; }
 
             if (dt_user.Rows[0]["Department_per"].ToString().Trim() != "")
             {
-                Dept1 = dt_user.Rows[0]["Department_per"].ToString().Trim();
-                if (Dept1.Length == 0) { Dept1 = "0"; }
+                deptIds = dt_user.Rows[0]["Department_per"].ToString().Trim();
+                if (deptIds.Length == 0) { deptIds = "0"; }
             }
-            else { Dept1 = "0"; }
+            else { deptIds = "0"; }
 
-            string D2 = Date1;
-            D2 = D2.Substring(3, 2) + "/" + D2.Substring(0, 2) + "/" + D2.Substring(6, 4);
-            DT_list1 = Database.ExecuteTextDataTable(str_con1, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status,CASE WHEN dbo.convertTime(Ta.LateArrival) ='' THEN '00:00' ELSE dbo.convertTime(Ta.LateArrival) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid and me.Deptid in(" + Dept1 + ")  and me.BranchId in(" + Branch1 + ")  And convert(char(10),dateoffice,101)='" + SqlLiteral(D2) + "' and me.active=1 And LateArrival>0 order by Empcode");
+            string usDate = Date1;
+            usDate = usDate.Substring(3, 2) + "/" + usDate.Substring(0, 2) + "/" + usDate.Substring(6, 4);
+            reportRows = Database.ExecuteTextDataTable(connstr, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status,CASE WHEN dbo.convertTime(Ta.LateArrival) ='' THEN '00:00' ELSE dbo.convertTime(Ta.LateArrival) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid and me.Deptid in(" + deptIds + ")  and me.BranchId in(" + branchIds + ")  And convert(char(10),dateoffice,101)='" + SqlLiteral(usDate) + "' and me.active=1 And LateArrival>0 order by Empcode");
         }
         else
         {
-            DT_list1 = DailyAttendanceForEmployee(loginname, username, Date1);
+            reportRows = DailyAttendanceForEmployee(loginname, username, Date1);
         }
         
-        DT_list1.TableName = "report";
+        reportRows.TableName = "report";
         string _xmlString = String.Empty;
-        DT_list1.TableName = "report";
+        reportRows.TableName = "report";
         using (System.IO.TextWriter _textWriter = new System.IO.StringWriter())
         {
-            DT_list1.WriteXml(_textWriter);
+            reportRows.WriteXml(_textWriter);
             _xmlString = _textWriter.ToString();
         }
         return _xmlString;
@@ -156,48 +156,48 @@ public partial class Android : System.Web.Services.WebService
     [System.Web.Script.Services.ScriptMethod(UseHttpGet = true, ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
     public string ActiveGpsList(string loginname, string username)
     {
-        string str_con1 = "";
-        string Branch1 = "";
-        string Dept1 = "";
+        string connstr = "";
+        string branchIds = "";
+        string deptIds = "";
 
-        DataTable DT_list1 = null;
+        DataTable reportRows = null;
       
         if (loginname == "9000000000")
         {
-            str_con1 = setcon();
+            connstr = setcon();
         }
-        else { str_con1 = setcon_Multiuser(loginname.Trim()); }
+        else { connstr = setcon_Multiuser(loginname.Trim()); }
 
-        DataTable dt_user = Database.ExecuteTextDataTable(str_con1, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlLiteral(username) + "'");
+        DataTable dt_user = Database.ExecuteTextDataTable(connstr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlLiteral(username) + "'");
         if (dt_user.Rows.Count > 0)
         {
             if (dt_user.Rows[0]["Branch_per"].ToString().Trim() != "")
             {
-                Branch1 = dt_user.Rows[0]["Branch_per"].ToString().Trim();
-                if (Branch1.Length == 0) { Branch1 = "0"; }
+                branchIds = dt_user.Rows[0]["Branch_per"].ToString().Trim();
+                if (branchIds.Length == 0) { branchIds = "0"; }
             }
-            else { Branch1 = "0"; }
+            else { branchIds = "0"; }
 
             if (dt_user.Rows[0]["Department_per"].ToString().Trim() != "")
             {
-                Dept1 = dt_user.Rows[0]["Department_per"].ToString().Trim();
-                if (Dept1.Length == 0) { Dept1 = "0"; }
+                deptIds = dt_user.Rows[0]["Department_per"].ToString().Trim();
+                if (deptIds.Length == 0) { deptIds = "0"; }
             }
-            else { Dept1 = "0"; }
+            else { deptIds = "0"; }
 
-            DT_list1 = Database.ExecuteTextDataTable(str_con1, "select Empcode,EmpName,GpsActive from  Mst_employee where   Branchid in(" + Branch1 + ")   and  Deptid in(" + Dept1 + ")  order BY Empname");
+            reportRows = Database.ExecuteTextDataTable(connstr, "select Empcode,EmpName,GpsActive from  Mst_employee where   Branchid in(" + branchIds + ")   and  Deptid in(" + deptIds + ")  order BY Empname");
         }
         else
         {
-            DT_list1 = new DataTable();
+            reportRows = new DataTable();
         }
        
-        DT_list1.TableName = "report";
+        reportRows.TableName = "report";
         string _xmlString = String.Empty;
-        DT_list1.TableName = "report";
+        reportRows.TableName = "report";
         using (System.IO.TextWriter _textWriter = new System.IO.StringWriter())
         {
-            DT_list1.WriteXml(_textWriter);
+            reportRows.WriteXml(_textWriter);
             _xmlString = _textWriter.ToString();
         }
         return _xmlString;
@@ -206,20 +206,20 @@ public partial class Android : System.Web.Services.WebService
     [System.Web.Script.Services.ScriptMethod(UseHttpGet = true, ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
     public int EmpActiveGpsStatus(string loginname, string Empcode)
     {
-        string str_con1 = "";
+        string connstr = "";
 
         if (loginname == "9000000000")
         {
-            str_con1 = setcon();
+            connstr = setcon();
         }
-        else { str_con1 = setcon_Multiuser(loginname.Trim()); }
+        else { connstr = setcon_Multiuser(loginname.Trim()); }
 
-        DataTable DT_list1 = null;
+        DataTable reportRows = null;
 
-        DT_list1 = Database.ExecuteTextDataTable(str_con1, "select Empcode,EmpName,GpsActive from  Mst_employee  where Empcode='" + SqlLiteral(Empcode) + "'");
-        if (DT_list1.Rows.Count > 0)
+        reportRows = Database.ExecuteTextDataTable(connstr, "select Empcode,EmpName,GpsActive from  Mst_employee  where Empcode='" + SqlLiteral(Empcode) + "'");
+        if (reportRows.Rows.Count > 0)
         {
-            return int.Parse(DT_list1.Rows[0]["GpsActive"].ToString());
+            return int.Parse(reportRows.Rows[0]["GpsActive"].ToString());
         }
         else
         {
@@ -233,21 +233,21 @@ public partial class Android : System.Web.Services.WebService
     [System.Web.Script.Services.ScriptMethod(UseHttpGet = true, ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
     public string UpdateActiveGps(string loginname, string username, string empcode, int status, int minuts)
     {
-        string str_con1 = "";
+        string connstr = "";
       
         if (loginname == "9000000000")
         {
-            str_con1 = setcon();
+            connstr = setcon();
         }
-        else { str_con1 = setcon_Multiuser(loginname.Trim()); }
+        else { connstr = setcon_Multiuser(loginname.Trim()); }
 
 
         try
         {
-            Database.ExecuteText(str_con1, "update mst_employee Set minuts=" + minuts + " where Empcode='" + SqlLiteral(empcode) + "'");
+            Database.ExecuteText(connstr, "update mst_employee Set minuts=" + minuts + " where Empcode='" + SqlLiteral(empcode) + "'");
         }
         catch (Exception) { }
-        Database.ExecuteText(str_con1, "update mst_employee Set GPSActive=" + status + ",minuts=" + minuts + " where Empcode='" + SqlLiteral(empcode) + "'");
+        Database.ExecuteText(connstr, "update mst_employee Set GPSActive=" + status + ",minuts=" + minuts + " where Empcode='" + SqlLiteral(empcode) + "'");
 
         return "Update Done";
     }
@@ -256,30 +256,30 @@ public partial class Android : System.Web.Services.WebService
     [System.Web.Script.Services.ScriptMethod(UseHttpGet = true, ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
     public string Employee_MonthlyAttendance(string loginname, string username, string Date1)
     {
-        string str_con1 = "";
+        string connstr = "";
 
-        string[] splitdob3 = null;
-        DataTable DT_list1 = null;
-        splitdob3 = Date1.Split('/');
-        Date1 = sReplicate(splitdob3[0].ToString(), 2) + "/" + sReplicate(splitdob3[1].ToString(), 2) + "/" + splitdob3[2].ToString();
+        string[] dateParts = null;
+        DataTable reportRows = null;
+        dateParts = Date1.Split('/');
+        Date1 = sReplicate(dateParts[0].ToString(), 2) + "/" + sReplicate(dateParts[1].ToString(), 2) + "/" + dateParts[2].ToString();
         
        
         if (loginname == "9000000000")
         {
-            str_con1 = setcon();
+            connstr = setcon();
         }
-        else { str_con1 = setcon_Multiuser(loginname.Trim()); }
+        else { connstr = setcon_Multiuser(loginname.Trim()); }
 
-        string D2 = Date1;
-        D2 = D2.Substring(3, 2) + "/" + D2.Substring(0, 2) + "/" + D2.Substring(6, 4);
+        string usDate = Date1;
+        usDate = usDate.Substring(3, 2) + "/" + usDate.Substring(0, 2) + "/" + usDate.Substring(6, 4);
 
-        DT_list1 = Database.ExecuteTextDataTable(str_con1, "select convert(char(10), DateOFFICE,103) as DateOFFICE,convert(char(5), in1, 108) as intime, convert(char(5), Out2, 108) as Outtime, HoursWorked,status from Tran_Attendance t, Mst_employee e where t.EmpId = e.empid  and e.empcode = '" + SqlLiteral(username) + "'  and  year(t.DateOFFICE)='" + SqlLiteral(D2.Substring(6, 4)) + "' and MONTH(t.dateoffice)='" + SqlLiteral(D2.Substring(0, 2)) + "'    and convert(char(10), Dateoffice,112)<='" + System.DateTime.Now.ToString("yyyyMMdd") + "' order by  Dateoffice desc ");
-        DT_list1.TableName = "report";
+        reportRows = Database.ExecuteTextDataTable(connstr, "select convert(char(10), DateOFFICE,103) as DateOFFICE,convert(char(5), in1, 108) as intime, convert(char(5), Out2, 108) as Outtime, HoursWorked,status from Tran_Attendance t, Mst_employee e where t.EmpId = e.empid  and e.empcode = '" + SqlLiteral(username) + "'  and  year(t.DateOFFICE)='" + SqlLiteral(usDate.Substring(6, 4)) + "' and MONTH(t.dateoffice)='" + SqlLiteral(usDate.Substring(0, 2)) + "'    and convert(char(10), Dateoffice,112)<='" + System.DateTime.Now.ToString("yyyyMMdd") + "' order by  Dateoffice desc ");
+        reportRows.TableName = "report";
         string _xmlString = String.Empty;
-        DT_list1.TableName = "report";
+        reportRows.TableName = "report";
         using (System.IO.TextWriter _textWriter = new System.IO.StringWriter())
         {
-            DT_list1.WriteXml(_textWriter);
+            reportRows.WriteXml(_textWriter);
             _xmlString = _textWriter.ToString();
         }
         return _xmlString;
@@ -290,16 +290,16 @@ public partial class Android : System.Web.Services.WebService
 
     public string MonthlyAttendance(string loginname, string username, string Date1)
     {
-         string str_con1 = "";
-         string Branch1 = "";
-         string Dept1 = "";
+         string connstr = "";
+         string branchIds = "";
+         string deptIds = "";
 
-        string[] splitdob3 = null;
-        DataTable DT_list1 = null;
-        splitdob3 = Date1.Split('/');
+        string[] dateParts = null;
+        DataTable reportRows = null;
+        dateParts = Date1.Split('/');
         try
         {
-            Date1 = sReplicate(splitdob3[0].ToString(), 2) + "/" + sReplicate(splitdob3[1].ToString(), 2) + "/" + splitdob3[2].ToString();
+            Date1 = sReplicate(dateParts[0].ToString(), 2) + "/" + sReplicate(dateParts[1].ToString(), 2) + "/" + dateParts[2].ToString();
         }
         catch (Exception)
         {
@@ -309,41 +309,41 @@ public partial class Android : System.Web.Services.WebService
        
         if (loginname == "9000000000")
         {
-            str_con1 = setcon();
+            connstr = setcon();
         }
-        else { str_con1 = setcon_Multiuser(loginname.Trim()); }
+        else { connstr = setcon_Multiuser(loginname.Trim()); }
 
-        DataTable dt_user = Database.ExecuteTextDataTable(str_con1, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlLiteral(username) + "'");
+        DataTable dt_user = Database.ExecuteTextDataTable(connstr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlLiteral(username) + "'");
         if (dt_user.Rows.Count > 0)
         {
             if (dt_user.Rows[0]["Branch_per"].ToString().Trim() != "")
             {
-                Branch1 = dt_user.Rows[0]["Branch_per"].ToString().Trim();
-                if (Branch1.Length == 0) { Branch1 = "0"; }
+                branchIds = dt_user.Rows[0]["Branch_per"].ToString().Trim();
+                if (branchIds.Length == 0) { branchIds = "0"; }
             }
-            else { Branch1 = "0"; }
+            else { branchIds = "0"; }
 
             if (dt_user.Rows[0]["Department_per"].ToString().Trim() != "")
             {
-                Dept1 = dt_user.Rows[0]["Department_per"].ToString().Trim();
-                if (Dept1.Length == 0) { Dept1 = "0"; }
+                deptIds = dt_user.Rows[0]["Department_per"].ToString().Trim();
+                if (deptIds.Length == 0) { deptIds = "0"; }
             }
-            else { Dept1 = "0"; }
+            else { deptIds = "0"; }
 
-            string D2 = Date1;
+            string usDate = Date1;
 
-            DT_list1 = Database.ExecuteTextDataTable(str_con1, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,Sum(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and year(DateOFFICE)='" + SqlLiteral(D2.Substring(6, 4)) + "' and MONTH(dateoffice)='" + SqlLiteral(D2.Substring(0, 2)) + "' and  e.Branchid in(" + Branch1 + ")   and  e.Deptid in(" + Dept1 + ") And e.Active=1  group by  EmpCode  ");
+            reportRows = Database.ExecuteTextDataTable(connstr, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,Sum(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and year(DateOFFICE)='" + SqlLiteral(usDate.Substring(6, 4)) + "' and MONTH(dateoffice)='" + SqlLiteral(usDate.Substring(0, 2)) + "' and  e.Branchid in(" + branchIds + ")   and  e.Deptid in(" + deptIds + ") And e.Active=1  group by  EmpCode  ");
         }
         else
         {
-            DT_list1 = MonthlyAttendanceForEmployee(loginname, username, Date1);
+            reportRows = MonthlyAttendanceForEmployee(loginname, username, Date1);
         }
-        DT_list1.TableName = "report";
-        DT_list1.TableName = "report";
+        reportRows.TableName = "report";
+        reportRows.TableName = "report";
         string _xmlString = String.Empty;
         using (System.IO.TextWriter _textWriter = new System.IO.StringWriter())
         {
-            DT_list1.WriteXml(_textWriter);
+            reportRows.WriteXml(_textWriter);
             _xmlString = _textWriter.ToString();
         }
         return _xmlString;
@@ -353,53 +353,53 @@ public partial class Android : System.Web.Services.WebService
     [System.Web.Script.Services.ScriptMethod(UseHttpGet = true, ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
     public string MonthlyAttendance1(string loginname, string username, string Date1, string fromdate,string todate)
     {
-        string str_con1 = "";
-        string Branch1 = "";
-        string Dept1 = "";
+        string connstr = "";
+        string branchIds = "";
+        string deptIds = "";
 
-        string[] splitdob3 = null;
+        string[] dateParts = null;
         
-        DataTable DT_list1 = null;
-        splitdob3 = Date1.Split('/');
-        Date1 = sReplicate(splitdob3[0].ToString(), 2) + "/" + sReplicate(splitdob3[1].ToString(), 2) + "/" + splitdob3[2].ToString();
+        DataTable reportRows = null;
+        dateParts = Date1.Split('/');
+        Date1 = sReplicate(dateParts[0].ToString(), 2) + "/" + sReplicate(dateParts[1].ToString(), 2) + "/" + dateParts[2].ToString();
 
         if (loginname == "9000000000")
         {
-            str_con1 = setcon();
+            connstr = setcon();
         }
-        else { str_con1 = setcon_Multiuser(loginname.Trim()); }
+        else { connstr = setcon_Multiuser(loginname.Trim()); }
 
-        DataTable dt_user = Database.ExecuteTextDataTable(str_con1, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlLiteral(username) + "'");
+        DataTable dt_user = Database.ExecuteTextDataTable(connstr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlLiteral(username) + "'");
         if (dt_user.Rows.Count > 0)
         {
             if (dt_user.Rows[0]["Branch_per"].ToString().Trim() != "")
             {
-                Branch1 = dt_user.Rows[0]["Branch_per"].ToString().Trim();
-                if (Branch1.Length == 0) { Branch1 = "0"; }
+                branchIds = dt_user.Rows[0]["Branch_per"].ToString().Trim();
+                if (branchIds.Length == 0) { branchIds = "0"; }
             }
-            else { Branch1 = "0"; }
+            else { branchIds = "0"; }
 
             if (dt_user.Rows[0]["Department_per"].ToString().Trim() != "")
             {
-                Dept1 = dt_user.Rows[0]["Department_per"].ToString().Trim();
-                if (Dept1.Length == 0) { Dept1 = "0"; }
+                deptIds = dt_user.Rows[0]["Department_per"].ToString().Trim();
+                if (deptIds.Length == 0) { deptIds = "0"; }
             }
-            else { Dept1 = "0"; }
+            else { deptIds = "0"; }
 
-            string D2 = Date1;
-            D2 = D2.Substring(3, 2) + "/" + D2.Substring(0, 2) + "/" + D2.Substring(6, 4);
-            DT_list1 = Database.ExecuteTextDataTable(str_con1, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and convert(char(8),dateoffice,112)  between  convert(char(8),convert(datetime,'" + SqlLiteral(fromdate.Trim()) + "',101),112) and convert(char(8),convert(datetime,'" + SqlLiteral(todate.Trim()) + "',101),112) and  e.Branchid in(" + Branch1 + ")   and  e.Deptid in(" + Dept1 + ")  And e.Active=1  group by  EmpCode  ");
+            string usDate = Date1;
+            usDate = usDate.Substring(3, 2) + "/" + usDate.Substring(0, 2) + "/" + usDate.Substring(6, 4);
+            reportRows = Database.ExecuteTextDataTable(connstr, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and convert(char(8),dateoffice,112)  between  convert(char(8),convert(datetime,'" + SqlLiteral(fromdate.Trim()) + "',101),112) and convert(char(8),convert(datetime,'" + SqlLiteral(todate.Trim()) + "',101),112) and  e.Branchid in(" + branchIds + ")   and  e.Deptid in(" + deptIds + ")  And e.Active=1  group by  EmpCode  ");
         }
         else
         {
-            DT_list1 = MonthlyAttendanceForEmployee(loginname, username, Date1);
+            reportRows = MonthlyAttendanceForEmployee(loginname, username, Date1);
         }
-        DT_list1.TableName = "report";
-        DT_list1.TableName = "report";
+        reportRows.TableName = "report";
+        reportRows.TableName = "report";
         string _xmlString = String.Empty;
         using (System.IO.TextWriter _textWriter = new System.IO.StringWriter())
         {
-            DT_list1.WriteXml(_textWriter);
+            reportRows.WriteXml(_textWriter);
             _xmlString = _textWriter.ToString();
         }
         return _xmlString;

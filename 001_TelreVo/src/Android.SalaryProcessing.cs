@@ -771,10 +771,10 @@ public partial class Android : System.Web.Services.WebService
         resultTable.TableName = "norlelix";
 
 
-        using (System.IO.TextWriter XW = new System.IO.StringWriter())
+        using (System.IO.TextWriter writer = new System.IO.StringWriter())
         {
-            resultTable.WriteXml(XW);
-            xmlResult = XW.ToString();
+            resultTable.WriteXml(writer);
+            xmlResult = writer.ToString();
         }
 
         return xmlResult;
@@ -844,10 +844,10 @@ public partial class Android : System.Web.Services.WebService
             {
                 Depart = "0";
             }
-            string NewDate1 = Date1;
-            NewDate1 = NewDate1.Substring(3, 2) + "/" + NewDate1.Substring(0, 2) + "/" + NewDate1.Substring(6, 4);
-            int PresentYearNo = int.Parse(NewDate1.Substring(6, 4), CultureInfo.InvariantCulture);
-            int PresentMonthNo = int.Parse(NewDate1.Substring(0, 2), CultureInfo.InvariantCulture);
+            string usDate = Date1;
+            usDate = usDate.Substring(3, 2) + "/" + usDate.Substring(0, 2) + "/" + usDate.Substring(6, 4);
+            int PresentYearNo = int.Parse(usDate.Substring(6, 4), CultureInfo.InvariantCulture);
+            int PresentMonthNo = int.Parse(usDate.Substring(0, 2), CultureInfo.InvariantCulture);
             resultTable = Database.ExecuteTextDataTable(SelectDatabase, "Select e.EmpCode,(Select   Empname  from mst_employee  Where Empcode=e.empcode ) as EmployeeName ,ROUND(sum(PRESENTVALUE),1) as In1,ROUND(SUM(absentvalue),1) as Out1,convert(varchar,sum(LEAVEVALUE))+'-'+convert(varchar,SUm(WO_VALUE))+'-'+convert(varchar,sum(Holiday_value)) as Status ,sum(LEAVEVALUE)+SUm(WO_VALUE)+sum(PRESENTVALUE)+sum(Holiday_value) as HoursWorks from Tran_Attendance t,Mst_Employee e,mst_department d Where t.EmpId=e.Empid and e.deptid=d.deptid and year(DateOFFICE)=" + PresentYearNo + " and MONTH(dateoffice)=" + PresentMonthNo + " and  e.Branchid in(" + branch + ")   and  e.Deptid in(" + Depart + ") And e.Active=1  group by  EmpCode  ");
         }
         else
@@ -863,10 +863,10 @@ public partial class Android : System.Web.Services.WebService
         resultTable.TableName = "norlelix";
 
 
-        using (System.IO.TextWriter XW = new System.IO.StringWriter())
+        using (System.IO.TextWriter writer = new System.IO.StringWriter())
         {
-            resultTable.WriteXml(XW);
-            xmlResult = XW.ToString();
+            resultTable.WriteXml(writer);
+            xmlResult = writer.ToString();
         }
 
         return xmlResult;

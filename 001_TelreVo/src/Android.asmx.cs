@@ -126,25 +126,25 @@ public partial class Android : System.Web.Services.WebService
             {
                 try
                 {
-                    string ss = "";
-                    Database.Connectionstrings.TryGetValue(loginname, out ss);
-                    constring = ss;
+                    string cachedConstr = "";
+                    Database.Connectionstrings.TryGetValue(loginname, out cachedConstr);
+                    constring = cachedConstr;
                 }
-                catch (Exception es)
+                catch (Exception ex)
                 {
                 }
             }
             else
             {
-                DataTable dtsinfo = Database.ExecuteTextDataTable(MASTERCONNECTION, "Select SQLconstr,Domain from User_Info where   companyPhone is not null and  Domain='" + SqlText(loginname.Trim()) + "'");
-                if (dtsinfo.Rows.Count > 0)
+                DataTable userInfo = Database.ExecuteTextDataTable(MASTERCONNECTION, "Select SQLconstr,Domain from User_Info where   companyPhone is not null and  Domain='" + SqlText(loginname.Trim()) + "'");
+                if (userInfo.Rows.Count > 0)
                 {
-                    constring = dtsinfo.Rows[0]["SQLconstr"].ToString();
+                    constring = userInfo.Rows[0]["SQLconstr"].ToString();
                     Database.Connectionstrings.Add(loginname, constring);
                 }
             }
         }
-        catch (Exception ewew)
+        catch (Exception ex)
         {
 
 
@@ -196,10 +196,10 @@ public partial class Android : System.Web.Services.WebService
             Database._WF_APPLICATION1 = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
 
-            DataTable da1 = Database.ExecuteTextDataTable(Database._WF_APPLICATION1, "select Distinct domain from  user_info where companyphone='" + SqlText(txtphone.Trim()) + "'");
-            if (da1.Rows.Count > 0)
+            DataTable domains = Database.ExecuteTextDataTable(Database._WF_APPLICATION1, "select Distinct domain from  user_info where companyphone='" + SqlText(txtphone.Trim()) + "'");
+            if (domains.Rows.Count > 0)
             {
-                if (da1.Rows.Count > 1)
+                if (domains.Rows.Count > 1)
                 {
                     users[0] = "0";
                     users[1] = "";
@@ -208,7 +208,7 @@ public partial class Android : System.Web.Services.WebService
                 else
                 {
                     users[0] = "1";
-                    users[1] = da1.Rows[0]["domain"].ToString();
+                    users[1] = domains.Rows[0]["domain"].ToString();
                     users[2] = "User Found";
                 }
 
@@ -233,8 +233,8 @@ public partial class Android : System.Web.Services.WebService
         if (loginname == "5550000000")
         {
             CONSTR = setcon();
-            SqlConnectionStringBuilder sc = new SqlConnectionStringBuilder(CONSTR);
-            companycode = sc.InitialCatalog;
+            SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(CONSTR);
+            companycode = connectionBuilder.InitialCatalog;
             try
             {
                 DataTable dtcheck = null;
@@ -263,10 +263,10 @@ public partial class Android : System.Web.Services.WebService
                     UserDet[5] = "no";
                     return UserDet;
                 }
-                string lg = string.Empty, ps = string.Empty;
-                lg = username.Trim();
-                ps = pwd.Trim();
-                DataTable dt = Database.ExecuteTextDataTable(CONSTR, "select User_Name,per from  mst_user where  user_login_id='" + SqlText(lg) + "' and user_password='" + SqlText(ps) + "'");
+                string loginId = string.Empty, password = string.Empty;
+                loginId = username.Trim();
+                password = pwd.Trim();
+                DataTable dt = Database.ExecuteTextDataTable(CONSTR, "select User_Name,per from  mst_user where  user_login_id='" + SqlText(loginId) + "' and user_password='" + SqlText(password) + "'");
                 if (dt.Rows.Count > 0)
                 {
                     UserDet[0] = "1";
@@ -285,15 +285,15 @@ public partial class Android : System.Web.Services.WebService
                 }
                 else
                 {
-                    DataTable dt2 = Database.ExecuteTextDataTable(CONSTR, "Select Empname,ActiveGeo from mst_Employee where empcode = '" + SqlText(username.Trim()) + "' and pwd = '" + SqlText(pwd.Trim()) + "' and active=1");
-                    if (dt2.Rows.Count > 0)
+                    DataTable employeeRows = Database.ExecuteTextDataTable(CONSTR, "Select Empname,ActiveGeo from mst_Employee where empcode = '" + SqlText(username.Trim()) + "' and pwd = '" + SqlText(pwd.Trim()) + "' and active=1");
+                    if (employeeRows.Rows.Count > 0)
                     {
                         UserDet[0] = "1";
                         UserDet[1] = "Emp";
-                        UserDet[2] = dt2.Rows[0]["Empname"].ToString();
+                        UserDet[2] = employeeRows.Rows[0]["Empname"].ToString();
                         UserDet[3] = "0";
                         UserDet[4] = companycode.ToString();
-                        UserDet[5] = dt2.Rows[0]["ActiveGeo"].ToString();
+                        UserDet[5] = employeeRows.Rows[0]["ActiveGeo"].ToString();
 
                     }
                     else
@@ -323,8 +323,8 @@ public partial class Android : System.Web.Services.WebService
         if (loginname == "5550000000")
         {
             CONSTR = setcon();
-            SqlConnectionStringBuilder sc = new SqlConnectionStringBuilder(CONSTR);
-            String currentcon = sc.InitialCatalog;
+            SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(CONSTR);
+            String currentcon = connectionBuilder.InitialCatalog;
             if (UserType == "Admin")
             {
                 Database.ExecuteText(CONSTR, "update Mst_User set  DeviceToken ='' where  User_Login_Id='" + SqlText(username) + "'  ");
@@ -343,11 +343,11 @@ public partial class Android : System.Web.Services.WebService
             SqlConnectionStringBuilder mastercon = new SqlConnectionStringBuilder(MASTERCONNECTION);
             String currentcon = mastercon.InitialCatalog;
             i = 1;
-            DataTable dtsinfo = Database.ExecuteTextDataTable(MASTERCONNECTION, "Select SQLconstr,Domain from User_Info where  companyPhone is not null  and  Domain='" + SqlText(loginname.Trim()) + "'");
-            if (dtsinfo.Rows.Count > 0)
+            DataTable userInfo = Database.ExecuteTextDataTable(MASTERCONNECTION, "Select SQLconstr,Domain from User_Info where  companyPhone is not null  and  Domain='" + SqlText(loginname.Trim()) + "'");
+            if (userInfo.Rows.Count > 0)
             {
-                CONSTR = dtsinfo.Rows[0]["SQLconstr"].ToString();
-                String scc_Dad = loginname.Trim();
+                CONSTR = userInfo.Rows[0]["SQLconstr"].ToString();
+                String domain = loginname.Trim();
                 if (UserType == "Admin")
                 {
                     Database.ExecuteText(CONSTR, "update Mst_User set  DeviceToken ='' where  User_Login_Id='" + SqlText(username) + "'  ");
@@ -372,8 +372,8 @@ public partial class Android : System.Web.Services.WebService
         if (loginname == "5550000000")
         {
             CONSTR = setcon();
-            SqlConnectionStringBuilder sc = new SqlConnectionStringBuilder(CONSTR);
-            companycode = sc.InitialCatalog;
+            SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(CONSTR);
+            companycode = connectionBuilder.InitialCatalog;
             try
             {
                 DataTable dtcheck = null;
@@ -402,10 +402,10 @@ public partial class Android : System.Web.Services.WebService
                     UserDet[5] = "no";
                     return UserDet;
                 }
-                string lg = string.Empty, ps = string.Empty;
-                lg = username.Trim();
-                ps = pwd.Trim();
-                DataTable dt = Database.ExecuteTextDataTable(CONSTR, "select User_Name,per from  mst_user where  user_login_id='" + SqlText(lg) + "' and user_password='" + SqlText(ps) + "'");
+                string loginId = string.Empty, password = string.Empty;
+                loginId = username.Trim();
+                password = pwd.Trim();
+                DataTable dt = Database.ExecuteTextDataTable(CONSTR, "select User_Name,per from  mst_user where  user_login_id='" + SqlText(loginId) + "' and user_password='" + SqlText(password) + "'");
                 if (dt.Rows.Count > 0)
                 {
                     UserDet[0] = "1";
@@ -424,15 +424,15 @@ public partial class Android : System.Web.Services.WebService
                 }
                 else
                 {
-                    DataTable dt2 = Database.ExecuteTextDataTable(CONSTR, "Select Empname,ActiveGeo from mst_Employee where empcode = '" + SqlText(username.Trim()) + "' and pwd = '" + SqlText(pwd.Trim()) + "' and active=1");
-                    if (dt2.Rows.Count > 0)
+                    DataTable employeeRows = Database.ExecuteTextDataTable(CONSTR, "Select Empname,ActiveGeo from mst_Employee where empcode = '" + SqlText(username.Trim()) + "' and pwd = '" + SqlText(pwd.Trim()) + "' and active=1");
+                    if (employeeRows.Rows.Count > 0)
                     {
                         UserDet[0] = "1";
                         UserDet[1] = "Emp";
-                        UserDet[2] = dt2.Rows[0]["Empname"].ToString();
+                        UserDet[2] = employeeRows.Rows[0]["Empname"].ToString();
                         UserDet[3] = "0";
                         UserDet[4] = companycode.ToString();
-                        UserDet[5] = dt2.Rows[0]["ActiveGeo"].ToString();
+                        UserDet[5] = employeeRows.Rows[0]["ActiveGeo"].ToString();
 
                     }
                     else
@@ -457,7 +457,7 @@ public partial class Android : System.Web.Services.WebService
     [System.Web.Script.Services.ScriptMethod(UseHttpGet = true, ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
     public string GetNotificationPhoto(String loginname, String username, String Mobileno, String User_id)
     {
-        string str = "";
+        string imageData = "";
         string CONSTR = "";
         if (loginname == "5550000000")
         {
@@ -465,19 +465,19 @@ public partial class Android : System.Web.Services.WebService
         }
         else
         {
-            SqlConnectionStringBuilder sc = new SqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString);
-            String currentcon = sc.InitialCatalog;
+            SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString);
+            String currentcon = connectionBuilder.InitialCatalog;
             CONSTR = setcon_Multiuser(loginname.Trim());
         }
 
         long userId;
         long.TryParse(User_id, out userId);
-        DataTable dt2 = Database.ExecuteTextDataTable(CONSTR, "select top 1 Imagedata from Temprature_data where tran_machinerawpunch =" + userId);
-        if (dt2.Rows.Count > 0)
+        DataTable photoRows = Database.ExecuteTextDataTable(CONSTR, "select top 1 Imagedata from Temprature_data where tran_machinerawpunch =" + userId);
+        if (photoRows.Rows.Count > 0)
         {
-            str = dt2.Rows[0]["Imagedata"].ToString();
+            imageData = photoRows.Rows[0]["Imagedata"].ToString();
         }
-        return str;
+        return imageData;
     }
 
 
@@ -540,15 +540,15 @@ public partial class Android : System.Web.Services.WebService
             CONSTR = setcon_Multiuser(loginname.Trim());
 
         }
-        string STRCON = "select 1 from sys.columns where name='DeviceToken' and  object_id=(select object_id from sys.objects where name='mst_user')";
-        DataTable dtColDeviceToken = Database.ExecuteTextDataTable(CONSTR, STRCON);
+        string columnQuery = "select 1 from sys.columns where name='DeviceToken' and  object_id=(select object_id from sys.objects where name='mst_user')";
+        DataTable dtColDeviceToken = Database.ExecuteTextDataTable(CONSTR, columnQuery);
         if (dtColDeviceToken.Rows.Count == 0)
         {
             Database.ExecuteText(CONSTR, "ALTER TABLE mst_user  ADD  DeviceToken VARCHAR(MAX);ALTER TABLE mst_user  ADD  type int;alter table mst_user add  adminnotification int");
         }
-        STRCON = "select 1 from sys.columns where name='DeviceToken' and  object_id=(select object_id from sys.objects where name='MST_EMPLOYEE')";
-        DataTable dtColDeviceToken1 = Database.ExecuteTextDataTable(CONSTR, STRCON);
-        if (dtColDeviceToken1.Rows.Count == 0)
+        columnQuery = "select 1 from sys.columns where name='DeviceToken' and  object_id=(select object_id from sys.objects where name='MST_EMPLOYEE')";
+        DataTable employeeTokenColumn = Database.ExecuteTextDataTable(CONSTR, columnQuery);
+        if (employeeTokenColumn.Rows.Count == 0)
         {
             Database.ExecuteText(CONSTR, "ALTER TABLE MST_EMPLOYEE  ADD  DeviceToken VARCHAR(MAX);ALTER TABLE MST_EMPLOYEE  ADD  type int;alter table mst_employee add  adminnotification int");
         }
@@ -559,8 +559,8 @@ public partial class Android : System.Web.Services.WebService
         }
         else
         {
-            DataTable dtch2 = Database.ExecuteTextDataTable(CONSTR, "select cardno From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
-            if (dtch2.Rows.Count > 0)
+            DataTable employeeRows = Database.ExecuteTextDataTable(CONSTR, "select cardno From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
+            if (employeeRows.Rows.Count > 0)
             {
                 i = Database.ExecuteText(CONSTR, "Update mst_employee set DeviceToken='" + SqlText(DeviceToken) + "',type=" + type + " where Empcode='" + SqlText(username.Trim()) + "'");
 
@@ -669,7 +669,7 @@ public partial class Android : System.Web.Services.WebService
     [System.Web.Script.Services.ScriptMethod(UseHttpGet = true, ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
     public string AddFinger_Tab(String loginname, String username, String FpData1, String FpData2, string temp1, string temp2, string temp3)
     {
-        string ss = "";
+        string result = "";
 
         string CONSTR = "";
         if (loginname == "5550000000")
@@ -685,9 +685,9 @@ public partial class Android : System.Web.Services.WebService
         {
             Database.ExecuteText(CONSTR, "create Table tab_enrollData(id int Identity(1,1),Empcode varchar(20),finger1 nvarchar(MAX),finger2 nvarchar(MAX))");
         }
-        catch (Exception sd2)
+        catch (Exception ex)
         {
-            ss = sd2.ToString();
+            result = ex.ToString();
         }
         DataTable dtchk = Database.ExecuteTextDataTable(CONSTR, "select Empcode from  tab_enrollData where Empcode= '" + SqlText(username.Trim()) + "'");
         if (dtchk.Rows.Count > 0)
@@ -697,16 +697,16 @@ public partial class Android : System.Web.Services.WebService
                 try
                 {
                     Database.ExecuteText(CONSTR, " update tab_enrollData set finger1='" + SqlText(FpData1) + "',finger2='" + SqlText(FpData2) + "' where  empcode='" + SqlText(username.Trim()) + "'");
-                    ss = "Enroll Data Update Successfully";
+                    result = "Enroll Data Update Successfully";
                 }
-                catch (Exception sd2)
+                catch (Exception ex)
                 {
-                    ss = sd2.ToString();
+                    result = ex.ToString();
                 }
             }
             else
             {
-                ss = "This User Already Enroll Finger Please delete Enroll Data First";
+                result = "This User Already Enroll Finger Please delete Enroll Data First";
             }
         }
         else
@@ -714,14 +714,14 @@ public partial class Android : System.Web.Services.WebService
             try
             {
                 Database.ExecuteText(CONSTR, "insert into tab_enrollData(Empcode,finger1,finger2) Values('" + SqlText(username.Trim()) + "','" + SqlText(FpData1) + "','" + SqlText(FpData2) + "')");
-                ss = "Enroll Data Save";
+                result = "Enroll Data Save";
             }
-            catch (Exception sd2)
+            catch (Exception ex)
             {
-                ss = sd2.ToString();
+                result = ex.ToString();
             }
         }
-        return ss;
+        return result;
     }
 
     [WebMethod]
@@ -729,44 +729,44 @@ public partial class Android : System.Web.Services.WebService
     public string Get_TabFingerData(String loginname, int lastid)
     {
         string xmlreply = "";
-        DataTable dt2 = null;
-        string CONSTR1 = "";
+        DataTable enrollData = null;
+        string CONSTR = "";
         if (loginname == "5550000000")
         {
-            CONSTR1 = setcon();
+            CONSTR = setcon();
         }
         else
         {
-            CONSTR1 = setcon_Multiuser(loginname.Trim());
+            CONSTR = setcon_Multiuser(loginname.Trim());
 
         }
         try
         {
-            Database.ExecuteText(CONSTR1, "create Table tab_enrollData(id int Identity(1,1),Empcode varchar(20),finger1 nvarchar(MAX),finger2 nvarchar(MAX))");
+            Database.ExecuteText(CONSTR, "create Table tab_enrollData(id int Identity(1,1),Empcode varchar(20),finger1 nvarchar(MAX),finger2 nvarchar(MAX))");
         }
-        catch (Exception sd2)
+        catch (Exception ex)
         {
 
         }
 
         if (lastid == 0)
         {
-            dt2 = Database.ExecuteTextDataTable(CONSTR1, "select id ,t.Empcode,finger1,finger2,dept_name from tab_enrollData  t, mst_employee e,mst_department d  where  t.empcode=e.empcode  and  d.deptid=e.deptid  order by id");
+            enrollData = Database.ExecuteTextDataTable(CONSTR, "select id ,t.Empcode,finger1,finger2,dept_name from tab_enrollData  t, mst_employee e,mst_department d  where  t.empcode=e.empcode  and  d.deptid=e.deptid  order by id");
         }
         else
         {
-            dt2 = Database.ExecuteTextDataTable(CONSTR1, "select id ,t.Empcode,finger1,finger2,dept_name from  tab_enrollData    t, mst_employee e,mst_department d  where  t.empcode=e.empcode  and id>  " + lastid + "  and  d.deptid=e.deptid   order by id  ");
+            enrollData = Database.ExecuteTextDataTable(CONSTR, "select id ,t.Empcode,finger1,finger2,dept_name from  tab_enrollData    t, mst_employee e,mst_department d  where  t.empcode=e.empcode  and id>  " + lastid + "  and  d.deptid=e.deptid   order by id  ");
         }
 
 
 
 
 
-        dt2.TableName = "enrolldata";
+        enrollData.TableName = "enrolldata";
         string jsonString = string.Empty;
         using (TextWriter writer = new StringWriter())
         {
-            dt2.WriteXml(writer);
+            enrollData.WriteXml(writer);
             xmlreply = writer.ToString();
         }
 
@@ -849,30 +849,30 @@ public partial class Android : System.Web.Services.WebService
         LocationAddress = Address;
         if (log.Length > 1 && lan.Length > 1 && LocationAddress.Length > 1)
         {
-            DataTable dtget = Database.ExecuteTextDataTable(CONSTR, "select cardno,empid From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
-            if (dtget.Rows.Count > 0)
+            DataTable employeeRows = Database.ExecuteTextDataTable(CONSTR, "select cardno,empid From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
+            if (employeeRows.Rows.Count > 0)
             {
                 try
                 {
                     DateTime dttest = DateTime.Parse(pwd.ToString());
 
-                    Database.ExecuteTextDataTable(CONSTR, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + dtget.Rows[0]["cardno"].ToString() + "','" + SqlText(pwd.ToString()) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(LocationAddress) + "','" + SqlText(imei) + "')");
+                    Database.ExecuteTextDataTable(CONSTR, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + employeeRows.Rows[0]["cardno"].ToString() + "','" + SqlText(pwd.ToString()) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(LocationAddress) + "','" + SqlText(imei) + "')");
 
                 }
                 catch (Exception er)
                 {
-                    Database.ExecuteTextDataTable(CONSTR, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + dtget.Rows[0]["cardno"].ToString() + "','" + DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(LocationAddress) + "','" + SqlText(imei) + "')");
+                    Database.ExecuteTextDataTable(CONSTR, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + employeeRows.Rows[0]["cardno"].ToString() + "','" + DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(LocationAddress) + "','" + SqlText(imei) + "')");
 
                 }
                 try
                 {
-                    String strsql2 = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + dtget.Rows[0]["cardno"].ToString() + "','" + DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
-                    Database.ExecuteTextDataTable(CONSTR, strsql2);
-                    Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(dtget.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, CONSTR, 0);
+                    String insertPunchSql = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + employeeRows.Rows[0]["cardno"].ToString() + "','" + DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
+                    Database.ExecuteTextDataTable(CONSTR, insertPunchSql);
+                    Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(employeeRows.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, CONSTR, 0);
                     DataTable dtSMS_API = Database.ExecuteTextDataTable(CONSTR, "Select * from  Sms_Api");
                     DataTable dtShift = Database.ExecuteTextDataTable(CONSTR, "Select * from mst_shift order by shiftcode");
                     DataTable dtOffice = Database.ExecuteTextDataTable(CONSTR, "Select * from Mst_EmpOfficeTime");
-                    AttendanceCalculation.CalculateAttendanceFast(int.Parse(dtget.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, CONSTR, dtShift, dtSMS_API, 0, dtOffice);
+                    AttendanceCalculation.CalculateAttendanceFast(int.Parse(employeeRows.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, CONSTR, dtShift, dtSMS_API, 0, dtOffice);
                 }
                 catch (Exception er)
                 {
@@ -886,22 +886,22 @@ public partial class Android : System.Web.Services.WebService
         {
             try
             {
-                DataTable dtget = Database.ExecuteTextDataTable(CONSTR, "select cardno,empid From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
-                if (dtget.Rows.Count > 0)
+                DataTable employeeRows = Database.ExecuteTextDataTable(CONSTR, "select cardno,empid From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
+                if (employeeRows.Rows.Count > 0)
                 {
-                    String strsql2 = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + dtget.Rows[0]["cardno"].ToString() + "','" + DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
-                    Database.ExecuteTextDataTable(CONSTR, strsql2);
-                    Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(dtget.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, CONSTR, 0);
+                    String insertPunchSql = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + employeeRows.Rows[0]["cardno"].ToString() + "','" + DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
+                    Database.ExecuteTextDataTable(CONSTR, insertPunchSql);
+                    Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(employeeRows.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, CONSTR, 0);
                     DataTable dtSMS_API = Database.ExecuteTextDataTable(CONSTR, "Select * from  Sms_Api");
                     DataTable dtShift = Database.ExecuteTextDataTable(CONSTR, "Select * from mst_shift order by shiftcode");
                     DataTable dtOffice = Database.ExecuteTextDataTable(CONSTR, "Select * from Mst_EmpOfficeTime");
-                    AttendanceCalculation.CalculateAttendanceFast(int.Parse(dtget.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, CONSTR, dtShift, dtSMS_API, 0, dtOffice);
+                    AttendanceCalculation.CalculateAttendanceFast(int.Parse(employeeRows.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, CONSTR, dtShift, dtSMS_API, 0, dtOffice);
                 }
                 users[0] = "Attendance Mark Done";
             }
-            catch (Exception sdd)
+            catch (Exception ex)
             {
-                users[0] = sdd.ToString();
+                users[0] = ex.ToString();
             }
         }
         return users;

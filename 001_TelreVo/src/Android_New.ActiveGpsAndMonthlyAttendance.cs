@@ -285,9 +285,9 @@ using System.Drawing.Imaging;
             int ctr;
             int length = 0;
             int unit;
-            int rem;
+            int onesDigit;
             int hund;
-            int par;
+            int tensDigit;
             int[] d;
             d = new int[4];
 
@@ -325,22 +325,22 @@ using System.Drawing.Imaging;
             {
                 if (d[ctr] != 0)
                 {
-                    rem = d[ctr] % 10;
-                    par = d[ctr] / 10;
+                    onesDigit = d[ctr] % 10;
+                    tensDigit = d[ctr] / 10;
                     hund = d[ctr] / 100;
-                    par = par - 10 * hund;
+                    tensDigit = tensDigit - 10 * hund;
                     if (hund > 0) result.Append(units[hund] + "Hundred ");
-                    if (rem > 0 || par > 0)
+                    if (onesDigit > 0 || tensDigit > 0)
                     {
                         if ((hund > 0) || (ctr == 0)) result.Append("and ");
-                        if (par == 0)
-                            result.Append(units[rem]);
+                        if (tensDigit == 0)
+                            result.Append(units[onesDigit]);
                         else
                         {
-                            if (par == 1)
-                                result.Append(teens[rem]);
+                            if (tensDigit == 1)
+                                result.Append(teens[onesDigit]);
                             else
-                                result.Append(tens[par - 2] + units[rem]);
+                                result.Append(tens[tensDigit - 2] + units[onesDigit]);
                         }
                     }
                     if (ctr != 0)

@@ -55,13 +55,13 @@ public partial class Android_New : System.Web.Services.WebService
             COnstr = setcon_Multiuser(loginname.Trim());
         }
 
-        String[] expr1;
-        expr1 = Date1.Split('/');
-        Date1 = sReplicate(expr1[0].ToString(), 2) + "/" + sReplicate(expr1[1].ToString(), 2) + "/" + expr1[2].ToString();
-        string Date1sp = Date1;
-        Date1sp = Date1sp.Substring(3, 2) + "/" + Date1sp.Substring(0, 2) + "/" + Date1sp.Substring(6, 4);
+        String[] dateParts;
+        dateParts = Date1.Split('/');
+        Date1 = sReplicate(dateParts[0].ToString(), 2) + "/" + sReplicate(dateParts[1].ToString(), 2) + "/" + dateParts[2].ToString();
+        string usDate = Date1;
+        usDate = usDate.Substring(3, 2) + "/" + usDate.Substring(0, 2) + "/" + usDate.Substring(6, 4);
 
-        string Sql = "SELECT  '  '+me.EmpCode as EmpCode,  me.EmpName AS [EmployeeName] ,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'')  as in1,isnull(Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7),'')  AS Out1  , dbo.convertTime(Ta.HOURSWORKED) AS HoursWorks ," + TotaldayinMonth + " as Daysremaining   FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,Mst_department d where  me.EmpId = Ta.EmpId  and me.EmpCode='" + EscapeSqlText(Empcode) + "'  And convert(char(10),dateoffice,101)='" + EscapeSqlText(Date1sp) + "'  and Presentvalue>0 and me.active=1 and me.deptid=d.deptid";
+        string Sql = "SELECT  '  '+me.EmpCode as EmpCode,  me.EmpName AS [EmployeeName] ,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'')  as in1,isnull(Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7),'')  AS Out1  , dbo.convertTime(Ta.HOURSWORKED) AS HoursWorks ," + TotaldayinMonth + " as Daysremaining   FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,Mst_department d where  me.EmpId = Ta.EmpId  and me.EmpCode='" + EscapeSqlText(Empcode) + "'  And convert(char(10),dateoffice,101)='" + EscapeSqlText(usDate) + "'  and Presentvalue>0 and me.active=1 and me.deptid=d.deptid";
         ds = Database.ExecuteTextDataTable(COnstr, Sql);
         ds.TableName = "jordan";
         using (StringWriter sw = new StringWriter())
@@ -734,9 +734,9 @@ public partial class Android_New : System.Web.Services.WebService
         DataTable ds = null;
         string COnstr = "";
 
-        String[] expr1;
-        expr1 = Date1.Split('/');
-        Date1 = sReplicate(expr1[0].ToString(), 2) + '/' + sReplicate(expr1[1].ToString(), 2) + '/' + expr1[2].ToString();
+        String[] dateParts;
+        dateParts = Date1.Split('/');
+        Date1 = sReplicate(dateParts[0].ToString(), 2) + '/' + sReplicate(dateParts[1].ToString(), 2) + '/' + dateParts[2].ToString();
 
 
         if (loginname == "5550100100")
@@ -794,8 +794,8 @@ public partial class Android_New : System.Web.Services.WebService
 
 
 
-            string Date1sp = Date1.Substring(3, 2) + "/" + Date1.Substring(0, 2) + "/" + Date1.Substring(6, 4);
-            string Date2sp = Date1sp;
+            string usDate = Date1.Substring(3, 2) + "/" + Date1.Substring(0, 2) + "/" + Date1.Substring(6, 4);
+            string usEndDate = usDate;
 
 
 
@@ -805,7 +805,7 @@ public partial class Android_New : System.Web.Services.WebService
                 try
                 {
 
-                    Process_Data.CalculateAttendanceFast_New(Int32.Parse(ds.Rows[ck]["Empid"].ToString()), DateTime.Parse(Date1sp), DateTime.Parse(Date2sp), COnstr,0);
+                    Process_Data.CalculateAttendanceFast_New(Int32.Parse(ds.Rows[ck]["Empid"].ToString()), DateTime.Parse(usDate), DateTime.Parse(usEndDate), COnstr,0);
 
                     msg[0] = "1";
                     msg[1] = ck.ToString() + ": Record  Procesed";

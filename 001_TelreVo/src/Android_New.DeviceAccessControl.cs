@@ -26,32 +26,32 @@ public partial class Android_New : System.Web.Services.WebService
     public string[] TimeZone_UploadInDevice(string loginname, string username, string DeviceIp, int EmployeeID, int WeekTimeZoneId, int WeekTimeZoneId2, int WeekTimeZoneId3, int WeekTimeZoneId4, string ValidityStart, string ValidityEnd, string DeviceType)
     {
         string[] rtn = new string[1];
-        string cons123 = "";
+        string connstr = "";
 
         if (loginname == "5550100100")
         {
-            cons123 = setcon();
+            connstr = setcon();
         }
         else
         {
-            cons123 = setcon_Multiuser(loginname.Trim());
+            connstr = setcon_Multiuser(loginname.Trim());
         }
 
         try
         {
-            string[] sp = ValidityStart.Split('/');
-            string ValidityStart1 = sp[2] + "/" + sp[1] + "/" + sp[0];
-            string[] sp2 = ValidityEnd.Split('/');
-            string ValidityEnd1 = sp2[2] + "/" + sp2[1] + "/" + sp2[0];
+            string[] startParts = ValidityStart.Split('/');
+            string validityStartDate = startParts[2] + "/" + startParts[1] + "/" + startParts[0];
+            string[] endParts = ValidityEnd.Split('/');
+            string validityEndDate = endParts[2] + "/" + endParts[1] + "/" + endParts[0];
 
-            ExecuteParamText(cons123, "update   Mst_employee   set  weektimeZone=" + WeekTimeZoneId + ",weektimeZone2=" + WeekTimeZoneId2 + ",weektimeZone3=" + WeekTimeZoneId3 + ",weektimeZone4=" + WeekTimeZoneId4 + "  ,Validitystart=@Validitystart , Validityend=@Validityend where empid=" + EmployeeID + "",
-                new SqlParameter("@Validitystart", ValidityStart1), new SqlParameter("@Validityend", ValidityEnd1));
+            ExecuteParamText(connstr, "update   Mst_employee   set  weektimeZone=" + WeekTimeZoneId + ",weektimeZone2=" + WeekTimeZoneId2 + ",weektimeZone3=" + WeekTimeZoneId3 + ",weektimeZone4=" + WeekTimeZoneId4 + "  ,Validitystart=@Validitystart , Validityend=@Validityend where empid=" + EmployeeID + "",
+                new SqlParameter("@Validitystart", validityStartDate), new SqlParameter("@Validityend", validityEndDate));
         }
         catch (Exception ex)
         {
         }
 
-        DataTable dtResults = Database.ExecuteTextDataTable(cons123, "Select cardno, CONVERT(char(10),Validitystart,126) as Validitystart, CONVERT(char(10),Validityend,126) as Validityend,WeekTimeZone,weektimeZone2,weektimeZone3,weektimeZone4 from  mst_employee  WHere len(Validitystart)>7 and len(Validityend)>7 and empid= " + EmployeeID + "");
+        DataTable dtResults = Database.ExecuteTextDataTable(connstr, "Select cardno, CONVERT(char(10),Validitystart,126) as Validitystart, CONVERT(char(10),Validityend,126) as Validityend,WeekTimeZone,weektimeZone2,weektimeZone3,weektimeZone4 from  mst_employee  WHere len(Validitystart)>7 and len(Validityend)>7 and empid= " + EmployeeID + "");
 
 
         return rtn;
@@ -99,21 +99,21 @@ public partial class Android_New : System.Web.Services.WebService
             joOrder.Add("User_Date_Range", "Use");
             joOrder.Add("From_Date", txtfromdate.Trim());
             joOrder.Add("To_Date", txttodate.Trim());
-            string data11 = joOrder.ToString(Formatting.None);
-            while (data11.Contains("\r\n "))
+            string commandJson = joOrder.ToString(Formatting.None);
+            while (commandJson.Contains("\r\n "))
             {
-                data11.Replace("\r\n ", "\r\n");
+                commandJson.Replace("\r\n ", "\r\n");
             }
-            data11.Replace("\r\n", "");
+            commandJson.Replace("\r\n", "");
             byte[] Outdbuffer = new byte[0];
-            _FKWebCmdTrans.CreateBSCommBufferFromString(data11, out Outdbuffer);
+            _FKWebCmdTrans.CreateBSCommBufferFromString(commandJson, out Outdbuffer);
             Database._WF_APPLICATION = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
-            SqlConnection con2 = new SqlConnection(Database._WF_APPLICATION);
-            if (con2.State == System.Data.ConnectionState.Open) { con2.Close(); }
-            con2.Open();
+            SqlConnection con = new SqlConnection(Database._WF_APPLICATION);
+            if (con.State == System.Data.ConnectionState.Open) { con.Close(); }
+            con.Open();
 
-            FKWeb.FKWebTools.MakeCmd(con2, "SET_USER_PROFILE", DeviceSrno, Outdbuffer);
-            con2.Close();
+            FKWeb.FKWebTools.MakeCmd(con, "SET_USER_PROFILE", DeviceSrno, Outdbuffer);
+            con.Close();
         }
         catch (Exception ex)
         {
@@ -126,15 +126,15 @@ public partial class Android_New : System.Web.Services.WebService
     {
 
         string result = "User Validity Update Successfully";
-        string cons123 = "";
+        string connstr = "";
 
         if (loginname == "5550100100")
         {
-            cons123 = setcon();
+            connstr = setcon();
         }
         else
         {
-            cons123 = setcon_Multiuser(loginname.Trim());
+            connstr = setcon_Multiuser(loginname.Trim());
         }
 
         if (WebSocketLoader.M60devicelist.ToString().Replace("'", "").Contains(DeviceModelNo))
@@ -146,7 +146,7 @@ public partial class Android_New : System.Web.Services.WebService
 
                 try
                 {
-                    uploadValidaity(Empid + "", "USER", ValidityStart, ValidityEnd, SerialNumber, cons123);
+                    uploadValidaity(Empid + "", "USER", ValidityStart, ValidityEnd, SerialNumber, connstr);
 
                 }
                 catch (Exception ex)
@@ -174,7 +174,7 @@ public partial class Android_New : System.Web.Services.WebService
 
                 try
                 {
-                    uploadValidaity(Empid + "", "USER", ValidityStart, ValidityEnd, SerialNumber, cons123);
+                    uploadValidaity(Empid + "", "USER", ValidityStart, ValidityEnd, SerialNumber, connstr);
 
                 }
                 catch (Exception ex)
@@ -207,30 +207,30 @@ public partial class Android_New : System.Web.Services.WebService
     public string[] TimeZone_UserBlock(string loginname, string username, string DeviceSrno, int userid, int Status)
     {
         string[] rtn = new string[1];
-        string cons123 = "";
+        string connstr = "";
 
         if (loginname == "5550100100")
         {
-            cons123 = setcon();
+            connstr = setcon();
         }
         else
         {
-            cons123 = setcon_Multiuser(loginname.Trim());
+            connstr = setcon_Multiuser(loginname.Trim());
         }
 
         try
         {
-            Database.ExecuteText(cons123, " alter table Mst_Employee add ActiveFlag int");
+            Database.ExecuteText(connstr, " alter table Mst_Employee add ActiveFlag int");
 
 
-            Database.ExecuteText(cons123, " update Mst_Employee  set ActiveFlag=1 where ActiveFlag is Null ");
+            Database.ExecuteText(connstr, " update Mst_Employee  set ActiveFlag=1 where ActiveFlag is Null ");
         }
         catch (Exception ex)
         {
         }
         try
         {
-            Database.ExecuteText(cons123, "update   Mst_employee   set  ActiveFlag=" + Status + "   where CardNo=" + userid + "");
+            Database.ExecuteText(connstr, "update   Mst_employee   set  ActiveFlag=" + Status + "   where CardNo=" + userid + "");
 
             rtn[0] = "ProcessComplete";
         }
@@ -252,29 +252,29 @@ public partial class Android_New : System.Web.Services.WebService
         string Branch_per = "";
         string Department_per = "";
         DataTable dstempLive = null;
-        string cons123 = "";
+        string connstr = "";
 
         if (loginname == "5550100100")
         {
-            cons123 = setcon();
+            connstr = setcon();
         }
         else
         {
-            cons123 = setcon_Multiuser(loginname.Trim());
+            connstr = setcon_Multiuser(loginname.Trim());
         }
 
 
         try
         {
-            Database.ExecuteText(cons123, " alter table Mst_Employee add ActiveFlag int");
+            Database.ExecuteText(connstr, " alter table Mst_Employee add ActiveFlag int");
 
 
-            Database.ExecuteText(cons123, " update Mst_Employee  set ActiveFlag=1 where ActiveFlag is Null ");
+            Database.ExecuteText(connstr, " update Mst_Employee  set ActiveFlag=1 where ActiveFlag is Null ");
         }
         catch (Exception ex)
         {
         }
-        DataTable dstemp = ExecuteParamDataTable(cons123, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id=@user_Login_Id", new SqlParameter("@user_Login_Id", username ?? ""));
+        DataTable dstemp = ExecuteParamDataTable(connstr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id=@user_Login_Id", new SqlParameter("@user_Login_Id", username ?? ""));
         if (dstemp.Rows.Count > 0)
         {
             if (dstemp.Rows[0]["Branch_per"].ToString().Trim() != "")
@@ -297,7 +297,7 @@ public partial class Android_New : System.Web.Services.WebService
                 Department_per = "0";
             }
 
-            dstempLive = Database.ExecuteTextDataTable(cons123, "select empid,EmpName,CardNo,EmpCode,ActiveFlag as ActiveFlag,CONVERT(char(10),Validitystart,103) as Validitystart, CONVERT(char(10),Validityend,103) as Validityend,WeekTimeZone,weektimeZone2,weektimeZone3,weektimeZone4  from  Mst_Employee  where       Branchid in(" + Branch_per + ")   and   Deptid in(" + Department_per + ") and ActiveFlag=0 order by EmpName");
+            dstempLive = Database.ExecuteTextDataTable(connstr, "select empid,EmpName,CardNo,EmpCode,ActiveFlag as ActiveFlag,CONVERT(char(10),Validitystart,103) as Validitystart, CONVERT(char(10),Validityend,103) as Validityend,WeekTimeZone,weektimeZone2,weektimeZone3,weektimeZone4  from  Mst_Employee  where       Branchid in(" + Branch_per + ")   and   Deptid in(" + Department_per + ") and ActiveFlag=0 order by EmpName");
 
         }
         dstempLive.TableName = "EmpData";
@@ -318,28 +318,28 @@ public partial class Android_New : System.Web.Services.WebService
         string Branch_per = "";
         string Department_per = "";
         DataTable dstempLive = null;
-        string cons123 = "";
+        string connstr = "";
 
         if (loginname == "5550100100")
         {
-            cons123 = setcon();
+            connstr = setcon();
         }
         else
         {
-            cons123 = setcon_Multiuser(loginname.Trim());
+            connstr = setcon_Multiuser(loginname.Trim());
         }
 
         try
         {
-            Database.ExecuteText(cons123, " alter table Mst_Employee add ActiveFlag int");
+            Database.ExecuteText(connstr, " alter table Mst_Employee add ActiveFlag int");
 
 
-            Database.ExecuteText(cons123, " update Mst_Employee  set ActiveFlag=1 where ActiveFlag is Null ");
+            Database.ExecuteText(connstr, " update Mst_Employee  set ActiveFlag=1 where ActiveFlag is Null ");
         }
         catch (Exception ex)
         {
         }
-        DataTable dstemp = ExecuteParamDataTable(cons123, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id=@user_Login_Id", new SqlParameter("@user_Login_Id", username ?? ""));
+        DataTable dstemp = ExecuteParamDataTable(connstr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id=@user_Login_Id", new SqlParameter("@user_Login_Id", username ?? ""));
         if (dstemp.Rows.Count > 0)
         {
             if (dstemp.Rows[0]["Branch_per"].ToString().Trim() != "")
@@ -362,7 +362,7 @@ public partial class Android_New : System.Web.Services.WebService
                 Department_per = "0";
             }
 
-            dstempLive = Database.ExecuteTextDataTable(cons123, "select empid,EmpName,CardNo,EmpCode,ActiveFlag,CONVERT(char(10),Validitystart,103) as Validitystart, CONVERT(char(10),Validityend,103) as Validityend,WeekTimeZone,weektimeZone2,weektimeZone3,weektimeZone4 as WeekTimeZone from  Mst_Employee  where      Branchid in(" + Branch_per + ")   and  Deptid in(" + Department_per + ") and ActiveFlag=1 and len(Validitystart)>7 and len(Validityend)>7 order by EmpName");
+            dstempLive = Database.ExecuteTextDataTable(connstr, "select empid,EmpName,CardNo,EmpCode,ActiveFlag,CONVERT(char(10),Validitystart,103) as Validitystart, CONVERT(char(10),Validityend,103) as Validityend,WeekTimeZone,weektimeZone2,weektimeZone3,weektimeZone4 as WeekTimeZone from  Mst_Employee  where      Branchid in(" + Branch_per + ")   and  Deptid in(" + Department_per + ") and ActiveFlag=1 and len(Validitystart)>7 and len(Validityend)>7 order by EmpName");
 
         }
         dstempLive.TableName = "EmpData";
@@ -381,18 +381,18 @@ public partial class Android_New : System.Web.Services.WebService
         string dsSerializedlive = "";
 
         DataTable dstempLive = null;
-        string cons123 = "";
+        string connstr = "";
 
         if (loginname == "5550100100")
         {
-            cons123 = setcon();
+            connstr = setcon();
         }
         else
         {
-            cons123 = setcon_Multiuser(loginname.Trim());
+            connstr = setcon_Multiuser(loginname.Trim());
         }
 
-        DataTable dstemp = ExecuteParamDataTable(cons123, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id=@user_Login_Id", new SqlParameter("@user_Login_Id", username ?? ""));
+        DataTable dstemp = ExecuteParamDataTable(connstr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id=@user_Login_Id", new SqlParameter("@user_Login_Id", username ?? ""));
         if (dstemp.Rows.Count > 0)
         {
             string Branch_per = "";
@@ -407,7 +407,7 @@ public partial class Android_New : System.Web.Services.WebService
                 Department_per = dstemp.Rows[0]["Department_per"].ToString().Trim();
             }
 
-            dstempLive = ExecuteParamDataTable(cons123, "Select Empid,EmpName,cardno, CONVERT(char(10),Validitystart,103) as Validitystart, CONVERT(char(10),Validityend,103) as Validityend,WeekTimeZone,weektimeZone2,weektimeZone3,weektimeZone4,isnull(ActiveFlag,1) as ActiveFlag  from  mst_employee  WHere cardNo= @cardNo", new SqlParameter("@cardNo", cardNo ?? ""));
+            dstempLive = ExecuteParamDataTable(connstr, "Select Empid,EmpName,cardno, CONVERT(char(10),Validitystart,103) as Validitystart, CONVERT(char(10),Validityend,103) as Validityend,WeekTimeZone,weektimeZone2,weektimeZone3,weektimeZone4,isnull(ActiveFlag,1) as ActiveFlag  from  mst_employee  WHere cardNo= @cardNo", new SqlParameter("@cardNo", cardNo ?? ""));
 
         }
         dstempLive.TableName = "EmpData";
@@ -429,18 +429,18 @@ public partial class Android_New : System.Web.Services.WebService
         string Department_per = "";
         string[] statusset = new string[5];
 
-        string cons123 = "";
+        string connstr = "";
 
         if (loginname == "5550100100")
         {
-            cons123 = setcon();
+            connstr = setcon();
         }
         else
         {
-            cons123 = setcon_Multiuser(loginname.Trim());
+            connstr = setcon_Multiuser(loginname.Trim());
         }
 
-        DataTable dstemp = ExecuteParamDataTable(cons123, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id=@user_Login_Id", new SqlParameter("@user_Login_Id", username ?? ""));
+        DataTable dstemp = ExecuteParamDataTable(connstr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id=@user_Login_Id", new SqlParameter("@user_Login_Id", username ?? ""));
 
         if (dstemp.Rows.Count > 0)
         {
@@ -466,18 +466,18 @@ public partial class Android_New : System.Web.Services.WebService
         }
         try
         {
-            Database.ExecuteText(cons123, " alter table Mst_Employee add ActiveFlag int");
+            Database.ExecuteText(connstr, " alter table Mst_Employee add ActiveFlag int");
 
 
-            Database.ExecuteText(cons123, " update Mst_Employee  set ActiveFlag=1 where ActiveFlag is Null ");
+            Database.ExecuteText(connstr, " update Mst_Employee  set ActiveFlag=1 where ActiveFlag is Null ");
         }
         catch (Exception ex)
         {
         }
 
-        DataTable dt1 = Database.ExecuteTextDataTable(cons123, "select count(*) as data1 FROM Mst_Employee WHERE active=1 and  Branchid in (" + Branch_per + ")   and  Deptid in (" + Department_per + ")");
-        DataTable dt2 = Database.ExecuteTextDataTable(cons123, "select count(*) as data2 FROM Mst_Employee WHERE ActiveFlag=1 and  len(Validitystart)>7 and len(Validityend)>7 and active=1 and  Branchid in (" + Branch_per + ")   and  Deptid in (" + Department_per + ")");
-        DataTable dt3 = Database.ExecuteTextDataTable(cons123, "select count(*) data3 FROM Mst_Employee WHERE ActiveFlag=0 and active=1 and  Branchid in (" + Branch_per + ")   and  Deptid in (" + Department_per + ")");
+        DataTable dt1 = Database.ExecuteTextDataTable(connstr, "select count(*) as data1 FROM Mst_Employee WHERE active=1 and  Branchid in (" + Branch_per + ")   and  Deptid in (" + Department_per + ")");
+        DataTable dt2 = Database.ExecuteTextDataTable(connstr, "select count(*) as data2 FROM Mst_Employee WHERE ActiveFlag=1 and  len(Validitystart)>7 and len(Validityend)>7 and active=1 and  Branchid in (" + Branch_per + ")   and  Deptid in (" + Department_per + ")");
+        DataTable dt3 = Database.ExecuteTextDataTable(connstr, "select count(*) data3 FROM Mst_Employee WHERE ActiveFlag=0 and active=1 and  Branchid in (" + Branch_per + ")   and  Deptid in (" + Department_per + ")");
 
         statusset[0] = dt1.Rows[0]["data1"].ToString();
         statusset[1] = dt2.Rows[0]["data2"].ToString();
@@ -488,8 +488,8 @@ public partial class Android_New : System.Web.Services.WebService
 
     public static string SendNotificationFromFirebaseCloudPhoto(string message, string deviceId, string title, string add, string photo, string user_id = "userid")
     {
-        CommonFunctions cm123 = new CommonFunctions();
-        cm123.SendNotificationFromFirebaseCloud_NewMobileapp(message, deviceId, title, 1, photo);
+        CommonFunctions commonFunctions = new CommonFunctions();
+        commonFunctions.SendNotificationFromFirebaseCloud_NewMobileapp(message, deviceId, title, 1, photo);
 
         return "ok";
     }
@@ -539,8 +539,8 @@ public partial class Android_New : System.Web.Services.WebService
 
     public static string SendNotificationFromFirebaseCloudtoIOSPhoto(string message, string deviceId, string title, string add, string photo, string user_id = "userid")
     {
-        CommonFunctions cm123 = new CommonFunctions();
-        cm123.SendNotificationFromFirebaseCloud_NewMobileapp(message, deviceId, title, 1, photo);
+        CommonFunctions commonFunctions = new CommonFunctions();
+        commonFunctions.SendNotificationFromFirebaseCloud_NewMobileapp(message, deviceId, title, 1, photo);
 
         return "ok";
     }
@@ -549,16 +549,16 @@ public partial class Android_New : System.Web.Services.WebService
     [System.Web.Script.Services.ScriptMethod(UseHttpGet = true, ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
     public string DeleteFingerDB(string loginname)
     {
-        string cons2 = "";
+        string connstr = "";
         if (loginname == "5550100100")
         {
-            cons2 = setcon();
+            connstr = setcon();
         }
         else
         {
-            cons2 = setcon_Multiuser(loginname.Trim());
+            connstr = setcon_Multiuser(loginname.Trim());
         }
-        Database.ExecuteTextDataTable(cons2, "Delete from tblEnroll");
+        Database.ExecuteTextDataTable(connstr, "Delete from tblEnroll");
 
         return "Data Deleted";
     }
@@ -567,7 +567,7 @@ public partial class Android_New : System.Web.Services.WebService
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
         SqlConnection con = new SqlConnection(Database._WF_APPLICATION);
         con.Open();
-        int rpp = 0;
+        int connected = 0;
         try
         {
             DataTable dt1 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "ALter Table  tbl_fkdevice_status Add  FK_URL Nvarchar(500)");
@@ -582,18 +582,18 @@ public partial class Android_New : System.Web.Services.WebService
             if (dr.HasRows)
             {
                 dr.Read();
-                int val = dr.GetInt32(0);
-                if (val == 1)
+                int connectedFlag = dr.GetInt32(0);
+                if (connectedFlag == 1)
                 {
-                    DateTime timm1 = DateTime.Now;
-                    DateTime timm2 = dr.GetDateTime(1);
-                    if ((timm1.Ticks - timm2.Ticks) > 1800000000)
+                    DateTime now = DateTime.Now;
+                    DateTime lastUpdate = dr.GetDateTime(1);
+                    if ((now.Ticks - lastUpdate.Ticks) > 1800000000)
                     {
-                        rpp = 0;
+                        connected = 0;
                     }
                     else
                     {
-                        rpp = 1;
+                        connected = 1;
                     }
                 }
             }
@@ -605,9 +605,9 @@ public partial class Android_New : System.Web.Services.WebService
         }
 
         con.Close();
-        if (rpp == 1)
+        if (connected == 1)
         { devicestatus(Devicesrno); }
-        return rpp;
+        return connected;
     }
     public void devicestatus(string Devicesrno)
     {
@@ -621,23 +621,23 @@ public partial class Android_New : System.Web.Services.WebService
 
 
             Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
-            string Cmdtxt_276 = "select  FK_URL from tbl_fkdevice_status where device_id=@device_id";
-            DataTable dt_1 = ExecuteParamDataTable(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, Cmdtxt_276, new SqlParameter("@device_id", Devicesrno.ToString()));
-            if (dt_1.Rows.Count > 0)
+            string query = "select  FK_URL from tbl_fkdevice_status where device_id=@device_id";
+            DataTable urlRows = ExecuteParamDataTable(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, query, new SqlParameter("@device_id", Devicesrno.ToString()));
+            if (urlRows.Rows.Count > 0)
             {
-                result = dt_1.Rows[0]["FK_URL"].ToString();
+                result = urlRows.Rows[0]["FK_URL"].ToString();
                 result = "http://" + result + "/UpdateDevice.aspx?DeviceSrno=" + Devicesrno.ToString().Trim();
 
-                var request1 = WebRequest.Create(result.ToString());
-                request1.Timeout = 5000; //5 seconds  
-                HttpWebResponse response1 = (HttpWebResponse)request1.GetResponse();
+                var request = WebRequest.Create(result.ToString());
+                request.Timeout = 5000; //5 seconds  
+                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                 //create a stream reader and pass in response stream
-                Stream dataStream1 = response1.GetResponseStream();
-                StreamReader reader1 = new StreamReader(dataStream1);
-                var value = reader1.ReadToEnd();
+                Stream dataStream = response.GetResponseStream();
+                StreamReader reader = new StreamReader(dataStream);
+                var value = reader.ReadToEnd();
                 //close the stream reader and http web response
-                dataStream1.Close();
-                reader1.Close();
+                dataStream.Close();
+                reader.Close();
             }
         }
         catch (Exception ex)
@@ -697,10 +697,10 @@ public partial class Android_New : System.Web.Services.WebService
             if (Connect_status(SerialNumber) == 1)
             {
 
-                SqlConnection dCon_19 = new SqlConnection(Database._WF_APPLICATION);
+                SqlConnection con = new SqlConnection(Database._WF_APPLICATION);
 
-                if (dCon_19.State == ConnectionState.Closed)
-                    dCon_19.Open();
+                if (con.State == ConnectionState.Closed)
+                    con.Open();
                 try
                 {
                     string dttime = "1";
@@ -708,18 +708,18 @@ public partial class Android_New : System.Web.Services.WebService
                     JObject joOrder = new JObject();
                     FKWeb.FKWebCmdTrans _FKWebCmdTrans = new FKWeb.FKWebCmdTrans();
                     joOrder.Add("set_Door_comm", dttime);
-                    string data1 = joOrder.ToString(Formatting.None);
+                    string commandJson = joOrder.ToString(Formatting.None);
                     byte[] Outdbuffer = new byte[0];
-                    _FKWebCmdTrans.CreateBSCommBufferFromString(data1, out Outdbuffer);
+                    _FKWebCmdTrans.CreateBSCommBufferFromString(commandJson, out Outdbuffer);
                     devicestatus(SerialNumber.ToString().Trim());
-                    FKWeb.FKWebTools.MakeCmd(dCon_19, "OPEN_DOOR", SerialNumber, Outdbuffer);
+                    FKWeb.FKWebTools.MakeCmd(con, "OPEN_DOOR", SerialNumber, Outdbuffer);
 
                     result = "Gate Open.!";
                 }
                 catch (Exception ex)
                 {
                 }
-                dCon_19.Close();
+                con.Close();
             }
             else
             {
@@ -735,10 +735,10 @@ public partial class Android_New : System.Web.Services.WebService
         {
             if (Connect_status(SerialNumber) == 1)
             {
-                SqlConnection dCon_10 = new SqlConnection(Database._WF_APPLICATION);
+                SqlConnection con = new SqlConnection(Database._WF_APPLICATION);
 
-                if (dCon_10.State == ConnectionState.Closed)
-                    dCon_10.Open();
+                if (con.State == ConnectionState.Closed)
+                    con.Open();
                 try
                 {
                     string dttime = "1";
@@ -746,16 +746,16 @@ public partial class Android_New : System.Web.Services.WebService
                     JObject joOrder = new JObject();
                     FKWeb.FKWebCmdTrans _FKWebCmdTrans = new FKWeb.FKWebCmdTrans();
                     joOrder.Add("set_Door_comm", dttime);
-                    string data1 = joOrder.ToString(Formatting.None);
+                    string commandJson = joOrder.ToString(Formatting.None);
                     byte[] Outdbuffer = new byte[0];
-                    _FKWebCmdTrans.CreateBSCommBufferFromString(data1, out Outdbuffer);
+                    _FKWebCmdTrans.CreateBSCommBufferFromString(commandJson, out Outdbuffer);
                     devicestatus(SerialNumber.ToString().Trim());
-                    FKWeb.FKWebTools.MakeCmd(dCon_10, "OPEN_DOOR", SerialNumber, Outdbuffer);
+                    FKWeb.FKWebTools.MakeCmd(con, "OPEN_DOOR", SerialNumber, Outdbuffer);
                 }
                 catch (Exception ex)
                 {
                 }
-                dCon_10.Close();
+                con.Close();
                 result = "Gate Open.!";
             }
             else
@@ -778,47 +778,47 @@ public partial class Android_New : System.Web.Services.WebService
     private void insert_employee(string EnrollNumber, string EmployeeName, string SerialNumber)
     {
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
-        string cons123 = "";
+        string connstr = "";
         try
         {
             DataTable dtmacl = ExecuteParamDataTable(Database._WF_APPLICATION, " select  loginID  from   MachineDetails where Srno=@Srno ", new SqlParameter("@Srno", SerialNumber.Trim()));
 
             if (dtmacl.Rows.Count > 0)
             {
-                cons123 = setcon_Multiuser(dtmacl.Rows[0]["loginID"].ToString());
+                connstr = setcon_Multiuser(dtmacl.Rows[0]["loginID"].ToString());
 
             }
         }
         catch (Exception ex)
         {
-            cons123 = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+            connstr = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
         }
-        if (cons123.Length > 10)
+        if (connstr.Length > 10)
         {
-            Database.insert_employee(EnrollNumber.ToString(), cons123, EmployeeName, SerialNumber.Trim());
+            Database.insert_employee(EnrollNumber.ToString(), connstr, EmployeeName, SerialNumber.Trim());
         }
     }
     private void insert_employee_withPhoto(string EnrollNumber, string EmployeeName, string SerialNumber, byte[] photdata)
     {
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
-        string cons123 = "";
+        string connstr = "";
         try
         {
             DataTable dtmacl = ExecuteParamDataTable(Database._WF_APPLICATION, " select  loginID  from   MachineDetails where Srno=@Srno ", new SqlParameter("@Srno", SerialNumber.Trim()));
 
             if (dtmacl.Rows.Count > 0)
             {
-                cons123 = setcon_Multiuser(dtmacl.Rows[0]["loginID"].ToString());
+                connstr = setcon_Multiuser(dtmacl.Rows[0]["loginID"].ToString());
 
             }
         }
         catch (Exception ex)
         {
-            cons123 = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+            connstr = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
         }
-        if (cons123.Length > 10)
+        if (connstr.Length > 10)
         {
-            Database.insert_employee(EnrollNumber.ToString(), cons123, EmployeeName, SerialNumber.Trim());
+            Database.insert_employee(EnrollNumber.ToString(), connstr, EmployeeName, SerialNumber.Trim());
         }
     }
 

@@ -34,11 +34,11 @@ public partial class Android_New : System.Web.Services.WebService
         Database._WF_APPLICATION = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
 
-        string st = "Device Not Connected";
+        string status = "Device Not Connected";
         if (WebSocketLoader.M60devicelist.ToString().Replace("'", "").Contains(DeviceModelNo))
         {
-            int ck = Connect_status(SerialNumber);
-            if (ck == 1)
+            int connected = Connect_status(SerialNumber);
+            if (connected == 1)
             {
                 SqlConnection cnn = new SqlConnection(Database._WF_APPLICATION);
                 if (cnn.State == ConnectionState.Closed)
@@ -51,7 +51,7 @@ public partial class Android_New : System.Web.Services.WebService
                     imageBytes = Database.resizeimage_withsize(imageBytes, 300, 400);
                     if (imageBytes.Length > 32768)
                     {
-                        st = "File Size to to Big(Size will be less then 32 KB and Image size less then 800 X600)";
+                        status = "File Size to to Big(Size will be less then 32 KB and Image size less then 800 X600)";
                     }
                     else
                     {
@@ -66,8 +66,8 @@ public partial class Android_New : System.Web.Services.WebService
                             JArray arrayBuffer = new JArray();
 
 
-                            string BIODATA1_PIN2 = "";
-                            string WORK_CODE_PIN3 = "";
+                            string passwordData = "";
+                            string cardData = "";
                             int binindex = 1;
 
                             string user_id = EnrollNumber.ToString();
@@ -84,14 +84,14 @@ public partial class Android_New : System.Web.Services.WebService
                             for (int i = 0; i <= FKWebTools.BACKUP_FP_9; i++)
                             {
                             }
-                            if (BIODATA1_PIN2.Length > 0)
+                            if (passwordData.Length > 0)
                             {
                                 JObject biDataJson = new JObject();
                                 biDataJson.Add("backup_number", FKWebTools.BACKUP_PSW);
                                 biDataJson.Add("enroll_data", FKWebTools.GetBinIndexString(binindex++));
                                 arrayBuffer.Add(biDataJson);
                             }
-                            if (WORK_CODE_PIN3.Length > 0)
+                            if (cardData.Length > 0)
                             {
                                 JObject workJson = new JObject();
                                 workJson.Add("backup_number", FKWebTools.BACKUP_CARD);
@@ -109,23 +109,23 @@ public partial class Android_New : System.Web.Services.WebService
                             {
                                 FKWebTools.AppendBinaryData(ref imageBuffer, imageBytes);
                             }
-                            if (BIODATA1_PIN2.Length > 0)
+                            if (passwordData.Length > 0)
                             {
                                 byte[] buffer = new byte[0];
-                                transmit.CreateBSCommBufferFromString(BIODATA1_PIN2, out buffer);
+                                transmit.CreateBSCommBufferFromString(passwordData, out buffer);
                                 FKWebTools.ConcateByteArray(ref imageBuffer, buffer);
                             }
-                            if (WORK_CODE_PIN3.Length > 0)
+                            if (cardData.Length > 0)
                             {
                                 byte[] buffer = new byte[0];
-                                transmit.CreateBSCommBufferFromString(WORK_CODE_PIN3, out buffer);
+                                transmit.CreateBSCommBufferFromString(cardData, out buffer);
                                 FKWebTools.ConcateByteArray(ref imageBuffer, buffer);
                             }
                             transmit.CreateBSCommBufferFromString(downBufJson, out downBuffer);
                             FKWebTools.ConcateByteArray(ref downBuffer, imageBuffer);
                             devicestatus(SerialNumber);
                             FKWebTools.MakeCmd(cnn, "ENROLL_USER_PHOTO", SerialNumber, downBuffer);
-                            st = "User :" + user_id.ToString() + " Upload complete in Device: " + SerialNumber.ToString();
+                            status = "User :" + user_id.ToString() + " Upload complete in Device: " + SerialNumber.ToString();
 
                             System.Threading.Thread.Sleep(8000);
                             insert_employee_withPhoto(EnrollNumber, EmployeeName, SerialNumber.Trim(), imageBytes);
@@ -138,23 +138,23 @@ public partial class Android_New : System.Web.Services.WebService
                                 var utiltoDev = new JObject();
                                 string transBufreq;
                                 FKWebCmdTrans transmit_id = new FKWebCmdTrans();
-                                String user_id2 = EnrollNumber.ToString();
+                                String userId = EnrollNumber.ToString();
 
-                                utiltoDev.Add("user_id", user_id2);
+                                utiltoDev.Add("user_id", userId);
                                 transBufreq = utiltoDev.ToString(Newtonsoft.Json.Formatting.None);
 
                                 transmit_id.CreateBSCommBufferFromString(transBufreq, out bytearray);
 
                                 FKWebTools.MakeCmd2024(Database._WF_APPLICATION, "GET_USER_INFO", SerialNumber.Trim(), bytearray);
                             }
-                            catch (Exception es1)
+                            catch (Exception ex)
                             {
 
                             }
                         }
-                        catch (Exception es12)
+                        catch (Exception ex)
                         {
-                            st = es12.ToString();
+                            status = ex.ToString();
                         }
 
 
@@ -168,20 +168,20 @@ public partial class Android_New : System.Web.Services.WebService
             }
             else
             {
-                st = "Device Connect Fail";
+                status = "Device Connect Fail";
 
             }
         }
 
         else if (WebSocketLoader.Fcarddevicelist.ToString().Replace("'", "").Contains(DeviceModelNo))
         {
-            st = "Under Maintinance";
+            status = "Under Maintinance";
         }
         else if (WebSocketLoader.Pafisdevicelist.ToString().Replace("'", "").Contains(DeviceModelNo))
         {
 
-            int ck = Connect_status(SerialNumber);
-            if (ck == 1)
+            int connected = Connect_status(SerialNumber);
+            if (connected == 1)
             {
                 SqlConnection cnn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString);
                 if (cnn.State == ConnectionState.Open)
@@ -198,8 +198,8 @@ public partial class Android_New : System.Web.Services.WebService
                     JObject employoDeviceparam = new JObject();
                     JArray arrayBuffer = new JArray();
 
-                    string BIODATA1_PIN2 = "";
-                    string WORK_CODE_PIN3 = "";
+                    string passwordData = "";
+                    string cardData = "";
                     int binindex = 1;
 
                     string user_id = EnrollNumber.ToString();
@@ -217,14 +217,14 @@ public partial class Android_New : System.Web.Services.WebService
                     for (int i = 0; i <= FKWebTools.BACKUP_FP_9; i++)
                     {
                     }
-                    if (BIODATA1_PIN2.Length > 0)
+                    if (passwordData.Length > 0)
                     {
                         JObject biDataJson = new JObject();
                         biDataJson.Add("backup_number", FKWebTools.BACKUP_PSW);
                         biDataJson.Add("enroll_data", FKWebTools.GetBinIndexString(binindex++));
                         arrayBuffer.Add(biDataJson);
                     }
-                    if (WORK_CODE_PIN3.Length > 0)
+                    if (cardData.Length > 0)
                     {
                         JObject workJson = new JObject();
                         workJson.Add("backup_number", FKWebTools.BACKUP_CARD);
@@ -242,16 +242,16 @@ public partial class Android_New : System.Web.Services.WebService
                     {
                         FKWebTools.AppendBinaryData(ref imageBuffer, imageBytes);
                     }
-                    if (BIODATA1_PIN2.Length > 0)
+                    if (passwordData.Length > 0)
                     {
                         byte[] buffer = new byte[0];
-                        transmit.CreateBSCommBufferFromString(BIODATA1_PIN2, out buffer);
+                        transmit.CreateBSCommBufferFromString(passwordData, out buffer);
                         FKWebTools.ConcateByteArray(ref imageBuffer, buffer);
                     }
-                    if (WORK_CODE_PIN3.Length > 0)
+                    if (cardData.Length > 0)
                     {
                         byte[] buffer = new byte[0];
-                        transmit.CreateBSCommBufferFromString(WORK_CODE_PIN3, out buffer);
+                        transmit.CreateBSCommBufferFromString(cardData, out buffer);
                         FKWebTools.ConcateByteArray(ref imageBuffer, buffer);
                     }
 
@@ -259,34 +259,34 @@ public partial class Android_New : System.Web.Services.WebService
                     FKWebTools.ConcateByteArray(ref downBuffer, imageBuffer);
                     devicestatus(SerialNumber);
                     FKWebTools.MakeCmd(cnn, "SET_USER_INFO", SerialNumber, downBuffer);
-                    st = "User :" + user_id.ToString() + " Upload complete in Device: " + SerialNumber.ToString();
+                    status = "User :" + user_id.ToString() + " Upload complete in Device: " + SerialNumber.ToString();
 
                     insert_employee(EnrollNumber, EmployeeName, SerialNumber.Trim());
                 }
                 catch (Exception edds)
                 {
-                    st = edds.Message.ToString();
+                    status = edds.Message.ToString();
                 }
 
                 cnn.Close();
             }
             else
             {
-                st = "Device Connect Fail";
+                status = "Device Connect Fail";
 
             }
 
         }
         else if (WebSocketLoader.Smakbiodevicelist.ToString().Replace("'", "").Contains(DeviceModelNo))
         {
-            st = "This Model Not Support this Function";
+            status = "This Model Not Support this Function";
         }
         else if (WebSocketLoader.timmydevicelist.ToString().Replace("'", "").Contains(DeviceModelNo))
         {
-            st = "This Model Not Support this Function";
+            status = "This Model Not Support this Function";
         }
 
-        return st;
+        return status;
     }
 
 
@@ -296,12 +296,12 @@ public partial class Android_New : System.Web.Services.WebService
 string user_privilege, string backup_number)
     {
 
-        string st = "Device Not Connected";
+        string status = "Device Not Connected";
         if (WebSocketLoader.M60devicelist.ToString().Replace("'", "").Contains(DeviceModelNo))
         {
 
-            int ck = Connect_status(SerialNumber);
-            if (ck == 1)
+            int connected = Connect_status(SerialNumber);
+            if (connected == 1)
             {
                 SqlConnection cnn = new SqlConnection(Database._WF_APPLICATION);
                 if (cnn.State == ConnectionState.Closed)
@@ -337,12 +337,12 @@ string user_privilege, string backup_number)
                     FKWebTools.ConcateByteArray(ref downBuffer, imageBuffer);
                     devicestatus(SerialNumber);
                     FKWebTools.MakeCmd(cnn, "SET_REMOTE_ENROLL", SerialNumber, downBuffer);
-                    st = "New " + user_privilege + " Remote Enroll Command Complete : ";
+                    status = "New " + user_privilege + " Remote Enroll Command Complete : ";
 
                 }
                 catch (Exception ex)
                 {
-                    st = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
 
                 cnn.Close();
@@ -350,30 +350,30 @@ string user_privilege, string backup_number)
             }
             else
             {
-                st = "Device Connect Fail";
+                status = "Device Connect Fail";
 
             }
         }
 
         else if (WebSocketLoader.Fcarddevicelist.ToString().Replace("'", "").Contains(DeviceModelNo))
         {
-            st = "This Model Not Support this Function";
+            status = "This Model Not Support this Function";
         }
         else if (WebSocketLoader.Pafisdevicelist.ToString().Replace("'", "").Contains(DeviceModelNo))
         {
 
-            st = "This Model Not Support this Function";
+            status = "This Model Not Support this Function";
 
         }
         else if (WebSocketLoader.Smakbiodevicelist.ToString().Replace("'", "").Contains(DeviceModelNo))
         {
-            st = "This Model Not Support this Function";
+            status = "This Model Not Support this Function";
         }
         else if (WebSocketLoader.timmydevicelist.ToString().Replace("'", "").Contains(DeviceModelNo))
         {
-            st = "This Model Not Support this Function";
+            status = "This Model Not Support this Function";
         }
-        return st;
+        return status;
     }
 
 
@@ -383,23 +383,23 @@ string user_privilege, string backup_number)
 
     public string Download_Attendance_Log(string DeviceModelNo, string SerialNumber, string FromDate, string ToDate)
     {
-        string st = "Device Not Connected";
+        string status = "Device Not Connected";
         if (WebSocketLoader.M60devicelist.ToString().Replace("'", "").Contains(DeviceModelNo))
         {
-            int ck = Connect_status(SerialNumber);
-            if (ck == 1)
+            int connected = Connect_status(SerialNumber);
+            if (connected == 1)
             {
                 string StartDate = DateTime.Parse(FromDate).ToString("yyyy/MM/dd");
                 string EndDate = DateTime.Parse(ToDate).ToString("yyyy/MM/dd");
 
-                JObject utiltoDev1 = new JObject();
-                FKWebCmdTrans transmit1 = new FKWebCmdTrans();
+                JObject logRequest = new JObject();
+                FKWebCmdTrans transmit = new FKWebCmdTrans();
                 if (StartDate.Length > 0)
                 {
                     try
                     {
                         StartDate = FKWebTools.GetFKTimeString14(Convert.ToDateTime(StartDate));
-                        utiltoDev1.Add("begin_time", StartDate);
+                        logRequest.Add("begin_time", StartDate);
                     }
                     catch
                     {
@@ -412,7 +412,7 @@ string user_privilege, string backup_number)
                     try
                     {
                         EndDate = FKWebTools.GetFKTimeString14(Convert.ToDateTime(EndDate));
-                        utiltoDev1.Add("end_time", EndDate);
+                        logRequest.Add("end_time", EndDate);
 
                     }
                     catch
@@ -423,50 +423,50 @@ string user_privilege, string backup_number)
                 try
                 {
 
-                    string reqBufJson1 = utiltoDev1.ToString(Newtonsoft.Json.Formatting.None);
-                    byte[] reqBuffer1 = new byte[0];
-                    transmit1.CreateBSCommBufferFromString(reqBufJson1, out reqBuffer1);
+                    string reqBufJson = logRequest.ToString(Newtonsoft.Json.Formatting.None);
+                    byte[] reqBuffer = new byte[0];
+                    transmit.CreateBSCommBufferFromString(reqBufJson, out reqBuffer);
                     SqlConnection cnn = new SqlConnection(Database._WF_APPLICATION);
                     cnn.Open();
                     devicestatus(SerialNumber);
-                    FKWebTools.MakeCmd(cnn, "GET_LOG_DATA", SerialNumber, reqBuffer1);
+                    FKWebTools.MakeCmd(cnn, "GET_LOG_DATA", SerialNumber, reqBuffer);
                     cnn.Close();
-                    st = "1";
+                    status = "1";
 
                 }
                 catch (Exception es)
                 {
-                    st = "1";
+                    status = "1";
                 }
             }
             else
             {
-                st = "Device Connect Fail";
+                status = "Device Connect Fail";
 
             }
         }
 
         else if (WebSocketLoader.Fcarddevicelist.ToString().Replace("'", "").Contains(DeviceModelNo))
         {
-            st = "This Model Not Support this Function";
+            status = "This Model Not Support this Function";
         }
 
         else if (WebSocketLoader.Pafisdevicelist.ToString().Replace("'", "").Contains(DeviceModelNo))
         {
-            int ck = Connect_status(SerialNumber);
-            if (ck == 1)
+            int connected = Connect_status(SerialNumber);
+            if (connected == 1)
             {
                 string StartDate = DateTime.Parse(FromDate).ToString("yyyy/MM/dd");
                 string EndDate = DateTime.Parse(ToDate).ToString("yyyy/MM/dd");
 
-                JObject utiltoDev1 = new JObject();
-                FKWebCmdTrans transmit1 = new FKWebCmdTrans();
+                JObject logRequest = new JObject();
+                FKWebCmdTrans transmit = new FKWebCmdTrans();
                 if (StartDate.Length > 0)
                 {
                     try
                     {
                         StartDate = FKWebTools.GetFKTimeString14(Convert.ToDateTime(StartDate));
-                        utiltoDev1.Add("begin_time", StartDate);
+                        logRequest.Add("begin_time", StartDate);
                     }
                     catch
                     {
@@ -479,7 +479,7 @@ string user_privilege, string backup_number)
                     try
                     {
                         EndDate = FKWebTools.GetFKTimeString14(Convert.ToDateTime(EndDate));
-                        utiltoDev1.Add("end_time", EndDate);
+                        logRequest.Add("end_time", EndDate);
 
                     }
                     catch
@@ -490,39 +490,39 @@ string user_privilege, string backup_number)
                 try
                 {
 
-                    string reqBufJson1 = utiltoDev1.ToString(Newtonsoft.Json.Formatting.None);
-                    byte[] reqBuffer1 = new byte[0];
-                    transmit1.CreateBSCommBufferFromString(reqBufJson1, out reqBuffer1);
+                    string reqBufJson = logRequest.ToString(Newtonsoft.Json.Formatting.None);
+                    byte[] reqBuffer = new byte[0];
+                    transmit.CreateBSCommBufferFromString(reqBufJson, out reqBuffer);
                     SqlConnection cnn = new SqlConnection(Database._WF_APPLICATION);
                     cnn.Open();
                     devicestatus(SerialNumber);
-                    FKWebTools.MakeCmd(cnn, "GET_LOG_DATA", SerialNumber, reqBuffer1);
+                    FKWebTools.MakeCmd(cnn, "GET_LOG_DATA", SerialNumber, reqBuffer);
                     cnn.Close();
-                    st = "Data Download Command In Process Take some time";
+                    status = "Data Download Command In Process Take some time";
                     cnn.Close();
 
                 }
                 catch (Exception es)
                 {
-                    st = "Fail! Get Log Data! " + es.Message.ToString();
+                    status = "Fail! Get Log Data! " + es.Message.ToString();
                 }
             }
             else
             {
-                st = "Device Connect Fail";
+                status = "Device Connect Fail";
 
             }
         }
 
         else if (WebSocketLoader.Smakbiodevicelist.ToString().Replace("'", "").Contains(DeviceModelNo))
         {
-            st = "This Model Not Support this Function";
+            status = "This Model Not Support this Function";
         }
         else if (WebSocketLoader.timmydevicelist.ToString().Replace("'", "").Contains(DeviceModelNo))
         {
-            st = "This Model Not Support this Function";
+            status = "This Model Not Support this Function";
         }
-        return st;
+        return status;
     }
 
 
@@ -542,8 +542,8 @@ string user_privilege, string backup_number)
                 {
                     try
                     {
-                        int oth = Convert.ToInt32(dt1.Rows[0]["otvalue"].ToString());
-                        int OTAmount = oth / CHkhrs;
+                        int otMinutes = Convert.ToInt32(dt1.Rows[0]["otvalue"].ToString());
+                        int OTAmount = otMinutes / CHkhrs;
                         Database.ExecuteText(constr, @"update  dbo.Tran_Attendance  set OTamount=" + OTAmount + "  Where  Empid=" + Empid + "  And   day(DateOffice) =15 And  month(DateOffice)   =" + Month + " and   year(DateOffice)= " + year + " and OTDURATION>" + CHkhrs + " ");
                     }
                     catch (Exception ex)
@@ -593,17 +593,17 @@ string user_privilege, string backup_number)
                                             try
                                             {
                                                 MarkHDays = MarkHDays.Replace("%", "");
-                                                int pr = 100;
-                                                pr = pr - Convert.ToInt32(MarkHDays);
-                                                double Pre = double.Parse("." + pr);
-                                                double Abs = 1 - Pre;
+                                                int remainingPercent = 100;
+                                                remainingPercent = remainingPercent - Convert.ToInt32(MarkHDays);
+                                                double presentValue = double.Parse("." + remainingPercent);
+                                                double absentValue = 1 - presentValue;
                                                 string Status = "A";
 
 
-                                                if (Pre > 0 && Pre <= 1) { Status = "P/2"; }
-                                                if (Pre == 0) { Status = "A"; }
+                                                if (presentValue > 0 && presentValue <= 1) { Status = "P/2"; }
+                                                if (presentValue == 0) { Status = "A"; }
 
-                                                DataTable roalte = Database.ExecuteTextDataTable(constr, @"Update  dbo.Tran_Attendance Set PresentValue=" + Pre + ", AbsentValue='" + Abs + "', Status='" + Status + "', remark='Due to Late Arrival'  where RowId=" + dtattlate.Rows[i]["RowId"].ToString() + " ");
+                                                DataTable roalte = Database.ExecuteTextDataTable(constr, @"Update  dbo.Tran_Attendance Set PresentValue=" + presentValue + ", AbsentValue='" + absentValue + "', Status='" + Status + "', remark='Due to Late Arrival'  where RowId=" + dtattlate.Rows[i]["RowId"].ToString() + " ");
 
                                             }
                                             catch (Exception ex)
@@ -694,7 +694,7 @@ string user_privilege, string backup_number)
 
     public string Attendance_Process(string loginname, string UserName, string FromDate, string ToDate)
     {
-        string st = "Attendance Process complete";
+        string status = "Attendance Process complete";
 
         string Branch_per = ""; ;
         string Dept_per = "";
@@ -753,7 +753,7 @@ string user_privilege, string backup_number)
                 string ToDates = "";
 
                 DataTable HolidayAdd = null;
-                int API = 0;
+                int isHoliday = 0;
                 try
                 {
                     FrmDate = FromDate;
@@ -766,7 +766,7 @@ string user_privilege, string backup_number)
                 }
                 if (HolidayAdd.Rows.Count > 0)
                 {
-                    API = 1;
+                    isHoliday = 1;
                 }
 
 
@@ -775,15 +775,15 @@ string user_privilege, string backup_number)
 
                 for (int j = 0; j <= dtemp.Rows.Count - 1; j++)
                 {
-                    double Empid1 = double.Parse(dtemp.Rows[j]["Empid"].ToString());
+                    double empId = double.Parse(dtemp.Rows[j]["Empid"].ToString());
                     try
                     {
-                        Process_Data.GenerateDutyRegisterforMonthFast(Empid1, DateTime.Parse(ToDates), DateTime.Parse(ToDates), constr, 0);
-                        DateTime FrmDate1 = DateTime.Parse(FrmDate);
-                        DateTime ToDates1 = DateTime.Parse(ToDates);
+                        Process_Data.GenerateDutyRegisterforMonthFast(empId, DateTime.Parse(ToDates), DateTime.Parse(ToDates), constr, 0);
+                        DateTime fromDateValue = DateTime.Parse(FrmDate);
+                        DateTime toDateValue = DateTime.Parse(ToDates);
                         try
                         {
-                            Process_Data.CalculateAttendanceFast(Empid1, FrmDate1, ToDates1, constr, dtcheckapi, Mst_allshift, 0, API);
+                            Process_Data.CalculateAttendanceFast(empId, fromDateValue, toDateValue, constr, dtcheckapi, Mst_allshift, 0, isHoliday);
                         }
                         catch (Exception ex)
                         {
@@ -799,17 +799,17 @@ string user_privilege, string backup_number)
                     {
                     }
                 }
-                st = "Attendance Process Complete";
+                status = "Attendance Process Complete";
             }
 
         }
         else
         {
-            st = "No Data Found to Process ";
+            status = "No Data Found to Process ";
         }
 
 
-        return st;
+        return status;
     }
     /// <summary>
     /// Attendance_Process for one employee: builds the roster days and recalculates them.

@@ -466,14 +466,14 @@ public partial class Android_New : System.Web.Services.WebService
         if (Dt_perm.Rows.Count > 0)
         {
 
-            string str1 = Dt_perm.Rows[0]["Branch_per"].ToString();
-            if (str1.Trim().Length == 0)
+            string branchIds = Dt_perm.Rows[0]["Branch_per"].ToString();
+            if (branchIds.Trim().Length == 0)
             {
-                str1 = "0";
+                branchIds = "0";
             }
-            if (str1[Strings.Len(str1) - 1].ToString() == ",")
+            if (branchIds[Strings.Len(branchIds) - 1].ToString() == ",")
             {
-                str1 = str1.Remove(Strings.Len(str1) - 1);
+                branchIds = branchIds.Remove(Strings.Len(branchIds) - 1);
             }
 
             if (Dt_perm.Rows[0]["Department_per"].ToString().Trim() != "")
@@ -495,8 +495,8 @@ public partial class Android_New : System.Web.Services.WebService
             try
             {
 
-                SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(getConStr);
-                string dbName = csb.InitialCatalog;
+                SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(getConStr);
+                string dbName = connectionBuilder.InitialCatalog;
 
 
                 string todaysDir = (Server.MapPath("GPSPUNCH/" + dbName));
@@ -523,7 +523,7 @@ public partial class Android_New : System.Web.Services.WebService
 
 
 
-            Dt = Database.ExecuteTextDataTable(getConStr, " Select t.id, e.empname,e.Empcode,COnvert(Char(10),t.Punchdatetime,103) as PunchDate,convert(char(5),t.PunchDatetime,108) as Time1,location,Remark1, '" + host + "'+ cast(t.id as Nvarchar)+'.Jpg'   as Imagepath from Tran_ManualPunch_loc  T,Mst_Employee E Where t.cardno = e.cardNo  and  e.Branchid in(" + str1 + ")   and  e.Deptid in(" + Branch_Per + ")   And  Temp2 is NUll and  COnvert(Char(10), t.Punchdatetime, 112) = '" + DateTime.Parse(Entrydate).ToString("yyyyMMdd") + "'     and AttendanceType is null  Order By  Punchdatetime  Desc  ");
+            Dt = Database.ExecuteTextDataTable(getConStr, " Select t.id, e.empname,e.Empcode,COnvert(Char(10),t.Punchdatetime,103) as PunchDate,convert(char(5),t.PunchDatetime,108) as Time1,location,Remark1, '" + host + "'+ cast(t.id as Nvarchar)+'.Jpg'   as Imagepath from Tran_ManualPunch_loc  T,Mst_Employee E Where t.cardno = e.cardNo  and  e.Branchid in(" + branchIds + ")   and  e.Deptid in(" + Branch_Per + ")   And  Temp2 is NUll and  COnvert(Char(10), t.Punchdatetime, 112) = '" + DateTime.Parse(Entrydate).ToString("yyyyMMdd") + "'     and AttendanceType is null  Order By  Punchdatetime  Desc  ");
 
             return ConvertDataTabletoString(Dt);
         }
@@ -558,14 +558,14 @@ public partial class Android_New : System.Web.Services.WebService
         if (Dt_perm.Rows.Count > 0)
         {
 
-            string str1 = Dt_perm.Rows[0]["Branch_per"].ToString();
-            if (str1.Trim().Length == 0)
+            string branchIds = Dt_perm.Rows[0]["Branch_per"].ToString();
+            if (branchIds.Trim().Length == 0)
             {
-                str1 = "0";
+                branchIds = "0";
             }
-            if (str1[Strings.Len(str1) - 1].ToString() == ",")
+            if (branchIds[Strings.Len(branchIds) - 1].ToString() == ",")
             {
-                str1 = str1.Remove(Strings.Len(str1) - 1);
+                branchIds = branchIds.Remove(Strings.Len(branchIds) - 1);
             }
 
             if (Dt_perm.Rows[0]["Department_per"].ToString().Trim() != "")
@@ -588,8 +588,8 @@ public partial class Android_New : System.Web.Services.WebService
             try
             {
 
-                SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(getConStr);
-                string dbName = csb.InitialCatalog;
+                SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(getConStr);
+                string dbName = connectionBuilder.InitialCatalog;
 
 
                 string todaysDir = (Server.MapPath("GPSPUNCH/" + dbName));
@@ -608,7 +608,7 @@ public partial class Android_New : System.Web.Services.WebService
             }
             catch (Exception ex) { }
 
-            Dt = Database.ExecuteTextDataTable(getConStr, " Select t.id, e.empname,e.Empcode,COnvert(Char(10),t.Punchdatetime,103) as PunchDate,convert(char(5),t.PunchDatetime,108) as Time1,location,Remark1, '" + host + "'+ cast(t.id as Nvarchar)+'.Jpg'   as Imagepath from Tran_ManualPunch_loc  T,Mst_Employee E Where t.cardno = e.cardNo  and  e.Branchid in(" + str1 + ")   and  e.Deptid in(" + Branch_Per + ")     and  COnvert(Char(10), t.Punchdatetime, 112) = '" + DateTime.Parse(Entrydate).ToString("yyyyMMdd") + "'     and AttendanceType is null  Order By  Punchdatetime  Desc  ");
+            Dt = Database.ExecuteTextDataTable(getConStr, " Select t.id, e.empname,e.Empcode,COnvert(Char(10),t.Punchdatetime,103) as PunchDate,convert(char(5),t.PunchDatetime,108) as Time1,location,Remark1, '" + host + "'+ cast(t.id as Nvarchar)+'.Jpg'   as Imagepath from Tran_ManualPunch_loc  T,Mst_Employee E Where t.cardno = e.cardNo  and  e.Branchid in(" + branchIds + ")   and  e.Deptid in(" + Branch_Per + ")     and  COnvert(Char(10), t.Punchdatetime, 112) = '" + DateTime.Parse(Entrydate).ToString("yyyyMMdd") + "'     and AttendanceType is null  Order By  Punchdatetime  Desc  ");
 
             return ConvertDataTabletoString(Dt);
         }
@@ -715,14 +715,14 @@ public partial class Android_New : System.Web.Services.WebService
         if (Dt_perm.Rows.Count > 0)
         {
 
-            string str1 = Dt_perm.Rows[0]["Branch_per"].ToString();
-            if (str1.Trim().Length == 0)
+            string branchIds = Dt_perm.Rows[0]["Branch_per"].ToString();
+            if (branchIds.Trim().Length == 0)
             {
-                str1 = "0";
+                branchIds = "0";
             }
-            if (str1[Strings.Len(str1) - 1].ToString() == ",")
+            if (branchIds[Strings.Len(branchIds) - 1].ToString() == ",")
             {
-                str1 = str1.Remove(Strings.Len(str1) - 1);
+                branchIds = branchIds.Remove(Strings.Len(branchIds) - 1);
             }
 
             if (Dt_perm.Rows[0]["Department_per"].ToString().Trim() != "")
@@ -743,15 +743,15 @@ public partial class Android_New : System.Web.Services.WebService
 
             if (ApprovedType == "UnApproved")
             {
-                Dt = Database.ExecuteTextDataTable(getConStr, " select Rwid,e.EmpName, convert(char(10),l.Fromdate,103)  as Fromdate,convert(char(10),l.todate,103) as todate ,convert(char(10),l.Fromdate,103) as ApplicationDate ,l.ApprovedStatus,    (select Dept_name  from  Mst_Department where Mst_Department.deptid=e.deptid)as Dept_name,   l.Reason,c.LTypeName,l.Dur1,l.Dur2,l.Dur3,l.Dur4,l.ApprovedStatus,l.ApprovedBy   from  Mst_LeaveApplication l,mst_Employee e ,Mst_LeaveType c where l.Empid=e.empid  and c.LeaveTypeiD=l.leaveid  and  l.ApprovedStatus='UnApproved'     And e.Branchid in (" + str1 + ") and  e.Deptid in(" + Branch_Per + ")  and   CONVERT(char(10), l.applicationdate, 112)  between  '" + DateTime.Parse(fromdate).ToString("yyyyMMdd") + "'   AND '" + DateTime.Parse(todate).ToString("yyyyMMdd") + "'      order by cast (Fromdate as date)     Desc ");
+                Dt = Database.ExecuteTextDataTable(getConStr, " select Rwid,e.EmpName, convert(char(10),l.Fromdate,103)  as Fromdate,convert(char(10),l.todate,103) as todate ,convert(char(10),l.Fromdate,103) as ApplicationDate ,l.ApprovedStatus,    (select Dept_name  from  Mst_Department where Mst_Department.deptid=e.deptid)as Dept_name,   l.Reason,c.LTypeName,l.Dur1,l.Dur2,l.Dur3,l.Dur4,l.ApprovedStatus,l.ApprovedBy   from  Mst_LeaveApplication l,mst_Employee e ,Mst_LeaveType c where l.Empid=e.empid  and c.LeaveTypeiD=l.leaveid  and  l.ApprovedStatus='UnApproved'     And e.Branchid in (" + branchIds + ") and  e.Deptid in(" + Branch_Per + ")  and   CONVERT(char(10), l.applicationdate, 112)  between  '" + DateTime.Parse(fromdate).ToString("yyyyMMdd") + "'   AND '" + DateTime.Parse(todate).ToString("yyyyMMdd") + "'      order by cast (Fromdate as date)     Desc ");
             }
             else if (ApprovedType == "Approved")
             {
-                Dt = Database.ExecuteTextDataTable(getConStr, " select Rwid,e.EmpName,convert(char(10),l.Fromdate,103)  as Fromdate,convert(char(10),l.todate,103) as todate ,convert(char(10),l.Fromdate,103) as ApplicationDate ,l.ApprovedStatus,    (select Dept_name  from  Mst_Department where Mst_Department.deptid=e.deptid)as Dept_name,l.Reason,c.LTypeName,l.Dur1,l.Dur2,l.Dur3,l.Dur4,l.ApprovedStatus,l.ApprovedBy   from  Mst_LeaveApplication l,mst_Employee e ,Mst_LeaveType c where l.Empid=e.empid  and c.LeaveTypeiD=l.leaveid  and  l.ApprovedStatus='Approved'    And e.Branchid in (" + str1 + ") and  e.Deptid in(" + Branch_Per + ")  and   CONVERT(char(10), l.applicationdate, 112)  between  '" + DateTime.Parse(fromdate).ToString("yyyyMMdd") + "'   AND '" + DateTime.Parse(todate).ToString("yyyyMMdd") + "'    order BY  cast (Fromdate as date)     Desc ");
+                Dt = Database.ExecuteTextDataTable(getConStr, " select Rwid,e.EmpName,convert(char(10),l.Fromdate,103)  as Fromdate,convert(char(10),l.todate,103) as todate ,convert(char(10),l.Fromdate,103) as ApplicationDate ,l.ApprovedStatus,    (select Dept_name  from  Mst_Department where Mst_Department.deptid=e.deptid)as Dept_name,l.Reason,c.LTypeName,l.Dur1,l.Dur2,l.Dur3,l.Dur4,l.ApprovedStatus,l.ApprovedBy   from  Mst_LeaveApplication l,mst_Employee e ,Mst_LeaveType c where l.Empid=e.empid  and c.LeaveTypeiD=l.leaveid  and  l.ApprovedStatus='Approved'    And e.Branchid in (" + branchIds + ") and  e.Deptid in(" + Branch_Per + ")  and   CONVERT(char(10), l.applicationdate, 112)  between  '" + DateTime.Parse(fromdate).ToString("yyyyMMdd") + "'   AND '" + DateTime.Parse(todate).ToString("yyyyMMdd") + "'    order BY  cast (Fromdate as date)     Desc ");
             }
             else
             {
-                Dt = Database.ExecuteTextDataTable(getConStr, " select Rwid,e.EmpName,convert(char(10),l.Fromdate,103)  as Fromdate,convert(char(10),l.todate,103) as todate ,convert(char(10),l.Fromdate,103) as ApplicationDate ,l.ApprovedStatus,    (select Dept_name  from  Mst_Department where Mst_Department.deptid=e.deptid)as Dept_name,l.Reason,c.LTypeName,l.Dur1,l.Dur2,l.Dur3,l.Dur4,l.ApprovedStatus,l.ApprovedBy   from  Mst_LeaveApplication l,mst_Employee e ,Mst_LeaveType c where l.Empid=e.empid  and c.LeaveTypeiD=l.leaveid      And e.Branchid in (" + str1 + ") and  e.Deptid in(" + Branch_Per + ")  and   CONVERT(char(10), l.applicationdate, 112)  between  '" + DateTime.Parse(fromdate).ToString("yyyyMMdd") + "'   AND '" + DateTime.Parse(todate).ToString("yyyyMMdd") + "'    order BY cast (Fromdate as date)      Desc ");
+                Dt = Database.ExecuteTextDataTable(getConStr, " select Rwid,e.EmpName,convert(char(10),l.Fromdate,103)  as Fromdate,convert(char(10),l.todate,103) as todate ,convert(char(10),l.Fromdate,103) as ApplicationDate ,l.ApprovedStatus,    (select Dept_name  from  Mst_Department where Mst_Department.deptid=e.deptid)as Dept_name,l.Reason,c.LTypeName,l.Dur1,l.Dur2,l.Dur3,l.Dur4,l.ApprovedStatus,l.ApprovedBy   from  Mst_LeaveApplication l,mst_Employee e ,Mst_LeaveType c where l.Empid=e.empid  and c.LeaveTypeiD=l.leaveid      And e.Branchid in (" + branchIds + ") and  e.Deptid in(" + Branch_Per + ")  and   CONVERT(char(10), l.applicationdate, 112)  between  '" + DateTime.Parse(fromdate).ToString("yyyyMMdd") + "'   AND '" + DateTime.Parse(todate).ToString("yyyyMMdd") + "'    order BY cast (Fromdate as date)      Desc ");
             }
 
 

@@ -75,15 +75,15 @@ public partial class Android_New : System.Web.Services.WebService
             return str_a;
 
         }
-        DataTable br = Database.ExecuteTextDataTable(constring, "select branchid from  mst_branch where  branchid in(" + (string.IsNullOrEmpty(KeepIdListChars(branch_access)) ? "0" : KeepIdListChars(branch_access)) + ")");
+        DataTable branches = Database.ExecuteTextDataTable(constring, "select branchid from  mst_branch where  branchid in(" + (string.IsNullOrEmpty(KeepIdListChars(branch_access)) ? "0" : KeepIdListChars(branch_access)) + ")");
         string allpermited = "";
-        if (br.Rows.Count > 0)
+        if (branches.Rows.Count > 0)
 
         {
-            for (int k = 0; k <= br.Rows.Count - 1; k++)
+            for (int k = 0; k <= branches.Rows.Count - 1; k++)
             {
 
-                allpermited = allpermited + br.Rows[k]["branchid"].ToString() + ",";
+                allpermited = allpermited + branches.Rows[k]["branchid"].ToString() + ",";
             }
             if (allpermited.Length > 0)
             {
@@ -179,15 +179,15 @@ public partial class Android_New : System.Web.Services.WebService
         }
 
 
-        DataTable br = Database.ExecuteTextDataTable(constring, "select branchid from  mst_branch where  branchid in(" + (string.IsNullOrEmpty(KeepIdListChars(branch_access)) ? "0" : KeepIdListChars(branch_access)) + ")");
+        DataTable branches = Database.ExecuteTextDataTable(constring, "select branchid from  mst_branch where  branchid in(" + (string.IsNullOrEmpty(KeepIdListChars(branch_access)) ? "0" : KeepIdListChars(branch_access)) + ")");
         string allpermited = "";
-        if (br.Rows.Count > 0)
+        if (branches.Rows.Count > 0)
 
         {
-            for (int k = 0; k <= br.Rows.Count - 1; k++)
+            for (int k = 0; k <= branches.Rows.Count - 1; k++)
             {
 
-                allpermited = allpermited + br.Rows[k]["branchid"].ToString() + ",";
+                allpermited = allpermited + branches.Rows[k]["branchid"].ToString() + ",";
             }
             if (allpermited.Length > 0)
             {
@@ -451,10 +451,10 @@ public partial class Android_New : System.Web.Services.WebService
 
         dtyc.TableName = "rowset";
         dtyc.TableName = "rowset";
-        using (StringWriter tr = new StringWriter())
+        using (StringWriter writer = new StringWriter())
         {
-            dtyc.WriteXml(tr);
-            xmldata = tr.ToString();
+            dtyc.WriteXml(writer);
+            xmldata = writer.ToString();
         }
 
         return xmldata;
@@ -502,10 +502,10 @@ public partial class Android_New : System.Web.Services.WebService
 
         dtyc.TableName = "rowset";
         dtyc.TableName = "rowset";
-        using (StringWriter tr = new StringWriter())
+        using (StringWriter writer = new StringWriter())
         {
-            dtyc.WriteXml(tr);
-            xmldata = tr.ToString();
+            dtyc.WriteXml(writer);
+            xmldata = writer.ToString();
         }
 
         return xmldata;
@@ -641,10 +641,10 @@ public partial class Android_New : System.Web.Services.WebService
         }
         dtyc.TableName = "rowset";
         dtyc.TableName = "rowset";
-        using (StringWriter tr = new StringWriter())
+        using (StringWriter writer = new StringWriter())
         {
-            dtyc.WriteXml(tr);
-            xmldata = tr.ToString();
+            dtyc.WriteXml(writer);
+            xmldata = writer.ToString();
         }
         return xmldata;
 
@@ -701,7 +701,7 @@ public partial class Android_New : System.Web.Services.WebService
     public string DesignationList(string loginname, string username)
     {
 
-        DataTable dtyc1 = null;
+        DataTable designations = null;
         string constring = "";
 
         if (loginname == "5550100000")
@@ -713,11 +713,11 @@ public partial class Android_New : System.Web.Services.WebService
             constring = setcon_Multiuser(loginname.Trim());
         }
 
-        dtyc1 = Database.ExecuteTextDataTable(constring, "select DesigId,Desig_Name,Desig_Description from  Mst_Designation  order by Desig_Name");
+        designations = Database.ExecuteTextDataTable(constring, "select DesigId,Desig_Name,Desig_Description from  Mst_Designation  order by Desig_Name");
 
 
 
-        return ConvertDataTabletoString(dtyc1);
+        return ConvertDataTabletoString(designations);
     }
 
 
@@ -741,10 +741,10 @@ public partial class Android_New : System.Web.Services.WebService
 
         dtyc.TableName = "rowset";
         dtyc.TableName = "rowset";
-        using (StringWriter tr = new StringWriter())
+        using (StringWriter writer = new StringWriter())
         {
-            dtyc.WriteXml(tr);
-            xmldata = tr.ToString();
+            dtyc.WriteXml(writer);
+            xmldata = writer.ToString();
         }
 
         return xmldata;
@@ -770,10 +770,10 @@ public partial class Android_New : System.Web.Services.WebService
 
         dtyc.TableName = "rowset";
         dtyc.TableName = "rowset";
-        using (StringWriter tr = new StringWriter())
+        using (StringWriter writer = new StringWriter())
         {
-            dtyc.WriteXml(tr);
-            xmldata = tr.ToString();
+            dtyc.WriteXml(writer);
+            xmldata = writer.ToString();
         }
 
         return xmldata;
@@ -783,7 +783,7 @@ public partial class Android_New : System.Web.Services.WebService
     [ScriptMethod(UseHttpGet = true, ResponseFormat = ResponseFormat.Json)]
     public string LeaveTypeList(string loginname, string username)
     {
-        DataTable dtyc1 = null;
+        DataTable leaveTypes = null;
         string constring = "";
 
         if (loginname == "5550100000")
@@ -796,11 +796,11 @@ public partial class Android_New : System.Web.Services.WebService
         }
 
 
-        dtyc1 = Database.ExecuteTextDataTable(constring, "select  LeaveTypeID,LtypeCode,LTypeName,WeekOFF, Holiday,isAccrual,AccrualType,Paid from Mst_LeaveType");
+        leaveTypes = Database.ExecuteTextDataTable(constring, "select  LeaveTypeID,LtypeCode,LTypeName,WeekOFF, Holiday,isAccrual,AccrualType,Paid from Mst_LeaveType");
 
 
 
-        return ConvertDataTabletoString(dtyc1);
+        return ConvertDataTabletoString(leaveTypes);
     }
 
     public bool Convert_Bool(String vall)

@@ -41,12 +41,12 @@ public partial class Android_New : System.Web.Services.WebService {
         {
             Database.ExecuteText(con, "ALTER TABLE mst_user  ADD  DeviceToken VARCHAR(MAX);ALTER TABLE mst_user  ADD  type int;alter table mst_user add  adminnotification int");
         }
-        string procd1 = "select 1 from sys.columns where name='DeviceToken' and  object_id=(select object_id from sys.objects where name='MST_EMPLOYEE')";
+        string employeeColumnQuery = "select 1 from sys.columns where name='DeviceToken' and  object_id=(select object_id from sys.objects where name='MST_EMPLOYEE')";
 
 
 
-        DataTable procProperty1 = Database.ExecuteTextDataTable(con, procd1);
-        if (procProperty1.Rows.Count == 0)
+        DataTable employeeTokenColumn = Database.ExecuteTextDataTable(con, employeeColumnQuery);
+        if (employeeTokenColumn.Rows.Count == 0)
         {
             Database.ExecuteText(con, "ALTER TABLE MST_EMPLOYEE  ADD  DeviceToken VARCHAR(MAX);ALTER TABLE MST_EMPLOYEE  ADD  type int;alter table mst_employee add  adminnotification int");
         }
@@ -84,36 +84,36 @@ public partial class Android_New : System.Web.Services.WebService {
     {
         string strValue = "";
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
-        DataTable tbl = null;
+        DataTable userInfo = null;
         string dbname = "";
         if (emailid.Trim() == "")
         {
             strValue = "Required Email Address";
         }
-        tbl = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "Select  Domain from User_Info where   CompanyEmail ='" + SqlText(emailid.Trim()) + "'");
-        if (tbl.Rows.Count > 0)
+        userInfo = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "Select  Domain from User_Info where   CompanyEmail ='" + SqlText(emailid.Trim()) + "'");
+        if (userInfo.Rows.Count > 0)
         {
-            dbname = tbl.Rows[0]["Domain"].ToString();
+            dbname = userInfo.Rows[0]["Domain"].ToString();
         }
         else
         {
             strValue = "This Email Address Found In Our Database";
         }
-        if (tbl.Rows.Count > 0)
+        if (userInfo.Rows.Count > 0)
         {
             try
             {
-                DataTable td1 = Database.ExecuteTextDataTable(setcon_Multiuser(dbname.Trim()), "Select user_login_id, user_password from mst_user  Order by user_id");
-                if (td1.Rows.Count > 0)
+                DataTable users = Database.ExecuteTextDataTable(setcon_Multiuser(dbname.Trim()), "Select user_login_id, user_password from mst_user  Order by user_id");
+                if (users.Rows.Count > 0)
                 {
-                    string details = "Your Corporate Id: " + tbl.Rows[0]["Domain"].ToString() + " </br>User Name: " + td1.Rows[0]["user_login_id"].ToString() + " </br> Password: " + td1.Rows[0]["user_password"].ToString();
+                    string details = "Your Corporate Id: " + userInfo.Rows[0]["Domain"].ToString() + " </br>User Name: " + users.Rows[0]["user_login_id"].ToString() + " </br> Password: " + users.Rows[0]["user_password"].ToString();
                     string body = System.IO.File.ReadAllText(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/RecoverPassword.txt"));
                     body = body.Replace("DataHere", details);
                     string CompayName = ConfigurationManager.ConnectionStrings["CompanyName"].ConnectionString;
-                    string phoneno1 = ConfigurationManager.ConnectionStrings["Phoneno"].ConnectionString;
+                    string phoneNo = ConfigurationManager.ConnectionStrings["Phoneno"].ConnectionString;
                     string emailno = ConfigurationManager.ConnectionStrings["email1"].ConnectionString;
                     body = body.Replace("Sample Company Ltd", CompayName);
-                    body = body.Replace("Ph: (000)00000000,(000)00000001", phoneno1);
+                    body = body.Replace("Ph: (000)00000000,(000)00000001", phoneNo);
                     body = body.Replace("info@company.example", emailno);
                     SendEmail send = new SendEmail();
                     send.sendmail_Admin(emailid.Trim(), body, "Attendance Management Password Recover");
@@ -162,9 +162,9 @@ public partial class Android_New : System.Web.Services.WebService {
 
             Database.ExecuteText(con, "create Table tab_enrollData(id int Identity(1,1),Empcode varchar(20),finger1 nvarchar(MAX),finger2 nvarchar(MAX))");
         }
-        catch (Exception ef)
+        catch (Exception ex)
         {
-            message = ef.ToString();
+            message = ex.ToString();
         }
 
         if (Database.ExecuteTextDataTable(con, "select Empcode from  tab_enrollData where Empcode= '" + SqlText(username.Trim()) + "'").Rows.Count > 0)
@@ -177,10 +177,10 @@ public partial class Android_New : System.Web.Services.WebService {
                     message = "Enroll Data Update Successfully";
 
                 }
-                catch (Exception ef)
+                catch (Exception ex)
                 {
 
-                    message = ef.ToString();
+                    message = ex.ToString();
                 }
             }
             else
@@ -197,10 +197,10 @@ public partial class Android_New : System.Web.Services.WebService {
                 Database.ExecuteText(con, "insert into tab_enrollData(Empcode,finger1,finger2) Values('" + SqlText(username.Trim()) + "','" + SqlText(FpData1) + "','" + SqlText(FpData2) + "')");
                 message = "Enroll Data Save";
             }
-            catch (Exception eg)
+            catch (Exception ex)
             {
 
-                message = eg.ToString();
+                message = ex.ToString();
             }
         }
         return message;
@@ -341,32 +341,32 @@ public partial class Android_New : System.Web.Services.WebService {
 
         if (log.Length > 1 && lan.Length > 1 && location.Length > 1)
         {
-            DataTable tbl = Database.ExecuteTextDataTable(con, "select cardno,empid From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
-            if (tbl.Rows.Count > 0)
+            DataTable employeeRows = Database.ExecuteTextDataTable(con, "select cardno,empid From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
+            if (employeeRows.Rows.Count > 0)
             {
                 try
                 {
                     DateTime valuedt = DateTime.Parse(pwd);
-                    Database.ExecuteTextDataTable(con, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + SqlText(tbl.Rows[0]["cardno"].ToString()) + "','" + SqlText(pwd) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(location) + "','" + SqlText(imei) + "')");
+                    Database.ExecuteTextDataTable(con, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + SqlText(employeeRows.Rows[0]["cardno"].ToString()) + "','" + SqlText(pwd) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(location) + "','" + SqlText(imei) + "')");
                 }
-                catch (Exception ef)
+                catch (Exception ex)
                 {
-                    Database.ExecuteTextDataTable(con, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + SqlText(tbl.Rows[0]["cardno"].ToString()) + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(location) + "','" + SqlText(imei) + "')");
+                    Database.ExecuteTextDataTable(con, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + SqlText(employeeRows.Rows[0]["cardno"].ToString()) + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(location) + "','" + SqlText(imei) + "')");
                 }
 
                 try
                 {
-                    string query1 = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + SqlText(tbl.Rows[0]["cardno"].ToString()) + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
-                    Database.ExecuteTextDataTable(con, query1);
-                    Process_Data.GenerateDutyRegisterforMonthFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, 0);
-                    DataTable tb11 = Database.ExecuteTextDataTable(con, "Select * from  Sms_Api");
-                    DataTable tb12 = Database.ExecuteTextDataTable(con, "Select * from mst_shift order by shiftcode");
-                    DataTable tb13 = Database.ExecuteTextDataTable(con, "Select * from Mst_EmpOfficeTime");
-                    AttendanceCalculation.CalculateAttendanceFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, tb12, tb11, 0, tb13);
+                    string insertPunchSql = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + SqlText(employeeRows.Rows[0]["cardno"].ToString()) + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
+                    Database.ExecuteTextDataTable(con, insertPunchSql);
+                    Process_Data.GenerateDutyRegisterforMonthFast(Int32.Parse(employeeRows.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, 0);
+                    DataTable smsApi = Database.ExecuteTextDataTable(con, "Select * from  Sms_Api");
+                    DataTable shifts = Database.ExecuteTextDataTable(con, "Select * from mst_shift order by shiftcode");
+                    DataTable officeTimes = Database.ExecuteTextDataTable(con, "Select * from Mst_EmpOfficeTime");
+                    AttendanceCalculation.CalculateAttendanceFast(Int32.Parse(employeeRows.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, shifts, smsApi, 0, officeTimes);
                 }
-                catch (Exception ef)
+                catch (Exception ex)
                 {
-                    responseString[0] = ef.ToString();
+                    responseString[0] = ex.ToString();
                     return responseString;
                 }
             }
@@ -378,22 +378,22 @@ public partial class Android_New : System.Web.Services.WebService {
 
             try
             {
-                DataTable tbl = Database.ExecuteTextDataTable(con, "select cardno,empid From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
-                if (tbl.Rows.Count > 0)
+                DataTable employeeRows = Database.ExecuteTextDataTable(con, "select cardno,empid From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
+                if (employeeRows.Rows.Count > 0)
                 {
-                    string query1 = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + SqlText(tbl.Rows[0]["cardno"].ToString()) + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
-                    Database.ExecuteTextDataTable(con, query1);
-                    Process_Data.GenerateDutyRegisterforMonthFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, 0);
-                    DataTable tb11 = Database.ExecuteTextDataTable(con, "Select * from  Sms_Api");
-                    DataTable tb12 = Database.ExecuteTextDataTable(con, "Select * from mst_shift order by shiftcode");
-                    DataTable tb13 = Database.ExecuteTextDataTable(con, "Select * from Mst_EmpOfficeTime");
-                    AttendanceCalculation.CalculateAttendanceFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, tb12, tb11, 0, tb13);
+                    string insertPunchSql = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + SqlText(employeeRows.Rows[0]["cardno"].ToString()) + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
+                    Database.ExecuteTextDataTable(con, insertPunchSql);
+                    Process_Data.GenerateDutyRegisterforMonthFast(Int32.Parse(employeeRows.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, 0);
+                    DataTable smsApi = Database.ExecuteTextDataTable(con, "Select * from  Sms_Api");
+                    DataTable shifts = Database.ExecuteTextDataTable(con, "Select * from mst_shift order by shiftcode");
+                    DataTable officeTimes = Database.ExecuteTextDataTable(con, "Select * from Mst_EmpOfficeTime");
+                    AttendanceCalculation.CalculateAttendanceFast(Int32.Parse(employeeRows.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, shifts, smsApi, 0, officeTimes);
 
                 }
             }
-            catch (Exception e2x)
+            catch (Exception ex)
             {
-                responseString[0] = e2x.ToString();
+                responseString[0] = ex.ToString();
                 return responseString;
             }
             responseString[0] = "Attendance Mark Done";
@@ -437,32 +437,32 @@ public partial class Android_New : System.Web.Services.WebService {
 
         if (log.Length > 1 && lan.Length > 1 && location.Length > 1)
         {
-            DataTable tbl = Database.ExecuteTextDataTable(con, "select cardno,empid From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
-            if (tbl.Rows.Count > 0)
+            DataTable employeeRows = Database.ExecuteTextDataTable(con, "select cardno,empid From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
+            if (employeeRows.Rows.Count > 0)
             {
                 try
                 {
                     DateTime valuedt = DateTime.Parse(pwd);
-                    Database.ExecuteTextDataTable(con, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + SqlText(tbl.Rows[0]["cardno"].ToString()) + "','" + SqlText(date) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(location) + "','" + SqlText(imei) + "')");
+                    Database.ExecuteTextDataTable(con, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + SqlText(employeeRows.Rows[0]["cardno"].ToString()) + "','" + SqlText(date) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(location) + "','" + SqlText(imei) + "')");
                 }
-                catch (Exception ef)
+                catch (Exception ex)
                 {
-                    Database.ExecuteTextDataTable(con, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + SqlText(tbl.Rows[0]["cardno"].ToString()) + "','" + SqlText(date) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(location) + "','" + SqlText(imei) + "')");
+                    Database.ExecuteTextDataTable(con, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location,ImeiNO) values('" + SqlText(employeeRows.Rows[0]["cardno"].ToString()) + "','" + SqlText(date) + "','" + SqlText(lan) + "','" + SqlText(log) + "','" + SqlText(location) + "','" + SqlText(imei) + "')");
                 }
 
                 try
                 {
-                    string query1 = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + SqlText(tbl.Rows[0]["cardno"].ToString()) + "','" + SqlText(date) + "','N','G','1')";
-                    Database.ExecuteTextDataTable(con, query1);
-                    Process_Data.GenerateDutyRegisterforMonthFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Parse(date), DateTime.Parse(date), con, 0);
-                    DataTable tb11 = Database.ExecuteTextDataTable(con, "Select * from  Sms_Api");
-                    DataTable tb12 = Database.ExecuteTextDataTable(con, "Select * from mst_shift order by shiftcode");
-                    DataTable tb13 = Database.ExecuteTextDataTable(con, "Select * from Mst_EmpOfficeTime");
-                    AttendanceCalculation.CalculateAttendanceFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Parse(date), DateTime.Parse(date), con, tb12, tb11, 0, tb13);
+                    string insertPunchSql = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + SqlText(employeeRows.Rows[0]["cardno"].ToString()) + "','" + SqlText(date) + "','N','G','1')";
+                    Database.ExecuteTextDataTable(con, insertPunchSql);
+                    Process_Data.GenerateDutyRegisterforMonthFast(Int32.Parse(employeeRows.Rows[0]["empid"].ToString()), DateTime.Parse(date), DateTime.Parse(date), con, 0);
+                    DataTable smsApi = Database.ExecuteTextDataTable(con, "Select * from  Sms_Api");
+                    DataTable shifts = Database.ExecuteTextDataTable(con, "Select * from mst_shift order by shiftcode");
+                    DataTable officeTimes = Database.ExecuteTextDataTable(con, "Select * from Mst_EmpOfficeTime");
+                    AttendanceCalculation.CalculateAttendanceFast(Int32.Parse(employeeRows.Rows[0]["empid"].ToString()), DateTime.Parse(date), DateTime.Parse(date), con, shifts, smsApi, 0, officeTimes);
                 }
-                catch (Exception ef)
+                catch (Exception ex)
                 {
-                    responseString[0] = ef.ToString();
+                    responseString[0] = ex.ToString();
                     return responseString;
                 }
             }
@@ -474,22 +474,22 @@ public partial class Android_New : System.Web.Services.WebService {
 
             try
             {
-                DataTable tbl = Database.ExecuteTextDataTable(con, "select cardno,empid From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
-                if (tbl.Rows.Count > 0)
+                DataTable employeeRows = Database.ExecuteTextDataTable(con, "select cardno,empid From mst_employee  where Empcode='" + SqlText(username.Trim()) + "'");
+                if (employeeRows.Rows.Count > 0)
                 {
-                    string query1 = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + SqlText(tbl.Rows[0]["cardno"].ToString()) + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
-                    Database.ExecuteTextDataTable(con, query1);
-                    Process_Data.GenerateDutyRegisterforMonthFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, 0);
-                    DataTable tb11 = Database.ExecuteTextDataTable(con, "Select * from  Sms_Api");
-                    DataTable tb12 = Database.ExecuteTextDataTable(con, "Select * from mst_shift order by shiftcode");
-                    DataTable tb13 = Database.ExecuteTextDataTable(con, "Select * from Mst_EmpOfficeTime");
-                    AttendanceCalculation.CalculateAttendanceFast(Int32.Parse(tbl.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, tb12, tb11, 0, tb13);
+                    string insertPunchSql = "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + SqlText(employeeRows.Rows[0]["cardno"].ToString()) + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','N','G','1')";
+                    Database.ExecuteTextDataTable(con, insertPunchSql);
+                    Process_Data.GenerateDutyRegisterforMonthFast(Int32.Parse(employeeRows.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, 0);
+                    DataTable smsApi = Database.ExecuteTextDataTable(con, "Select * from  Sms_Api");
+                    DataTable shifts = Database.ExecuteTextDataTable(con, "Select * from mst_shift order by shiftcode");
+                    DataTable officeTimes = Database.ExecuteTextDataTable(con, "Select * from Mst_EmpOfficeTime");
+                    AttendanceCalculation.CalculateAttendanceFast(Int32.Parse(employeeRows.Rows[0]["empid"].ToString()), DateTime.Today, DateTime.Today, con, shifts, smsApi, 0, officeTimes);
 
                 }
             }
-            catch (Exception e2x)
+            catch (Exception ex)
             {
-                responseString[0] = e2x.ToString();
+                responseString[0] = ex.ToString();
                 return responseString;
             }
             responseString[0] = "Attendance Mark Done";
@@ -537,7 +537,7 @@ public partial class Android_New : System.Web.Services.WebService {
                         DateTime valuedt = DateTime.Parse(pwd);
                         Database.ExecuteTextDataTable(con, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location) values('" + SqlText(tbl.Rows[0]["cardno"].ToString()) + "','" + SqlText(pwd) + "','" + SqlText(lan) + "','" + SqlText(log) + "',N'" + SqlText(location) + "')");
                     }
-                    catch (Exception ef)
+                    catch (Exception ex)
                     {
                         Database.ExecuteTextDataTable(con, "Insert into Tran_ManualPunch_loc(Cardno,PunchDatetime,lan,long,location) values('" + SqlText(tbl.Rows[0]["cardno"].ToString()) + "','" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm") + "','" + SqlText(lan) + "','" + SqlText(log) + "',N'" + SqlText(location) + "')");
                     }

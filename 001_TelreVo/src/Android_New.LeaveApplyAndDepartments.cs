@@ -51,7 +51,7 @@ public partial class Android_New : System.Web.Services.WebService {
         
             DataTable dtloadLeave = Database.ExecuteTextDataTable(strDataBaseConnection, "Select LEAVETYPEID  from Mst_LeaveType Where   LTypeCode='" + EscapeSqlText(leavecode) + "'");
             DataTable dtemployeeid = Database.ExecuteTextDataTable(strDataBaseConnection, "Select Empid,EmpCode,Empname,BranchId,Dept_Names from mst_employee Where Empcode='" + EscapeSqlText(username) + "'");
-            int BalanceAdd1 = 0;
+            int excessDays = 0;
             int CheckLeaveBalance = 0;
             try
             {
@@ -67,8 +67,8 @@ public partial class Android_New : System.Web.Services.WebService {
                     {
                         if (noofleave > Convert.ToInt32(dtleavebalance.Rows[i]["Balance"]))
                         {
-                            BalanceAdd1 = noofleave - Convert.ToInt32(dtleavebalance.Rows[i]["Balance"]);
-                            todate = Valuefrommydate.AddDays(BalanceAdd1 - 1).ToString();
+                            excessDays = noofleave - Convert.ToInt32(dtleavebalance.Rows[i]["Balance"]);
+                            todate = Valuefrommydate.AddDays(excessDays - 1).ToString();
                             CheckLeaveBalance = 1;
                             CheckLeaveBalance = 1;
                             break;
@@ -93,30 +93,30 @@ public partial class Android_New : System.Web.Services.WebService {
                 {
 
                     string SqlString;
-                    string SqlString1;
+                    string valuesSql;
                     string TotalSqlString;
                     SqlString = " INSERT INTO Mst_LeaveApplication (EmpId,Fromdate,Todate,Reason,Leaveid,Dur1, Dur2, Dur3, Dur4, ApprovedStatus, ApprovedBy, ApplicationDate)  ";
-                    SqlString1 = " VALUES  (" + dtemployeeid.Rows[0]["Empid"] + ",'" + EscapeSqlText(fromdate) + "','" + EscapeSqlText(todate) + "','" + EscapeSqlText(reason) + "'," + int.Parse(dtloadLeave.Rows[0]["LEAVETYPEID"].ToString()) + ",'" + SessionCompanyfullday + "', '" + (SessionCompaniQuarter) + "', '" + (SessionCompanyHalf) + "', '" + (SessionCompanyThreeFourth) + "','UnApproved', 1, getdate())";
-                    TotalSqlString = SqlString + SqlString1;
+                    valuesSql = " VALUES  (" + dtemployeeid.Rows[0]["Empid"] + ",'" + EscapeSqlText(fromdate) + "','" + EscapeSqlText(todate) + "','" + EscapeSqlText(reason) + "'," + int.Parse(dtloadLeave.Rows[0]["LEAVETYPEID"].ToString()) + ",'" + SessionCompanyfullday + "', '" + (SessionCompaniQuarter) + "', '" + (SessionCompanyHalf) + "', '" + (SessionCompanyThreeFourth) + "','UnApproved', 1, getdate())";
+                    TotalSqlString = SqlString + valuesSql;
                     Database.ExecuteText(strDataBaseConnection, TotalSqlString);
 
                     DataTable dtmail = Database.ExecuteTextDataTable(strDataBaseConnection, "Select   emailid as Email from  Mst_Branch   Where BranchId=(Select BranchId  from  Mst_employee  Where   empcode='" + EscapeSqlText(username) + "')");
-                    DataTable dtmail1 = Database.ExecuteTextDataTable(strDataBaseConnection, "Select Dept_description as Email from  Mst_Department  Where DeptId=(Select DeptId from  Mst_employee  Where   empcode='" + EscapeSqlText(username) + "')");
-                    if (dtmail1.Rows.Count > 0)
+                    DataTable deptMail = Database.ExecuteTextDataTable(strDataBaseConnection, "Select Dept_description as Email from  Mst_Department  Where DeptId=(Select DeptId from  Mst_employee  Where   empcode='" + EscapeSqlText(username) + "')");
+                    if (deptMail.Rows.Count > 0)
                     {
                         try
                         {
-                            string Msg = "<b>Dear Sir please Approve this Application:</b><br><br><br>" + "<b>Leave Application from:</b> " + Valuefrommydate.ToString("dd-MM-yyyy") + " to " + Valuetomydate.ToString("dd-MM-yyyy") + "</b><br><br>" + "<br><b>Employee Code:</b> </br> " + username + "" + "<br><br><b>Employee Name: </b>" + dtemployeeid.Rows[0]["Empname"].ToString() + "<br><br><b>Department:</b>" + dtemployeeid.Rows[0]["Dept_Names"].ToString() + "<br>Leave Name " + leavecode + " <br>Reason " + reason + "" + "<br><br><br>Thanks.<br><br>Regard <br>" + dtemployeeid.Rows[0]["Empname"].ToString() + "";
+                            string message = "<b>Dear Sir please Approve this Application:</b><br><br><br>" + "<b>Leave Application from:</b> " + Valuefrommydate.ToString("dd-MM-yyyy") + " to " + Valuetomydate.ToString("dd-MM-yyyy") + "</b><br><br>" + "<br><b>Employee Code:</b> </br> " + username + "" + "<br><br><b>Employee Name: </b>" + dtemployeeid.Rows[0]["Empname"].ToString() + "<br><br><b>Department:</b>" + dtemployeeid.Rows[0]["Dept_Names"].ToString() + "<br>Leave Name " + leavecode + " <br>Reason " + reason + "" + "<br><br><br>Thanks.<br><br>Regard <br>" + dtemployeeid.Rows[0]["Empname"].ToString() + "";
 
-                            string readText1 = System.IO.File.ReadAllText(HttpContext.Current.Server.MapPath("~/App_Data/Leaveapplication.txt"));
-                            string str1 = "SELECT [EmpId],[EmpName],[SuperiourName],[FatherName],Mst_Department.Dept_name as Dept_Name, [EmpCode],[CardNo],e.[CompanyId],e.[DeptId],[DesigId],[BranchId],[OTimePoliceId],convert(char(10),[DateofJoin],103) as  [DateofJoin],[ShiftId],c.companyName ,[ShiftType],[ShiftPatternId],[IsAutoShift],[Auto_Shifts],[FirstOffDay],[SecondOffDayType],[SecondOffDay],[HalfDayShiftId],[SecondWeekOffDays],[ShiftRemaindays],[CDays],convert(char(10),[ShiftStartDate],103) as [ShiftStartDate] ,[ShiftCode],[HalfDayShiftCode] FROM dbo.mst_employee e ,Mst_Department,Mst_Company c  WHERE c.companyId=e.companyId and Mst_Department.Deptid=e.DEPTID and   e.[Empcode] ='" + EscapeSqlText(username) + "' ORDER BY [EmpId]  ";
-                            DataTable dtm = Database.ExecuteTextDataTable(strDataBaseConnection, str1);
-                            if (dtm.Rows.Count > 0)
+                            string mailBody = System.IO.File.ReadAllText(HttpContext.Current.Server.MapPath("~/App_Data/Leaveapplication.txt"));
+                            string companyQuery = "SELECT [EmpId],[EmpName],[SuperiourName],[FatherName],Mst_Department.Dept_name as Dept_Name, [EmpCode],[CardNo],e.[CompanyId],e.[DeptId],[DesigId],[BranchId],[OTimePoliceId],convert(char(10),[DateofJoin],103) as  [DateofJoin],[ShiftId],c.companyName ,[ShiftType],[ShiftPatternId],[IsAutoShift],[Auto_Shifts],[FirstOffDay],[SecondOffDayType],[SecondOffDay],[HalfDayShiftId],[SecondWeekOffDays],[ShiftRemaindays],[CDays],convert(char(10),[ShiftStartDate],103) as [ShiftStartDate] ,[ShiftCode],[HalfDayShiftCode] FROM dbo.mst_employee e ,Mst_Department,Mst_Company c  WHERE c.companyId=e.companyId and Mst_Department.Deptid=e.DEPTID and   e.[Empcode] ='" + EscapeSqlText(username) + "' ORDER BY [EmpId]  ";
+                            DataTable companyRows = Database.ExecuteTextDataTable(strDataBaseConnection, companyQuery);
+                            if (companyRows.Rows.Count > 0)
                             {
-                                readText1 = readText1.Replace("The Realtime Biometric Co.Limited", dtm.Rows[0]["CompanyName"].ToString());
+                                mailBody = mailBody.Replace("The Realtime Biometric Co.Limited", companyRows.Rows[0]["CompanyName"].ToString());
                             }
 
-                            readText1 = readText1.Replace("Codehere", Msg);
+                            mailBody = mailBody.Replace("Codehere", message);
 
                             try
                             {
@@ -126,24 +126,24 @@ public partial class Android_New : System.Web.Services.WebService {
                                 {
                                     if (dt.Rows[0]["Smtp_Email"].ToString().Length > 1 && dt.Rows[0]["smtp_pwd"].ToString().Length > 1)
                                     {
-                                        SendEmail msm = new SendEmail();
+                                        SendEmail sendEmail = new SendEmail();
                                         try
                                         {
-                                            msm.sendmailUser(dtmail.Rows[0]["Email"].ToString(), readText1, "Leave Application Request of ", strDataBaseConnection);
+                                            sendEmail.sendmailUser(dtmail.Rows[0]["Email"].ToString(), mailBody, "Leave Application Request of ", strDataBaseConnection);
                                         }
                                         catch (Exception EX) { }
 
                                         try
                                         {
-                                            if (dtmail1.Rows[0]["Email"].ToString().Length > 2)
+                                            if (deptMail.Rows[0]["Email"].ToString().Length > 2)
                                             {
-                                                msm.sendmailUser(dtmail1.Rows[0]["Email"].ToString(), readText1, "Leave Application Request of ", strDataBaseConnection);
+                                                sendEmail.sendmailUser(deptMail.Rows[0]["Email"].ToString(), mailBody, "Leave Application Request of ", strDataBaseConnection);
                                             }
 
                                         }
                                         catch (Exception EX) { }
 
-                                        msm.Dispose();
+                                        sendEmail.Dispose();
                                     }
                                 }
                             }
@@ -160,25 +160,25 @@ public partial class Android_New : System.Web.Services.WebService {
             catch (Exception EX) { Result[0] = EX.ToString(); goto line1; }
 
 
-            DataTable dt12 = Database.ExecuteTextDataTable(strDataBaseConnection, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dtemployeeid.Rows[0]["Branchid"] + "  and len(DeviceToken)>10");
-            if (dt12.Rows.Count > 0)
+            DataTable adminRows = Database.ExecuteTextDataTable(strDataBaseConnection, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dtemployeeid.Rows[0]["Branchid"] + "  and len(DeviceToken)>10");
+            if (adminRows.Rows.Count > 0)
             {
-                for (int i = 0; i <= dt12.Rows.Count - 1; i++)
+                for (int i = 0; i <= adminRows.Rows.Count - 1; i++)
                 {
-                    string str324 = "Leave Application Request of " + dtemployeeid.Rows[0]["Empname"].ToString() + " From: " + fromdate + " To: " + todate + "";
+                    string notice = "Leave Application Request of " + dtemployeeid.Rows[0]["Empname"].ToString() + " From: " + fromdate + " To: " + todate + "";
 
-                    if (dt12.Rows[i]["adminnotification"].ToString() == "1")
+                    if (adminRows.Rows[i]["adminnotification"].ToString() == "1")
                     {
-                        if (dt12.Rows[i]["type"].ToString() == "1")
+                        if (adminRows.Rows[i]["type"].ToString() == "1")
                         {
-                            CommonFunctions F1 = new CommonFunctions();
-                            F1.SendNotificationFromFirebaseCloud_NewMobileapp(HttpUtility.HtmlDecode(str324), dt12.Rows[i]["DeviceToken"].ToString(), "Leave Application", 1, "");
+                            CommonFunctions commonFunctions = new CommonFunctions();
+                            commonFunctions.SendNotificationFromFirebaseCloud_NewMobileapp(HttpUtility.HtmlDecode(notice), adminRows.Rows[i]["DeviceToken"].ToString(), "Leave Application", 1, "");
                         }
 
-                        if (dt12.Rows[i]["type"].ToString() == "2")
+                        if (adminRows.Rows[i]["type"].ToString() == "2")
                         {
-                            CommonFunctions F2 = new CommonFunctions();
-                            F2.SendNotificationFromFirebaseCloud_NewMobileapp(HttpUtility.HtmlDecode(str324), dt12.Rows[i]["DeviceToken"].ToString(), "Leave Application", 1, "");
+                            CommonFunctions commonFunctions = new CommonFunctions();
+                            commonFunctions.SendNotificationFromFirebaseCloud_NewMobileapp(HttpUtility.HtmlDecode(notice), adminRows.Rows[i]["DeviceToken"].ToString(), "Leave Application", 1, "");
                         }
 
                     }
@@ -239,7 +239,7 @@ public partial class Android_New : System.Web.Services.WebService {
 
         DataTable dtloadLeave = Database.ExecuteTextDataTable(strDataBaseConnection, "Select LEAVETYPEID  from Mst_LeaveType Where   LTypeCode='" + EscapeSqlText(leavecode) + "'");
             DataTable dtemployeeid = Database.ExecuteTextDataTable(strDataBaseConnection, "Select Empid,EmpCode,Empname,BranchId,Dept_Names from mst_employee Where Empcode='" + EscapeSqlText(username) + "'");
-            int BalanceAdd1 = 0;
+            int excessDays = 0;
             int CheckLeaveBalance = 0;
             try
             {
@@ -255,8 +255,8 @@ public partial class Android_New : System.Web.Services.WebService {
                     {
                         if (noofleave > Convert.ToInt32(dtleavebalance.Rows[i]["Balance"]))
                         {
-                            BalanceAdd1 = noofleave - Convert.ToInt32(dtleavebalance.Rows[i]["Balance"]);
-                            todate = Valuefrommydate.AddDays(BalanceAdd1 - 1).ToString();
+                            excessDays = noofleave - Convert.ToInt32(dtleavebalance.Rows[i]["Balance"]);
+                            todate = Valuefrommydate.AddDays(excessDays - 1).ToString();
                             CheckLeaveBalance = 1;
                             CheckLeaveBalance = 1;
                             break;
@@ -281,32 +281,32 @@ public partial class Android_New : System.Web.Services.WebService {
                 {
 
                     string SqlString;
-                    string SqlString1;
+                    string valuesSql;
                     string TotalSqlString;
                     SqlString = " INSERT INTO Mst_LeaveApplication (EmpId,Fromdate,Todate,Reason,Leaveid,Dur1, Dur2, Dur3, Dur4, ApprovedStatus, ApprovedBy, ApplicationDate)  ";
-                    SqlString1 = " VALUES  (" + dtemployeeid.Rows[0]["Empid"] + ",'" + EscapeSqlText(fromdate) + "','" + EscapeSqlText(todate) + "','" + EscapeSqlText(reason) + "'," + int.Parse(dtloadLeave.Rows[0]["LEAVETYPEID"].ToString()) + ",'" + SessionCompaniQuarter + "', '" + (SessionCompanyHalf) + "', '" + (SessionCompanyThreeFourth) + "', '" + (SessionCompanyfullday) + "','UnApproved', 1, getdate())";
-                    TotalSqlString = SqlString + SqlString1;
+                    valuesSql = " VALUES  (" + dtemployeeid.Rows[0]["Empid"] + ",'" + EscapeSqlText(fromdate) + "','" + EscapeSqlText(todate) + "','" + EscapeSqlText(reason) + "'," + int.Parse(dtloadLeave.Rows[0]["LEAVETYPEID"].ToString()) + ",'" + SessionCompaniQuarter + "', '" + (SessionCompanyHalf) + "', '" + (SessionCompanyThreeFourth) + "', '" + (SessionCompanyfullday) + "','UnApproved', 1, getdate())";
+                    TotalSqlString = SqlString + valuesSql;
                     Database.ExecuteText(strDataBaseConnection, TotalSqlString);
 
                     Result[0] = "Leave Apply Successfully.! Duration " + Days.ToString();
 
                     DataTable dtmail = Database.ExecuteTextDataTable(strDataBaseConnection, "Select   emailid as Email from  Mst_Branch   Where BranchId=(Select BranchId  from  Mst_employee  Where   empcode='" + EscapeSqlText(username) + "')");
-                    DataTable dtmail1 = Database.ExecuteTextDataTable(strDataBaseConnection, "Select Dept_description as Email from  Mst_Department  Where DeptId=(Select DeptId from  Mst_employee  Where   empcode='" + EscapeSqlText(username) + "')");
-                    if (dtmail1.Rows.Count > 0)
+                    DataTable deptMail = Database.ExecuteTextDataTable(strDataBaseConnection, "Select Dept_description as Email from  Mst_Department  Where DeptId=(Select DeptId from  Mst_employee  Where   empcode='" + EscapeSqlText(username) + "')");
+                    if (deptMail.Rows.Count > 0)
                     {
                         try
                         {
-                            string Msg = "<b>Dear Sir please Approve this Application:</b><br><br><br>" + "<b>Leave Application from:</b> " + Valuefrommydate.ToString("dd-MM-yyyy") + " to " + Valuetomydate.ToString("dd-MM-yyyy") + "</b><br><br>" + "<br><b>Employee Code:</b> </br> " + username + "" + "<br><br><b>Employee Name: </b>" + dtemployeeid.Rows[0]["Empname"].ToString() + "<br><br><b>Department:</b>" + dtemployeeid.Rows[0]["Dept_Names"].ToString() + "<br>Leave Name " + leavecode + " <br>Reason " + reason + "" + "<br><br><br>Thanks.<br><br>Regard <br>" + dtemployeeid.Rows[0]["Empname"].ToString() + "";
+                            string message = "<b>Dear Sir please Approve this Application:</b><br><br><br>" + "<b>Leave Application from:</b> " + Valuefrommydate.ToString("dd-MM-yyyy") + " to " + Valuetomydate.ToString("dd-MM-yyyy") + "</b><br><br>" + "<br><b>Employee Code:</b> </br> " + username + "" + "<br><br><b>Employee Name: </b>" + dtemployeeid.Rows[0]["Empname"].ToString() + "<br><br><b>Department:</b>" + dtemployeeid.Rows[0]["Dept_Names"].ToString() + "<br>Leave Name " + leavecode + " <br>Reason " + reason + "" + "<br><br><br>Thanks.<br><br>Regard <br>" + dtemployeeid.Rows[0]["Empname"].ToString() + "";
 
-                            string readText1 = System.IO.File.ReadAllText(HttpContext.Current.Server.MapPath("~/App_Data/Leaveapplication.txt"));
-                            string str1 = "SELECT [EmpId],[EmpName],[SuperiourName],[FatherName],Mst_Department.Dept_name as Dept_Name, [EmpCode],[CardNo],e.[CompanyId],e.[DeptId],[DesigId],[BranchId],[OTimePoliceId],convert(char(10),[DateofJoin],103) as  [DateofJoin],[ShiftId],c.companyName ,[ShiftType],[ShiftPatternId],[IsAutoShift],[Auto_Shifts],[FirstOffDay],[SecondOffDayType],[SecondOffDay],[HalfDayShiftId],[SecondWeekOffDays],[ShiftRemaindays],[CDays],convert(char(10),[ShiftStartDate],103) as [ShiftStartDate] ,[ShiftCode],[HalfDayShiftCode] FROM dbo.mst_employee e ,Mst_Department,Mst_Company c  WHERE c.companyId=e.companyId and Mst_Department.Deptid=e.DEPTID and   e.[Empcode] ='" + EscapeSqlText(username) + "' ORDER BY [EmpId]  ";
-                            DataTable dtm = Database.ExecuteTextDataTable(strDataBaseConnection, str1);
-                            if (dtm.Rows.Count > 0)
+                            string mailBody = System.IO.File.ReadAllText(HttpContext.Current.Server.MapPath("~/App_Data/Leaveapplication.txt"));
+                            string companyQuery = "SELECT [EmpId],[EmpName],[SuperiourName],[FatherName],Mst_Department.Dept_name as Dept_Name, [EmpCode],[CardNo],e.[CompanyId],e.[DeptId],[DesigId],[BranchId],[OTimePoliceId],convert(char(10),[DateofJoin],103) as  [DateofJoin],[ShiftId],c.companyName ,[ShiftType],[ShiftPatternId],[IsAutoShift],[Auto_Shifts],[FirstOffDay],[SecondOffDayType],[SecondOffDay],[HalfDayShiftId],[SecondWeekOffDays],[ShiftRemaindays],[CDays],convert(char(10),[ShiftStartDate],103) as [ShiftStartDate] ,[ShiftCode],[HalfDayShiftCode] FROM dbo.mst_employee e ,Mst_Department,Mst_Company c  WHERE c.companyId=e.companyId and Mst_Department.Deptid=e.DEPTID and   e.[Empcode] ='" + EscapeSqlText(username) + "' ORDER BY [EmpId]  ";
+                            DataTable companyRows = Database.ExecuteTextDataTable(strDataBaseConnection, companyQuery);
+                            if (companyRows.Rows.Count > 0)
                             {
-                                readText1 = readText1.Replace("The Realtime Biometric Co.Limited", dtm.Rows[0]["CompanyName"].ToString());
+                                mailBody = mailBody.Replace("The Realtime Biometric Co.Limited", companyRows.Rows[0]["CompanyName"].ToString());
                             }
 
-                            readText1 = readText1.Replace("Codehere", Msg);
+                            mailBody = mailBody.Replace("Codehere", message);
 
                             try
                             {
@@ -316,24 +316,24 @@ public partial class Android_New : System.Web.Services.WebService {
                                 {
                                     if (dt.Rows[0]["Smtp_Email"].ToString().Length > 1 && dt.Rows[0]["smtp_pwd"].ToString().Length > 1)
                                     {
-                                        SendEmail msm = new SendEmail();
+                                        SendEmail sendEmail = new SendEmail();
                                         try
                                         {
-                                            msm.sendmailUser(dtmail.Rows[0]["Email"].ToString(), readText1, "Leave Application Request of ", strDataBaseConnection);
+                                            sendEmail.sendmailUser(dtmail.Rows[0]["Email"].ToString(), mailBody, "Leave Application Request of ", strDataBaseConnection);
                                         }
                                         catch (Exception EX) { }
 
                                         try
                                         {
-                                            if (dtmail1.Rows[0]["Email"].ToString().Length > 2)
+                                            if (deptMail.Rows[0]["Email"].ToString().Length > 2)
                                             {
-                                                msm.sendmailUser(dtmail1.Rows[0]["Email"].ToString(), readText1, "Leave Application Request of ", strDataBaseConnection);
+                                                sendEmail.sendmailUser(deptMail.Rows[0]["Email"].ToString(), mailBody, "Leave Application Request of ", strDataBaseConnection);
                                             }
 
                                         }
                                         catch (Exception EX) { }
 
-                                        msm.Dispose();
+                                        sendEmail.Dispose();
                                     }
                                 }
                             }
@@ -350,25 +350,25 @@ public partial class Android_New : System.Web.Services.WebService {
             catch (Exception EX) { Result[0] = EX.ToString(); goto line1; }
 
 
-            DataTable dt12 = Database.ExecuteTextDataTable(strDataBaseConnection, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dtemployeeid.Rows[0]["Branchid"] + "  and len(DeviceToken)>10");
-            if (dt12.Rows.Count > 0)
+            DataTable adminRows = Database.ExecuteTextDataTable(strDataBaseConnection, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dtemployeeid.Rows[0]["Branchid"] + "  and len(DeviceToken)>10");
+            if (adminRows.Rows.Count > 0)
             {
-                for (int i = 0; i <= dt12.Rows.Count - 1; i++)
+                for (int i = 0; i <= adminRows.Rows.Count - 1; i++)
                 {
-                    string str324 = "Leave Application Request of " + dtemployeeid.Rows[0]["Empname"].ToString() + " From: " + fromdate + " To: " + todate + "";
+                    string notice = "Leave Application Request of " + dtemployeeid.Rows[0]["Empname"].ToString() + " From: " + fromdate + " To: " + todate + "";
 
-                    if (dt12.Rows[i]["adminnotification"].ToString() == "1")
+                    if (adminRows.Rows[i]["adminnotification"].ToString() == "1")
                     {
-                        if (dt12.Rows[i]["type"].ToString() == "1")
+                        if (adminRows.Rows[i]["type"].ToString() == "1")
                         {
-                            CommonFunctions F1 = new CommonFunctions();
-                            F1.SendNotificationFromFirebaseCloud_NewMobileapp(HttpUtility.HtmlDecode(str324), dt12.Rows[i]["DeviceToken"].ToString(), "Leave Application", 1, "");
+                            CommonFunctions commonFunctions = new CommonFunctions();
+                            commonFunctions.SendNotificationFromFirebaseCloud_NewMobileapp(HttpUtility.HtmlDecode(notice), adminRows.Rows[i]["DeviceToken"].ToString(), "Leave Application", 1, "");
                         }
 
-                        if (dt12.Rows[i]["type"].ToString() == "2")
+                        if (adminRows.Rows[i]["type"].ToString() == "2")
                         {
-                            CommonFunctions F2 = new CommonFunctions();
-                            F2.SendNotificationFromFirebaseCloud_NewMobileapp(HttpUtility.HtmlDecode(str324), dt12.Rows[i]["DeviceToken"].ToString(), "Leave Application", 1, "");
+                            CommonFunctions commonFunctions = new CommonFunctions();
+                            commonFunctions.SendNotificationFromFirebaseCloud_NewMobileapp(HttpUtility.HtmlDecode(notice), adminRows.Rows[i]["DeviceToken"].ToString(), "Leave Application", 1, "");
                         }
 
                     }
@@ -386,15 +386,15 @@ public partial class Android_New : System.Web.Services.WebService {
     {
         string[] Result = new string[1];
         #region Date
-        string[] a = null;
-        string[] s9 = null;
-        string[] s8 = null;
+        string[] fromParts = null;
+        string[] nameParts = null;
+        string[] toParts = null;
 
-        a = fromdate.Split('/');
-        s9 = employeename.Split(':');
-        fromdate = sReplicate((a[0].ToString()), 2) + ("/") + sReplicate((a[1].ToString()), 2) + "/" + a[2].ToString();
-        s8 = todate.Split('/');
-        todate = sReplicate((s8[0].ToString()), 2) + ("/") + sReplicate((s8[1].ToString()), 2) + "/" + s8[2].ToString();
+        fromParts = fromdate.Split('/');
+        nameParts = employeename.Split(':');
+        fromdate = sReplicate((fromParts[0].ToString()), 2) + ("/") + sReplicate((fromParts[1].ToString()), 2) + "/" + fromParts[2].ToString();
+        toParts = todate.Split('/');
+        todate = sReplicate((toParts[0].ToString()), 2) + ("/") + sReplicate((toParts[1].ToString()), 2) + "/" + toParts[2].ToString();
 
         fromdate = fromdate.ToString().Substring(6, 4) + "/" + fromdate.ToString().Substring(3, 2) + "/" + fromdate.ToString().Substring(0, 2);
         todate = todate.Substring(6, 4) + "/" + todate.Substring(3, 2) + "/" + todate.Substring(0, 2);
@@ -410,7 +410,7 @@ public partial class Android_New : System.Web.Services.WebService {
         }
 
         DataTable dtloadLeave = Database.ExecuteTextDataTable(strDataBaseConnection, "Select LEAVETYPEID  from Mst_LeaveType Where   LTypeCode='" + EscapeSqlText(leavecode) + "'");
-        DataTable dtemployeeid = Database.ExecuteTextDataTable(strDataBaseConnection, "Select Empid from mst_employee Where Empcode='" + EscapeSqlText(s9[0].ToString().ToString().ToString()) + "'");
+        DataTable dtemployeeid = Database.ExecuteTextDataTable(strDataBaseConnection, "Select Empid from mst_employee Where Empcode='" + EscapeSqlText(nameParts[0].ToString().ToString().ToString()) + "'");
         string SessionCompanyfullday;
         string SessionCompaniQuarter;
         string SessionCompanyHalf;
@@ -421,11 +421,11 @@ public partial class Android_New : System.Web.Services.WebService {
         SessionCompanyThreeFourth = "Full Day";
 
         string SqlString;
-        string SqlString1;
+        string valuesSql;
         string TotalSqlString;
         SqlString = " INSERT INTO Mst_LeaveApplication (EmpId,Fromdate,Todate,Reason,Leaveid,Dur1, Dur2, Dur3, Dur4, ApprovedStatus, ApprovedBy, ApplicationDate)  ";
-        SqlString1 = " VALUES  (" + dtemployeeid.Rows[0]["Empid"] + ",'" + EscapeSqlText(fromdate) + "','" + EscapeSqlText(todate) + "','" + EscapeSqlText(reason) + "'," + int.Parse(dtloadLeave.Rows[0]["LEAVETYPEID"].ToString()) + ",'" + SessionCompanyfullday + "', '" + (SessionCompaniQuarter) + "', '" + (SessionCompanyHalf) + "', '" + (SessionCompanyThreeFourth) + "','UnApproved', 1, getdate())";
-        TotalSqlString = SqlString + SqlString1;
+        valuesSql = " VALUES  (" + dtemployeeid.Rows[0]["Empid"] + ",'" + EscapeSqlText(fromdate) + "','" + EscapeSqlText(todate) + "','" + EscapeSqlText(reason) + "'," + int.Parse(dtloadLeave.Rows[0]["LEAVETYPEID"].ToString()) + ",'" + SessionCompanyfullday + "', '" + (SessionCompaniQuarter) + "', '" + (SessionCompanyHalf) + "', '" + (SessionCompanyThreeFourth) + "','UnApproved', 1, getdate())";
+        TotalSqlString = SqlString + valuesSql;
         Database.ExecuteText(strDataBaseConnection, TotalSqlString);
 
         Result[0] = "Leave Apply Successfully";
@@ -443,22 +443,22 @@ public partial class Android_New : System.Web.Services.WebService {
         #endregion
 
         #region Date
-        String[] myString1238 = null;
+        String[] inParts = null;
 
-        myString1238 = intime.Split(':');
+        inParts = intime.Split(':');
 
         if (intime.Length > 3)
         {
-            intime = sReplicate((myString1238[0].ToString()), 2) + (":") + sReplicate((myString1238[1].ToString()), 2);
+            intime = sReplicate((inParts[0].ToString()), 2) + (":") + sReplicate((inParts[1].ToString()), 2);
         }
 
-        String[] myString123 = null;
+        String[] outParts = null;
 
-        myString123 = OutTime.Split(':');
+        outParts = OutTime.Split(':');
 
         if (OutTime.Length > 3)
         {
-            OutTime = sReplicate((myString123[0].ToString()), 2) + (":") + sReplicate((myString123[1].ToString()), 2);
+            OutTime = sReplicate((outParts[0].ToString()), 2) + (":") + sReplicate((outParts[1].ToString()), 2);
         }
 
 
@@ -478,29 +478,29 @@ public partial class Android_New : System.Web.Services.WebService {
         {
             string cardnum = "";
             string paycode = "";
-            string X = punchdate;
+            string punchDayText = punchdate;
             cardnum= dt.Rows[i]["CardNo"].ToString();
             paycode = dt.Rows[i]["empcode"].ToString();
             if (intime.Length >4)
             {
-                string ppppp = X + " " + intime.Trim();
-                Database.ExecuteText(strDataBaseConnection, "INSERT INTO dbo.Tran_MachineRawPunch ([CardNo],[PunchDatetime],[P_Day],[ISManual],[PayCode])  " + "VALUES('" + EscapeSqlText(cardnum) + "', '" + EscapeSqlText(ppppp) + "','N','Y','" + EscapeSqlText(paycode) + "')");
+                string punchDateTime = punchDayText + " " + intime.Trim();
+                Database.ExecuteText(strDataBaseConnection, "INSERT INTO dbo.Tran_MachineRawPunch ([CardNo],[PunchDatetime],[P_Day],[ISManual],[PayCode])  " + "VALUES('" + EscapeSqlText(cardnum) + "', '" + EscapeSqlText(punchDateTime) + "','N','Y','" + EscapeSqlText(paycode) + "')");
             }
 
             if (OutTime.Length > 4)
             {
-                string ppppp = X + " " + OutTime.Trim();
-                Database.ExecuteText(strDataBaseConnection, "INSERT INTO dbo.Tran_MachineRawPunch ([CardNo],[PunchDatetime],[P_Day],[ISManual],[PayCode])  " + "VALUES('" + EscapeSqlText(cardnum) + "', '" + EscapeSqlText(ppppp) + "','N','Y','" + EscapeSqlText(paycode) + "')");
+                string punchDateTime = punchDayText + " " + OutTime.Trim();
+                Database.ExecuteText(strDataBaseConnection, "INSERT INTO dbo.Tran_MachineRawPunch ([CardNo],[PunchDatetime],[P_Day],[ISManual],[PayCode])  " + "VALUES('" + EscapeSqlText(cardnum) + "', '" + EscapeSqlText(punchDateTime) + "','N','Y','" + EscapeSqlText(paycode) + "')");
             }
 
-            DateTime Ts1 = DateTime.Parse(X);
-            Process_Data.GenerateDutyRegisterforMonthFast(Empid, Ts1, Ts1, strDataBaseConnection, 0);
+            DateTime punchDay = DateTime.Parse(punchDayText);
+            Process_Data.GenerateDutyRegisterforMonthFast(Empid, punchDay, punchDay, strDataBaseConnection, 0);
 
 
             DataTable SMSAPI = Database.ExecuteTextDataTable(strDataBaseConnection, "Select * from  Sms_Api");
             DataTable dt1 = Database.ExecuteTextDataTable(strDataBaseConnection, "Select * from mst_shift order by shiftcode");
             DataTable dtofftime = Database.ExecuteTextDataTable(strDataBaseConnection, "Select * from Mst_EmpOfficeTime");
-            AttendanceCalculation.CalculateAttendanceFast(Empid, Ts1, Ts1, strDataBaseConnection, dt1, SMSAPI, 1, dtofftime);
+            AttendanceCalculation.CalculateAttendanceFast(Empid, punchDay, punchDay, strDataBaseConnection, dt1, SMSAPI, 1, dtofftime);
         }
 
         return "Attendance Mark Successfully";
@@ -537,20 +537,20 @@ public partial class Android_New : System.Web.Services.WebService {
                 {
                     if (chkre.Rows[0]["user_dept_per"].ToString() == "0")
                     {
-                        string q11 = "Update dbo.mst_user set Department_per=Department_per+','+convert(varchar(10),(select  isnull(max(deptid),0) from dbo.mst_department)) where user_id=1";
-                        Database.ExecuteText(strDataBaseConnection, q11);
-                        string q12 = "Update dbo.mst_user set Department_per=Department_per+','+convert(varchar(10),(select  isnull(max(deptid),0) from dbo.mst_department)) where user_login_id='" + EscapeSqlText(username) + "'";
-                        Database.ExecuteText(strDataBaseConnection, q12);
+                        string adminPermissionSql = "Update dbo.mst_user set Department_per=Department_per+','+convert(varchar(10),(select  isnull(max(deptid),0) from dbo.mst_department)) where user_id=1";
+                        Database.ExecuteText(strDataBaseConnection, adminPermissionSql);
+                        string userPermissionSql = "Update dbo.mst_user set Department_per=Department_per+','+convert(varchar(10),(select  isnull(max(deptid),0) from dbo.mst_department)) where user_login_id='" + EscapeSqlText(username) + "'";
+                        Database.ExecuteText(strDataBaseConnection, userPermissionSql);
 
                     }
 
                     else
                     {
 
-                        string q11 = "Update dbo.mst_user set Department_per=Department_per+','+convert(varchar(10),(select Max(deptid) from dbo.mst_department)) where Parent_user_id=1";
-                        Database.ExecuteText(strDataBaseConnection, q11);
-                        string q12 = "Update dbo.mst_user set Department_per=Department_per+','+convert(varchar(10),(select Max(deptid) from dbo.mst_department)) where user_login_id='" + EscapeSqlText(username) + "'";
-                        Database.ExecuteText(strDataBaseConnection, q12);
+                        string adminPermissionSql = "Update dbo.mst_user set Department_per=Department_per+','+convert(varchar(10),(select Max(deptid) from dbo.mst_department)) where Parent_user_id=1";
+                        Database.ExecuteText(strDataBaseConnection, adminPermissionSql);
+                        string userPermissionSql = "Update dbo.mst_user set Department_per=Department_per+','+convert(varchar(10),(select Max(deptid) from dbo.mst_department)) where user_login_id='" + EscapeSqlText(username) + "'";
+                        Database.ExecuteText(strDataBaseConnection, userPermissionSql);
                     }
 
                 }

@@ -76,51 +76,51 @@ public partial class Android_New : System.Web.Services.WebService
 
 
         }
-        string status1 = "Approved";
+        string statusText = "Approved";
         if (status == 1)
         {
-            status1 = "Approved";
+            statusText = "Approved";
             Final = "Approved";
-            Database.ExecuteText(constr, "update  Mst_LeaveApplication set     [ApprovedStatus]='" + status1 + "', [ApprovedDate]=GetDate() ,ApprovedBy='" + EscapeSqlLiteral(username) + "'  where [RwId] =" + leaveid + " ");
+            Database.ExecuteText(constr, "update  Mst_LeaveApplication set     [ApprovedStatus]='" + statusText + "', [ApprovedDate]=GetDate() ,ApprovedBy='" + EscapeSqlLiteral(username) + "'  where [RwId] =" + leaveid + " ");
 
-            DataTable dtx = Database.ExecuteTextDataTable(constr, " select Fromdate,Todate,EmpCode,DeviceToken,a.empid,Leaveid,type from mst_employee a inner join  Mst_LeaveApplication b on a.empid=b.empid where b.rwid=" + leaveid + "" ?? "");
-            if (dtx.Rows.Count > 0)
+            DataTable leaveRows = Database.ExecuteTextDataTable(constr, " select Fromdate,Todate,EmpCode,DeviceToken,a.empid,Leaveid,type from mst_employee a inner join  Mst_LeaveApplication b on a.empid=b.empid where b.rwid=" + leaveid + "" ?? "");
+            if (leaveRows.Rows.Count > 0)
             {
-                DataTable dLeaveType = Database.ExecuteTextDataTable(constr, " select  LTypeCode from Mst_LeaveType  where   Leavetypeid=" + dtx.Rows[0]["Leaveid"].ToString() + "" ?? "");
+                DataTable dLeaveType = Database.ExecuteTextDataTable(constr, " select  LTypeCode from Mst_LeaveType  where   Leavetypeid=" + leaveRows.Rows[0]["Leaveid"].ToString() + "" ?? "");
                 if (dLeaveType.Rows.Count > 0)
                 {
-                    Database.ExecuteText(constr, "Update Tran_Attendance Set   LeaveCode='" + dLeaveType.Rows[0]["LTypeCode"].ToString() + "',LEAVEAMOUNT=1,LeaveValue=1,Status='" + dLeaveType.Rows[0]["LTypeCode"].ToString() + "'  Where EmpId=" + dtx.Rows[0]["empid"].ToString() + " And convert(char(10), DateOffice,112) between '" + DateTime.Parse(dtx.Rows[0]["Fromdate"].ToString()).ToString("yyyyMMdd") + "' and '" + DateTime.Parse(dtx.Rows[0]["Todate"].ToString()).ToString("yyyyMMdd") + "'  ");
+                    Database.ExecuteText(constr, "Update Tran_Attendance Set   LeaveCode='" + dLeaveType.Rows[0]["LTypeCode"].ToString() + "',LEAVEAMOUNT=1,LeaveValue=1,Status='" + dLeaveType.Rows[0]["LTypeCode"].ToString() + "'  Where EmpId=" + leaveRows.Rows[0]["empid"].ToString() + " And convert(char(10), DateOffice,112) between '" + DateTime.Parse(leaveRows.Rows[0]["Fromdate"].ToString()).ToString("yyyyMMdd") + "' and '" + DateTime.Parse(leaveRows.Rows[0]["Todate"].ToString()).ToString("yyyyMMdd") + "'  ");
                 }
 
-                string logg2 = "Your Leave is  Approved from: " + DateTime.Parse(dtx.Rows[0]["Fromdate"].ToString()).ToShortDateString() + " To: " + DateTime.Parse(dtx.Rows[0]["Todate"].ToString()).ToShortDateString();
-                if (dtx.Rows[0]["type"].ToString() == "1")
+                string notice = "Your Leave is  Approved from: " + DateTime.Parse(leaveRows.Rows[0]["Fromdate"].ToString()).ToShortDateString() + " To: " + DateTime.Parse(leaveRows.Rows[0]["Todate"].ToString()).ToShortDateString();
+                if (leaveRows.Rows[0]["type"].ToString() == "1")
                 {
                     CommonFunctions objcommonfunctions = new CommonFunctions();
-                    objcommonfunctions.SendNotificationFromFirebaseCloud_NewMobileapp(logg2, dtx.Rows[0]["DeviceToken"].ToString(), "Leave Approved", 0, "");
+                    objcommonfunctions.SendNotificationFromFirebaseCloud_NewMobileapp(notice, leaveRows.Rows[0]["DeviceToken"].ToString(), "Leave Approved", 0, "");
 
                 }
-                if (dtx.Rows[0]["type"].ToString() == "2")
+                if (leaveRows.Rows[0]["type"].ToString() == "2")
                 {
 
                     CommonFunctions objcommonfunctions = new CommonFunctions();
-                    objcommonfunctions.SendNotificationFromFirebaseCloud_NewMobileapp(logg2, dtx.Rows[0]["DeviceToken"].ToString(), "Leave Approved", 0, "");
+                    objcommonfunctions.SendNotificationFromFirebaseCloud_NewMobileapp(notice, leaveRows.Rows[0]["DeviceToken"].ToString(), "Leave Approved", 0, "");
                 }
             }
         }
         if (status == 0)
         {
-            status1 = "UnApproved";
+            statusText = "UnApproved";
             Final = "UnApproved";
             DataTable dt = Database.ExecuteTextDataTable(constr, " select * from mst_employee a inner join  Mst_LeaveApplication b on a.empid=b.empid where b.rwid=" + leaveid + "" ?? "");
-            Database.ExecuteText(constr, "update  Mst_LeaveApplication set     [ApprovedStatus]='" + status1 + "', [ApprovedDate]=GetDate(),ApprovedBy='" + EscapeSqlLiteral(username) + "'   where [RwId] =" + leaveid + "");
+            Database.ExecuteText(constr, "update  Mst_LeaveApplication set     [ApprovedStatus]='" + statusText + "', [ApprovedDate]=GetDate(),ApprovedBy='" + EscapeSqlLiteral(username) + "'   where [RwId] =" + leaveid + "");
             Database.ExecuteText(constr, "Delete  from   Mst_LeaveApplication    where [RwId] =" + leaveid + "" ?? "");
             if (dt.Rows.Count > 0 && dt.Rows[0]["adminnotification"].ToString() == "1")
             {
-                string logg2 = "Your Leave is  Unapproved from: " + DateTime.Parse(dt.Rows[0]["Fromdate"].ToString()).ToShortDateString() + " To: " + DateTime.Parse(dt.Rows[0]["Todate"].ToString()).ToShortDateString();
+                string notice = "Your Leave is  Unapproved from: " + DateTime.Parse(dt.Rows[0]["Fromdate"].ToString()).ToShortDateString() + " To: " + DateTime.Parse(dt.Rows[0]["Todate"].ToString()).ToShortDateString();
                 if (dt.Rows[0]["type"].ToString() == "1")
                 {
                     CommonFunctions objcommonfunctions = new CommonFunctions();
-                    objcommonfunctions.SendNotificationFromFirebaseCloud_NewMobileapp(logg2, dt.Rows[0]["DeviceToken"].ToString(), "Leave Unapproved", 0, "");
+                    objcommonfunctions.SendNotificationFromFirebaseCloud_NewMobileapp(notice, dt.Rows[0]["DeviceToken"].ToString(), "Leave Unapproved", 0, "");
 
 
                 }
@@ -128,7 +128,7 @@ public partial class Android_New : System.Web.Services.WebService
                 {
 
                     CommonFunctions objcommonfunctions = new CommonFunctions();
-                    objcommonfunctions.SendNotificationFromFirebaseCloud_NewMobileapp(logg2, dt.Rows[0]["DeviceToken"].ToString(), "Leave Unapproved", 0, "");
+                    objcommonfunctions.SendNotificationFromFirebaseCloud_NewMobileapp(notice, dt.Rows[0]["DeviceToken"].ToString(), "Leave Unapproved", 0, "");
 
 
                 }
@@ -137,7 +137,7 @@ public partial class Android_New : System.Web.Services.WebService
 
         if (status == 2)
         {
-            status1 = "Delete";
+            statusText = "Delete";
             Final = "Delete";
             Database.ExecuteText(constr, "Delete  from   Mst_LeaveApplication    where [RwId] =" + leaveid + "" ?? "");
 
@@ -156,7 +156,7 @@ public partial class Android_New : System.Web.Services.WebService
         string Dept = "";
 
         DataTable dtemp = null;
-        DataTable dt_ = new DataTable();
+        DataTable punchReport = new DataTable();
 
         string[] sPart = null;
 
@@ -177,8 +177,8 @@ public partial class Android_New : System.Web.Services.WebService
 
         DataTable dtacess = Database.ExecuteTextDataTable(conspinner, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlLiteral(username) + "'");
 
-        string DateS2 = Date1;
-        DateS2 = DateS2.Substring(3, 2) + "/" + DateS2.Substring(0, 2) + "/" + DateS2.Substring(6, 4);
+        string usDate = Date1;
+        usDate = usDate.Substring(3, 2) + "/" + usDate.Substring(0, 2) + "/" + usDate.Substring(6, 4);
 
         if (dtacess.Rows.Count > 0)
         {
@@ -200,19 +200,19 @@ public partial class Android_New : System.Web.Services.WebService
 
 
 
-            dt_.TableName = "dt1";
-            dt_.Columns.Add(new DataColumn("Empname", System.Type.GetType("System.String")));
-            dt_.Columns.Add(new DataColumn("Cardno", System.Type.GetType("System.String")));
-            dt_.Columns.Add(new DataColumn("punchdate", System.Type.GetType("System.String")));
-            dt_.Columns.Add(new DataColumn("InGateName", System.Type.GetType("System.String")));
+            punchReport.TableName = "dt1";
+            punchReport.Columns.Add(new DataColumn("Empname", System.Type.GetType("System.String")));
+            punchReport.Columns.Add(new DataColumn("Cardno", System.Type.GetType("System.String")));
+            punchReport.Columns.Add(new DataColumn("punchdate", System.Type.GetType("System.String")));
+            punchReport.Columns.Add(new DataColumn("InGateName", System.Type.GetType("System.String")));
 
-            dt_.Columns.Add(new DataColumn("In", System.Type.GetType("System.String")));
-            dt_.Columns.Add(new DataColumn("Out", System.Type.GetType("System.String")));
-            dt_.Columns.Add(new DataColumn("OutGateName", System.Type.GetType("System.String")));
-            dt_.Columns.Add(new DataColumn("Status", System.Type.GetType("System.String")));
-            dt_.Columns.Add(new DataColumn("FromDate", System.Type.GetType("System.String")));
-            dt_.Columns.Add(new DataColumn("Todate", System.Type.GetType("System.String")));
-            dtemp = Database.ExecuteTextDataTable(conspinner, "select  tran_machinerawpunchid, convert(char(10),punchdatetime,103) as punchdate,m.pwd, (select In_out from mst_machineType1  where  Machineno=t.machineno) as machineip, convert(char(5),punchdatetime,108) as punchTime,e.empname,e.empcode,e.cardno,dept_name,(select machineno from  tran_machinerawpunch where tran_machinerawpunchid=t.tran_machinerawpunchid) as Machineno from tran_machinerawpunch t,Mst_employee e,mst_department d ,mst_machineType1 m where  t.Machineno=m.machineno and  e.cardno=t.cardno and e.deptid=d.deptid    and convert(char(10),punchdatetime,103) Between '" + DateS2.Trim() + "' and  '" + DateS2.Trim() + "' and  year(punchdatetime)=" + year + "   and ismanual='N' and  e.Branchid in(" + Branch + ")   and  e.Deptid in(" + Dept + ") order by   punchdatetime ");
+            punchReport.Columns.Add(new DataColumn("In", System.Type.GetType("System.String")));
+            punchReport.Columns.Add(new DataColumn("Out", System.Type.GetType("System.String")));
+            punchReport.Columns.Add(new DataColumn("OutGateName", System.Type.GetType("System.String")));
+            punchReport.Columns.Add(new DataColumn("Status", System.Type.GetType("System.String")));
+            punchReport.Columns.Add(new DataColumn("FromDate", System.Type.GetType("System.String")));
+            punchReport.Columns.Add(new DataColumn("Todate", System.Type.GetType("System.String")));
+            dtemp = Database.ExecuteTextDataTable(conspinner, "select  tran_machinerawpunchid, convert(char(10),punchdatetime,103) as punchdate,m.pwd, (select In_out from mst_machineType1  where  Machineno=t.machineno) as machineip, convert(char(5),punchdatetime,108) as punchTime,e.empname,e.empcode,e.cardno,dept_name,(select machineno from  tran_machinerawpunch where tran_machinerawpunchid=t.tran_machinerawpunchid) as Machineno from tran_machinerawpunch t,Mst_employee e,mst_department d ,mst_machineType1 m where  t.Machineno=m.machineno and  e.cardno=t.cardno and e.deptid=d.deptid    and convert(char(10),punchdatetime,103) Between '" + usDate.Trim() + "' and  '" + usDate.Trim() + "' and  year(punchdatetime)=" + year + "   and ismanual='N' and  e.Branchid in(" + Branch + ")   and  e.Deptid in(" + Dept + ") order by   punchdatetime ");
             if ((dtemp.Rows.Count > 0))
             {
                 if (dtemp.Rows.Count > 0)
@@ -223,29 +223,29 @@ public partial class Android_New : System.Web.Services.WebService
                         {
                             break;
                         }
-                        DataRow dr1 = dt_.NewRow();
+                        DataRow row = punchReport.NewRow();
                         try
                         {
-                            dr1["Empname"] = dtemp.Rows[i]["Empname"].ToString();
+                            row["Empname"] = dtemp.Rows[i]["Empname"].ToString();
                         }
                         catch (Exception ex2)
                         {
                             break;
                         }
-                        dr1["Cardno"] = dtemp.Rows[i]["Cardno"].ToString();
+                        row["Cardno"] = dtemp.Rows[i]["Cardno"].ToString();
 
                         try
                         {
                             if (dtemp.Rows[i]["machineip"].ToString().Trim() == "In")
                             {
-                                dr1["In"] = dtemp.Rows[i]["punchTime"].ToString();
-                                dr1["punchdate"] = dtemp.Rows[i]["punchdate"].ToString();
-                                dr1["InGateName"] = dtemp.Rows[i]["pwd"].ToString();
+                                row["In"] = dtemp.Rows[i]["punchTime"].ToString();
+                                row["punchdate"] = dtemp.Rows[i]["punchdate"].ToString();
+                                row["InGateName"] = dtemp.Rows[i]["pwd"].ToString();
                                 if (dtemp.Rows[i]["Cardno"].ToString() == dtemp.Rows[i + 1]["Cardno"].ToString() && dtemp.Rows[i + 1]["machineip"].ToString().Trim() == "Out")
                                 {
-                                    dr1["out"] = dtemp.Rows[i + 1]["punchTime"].ToString();
-                                    dr1["punchdate"] = dtemp.Rows[i + 1]["punchdate"].ToString();
-                                    dr1["OutGateName"] = dtemp.Rows[i + 1]["pwd"].ToString();
+                                    row["out"] = dtemp.Rows[i + 1]["punchTime"].ToString();
+                                    row["punchdate"] = dtemp.Rows[i + 1]["punchdate"].ToString();
+                                    row["OutGateName"] = dtemp.Rows[i + 1]["pwd"].ToString();
 
                                 }
                                 try
@@ -261,9 +261,9 @@ public partial class Android_New : System.Web.Services.WebService
                             }
                             else if (dtemp.Rows[i]["machineip"].ToString().Trim() == "Out")
                             {
-                                dr1["out"] = dtemp.Rows[i]["punchTime"].ToString();
-                                dr1["punchdate"] = dtemp.Rows[i]["punchdate"].ToString();
-                                dr1["OutGateName"] = dtemp.Rows[i]["pwd"].ToString();
+                                row["out"] = dtemp.Rows[i]["punchTime"].ToString();
+                                row["punchdate"] = dtemp.Rows[i]["punchdate"].ToString();
+                                row["OutGateName"] = dtemp.Rows[i]["pwd"].ToString();
                                 try
                                 {
                                     if (dtemp.Rows[i]["machineip"].ToString().Trim() == "Out")
@@ -277,15 +277,15 @@ public partial class Android_New : System.Web.Services.WebService
                             }
                             else if (dtemp.Rows[i]["machineip"].ToString().Trim() == "In/Out")
                             {
-                                dr1["In"] = dtemp.Rows[i]["punchTime"].ToString();
-                                dr1["punchdate"] = dtemp.Rows[i]["punchdate"].ToString();
-                                dr1["InGateName"] = dtemp.Rows[i]["pwd"].ToString();
+                                row["In"] = dtemp.Rows[i]["punchTime"].ToString();
+                                row["punchdate"] = dtemp.Rows[i]["punchdate"].ToString();
+                                row["InGateName"] = dtemp.Rows[i]["pwd"].ToString();
 
                                 if (dtemp.Rows[i]["Cardno"].ToString() == dtemp.Rows[i + 1]["Cardno"].ToString())
                                 {
-                                    dr1["out"] = dtemp.Rows[i + 1]["punchTime"].ToString();
-                                    dr1["punchdate"] = dtemp.Rows[i + 1]["punchdate"].ToString();
-                                    dr1["OutGateName"] = dtemp.Rows[i + 1]["pwd"].ToString();
+                                    row["out"] = dtemp.Rows[i + 1]["punchTime"].ToString();
+                                    row["punchdate"] = dtemp.Rows[i + 1]["punchdate"].ToString();
+                                    row["OutGateName"] = dtemp.Rows[i + 1]["pwd"].ToString();
 
                                 }
                                 else
@@ -295,34 +295,34 @@ public partial class Android_New : System.Web.Services.WebService
 
                                 }
                             }
-                            dr1["fromDate"] = System.DateTime.Now.ToString("dd/MM/yyyy");
-                            dr1["todate"] = System.DateTime.Now.ToString("dd/MM/yyyy");
-                            dt_.Rows.Add(dr1);
+                            row["fromDate"] = System.DateTime.Now.ToString("dd/MM/yyyy");
+                            row["todate"] = System.DateTime.Now.ToString("dd/MM/yyyy");
+                            punchReport.Rows.Add(row);
                         }
                         catch
                         {
-                            dt_.Rows.Add(dr1);
+                            punchReport.Rows.Add(row);
                         }
 
 
 
                     }
                 }
-                if (dt_.Rows.Count > 0)
+                if (punchReport.Rows.Count > 0)
                 {
 
-                    for (int i = 0; i < dt_.Rows.Count; i++)
+                    for (int i = 0; i < punchReport.Rows.Count; i++)
                     {
                         try
                         {
-                            if (dt_.Rows[i][4].ToString() == "" || dt_.Rows[i][5].ToString() == "")
+                            if (punchReport.Rows[i][4].ToString() == "" || punchReport.Rows[i][5].ToString() == "")
                             {
-                                dt_.Rows[i][7] = "Miss Punch";
+                                punchReport.Rows[i][7] = "Miss Punch";
 
                             }
                             else
                             {
-                                dt_.Rows[i][7] = "OK";
+                                punchReport.Rows[i][7] = "OK";
                             }
                         }
                         catch (Exception ex)
@@ -334,12 +334,12 @@ public partial class Android_New : System.Web.Services.WebService
             }
         }
 
-        dt_.TableName = "norlelix";
+        punchReport.TableName = "norlelix";
 
-        dt_.TableName = "norlelix";
+        punchReport.TableName = "norlelix";
         using (TextWriter writer = new StringWriter())
         {
-            dt_.WriteXml(writer);
+            punchReport.WriteXml(writer);
             xml = writer.ToString();
         }
 

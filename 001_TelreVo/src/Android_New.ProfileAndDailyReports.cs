@@ -59,10 +59,10 @@ public partial class Android_New : System.Web.Services.WebService
         {
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(strconn);
             String initial = builder.InitialCatalog;
-            var eggsPath1 = Server.MapPath("~/UserPhoto/" + initial);
-            if (!System.IO.Directory.Exists(eggsPath1))
+            var userPhotoFolder = Server.MapPath("~/UserPhoto/" + initial);
+            if (!System.IO.Directory.Exists(userPhotoFolder))
             {
-                System.IO.Directory.CreateDirectory(eggsPath1);
+                System.IO.Directory.CreateDirectory(userPhotoFolder);
 
             }
         }
@@ -81,10 +81,10 @@ public partial class Android_New : System.Web.Services.WebService
         {
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(strconn);
             String initial = builder.InitialCatalog;
-            var eggsPath1 = Server.MapPath("~/GPSPUNCH/" + initial);
-            if (!System.IO.Directory.Exists(eggsPath1))
+            var gpsPunchFolder = Server.MapPath("~/GPSPUNCH/" + initial);
+            if (!System.IO.Directory.Exists(gpsPunchFolder))
             {
-                System.IO.Directory.CreateDirectory(eggsPath1);
+                System.IO.Directory.CreateDirectory(gpsPunchFolder);
 
             }
         }
@@ -177,12 +177,12 @@ public partial class Android_New : System.Web.Services.WebService
             try
             {
 
-                DataTable trandt2 = Database.ExecuteTextDataTable(strconn, " select isnull( convert(char(5), SHIFTSTARTTIME,108),'00:00') as  SHIFTSTARTTIME , isnull( convert(char(5), SHIFTENDTIME,108),'00:00') as  SHIFTENDTIME   from tran_attendance  where empid = " + dt1.Rows[0]["empid"].ToString() + "   and convert(char(10), dateoffice, 112) = '" + System.DateTime.Now.ToString("yyyyMMdd") + "' and Holiday_Value = 0 and  Wo_value = 0");
+                DataTable shiftTimes = Database.ExecuteTextDataTable(strconn, " select isnull( convert(char(5), SHIFTSTARTTIME,108),'00:00') as  SHIFTSTARTTIME , isnull( convert(char(5), SHIFTENDTIME,108),'00:00') as  SHIFTENDTIME   from tran_attendance  where empid = " + dt1.Rows[0]["empid"].ToString() + "   and convert(char(10), dateoffice, 112) = '" + System.DateTime.Now.ToString("yyyyMMdd") + "' and Holiday_Value = 0 and  Wo_value = 0");
 
                 try
                 {
 
-                    if (trandt2.Rows[0]["SHIFTSTARTTIME"].ToString() == "00:00")
+                    if (shiftTimes.Rows[0]["SHIFTSTARTTIME"].ToString() == "00:00")
                     {
                         try
                         {
@@ -209,10 +209,10 @@ public partial class Android_New : System.Web.Services.WebService
 
 
 
-                if (trandt2.Rows.Count > 0)
+                if (shiftTimes.Rows.Count > 0)
                 {
-                    strvalue[19] = trandt2.Rows[0]["SHIFTSTARTTIME"].ToString();
-                    strvalue[20] = trandt2.Rows[0]["SHIFTENDTIME"].ToString();
+                    strvalue[19] = shiftTimes.Rows[0]["SHIFTSTARTTIME"].ToString();
+                    strvalue[20] = shiftTimes.Rows[0]["SHIFTENDTIME"].ToString();
                 }
                 else
                 {
@@ -344,10 +344,10 @@ public partial class Android_New : System.Web.Services.WebService
         {
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(strconn);
             String initial = builder.InitialCatalog;
-            var eggsPath1 = Server.MapPath("~/UserPhoto/" + initial);
-            if (!System.IO.Directory.Exists(eggsPath1))
+            var userPhotoFolder = Server.MapPath("~/UserPhoto/" + initial);
+            if (!System.IO.Directory.Exists(userPhotoFolder))
             {
-                System.IO.Directory.CreateDirectory(eggsPath1);
+                System.IO.Directory.CreateDirectory(userPhotoFolder);
 
             }
         }
@@ -365,10 +365,10 @@ public partial class Android_New : System.Web.Services.WebService
         {
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(strconn);
             String initial = builder.InitialCatalog;
-            var eggsPath1 = Server.MapPath("~/GPSPUNCH/" + initial);
-            if (!System.IO.Directory.Exists(eggsPath1))
+            var gpsPunchFolder = Server.MapPath("~/GPSPUNCH/" + initial);
+            if (!System.IO.Directory.Exists(gpsPunchFolder))
             {
-                System.IO.Directory.CreateDirectory(eggsPath1);
+                System.IO.Directory.CreateDirectory(gpsPunchFolder);
 
             }
         }
@@ -473,12 +473,12 @@ public partial class Android_New : System.Web.Services.WebService
             try
             {
 
-                DataTable trandt2 = Database.ExecuteTextDataTable(strconn, " select isnull( convert(char(5), SHIFTSTARTTIME,108),'00:00') as  SHIFTSTARTTIME , isnull( convert(char(5), SHIFTENDTIME,108),'00:00') as  SHIFTENDTIME   from tran_attendance  where empid = " + dt1.Rows[0]["empid"].ToString() + "   and convert(char(10), dateoffice, 112) = '" + System.DateTime.Now.ToString("yyyyMMdd") + "' and Holiday_Value = 0 and  Wo_value = 0");
+                DataTable shiftTimes = Database.ExecuteTextDataTable(strconn, " select isnull( convert(char(5), SHIFTSTARTTIME,108),'00:00') as  SHIFTSTARTTIME , isnull( convert(char(5), SHIFTENDTIME,108),'00:00') as  SHIFTENDTIME   from tran_attendance  where empid = " + dt1.Rows[0]["empid"].ToString() + "   and convert(char(10), dateoffice, 112) = '" + System.DateTime.Now.ToString("yyyyMMdd") + "' and Holiday_Value = 0 and  Wo_value = 0");
 
                 try
                 {
 
-                    if (trandt2.Rows[0]["SHIFTSTARTTIME"].ToString() == "00:00")
+                    if (shiftTimes.Rows[0]["SHIFTSTARTTIME"].ToString() == "00:00")
                     {
                         try
                         {
@@ -503,10 +503,10 @@ public partial class Android_New : System.Web.Services.WebService
 
 
 
-                if (trandt2.Rows.Count > 0)
+                if (shiftTimes.Rows.Count > 0)
                 {
-                    strvalue[19] = trandt2.Rows[0]["SHIFTSTARTTIME"].ToString();
-                    strvalue[20] = trandt2.Rows[0]["SHIFTENDTIME"].ToString();
+                    strvalue[19] = shiftTimes.Rows[0]["SHIFTSTARTTIME"].ToString();
+                    strvalue[20] = shiftTimes.Rows[0]["SHIFTENDTIME"].ToString();
                 }
                 else
                 {
@@ -636,12 +636,12 @@ public partial class Android_New : System.Web.Services.WebService
         }
         try
         {
-            string photo1;
-            photo1 = Photo.ToString();
-            if (photo1.Length > 10)
+            string photoText;
+            photoText = Photo.ToString();
+            if (photoText.Length > 10)
             {
                 SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(strconn);
-                byte[] bytes = System.Convert.FromBase64String(photo1);
+                byte[] bytes = System.Convert.FromBase64String(photoText);
                 String initial = builder.InitialCatalog;
                 System.IO.File.WriteAllBytes(Server.MapPath("~/UserPhoto/" + initial + "/" + GetEmpid(Empcode.Trim(), strconn).Trim() + ".Jpg"), bytes);
             }
@@ -694,19 +694,19 @@ public partial class Android_New : System.Web.Services.WebService
         DataTable dt1 = null;
 
         string[] str1 = Date1.Split('/');
-        String strconn1 = "";
+        String strconn = "";
         if (loginname == "5550100200")
         {
-            strconn1 = setcon();
+            strconn = setcon();
         }
         else
         {
-            strconn1 = setcon_Multiuser(loginname.Trim());
+            strconn = setcon_Multiuser(loginname.Trim());
         }
 
 
 
-        DataTable dt = Database.ExecuteTextDataTable(strconn1, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
+        DataTable dt = Database.ExecuteTextDataTable(strconn, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
         if (dt.Rows.Count > 0)
         {
             String empi = "";
@@ -742,7 +742,7 @@ public partial class Android_New : System.Web.Services.WebService
             dateY = Date1.Substring(6, 4) + Date1.Substring(3, 2) + Date1.Substring(0, 2);
             String strqry = "select   EmpName as 'Emp Name', EmpCode as 'Emp Code', Dept_Names as Department, convert(char(10),PunchDatetime,103) as Punch_Date,convert(char(8),PunchDatetime,108) as Punch_Time,(cast( REPLACE(temp, 'C','') as float  )*9)/5+32 as Temp_In_Celsius, '' as 'Temp_In_Fahrenheit',Tran_MachineRawPunchid,ImageData  from  Tran_MachineRawPunch a inner join Mst_Employee b on a.CardNo=b.CardNo inner join Temprature_data c on a.Tran_MachineRawPunchid=c.Tran_MachineRawPunch and  len(temp)>1  and convert(char(10),a.punchdatetime,112)='" + EscapeSqlText(dateY) + "' and  b.Branchid in(" + comp + ")   and  b.Deptid in(" + dept + ")    order by  PunchDatetime desc ";
 
-            dt1 = Database.ExecuteTextDataTable(strconn1, strqry);
+            dt1 = Database.ExecuteTextDataTable(strconn, strqry);
         }
         dt1.TableName = "report";
         String strrv1;
@@ -767,16 +767,16 @@ public partial class Android_New : System.Web.Services.WebService
         String dept = "";
         DataTable dt3 = null;
 
-        String strconn1 = "";
+        String strconn = "";
         if (loginname == "5550100200")
         {
-            strconn1 = setcon();
+            strconn = setcon();
         }
         else
         {
-            strconn1 = setcon_Multiuser(loginname.Trim());
+            strconn = setcon_Multiuser(loginname.Trim());
         }
-        DataTable dt = Database.ExecuteTextDataTable(strconn1, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
+        DataTable dt = Database.ExecuteTextDataTable(strconn, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
         if (dt.Rows.Count > 0)
         {
             String empi = "";
@@ -810,7 +810,7 @@ public partial class Android_New : System.Web.Services.WebService
             }
 
 
-            dt3 = Database.ExecuteTextDataTable(strconn1, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status,CASE WHEN dbo.convertTime(Ta.HOURSWORKED) ='' THEN '00:00' ELSE dbo.convertTime(Ta.HOURSWORKED) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and  me.Branchid in(" + comp + ")   and  me.Deptid in(" + dept + ") And convert(char(10),dateoffice,112)='" + System.DateTime.Parse(Date1).ToString("yyyyMMdd") + "' and me.active=1  order by Empcode");
+            dt3 = Database.ExecuteTextDataTable(strconn, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status,CASE WHEN dbo.convertTime(Ta.HOURSWORKED) ='' THEN '00:00' ELSE dbo.convertTime(Ta.HOURSWORKED) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid  and  me.Branchid in(" + comp + ")   and  me.Deptid in(" + dept + ") And convert(char(10),dateoffice,112)='" + System.DateTime.Parse(Date1).ToString("yyyyMMdd") + "' and me.active=1  order by Empcode");
         }
         else
         {
@@ -846,16 +846,16 @@ public partial class Android_New : System.Web.Services.WebService
 
         dt1 = Date1.Split('/');
         Date1 = sReplicate(dt1[0].ToString(), 2) + '/' + sReplicate(dt1[1].ToString(), 2) + '/' + dt1[2].ToString();
-        String strconn1 = "";
+        String strconn = "";
         if (loginname == "5550100200")
         {
-            strconn1 = setcon();
+            strconn = setcon();
         }
         else
         {
-            strconn1 = setcon_Multiuser(loginname.Trim());
+            strconn = setcon_Multiuser(loginname.Trim());
         }
-        dt = Database.ExecuteTextDataTable(strconn1, "select empcode,empname, lan,long ,CONVERT(char(10),punchdatetime,103) as Date1 ,CONVERT(char(5),punchdatetime,108) as time from Tran_ManualPunch_loc t, Mst_employee  e where convert(char(10),punchdatetime,103)='" + EscapeSqlText(Date1) + "' and e.cardno=t.cardno and empcode='" + EscapeSqlText(Empcode) + "'");
+        dt = Database.ExecuteTextDataTable(strconn, "select empcode,empname, lan,long ,CONVERT(char(10),punchdatetime,103) as Date1 ,CONVERT(char(5),punchdatetime,108) as time from Tran_ManualPunch_loc t, Mst_employee  e where convert(char(10),punchdatetime,103)='" + EscapeSqlText(Date1) + "' and e.cardno=t.cardno and empcode='" + EscapeSqlText(Empcode) + "'");
 
         dt.TableName = "report";
         dt.TableName = "report";
@@ -880,16 +880,16 @@ public partial class Android_New : System.Web.Services.WebService
     {
         DataTable dt = null;
 
-        String strconn1 = "";
+        String strconn = "";
         if (loginname == "5550100200")
         {
-            strconn1 = setcon();
+            strconn = setcon();
         }
         else
         {
-            strconn1 = setcon_Multiuser(loginname.Trim());
+            strconn = setcon_Multiuser(loginname.Trim());
         }
-        dt = Database.ExecuteTextDataTable(strconn1, "select   location,empcode,empname, lan,long ,CONVERT(char(10),punchdatetime,103) as Date1 ,CONVERT(char(5),punchdatetime,108) as time,Remark1 from Tran_ManualPunch_loc t, Mst_employee  e where convert(char(10),punchdatetime,112)='" + (System.DateTime.Parse(Entrydate)).ToString("yyyyMMdd") + "' and e.cardno=t.cardno and empcode='" + EscapeSqlText(Empcode) + "'");
+        dt = Database.ExecuteTextDataTable(strconn, "select   location,empcode,empname, lan,long ,CONVERT(char(10),punchdatetime,103) as Date1 ,CONVERT(char(5),punchdatetime,108) as time,Remark1 from Tran_ManualPunch_loc t, Mst_employee  e where convert(char(10),punchdatetime,112)='" + (System.DateTime.Parse(Entrydate)).ToString("yyyyMMdd") + "' and e.cardno=t.cardno and empcode='" + EscapeSqlText(Empcode) + "'");
 
 
 
@@ -915,17 +915,17 @@ public partial class Android_New : System.Web.Services.WebService
 
         string[] str = Date1.Split('/');
 
-        String strconn1 = "";
+        String strconn = "";
         if (loginname == "5550100200")
         {
-            strconn1 = setcon();
+            strconn = setcon();
         }
         else
         {
-            strconn1 = setcon_Multiuser(loginname.Trim());
+            strconn = setcon_Multiuser(loginname.Trim());
         }
 
-        DataTable dt = Database.ExecuteTextDataTable(strconn1, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
+        DataTable dt = Database.ExecuteTextDataTable(strconn, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + EscapeSqlText(username) + "'");
         if (dt.Rows.Count > 0)
         {
             String empi = "";
@@ -957,7 +957,7 @@ public partial class Android_New : System.Web.Services.WebService
             {
                 dept = "0";
             }
-            dt3 = Database.ExecuteTextDataTable(strconn1, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status,CASE WHEN dbo.convertTime(Ta.LateArrival) ='' THEN '00:00' ELSE dbo.convertTime(Ta.LateArrival) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid and me.Deptid in(" + dept + ")  and me.BranchId in(" + comp + ")  And convert(char(10),dateoffice,112)='" + System.DateTime.Parse(Date1).ToString("yyyyMMdd") + "' and me.active=1 And LateArrival>0 order by Empcode");
+            dt3 = Database.ExecuteTextDataTable(strconn, "SELECT  me.EmpCode,  me.EmpName AS [EmployeeName] ,CONVERT(VARCHAR(5),Ta.IN1,108) as In1, CASE WHEN OUT2 IS NULL THEN '00:00' ELSE CONVERT(VARCHAR(5),Ta.OUT2,108) END   AS Out1  , Ta.STATUS AS Status,CASE WHEN dbo.convertTime(Ta.LateArrival) ='' THEN '00:00' ELSE dbo.convertTime(Ta.LateArrival) END   AS HoursWorks FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me ,mst_department d where  me.EmpId = Ta.EmpId And me.deptid=d.deptid and me.Deptid in(" + dept + ")  and me.BranchId in(" + comp + ")  And convert(char(10),dateoffice,112)='" + System.DateTime.Parse(Date1).ToString("yyyyMMdd") + "' and me.active=1 And LateArrival>0 order by Empcode");
 
         }
         else

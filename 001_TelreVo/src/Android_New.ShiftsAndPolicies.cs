@@ -245,17 +245,17 @@ public partial class Android_New : System.Web.Services.WebService
         {
             Constr = setcon_Multiuser(loginname.Trim());
         }
-        DataTable D1t = null;
+        DataTable shifts = null;
         try
         {
-            D1t = Database.ExecuteTextDataTable(Constr, @"	select   ShiftId,ShiftCode,ShiftName,Starttime,  Endtime,ShiftDuration, FirstOffDay,SecondOffDaytype,SecondOffDay, HalfDayShiftID, SecondWeekOffDays, DuplidatePunchMin, MaxEarlyComming, MaxLateGoing, MinPresentForWO, CAST(AWAasAAA AS INT) as AWAasAAA,OTFormula, WorkHRCalc, absentonsinglePunch, IsNIghtshift, Awaaslal   from mst_shift ");
+            shifts = Database.ExecuteTextDataTable(Constr, @"	select   ShiftId,ShiftCode,ShiftName,Starttime,  Endtime,ShiftDuration, FirstOffDay,SecondOffDaytype,SecondOffDay, HalfDayShiftID, SecondWeekOffDays, DuplidatePunchMin, MaxEarlyComming, MaxLateGoing, MinPresentForWO, CAST(AWAasAAA AS INT) as AWAasAAA,OTFormula, WorkHRCalc, absentonsinglePunch, IsNIghtshift, Awaaslal   from mst_shift ");
         }
         catch (Exception)
         {
 
         }
 
-        return ConvertDataTabletoString(D1t);
+        return ConvertDataTabletoString(shifts);
     }
     [WebMethod]
     [ScriptMethod(UseHttpGet = true, ResponseFormat = ResponseFormat.Json)]
@@ -311,9 +311,9 @@ public partial class Android_New : System.Web.Services.WebService
         }
         try
         {
-            string str = "Insert into dbo.Mst_EmpOfficeTime(OfficeTimePolicyName,LateHour,EarlyHour,DayMaxworkHour,PresentDuration,HalfDayWorkHour,HalfDayAbsentHour,RoundClock,TimeLoss,HalfDay,ShortLeave,OverStay,OverTime,OTRate,RequiredPunch,SinglePunchValue,By_User,LateSettingEnable,NoOfLateInAMonth,MarkifLate,LateTime,EnableShowLunchAsOt,ShowLunchAsOtTime,LateArrival,Showforlate,EarlyDept,Showforealry,IgnoreOTSetting ) ";
-            string str2 = " Values('" + SqlText(OfficeTimePolicyName) + "'," + SqlNumber(LateHour) + "," + SqlNumber(EarlyHour) + "," + DayMaxworkHour + "," + SqlNumber(PresentDuration) + "," + SqlNumber(HalfDayWorkHour) + "," + SqlNumber(HalfDayWorkHour) + "," + RoundClock + ",1,1,1,1,1,0," + SqlNumber(RequiredPunch) + "," + SqlNumber(SinglePunchValue) + ",1," + SqlNumber(LateSettingEnable) + ",'" + SqlText(NoOfLateInAMonth) + "','" + SqlText(MarkifLate) + "','" + SqlText(Latetime) + "', " + SqlNumber(EnableShowLunchAsOt) + ",'00:00','00:00',0,'00:00',0,'" + SqlText(IgnoreOTSetting) + "')";
-            Database.ExecuteText(Constr, str + str2);
+            string insertSql = "Insert into dbo.Mst_EmpOfficeTime(OfficeTimePolicyName,LateHour,EarlyHour,DayMaxworkHour,PresentDuration,HalfDayWorkHour,HalfDayAbsentHour,RoundClock,TimeLoss,HalfDay,ShortLeave,OverStay,OverTime,OTRate,RequiredPunch,SinglePunchValue,By_User,LateSettingEnable,NoOfLateInAMonth,MarkifLate,LateTime,EnableShowLunchAsOt,ShowLunchAsOtTime,LateArrival,Showforlate,EarlyDept,Showforealry,IgnoreOTSetting ) ";
+            string valuesSql = " Values('" + SqlText(OfficeTimePolicyName) + "'," + SqlNumber(LateHour) + "," + SqlNumber(EarlyHour) + "," + DayMaxworkHour + "," + SqlNumber(PresentDuration) + "," + SqlNumber(HalfDayWorkHour) + "," + SqlNumber(HalfDayWorkHour) + "," + RoundClock + ",1,1,1,1,1,0," + SqlNumber(RequiredPunch) + "," + SqlNumber(SinglePunchValue) + ",1," + SqlNumber(LateSettingEnable) + ",'" + SqlText(NoOfLateInAMonth) + "','" + SqlText(MarkifLate) + "','" + SqlText(Latetime) + "', " + SqlNumber(EnableShowLunchAsOt) + ",'00:00','00:00',0,'00:00',0,'" + SqlText(IgnoreOTSetting) + "')";
+            Database.ExecuteText(Constr, insertSql + valuesSql);
             Result = "Inserted";
         }
         catch (Exception ex)
@@ -347,9 +347,9 @@ public partial class Android_New : System.Web.Services.WebService
         }
         try
         {
-            string str = "Update dbo.Mst_EmpOfficeTime set RequiredPunch=" + SqlNumber(RequiredPunch) + ", SinglePunchValue=" + SqlNumber(SinglePunchValue)
+            string updateSql = "Update dbo.Mst_EmpOfficeTime set RequiredPunch=" + SqlNumber(RequiredPunch) + ", SinglePunchValue=" + SqlNumber(SinglePunchValue)
                 + ",  IgnoreOTSetting ='" + SqlText(IgnoreOTSetting) + "', EnableShowLunchAsOt =" + SqlNumber(EnableShowLunchAsOt) + ", LateSettingEnable =" + SqlNumber(LateSettingEnable) + ", NoOfLateInAMonth ='" + SqlText(NoOfLateInAMonth) + "', OfficeTimePolicyName ='" + SqlText(OfficeTimePolicyName) + "',LateHour=" + SqlNumber(LateHour) + ",EarlyHour=" + SqlNumber(EarlyHour) + ",DayMaxworkHour=" + DayMaxworkHour + ",PresentDuration=" + SqlNumber(PresentDuration) + ",HalfDayWorkHour=" + SqlNumber(HalfDayWorkHour) + ",HalfDayAbsentHour=" + SqlNumber(HalfDayWorkHour) + " ,RoundClock=" + RoundClock + ",MarkifLate='" + SqlText(MarkifLate) + "',Latetime='" + SqlText(Latetime) + "'  where OTimePoliceId=" + SqlNumber(OTimePoliceId) + " ";
-            Database.ExecuteText(Constr, str);
+            Database.ExecuteText(Constr, updateSql);
             Result = "Updated";
         }
         catch (Exception ex)
@@ -374,8 +374,8 @@ public partial class Android_New : System.Web.Services.WebService
         }
         try
         {
-            string str = "Delete from  dbo.Mst_EmpOfficeTime    where OTimePoliceId=" + SqlNumber(OTimePoliceId) + " ";
-            Database.ExecuteText(Constr, str);
+            string deleteSql = "Delete from  dbo.Mst_EmpOfficeTime    where OTimePoliceId=" + SqlNumber(OTimePoliceId) + " ";
+            Database.ExecuteText(Constr, deleteSql);
             Result = "Policy Deleted";
         }
         catch (Exception ex)
@@ -399,8 +399,8 @@ public partial class Android_New : System.Web.Services.WebService
         {
             Constr = setcon_Multiuser(loginname.Trim());
         }
-        DataTable D1t = Database.ExecuteTextDataTable(Constr, "select  case when RequiredPunch=5 then 'Multipunch' else  'No Punch'  end  as  RequiredPunch, case when SinglePunchValue=2 then 'Overwrite' else  'Fix Time Out'  end  as  SinglePunchValue,  OTimePoliceId, OfficeTimePolicyName, LateHour,EarlyHour ,PresentDuration,HalfDayWorkHour,cast( LateSettingEnable as int) as  LateSettingEnable,NoOfLateInAMonth,MarkifLate,Latetime,isnull(IgnoreOTSetting,0) as IgnoreOTSetting ,cast (EnableShowLunchAsOt as int) as  EnableShowLunchAsOt from   Mst_EmpOfficeTime");
-        return ConvertDataTabletoString(D1t);
+        DataTable policies = Database.ExecuteTextDataTable(Constr, "select  case when RequiredPunch=5 then 'Multipunch' else  'No Punch'  end  as  RequiredPunch, case when SinglePunchValue=2 then 'Overwrite' else  'Fix Time Out'  end  as  SinglePunchValue,  OTimePoliceId, OfficeTimePolicyName, LateHour,EarlyHour ,PresentDuration,HalfDayWorkHour,cast( LateSettingEnable as int) as  LateSettingEnable,NoOfLateInAMonth,MarkifLate,Latetime,isnull(IgnoreOTSetting,0) as IgnoreOTSetting ,cast (EnableShowLunchAsOt as int) as  EnableShowLunchAsOt from   Mst_EmpOfficeTime");
+        return ConvertDataTabletoString(policies);
     }
 
 
@@ -421,13 +421,13 @@ public partial class Android_New : System.Web.Services.WebService
             Constr = setcon_Multiuser(loginname.Trim());
         }
         string Companyid = "";
-        DataTable Dtab2 = Database.ExecuteTextDataTable(Constr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlText(username) + "'");
-        if (Dtab2.Rows.Count > 0)
+        DataTable userPermissions = Database.ExecuteTextDataTable(Constr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlText(username) + "'");
+        if (userPermissions.Rows.Count > 0)
         {
             String ipstr = "";
-            if (Dtab2.Rows[0]["Company_per"].ToString().Trim() != "")
+            if (userPermissions.Rows[0]["Company_per"].ToString().Trim() != "")
             {
-                Companyid = Dtab2.Rows[0]["Company_per"].ToString().Trim();
+                Companyid = userPermissions.Rows[0]["Company_per"].ToString().Trim();
                 if (ipstr.Length > 0 && Companyid.Length == 0)
                 {
                     Companyid = "0";
@@ -444,8 +444,8 @@ public partial class Android_New : System.Web.Services.WebService
             Companyid = "0";
         }
 
-        DataTable Dt1 = Database.ExecuteTextDataTable(Constr, "Select  CompanyID,CompanyName    from  Mst_Company  Where CompanyID in(" + Companyid + ") ");
-        return ConvertDataTabletoString(Dt1);
+        DataTable companies = Database.ExecuteTextDataTable(Constr, "Select  CompanyID,CompanyName    from  Mst_Company  Where CompanyID in(" + Companyid + ") ");
+        return ConvertDataTabletoString(companies);
 
     }
 
@@ -464,13 +464,13 @@ public partial class Android_New : System.Web.Services.WebService
         }
 
         string Branchid = "";
-        DataTable Dtab2 = Database.ExecuteTextDataTable(Constr, "Select Branch_per  from Mst_User Where user_Login_Id='" + SqlText(username) + "'");
-        if (Dtab2.Rows.Count > 0)
+        DataTable userPermissions = Database.ExecuteTextDataTable(Constr, "Select Branch_per  from Mst_User Where user_Login_Id='" + SqlText(username) + "'");
+        if (userPermissions.Rows.Count > 0)
         {
             String ipstr = "";
-            if (Dtab2.Rows[0]["Branch_per"].ToString().Trim() != "")
+            if (userPermissions.Rows[0]["Branch_per"].ToString().Trim() != "")
             {
-                Branchid = Dtab2.Rows[0]["Branch_per"].ToString().Trim();
+                Branchid = userPermissions.Rows[0]["Branch_per"].ToString().Trim();
                 if (ipstr.Length > 0 && Branchid.Length == 0)
                 {
                     Branchid = "0";
@@ -487,8 +487,8 @@ public partial class Android_New : System.Web.Services.WebService
             Branchid = "0";
         }
 
-        DataTable Dt1 = Database.ExecuteTextDataTable(Constr, "Select   BranchId ,Branch_Name,CompanyId     from  Mst_Branch where BranchId in (" + Branchid + ")");
-        return ConvertDataTabletoString(Dt1);
+        DataTable branches = Database.ExecuteTextDataTable(Constr, "Select   BranchId ,Branch_Name,CompanyId     from  Mst_Branch where BranchId in (" + Branchid + ")");
+        return ConvertDataTabletoString(branches);
 
     }
 
@@ -506,17 +506,17 @@ public partial class Android_New : System.Web.Services.WebService
         {
             Constr = setcon_Multiuser(loginname.Trim());
         }
-        DataTable D1t = null;
+        DataTable shifts = null;
         try
         {
-            D1t = Database.ExecuteTextDataTable(Constr, @"	select   ShiftId,ShiftCode,ShiftName   from mst_shift");
+            shifts = Database.ExecuteTextDataTable(Constr, @"	select   ShiftId,ShiftCode,ShiftName   from mst_shift");
         }
         catch (Exception)
         {
 
         }
 
-        return ConvertDataTabletoString(D1t);
+        return ConvertDataTabletoString(shifts);
     }
 
     [WebMethod]
@@ -524,7 +524,7 @@ public partial class Android_New : System.Web.Services.WebService
     public string Bind_Department_List(string loginname, string username)
     {
         string Departmentid = "";
-        DataTable Dt1 = null;
+        DataTable departments = null;
 
         string Constr = "";
         if (loginname == "5550100100")
@@ -535,14 +535,14 @@ public partial class Android_New : System.Web.Services.WebService
         {
             Constr = setcon_Multiuser(loginname.Trim());
         }
-        DataTable Dtab2 = Database.ExecuteTextDataTable(Constr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlText(username) + "'");
+        DataTable userPermissions = Database.ExecuteTextDataTable(Constr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlText(username) + "'");
 
-        if (Dtab2.Rows.Count > 0)
+        if (userPermissions.Rows.Count > 0)
         {
 
-            if (Dtab2.Rows[0]["Department_per"].ToString().Trim() != "")
+            if (userPermissions.Rows[0]["Department_per"].ToString().Trim() != "")
             {
-                Departmentid = Dtab2.Rows[0]["Department_per"].ToString().Trim();
+                Departmentid = userPermissions.Rows[0]["Department_per"].ToString().Trim();
                 if (Departmentid.Length == 0)
                 {
                     Departmentid = "0";
@@ -559,15 +559,15 @@ public partial class Android_New : System.Web.Services.WebService
             Departmentid = "0";
         }
 
-        Dt1 = Database.ExecuteTextDataTable(Constr, "select DeptId,Dept_Name   from  Mst_Department    where  Deptid in(" + Departmentid + ")   order by Dept_Name ");
-        return ConvertDataTabletoString(Dt1);
+        departments = Database.ExecuteTextDataTable(Constr, "select DeptId,Dept_Name   from  Mst_Department    where  Deptid in(" + Departmentid + ")   order by Dept_Name ");
+        return ConvertDataTabletoString(departments);
 
     }
     [WebMethod]
     [ScriptMethod(UseHttpGet = true, ResponseFormat = ResponseFormat.Json)]
     public string Bind_Designation_List(string loginname, string username)
     {
-        DataTable Dt1 = null;
+        DataTable designations = null;
         string Constr = "";
         if (loginname == "5550100100")
         {
@@ -577,9 +577,9 @@ public partial class Android_New : System.Web.Services.WebService
         {
             Constr = setcon_Multiuser(loginname.Trim());
         }
-        Dt1 = Database.ExecuteTextDataTable(Constr, "select DesigId,Desig_Name from  Mst_Designation  order by Desig_Name");
+        designations = Database.ExecuteTextDataTable(Constr, "select DesigId,Desig_Name from  Mst_Designation  order by Desig_Name");
 
-        return ConvertDataTabletoString(Dt1);
+        return ConvertDataTabletoString(designations);
 
     }
 
@@ -596,8 +596,8 @@ public partial class Android_New : System.Web.Services.WebService
         {
             Constr = setcon_Multiuser(loginname.Trim());
         }
-        DataTable D1t = Database.ExecuteTextDataTable(Constr, "select  OTimePoliceId, OfficeTimePolicyName from   Mst_EmpOfficeTime");
-        return ConvertDataTabletoString(D1t);
+        DataTable policies = Database.ExecuteTextDataTable(Constr, "select  OTimePoliceId, OfficeTimePolicyName from   Mst_EmpOfficeTime");
+        return ConvertDataTabletoString(policies);
     }
 
     [WebMethod]
@@ -614,8 +614,8 @@ public partial class Android_New : System.Web.Services.WebService
             Constr = setcon_Multiuser(loginname.Trim());
         }
 
-        DataTable D1t = Database.ExecuteTextDataTable(Constr, "select ShiftId,shiftcode,  FirstOffDay,SecondOffDaytype,SecondOffDay,HalfDayShiftID,SecondWeekOffDays from  Mst_Shift  where shiftid=" + shiftID + " ");
-        return ConvertDataTabletoString(D1t);
+        DataTable shiftRows = Database.ExecuteTextDataTable(Constr, "select ShiftId,shiftcode,  FirstOffDay,SecondOffDaytype,SecondOffDay,HalfDayShiftID,SecondWeekOffDays from  Mst_Shift  where shiftid=" + shiftID + " ");
+        return ConvertDataTabletoString(shiftRows);
 
 
 
@@ -626,7 +626,7 @@ public partial class Android_New : System.Web.Services.WebService
     public string EmployeeListwithdetails(string loginname, string username)
     {
         string Branchid = "";
-        DataTable D1t = null;
+        DataTable employees = null;
         string Departmentid = "";
         string Constr = "";
         if (loginname == "5550100100")
@@ -637,13 +637,13 @@ public partial class Android_New : System.Web.Services.WebService
         {
             Constr = setcon_Multiuser(loginname.Trim());
         }
-        DataTable Dtab2 = Database.ExecuteTextDataTable(Constr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlText(username) + "'");
-        if (Dtab2.Rows.Count > 0)
+        DataTable userPermissions = Database.ExecuteTextDataTable(Constr, "Select Branch_per,Department_per,Company_per from Mst_User Where user_Login_Id='" + SqlText(username) + "'");
+        if (userPermissions.Rows.Count > 0)
         {
             String ipstr = "";
-            if (Dtab2.Rows[0]["Branch_per"].ToString().Trim() != "")
+            if (userPermissions.Rows[0]["Branch_per"].ToString().Trim() != "")
             {
-                Branchid = Dtab2.Rows[0]["Branch_per"].ToString().Trim();
+                Branchid = userPermissions.Rows[0]["Branch_per"].ToString().Trim();
                 if (ipstr.Length > 0 && Branchid.Length == 0)
                 {
                     Branchid = "0";
@@ -654,9 +654,9 @@ public partial class Android_New : System.Web.Services.WebService
                 Branchid = "0";
             }
 
-            if (Dtab2.Rows[0]["Department_per"].ToString().Trim() != "")
+            if (userPermissions.Rows[0]["Department_per"].ToString().Trim() != "")
             {
-                Departmentid = Dtab2.Rows[0]["Department_per"].ToString().Trim();
+                Departmentid = userPermissions.Rows[0]["Department_per"].ToString().Trim();
                 if (Departmentid.Length == 0)
                 {
                     Departmentid = "0";
@@ -684,7 +684,7 @@ public partial class Android_New : System.Web.Services.WebService
             try
             {
 
-                D1t = Database.ExecuteTextDataTable(Constr, "select empid,isnull( AttendanceMode,'GPS Attendance') as  AttendanceMode,EmpName,CardNo,EmpCode,c.CompanyName,e.companyid,b.Branch_Name,e.Branchid,e.DeptId,d.Dept_Name,e.DeptId,e.shiftid,e.shiftcode,de.Desig_Name,DateofJoin,ReginDate,Bsalary as BasicSalary,o.otimepoliceid,o.OfficeTimePolicyName,e.ProfilePic,e.adminnotification as allownotification,cast( ActiveGeo as Nvarchar) as ActiveGeo, e.PhoneNo,  '" + DbName + "'+cast(Empid as Nvarchar)+'.Jpg'   as Imagepath , convert(char(10),  Validitystart,103) as Validitystart   , convert(char(10), validityENd,103) as  validityENd   from  Mst_Employee e inner join Mst_Company c on e.companyid=c.companyid inner join Mst_Branch b on b.Branchid=e.branchid inner join Mst_Department d on d.DeptId=e.DeptId inner join Mst_EmpOfficeTime o on o.otimepoliceid=e.otimepoliceid left join  Mst_Designation de on de.DesigId=e.DesigId   where      e.Branchid in (" + Branchid + ")   and  e.Deptid in (" + Departmentid + ")    order by EmpName ");
+                employees = Database.ExecuteTextDataTable(Constr, "select empid,isnull( AttendanceMode,'GPS Attendance') as  AttendanceMode,EmpName,CardNo,EmpCode,c.CompanyName,e.companyid,b.Branch_Name,e.Branchid,e.DeptId,d.Dept_Name,e.DeptId,e.shiftid,e.shiftcode,de.Desig_Name,DateofJoin,ReginDate,Bsalary as BasicSalary,o.otimepoliceid,o.OfficeTimePolicyName,e.ProfilePic,e.adminnotification as allownotification,cast( ActiveGeo as Nvarchar) as ActiveGeo, e.PhoneNo,  '" + DbName + "'+cast(Empid as Nvarchar)+'.Jpg'   as Imagepath , convert(char(10),  Validitystart,103) as Validitystart   , convert(char(10), validityENd,103) as  validityENd   from  Mst_Employee e inner join Mst_Company c on e.companyid=c.companyid inner join Mst_Branch b on b.Branchid=e.branchid inner join Mst_Department d on d.DeptId=e.DeptId inner join Mst_EmpOfficeTime o on o.otimepoliceid=e.otimepoliceid left join  Mst_Designation de on de.DesigId=e.DesigId   where      e.Branchid in (" + Branchid + ")   and  e.Deptid in (" + Departmentid + ")    order by EmpName ");
 
 
             }
@@ -697,7 +697,7 @@ public partial class Android_New : System.Web.Services.WebService
                     {
                         Database.ExecuteText(Constr, "Alter Table Mst_employee  Add  AttendanceMode Nvarchar(50)");
                         Database.ExecuteText(Constr, "update  Mst_employee  set   AttendanceMode='GPS Attendance'");
-                        D1t = Database.ExecuteTextDataTable(Constr, "select empid,isnull( AttendanceMode,'GPS Attendance') as  AttendanceMode,EmpName,CardNo,EmpCode,c.CompanyName,e.companyid,b.Branch_Name,e.Branchid,e.DeptId,d.Dept_Name,e.DeptId,e.shiftid,e.shiftcode,de.Desig_Name,DateofJoin,ReginDate,Bsalary as BasicSalary,o.otimepoliceid,o.OfficeTimePolicyName,e.ProfilePic,e.adminnotification as allownotification,cast( ActiveGeo as Nvarchar) as ActiveGeo, e.PhoneNo,  '" + DbName + "'+cast(Empid as Nvarchar)+'.Jpg'   as Imagepath , convert(char(10),  Validitystart,103) as Validitystart   , convert(char(10), validityENd,103) as  validityENd   from  Mst_Employee e inner join Mst_Company c on e.companyid=c.companyid inner join Mst_Branch b on b.Branchid=e.branchid inner join Mst_Department d on d.DeptId=e.DeptId inner join Mst_EmpOfficeTime o on o.otimepoliceid=e.otimepoliceid left join  Mst_Designation de on de.DesigId=e.DesigId   where      e.Branchid in (" + Branchid + ")   and  e.Deptid in (" + Departmentid + ")    order by EmpName ");
+                        employees = Database.ExecuteTextDataTable(Constr, "select empid,isnull( AttendanceMode,'GPS Attendance') as  AttendanceMode,EmpName,CardNo,EmpCode,c.CompanyName,e.companyid,b.Branch_Name,e.Branchid,e.DeptId,d.Dept_Name,e.DeptId,e.shiftid,e.shiftcode,de.Desig_Name,DateofJoin,ReginDate,Bsalary as BasicSalary,o.otimepoliceid,o.OfficeTimePolicyName,e.ProfilePic,e.adminnotification as allownotification,cast( ActiveGeo as Nvarchar) as ActiveGeo, e.PhoneNo,  '" + DbName + "'+cast(Empid as Nvarchar)+'.Jpg'   as Imagepath , convert(char(10),  Validitystart,103) as Validitystart   , convert(char(10), validityENd,103) as  validityENd   from  Mst_Employee e inner join Mst_Company c on e.companyid=c.companyid inner join Mst_Branch b on b.Branchid=e.branchid inner join Mst_Department d on d.DeptId=e.DeptId inner join Mst_EmpOfficeTime o on o.otimepoliceid=e.otimepoliceid left join  Mst_Designation de on de.DesigId=e.DesigId   where      e.Branchid in (" + Branchid + ")   and  e.Deptid in (" + Departmentid + ")    order by EmpName ");
 
                     }
                     catch (Exception)
@@ -708,7 +708,7 @@ public partial class Android_New : System.Web.Services.WebService
             }
         }
 
-        return ConvertDataTabletoString(D1t);
+        return ConvertDataTabletoString(employees);
 
 
 

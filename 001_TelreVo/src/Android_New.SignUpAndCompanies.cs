@@ -189,10 +189,10 @@ public partial class Android_New : System.Web.Services.WebService
 
                 try
                 {
-                    System.Net.WebRequest req = System.Net.WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=YOUR_SMS_USER&password=YOUR_SMS_PASSWORD&senderid=YOUR_SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(txtphone.Trim()) + "&text=" + NewOTP + " is your verification code for signup on cloud.example  Cloud Attendance Software. Do not share the details.&route=7");
-                    System.Net.WebResponse resp = req.GetResponse();
-                    resp.Close();
-                    req = null;
+                    System.Net.WebRequest request = System.Net.WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=YOUR_SMS_USER&password=YOUR_SMS_PASSWORD&senderid=YOUR_SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(txtphone.Trim()) + "&text=" + NewOTP + " is your verification code for signup on cloud.example  Cloud Attendance Software. Do not share the details.&route=7");
+                    System.Net.WebResponse response = request.GetResponse();
+                    response.Close();
+                    request = null;
                 }
                 catch (Exception ex)
                 {
@@ -200,9 +200,9 @@ public partial class Android_New : System.Web.Services.WebService
                 }
 
 
-                SendEmail em = new SendEmail();
-                em.sendmail_Admin(txtemail.Trim(), Exerstr, "Cloud OTP For Sign-up : " + NewOTP.ToString());
-                em.Dispose();
+                SendEmail sendEmail = new SendEmail();
+                sendEmail.sendmail_Admin(txtemail.Trim(), Exerstr, "Cloud OTP For Sign-up : " + NewOTP.ToString());
+                sendEmail.Dispose();
                 otpstr = NewOTP;
             }
             catch (Exception ex)
@@ -424,7 +424,7 @@ public partial class Android_New : System.Web.Services.WebService
     [System.Web.Script.Services.ScriptMethod(UseHttpGet = true, ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
     public string[] Insert_Company(string loginname, string username, string CompanyNAme, string addresss, string Phoneno)
     {
-        string[] abc = new string[1];
+        string[] result = new string[1];
         DataTable dt;
         string Constr = "";
         if (loginname == "9000000000")
@@ -438,7 +438,7 @@ public partial class Android_New : System.Web.Services.WebService
         int Flag = 0;
         dt = Database.ExecuteTextDataTable(Constr, "select isnull(Max(companyId),0)as companyId from dbo.mst_company");
         DataTable Mst_Company = QueryWithParameters(Constr, "Select * from Mst_COmpany   Where CompanyName=@CompanyName", new Dictionary<string, object> { { "@CompanyName", CompanyNAme.Trim() } });
-        abc[0] = "Message: This Record Alaready Exist";
+        result[0] = "Message: This Record Alaready Exist";
         TelreVo.BusinessObject.InsertMst_Company_Android(Constr, CompanyNAme, "", addresss, Phoneno, "", "", "", "", "", "", "", 0, 0, 0, "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", 0);
         if (dt.Rows.Count > 0)
         {
@@ -456,17 +456,17 @@ public partial class Android_New : System.Web.Services.WebService
 
         if (Flag == 1)
         {
-            abc[0] = "Message: This Record Alaready Exist";
+            result[0] = "Message: This Record Alaready Exist";
         }
         else if (Flag == 9)
         {
-            abc[0] = "Message: Error In Executing Query";
+            result[0] = "Message: Error In Executing Query";
         }
         else
         {
-            abc[0] = "Message: Your Record Successfully Saved";
+            result[0] = "Message: Your Record Successfully Saved";
         }
-        return abc;
+        return result;
 
     }
     [WebMethod]
@@ -569,7 +569,7 @@ public partial class Android_New : System.Web.Services.WebService
     public string[] Insert_Branch(string loginname, string username, string CompanyNAme,string BranchName, string BranchAddress, string PhoneNo, string EmailId, string lat, string log, string Arera, string chk1)
     {
        
-          string[] abc = new string[1]; string chk2 = "", chk3 = "", chk4 = "", chk5 = "",
+          string[] result = new string[1]; string chk2 = "", chk3 = "", chk4 = "", chk5 = "",
             lat2 = "", log2 = "", lat3 = "", log3 = "", lat4 = "", log4 = "", lat5 = "", log5 = "";
         string Constr = "";
         if (loginname == "9000000000")
@@ -583,14 +583,14 @@ public partial class Android_New : System.Web.Services.WebService
            
         if (QueryWithParameters(Constr, "Select BranchId from Mst_branch  where Branch_Name=@BranchName", new Dictionary<string, object> { { "@BranchName", BranchName.Trim() } }).Rows.Count > 0)
         {
-            abc[0] = "this Branch Already Exist";
+            result[0] = "this Branch Already Exist";
         }
         else
         {
             DataTable dtCompanyId = QueryWithParameters(Constr, "Select CompanyId from mst_company  where companyname=@CompanyName", new Dictionary<string, object> { { "@CompanyName", CompanyNAme.Trim() } });
             if (dtCompanyId.Rows.Count > 0)
             {
-                int x = TelreVo.BusinessObject.InsertMst_Branchandroid(BranchName, BranchAddress, PhoneNo, EmailId, int.Parse(dtCompanyId.Rows[0]["CompanyId"].ToString()), int.Parse(dtCompanyId.Rows[0]["CompanyId"].ToString()), Constr);
+                int insertResult = TelreVo.BusinessObject.InsertMst_Branchandroid(BranchName, BranchAddress, PhoneNo, EmailId, int.Parse(dtCompanyId.Rows[0]["CompanyId"].ToString()), int.Parse(dtCompanyId.Rows[0]["CompanyId"].ToString()), Constr);
                 DataTable dt = Database.ExecuteTextDataTable(Constr, "select isnull(max(BranchId),0) as branchid from dbo.mst_Branch");
 
                 try
@@ -635,15 +635,15 @@ public partial class Android_New : System.Web.Services.WebService
                         }                 
                   
                 }
-                abc[0] = "Inserted";
+                result[0] = "Inserted";
             }
             else
             {
-                abc[0] = "Create Company First";
+                result[0] = "Create Company First";
             }
         }
           
-        return abc;
+        return result;
     }
     [WebMethod]
     [System.Web.Script.Services.ScriptMethod(UseHttpGet = true, ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
@@ -653,7 +653,7 @@ public partial class Android_New : System.Web.Services.WebService
          string chk2 = "", chk3 = "", chk4 = "", chk5 = "",
               lat2 = "", log2 = "", lat3 = "", log3 = "", lat4 = "", log4 = "",
               lat5 = "", log5 = "";
-        string[] abc = new string[1];
+        string[] result = new string[1];
         BranchAddress = BranchAddress.Replace(",", " ");
         string Constr = "";
         if (loginname == "9000000000")
@@ -710,13 +710,13 @@ public partial class Android_New : System.Web.Services.WebService
                 { "@log5", log5 },
                 { "@BranchID", BranchID.Trim() }
             });
-            abc[0] = "Branch Successfully update";
+            result[0] = "Branch Successfully update";
         }
         catch (Exception ex)
         {
-            abc[0] = ex.Message.ToString();
+            result[0] = ex.Message.ToString();
         }
-        return abc;
+        return result;
     }
     [WebMethod]
     [System.Web.Script.Services.ScriptMethod(UseHttpGet = true, ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]

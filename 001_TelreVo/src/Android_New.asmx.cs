@@ -1140,7 +1140,7 @@ public partial class Android_New : System.Web.Services.WebService
 
     public static void SendErrorToText(string ex)
     {
-        string ln = System.Environment.NewLine + System.Environment.NewLine;
+        string blankLines = System.Environment.NewLine + System.Environment.NewLine;
         try
         {
             string path = "d://Error//";
@@ -1156,7 +1156,7 @@ public partial class Android_New : System.Web.Services.WebService
             using (StreamWriter sw = File.AppendText(path))
             {
                 sw.WriteLine(ex);
-                sw.WriteLine(ln);
+                sw.WriteLine(blankLines);
                 sw.Flush();
                 sw.Close();
             }

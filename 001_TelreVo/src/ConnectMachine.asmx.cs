@@ -62,13 +62,13 @@ public class ConnectMachine : System.Web.Services.WebService
         
         result.Columns.Add("Empid", typeof(string));
         
-        System.Data.DataTable dtt = AttendanceCalculation.Select_AllEmployeeId1(con);
-        for (int ix = 0; ix < dtt.Rows.Count; ix++)
+        System.Data.DataTable employeeIds = AttendanceCalculation.Select_AllEmployeeId1(con);
+        for (int ix = 0; ix < employeeIds.Rows.Count; ix++)
         {
-            System.Data.DataRow Drow = result.NewRow();
-            Drow["Empid"] = dtt.Rows[ix][0].ToString();
+            System.Data.DataRow row = result.NewRow();
+            row["Empid"] = employeeIds.Rows[ix][0].ToString();
 
-            result.Rows.Add(Drow);
+            result.Rows.Add(row);
         }
         return result;
     }
@@ -78,49 +78,49 @@ public class ConnectMachine : System.Web.Services.WebService
         con = con.Replace("203.0.113.20", DbServer);
         SqlConnection myconn = new SqlConnection(con);
         string CardNo;
-        string cdt;
-        string Mno = "0";
-        string CardNo1 = "";
+        string punchDateTime;
+        string machineNo = "0";
+        string previousCardNo = "";
         myconn.Open();
         for (int count = 0; count <= dt.Rows.Count - 1; count++)
         {
             if (count == 0)
             {
-                CardNo1 = dt.Rows[count]["CardNo"].ToString();
+                previousCardNo = dt.Rows[count]["CardNo"].ToString();
             }
             else
             {
-                CardNo1 = dt.Rows[count - 1]["CardNo"].ToString();
+                previousCardNo = dt.Rows[count - 1]["CardNo"].ToString();
             }
             CardNo = dt.Rows[count]["CardNo"].ToString();
-            cdt = dt.Rows[count]["PunchDate"].ToString() + " " + dt.Rows[count]["Punchtime"].ToString();
-            Mno = dt.Rows[count]["Machineno"].ToString();
+            punchDateTime = dt.Rows[count]["PunchDate"].ToString() + " " + dt.Rows[count]["Punchtime"].ToString();
+            machineNo = dt.Rows[count]["Machineno"].ToString();
             if (CardNo.ToString()  !="00009901" && CardNo.ToString() != "00009902" && CardNo.ToString() != "00009903")
             { 
             
-                if (CardNo1.ToString() == "00009901")
+                if (previousCardNo.ToString() == "00009901")
                 {
-                    Mno = "-1";
+                    machineNo = "-1";
                 }
-                else if (CardNo1.ToString() == "00009902" )
+                else if (previousCardNo.ToString() == "00009902" )
                 {
-                    Mno = "-2";
+                    machineNo = "-2";
                 }
-                else if (CardNo1.ToString() == "00009903" )
+                else if (previousCardNo.ToString() == "00009903" )
                 {
-                    Mno = "-3";
+                    machineNo = "-3";
                 }
                 else
                 {
-                    Mno = mno.ToString();
+                    machineNo = mno.ToString();
                 }
 
-                if (QueryTable(con, "Select * from  Tran_MachineRawPunch Where cardno=@cardno and punchdatetime= @punchdatetime", new SqlParameter("@cardno", CardNo.Trim()), new SqlParameter("@punchdatetime", cdt.Trim())).Rows.Count <= 0)
+                if (QueryTable(con, "Select * from  Tran_MachineRawPunch Where cardno=@cardno and punchdatetime= @punchdatetime", new SqlParameter("@cardno", CardNo.Trim()), new SqlParameter("@punchdatetime", punchDateTime.Trim())).Rows.Count <= 0)
                 {
-                    ExecuteCommand(con, "insert into Tran_MachineRawPunch(cardno,PunchDateTime,machineno,ISManual) values(@cardno,@punchdatetime,@machineno,'N')", new SqlParameter("@cardno", CardNo.Trim()), new SqlParameter("@punchdatetime", cdt), new SqlParameter("@machineno", Mno));
+                    ExecuteCommand(con, "insert into Tran_MachineRawPunch(cardno,PunchDateTime,machineno,ISManual) values(@cardno,@punchdatetime,@machineno,'N')", new SqlParameter("@cardno", CardNo.Trim()), new SqlParameter("@punchdatetime", punchDateTime), new SqlParameter("@machineno", machineNo));
                 }
                 CardNo = "";
-                cdt = "";
+                punchDateTime = "";
             }
         }
         myconn.Close();
@@ -152,21 +152,21 @@ public class ConnectMachine : System.Web.Services.WebService
         con = con.Replace("203.0.113.20", "dbhost01.example\\ATTENDANCE");
         
         string CardNo;
-        string cdt;
-        string Mno = "0";
+        string punchDateTime;
+        string machineNo = "0";
         for (int count = 0; count <= dt.Rows.Count - 1; count++)
         {
             CardNo = dt.Rows[count]["CardNo"].ToString();
-            cdt = dt.Rows[count]["PunchDate"].ToString() + " " + dt.Rows[count]["Punchtime"].ToString();
-            Mno = dt.Rows[count]["Machineno"].ToString();
+            punchDateTime = dt.Rows[count]["PunchDate"].ToString() + " " + dt.Rows[count]["Punchtime"].ToString();
+            machineNo = dt.Rows[count]["Machineno"].ToString();
 
-            if (QueryTable(con, "Select * from  Tran_MachineRawPunch   Where cardno=@cardno and punchdatetime= @punchdatetime", new SqlParameter("@cardno", CardNo.Trim()), new SqlParameter("@punchdatetime", cdt.Trim())).Rows.Count <= 0)
+            if (QueryTable(con, "Select * from  Tran_MachineRawPunch   Where cardno=@cardno and punchdatetime= @punchdatetime", new SqlParameter("@cardno", CardNo.Trim()), new SqlParameter("@punchdatetime", punchDateTime.Trim())).Rows.Count <= 0)
             {
-                ExecuteCommand(con, "insert into Tran_MachineRawPunch(cardno,PunchDateTime,machineno,ISManual) values(@cardno,@punchdatetime,@machineno,'N')", new SqlParameter("@cardno", CardNo.Trim()), new SqlParameter("@punchdatetime", cdt), new SqlParameter("@machineno", Mno));
+                ExecuteCommand(con, "insert into Tran_MachineRawPunch(cardno,PunchDateTime,machineno,ISManual) values(@cardno,@punchdatetime,@machineno,'N')", new SqlParameter("@cardno", CardNo.Trim()), new SqlParameter("@punchdatetime", punchDateTime), new SqlParameter("@machineno", machineNo));
             }
-            Mno = "0";
+            machineNo = "0";
             CardNo = "";
-            cdt = "";
+            punchDateTime = "";
         }
 
 
@@ -181,17 +181,17 @@ public class ConnectMachine : System.Web.Services.WebService
         con = con.Replace("203.0.113.20", "dbhost01.example\\ATTENDANCE");
 
         string CardNo;
-        string cdt;
-        string Mno = "0";
+        string punchDateTime;
+        string machineNo = "0";
         for (int count = 0; count <= dt.Rows.Count - 1; count++)
         {
             CardNo = dt.Rows[count]["CardNo"].ToString();
-            cdt = dt.Rows[count]["PunchDate"].ToString() + " " + dt.Rows[count]["Punchtime"].ToString();
-            Mno = dt.Rows[count]["Machineno"].ToString();
+            punchDateTime = dt.Rows[count]["PunchDate"].ToString() + " " + dt.Rows[count]["Punchtime"].ToString();
+            machineNo = dt.Rows[count]["Machineno"].ToString();
 
-            if (QueryTable(con, "Select * from  Tran_MachineRawPunch   Where cardno=@cardno and punchdatetime= @punchdatetime", new SqlParameter("@cardno", CardNo.Trim()), new SqlParameter("@punchdatetime", cdt.Trim())).Rows.Count <= 0)
+            if (QueryTable(con, "Select * from  Tran_MachineRawPunch   Where cardno=@cardno and punchdatetime= @punchdatetime", new SqlParameter("@cardno", CardNo.Trim()), new SqlParameter("@punchdatetime", punchDateTime.Trim())).Rows.Count <= 0)
             {
-                ExecuteCommand(con, "insert into Tran_MachineRawPunch(cardno,PunchDateTime,machineno,ISManual) values(@cardno,@punchdatetime,@machineno,'N')", new SqlParameter("@cardno", CardNo.Trim()), new SqlParameter("@punchdatetime", cdt), new SqlParameter("@machineno", Mno));
+                ExecuteCommand(con, "insert into Tran_MachineRawPunch(cardno,PunchDateTime,machineno,ISManual) values(@cardno,@punchdatetime,@machineno,'N')", new SqlParameter("@cardno", CardNo.Trim()), new SqlParameter("@punchdatetime", punchDateTime), new SqlParameter("@machineno", machineNo));
                 
                                 System.Data.DataTable OfficeTime =
                     Database.ExecuteTextDataTable(Session["con"].ToString(), "Select * from Mst_EmpOfficeTime ");
@@ -203,15 +203,15 @@ public class ConnectMachine : System.Web.Services.WebService
 
                 System.Data.DataTable shift =
                     Database.ExecuteTextDataTable(Session["con"].ToString(), "Select * from mst_shift order by shiftcode");
-                System.Data.DataTable dtemp =
+                System.Data.DataTable employeeRows =
                     QueryTable(con, "Select  * from  Dbo.Mst_Employee where  cardno=@cardno", new SqlParameter("@cardno", CardNo.Trim()));
 
-                if (dtemp.Rows.Count > 0)
+                if (employeeRows.Rows.Count > 0)
                 {
-                    DateTime dtt = DateTime.Parse(cdt);
+                    DateTime punchDate = DateTime.Parse(punchDateTime);
                     try
                     {
-                        AttendanceCalculation.GenerateDutyRegisterforMonthFast(int.Parse(dtemp.Rows[0]["Empid"].ToString()), dtt, dtt, con);
+                        AttendanceCalculation.GenerateDutyRegisterforMonthFast(int.Parse(employeeRows.Rows[0]["Empid"].ToString()), punchDate, punchDate, con);
                     }
                     catch (Exception)
                     {
@@ -220,14 +220,14 @@ public class ConnectMachine : System.Web.Services.WebService
                     }
                     try
                     {
-                        AttendanceCalculation.CalculateAttendanceFast(int.Parse(dtemp.Rows[0]["Empid"].ToString()), dtt, dtt, con, shift, smsapi, 0, OfficeTime);
+                        AttendanceCalculation.CalculateAttendanceFast(int.Parse(employeeRows.Rows[0]["Empid"].ToString()), punchDate, punchDate, con, shift, smsapi, 0, OfficeTime);
                     }
                     catch (Exception)
                     {
                         
                         
                     }
-                    string mgs = "Attendance  Marked Successfully : Employee Name :" + dtemp.Rows[0]["Empname"].ToString();
+                    string message = "Attendance  Marked Successfully : Employee Name :" + employeeRows.Rows[0]["Empname"].ToString();
                    
                 
                 
@@ -236,9 +236,9 @@ public class ConnectMachine : System.Web.Services.WebService
 
                 
             }
-            Mno = "0";
+            machineNo = "0";
             CardNo = "";
-            cdt = "";
+            punchDateTime = "";
         }
 
 
@@ -267,8 +267,8 @@ public class ConnectMachine : System.Web.Services.WebService
         string Connstr = BuildConnectionString(DbServer, loginname.Trim());
         System.Data.DataTable Dt = new System.Data.DataTable();
         
-        string datet = Date.Substring(3, 2) + "/" + Date.Substring(0, 2) + "/" + Date.Substring(6, 4);
-        System.Data.DataTable dtAll = QueryTable(Connstr, "select Empcode,convert(char(10),punchdatetime,103) as Date,min(convert(char(5),punchdatetime,108)) as InTime,max(convert(char(10),punchdatetime,108)) as OutTime from tran_MAchinerawpunch t, Mst_EMployee E Where convert(char(10),punchdatetime,101) Between @fromDate and @toDate And t.cardno=e.cardno  and e.empcode=@empcode", new SqlParameter("@fromDate", datet), new SqlParameter("@toDate", datet.Trim()), new SqlParameter("@empcode", Empcode.Trim()));
+        string punchDate = Date.Substring(3, 2) + "/" + Date.Substring(0, 2) + "/" + Date.Substring(6, 4);
+        System.Data.DataTable dtAll = QueryTable(Connstr, "select Empcode,convert(char(10),punchdatetime,103) as Date,min(convert(char(5),punchdatetime,108)) as InTime,max(convert(char(10),punchdatetime,108)) as OutTime from tran_MAchinerawpunch t, Mst_EMployee E Where convert(char(10),punchdatetime,101) Between @fromDate and @toDate And t.cardno=e.cardno  and e.empcode=@empcode", new SqlParameter("@fromDate", punchDate), new SqlParameter("@toDate", punchDate.Trim()), new SqlParameter("@empcode", Empcode.Trim()));
 
         dtAll.TableName = "ss";
 
@@ -294,30 +294,30 @@ public class ConnectMachine : System.Web.Services.WebService
                 string CardNO = "";
                 string paycode = "";
 
-                string datet = Date.Substring(6, 4) + "/" + Date.Substring(3, 2) + "/" + Date.Substring(0, 2);
+                string punchDate = Date.Substring(6, 4) + "/" + Date.Substring(3, 2) + "/" + Date.Substring(0, 2);
 
                 CardNO = dt.Rows[i]["CardNo"].ToString();
                 
                 paycode = dt.Rows[i]["empcode"].ToString();
 
 
-                ExecuteCommand(Connstr, "Delete from  dbo.Tran_MachineRawPunch Where  convert(char(10),punchdatetime,111)=@punchdate And cardno=@cardno", new SqlParameter("@punchdate", datet), new SqlParameter("@cardno", dt.Rows[i]["Cardno"].ToString()));
+                ExecuteCommand(Connstr, "Delete from  dbo.Tran_MachineRawPunch Where  convert(char(10),punchdatetime,111)=@punchdate And cardno=@cardno", new SqlParameter("@punchdate", punchDate), new SqlParameter("@cardno", dt.Rows[i]["Cardno"].ToString()));
 
 
 
                 if (In.Length > 4)
                 {
 
-                    var inx = datet + " " + In.Trim();
+                    var inPunch = punchDate + " " + In.Trim();
 
 
-                    ExecuteCommand(Connstr, "INSERT INTO dbo.Tran_MachineRawPunch ([CardNo],[PunchDatetime],[P_Day],[ISManual],[PayCode])  VALUES(@cardno, @punchdatetime,'N','P',@paycode)", new SqlParameter("@cardno", CardNO), new SqlParameter("@punchdatetime", inx), new SqlParameter("@paycode", paycode));
+                    ExecuteCommand(Connstr, "INSERT INTO dbo.Tran_MachineRawPunch ([CardNo],[PunchDatetime],[P_Day],[ISManual],[PayCode])  VALUES(@cardno, @punchdatetime,'N','P',@paycode)", new SqlParameter("@cardno", CardNO), new SqlParameter("@punchdatetime", inPunch), new SqlParameter("@paycode", paycode));
 
                 }
                 if (Out.Length > 4)
                 {
-                    var outx = datet + " " + Out.Trim();
-                    ExecuteCommand(Connstr, "INSERT INTO dbo.Tran_MachineRawPunch ([CardNo],[PunchDatetime],[P_Day],[ISManual],[PayCode])  VALUES(@cardno, @punchdatetime,'N','P',@paycode)", new SqlParameter("@cardno", CardNO), new SqlParameter("@punchdatetime", outx), new SqlParameter("@paycode", paycode));
+                    var outPunch = punchDate + " " + Out.Trim();
+                    ExecuteCommand(Connstr, "INSERT INTO dbo.Tran_MachineRawPunch ([CardNo],[PunchDatetime],[P_Day],[ISManual],[PayCode])  VALUES(@cardno, @punchdatetime,'N','P',@paycode)", new SqlParameter("@cardno", CardNO), new SqlParameter("@punchdatetime", outPunch), new SqlParameter("@paycode", paycode));
 
 
                 }
@@ -325,7 +325,7 @@ public class ConnectMachine : System.Web.Services.WebService
 
 
 
-                DateTime dt1 = DateTime.Parse(datet);
+                DateTime dt1 = DateTime.Parse(punchDate);
 
             }
         }
@@ -367,7 +367,7 @@ public class ConnectMachine : System.Web.Services.WebService
         myconn.Open();
         SqlCommand aCmd = new SqlCommand(query, myconn);
         aCmd.Parameters.Add(new SqlParameter("@FPData1", ob1));
-        System.Data.IDataReader drd = aCmd.ExecuteReader();
+        System.Data.IDataReader reader = aCmd.ExecuteReader();
         myconn.Close();
     
         
@@ -378,7 +378,7 @@ public class ConnectMachine : System.Web.Services.WebService
     public void CalculateAttendance1(DateTime mNDate, DateTime MxDate, string conn)
     {
         conn = conn.Replace("203.0.113.20", DbServer);
-        DataTable dtemp = AttendanceCalculation.Select_AllEmployeeId1(conn);
+        DataTable employeeIds = AttendanceCalculation.Select_AllEmployeeId1(conn);
         
         AttendanceCalculation.RemoveDuplicatePunch(mNDate, MxDate, conn);
     }

@@ -24,9 +24,9 @@ public class ManualPunch : System.Web.Services.WebService
             string safeCardno = Cardno.Trim().Replace("'", "''");
             string safePunchDateTime = PunchDateTime.ToString().Trim().Replace("'", "''");
 
-            DataTable dtwebservice = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "Select * from  dbo.Mst_Employee Where CardNo='" + safeCardno + "'");
+            DataTable employeeRows = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "Select * from  dbo.Mst_Employee Where CardNo='" + safeCardno + "'");
 
-            if (dtwebservice.Rows.Count > 0)
+            if (employeeRows.Rows.Count > 0)
             {
                 Database.ExecuteText(Database._WF_APPLICATION,"Insert into dbo.Tran_MachineRawPunch(cardno,PunchDateTime,p_Day,IsManual,MachineNo) Values('" + safeCardno + "','" + safePunchDateTime + "','N','Y','0')");
                 result = " Manual Punch Insert Successfully";

@@ -38,7 +38,7 @@ public static partial class Process_Data
         DateTime break2In = default(DateTime);
         DateTime break2Out = default(DateTime);
         DateTime.Parse(mNDate.ToString("MM/01/yyyy"));
-        DataTable dTbl1 = null;
+        DataTable employeeData = null;
         TimeSpan dateSpan;
         DateTime dDate = DateTime.Today;
         DataTable dtShift = null;
@@ -56,7 +56,7 @@ public static partial class Process_Data
         string in2Manual = "N";
         string out1Manual = "N";
         string out2Manual = "N";
-        string status1 = "A";
+        string status = "A";
         Int64 totalDurationMinuts = 0;
         Int64 threshold = 0;
         Int64 otDuration = 0;
@@ -91,16 +91,16 @@ public static partial class Process_Data
         dateSpan = MxDate - mNDate;
         int calcCount = dateSpan.Days;
         dDate = mNDate;
-        string in1Datetemp = "";
-        string out1Datetemp = "";
-        string inTimerecord = "";
-        string outTimerecord = "";
+        string shiftStartSql = "";
+        string shiftEndSql = "";
+        string lunchStartSql = "";
+        string lunchEndSql = "";
         string in1time = "";
         string in2time = "";
         DataRow[] foundRows = null;
         #endregion Variable Initalization
         // This ad-hoc query mirrors the first result set of Process_Data_1. It is only run to
-        // reload dTbl1 after a missing mst_shift column has been added in the catch below.
+        // reload employeeData after a missing mst_shift column has been added in the catch below.
         sqlStr = "select a.profilePic, a.adminnotification,a.BranchId, a.EmailAddress,a.DeviceToken,a.type,a.empid,a.empname,b.LateSettingEnable,twoshiftinaday,s1.absentonsinglePunch,a.EmpCode,a.CardNo," +
               "Empname,a.phoneno, s1.shifttype as checkshift,a.OTimePoliceId, b.maxotsetting,b.Maxotintmonth,IgnoreOTSetting,WorkHrCalc, Maxotintmonth,a.ShiftId,a.ShiftType,a.ShiftPatternId,a.IsAutoShift," +
               "a.Auto_Shifts,a.FirstOffDay,ShiftStartDate,b.LateHour,EarlyHour,b.DayMaxworkHour,b.PresentDuration,b.HalfDayWorkHour,b.HalfDayAbsentHour,b.RoundClock,b.TimeLoss,b.HalfDay,b.cl as ShortLeave,b.OverStay,b.OverTime," +
@@ -110,36 +110,36 @@ public static partial class Process_Data
         try
         {
             #region Common Check
-            dTbl1 = null;
+            employeeData = null;
             DataTable dtSMS = null;
-            using (SqlConnection sqlConnection11 = new SqlConnection(con))
+            using (SqlConnection conn = new SqlConnection(con))
             {
-                using (SqlCommand cmd1 = new SqlCommand())
+                using (SqlCommand cmd = new SqlCommand())
                 {
                     // Process_Data_1 returns two result sets. Tables[0] holds the employee joined
                     // to shift and office-time policy, and Tables[1] holds the Sms_Api rows. If
                     // the procedure is missing, the outer catch creates it, so the run that
                     // creates it processes no days.
-                    cmd1.CommandText = "Process_Data_1";
-                    cmd1.Connection = sqlConnection11;
-                    cmd1.CommandType = CommandType.StoredProcedure;
-                    cmd1.Parameters.Add("@Empid", SqlDbType.NVarChar).Value = eEmpId.ToString();
-                    cmd1.Parameters.Add("@FromDate", SqlDbType.NVarChar).Value = mNDate.ToString("yyyy-MM-dd");
-                    cmd1.Parameters.Add("@Todate", SqlDbType.NVarChar).Value = MxDate.ToString("yyyy-MM-dd");
-                    cmd1.Parameters.Add("@temp", SqlDbType.NVarChar).Value = "";
-                    cmd1.Parameters.Add("@temp1", SqlDbType.NVarChar).Value = "";
-                    sqlConnection11.Open();
-                    SqlDataAdapter adp = new SqlDataAdapter(cmd1);
+                    cmd.CommandText = "Process_Data_1";
+                    cmd.Connection = conn;
+                    cmd.CommandType = CommandType.StoredProcedure;
+                    cmd.Parameters.Add("@Empid", SqlDbType.NVarChar).Value = eEmpId.ToString();
+                    cmd.Parameters.Add("@FromDate", SqlDbType.NVarChar).Value = mNDate.ToString("yyyy-MM-dd");
+                    cmd.Parameters.Add("@Todate", SqlDbType.NVarChar).Value = MxDate.ToString("yyyy-MM-dd");
+                    cmd.Parameters.Add("@temp", SqlDbType.NVarChar).Value = "";
+                    cmd.Parameters.Add("@temp1", SqlDbType.NVarChar).Value = "";
+                    conn.Open();
+                    SqlDataAdapter adapter = new SqlDataAdapter(cmd);
                     DataSet ds = new DataSet();
-                    adp.Fill(ds);
-                    dTbl1 = ds.Tables[0];
+                    adapter.Fill(ds);
+                    employeeData = ds.Tables[0];
                     dtSMS = ds.Tables[1];
-                    sqlConnection11.Close();
+                    conn.Close();
                 }
             }
             // An employee whose ReginDate is before MxDate drops out of this query. When that
             // happens no day is processed.
-            if (dTbl1.Rows.Count > 0)
+            if (employeeData.Rows.Count > 0)
             {
                 bool chkShortleave = false;
                 try
@@ -147,7 +147,7 @@ public static partial class Process_Data
                     // ShortLeave is Mst_EmpOfficeTime.cl. A value of "1" makes in and out times
                     // come from machines typed 'In' and 'Out' in mst_machineType1 rather than from
                     // any machine.
-                    chkShortleave = (dTbl1.Rows[0]["ShortLeave"].ToString() == "1") ? true : false;
+                    chkShortleave = (employeeData.Rows[0]["ShortLeave"].ToString() == "1") ? true : false;
                 }
                 catch (Exception) { }
                 #endregion Common Check
@@ -156,20 +156,20 @@ public static partial class Process_Data
                 DataTable dtAttendance = null;
                 // Days are processed in ascending date order. For auto shifts, day n reads day
                 // n-1's Out2 from this table, so the order matters.
-                string sqlStr1 = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Shift,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance " +
-                    "     where empid =" + dTbl1.Rows[gIncr]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  " +
+                string attendanceQuery = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Shift,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance " +
+                    "     where empid =" + employeeData.Rows[gIncr]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  " +
                     "'" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
-                dtAttendance = Database.ExecuteTextDataTable(con, sqlStr1);
+                dtAttendance = Database.ExecuteTextDataTable(con, attendanceQuery);
                 #endregion Temp Shift Check
                 #region Employee Shift Policy
                 try
                 {
                     // Auto-shift employees may only match the shifts listed in Auto_Shifts, a
                     // comma list split on the server. Other employees can match any shift.
-                    if (dTbl1.Rows[0]["IsAutoShift"].ToString() == "True")//Auto
+                    if (employeeData.Rows[0]["IsAutoShift"].ToString() == "True")//Auto
                     {
                         dtShift = QueryWithParameters(con, "select * from mst_shift where ShiftId " +
-                            " in(select item from [dbo].[SplitString](@AutoShifts,','))", new SqlParameter("@AutoShifts", dTbl1.Rows[0]["Auto_Shifts"].ToString()));
+                            " in(select item from [dbo].[SplitString](@AutoShifts,','))", new SqlParameter("@AutoShifts", employeeData.Rows[0]["Auto_Shifts"].ToString()));
                     }
                     else//Manual
                     {
@@ -188,7 +188,7 @@ public static partial class Process_Data
                             Database.ExecuteText(con, "update    mst_shift set  LunchDeductAccordingtopunch =0 ,LunchDeduct_lunchbreakexceeds =0");
                         }
                         catch (Exception) { }
-                        dTbl1 = Database.ExecuteTextDataTable(con, sqlStr);
+                        employeeData = Database.ExecuteTextDataTable(con, sqlStr);
                     }
                     if (ex.Message.ToString().Contains("Invalid column name 'MaxEarlyComming2'"))
                     {
@@ -198,7 +198,7 @@ public static partial class Process_Data
                             Database.ExecuteText(con, "update    mst_shift set  MaxEarlyComming2='00:00' ,MaxLateGoing2 ='00:00' ");
                         }
                         catch (Exception) { }
-                        dTbl1 = Database.ExecuteTextDataTable(con, sqlStr);
+                        employeeData = Database.ExecuteTextDataTable(con, sqlStr);
                     }
 
                 }
@@ -226,7 +226,7 @@ public static partial class Process_Data
                     in2Manual = "N";
                     out1Manual = "N";
                     out2Manual = "N";
-                    status1 = "A";
+                    status = "A";
                     threshold = 0;
                     otDuration = 0;
                     osDuration = 0;
@@ -275,7 +275,7 @@ public static partial class Process_Data
                     // is used so that start, end and break times still exist for the day.
                     if (shiftId == "OFF" || shiftId == "IGN" || shiftId == "WO")
                     {
-                        foundRows = dtShift.Select("ShiftId='" + dTbl1.Rows[0]["ShiftId"].ToString().Trim() + "'");
+                        foundRows = dtShift.Select("ShiftId='" + employeeData.Rows[0]["ShiftId"].ToString().Trim() + "'");
                     }
                     else if (dtShift.Rows.Count > 0)
                     {
@@ -286,34 +286,34 @@ public static partial class Process_Data
                             foundRows = dtShift.Select("Shiftcode='" + shiftId + "'");
                             if (shiftId.Trim() == "OFF")
                             {
-                                foundRows = dtShift.Select("ShiftId='" + dTbl1.Rows[0]["ShiftId"].ToString().Trim() + "'");
+                                foundRows = dtShift.Select("ShiftId='" + employeeData.Rows[0]["ShiftId"].ToString().Trim() + "'");
                                 foundRows[0]["ShiftCode"].ToString();
                             }
                             shiftId = foundRows[0]["Shiftcode"].ToString();
                         }
-                        catch (Exception) { foundRows = dtShift.Select("ShiftId='" + dTbl1.Rows[0]["ShiftId"].ToString().Trim() + "'"); }
+                        catch (Exception) { foundRows = dtShift.Select("ShiftId='" + employeeData.Rows[0]["ShiftId"].ToString().Trim() + "'"); }
 
                     }
                     #region Premium Reduce
                     string machineFilter = "";
-                    int in1Time = 0;
-                    if (dTbl1.Rows[0]["IsAutoShift"].ToString().Trim() == "True")//Auto
+                    int firstPunchMinutes = 0;
+                    if (employeeData.Rows[0]["IsAutoShift"].ToString().Trim() == "True")//Auto
                     {
                         // Auto shift: the shift whose start time is nearest the first punch of the
                         // day is chosen further down.
-                        foundRows = dtShift.Select("Shiftcode='" + dTbl1.Rows[0]["ShiftId"].ToString().Trim() + "'");
-                        int[] shiftArr = new int[dtShift.Rows.Count];
+                        foundRows = dtShift.Select("Shiftcode='" + employeeData.Rows[0]["ShiftId"].ToString().Trim() + "'");
+                        int[] startMinutes = new int[dtShift.Rows.Count];
                         int[] shiftArr1 = new int[dtShift.Rows.Count];
                         for (int k = 0; k <= dtShift.Rows.Count - 1; k++)
                         {
                             string starts = CommonFunctions.FmtTime(dtShift.Rows[k]["StartTime"].ToString());
                             // Start times are converted to minutes since midnight so ClosestTo can
                             // compare them. For example, 09:30 becomes 570.
-                            shiftArr[k] = TimeSpan.Parse(starts).Hours * 60 + TimeSpan.Parse(starts).Minutes;
+                            startMinutes[k] = TimeSpan.Parse(starts).Hours * 60 + TimeSpan.Parse(starts).Minutes;
                             shiftArr1[k] = TimeSpan.Parse(starts).Hours * 60 + TimeSpan.Parse(starts).Minutes;
                         }
-                        DateTime mDt = dDate;
-                        mDt = mDt.AddDays(-1);
+                        DateTime prevDay = dDate;
+                        prevDay = prevDay.AddDays(-1);
                         DataTable dateP = null;
                         string inpunch = "";
                         // The previous day's last out punch marks where today's punches begin.
@@ -323,8 +323,8 @@ public static partial class Process_Data
                         if (dIncr == 0)
                         {
                             dateP = Database.ExecuteTextDataTable(con, "Select min(Out2) as Out2 from tran_Attendance " +
-                                " where  convert(char(10),Dateoffice,112)='" + mDt.ToString("yyyyMMdd") + "'" +
-                                "  and  Empid=" + dTbl1.Rows[0]["Empid"].ToString() + "");
+                                " where  convert(char(10),Dateoffice,112)='" + prevDay.ToString("yyyyMMdd") + "'" +
+                                "  and  Empid=" + employeeData.Rows[0]["Empid"].ToString() + "");
                             if (dateP.Rows[0]["Out2"] != DBNull.Value)
                             {
                                 // Seconds are forced to :59 so any punch in the same minute as the
@@ -339,7 +339,7 @@ public static partial class Process_Data
                                 inpunch = DateTime.Parse(dtAttendance.Rows[dIncr - 1]["Out2"].ToString()).ToString("MMM dd yyyy HH:mm:59");
                             }
                         }
-                        DataTable in1temp = null;
+                        DataTable firstPunch = null;
                         if (chkShortleave)
                         {
                             machineFilter = "  and MachineNo in(select  Distinct  MachineNo  from  mst_machineType1 where in_Out in('In') )";
@@ -353,26 +353,26 @@ public static partial class Process_Data
                             try
                             {
                                 minpunchDate = "and  punchdatetime>  '" + inpunch + "'";
-                                in1temp = QueryWithParameters(con, "select min(convert(char(5),punchdatetime,108)) as intime from Tran_MachineRawPunch where cardno =@CardNo " +
-                                "and  convert(char(10),punchdatetime,112) ='" + dDate.Date.ToString("yyyyMMdd") + "'  and  punchdatetime >'" + inpunch + "'" + machineFilter + "", new SqlParameter("@CardNo", dTbl1.Rows[0]["CardNo"].ToString()));
+                                firstPunch = QueryWithParameters(con, "select min(convert(char(5),punchdatetime,108)) as intime from Tran_MachineRawPunch where cardno =@CardNo " +
+                                "and  convert(char(10),punchdatetime,112) ='" + dDate.Date.ToString("yyyyMMdd") + "'  and  punchdatetime >'" + inpunch + "'" + machineFilter + "", new SqlParameter("@CardNo", employeeData.Rows[0]["CardNo"].ToString()));
                             }
                             catch (Exception)
                             {
-                                in1temp = QueryWithParameters(con, "select min(convert(char(5),punchdatetime,108)) as intime from Tran_MachineRawPunch where cardno =@CardNo " +
-                               "and convert(char(10),punchdatetime,112) ='" + dDate.Date.ToString("yyyyMMdd") + "' " + machineFilter + "", new SqlParameter("@CardNo", dTbl1.Rows[0]["CardNo"].ToString()));
+                                firstPunch = QueryWithParameters(con, "select min(convert(char(5),punchdatetime,108)) as intime from Tran_MachineRawPunch where cardno =@CardNo " +
+                               "and convert(char(10),punchdatetime,112) ='" + dDate.Date.ToString("yyyyMMdd") + "' " + machineFilter + "", new SqlParameter("@CardNo", employeeData.Rows[0]["CardNo"].ToString()));
                             }
                         }
                         else
                         {
-                            in1temp = QueryWithParameters(con, "select min(convert(char(5),punchdatetime,108)) as intime from Tran_MachineRawPunch where cardno =@CardNo " +
-                              "and convert(char(10),punchdatetime,112) ='" + dDate.Date.ToString("yyyyMMdd") + "'" + machineFilter + "", new SqlParameter("@CardNo", dTbl1.Rows[0]["CardNo"].ToString()));
+                            firstPunch = QueryWithParameters(con, "select min(convert(char(5),punchdatetime,108)) as intime from Tran_MachineRawPunch where cardno =@CardNo " +
+                              "and convert(char(10),punchdatetime,112) ='" + dDate.Date.ToString("yyyyMMdd") + "'" + machineFilter + "", new SqlParameter("@CardNo", employeeData.Rows[0]["CardNo"].ToString()));
                         }
-                        if (in1temp.Rows.Count > 0 && in1temp.Rows[0]["intime"].ToString().Length > 1)
+                        if (firstPunch.Rows.Count > 0 && firstPunch.Rows[0]["intime"].ToString().Length > 1)
                         {
                             // "HH:mm" from convert style 108 becomes minutes since midnight. For
                             // example, 08:47 becomes 527.
-                            in1Time = TimeSpan.Parse(in1temp.Rows[0]["intime"].ToString()).Hours * 60 +
-                            TimeSpan.Parse(in1temp.Rows[0]["intime"].ToString()).Minutes;
+                            firstPunchMinutes = TimeSpan.Parse(firstPunch.Rows[0]["intime"].ToString()).Hours * 60 +
+                            TimeSpan.Parse(firstPunch.Rows[0]["intime"].ToString()).Minutes;
                         }
                         #endregion InTime Mins
                         in1 = "null";
@@ -384,20 +384,20 @@ public static partial class Process_Data
                                 // ClosestTo returns the nearest start minute, not an index, and
                                 // IndexOf maps it back to a row. If two shifts share a start time,
                                 // the first row wins.
-                                int indx = ClosestTo(shiftArr, in1Time);
-                                int index = Array.IndexOf(shiftArr, indx);
-                                string shiftOpcode = dtShift.Rows[index]["ShiftCode"].ToString();
-                                foundRows = dtShift.Select("Shiftcode='" + shiftOpcode + "'");
+                                int closestStart = ClosestTo(startMinutes, firstPunchMinutes);
+                                int closestIndex = Array.IndexOf(startMinutes, closestStart);
+                                string closestShiftCode = dtShift.Rows[closestIndex]["ShiftCode"].ToString();
+                                foundRows = dtShift.Select("Shiftcode='" + closestShiftCode + "'");
                             }
                             else
                             {
                                 try
                                 {
-                                    int index = ClosestTo(shiftArr, in1Time);
-                                    int index1 = Array.IndexOf(shiftArr, index);
-                                    string ShiftCode = dtShift.Rows[index1]["ShiftCode"].ToString();
-                                    shiftId = ShiftCode.Trim();
-                                    foundRows = dtShift.Select("Shiftcode='" + ShiftCode + "'");
+                                    int closestStart = ClosestTo(startMinutes, firstPunchMinutes);
+                                    int closestIndex = Array.IndexOf(startMinutes, closestStart);
+                                    string closestShiftCode = dtShift.Rows[closestIndex]["ShiftCode"].ToString();
+                                    shiftId = closestShiftCode.Trim();
+                                    foundRows = dtShift.Select("Shiftcode='" + closestShiftCode + "'");
                                 }
                                 catch (Exception)
                                 {
@@ -414,15 +414,15 @@ public static partial class Process_Data
                     if (dtShift.Rows.Count > 0)
                     {
                         // The chosen shift's lunch and duplicate-punch settings are copied onto
-                        // the employee row. Later code reads them from dTbl1 for this day.
-                        dTbl1.Rows[0]["LunchDeduct_lunchbreakexceeds"] = foundRows[0]["LunchDeduct_lunchbreakexceeds"].ToString();
-                        dTbl1.Rows[0]["LunchDeductAccordingtopunch"] = foundRows[0]["LunchDeductAccordingtopunch"].ToString();
+                        // the employee row. Later code reads them from employeeData for this day.
+                        employeeData.Rows[0]["LunchDeduct_lunchbreakexceeds"] = foundRows[0]["LunchDeduct_lunchbreakexceeds"].ToString();
+                        employeeData.Rows[0]["LunchDeductAccordingtopunch"] = foundRows[0]["LunchDeductAccordingtopunch"].ToString();
                         foundRows[0]["ShiftCode"].ToString();
-                        dTbl1.Rows[0]["DuplidatePunchMin"] = foundRows[0]["DuplidatePunchMin"].ToString();
+                        employeeData.Rows[0]["DuplidatePunchMin"] = foundRows[0]["DuplidatePunchMin"].ToString();
                         timeStr = CommonFunctions.FmtTime(foundRows[0]["StartTime"].ToString());
-                        string sSt = dDate.Date.ToString("yyyy-MM-dd") + " " + timeStr.ToString();
-                        sShiftStartDate = DateTime.Parse(sSt);
-                        inTime = sSt;
+                        string shiftStartText = dDate.Date.ToString("yyyy-MM-dd") + " " + timeStr.ToString();
+                        sShiftStartDate = DateTime.Parse(shiftStartText);
+                        inTime = shiftStartText;
                         timeStr = CommonFunctions.FmtTime(foundRows[0]["MaxEarlyComming"].ToString());
                         // Window start is the shift start minus MaxEarlyComming. FmtTime output is
                         // read as "HH:mm" by position. For example, start 09:00 with 02:00 gives
@@ -561,12 +561,12 @@ public static partial class Process_Data
                         dtPunchTime = QueryWithParameters(con, "select min(punchdatetime) as intime,max(punchdatetime) as outtime, max(IsManual) as IsManual," +
                                    "isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno =@CardNo and  " +
                                    "punchdatetime between '" + sShiftStartDate.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + sShiftEndDate.ToString("MMM dd yyyy HH:mm:ss") + "'  " + minpunchDate + "   and MachineNo in(select  Distinct " +
-                                   " MachineNo  from  mst_machineType1 where in_Out in('In') )", new SqlParameter("@CardNo", dTbl1.Rows[0]["CardNo"].ToString()));
+                                   " MachineNo  from  mst_machineType1 where in_Out in('In') )", new SqlParameter("@CardNo", employeeData.Rows[0]["CardNo"].ToString()));
 
                         dtPunchTime2 = QueryWithParameters(con, "select min(punchdatetime) as intime,  max(punchdatetime) as outtime,max(IsManual) as " +
                                   "IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno =@CardNo " +
                                   "and punchdatetime between '" + sShiftStartDate.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + sShiftEndDate.ToString("MMM dd yyyy HH:mm:ss") + "' " +
-                                  " " + minpunchDate + "  and MachineNo in (select  Distinct  MachineNo  from mst_machineType1 where in_Out in ('Out'))", new SqlParameter("@CardNo", dTbl1.Rows[0]["CardNo"].ToString()));
+                                  " " + minpunchDate + "  and MachineNo in (select  Distinct  MachineNo  from mst_machineType1 where in_Out in ('Out'))", new SqlParameter("@CardNo", employeeData.Rows[0]["CardNo"].ToString()));
                         if (dtPunchTime.Rows[0]["intime"] != DBNull.Value && dtPunchTime2.Rows[0]["outtime"] != DBNull.Value)
                         {
                             // The out punch is only taken when it comes after the in punch, so an
@@ -584,17 +584,17 @@ public static partial class Process_Data
                         }
                     }
                     #endregion Origianl
-                    else if (dTbl1.Rows[0]["IsAutoShift"].ToString().Trim() == "True")
+                    else if (employeeData.Rows[0]["IsAutoShift"].ToString().Trim() == "True")
                     {
                         dtPunchTime = QueryWithParameters(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual," +
                             "isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno =@CardNo"
-                            + " and  punchdatetime between '" + sShiftStartDate.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + sShiftEndDate.ToString("MMM dd yyyy HH:mm:ss") + "'  " + minpunchDate + "", new SqlParameter("@CardNo", dTbl1.Rows[0]["CardNo"].ToString()));
+                            + " and  punchdatetime between '" + sShiftStartDate.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + sShiftEndDate.ToString("MMM dd yyyy HH:mm:ss") + "'  " + minpunchDate + "", new SqlParameter("@CardNo", employeeData.Rows[0]["CardNo"].ToString()));
                     }
                     else
                     {
                         dtPunchTime = QueryWithParameters(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual," +
                             "isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno =@CardNo" +
-                            " and punchdatetime between '" + sShiftStartDate.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + sShiftEndDate.ToString("MMM dd yyyy HH:mm:ss") + "'  " + minpunchDate + "", new SqlParameter("@CardNo", dTbl1.Rows[0]["CardNo"].ToString()));
+                            " and punchdatetime between '" + sShiftStartDate.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + sShiftEndDate.ToString("MMM dd yyyy HH:mm:ss") + "'  " + minpunchDate + "", new SqlParameter("@CardNo", employeeData.Rows[0]["CardNo"].ToString()));
                     }
                     #endregion Get Punch In Out
                     #region Filter Gate Pass Punch
@@ -615,7 +615,7 @@ public static partial class Process_Data
                             DataTable dtalltemp = QueryWithParameters(con, "select  Distinct" +
                                 "   punchdatetime as   punchdatetime1   from Tran_MachineRawPunch where cardno =@CardNo " +
                                 "and punchdatetime between '" + sShiftStartDate.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + sShiftEndDate.ToString("MMM dd yyyy HH:mm:ss") + "'  "
-                                + minpunchDate + " order by  punchdatetime", new SqlParameter("@CardNo", dTbl1.Rows[0]["CardNo"].ToString()));
+                                + minpunchDate + " order by  punchdatetime", new SqlParameter("@CardNo", employeeData.Rows[0]["CardNo"].ToString()));
                             string punchUpdateSql = "";
                             if (dtalltemp.Rows.Count > 0)
                             {
@@ -631,22 +631,22 @@ public static partial class Process_Data
                                         string duplicatpunch = "";
                                         try
                                         {
-                                            duplicatpunch = dTbl1.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
+                                            duplicatpunch = employeeData.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
                                         }
                                         catch (Exception)
                                         {
                                             duplicatpunch = "00:01";
                                         }
                                         TimeSpan punchtime = TimeSpan.Parse(DateTime.Parse(dtalltemp.Rows[i]["punchdatetime1"].ToString()).ToString("HH:mm:ss"));
-                                        TimeSpan punchtime1 = TimeSpan.Parse(DateTime.Parse(dtalltemp.Rows[i + 1]["punchdatetime1"].ToString()).ToString("HH:mm:ss"));
+                                        TimeSpan nextPunchTime = TimeSpan.Parse(DateTime.Parse(dtalltemp.Rows[i + 1]["punchdatetime1"].ToString()).ToString("HH:mm:ss"));
                                         TimeSpan duplicatemin = TimeSpan.Parse(duplicatpunch);
-                                        int min1 = duplicatemin.Hours * 60 + duplicatemin.Minutes;
-                                        int min2 = punchtime.Hours * 60 + punchtime.Minutes;
-                                        int min3 = punchtime1.Hours * 60 + punchtime1.Minutes;
-                                        if ((min3 - min2) < min1 && (min3 - min2) > -1)
+                                        int windowMinutes = duplicatemin.Hours * 60 + duplicatemin.Minutes;
+                                        int punchMinutes = punchtime.Hours * 60 + punchtime.Minutes;
+                                        int nextPunchMinutes = nextPunchTime.Hours * 60 + nextPunchTime.Minutes;
+                                        if ((nextPunchMinutes - punchMinutes) < windowMinutes && (nextPunchMinutes - punchMinutes) > -1)
                                         {
-                                            DataRow a = dtalltemp.Rows[i + 1];
-                                            dtalltemp.Rows.Remove(a);
+                                            DataRow dupRow = dtalltemp.Rows[i + 1];
+                                            dtalltemp.Rows.Remove(dupRow);
                                             dtalltemp.AcceptChanges();
                                             i--;
                                         }
@@ -720,11 +720,11 @@ public static partial class Process_Data
                             TimeSpan outtimediff = TimeSpan.Parse(out1.Substring(11, 5));
                             if (outtimediff >= intimediff)
                             {
-                                TimeSpan duplicatemin = TimeSpan.Parse(dTbl1.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":"));
-                                int duplicatemin1 = duplicatemin.Hours * 60 + duplicatemin.Minutes;
-                                int min1 = intimediff.Hours * 60 + intimediff.Minutes;
-                                int min2 = outtimediff.Hours * 60 + outtimediff.Minutes;
-                                if ((min2 - min1) <= duplicatemin1)
+                                TimeSpan duplicatemin = TimeSpan.Parse(employeeData.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":"));
+                                int windowMinutes = duplicatemin.Hours * 60 + duplicatemin.Minutes;
+                                int inMinutes = intimediff.Hours * 60 + intimediff.Minutes;
+                                int outMinutes = outtimediff.Hours * 60 + outtimediff.Minutes;
+                                if ((outMinutes - inMinutes) <= windowMinutes)
                                 {
                                     out1 = "null";
                                     manualpunch2 = "Mis Punch";
@@ -756,11 +756,11 @@ public static partial class Process_Data
                             TimeSpan outtimediff = TimeSpan.Parse(out1.Substring(11, 5));
                             if (outtimediff >= intimediff)
                             {
-                                TimeSpan duplicatemin = TimeSpan.Parse(dTbl1.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":"));
-                                int duplicatemin1 = duplicatemin.Hours * 60 + duplicatemin.Minutes;
-                                int min1 = intimediff.Hours * 60 + intimediff.Minutes;
-                                int min2 = outtimediff.Hours * 60 + outtimediff.Minutes;
-                                if ((min2 - min1) <= duplicatemin1)
+                                TimeSpan duplicatemin = TimeSpan.Parse(employeeData.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":"));
+                                int windowMinutes = duplicatemin.Hours * 60 + duplicatemin.Minutes;
+                                int inMinutes = intimediff.Hours * 60 + intimediff.Minutes;
+                                int outMinutes = outtimediff.Hours * 60 + outtimediff.Minutes;
+                                if ((outMinutes - inMinutes) <= windowMinutes)
                                 {
                                     in1 = "null";
                                     manualpunch2 = "Mis Punch";
@@ -789,7 +789,7 @@ public static partial class Process_Data
                     #region Manual
                     int moutWorkDuration = 0;
                     string workdurationcalc = "";
-                    if (dTbl1.Rows[0]["IsAutoShift"].ToString().Trim() == "True")
+                    if (employeeData.Rows[0]["IsAutoShift"].ToString().Trim() == "True")
                     {
                         if (shiftId.Trim() == "OFF")
                         {
@@ -835,7 +835,7 @@ public static partial class Process_Data
                     // RequiredPunch 0 or 1 fills missing punches from the schedule. With no punch
                     // at all, the day runs from shift start to shift end. A lone punch after the
                     // scheduled end is taken as the out, with shift start as the in.
-                    if (dTbl1.Rows[gIncr]["Requiredpunch"].ToString().Trim().Equals("0") || dTbl1.Rows[gIncr]["Requiredpunch"].ToString().Trim().Equals("1"))
+                    if (employeeData.Rows[gIncr]["Requiredpunch"].ToString().Trim().Equals("0") || employeeData.Rows[gIncr]["Requiredpunch"].ToString().Trim().Equals("1"))
                     {
                         if (in1 == "null")
                         {
@@ -867,7 +867,7 @@ public static partial class Process_Data
                             Int64 machineWorkingMinresult = 0;
                             DataTable inPunchTime = QueryWithParameters(con, "select Distinct left(convert(varchar,PunchDatetime,120),16) as " +
                             " punchdatetime   from Tran_MachineRawPunch where cardno =@CardNo " +
-                            "and punchdatetime between '" + sShiftStartDate.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + sShiftEndDate.ToString("MMM dd yyyy HH:mm:ss") + "' Order by  punchdatetime ", new SqlParameter("@CardNo", dTbl1.Rows[0]["CardNo"].ToString()));
+                            "and punchdatetime between '" + sShiftStartDate.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + sShiftEndDate.ToString("MMM dd yyyy HH:mm:ss") + "' Order by  punchdatetime ", new SqlParameter("@CardNo", employeeData.Rows[0]["CardNo"].ToString()));
                             if (inPunchTime.Rows.Count > 0)
                             {
                                 if (inPunchTime.Rows.Count >= 2)
@@ -890,15 +890,15 @@ public static partial class Process_Data
                                                 foundRows[0]["DuplidatePunchMin"] = "0.02";
                                             }
                                             TimeSpan punchtime = TimeSpan.Parse(DateTime.Parse(inPunchTime.Rows[i]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
-                                            TimeSpan punchtime1 = TimeSpan.Parse(DateTime.Parse(inPunchTime.Rows[i + 1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
+                                            TimeSpan nextPunchTime = TimeSpan.Parse(DateTime.Parse(inPunchTime.Rows[i + 1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
                                             TimeSpan duplicatemin = TimeSpan.Parse(duplicatpunch);
-                                            int min1 = duplicatemin.Hours * 60 + duplicatemin.Minutes;
-                                            int min2 = punchtime.Hours * 60 + punchtime.Minutes;
-                                            int min3 = punchtime1.Hours * 60 + punchtime1.Minutes;
-                                            if ((min3 - min2) < min1 && (min3 - min2) > -1)
+                                            int windowMinutes = duplicatemin.Hours * 60 + duplicatemin.Minutes;
+                                            int punchMinutes = punchtime.Hours * 60 + punchtime.Minutes;
+                                            int nextPunchMinutes = nextPunchTime.Hours * 60 + nextPunchTime.Minutes;
+                                            if ((nextPunchMinutes - punchMinutes) < windowMinutes && (nextPunchMinutes - punchMinutes) > -1)
                                             {
-                                                DataRow a = inPunchTime.Rows[i + 1];
-                                                inPunchTime.Rows.Remove(a);
+                                                DataRow dupRow = inPunchTime.Rows[i + 1];
+                                                inPunchTime.Rows.Remove(dupRow);
                                                 inPunchTime.AcceptChanges();
                                                 i--;
                                             }
@@ -921,12 +921,12 @@ public static partial class Process_Data
                                             duplicatpunch = "00:01";
                                         }
                                         TimeSpan punchtime = TimeSpan.Parse(DateTime.Parse(inPunchTime.Rows[i]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
-                                        TimeSpan punchtime1 = TimeSpan.Parse(DateTime.Parse(inPunchTime.Rows[i + 1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
+                                        TimeSpan nextPunchTime = TimeSpan.Parse(DateTime.Parse(inPunchTime.Rows[i + 1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
                                         TimeSpan duplicatemin = TimeSpan.Parse(duplicatpunch);
-                                        int min1 = duplicatemin.Hours * 60 + duplicatemin.Minutes;
-                                        int min2 = punchtime.Hours * 60 + punchtime.Minutes;
-                                        int min3 = punchtime1.Hours * 60 + punchtime1.Minutes;
-                                        if ((min3 - min2) < min1 && (min3 - min2) > 0)
+                                        int windowMinutes = duplicatemin.Hours * 60 + duplicatemin.Minutes;
+                                        int punchMinutes = punchtime.Hours * 60 + punchtime.Minutes;
+                                        int nextPunchMinutes = nextPunchTime.Hours * 60 + nextPunchTime.Minutes;
+                                        if ((nextPunchMinutes - punchMinutes) < windowMinutes && (nextPunchMinutes - punchMinutes) > 0)
                                         {
                                             machineWorkingMinresult = machineWorkingMinresult + (Int64)DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(DateTime.Parse(inPunchTime.Rows[i]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), DateTime.Parse(DateTime.Parse(inPunchTime.Rows[i + 1]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                             i++;
@@ -965,41 +965,41 @@ public static partial class Process_Data
                         }
                         try
                         {
-                            if (dTbl1.Rows[0]["LunchDeductAccordingtopunch"].ToString() == "1")
+                            if (employeeData.Rows[0]["LunchDeductAccordingtopunch"].ToString() == "1")
                             {
-                                TimeSpan a = TimeSpan.Parse(sLunchBegin);
-                                TimeSpan b = TimeSpan.Parse(sLunchEnd);
-                                TimeSpan diff3 = b.Subtract(a);
+                                TimeSpan lunchStartTime = TimeSpan.Parse(sLunchBegin);
+                                TimeSpan lunchEndTime = TimeSpan.Parse(sLunchEnd);
+                                TimeSpan lunchSpan = lunchEndTime.Subtract(lunchStartTime);
                                 // The allowed lunch is the widened window length. For example,
                                 // 12:45 to 14:15 gives 90.
-                                moutWorkDuration = diff3.Hours * 60 + diff3.Minutes;
-                                TimeSpan d = TimeSpan.Parse(Break_1Dur);
-                                int lunch11 = d.Hours * 60 + d.Minutes;
-                                TimeSpan f = TimeSpan.Parse(Break_2Dur);
-                                int lunch2 = f.Hours * 60 + f.Minutes;
-                                DateTime lunchper = DateTime.Parse(inTime);
-                                lunchper = DateTime.Parse(lunchper.ToString("yyyy-MM-dd") + ""
+                                moutWorkDuration = lunchSpan.Hours * 60 + lunchSpan.Minutes;
+                                TimeSpan break2BeginTime = TimeSpan.Parse(Break_1Dur);
+                                int break2BeginMinutes = break2BeginTime.Hours * 60 + break2BeginTime.Minutes;
+                                TimeSpan break2EndTime = TimeSpan.Parse(Break_2Dur);
+                                int break2EndMinutes = break2EndTime.Hours * 60 + break2EndTime.Minutes;
+                                DateTime lunchStartAt = DateTime.Parse(inTime);
+                                lunchStartAt = DateTime.Parse(lunchStartAt.ToString("yyyy-MM-dd") + ""
                                         + " " + sLunchBegin);
-                                DateTime x1 = lunchper.AddMinutes(-lunch11);
-                                DateTime lunchper1 = DateTime.Parse(outTime);
-                                lunchper1 = DateTime.Parse(lunchper1.ToString("yyyy-MM-dd") + ""
+                                DateTime lunchSearchStart = lunchStartAt.AddMinutes(-break2BeginMinutes);
+                                DateTime lunchEndAt = DateTime.Parse(outTime);
+                                lunchEndAt = DateTime.Parse(lunchEndAt.ToString("yyyy-MM-dd") + ""
                                         + " " + sLunchEnd);
-                                DateTime x2 = lunchper1.AddMinutes(lunch2);
+                                DateTime lunchSearchEnd = lunchEndAt.AddMinutes(break2EndMinutes);
                                 DataTable lastpunch = QueryWithParameters(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual," +
                                 "isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno =@CardNo and  " +
-                                "punchdatetime between '" + x1.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + x2.ToString("MMM dd yyyy HH:mm:ss") + "'   ", new SqlParameter("@CardNo", dTbl1.Rows[0]["CardNo"].ToString()));
+                                "punchdatetime between '" + lunchSearchStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + lunchSearchEnd.ToString("MMM dd yyyy HH:mm:ss") + "'   ", new SqlParameter("@CardNo", employeeData.Rows[0]["CardNo"].ToString()));
                                 if (lastpunch.Rows[0]["intime"] != DBNull.Value && DateTime.Parse(lastpunch.Rows[0]["intime"].ToString()) != DateTime.Parse(lastpunch.Rows[0]["outtime"].ToString()))
                                 {
                                     TimeSpan intimediff = TimeSpan.Parse(DateTime.Parse(lastpunch.Rows[0]["intime"].ToString()).ToString("HH:mm"));
                                     TimeSpan outtimediff = TimeSpan.Parse(DateTime.Parse(lastpunch.Rows[0]["outtime"].ToString()).ToString("HH:mm"));
-                                    TimeSpan diff4 = outtimediff.Subtract(intimediff);
-                                    int outWorkDuration1 = diff4.Hours * 60 + diff4.Minutes;
+                                    TimeSpan lunchTakenSpan = outtimediff.Subtract(intimediff);
+                                    int lunchTakenMinutes = lunchTakenSpan.Hours * 60 + lunchTakenSpan.Minutes;
                                     // Only lunch time beyond the window is deducted. For example,
                                     // punches at 12:30 and 14:45 give 135, so 135 - 90 = 45
                                     // minutes come off.
-                                    if (outWorkDuration1 > moutWorkDuration)
+                                    if (lunchTakenMinutes > moutWorkDuration)
                                     {
-                                        moutWorkDuration = outWorkDuration1 - moutWorkDuration;
+                                        moutWorkDuration = lunchTakenMinutes - moutWorkDuration;
                                     }
                                 }
                                 if (totalDurationMinuts > moutWorkDuration && moutWorkDuration > 0)
@@ -1011,10 +1011,10 @@ public static partial class Process_Data
                             {
                                 // Without punch-based lunch, the fixed window length is always
                                 // deducted when the worked time exceeds it.
-                                TimeSpan c = TimeSpan.Parse(sLunchBegin);
-                                TimeSpan k = TimeSpan.Parse(sLunchEnd);
-                                TimeSpan diff6 = k.Subtract(c);
-                                moutWorkDuration = diff6.Hours * 60 + diff6.Minutes;
+                                TimeSpan lunchStartTime = TimeSpan.Parse(sLunchBegin);
+                                TimeSpan lunchEndTime = TimeSpan.Parse(sLunchEnd);
+                                TimeSpan lunchSpan = lunchEndTime.Subtract(lunchStartTime);
+                                moutWorkDuration = lunchSpan.Hours * 60 + lunchSpan.Minutes;
                                 if (totalDurationMinuts > moutWorkDuration && moutWorkDuration > 0)
                                 {
                                     totalDurationMinuts = totalDurationMinuts - moutWorkDuration;
@@ -1043,39 +1043,39 @@ public static partial class Process_Data
                         }
                         try
                         {
-                            if (dTbl1.Rows[0]["LunchDeduct_lunchbreakexceeds"].ToString() == "1")
+                            if (employeeData.Rows[0]["LunchDeduct_lunchbreakexceeds"].ToString() == "1")
                             {//For Lunch Break exceeds
-                                TimeSpan a = TimeSpan.Parse(sLunchBegin);
-                                TimeSpan b = TimeSpan.Parse(sLunchEnd);
-                                TimeSpan diff3 = b.Subtract(a);
-                                moutWorkDuration = diff3.Hours * 60 + diff3.Minutes;
-                                TimeSpan d = TimeSpan.Parse(Break_1Dur);
-                                int lunch11 = d.Hours * 60 + d.Minutes;
-                                TimeSpan f = TimeSpan.Parse(Break_2Dur);
-                                int lunch2 = f.Hours * 60 + f.Minutes;
-                                DateTime lunchper = DateTime.Parse(inTime);
-                                lunchper = DateTime.Parse(lunchper.ToString("yyyy-MM-dd") + ""
+                                TimeSpan lunchStartTime = TimeSpan.Parse(sLunchBegin);
+                                TimeSpan lunchEndTime = TimeSpan.Parse(sLunchEnd);
+                                TimeSpan lunchSpan = lunchEndTime.Subtract(lunchStartTime);
+                                moutWorkDuration = lunchSpan.Hours * 60 + lunchSpan.Minutes;
+                                TimeSpan break2BeginTime = TimeSpan.Parse(Break_1Dur);
+                                int break2BeginMinutes = break2BeginTime.Hours * 60 + break2BeginTime.Minutes;
+                                TimeSpan break2EndTime = TimeSpan.Parse(Break_2Dur);
+                                int break2EndMinutes = break2EndTime.Hours * 60 + break2EndTime.Minutes;
+                                DateTime lunchStartAt = DateTime.Parse(inTime);
+                                lunchStartAt = DateTime.Parse(lunchStartAt.ToString("yyyy-MM-dd") + ""
                                         + " " + sLunchBegin);
-                                DateTime x1 = lunchper.AddMinutes(-lunch11);
-                                DateTime lunchper1 = DateTime.Parse(outTime);
-                                lunchper1 = DateTime.Parse(lunchper1.ToString("yyyy-MM-dd") + ""
+                                DateTime lunchSearchStart = lunchStartAt.AddMinutes(-break2BeginMinutes);
+                                DateTime lunchEndAt = DateTime.Parse(outTime);
+                                lunchEndAt = DateTime.Parse(lunchEndAt.ToString("yyyy-MM-dd") + ""
                                         + " " + sLunchEnd);
-                                DateTime x2 = lunchper1.AddMinutes(lunch2);
+                                DateTime lunchSearchEnd = lunchEndAt.AddMinutes(break2EndMinutes);
                                 DataTable lastpunch = QueryWithParameters(con, "select min(punchdatetime) as intime, max(punchdatetime)" +
                                     " as outtime,max(IsManual) as IsManual," +
                                 "isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno =@CardNo and  " +
-                                "punchdatetime between '" + x1.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + x2.ToString("MMM dd yyyy HH:mm:ss") + "'   ", new SqlParameter("@CardNo", dTbl1.Rows[0]["CardNo"].ToString()));
+                                "punchdatetime between '" + lunchSearchStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + lunchSearchEnd.ToString("MMM dd yyyy HH:mm:ss") + "'   ", new SqlParameter("@CardNo", employeeData.Rows[0]["CardNo"].ToString()));
                                 if (lastpunch.Rows[0]["intime"] != DBNull.Value)
                                 {
                                     if (DateTime.Parse(lastpunch.Rows[0]["intime"].ToString()) != DateTime.Parse(lastpunch.Rows[0]["outtime"].ToString()))
                                     {
                                         TimeSpan intimediff = TimeSpan.Parse(DateTime.Parse(lastpunch.Rows[0]["intime"].ToString()).ToString("HH:mm"));
                                         TimeSpan outtimediff = TimeSpan.Parse(DateTime.Parse(lastpunch.Rows[0]["outtime"].ToString()).ToString("HH:mm"));
-                                        TimeSpan diff4 = outtimediff.Subtract(intimediff);
-                                        int outWorkDuration1 = diff4.Hours * 60 + diff4.Minutes;
-                                        if (outWorkDuration1 > moutWorkDuration)
+                                        TimeSpan lunchTakenSpan = outtimediff.Subtract(intimediff);
+                                        int lunchTakenMinutes = lunchTakenSpan.Hours * 60 + lunchTakenSpan.Minutes;
+                                        if (lunchTakenMinutes > moutWorkDuration)
                                         {
-                                            moutWorkDuration = outWorkDuration1 - moutWorkDuration;
+                                            moutWorkDuration = lunchTakenMinutes - moutWorkDuration;
                                             if (totalDurationMinuts > moutWorkDuration && moutWorkDuration > 0)
                                             {
                                                 totalDurationMinuts = totalDurationMinuts - moutWorkDuration;
@@ -1096,10 +1096,10 @@ public static partial class Process_Data
                     if (shiftId == "OFF")
                     {
                         woVal = 1;
-                        status1 = "WO";
+                        status = "WO";
                         if (in1 != "null")
                         {
-                            status1 = "POW";
+                            status = "POW";
                             if (in2 != "null")
                             {
                                 totalDurationMinuts = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(in1), DateTime.Parse(in2), FirstDayOfWeek.System, FirstWeekOfYear.System);
@@ -1121,7 +1121,7 @@ public static partial class Process_Data
                         if (in1 != "null" && in2 == "null")
                         {
                             earlyArrivals = 0;
-                            status1 = "P";
+                            status = "P";
                             presentVal = 1;
                             earlyArrival = 0;
                             if (shiftId != "IGN" || shiftId != "OFF")
@@ -1136,7 +1136,7 @@ public static partial class Process_Data
                                 }
                                 else
                                 {
-                                    if (Math.Abs(earlyArrival) > CommonFunctions.GetTotMin(dTbl1.Rows[0]["LateHour"].ToString()))
+                                    if (Math.Abs(earlyArrival) > CommonFunctions.GetTotMin(employeeData.Rows[0]["LateHour"].ToString()))
                                     {
                                         lateArrival = Math.Abs(earlyArrival);
                                     }
@@ -1180,32 +1180,32 @@ public static partial class Process_Data
                         {
 
                             // Policy times are stored with '.' as separator, so "08.30" is read as
-                            // 08:30. hwd is overwritten from HalfDayAbsentHour, so the half-day
+                            // 08:30. halfDayHour is overwritten from HalfDayAbsentHour, so the half-day
                             // bound and the absent bound both come from that column.
-                            string pdr = dTbl1.Rows[0]["PresentDuration"].ToString();
-                            string hwd = dTbl1.Rows[0]["HalfDayWorkHour"].ToString();
-                            string had = dTbl1.Rows[0]["HalfDayAbsentHour"].ToString();
-                            hwd = had.Replace(".", ":");
-                            string had1 = had.Replace(".", ":");
-                            pdr = pdr.Replace(".", ":");
-                            TimeSpan ts1 = TimeSpan.Parse(hwd);
-                            int a = 0;
-                            TimeSpan hwd1 = TimeSpan.Parse(had1);
-                            a = hwd1.Hours * 60 + hwd1.Minutes;
-                            int hours = ts1.Hours * 60 + ts1.Minutes;
-                            TimeSpan tt = TimeSpan.Parse(pdr);
-                            int minutes = tt.Hours * 60 + tt.Minutes;
+                            string presentDuration = employeeData.Rows[0]["PresentDuration"].ToString();
+                            string halfDayHour = employeeData.Rows[0]["HalfDayWorkHour"].ToString();
+                            string halfDayAbsentHour = employeeData.Rows[0]["HalfDayAbsentHour"].ToString();
+                            halfDayHour = halfDayAbsentHour.Replace(".", ":");
+                            string halfAbsentText = halfDayAbsentHour.Replace(".", ":");
+                            presentDuration = presentDuration.Replace(".", ":");
+                            TimeSpan halfDayTime = TimeSpan.Parse(halfDayHour);
+                            int halfAbsentMinutes = 0;
+                            TimeSpan halfAbsentTime = TimeSpan.Parse(halfAbsentText);
+                            halfAbsentMinutes = halfAbsentTime.Hours * 60 + halfAbsentTime.Minutes;
+                            int hours = halfDayTime.Hours * 60 + halfDayTime.Minutes;
+                            TimeSpan presentTime = TimeSpan.Parse(presentDuration);
+                            int minutes = presentTime.Hours * 60 + presentTime.Minutes;
                             // Example with PresentDuration 08.00 (480) and HalfDayAbsentHour 04.00
                             // (240). 490 minutes gives P. 300 minutes gives P/2. 200 minutes gives
                             // A. The later checks overwrite the earlier ones.
                             if (totalDurationMinuts >= minutes && shiftId != "OFF")
                             {
-                                status1 = "P";
+                                status = "P";
                                 presentVal = 1;
                                 absentVal = 0;
                                 if (shiftId == "OFF")
                                 {
-                                    status1 = "POW";
+                                    status = "POW";
                                     presentVal = 0;
                                     absentVal = 0;
                                     woVal = 1;
@@ -1215,29 +1215,29 @@ public static partial class Process_Data
 
                             if (totalDurationMinuts < minutes && minutes >= hours && hours >= 0 && shiftId != "OFF")
                             {
-                                status1 = "P/2";
+                                status = "P/2";
                                 presentVal = .5;
                                 absentVal = .5;
                                 if (shiftId == "OFF")
                                 {
-                                    status1 = "P/2OW";
+                                    status = "P/2OW";
                                 }
 
                             }
 
-                            if (totalDurationMinuts < a && shiftId != "OFF")
+                            if (totalDurationMinuts < halfAbsentMinutes && shiftId != "OFF")
                             {
-                                status1 = "A";
+                                status = "A";
                                 presentVal = 0;
                                 absentVal = 1;
                                 if (shiftId == "OFF")
                                 {
-                                    status1 = "WO";
+                                    status = "WO";
                                     manualpunch2 = "";
                                 }
 
                             }
-                            if (status1 == "A")
+                            if (status == "A")
                             {
                                 manualpunch2 = "";
                             }
@@ -1250,24 +1250,24 @@ public static partial class Process_Data
                         // status above.
                         if (in1 != "null" && in2 == "null" || in1 == "null" && in2 != "null")
                         {
-                            if (dTbl1.Rows[0]["absentonsinglePunch"].ToString() == "1")
+                            if (employeeData.Rows[0]["absentonsinglePunch"].ToString() == "1")
                             {
                                 presentVal = 0;
                                 absentVal = 1;
-                                status1 = "A";
+                                status = "A";
                                 manualpunch2 = "Due to Single Punch";
                             }
-                            else if (dTbl1.Rows[0]["absentonsinglePunch"].ToString() == "2")
+                            else if (employeeData.Rows[0]["absentonsinglePunch"].ToString() == "2")
                             {
                                 presentVal = .5;
                                 absentVal = .5;
-                                status1 = "P/2";
+                                status = "P/2";
                                 manualpunch2 = "Due to Single Punch";
                             }
                             else
                             {
                                 earlyArrivals = 0;
-                                status1 = "P";
+                                status = "P";
                                 manualpunch2 = "MIS";
                                 absentVal = 0;
                                 presentVal = 1;
@@ -1282,7 +1282,7 @@ public static partial class Process_Data
                                 }
                                 else
                                 {
-                                    if (Math.Abs(earlyArrival) > CommonFunctions.GetTotMin(dTbl1.Rows[0]["LateHour"].ToString()))
+                                    if (Math.Abs(earlyArrival) > CommonFunctions.GetTotMin(employeeData.Rows[0]["LateHour"].ToString()))
                                     {
                                         lateArrival = Math.Abs(earlyArrival);
                                     }
@@ -1321,7 +1321,7 @@ public static partial class Process_Data
                             }
                             // Late, early and overtime figures are only computed for a full
                             // present day. IGN shifts are left out.
-                            if (shiftId != "IGN" && totalDurationMinuts >= CommonFunctions.GetTotMin(dTbl1.Rows[gIncr]["PresentDuration"].ToString()))
+                            if (shiftId != "IGN" && totalDurationMinuts >= CommonFunctions.GetTotMin(employeeData.Rows[gIncr]["PresentDuration"].ToString()))
                             {
                                 if (out2 != "null" && out1 != "null" && sLunchBegin != "null")
                                 {
@@ -1351,7 +1351,7 @@ public static partial class Process_Data
                                 }
                                 else
                                 {
-                                    if (Math.Abs(lateDeparture) > CommonFunctions.GetTotMin(dTbl1.Rows[gIncr]["latehour"].ToString()))
+                                    if (Math.Abs(lateDeparture) > CommonFunctions.GetTotMin(employeeData.Rows[gIncr]["latehour"].ToString()))
                                     {
                                         lateArrival = Math.Abs(lateDeparture);
                                     }
@@ -1361,34 +1361,34 @@ public static partial class Process_Data
                                 earlyDeparture = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(outTime), DateTime.Parse(in2), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                 if (earlyDeparture < 0)
                                 {
-                                    if (Math.Abs(earlyDeparture) > CommonFunctions.GetTotMin(dTbl1.Rows[gIncr]["EarlyHour"].ToString()))
+                                    if (Math.Abs(earlyDeparture) > CommonFunctions.GetTotMin(employeeData.Rows[gIncr]["EarlyHour"].ToString()))
                                     {
                                         earlyDepartures = Math.Abs(earlyDeparture);
                                     }
                                 }
 
-                                status1 = "P";
+                                status = "P";
                                 presentVal = 1;
                                 otWorkDuration = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(inTime), DateTime.Parse(outTime), FirstDayOfWeek.System, FirstWeekOfYear.System) - totalDurationMinuts;
                                 if (sLunchBegin != "null")
                                 {
                                     otWorkDuration = otWorkDuration - DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(sLunchBegin), DateTime.Parse(sLunchEnd), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                 }
-                                if (dTbl1.Rows[gIncr]["OverTime"].ToString().Trim().ToUpper().Equals("TRUE"))
+                                if (employeeData.Rows[gIncr]["OverTime"].ToString().Trim().ToUpper().Equals("TRUE"))
                                 {
-                                    if (dTbl1.Rows[gIncr]["otFormula"].ToString().Trim().Equals("1"))
+                                    if (employeeData.Rows[gIncr]["otFormula"].ToString().Trim().Equals("1"))
                                     {
                                         // otFormula 1 counts minutes after the scheduled end. For
                                         // example, an 18:00 end with a 19:30 out gives 90.
                                         otDuration = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(outTime), DateTime.Parse(in2), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                     }
-                                    else if (dTbl1.Rows[gIncr]["otFormula"].ToString().Trim().Equals("2"))
+                                    else if (employeeData.Rows[gIncr]["otFormula"].ToString().Trim().Equals("2"))
                                     {
                                         // otFormula 2 is worked minutes minus the scheduled
                                         // length. For example, 600 - 540 gives 60.
                                         otDuration = totalDurationMinuts - totWorkHours;
                                     }
-                                    else if (dTbl1.Rows[gIncr]["otFormula"].ToString().Trim().Equals("3"))
+                                    else if (employeeData.Rows[gIncr]["otFormula"].ToString().Trim().Equals("3"))
                                     {
                                         // otFormula 3 is early arrival plus late stay minus excess
                                         // lunch.
@@ -1400,7 +1400,7 @@ public static partial class Process_Data
                                     }
                                     // The rate is per hour. For example, 90 minutes at rate 100
                                     // gives 150.
-                                    otAmount = Double.Parse(otDuration.ToString()) * (Double.Parse(dTbl1.Rows[gIncr]["otrate"].ToString()) / 60);
+                                    otAmount = Double.Parse(otDuration.ToString()) * (Double.Parse(employeeData.Rows[gIncr]["otrate"].ToString()) / 60);
 
                                 }
 
@@ -1410,10 +1410,10 @@ public static partial class Process_Data
 
                     #endregion Absent & Week OFf
                     #endregion Present Criteria
-                    in1Datetemp = "";
-                    out1Datetemp = "";
-                    inTimerecord = "";
-                    outTimerecord = "";
+                    shiftStartSql = "";
+                    shiftEndSql = "";
+                    lunchStartSql = "";
+                    lunchEndSql = "";
                     #region Set Date
                     try
                     {
@@ -1421,22 +1421,22 @@ public static partial class Process_Data
                         {
                             // "yyyy-MM-dd HH:mm" is rearranged into a quoted "MM/dd/yyyy HH:mm"
                             // SQL literal.
-                            in1Datetemp = inTime.Substring(5, 2) + "/" + inTime.Substring(8, 2) + "/" + inTime.Substring(0, 4) + " " + inTime.Substring(11, 5);
-                            out1Datetemp = outTime.Substring(5, 2) + "/" + outTime.Substring(8, 2) + "/" + outTime.Substring(0, 4) + " " + outTime.Substring(11, 5);
-                            inTimerecord = outTime.Substring(5, 2) + "/" + outTime.Substring(8, 2) + "/" + outTime.Substring(0, 4) + "  " + sLunchBegin;
-                            outTimerecord = outTime.Substring(5, 2) + "/" + outTime.Substring(8, 2) + "/" + outTime.Substring(0, 4) + "  " + sLunchEnd;
+                            shiftStartSql = inTime.Substring(5, 2) + "/" + inTime.Substring(8, 2) + "/" + inTime.Substring(0, 4) + " " + inTime.Substring(11, 5);
+                            shiftEndSql = outTime.Substring(5, 2) + "/" + outTime.Substring(8, 2) + "/" + outTime.Substring(0, 4) + " " + outTime.Substring(11, 5);
+                            lunchStartSql = outTime.Substring(5, 2) + "/" + outTime.Substring(8, 2) + "/" + outTime.Substring(0, 4) + "  " + sLunchBegin;
+                            lunchEndSql = outTime.Substring(5, 2) + "/" + outTime.Substring(8, 2) + "/" + outTime.Substring(0, 4) + "  " + sLunchEnd;
 
-                            in1Datetemp = "'" + in1Datetemp + "'";
-                            out1Datetemp = "'" + out1Datetemp + "'";
-                            inTimerecord = "'" + inTimerecord + "'";
-                            outTimerecord = "'" + outTimerecord + "'";
+                            shiftStartSql = "'" + shiftStartSql + "'";
+                            shiftEndSql = "'" + shiftEndSql + "'";
+                            lunchStartSql = "'" + lunchStartSql + "'";
+                            lunchEndSql = "'" + lunchEndSql + "'";
                         }
                         else
                         {
-                            in1Datetemp = "null";
-                            out1Datetemp = "null";
-                            inTimerecord = "null";
-                            outTimerecord = "null";
+                            shiftStartSql = "null";
+                            shiftEndSql = "null";
+                            lunchStartSql = "null";
+                            lunchEndSql = "null";
                         }
                     }
                     catch (Exception ex)
@@ -1449,18 +1449,18 @@ public static partial class Process_Data
                         // In two-shifts-a-day mode, punches inside the lunch window are saved as
                         // the break in and out. mGatePass is the gap in minutes, with anything not
                         // positive saved as 0.
-                        if (dTbl1.Rows[0]["twoShiftinaday"].ToString().Trim() == "1") //Two Shift in a day
+                        if (employeeData.Rows[0]["twoShiftinaday"].ToString().Trim() == "1") //Two Shift in a day
                         {
-                            dtPunchTime2 = QueryWithParameters(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno =@CardNo and punchdatetime Between  '" + lunchWindowStart.ToString() + "' and '" + lunchWindowEnd.ToString() + "'", new SqlParameter("@CardNo", dTbl1.Rows[0]["CardNo"].ToString()));
+                            dtPunchTime2 = QueryWithParameters(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno =@CardNo and punchdatetime Between  '" + lunchWindowStart.ToString() + "' and '" + lunchWindowEnd.ToString() + "'", new SqlParameter("@CardNo", employeeData.Rows[0]["CardNo"].ToString()));
                             if (dtPunchTime2 != null && dtPunchTime2.Rows[0]["intime"] != DBNull.Value)
                             {
                                 break1In = DateTime.Parse(dtPunchTime2.Rows[0]["intime"].ToString());
                                 break1Out = DateTime.Parse(dtPunchTime2.Rows[0]["outtime"].ToString());
-                                TimeSpan t1 = TimeSpan.Parse(DateTime.Parse(dtPunchTime2.Rows[0]["intime"].ToString()).ToString("HH:mm:ss"));
-                                TimeSpan fg = TimeSpan.Parse(DateTime.Parse(dtPunchTime2.Rows[0]["outtime"].ToString()).ToString("HH:mm:ss"));
-                                int min1 = t1.Hours * 60 + t1.Minutes;
-                                int gate = fg.Hours * 60 + fg.Minutes;
-                                int gatetimeout = gate - min1;
+                                TimeSpan breakInTime = TimeSpan.Parse(DateTime.Parse(dtPunchTime2.Rows[0]["intime"].ToString()).ToString("HH:mm:ss"));
+                                TimeSpan breakOutTime = TimeSpan.Parse(DateTime.Parse(dtPunchTime2.Rows[0]["outtime"].ToString()).ToString("HH:mm:ss"));
+                                int breakInMin = breakInTime.Hours * 60 + breakInTime.Minutes;
+                                int gate = breakOutTime.Hours * 60 + breakOutTime.Minutes;
+                                int gatetimeout = gate - breakInMin;
                                 if (gatetimeout > 0)
                                 {
                                     gatetimeout = gatetimeout;
@@ -1482,19 +1482,19 @@ public static partial class Process_Data
 
 
                         }
-                        if (dTbl1.Rows[0]["twoShiftinaday"].ToString().Trim() == "1") //Two Shift in a day
+                        if (employeeData.Rows[0]["twoShiftinaday"].ToString().Trim() == "1") //Two Shift in a day
                         {
 
-                            dtPunchTime = QueryWithParameters(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno =@CardNo and punchdatetime Between  '" + break2WindowStart.ToString("yyyy-MM-dd HH:mm") + "' and '" + break2WindowEnd.ToString("yyyy-MM-dd HH:mm") + "'  " + minpunchDate + "", new SqlParameter("@CardNo", dTbl1.Rows[0]["CardNo"].ToString()));
+                            dtPunchTime = QueryWithParameters(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno =@CardNo and punchdatetime Between  '" + break2WindowStart.ToString("yyyy-MM-dd HH:mm") + "' and '" + break2WindowEnd.ToString("yyyy-MM-dd HH:mm") + "'  " + minpunchDate + "", new SqlParameter("@CardNo", employeeData.Rows[0]["CardNo"].ToString()));
                             if (dtPunchTime.Rows[0]["intime"] != DBNull.Value)
                             {
                                 break2In = DateTime.Parse(dtPunchTime.Rows[0]["intime"].ToString());
                                 break2Out = DateTime.Parse(dtPunchTime.Rows[0]["outtime"].ToString());
-                                TimeSpan t1 = TimeSpan.Parse(DateTime.Parse(dtPunchTime.Rows[0]["intime"].ToString()).ToString("HH:mm:ss"));
-                                TimeSpan fg = TimeSpan.Parse(DateTime.Parse(dtPunchTime.Rows[0]["outtime"].ToString()).ToString("HH:mm:ss"));
-                                int min1 = t1.Hours * 60 + t1.Minutes;
-                                int gate = fg.Hours * 60 + fg.Minutes;
-                                int gatetimeout = gate - min1;
+                                TimeSpan breakInTime = TimeSpan.Parse(DateTime.Parse(dtPunchTime.Rows[0]["intime"].ToString()).ToString("HH:mm:ss"));
+                                TimeSpan breakOutTime = TimeSpan.Parse(DateTime.Parse(dtPunchTime.Rows[0]["outtime"].ToString()).ToString("HH:mm:ss"));
+                                int breakInMin = breakInTime.Hours * 60 + breakInTime.Minutes;
+                                int gate = breakOutTime.Hours * 60 + breakOutTime.Minutes;
+                                int gatetimeout = gate - breakInMin;
                                 if (gatetimeout > 0)
                                 {
                                     gatetimeout = gatetimeout;
@@ -1613,8 +1613,8 @@ public static partial class Process_Data
                             string shiftStartClock = inTime.Substring(12, 5);
                             string in1Clock = in1.Substring(12, 5);
                             string in1Value = in1.Substring(1, in1.Length - 2);
-                            string lateHour = dTbl1.Rows[0]["LateHour"].ToString().Replace(".", ":");
-                            string earlyHour = dTbl1.Rows[0]["EarlyHour"].ToString().Replace(".", ":");
+                            string lateHour = employeeData.Rows[0]["LateHour"].ToString().Replace(".", ":");
+                            string earlyHour = employeeData.Rows[0]["EarlyHour"].ToString().Replace(".", ":");
                             int lateMinutes = (int)TimeSpan.Parse(lateHour).TotalMinutes;
                             int earlyMinutes = TimeSpan.Parse(earlyHour).Minutes;
                             // Lateness is recomputed as in1 minus shift start, with negatives set
@@ -1675,7 +1675,7 @@ public static partial class Process_Data
                             // chkativelate comes from the Process_Data_1 result. At 0, a punched
                             // weekly off gets no late or early marks and its worked time is
                             // reported as overtime.
-                            chkLateOnOff = int.Parse(dTbl1.Rows[0]["chkativelate"].ToString());
+                            chkLateOnOff = int.Parse(employeeData.Rows[0]["chkativelate"].ToString());
                         }
                         catch (Exception)
                         { }
@@ -1688,7 +1688,7 @@ public static partial class Process_Data
                             woVal = 1;
                             otDuration = totalDurationMinuts;
                             osDuration = totalDurationMinuts;
-                            status1 = "WO";
+                            status = "WO";
                             manualpunch2 = "Week OFF";
                         }
                         if (chkLateOnOff == 1)
@@ -1697,7 +1697,7 @@ public static partial class Process_Data
                         }
                         if (in1 != "null")
                         {
-                            status1 = "POW";
+                            status = "POW";
                         }
                     }
                     #endregion Week Off
@@ -1712,7 +1712,7 @@ public static partial class Process_Data
                             // Empid holds a comma list. LIKE narrows the rows and the split below
                             // confirms an exact match. For example, employee 12 matches "112,5" by
                             // LIKE but is rejected by the split.
-                            DataTable dtt = Database.ExecuteTextDataTable(con, "Select  * from  dbo.Mst_Holiday  Where  cast(Empid as nvarchar(max)) like '%" + dTbl1.Rows[0]["Empid"].ToString() + "%'  and convert(char(8),holidaydate,112)='" + dDate.ToString("yyyyMMdd") + "'");
+                            DataTable dtt = Database.ExecuteTextDataTable(con, "Select  * from  dbo.Mst_Holiday  Where  cast(Empid as nvarchar(max)) like '%" + employeeData.Rows[0]["Empid"].ToString() + "%'  and convert(char(8),holidaydate,112)='" + dDate.ToString("yyyyMMdd") + "'");
                             if (dtt.Rows.Count > 0)
                             {
                                 if (dtt.Rows[0]["IsAdjustment"].ToString() == "True" || dtt.Rows[0]["IsAdjustment"].ToString() == "1")
@@ -1724,9 +1724,9 @@ public static partial class Process_Data
                                     isHolidayAdjustment = 0;
                                 }
                                 string[] Emp_ID = (dtt.Rows[0]["empid"].ToString()).Split(',');
-                                string stringToFind = dTbl1.Rows[0]["Empid"].ToString();
+                                string stringToFind = employeeData.Rows[0]["Empid"].ToString();
                                 string stringFound = Array.Find(Emp_ID, element => element == stringToFind);
-                                if (dtHoliday.Rows.Count > 0 && dTbl1.Rows[0]["Empid"].ToString().Trim() == stringFound)
+                                if (dtHoliday.Rows.Count > 0 && employeeData.Rows[0]["Empid"].ToString().Trim() == stringFound)
                                 {
                                     isHoliday = true;
                                 }
@@ -1751,13 +1751,13 @@ public static partial class Process_Data
                     {
                         holidayVal = 1;
                         absentVal = 0;
-                        status1 = "HLD";
+                        status = "HLD";
                         manualpunch2 = "Holiday";
                         if (in1 != "null")
                         {
                             holidayVal = 1;
                             presentVal = 0;
-                            status1 = "POH";
+                            status = "POH";
                             manualpunch2 = "POH";
                             if (in2 != "null")
                             {
@@ -1772,14 +1772,14 @@ public static partial class Process_Data
                                 {
                                     totLossHrs = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(out1), DateTime.Parse(out2), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                     totalDurationMinuts = totalDurationMinuts - totLossHrs;
-                                    if (dTbl1.Rows[gIncr]["OverStay"].ToString().Trim().ToUpper().Equals("TRUE"))
+                                    if (employeeData.Rows[gIncr]["OverStay"].ToString().Trim().ToUpper().Equals("TRUE"))
                                     {
                                         osDuration = totalDurationMinuts;
                                     }
-                                    if (dTbl1.Rows[gIncr]["OverTime"].ToString().Trim().ToUpper().Equals("TRUE"))
+                                    if (employeeData.Rows[gIncr]["OverTime"].ToString().Trim().ToUpper().Equals("TRUE"))
                                     {
                                         otDuration = totalDurationMinuts;
-                                        otAmount = Double.Parse(otDuration.ToString()) * (Double.Parse(dTbl1.Rows[gIncr]["otrate"].ToString()) / 60);
+                                        otAmount = Double.Parse(otDuration.ToString()) * (Double.Parse(employeeData.Rows[gIncr]["otrate"].ToString()) / 60);
                                     }
                                 }
                                 if (totalDurationMinuts > 0)
@@ -1799,7 +1799,7 @@ public static partial class Process_Data
                           "  Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112)" +
                           " <='" + dDate.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dDate.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and  " +
                           " year(Fromdate)<=" + DateTime.Parse(dtAttendance.Rows[dIncr]["DateOffice"].ToString()).Year + "  and  year(Todate)>=" + DateTime.Parse(dtAttendance.Rows[dIncr]["DateOffice"].ToString()).Year + "" +
-                          "  ANd Empid=" + dTbl1.Rows[0]["empid"].ToString() + "");
+                          "  ANd Empid=" + employeeData.Rows[0]["empid"].ToString() + "");
                     if (dtLeave.Rows.Count > 0)
                     {
                         // Leave keeps the holiday or weekly-off credit only when the leave type
@@ -1830,7 +1830,7 @@ public static partial class Process_Data
                             absentVal = 0;
                             presentVal = 0;
                             manualpunch2 = dtLeave.Rows[0]["LTypeCode"].ToString();
-                            status1 = dtLeave.Rows[0]["LTypeCode"].ToString();
+                            status = dtLeave.Rows[0]["LTypeCode"].ToString();
                             try
                             {
                                 ExecuteWithParameters(con, "Update Tran_attendance set LeaveValue=1,leaveamount=1,LeaveCode= @LeaveCode where RowID=" + dtAttendance.Rows[dIncr]["RowId"].ToString() + "", new SqlParameter("@LeaveCode", dtLeave.Rows[0]["LTypeCode"].ToString()));
@@ -1846,17 +1846,17 @@ public static partial class Process_Data
                                 absentVal = 0.5;
                                 presentVal = 0;
                                 manualpunch2 = "A-" + dtLeave.Rows[0]["LTypeCode"].ToString();
-                                status1 = "A-" + dtLeave.Rows[0]["LTypeCode"].ToString();
-                                leaveRemark = status1;
+                                status = "A-" + dtLeave.Rows[0]["LTypeCode"].ToString();
+                                leaveRemark = status;
                             }
                             else
                             {
                                 absentVal = 0;
                                 presentVal = 0.5;
                                 manualpunch2 = "P/2-" + dtLeave.Rows[0]["LTypeCode"].ToString();
-                                status1 = "P/2-" + dtLeave.Rows[0]["LTypeCode"].ToString();
-                                leaveRemark = status1;
-                                leaveRemark = status1;
+                                status = "P/2-" + dtLeave.Rows[0]["LTypeCode"].ToString();
+                                leaveRemark = status;
+                                leaveRemark = status;
                             }
                             try
                             {
@@ -1873,8 +1873,8 @@ public static partial class Process_Data
                                 absentVal = 0.75;
                                 presentVal = 0;
                                 manualpunch2 = "A-" + dtLeave.Rows[0]["LTypeCode"].ToString();
-                                status1 = "A-" + dtLeave.Rows[0]["LTypeCode"].ToString();
-                                leaveRemark = status1;
+                                status = "A-" + dtLeave.Rows[0]["LTypeCode"].ToString();
+                                leaveRemark = status;
                             }
                             else
                             {
@@ -1882,8 +1882,8 @@ public static partial class Process_Data
                                 absentVal = 0;
                                 presentVal = 0.75;
                                 manualpunch2 = "P-" + dtLeave.Rows[0]["LTypeCode"].ToString();
-                                status1 = "P-" + dtLeave.Rows[0]["LTypeCode"].ToString();
-                                leaveRemark = status1;
+                                status = "P-" + dtLeave.Rows[0]["LTypeCode"].ToString();
+                                leaveRemark = status;
                             }
                             try
                             {
@@ -1900,8 +1900,8 @@ public static partial class Process_Data
                                 absentVal = 0.25;
                                 presentVal = 0;
                                 manualpunch2 = "A-" + dtLeave.Rows[0]["LTypeCode"].ToString();
-                                status1 = "A-" + dtLeave.Rows[0]["LTypeCode"].ToString();
-                                leaveRemark = status1;
+                                status = "A-" + dtLeave.Rows[0]["LTypeCode"].ToString();
+                                leaveRemark = status;
                             }
                             else
                             {
@@ -1909,8 +1909,8 @@ public static partial class Process_Data
                                 absentVal = 0;
                                 presentVal = 0.25;
                                 manualpunch2 = "P-" + dtLeave.Rows[0]["LTypeCode"].ToString();
-                                status1 = "P-" + dtLeave.Rows[0]["LTypeCode"].ToString();
-                                leaveRemark = status1;
+                                status = "P-" + dtLeave.Rows[0]["LTypeCode"].ToString();
+                                leaveRemark = status;
                             }
                             try
                             {
@@ -1924,7 +1924,7 @@ public static partial class Process_Data
                             absentVal = 1;
                             presentVal = 0;
                             leaveVal = 0;
-                            status1 = dtLeave.Rows[0]["LTypeCode"].ToString();
+                            status = dtLeave.Rows[0]["LTypeCode"].ToString();
                             manualpunch2 = dtLeave.Rows[0]["LTypeCode"].ToString();
                         }
                     }
@@ -1933,12 +1933,12 @@ public static partial class Process_Data
                         // The weekly off is earned only if the present values for the seven days
                         // ending today reach MinPresentForWO. Today's value is the one saved by
                         // the previous run.
-                        decimal week = decimal.Parse(dTbl1.Rows[gIncr]["MinPresentForWO"].ToString().Trim());
+                        decimal week = decimal.Parse(employeeData.Rows[gIncr]["MinPresentForWO"].ToString().Trim());
                         int numweek = Convert.ToInt32(week);
                         DateTime currentDate = DateTime.Parse(dDate.ToString("yyyy-MM-dd"));
                         DateTime startOfWeek = currentDate.AddDays(-6);
                         DataTable lastweek = Database.ExecuteTextDataTable(con, "Select isnull(sum(presentvalue),0)  as total from tran_Attendance where convert(char(10), dateoffice,112)"
-                                + "   between  '" + startOfWeek.ToString("yyyyMMdd") + "' and  '" + currentDate.ToString("yyyyMMdd") + "'  and Empid=" + dTbl1.Rows[gIncr]["Empid"].ToString() + "");
+                                + "   between  '" + startOfWeek.ToString("yyyyMMdd") + "' and  '" + currentDate.ToString("yyyyMMdd") + "'  and Empid=" + employeeData.Rows[gIncr]["Empid"].ToString() + "");
                         if (lastweek.Rows.Count > 0)
                         {
                             try
@@ -1957,11 +1957,11 @@ public static partial class Process_Data
                                 if (isweef == 0)
                                 {
                                     woVal = 1;
-                                    status1 = "WO";
+                                    status = "WO";
                                 }
                                 if (in1 != "null")
                                 {
-                                    status1 = "POW";
+                                    status = "POW";
                                 }
                             }
                             else if (isweef == 0)
@@ -1970,54 +1970,54 @@ public static partial class Process_Data
                                 absentVal = 1;
                                 presentVal = 0;
                                 woVal = 0;
-                                status1 = "A";
+                                status = "A";
                             }
                         }
                         // Sandwich rule: if there are no punches from the day before through the
                         // day after, and neither neighbour day has a holiday or approved leave,
                         // the weekly off becomes absent.
-                        if (dTbl1.Rows[gIncr]["AWAasAAA"].ToString() == "True")
+                        if (employeeData.Rows[gIncr]["AWAasAAA"].ToString() == "True")
                         {
                             if (shiftId == "OFF")
                             {
-                                DateTime date1 = DateTime.Parse(dDate.ToString("yyyy-MM-dd"));
-                                date1 = date1.AddDays(-1);
-                                DateTime afterdate1 = DateTime.Parse(dDate.ToString("yyyy-MM-dd"));
-                                afterdate1 = afterdate1.AddDays(1);
+                                DateTime prevDay = DateTime.Parse(dDate.ToString("yyyy-MM-dd"));
+                                prevDay = prevDay.AddDays(-1);
+                                DateTime nextDay = DateTime.Parse(dDate.ToString("yyyy-MM-dd"));
+                                nextDay = nextDay.AddDays(1);
                                 dtblleave = QueryWithParameters(con, "select count(cardno) as empid from Tran_MachineRawPunch where cardno =@CardNo " +
-                                    " and  punchdatetime  Between  '" + date1.ToString("MMM dd yyyy HH:mm") + "' and '" + afterdate1.ToString("MMM dd yyyy 23:59") + "' ", new SqlParameter("@CardNo", dTbl1.Rows[gIncr]["CardNo"].ToString()));
+                                    " and  punchdatetime  Between  '" + prevDay.ToString("MMM dd yyyy HH:mm") + "' and '" + nextDay.ToString("MMM dd yyyy 23:59") + "' ", new SqlParameter("@CardNo", employeeData.Rows[gIncr]["CardNo"].ToString()));
                                 if (dtblleave.Rows[0]["empid"].ToString().Trim() == "0")
                                 {
-                                    dtblleave = Database.ExecuteTextDataTable(con, "SELECT count(holidaydate) as empid  from dbo.Mst_Holiday where convert(char(8),holidaydate,112)='" + date1.ToString("yyyyMMdd") + "'");
+                                    dtblleave = Database.ExecuteTextDataTable(con, "SELECT count(holidaydate) as empid  from dbo.Mst_Holiday where convert(char(8),holidaydate,112)='" + prevDay.ToString("yyyyMMdd") + "'");
                                     if (dtblleave.Rows[0]["empid"].ToString().Trim() == "0")
                                     {
-                                        dtblleave = Database.ExecuteTextDataTable(con, "SELECT count(holidaydate) as empid  from dbo.Mst_Holiday where convert(char(8),holidaydate,112)='" + afterdate1.ToString("yyyyMMdd") + "'");
+                                        dtblleave = Database.ExecuteTextDataTable(con, "SELECT count(holidaydate) as empid  from dbo.Mst_Holiday where convert(char(8),holidaydate,112)='" + nextDay.ToString("yyyyMMdd") + "'");
                                     }
                                 }
                                 try
                                 {
                                     if (dtblleave.Rows[0]["empid"].ToString().Trim() == "0")
                                     {
-                                        dtblleave = Database.ExecuteTextDataTable(con, "SELECT count(holidaydate) as empid  from dbo.Mst_Holiday where convert(char(8),holidaydate,112)='" + date1.ToString("yyyyMMdd") + "'");
+                                        dtblleave = Database.ExecuteTextDataTable(con, "SELECT count(holidaydate) as empid  from dbo.Mst_Holiday where convert(char(8),holidaydate,112)='" + prevDay.ToString("yyyyMMdd") + "'");
                                         if (dtblleave.Rows[0]["empid"].ToString().Trim() == "0")
                                         {
-                                            dtblleave = Database.ExecuteTextDataTable(con, "SELECT count(holidaydate) as empid  from dbo.Mst_Holiday where convert(char(8),holidaydate,112)='" + afterdate1.ToString("yyyyMMdd") + "'");
+                                            dtblleave = Database.ExecuteTextDataTable(con, "SELECT count(holidaydate) as empid  from dbo.Mst_Holiday where convert(char(8),holidaydate,112)='" + nextDay.ToString("yyyyMMdd") + "'");
                                         }
                                     }
                                     if (dtblleave.Rows[0]["empid"].ToString().Trim() == "0")
                                     {
                                         dtblleave = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from " +
                                                         "  Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112)" +
-                                                        " <='" + date1.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + date1.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and  " +
-                                                        " year(Fromdate)<=" + date1.Year + "  and  year(Todate)>=" + date1.Year + "" +
-                                                        "  ANd Empid=" + dTbl1.Rows[0]["empid"].ToString() + "");
+                                                        " <='" + prevDay.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + prevDay.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and  " +
+                                                        " year(Fromdate)<=" + prevDay.Year + "  and  year(Todate)>=" + prevDay.Year + "" +
+                                                        "  ANd Empid=" + employeeData.Rows[0]["empid"].ToString() + "");
                                         if (dtblleave.Rows[0]["empid"].ToString().Trim() == "0")
                                         {
                                             dtblleave = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from " +
                                                    "  Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112)" +
-                                                   " <='" + afterdate1.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + afterdate1.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and  " +
-                                                   " year(Fromdate)<=" + afterdate1.Year + "  and  year(Todate)>=" + afterdate1.Year + "" +
-                                                   "  ANd Empid=" + dTbl1.Rows[0]["empid"].ToString() + "");
+                                                   " <='" + nextDay.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + nextDay.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and  " +
+                                                   " year(Fromdate)<=" + nextDay.Year + "  and  year(Todate)>=" + nextDay.Year + "" +
+                                                   "  ANd Empid=" + employeeData.Rows[0]["empid"].ToString() + "");
                                         }
                                     }
                                 }
@@ -2031,7 +2031,7 @@ public static partial class Process_Data
                                         absentVal = 1;
                                         presentVal = 0;
                                         woVal = 0;
-                                        status1 = "A";
+                                        status = "A";
                                     }
                                     else
                                     {
@@ -2039,10 +2039,10 @@ public static partial class Process_Data
                                         absentVal = 0;
                                         presentVal = 0;
                                         woVal = 1;
-                                        status1 = "WO";
+                                        status = "WO";
                                         if (otDuration > 0)
                                         {
-                                            status1 = "POW";
+                                            status = "POW";
                                         }
                                     }
                                 }
@@ -2052,7 +2052,7 @@ public static partial class Process_Data
                                     absentVal = 1;
                                     presentVal = 0;
                                     woVal = 0;
-                                    status1 = "A";
+                                    status = "A";
                                 }
 
                             }
@@ -2081,14 +2081,14 @@ public static partial class Process_Data
                     }
                     // The query always supplies HLAasAAA as 'False', so this holiday sandwich rule
                     // applies only if that column reads "True".
-                    if (dTbl1.Rows[gIncr]["HLAasAAA"].ToString() == "True" & isHoliday == true)
+                    if (employeeData.Rows[gIncr]["HLAasAAA"].ToString() == "True" & isHoliday == true)
                     {
-                        DateTime date1 = DateTime.Parse(dDate.ToString("yyyy-MM-dd"));
-                        date1 = date1.AddDays(-1);
-                        DateTime afterdate1 = DateTime.Parse(dDate.ToString("yyyy-MM-dd"));
-                        afterdate1 = afterdate1.AddDays(1);
+                        DateTime prevDay = DateTime.Parse(dDate.ToString("yyyy-MM-dd"));
+                        prevDay = prevDay.AddDays(-1);
+                        DateTime nextDay = DateTime.Parse(dDate.ToString("yyyy-MM-dd"));
+                        nextDay = nextDay.AddDays(1);
                         dtblleave = QueryWithParameters(con, "select count(cardno) as empid from Tran_MachineRawPunch where cardno =@CardNo " +
-                                   "and  punchdatetime  Between  '" + date1.ToString("MMM dd yyyy HH:mm") + "' and '" + afterdate1.ToString("MMM dd yyyy 23:59") + "' ", new SqlParameter("@CardNo", dTbl1.Rows[gIncr]["CardNo"].ToString()));
+                                   "and  punchdatetime  Between  '" + prevDay.ToString("MMM dd yyyy HH:mm") + "' and '" + nextDay.ToString("MMM dd yyyy 23:59") + "' ", new SqlParameter("@CardNo", employeeData.Rows[gIncr]["CardNo"].ToString()));
                         if (dtblleave.Rows.Count > 0)
                         {
                             if (dtblleave.Rows[0]["empid"].ToString().Trim() == "0")
@@ -2097,18 +2097,18 @@ public static partial class Process_Data
                                 absentVal = 1;
                                 presentVal = 0;
                                 holidayVal = 0;
-                                status1 = "A";
+                                status = "A";
                             }
                             else
                             {
                                 manualpunch2 = "";
                                 absentVal = 0;
                                 presentVal = 0;
-                                status1 = "HLD";
+                                status = "HLD";
                                 holidayVal = 1;
                                 if (otDuration > 0)
                                 {
-                                    status1 = "POH";
+                                    status = "POH";
                                 }
                             }
                         }
@@ -2118,7 +2118,7 @@ public static partial class Process_Data
                             presentVal = 0;
                             absentVal = 1;
                             holidayVal = 0;
-                            status1 = "A";
+                            status = "A";
                         }
 
                     }
@@ -2130,8 +2130,8 @@ public static partial class Process_Data
                     {
                         try
                         {
-                            TimeSpan t11 = TimeSpan.Parse(dTbl1.Rows[0]["IgnoreOTSetting"].ToString());
-                            int IgnoreOTSetting = t11.Hours * 60 + t11.Minutes;
+                            TimeSpan ignoreOtTime = TimeSpan.Parse(employeeData.Rows[0]["IgnoreOTSetting"].ToString());
+                            int IgnoreOTSetting = ignoreOtTime.Hours * 60 + ignoreOtTime.Minutes;
                             if (otDuration <= IgnoreOTSetting)
                             {
                                 otDuration = 0;
@@ -2143,7 +2143,7 @@ public static partial class Process_Data
                         { }
                     }
 
-                    if (status1 == "POH" && totalDurationMinuts > 0)
+                    if (status == "POH" && totalDurationMinuts > 0)
                     {
                         otDuration = totalDurationMinuts;
                         osDuration = totalDurationMinuts;
@@ -2155,23 +2155,23 @@ public static partial class Process_Data
                     if (process == 1)
                     {
                         byte[] img = null;
-                        string reg = "";
+                        string profileThumbnail = "";
                         try
                         {
-                            if (!string.IsNullOrEmpty(dTbl1.Rows[0]["profilePic"].ToString()))
+                            if (!string.IsNullOrEmpty(employeeData.Rows[0]["profilePic"].ToString()))
                             {
-                                img = (byte[])(dTbl1.Rows[0]["profilePic"]);
-                                reg = CommonFunctions.CreateThumbnail(Convert.ToBase64String(img, 0, img.Length), 25, 25);
+                                img = (byte[])(employeeData.Rows[0]["profilePic"]);
+                                profileThumbnail = CommonFunctions.CreateThumbnail(Convert.ToBase64String(img, 0, img.Length), 25, 25);
 
                             }
                             else
                             {
-                                reg = "";
+                                profileThumbnail = "";
                             }
                         }
                         catch
                         {
-                            reg = "";
+                            profileThumbnail = "";
                         }
                         try
                         {
@@ -2195,33 +2195,33 @@ public static partial class Process_Data
                                                     sms = sms.Replace("SID", dtSMS.Rows[0]["SenderID"].ToString().Trim());
                                                     sms = sms.Replace("UID", dtSMS.Rows[0]["uname"].ToString().Trim());
                                                     sms = sms.Replace("PWD", dtSMS.Rows[0]["pwd"].ToString().Trim());
-                                                    string Messages11 = dtSMS.Rows[0]["Latesms"].ToString().Trim();
+                                                    string lateMessage = dtSMS.Rows[0]["Latesms"].ToString().Trim();
                                                     try
                                                     {
                                                         if (dtSMS.Rows[0]["chtemp"].ToString().Trim() == "1")
                                                         {
                                                             if (in_temp.Length > 1)
                                                             {
-                                                                Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[gIncr]["Empname"].ToString());
-                                                                Messages11 = Messages11.Replace("BodyTemp#", in_temp + "");
+                                                                lateMessage = lateMessage.Replace("Name#", " " + employeeData.Rows[gIncr]["Empname"].ToString());
+                                                                lateMessage = lateMessage.Replace("BodyTemp#", in_temp + "");
                                                             }
                                                         }
                                                         else
                                                         {
-                                                            Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[gIncr]["Empname"].ToString());
+                                                            lateMessage = lateMessage.Replace("Name#", " " + employeeData.Rows[gIncr]["Empname"].ToString());
                                                         }
                                                     }
                                                     catch (Exception)
                                                     {
-                                                        Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[gIncr]["Empname"].ToString());
+                                                        lateMessage = lateMessage.Replace("Name#", " " + employeeData.Rows[gIncr]["Empname"].ToString());
                                                     }
                                                     // in1 is quoted here, so (1, 10) is the date and
                                                     // (12, 5) is "HH:mm".
-                                                    Messages11 = Messages11.Replace("Date#", " " + in1.Substring(1, 10) + "");
-                                                    Messages11 = Messages11.Replace("Time#", " " + in1.Substring(12, 5) + "");
-                                                    sms = sms.Replace("MSG", Messages11);
-                                                    sms = sms.Replace("MNO", dTbl1.Rows[gIncr]["PhoneNo"].ToString());
-                                                    string inpu1 = "";
+                                                    lateMessage = lateMessage.Replace("Date#", " " + in1.Substring(1, 10) + "");
+                                                    lateMessage = lateMessage.Replace("Time#", " " + in1.Substring(12, 5) + "");
+                                                    sms = sms.Replace("MSG", lateMessage);
+                                                    sms = sms.Replace("MNO", employeeData.Rows[gIncr]["PhoneNo"].ToString());
+                                                    string photoUrl = "";
                                                     try
                                                     {
                                                         if (sms.Contains("Image#"))
@@ -2230,7 +2230,7 @@ public static partial class Process_Data
                                                             string dbname = stringBuilder.InitialCatalog;
                                                             string fileserverurl = ConfigurationManager.ConnectionStrings["domainName"].ConnectionString;
                                                             string imgurl = fileserverurl + "/AttendancePhoto/" + dbname + "/" + punchPhotoId + ".jpg";
-                                                            inpu1 = ConfigurationManager.ConnectionStrings["RealtimeAttendancepath"].ConnectionString + "/" + dbname + "/" + punchPhotoId + ".jpg";
+                                                            photoUrl = ConfigurationManager.ConnectionStrings["RealtimeAttendancepath"].ConnectionString + "/" + dbname + "/" + punchPhotoId + ".jpg";
                                                             sms = sms.Replace("Image#", " " + imgurl + "");
                                                         }
                                                     }
@@ -2238,22 +2238,22 @@ public static partial class Process_Data
                                                     { }
                                                     if (dtSMS.Rows[0]["Active"].ToString().Trim() == "1")
                                                     {
-                                                        if (dTbl1.Rows[0]["PhoneNo"].ToString().Length > 9)
+                                                        if (employeeData.Rows[0]["PhoneNo"].ToString().Length > 9)
                                                         {
-                                                            SendSms.Late_Sms(sms, "", dtAttendance.Rows[dIncr]["RowId"].ToString(), con, Messages11);
+                                                            SendSms.Late_Sms(sms, "", dtAttendance.Rows[dIncr]["RowId"].ToString(), con, lateMessage);
                                                             dtAttendance.Rows[dIncr]["latesms1"] = "1";
                                                             latesms = 1;
                                                         }
                                                         try
                                                         {
                                                             DataTable telegramapi = Database.ExecuteTextDataTable(con, "select distinct  User_login_id TeleGramapi,chatid  " +
-                                                                " from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dTbl1.Rows[0]["BranchId"].ToString() + "" +
+                                                                " from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + employeeData.Rows[0]["BranchId"].ToString() + "" +
                                                                 " and len(TeleGramapi)>10 and len(chatid)>2");
                                                             if (telegramapi.Rows.Count > 0)
                                                             {
                                                                 for (int i = 0; i <= telegramapi.Rows.Count - 1; i++)
                                                                 {
-                                                                    SendSms.TelegramSendMessagetoAdmin(dtAttendance.Rows[dIncr]["RowId"].ToString(), con, telegramapi.Rows[i]["TeleGramapi"].ToString(), telegramapi.Rows[i]["chatid"].ToString(), Messages11, inpu1, dTbl1.Rows[0]["empname"].ToString());
+                                                                    SendSms.TelegramSendMessagetoAdmin(dtAttendance.Rows[dIncr]["RowId"].ToString(), con, telegramapi.Rows[i]["TeleGramapi"].ToString(), telegramapi.Rows[i]["chatid"].ToString(), lateMessage, photoUrl, employeeData.Rows[0]["empname"].ToString());
                                                                 }
                                                             }
                                                         }
@@ -2263,9 +2263,9 @@ public static partial class Process_Data
                                                         }
                                                         try
                                                         {
-                                                            if (dTbl1.Rows[0]["TeleGramapi"].ToString().Length > 9)
+                                                            if (employeeData.Rows[0]["TeleGramapi"].ToString().Length > 9)
                                                             {
-                                                                SendSms.TelegramSendMessageLate(dtAttendance.Rows[dIncr]["RowId"].ToString(), con, dTbl1.Rows[0]["TeleGramapi"].ToString(), dTbl1.Rows[0]["chatid"].ToString(), Messages11, inpu1, dTbl1.Rows[0]["empname"].ToString());
+                                                                SendSms.TelegramSendMessageLate(dtAttendance.Rows[dIncr]["RowId"].ToString(), con, employeeData.Rows[0]["TeleGramapi"].ToString(), employeeData.Rows[0]["chatid"].ToString(), lateMessage, photoUrl, employeeData.Rows[0]["empname"].ToString());
                                                             }
                                                         }
                                                         catch (Exception)
@@ -2275,14 +2275,14 @@ public static partial class Process_Data
                                                     }
                                                     if (dtSMS.Rows[0]["Active"].ToString().Trim() == "2")
                                                     {
-                                                        if (Database.ismultiusers == "0" && dTbl1.Rows[0]["EmailAddress"].ToString().Trim().Length > 3)
+                                                        if (Database.ismultiusers == "0" && employeeData.Rows[0]["EmailAddress"].ToString().Trim().Length > 3)
                                                         {
                                                             Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + dtAttendance.Rows[dIncr]["RowId"].ToString() + "");
                                                             latesms = 1;
-                                                            SendEmail a7 = new SendEmail();
+                                                            SendEmail sendEmail = new SendEmail();
                                                             try
                                                             {
-                                                                a7.sendmailUser(dTbl1.Rows[0]["EmailAddress"].ToString().Trim(), Messages11, "In Attendance Of : " + dTbl1.Rows[0]["Empname"].ToString(), con);
+                                                                sendEmail.sendmailUser(employeeData.Rows[0]["EmailAddress"].ToString().Trim(), lateMessage, "In Attendance Of : " + employeeData.Rows[0]["Empname"].ToString(), con);
                                                             }
                                                             catch (Exception)
                                                             {
@@ -2293,30 +2293,30 @@ public static partial class Process_Data
                                                                 catch (Exception)
                                                                 { }
                                                             }
-                                                            a7.Dispose();
+                                                            sendEmail.Dispose();
                                                         }
                                                     }
                                                     else if (dtSMS.Rows[0]["Active"].ToString().Trim() == "3")
                                                     {
-                                                        Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[0]["Empname"].ToString());
-                                                        Messages11 = Messages11.Replace("Date#", " " + in1.Substring(1, 10) + "");
-                                                        Messages11 = Messages11.Replace("Time#", " " + in1.Substring(12, 5) + "");
-                                                        if (dTbl1.Rows[0]["adminnotification"].ToString() == "1")
+                                                        lateMessage = lateMessage.Replace("Name#", " " + employeeData.Rows[0]["Empname"].ToString());
+                                                        lateMessage = lateMessage.Replace("Date#", " " + in1.Substring(1, 10) + "");
+                                                        lateMessage = lateMessage.Replace("Time#", " " + in1.Substring(12, 5) + "");
+                                                        if (employeeData.Rows[0]["adminnotification"].ToString() == "1")
                                                         {
-                                                            if (dTbl1.Rows[0]["type"].ToString() == "1")
+                                                            if (employeeData.Rows[0]["type"].ToString() == "1")
                                                             {
-                                                                CommonFunctions cm = new CommonFunctions();
-                                                                cm.SendNotificationFromFirebaseCloud(Messages11, dTbl1.Rows[0]["DeviceToken"].ToString(), "notification", 0, "");
+                                                                CommonFunctions commonFunctions = new CommonFunctions();
+                                                                commonFunctions.SendNotificationFromFirebaseCloud(lateMessage, employeeData.Rows[0]["DeviceToken"].ToString(), "notification", 0, "");
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + dtAttendance.Rows[dIncr]["RowId"].ToString());
                                                                 latesms = 1;
                                                             }
-                                                            if (dTbl1.Rows[0]["type"].ToString() == "2")
+                                                            if (employeeData.Rows[0]["type"].ToString() == "2")
                                                             {
-                                                                CommonFunctions cm = new CommonFunctions();
-                                                                cm.SendNotificationFromFirebaseCloud(Messages11, dTbl1.Rows[0]["DeviceToken"].ToString(), "notification", 0, "");
+                                                                CommonFunctions commonFunctions = new CommonFunctions();
+                                                                commonFunctions.SendNotificationFromFirebaseCloud(lateMessage, employeeData.Rows[0]["DeviceToken"].ToString(), "notification", 0, "");
                                                             }
                                                         }
-                                                        System.Data.DataTable push = Database.ExecuteTextDataTable(con, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dTbl1.Rows[0]["BranchId"].ToString() + "" +
+                                                        System.Data.DataTable push = Database.ExecuteTextDataTable(con, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + employeeData.Rows[0]["BranchId"].ToString() + "" +
                                                                    "  and len(DeviceToken)>10");
                                                         if (push.Rows.Count > 0)
                                                         {
@@ -2326,15 +2326,15 @@ public static partial class Process_Data
                                                                 {
                                                                     if (push.Rows[i]["type"].ToString() == "1")
                                                                     {
-                                                                        CommonFunctions cm = new CommonFunctions();
-                                                                        cm.SendNotificationFromFirebaseCloud(Messages11, push.Rows[i]["DeviceToken"].ToString(), "Biometric Attendance", 1, reg);
+                                                                        CommonFunctions commonFunctions = new CommonFunctions();
+                                                                        commonFunctions.SendNotificationFromFirebaseCloud(lateMessage, push.Rows[i]["DeviceToken"].ToString(), "Biometric Attendance", 1, profileThumbnail);
                                                                         Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + dtAttendance.Rows[dIncr]["RowId"].ToString());
                                                                         latesms = 1;
                                                                     }
                                                                     if (push.Rows[i]["type"].ToString() == "2")
                                                                     {
-                                                                        CommonFunctions cm = new CommonFunctions();
-                                                                        cm.SendNotificationFromFirebaseCloud(Messages11, push.Rows[i]["DeviceToken"].ToString(), "Biometric Attendance", 1, reg);
+                                                                        CommonFunctions commonFunctions = new CommonFunctions();
+                                                                        commonFunctions.SendNotificationFromFirebaseCloud(lateMessage, push.Rows[i]["DeviceToken"].ToString(), "Biometric Attendance", 1, profileThumbnail);
                                                                     }
                                                                 }
                                                             }
@@ -2350,30 +2350,30 @@ public static partial class Process_Data
                                                     sms = sms.Replace("SID", dtSMS.Rows[0]["SenderID"].ToString().Trim());
                                                     sms = sms.Replace("UID", dtSMS.Rows[0]["uname"].ToString().Trim());
                                                     sms = sms.Replace("PWD", dtSMS.Rows[0]["pwd"].ToString().Trim());
-                                                    string Messages11 = dtSMS.Rows[0]["InSms"].ToString().Trim();
+                                                    string inMessage = dtSMS.Rows[0]["InSms"].ToString().Trim();
                                                     try
                                                     {
                                                         if (dtSMS.Rows[0]["chtemp"].ToString().Trim() == "1")
                                                         {
                                                             if (in_temp.Length > 1)
                                                             {
-                                                                Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[0]["Empname"].ToString());
-                                                                Messages11 = Messages11.Replace("BodyTemp#", in_temp + "");
+                                                                inMessage = inMessage.Replace("Name#", " " + employeeData.Rows[0]["Empname"].ToString());
+                                                                inMessage = inMessage.Replace("BodyTemp#", in_temp + "");
                                                             }
                                                         }
                                                         else
                                                         {
-                                                            Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[0]["Empname"].ToString());
+                                                            inMessage = inMessage.Replace("Name#", " " + employeeData.Rows[0]["Empname"].ToString());
                                                         }
                                                     }
                                                     catch (Exception)
                                                     {
-                                                        Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[0]["Empname"].ToString());
+                                                        inMessage = inMessage.Replace("Name#", " " + employeeData.Rows[0]["Empname"].ToString());
                                                     }
-                                                    Messages11 = Messages11.Replace("Date#", " " + in1.Substring(1, 10) + "");
-                                                    Messages11 = Messages11.Replace("Time#", " " + in1.Substring(12, 5) + "");
-                                                    sms = sms.Replace("MSG", Messages11);
-                                                    sms = sms.Replace("MNO", dTbl1.Rows[0]["PhoneNo"].ToString());
+                                                    inMessage = inMessage.Replace("Date#", " " + in1.Substring(1, 10) + "");
+                                                    inMessage = inMessage.Replace("Time#", " " + in1.Substring(12, 5) + "");
+                                                    sms = sms.Replace("MSG", inMessage);
+                                                    sms = sms.Replace("MNO", employeeData.Rows[0]["PhoneNo"].ToString());
                                                     try
                                                     {
                                                         if (sms.Contains("Image#"))
@@ -2405,12 +2405,12 @@ public static partial class Process_Data
                                                         { }
                                                         try
                                                         {
-                                                            DataTable telegramapi = Database.ExecuteTextDataTable(con, "select distinct  User_login_id ,TeleGramapi,chatid  from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dTbl1.Rows[0]["BranchId"].ToString() + " and len(TeleGramapi)>10 and len(chatid)>2");
+                                                            DataTable telegramapi = Database.ExecuteTextDataTable(con, "select distinct  User_login_id ,TeleGramapi,chatid  from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + employeeData.Rows[0]["BranchId"].ToString() + " and len(TeleGramapi)>10 and len(chatid)>2");
                                                             if (telegramapi.Rows.Count > 0)
                                                             {
                                                                 for (int i = 0; i <= telegramapi.Rows.Count - 1; i++)
                                                                 {
-                                                                    SendSms.TelegramSendMessagetoAdmin(dtAttendance.Rows[dIncr]["RowId"].ToString(), con, telegramapi.Rows[i]["TeleGramapi"].ToString(), telegramapi.Rows[i]["chatid"].ToString(), Messages11, inpu, dTbl1.Rows[0]["empname"].ToString());
+                                                                    SendSms.TelegramSendMessagetoAdmin(dtAttendance.Rows[dIncr]["RowId"].ToString(), con, telegramapi.Rows[i]["TeleGramapi"].ToString(), telegramapi.Rows[i]["chatid"].ToString(), inMessage, inpu, employeeData.Rows[0]["empname"].ToString());
                                                                 }
                                                             }
                                                         }
@@ -2420,9 +2420,9 @@ public static partial class Process_Data
                                                         }
                                                         try
                                                         {
-                                                            if (dTbl1.Rows[gIncr]["TeleGramapi"].ToString().Length > 9)
+                                                            if (employeeData.Rows[gIncr]["TeleGramapi"].ToString().Length > 9)
                                                             {
-                                                                SendSms.TelegramSendMessageinSms(dtAttendance.Rows[dIncr]["RowId"].ToString(), con, dTbl1.Rows[0]["TeleGramapi"].ToString(), dTbl1.Rows[0]["chatid"].ToString(), Messages11, inpu, dTbl1.Rows[0]["empname"].ToString());
+                                                                SendSms.TelegramSendMessageinSms(dtAttendance.Rows[dIncr]["RowId"].ToString(), con, employeeData.Rows[0]["TeleGramapi"].ToString(), employeeData.Rows[0]["chatid"].ToString(), inMessage, inpu, employeeData.Rows[0]["empname"].ToString());
                                                             }
                                                         }
                                                         catch (Exception)
@@ -2433,22 +2433,22 @@ public static partial class Process_Data
                                                     }
                                                     if (dtSMS.Rows[0]["Active"].ToString().Trim() == "1")
                                                     {
-                                                        if (dTbl1.Rows[gIncr]["PhoneNo"].ToString().Length > 9 && dtAttendance.Rows[dIncr]["latesms1"].ToString() == "0")
+                                                        if (employeeData.Rows[gIncr]["PhoneNo"].ToString().Length > 9 && dtAttendance.Rows[dIncr]["latesms1"].ToString() == "0")
                                                         {
-                                                            SendSms.Present_inSms(sms, "", dtAttendance.Rows[dIncr]["RowId"].ToString(), con, Messages11);
+                                                            SendSms.Present_inSms(sms, "", dtAttendance.Rows[dIncr]["RowId"].ToString(), con, inMessage);
                                                             Insmsint = 1;
                                                         }
                                                     }
                                                     else if (dtSMS.Rows[0]["Active"].ToString().Trim() == "2")
                                                     {
-                                                        if (Database.ismultiusers == "0" && dTbl1.Rows[0]["EmailAddress"].ToString().Trim().Length > 3)
+                                                        if (Database.ismultiusers == "0" && employeeData.Rows[0]["EmailAddress"].ToString().Trim().Length > 3)
                                                         {
                                                             Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dtAttendance.Rows[dIncr]["RowId"].ToString() + "");
                                                             Insmsint = 1;
-                                                            SendEmail a7 = new SendEmail();
+                                                            SendEmail sendEmail = new SendEmail();
                                                             try
                                                             {
-                                                                a7.sendmailUser(dTbl1.Rows[0]["EmailAddress"].ToString().Trim(), Messages11, "In Attendance Of : " + dTbl1.Rows[0]["Empname"].ToString(), con);
+                                                                sendEmail.sendmailUser(employeeData.Rows[0]["EmailAddress"].ToString().Trim(), inMessage, "In Attendance Of : " + employeeData.Rows[0]["Empname"].ToString(), con);
                                                             }
                                                             catch (Exception)
                                                             {
@@ -2459,45 +2459,45 @@ public static partial class Process_Data
                                                                 catch (Exception)
                                                                 { }
                                                             }
-                                                            a7.Dispose();
+                                                            sendEmail.Dispose();
                                                         }
                                                     }
                                                     else if (dtSMS.Rows[0]["Active"].ToString().Trim() == "3")
                                                     {
-                                                        Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[0]["Empname"].ToString());
-                                                        Messages11 = Messages11.Replace("Date#", " " + in1.Substring(1, 10) + "");
-                                                        Messages11 = Messages11.Replace("Time#", " " + in1.Substring(12, 5) + "");
-                                                        if (dTbl1.Rows[0]["adminnotification"].ToString() == "1")
+                                                        inMessage = inMessage.Replace("Name#", " " + employeeData.Rows[0]["Empname"].ToString());
+                                                        inMessage = inMessage.Replace("Date#", " " + in1.Substring(1, 10) + "");
+                                                        inMessage = inMessage.Replace("Time#", " " + in1.Substring(12, 5) + "");
+                                                        if (employeeData.Rows[0]["adminnotification"].ToString() == "1")
                                                         {
-                                                            if (dTbl1.Rows[0]["type"].ToString() == "1")
+                                                            if (employeeData.Rows[0]["type"].ToString() == "1")
                                                             {
-                                                                CommonFunctions cm = new CommonFunctions();
-                                                                cm.SendNotificationFromFirebaseCloud(Messages11, dTbl1.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
+                                                                CommonFunctions commonFunctions = new CommonFunctions();
+                                                                commonFunctions.SendNotificationFromFirebaseCloud(inMessage, employeeData.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dtAttendance.Rows[dIncr]["RowId"].ToString());
                                                                 Insmsint = 1;
                                                             }
-                                                            if (dTbl1.Rows[0]["type"].ToString() == "2")
+                                                            if (employeeData.Rows[0]["type"].ToString() == "2")
                                                             {
-                                                                CommonFunctions cm = new CommonFunctions();
-                                                                cm.SendNotificationFromFirebaseCloud(Messages11, dTbl1.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
+                                                                CommonFunctions commonFunctions = new CommonFunctions();
+                                                                commonFunctions.SendNotificationFromFirebaseCloud(inMessage, employeeData.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dtAttendance.Rows[dIncr]["RowId"].ToString());
                                                                 Insmsint = 1;
                                                             }
                                                         }
-                                                        DataTable push = Database.ExecuteTextDataTable(con, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dTbl1.Rows[0]["BranchId"].ToString() + "");
+                                                        DataTable push = Database.ExecuteTextDataTable(con, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + employeeData.Rows[0]["BranchId"].ToString() + "");
                                                         if (push.Rows.Count > 0 && push.Rows[0]["adminnotification"].ToString() == "1")
                                                         {
                                                             if (push.Rows[0]["type"].ToString() == "1")
                                                             {
-                                                                CommonFunctions cm = new CommonFunctions();
-                                                                cm.SendNotificationFromFirebaseCloud(Messages11, push.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, reg);
+                                                                CommonFunctions commonFunctions = new CommonFunctions();
+                                                                commonFunctions.SendNotificationFromFirebaseCloud(inMessage, push.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, profileThumbnail);
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dtAttendance.Rows[dIncr]["RowId"].ToString());
                                                                 Insmsint = 1;
                                                             }
                                                             if (push.Rows[0]["type"].ToString() == "2")
                                                             {
-                                                                CommonFunctions cm = new CommonFunctions();
-                                                                cm.SendNotificationFromFirebaseCloud(Messages11, push.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, reg);
+                                                                CommonFunctions commonFunctions = new CommonFunctions();
+                                                                commonFunctions.SendNotificationFromFirebaseCloud(inMessage, push.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, profileThumbnail);
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dtAttendance.Rows[dIncr]["RowId"].ToString());
                                                                 Insmsint = 1;
                                                             }
@@ -2514,7 +2514,7 @@ public static partial class Process_Data
                                             if (in2 != "null")
                                             {
                                                 string inpu = "";
-                                                string Messages11 = "";
+                                                string outMessage = "";
                                                 if (dtAttendance.Rows[dIncr]["Sms2"].ToString() == ""
                                                     || (dtAttendance.Rows[dIncr]["Sms2"].ToString() == "0" &&
                                                     dtSMS.Rows[0]["OutStat"].ToString() == "1" && dtAttendance.Rows[dIncr]["Sms3"].ToString() == "0"))
@@ -2524,7 +2524,7 @@ public static partial class Process_Data
                                                         DataTable dttemp = QueryWithParameters(con, "Select " +
                                                             "Tran_MachineRawPunchid, cardno from  Tran_MachineRawPunch Where cardno=@CardNo" +
                                                             " and convert(char(10),punchdatetime,112)= '" + dDate.ToString("yyyyMMdd") + "' " +
-                                                            "Order by  punchdatetime Desc ", new SqlParameter("@CardNo", dTbl1.Rows[0]["cardno"].ToString()));
+                                                            "Order by  punchdatetime Desc ", new SqlParameter("@CardNo", employeeData.Rows[0]["cardno"].ToString()));
                                                         if (dttemp.Rows.Count > 0)
                                                         {
                                                             // An even count of the day's raw punches sends the
@@ -2534,7 +2534,7 @@ public static partial class Process_Data
                                                             {
 
                                                                 inpu = dtSMS.Rows[0]["S_Api"].ToString().Trim();
-                                                                Messages11 = dtSMS.Rows[0]["OutSms"].ToString().Trim();
+                                                                outMessage = dtSMS.Rows[0]["OutSms"].ToString().Trim();
                                                                 inpu = inpu.Replace("SID", dtSMS.Rows[0]["SenderID"].ToString().Trim());
                                                                 inpu = inpu.Replace("UID", dtSMS.Rows[0]["uname"].ToString().Trim());
                                                                 inpu = inpu.Replace("PWD", dtSMS.Rows[0]["pwd"].ToString().Trim());
@@ -2542,20 +2542,20 @@ public static partial class Process_Data
                                                                 {
                                                                     if (dtSMS.Rows[0]["chtemp"].ToString().Trim() == "1")
                                                                     {
-                                                                        Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[0]["Empname"].ToString());
-                                                                        Messages11 = Messages11.Replace("BodyTemp#", in_temp + "");
+                                                                        outMessage = outMessage.Replace("Name#", " " + employeeData.Rows[0]["Empname"].ToString());
+                                                                        outMessage = outMessage.Replace("BodyTemp#", in_temp + "");
                                                                     }
                                                                     else
                                                                     {
-                                                                        Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[0]["Empname"].ToString());
+                                                                        outMessage = outMessage.Replace("Name#", " " + employeeData.Rows[0]["Empname"].ToString());
                                                                     }
                                                                 }
                                                                 catch (Exception)
                                                                 {
-                                                                    Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[0]["Empname"].ToString());
+                                                                    outMessage = outMessage.Replace("Name#", " " + employeeData.Rows[0]["Empname"].ToString());
                                                                 }
-                                                                Messages11 = Messages11.Replace("Date#", " " + in2.Substring(1, 10) + "");
-                                                                Messages11 = Messages11.Replace("Time#", " " + in2.Substring(12, 5) + "");
+                                                                outMessage = outMessage.Replace("Date#", " " + in2.Substring(1, 10) + "");
+                                                                outMessage = outMessage.Replace("Time#", " " + in2.Substring(12, 5) + "");
                                                                 try
                                                                 {
                                                                     if (inpu.Contains("Image#"))
@@ -2573,7 +2573,7 @@ public static partial class Process_Data
                                                             }
                                                             else
                                                             {
-                                                                Messages11 = dtSMS.Rows[0]["InSms"].ToString().Trim();
+                                                                outMessage = dtSMS.Rows[0]["InSms"].ToString().Trim();
                                                                 inpu = dtSMS.Rows[0]["S_Api"].ToString().Trim();
                                                                 inpu = inpu.Replace("SID", dtSMS.Rows[0]["SenderID"].ToString().Trim());
                                                                 inpu = inpu.Replace("UID", dtSMS.Rows[0]["uname"].ToString().Trim());
@@ -2582,20 +2582,20 @@ public static partial class Process_Data
                                                                 {
                                                                     if (dtSMS.Rows[0]["chtemp"].ToString().Trim() == "1")
                                                                     {
-                                                                        Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[0]["Empname"].ToString());
-                                                                        Messages11 = Messages11.Replace("BodyTemp#", out_temp + "");
+                                                                        outMessage = outMessage.Replace("Name#", " " + employeeData.Rows[0]["Empname"].ToString());
+                                                                        outMessage = outMessage.Replace("BodyTemp#", out_temp + "");
                                                                     }
                                                                     else
                                                                     {
-                                                                        Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[0]["Empname"].ToString());
+                                                                        outMessage = outMessage.Replace("Name#", " " + employeeData.Rows[0]["Empname"].ToString());
                                                                     }
                                                                 }
                                                                 catch (Exception)
                                                                 {
-                                                                    Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[0]["Empname"].ToString());
+                                                                    outMessage = outMessage.Replace("Name#", " " + employeeData.Rows[0]["Empname"].ToString());
                                                                 }
-                                                                Messages11 = Messages11.Replace("Date#", " " + in2.Substring(1, 10) + "");
-                                                                Messages11 = Messages11.Replace("Time#", " " + in2.Substring(12, 5) + "");
+                                                                outMessage = outMessage.Replace("Date#", " " + in2.Substring(1, 10) + "");
+                                                                outMessage = outMessage.Replace("Time#", " " + in2.Substring(12, 5) + "");
                                                                 try
                                                                 {
                                                                     if (inpu.Contains("Image#"))
@@ -2619,22 +2619,22 @@ public static partial class Process_Data
                                                         inpu = inpu.Replace("SID", dtSMS.Rows[0]["SenderID"].ToString().Trim());
                                                         inpu = inpu.Replace("UID", dtSMS.Rows[0]["uname"].ToString().Trim());
                                                         inpu = inpu.Replace("PWD", dtSMS.Rows[0]["pwd"].ToString().Trim());
-                                                        Messages11 = dtSMS.Rows[0]["OutSms"].ToString().Trim();
+                                                        outMessage = dtSMS.Rows[0]["OutSms"].ToString().Trim();
                                                         try
                                                         {
                                                             if (dtSMS.Rows[0]["chtemp"].ToString().Trim() == "1")
                                                             {
-                                                                Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[0]["Empname"].ToString());
-                                                                Messages11 = Messages11.Replace("BodyTemp#", out_temp + "");
+                                                                outMessage = outMessage.Replace("Name#", " " + employeeData.Rows[0]["Empname"].ToString());
+                                                                outMessage = outMessage.Replace("BodyTemp#", out_temp + "");
                                                             }
                                                             else
                                                             {
-                                                                Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[0]["Empname"].ToString());
+                                                                outMessage = outMessage.Replace("Name#", " " + employeeData.Rows[0]["Empname"].ToString());
                                                             }
                                                         }
                                                         catch (Exception)
                                                         {
-                                                            Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[gIncr]["Empname"].ToString());
+                                                            outMessage = outMessage.Replace("Name#", " " + employeeData.Rows[gIncr]["Empname"].ToString());
                                                         }
                                                         try
                                                         {
@@ -2649,24 +2649,24 @@ public static partial class Process_Data
                                                         }
                                                         catch (Exception)
                                                         { }
-                                                        Messages11 = Messages11.Replace("Date#", " " + in2.Substring(1, 10) + "");
-                                                        Messages11 = Messages11.Replace("Time#", " " + in2.Substring(12, 5) + "");
+                                                        outMessage = outMessage.Replace("Date#", " " + in2.Substring(1, 10) + "");
+                                                        outMessage = outMessage.Replace("Time#", " " + in2.Substring(12, 5) + "");
                                                     }
-                                                    inpu = inpu.Replace("MSG", Messages11);
-                                                    inpu = inpu.Replace("MNO", dTbl1.Rows[gIncr]["PhoneNo"].ToString());
+                                                    inpu = inpu.Replace("MSG", outMessage);
+                                                    inpu = inpu.Replace("MNO", employeeData.Rows[gIncr]["PhoneNo"].ToString());
                                                     if (dtSMS.Rows[0]["Active"].ToString().Trim() == "1")
                                                     {
                                                         try
                                                         {
                                                             DataTable telegramapi = Database.ExecuteTextDataTable(con, "select distinct  User_login_id ,TeleGramapi,chatid" +
                                                                 "  from mst_user cross apply [dbo].[SplitString](Branch_per,',') " +
-                                                                "where item=" + dTbl1.Rows[0]["BranchId"].ToString() + "" +
+                                                                "where item=" + employeeData.Rows[0]["BranchId"].ToString() + "" +
                                                                 " and len(TeleGramapi)>10 and len(chatid)>2");
                                                             if (telegramapi.Rows.Count > 0)
                                                             {
                                                                 for (int i = 0; i <= telegramapi.Rows.Count - 1; i++)
                                                                 {
-                                                                    SendSms.TelegramSendMessagetoAdmin(dtAttendance.Rows[dIncr]["RowId"].ToString(), con, telegramapi.Rows[i]["TeleGramapi"].ToString(), telegramapi.Rows[i]["chatid"].ToString(), Messages11, outImage, dTbl1.Rows[gIncr]["empname"].ToString());
+                                                                    SendSms.TelegramSendMessagetoAdmin(dtAttendance.Rows[dIncr]["RowId"].ToString(), con, telegramapi.Rows[i]["TeleGramapi"].ToString(), telegramapi.Rows[i]["chatid"].ToString(), outMessage, outImage, employeeData.Rows[gIncr]["empname"].ToString());
                                                                 }
                                                             }
                                                         }
@@ -2674,9 +2674,9 @@ public static partial class Process_Data
                                                         { }
                                                         try
                                                         {
-                                                            if (dTbl1.Rows[gIncr]["TeleGramapi"].ToString().Length > 9)
+                                                            if (employeeData.Rows[gIncr]["TeleGramapi"].ToString().Length > 9)
                                                             {
-                                                                SendSms.TelegramSendMessageOutSms(dtAttendance.Rows[dIncr]["RowId"].ToString(), con, dTbl1.Rows[gIncr]["TeleGramapi"].ToString(), dTbl1.Rows[gIncr]["chatid"].ToString(), Messages11, outImage, dTbl1.Rows[gIncr]["empname"].ToString());
+                                                                SendSms.TelegramSendMessageOutSms(dtAttendance.Rows[dIncr]["RowId"].ToString(), con, employeeData.Rows[gIncr]["TeleGramapi"].ToString(), employeeData.Rows[gIncr]["chatid"].ToString(), outMessage, outImage, employeeData.Rows[gIncr]["empname"].ToString());
                                                             }
                                                         }
                                                         catch (Exception)
@@ -2687,49 +2687,49 @@ public static partial class Process_Data
 
                                                     if (dtSMS.Rows[0]["Active"].ToString().Trim() == "1")
                                                     {
-                                                        if (dTbl1.Rows[gIncr]["PhoneNo"].ToString().Length > 9)
+                                                        if (employeeData.Rows[gIncr]["PhoneNo"].ToString().Length > 9)
                                                         {
-                                                            SendSms.Present_OutSms(inpu, "", dtAttendance.Rows[dIncr]["RowId"].ToString(), con, Messages11);
+                                                            SendSms.Present_OutSms(inpu, "", dtAttendance.Rows[dIncr]["RowId"].ToString(), con, outMessage);
                                                             Outsmsint = 1;
                                                         }
                                                     }
                                                     else if (dtSMS.Rows[0]["Active"].ToString().Trim() == "2")
                                                     {
-                                                        if (dTbl1.Rows[gIncr]["EmailAddress"].ToString().Trim().Length > 3)
+                                                        if (employeeData.Rows[gIncr]["EmailAddress"].ToString().Trim().Length > 3)
                                                         {
                                                         }
                                                     }
                                                     else if (dtSMS.Rows[0]["Active"].ToString().Trim() == "3")
                                                     {
                                                         Outsmsint = 1;
-                                                        Messages11 = Messages11.Replace("Name#", " " + dTbl1.Rows[gIncr]["Empname"].ToString());
-                                                        Messages11 = Messages11.Replace("Date#", " " + in2.Substring(1, 10) + "");
-                                                        Messages11 = Messages11.Replace("Time#", " " + in2.Substring(12, 5) + "");
-                                                        if (dTbl1.Rows[gIncr]["adminnotification"].ToString() == "1")
+                                                        outMessage = outMessage.Replace("Name#", " " + employeeData.Rows[gIncr]["Empname"].ToString());
+                                                        outMessage = outMessage.Replace("Date#", " " + in2.Substring(1, 10) + "");
+                                                        outMessage = outMessage.Replace("Time#", " " + in2.Substring(12, 5) + "");
+                                                        if (employeeData.Rows[gIncr]["adminnotification"].ToString() == "1")
                                                         {
-                                                            if (dTbl1.Rows[gIncr]["type"].ToString() == "1")
+                                                            if (employeeData.Rows[gIncr]["type"].ToString() == "1")
                                                             {
-                                                                CommonFunctions cm = new CommonFunctions();
-                                                                cm.SendNotificationFromFirebaseCloud(Messages11, dTbl1.Rows[gIncr]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
+                                                                CommonFunctions commonFunctions = new CommonFunctions();
+                                                                commonFunctions.SendNotificationFromFirebaseCloud(outMessage, employeeData.Rows[gIncr]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
                                                             }
-                                                            if (dTbl1.Rows[gIncr]["type"].ToString() == "2")
+                                                            if (employeeData.Rows[gIncr]["type"].ToString() == "2")
                                                             {
-                                                                CommonFunctions cm = new CommonFunctions();
-                                                                cm.SendNotificationFromFirebaseCloud(Messages11, dTbl1.Rows[gIncr]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
+                                                                CommonFunctions commonFunctions = new CommonFunctions();
+                                                                commonFunctions.SendNotificationFromFirebaseCloud(outMessage, employeeData.Rows[gIncr]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
                                                             }
                                                         }
-                                                        DataTable push = Database.ExecuteTextDataTable(con, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dTbl1.Rows[0]["BranchId"].ToString() + "");
+                                                        DataTable push = Database.ExecuteTextDataTable(con, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + employeeData.Rows[0]["BranchId"].ToString() + "");
                                                         if (push.Rows.Count > 0 && push.Rows[0]["adminnotification"].ToString() == "1")
                                                         {
                                                             if (push.Rows[0]["type"].ToString() == "1")
                                                             {
-                                                                CommonFunctions cm = new CommonFunctions();
-                                                                cm.SendNotificationFromFirebaseCloud(Messages11, push.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, reg);
+                                                                CommonFunctions commonFunctions = new CommonFunctions();
+                                                                commonFunctions.SendNotificationFromFirebaseCloud(outMessage, push.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, profileThumbnail);
                                                             }
                                                             if (push.Rows[0]["type"].ToString() == "2")
                                                             {
-                                                                CommonFunctions cm = new CommonFunctions();
-                                                                cm.SendNotificationFromFirebaseCloud(Messages11, push.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, reg);
+                                                                CommonFunctions commonFunctions = new CommonFunctions();
+                                                                commonFunctions.SendNotificationFromFirebaseCloud(outMessage, push.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, profileThumbnail);
                                                             }
                                                         }
                                                     }
@@ -2763,7 +2763,7 @@ public static partial class Process_Data
                         int chkativelate = 0;
                         try
                         {
-                            chkativelate = int.Parse(dTbl1.Rows[0]["chkativelate"].ToString());
+                            chkativelate = int.Parse(employeeData.Rows[0]["chkativelate"].ToString());
                         }
                         catch (Exception)
                         {
@@ -2772,7 +2772,7 @@ public static partial class Process_Data
                         int chkActiveEralygoing = 0;
                         try
                         {
-                            chkActiveEralygoing = int.Parse(dTbl1.Rows[0]["chkActiveEralygoing"].ToString());
+                            chkActiveEralygoing = int.Parse(employeeData.Rows[0]["chkActiveEralygoing"].ToString());
                         }
                         catch (Exception)
                         {
@@ -2810,103 +2810,103 @@ public static partial class Process_Data
                         // deduction overwrites the one before. presentVal becomes "." + (100 -
                         // deduction). For example, a deduction of 25 gives 0.75 and the status
                         // P-LT.
-                        if (lateArrival > 0 && dTbl1.Rows.Count > 0 && chkactivewo == 1)
+                        if (lateArrival > 0 && employeeData.Rows.Count > 0 && chkactivewo == 1)
                         {
                             try
                             {
-                                long Firstg = 0;
-                                long Secont3 = 0;
-                                long Thirds = 0;
-                                long fourth = 0;
-                                TimeSpan t = TimeSpan.Parse(dTbl1.Rows[0]["txtLate1"].ToString());
-                                TimeSpan t1 = TimeSpan.Parse(dTbl1.Rows[0]["txtLate2"].ToString());
-                                TimeSpan t2 = TimeSpan.Parse(dTbl1.Rows[0]["txtLate3"].ToString());
-                                TimeSpan t3 = TimeSpan.Parse(dTbl1.Rows[0]["txtLate4"].ToString());
-                                Firstg = t.Hours * 60 + t.Minutes;
-                                Secont3 = t1.Hours * 60 + t1.Minutes;
-                                Thirds = t2.Hours * 60 + t2.Minutes;
-                                fourth = t3.Hours * 60 + t3.Minutes;
-                                if (lateArrival > Firstg && percentofPunish == 1 && int.Parse(dTbl1.Rows[0]["cboLateded1"].ToString().Trim()) > 0 && isHoliday == false)
+                                long lateLimit1 = 0;
+                                long lateLimit2 = 0;
+                                long lateLimit3 = 0;
+                                long lateLimit4 = 0;
+                                TimeSpan late1 = TimeSpan.Parse(employeeData.Rows[0]["txtLate1"].ToString());
+                                TimeSpan late2 = TimeSpan.Parse(employeeData.Rows[0]["txtLate2"].ToString());
+                                TimeSpan late3 = TimeSpan.Parse(employeeData.Rows[0]["txtLate3"].ToString());
+                                TimeSpan late4 = TimeSpan.Parse(employeeData.Rows[0]["txtLate4"].ToString());
+                                lateLimit1 = late1.Hours * 60 + late1.Minutes;
+                                lateLimit2 = late2.Hours * 60 + late2.Minutes;
+                                lateLimit3 = late3.Hours * 60 + late3.Minutes;
+                                lateLimit4 = late4.Hours * 60 + late4.Minutes;
+                                if (lateArrival > lateLimit1 && percentofPunish == 1 && int.Parse(employeeData.Rows[0]["cboLateded1"].ToString().Trim()) > 0 && isHoliday == false)
                                 {
-                                    int per1 = 100;
-                                    per1 = per1 - int.Parse(dTbl1.Rows[0]["cboLateded1"].ToString().Trim());
-                                    presentVal = double.Parse("." + per1.ToString());
+                                    int remainingPercent = 100;
+                                    remainingPercent = remainingPercent - int.Parse(employeeData.Rows[0]["cboLateded1"].ToString().Trim());
+                                    presentVal = double.Parse("." + remainingPercent.ToString());
                                     absentVal = 1 - presentVal;
-                                    status1 = "P/LT";
+                                    status = "P/LT";
                                     if (presentVal > .5)
                                     {
-                                        status1 = "P-LT";
+                                        status = "P-LT";
                                     }
                                     else if (presentVal <= .5 && presentVal > 0)
                                     {
-                                        status1 = "P/2-LT";
+                                        status = "P/2-LT";
                                     }
                                     else
                                     {
-                                        status1 = "A-LT";
+                                        status = "A-LT";
                                     }
                                     manualpunch2 = "Due to late Arrival";
                                 }
-                                if (lateArrival > Secont3 && percentofPunish == 1 && int.Parse(dTbl1.Rows[0]["cboLateded2"].ToString().Trim()) > 0 && isHoliday == false)
+                                if (lateArrival > lateLimit2 && percentofPunish == 1 && int.Parse(employeeData.Rows[0]["cboLateded2"].ToString().Trim()) > 0 && isHoliday == false)
                                 {
-                                    int per1 = 100;
-                                    per1 = per1 - int.Parse(dTbl1.Rows[0]["cboLateded2"].ToString().Trim());
-                                    presentVal = double.Parse("." + per1.ToString());
+                                    int remainingPercent = 100;
+                                    remainingPercent = remainingPercent - int.Parse(employeeData.Rows[0]["cboLateded2"].ToString().Trim());
+                                    presentVal = double.Parse("." + remainingPercent.ToString());
                                     absentVal = 1 - presentVal;
-                                    status1 = "P/LT";
+                                    status = "P/LT";
                                     if (presentVal > .5)
                                     {
-                                        status1 = "P-LT";
+                                        status = "P-LT";
                                     }
                                     else if (presentVal <= .5 && presentVal > 0)
                                     {
-                                        status1 = "P/2-LT";
+                                        status = "P/2-LT";
                                     }
                                     else
                                     {
-                                        status1 = "A-LT";
+                                        status = "A-LT";
                                     }
                                     manualpunch2 = "Due to late Arrival";
                                 }
-                                if (lateArrival > Thirds && percentofPunish == 1 && int.Parse(dTbl1.Rows[0]["cboLateded3"].ToString().Trim()) > 0 && isHoliday == false)
+                                if (lateArrival > lateLimit3 && percentofPunish == 1 && int.Parse(employeeData.Rows[0]["cboLateded3"].ToString().Trim()) > 0 && isHoliday == false)
                                 {
-                                    int per1 = 100;
-                                    per1 = per1 - int.Parse(dTbl1.Rows[0]["cboLateded3"].ToString().Trim());
-                                    presentVal = double.Parse("." + per1.ToString());
+                                    int remainingPercent = 100;
+                                    remainingPercent = remainingPercent - int.Parse(employeeData.Rows[0]["cboLateded3"].ToString().Trim());
+                                    presentVal = double.Parse("." + remainingPercent.ToString());
                                     absentVal = 1 - presentVal;
-                                    status1 = "P/LT";
+                                    status = "P/LT";
                                     if (presentVal > .5)
                                     {
-                                        status1 = "P-LT";
+                                        status = "P-LT";
                                     }
                                     else if (presentVal <= .5 && presentVal > 0)
                                     {
-                                        status1 = "P/2-LT";
+                                        status = "P/2-LT";
                                     }
                                     else
                                     {
-                                        status1 = "A-LT";
+                                        status = "A-LT";
                                     }
                                     manualpunch2 = "Due to late Arrival";
                                 }
-                                if (lateArrival > fourth && percentofPunish == 1 && int.Parse(dTbl1.Rows[0]["cboLateded4"].ToString().Trim()) > 0 && shiftId != "OFF" && isHoliday == false)
+                                if (lateArrival > lateLimit4 && percentofPunish == 1 && int.Parse(employeeData.Rows[0]["cboLateded4"].ToString().Trim()) > 0 && shiftId != "OFF" && isHoliday == false)
                                 {
-                                    int per1 = 100;
-                                    per1 = per1 - int.Parse(dTbl1.Rows[0]["cboLateded4"].ToString().Trim());
-                                    presentVal = double.Parse("." + per1.ToString());
+                                    int remainingPercent = 100;
+                                    remainingPercent = remainingPercent - int.Parse(employeeData.Rows[0]["cboLateded4"].ToString().Trim());
+                                    presentVal = double.Parse("." + remainingPercent.ToString());
                                     absentVal = 1 - presentVal;
-                                    status1 = "P/LT";
+                                    status = "P/LT";
                                     if (presentVal > .5)
                                     {
-                                        status1 = "P-LT";
+                                        status = "P-LT";
                                     }
                                     else if (presentVal <= .5 && presentVal > 0)
                                     {
-                                        status1 = "P/2-LT";
+                                        status = "P/2-LT";
                                     }
                                     else
                                     {
-                                        status1 = "A-LT";
+                                        status = "A-LT";
                                     }
                                     manualpunch2 = "Due to late Arrival";
                                 }
@@ -2917,107 +2917,107 @@ public static partial class Process_Data
                         }
                         // Early-going slabs work the same way as the late slabs, using the
                         // txtEalry thresholds and cboEarlyded deductions.
-                        if (earlyDepartures > 0 && dTbl1.Rows.Count > 0 && percentofPunishearlygoing == 1)
+                        if (earlyDepartures > 0 && employeeData.Rows.Count > 0 && percentofPunishearlygoing == 1)
                         {
                             try
                             {
-                                long Firstg = 0;
-                                long Secont3 = 0;
-                                long Thirds = 0;
-                                long fourth = 0;
-                                TimeSpan t = TimeSpan.Parse(dTbl1.Rows[0]["txtEalry1"].ToString());
-                                TimeSpan t1 = TimeSpan.Parse(dTbl1.Rows[0]["txtEalry2"].ToString());
-                                TimeSpan t2 = TimeSpan.Parse(dTbl1.Rows[0]["txtEalry3"].ToString());
-                                TimeSpan t3 = TimeSpan.Parse(dTbl1.Rows[0]["txtEalry4"].ToString());
-                                Firstg = t.Hours * 60 + t.Minutes;
-                                Secont3 = t1.Hours * 60 + t1.Minutes;
-                                Thirds = t2.Hours * 60 + t2.Minutes;
-                                fourth = t3.Hours * 60 + t3.Minutes;
-                                if (earlyDepartures > Firstg && percentofPunishearlygoing == 1 && int.Parse(dTbl1.Rows[0]["cboEarlyded1"].ToString().Trim()) > 0 && isHoliday == false)
+                                long earlyLimit1 = 0;
+                                long earlyLimit2 = 0;
+                                long earlyLimit3 = 0;
+                                long earlyLimit4 = 0;
+                                TimeSpan early1 = TimeSpan.Parse(employeeData.Rows[0]["txtEalry1"].ToString());
+                                TimeSpan early2 = TimeSpan.Parse(employeeData.Rows[0]["txtEalry2"].ToString());
+                                TimeSpan early3 = TimeSpan.Parse(employeeData.Rows[0]["txtEalry3"].ToString());
+                                TimeSpan early4 = TimeSpan.Parse(employeeData.Rows[0]["txtEalry4"].ToString());
+                                earlyLimit1 = early1.Hours * 60 + early1.Minutes;
+                                earlyLimit2 = early2.Hours * 60 + early2.Minutes;
+                                earlyLimit3 = early3.Hours * 60 + early3.Minutes;
+                                earlyLimit4 = early4.Hours * 60 + early4.Minutes;
+                                if (earlyDepartures > earlyLimit1 && percentofPunishearlygoing == 1 && int.Parse(employeeData.Rows[0]["cboEarlyded1"].ToString().Trim()) > 0 && isHoliday == false)
                                 {
-                                    int per1 = 100;
-                                    per1 = per1 - int.Parse(dTbl1.Rows[0]["cboEarlyded1"].ToString().Trim());
-                                    presentVal = double.Parse("." + per1.ToString());
+                                    int remainingPercent = 100;
+                                    remainingPercent = remainingPercent - int.Parse(employeeData.Rows[0]["cboEarlyded1"].ToString().Trim());
+                                    presentVal = double.Parse("." + remainingPercent.ToString());
                                     absentVal = 1 - presentVal;
-                                    status1 = "P/EG";
+                                    status = "P/EG";
                                     percentEarlyGoing = presentVal;
                                     if (presentVal > .5)
                                     {
-                                        status1 = "P-EG";
+                                        status = "P-EG";
                                     }
                                     else if (presentVal <= .5 && presentVal > 0)
                                     {
-                                        status1 = "P/2-EG";
+                                        status = "P/2-EG";
                                     }
                                     else
                                     {
-                                        status1 = "A-EG";
+                                        status = "A-EG";
                                     }
                                     manualpunch2 = "Due to Early Going";
                                 }
-                                if (earlyDepartures > Secont3 && percentofPunishearlygoing == 1 && int.Parse(dTbl1.Rows[0]["cboEarlyded2"].ToString().Trim()) > 0 && isHoliday == false)
+                                if (earlyDepartures > earlyLimit2 && percentofPunishearlygoing == 1 && int.Parse(employeeData.Rows[0]["cboEarlyded2"].ToString().Trim()) > 0 && isHoliday == false)
                                 {
-                                    int per1 = 100;
-                                    per1 = per1 - int.Parse(dTbl1.Rows[0]["cboEarlyded2"].ToString().Trim());
-                                    presentVal = double.Parse("." + per1.ToString());
+                                    int remainingPercent = 100;
+                                    remainingPercent = remainingPercent - int.Parse(employeeData.Rows[0]["cboEarlyded2"].ToString().Trim());
+                                    presentVal = double.Parse("." + remainingPercent.ToString());
                                     absentVal = 1 - presentVal;
-                                    status1 = "P/EG";
+                                    status = "P/EG";
                                     percentEarlyGoing = presentVal;
                                     if (presentVal > .5)
                                     {
-                                        status1 = "P-EG";
+                                        status = "P-EG";
                                     }
                                     else if (presentVal <= .5 && presentVal > 0)
                                     {
-                                        status1 = "P/2-EG";
+                                        status = "P/2-EG";
                                     }
                                     else
                                     {
-                                        status1 = "A-EG";
+                                        status = "A-EG";
                                     }
                                     manualpunch2 = "Due to Early Going";
                                 }
-                                if (earlyDepartures > Thirds && percentofPunishearlygoing == 1 && int.Parse(dTbl1.Rows[0]["cboEarlyded3"].ToString().Trim()) > 0 && isHoliday == false)
+                                if (earlyDepartures > earlyLimit3 && percentofPunishearlygoing == 1 && int.Parse(employeeData.Rows[0]["cboEarlyded3"].ToString().Trim()) > 0 && isHoliday == false)
                                 {
-                                    int per1 = 100;
-                                    per1 = per1 - int.Parse(dTbl1.Rows[0]["cboEarlyded3"].ToString().Trim());
-                                    presentVal = double.Parse("." + per1.ToString());
+                                    int remainingPercent = 100;
+                                    remainingPercent = remainingPercent - int.Parse(employeeData.Rows[0]["cboEarlyded3"].ToString().Trim());
+                                    presentVal = double.Parse("." + remainingPercent.ToString());
                                     absentVal = 1 - presentVal;
-                                    status1 = "P/EG";
+                                    status = "P/EG";
                                     percentEarlyGoing = presentVal;
                                     if (presentVal > .5)
                                     {
-                                        status1 = "P-EG";
+                                        status = "P-EG";
                                     }
                                     else if (presentVal <= .5 && presentVal > 0)
                                     {
-                                        status1 = "P/2-EG";
+                                        status = "P/2-EG";
                                     }
                                     else
                                     {
-                                        status1 = "A-EG";
+                                        status = "A-EG";
                                     }
                                     manualpunch2 = "Due to Early Going";
                                 }
-                                if (earlyDepartures > fourth && percentofPunishearlygoing == 1 && int.Parse(dTbl1.Rows[0]["cboEarlyded4"].ToString().Trim()) > 0 && isHoliday == false)
+                                if (earlyDepartures > earlyLimit4 && percentofPunishearlygoing == 1 && int.Parse(employeeData.Rows[0]["cboEarlyded4"].ToString().Trim()) > 0 && isHoliday == false)
                                 {
-                                    int per1 = 100;
-                                    per1 = per1 - int.Parse(dTbl1.Rows[0]["cboEarlyded4"].ToString().Trim());
-                                    presentVal = double.Parse("." + per1.ToString());
+                                    int remainingPercent = 100;
+                                    remainingPercent = remainingPercent - int.Parse(employeeData.Rows[0]["cboEarlyded4"].ToString().Trim());
+                                    presentVal = double.Parse("." + remainingPercent.ToString());
                                     absentVal = 1 - presentVal;
-                                    status1 = "P/EG";
+                                    status = "P/EG";
                                     percentEarlyGoing = presentVal;
                                     if (presentVal > .5)
                                     {
-                                        status1 = "P-EG";
+                                        status = "P-EG";
                                     }
                                     else if (presentVal <= .5 && presentVal > 0)
                                     {
-                                        status1 = "P/2-EG";
+                                        status = "P/2-EG";
                                     }
                                     else
                                     {
-                                        status1 = "A-EG";
+                                        status = "A-EG";
                                     }
                                     manualpunch2 = "Due to Early Going";
                                 }
@@ -3107,7 +3107,7 @@ public static partial class Process_Data
 
                     // With RoundClock, overtime is taken out of HoursWorked so the two are not
                     // counted twice.
-                    if (Boolean.Parse(dTbl1.Rows[0]["RoundClock"].ToString()) == true || dTbl1.Rows[0]["RoundClock"].ToString() == "True")
+                    if (Boolean.Parse(employeeData.Rows[0]["RoundClock"].ToString()) == true || employeeData.Rows[0]["RoundClock"].ToString() == "True")
                     {
                         if (otDuration > 0 && totalDurationMinuts > 0)
                         {
@@ -3121,7 +3121,7 @@ public static partial class Process_Data
                     if (leaveRemark.Length > 1)
                     {
                         manualpunch2 = leaveRemark;
-                        status1 = leaveRemark;
+                        status = leaveRemark;
                         if (lateArrival > 1)
                         {
                             lateArrival = 0;
@@ -3134,11 +3134,11 @@ public static partial class Process_Data
                     }
                     if (manualpunch2.Trim() == "" && lateArrival > 0)
                     {
-                        manualpunch2 = status1 + "-LT";
+                        manualpunch2 = status + "-LT";
                     }
-                    if (status1.Trim() == "P" && lateArrival > 0)
+                    if (status.Trim() == "P" && lateArrival > 0)
                     {
-                        status1 = status1 + "-LT";
+                        status = status + "-LT";
                     }
                     if (in2time.Length < 8 && in1time.Length > 8)
                     {
@@ -3178,8 +3178,8 @@ public static partial class Process_Data
                     #region Update
                     // Column mapping: In1 gets in1time, Out2 gets in2time (the last out), and In2
                     // gets out2. Status, shift and remark are passed as parameters.
-                    sqlStr = "   Update Tran_Attendance Set Ot1=" + OTime1 + ",Ot2=" + OTime2 + ",Ot3=" + OTime3 + ", in_temp ='" + in_temp + "',out_temp ='" + out_temp + "', ShiftStartTime=" + in1Datetemp +
-                        ", ShiftEndTime=" + out1Datetemp + ",LunchStartTime=" + inTimerecord + ", LunchEndTime=" + outTimerecord + ", HoursWorked=" + totalDurationMinuts + ",ExcLunchHours=" + threshold +
+                    sqlStr = "   Update Tran_Attendance Set Ot1=" + OTime1 + ",Ot2=" + OTime2 + ",Ot3=" + OTime3 + ", in_temp ='" + in_temp + "',out_temp ='" + out_temp + "', ShiftStartTime=" + shiftStartSql +
+                        ", ShiftEndTime=" + shiftEndSql + ",LunchStartTime=" + lunchStartSql + ", LunchEndTime=" + lunchEndSql + ", HoursWorked=" + totalDurationMinuts + ",ExcLunchHours=" + threshold +
                         ",OtDuration=" + otDuration + ", OsDuration=" + osDuration + ",OtAmount=" + otAmount + ", EarlyArrival=" + earlyArrivals + ",EarlyDeparture=" + earlyDepartures + ",LateArrival=" + lateArrival + ", LunchEarlyDeparture="
                        + lunchEarlyDeparture + ", LunchLateArrival=" + lunchLateArrival + ",TotalLossHrs=" + totLossHrss + ",Status=@Status" +
                         ",ShiftAttended=@ShiftAttended,In1=" + in1time + ",In2=" + out2 + ",out1=" + out1 + ",Out2=" + in2time + ",In1Mannual='" + in1Manual + "',In2Mannual='" + in2Manual + "',Out1Mannual='" + out1Manual + "',Out2Mannual='" + out2Manual + "'"
@@ -3191,7 +3191,7 @@ public static partial class Process_Data
                     gateinout = 0;
                     try
                     {
-                        ExecuteWithParameters(con, sqlStr, new SqlParameter("@Status", status1), new SqlParameter("@ShiftAttended", shiftId), new SqlParameter("@Remark", manualpunch2));
+                        ExecuteWithParameters(con, sqlStr, new SqlParameter("@Status", status), new SqlParameter("@ShiftAttended", shiftId), new SqlParameter("@Remark", manualpunch2));
                     }
                     catch (Exception ex)
                     {
@@ -3220,10 +3220,10 @@ public static partial class Process_Data
                     manualpunch = "";
                     minpunchDate = "";
                     sqlStr = "";
-                    in1Datetemp = "";
-                    out1Datetemp = "";
-                    inTimerecord = "";
-                    outTimerecord = "";
+                    shiftStartSql = "";
+                    shiftEndSql = "";
+                    lunchStartSql = "";
+                    lunchEndSql = "";
                     in1time = "";
                     in2time = "";
                     isAlreadyPresent = false;
@@ -3264,9 +3264,9 @@ public static partial class Process_Data
 + " and a.shiftid = s1.shiftid and a.EmpId = @Empid"
 + "  Select * from Sms_Api end ");
                 }
-                catch (Exception exc)
+                catch (Exception procedureEx)
                 {
-                    if (exc.Message.ToString() == "Invalid column name 'cl'.")
+                    if (procedureEx.Message.ToString() == "Invalid column name 'cl'.")
                     {
                         try
                         {
@@ -3292,9 +3292,9 @@ public static partial class Process_Data
         {
             cmd.Parameters.AddRange(parameters);
             DataTable table = new DataTable();
-            using (SqlDataAdapter adp = new SqlDataAdapter(cmd))
+            using (SqlDataAdapter adapter = new SqlDataAdapter(cmd))
             {
-                adp.Fill(table);
+                adapter.Fill(table);
             }
             cmd.Parameters.Clear();
             return table;

@@ -21,24 +21,24 @@ public static partial class Process_Data
         string inTemp = "";
         string outTemp = "";
 
-        DateTime ss1;
-        ss1 = new DateTime();
-        DateTime ss;
-        ss = new DateTime();
-        DateTime ss2;
-        ss2 = new DateTime();
+        DateTime break1WindowStart;
+        break1WindowStart = new DateTime();
+        DateTime break1WindowEnd;
+        break1WindowEnd = new DateTime();
+        DateTime break2WindowStart;
+        break2WindowStart = new DateTime();
         DateTime.Parse(mNDate.ToString("MM/01/yyyy"));
 
         DataTable dbo_Data;
         DateTime mDate = DateTime.Today;
-        DataTable vdt = null;
+        DataTable shiftTable = null;
 
-        DateTime tt;
-        tt = new DateTime();
+        DateTime windowStart;
+        windowStart = new DateTime();
         DateTime OfficeTimeEnd;
         OfficeTimeEnd = new DateTime();
 
-        string nullIn1 = "null", nullIn2 = "null", nullOut1 = "null", nullOut2 = "null", nullShiftStart = "null", nullOffice = "null", LunchStart = "null", LunchEnd = "null";
+        string in1 = "null", in2 = "null", out1 = "null", out2 = "null", shiftStartAt = "null", shiftEndAt = "null", LunchStart = "null", LunchEnd = "null";
         string inmanual = "N", outmanual = "N", in2manual = "N", out2manual = "N", Status = "A";// is the status of the Processed Data
         long WorkingHours = 0, ExcessLunch = 0, OTmin = 0, OstayMin = 0; double OTAmnt = 0.0;
         long Elyarrvl = 0, Elydept = 0, Lytarrvl = 0, LunchEarly = 0, LunchLate = 0, losstothepolicy = 0;
@@ -51,20 +51,20 @@ public static partial class Process_Data
         string partrecord = "";
         long LunchDuration = 0;
         string notime = "";
-        string pphhh = "";
+        string dayRemark = "";
         string leavecd = "";
         string leaveStatus = "";
-        string temp4 = "";
+        string prevOutFilter = "";
         int i = 0;
 
         mDate = mNDate;
-        string scriptt1 = "";
-        string scriptt2 = "";
-        string scriptt3 = "";
-        string scriptt4 = "";
-        string FID1 = "";
-        string sa = "";
-        DataRow[] res = null;
+        string shiftStartSql = "";
+        string shiftEndSql = "";
+        string lunchStartSql = "";
+        string lunchEndSql = "";
+        string inTimeSql = "";
+        string outTimeSql = "";
+        DataRow[] shiftRows = null;
         // This text is run only after a missing shift column has been added, to re-read the
         // employee row. An empty or short ReginDate (8 characters or fewer) counts as today plus
         // 45 days, so such employees still pass the MxDate check.
@@ -146,17 +146,17 @@ public static partial class Process_Data
                         // of numeric ShiftIds.
                         if (dbo_Data.Rows[0]["IsAutoShift"].ToString() == "True")
                         {
-                            vdt = Database.ExecuteTextDataTable(con, "select * from mst_shift where ShiftId  in(" + dbo_Data.Rows[0]["Auto_Shifts"].ToString() + ")");
+                            shiftTable = Database.ExecuteTextDataTable(con, "select * from mst_shift where ShiftId  in(" + dbo_Data.Rows[0]["Auto_Shifts"].ToString() + ")");
                         }
                         else
                         {
-                            vdt = Database.ExecuteTextDataTable(con, "Select * from mst_shift  ");
+                            shiftTable = Database.ExecuteTextDataTable(con, "Select * from mst_shift  ");
                         }
                     }
                     catch (Exception ex)
                     {
                         // When a newer shift column is missing, it is added with a default value
-                        // and the employee row is read again. vdt stays null on this path.
+                        // and the employee row is read again. shiftTable stays null on this path.
                         if (ex.Message.ToString().Contains("Invalid column name 'LunchDeductAccordingtopunch'"))
                         {
                             try
@@ -186,12 +186,12 @@ public static partial class Process_Data
                         if (dbo_Data.Rows[0]["IsAutoShift"].ToString() == "True")
                         {
                             // CopyToDataTable throws when no shift matches. The catch then leaves
-                            // vdt null.
-                            vdt = Allshift.Select("ShiftId  in(" + dbo_Data.Rows[0]["Auto_Shifts"].ToString() + ")").CopyToDataTable();
+                            // shiftTable null.
+                            shiftTable = Allshift.Select("ShiftId  in(" + dbo_Data.Rows[0]["Auto_Shifts"].ToString() + ")").CopyToDataTable();
                         }
                         else
                         {
-                            vdt = Allshift;
+                            shiftTable = Allshift;
                         }
                     }
                     catch (Exception ex)
@@ -234,7 +234,7 @@ public static partial class Process_Data
                     string remarkcheck = "";
                     // LunchEnd is not reset here. It is overwritten whenever a shift row is found
                     // below.
-                    nullIn1 = "null"; nullIn2 = "null"; nullOut1 = "null"; nullOut2 = "null"; nullShiftStart = "null"; nullOffice = "null"; LunchStart = "null";
+                    in1 = "null"; in2 = "null"; out1 = "null"; out2 = "null"; shiftStartAt = "null"; shiftEndAt = "null"; LunchStart = "null";
                     inmanual = "N"; in2manual = "N"; outmanual = "N"; out2manual = "N"; Status = "A";
                     ExcessLunch = 0; OTmin = 0; OstayMin = 0; OTAmnt = 0;
                     Elyarrvl = 0; Elydept = 0; Lytarrvl = 0; LunchEarly = 0; LunchLate = 0; losstothepolicy = 0;
@@ -243,7 +243,7 @@ public static partial class Process_Data
                     TotMin = 0; EarlyDiff = 0; LateDiff = 0; OtLunchDeducted2 = 0; OtLunchDeducted = 0; timeleaveneed = 0; TotLunchHour2 = 0; LunchDuration = 0;
                     WorkingHours = 0;
                     notime = "";
-                    pphhh = "";
+                    dayRemark = "";
 
                     if (dTable.Rows.Count > 0)
                     {
@@ -262,44 +262,44 @@ public static partial class Process_Data
                     // the employee's assigned ShiftId.
                     if (shiftkind == "OFF" || shiftkind == "IGN" || shiftkind == "WO")
                     {
-                        res = vdt.Select("ShiftId='" + dbo_Data.Rows[0]["ShiftId"].ToString().Trim() + "'");
+                        shiftRows = shiftTable.Select("ShiftId='" + dbo_Data.Rows[0]["ShiftId"].ToString().Trim() + "'");
                     }
                     else
                     {
-                        if (vdt.Rows.Count > 0)
+                        if (shiftTable.Rows.Count > 0)
                         {
                             try
                             {
-                                // An unknown code leaves res empty, so res[0] throws. The catch
+                                // An unknown code leaves shiftRows empty, so shiftRows[0] throws. The catch
                                 // then takes the employee's assigned ShiftId.
-                                res = vdt.Select("Shiftcode='" + shiftkind + "'");
+                                shiftRows = shiftTable.Select("Shiftcode='" + shiftkind + "'");
                                 if (shiftkind.Trim() == "OFF")
                                 {
-                                    res = vdt.Select("ShiftId='" + dbo_Data.Rows[0]["ShiftId"].ToString().Trim() + "'");
-                                    string pp = res[0]["ShiftCode"].ToString();
+                                    shiftRows = shiftTable.Select("ShiftId='" + dbo_Data.Rows[0]["ShiftId"].ToString().Trim() + "'");
+                                    string assignedShiftCode = shiftRows[0]["ShiftCode"].ToString();
                                 }
-                                shiftkind = res[0]["Shiftcode"].ToString();
+                                shiftkind = shiftRows[0]["Shiftcode"].ToString();
                             }
                             catch (Exception)
-                            { res = vdt.Select("ShiftId='" + dbo_Data.Rows[0]["ShiftId"].ToString().Trim() + "'"); }
+                            { shiftRows = shiftTable.Select("ShiftId='" + dbo_Data.Rows[0]["ShiftId"].ToString().Trim() + "'"); }
                         }
                     }
                     string grup = "";
-                    int cardpunch = 0;
+                    int firstPunchMinutes = 0;
 
                     // Auto shift: the shift whose start time is closest to the first punch of the
                     // day is used for the whole day.
                     if (dbo_Data.Rows[0]["IsAutoShift"].ToString().Trim() == "True")
                     {
-                        res = vdt.Select("Shiftcode='" + dbo_Data.Rows[0]["ShiftId"].ToString().Trim() + "'");
+                        shiftRows = shiftTable.Select("Shiftcode='" + dbo_Data.Rows[0]["ShiftId"].ToString().Trim() + "'");
 
-                        int[] arr2 = new int[vdt.Rows.Count];
-                        for (int valt = 0; valt <= vdt.Rows.Count - 1; valt++)
+                        int[] startMinutes = new int[shiftTable.Rows.Count];
+                        for (int valt = 0; valt <= shiftTable.Rows.Count - 1; valt++)
                         {
-                            string tt1 = CommonFunctions.FmtTime(vdt.Rows[valt]["StartTime"].ToString());
+                            string startTime = CommonFunctions.FmtTime(shiftTable.Rows[valt]["StartTime"].ToString());
                             // Start time is converted to minutes since midnight, e.g. 09:30 gives
                             // 570.
-                            arr2[valt] = TimeSpan.Parse(tt1).Hours * 60 + TimeSpan.Parse(tt1).Minutes;
+                            startMinutes[valt] = TimeSpan.Parse(startTime).Hours * 60 + TimeSpan.Parse(startTime).Minutes;
                         }
 
                         DateTime prevday = mDate;
@@ -314,19 +314,19 @@ public static partial class Process_Data
                             lunchout = Database.ExecuteTextDataTable(con, "Select min(Out2) as Out2 from tran_Attendance  where  convert(char(10),Dateoffice,112)='" + prevday.ToString("yyyyMMdd") + "'  and  Empid=" + dbo_Data.Rows[0]["Empid"].ToString());
                             if (lunchout.Rows[0]["Out2"] != DBNull.Value)
                             {
-                                var ddm = DateTime.Parse(lunchout.Rows[0]["Out2"].ToString());
+                                var previousOut = DateTime.Parse(lunchout.Rows[0]["Out2"].ToString());
                                 // The seconds are forced to 59 so that, with the strict ">",
                                 // punches in the same minute as the previous day's out are
                                 // skipped.
-                                mtime = ddm.ToString("MMM dd yyyy HH:mm:59");
+                                mtime = previousOut.ToString("MMM dd yyyy HH:mm:59");
                             }
                         }
                         else
                         {
                             if (dTable.Rows[j - 1]["Out2"] != DBNull.Value)
                             {
-                                var ddm = DateTime.Parse(dTable.Rows[j - 1]["Out2"].ToString());
-                                mtime = ddm.ToString("MMM dd yyyy HH:mm:59");
+                                var previousOut = DateTime.Parse(dTable.Rows[j - 1]["Out2"].ToString());
+                                mtime = previousOut.ToString("MMM dd yyyy HH:mm:59");
                             }
                         }
                         DataTable mintmtime = null;
@@ -341,9 +341,9 @@ public static partial class Process_Data
                         {
                             try
                             {
-                                // temp4 is appended to every punch query for this day. It is
+                                // prevOutFilter is appended to every punch query for this day. It is
                                 // cleared only at the end of the pass.
-                                temp4 = "and  punchdatetime>  '" + mtime + "'";
+                                prevOutFilter = "and  punchdatetime>  '" + mtime + "'";
 
                                 mintmtime = Database.ExecuteTextDataTable(con, "select min(convert(char(5),punchdatetime,108)) as intime from Tran_MachineRawPunch where cardno ='" + EscapeSqlText(dbo_Data.Rows[0]["CardNo"].ToString()) + "' and  convert(char(10),punchdatetime,112) ='" + mDate.Date.ToString("yyyyMMdd") + "'  and  punchdatetime >'" + mtime + "'" + grup);
                             }
@@ -359,36 +359,36 @@ public static partial class Process_Data
 
                         if (mintmtime.Rows.Count > 0 && mintmtime.Rows[0]["intime"].ToString().Length > 1)
                         {
-                            // When the day has no punch, cardpunch stays 0, so the shift starting
+                            // When the day has no punch, firstPunchMinutes stays 0, so the shift starting
                             // nearest to midnight is chosen.
-                            cardpunch = TimeSpan.Parse(mintmtime.Rows[0]["intime"].ToString()).Hours * 60 + TimeSpan.Parse(mintmtime.Rows[0]["intime"].ToString()).Minutes;
+                            firstPunchMinutes = TimeSpan.Parse(mintmtime.Rows[0]["intime"].ToString()).Hours * 60 + TimeSpan.Parse(mintmtime.Rows[0]["intime"].ToString()).Minutes;
                         }
-                        nullIn1 = "null";
-                        nullOut1 = "null";
+                        in1 = "null";
+                        out1 = "null";
                         try
                         {
                             if (shiftkind.Trim() == "OFF")
                             {
                                 // IndexOf returns the first shift with that start, so when two
                                 // shifts start at the same time the earlier row wins.
-                                int closest = ClosestTo(arr2, cardpunch);
-                                int asdf = Array.IndexOf(arr2, closest);
-                                string aaa = vdt.Rows[asdf]["ShiftCode"].ToString();
-                                res = vdt.Select("Shiftcode='" + aaa + "'");
+                                int closestStart = ClosestTo(startMinutes, firstPunchMinutes);
+                                int closestIndex = Array.IndexOf(startMinutes, closestStart);
+                                string closestShiftCode = shiftTable.Rows[closestIndex]["ShiftCode"].ToString();
+                                shiftRows = shiftTable.Select("Shiftcode='" + closestShiftCode + "'");
                             }
                             else
                             {
                                 try
                                 {
-                                    int asd = ClosestTo(arr2, cardpunch);
-                                    int asdf = Array.IndexOf(arr2, asd);
-                                    string aaa = vdt.Rows[asdf]["ShiftCode"].ToString();
-                                    shiftkind = aaa.Trim();
-                                    res = vdt.Select("Shiftcode='" + aaa + "'");
+                                    int closestStart = ClosestTo(startMinutes, firstPunchMinutes);
+                                    int closestIndex = Array.IndexOf(startMinutes, closestStart);
+                                    string closestShiftCode = shiftTable.Rows[closestIndex]["ShiftCode"].ToString();
+                                    shiftkind = closestShiftCode.Trim();
+                                    shiftRows = shiftTable.Select("Shiftcode='" + closestShiftCode + "'");
                                 }
                                 catch (Exception)
                                 {
-                                    res = vdt.Select("Shiftcode='" + shiftkind + "'");
+                                    shiftRows = shiftTable.Select("Shiftcode='" + shiftkind + "'");
                                 }
                             }
                         }
@@ -398,14 +398,14 @@ public static partial class Process_Data
                     }
                     string Shiftin = "00:00";
                     string Shiftupl = "00:00";
-                    if (vdt.Rows.Count > 0)
+                    if (shiftTable.Rows.Count > 0)
                     {
                         try
                         {
                             // The per-shift lunch settings are copied into the employee row so
                             // that the lunch checks further down read the values of the chosen
                             // shift.
-                            dbo_Data.Rows[0]["LunchDeduct_lunchbreakexceeds"] = res[0]["LunchDeduct_lunchbreakexceeds"].ToString();
+                            dbo_Data.Rows[0]["LunchDeduct_lunchbreakexceeds"] = shiftRows[0]["LunchDeduct_lunchbreakexceeds"].ToString();
                         }
                         catch (Exception)
                         {
@@ -413,46 +413,46 @@ public static partial class Process_Data
                         }
                         try
                         {
-                            dbo_Data.Rows[0]["LunchDeductAccordingtopunch"] = res[0]["LunchDeductAccordingtopunch"].ToString();
+                            dbo_Data.Rows[0]["LunchDeductAccordingtopunch"] = shiftRows[0]["LunchDeductAccordingtopunch"].ToString();
                         }
                         catch (Exception)
                         {
                             dbo_Data.Rows[0]["LunchDeductAccordingtopunch"] = "0";
                         }
 
-                        string dataval = res[0]["ShiftCode"].ToString();
+                        string dataval = shiftRows[0]["ShiftCode"].ToString();
                         // The duplicate window is copied the same way so that the punch clean-up
                         // below uses the chosen shift's value.
-                        dbo_Data.Rows[0]["DuplidatePunchMin"] = res[0]["DuplidatePunchMin"].ToString();
-                        notime = CommonFunctions.FmtTime(res[0]["StartTime"].ToString());
+                        dbo_Data.Rows[0]["DuplidatePunchMin"] = shiftRows[0]["DuplidatePunchMin"].ToString();
+                        notime = CommonFunctions.FmtTime(shiftRows[0]["StartTime"].ToString());
 
-                        string str = mDate.Date.ToString("yyyy-MM-dd") + " " + notime.ToString();
-                        // tt starts as the shift start. It is then moved back by MaxEarlyComming
+                        string shiftStart = mDate.Date.ToString("yyyy-MM-dd") + " " + notime.ToString();
+                        // windowStart starts as the shift start. It is then moved back by MaxEarlyComming
                         // and becomes the start of the punch window.
-                        tt = DateTime.Parse(str);
+                        windowStart = DateTime.Parse(shiftStart);
 
-                        nullShiftStart = str;
+                        shiftStartAt = shiftStart;
 
-                        notime = CommonFunctions.FmtTime(res[0]["MaxEarlyComming"].ToString());
+                        notime = CommonFunctions.FmtTime(shiftRows[0]["MaxEarlyComming"].ToString());
                         // FmtTime output is read as HH:mm by position, hours at 0–1 and minutes at
-                        // 3–4. With start 09:00 and MaxEarlyComming 01:30, tt becomes 07:30.
-                        tt = tt.AddHours(-Double.Parse(notime.ToString().Trim().Substring(0, 2)));
-                        tt = tt.AddMinutes(-Double.Parse(notime.ToString().Trim().Substring(3, 2)));
-                        notime = CommonFunctions.FmtTime(res[0]["EndTime"].ToString());
+                        // 3–4. With start 09:00 and MaxEarlyComming 01:30, windowStart becomes 07:30.
+                        windowStart = windowStart.AddHours(-Double.Parse(notime.ToString().Trim().Substring(0, 2)));
+                        windowStart = windowStart.AddMinutes(-Double.Parse(notime.ToString().Trim().Substring(3, 2)));
+                        notime = CommonFunctions.FmtTime(shiftRows[0]["EndTime"].ToString());
 
                         OfficeTimeEnd = DateTime.Parse(mDate.Date.ToString("yyyy-MM-dd") + " " + notime.ToString());
 
                         // Start and end are compared as stored numbers. An end below the start,
                         // such as 22.00 to 06.00, puts the end on the next day.
-                        if (decimal.Parse(res[0]["EndTime"].ToString()) < decimal.Parse(res[0]["StartTime"].ToString()))
+                        if (decimal.Parse(shiftRows[0]["EndTime"].ToString()) < decimal.Parse(shiftRows[0]["StartTime"].ToString()))
                         {
                             OfficeTimeEnd = OfficeTimeEnd.AddDays(1);
                         }
-                        // nullOffice keeps the plain shift end, before any late-going allowance is
+                        // shiftEndAt keeps the plain shift end, before any late-going allowance is
                         // added.
-                        nullOffice = OfficeTimeEnd.ToString("yyyy-MM-dd HH:mm:ss");
+                        shiftEndAt = OfficeTimeEnd.ToString("yyyy-MM-dd HH:mm:ss");
 
-                        notime = CommonFunctions.FmtTime(res[0]["MaxLateGoing"].ToString());
+                        notime = CommonFunctions.FmtTime(shiftRows[0]["MaxLateGoing"].ToString());
 
                         // The punch window closes MaxLateGoing after the shift end. With end 18:00
                         // and 02:00, punches up to 20:00 count.
@@ -461,18 +461,18 @@ public static partial class Process_Data
                         OfficeTimeEnd = OfficeTimeEnd.AddMinutes(Double.Parse(notime.ToString().Trim().Substring(3, 2)));
 
                         // Checking if the start of the office is on the next day
-                        if (OfficeTimeEnd < tt)
+                        if (OfficeTimeEnd < windowStart)
                         {
                             // If the window end still falls before its start, it is moved a
                             // further day ahead.
                             OfficeTimeEnd = OfficeTimeEnd.AddDays(1);
                         }
                         //working Hours Calculation /////
-                        notime = CommonFunctions.FmtTime(res[0]["Break1Begun"].ToString());
+                        notime = CommonFunctions.FmtTime(shiftRows[0]["Break1Begun"].ToString());
                         LunchStart = mDate.Date.ToString("yyyy-MM-dd") + " " + notime.ToString();
-                        notime = CommonFunctions.FmtTime(res[0]["Break1End"].ToString());
+                        notime = CommonFunctions.FmtTime(shiftRows[0]["Break1End"].ToString());
                         LunchEnd = mDate.Date.ToString("yyyy-MM-dd") + " " + notime.ToString();
-                        if (decimal.Parse(res[0]["Break1End"].ToString()) < decimal.Parse(res[0]["Break1Begun"].ToString()))
+                        if (decimal.Parse(shiftRows[0]["Break1End"].ToString()) < decimal.Parse(shiftRows[0]["Break1Begun"].ToString()))
                         {
                             // A break that crosses midnight ends on the next day.
                             LunchEnd = DateTime.Parse(LunchEnd).AddDays(1).ToString("yyyy-MM-dd HH:mm:ss");
@@ -485,61 +485,61 @@ public static partial class Process_Data
 
                         // timeleaveneed is the least break time charged when the punched break is
                         // shorter.
-                        timeleaveneed = CommonFunctions.GetTotMin(res[0]["Break1Duration"].ToString().Trim());
-                        timeleaveneed += CommonFunctions.GetTotMin(res[0]["Break2Duration"].ToString().Trim());
+                        timeleaveneed = CommonFunctions.GetTotMin(shiftRows[0]["Break1Duration"].ToString().Trim());
+                        timeleaveneed += CommonFunctions.GetTotMin(shiftRows[0]["Break2Duration"].ToString().Trim());
                         // Calculate For TotalHour Taken For Work per day
 
-                        TotMin = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(nullShiftStart), DateTime.Parse(nullOffice), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                        TotMin = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(shiftStartAt), DateTime.Parse(shiftEndAt), FirstDayOfWeek.System, FirstWeekOfYear.System);
 
-                        notime = CommonFunctions.FmtTime(res[0]["Break1Begun"].ToString());
+                        notime = CommonFunctions.FmtTime(shiftRows[0]["Break1Begun"].ToString());
                         LunchStart = mDate.Date.ToString("yyyy-MM-dd") + " " + notime.ToString();
 
-                        ss1 = DateTime.Parse(LunchStart);
+                        break1WindowStart = DateTime.Parse(LunchStart);
                         try
                         {
                             // ':' is swapped for '.' before FmtTime. If reading fails, the
                             // allowances are zeroed on every Mst_Shift row, not only on this
                             // shift.
-                            notime = CommonFunctions.FmtTime(res[0]["MaxEarlyComming2"].ToString().Replace(":", "."));
+                            notime = CommonFunctions.FmtTime(shiftRows[0]["MaxEarlyComming2"].ToString().Replace(":", "."));
                         }
                         catch (Exception)
                         {
-                            res[0]["MaxEarlyComming2"] = "0.00";
+                            shiftRows[0]["MaxEarlyComming2"] = "0.00";
                             Database.ExecuteText(con, "update  Mst_Shift  set  MaxEarlyComming2=0.0 ,MaxLateGoing2=0.0 ");
                             notime = CommonFunctions.FmtTime("0.00");
                         }
-                        // ss1 is the break start moved earlier by MaxEarlyComming2.
-                        ss1 = ss1.AddHours(-Double.Parse(notime.ToString().Trim().Substring(0, 2)));
-                        ss1 = ss1.AddMinutes(-Double.Parse(notime.ToString().Trim().Substring(3, 2)));
+                        // break1WindowStart is the break start moved earlier by MaxEarlyComming2.
+                        break1WindowStart = break1WindowStart.AddHours(-Double.Parse(notime.ToString().Trim().Substring(0, 2)));
+                        break1WindowStart = break1WindowStart.AddMinutes(-Double.Parse(notime.ToString().Trim().Substring(3, 2)));
 
-                        notime = CommonFunctions.FmtTime(res[0]["Break1End"].ToString());
+                        notime = CommonFunctions.FmtTime(shiftRows[0]["Break1End"].ToString());
                         LunchEnd = mDate.Date.ToString("yyyy-MM-dd") + " " + notime.ToString();
 
-                        ss = DateTime.Parse(LunchEnd);
+                        break1WindowEnd = DateTime.Parse(LunchEnd);
                         try
                         {
-                            notime = CommonFunctions.FmtTime(res[0]["MaxLateGoing2"].ToString().Replace(":", "."));
+                            notime = CommonFunctions.FmtTime(shiftRows[0]["MaxLateGoing2"].ToString().Replace(":", "."));
                         }
                         catch (Exception)
                         {
                             notime = CommonFunctions.FmtTime("0.00");
                         }
 
-                        // ss is the break end moved later by MaxLateGoing2.
-                        ss = ss.AddHours(Double.Parse(notime.ToString().Trim().Substring(0, 2)));
-                        ss = ss.AddMinutes(Double.Parse(notime.ToString().Trim().Substring(3, 2)));
+                        // break1WindowEnd is the break end moved later by MaxLateGoing2.
+                        break1WindowEnd = break1WindowEnd.AddHours(Double.Parse(notime.ToString().Trim().Substring(0, 2)));
+                        break1WindowEnd = break1WindowEnd.AddMinutes(Double.Parse(notime.ToString().Trim().Substring(3, 2)));
 
-                        notime = CommonFunctions.FmtTime(res[0]["Break2Begun"].ToString());
+                        notime = CommonFunctions.FmtTime(shiftRows[0]["Break2Begun"].ToString());
 
                         // Shiftin holds Break2Begun and is used only as a minute offset for the
                         // lunch punch window.
                         Shiftin = notime;
 
                         LunchStart = mDate.Date.ToString("yyyy-MM-dd") + " " + notime.ToString();
-                        ss2 = DateTime.Parse(LunchStart);
+                        break2WindowStart = DateTime.Parse(LunchStart);
                         try
                         {
-                            notime = CommonFunctions.FmtTime(res[0]["MaxEarlyComming2"].ToString().Replace(":", "."));
+                            notime = CommonFunctions.FmtTime(shiftRows[0]["MaxEarlyComming2"].ToString().Replace(":", "."));
                         }
                         catch (Exception)
                         {
@@ -548,77 +548,77 @@ public static partial class Process_Data
 
                         // From here LunchStart and LunchEnd hold only HH:mm, the form that the
                         // TimeSpan.Parse calls in the lunch checks expect.
-                        LunchStart = ss1.ToString("HH:mm");
-                        LunchEnd = ss.ToString("HH:mm");
-                        ss2 = ss2.AddHours(-Double.Parse(notime.ToString().Trim().Substring(0, 2)));
-                        ss2 = ss2.AddMinutes(-Double.Parse(notime.ToString().Trim().Substring(3, 2)));
+                        LunchStart = break1WindowStart.ToString("HH:mm");
+                        LunchEnd = break1WindowEnd.ToString("HH:mm");
+                        break2WindowStart = break2WindowStart.AddHours(-Double.Parse(notime.ToString().Trim().Substring(0, 2)));
+                        break2WindowStart = break2WindowStart.AddMinutes(-Double.Parse(notime.ToString().Trim().Substring(3, 2)));
 
-                        notime = CommonFunctions.FmtTime(res[0]["Break2End"].ToString());
+                        notime = CommonFunctions.FmtTime(shiftRows[0]["Break2End"].ToString());
                         // Shiftupl holds Break2End and is used as the minute offset after lunch
                         // end.
                         Shiftupl = notime;
 
                         try
                         {
-                            notime = CommonFunctions.FmtTime(res[0]["MaxLateGoing2"].ToString().Replace(":", "."));
+                            notime = CommonFunctions.FmtTime(shiftRows[0]["MaxLateGoing2"].ToString().Replace(":", "."));
                         }
                         catch (Exception)
                         {
                             notime = CommonFunctions.FmtTime("0.00");
-                            res[0]["MaxLateGoing2"] = "0.00";
+                            shiftRows[0]["MaxLateGoing2"] = "0.00";
                         }
                     }
-                    DataTable dbt = null;
+                    DataTable inOutPunch = null;
                     if (LunchDeductAccordingtopunch)
                     {
                         // In-machine punches and out-machine punches are fetched separately so the
                         // first in and the last out can come from different devices.
-                        dbt = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime,max(punchdatetime) as outtime, max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + EscapeSqlText(dbo_Data.Rows[0]["CardNo"].ToString()) + "' and  punchdatetime between '" + tt.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + OfficeTimeEnd.ToString("MMM dd yyyy HH:mm:ss") + "'  " + temp4 + "   and MachineNo in(select  Distinct  MachineNo  from  mst_machineType1 where in_Out in('In') )");
-                        DataTable dbtout1 = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime,  max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + EscapeSqlText(dbo_Data.Rows[0]["CardNo"].ToString()) + "' and punchdatetime between '" + tt.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + OfficeTimeEnd.ToString("MMM dd yyyy HH:mm:ss") + "'  " + temp4 + "  and MachineNo in (select  Distinct  MachineNo  from mst_machineType1 where in_Out in ('Out'))");
+                        inOutPunch = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime,max(punchdatetime) as outtime, max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + EscapeSqlText(dbo_Data.Rows[0]["CardNo"].ToString()) + "' and  punchdatetime between '" + windowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + OfficeTimeEnd.ToString("MMM dd yyyy HH:mm:ss") + "'  " + prevOutFilter + "   and MachineNo in(select  Distinct  MachineNo  from  mst_machineType1 where in_Out in('In') )");
+                        DataTable outMachinePunch = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime,  max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + EscapeSqlText(dbo_Data.Rows[0]["CardNo"].ToString()) + "' and punchdatetime between '" + windowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + OfficeTimeEnd.ToString("MMM dd yyyy HH:mm:ss") + "'  " + prevOutFilter + "  and MachineNo in (select  Distinct  MachineNo  from mst_machineType1 where in_Out in ('Out'))");
 
-                        if (dbt.Rows[0]["intime"] != DBNull.Value && dbt.Rows[0]["outtime"] != DBNull.Value)
+                        if (inOutPunch.Rows[0]["intime"] != DBNull.Value && inOutPunch.Rows[0]["outtime"] != DBNull.Value)
                         {
                             // When In machines give a time, their max is dropped, so an out can
                             // only come from Out machines.
-                            dbt.Rows[0]["outtime"] = DBNull.Value;
+                            inOutPunch.Rows[0]["outtime"] = DBNull.Value;
                         }
-                        if (dbtout1.Rows[0]["intime"] != DBNull.Value && dbtout1.Rows[0]["outtime"] != DBNull.Value && dbt.Rows[0]["intime"] != DBNull.Value && DateTime.Parse(dbt.Rows[0]["intime"].ToString()) >= DateTime.Parse(dbtout1.Rows[0]["outtime"].ToString()))
+                        if (outMachinePunch.Rows[0]["intime"] != DBNull.Value && outMachinePunch.Rows[0]["outtime"] != DBNull.Value && inOutPunch.Rows[0]["intime"] != DBNull.Value && DateTime.Parse(inOutPunch.Rows[0]["intime"].ToString()) >= DateTime.Parse(outMachinePunch.Rows[0]["outtime"].ToString()))
                         {
                             // An In-machine time that is not before the last Out-machine punch is
                             // cleared, so the out time is taken on its own.
-                            dbt.Rows[0]["intime"] = DBNull.Value;
+                            inOutPunch.Rows[0]["intime"] = DBNull.Value;
                         }
 
-                        if ((dbt.Rows[0]["intime"] != DBNull.Value && dbtout1.Rows[0]["outtime"] != DBNull.Value) && (DateTime.Parse(dbt.Rows[0]["intime"].ToString()) < DateTime.Parse(dbtout1.Rows[0]["outtime"].ToString())))
+                        if ((inOutPunch.Rows[0]["intime"] != DBNull.Value && outMachinePunch.Rows[0]["outtime"] != DBNull.Value) && (DateTime.Parse(inOutPunch.Rows[0]["intime"].ToString()) < DateTime.Parse(outMachinePunch.Rows[0]["outtime"].ToString())))
                         {
-                            dbt.Rows[0]["outtime"] = dbtout1.Rows[0]["outtime"];
+                            inOutPunch.Rows[0]["outtime"] = outMachinePunch.Rows[0]["outtime"];
                         }
 
-                        if ((dbt.Rows[0]["intime"] == DBNull.Value && dbtout1.Rows[0]["outtime"] != DBNull.Value))
+                        if ((inOutPunch.Rows[0]["intime"] == DBNull.Value && outMachinePunch.Rows[0]["outtime"] != DBNull.Value))
                         {
-                            dbt.Rows[0]["outtime"] = dbtout1.Rows[0]["outtime"];
+                            inOutPunch.Rows[0]["outtime"] = outMachinePunch.Rows[0]["outtime"];
                         }
                     }
                     else if (dbo_Data.Rows[0]["IsAutoShift"].ToString().Trim() == "True")
                     {
-                        dbt = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + EscapeSqlText(dbo_Data.Rows[0]["CardNo"].ToString()) + "' and  punchdatetime between '" + tt.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + OfficeTimeEnd.ToString("MMM dd yyyy HH:mm:ss") + "'  " + temp4);
+                        inOutPunch = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + EscapeSqlText(dbo_Data.Rows[0]["CardNo"].ToString()) + "' and  punchdatetime between '" + windowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + OfficeTimeEnd.ToString("MMM dd yyyy HH:mm:ss") + "'  " + prevOutFilter);
                     }
                     else
                     {
-                        dbt = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + EscapeSqlText(dbo_Data.Rows[0]["CardNo"].ToString()) + "' and punchdatetime between '" + tt.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + OfficeTimeEnd.ToString("MMM dd yyyy HH:mm:ss") + "'  " + temp4);
+                        inOutPunch = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + EscapeSqlText(dbo_Data.Rows[0]["CardNo"].ToString()) + "' and punchdatetime between '" + windowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + OfficeTimeEnd.ToString("MMM dd yyyy HH:mm:ss") + "'  " + prevOutFilter);
                     }
                     try
                     {
-                        string a1 = "NULL";
+                        string sqlNull = "NULL";
                         partrecord = "";
 
                         // All 16 punch slots are cleared before rewriting, so a day with fewer
                         // punches keeps no stale slots.
-                        Database.ExecuteText(con, "Update Tran_Attendance Set Punch1=" + a1 + ",Punch2=" + a1 + " ,Punch3=" + a1 + " ,Punch4=" + a1 + ",Punch5=" + a1 + " ,Punch6=" + a1 + ",Punch7=" + a1 + ",Punch8=" + a1 + "  ,Punch9=" + a1 + ",Punch10=" + a1 + " ,Punch11=" + a1 + " ,Punch12=" + a1 + " ,Punch13=" + a1 + ",Punch14=" + a1 + " ,Punch15=" + a1 + " ,Punch16=" + a1 + "        where RowId=" + dTable.Rows[j]["RowId"]);
-                        if (dbt.Rows[0]["intime"] != DBNull.Value)
+                        Database.ExecuteText(con, "Update Tran_Attendance Set Punch1=" + sqlNull + ",Punch2=" + sqlNull + " ,Punch3=" + sqlNull + " ,Punch4=" + sqlNull + ",Punch5=" + sqlNull + " ,Punch6=" + sqlNull + ",Punch7=" + sqlNull + ",Punch8=" + sqlNull + "  ,Punch9=" + sqlNull + ",Punch10=" + sqlNull + " ,Punch11=" + sqlNull + " ,Punch12=" + sqlNull + " ,Punch13=" + sqlNull + ",Punch14=" + sqlNull + " ,Punch15=" + sqlNull + " ,Punch16=" + sqlNull + "        where RowId=" + dTable.Rows[j]["RowId"]);
+                        if (inOutPunch.Rows[0]["intime"] != DBNull.Value)
                         {
-                            DataTable dtwk = Database.ExecuteTextDataTable(con, "select  Distinct   punchdatetime as   punchdatetime1   from Tran_MachineRawPunch where cardno ='" + EscapeSqlText(dbo_Data.Rows[0]["CardNo"].ToString()) + "' and punchdatetime between '" + tt.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + OfficeTimeEnd.ToString("MMM dd yyyy HH:mm:ss") + "'  " + temp4 + " order by  punchdatetime");
-                            string str = "";
+                            DataTable dtwk = Database.ExecuteTextDataTable(con, "select  Distinct   punchdatetime as   punchdatetime1   from Tran_MachineRawPunch where cardno ='" + EscapeSqlText(dbo_Data.Rows[0]["CardNo"].ToString()) + "' and punchdatetime between '" + windowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + OfficeTimeEnd.ToString("MMM dd yyyy HH:mm:ss") + "'  " + prevOutFilter + " order by  punchdatetime");
+                            string punchUpdateSql = "";
                             if (dtwk.Rows.Count > 0)
                             {
                                 // Collapses repeats. A punch within DuplidatePunchMin of the one
@@ -628,22 +628,22 @@ public static partial class Process_Data
                                 {
                                     try
                                     {
-                                        string minc = "";
+                                        string duplicateWindow = "";
                                         try
                                         {
-                                            minc = dbo_Data.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
+                                            duplicateWindow = dbo_Data.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
                                         }
                                         catch (Exception)
                                         {
-                                            minc = "00:01";
+                                            duplicateWindow = "00:01";
                                         }
-                                        TimeSpan Inoutmin2 = TimeSpan.Parse(DateTime.Parse(dtwk.Rows[i1]["punchdatetime1"].ToString()).ToString("HH:mm:ss"));
-                                        TimeSpan Inoutmin3 = TimeSpan.Parse(DateTime.Parse(dtwk.Rows[i1 + 1]["punchdatetime1"].ToString()).ToString("HH:mm:ss"));
-                                        TimeSpan mincheck = TimeSpan.Parse(minc);
-                                        int minc1 = mincheck.Hours * 60 + mincheck.Minutes;
-                                        int checkinmin = Inoutmin2.Hours * 60 + Inoutmin2.Minutes;
-                                        int minpun = Inoutmin3.Hours * 60 + Inoutmin3.Minutes;
-                                        if (((minpun - checkinmin) < (minc1)) && (minpun - checkinmin) > -1)
+                                        TimeSpan punchTime = TimeSpan.Parse(DateTime.Parse(dtwk.Rows[i1]["punchdatetime1"].ToString()).ToString("HH:mm:ss"));
+                                        TimeSpan nextPunchTime = TimeSpan.Parse(DateTime.Parse(dtwk.Rows[i1 + 1]["punchdatetime1"].ToString()).ToString("HH:mm:ss"));
+                                        TimeSpan mincheck = TimeSpan.Parse(duplicateWindow);
+                                        int windowMinutes = mincheck.Hours * 60 + mincheck.Minutes;
+                                        int checkinmin = punchTime.Hours * 60 + punchTime.Minutes;
+                                        int minpun = nextPunchTime.Hours * 60 + nextPunchTime.Minutes;
+                                        if (((minpun - checkinmin) < (windowMinutes)) && (minpun - checkinmin) > -1)
                                         {
                                             DataRow deleteitem = dtwk.Rows[i1 + 1];
                                             dtwk.Rows.Remove(deleteitem);
@@ -682,10 +682,10 @@ public static partial class Process_Data
                                     }
                                 }
                                 // Drops the trailing comma left by the loop.
-                                str = mvalue.Remove(mvalue.Length - 1, 1) + "  where RowId=" + dTable.Rows[j]["RowId"] + "  ";
-                                str = str + " ";
+                                punchUpdateSql = mvalue.Remove(mvalue.Length - 1, 1) + "  where RowId=" + dTable.Rows[j]["RowId"] + "  ";
+                                punchUpdateSql = punchUpdateSql + " ";
                             }
-                            Database.ExecuteText(con, str);
+                            Database.ExecuteText(con, punchUpdateSql);
                         }
                     }
                     catch (Exception)
@@ -693,63 +693,63 @@ public static partial class Process_Data
                     }
 
                     grup = "";
-                    if (dbt.Rows[0]["intime"] != DBNull.Value)
+                    if (inOutPunch.Rows[0]["intime"] != DBNull.Value)
                     {
-                        remarkcheck = dbt.Rows[0]["remark1"].ToString();
+                        remarkcheck = inOutPunch.Rows[0]["remark1"].ToString();
                         // A remark longer than 45 characters is cut to its first 40.
                         if (remarkcheck.Length > 45)
                         {
                             remarkcheck = remarkcheck.Substring(0, 40);
                         }
-                        nullIn1 = DateTime.Parse(dbt.Rows[0]["intime"].ToString()).ToString("yyyy-MM-dd HH:mm");
+                        in1 = DateTime.Parse(inOutPunch.Rows[0]["intime"].ToString()).ToString("yyyy-MM-dd HH:mm");
 
-                        if (LunchDeductAccordingtopunch && ((dbt.Rows[0]["outtime"].ToString() == "") && dbt.Rows[0]["intime"].ToString().Length > 10))
+                        if (LunchDeductAccordingtopunch && ((inOutPunch.Rows[0]["outtime"].ToString() == "") && inOutPunch.Rows[0]["intime"].ToString().Length > 10))
                         {
-                            dbt.Rows[0]["outtime"] = dbt.Rows[0]["intime"].ToString();
+                            inOutPunch.Rows[0]["outtime"] = inOutPunch.Rows[0]["intime"].ToString();
                         }
-                        if (DateTime.Parse(dbt.Rows[0]["intime"].ToString()) != DateTime.Parse(dbt.Rows[0]["outtime"].ToString()))
+                        if (DateTime.Parse(inOutPunch.Rows[0]["intime"].ToString()) != DateTime.Parse(inOutPunch.Rows[0]["outtime"].ToString()))
                         {
-                            nullOut1 = DateTime.Parse(dbt.Rows[0]["outtime"].ToString()).ToString("yyyy-MM-dd HH:mm");
+                            out1 = DateTime.Parse(inOutPunch.Rows[0]["outtime"].ToString()).ToString("yyyy-MM-dd HH:mm");
 
                             // Only the times of day are compared. An out that is earlier by the
                             // clock, as on a night shift, skips the duplicate test.
-                            TimeSpan a = TimeSpan.Parse(nullIn1.Substring(11, 5));
-                            TimeSpan b = TimeSpan.Parse(nullOut1.Substring(11, 5));
-                            if (!(b < a))
+                            TimeSpan inClock = TimeSpan.Parse(in1.Substring(11, 5));
+                            TimeSpan outClock = TimeSpan.Parse(out1.Substring(11, 5));
+                            if (!(outClock < inClock))
                             {
                                 TimeSpan dupmin = TimeSpan.Parse(dbo_Data.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":"));
-                                int dupmin2; int pp = (dupmin.Hours * 60 + dupmin.Minutes); dupmin2 = a.Hours * 60 + a.Minutes;
+                                int inMinutes; int duplicateMinutes = (dupmin.Hours * 60 + dupmin.Minutes); inMinutes = inClock.Hours * 60 + inClock.Minutes;
                                 // An in and an out within the duplicate window count as one punch.
                                 // With a window of 00:02, 09:00 and 09:01 give a missed out.
-                                if (((b.Hours * 60 + b.Minutes)) - dupmin2 <= pp)
+                                if (((outClock.Hours * 60 + outClock.Minutes)) - inMinutes <= duplicateMinutes)
                                 {
-                                    nullOut1 = "null";
-                                    pphhh = "Mis Punch";
+                                    out1 = "null";
+                                    dayRemark = "Mis Punch";
                                 }
                             }
                         }
                         else
-                        { nullOut1 = "null"; pphhh = "Mis Punch"; }
+                        { out1 = "null"; dayRemark = "Mis Punch"; }
                     }
                     // With the punch-based lunch setting, an out with no in is still kept, and the
                     // day is marked as a miss punch.
-                    if (LunchDeductAccordingtopunch && (dbt.Rows[0]["intime"] == DBNull.Value && dbt.Rows[0]["outtime"] != DBNull.Value))
+                    if (LunchDeductAccordingtopunch && (inOutPunch.Rows[0]["intime"] == DBNull.Value && inOutPunch.Rows[0]["outtime"] != DBNull.Value))
                     {
-                        remarkcheck = dbt.Rows[0]["remark1"].ToString();
+                        remarkcheck = inOutPunch.Rows[0]["remark1"].ToString();
                         if (remarkcheck.Length > 45)
                         {
                             remarkcheck = remarkcheck.Substring(0, 40);
                         }
-                        nullOut1 = DateTime.Parse(dbt.Rows[0]["outtime"].ToString()).ToString("yyyy-MM-dd HH:mm");
-                        nullIn1 = "null";
-                        pphhh = "Mis Punch";
+                        out1 = DateTime.Parse(inOutPunch.Rows[0]["outtime"].ToString()).ToString("yyyy-MM-dd HH:mm");
+                        in1 = "null";
+                        dayRemark = "Mis Punch";
                     }
                     // A single out always moves to Out2, the final out, because In2 is never
                     // filled here.
-                    if ((nullOut2 == "null" && nullOut1 != "null") && nullIn2 == "null")
+                    if ((out2 == "null" && out1 != "null") && in2 == "null")
                     {
-                        nullOut2 = nullOut1;
-                        nullOut1 = "null";
+                        out2 = out1;
+                        out1 = "null";
                     }
                     int wmin = 0;
                     string parent_shift = "";
@@ -757,18 +757,18 @@ public static partial class Process_Data
                     {
                         if (shiftkind.Trim() == "OFF")
                         {
-                            if (vdt.Rows.Count > 0)
+                            if (shiftTable.Rows.Count > 0)
                             {
-                                parent_shift = res[0]["WorkHrCalc"].ToString();
-                                string FID100 = res[0]["DuplidatePunchMin"].ToString();
+                                parent_shift = shiftRows[0]["WorkHrCalc"].ToString();
+                                string duplicatePunchMin = shiftRows[0]["DuplidatePunchMin"].ToString();
                             }
                         }
                         else
                         {
-                            if (vdt.Rows.Count > 0)
+                            if (shiftTable.Rows.Count > 0)
                             {
-                                parent_shift = res[0]["WorkHrCalc"].ToString();
-                                string FID100 = res[0]["DuplidatePunchMin"].ToString();
+                                parent_shift = shiftRows[0]["WorkHrCalc"].ToString();
+                                string duplicatePunchMin = shiftRows[0]["DuplidatePunchMin"].ToString();
                             }
                         }
                     }
@@ -776,18 +776,18 @@ public static partial class Process_Data
                     {
                         if (shiftkind.Trim() == "OFF")
                         {
-                            if (vdt.Rows.Count > 0)
+                            if (shiftTable.Rows.Count > 0)
                             {
-                                parent_shift = res[0]["WorkHrCalc"].ToString();
-                                string FID100 = res[0]["DuplidatePunchMin"].ToString();
+                                parent_shift = shiftRows[0]["WorkHrCalc"].ToString();
+                                string duplicatePunchMin = shiftRows[0]["DuplidatePunchMin"].ToString();
                             }
                         }
                         else
                         {
-                            if (vdt.Rows.Count > 0)
+                            if (shiftTable.Rows.Count > 0)
                             {
-                                parent_shift = res[0]["WorkHrCalc"].ToString();
-                                string FID100 = res[0]["DuplidatePunchMin"].ToString();
+                                parent_shift = shiftRows[0]["WorkHrCalc"].ToString();
+                                string duplicatePunchMin = shiftRows[0]["DuplidatePunchMin"].ToString();
                             }
                         }
                     }
@@ -796,23 +796,23 @@ public static partial class Process_Data
                     // always 0 here, so this reads the only employee row.
                     if (dbo_Data.Rows[i]["Requiredpunch"].ToString().Trim().Equals("0") || dbo_Data.Rows[i]["Requiredpunch"].ToString().Trim().Equals("1"))
                     {
-                        if (nullIn1 == "null")
+                        if (in1 == "null")
                         {
-                            nullIn1 = nullShiftStart;
-                            nullOut2 = nullOffice;
+                            in1 = shiftStartAt;
+                            out2 = shiftEndAt;
                         }
-                        if (nullIn1 != "null" && nullOut2 == "null")
+                        if (in1 != "null" && out2 == "null")
                         {
                             // A lone punch after the shift end is taken as the out, and the shift
                             // start is used as the in.
-                            if (DateTime.Parse(nullIn1) > DateTime.Parse(nullOffice))
+                            if (DateTime.Parse(in1) > DateTime.Parse(shiftEndAt))
                             {
-                                nullOut2 = nullIn1;
-                                nullIn1 = nullShiftStart;
+                                out2 = in1;
+                                in1 = shiftStartAt;
                             }
                             else
                             {
-                                nullOut2 = nullOffice;
+                                out2 = shiftEndAt;
                             }
                         }
                     }
@@ -824,38 +824,38 @@ public static partial class Process_Data
                         try
                         {
                             long punchMinutes = 0;
-                            DataTable dt5 = Database.ExecuteTextDataTable(con, "select Distinct left(convert(varchar,PunchDatetime,120),16) as  punchdatetime   from Tran_MachineRawPunch where cardno ='" + EscapeSqlText(dbo_Data.Rows[0]["CardNo"].ToString()) + "' and punchdatetime between '" + tt.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + OfficeTimeEnd.ToString("MMM dd yyyy HH:mm:ss") + "' Order by  punchdatetime ");
-                            if (dt5.Rows.Count > 0)
+                            DataTable windowPunches = Database.ExecuteTextDataTable(con, "select Distinct left(convert(varchar,PunchDatetime,120),16) as  punchdatetime   from Tran_MachineRawPunch where cardno ='" + EscapeSqlText(dbo_Data.Rows[0]["CardNo"].ToString()) + "' and punchdatetime between '" + windowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + OfficeTimeEnd.ToString("MMM dd yyyy HH:mm:ss") + "' Order by  punchdatetime ");
+                            if (windowPunches.Rows.Count > 0)
                             {
-                                if (dt5.Rows.Count >= 2)
+                                if (windowPunches.Rows.Count >= 2)
                                 {
-                                    for (int i1 = 0; i1 < dt5.Rows.Count - 1; i1++)
+                                    for (int i1 = 0; i1 < windowPunches.Rows.Count - 1; i1++)
                                     {
                                         try
                                         {
-                                            string minc = "";
+                                            string duplicateWindow = "";
                                             try
                                             {
-                                                minc = res[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
+                                                duplicateWindow = shiftRows[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
                                             }
                                             catch (Exception)
                                             {
                                                 Database.ExecuteText(con, "update Mst_Shift  set DuplidatePunchMin =0.02");
-                                                minc = "00:01";
-                                                res[0]["DuplidatePunchMin"] = "0.02";
+                                                duplicateWindow = "00:01";
+                                                shiftRows[0]["DuplidatePunchMin"] = "0.02";
                                             }
-                                            TimeSpan Inoutmin2 = TimeSpan.Parse(DateTime.Parse(dt5.Rows[i1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
-                                            TimeSpan Inoutmin3 = TimeSpan.Parse(DateTime.Parse(dt5.Rows[i1 + 1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
-                                            TimeSpan mincheck = TimeSpan.Parse(minc);
-                                            int minc1, checkinmin, minpun;
-                                            minc1 = mincheck.Hours * 60 + mincheck.Minutes;
-                                            checkinmin = Inoutmin2.Hours * 60 + Inoutmin2.Minutes;
-                                            minpun = Inoutmin3.Hours * 60 + Inoutmin3.Minutes;
-                                            if (((minpun - checkinmin) < (minc1)) && (minpun - checkinmin) > -1)
+                                            TimeSpan punchTime = TimeSpan.Parse(DateTime.Parse(windowPunches.Rows[i1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
+                                            TimeSpan nextPunchTime = TimeSpan.Parse(DateTime.Parse(windowPunches.Rows[i1 + 1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
+                                            TimeSpan mincheck = TimeSpan.Parse(duplicateWindow);
+                                            int windowMinutes, checkinmin, minpun;
+                                            windowMinutes = mincheck.Hours * 60 + mincheck.Minutes;
+                                            checkinmin = punchTime.Hours * 60 + punchTime.Minutes;
+                                            minpun = nextPunchTime.Hours * 60 + nextPunchTime.Minutes;
+                                            if (((minpun - checkinmin) < (windowMinutes)) && (minpun - checkinmin) > -1)
                                             {
-                                                DataRow deleteitem = dt5.Rows[i1 + 1];
-                                                dt5.Rows.Remove(deleteitem);
-                                                dt5.AcceptChanges();
+                                                DataRow deleteitem = windowPunches.Rows[i1 + 1];
+                                                windowPunches.Rows.Remove(deleteitem);
+                                                windowPunches.AcceptChanges();
                                                 i1--;
                                             }
                                         }
@@ -864,35 +864,35 @@ public static partial class Process_Data
                                         }
                                     }
 
-                                    for (int i1 = 0; i1 < dt5.Rows.Count - 1; i1 += 2)
+                                    for (int i1 = 0; i1 < windowPunches.Rows.Count - 1; i1 += 2)
                                     {
-                                        int minc1, checkinmin, minpun;
-                                        string minc = "";
+                                        int windowMinutes, checkinmin, minpun;
+                                        string duplicateWindow = "";
                                         try
                                         {
-                                            minc = res[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
+                                            duplicateWindow = shiftRows[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
                                         }
                                         catch (Exception)
                                         {
-                                            minc = "00:01";
+                                            duplicateWindow = "00:01";
                                         }
-                                        TimeSpan Inoutmin2 = TimeSpan.Parse(DateTime.Parse(dt5.Rows[i1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
-                                        TimeSpan Inoutmin3 = TimeSpan.Parse(DateTime.Parse(dt5.Rows[i1 + 1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
-                                        TimeSpan mincheck = TimeSpan.Parse(minc);
-                                        minc1 = mincheck.Hours * 60 + mincheck.Minutes;
-                                        checkinmin = Inoutmin2.Hours * 60 + Inoutmin2.Minutes;
-                                        minpun = Inoutmin3.Hours * 60 + Inoutmin3.Minutes;
+                                        TimeSpan punchTime = TimeSpan.Parse(DateTime.Parse(windowPunches.Rows[i1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
+                                        TimeSpan nextPunchTime = TimeSpan.Parse(DateTime.Parse(windowPunches.Rows[i1 + 1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
+                                        TimeSpan mincheck = TimeSpan.Parse(duplicateWindow);
+                                        windowMinutes = mincheck.Hours * 60 + mincheck.Minutes;
+                                        checkinmin = punchTime.Hours * 60 + punchTime.Minutes;
+                                        minpun = nextPunchTime.Hours * 60 + nextPunchTime.Minutes;
                                         // A pair closer together than the duplicate window still
                                         // adds its minutes, and the loop then skips one more
                                         // punch.
-                                        if (((minpun - checkinmin) < (minc1)) && (minpun - checkinmin) > 0)
+                                        if (((minpun - checkinmin) < (windowMinutes)) && (minpun - checkinmin) > 0)
                                         {
-                                            punchMinutes += DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(DateTime.Parse(dt5.Rows[i1]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), DateTime.Parse(DateTime.Parse(dt5.Rows[i1 + 1]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                                            punchMinutes += DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(DateTime.Parse(windowPunches.Rows[i1]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), DateTime.Parse(DateTime.Parse(windowPunches.Rows[i1 + 1]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                             i1 = i1 + 1;
                                         }
                                         else
                                         {
-                                            punchMinutes += DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(DateTime.Parse(dt5.Rows[i1]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), DateTime.Parse(DateTime.Parse(dt5.Rows[i1 + 1]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                                            punchMinutes += DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(DateTime.Parse(windowPunches.Rows[i1]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), DateTime.Parse(DateTime.Parse(windowPunches.Rows[i1 + 1]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                         }
                                     }
                                 }
@@ -907,11 +907,11 @@ public static partial class Process_Data
                     // WorkHrCalc 3: in to out, less lunch.
                     if (parent_shift == "3")
                     {
-                        if (nullOut2 != "null" && nullIn1 != "null")
+                        if (out2 != "null" && in1 != "null")
                         {
                             try
                             {
-                                WorkingHours = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(nullIn1), DateTime.Parse(nullOut2), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                                WorkingHours = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(in1), DateTime.Parse(out2), FirstDayOfWeek.System, FirstWeekOfYear.System);
                             }
                             catch (Exception)
                             {
@@ -922,27 +922,27 @@ public static partial class Process_Data
                         {
                             if (dbo_Data.Rows[0]["LunchDeductAccordingtopunch"].ToString() == "1")
                             {
-                                TimeSpan check1 = TimeSpan.Parse(LunchStart);
-                                TimeSpan check2 = TimeSpan.Parse(LunchEnd);
+                                TimeSpan lunchStartTime = TimeSpan.Parse(LunchStart);
+                                TimeSpan lunchEndTime = TimeSpan.Parse(LunchEnd);
                                 // Scheduled lunch from the HH:mm texts, e.g. 13:00 to 14:00 gives
                                 // 60.
-                                wmin = check2.Subtract(check1).Hours * 60 + check2.Subtract(check1).Minutes;
-                                int shiftmin7 = TimeSpan.Parse(Shiftin).Hours * 60 + TimeSpan.Parse(Shiftin).Minutes;
-                                int shiftmin10 = TimeSpan.Parse(Shiftupl).Hours * 60 + TimeSpan.Parse(Shiftupl).Minutes;
-                                DateTime taketime1 = DateTime.Parse(nullShiftStart);
+                                wmin = lunchEndTime.Subtract(lunchStartTime).Hours * 60 + lunchEndTime.Subtract(lunchStartTime).Minutes;
+                                int break2BeginMinutes = TimeSpan.Parse(Shiftin).Hours * 60 + TimeSpan.Parse(Shiftin).Minutes;
+                                int break2EndMinutes = TimeSpan.Parse(Shiftupl).Hours * 60 + TimeSpan.Parse(Shiftupl).Minutes;
+                                DateTime lunchTime = DateTime.Parse(shiftStartAt);
 
-                                taketime1 = DateTime.Parse(taketime1.ToString("yyyy-MM-dd") + " " + LunchStart);
+                                lunchTime = DateTime.Parse(lunchTime.ToString("yyyy-MM-dd") + " " + LunchStart);
 
-                                DateTime check8 = taketime1.AddMinutes(-shiftmin7);
+                                DateTime lunchWindowStart = lunchTime.AddMinutes(-break2BeginMinutes);
 
-                                taketime1 = DateTime.Parse(nullOffice);
+                                lunchTime = DateTime.Parse(shiftEndAt);
 
-                                taketime1 = DateTime.Parse(taketime1.ToString("yyyy-MM-dd") + " " + LunchEnd);
-                                DateTime check9;
-                                check9 = taketime1.AddMinutes(shiftmin10);
+                                lunchTime = DateTime.Parse(lunchTime.ToString("yyyy-MM-dd") + " " + LunchEnd);
+                                DateTime lunchWindowEnd;
+                                lunchWindowEnd = lunchTime.AddMinutes(break2EndMinutes);
                                 // The lunch punch window runs from lunch start minus the
                                 // Break2Begun minutes to lunch end plus the Break2End minutes.
-                                DataTable dbtLunch = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + EscapeSqlText(dbo_Data.Rows[0]["CardNo"].ToString()) + "' and  punchdatetime between '" + check8.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + check9.ToString("MMM dd yyyy HH:mm:ss") + "'   ");
+                                DataTable dbtLunch = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + EscapeSqlText(dbo_Data.Rows[0]["CardNo"].ToString()) + "' and  punchdatetime between '" + lunchWindowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + lunchWindowEnd.ToString("MMM dd yyyy HH:mm:ss") + "'   ");
                                 if (dbtLunch.Rows[0]["intime"] != DBNull.Value && DateTime.Parse(dbtLunch.Rows[0]["intime"].ToString()) != DateTime.Parse(dbtLunch.Rows[0]["outtime"].ToString()))
                                 {
                                     TimeSpan inlunch = TimeSpan.Parse(DateTime.Parse(dbtLunch.Rows[0]["intime"].ToString()).ToString("HH:mm"));
@@ -963,8 +963,8 @@ public static partial class Process_Data
                             }
                             else
                             {
-                                TimeSpan check1 = TimeSpan.Parse(LunchStart); TimeSpan check2 = TimeSpan.Parse(LunchEnd);
-                                wmin = check2.Subtract(check1).Hours * 60 + check2.Subtract(check1).Minutes;
+                                TimeSpan lunchStartTime = TimeSpan.Parse(LunchStart); TimeSpan lunchEndTime = TimeSpan.Parse(LunchEnd);
+                                wmin = lunchEndTime.Subtract(lunchStartTime).Hours * 60 + lunchEndTime.Subtract(lunchStartTime).Minutes;
                                 if (WorkingHours > wmin && wmin > 0)
                                 {
                                     WorkingHours -= wmin;
@@ -979,11 +979,11 @@ public static partial class Process_Data
                     // exceeds the scheduled one.
                     if (parent_shift == "2")
                     {
-                        if (nullOut2 != "null" && nullIn1 != "null")
+                        if (out2 != "null" && in1 != "null")
                         {
                             try
                             {
-                                WorkingHours = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(nullIn1), DateTime.Parse(nullOut2), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                                WorkingHours = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(in1), DateTime.Parse(out2), FirstDayOfWeek.System, FirstWeekOfYear.System);
                             }
                             catch (Exception)
                             {
@@ -994,23 +994,23 @@ public static partial class Process_Data
                         {
                             if (dbo_Data.Rows[0]["LunchDeduct_lunchbreakexceeds"].ToString() == "1")
                             {
-                                TimeSpan check1 = TimeSpan.Parse(LunchStart);
-                                TimeSpan check2 = TimeSpan.Parse(LunchEnd);
-                                wmin = check2.Subtract(check1).Hours * 60 + check2.Subtract(check1).Minutes;
-                                int shiftmin7 = TimeSpan.Parse(Shiftin).Hours * 60 + TimeSpan.Parse(Shiftin).Minutes;
-                                int shiftmin10 = TimeSpan.Parse(Shiftupl).Hours * 60 + TimeSpan.Parse(Shiftupl).Minutes;
-                                DateTime taketime1 = DateTime.Parse(nullShiftStart);
+                                TimeSpan lunchStartTime = TimeSpan.Parse(LunchStart);
+                                TimeSpan lunchEndTime = TimeSpan.Parse(LunchEnd);
+                                wmin = lunchEndTime.Subtract(lunchStartTime).Hours * 60 + lunchEndTime.Subtract(lunchStartTime).Minutes;
+                                int break2BeginMinutes = TimeSpan.Parse(Shiftin).Hours * 60 + TimeSpan.Parse(Shiftin).Minutes;
+                                int break2EndMinutes = TimeSpan.Parse(Shiftupl).Hours * 60 + TimeSpan.Parse(Shiftupl).Minutes;
+                                DateTime lunchTime = DateTime.Parse(shiftStartAt);
 
-                                taketime1 = DateTime.Parse(taketime1.ToString("yyyy-MM-dd") + " " + LunchStart);
+                                lunchTime = DateTime.Parse(lunchTime.ToString("yyyy-MM-dd") + " " + LunchStart);
 
-                                DateTime check8 = taketime1.AddMinutes(-shiftmin7);
+                                DateTime lunchWindowStart = lunchTime.AddMinutes(-break2BeginMinutes);
 
-                                taketime1 = DateTime.Parse(nullOffice);
+                                lunchTime = DateTime.Parse(shiftEndAt);
 
-                                taketime1 = DateTime.Parse(taketime1.ToString("yyyy-MM-dd") + " " + LunchEnd);
-                                DateTime check9;
-                                check9 = taketime1.AddMinutes(shiftmin10);
-                                DataTable dbtLunch = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + EscapeSqlText(dbo_Data.Rows[0]["CardNo"].ToString()) + "' and  punchdatetime between '" + check8.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + check9.ToString("MMM dd yyyy HH:mm:ss") + "'   ");
+                                lunchTime = DateTime.Parse(lunchTime.ToString("yyyy-MM-dd") + " " + LunchEnd);
+                                DateTime lunchWindowEnd;
+                                lunchWindowEnd = lunchTime.AddMinutes(break2EndMinutes);
+                                DataTable dbtLunch = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + EscapeSqlText(dbo_Data.Rows[0]["CardNo"].ToString()) + "' and  punchdatetime between '" + lunchWindowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + lunchWindowEnd.ToString("MMM dd yyyy HH:mm:ss") + "'   ");
                                 if (dbtLunch.Rows[0]["intime"] != DBNull.Value && DateTime.Parse(dbtLunch.Rows[0]["intime"].ToString()) != DateTime.Parse(dbtLunch.Rows[0]["outtime"].ToString()))
                                 {
                                     TimeSpan inlunch = TimeSpan.Parse(DateTime.Parse(dbtLunch.Rows[0]["intime"].ToString()).ToString("HH:mm"));
@@ -1037,16 +1037,16 @@ public static partial class Process_Data
                     {
                         Wo_Value = 1.0;
                         Status = "WO";
-                        if (nullIn1 != "null")
+                        if (in1 != "null")
                         {
                             Status = "POW";
-                            if (nullOut2 != "null")
+                            if (out2 != "null")
                             {
-                                WorkingHours = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(nullIn1), DateTime.Parse(nullOut2), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                                WorkingHours = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(in1), DateTime.Parse(out2), FirstDayOfWeek.System, FirstWeekOfYear.System);
 
-                                if (nullIn2 != "null")
+                                if (in2 != "null")
                                 {
-                                    TotLunchHour2 = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(nullOut1), DateTime.Parse(nullIn2), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                                    TotLunchHour2 = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(out1), DateTime.Parse(in2), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                     if (TotLunchHour2 < timeleaveneed)
                                     {
                                         TotLunchHour2 = timeleaveneed;
@@ -1056,40 +1056,40 @@ public static partial class Process_Data
                             }
                         }
                     }
-                    else if (!((nullIn1 == "null") && (nullOut2 == "null")))
+                    else if (!((in1 == "null") && (out2 == "null")))
                     {
-                        if ((nullIn1 != "null") && (nullOut2 == "null"))
+                        if ((in1 != "null") && (out2 == "null"))
                         {
                             Elyarrvl = 0;
                             Status = "P";
                             PresentValue = 1.0;
-                            long LateMin2 = 0;
+                            long minutesBeforeStart = 0;
                             if ((shiftkind != "IGN") || (shiftkind != "OFF"))
                             {
                                 // A positive difference means the in was before the shift start,
                                 // which is early arrival. A negative one beyond LateHour is late:
                                 // start 09:00, in 09:20, LateHour 00:10 gives 20 minutes late.
-                                LateMin2 = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(nullIn1), DateTime.Parse(nullShiftStart), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
-                                if (LateMin2 > 0)
+                                minutesBeforeStart = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(in1), DateTime.Parse(shiftStartAt), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
+                                if (minutesBeforeStart > 0)
                                 {
-                                    Elyarrvl = LateMin2;
+                                    Elyarrvl = minutesBeforeStart;
                                 }
-                                else if (Math.Abs(LateMin2) > CommonFunctions.GetTotMin(dbo_Data.Rows[0]["LateHour"].ToString()))
+                                else if (Math.Abs(minutesBeforeStart) > CommonFunctions.GetTotMin(dbo_Data.Rows[0]["LateHour"].ToString()))
                                 {
-                                    Lytarrvl = Math.Abs(LateMin2);
+                                    Lytarrvl = Math.Abs(minutesBeforeStart);
                                 }
                             }
                         }
-                        if ((nullOut2 != "null") && (nullIn1 != "null"))
+                        if ((out2 != "null") && (in1 != "null"))
                         {
-                            long LateMin2 = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(nullIn1), DateTime.Parse(nullShiftStart), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
-                            if (LateMin2 > 0)
+                            long minutesBeforeStart = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(in1), DateTime.Parse(shiftStartAt), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
+                            if (minutesBeforeStart > 0)
                             {
-                                Elyarrvl = LateMin2;
+                                Elyarrvl = minutesBeforeStart;
                             }
-                            if (nullIn2 != "null")
+                            if (in2 != "null")
                             {
-                                TotLunchHour2 = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(nullOut1), DateTime.Parse(nullIn2), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                                TotLunchHour2 = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(out1), DateTime.Parse(in2), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                 // A break shorter than the required minimum is charged at the
                                 // minimum.
                                 if (TotLunchHour2 < timeleaveneed)
@@ -1139,7 +1139,7 @@ public static partial class Process_Data
                             }
                             if (Status == "A")
                             {
-                                pphhh = "";
+                                dayRemark = "";
                             }
                         }
                         catch (Exception)
@@ -1147,34 +1147,34 @@ public static partial class Process_Data
                         }
                         // absentonsinglePunch decides a one-punch day: 1 gives absent, 2 gives
                         // half day, anything else gives present with remark MIS.
-                        if (nullIn1 != "null" && nullOut2 == "null" || nullIn1 == "null" && nullOut2 != "null")
+                        if (in1 != "null" && out2 == "null" || in1 == "null" && out2 != "null")
                         {
                             if (dbo_Data.Rows[0]["absentonsinglePunch"].ToString() == "1")
                             {
                                 PresentValue = 0;
                                 AbsentValue = 1;
                                 Status = "A";
-                                pphhh = "Due to Single Punch";
+                                dayRemark = "Due to Single Punch";
                             }
                             else if (dbo_Data.Rows[0]["absentonsinglePunch"].ToString() == "2")
                             {
                                 PresentValue = 0.5;
                                 AbsentValue = 0.5;
                                 Status = "P/2";
-                                pphhh = "Due to Single Punch";
+                                dayRemark = "Due to Single Punch";
                             }
                             else
                             {
                                 Elyarrvl = 0;
                                 Status = "P";
-                                pphhh = "MIS";
+                                dayRemark = "MIS";
                                 AbsentValue = 0;
                                 PresentValue = 1;
                             }
                             long singleLate = 0;
-                            if (shiftkind != "IGN" && nullIn1 != "null")
+                            if (shiftkind != "IGN" && in1 != "null")
                             {
-                                singleLate = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(nullIn1), DateTime.Parse(nullShiftStart), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
+                                singleLate = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(in1), DateTime.Parse(shiftStartAt), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
                                 if (singleLate > 0)
                                 {
                                     Elyarrvl = singleLate;
@@ -1187,11 +1187,11 @@ public static partial class Process_Data
                         }
                         else
                         {
-                            if (nullOut2 != "null" && nullIn1 != "null")
+                            if (out2 != "null" && in1 != "null")
                             {
-                                if (nullIn2 != "null")
+                                if (in2 != "null")
                                 {
-                                    TotLunchHour2 = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(nullOut1), DateTime.Parse(nullIn2), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                                    TotLunchHour2 = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(out1), DateTime.Parse(in2), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                     if (TotLunchHour2 < timeleaveneed)
                                     {
                                         TotLunchHour2 = timeleaveneed;
@@ -1202,14 +1202,14 @@ public static partial class Process_Data
                             // day's duration is met.
                             if (shiftkind != "IGN" && WorkingHours >= CommonFunctions.GetTotMin(dbo_Data.Rows[i]["PresentDuration"].ToString()))
                             {
-                                if ((nullIn2 != "null") && (nullOut1 != "null") && (LunchStart != "null")) // to Check the Lunch Including the break for OT & 1.5 OT taken
+                                if ((in2 != "null") && (out1 != "null") && (LunchStart != "null")) // to Check the Lunch Including the break for OT & 1.5 OT taken
                                 {
-                                    OtLunchDeducted = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(nullOut1), DateTime.Parse(LunchStart), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                                    OtLunchDeducted = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(out1), DateTime.Parse(LunchStart), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                     if (OtLunchDeducted > 0)
                                     {
                                         LunchEarly = OtLunchDeducted;
                                     }
-                                    OtLunchDeducted2 = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(LunchEnd), DateTime.Parse(nullIn2), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                                    OtLunchDeducted2 = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(LunchEnd), DateTime.Parse(in2), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                     if (OtLunchDeducted2 > 0)
                                     {
                                         LunchLate = OtLunchDeducted2;
@@ -1220,7 +1220,7 @@ public static partial class Process_Data
                                     }
                                 }
 
-                                LateDiff = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(nullIn1), DateTime.Parse(nullShiftStart), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                                LateDiff = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(in1), DateTime.Parse(shiftStartAt), FirstDayOfWeek.System, FirstWeekOfYear.System);
 
                                 if (LateDiff > 0)
                                 {
@@ -1231,7 +1231,7 @@ public static partial class Process_Data
                                     Lytarrvl = Math.Abs(LateDiff);
                                 }
                                 // Calculate Early for out
-                                EarlyDiff = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(nullOffice), DateTime.Parse(nullOut2), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                                EarlyDiff = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(shiftEndAt), DateTime.Parse(out2), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                 if (EarlyDiff < 0 && Math.Abs(EarlyDiff) > CommonFunctions.GetTotMin(dbo_Data.Rows[i]["EarlyHour"].ToString()))
                                 {
                                     Elydept = Math.Abs(EarlyDiff);
@@ -1244,7 +1244,7 @@ public static partial class Process_Data
                                     // 75. At rate 120 per hour the amount is 75 × 120 / 60 = 150.
                                     if (dbo_Data.Rows[i]["otFormula"].ToString().Trim().Equals("1"))
                                     {
-                                        OTmin = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(nullOffice), DateTime.Parse(nullOut2), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                                        OTmin = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(shiftEndAt), DateTime.Parse(out2), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                     }
                                     else if (dbo_Data.Rows[i]["otFormula"].ToString().Trim().Equals("2"))
                                     {
@@ -1252,7 +1252,7 @@ public static partial class Process_Data
                                     }
                                     else if (dbo_Data.Rows[i]["otFormula"].ToString().Trim().Equals("3"))
                                     {
-                                        OTmin = (Elyarrvl + (DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(nullOffice), DateTime.Parse(nullOut2), FirstDayOfWeek.System, FirstWeekOfYear.System))) - ExcessLunch;
+                                        OTmin = (Elyarrvl + (DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(shiftEndAt), DateTime.Parse(out2), FirstDayOfWeek.System, FirstWeekOfYear.System))) - ExcessLunch;
                                     }
                                     if (OTmin < 0)
                                     {
@@ -1264,64 +1264,64 @@ public static partial class Process_Data
                         }
                     }
 
-                    scriptt1 = "";
-                    scriptt2 = "";
-                    scriptt3 = "";
-                    scriptt4 = "";
+                    shiftStartSql = "";
+                    shiftEndSql = "";
+                    lunchStartSql = "";
+                    lunchEndSql = "";
                     try
                     {
                         if (shiftkind.Trim() != "OFF")
                         {
                             // Rebuilds yyyy-MM-dd HH:mm:ss text as MM/dd/yyyy HH:mm by position.
-                            scriptt1 = nullShiftStart.Substring(5, 2) + "/" + nullShiftStart.Substring(8, 2) + "/" + nullShiftStart.Substring(0, 4) + " " + nullShiftStart.Substring(11, 5);
-                            scriptt2 = nullOffice.Substring(5, 2) + "/" + nullOffice.Substring(8, 2) + "/" + nullOffice.Substring(0, 4) + " " + nullOffice.Substring(11, 5);
-                            scriptt3 = nullOffice.Substring(5, 2) + "/" + nullOffice.Substring(8, 2) + "/" + nullOffice.Substring(0, 4) + "  " + LunchStart;
-                            scriptt4 = nullOffice.Substring(5, 2) + "/" + nullOffice.Substring(8, 2) + "/" + nullOffice.Substring(0, 4) + "  " + LunchEnd;
+                            shiftStartSql = shiftStartAt.Substring(5, 2) + "/" + shiftStartAt.Substring(8, 2) + "/" + shiftStartAt.Substring(0, 4) + " " + shiftStartAt.Substring(11, 5);
+                            shiftEndSql = shiftEndAt.Substring(5, 2) + "/" + shiftEndAt.Substring(8, 2) + "/" + shiftEndAt.Substring(0, 4) + " " + shiftEndAt.Substring(11, 5);
+                            lunchStartSql = shiftEndAt.Substring(5, 2) + "/" + shiftEndAt.Substring(8, 2) + "/" + shiftEndAt.Substring(0, 4) + "  " + LunchStart;
+                            lunchEndSql = shiftEndAt.Substring(5, 2) + "/" + shiftEndAt.Substring(8, 2) + "/" + shiftEndAt.Substring(0, 4) + "  " + LunchEnd;
 
-                            scriptt1 = "'" + scriptt1 + "'";
-                            scriptt2 = "'" + scriptt2 + "'";
-                            scriptt3 = "'" + scriptt3 + "'";
-                            scriptt4 = "'" + scriptt4 + "'";
+                            shiftStartSql = "'" + shiftStartSql + "'";
+                            shiftEndSql = "'" + shiftEndSql + "'";
+                            lunchStartSql = "'" + lunchStartSql + "'";
+                            lunchEndSql = "'" + lunchEndSql + "'";
                         }
                         else
                         {
-                            scriptt1 = "null";
-                            scriptt2 = "null";
-                            scriptt3 = "null";
-                            scriptt4 = "null";
+                            shiftStartSql = "null";
+                            shiftEndSql = "null";
+                            lunchStartSql = "null";
+                            lunchEndSql = "null";
                         }
                     }
                     catch (Exception ex) { Zaltezo._7.ERPtable.insert_Error("Process_Data line NO-2266 ", ex.Message.ToString(), con); }
 
-                    FID1 = "";
-                    sa = "";
-                    if (nullIn1 != "null")
+                    inTimeSql = "";
+                    outTimeSql = "";
+                    if (in1 != "null")
                     {
-                        FID1 = nullIn1;
-                        FID1 = "'" + FID1 + "'";
+                        inTimeSql = in1;
+                        inTimeSql = "'" + inTimeSql + "'";
                     }
                     else
                     {
-                        FID1 = "null";
+                        inTimeSql = "null";
                     }
-                    if (nullOut2 != "null")
+                    if (out2 != "null")
                     {
-                        sa = nullOut2;
-                        sa = "'" + sa + "'";
+                        outTimeSql = out2;
+                        outTimeSql = "'" + outTimeSql + "'";
                     }
                     else
                     {
-                        sa = "null";
+                        outTimeSql = "null";
                     }
                     // Only a real time is longer than 5 characters, so this separates it from
                     // "null".
-                    if (nullOut1.Length > 5)
+                    if (out1.Length > 5)
                     {
-                        nullOut1 = "'" + nullOut1 + "'";
+                        out1 = "'" + out1 + "'";
                     }
                     else
                     {
-                        nullOut1 = "null";
+                        out1 = "null";
                     }
                     // A day with no present, leave, holiday or week-off value counts as absent.
                     if (LeaveValue == 0.0 && PresentValue == 0.0 && Holiday_Value == 0.0 && Wo_Value == 0.0)
@@ -1335,13 +1335,13 @@ public static partial class Process_Data
 
                     // From here the times carry SQL quotes, so the later substrings start one
                     // character later (1 and 12).
-                    if (nullShiftStart != "null")
+                    if (shiftStartAt != "null")
                     {
-                        nullShiftStart = "'" + nullShiftStart + "'";
+                        shiftStartAt = "'" + shiftStartAt + "'";
                     }
-                    if (nullOffice != "null")
+                    if (shiftEndAt != "null")
                     {
-                        nullOffice = "'" + nullOffice + "'";
+                        shiftEndAt = "'" + shiftEndAt + "'";
                     }
                     if (LunchStart != "null")
                     {
@@ -1351,26 +1351,26 @@ public static partial class Process_Data
                     {
                         LunchEnd = "'" + LunchEnd + "'";
                     }
-                    if (nullIn1 != "null")
+                    if (in1 != "null")
                     {
-                        nullIn1 = "'" + nullIn1 + "'";
+                        in1 = "'" + in1 + "'";
                     }
-                    if (nullIn2 != "null")
+                    if (in2 != "null")
                     {
-                        nullIn2 = "'" + nullIn2 + "'";
+                        in2 = "'" + in2 + "'";
                     }
-                    if (nullOut2 != "null")
+                    if (out2 != "null")
                     {
-                        nullOut2 = "'" + nullOut2 + "'";
+                        out2 = "'" + out2 + "'";
                     }
-                    if (nullIn1 != "null" && pphhh.Trim() != "Due to Single Punch")
+                    if (in1 != "null" && dayRemark.Trim() != "Due to Single Punch")
                     {
                         try
                         {
-                            string shiftStartText = nullShiftStart.Substring(1, nullShiftStart.Length - 2);
-                            string shiftStartTime = nullShiftStart.Substring(12, 5);
-                            string inTime = nullIn1.Substring(12, 5);
-                            string inText = nullIn1.Substring(1, nullIn1.Length - 2);
+                            string shiftStartText = shiftStartAt.Substring(1, shiftStartAt.Length - 2);
+                            string shiftStartTime = shiftStartAt.Substring(12, 5);
+                            string inTime = in1.Substring(12, 5);
+                            string inText = in1.Substring(1, in1.Length - 2);
                             string lateHourText = dbo_Data.Rows[0]["LateHour"].ToString().Replace(".", ":");
                             string earlyHourText = dbo_Data.Rows[0]["EarlyHour"].ToString().Replace(".", ":");
                             // The whole LateHour in minutes is used. Only a LateHour of 00:00
@@ -1439,13 +1439,13 @@ public static partial class Process_Data
                             OTmin = WorkingHours;
                             OstayMin = WorkingHours;
                             Status = "WO";
-                            pphhh = "Week OFF";
+                            dayRemark = "Week OFF";
                         }
                         if (woActiveLate == 1)
                         {
                             AbsentValue = 1;
                         }
-                        if (nullIn1 != "null")
+                        if (in1 != "null")
                         {
                             Status = "POW";
                         }
@@ -1503,25 +1503,25 @@ public static partial class Process_Data
                         Holiday_Value = 1;
                         AbsentValue = 0;
                         Status = "HLD";
-                        pphhh = "Holiday";
-                        if (nullIn1 != "null")
+                        dayRemark = "Holiday";
+                        if (in1 != "null")
                         {
                             Holiday_Value = 1;
                             PresentValue = 0;
                             Status = "POH";
-                            pphhh = "POH";
-                            if (nullOut2 != "null")
+                            dayRemark = "POH";
+                            if (out2 != "null")
                             {
                                 try
                                 {
-                                    WorkingHours = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(nullIn1), DateTime.Parse(nullOut2), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                                    WorkingHours = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(in1), DateTime.Parse(out2), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                 }
                                 catch (Exception)
                                 {
                                 }
-                                if (nullIn2 != "null")
+                                if (in2 != "null")
                                 {
-                                    TotLunchHour2 = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(nullOut1), DateTime.Parse(nullIn2), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                                    TotLunchHour2 = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(out1), DateTime.Parse(in2), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                     WorkingHours -= TotLunchHour2;
                                     if (dbo_Data.Rows[i]["OverStay"].ToString().Trim().ToUpper().Equals("TRUE"))
                                     {
@@ -1588,7 +1588,7 @@ public static partial class Process_Data
                             LeaveValue = 1;
                             AbsentValue = 0;
                             PresentValue = 0;
-                            pphhh = leaveTable.Rows[0]["LTypeCode"].ToString();
+                            dayRemark = leaveTable.Rows[0]["LTypeCode"].ToString();
                             Status = leaveTable.Rows[0]["LTypeCode"].ToString();
                             leavecd = leaveTable.Rows[0]["LTypeCode"].ToString();
                             try
@@ -1602,11 +1602,11 @@ public static partial class Process_Data
                         if (leaveTable.Rows[0]["Dur2"].ToString().Trim() == "Half Day")
                         {
                             LeaveValue = 0.5;
-                            if (nullIn1 == "null")
+                            if (in1 == "null")
                             {
                                 AbsentValue = 0.5;
                                 PresentValue = 0;
-                                pphhh = "A-" + leaveTable.Rows[0]["LTypeCode"].ToString();
+                                dayRemark = "A-" + leaveTable.Rows[0]["LTypeCode"].ToString();
                                 Status = "A-" + leaveTable.Rows[0]["LTypeCode"].ToString();
                                 leaveStatus = Status;
                                 leavecd = leaveTable.Rows[0]["LTypeCode"].ToString();
@@ -1615,7 +1615,7 @@ public static partial class Process_Data
                             {
                                 AbsentValue = 0;
                                 PresentValue = 0.5;
-                                pphhh = "P/2-" + leaveTable.Rows[0]["LTypeCode"].ToString();
+                                dayRemark = "P/2-" + leaveTable.Rows[0]["LTypeCode"].ToString();
                                 Status = "P/2-" + leaveTable.Rows[0]["LTypeCode"].ToString();
                                 leaveStatus = Status;
                                 leavecd = leaveTable.Rows[0]["LTypeCode"].ToString();
@@ -1630,12 +1630,12 @@ public static partial class Process_Data
                         }
                         if (leaveTable.Rows[0]["Dur1"].ToString().Trim() == "Quarter")
                         {
-                            if (nullIn1 == "null")
+                            if (in1 == "null")
                             {
                                 LeaveValue = 0.25;
                                 AbsentValue = 0.75;
                                 PresentValue = 0;
-                                pphhh = "A-" + leaveTable.Rows[0]["LTypeCode"].ToString();
+                                dayRemark = "A-" + leaveTable.Rows[0]["LTypeCode"].ToString();
                                 Status = "A-" + leaveTable.Rows[0]["LTypeCode"].ToString();
                                 leaveStatus = Status;
                                 leavecd = leaveTable.Rows[0]["LTypeCode"].ToString();
@@ -1645,7 +1645,7 @@ public static partial class Process_Data
                                 LeaveValue = 0.25;
                                 AbsentValue = 0;
                                 PresentValue = 0.75;
-                                pphhh = "P-" + leaveTable.Rows[0]["LTypeCode"].ToString();
+                                dayRemark = "P-" + leaveTable.Rows[0]["LTypeCode"].ToString();
                                 Status = "P-" + leaveTable.Rows[0]["LTypeCode"].ToString();
                                 leaveStatus = Status;
                                 leavecd = leaveTable.Rows[0]["LTypeCode"].ToString();
@@ -1673,16 +1673,16 @@ public static partial class Process_Data
                             {
                                 timeaskvalue = 0;
                             }
-                            if (nullIn1 == "null")
+                            if (in1 == "null")
                             {
-                                pphhh = "A-" + leaveTable.Rows[0]["LTypeCode"].ToString();
+                                dayRemark = "A-" + leaveTable.Rows[0]["LTypeCode"].ToString();
                                 Status = "A-" + leaveTable.Rows[0]["LTypeCode"].ToString();
                                 leaveStatus = Status;
                                 leavecd = leaveTable.Rows[0]["LTypeCode"].ToString();
                             }
                             else
                             {
-                                pphhh = "P-" + leaveTable.Rows[0]["LTypeCode"].ToString();
+                                dayRemark = "P-" + leaveTable.Rows[0]["LTypeCode"].ToString();
                                 Status = "P-" + leaveTable.Rows[0]["LTypeCode"].ToString();
                                 leaveStatus = Status;
                                 leavecd = leaveTable.Rows[0]["LTypeCode"].ToString();
@@ -1703,7 +1703,7 @@ public static partial class Process_Data
                             LeaveValue = 0;
                             Status = leaveTable.Rows[0]["LTypeCode"].ToString();
                             leavecd = leaveTable.Rows[0]["LTypeCode"].ToString();
-                            pphhh = leaveTable.Rows[0]["LTypeCode"].ToString();
+                            dayRemark = leaveTable.Rows[0]["LTypeCode"].ToString();
                         }
                     }
                     if (shiftkind.Trim() == "OFF")
@@ -1719,7 +1719,7 @@ public static partial class Process_Data
                         {
                             if (decimal.Parse(presentTotal.Rows[0]["total"].ToString()) >= minPresentForWo)
                             {
-                                pphhh = "";
+                                dayRemark = "";
                                 AbsentValue = 0;
                                 PresentValue = 0;
                                 if (leaveOnWo == 0)
@@ -1727,14 +1727,14 @@ public static partial class Process_Data
                                     Wo_Value = 1;
                                     Status = "WO";
                                 }
-                                if (nullIn1 != "null")
+                                if (in1 != "null")
                                 {
                                     Status = "POW";
                                 }
                             }
                             else if (leaveOnWo == 0)
                             {
-                                pphhh = "Due to Max Absent in this Week";
+                                dayRemark = "Due to Max Absent in this Week";
                                 AbsentValue = 1;
                                 PresentValue = 0;
                                 Wo_Value = 0;
@@ -1789,7 +1789,7 @@ public static partial class Process_Data
                                 {
                                     if (punchCount.Rows[0]["empid"].ToString().Trim() == "0")
                                     {
-                                        pphhh = "Due to Absent Before and after WO";
+                                        dayRemark = "Due to Absent Before and after WO";
                                         AbsentValue = 1;
                                         PresentValue = 0;
                                         Wo_Value = 0;
@@ -1797,7 +1797,7 @@ public static partial class Process_Data
                                     }
                                     else
                                     {
-                                        pphhh = "";
+                                        dayRemark = "";
                                         AbsentValue = 0;
                                         PresentValue = 0;
                                         Wo_Value = 1;
@@ -1810,7 +1810,7 @@ public static partial class Process_Data
                                 }
                                 else
                                 {
-                                    pphhh = "Due to Absent Before and after WO";
+                                    dayRemark = "Due to Absent Before and after WO";
                                     AbsentValue = 1;
                                     PresentValue = 0;
                                     Wo_Value = 0;
@@ -1820,7 +1820,7 @@ public static partial class Process_Data
                         }
                         try
                         {
-                            if (res[0]["SalCalMode"].ToString() == "True")
+                            if (shiftRows[0]["SalCalMode"].ToString() == "True")
                             {
                                 if (shiftkind == "HLD" && Holiday_Value == 1)
                                 {
@@ -1863,7 +1863,7 @@ public static partial class Process_Data
                                     {
                                         if (punchCount.Rows[0]["empid"].ToString().Trim() == "0")
                                         {
-                                            pphhh = "Due to Absent Before and after Holiday";
+                                            dayRemark = "Due to Absent Before and after Holiday";
                                             AbsentValue = 1;
                                             Holiday_Value = 0;
                                             PresentValue = 0;
@@ -1871,7 +1871,7 @@ public static partial class Process_Data
                                         }
                                         else
                                         {
-                                            pphhh = "";
+                                            dayRemark = "";
                                             AbsentValue = 0;
                                             PresentValue = 0;
                                             Holiday_Value = 1;
@@ -1884,7 +1884,7 @@ public static partial class Process_Data
                                     }
                                     else
                                     {
-                                        pphhh = "Due to Absent Before and after Holiday";
+                                        dayRemark = "Due to Absent Before and after Holiday";
                                         AbsentValue = 0;
                                         PresentValue = 0;
                                         Holiday_Value = 0;
@@ -1927,7 +1927,7 @@ public static partial class Process_Data
                         {
                             if (punchCount.Rows[0]["empid"].ToString().Trim() == "0")
                             {
-                                pphhh = "Due to Absent Before and after Holiday";
+                                dayRemark = "Due to Absent Before and after Holiday";
                                 AbsentValue = 1;
                                 PresentValue = 0;
                                 Holiday_Value = 0;
@@ -1935,7 +1935,7 @@ public static partial class Process_Data
                             }
                             else
                             {
-                                pphhh = "";
+                                dayRemark = "";
                                 AbsentValue = 0;
                                 PresentValue = 0;
                                 Status = "HLD";
@@ -1948,7 +1948,7 @@ public static partial class Process_Data
                         }
                         else
                         {
-                            pphhh = "Due to Absent Before and after Holiday";
+                            dayRemark = "Due to Absent Before and after Holiday";
                             PresentValue = 0;
                             AbsentValue = 1;
                             Holiday_Value = 0;
@@ -1995,7 +1995,7 @@ public static partial class Process_Data
                                     {
                                         try
                                         {
-                                            if (nullIn1 != "null")
+                                            if (in1 != "null")
                                             {
                                                 // The late notice goes out once per row. latesms1
                                                 // stays 0 until it has been sent.
@@ -2027,8 +2027,8 @@ public static partial class Process_Data
                                                     {
                                                         message = message.Replace("Name#", " " + dbo_Data.Rows[i]["Empname"].ToString());
                                                     }
-                                                    message = message.Replace("Date#", " " + nullIn1.Substring(1, 10));
-                                                    message = message.Replace("Time#", " " + nullIn1.Substring(12, 5));
+                                                    message = message.Replace("Date#", " " + in1.Substring(1, 10));
+                                                    message = message.Replace("Time#", " " + in1.Substring(12, 5));
                                                     smsUrl = smsUrl.Replace("MSG", message);
                                                     smsUrl = smsUrl.Replace("MNO", dbo_Data.Rows[i]["PhoneNo"].ToString());
                                                     string imagePath = "";
@@ -2107,8 +2107,8 @@ public static partial class Process_Data
                                                     else if (smsApi.Rows[0]["Active"].ToString().Trim() == "3")
                                                     {
                                                         message = message.Replace("Name#", " " + dbo_Data.Rows[0]["Empname"].ToString());
-                                                        message = message.Replace("Date#", " " + nullIn1.Substring(1, 10));
-                                                        message = message.Replace("Time#", " " + nullIn1.Substring(12, 5));
+                                                        message = message.Replace("Date#", " " + in1.Substring(1, 10));
+                                                        message = message.Replace("Time#", " " + in1.Substring(12, 5));
                                                         if (dbo_Data.Rows[0]["adminnotification"].ToString() == "1")
                                                         {
                                                             if (dbo_Data.Rows[0]["type"].ToString() == "1")
@@ -2177,8 +2177,8 @@ public static partial class Process_Data
                                                     {
                                                         message = message.Replace("Name#", " " + dbo_Data.Rows[0]["Empname"].ToString());
                                                     }
-                                                    message = message.Replace("Date#", " " + nullIn1.Substring(1, 10));
-                                                    message = message.Replace("Time#", " " + nullIn1.Substring(12, 5));
+                                                    message = message.Replace("Date#", " " + in1.Substring(1, 10));
+                                                    message = message.Replace("Time#", " " + in1.Substring(12, 5));
                                                     smsUrl = smsUrl.Replace("MSG", message);
                                                     smsUrl = smsUrl.Replace("MNO", dbo_Data.Rows[0]["PhoneNo"].ToString());
                                                     try
@@ -2258,8 +2258,8 @@ public static partial class Process_Data
                                                     else if (smsApi.Rows[0]["Active"].ToString().Trim() == "3")
                                                     {
                                                         message = message.Replace("Name#", " " + dbo_Data.Rows[0]["Empname"].ToString());
-                                                        message = message.Replace("Date#", " " + nullIn1.Substring(1, 10));
-                                                        message = message.Replace("Time#", " " + nullIn1.Substring(12, 5));
+                                                        message = message.Replace("Date#", " " + in1.Substring(1, 10));
+                                                        message = message.Replace("Time#", " " + in1.Substring(12, 5));
                                                         if (dbo_Data.Rows[0]["adminnotification"].ToString() == "1")
                                                         {
                                                             if (dbo_Data.Rows[0]["type"].ToString() == "1")
@@ -2305,7 +2305,7 @@ public static partial class Process_Data
                                         string photoPath = "";
                                         try
                                         {
-                                            if (nullOut2 != "null")
+                                            if (out2 != "null")
                                             {
                                                 string smsUrl = "";
                                                 string message = "";
@@ -2343,8 +2343,8 @@ public static partial class Process_Data
                                                                 {
                                                                     message = message.Replace("Name#", " " + dbo_Data.Rows[0]["Empname"].ToString());
                                                                 }
-                                                                message = message.Replace("Date#", " " + nullOut2.Substring(1, 10));
-                                                                message = message.Replace("Time#", " " + nullOut2.Substring(12, 5));
+                                                                message = message.Replace("Date#", " " + out2.Substring(1, 10));
+                                                                message = message.Replace("Time#", " " + out2.Substring(12, 5));
                                                                 try
                                                                 {
                                                                     if (smsUrl.Contains("Image#"))
@@ -2384,8 +2384,8 @@ public static partial class Process_Data
                                                                 {
                                                                     message = message.Replace("Name#", " " + dbo_Data.Rows[0]["Empname"].ToString());
                                                                 }
-                                                                message = message.Replace("Date#", " " + nullOut2.Substring(1, 10));
-                                                                message = message.Replace("Time#", " " + nullOut2.Substring(12, 5));
+                                                                message = message.Replace("Date#", " " + out2.Substring(1, 10));
+                                                                message = message.Replace("Time#", " " + out2.Substring(12, 5));
                                                                 try
                                                                 {
                                                                     if (smsUrl.Contains("Image#"))
@@ -2441,8 +2441,8 @@ public static partial class Process_Data
                                                         catch (Exception)
                                                         {
                                                         }
-                                                        message = message.Replace("Date#", " " + nullOut2.Substring(1, 10));
-                                                        message = message.Replace("Time#", " " + nullOut2.Substring(12, 5));
+                                                        message = message.Replace("Date#", " " + out2.Substring(1, 10));
+                                                        message = message.Replace("Time#", " " + out2.Substring(12, 5));
                                                     }
                                                     smsUrl = smsUrl.Replace("MSG", message);
                                                     smsUrl = smsUrl.Replace("MNO", dbo_Data.Rows[i]["PhoneNo"].ToString());
@@ -2485,8 +2485,8 @@ public static partial class Process_Data
                                                     {
                                                         FillPunc = 1;
                                                         message = message.Replace("Name#", " " + dbo_Data.Rows[i]["Empname"].ToString());
-                                                        message = message.Replace("Date#", " " + nullOut2.Substring(1, 10));
-                                                        message = message.Replace("Time#", " " + nullOut2.Substring(12, 5));
+                                                        message = message.Replace("Date#", " " + out2.Substring(1, 10));
+                                                        message = message.Replace("Time#", " " + out2.Substring(12, 5));
                                                         if (dbo_Data.Rows[i]["adminnotification"].ToString() == "1")
                                                         {
                                                             if (dbo_Data.Rows[i]["type"].ToString() == "1")
@@ -2591,7 +2591,7 @@ public static partial class Process_Data
                         }
                         if (activeLate == 1 && Wo_Value == 1)
                         {
-                            if (Lytarrvl > 0 && pphhh != "Due to Single Punch" && Wo_Value > 0 && WorkingHours > 0 && dbo_Data.Rows.Count > 0 && lateFlag == 1)
+                            if (Lytarrvl > 0 && dayRemark != "Due to Single Punch" && Wo_Value > 0 && WorkingHours > 0 && dbo_Data.Rows.Count > 0 && lateFlag == 1)
                             {
                                 try
                                 {
@@ -2626,11 +2626,11 @@ public static partial class Process_Data
                                         {
                                             Status = "WP-LT";
                                         }
-                                        pphhh = "Due to late Arrival";
+                                        dayRemark = "Due to late Arrival";
                                     }
                                     // The tiers are checked in order. The highest limit exceeded
                                     // is the one that stays.
-                                    if (Lytarrvl > lateLimit2 && lateLimit2 > 0 && latePresent == 1 && pphhh != "Due to Single Punch" && int.Parse(dbo_Data.Rows[0]["cboLateded2"].ToString().Trim()) > 0 && !ishlocc)
+                                    if (Lytarrvl > lateLimit2 && lateLimit2 > 0 && latePresent == 1 && dayRemark != "Due to Single Punch" && int.Parse(dbo_Data.Rows[0]["cboLateded2"].ToString().Trim()) > 0 && !ishlocc)
                                     {
                                         int deduction = 100;
                                         deduction -= int.Parse(dbo_Data.Rows[0]["cboLateded2"].ToString().Trim());
@@ -2649,9 +2649,9 @@ public static partial class Process_Data
                                         {
                                             Status = "WP-LT";
                                         }
-                                        pphhh = "Due to late Arrival";
+                                        dayRemark = "Due to late Arrival";
                                     }
-                                    if (Lytarrvl > lateLimit3 && lateLimit3 > 0 && latePresent == 1 && pphhh != "Due to Single Punch" && int.Parse(dbo_Data.Rows[0]["cboLateded3"].ToString().Trim()) > 0 && !ishlocc)
+                                    if (Lytarrvl > lateLimit3 && lateLimit3 > 0 && latePresent == 1 && dayRemark != "Due to Single Punch" && int.Parse(dbo_Data.Rows[0]["cboLateded3"].ToString().Trim()) > 0 && !ishlocc)
                                     {
                                         int deduction = 100;
                                         deduction -= int.Parse(dbo_Data.Rows[0]["cboLateded3"].ToString().Trim());
@@ -2670,9 +2670,9 @@ public static partial class Process_Data
                                         {
                                             Status = "WP-LT";
                                         }
-                                        pphhh = "Due to late Arrival";
+                                        dayRemark = "Due to late Arrival";
                                     }
-                                    if (Lytarrvl > lateLimit4 && lateLimit4 > 0 && latePresent == 1 && pphhh != "Due to Single Punch" && int.Parse(dbo_Data.Rows[0]["cboLateded4"].ToString().Trim()) > 0 && shiftkind != "OFF" && !ishlocc)
+                                    if (Lytarrvl > lateLimit4 && lateLimit4 > 0 && latePresent == 1 && dayRemark != "Due to Single Punch" && int.Parse(dbo_Data.Rows[0]["cboLateded4"].ToString().Trim()) > 0 && shiftkind != "OFF" && !ishlocc)
                                     {
                                         int deduction = 100;
                                         deduction -= int.Parse(dbo_Data.Rows[0]["cboLateded4"].ToString().Trim());
@@ -2691,7 +2691,7 @@ public static partial class Process_Data
                                         {
                                             Status = "WP-LT";
                                         }
-                                        pphhh = "Due to late Arrival";
+                                        dayRemark = "Due to late Arrival";
                                     }
                                 }
                                 catch (Exception)
@@ -2700,7 +2700,7 @@ public static partial class Process_Data
                                 lateValue = PresentValue;
                             }
                         }
-                        else if (Lytarrvl > 0 && pphhh != "Due to Single Punch" && PresentValue > 0 && dbo_Data.Rows.Count > 0 && lateFlag == 1)
+                        else if (Lytarrvl > 0 && dayRemark != "Due to Single Punch" && PresentValue > 0 && dbo_Data.Rows.Count > 0 && lateFlag == 1)
                         {
                             try
                             {
@@ -2733,9 +2733,9 @@ public static partial class Process_Data
                                     {
                                         Status = "A-LT";
                                     }
-                                    pphhh = "Due to late Arrival";
+                                    dayRemark = "Due to late Arrival";
                                 }
-                                if (Lytarrvl > lateLimit2 && lateLimit2 > 0 && latePresent == 1 && pphhh != "Due to Single Punch" && int.Parse(dbo_Data.Rows[0]["cboLateded2"].ToString().Trim()) > 0 && !ishlocc)
+                                if (Lytarrvl > lateLimit2 && lateLimit2 > 0 && latePresent == 1 && dayRemark != "Due to Single Punch" && int.Parse(dbo_Data.Rows[0]["cboLateded2"].ToString().Trim()) > 0 && !ishlocc)
                                 {
                                     int deduction = 100;
                                     deduction -= int.Parse(dbo_Data.Rows[0]["cboLateded2"].ToString().Trim());
@@ -2754,9 +2754,9 @@ public static partial class Process_Data
                                     {
                                         Status = "A-LT";
                                     }
-                                    pphhh = "Due to late Arrival";
+                                    dayRemark = "Due to late Arrival";
                                 }
-                                if (Lytarrvl > lateLimit3 && lateLimit3 > 0 && latePresent == 1 && pphhh != "Due to Single Punch" && int.Parse(dbo_Data.Rows[0]["cboLateded3"].ToString().Trim()) > 0 && !ishlocc)
+                                if (Lytarrvl > lateLimit3 && lateLimit3 > 0 && latePresent == 1 && dayRemark != "Due to Single Punch" && int.Parse(dbo_Data.Rows[0]["cboLateded3"].ToString().Trim()) > 0 && !ishlocc)
                                 {
                                     int deduction = 100;
                                     deduction -= int.Parse(dbo_Data.Rows[0]["cboLateded3"].ToString().Trim());
@@ -2775,9 +2775,9 @@ public static partial class Process_Data
                                     {
                                         Status = "A-LT";
                                     }
-                                    pphhh = "Due to late Arrival";
+                                    dayRemark = "Due to late Arrival";
                                 }
-                                if (Lytarrvl > lateLimit4 && lateLimit4 > 0 && latePresent == 1 && pphhh != "Due to Single Punch" && int.Parse(dbo_Data.Rows[0]["cboLateded4"].ToString().Trim()) > 0 && shiftkind != "OFF" && !ishlocc)
+                                if (Lytarrvl > lateLimit4 && lateLimit4 > 0 && latePresent == 1 && dayRemark != "Due to Single Punch" && int.Parse(dbo_Data.Rows[0]["cboLateded4"].ToString().Trim()) > 0 && shiftkind != "OFF" && !ishlocc)
                                 {
                                     int deduction = 100;
                                     deduction -= int.Parse(dbo_Data.Rows[0]["cboLateded4"].ToString().Trim());
@@ -2796,7 +2796,7 @@ public static partial class Process_Data
                                     {
                                         Status = "A-LT";
                                     }
-                                    pphhh = "Due to late Arrival";
+                                    dayRemark = "Due to late Arrival";
                                 }
                             }
                             catch (Exception)
@@ -2804,7 +2804,7 @@ public static partial class Process_Data
                             }
                             lateValue = PresentValue;
                         }
-                        if (Elydept > 0 && pphhh != "Due to Single Punch" && PresentValue > 0 && dbo_Data.Rows.Count > 0 && earlyPresent == 1)
+                        if (Elydept > 0 && dayRemark != "Due to Single Punch" && PresentValue > 0 && dbo_Data.Rows.Count > 0 && earlyPresent == 1)
                         {
                             try
                             {
@@ -2836,7 +2836,7 @@ public static partial class Process_Data
                                     {
                                         Status = "A-EG";
                                     }
-                                    pphhh = "Due to Early Going";
+                                    dayRemark = "Due to Early Going";
                                 }
                                 if (Elydept > earlyLimit2 && earlyLimit2 > 0 && earlyPresent == 1 && int.Parse(dbo_Data.Rows[0]["cboEarlyded2"].ToString().Trim()) > 0 && !ishlocc)
                                 {
@@ -2858,7 +2858,7 @@ public static partial class Process_Data
                                     {
                                         Status = "A-EG";
                                     }
-                                    pphhh = "Due to Early Going";
+                                    dayRemark = "Due to Early Going";
                                 }
                                 if (Elydept > earlyLimit3 && earlyLimit3 > 0 && earlyPresent == 1 && int.Parse(dbo_Data.Rows[0]["cboEarlyded3"].ToString().Trim()) > 0 && !ishlocc)
                                 {
@@ -2880,7 +2880,7 @@ public static partial class Process_Data
                                     {
                                         Status = "A-EG";
                                     }
-                                    pphhh = "Due to Early Going";
+                                    dayRemark = "Due to Early Going";
                                 }
                                 if (Elydept > earlyLimit4 && earlyLimit4 > 0 && earlyPresent == 1 && int.Parse(dbo_Data.Rows[0]["cboEarlyded4"].ToString().Trim()) > 0 && !ishlocc)
                                 {
@@ -2902,7 +2902,7 @@ public static partial class Process_Data
                                     {
                                         Status = "A-EG";
                                     }
-                                    pphhh = "Due to Early Going";
+                                    dayRemark = "Due to Early Going";
                                 }
                             }
                             catch (Exception)
@@ -2947,13 +2947,13 @@ public static partial class Process_Data
                     {
                         PresentValue = 0;
                     }
-                    if (pphhh.Length > 0)
+                    if (dayRemark.Length > 0)
                     {
-                        pphhh = pphhh + ":" + remarkcheck;
+                        dayRemark = dayRemark + ":" + remarkcheck;
                     }
                     else
                     {
-                        pphhh = remarkcheck;
+                        dayRemark = remarkcheck;
                     }
                     remarkcheck = "";
                     double Ot1 = 0;
@@ -3000,41 +3000,41 @@ public static partial class Process_Data
                             WorkingHours -= OTmin;
                         }
                     }
-                    if (pphhh.Trim() == ":")
+                    if (dayRemark.Trim() == ":")
                     {
-                        pphhh = "";
+                        dayRemark = "";
                     }
                     // A leave status replaces both the remark and the status, and "-LT" is added
                     // in either case.
-                    if (leaveStatus.Length > 1 && pphhh != "Due to Single Punch")
+                    if (leaveStatus.Length > 1 && dayRemark != "Due to Single Punch")
                     {
-                        pphhh = leaveStatus;
+                        dayRemark = leaveStatus;
                         Status = leaveStatus;
                         if (Lytarrvl > 1)
                         {
                             Lytarrvl = 0;
-                            pphhh += "-LT";
+                            dayRemark += "-LT";
                         }
                         else
                         {
-                            pphhh += "-LT";
+                            dayRemark += "-LT";
                         }
                     }
-                    if (pphhh.Trim() == "" && Lytarrvl > 0)
+                    if (dayRemark.Trim() == "" && Lytarrvl > 0)
                     {
-                        pphhh = Status + "-LT";
+                        dayRemark = Status + "-LT";
                     }
                     if (Status.Trim() == "P" && Lytarrvl > 0)
                     {
                         Status += "-LT";
                     }
-                    if (sa.Length < 8 && FID1.Length > 8)
+                    if (outTimeSql.Length < 8 && inTimeSql.Length > 8)
                     {
-                        pphhh += " Miss Punch";
+                        dayRemark += " Miss Punch";
                     }
-                    if (sa.Length > 8 && FID1.Length > 8 && Elydept > 0)
+                    if (outTimeSql.Length > 8 && inTimeSql.Length > 8 && Elydept > 0)
                     {
-                        pphhh += "-EG";
+                        dayRemark += "-EG";
                     }
                     // allpunchs is kept to 3999 characters.
                     if (partrecord.Length > 4000)
@@ -3042,26 +3042,26 @@ public static partial class Process_Data
                         partrecord = partrecord.Substring(0, 3999);
                     }
                     leaveStatus = "";
-                    if (sa.Length > 10)
+                    if (outTimeSql.Length > 10)
                     {
                         try
                         {
                             // Keeps today's Out2 for the next day's auto-shift punch search.
-                            dTable.Rows[j]["Out2"] = DateTime.Parse(sa.Replace("'", ""));
+                            dTable.Rows[j]["Out2"] = DateTime.Parse(outTimeSql.Replace("'", ""));
                         }
                         catch (Exception)
                         {
                         }
                     }
-                    if (LunchDeductAccordingtopunch && sa.Length > 8 && FID1.Length < 8)
+                    if (LunchDeductAccordingtopunch && outTimeSql.Length > 8 && inTimeSql.Length < 8)
                     {
-                        pphhh = "In Punch Miss";
+                        dayRemark = "In Punch Miss";
                     }
 
                     // Hourly leave comes out of the hours worked and never drives them below 0.
                     if (timeaskvalue > 0 && WorkingHours > 0)
                     {
-                        pphhh = pphhh + " : Hourly Leave Taken";
+                        dayRemark = dayRemark + " : Hourly Leave Taken";
                         if (timeaskvalue > 0 && WorkingHours > timeaskvalue)
                         {
                             WorkingHours -= timeaskvalue;
@@ -3074,7 +3074,7 @@ public static partial class Process_Data
 
                     // One write per day. Sms1, Sms2 and latesms1 stay 1 once their notice was sent,
                     // in this pass or an earlier one. Sms3 is written as 0.
-                    string Query = "   Update Tran_Attendance Set  LeaveCode ='" + EscapeSqlText(leavecd) + "' ,Ot1 =" + Ot1 + ",Ot2=" + Ot2 + ",Ot3=" + Ot3 + ", in_temp ='" + EscapeSqlText(inTemp) + "',out_temp ='" + EscapeSqlText(outTemp) + "', ShiftStartTime=" + scriptt1 + ", ShiftEndTime=" + scriptt2 + ",LunchStartTime=" + scriptt3 + ", LunchEndTime=" + scriptt4 + ", HoursWorked=" + WorkingHours + ",ExcLunchHours=" + ExcessLunch + ",OtDuration=" + OTmin + ", OsDuration=" + OstayMin + ",OtAmount=" + OTAmnt + ", EarlyArrival=" + Elyarrvl + ",EarlyDeparture=" + Elydept + ",LateArrival=" + Lytarrvl + ", LunchEarlyDeparture=" + LunchEarly + ", LunchLateArrival=" + LunchLate + ",TotalLossHrs=" + losstothepolicy + ",Status='" + EscapeSqlText(Status) + "',ShiftAttended='" + EscapeSqlText(shiftkind) + "',In1=" + FID1 + ",In2=" + nullIn2 + ",out1=" + nullOut1 + ",Out2=" + sa + ",In1Mannual='" + inmanual + "',In2Mannual='" + in2manual + "',Out1Mannual='" + outmanual + "',Out2Mannual='" + out2manual + "', leaveamount=" + LeaveValue + ", LeaveValue=" + LeaveValue + ",PresentValue=" + PresentValue + ",AbsentValue=" + AbsentValue + ",Holiday_Value=" + Holiday_Value + ",Wo_Value=" + Wo_Value + ", Sms1=" + Minpresent + ",Sms2=" + FillPunc + ",latesms1=" + TheInsms + ", Sms3=" + ThreefourthHrs + ", OutWorkDuration =" + OutWorkDuration + ",Remark='" + EscapeSqlText(pphhh) + "', allpunchs='" + EscapeSqlText(partrecord) + "' where RowId=" + dTable.Rows[j]["RowId"];
+                    string Query = "   Update Tran_Attendance Set  LeaveCode ='" + EscapeSqlText(leavecd) + "' ,Ot1 =" + Ot1 + ",Ot2=" + Ot2 + ",Ot3=" + Ot3 + ", in_temp ='" + EscapeSqlText(inTemp) + "',out_temp ='" + EscapeSqlText(outTemp) + "', ShiftStartTime=" + shiftStartSql + ", ShiftEndTime=" + shiftEndSql + ",LunchStartTime=" + lunchStartSql + ", LunchEndTime=" + lunchEndSql + ", HoursWorked=" + WorkingHours + ",ExcLunchHours=" + ExcessLunch + ",OtDuration=" + OTmin + ", OsDuration=" + OstayMin + ",OtAmount=" + OTAmnt + ", EarlyArrival=" + Elyarrvl + ",EarlyDeparture=" + Elydept + ",LateArrival=" + Lytarrvl + ", LunchEarlyDeparture=" + LunchEarly + ", LunchLateArrival=" + LunchLate + ",TotalLossHrs=" + losstothepolicy + ",Status='" + EscapeSqlText(Status) + "',ShiftAttended='" + EscapeSqlText(shiftkind) + "',In1=" + inTimeSql + ",In2=" + in2 + ",out1=" + out1 + ",Out2=" + outTimeSql + ",In1Mannual='" + inmanual + "',In2Mannual='" + in2manual + "',Out1Mannual='" + outmanual + "',Out2Mannual='" + out2manual + "', leaveamount=" + LeaveValue + ", LeaveValue=" + LeaveValue + ",PresentValue=" + PresentValue + ",AbsentValue=" + AbsentValue + ",Holiday_Value=" + Holiday_Value + ",Wo_Value=" + Wo_Value + ", Sms1=" + Minpresent + ",Sms2=" + FillPunc + ",latesms1=" + TheInsms + ", Sms3=" + ThreefourthHrs + ", OutWorkDuration =" + OutWorkDuration + ",Remark='" + EscapeSqlText(dayRemark) + "', allpunchs='" + EscapeSqlText(partrecord) + "' where RowId=" + dTable.Rows[j]["RowId"];
                     timeaskvalue = 0; Minpresent = 0; FillPunc = 0; TheInsms = 0; ThreefourthHrs = 0;
                     try
                     {
@@ -3103,14 +3103,14 @@ public static partial class Process_Data
                         }
                     }
                     partrecord = "";
-                    temp4 = "";
+                    prevOutFilter = "";
                     Query = "";
-                    scriptt1 = "";
-                    scriptt2 = "";
-                    scriptt3 = "";
-                    scriptt4 = "";
-                    FID1 = "";
-                    sa = "";
+                    shiftStartSql = "";
+                    shiftEndSql = "";
+                    lunchStartSql = "";
+                    lunchEndSql = "";
+                    inTimeSql = "";
+                    outTimeSql = "";
                     inTemp = "";
                     outTemp = "";
                     holidayAdjustment = 0;
@@ -3148,9 +3148,9 @@ public static partial class Process_Data
                 {
                     Database.ExecuteText(con, @"Create    PROCEDURE [dbo].[Process_Data_1_2] @Empid  Nvarchar(25),   @FromDate Nvarchar(25), @Todate  Nvarchar(25) , @temp   Nvarchar(max), @temp1 Nvarchar(max), @temp2 Nvarchar(max),@temp3 Nvarchar(max)   as begin select  chkativelate, chkActiveEralygoing, txtLate1, txtLate2,  txtLate3, txtLate4, cboLateded1, cboLateded2, cboLateded3, cboLateded4, txtEalry1, txtEalry2, txtEalry3,txtEalry4, cboEarlyded1, cboEarlyded2, cboEarlyded3, cboEarlyded4, a.adminnotification, a.BranchId, a.EmailAddress, a.DeviceToken, a.type, a.empid, a.empname, b.LateSettingEnable, twoshiftinaday, s1.absentonsinglePunch, a.EmpCode, a.CardNo, Empname, a.phoneno, s1.shifttype as checkshift, a.OTimePoliceId, b.maxotsetting, b.Maxotintmonth, IgnoreOTSetting, WorkHrCalc, Maxotintmonth, a.ShiftId,   a.ShiftType, a.ShiftPatternId, a.IsAutoShift, a.Auto_Shifts, a.FirstOffDay, ShiftStartDate, b.LateHour, EarlyHour, b.DayMaxworkHour, b.PresentDuration, b.HalfDayWorkHour,b.HalfDayAbsentHour, b.RoundClock, b.TimeLoss, b.HalfDay, b.cl as ShortLeave, b.OverStay, b.OverTime, b.OTRate,  b.RequiredPunch,  b.SinglePunchValue,s1.DuplidatePunchMin, s1.MaxEarlyComming, s1.MaxLateGoing, s1.MaxEarlyComming2, s1.MaxLateGoing2, s1.LunchDeductAccordingtopunch, s1.LunchDeduct_lunchbreakexceeds, s1.MinPresentForWO, AWAasAAA,'False' as HLAasAAA, otformula, b.OfficeTimePolicyName from Mst_Employee a, mst_shift s1, Mst_EmpOfficeTime b  where a.OTimePoliceId = b.OTimePoliceId and(case when   len(ReginDate) > 8 then  DATEADD(DAY, 0, cast(ReginDate as datetime))  else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= cast(@Todate as date) and a.shiftid = s1.shiftid and a.EmpId = @Empid Select * from Sms_Api     EXEC(@temp) EXEC(@temp1)  EXEC(@temp2) EXEC(@temp3) end");
                 }
-                catch (Exception ex1This)
+                catch (Exception procedureEx)
                 {
-                    if (ex1This.Message.ToString() == "Invalid column name 'cl'.")
+                    if (procedureEx.Message.ToString() == "Invalid column name 'cl'.")
                     {
                         try
                         {
@@ -3166,9 +3166,9 @@ public static partial class Process_Data
                 {
                     Database.ExecuteText(con, @"Create    PROCEDURE [dbo].[Process_Data_1_2] @Empid  Nvarchar(25),   @FromDate Nvarchar(25), @Todate  Nvarchar(25) , @temp   Nvarchar(max), @temp1 Nvarchar(max), @temp2 Nvarchar(max),@temp3 Nvarchar(max)   as begin select  chkativelate, chkActiveEralygoing, txtLate1, txtLate2,  txtLate3, txtLate4, cboLateded1, cboLateded2, cboLateded3, cboLateded4, txtEalry1, txtEalry2, txtEalry3,txtEalry4, cboEarlyded1, cboEarlyded2, cboEarlyded3, cboEarlyded4, a.adminnotification, a.BranchId, a.EmailAddress, a.DeviceToken, a.type, a.empid, a.empname, b.LateSettingEnable, twoshiftinaday, s1.absentonsinglePunch, a.EmpCode, a.CardNo, Empname, a.phoneno, s1.shifttype as checkshift, a.OTimePoliceId, b.maxotsetting, b.Maxotintmonth, IgnoreOTSetting, WorkHrCalc, Maxotintmonth, a.ShiftId,   a.ShiftType, a.ShiftPatternId, a.IsAutoShift, a.Auto_Shifts, a.FirstOffDay, ShiftStartDate, b.LateHour, EarlyHour, b.DayMaxworkHour, b.PresentDuration, b.HalfDayWorkHour,b.HalfDayAbsentHour, b.RoundClock, b.TimeLoss, b.HalfDay, b.cl as ShortLeave, b.OverStay, b.OverTime, b.OTRate,  b.RequiredPunch,  b.SinglePunchValue,s1.DuplidatePunchMin, s1.MaxEarlyComming, s1.MaxLateGoing, s1.MaxEarlyComming2, s1.MaxLateGoing2, s1.LunchDeductAccordingtopunch, s1.LunchDeduct_lunchbreakexceeds, s1.MinPresentForWO, AWAasAAA,'False' as HLAasAAA, otformula, b.OfficeTimePolicyName from Mst_Employee a, mst_shift s1, Mst_EmpOfficeTime b  where a.OTimePoliceId = b.OTimePoliceId and(case when   len(ReginDate) > 8 then  DATEADD(DAY, 0, cast(ReginDate as datetime))  else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= cast(@Todate as date) and a.shiftid = s1.shiftid and a.EmpId = @Empid Select * from Sms_Api     EXEC(@temp) EXEC(@temp1)  EXEC(@temp2) EXEC(@temp3) end");
                 }
-                catch (Exception ex1This)
+                catch (Exception procedureEx)
                 {
-                    if (ex1This.Message.ToString() == "Invalid column name 'cl'.")
+                    if (procedureEx.Message.ToString() == "Invalid column name 'cl'.")
                     {
                         try
                         {

@@ -32,10 +32,10 @@ public static partial class Process_Data
         string pasttemprature = "";
         DataTable rsEmployee = null;
         DataTable rsEmpDet = null;
-        DateTime dttemp = default(DateTime);
-        DateTime aftertime = default(DateTime);
-        DateTime dttemp2 = default(DateTime);
-        DateTime aftertime2 = default(DateTime);
+        DateTime break1WindowStart = default(DateTime);
+        DateTime break1WindowEnd = default(DateTime);
+        DateTime break2WindowStart = default(DateTime);
+        DateTime break2WindowEnd = default(DateTime);
         DateTime TmpTime = default(DateTime);
         DateTime MyTimeOut = default(DateTime);
         DateTime HCStart = default(DateTime);
@@ -78,10 +78,10 @@ public static partial class Process_Data
 
         int isWoPermi = 0;
         int OutWorkDurationint = 0;
-        string getins = "";
+        string shiftCode = "";
         int ishldPermi = 0;
         bool IsHoliday = false;
-        long y = 0;
+        long shiftLengthMinutes = 0;
         long shearly = 0;
         long shlate = 0;
         long LunchHrLateArrDeductOn = 0;
@@ -238,7 +238,7 @@ public static partial class Process_Data
                     LeaveValue = 0; PresentValue = 0; AbsentValue = 0; HolidayValue = 0;
                     isWoPermi = 0;
                     OutWorkDurationint = 0;
-                    y = 0;
+                    shiftLengthMinutes = 0;
                     shearly = 0;
                     shlate = 0;
                     LunchHrLateArrDeductOn = 0;
@@ -254,20 +254,20 @@ public static partial class Process_Data
                     {
                         // The shift code already stored for the day decides which timings apply. A
                         // blank value falls back to the row's "Shift" column.
-                        getins = rsRaw.Rows[rowno]["ShiftAttended"].ToString();
+                        shiftCode = rsRaw.Rows[rowno]["ShiftAttended"].ToString();
                         if (rsRaw.Rows[rowno]["ShiftAttended"] != DBNull.Value)
                         {
                             if (rsRaw.Rows[rowno]["ShiftAttended"].ToString().Trim().Equals(""))
                             {
-                                getins = rsRaw.Rows[rowno]["Shift"].ToString();
+                                shiftCode = rsRaw.Rows[rowno]["Shift"].ToString();
                             }
                         }
-                        getins = getins.Trim();
+                        shiftCode = shiftCode.Trim();
                     }
                     staticdate = DateTime.Parse(rsRaw.Rows[rowno]["DateOffice"].ToString());
                     // Week-off, ignore and WO days are still given the employee's assigned shift
                     // timings, so a punch window can be built for work done on an off day.
-                    if (getins == "OFF" || getins == "IGN" || getins == "WO")
+                    if (shiftCode == "OFF" || shiftCode == "IGN" || shiftCode == "WO")
                     {
                         if (dtt.Rows.Count > 0)
                         {
@@ -283,8 +283,8 @@ public static partial class Process_Data
                             {
                                 // When the code is not found in Mst_allshift, rsIgn[0] throws and
                                 // the catch takes the employee's assigned shift.
-                                rsIgn = Mst_allshift.Select("Shiftcode='" + getins + "'");
-                                getins = rsIgn[0]["Shiftcode"].ToString();
+                                rsIgn = Mst_allshift.Select("Shiftcode='" + shiftCode + "'");
+                                shiftCode = rsIgn[0]["Shiftcode"].ToString();
                             }
                             catch (Exception)
                             {
@@ -293,7 +293,7 @@ public static partial class Process_Data
                         }
                     }
 
-                    int x = 0;
+                    int firstPunchMinutes = 0;
 
                     #region AutoShift
                     if (dtgetinout.Rows[0]["IsAutoShift"].ToString().Trim() == "True")
@@ -305,24 +305,24 @@ public static partial class Process_Data
                         // This default points to the first auto shift and is used until the
                         // closest-start match below replaces it.
                         rsIgn = dtt.Select("Shiftcode='" + dtt.Rows[0]["Shiftcode"].ToString() + "'");
-                        int[] array = new int[dtt.Rows.Count];
+                        int[] startMinutes = new int[dtt.Rows.Count];
                         for (int r = 0; r <= dtt.Rows.Count - 1; r++)
                         {
                             string time = CommonFunctions.FmtTime(dtt.Rows[r]["StartTime"].ToString());
                             // Converts each shift start to minutes past midnight, for example
                             // 09:30 becomes 570, so it can be compared with the first punch.
-                            array[r] = (TimeSpan.Parse(time).Hours * 60) + TimeSpan.Parse(time).Minutes;
+                            startMinutes[r] = (TimeSpan.Parse(time).Hours * 60) + TimeSpan.Parse(time).Minutes;
                         }
 
-                        DateTime dttemp1 = staticdate;
-                        dttemp1 = dttemp1.AddDays(-1);
+                        DateTime prevDay = staticdate;
+                        prevDay = prevDay.AddDays(-1);
                         DataTable dtcheckout = null; string prevdayout = "";
                         // The first day of the range has no previous row in rsRaw, so the earlier
                         // day's Out2 is read from the table. Later days reuse the Out2 stored on
                         // the previous rsRaw row.
                         if (rowno == 0)
                         {
-                            dtcheckout = Database.ExecuteTextDataTable(con, "Select min(Out2) as Out2 from tran_Attendance  where  convert(char(10),Dateoffice,112)='" + dttemp1.ToString("yyyyMMdd") + "'  and  Empid=" + dtgetinout.Rows[0]["Empid"].ToString() + "");
+                            dtcheckout = Database.ExecuteTextDataTable(con, "Select min(Out2) as Out2 from tran_Attendance  where  convert(char(10),Dateoffice,112)='" + prevDay.ToString("yyyyMMdd") + "'  and  Empid=" + dtgetinout.Rows[0]["Empid"].ToString() + "");
                             if (dtcheckout.Rows[0]["Out2"] != DBNull.Value)
                             {
                                 DateTime tempdooutday = DateTime.Parse(dtcheckout.Rows[0]["Out2"].ToString());
@@ -361,52 +361,52 @@ public static partial class Process_Data
                         {
                             dtIn = Database.ExecuteTextDataTable(con, "select min(convert(char(5),punchdatetime,108)) as intime from Tran_MachineRawPunch where cardno ='" + dtgetinout.Rows[0]["CardNo"].ToString().Replace("'", "''") + "' and convert(char(10),punchdatetime,112) ='" + staticdate.Date.ToString("yyyyMMdd") + "'");
                         }
-                        // When there is no punch, x stays 0, which is midnight, and the closest
+                        // When there is no punch, firstPunchMinutes stays 0, which is midnight, and the closest
                         // start is then the earliest shift.
                         if (dtIn.Rows.Count > 0 && dtIn.Rows[0]["intime"].ToString().Length > 1)
                         {
-                            // x is the first punch of the day in minutes past midnight, for
+                            // firstPunchMinutes is the first punch of the day in minutes past midnight, for
                             // example 08:47 becomes 527.
-                            x = (TimeSpan.Parse(dtIn.Rows[0]["intime"].ToString()).Hours * 60) + TimeSpan.Parse(dtIn.Rows[0]["intime"].ToString()).Minutes;
+                            firstPunchMinutes = (TimeSpan.Parse(dtIn.Rows[0]["intime"].ToString()).Hours * 60) + TimeSpan.Parse(dtIn.Rows[0]["intime"].ToString()).Minutes;
                         }
                         
                         In1 = "null";
                         Out1 = "null";
                         try
                         {
-                            if (getins.Trim() == "OFF")
+                            if (shiftCode.Trim() == "OFF")
                             {
                                 // Chooses the auto shift whose start is nearest the first punch.
                                 // For example, starts 540 and 840 with a first punch at 830 pick
                                 // the 840 shift. IndexOf finds the first shift with that start, so
                                 // shifts that share a start time resolve to the earlier row.
-                                int kl = ClosestTo(array, x);
-                                int kli = Array.IndexOf(array, kl);
-                                string g = dtt.Rows[kli]["ShiftCode"].ToString();
-                                // On an OFF day only the shift timings are switched. getins stays
+                                int closestStart = ClosestTo(startMinutes, firstPunchMinutes);
+                                int closestIndex = Array.IndexOf(startMinutes, closestStart);
+                                string closestShiftCode = dtt.Rows[closestIndex]["ShiftCode"].ToString();
+                                // On an OFF day only the shift timings are switched. shiftCode stays
                                 // OFF, so week-off handling still applies.
-                                rsIgn = dtt.Select("Shiftcode='" + g + "'");
+                                rsIgn = dtt.Select("Shiftcode='" + closestShiftCode + "'");
                             }
                             else
                             {
                                 try
                                 {
-                                    int kl = ClosestTo(array, x);
-                                    int kli = Array.IndexOf(array, kl);
-                                    string g = dtt.Rows[kli]["ShiftCode"].ToString();
+                                    int closestStart = ClosestTo(startMinutes, firstPunchMinutes);
+                                    int closestIndex = Array.IndexOf(startMinutes, closestStart);
+                                    string closestShiftCode = dtt.Rows[closestIndex]["ShiftCode"].ToString();
                                     // On a working day the matched shift becomes the day's shift
                                     // code, and that code is stored in ShiftAttended.
-                                    dtt = (Mst_allshift.Select("Shiftcode='" + g + "'")).CopyToDataTable();
+                                    dtt = (Mst_allshift.Select("Shiftcode='" + closestShiftCode + "'")).CopyToDataTable();
 
-                                    getins = g.Trim();
-                                    rsIgn = dtt.Select("Shiftcode='" + g + "'");
+                                    shiftCode = closestShiftCode.Trim();
+                                    rsIgn = dtt.Select("Shiftcode='" + closestShiftCode + "'");
                                 }
                                 catch (Exception)
                                 {
                                     // If the match fails, this returns to the assigned shift and
                                     // looks for the day's existing code inside it.
                                     dtt = (Mst_allshift.Select("ShiftId=" + dtgetinout.Rows[0]["ShiftId"].ToString().Trim() + "")).CopyToDataTable();
-                                    rsIgn = dtt.Select("Shiftcode='" + getins + "'");
+                                    rsIgn = dtt.Select("Shiftcode='" + shiftCode + "'");
                                 }
                             }
                         }
@@ -416,12 +416,12 @@ public static partial class Process_Data
                     #endregion
                     else
                     {
-                        DateTime dttemp1 = staticdate;
-                        dttemp1 = dttemp1.AddDays(-1); 
+                        DateTime prevDay = staticdate;
+                        prevDay = prevDay.AddDays(-1); 
                         DataTable dtcheckout = null; string prevdayout = "";
                         if (rowno == 0)
                         {
-                            dtcheckout = Database.ExecuteTextDataTable(con, "Select min(Out2) as Out2 from tran_Attendance  where  convert(char(10),Dateoffice,112)='" + dttemp1.ToString("yyyyMMdd") + "'  and  Empid=" + dtgetinout.Rows[0]["Empid"].ToString() + "");
+                            dtcheckout = Database.ExecuteTextDataTable(con, "Select min(Out2) as Out2 from tran_Attendance  where  convert(char(10),Dateoffice,112)='" + prevDay.ToString("yyyyMMdd") + "'  and  Empid=" + dtgetinout.Rows[0]["Empid"].ToString() + "");
                             if (dtcheckout.Rows[0]["Out2"] != DBNull.Value)
                             {
                                 DateTime tempdooutday = DateTime.Parse(dtcheckout.Rows[0]["Out2"].ToString());
@@ -458,11 +458,11 @@ public static partial class Process_Data
                         dtgetinout.Rows[0]["DuplidatePunchMin"] = rsIgn[0]["DuplidatePunchMin"].ToString();
 
                         sistart = CommonFunctions.FmtTime(rsIgn[0]["StartTime"].ToString());
-                        string sistart1 = staticdate.Date.ToString("yyyy-MM-dd") + " " + sistart.ToString();
+                        string shiftStartDateTime = staticdate.Date.ToString("yyyy-MM-dd") + " " + sistart.ToString();
                         // The shift start on the office date also becomes intime2, the expected
                         // arrival time used for late and early checks.
-                        startnext = DateTime.Parse(sistart1);
-                        intime2 = sistart1;
+                        startnext = DateTime.Parse(shiftStartDateTime);
+                        intime2 = shiftStartDateTime;
 
                         sistart = CommonFunctions.FmtTime(rsIgn[0]["MaxEarlyComming"].ToString());
                         // The punch window opens MaxEarlyComming before the shift start. For
@@ -522,13 +522,13 @@ public static partial class Process_Data
                         TotalBreakMin = CommonFunctions.GetTotMin(rsIgn[0]["Break1Duration"].ToString().Trim());
                         TotalBreakMin += CommonFunctions.GetTotMin(rsIgn[0]["Break2Duration"].ToString().Trim());
 
-                        // y is the scheduled shift length in minutes. For example, 09:00 to 18:00
+                        // shiftLengthMinutes is the scheduled shift length in minutes. For example, 09:00 to 18:00
                         // gives 540. Overtime formula 2 uses it.
-                        y = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(intime2), DateTime.Parse(mEndTimeIn), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                        shiftLengthMinutes = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(intime2), DateTime.Parse(mEndTimeIn), FirstDayOfWeek.System, FirstWeekOfYear.System);
 
                         sistart = CommonFunctions.FmtTime(rsIgn[0]["Break1Begun"].ToString());
                         intime = staticdate.Date.ToString("yyyy-MM-dd") + " " + sistart.ToString();
-                        dttemp = DateTime.Parse(intime);
+                        break1WindowStart = DateTime.Parse(intime);
                         try
                         {
                             // The tolerance is read with ":" turned into "." because FmtTime
@@ -551,12 +551,12 @@ public static partial class Process_Data
                         }
                         // Widens the break window back by MaxEarlyComming2. For example, a 13:00
                         // break start with 00:15 allows break punches from 12:45.
-                        dttemp = dttemp.AddHours(-double.Parse(sistart.ToString().Trim().Substring(0, 2)));
-                        dttemp = dttemp.AddMinutes(-double.Parse(sistart.ToString().Trim().Substring(3, 2)));
+                        break1WindowStart = break1WindowStart.AddHours(-double.Parse(sistart.ToString().Trim().Substring(0, 2)));
+                        break1WindowStart = break1WindowStart.AddMinutes(-double.Parse(sistart.ToString().Trim().Substring(3, 2)));
 
                         sistart = CommonFunctions.FmtTime(rsIgn[0]["Break1End"].ToString());
                         outtime = staticdate.Date.ToString("yyyy-MM-dd") + " " + sistart.ToString();
-                        aftertime = DateTime.Parse(outtime);
+                        break1WindowEnd = DateTime.Parse(outtime);
                         try
                         {
                             sistart = CommonFunctions.FmtTime(rsIgn[0]["MaxLateGoing2"].ToString().Replace(":", "."));
@@ -566,8 +566,8 @@ public static partial class Process_Data
                             sistart = CommonFunctions.FmtTime("0.00");
                         }
                         // Widens the break end forward by MaxLateGoing2.
-                        aftertime = aftertime.AddHours(double.Parse(sistart.ToString().Trim().Substring(0, 2)));
-                        aftertime = aftertime.AddMinutes(double.Parse(sistart.ToString().Trim().Substring(3, 2)));
+                        break1WindowEnd = break1WindowEnd.AddHours(double.Parse(sistart.ToString().Trim().Substring(0, 2)));
+                        break1WindowEnd = break1WindowEnd.AddMinutes(double.Parse(sistart.ToString().Trim().Substring(3, 2)));
 
                         sistart = CommonFunctions.FmtTime(rsIgn[0]["Break2Begun"].ToString());
                         // HC1Start and HC2Start hold the Break2 begin and end times. The
@@ -575,7 +575,7 @@ public static partial class Process_Data
                         // window.
                         HC1Start = sistart;
                         intime = staticdate.Date.ToString("yyyy-MM-dd") + " " + sistart.ToString();
-                        dttemp2 = DateTime.Parse(intime);
+                        break2WindowStart = DateTime.Parse(intime);
                         try
                         {
                             sistart = CommonFunctions.FmtTime(rsIgn[0]["MaxEarlyComming2"].ToString().Replace(":", "."));
@@ -587,11 +587,11 @@ public static partial class Process_Data
                         // From here intime and outtime hold only HH:mm of the widened break
                         // window. The break calculations and LunchStartTime/LunchEndTime use that
                         // form.
-                        intime = dttemp.ToString("HH:mm");
-                        outtime = aftertime.ToString("HH:mm");
+                        intime = break1WindowStart.ToString("HH:mm");
+                        outtime = break1WindowEnd.ToString("HH:mm");
 
-                        dttemp2 = dttemp2.AddHours(-double.Parse(sistart.ToString().Trim().Substring(0, 2)));
-                        dttemp2 = dttemp2.AddMinutes(-double.Parse(sistart.ToString().Trim().Substring(3, 2)));
+                        break2WindowStart = break2WindowStart.AddHours(-double.Parse(sistart.ToString().Trim().Substring(0, 2)));
+                        break2WindowStart = break2WindowStart.AddMinutes(-double.Parse(sistart.ToString().Trim().Substring(3, 2)));
                         sistart = CommonFunctions.FmtTime(rsIgn[0]["Break2End"].ToString());
                         HC2Start = sistart;
                         try
@@ -602,9 +602,9 @@ public static partial class Process_Data
                         {
                             sistart = CommonFunctions.FmtTime("0.00");
                         }
-                        aftertime2 = DateTime.Parse(staticdate.Date.ToString("yyyy-MM-dd") + " " + HC2Start);
-                        aftertime2 = aftertime2.AddHours(double.Parse(sistart.ToString().Trim().Substring(0, 2)));
-                        aftertime2 = aftertime2.AddMinutes(double.Parse(sistart.ToString().Trim().Substring(3, 2)));
+                        break2WindowEnd = DateTime.Parse(staticdate.Date.ToString("yyyy-MM-dd") + " " + HC2Start);
+                        break2WindowEnd = break2WindowEnd.AddHours(double.Parse(sistart.ToString().Trim().Substring(0, 2)));
+                        break2WindowEnd = break2WindowEnd.AddMinutes(double.Parse(sistart.ToString().Trim().Substring(3, 2)));
                     }
 
                     DataTable dtout = null;
@@ -621,18 +621,18 @@ public static partial class Process_Data
 
                     try
                     {
-                        string Q;
-                        Q = "NULL";
+                        string sqlNull;
+                        sqlNull = "NULL";
                         pucjdetails = "";
                         // All sixteen punch columns are cleared first, so punches that have since
                         // moved out of the window do not stay on the row.
-                        Database.ExecuteText(con, "Update Tran_Attendance Set Punch1=" + Q + ",Punch2=" + Q + " ,Punch3=" + Q + " ,Punch4=" + Q + ",Punch5=" + Q + " ,Punch6=" + Q + ",Punch7=" + Q + ",Punch8=" + Q + "  ,Punch9=" + Q + ",Punch10=" + Q + " ,Punch11=" + Q + " ,Punch12=" + Q + " ,Punch13=" + Q + ",Punch14=" + Q + " ,Punch15=" + Q + " ,Punch16=" + Q + "        where RowId=" + rsRaw.Rows[rowno]["RowId"] + "");
+                        Database.ExecuteText(con, "Update Tran_Attendance Set Punch1=" + sqlNull + ",Punch2=" + sqlNull + " ,Punch3=" + sqlNull + " ,Punch4=" + sqlNull + ",Punch5=" + sqlNull + " ,Punch6=" + sqlNull + ",Punch7=" + sqlNull + ",Punch8=" + sqlNull + "  ,Punch9=" + sqlNull + ",Punch10=" + sqlNull + " ,Punch11=" + sqlNull + " ,Punch12=" + sqlNull + " ,Punch13=" + sqlNull + ",Punch14=" + sqlNull + " ,Punch15=" + sqlNull + " ,Punch16=" + sqlNull + "        where RowId=" + rsRaw.Rows[rowno]["RowId"] + "");
 
                         if (dtout.Rows[0]["intime"] != DBNull.Value)
                         {
                             DataTable dtMaxTime = Database.ExecuteTextDataTable(con, "select  Distinct   punchdatetime as   punchdatetime1   from Tran_MachineRawPunch where cardno ='" + dtgetinout.Rows[0]["CardNo"].ToString().Replace("'", "''") + "' and punchdatetime between '" + startnext.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + endnext.ToString("MMM dd yyyy HH:mm:ss") + "'  " + cmdstrdat + " order by  punchdatetime");
 
-                            string dtOut = "";
+                            string punchUpdateSql = "";
                             if (dtMaxTime.Rows.Count > 0)
                             {
                                 // Drops punches that follow the previous kept punch within
@@ -645,25 +645,25 @@ public static partial class Process_Data
                                 {
                                     try
                                     {
-                                        string Atime1 = "";
+                                        string duplicateWindow = "";
                                         try
                                         {
                                             // DuplidatePunchMin is stored with "." and is parsed
                                             // as a time once the separator becomes ":".
-                                            Atime1 = dtgetinout.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
+                                            duplicateWindow = dtgetinout.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
                                         }
                                         catch (Exception)
                                         {
-                                            Atime1 = "00:01";
+                                            duplicateWindow = "00:01";
                                         }
 
                                         TimeSpan Atime = TimeSpan.Parse(DateTime.Parse(dtMaxTime.Rows[i]["punchdatetime1"].ToString()).ToString("HH:mm:ss"));
                                         TimeSpan etime = TimeSpan.Parse(DateTime.Parse(dtMaxTime.Rows[i + 1]["punchdatetime1"].ToString()).ToString("HH:mm:ss"));
-                                        TimeSpan mTime = TimeSpan.Parse(Atime1);
-                                        int Totalmin = (mTime.Hours * 60) + mTime.Minutes;
+                                        TimeSpan mTime = TimeSpan.Parse(duplicateWindow);
+                                        int windowMinutes = (mTime.Hours * 60) + mTime.Minutes;
                                         int t1 = (Atime.Hours * 60) + Atime.Minutes;
                                         int t2 = (etime.Hours * 60) + etime.Minutes;
-                                        if (t2 - t1 < Totalmin && t2 - t1 >-1)
+                                        if (t2 - t1 < windowMinutes && t2 - t1 >-1)
                                         {
                                             DataRow dupRow = dtMaxTime.Rows[i + 1];
                                             dtMaxTime.Rows.Remove(dupRow);
@@ -673,7 +673,7 @@ public static partial class Process_Data
                                     }
                                     catch (Exception) { }
                                 }
-                                dtOut = " Update Tran_Attendance Set ";
+                                punchUpdateSql = " Update Tran_Attendance Set ";
                                 for (int i = 0; i <= dtMaxTime.Rows.Count - 1; i++)
                                 {
                                     // The punch list is kept as "HH:mm " entries for every
@@ -687,28 +687,28 @@ public static partial class Process_Data
                                     {
                                         if (i < 15)
                                         {
-                                            dtOut = dtOut + " punch" + (i + 1) + "='" + DateTime.Parse(dtMaxTime.Rows[i]["punchdatetime1"].ToString()).ToString("yyyy-MM-dd HH:mm") + "',";
+                                            punchUpdateSql = punchUpdateSql + " punch" + (i + 1) + "='" + DateTime.Parse(dtMaxTime.Rows[i]["punchdatetime1"].ToString()).ToString("yyyy-MM-dd HH:mm") + "',";
                                         }
                                         else if (i == 15)
                                         {
-                                            dtOut = dtOut + " punch" + (i + 1) + "='" + DateTime.Parse(dtMaxTime.Rows[dtMaxTime.Rows.Count - 1]["punchdatetime1"].ToString()).ToString("yyyy-MM-dd HH:mm") + "',";
+                                            punchUpdateSql = punchUpdateSql + " punch" + (i + 1) + "='" + DateTime.Parse(dtMaxTime.Rows[dtMaxTime.Rows.Count - 1]["punchdatetime1"].ToString()).ToString("yyyy-MM-dd HH:mm") + "',";
                                         }
                                     }
                                     else
                                     {
                                         if (i < 16)
                                         {
-                                            dtOut = dtOut + " punch" + (i + 1) + "='" + DateTime.Parse(dtMaxTime.Rows[i]["punchdatetime1"].ToString()).ToString("yyyy-MM-dd HH:mm") + "',";
+                                            punchUpdateSql = punchUpdateSql + " punch" + (i + 1) + "='" + DateTime.Parse(dtMaxTime.Rows[i]["punchdatetime1"].ToString()).ToString("yyyy-MM-dd HH:mm") + "',";
                                         }
                                     }
                                 }
                                 // Removes the trailing comma left by the last "punchN=" pair
                                 // before the WHERE clause is added.
-                                dtOut = dtOut.Remove(dtOut.Length - 1, 1) + "  where RowId=" + rsRaw.Rows[rowno]["RowId"] + "  ";
+                                punchUpdateSql = punchUpdateSql.Remove(punchUpdateSql.Length - 1, 1) + "  where RowId=" + rsRaw.Rows[rowno]["RowId"] + "  ";
 
-                                dtOut = dtOut + " ";
+                                punchUpdateSql = punchUpdateSql + " ";
                             }
-                            Database.ExecuteText(con, dtOut);
+                            Database.ExecuteText(con, punchUpdateSql);
                         }
                     }
                     catch (Exception)
@@ -768,39 +768,39 @@ public static partial class Process_Data
                     }
 
                     int duplidatebreakhours = 0;
-                    string shcode = "";
+                    string workHrCalc = "";
                     // WorkHrCalc is read from the chosen shift whatever the auto-shift or OFF
                     // state, and it selects the hours formula below: 1 sums punch pairs, 2 and 3
                     // use first in to last out with break rules.
                     if (dtgetinout.Rows[0]["IsAutoShift"].ToString().Trim() == "True")
                     {
-                        if (getins.Trim() == "OFF")
+                        if (shiftCode.Trim() == "OFF")
                         {
                             if (dtt.Rows.Count > 0)
                             {
-                                shcode = rsIgn[0]["WorkHrCalc"].ToString();
+                                workHrCalc = rsIgn[0]["WorkHrCalc"].ToString();
                             }
                         }
                         else
                         {
                             if (dtt.Rows.Count > 0)
                             {
-                                shcode = rsIgn[0]["WorkHrCalc"].ToString();
+                                workHrCalc = rsIgn[0]["WorkHrCalc"].ToString();
                             }
                         }
                     }
-                    else if (getins.Trim() == "OFF")
+                    else if (shiftCode.Trim() == "OFF")
                     {
                         if (dtt.Rows.Count > 0)
                         {
-                            shcode = rsIgn[0]["WorkHrCalc"].ToString();
+                            workHrCalc = rsIgn[0]["WorkHrCalc"].ToString();
                         }
                     }
                     else
                     {
                         if (dtt.Rows.Count > 0)
                         {
-                            shcode = rsIgn[0]["WorkHrCalc"].ToString();
+                            workHrCalc = rsIgn[0]["WorkHrCalc"].ToString();
                         }
                     }
 
@@ -832,43 +832,43 @@ public static partial class Process_Data
                         }
                     }
 
-                    if (shcode == "1")
+                    if (workHrCalc == "1")
                     {
                         try
                         {
                             long otmin = 0;
                             // Formula 1 reads every punch in the window, cut to the minute, so
                             // hours can be summed pair by pair.
-                            DataTable KL = Database.ExecuteTextDataTable(con, "select Distinct left(convert(varchar,PunchDatetime,120),16) as  punchdatetime   from Tran_MachineRawPunch where cardno ='" + dtgetinout.Rows[0]["CardNo"].ToString().Replace("'", "''") + "' and punchdatetime between '" + startnext.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + endnext.ToString("MMM dd yyyy HH:mm:ss") + "' Order by  punchdatetime ");
+                            DataTable windowPunches = Database.ExecuteTextDataTable(con, "select Distinct left(convert(varchar,PunchDatetime,120),16) as  punchdatetime   from Tran_MachineRawPunch where cardno ='" + dtgetinout.Rows[0]["CardNo"].ToString().Replace("'", "''") + "' and punchdatetime between '" + startnext.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + endnext.ToString("MMM dd yyyy HH:mm:ss") + "' Order by  punchdatetime ");
 
-                            if (KL.Rows.Count > 0)
+                            if (windowPunches.Rows.Count > 0)
                             {
-                                if (KL.Rows.Count >= 2)
+                                if (windowPunches.Rows.Count >= 2)
                                 {
-                                    for (int i = 0; i < KL.Rows.Count - 1; i++)
+                                    for (int i = 0; i < windowPunches.Rows.Count - 1; i++)
                                     {
                                         try
                                         {
-                                            string Atime1 = "";
+                                            string duplicateWindow = "";
                                             try
                                             {
-                                                Atime1 = rsIgn[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
+                                                duplicateWindow = rsIgn[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
                                             }
                                             catch (Exception)
                                             {
-                                                Atime1 = "00:01";
+                                                duplicateWindow = "00:01";
                                             }
-                                            TimeSpan Atime = TimeSpan.Parse(DateTime.Parse(KL.Rows[i]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
-                                            TimeSpan etime = TimeSpan.Parse(DateTime.Parse(KL.Rows[i + 1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
-                                            TimeSpan mTime = TimeSpan.Parse(Atime1);
-                                            int t = (mTime.Hours * 60) + mTime.Minutes;
+                                            TimeSpan Atime = TimeSpan.Parse(DateTime.Parse(windowPunches.Rows[i]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
+                                            TimeSpan etime = TimeSpan.Parse(DateTime.Parse(windowPunches.Rows[i + 1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
+                                            TimeSpan mTime = TimeSpan.Parse(duplicateWindow);
+                                            int windowMinutes = (mTime.Hours * 60) + mTime.Minutes;
                                             int t1 = (Atime.Hours * 60) + Atime.Minutes;
                                             int t2 = (etime.Hours * 60) + etime.Minutes;
-                                            if (t2 - t1 < t && t2 - t1 > -1)
+                                            if (t2 - t1 < windowMinutes && t2 - t1 > -1)
                                             {
-                                                DataRow dupRow = KL.Rows[i + 1];
-                                                KL.Rows.Remove(dupRow);
-                                                KL.AcceptChanges();
+                                                DataRow dupRow = windowPunches.Rows[i + 1];
+                                                windowPunches.Rows.Remove(dupRow);
+                                                windowPunches.AcceptChanges();
                                                 --i;
                                             }
                                         }
@@ -881,31 +881,31 @@ public static partial class Process_Data
                                     // minutes of each pair are added. For example, 09:00, 13:00,
                                     // 14:00 and 18:00 give 240 + 240 = 480. An odd last punch is
                                     // left unpaired and adds nothing.
-                                    for (int i = 0; i < KL.Rows.Count - 1; i = i + 2)
+                                    for (int i = 0; i < windowPunches.Rows.Count - 1; i = i + 2)
                                     {
-                                        string Atime1 = "";
+                                        string duplicateWindow = "";
                                         try
                                         {
-                                            Atime1 = rsIgn[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
+                                            duplicateWindow = rsIgn[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
                                         }
                                         catch (Exception)
                                         {
-                                            Atime1 = "00:01";
+                                            duplicateWindow = "00:01";
                                         }
-                                        TimeSpan Atime = TimeSpan.Parse(DateTime.Parse(KL.Rows[i]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
-                                        TimeSpan etime = TimeSpan.Parse(DateTime.Parse(KL.Rows[i + 1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
-                                        TimeSpan mTime = TimeSpan.Parse(Atime1);
-                                        int Totalmin1 = (mTime.Hours * 60) + mTime.Minutes;
+                                        TimeSpan Atime = TimeSpan.Parse(DateTime.Parse(windowPunches.Rows[i]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
+                                        TimeSpan etime = TimeSpan.Parse(DateTime.Parse(windowPunches.Rows[i + 1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
+                                        TimeSpan mTime = TimeSpan.Parse(duplicateWindow);
+                                        int windowMinutes = (mTime.Hours * 60) + mTime.Minutes;
                                         int t1 = (Atime.Hours * 60) + Atime.Minutes;
                                         int t2 = (etime.Hours * 60) + etime.Minutes;
-                                        if (t2 - t1 < Totalmin1 && t2 - t1 > 0)
+                                        if (t2 - t1 < windowMinutes && t2 - t1 > 0)
                                         {
-                                            otmin = otmin + DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(DateTime.Parse(KL.Rows[i]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), DateTime.Parse(DateTime.Parse(KL.Rows[i + 1]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                                            otmin = otmin + DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(DateTime.Parse(windowPunches.Rows[i]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), DateTime.Parse(DateTime.Parse(windowPunches.Rows[i + 1]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                             ++i;
                                         }
                                         else
                                         {
-                                            otmin = otmin + DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(DateTime.Parse(KL.Rows[i]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), DateTime.Parse(DateTime.Parse(KL.Rows[i + 1]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), FirstDayOfWeek.System, FirstWeekOfYear.System);
+                                            otmin = otmin + DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(DateTime.Parse(windowPunches.Rows[i]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), DateTime.Parse(DateTime.Parse(windowPunches.Rows[i + 1]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), FirstDayOfWeek.System, FirstWeekOfYear.System);
                                         }
                                     }
                                 }
@@ -919,7 +919,7 @@ public static partial class Process_Data
                         {
                         }
                     }
-                    else if (shcode == "3")
+                    else if (workHrCalc == "3")
                     {
                         if (Out2 != "null")
                         {
@@ -947,17 +947,17 @@ public static partial class Process_Data
                                 int hcTimeOutmin = (t1Time.Hours * 60) + t1Time.Minutes;
 
                                 //actual
-                                DateTime tt1 = DateTime.Parse(DateTime.Parse(intime2).ToString("yyyy-MM-dd") + " " + intime);
+                                DateTime breakWindowStart = DateTime.Parse(DateTime.Parse(intime2).ToString("yyyy-MM-dd") + " " + intime);
                                 // Opens the break search window earlier by the Break2 begin time
                                 // in minutes.
-                                tt1 = tt1.AddMinutes(-hcTimeInmin);
+                                breakWindowStart = breakWindowStart.AddMinutes(-hcTimeInmin);
 
-                                DateTime tt2 = DateTime.Parse(DateTime.Parse(mEndTimeIn).ToString("yyyy-MM-dd") + " " + outtime);
+                                DateTime breakWindowEnd = DateTime.Parse(DateTime.Parse(mEndTimeIn).ToString("yyyy-MM-dd") + " " + outtime);
                                 // Closes the break search window later by the Break2 end time in
                                 // minutes. It is anchored on the shift end date so an overnight
                                 // shift searches the right day.
-                                tt2 = tt2.AddMinutes(hcTimeOutmin);
-                                DataTable dtcheckbreakintime = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + dtgetinout.Rows[0]["CardNo"].ToString().Replace("'", "''") + "' and  punchdatetime between '" + tt1.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + tt2.ToString("MMM dd yyyy HH:mm:ss") + "'   ");
+                                breakWindowEnd = breakWindowEnd.AddMinutes(hcTimeOutmin);
+                                DataTable dtcheckbreakintime = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + dtgetinout.Rows[0]["CardNo"].ToString().Replace("'", "''") + "' and  punchdatetime between '" + breakWindowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + breakWindowEnd.ToString("MMM dd yyyy HH:mm:ss") + "'   ");
 
                                 if (dtcheckbreakintime.Rows[0]["intime"] != DBNull.Value)
                                 {
@@ -1001,7 +1001,7 @@ public static partial class Process_Data
                         catch (Exception)
                         { }  
                     }
-                    else if (shcode == "2")
+                    else if (workHrCalc == "2")
                     {
                         if (Out2 != "null")
                         {
@@ -1027,12 +1027,12 @@ public static partial class Process_Data
                                 int hcTimeOutmin = (t1Time.Hours * 60) + t1Time.Minutes;
 
                                 //actual
-                                DateTime tt1 = DateTime.Parse(DateTime.Parse(intime2).ToString("yyyy-MM-dd") + " " + intime);
-                                tt1 = tt1.AddMinutes(-hcTimeInmin);
+                                DateTime breakWindowStart = DateTime.Parse(DateTime.Parse(intime2).ToString("yyyy-MM-dd") + " " + intime);
+                                breakWindowStart = breakWindowStart.AddMinutes(-hcTimeInmin);
 
-                                DateTime tt2 = DateTime.Parse(DateTime.Parse(mEndTimeIn).ToString("yyyy-MM-dd") + " " + outtime);
-                                tt2 = tt2.AddMinutes(hcTimeOutmin);
-                                DataTable dtcheckbreakintime = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + dtgetinout.Rows[0]["CardNo"].ToString().Replace("'", "''") + "' and  punchdatetime between '" + tt1.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + tt2.ToString("MMM dd yyyy HH:mm:ss") + "'   ");
+                                DateTime breakWindowEnd = DateTime.Parse(DateTime.Parse(mEndTimeIn).ToString("yyyy-MM-dd") + " " + outtime);
+                                breakWindowEnd = breakWindowEnd.AddMinutes(hcTimeOutmin);
+                                DataTable dtcheckbreakintime = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + dtgetinout.Rows[0]["CardNo"].ToString().Replace("'", "''") + "' and  punchdatetime between '" + breakWindowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + breakWindowEnd.ToString("MMM dd yyyy HH:mm:ss") + "'   ");
 
                                 if (dtcheckbreakintime.Rows[0]["intime"] != DBNull.Value)
                                 {
@@ -1063,7 +1063,7 @@ public static partial class Process_Data
 
                     // An OFF day starts as a week off. Any in punch makes it POW, and hours are
                     // first in to last out less the lunch gap.
-                    if (getins == "OFF")
+                    if (shiftCode == "OFF")
                     {
                         isWoPermi = 1;
                         status = "WO";
@@ -1095,30 +1095,30 @@ public static partial class Process_Data
 
                             status = "P";
                             PresentValue = 1;
-                            long x1 = 0;
-                            if (getins != "IGN" && getins != "OFF" && In1 != "null")
+                            long minutesBeforeStart = 0;
+                            if (shiftCode != "IGN" && shiftCode != "OFF" && In1 != "null")
                             {
-                                // A positive x1 means In1 was before the shift start. That value
+                                // A positive minutesBeforeStart means In1 was before the shift start. That value
                                 // is stored as EarlyArrival (lslate). Arriving later than the
                                 // LateHour tolerance goes to LateArrivalbank.
-                                x1 = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(In1), DateTime.Parse(intime2), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
-                                if (x1 > 0)
+                                minutesBeforeStart = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(In1), DateTime.Parse(intime2), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
+                                if (minutesBeforeStart > 0)
                                 {
-                                    lslate = x1;
+                                    lslate = minutesBeforeStart;
                                 }
-                                else if (Math.Abs(x1) > CommonFunctions.GetTotMin(dtgetinout.Rows[0]["LateHour"].ToString()))
+                                else if (Math.Abs(minutesBeforeStart) > CommonFunctions.GetTotMin(dtgetinout.Rows[0]["LateHour"].ToString()))
                                 {
-                                    LateArrivalbank = Math.Abs(x1);
+                                    LateArrivalbank = Math.Abs(minutesBeforeStart);
                                 }
                             }
                         }
 
                         if (Out2 != "null" && In1 != "null")
                         {
-                            long y1 = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(In1), DateTime.Parse(intime2), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
-                            if (y1 > 0)
+                            long minutesBeforeStart = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(In1), DateTime.Parse(intime2), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
+                            if (minutesBeforeStart > 0)
                             {
-                                lslate = y1;
+                                lslate = minutesBeforeStart;
                             }
 
                             if (In2 != "null")
@@ -1151,7 +1151,7 @@ public static partial class Process_Data
                             string HalfDayAbsentHour = dtgetinout.Rows[0]["HalfDayAbsentHour"].ToString();
 
                             // HalfHour is overwritten with HalfDayAbsentHour, so HalfDayWorkHour
-                            // is never used. T1H and Halfabsentmin are therefore the same value.
+                            // is never used. halfDayMinutes and Halfabsentmin are therefore the same value.
                             HalfHour = HalfDayAbsentHour;
                             HalfHour = HalfHour.Replace(".", ":");
                             string HalfAbsenttime = HalfDayAbsentHour.Replace(".", ":");
@@ -1161,24 +1161,24 @@ public static partial class Process_Data
                             int Halfabsentmin = 0;
                             TimeSpan Halfabsenttime = TimeSpan.Parse(HalfAbsenttime);
                             Halfabsentmin = (Halfabsenttime.Hours * 60) + Halfabsenttime.Minutes;
-                            int T1H = (TempTime.Hours * 60) + TempTime.Minutes;
+                            int halfDayMinutes = (TempTime.Hours * 60) + TempTime.Minutes;
 
                             TempTime = TimeSpan.Parse(Halfpresent);
-                            int T1P = (TempTime.Hours * 60) + TempTime.Minutes;
+                            int presentMinutes = (TempTime.Hours * 60) + TempTime.Minutes;
 
                             // These three checks run in order and the last one that matches wins.
                             // For example, with PresentDuration 08:00 and HalfDayAbsentHour 04:00:
                             // 500 minutes gives P, 300 gives P/2 and 200 gives A. Exactly 480
                             // fails the second check's < and stays P.
-                            if (HoursWorked >= T1P && getins != "OFF")
+                            if (HoursWorked >= presentMinutes && shiftCode != "OFF")
                             {
                                 status = "P"; PresentValue = 1; AbsentValue = 0;
                             }
-                            if (HoursWorked < T1P && T1P >= T1H && T1H >= 0 && getins != "OFF")
+                            if (HoursWorked < presentMinutes && presentMinutes >= halfDayMinutes && halfDayMinutes >= 0 && shiftCode != "OFF")
                             {
                                 status = "P/2"; PresentValue = 0.5; AbsentValue = 0.5;
                             }
-                            if (HoursWorked < Halfabsentmin && getins != "OFF")
+                            if (HoursWorked < Halfabsentmin && shiftCode != "OFF")
                             {
                                 status = "A"; PresentValue = 0; AbsentValue = 1;
                             }
@@ -1219,17 +1219,17 @@ public static partial class Process_Data
                                 AbsentValue = 0;
                                 PresentValue = 1;
                             }
-                            long x1 = 0;
-                            if (getins != "IGN")
+                            long minutesBeforeStart = 0;
+                            if (shiftCode != "IGN")
                             {
-                                x1 = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(In1), DateTime.Parse(intime2), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
-                                if (x1 > 0)
+                                minutesBeforeStart = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(In1), DateTime.Parse(intime2), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
+                                if (minutesBeforeStart > 0)
                                 {
-                                    lslate = x1;
+                                    lslate = minutesBeforeStart;
                                 }
-                                else if (Math.Abs(x1) > CommonFunctions.GetTotMin(dtgetinout.Rows[0]["LateHour"].ToString()))
+                                else if (Math.Abs(minutesBeforeStart) > CommonFunctions.GetTotMin(dtgetinout.Rows[0]["LateHour"].ToString()))
                                 {
-                                    LateArrivalbank = Math.Abs(x1);
+                                    LateArrivalbank = Math.Abs(minutesBeforeStart);
                                 }
                             }
                         }
@@ -1257,7 +1257,7 @@ public static partial class Process_Data
                             }
                             // Late, early, lunch and overtime figures are worked out only when the
                             // hours reach PresentDuration, and never for an IGN shift.
-                            if (getins != "IGN" && HoursWorked >= CommonFunctions.GetTotMin(dtgetinout.Rows[j]["PresentDuration"].ToString()))
+                            if (shiftCode != "IGN" && HoursWorked >= CommonFunctions.GetTotMin(dtgetinout.Rows[j]["PresentDuration"].ToString()))
                             {
                                 if (In2 != "null" && Out1 != "null" && intime != "null")
                                 {
@@ -1305,7 +1305,7 @@ public static partial class Process_Data
                                 if ((dtgetinout.Rows[j]["OverTime"].ToString()).Trim().ToUpper().Equals("TRUE"))
                                 {
                                     // otFormula 1 is minutes past the shift end. Formula 2 is
-                                    // hours worked less the scheduled length y. Formula 3 adds
+                                    // hours worked less the scheduled length shiftLengthMinutes. Formula 3 adds
                                     // early arrival to minutes past the end and subtracts excess
                                     // lunch. Negative results are clamped to 0.
                                     if (dtgetinout.Rows[j]["otFormula"].ToString().Trim().Equals("1"))
@@ -1314,7 +1314,7 @@ public static partial class Process_Data
                                     }
                                     else if (dtgetinout.Rows[j]["otFormula"].ToString().Trim().Equals("2"))
                                     {
-                                        otDur = HoursWorked - y;
+                                        otDur = HoursWorked - shiftLengthMinutes;
                                     }
                                     else if (dtgetinout.Rows[j]["otFormula"].ToString().Trim().Equals("3"))
                                     {
@@ -1337,7 +1337,7 @@ public static partial class Process_Data
 
                     try
                     {
-                        if (getins.Trim() != "OFF")
+                        if (shiftCode.Trim() != "OFF")
                         {
                             // Turns "yyyy-MM-dd HH:mm" into "MM/dd/yyyy HH:mm" by position. The
                             // string must be at least 16 characters, otherwise Substring throws
@@ -1376,17 +1376,17 @@ public static partial class Process_Data
                         // with anything negative stored as 0.
                         if (dtgetinout.Rows[0]["twoShiftinaday"].ToString().Trim() == "1")
                         {
-                            rsEmployee = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno ='" + dtgetinout.Rows[0]["CardNo"].ToString().Replace("'", "''") + "' and punchdatetime Between  '" + dttemp.ToString() + "' and '" + aftertime.ToString() + "'");
+                            rsEmployee = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno ='" + dtgetinout.Rows[0]["CardNo"].ToString().Replace("'", "''") + "' and punchdatetime Between  '" + break1WindowStart.ToString() + "' and '" + break1WindowEnd.ToString() + "'");
                             if (rsEmployee != null && rsEmployee.Rows[0]["intime"] != DBNull.Value)
                             {
                                 TmpTime = DateTime.Parse(rsEmployee.Rows[0]["intime"].ToString());
                                 MyTimeOut = DateTime.Parse(rsEmployee.Rows[0]["outtime"].ToString());
-                                DateTime tt = DateTime.Parse(rsEmployee.Rows[0]["intime"].ToString());
-                                TimeSpan tt1 = TimeSpan.Parse(tt.ToString("HH:mm:ss"));
-                                tt = DateTime.Parse(rsEmployee.Rows[0]["outtime"].ToString());
-                                TimeSpan tt2 = TimeSpan.Parse(tt.ToString("HH:mm:ss"));
-                                int breakInMin = (tt1.Hours * 60) + tt1.Minutes;
-                                int gatePassMin = ((tt2.Hours * 60) + tt2.Minutes) - breakInMin;
+                                DateTime breakPunch = DateTime.Parse(rsEmployee.Rows[0]["intime"].ToString());
+                                TimeSpan breakInTime = TimeSpan.Parse(breakPunch.ToString("HH:mm:ss"));
+                                breakPunch = DateTime.Parse(rsEmployee.Rows[0]["outtime"].ToString());
+                                TimeSpan breakOutTime = TimeSpan.Parse(breakPunch.ToString("HH:mm:ss"));
+                                int breakInMin = (breakInTime.Hours * 60) + breakInTime.Minutes;
+                                int gatePassMin = ((breakOutTime.Hours * 60) + breakOutTime.Minutes) - breakInMin;
                                 // Minutes past midnight can give a negative gap across midnight,
                                 // so it is clamped to 0.
                                 if (gatePassMin < 0)
@@ -1404,17 +1404,17 @@ public static partial class Process_Data
                         }
                         if (dtgetinout.Rows[0]["twoShiftinaday"].ToString().Trim() == "1")
                         {
-                            rsEmpDet = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno ='" + dtgetinout.Rows[0]["CardNo"].ToString().Replace("'", "''") + "' and punchdatetime Between  '" + dttemp2.ToString("yyyy-MM-dd HH:mm") + "' and '" + aftertime2.ToString("yyyy-MM-dd HH:mm") + "'  " + cmdstrdat + "");
+                            rsEmpDet = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno ='" + dtgetinout.Rows[0]["CardNo"].ToString().Replace("'", "''") + "' and punchdatetime Between  '" + break2WindowStart.ToString("yyyy-MM-dd HH:mm") + "' and '" + break2WindowEnd.ToString("yyyy-MM-dd HH:mm") + "'  " + cmdstrdat + "");
                             if (rsEmpDet.Rows[0]["intime"] != DBNull.Value)
                             {
                                 HCStart = DateTime.Parse(rsEmpDet.Rows[0]["intime"].ToString());
                                 HCEnd = DateTime.Parse(rsEmpDet.Rows[0]["outtime"].ToString());
-                                DateTime tt = DateTime.Parse(rsEmpDet.Rows[0]["intime"].ToString());
-                                TimeSpan tt1 = TimeSpan.Parse(tt.ToString("HH:mm:ss"));
-                                tt = DateTime.Parse(rsEmpDet.Rows[0]["outtime"].ToString());
-                                TimeSpan tt2 = TimeSpan.Parse(tt.ToString("HH:mm:ss"));
-                                int breakInMin = (tt1.Hours * 60) + tt1.Minutes;
-                                int gatePassMin = ((tt2.Hours * 60) + tt2.Minutes) - breakInMin;
+                                DateTime breakPunch = DateTime.Parse(rsEmpDet.Rows[0]["intime"].ToString());
+                                TimeSpan breakInTime = TimeSpan.Parse(breakPunch.ToString("HH:mm:ss"));
+                                breakPunch = DateTime.Parse(rsEmpDet.Rows[0]["outtime"].ToString());
+                                TimeSpan breakOutTime = TimeSpan.Parse(breakPunch.ToString("HH:mm:ss"));
+                                int breakInMin = (breakInTime.Hours * 60) + breakInTime.Minutes;
+                                int gatePassMin = ((breakOutTime.Hours * 60) + breakOutTime.Minutes) - breakInMin;
                                 if (gatePassMin < 0)
                                     gatePassMin = 0;
                                 if (rsEmpDet.Rows[0]["intime"].ToString() == rsEmpDet.Rows[0]["outtime"].ToString())
@@ -1568,12 +1568,12 @@ public static partial class Process_Data
                         }
                     }
 
-                    if (getins.Trim() == "OFF")
+                    if (shiftCode.Trim() == "OFF")
                     {
-                        int isactive = 0;
+                        int lateSlabsActive = 0;
                         try
                         {
-                            isactive = int.Parse(rsOfficeTime.Rows[0]["chkativelate"].ToString());
+                            lateSlabsActive = int.Parse(rsOfficeTime.Rows[0]["chkativelate"].ToString());
                         }
                         catch (Exception)
                         {
@@ -1581,7 +1581,7 @@ public static partial class Process_Data
                         // When chkativelate is 0, an OFF day drops late and early figures, counts
                         // the hours as overtime and overstay, and is a week off, or POW if
                         // punched.
-                        if (isactive == 0)
+                        if (lateSlabsActive == 0)
                         {
                             LateArrivalbank = 0;
                             ersearly = 0;
@@ -1595,7 +1595,7 @@ public static partial class Process_Data
                         }
                         // When chkativelate is 1, an OFF day is counted absent at this stage. The
                         // weekly presence rule below can still clear it.
-                        if (isactive == 1)
+                        if (lateSlabsActive == 1)
                         {
                             AbsentValue = 1;
                         }
@@ -1846,7 +1846,7 @@ public static partial class Process_Data
                         }
                     }
 
-                    if (getins.Trim() == "OFF")
+                    if (shiftCode.Trim() == "OFF")
                     {
                         // A week off is kept only if the employee's present value over the 7 days
                         // ending today reaches MinPresentForWO. For example, with 4 required and
@@ -1898,7 +1898,7 @@ public static partial class Process_Data
                         // absent.
                         if (dtgetinout.Rows[j]["AWAasAAA"].ToString() == "True")
                         {
-                            if (getins == "OFF")
+                            if (shiftCode == "OFF")
                             {
                                 DateTime prevDay = DateTime.Parse(staticdate.ToString("yyyy-MM-dd"));
                                 prevDay = prevDay.AddDays(-1);
@@ -2110,7 +2110,7 @@ public static partial class Process_Data
                                                     msgform = msgform.Replace("SID", dtcheckapi.Rows[0]["SenderID"].ToString().Trim());
                                                     msgform = msgform.Replace("UID", dtcheckapi.Rows[0]["uname"].ToString().Trim());
                                                     msgform = msgform.Replace("PWD", dtcheckapi.Rows[0]["pwd"].ToString().Trim());
-                                                    string abc = dtcheckapi.Rows[0]["Latesms"].ToString().Trim();
+                                                    string lateMessage = dtcheckapi.Rows[0]["Latesms"].ToString().Trim();
 
                                                     try
                                                     {
@@ -2118,34 +2118,34 @@ public static partial class Process_Data
                                                         {
                                                             if (chintemprature.Length > 1)
                                                             {
-                                                                abc = abc.Replace("Name#", " " + dtgetinout.Rows[j]["Empname"].ToString());
-                                                                abc = abc.Replace("BodyTemp#", "" + chintemprature);
+                                                                lateMessage = lateMessage.Replace("Name#", " " + dtgetinout.Rows[j]["Empname"].ToString());
+                                                                lateMessage = lateMessage.Replace("BodyTemp#", "" + chintemprature);
                                                             }
                                                         }
                                                         else
                                                         {
-                                                            abc = abc.Replace("Name#", " " + dtgetinout.Rows[j]["Empname"].ToString());
+                                                            lateMessage = lateMessage.Replace("Name#", " " + dtgetinout.Rows[j]["Empname"].ToString());
                                                         }
                                                     }
                                                     catch (Exception)
                                                     {
-                                                        abc = abc.Replace("Name#", " " + dtgetinout.Rows[j]["Empname"].ToString());
+                                                        lateMessage = lateMessage.Replace("Name#", " " + dtgetinout.Rows[j]["Empname"].ToString());
                                                     }
                                                     // In1 already carries its SQL quote, so the date
                                                     // starts at index 1 and the time at index 12.
-                                                    abc = abc.Replace("Date#", " " + In1.Substring(1, 10));
-                                                    abc = abc.Replace("Time#", " " + In1.Substring(12, 5));
+                                                    lateMessage = lateMessage.Replace("Date#", " " + In1.Substring(1, 10));
+                                                    lateMessage = lateMessage.Replace("Time#", " " + In1.Substring(12, 5));
 
-                                                    msgform = msgform.Replace("MSG", abc);
+                                                    msgform = msgform.Replace("MSG", lateMessage);
                                                     msgform = msgform.Replace("MNO", dtgetinout.Rows[j]["PhoneNo"].ToString());
                                                     string img_url = "";
                                                     try
                                                     {
                                                         if (msgform.Contains("Image#"))
                                                         {
-                                                            SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(con);
+                                                            SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(con);
 
-                                                            string databasname = csb.InitialCatalog;
+                                                            string databasname = connectionBuilder.InitialCatalog;
                                                             string domainN = ConfigurationManager.ConnectionStrings["domainName"].ConnectionString;
                                                             string location = domainN + "/AttendancePhoto/" + databasname + "/" + rcdid + ".jpg";
 
@@ -2160,7 +2160,7 @@ public static partial class Process_Data
                                                     {
                                                         if (dtgetinout.Rows[0]["PhoneNo"].ToString().Length > 9)
                                                         {
-                                                            SendSms.Late_Sms(msgform, "", rsRaw.Rows[rowno]["RowId"].ToString(), con, abc);
+                                                            SendSms.Late_Sms(msgform, "", rsRaw.Rows[rowno]["RowId"].ToString(), con, lateMessage);
                                                             // The in-memory flag is set as well as the stored
                                                             // one, so later checks in this pass see the late
                                                             // notice as sent.
@@ -2175,7 +2175,7 @@ public static partial class Process_Data
                                                             {
                                                                 for (int jk = 0; jk <= dtrootadmin.Rows.Count - 1; jk++)
                                                                 {
-                                                                    SendSms.TelegramSendMessagetoAdmin(rsRaw.Rows[rowno]["RowId"].ToString(), con, dtrootadmin.Rows[jk]["TeleGramapi"].ToString(), dtrootadmin.Rows[jk]["chatid"].ToString(), abc, img_url, dtgetinout.Rows[0]["empname"].ToString());
+                                                                    SendSms.TelegramSendMessagetoAdmin(rsRaw.Rows[rowno]["RowId"].ToString(), con, dtrootadmin.Rows[jk]["TeleGramapi"].ToString(), dtrootadmin.Rows[jk]["chatid"].ToString(), lateMessage, img_url, dtgetinout.Rows[0]["empname"].ToString());
                                                                 }
                                                             }
                                                         }
@@ -2185,7 +2185,7 @@ public static partial class Process_Data
                                                         {
                                                             if (dtgetinout.Rows[0]["TeleGramapi"].ToString().Length > 9)
                                                             {
-                                                                SendSms.TelegramSendMessageLate(rsRaw.Rows[rowno]["RowId"].ToString(), con, dtgetinout.Rows[0]["TeleGramapi"].ToString(), dtgetinout.Rows[0]["chatid"].ToString(), abc, img_url, dtgetinout.Rows[0]["empname"].ToString());
+                                                                SendSms.TelegramSendMessageLate(rsRaw.Rows[rowno]["RowId"].ToString(), con, dtgetinout.Rows[0]["TeleGramapi"].ToString(), dtgetinout.Rows[0]["chatid"].ToString(), lateMessage, img_url, dtgetinout.Rows[0]["empname"].ToString());
                                                             }
                                                         }
                                                         catch (Exception) { }
@@ -2202,7 +2202,7 @@ public static partial class Process_Data
                                                             SendEmail sndm = new SendEmail();
                                                             try
                                                             {
-                                                                sndm.sendmailUser(dtgetinout.Rows[0]["EmailAddress"].ToString().Trim(), abc, "In Attendance Of : " + dtgetinout.Rows[0]["Empname"].ToString(), con);
+                                                                sndm.sendmailUser(dtgetinout.Rows[0]["EmailAddress"].ToString().Trim(), lateMessage, "In Attendance Of : " + dtgetinout.Rows[0]["Empname"].ToString(), con);
                                                             }
                                                             catch (Exception)
                                                             {
@@ -2220,23 +2220,23 @@ public static partial class Process_Data
                                                     else if (dtcheckapi.Rows[0]["Active"].ToString().Trim() == "3")
                                                     {
                                                         //firebase
-                                                        abc = abc.Replace("Name#", " " + dtgetinout.Rows[0]["Empname"].ToString());
+                                                        lateMessage = lateMessage.Replace("Name#", " " + dtgetinout.Rows[0]["Empname"].ToString());
 
-                                                        abc = abc.Replace("Date#", " " + In1.Substring(1, 10));
-                                                        abc = abc.Replace("Time#", " " + In1.Substring(12, 5));
+                                                        lateMessage = lateMessage.Replace("Date#", " " + In1.Substring(1, 10));
+                                                        lateMessage = lateMessage.Replace("Time#", " " + In1.Substring(12, 5));
                                                         if (dtgetinout.Rows[0]["adminnotification"].ToString() == "1")
                                                         {
                                                             if (dtgetinout.Rows[0]["type"].ToString() == "1")
                                                             {
                                                                 CommonFunctions cmet = new CommonFunctions();
-                                                                cmet.SendNotificationFromFirebaseCloud(abc, dtgetinout.Rows[0]["DeviceToken"].ToString(), "notification", 0, "");
+                                                                cmet.SendNotificationFromFirebaseCloud(lateMessage, dtgetinout.Rows[0]["DeviceToken"].ToString(), "notification", 0, "");
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + rsRaw.Rows[rowno]["RowId"].ToString() + "");
                                                                 latesms1 = 1;
                                                             }
                                                             if (dtgetinout.Rows[0]["type"].ToString() == "2")
                                                             {
                                                                 CommonFunctions cmet = new CommonFunctions();
-                                                                cmet.SendNotificationFromFirebaseCloud(abc, dtgetinout.Rows[0]["DeviceToken"].ToString(), "notification", 0, "");
+                                                                cmet.SendNotificationFromFirebaseCloud(lateMessage, dtgetinout.Rows[0]["DeviceToken"].ToString(), "notification", 0, "");
                                                             }
                                                         }
 
@@ -2251,14 +2251,14 @@ public static partial class Process_Data
                                                                     if (dtfirerootadmin.Rows[jk]["type"].ToString() == "1")
                                                                     {
                                                                         CommonFunctions cmet = new CommonFunctions();
-                                                                        cmet.SendNotificationFromFirebaseCloud(abc, dtfirerootadmin.Rows[jk]["DeviceToken"].ToString(), "Biometric Attendance", 1, profilePic);
+                                                                        cmet.SendNotificationFromFirebaseCloud(lateMessage, dtfirerootadmin.Rows[jk]["DeviceToken"].ToString(), "Biometric Attendance", 1, profilePic);
                                                                         Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + rsRaw.Rows[rowno]["RowId"].ToString() + "");
                                                                         latesms1 = 1;
                                                                     }
                                                                     if (dtfirerootadmin.Rows[jk]["type"].ToString() == "2")
                                                                     {
                                                                         CommonFunctions cmet = new CommonFunctions();
-                                                                        cmet.SendNotificationFromFirebaseCloud(abc, dtfirerootadmin.Rows[jk]["DeviceToken"].ToString(), "Biometric Attendance", 1, profilePic);
+                                                                        cmet.SendNotificationFromFirebaseCloud(lateMessage, dtfirerootadmin.Rows[jk]["DeviceToken"].ToString(), "Biometric Attendance", 1, profilePic);
                                                                     }
                                                                 }
                                                             }
@@ -2277,39 +2277,39 @@ public static partial class Process_Data
                                                     msgform = msgform.Replace("UID", dtcheckapi.Rows[0]["uname"].ToString().Trim());
                                                     msgform = msgform.Replace("PWD", dtcheckapi.Rows[0]["pwd"].ToString().Trim());
 
-                                                    string abc = dtcheckapi.Rows[0]["InSms"].ToString().Trim();
+                                                    string inMessage = dtcheckapi.Rows[0]["InSms"].ToString().Trim();
                                                     try
                                                     {
                                                         if (dtcheckapi.Rows[0]["chtemp"].ToString().Trim() == "1")
                                                         {
                                                             if (chintemprature.Length > 1)
                                                             {
-                                                                abc = abc.Replace("Name#", " " + dtgetinout.Rows[0]["Empname"].ToString());
-                                                                abc = abc.Replace("BodyTemp#", "" + chintemprature);
+                                                                inMessage = inMessage.Replace("Name#", " " + dtgetinout.Rows[0]["Empname"].ToString());
+                                                                inMessage = inMessage.Replace("BodyTemp#", "" + chintemprature);
                                                             }
                                                         }
                                                         else
                                                         {
-                                                            abc = abc.Replace("Name#", " " + dtgetinout.Rows[0]["Empname"].ToString());
+                                                            inMessage = inMessage.Replace("Name#", " " + dtgetinout.Rows[0]["Empname"].ToString());
                                                         }
                                                     }
                                                     catch (Exception)
                                                     {
-                                                        abc = abc.Replace("Name#", " " + dtgetinout.Rows[0]["Empname"].ToString());
+                                                        inMessage = inMessage.Replace("Name#", " " + dtgetinout.Rows[0]["Empname"].ToString());
                                                     }
-                                                    abc = abc.Replace("Date#", " " + In1.Substring(1, 10));
-                                                    abc = abc.Replace("Time#", " " + In1.Substring(12, 5));
+                                                    inMessage = inMessage.Replace("Date#", " " + In1.Substring(1, 10));
+                                                    inMessage = inMessage.Replace("Time#", " " + In1.Substring(12, 5));
 
-                                                    msgform = msgform.Replace("MSG", abc);
+                                                    msgform = msgform.Replace("MSG", inMessage);
                                                     msgform = msgform.Replace("MNO", dtgetinout.Rows[0]["PhoneNo"].ToString());
 
                                                     try
                                                     {
                                                         if (msgform.Contains("Image#"))
                                                         {
-                                                            SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(con);
+                                                            SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(con);
 
-                                                            string databasname = csb.InitialCatalog;
+                                                            string databasname = connectionBuilder.InitialCatalog;
                                                             string domainN = ConfigurationManager.ConnectionStrings["domainName"].ConnectionString;
                                                             string location = domainN + "/AttendancePhoto/" + databasname + "/" + rcdid + ".jpg";
 
@@ -2325,9 +2325,9 @@ public static partial class Process_Data
                                                         {
                                                             if (msgform.Contains("Image#"))
                                                             {
-                                                                SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(con);
+                                                                SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(con);
 
-                                                                string databasname = csb.InitialCatalog;
+                                                                string databasname = connectionBuilder.InitialCatalog;
                                                                 string domainN = ConfigurationManager.ConnectionStrings["domainName"].ConnectionString;
                                                                 fnameImg = ConfigurationManager.ConnectionStrings["RealtimeAttendancepath"].ConnectionString + "/" + databasname + "/" + rcdid + ".jpg";
                                                             }
@@ -2342,7 +2342,7 @@ public static partial class Process_Data
                                                             { 
                                                                 for (int jk = 0; jk <= dtrootadmin.Rows.Count - 1; jk++)
                                                                 {
-                                                                    SendSms.TelegramSendMessagetoAdmin(rsRaw.Rows[rowno]["RowId"].ToString(), con, dtrootadmin.Rows[jk]["TeleGramapi"].ToString(), dtrootadmin.Rows[jk]["chatid"].ToString(), abc, fnameImg, dtgetinout.Rows[0]["empname"].ToString());
+                                                                    SendSms.TelegramSendMessagetoAdmin(rsRaw.Rows[rowno]["RowId"].ToString(), con, dtrootadmin.Rows[jk]["TeleGramapi"].ToString(), dtrootadmin.Rows[jk]["chatid"].ToString(), inMessage, fnameImg, dtgetinout.Rows[0]["empname"].ToString());
                                                                 }
                                                             }
                                                         }
@@ -2353,7 +2353,7 @@ public static partial class Process_Data
                                                         {
                                                             if (dtgetinout.Rows[j]["TeleGramapi"].ToString().Length > 9)
                                                             {
-                                                                SendSms.TelegramSendMessageinSms(rsRaw.Rows[rowno]["RowId"].ToString(), con, dtgetinout.Rows[0]["TeleGramapi"].ToString(), dtgetinout.Rows[0]["chatid"].ToString(), abc, fnameImg, dtgetinout.Rows[0]["empname"].ToString());
+                                                                SendSms.TelegramSendMessageinSms(rsRaw.Rows[rowno]["RowId"].ToString(), con, dtgetinout.Rows[0]["TeleGramapi"].ToString(), dtgetinout.Rows[0]["chatid"].ToString(), inMessage, fnameImg, dtgetinout.Rows[0]["empname"].ToString());
                                                             }
                                                         }
                                                         catch (Exception)
@@ -2366,7 +2366,7 @@ public static partial class Process_Data
                                                         // has already gone out for the day.
                                                         if (dtgetinout.Rows[j]["PhoneNo"].ToString().Length > 9 && rsRaw.Rows[rowno]["latesms1"].ToString() == "0")
                                                         {
-                                                            SendSms.Present_inSms(msgform, "", rsRaw.Rows[rowno]["RowId"].ToString(), con, abc);
+                                                            SendSms.Present_inSms(msgform, "", rsRaw.Rows[rowno]["RowId"].ToString(), con, inMessage);
                                                             Sms1 = 1;
                                                         }
                                                     }
@@ -2379,7 +2379,7 @@ public static partial class Process_Data
                                                             SendEmail sndm = new SendEmail();
                                                             try
                                                             {
-                                                                sndm.sendmailUser(dtgetinout.Rows[0]["EmailAddress"].ToString().Trim(), abc, "In Attendance Of : " + dtgetinout.Rows[0]["Empname"].ToString(), con);
+                                                                sndm.sendmailUser(dtgetinout.Rows[0]["EmailAddress"].ToString().Trim(), inMessage, "In Attendance Of : " + dtgetinout.Rows[0]["Empname"].ToString(), con);
                                                             }
                                                             catch (Exception)
                                                             {
@@ -2396,23 +2396,23 @@ public static partial class Process_Data
                                                     }
                                                     else if (dtcheckapi.Rows[0]["Active"].ToString().Trim() == "3")
                                                     {
-                                                        abc = abc.Replace("Name#", " " + dtgetinout.Rows[0]["Empname"].ToString());
+                                                        inMessage = inMessage.Replace("Name#", " " + dtgetinout.Rows[0]["Empname"].ToString());
 
-                                                        abc = abc.Replace("Date#", " " + In1.Substring(1, 10));
-                                                        abc = abc.Replace("Time#", " " + In1.Substring(12, 5));
+                                                        inMessage = inMessage.Replace("Date#", " " + In1.Substring(1, 10));
+                                                        inMessage = inMessage.Replace("Time#", " " + In1.Substring(12, 5));
                                                         if (dtgetinout.Rows[0]["adminnotification"].ToString() == "1")
                                                         {
                                                             if (dtgetinout.Rows[0]["type"].ToString() == "1")
                                                             {
                                                                 CommonFunctions cmet = new CommonFunctions();
-                                                                cmet.SendNotificationFromFirebaseCloud(abc, dtgetinout.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
+                                                                cmet.SendNotificationFromFirebaseCloud(inMessage, dtgetinout.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + rsRaw.Rows[rowno]["RowId"].ToString() + "");
                                                                 Sms1 = 1;
                                                             }
                                                             if (dtgetinout.Rows[0]["type"].ToString() == "2")
                                                             {
                                                                 CommonFunctions cmet = new CommonFunctions();
-                                                                cmet.SendNotificationFromFirebaseCloud(abc, dtgetinout.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
+                                                                cmet.SendNotificationFromFirebaseCloud(inMessage, dtgetinout.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + rsRaw.Rows[rowno]["RowId"].ToString() + "");
                                                                 Sms1 = 1;
                                                             }
@@ -2424,14 +2424,14 @@ public static partial class Process_Data
                                                             if (rsRootU.Rows[0]["type"].ToString() == "1")
                                                             {
                                                                 CommonFunctions cmet = new CommonFunctions();
-                                                                cmet.SendNotificationFromFirebaseCloud(abc, rsRootU.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, profilePic);
+                                                                cmet.SendNotificationFromFirebaseCloud(inMessage, rsRootU.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, profilePic);
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + rsRaw.Rows[rowno]["RowId"].ToString() + "");
                                                                 Sms1 = 1;
                                                             }
                                                             if (rsRootU.Rows[0]["type"].ToString() == "2")
                                                             {
                                                                 CommonFunctions cmet = new CommonFunctions();
-                                                                cmet.SendNotificationFromFirebaseCloud(abc, rsRootU.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, profilePic);
+                                                                cmet.SendNotificationFromFirebaseCloud(inMessage, rsRootU.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, profilePic);
                                                                 Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + rsRaw.Rows[rowno]["RowId"].ToString() + "");
                                                                 Sms1 = 1;
                                                             }
@@ -2498,9 +2498,9 @@ public static partial class Process_Data
                                                                 {
                                                                     if (abcOut.Contains("Image#"))
                                                                     {
-                                                                        SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(con);
+                                                                        SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(con);
 
-                                                                        string databasname = csb.InitialCatalog;
+                                                                        string databasname = connectionBuilder.InitialCatalog;
                                                                         string domainN = ConfigurationManager.ConnectionStrings["domainName"].ConnectionString;
                                                                         string location = domainN + "/AttendancePhoto/" + databasname + "/" + dtmaxpunchid.Rows[0]["Tran_MachineRawPunchid"].ToString().Trim() + ".jpg";
                                                                         fname = ConfigurationManager.ConnectionStrings["RealtimeAttendancepath"].ConnectionString + "/" + databasname + "/" + dtmaxpunchid.Rows[0]["Tran_MachineRawPunchid"].ToString().Trim() + ".jpg";
@@ -2544,9 +2544,9 @@ public static partial class Process_Data
                                                                 {
                                                                     if (abcOut.Contains("Image#"))
                                                                     {
-                                                                        SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(con);
+                                                                        SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(con);
 
-                                                                        string databasname = csb.InitialCatalog;
+                                                                        string databasname = connectionBuilder.InitialCatalog;
                                                                         string domainN = ConfigurationManager.ConnectionStrings["domainName"].ConnectionString;
                                                                         string location = domainN + "/AttendancePhoto/" + databasname + "/" + dtmaxpunchid.Rows[0]["Tran_MachineRawPunchid"].ToString().Trim() + ".jpg";
                                                                         fname = ConfigurationManager.ConnectionStrings["RealtimeAttendancepath"].ConnectionString + "/" + databasname + "/" + dtmaxpunchid.Rows[0]["Tran_MachineRawPunchid"].ToString().Trim() + ".jpg";
@@ -2586,9 +2586,9 @@ public static partial class Process_Data
                                                         {
                                                             if (abcOut.Contains("Image#"))
                                                             {
-                                                                SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(con);
+                                                                SqlConnectionStringBuilder connectionBuilder = new SqlConnectionStringBuilder(con);
 
-                                                                string databasname = csb.InitialCatalog;
+                                                                string databasname = connectionBuilder.InitialCatalog;
 
                                                                 string location = System.Web.HttpContext.Current.Server.MapPath("~/AttendancePhoto/" + databasname + "/" + imgstixcolock + ".jpg");
                                                                 abcOut = abcOut.Replace("Image#", " " + location);
@@ -2698,37 +2698,37 @@ public static partial class Process_Data
                         isWoPermi = 0;
                     }
 
-                    double cnt1 = 0;
-                    double cnt2 = 0;
+                    double presentAfterLate = 0;
+                    double presentAfterEarly = 0;
 
-                    cnt1 = 0;
-                    cnt2 = 0;
+                    presentAfterLate = 0;
+                    presentAfterEarly = 0;
                     try
                     {
                         double latecnt = 0;
                         double earlycnt = 0;
-                        int isactive = 0;
+                        int lateSlabsActive = 0;
                         try
                         {
-                            isactive = int.Parse(rsOfficeTime.Rows[0]["chkativelate"].ToString());
+                            lateSlabsActive = int.Parse(rsOfficeTime.Rows[0]["chkativelate"].ToString());
                         }
-                        catch(Exception) { isactive = 0; }
+                        catch(Exception) { lateSlabsActive = 0; }
 
-                        int isactive1 = 0;
+                        int earlySlabsActive = 0;
                         try
                         {
-                            isactive1 = int.Parse(rsOfficeTime.Rows[0]["chkActiveEralygoing"].ToString());
+                            earlySlabsActive = int.Parse(rsOfficeTime.Rows[0]["chkActiveEralygoing"].ToString());
                         }
-                        catch (Exception) { isactive1 = 0; }
+                        catch (Exception) { earlySlabsActive = 0; }
 
                         int lslatsms = 0;
                         // The late slabs apply to a late working day, or to an OFF day when
                         // chkativelate is 1.
-                        if (LateArrivalbank > 0 && getins !="OFF")
+                        if (LateArrivalbank > 0 && shiftCode !="OFF")
                         {
                             lslatsms = 1; latecnt = 1;
                         }
-                        else if (isactive == 1 && getins == "OFF")
+                        else if (lateSlabsActive == 1 && shiftCode == "OFF")
                         {
                             lslatsms = 1; latecnt = 1;
                         }
@@ -2737,11 +2737,11 @@ public static partial class Process_Data
                             lslatsms = 0; latecnt = PresentValue;
                         }
 
-                        if (ersearly > 0 && getins !="OFF")
+                        if (ersearly > 0 && shiftCode !="OFF")
                         {
                             earlycnt = 1;
                         }
-                        else if (isactive1 == 1 && getins == "OFF")
+                        else if (earlySlabsActive == 1 && shiftCode == "OFF")
                         {
                             earlycnt = 1;
                         }
@@ -2755,28 +2755,28 @@ public static partial class Process_Data
                         {
                             try
                             {
-                                long KLG = 0;
-                                long KLJ = 0;
-                                long KLH = 0;
-                                long KLF = 0;
-                                TimeSpan TLGN = TimeSpan.Parse(rsOfficeTime.Rows[0]["txtLate1"].ToString());
-                                TimeSpan TLJA = TimeSpan.Parse(rsOfficeTime.Rows[0]["txtLate2"].ToString());
-                                TimeSpan TLHG = TimeSpan.Parse(rsOfficeTime.Rows[0]["txtLate3"].ToString());
-                                TimeSpan TLCD = TimeSpan.Parse(rsOfficeTime.Rows[0]["txtLate4"].ToString());
-                                KLG = (TLGN.Hours * 60) + TLGN.Minutes;
-                                KLJ = (TLJA.Hours * 60) + TLJA.Minutes;
-                                KLH = (TLHG.Hours * 60) + TLHG.Minutes;
-                                KLF = (TLCD.Hours * 60) + TLCD.Minutes;
-                                if (LateArrivalbank > KLG && latecnt == 1 && int.Parse(rsOfficeTime.Rows[0]["cboLateded1"].ToString().Trim()) > 0 && !IsHoliday)
+                                long lateLimit1 = 0;
+                                long lateLimit2 = 0;
+                                long lateLimit3 = 0;
+                                long lateLimit4 = 0;
+                                TimeSpan late1 = TimeSpan.Parse(rsOfficeTime.Rows[0]["txtLate1"].ToString());
+                                TimeSpan late2 = TimeSpan.Parse(rsOfficeTime.Rows[0]["txtLate2"].ToString());
+                                TimeSpan late3 = TimeSpan.Parse(rsOfficeTime.Rows[0]["txtLate3"].ToString());
+                                TimeSpan late4 = TimeSpan.Parse(rsOfficeTime.Rows[0]["txtLate4"].ToString());
+                                lateLimit1 = (late1.Hours * 60) + late1.Minutes;
+                                lateLimit2 = (late2.Hours * 60) + late2.Minutes;
+                                lateLimit3 = (late3.Hours * 60) + late3.Minutes;
+                                lateLimit4 = (late4.Hours * 60) + late4.Minutes;
+                                if (LateArrivalbank > lateLimit1 && latecnt == 1 && int.Parse(rsOfficeTime.Rows[0]["cboLateded1"].ToString().Trim()) > 0 && !IsHoliday)
                                 {
                                     // cboLatededN is a percentage deducted, turned into a present
                                     // value by string. For example, 25 gives ".75" and 50 gives
                                     // ".50". A single-digit value such as 5 gives ".95", and 100
                                     // gives ".0". The slabs run from 1 to 4, and the last
                                     // threshold exceeded sets the final value.
-                                    int less = 100;
-                                    less = less - int.Parse(rsOfficeTime.Rows[0]["cboLateded1"].ToString().Trim());
-                                    PresentValue = double.Parse("." + less.ToString());
+                                    int remainingPercent = 100;
+                                    remainingPercent = remainingPercent - int.Parse(rsOfficeTime.Rows[0]["cboLateded1"].ToString().Trim());
+                                    PresentValue = double.Parse("." + remainingPercent.ToString());
                                     AbsentValue = 1 - PresentValue;
 
                                     if (PresentValue > 0.5)
@@ -2794,11 +2794,11 @@ public static partial class Process_Data
                                     sms1send = "Due to late Arrival";
                                 }
 
-                                if (LateArrivalbank > KLJ && latecnt == 1 && int.Parse(rsOfficeTime.Rows[0]["cboLateded2"].ToString().Trim()) > 0 && !IsHoliday)
+                                if (LateArrivalbank > lateLimit2 && latecnt == 1 && int.Parse(rsOfficeTime.Rows[0]["cboLateded2"].ToString().Trim()) > 0 && !IsHoliday)
                                 {
-                                    int less1 = 100;
-                                    less1 = less1 - int.Parse(rsOfficeTime.Rows[0]["cboLateded2"].ToString().Trim());
-                                    PresentValue = double.Parse("." + less1.ToString());
+                                    int remainingPercent = 100;
+                                    remainingPercent = remainingPercent - int.Parse(rsOfficeTime.Rows[0]["cboLateded2"].ToString().Trim());
+                                    PresentValue = double.Parse("." + remainingPercent.ToString());
                                     AbsentValue = 1 - PresentValue;
 
                                     if (PresentValue > 0.5)
@@ -2816,11 +2816,11 @@ public static partial class Process_Data
                                     sms1send = "Due to late Arrival";
                                 }
 
-                                if (LateArrivalbank > KLH && latecnt == 1 && int.Parse(rsOfficeTime.Rows[0]["cboLateded3"].ToString().Trim()) > 0 && !IsHoliday)
+                                if (LateArrivalbank > lateLimit3 && latecnt == 1 && int.Parse(rsOfficeTime.Rows[0]["cboLateded3"].ToString().Trim()) > 0 && !IsHoliday)
                                 {
-                                    int less2 = 100;
-                                    less2 = less2 - int.Parse(rsOfficeTime.Rows[0]["cboLateded3"].ToString().Trim());
-                                    PresentValue = double.Parse("." + less2.ToString());
+                                    int remainingPercent = 100;
+                                    remainingPercent = remainingPercent - int.Parse(rsOfficeTime.Rows[0]["cboLateded3"].ToString().Trim());
+                                    PresentValue = double.Parse("." + remainingPercent.ToString());
                                     AbsentValue = 1 - PresentValue;
 
                                     if (PresentValue > 0.5)
@@ -2838,11 +2838,11 @@ public static partial class Process_Data
                                     sms1send = "Due to late Arrival";
                                 }
 
-                                if (LateArrivalbank > KLF && latecnt == 1 && int.Parse(rsOfficeTime.Rows[0]["cboLateded4"].ToString().Trim()) > 0 && getins !="OFF" && !IsHoliday)
+                                if (LateArrivalbank > lateLimit4 && latecnt == 1 && int.Parse(rsOfficeTime.Rows[0]["cboLateded4"].ToString().Trim()) > 0 && shiftCode !="OFF" && !IsHoliday)
                                 {
-                                    int less3 = 100;
-                                    less3 = less3 - int.Parse(rsOfficeTime.Rows[0]["cboLateded4"].ToString().Trim());
-                                    PresentValue = double.Parse("." + less3.ToString());
+                                    int remainingPercent = 100;
+                                    remainingPercent = remainingPercent - int.Parse(rsOfficeTime.Rows[0]["cboLateded4"].ToString().Trim());
+                                    PresentValue = double.Parse("." + remainingPercent.ToString());
                                     AbsentValue = 1 - PresentValue;
 
                                     if (PresentValue > 0.5)
@@ -2862,9 +2862,9 @@ public static partial class Process_Data
                             }
                             catch (Exception)
                             { }
-                            // cnt1 keeps the present value after late deductions so it can be
+                            // presentAfterLate keeps the present value after late deductions so it can be
                             // combined with an early-going deduction.
-                            cnt1 = PresentValue;
+                            presentAfterLate = PresentValue;
                         }
 
                         //STATUS CALCULATION
@@ -2872,26 +2872,26 @@ public static partial class Process_Data
                         {
                             try
                             {
-                                long KLG = 0;
-                                long KLJ = 0;
-                                long KLH = 0;
-                                long KLF = 0;
-                                TimeSpan TLGN = TimeSpan.Parse(rsOfficeTime.Rows[0]["txtEalry1"].ToString());
-                                TimeSpan TLJA = TimeSpan.Parse(rsOfficeTime.Rows[0]["txtEalry2"].ToString());
-                                TimeSpan TLHG = TimeSpan.Parse(rsOfficeTime.Rows[0]["txtEalry3"].ToString());
-                                TimeSpan TLCD = TimeSpan.Parse(rsOfficeTime.Rows[0]["txtEalry4"].ToString());
-                                KLG = (TLGN.Hours * 60) + TLGN.Minutes;
-                                KLJ = (TLJA.Hours * 60) + TLJA.Minutes;
-                                KLH = (TLHG.Hours * 60) + TLHG.Minutes;
-                                KLF = (TLCD.Hours * 60) + TLCD.Minutes;
-                                if (ersearly > KLG && earlycnt == 1 && int.Parse(rsOfficeTime.Rows[0]["cboEarlyded1"].ToString().Trim()) > 0 && !IsHoliday)
+                                long earlyLimit1 = 0;
+                                long earlyLimit2 = 0;
+                                long earlyLimit3 = 0;
+                                long earlyLimit4 = 0;
+                                TimeSpan early1 = TimeSpan.Parse(rsOfficeTime.Rows[0]["txtEalry1"].ToString());
+                                TimeSpan early2 = TimeSpan.Parse(rsOfficeTime.Rows[0]["txtEalry2"].ToString());
+                                TimeSpan early3 = TimeSpan.Parse(rsOfficeTime.Rows[0]["txtEalry3"].ToString());
+                                TimeSpan early4 = TimeSpan.Parse(rsOfficeTime.Rows[0]["txtEalry4"].ToString());
+                                earlyLimit1 = (early1.Hours * 60) + early1.Minutes;
+                                earlyLimit2 = (early2.Hours * 60) + early2.Minutes;
+                                earlyLimit3 = (early3.Hours * 60) + early3.Minutes;
+                                earlyLimit4 = (early4.Hours * 60) + early4.Minutes;
+                                if (ersearly > earlyLimit1 && earlycnt == 1 && int.Parse(rsOfficeTime.Rows[0]["cboEarlyded1"].ToString().Trim()) > 0 && !IsHoliday)
                                 {
-                                    int less = 100;
-                                    less = less - int.Parse(rsOfficeTime.Rows[0]["cboEarlyded1"].ToString().Trim());
-                                    PresentValue = double.Parse("." + less.ToString());
+                                    int remainingPercent = 100;
+                                    remainingPercent = remainingPercent - int.Parse(rsOfficeTime.Rows[0]["cboEarlyded1"].ToString().Trim());
+                                    PresentValue = double.Parse("." + remainingPercent.ToString());
                                     AbsentValue = 1 - PresentValue;
-                                    // cnt2 keeps the present value after early-going deductions.
-                                    cnt2 = PresentValue;
+                                    // presentAfterEarly keeps the present value after early-going deductions.
+                                    presentAfterEarly = PresentValue;
 
                                     if (PresentValue > 0.5)
                                     {
@@ -2908,13 +2908,13 @@ public static partial class Process_Data
                                     sms1send = "Due to Early Going";
                                 }
 
-                                if (ersearly > KLJ && earlycnt == 1 && int.Parse(rsOfficeTime.Rows[0]["cboEarlyded2"].ToString().Trim()) > 0 && !IsHoliday)
+                                if (ersearly > earlyLimit2 && earlycnt == 1 && int.Parse(rsOfficeTime.Rows[0]["cboEarlyded2"].ToString().Trim()) > 0 && !IsHoliday)
                                 {
-                                    int less1 = 100;
-                                    less1 = less1 - int.Parse(rsOfficeTime.Rows[0]["cboEarlyded2"].ToString().Trim());
-                                    PresentValue = double.Parse("." + less1.ToString());
+                                    int remainingPercent = 100;
+                                    remainingPercent = remainingPercent - int.Parse(rsOfficeTime.Rows[0]["cboEarlyded2"].ToString().Trim());
+                                    PresentValue = double.Parse("." + remainingPercent.ToString());
                                     AbsentValue = 1 - PresentValue;
-                                    cnt2 = PresentValue;
+                                    presentAfterEarly = PresentValue;
 
                                     if (PresentValue > 0.5)
                                     {
@@ -2931,13 +2931,13 @@ public static partial class Process_Data
                                     sms1send = "Due to Early Going";
                                 }
 
-                                if (ersearly > KLH && earlycnt == 1 && int.Parse(rsOfficeTime.Rows[0]["cboEarlyded3"].ToString().Trim()) > 0 && !IsHoliday)
+                                if (ersearly > earlyLimit3 && earlycnt == 1 && int.Parse(rsOfficeTime.Rows[0]["cboEarlyded3"].ToString().Trim()) > 0 && !IsHoliday)
                                 {
-                                    int less2 = 100;
-                                    less2 = less2 - int.Parse(rsOfficeTime.Rows[0]["cboEarlyded3"].ToString().Trim());
-                                    PresentValue = double.Parse("." + less2.ToString());
+                                    int remainingPercent = 100;
+                                    remainingPercent = remainingPercent - int.Parse(rsOfficeTime.Rows[0]["cboEarlyded3"].ToString().Trim());
+                                    PresentValue = double.Parse("." + remainingPercent.ToString());
                                     AbsentValue = 1 - PresentValue;
-                                    cnt2 = PresentValue;
+                                    presentAfterEarly = PresentValue;
 
                                     if (PresentValue > 0.5)
                                     {
@@ -2954,13 +2954,13 @@ public static partial class Process_Data
                                     sms1send = "Due to Early Going";
                                 }
 
-                                if (ersearly > KLF && earlycnt == 1 && int.Parse(rsOfficeTime.Rows[0]["cboEarlyded4"].ToString().Trim()) > 0 && !IsHoliday)
+                                if (ersearly > earlyLimit4 && earlycnt == 1 && int.Parse(rsOfficeTime.Rows[0]["cboEarlyded4"].ToString().Trim()) > 0 && !IsHoliday)
                                 {
-                                    int less3 = 100;
-                                    less3 = less3 - int.Parse(rsOfficeTime.Rows[0]["cboEarlyded4"].ToString().Trim());
-                                    PresentValue = double.Parse("." + less3.ToString());
+                                    int remainingPercent = 100;
+                                    remainingPercent = remainingPercent - int.Parse(rsOfficeTime.Rows[0]["cboEarlyded4"].ToString().Trim());
+                                    PresentValue = double.Parse("." + remainingPercent.ToString());
                                     AbsentValue = 1 - PresentValue;
-                                    cnt2 = PresentValue;
+                                    presentAfterEarly = PresentValue;
 
                                     if (PresentValue > 0.5)
                                     {
@@ -2990,17 +2990,17 @@ public static partial class Process_Data
                         // When both late and early deductions apply, their absences are added. For
                         // example, 0.75 and 0.5 give 0.75 − 0.5 = 0.25 present. A result of 0 or
                         // less becomes fully absent.
-                        if (cnt2 > 0 && cnt1 > 0)
+                        if (presentAfterEarly > 0 && presentAfterLate > 0)
                         {
-                            if (cnt1 > cnt2)
+                            if (presentAfterLate > presentAfterEarly)
                             {
-                                cnt1 -= (1.0 - cnt2);
+                                presentAfterLate -= (1.0 - presentAfterEarly);
                             }
                             else
                             {
-                                cnt1 = cnt2 - (1.0 - cnt1);
+                                presentAfterLate = presentAfterEarly - (1.0 - presentAfterLate);
                             }
-                            PresentValue = cnt1;
+                            PresentValue = presentAfterLate;
                             if (PresentValue > 0)
                             {
                                 AbsentValue = 1 - PresentValue;
@@ -3131,7 +3131,7 @@ public static partial class Process_Data
                         }
                     }
 
-                    cmdstr = "   Update Tran_Attendance Set Ot1=" + otadd1 + ",Ot2=" + otadd2 + ",Ot3=" + otadd3 + ", in_temp ='" + chintemprature.Replace("'", "''") + "',out_temp ='" + pasttemprature.Replace("'", "''") + "', ShiftStartTime=" + start1InTime + ", ShiftEndTime=" + end1InTime + ",LunchStartTime=" + start2InTime + ", LunchEndTime=" + end2InTime + ", HoursWorked=" + HoursWorked + ",ExcLunchHours=" + ExcLunchHours + ",OtDuration=" + otDur + ", OsDuration=" + osDur + ",OtAmount=" + otAum + ", EarlyArrival=" + lslate + ",EarlyDeparture=" + ersearly + ",LateArrival=" + LateArrivalbank + ", LunchEarlyDeparture=" + lunchearlydept + ", LunchLateArrival=" + lunchlatearrival + ",TotalLossHrs=" + TotalLostHours + ",Status='" + status.Replace("'", "''") + "',ShiftAttended='" + getins.Replace("'", "''") + "',In1=" + En_lunchMinustmpeort + ",In2=" + In2 + ",out1=" + Out1 + ",Out2=" + En_lunchAddtmpeort + ",In1Mannual='" + In1Mannual + "',In2Mannual='" + In2Mannual + "',Out1Mannual='" + Out1Mannual + "',Out2Mannual='" + Out2Mannual + "', leaveamount=" + LeaveValue + ", LeaveValue=" + LeaveValue + ",PresentValue=" + PresentValue + ",AbsentValue=" + AbsentValue + ",Holiday_Value=" + HolidayValue + ",Wo_Value=" + isWoPermi + ", Sms1=" + Sms1 + ",Sms2=" + Sms2 + ",latesms1=" + latesms1 + ", Sms3=" + Sms3 + ", OutWorkDuration =" + OutWorkDurationint + ",Remark='" + sms1send.Replace("'", "''") + "', allpunchs='" + pucjdetails.Replace("'", "''") + "' where RowId=" + rsRaw.Rows[rowno]["RowId"] + "";
+                    cmdstr = "   Update Tran_Attendance Set Ot1=" + otadd1 + ",Ot2=" + otadd2 + ",Ot3=" + otadd3 + ", in_temp ='" + chintemprature.Replace("'", "''") + "',out_temp ='" + pasttemprature.Replace("'", "''") + "', ShiftStartTime=" + start1InTime + ", ShiftEndTime=" + end1InTime + ",LunchStartTime=" + start2InTime + ", LunchEndTime=" + end2InTime + ", HoursWorked=" + HoursWorked + ",ExcLunchHours=" + ExcLunchHours + ",OtDuration=" + otDur + ", OsDuration=" + osDur + ",OtAmount=" + otAum + ", EarlyArrival=" + lslate + ",EarlyDeparture=" + ersearly + ",LateArrival=" + LateArrivalbank + ", LunchEarlyDeparture=" + lunchearlydept + ", LunchLateArrival=" + lunchlatearrival + ",TotalLossHrs=" + TotalLostHours + ",Status='" + status.Replace("'", "''") + "',ShiftAttended='" + shiftCode.Replace("'", "''") + "',In1=" + En_lunchMinustmpeort + ",In2=" + In2 + ",out1=" + Out1 + ",Out2=" + En_lunchAddtmpeort + ",In1Mannual='" + In1Mannual + "',In2Mannual='" + In2Mannual + "',Out1Mannual='" + Out1Mannual + "',Out2Mannual='" + Out2Mannual + "', leaveamount=" + LeaveValue + ", LeaveValue=" + LeaveValue + ",PresentValue=" + PresentValue + ",AbsentValue=" + AbsentValue + ",Holiday_Value=" + HolidayValue + ",Wo_Value=" + isWoPermi + ", Sms1=" + Sms1 + ",Sms2=" + Sms2 + ",latesms1=" + latesms1 + ", Sms3=" + Sms3 + ", OutWorkDuration =" + OutWorkDurationint + ",Remark='" + sms1send.Replace("'", "''") + "', allpunchs='" + pucjdetails.Replace("'", "''") + "' where RowId=" + rsRaw.Rows[rowno]["RowId"] + "";
 
                     // dtt is put back to the assigned shift so the next day does not start from
                     // this day's auto or per-day shift.

@@ -29,23 +29,23 @@ public class SendData : System.Web.Services.WebService
     [WebMethod]
      public DataSet GetDataTable(string qry, string con)
      {
-         DataSet dt = new DataSet();
-         SqlConnection con1 = new SqlConnection(con);
-         if (con1.State == ConnectionState.Open)
+         DataSet ds = new DataSet();
+         SqlConnection connection = new SqlConnection(con);
+         if (connection.State == ConnectionState.Open)
          {
-             con1.Close();
+             connection.Close();
          }
-         con1.Open();
+         connection.Open();
          try
          {
-             SqlDataAdapter da = new SqlDataAdapter(qry, con1);
-             da.Fill(dt, "ss");
+             SqlDataAdapter da = new SqlDataAdapter(qry, connection);
+             da.Fill(ds, "ss");
          }
          finally
          {
-             con1.Close();
+             connection.Close();
          }
-         return dt;
+         return ds;
        
      }
 

@@ -31,13 +31,13 @@ public class SendEmail : System.Web.Services.WebService
     {
     }
 
-    private string ConvertDataTableToHTMLTable(DataTable dt1)
+    private string ConvertDataTableToHTMLTable(DataTable table)
     {
         //Building an HTML string.
         StringBuilder html = new StringBuilder();
         html.Append("<html><head></head><title>Converting the datatable to a html table</title></head><body>");
         //Building the Header row.
-        DataTable dt = dt1;
+        DataTable dt = table;
         html.Append("<table border=1><tr>");
         for (int i = 0; i < dt.Columns.Count; i++)
         {
@@ -216,13 +216,13 @@ public class SendEmail : System.Web.Services.WebService
                         for (int i = 0; i < 2; i++)
                         {
 
-                            MailMessage mm = new MailMessage(ConfigurationManager.ConnectionStrings["email1"].ConnectionString, dt1.Rows[0]["EmailAddress"].ToString());
-                            mm.CC.Add("account@vendor.example");
-                            mm.Bcc.Add("info@vendor.example");
-                            mm.Subject = subject + " System Genrated Invoice";
-                            mm.Body = subject + "  System Genrated Invoice PDF Attachment";
-                            mm.Attachments.Add(new Attachment(new MemoryStream(bytes), "GSt_Invice.pdf"));
-                            mm.IsBodyHtml = true;
+                            MailMessage mailMessage = new MailMessage(ConfigurationManager.ConnectionStrings["email1"].ConnectionString, dt1.Rows[0]["EmailAddress"].ToString());
+                            mailMessage.CC.Add("account@vendor.example");
+                            mailMessage.Bcc.Add("info@vendor.example");
+                            mailMessage.Subject = subject + " System Genrated Invoice";
+                            mailMessage.Body = subject + "  System Genrated Invoice PDF Attachment";
+                            mailMessage.Attachments.Add(new Attachment(new MemoryStream(bytes), "GSt_Invice.pdf"));
+                            mailMessage.IsBodyHtml = true;
                             SmtpClient smtp = new SmtpClient();
                             smtp.Host = ConfigurationManager.ConnectionStrings["smtp1"].ConnectionString;
                             smtp.EnableSsl = true;
@@ -232,7 +232,7 @@ public class SendEmail : System.Web.Services.WebService
                             smtp.UseDefaultCredentials = true;
                             smtp.Credentials = NetworkCred;
                             smtp.Port = int.Parse(ConfigurationManager.ConnectionStrings["port1"].ConnectionString);
-                            smtp.Send(mm);
+                            smtp.Send(mailMessage);
 
                         }
 
@@ -510,14 +510,14 @@ public class SendEmail : System.Web.Services.WebService
     public void sendmailUser(string toadd, string link, string sub, string constr)
     {
         System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-        string smtp = "";
+        string smtpHost = "";
         string port = "";
         string mail = "";
         string pasword = "";
         DataTable dtbl = Database.ExecuteTextDataTable(constr, "Select Smtp_Name,Smtp_port,Smtp_Email,smtp_pwd  from SMS_API ");
         if (dtbl.Rows.Count > 0)
         {
-            smtp = dtbl.Rows[0]["Smtp_Name"].ToString();
+            smtpHost = dtbl.Rows[0]["Smtp_Name"].ToString();
             port = dtbl.Rows[0]["Smtp_port"].ToString();
             mail = dtbl.Rows[0]["Smtp_Email"].ToString();
             pasword = dtbl.Rows[0]["smtp_pwd"].ToString();
@@ -536,16 +536,16 @@ public class SendEmail : System.Web.Services.WebService
             message.BodyEncoding = System.Text.Encoding.UTF8;
             message.IsBodyHtml = true;
             message.Priority = MailPriority.High;
-            SmtpClient smtps = new SmtpClient();
+            SmtpClient smtpClient = new SmtpClient();
             ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(RemoteServerCertificateValidationCallback);
-            smtps.Credentials = new System.Net.NetworkCredential(emailid, pasword);
-            smtps.Port = int.Parse(port);
-            smtps.Host = smtp;
-            smtps.EnableSsl = true;
-            smtps.Timeout = 5000;
+            smtpClient.Credentials = new System.Net.NetworkCredential(emailid, pasword);
+            smtpClient.Port = int.Parse(port);
+            smtpClient.Host = smtpHost;
+            smtpClient.EnableSsl = true;
+            smtpClient.Timeout = 5000;
             try
             {
-                smtps.Send(message);
+                smtpClient.Send(message);
             }
             catch (Exception ex)
             {

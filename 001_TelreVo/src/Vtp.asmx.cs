@@ -33,8 +33,8 @@ public class Vtp : System.Web.Services.WebService
         string con = "SERVER =" + System.Configuration.ConfigurationManager.ConnectionStrings["DbServer"].ConnectionString + ";Database=selmeliowebuser;uid=sa;pwd=<PASSWORD>;MultipleActiveResultSets=True;";
         try
         {
-            int ROW = CountImeiRows(con, IMEINo.Trim());
-            if (ROW > 0)
+            int rowCount = CountImeiRows(con, IMEINo.Trim());
+            if (rowCount > 0)
             {
                 Res[0] = "1";
             }
@@ -48,8 +48,8 @@ public class Vtp : System.Web.Services.WebService
         {
             // Retries the lookup once; if this attempt also throws, the exception leaves the
             // method. A null IMEINo fails Trim in both attempts and so always propagates.
-            int ROW = CountImeiRows(con, IMEINo.Trim());
-            if (ROW > 0)
+            int rowCount = CountImeiRows(con, IMEINo.Trim());
+            if (rowCount > 0)
             {
                 Res[0] = "1";
             }

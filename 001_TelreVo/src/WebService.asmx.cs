@@ -86,7 +86,7 @@ public class WebService : System.Web.Services.WebService
         // turns null into 0, so no chosen company takes the 0 branch below. A value that is not a
         // whole number throws FormatException.
         int Company_Id = Convert.ToInt32( (CascadingDropDown.ParseKnownCategoryValuesString(knownCategoryValues)["Company"]));
-        Object ob = Session["con"];
+        Object connstr = Session["con"];
         string branchIds = ToIdList(Session["Branch_per"].ToString());
         if (branchIds.Length == 0)
             return new AjaxControlToolkit.CascadingDropDownNameValue[0];
@@ -96,16 +96,16 @@ public class WebService : System.Web.Services.WebService
         if (Company_Id == 0)
         {
             // BranchId values come only from ToIdList, so each entry in the IN list is a number.
-            dtbl = Database.ExecuteTextDataTable(ob.ToString(), "Select Distinct Branchid,Branch_Name from Mst_Branch where BranchId in(" + branchIds + ") order By Branchid ");
-            List<AjaxControlToolkit.CascadingDropDownNameValue> ddlRecords1 = new List<CascadingDropDownNameValue>();
+            dtbl = Database.ExecuteTextDataTable(connstr.ToString(), "Select Distinct Branchid,Branch_Name from Mst_Branch where BranchId in(" + branchIds + ") order By Branchid ");
+            List<AjaxControlToolkit.CascadingDropDownNameValue> ddlRecords = new List<CascadingDropDownNameValue>();
 
             for (int i = 0; i < dtbl.Rows.Count; i++)
             {
                 String ddltext = dtbl.Rows[i]["Branch_Name"].ToString();
                 String ddlvalue = dtbl.Rows[i]["Branchid"].ToString();
-                ddlRecords1.Add(new AjaxControlToolkit.CascadingDropDownNameValue(ddltext, ddlvalue));
+                ddlRecords.Add(new AjaxControlToolkit.CascadingDropDownNameValue(ddltext, ddlvalue));
             }
-            return ddlRecords1.ToArray();
+            return ddlRecords.ToArray();
         }
         else
         {
@@ -113,7 +113,7 @@ public class WebService : System.Web.Services.WebService
             // is an int, so concatenating it adds only digits to the text. Select * means the row
             // is read by position: column 0 must stay the id and column 1 the name, so reordering
             // the table's columns would swap value and text.
-            dtbl = Database.ExecuteTextDataTable(ob.ToString(), "Select * from Mst_Branch  where CompanyID=" + Company_Id + " And BranchId in(" + branchIds + ")");
+            dtbl = Database.ExecuteTextDataTable(connstr.ToString(), "Select * from Mst_Branch  where CompanyID=" + Company_Id + " And BranchId in(" + branchIds + ")");
             List<AjaxControlToolkit.CascadingDropDownNameValue> ddlRecords = new List<CascadingDropDownNameValue>();
 
             for (int i = 0; i < dtbl.Rows.Count; i++)

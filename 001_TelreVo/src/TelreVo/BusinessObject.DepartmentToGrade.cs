@@ -37,13 +37,13 @@ namespace TelreVo
 		{
 			// Parameter arrays are cached by procedure name. Every call after the first reuses the
 			// same SqlParameter objects and only overwrites their values.
-			SqlParameter[] arspar = Database.GetCacheParameter("Update_Mst_Department");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Update_Mst_Department");
+			if (parms == null)
 			{
 				// The order here is a contract. The value assignments below and the @STATUS read
 				// at index 4 address these parameters by position, so inserting or reordering an
 				// entry shifts every index.
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@Dept_Name", SqlDbType.NVarChar, 100), 
 							Database.MakeInParameter("@Dept_Description", SqlDbType.NVarChar, 150), 
 							Database.MakeInParameter("@By_User", SqlDbType.Int, 4), 
@@ -52,25 +52,25 @@ namespace TelreVo
                       	   };
 				// The array is cached only after it is first built. A later change to the array's
 				// layout needs the cache key to match the new layout.
-				Database.CacheParameters("Update_Mst_Department", arspar);
+				Database.CacheParameters("Update_Mst_Department", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = Dept_Name;
+			parms[0].Value = Dept_Name;
 			// Each index must line up with the array built above. For example, index 3 is @DeptId
 			// and index 4 is the output slot.
-			arspar[1].Value = Dept_Description;
-			arspar[2].Value = By_User;
-			arspar[3].Value = DeptId;
+			parms[1].Value = Dept_Description;
+			parms[2].Value = By_User;
+			parms[3].Value = DeptId;
 
 			try
 			{
-				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Mst_Department" , arspar); 
+				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Mst_Department" , parms); 
 
 				// The output value is turned into text and then parsed. A null value throws
 				// NullReferenceException, and non-numeric text throws FormatException. Neither is
 				// a SqlException, so neither is wrapped.
-				return int.Parse(arspar[4].Value.ToString());
+				return int.Parse(parms[4].Value.ToString());
 			   		
 			}
 			catch (SqlException ex)
@@ -87,23 +87,23 @@ namespace TelreVo
 		/// </summary>
 		public static DataTable SelectMst_Designation(int DesigId)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Select_Mst_Designation");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Select_Mst_Designation");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@DesigId", SqlDbType.Int, 4)
 
                       	   };
-				Database.CacheParameters("Select_Mst_Designation", arspar);
+				Database.CacheParameters("Select_Mst_Designation", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = DesigId;
+			parms[0].Value = DesigId;
 
 
 			try
 			{
-				return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Designation" , arspar); 
+				return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Designation" , parms); 
 			   		
 			}
 			catch (SqlException ex)
@@ -115,26 +115,26 @@ namespace TelreVo
 		#region "Delete_Mst_Designation"
 		public static int DeleteMst_Designation(int DesigId)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Delete_Mst_Designation");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Delete_Mst_Designation");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@DesigId", SqlDbType.Int, 4), 
 							Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
                       	   };
-				Database.CacheParameters("Delete_Mst_Designation", arspar);
+				Database.CacheParameters("Delete_Mst_Designation", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = DesigId;
+			parms[0].Value = DesigId;
 
 			try
 			{
-				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Delete_Mst_Designation" , arspar); 
+				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Delete_Mst_Designation" , parms); 
 
 				// Index 1 is the output parameter. It is only filled once ExecuteNonQuery has run,
 				// so this read must stay after the call.
-				return int.Parse(arspar[1].Value.ToString());
+				return int.Parse(parms[1].Value.ToString());
 			   		
 			}
 			catch (SqlException ex)
@@ -193,32 +193,32 @@ namespace TelreVo
 			string  Desig_Name, string Desig_Description, int By_User, 
 			int DesigId)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Update_Mst_Designation");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Update_Mst_Designation");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@Desig_Name", SqlDbType.NVarChar, 50), 
 							Database.MakeInParameter("@Desig_Description", SqlDbType.NVarChar, 100), 
 							Database.MakeInParameter("@By_User", SqlDbType.Int, 4), 
 							Database.MakeInParameter("@DesigId", SqlDbType.Int, 4), 
 							Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
                       	   };
-				Database.CacheParameters("Update_Mst_Designation", arspar);
+				Database.CacheParameters("Update_Mst_Designation", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = Desig_Name;
+			parms[0].Value = Desig_Name;
 			// These positions must match the array: 0 is name, 1 is description, 2 is user, 3 is
 			// id. Index 4 is reserved for @STATUS.
-			arspar[1].Value = Desig_Description;
-			arspar[2].Value = By_User;
-			arspar[3].Value = DesigId;
+			parms[1].Value = Desig_Description;
+			parms[2].Value = By_User;
+			parms[3].Value = DesigId;
 
 			try
 			{
-				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Mst_Designation" , arspar); 
+				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Mst_Designation" , parms); 
 
-				return int.Parse(arspar[4].Value.ToString());
+				return int.Parse(parms[4].Value.ToString());
 			   		
 			}
 			catch (SqlException ex)
@@ -232,30 +232,30 @@ namespace TelreVo
 		public static int InsertMst_Designation(
 			string  Desig_Name, string Desig_Description, int By_User)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Insert_Mst_Designation");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Insert_Mst_Designation");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@Desig_Name", SqlDbType.NVarChar, 50), 
 							Database.MakeInParameter("@Desig_Description", SqlDbType.NVarChar, 100), 
 							Database.MakeInParameter("@By_User", SqlDbType.Int, 4), 
 							Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
                       	   };
-				Database.CacheParameters("Insert_Mst_Designation", arspar);
+				Database.CacheParameters("Insert_Mst_Designation", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = Desig_Name;
-			arspar[1].Value = Desig_Description;
-			arspar[2].Value = By_User;
+			parms[0].Value = Desig_Name;
+			parms[1].Value = Desig_Description;
+			parms[2].Value = By_User;
 
 			try
 			{
-				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Insert_Mst_Designation" , arspar); 
+				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Insert_Mst_Designation" , parms); 
 
 				// The output is read from index 3 because the insert array has one entry fewer
 				// than the update array.
-				return int.Parse(arspar[3].Value.ToString());
+				return int.Parse(parms[3].Value.ToString());
 			   		
 			}
 			catch (SqlException ex)
@@ -272,25 +272,25 @@ namespace TelreVo
 		/// </summary>
 		public static DataTable Select_monthlysubAttendenceReportPrintSmartimeSingle(string fromdate, string todate)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Select_MonthlySubPerformanceReport_SmartimeSingle");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Select_MonthlySubPerformanceReport_SmartimeSingle");
+			if (parms == null)
 			{
 				// Both parameters are declared SmallDateTime, so each string is converted when the
 				// command runs. The text must be in a form that conversion accepts.
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@fordate", SqlDbType.SmallDateTime, 4), 
 							Database.MakeInParameter("@todate", SqlDbType.SmallDateTime, 4)
                       	   };
-				Database.CacheParameters("Select_MonthlySubPerformanceReport_SmartimeSingle", arspar);
+				Database.CacheParameters("Select_MonthlySubPerformanceReport_SmartimeSingle", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = fromdate;
-			arspar[1].Value = todate;
+			parms[0].Value = fromdate;
+			parms[1].Value = todate;
 
 			try
 			{
-				return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_MonthlySubPerformanceReport_SmartimeSingle" , arspar); 
+				return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_MonthlySubPerformanceReport_SmartimeSingle" , parms); 
 
 			   		
 			}
@@ -307,23 +307,23 @@ namespace TelreVo
         /// </summary>
         public static DataTable Select_MonthlySubPerformanceReport_TerraCore_Report(string fromdate, string todate)
         {
-            SqlParameter[] arspar = Database.GetCacheParameter("Select_MonthlySubPerformanceReport_TerraCore_Report");
-            if (arspar == null)
+            SqlParameter[] parms = Database.GetCacheParameter("Select_MonthlySubPerformanceReport_TerraCore_Report");
+            if (parms == null)
             {
-                arspar = new SqlParameter[] {
+                parms = new SqlParameter[] {
 							Database.MakeInParameter("@fordate", SqlDbType.SmallDateTime, 4), 
 							Database.MakeInParameter("@todate", SqlDbType.SmallDateTime, 4)
                       	   };
-                Database.CacheParameters("Select_MonthlySubPerformanceReport_TerraCore_Report", arspar);
+                Database.CacheParameters("Select_MonthlySubPerformanceReport_TerraCore_Report", parms);
             }
 
             //set parameter Values
-            arspar[0].Value = fromdate;
-            arspar[1].Value = todate;
+            parms[0].Value = fromdate;
+            parms[1].Value = todate;
 
             try
             {
-                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_MonthlySubPerformanceReport_TerraCore_Report", arspar);
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_MonthlySubPerformanceReport_TerraCore_Report", parms);
 
 
             }
@@ -340,30 +340,30 @@ namespace TelreVo
 			string  Bank_Name, string Bank_Description, int By_User, 
 			int BankID)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Update_Mst_Bank");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Update_Mst_Bank");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@Bank_Name", SqlDbType.NVarChar, 50), 
 							Database.MakeInParameter("@Bank_Description", SqlDbType.NVarChar, 100), 
 							Database.MakeInParameter("@By_User", SqlDbType.Int, 4), 
 							Database.MakeInParameter("@BankID", SqlDbType.Int, 4), 
 							Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
                       	   };
-				Database.CacheParameters("Update_Mst_Bank", arspar);
+				Database.CacheParameters("Update_Mst_Bank", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = Bank_Name;
-			arspar[1].Value = Bank_Description;
-			arspar[2].Value = By_User;
-			arspar[3].Value = BankID;
+			parms[0].Value = Bank_Name;
+			parms[1].Value = Bank_Description;
+			parms[2].Value = By_User;
+			parms[3].Value = BankID;
 
 			try
 			{
-				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Mst_Bank" , arspar); 
+				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Mst_Bank" , parms); 
 
-				return int.Parse(arspar[4].Value.ToString());
+				return int.Parse(parms[4].Value.ToString());
 			   		
 			}
 			catch (SqlException ex)
@@ -376,23 +376,23 @@ namespace TelreVo
 		#region "Select_Mst_Bank"
 		public static DataTable SelectMst_Bank(int BankID)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Select_Mst_Bank");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Select_Mst_Bank");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@BankID", SqlDbType.Int, 4)
 
                       	   };
-				Database.CacheParameters("Select_Mst_Bank", arspar);
+				Database.CacheParameters("Select_Mst_Bank", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = BankID;
+			parms[0].Value = BankID;
 
 
 			try
 			{
-				return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Bank" , arspar); 
+				return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Bank" , parms); 
 			   		
 			}
 			catch (SqlException ex)
@@ -404,24 +404,24 @@ namespace TelreVo
 		#region "Delete_Mst_Bank"
 		public static int DeleteMst_Bank(int BankID)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Delete_Mst_Bank");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Delete_Mst_Bank");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@BankID", SqlDbType.Int, 4), 
 							Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
                       	   };
-				Database.CacheParameters("Delete_Mst_Bank", arspar);
+				Database.CacheParameters("Delete_Mst_Bank", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = BankID;
+			parms[0].Value = BankID;
 
 			try
 			{
-				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Delete_Mst_Bank" , arspar); 
+				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Delete_Mst_Bank" , parms); 
 
-				return int.Parse(arspar[1].Value.ToString());
+				return int.Parse(parms[1].Value.ToString());
 			   		
 			}
 			catch (SqlException ex)
@@ -472,28 +472,28 @@ namespace TelreVo
 		public static int InsertMst_Bank(
 			string  Bank_Name, string Bank_Description, int By_User)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Insert_Mst_Bank");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Insert_Mst_Bank");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@Bank_Name", SqlDbType.NVarChar, 50), 
 							Database.MakeInParameter("@Bank_Description", SqlDbType.NVarChar, 100), 
 							Database.MakeInParameter("@By_User", SqlDbType.Int, 4), 
 							Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
                       	   };
-				Database.CacheParameters("Insert_Mst_Bank", arspar);
+				Database.CacheParameters("Insert_Mst_Bank", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = Bank_Name;
-			arspar[1].Value = Bank_Description;
-			arspar[2].Value = By_User;
+			parms[0].Value = Bank_Name;
+			parms[1].Value = Bank_Description;
+			parms[2].Value = By_User;
 
 			try
 			{
-				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Insert_Mst_Bank" , arspar); 
+				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Insert_Mst_Bank" , parms); 
 
-				return int.Parse(arspar[3].Value.ToString());
+				return int.Parse(parms[3].Value.ToString());
 			   		
 			}
 			catch (SqlException ex)
@@ -508,11 +508,11 @@ namespace TelreVo
 			string  Branch_Name, string Address, string PhoneNo, 
 			string EmailId, int By_User, int BranchId , int cid)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Update_Mst_Branch");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Update_Mst_Branch");
+			if (parms == null)
 			{
 				// This is an eight-entry array with seven inputs. @STATUS is last, at index 7.
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@Branch_Name", SqlDbType.NVarChar, 100), 
 							Database.MakeInParameter("@Address", SqlDbType.NVarChar, 200), 
 							Database.MakeInParameter("@PhoneNo", SqlDbType.NVarChar, 100), 
@@ -523,25 +523,25 @@ namespace TelreVo
 							Database.MakeInParameter("@CompanyId", SqlDbType.Int, 4), 
 							Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
                       	   };
-				Database.CacheParameters("Update_Mst_Branch", arspar);
+				Database.CacheParameters("Update_Mst_Branch", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = Branch_Name;
-			arspar[1].Value = Address;
-			arspar[2].Value = PhoneNo;
-			arspar[3].Value = EmailId;
-			arspar[4].Value = By_User;
-			arspar[5].Value = BranchId;
+			parms[0].Value = Branch_Name;
+			parms[1].Value = Address;
+			parms[2].Value = PhoneNo;
+			parms[3].Value = EmailId;
+			parms[4].Value = By_User;
+			parms[5].Value = BranchId;
 			// cid goes into index 6, which is @CompanyId. BranchId is at index 5, just before it.
-			arspar[6].Value = cid;
+			parms[6].Value = cid;
 
 			try
 			{
-				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Mst_Branch" , arspar); 
+				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Mst_Branch" , parms); 
 
 				// @STATUS is read from index 7 because of the seven input parameters before it.
-				return int.Parse(arspar[7].Value.ToString());
+				return int.Parse(parms[7].Value.ToString());
 			   		
 			}
 			catch (SqlException ex)
@@ -554,23 +554,23 @@ namespace TelreVo
 		#region "Select_Mst_Branch"
 		public static DataTable SelectMst_Branch(int BranchId)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Select_Mst_Branch");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Select_Mst_Branch");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@BranchId", SqlDbType.Int, 4)
 
                       	   };
-				Database.CacheParameters("Select_Mst_Branch", arspar);
+				Database.CacheParameters("Select_Mst_Branch", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = BranchId;
+			parms[0].Value = BranchId;
 
 
 			try
 			{
-				return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Branch" , arspar); 
+				return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Branch" , parms); 
 			   		
 			}
 			catch (SqlException ex)
@@ -582,24 +582,24 @@ namespace TelreVo
 		#region "Delete_Mst_Branch"
 		public static int DeleteMst_Branch(int BranchId)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Delete_Mst_Branch");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Delete_Mst_Branch");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@BranchId", SqlDbType.Int, 4), 
 							Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
                       	   };
-				Database.CacheParameters("Delete_Mst_Branch", arspar);
+				Database.CacheParameters("Delete_Mst_Branch", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = BranchId;
+			parms[0].Value = BranchId;
 
 			try
 			{
-				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Delete_Mst_Branch" , arspar); 
+				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Delete_Mst_Branch" , parms); 
 
-				return int.Parse(arspar[1].Value.ToString());
+				return int.Parse(parms[1].Value.ToString());
 			   		
 			}
 			catch (SqlException ex)
@@ -651,10 +651,10 @@ namespace TelreVo
 			string  Branch_Name, string Address, string PhoneNo, 
 			string EmailId, int By_User, int cid)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Insert_Mst_Branch");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Insert_Mst_Branch");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@Branch_Name", SqlDbType.NVarChar, 100), 
 							Database.MakeInParameter("@Address", SqlDbType.NVarChar, 200), 
 							Database.MakeInParameter("@PhoneNo", SqlDbType.NVarChar, 100), 
@@ -663,22 +663,22 @@ namespace TelreVo
 							Database.MakeInParameter("@CompanyId", SqlDbType.Int, 4), 
 							Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
                       	   };
-				Database.CacheParameters("Insert_Mst_Branch", arspar);
+				Database.CacheParameters("Insert_Mst_Branch", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = Branch_Name;
-			arspar[1].Value = Address;
-			arspar[2].Value = PhoneNo;
-			arspar[3].Value = EmailId;
-			arspar[4].Value = By_User;
-			arspar[5].Value = cid;
+			parms[0].Value = Branch_Name;
+			parms[1].Value = Address;
+			parms[2].Value = PhoneNo;
+			parms[3].Value = EmailId;
+			parms[4].Value = By_User;
+			parms[5].Value = cid;
 
 			try
 			{
-				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Insert_Mst_Branch" , arspar); 
+				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Insert_Mst_Branch" , parms); 
 
-				return int.Parse(arspar[6].Value.ToString());
+				return int.Parse(parms[6].Value.ToString());
 			   		
 			}
 			catch (SqlException ex)
@@ -700,10 +700,10 @@ namespace TelreVo
             // This method shares the cache key "Insert_Mst_Branch" with InsertMst_Branch.
             // Whichever method runs first builds the array that both will use, so the two layouts
             // must stay identical.
-            SqlParameter[] arspar = Database.GetCacheParameter("Insert_Mst_Branch");
-            if (arspar == null)
+            SqlParameter[] parms = Database.GetCacheParameter("Insert_Mst_Branch");
+            if (parms == null)
             {
-                arspar = new SqlParameter[] {
+                parms = new SqlParameter[] {
 							Database.MakeInParameter("@Branch_Name", SqlDbType.NVarChar, 100), 
 							Database.MakeInParameter("@Address", SqlDbType.NVarChar, 200), 
 							Database.MakeInParameter("@PhoneNo", SqlDbType.NVarChar, 100), 
@@ -714,24 +714,24 @@ namespace TelreVo
                       	   };
                 // Any layout change made here must also be made in InsertMst_Branch, because both
                 // methods read and write the same cached entry.
-                Database.CacheParameters("Insert_Mst_Branch", arspar);
+                Database.CacheParameters("Insert_Mst_Branch", parms);
             }
 
             //set parameter Values
-            arspar[0].Value = Branch_Name;
-            arspar[1].Value = Address;
-            arspar[2].Value = PhoneNo;
-            arspar[3].Value = EmailId;
-            arspar[4].Value = By_User;
-            arspar[5].Value = cid;
+            parms[0].Value = Branch_Name;
+            parms[1].Value = Address;
+            parms[2].Value = PhoneNo;
+            parms[3].Value = EmailId;
+            parms[4].Value = By_User;
+            parms[5].Value = cid;
 
             try
             {
                 // The connection used is the caller's constr. Session["con"] is not consulted on
                 // this path.
-                Database.ExecuteNonQuery(constr, "Insert_Mst_Branch", arspar);
+                Database.ExecuteNonQuery(constr, "Insert_Mst_Branch", parms);
 
-                return int.Parse(arspar[6].Value.ToString());
+                return int.Parse(parms[6].Value.ToString());
 
             }
             catch (SqlException ex)
@@ -744,23 +744,23 @@ namespace TelreVo
 		#region "Select_Mst_Company"
 		public static DataTable SelectMst_Company(int CompanyId)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Select_Mst_Company");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Select_Mst_Company");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@CompanyId", SqlDbType.Int, 4)
 
                       	   };
-				Database.CacheParameters("Select_Mst_Company", arspar);
+				Database.CacheParameters("Select_Mst_Company", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = CompanyId;
+			parms[0].Value = CompanyId;
 
 
 			try
 			{
-				return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Company" , arspar); 
+				return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_Company" , parms); 
 			   		
 			}
 			catch (SqlException ex)
@@ -772,24 +772,24 @@ namespace TelreVo
 		#region "Delete_Mst_Company"
 		public static int DeleteMst_Company(int CompanyId)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Delete_Mst_Company");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Delete_Mst_Company");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@CompanyId", SqlDbType.Int, 4), 
 							Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
                       	   };
-				Database.CacheParameters("Delete_Mst_Company", arspar);
+				Database.CacheParameters("Delete_Mst_Company", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = CompanyId;
+			parms[0].Value = CompanyId;
 
 			try
 			{
-				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Delete_Mst_Company" , arspar); 
+				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Delete_Mst_Company" , parms); 
 
-				return int.Parse(arspar[1].Value.ToString());
+				return int.Parse(parms[1].Value.ToString());
 			   		
 			}
 			catch (SqlException ex)
@@ -841,28 +841,28 @@ namespace TelreVo
 		public static int InsertMst_EmploymentType(
 			string  EmploymentTypeName, string EmploymentTypeDesc, int By_User)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Insert_Mst_EmploymentType");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Insert_Mst_EmploymentType");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@EmploymentTypeName", SqlDbType.NVarChar, 50), 
 							Database.MakeInParameter("@EmploymentTypeDesc", SqlDbType.NVarChar, 100), 
 							Database.MakeInParameter("@By_User", SqlDbType.Int, 4), 
 							Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
                       	   };
-				Database.CacheParameters("Insert_Mst_EmploymentType", arspar);
+				Database.CacheParameters("Insert_Mst_EmploymentType", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = EmploymentTypeName;
-			arspar[1].Value = EmploymentTypeDesc;
-			arspar[2].Value = By_User;
+			parms[0].Value = EmploymentTypeName;
+			parms[1].Value = EmploymentTypeDesc;
+			parms[2].Value = By_User;
 
 			try
 			{
-				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Insert_Mst_EmploymentType" , arspar); 
+				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Insert_Mst_EmploymentType" , parms); 
 
-				return int.Parse(arspar[3].Value.ToString());
+				return int.Parse(parms[3].Value.ToString());
 			   		
 			}
 			catch (SqlException ex)
@@ -877,30 +877,30 @@ namespace TelreVo
 			string  EmploymentTypeName, string EmploymentTypeDesc, int By_User, 
 			int EmploymentTypeId)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Update_Mst_EmploymentType");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Update_Mst_EmploymentType");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@EmploymentTypeName", SqlDbType.NVarChar, 50), 
 							Database.MakeInParameter("@EmploymentTypeDesc", SqlDbType.NVarChar, 100), 
 							Database.MakeInParameter("@By_User", SqlDbType.Int, 4), 
 							Database.MakeInParameter("@EmploymentTypeId", SqlDbType.Int, 4), 
 							Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
                       	   };
-				Database.CacheParameters("Update_Mst_EmploymentType", arspar);
+				Database.CacheParameters("Update_Mst_EmploymentType", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = EmploymentTypeName;
-			arspar[1].Value = EmploymentTypeDesc;
-			arspar[2].Value = By_User;
-			arspar[3].Value = EmploymentTypeId;
+			parms[0].Value = EmploymentTypeName;
+			parms[1].Value = EmploymentTypeDesc;
+			parms[2].Value = By_User;
+			parms[3].Value = EmploymentTypeId;
 
 			try
 			{
-				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Mst_EmploymentType" , arspar); 
+				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Mst_EmploymentType" , parms); 
 
-				return int.Parse(arspar[4].Value.ToString());
+				return int.Parse(parms[4].Value.ToString());
 			   		
 			}
 			catch (SqlException ex)
@@ -953,23 +953,23 @@ namespace TelreVo
 		/// </summary>
 		public static DataTable SelectMst_EmploymentType(int EmploymentTypeId)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Select_Mst_EmploymentType");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Select_Mst_EmploymentType");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@EmploymentTypeId", SqlDbType.Int, 4)
 
                       	   };
-				Database.CacheParameters("Select_Mst_EmploymentType", arspar);
+				Database.CacheParameters("Select_Mst_EmploymentType", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = EmploymentTypeId;
+			parms[0].Value = EmploymentTypeId;
 
 
 			try
 			{
-				return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_EmploymentType" , arspar); 
+				return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_EmploymentType" , parms); 
 			   		
 			}
 			catch (SqlException ex)
@@ -981,24 +981,24 @@ namespace TelreVo
 		#region "Delete_Mst_EmploymentType"
 		public static int DeleteMst_EmploymentType(int EmploymentTypeId)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Delete_Mst_EmploymentType");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Delete_Mst_EmploymentType");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@EmploymentTypeId", SqlDbType.Int, 4), 
 							Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
                       	   };
-				Database.CacheParameters("Delete_Mst_EmploymentType", arspar);
+				Database.CacheParameters("Delete_Mst_EmploymentType", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = EmploymentTypeId;
+			parms[0].Value = EmploymentTypeId;
 
 			try
 			{
-				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Delete_Mst_EmploymentType" , arspar); 
+				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Delete_Mst_EmploymentType" , parms); 
 
-				return int.Parse(arspar[1].Value.ToString());
+				return int.Parse(parms[1].Value.ToString());
 			   		
 			}
 			catch (SqlException ex)
@@ -1013,30 +1013,30 @@ namespace TelreVo
 		public static int InsertMst_Grade(
 			string  Grade_Nme, string Grade_Description, int By_User)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Insert_Mst_Grade");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Insert_Mst_Grade");
+			if (parms == null)
 			{
 				// @Grade_Nme is bound by name at execution. Correcting the spelling here alone
 				// would stop it from matching the procedure.
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@Grade_Nme", SqlDbType.NVarChar, 50), 
 							Database.MakeInParameter("@Grade_Description", SqlDbType.NVarChar, 100), 
 							Database.MakeInParameter("@By_User", SqlDbType.Int, 4), 
 							Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
                       	   };
-				Database.CacheParameters("Insert_Mst_Grade", arspar);
+				Database.CacheParameters("Insert_Mst_Grade", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = Grade_Nme;
-			arspar[1].Value = Grade_Description;
-			arspar[2].Value = By_User;
+			parms[0].Value = Grade_Nme;
+			parms[1].Value = Grade_Description;
+			parms[2].Value = By_User;
 
 			try
 			{
-				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Insert_Mst_Grade" , arspar); 
+				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Insert_Mst_Grade" , parms); 
 
-				return int.Parse(arspar[3].Value.ToString());
+				return int.Parse(parms[3].Value.ToString());
 			   		
 			}
 			catch (SqlException ex)
@@ -1051,30 +1051,30 @@ namespace TelreVo
 			string  Grade_Nme, string Grade_Description, int By_User, 
 			int GradeId)
 		{
-			SqlParameter[] arspar = Database.GetCacheParameter("Update_Mst_Grade");
-			if (arspar == null)
+			SqlParameter[] parms = Database.GetCacheParameter("Update_Mst_Grade");
+			if (parms == null)
 			{
-				arspar = new SqlParameter[] {
+				parms = new SqlParameter[] {
 							Database.MakeInParameter("@Grade_Nme", SqlDbType.NVarChar, 50), 
 							Database.MakeInParameter("@Grade_Description", SqlDbType.NVarChar, 100), 
 							Database.MakeInParameter("@By_User", SqlDbType.Int, 4), 
 							Database.MakeInParameter("@GradeId", SqlDbType.Int, 4), 
 							Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
                       	   };
-				Database.CacheParameters("Update_Mst_Grade", arspar);
+				Database.CacheParameters("Update_Mst_Grade", parms);
 			}
 
 			//set parameter Values
-			arspar[0].Value = Grade_Nme;
-			arspar[1].Value = Grade_Description;
-			arspar[2].Value = By_User;
-			arspar[3].Value = GradeId;
+			parms[0].Value = Grade_Nme;
+			parms[1].Value = Grade_Description;
+			parms[2].Value = By_User;
+			parms[3].Value = GradeId;
 
 			try
 			{
-				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Mst_Grade" , arspar); 
+				Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Mst_Grade" , parms); 
 
-				return int.Parse(arspar[4].Value.ToString());
+				return int.Parse(parms[4].Value.ToString());
 			   		
 			}
 			catch (SqlException ex)

@@ -28,67 +28,67 @@ namespace TelreVo
             // cached under that name. The array order is the contract: each index assigned below
             // and the @STATUS read at index 30 depend on it. Adding or moving a parameter means
             // shifting every later index.
-            SqlParameter[] p1 = Database.GetCacheParameter("Update_mst_employee");
-            if (p1 == null)
+            SqlParameter[] parms = Database.GetCacheParameter("Update_mst_employee");
+            if (parms == null)
             {
                 // String sizes cap what is sent, and ADO.NET cuts a longer input value to the Size
                 // rather than rejecting it. For example, an EmpCode over 10 characters or a pwd
                 // over 25 is truncated. The Char parameters (FirstOffDay, SecondOffDay, ShiftCode,
                 // HalfDayShiftCode) are fixed width, so SQL Server pads shorter values with
                 // spaces; "A" becomes "A  " as a Char(3) code.
-                p1 = new SqlParameter[]{
+                parms = new SqlParameter[]{
 					Database.MakeInParameter("@EmpName", SqlDbType.NVarChar, 50),Database.MakeInParameter("@FatherName", SqlDbType.NVarChar, 50),Database.MakeInParameter("@EmpCode", SqlDbType.NVarChar, 10),Database.MakeInParameter("@pwd", SqlDbType.NVarChar, 25),Database.MakeInParameter("@CardNo", SqlDbType.NVarChar, 25),Database.MakeInParameter("@CompanyId", SqlDbType.Int, 4),Database.MakeInParameter("@DeptId", SqlDbType.Int, 4),Database.MakeInParameter("@DesigId", SqlDbType.Int, 4),Database.MakeInParameter("@BranchId", SqlDbType.Int, 4),Database.MakeInParameter("@OTimePoliceId", SqlDbType.Int, 4),Database.MakeInParameter("@DateofJoin", SqlDbType.SmallDateTime, 4),Database.MakeInParameter("@ShiftId", SqlDbType.Int, 4),Database.MakeInParameter("@ShiftType", SqlDbType.NVarChar, 10),Database.MakeInParameter("@ShiftPatternId", SqlDbType.NVarChar, 50),Database.MakeInParameter("@SuperiourName", SqlDbType.Int, 4),Database.MakeInParameter("@IsAutoShift", SqlDbType.Bit, 1),Database.MakeInParameter("@Auto_Shifts", SqlDbType.NVarChar, 50),Database.MakeInParameter("@FirstOffDay", SqlDbType.Char, 15),Database.MakeInParameter("@SecondOffDayType", SqlDbType.NVarChar, 15),Database.MakeInParameter("@SecondOffDay", SqlDbType.Char, 15),Database.MakeInParameter("@HalfDayShiftId", SqlDbType.Int, 4),Database.MakeInParameter("@SecondWeekOffDays", SqlDbType.NVarChar, 20),Database.MakeInParameter("@ShiftRemaindays", SqlDbType.Int, 4),Database.MakeInParameter("@CDays", SqlDbType.Int, 4),Database.MakeInParameter("@ShiftStartDate", SqlDbType.SmallDateTime, 4),Database.MakeInParameter("@ShiftCode", SqlDbType.Char, 3),Database.MakeInParameter("@HalfDayShiftCode", SqlDbType.Char, 3),Database.MakeInParameter("@EmpId", SqlDbType.Int, 4),Database.MakeInParameter("@EmailAddress", SqlDbType.NVarChar, 150),Database.MakeInParameter("@BSalary", SqlDbType.NVarChar, 50),Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
 };
-                Database.CacheParameters("Update_mst_employee", p1);
+                Database.CacheParameters("Update_mst_employee", parms);
             }
             // If a string argument is null, the Value stays null and ADO.NET does not send that
             // parameter at all. The procedure's default is then used, or the call fails if there
             // is none. Only DBNull.Value sends SQL NULL.
-            p1[0].Value = EmpName;
-            p1[1].Value = FatherName;
-            p1[2].Value = EmpCode;
-            p1[3].Value = pwd;
-            p1[4].Value = CardNo;
-            p1[5].Value = CompanyId;
-            p1[6].Value = DeptId;
-            p1[7].Value = DesigId;
-            p1[8].Value = BranchId;
-            p1[9].Value = OTimePoliceId;
+            parms[0].Value = EmpName;
+            parms[1].Value = FatherName;
+            parms[2].Value = EmpCode;
+            parms[3].Value = pwd;
+            parms[4].Value = CardNo;
+            parms[5].Value = CompanyId;
+            parms[6].Value = DeptId;
+            parms[7].Value = DesigId;
+            parms[8].Value = BranchId;
+            parms[9].Value = OTimePoliceId;
             // DateofJoin and ShiftStartDate arrive as strings but go to SmallDateTime parameters.
             // They must convert to a date between 1900-01-01 and 2079-06-06; a value such as
             // 1899-12-31 fails when the command runs.
-            p1[10].Value = DateofJoin;
-            p1[11].Value = ShiftId;
-            p1[12].Value = ShiftType;
-            p1[13].Value = ShiftPatternId;
-            p1[14].Value = SuperiourName;
-            p1[15].Value = IsAutoShift;
-            p1[16].Value = Auto_Shifts;
-            p1[17].Value = FirstOffDay;
-            p1[18].Value = SecondOffDayType;
-            p1[19].Value = SecondOffDay;
-            p1[20].Value = HalfDayShiftId;
-            p1[21].Value = SecondWeekOffDays;
-            p1[22].Value = ShiftRemaindays;
-            p1[23].Value = CDays;
-            p1[24].Value = ShiftStartDate;
-            p1[25].Value = ShiftCode;
-            p1[26].Value = HalfDayShiftCode;
+            parms[10].Value = DateofJoin;
+            parms[11].Value = ShiftId;
+            parms[12].Value = ShiftType;
+            parms[13].Value = ShiftPatternId;
+            parms[14].Value = SuperiourName;
+            parms[15].Value = IsAutoShift;
+            parms[16].Value = Auto_Shifts;
+            parms[17].Value = FirstOffDay;
+            parms[18].Value = SecondOffDayType;
+            parms[19].Value = SecondOffDay;
+            parms[20].Value = HalfDayShiftId;
+            parms[21].Value = SecondWeekOffDays;
+            parms[22].Value = ShiftRemaindays;
+            parms[23].Value = CDays;
+            parms[24].Value = ShiftStartDate;
+            parms[25].Value = ShiftCode;
+            parms[26].Value = HalfDayShiftCode;
             // Empid selects the row to update and sits at index 27, after the shift fields, not in
             // argument order.
-            p1[27].Value = Empid;
-            p1[28].Value = emailAddess;
-            p1[29].Value = "0";
+            parms[27].Value = Empid;
+            parms[28].Value = emailAddess;
+            parms[29].Value = "0";
             try
             {
                 // The connection string is read from Session["con"] on every call. This only works
                 // inside a request whose session has that key; a missing key throws
                 // NullReferenceException, which the catch below does not wrap.
-                Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_mst_employee", p1);
+                Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_mst_employee", parms);
                 // @STATUS is the procedure's result code. If the procedure leaves it NULL, the
                 // value is DBNull, which does not parse, so Int32.Parse throws FormatException
                 // outside the SqlException handling.
-                return Int32.Parse(p1[30].Value.ToString());
+                return Int32.Parse(parms[30].Value.ToString());
 
             }
             catch (SqlException e)
@@ -122,25 +122,25 @@ namespace TelreVo
         /// </summary>
         public static void Update_Emp_Photo(int empid, string imgpath)
         {
-            SqlParameter[] p1 = Database.GetCacheParameter("Update_Emp_Photo");
+            SqlParameter[] parms = Database.GetCacheParameter("Update_Emp_Photo");
 
-            if (p1 == null)
+            if (parms == null)
             {
                 // Image paths longer than 200 characters are cut to fit the NVarChar(200)
                 // parameter.
-                p1 = new SqlParameter[]{ Database.MakeInParameter("@Empid", SqlDbType.Int, 4), Database.MakeInParameter("@imgpath", SqlDbType.NVarChar, 200)
+                parms = new SqlParameter[]{ Database.MakeInParameter("@Empid", SqlDbType.Int, 4), Database.MakeInParameter("@imgpath", SqlDbType.NVarChar, 200)
                 };
 
-                Database.CacheParameters("Update_Emp_Photo", p1);
+                Database.CacheParameters("Update_Emp_Photo", parms);
             }
 
-            p1[0].Value = empid;
-            p1[1].Value = imgpath;
+            parms[0].Value = empid;
+            parms[1].Value = imgpath;
 
             try
             {
 
-                Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Emp_Photo", p1);
+                Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Emp_Photo", parms);
 
             }
             catch (SqlException e)
@@ -153,20 +153,20 @@ namespace TelreVo
         #region "Select_mst_employee_All_Search"
         public static DataTable Select_mst_employee_All_Search(string empname, string desc)
         {
-            SqlParameter[] p1 = Database.GetCacheParameter("Select_mst_employee_All_Search");
-            if (p1 == null)
+            SqlParameter[] parms = Database.GetCacheParameter("Select_mst_employee_All_Search");
+            if (parms == null)
             {
-                p1 = new SqlParameter[]{
+                parms = new SqlParameter[]{
 					Database.MakeInParameter("@empname", SqlDbType.NVarChar, 50),Database.MakeInParameter("@deptname", SqlDbType.NVarChar, 50)
 };
-                Database.CacheParameters("Select_mst_employee_All_Search", p1);
+                Database.CacheParameters("Select_mst_employee_All_Search", parms);
             }
-            p1[0].Value = empname;
+            parms[0].Value = empname;
             // The desc argument fills @deptname.
-            p1[1].Value = desc;
+            parms[1].Value = desc;
             try
             {
-                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_mst_employee_All_Search", p1);
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_mst_employee_All_Search", parms);
 
             }
             catch (SqlException e)
@@ -195,18 +195,18 @@ namespace TelreVo
         /// </summary>
         public static DataTable Selectmst_employee(int EmpId)
         {
-            SqlParameter[] p1 = Database.GetCacheParameter("Select_mst_employee");
-            if (p1 == null)
+            SqlParameter[] parms = Database.GetCacheParameter("Select_mst_employee");
+            if (parms == null)
             {
-                p1 = new SqlParameter[]{
+                parms = new SqlParameter[]{
 					Database.MakeInParameter("@EmpId", SqlDbType.Int, 4)
 };
-                Database.CacheParameters("Select_mst_employee", p1);
+                Database.CacheParameters("Select_mst_employee", parms);
             }
-            p1[0].Value = EmpId;
+            parms[0].Value = EmpId;
             try
             {
-                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_mst_employee", p1);
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_mst_employee", parms);
 
             }
             catch (SqlException e)
@@ -223,21 +223,21 @@ namespace TelreVo
         {
             // Unlike Selectmst_employee and Updatemst_employee, this method sends the employee key
             // as Decimal. An int key is widened to decimal when the method is called.
-            SqlParameter[] p1 = Database.GetCacheParameter("Delete_mst_employee");
-            if (p1 == null)
+            SqlParameter[] parms = Database.GetCacheParameter("Delete_mst_employee");
+            if (parms == null)
             {
-                p1 = new SqlParameter[]{
+                parms = new SqlParameter[]{
 					Database.MakeInParameter("@EmpId", SqlDbType.Decimal, 9),Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
 };
-                Database.CacheParameters("Delete_mst_employee", p1);
+                Database.CacheParameters("Delete_mst_employee", parms);
             }
-            p1[0].Value = EmpId;
+            parms[0].Value = EmpId;
             try
             {
-                Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Delete_mst_employee", p1);
+                Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Delete_mst_employee", parms);
                 // @STATUS is the only output here, at index 1. A NULL status throws
                 // FormatException as in the update above.
-                return Int32.Parse(p1[1].Value.ToString());
+                return Int32.Parse(parms[1].Value.ToString());
 
             }
             catch (SqlException e)
@@ -253,33 +253,33 @@ namespace TelreVo
         public static int UpdateMst_CorpPolicy(decimal DuplidatePunchMin, decimal MaxEarlyComming, decimal MaxLateGoing, decimal MinPresentForWO, bool AWAasAAA, int OTFormula, int WorkHrCalc, bool Showpay, bool chkpunch, bool SalCalMode)
         {
             // No record key is passed, so which rows change is decided entirely by the procedure.
-            SqlParameter[] p1 = Database.GetCacheParameter("Update_Mst_CorpPolicy");
-            if (p1 == null)
+            SqlParameter[] parms = Database.GetCacheParameter("Update_Mst_CorpPolicy");
+            if (parms == null)
             {
                 // Arguments map by position, and some names differ: Showpay goes to @ShowPayroll
                 // and chkpunch to @absentonsinglePunch.
-                p1 = new SqlParameter[]{
+                parms = new SqlParameter[]{
 					Database.MakeInParameter("@DuplidatePunchMin", SqlDbType.Decimal, 5),Database.MakeInParameter("@MaxEarlyComming", SqlDbType.Decimal, 5),Database.MakeInParameter("@MaxLateGoing", SqlDbType.Decimal, 5),Database.MakeInParameter("@MinPresentForWO", SqlDbType.Decimal, 5),Database.MakeInParameter("@AWAasAAA", SqlDbType.Bit, 1),Database.MakeInParameter("@OTFormula", SqlDbType.Int, 4),Database.MakeInParameter("@WorkHrCalc", SqlDbType.Int, 4),Database.MakeInParameter("@ShowPayroll", SqlDbType.Bit, 1),Database.MakeInParameter("@absentonsinglePunch", SqlDbType.Bit, 1),Database.MakeInParameter("@SalCalMode", SqlDbType.Bit, 1),Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
 };
-                Database.CacheParameters("Update_Mst_CorpPolicy", p1);
+                Database.CacheParameters("Update_Mst_CorpPolicy", parms);
             }
-            p1[0].Value = DuplidatePunchMin;
-            p1[1].Value = MaxEarlyComming;
-            p1[2].Value = MaxLateGoing;
-            p1[3].Value = MinPresentForWO;
-            p1[4].Value = AWAasAAA;
-            p1[5].Value = OTFormula;
-            p1[6].Value = WorkHrCalc;
+            parms[0].Value = DuplidatePunchMin;
+            parms[1].Value = MaxEarlyComming;
+            parms[2].Value = MaxLateGoing;
+            parms[3].Value = MinPresentForWO;
+            parms[4].Value = AWAasAAA;
+            parms[5].Value = OTFormula;
+            parms[6].Value = WorkHrCalc;
             // Showpay fills @ShowPayroll.
-            p1[7].Value = Showpay;
+            parms[7].Value = Showpay;
             // chkpunch fills @absentonsinglePunch.
-            p1[8].Value = chkpunch;
-            p1[9].Value = SalCalMode;
+            parms[8].Value = chkpunch;
+            parms[9].Value = SalCalMode;
             try
             {
-                Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Mst_CorpPolicy", p1);
+                Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Mst_CorpPolicy", parms);
                 // @STATUS follows the ten inputs at index 10.
-                return Int32.Parse(p1[10].Value.ToString());
+                return Int32.Parse(parms[10].Value.ToString());
 
             }
             catch (SqlException e)
@@ -316,39 +316,39 @@ namespace TelreVo
             // The insert takes no key. Its array matches the update's except that the update adds
             // @OTimePoliceId at index 17 before @STATUS. Keep the two in step when a policy field
             // is added.
-            SqlParameter[] p1 = Database.GetCacheParameter("Insert_Mst_EmpOfficeTime");
-            if (p1 == null)
+            SqlParameter[] parms = Database.GetCacheParameter("Insert_Mst_EmpOfficeTime");
+            if (parms == null)
             {
                 // OfficeTimePolicyName is limited to 40 characters; a longer name is cut to fit.
-                p1 = new SqlParameter[]{
+                parms = new SqlParameter[]{
 					Database.MakeInParameter("@OfficeTimePolicyName", SqlDbType.NVarChar, 40),Database.MakeInParameter("@LateHour", SqlDbType.Decimal, 5),Database.MakeInParameter("@EarlyHour", SqlDbType.Decimal, 5),Database.MakeInParameter("@DayMaxworkHour", SqlDbType.Decimal, 5),Database.MakeInParameter("@PresentDuration", SqlDbType.Decimal, 5),Database.MakeInParameter("@HalfDayWorkHour", SqlDbType.Decimal, 5),Database.MakeInParameter("@HalfDayAbsentHour", SqlDbType.Decimal, 5),Database.MakeInParameter("@RoundClock", SqlDbType.Bit, 1),Database.MakeInParameter("@TimeLoss", SqlDbType.Bit, 1),Database.MakeInParameter("@HalfDay", SqlDbType.Bit, 1),Database.MakeInParameter("@ShortLeave", SqlDbType.Bit, 1),Database.MakeInParameter("@OverStay", SqlDbType.Bit, 1),Database.MakeInParameter("@OverTime", SqlDbType.Bit, 1),Database.MakeInParameter("@OTRate", SqlDbType.Decimal, 5),Database.MakeInParameter("@RequiredPunch", SqlDbType.SmallInt, 2),Database.MakeInParameter("@SinglePunchValue", SqlDbType.Decimal, 5),Database.MakeInParameter("@By_User", SqlDbType.Int, 4),Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
 };
-                Database.CacheParameters("Insert_Mst_EmpOfficeTime", p1);
+                Database.CacheParameters("Insert_Mst_EmpOfficeTime", parms);
             }
-            p1[0].Value = OfficeTimePolicyName;
-            p1[1].Value = LateHour;
-            p1[2].Value = EarlyHour;
-            p1[3].Value = DayMaxworkHour;
-            p1[4].Value = PresentDuration;
-            p1[5].Value = HalfDayWorkHour;
-            p1[6].Value = HalfDayAbsentHour;
-            p1[7].Value = RoundClock;
-            p1[8].Value = TimeLoss;
-            p1[9].Value = HalfDay;
-            p1[10].Value = ShortLeave;
-            p1[11].Value = OverStay;
-            p1[12].Value = OverTime;
-            p1[13].Value = OTRate;
+            parms[0].Value = OfficeTimePolicyName;
+            parms[1].Value = LateHour;
+            parms[2].Value = EarlyHour;
+            parms[3].Value = DayMaxworkHour;
+            parms[4].Value = PresentDuration;
+            parms[5].Value = HalfDayWorkHour;
+            parms[6].Value = HalfDayAbsentHour;
+            parms[7].Value = RoundClock;
+            parms[8].Value = TimeLoss;
+            parms[9].Value = HalfDay;
+            parms[10].Value = ShortLeave;
+            parms[11].Value = OverStay;
+            parms[12].Value = OverTime;
+            parms[13].Value = OTRate;
             // RequiredPunch is an int but is sent as SmallInt, so only -32768 to 32767 fit. A
             // value such as 40000 fails when the command runs.
-            p1[14].Value = RequiredPunch;
-            p1[15].Value = SinglePunchValue;
-            p1[16].Value = By_User;
+            parms[14].Value = RequiredPunch;
+            parms[15].Value = SinglePunchValue;
+            parms[16].Value = By_User;
             try
             {
-                Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Insert_Mst_EmpOfficeTime", p1);
+                Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Insert_Mst_EmpOfficeTime", parms);
                 // @STATUS is at index 17 here, one place earlier than in UpdateMst_EmpOfficeTime.
-                return Int32.Parse(p1[17].Value.ToString());
+                return Int32.Parse(parms[17].Value.ToString());
 
             }
             catch (SqlException e)
@@ -368,39 +368,39 @@ namespace TelreVo
           )
         {
             // The same field list as the insert, plus the policy key.
-            SqlParameter[] p1 = Database.GetCacheParameter("Update_Mst_EmpOfficeTime");
-            if (p1 == null)
+            SqlParameter[] parms = Database.GetCacheParameter("Update_Mst_EmpOfficeTime");
+            if (parms == null)
             {
-                p1 = new SqlParameter[]{
+                parms = new SqlParameter[]{
 					Database.MakeInParameter("@OfficeTimePolicyName", SqlDbType.NVarChar, 40),Database.MakeInParameter("@LateHour", SqlDbType.Decimal, 5),Database.MakeInParameter("@EarlyHour", SqlDbType.Decimal, 5),Database.MakeInParameter("@DayMaxworkHour", SqlDbType.Decimal, 5),Database.MakeInParameter("@PresentDuration", SqlDbType.Decimal, 5),Database.MakeInParameter("@HalfDayWorkHour", SqlDbType.Decimal, 5),Database.MakeInParameter("@HalfDayAbsentHour", SqlDbType.Decimal, 5),Database.MakeInParameter("@RoundClock", SqlDbType.Bit, 1),Database.MakeInParameter("@TimeLoss", SqlDbType.Bit, 1),Database.MakeInParameter("@HalfDay", SqlDbType.Bit, 1),Database.MakeInParameter("@ShortLeave", SqlDbType.Bit, 1),Database.MakeInParameter("@OverStay", SqlDbType.Bit, 1),Database.MakeInParameter("@OverTime", SqlDbType.Bit, 1),Database.MakeInParameter("@OTRate", SqlDbType.Decimal, 5),Database.MakeInParameter("@RequiredPunch", SqlDbType.SmallInt, 2),Database.MakeInParameter("@SinglePunchValue", SqlDbType.Decimal, 5),Database.MakeInParameter("@By_User", SqlDbType.Int, 4),Database.MakeInParameter("@OTimePoliceId", SqlDbType.Int, 4),Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
 };
-                Database.CacheParameters("Update_Mst_EmpOfficeTime", p1);
+                Database.CacheParameters("Update_Mst_EmpOfficeTime", parms);
             }
-            p1[0].Value = OfficeTimePolicyName;
-            p1[1].Value = LateHour;
-            p1[2].Value = EarlyHour;
-            p1[3].Value = DayMaxworkHour;
-            p1[4].Value = PresentDuration;
-            p1[5].Value = HalfDayWorkHour;
-            p1[6].Value = HalfDayAbsentHour;
-            p1[7].Value = RoundClock;
-            p1[8].Value = TimeLoss;
-            p1[9].Value = HalfDay;
-            p1[10].Value = ShortLeave;
-            p1[11].Value = OverStay;
-            p1[12].Value = OverTime;
-            p1[13].Value = OTRate;
-            p1[14].Value = RequiredPunch;
-            p1[15].Value = SinglePunchValue;
-            p1[16].Value = By_User;
+            parms[0].Value = OfficeTimePolicyName;
+            parms[1].Value = LateHour;
+            parms[2].Value = EarlyHour;
+            parms[3].Value = DayMaxworkHour;
+            parms[4].Value = PresentDuration;
+            parms[5].Value = HalfDayWorkHour;
+            parms[6].Value = HalfDayAbsentHour;
+            parms[7].Value = RoundClock;
+            parms[8].Value = TimeLoss;
+            parms[9].Value = HalfDay;
+            parms[10].Value = ShortLeave;
+            parms[11].Value = OverStay;
+            parms[12].Value = OverTime;
+            parms[13].Value = OTRate;
+            parms[14].Value = RequiredPunch;
+            parms[15].Value = SinglePunchValue;
+            parms[16].Value = By_User;
             // The policy key goes last among the inputs, so @STATUS moves to index 18.
-            p1[17].Value = OTimePoliceId;
+            parms[17].Value = OTimePoliceId;
             try
             {
-                Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Mst_EmpOfficeTime", p1);
+                Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Update_Mst_EmpOfficeTime", parms);
                 // The status is read from index 18. Reading 17 would return the key that was just
                 // sent.
-                return Int32.Parse(p1[18].Value.ToString());
+                return Int32.Parse(parms[18].Value.ToString());
 
             }
             catch (SqlException e)
@@ -415,18 +415,18 @@ namespace TelreVo
         /// </summary>
         public static DataTable SelectMst_EmpOfficeTime(int OTimePoliceId)
         {
-            SqlParameter[] p1 = Database.GetCacheParameter("Select_Mst_EmpOfficeTime");
-            if (p1 == null)
+            SqlParameter[] parms = Database.GetCacheParameter("Select_Mst_EmpOfficeTime");
+            if (parms == null)
             {
-                p1 = new SqlParameter[]{
+                parms = new SqlParameter[]{
 					Database.MakeInParameter("@OTimePoliceId", SqlDbType.Int, 4)
 };
-                Database.CacheParameters("Select_Mst_EmpOfficeTime", p1);
+                Database.CacheParameters("Select_Mst_EmpOfficeTime", parms);
             }
-            p1[0].Value = OTimePoliceId;
+            parms[0].Value = OTimePoliceId;
             try
             {
-                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_EmpOfficeTime", p1);
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_Mst_EmpOfficeTime", parms);
 
             }
             catch (SqlException e)
@@ -441,21 +441,21 @@ namespace TelreVo
         /// </summary>
         public static int DeleteMst_EmpOfficeTime(int OTimePoliceId)
         {
-            SqlParameter[] p1 = Database.GetCacheParameter("Delete_Mst_EmpOfficeTime");
-            if (p1 == null)
+            SqlParameter[] parms = Database.GetCacheParameter("Delete_Mst_EmpOfficeTime");
+            if (parms == null)
             {
-                p1 = new SqlParameter[]{
+                parms = new SqlParameter[]{
 					Database.MakeInParameter("@OTimePoliceId", SqlDbType.Int, 4),Database.MakeOutParameter("@STATUS", SqlDbType.Int, 4)
 };
-                Database.CacheParameters("Delete_Mst_EmpOfficeTime", p1);
+                Database.CacheParameters("Delete_Mst_EmpOfficeTime", parms);
             }
-            p1[0].Value = OTimePoliceId;
+            parms[0].Value = OTimePoliceId;
             try
             {
-                Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Delete_Mst_EmpOfficeTime", p1);
+                Database.ExecuteNonQuery(HttpContext.Current.Session["con"].ToString(), "Delete_Mst_EmpOfficeTime", parms);
                 // @STATUS is at index 1. A NULL status throws FormatException outside the
                 // SqlException handling.
-                return Int32.Parse(p1[1].Value.ToString());
+                return Int32.Parse(parms[1].Value.ToString());
 
             }
             catch (SqlException e)
@@ -713,18 +713,18 @@ namespace TelreVo
         {
             // This cache key is also used by Select_DailyAttendenceReportPrint, which builds the
             // same single @fordate array.
-            SqlParameter[] p1 = Database.GetCacheParameter("Select_DailyPerformanceReport");
-            if (p1 == null)
+            SqlParameter[] parms = Database.GetCacheParameter("Select_DailyPerformanceReport");
+            if (parms == null)
             {
-                p1 = new SqlParameter[]{
+                parms = new SqlParameter[]{
 					Database.MakeInParameter("@fordate", SqlDbType.SmallDateTime, 4)
 };
-                Database.CacheParameters("Select_DailyPerformanceReport", p1);
+                Database.CacheParameters("Select_DailyPerformanceReport", parms);
             }
-            p1[0].Value = reportdate;
+            parms[0].Value = reportdate;
             try
             {
-                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_DailyPerformanceReport", p1);
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_DailyPerformanceReport", parms);
 
             }
             catch (SqlException e)
@@ -741,18 +741,18 @@ namespace TelreVo
         /// </summary>
         public static DataTable Select_DailyLateArrival(string reportdate)
         {
-            SqlParameter[] p1 = Database.GetCacheParameter("Select_DailyLateArrival");
-            if (p1 == null)
+            SqlParameter[] parms = Database.GetCacheParameter("Select_DailyLateArrival");
+            if (parms == null)
             {
-                p1 = new SqlParameter[]{
+                parms = new SqlParameter[]{
 					Database.MakeInParameter("@fordate", SqlDbType.SmallDateTime, 4)
 };
-                Database.CacheParameters("Select_DailyLateArrival", p1);
+                Database.CacheParameters("Select_DailyLateArrival", parms);
             }
-            p1[0].Value = reportdate;
+            parms[0].Value = reportdate;
             try
             {
-                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_DailyLateArrival", p1);
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_DailyLateArrival", parms);
 
             }
             catch (SqlException e)
@@ -768,18 +768,18 @@ namespace TelreVo
         /// </summary>
         public static DataTable Select_DailyEarlyDeparture(string reportdate)
         {
-            SqlParameter[] p1 = Database.GetCacheParameter("Select_DailyEarlyDeparture");
-            if (p1 == null)
+            SqlParameter[] parms = Database.GetCacheParameter("Select_DailyEarlyDeparture");
+            if (parms == null)
             {
-                p1 = new SqlParameter[]{
+                parms = new SqlParameter[]{
 					Database.MakeInParameter("@fordate", SqlDbType.SmallDateTime, 4)
 };
-                Database.CacheParameters("Select_DailyEarlyDeparture", p1);
+                Database.CacheParameters("Select_DailyEarlyDeparture", parms);
             }
-            p1[0].Value = reportdate;
+            parms[0].Value = reportdate;
             try
             {
-                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_DailyEarlyDeparture", p1);
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_DailyEarlyDeparture", parms);
 
             }
             catch (SqlException e)
@@ -799,18 +799,18 @@ namespace TelreVo
             // Select_DailyPerformanceReportPrint also uses. Whichever method runs first fills the
             // cache for both. A change to the parameter list in one method must be made in the
             // other, or the cached array will not match.
-            SqlParameter[] p1 = Database.GetCacheParameter("Select_DailyPerformanceReport");
-            if (p1 == null)
+            SqlParameter[] parms = Database.GetCacheParameter("Select_DailyPerformanceReport");
+            if (parms == null)
             {
-                p1 = new SqlParameter[]{
+                parms = new SqlParameter[]{
 					Database.MakeInParameter("@fordate", SqlDbType.SmallDateTime, 4)
 };
-                Database.CacheParameters("Select_DailyPerformanceReport", p1);
+                Database.CacheParameters("Select_DailyPerformanceReport", parms);
             }
-            p1[0].Value = reportdate;
+            parms[0].Value = reportdate;
             try
             {
-                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_DailyPerformanceReport", p1);
+                return Database.ExecuteDataTable(HttpContext.Current.Session["con"].ToString(), "Select_DailyPerformanceReport", parms);
 
             }
             catch (SqlException e)

@@ -238,31 +238,31 @@ namespace Zaltezo._7
                     {
                         FieldName = FieldName + txtDirection.ToString() + ",";
 
-                        string dd = "";
+                        string direction = "";
                         if (txtin.Trim().Length > 0 && txtout.Trim().Length > 0)
                         {
                             
 
                             if (inputmode1 == "In")
                             {
-                                dd = txtin;
+                                direction = txtin;
                             }
                             else
                             {
-                                dd = txtout;
+                                direction = txtout;
                             }
 
 
                         }
                         else if (txtin.Trim().Length > 0 && txtout.Trim() == "")
                         {
-                            dd = txtin;
+                            direction = txtin;
                         }
                         else if (txtout.Trim().Length > 0 && txtin.Trim() == "")
                         {
-                            dd = txtout;
+                            direction = txtout;
                         }
-                        FieldValue = FieldValue + "'" + dd + "',";
+                        FieldValue = FieldValue + "'" + direction + "',";
                     }
                     // Removes the trailing comma from each list. If no column was mapped, both
                     // lists stay empty and the insert becomes "Insert into T( ) Values(  )", which
@@ -320,8 +320,8 @@ namespace Zaltezo._7
                             // Pooling is on, so Close returns the connection to the pool rather
                             // than tearing it down.
                             SQLcnt.Open();
-                            System.Data.SqlClient.SqlCommand cmd1 = new System.Data.SqlClient.SqlCommand(insertcmd, SQLcnt);
-                            cmd1.ExecuteReader();
+                            System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(insertcmd, SQLcnt);
+                            cmd.ExecuteReader();
                             SQLcnt.Close();
                             return 1;
                             }
@@ -349,10 +349,10 @@ namespace Zaltezo._7
                             }
 
                             SQLcnt.Open();
-                            MySqlCommand cmd1 = new MySqlCommand(insertcmd, SQLcnt);
+                            MySqlCommand cmd = new MySqlCommand(insertcmd, SQLcnt);
                             // This MYSQL branch has no return of its own. On success it falls
                             // through to the shared return 1 after the branches.
-                            cmd1.ExecuteReader();
+                            cmd.ExecuteReader();
 
                             SQLcnt.Close();
                             }
@@ -498,28 +498,28 @@ namespace Zaltezo._7
                     if (chktxtDirection == true && txtDirection.Trim().Length > 0)
                     {
                         FieldName = FieldName + txtDirection.ToString() + ",";
-                        string dd = "";
+                        string direction = "";
                         if (txtin.Trim().Length > 0 && txtout.Trim().Length > 0)
                         {
                             
                             if(inputmode1=="In")
                             {
-                                dd = txtin;
+                                direction = txtin;
                             }
                             else
                             {
-                                dd = txtout;
+                                direction = txtout;
                             }
                         }
                         else if (txtin.Trim().Length > 0 && txtout.Trim() == "")
                         {
-                            dd = txtin;
+                            direction = txtin;
                         }
                         else if (txtout.Trim().Length > 0 && txtin.Trim() == "")
                         {
-                            dd = txtout;
+                            direction = txtout;
                         }
-                        FieldValue = FieldValue + "'" + dd + "',";
+                        FieldValue = FieldValue + "'" + direction + "',";
                     }
                     if (FieldName.Length > 1)
                     {
@@ -561,8 +561,8 @@ namespace Zaltezo._7
                             {
                                 SQLcnt.Open();
                             }
-                            SqlCommand cmd1 = new SqlCommand(insertcmd, SQLcnt);
-                            cmd1.ExecuteReader();
+                            SqlCommand cmd = new SqlCommand(insertcmd, SQLcnt);
+                            cmd.ExecuteReader();
                             return 1;
                         }
                         catch (Exception e)
@@ -580,10 +580,10 @@ namespace Zaltezo._7
                             {
                                 Mysqlcnt.Open();
                             }
-                            MySqlCommand cmd1 = new MySqlCommand(insertcmd, Mysqlcnt);
+                            MySqlCommand cmd = new MySqlCommand(insertcmd, Mysqlcnt);
                             // The reader is closed at once, so the same MySqlConnection can take
                             // the next command.
-                            cmd1.ExecuteReader().Close();
+                            cmd.ExecuteReader().Close();
                         }
                         catch (Exception e)
                         {
@@ -784,7 +784,7 @@ namespace Zaltezo._7
                     if (chktxtDirection == true && txtDirection.Trim().Length > 0)
                     {
                         FieldName = FieldName + txtDirection.ToString() + ",";
-                        string dd = "";
+                        string direction = "";
                         if (txtin.Trim().Length > 0 && txtout.Trim().Length > 0)
                         {
                             // Counts the rows in Tran_MachineRawPunch for this card on the punch's
@@ -794,11 +794,11 @@ namespace Zaltezo._7
                             int countpunch = Database.ExecuteTextDataTable(Database._WF_APPLICATION,"Select cardno from  Tran_MachineRawPunch Where cardno='" + (cardno ?? "").Replace("'", "''") + "' and convert(char(10),punchdatetime,112)= '" + attlog.ToString("yyyyMMdd") + "'").Rows.Count;
                             if (countpunch == 0)
                             {
-                                dd = txtin;
+                                direction = txtin;
                             }
                             else if (countpunch == 1)
                             {
-                                dd = txtout;
+                                direction = txtout;
                             }
                             else if (countpunch > 1)
                             {
@@ -808,23 +808,23 @@ namespace Zaltezo._7
                                 // alternates by parity.
                                 if ((countpunch + 1) % 2 == 0)
                                 {
-                                    dd = txtout;
+                                    direction = txtout;
                                 }
                                 else
                                 {
-                                    dd = txtin;
+                                    direction = txtin;
                                 }
                             }
                         }
                         else if (txtin.Trim().Length > 0 && txtout.Trim() == "")
                         {
-                            dd = txtin;
+                            direction = txtin;
                         }
                         else if (txtout.Trim().Length > 0 && txtin.Trim() == "")
                         {
-                            dd = txtout;
+                            direction = txtout;
                         }
-                        FieldValue = FieldValue + "'" + dd + "',";
+                        FieldValue = FieldValue + "'" + direction + "',";
 
                     }
                     if (FieldName.Length > 1)
@@ -872,8 +872,8 @@ namespace Zaltezo._7
                                 SQLcnt.Close();
                             }
                             SQLcnt.Open();
-                            System.Data.SqlClient.SqlCommand cmd1 = new System.Data.SqlClient.SqlCommand(insertcmd, SQLcnt);
-                            cmd1.ExecuteReader();
+                            System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(insertcmd, SQLcnt);
+                            cmd.ExecuteReader();
                             SQLcnt.Close();
                             }
                         }
@@ -898,8 +898,8 @@ namespace Zaltezo._7
                             }
 
                             SQLcnt.Open();
-                            MySqlCommand cmd1 = new MySqlCommand(insertcmd, SQLcnt);
-                            cmd1.ExecuteReader();
+                            MySqlCommand cmd = new MySqlCommand(insertcmd, SQLcnt);
+                            cmd.ExecuteReader();
                             SQLcnt.Close();
                             }
                         }
@@ -937,8 +937,8 @@ namespace Zaltezo._7
                 DataTable dt = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  *  from  Erp_tableName");
                 if (dt.Rows.Count > 0)
                 {
-                    string Chk_IsuploadEmpcode1 = dt.Rows[0]["Chk_IsuploadEmpcode"].ToString();
-                    if (Chk_IsuploadEmpcode1 == "1")
+                    string uploadEmpcodeFlag = dt.Rows[0]["Chk_IsuploadEmpcode"].ToString();
+                    if (uploadEmpcodeFlag == "1")
                     {
                         Chk_IsuploadEmpcode = true;
                     }
@@ -946,8 +946,8 @@ namespace Zaltezo._7
                     {
                         Chk_IsuploadEmpcode = false;
                     }
-                    string Chk_upload_Manual_punch1 = dt.Rows[0]["Chk_upload_Manual_punch"].ToString();
-                    if (Chk_upload_Manual_punch1 == "1")
+                    string uploadManualPunchFlag = dt.Rows[0]["Chk_upload_Manual_punch"].ToString();
+                    if (uploadManualPunchFlag == "1")
                     {
                         Chk_upload_Manual_punch = true;
                     }
@@ -955,8 +955,8 @@ namespace Zaltezo._7
                     {
                         Chk_upload_Manual_punch = false;
                     }
-                    string Chk_uploadMobile_Att1 = dt.Rows[0]["Chk_uploadMobile_Att"].ToString();
-                    if (Chk_uploadMobile_Att1 == "1")
+                    string uploadMobileAttFlag = dt.Rows[0]["Chk_uploadMobile_Att"].ToString();
+                    if (uploadMobileAttFlag == "1")
                     {
                         Chk_uploadMobile_Att = true;
                     }
@@ -964,8 +964,8 @@ namespace Zaltezo._7
                     {
                         Chk_uploadMobile_Att = false;
                     }
-                    string Chk_ActiveParallelDB1 = dt.Rows[0]["Chk_ActiveParallelDB"].ToString();
-                    if (Chk_ActiveParallelDB1 == "1")
+                    string activeParallelDbFlag = dt.Rows[0]["Chk_ActiveParallelDB"].ToString();
+                    if (activeParallelDbFlag == "1")
                     {
                         Chk_ActiveParallelDB = true;
                     }
@@ -981,8 +981,8 @@ namespace Zaltezo._7
                     txtpwd = dt.Rows[0]["txtpwd"].ToString();
                     TxtTableName = dt.Rows[0]["TxtTableName"].ToString();
                     txtempcode = dt.Rows[0]["txtempcode"].ToString();
-                    string chktxtempcode1 = dt.Rows[0]["chktxtempcode"].ToString();
-                    if (chktxtempcode1 == "1")
+                    string empcodeFlag = dt.Rows[0]["chktxtempcode"].ToString();
+                    if (empcodeFlag == "1")
                     {
                         chktxtempcode = true;
 
@@ -1002,11 +1002,11 @@ namespace Zaltezo._7
                     }
                     txtdigit = dt.Rows[0]["txtdigit"].ToString();
                     txtLogDateTime = dt.Rows[0]["txtLogDateTime"].ToString();
-                    string chktxtLogDateTime1 = dt.Rows[0]["chktxtLogDateTime"].ToString();
+                    string logDateTimeFlag = dt.Rows[0]["chktxtLogDateTime"].ToString();
                     // This flag is the opposite of the others: every value except the text
                     // "False" or "0" turns it on, including NULL and 1. The other flags turn on
                     // only for "1".
-                    if (chktxtLogDateTime1 == "False" || chktxtLogDateTime1 == "0")
+                    if (logDateTimeFlag == "False" || logDateTimeFlag == "0")
                     {
                         chktxtLogDateTime = false;
                     }
@@ -1016,8 +1016,8 @@ namespace Zaltezo._7
                     }
                     txtLogDateTimeformat = dt.Rows[0]["txtLogDateTimeformat"].ToString();
                     txtLogDate = dt.Rows[0]["txtLogDate"].ToString();
-                    string chktxtLogDate1 = dt.Rows[0]["chktxtLogDate"].ToString();
-                    if (chktxtLogDate1 == "1")
+                    string logDateFlag = dt.Rows[0]["chktxtLogDate"].ToString();
+                    if (logDateFlag == "1")
                     {
                         chktxtLogDate = true;
                     }
@@ -1027,8 +1027,8 @@ namespace Zaltezo._7
                     }
                     txtLogDateFormat = dt.Rows[0]["txtLogDateFormat"].ToString();
                     txtLogTime = dt.Rows[0]["txtLogTime"].ToString();
-                    string chktxtLogTime1 = dt.Rows[0]["chktxtLogTime"].ToString();
-                    if (chktxtLogTime1 == "1")
+                    string logTimeFlag = dt.Rows[0]["chktxtLogTime"].ToString();
+                    if (logTimeFlag == "1")
                     {
 
                         chktxtLogTime = true;
@@ -1047,8 +1047,8 @@ namespace Zaltezo._7
                     // applies to the direction, serial-number and IP-address flags below.
                     if (dt.Rows[0]["chktxtDownloadDateTime"].ToString().Length > 0)
                     {
-                        string chktxtDownloadDateTime1 = dt.Rows[0]["chktxtDownloadDateTime"].ToString();
-                        if (chktxtDownloadDateTime1 == "1")
+                        string downloadDateTimeFlag = dt.Rows[0]["chktxtDownloadDateTime"].ToString();
+                        if (downloadDateTimeFlag == "1")
                         {
                             chktxtDownloadDateTime = true;
                         }
@@ -1061,8 +1061,8 @@ namespace Zaltezo._7
                     txtDirection = dt.Rows[0]["txtDirection"].ToString();
                     if (dt.Rows[0]["chktxtDirection"].ToString().Length > 0)
                     {
-                        string chktxtDirection1 = dt.Rows[0]["chktxtDirection"].ToString();
-                        if (chktxtDirection1 == "1")
+                        string directionFlag = dt.Rows[0]["chktxtDirection"].ToString();
+                        if (directionFlag == "1")
                         {
                             chktxtDirection = true;
 
@@ -1077,8 +1077,8 @@ namespace Zaltezo._7
                     txtDeviceSerialNumber = dt.Rows[0]["txtDeviceSerialNumber"].ToString();
                     if (dt.Rows[0]["chktxtDeviceSerialNumber"].ToString().Length > 0)
                     {
-                        string chktxtDeviceSerialNumber1 = dt.Rows[0]["chktxtDeviceSerialNumber"].ToString();
-                        if (chktxtDeviceSerialNumber1 == "1")
+                        string deviceSerialNumberFlag = dt.Rows[0]["chktxtDeviceSerialNumber"].ToString();
+                        if (deviceSerialNumberFlag == "1")
                         {
                             chktxtDeviceSerialNumber = true;
                         }
@@ -1092,8 +1092,8 @@ namespace Zaltezo._7
                     txtDeviceipAddress = dt.Rows[0]["txtDeviceipAddress"].ToString();
                     if (dt.Rows[0]["chktxtDeviceipAddress"].ToString().Length > 0)
                     {
-                        string chktxtDeviceipAddress1 = dt.Rows[0]["chktxtDeviceipAddress"].ToString();
-                        if (chktxtDeviceipAddress1 == "1")
+                        string deviceIpAddressFlag = dt.Rows[0]["chktxtDeviceipAddress"].ToString();
+                        if (deviceIpAddressFlag == "1")
                         {
                             chktxtDeviceipAddress = true;
                         }
@@ -1103,8 +1103,8 @@ namespace Zaltezo._7
                         }
                     }
 
-                    string chktxtdeviceid1 = dt.Rows[0]["chktxtdeviceid"].ToString();
-                    if (chktxtdeviceid1 == "1")
+                    string deviceIdFlag = dt.Rows[0]["chktxtdeviceid"].ToString();
+                    if (deviceIdFlag == "1")
                     {
                         chktxtdeviceid = true;
                     }

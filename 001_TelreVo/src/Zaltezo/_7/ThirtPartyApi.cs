@@ -20,14 +20,14 @@ namespace Zaltezo._7
             }
             try
             {
-                string URL1 = URL;
+                string apiUrl = URL;
                 string keyString = Password;
                 try
                 {
                     try
                     {
 
-                        var url = URL1.Trim();
+                        var url = apiUrl.Trim();
                         var kStr = keyString;
 
                         var signature = Sign(data, kStr);
@@ -82,29 +82,29 @@ namespace Zaltezo._7
                         responseFromServer = reader.ReadToEnd();
                         reader.Close();
 
-                        Newtonsoft.Json.Linq.JObject jo = Newtonsoft.Json.Linq.JObject.Parse(responseFromServer);
-                        if (jo["message"].ToString() == "Success")
+                        Newtonsoft.Json.Linq.JObject tokenResponse = Newtonsoft.Json.Linq.JObject.Parse(responseFromServer);
+                        if (tokenResponse["message"].ToString() == "Success")
                         {
-                            string bearerToken = jo["data"].ToString();
+                            string bearerToken = tokenResponse["data"].ToString();
                             if (bearerToken.Length > 10)
                             {
-                                var request1 = (System.Net.HttpWebRequest)System.Net.WebRequest.Create("https://mservices.zinghr.com/etl/api/v2/TNA/SynSwipes");
+                                var swipeRequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create("https://mservices.zinghr.com/etl/api/v2/TNA/SynSwipes");
 
-                                request1.Method = "POST";
-                                request1.ContentType = "application/json";
-                                request1.Headers.Add("Authorization", "Bearer " + bearerToken);
+                                swipeRequest.Method = "POST";
+                                swipeRequest.ContentType = "application/json";
+                                swipeRequest.Headers.Add("Authorization", "Bearer " + bearerToken);
 
-                                using (var streamWriter = new System.IO.StreamWriter(request1.GetRequestStream()))
+                                using (var streamWriter = new System.IO.StreamWriter(swipeRequest.GetRequestStream()))
                                 {
                                     streamWriter.Write(JsaonData);
                                 }
-                                var httpResponse = (System.Net.HttpWebResponse)request1.GetResponse();
+                                var httpResponse = (System.Net.HttpWebResponse)swipeRequest.GetResponse();
                                 using (var streamReader = new System.IO.StreamReader(httpResponse.GetResponseStream()))
                                 {
                                     streamReader.ReadToEnd();
                                     streamReader.Close();
 
-                                    insert_Error("Third Party API", jo["message"].ToString() + ":" + JsaonData.ToString(), sqlconstr);
+                                    insert_Error("Third Party API", tokenResponse["message"].ToString() + ":" + JsaonData.ToString(), sqlconstr);
                                 }
 
                                 response.Close();
@@ -128,9 +128,9 @@ namespace Zaltezo._7
             string db_type = "";
             string serverport = "";
             string serverID = "";
-            string database1 = "";
-            string dbuser1 = "";
-            string dbpass1 = "";
+            string database = "";
+            string dbUser = "";
+            string dbPassword = "";
             string tablename = "";
             string empcode = "";
             string DataSendingFormat = "";
@@ -177,9 +177,9 @@ namespace Zaltezo._7
                     db_type = dtdata.Rows[0]["CBODatabasetype"].ToString();
                     serverport = dtdata.Rows[0]["txtportno"].ToString();
                     serverID = dtdata.Rows[0]["txtserverName"].ToString();
-                    database1 = dtdata.Rows[0]["txtdatabasename"].ToString();
-                    dbuser1 = dtdata.Rows[0]["txtusername"].ToString();
-                    dbpass1 = dtdata.Rows[0]["txtpwd"].ToString();
+                    database = dtdata.Rows[0]["txtdatabasename"].ToString();
+                    dbUser = dtdata.Rows[0]["txtusername"].ToString();
+                    dbPassword = dtdata.Rows[0]["txtpwd"].ToString();
 
                     tablename = dtdata.Rows[0]["TxtTableName"].ToString();
                     empcode = dtdata.Rows[0]["txtempcode"].ToString();
@@ -372,7 +372,7 @@ namespace Zaltezo._7
                         }
 
                         post_data = post_data;
-                        uploadData_inapi(tablename, db_type, serverport, serverID, database1, dbpass1, DataSendingFormat, dbuser1, post_data, constr);
+                        uploadData_inapi(tablename, db_type, serverport, serverID, database, dbPassword, DataSendingFormat, dbUser, post_data, constr);
                     }
                 }
                 catch (Exception ex)
@@ -542,7 +542,7 @@ namespace Zaltezo._7
                         }
                         json_data = json_data + "}";
 
-                        uploadData_inapi(tablename, db_type, serverport, serverID, database1, dbpass1, DataSendingFormat, dbuser1, json_data, constr);
+                        uploadData_inapi(tablename, db_type, serverport, serverID, database, dbPassword, DataSendingFormat, dbUser, json_data, constr);
                     }
 
                 }
@@ -561,9 +561,9 @@ namespace Zaltezo._7
             string db_type = "";
             string serverport = "";
             string serverID = "";
-            string database1 = "";
-            string dbuser1 = "";
-            string dbpass1 = "";
+            string database = "";
+            string dbUser = "";
+            string dbPassword = "";
             string tablename = "";
             string empcode = "";
             string DataSendingFormat = "";
@@ -614,9 +614,9 @@ namespace Zaltezo._7
                     db_type = dtdata.Rows[0]["CBODatabasetype"].ToString();
                     serverport = dtdata.Rows[0]["txtportno"].ToString();
                     serverID = dtdata.Rows[0]["txtserverName"].ToString();
-                    database1 = dtdata.Rows[0]["txtdatabasename"].ToString();
-                    dbuser1 = dtdata.Rows[0]["txtusername"].ToString();
-                    dbpass1 = dtdata.Rows[0]["txtpwd"].ToString();
+                    database = dtdata.Rows[0]["txtdatabasename"].ToString();
+                    dbUser = dtdata.Rows[0]["txtusername"].ToString();
+                    dbPassword = dtdata.Rows[0]["txtpwd"].ToString();
 
                     tablename = dtdata.Rows[0]["TxtTableName"].ToString();
                     empcode = dtdata.Rows[0]["txtempcode"].ToString();
@@ -713,7 +713,7 @@ namespace Zaltezo._7
 
 if (activate_higher_db)
                 {
-               uploadData_greytHR(tablename, db_type, serverport, serverID, database1, dbpass1, DataSendingFormat, dbuser1, APIValue, swipes_str, constr);
+               uploadData_greytHR(tablename, db_type, serverport, serverID, database, dbPassword, DataSendingFormat, dbUser, APIValue, swipes_str, constr);
                 }
 
             }
@@ -728,13 +728,13 @@ if (activate_higher_db)
                 {
                     inputmode1 = "0";
                 }
-                string empcode1 = Database.sReplicate1(cardno, int.Parse(digit));
+                string paddedCardNo = Database.sReplicate1(cardno, int.Parse(digit));
 
-                var swipes_str = "{\"swipes\":[{\"empIdentification\":\"" + empcode1 + "\",\"swipeDateTime\":\"" + datetime + "\",\"terminalId\":\"" + DeviceSerialno + "\",\"swipeReceiveDateTime\":\"" + datetime + "\",\"uniqueId\":\"" + System.DateTime.Now.ToString("HHmmss") + "\",\"swipeLocation\":\"" + deviceipAddress + "\",\"inOutFlag\":\"" + inputmode1 + "\",\"source\":\"" + inputmode1 + "\"}]}";
+                var swipes_str = "{\"swipes\":[{\"empIdentification\":\"" + paddedCardNo + "\",\"swipeDateTime\":\"" + datetime + "\",\"terminalId\":\"" + DeviceSerialno + "\",\"swipeReceiveDateTime\":\"" + datetime + "\",\"uniqueId\":\"" + System.DateTime.Now.ToString("HHmmss") + "\",\"swipeLocation\":\"" + deviceipAddress + "\",\"inOutFlag\":\"" + inputmode1 + "\",\"source\":\"" + inputmode1 + "\"}]}";
 
                 if (activate_higher_db)
                 {
-                    uploadData_ZingHr(tablename, db_type, serverport, serverID, database1, dbpass1, DataSendingFormat, dbuser1, APIValue, swipes_str, constr);
+                    uploadData_ZingHr(tablename, db_type, serverport, serverID, database, dbPassword, DataSendingFormat, dbUser, APIValue, swipes_str, constr);
                 }
 
             }
@@ -744,22 +744,22 @@ if (activate_higher_db)
         {
 
             var privateKey = getPrivateKey(keyString);
-            var sig = Org.BouncyCastle.Security.SignerUtilities.GetSigner("SHA1withRSA");
-            sig.Init(true, privateKey);
+            var signer = Org.BouncyCastle.Security.SignerUtilities.GetSigner("SHA1withRSA");
+            signer.Init(true, privateKey);
             var bytes = System.Text.Encoding.UTF8.GetBytes(data);
 
-            sig.BlockUpdate(bytes, 0, bytes.Length);
-            return Convert.ToBase64String(sig.GenerateSignature());
+            signer.BlockUpdate(bytes, 0, bytes.Length);
+            return Convert.ToBase64String(signer.GenerateSignature());
 
         }
 
         private static Org.BouncyCastle.Crypto.Parameters.RsaPrivateCrtKeyParameters getPrivateKey(string keyString)
         {
-            using (var sr = new System.IO.StringReader(keyString))
+            using (var reader = new System.IO.StringReader(keyString))
             {
-                var pr = new Org.BouncyCastle.OpenSsl.PemReader(sr);
-                var obj = pr.ReadObject();
-                return (Org.BouncyCastle.Crypto.Parameters.RsaPrivateCrtKeyParameters)obj;
+                var pemReader = new Org.BouncyCastle.OpenSsl.PemReader(reader);
+                var keyObject = pemReader.ReadObject();
+                return (Org.BouncyCastle.Crypto.Parameters.RsaPrivateCrtKeyParameters)keyObject;
             }
 
 

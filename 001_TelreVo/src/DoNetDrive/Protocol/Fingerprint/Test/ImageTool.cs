@@ -40,18 +40,18 @@ namespace DoNetDrive.Protocol.Fingerprint.Test
             byte[] picArr;
 
             ImageCodecInfo jpgEncoder;
-            System.Drawing.Imaging.Encoder bjgEncoder;
+            System.Drawing.Imaging.Encoder qualityEncoder;
             EncoderParameters encParm;
 
             // A source that is only over the byte limit still gets a zoom above 1 here, so it is
             // drawn larger to fill the box.
             if (img.Width > iMaxWidth || img.Height > iMaxHeight || srcLen > iMaxSize)
             {
-                float hwxz = (float)iMaxWidth / (float)img.Width;
-                float hwyz = (float)iMaxHeight / (float)img.Height;
+                float widthRatio = (float)iMaxWidth / (float)img.Width;
+                float heightRatio = (float)iMaxHeight / (float)img.Height;
                 // The smaller ratio wins so both sides fit. Example: 800x600 into 400x400 gives
                 // 0.5 and 0.667, so 0.5 and 400x300.
-                dZoom = hwxz > hwyz ? hwyz : hwxz;
+                dZoom = widthRatio > heightRatio ? heightRatio : widthRatio;
             }
             else
             {
@@ -82,7 +82,7 @@ namespace DoNetDrive.Protocol.Fingerprint.Test
             }
 
             jpgEncoder = ImageTool.GetEncoder(ImageFormat.Jpeg);
-            bjgEncoder = System.Drawing.Imaging.Encoder.Quality;
+            qualityEncoder = System.Drawing.Imaging.Encoder.Quality;
             encParm = new EncoderParameters(1);
 
 
@@ -108,13 +108,13 @@ namespace DoNetDrive.Protocol.Fingerprint.Test
                 // Quality starts at 100 and drops by 2 per pass until the encoded JPEG fits within
                 // iMaxSize.
                 long lQuality = 100;
-                bool blCkObkSize = false;
+                bool sizeFits = false;
 
                 // The loop stops once quality falls below zero, so a limit too small for any
                 // quality gives no result (null).
                 do
                 {
-                    EncoderParameter encPar = new EncoderParameter(bjgEncoder, lQuality);
+                    EncoderParameter encPar = new EncoderParameter(qualityEncoder, lQuality);
                     encParm.Param[0] = encPar;
                     using (MemoryStream ms = new MemoryStream())
                     {
@@ -128,7 +128,7 @@ namespace DoNetDrive.Protocol.Fingerprint.Test
                             picArr = new byte[iImgLength];
                             ms.Position = 0;
                             ms.Read(picArr, 0, iImgLength);
-                            blCkObkSize = true;
+                            sizeFits = true;
                         }
 
                         ms.Close();
@@ -138,7 +138,7 @@ namespace DoNetDrive.Protocol.Fingerprint.Test
                     }
 
                 }
-                while (!blCkObkSize && lQuality >= 0);
+                while (!sizeFits && lQuality >= 0);
 
             }
             return picArr;

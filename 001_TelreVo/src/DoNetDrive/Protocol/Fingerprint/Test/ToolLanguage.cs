@@ -15,21 +15,21 @@ namespace DoNetDrive.Protocol.Fingerprint.Test
         {
             UILanguage = new Dictionary<string, Dictionary<string, string>>();
 
-            XmlDocument xd = new XmlDocument();
+            XmlDocument document = new XmlDocument();
 
-            xd.Load(sFile);
+            document.Load(sFile);
 
-            foreach (XmlNode xn in xd.DocumentElement.ChildNodes)
+            foreach (XmlNode section in document.DocumentElement.ChildNodes)
             {
-                Dictionary<string, string> uisub = new Dictionary<string, string>();
+                Dictionary<string, string> captions = new Dictionary<string, string>();
 
-                UILanguage.Add(xn.Name, uisub);
+                UILanguage.Add(section.Name, captions);
 
-                foreach (XmlNode xn1 in xn.ChildNodes)
+                foreach (XmlNode caption in section.ChildNodes)
                 {
                     // A repeated section or caption name, or a caption with no "value" attribute,
                     // throws and stops the load partway.
-                    uisub.Add(xn1.Name, xn1.Attributes["value"].Value);
+                    captions.Add(caption.Name, caption.Attributes["value"].Value);
                 }
             }
         }
@@ -41,10 +41,10 @@ namespace DoNetDrive.Protocol.Fingerprint.Test
         {
             if (UILanguage.ContainsKey(sElementKey))
             {
-                Dictionary<string, string> tmplist = UILanguage[sElementKey];
-                if (tmplist.ContainsKey(sNodeKey))
+                Dictionary<string, string> captions = UILanguage[sElementKey];
+                if (captions.ContainsKey(sNodeKey))
                 {
-                    return tmplist[sNodeKey];
+                    return captions[sNodeKey];
                 }
             }
             // A missing section or caption shows the literal text "NULL" instead of failing.
