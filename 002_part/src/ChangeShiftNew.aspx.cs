@@ -238,29 +238,29 @@ public partial class ChangeShiftNew : System.Web.UI.Page
                 {
                 }
 
-                DataTable dt1;
-                dt1 = Database.ExecuteTextDataTable(Context.Session["Con"].ToString(), " select empcode,ProfilePic from mst_employee  where ProfilePic is not null  ");
-                if (dt1.Rows.Count > 0)
+                DataTable employeePhotos;
+                employeePhotos = Database.ExecuteTextDataTable(Context.Session["Con"].ToString(), " select empcode,ProfilePic from mst_employee  where ProfilePic is not null  ");
+                if (employeePhotos.Rows.Count > 0)
                 {
-                    for (int i = 0; i <= dt1.Rows.Count - 1; i++)
+                    for (int i = 0; i <= employeePhotos.Rows.Count - 1; i++)
                     {
                         try
                         {
-                            byte[] imgDatas = (byte[])dt1.Rows[i]["ProfilePic"];
+                            byte[] imgDatas = (byte[])employeePhotos.Rows[i]["ProfilePic"];
                             
                             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(Context.Session["Con"].ToString());
                             string database = builder.InitialCatalog;
 
                             System.IO.Directory.CreateDirectory(Server.MapPath("~/UserPhoto/" + database));
-                            System.IO.File.WriteAllBytes(Server.MapPath("~/UserPhoto/" + database +"/"    + dt1.Rows[i]["empcode"].ToString().Trim() + ".Jpg"), imgDatas);
+                            System.IO.File.WriteAllBytes(Server.MapPath("~/UserPhoto/" + database +"/"    + employeePhotos.Rows[i]["empcode"].ToString().Trim() + ".Jpg"), imgDatas);
 
-                            string url = "~/UserPhoto/" + database + "/" + dt1.Rows[i]["empcode"].ToString().Trim() + ".Jpg";
+                            string url = "~/UserPhoto/" + database + "/" + employeePhotos.Rows[i]["empcode"].ToString().Trim() + ".Jpg";
                         }
                         catch (Exception ex)
                         {
                         }
                         Database.ExecuteText(Context.Session["Con"].ToString(), "update mst_employee  set  ProfilePic=null  where  empcode = '" 
-                        + dt1.Rows[i]["empcode"].ToString().Trim().Replace("'", "''") + "'");
+                        + employeePhotos.Rows[i]["empcode"].ToString().Trim().Replace("'", "''") + "'");
 
                     }
 
@@ -326,48 +326,48 @@ public partial class ChangeShiftNew : System.Web.UI.Page
 
     private void CheckRights()
     {    
-        string pageper = "";
+        string rights = "";
         try
         {
               
             if (Session["uid"].ToString() != "emp")
             {
-                pageper = Database.ExecuteTextDataTable(Context.Session["Con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim()).Rows[0]["per"].ToString();
+                rights = Database.ExecuteTextDataTable(Context.Session["Con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim()).Rows[0]["per"].ToString();
             }
             else
             {
-                          pageper = "21,42,43,52,27";
+                          rights = "21,42,43,52,27";
             }
 
-            string pernew;
-            pernew = "";
+            string permissionNumber;
+            permissionNumber = "";
             int checkper;
             checkper = 32;
-            bool blncheck;
-            blncheck = false;
+            bool found;
+            found = false;
             string mychar;
-            foreach (char c in pageper)
+            foreach (char c in rights)
             {
                 mychar = c.ToString();
                 if (mychar == ",")
                 {
-                    if (checkper == Convert.ToInt32(pernew))
+                    if (checkper == Convert.ToInt32(permissionNumber))
                     {
-                        blncheck = true;
+                        found = true;
                     }
-                    pernew = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    pernew = pernew + mychar.Trim();
+                    permissionNumber = permissionNumber + mychar.Trim();
                 }
 
             }
-            if (pernew.Length > 0 && checkper == Convert.ToInt32(pernew))
+            if (permissionNumber.Length > 0 && checkper == Convert.ToInt32(permissionNumber))
             {
-                blncheck = true;
+                found = true;
             }
-            if (blncheck==false)
+            if (found==false)
             {
                 Response.Redirect("welcome.aspx");
             }
@@ -440,12 +440,12 @@ public partial class ChangeShiftNew : System.Web.UI.Page
             Session["Department_per"] = "0";
             str_DEpartmentpermission = "0";
         }
-        string str = "SELECT [EmpId],[EmpName] as  EmpName,[Cardno],[EmpCode],[Dept_Name],[Desig_Name],pwd  as [DateofJoin],d.Branch_Name as Branch" ;
-         str = str + "  FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d   ";
-        str = str + " where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in("
+        string query = "SELECT [EmpId],[EmpName] as  EmpName,[Cardno],[EmpCode],[Dept_Name],[Desig_Name],pwd  as [DateofJoin],d.Branch_Name as Branch" ;
+         query = query + "  FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d   ";
+        query = query + " where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in("
         + str_branchpermission + ") and a.DeptId in(" + str_DEpartmentpermission + ") and len(ReginDate)<6 Order by Branch_NAme,Empcode";
 
-        DataTable dt = Database.ExecuteTextDataTable(Context.Session["Con"].ToString(), str);
+        DataTable dt = Database.ExecuteTextDataTable(Context.Session["Con"].ToString(), query);
 
         totalemp.Text = "Total Employee :" + dt.Rows.Count.ToString();   
         if (dt.Rows.Count > 0)
@@ -561,40 +561,40 @@ public partial class ChangeShiftNew : System.Web.UI.Page
             str_DEpartmentpermission = "0";
         }
 
-        string str = "SELECT [EmpName],[Cardno],[EmpCode],[Dept_Name],[Desig_Name],d.Branch_Name as Branch";
-        str = str + "  FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d   ";
-        str = str + " where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in("
+        string query = "SELECT [EmpName],[Cardno],[EmpCode],[Dept_Name],[Desig_Name],d.Branch_Name as Branch";
+        query = query + "  FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d   ";
+        query = query + " where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in("
         + str_branchpermission + ")  and a.DeptId in(" + str_DEpartmentpermission + ")  Order by Branch_NAme,Empcode";
 
-        DataTable dt1 = Database.ExecuteTextDataTable(Context.Session["Con"].ToString(), str);
+        DataTable employees = Database.ExecuteTextDataTable(Context.Session["Con"].ToString(), query);
 
 
         int icolcount;
-        string a;
+        string columnName;
 
         string[] Head = {"Employee Name", "Card No.", "Employee Code", "Department Name", "Designation Name","Branch" };
                 
-        a = "";
+        columnName = "";
         {
             var loopTo = Head.Length - 1;
             for (icolcount = 0; icolcount <= loopTo; icolcount++)
             {
-                a = Head[icolcount];
-                str_Data = (string)(str_Data + a + ",");
+                columnName = Head[icolcount];
+                str_Data = (string)(str_Data + columnName + ",");
             }
             System.Data.DataRow row;
             str_Data = (string)(str_Data + "\r\n");
-            if (dt1.Rows.Count > 0)
+            if (employees.Rows.Count > 0)
             {
-                var loopTo1 = dt1.Rows.Count - 1;
+                var loopTo1 = employees.Rows.Count - 1;
                 for (int jj = 0; jj <= loopTo1; jj++)
                 {
                     {
-                        row = dt1.Rows[jj];
-                        foreach (DataColumn currentCol in dt1.Columns)
+                        row = employees.Rows[jj];
+                        foreach (DataColumn currentCol in employees.Columns)
                         {
-                            var o = row[currentCol.ColumnName];
-                            str_Data = str_Data + o.ToString().Replace(",", ";") + ",";
+                            var cellValue = row[currentCol.ColumnName];
+                            str_Data = str_Data + cellValue.ToString().Replace(",", ";") + ",";
 
                         }
 
@@ -663,60 +663,60 @@ public partial class ChangeShiftNew : System.Web.UI.Page
         {
             if (lblEMpidid.Text.Trim().Length > 0)
             {
-                DateTime frm;
+                DateTime startDate;
                 DateTime todte;
                 try
                 {
-                    string badate = fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2);
-                    DateTime  dt1 = DateTime.Parse(fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2));
+                    string dateText = fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2);
+                    DateTime  parsedDate = DateTime.Parse(fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2));
                 }
                 catch (Exception ex)
                 {
-                    string script1 = "<script> alert('Message: Please select date first')</script>";
-                    this.Page.RegisterStartupScript("vv", script1.ToString());
+                    string script = "<script> alert('Message: Please select date first')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                     return;
                 }
 
                 try
                 {
-                    string badate = todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2);
-                    DateTime dt1 = DateTime.Parse(todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2));
+                    string dateText = todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2);
+                    DateTime parsedDate = DateTime.Parse(todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2));
                 }
                 catch (Exception ex)
                 {
-                    string script1 = "<script> alert('Message: Please select date first')</script>";
-                    this.Page.RegisterStartupScript("vv", script1.ToString());
+                    string script = "<script> alert('Message: Please select date first')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                     return;
                 }
 
                 double Employeeid;
                 Employeeid = double.Parse(lblEMpidid.Text.Trim());
-                frm = DateTime.Parse(fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2));
+                startDate = DateTime.Parse(fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2));
                 todte = DateTime.Parse(todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2));
 
              
-                if (todte.Subtract(frm).Days > 30)
+                if (todte.Subtract(startDate).Days > 30)
                 {
-                    string script1 = "<script> alert('Message: cant select more then 31 Days')</script>";
-                    this.Page.RegisterStartupScript("vv", script1.ToString());
+                    string script = "<script> alert('Message: cant select more then 31 Days')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                     return;
                 }
 
               
 
-                string str;
+                string query;
                 DataTable dt;
                 dt = null;
-                str = "select convert(char(10), dateoffice,103) as Att_Date ,";
-                str = str + "  SHIFTATTENDED  from tran_attendance where empid ="
-                    + Employeeid + " and convert(char(10), dateoffice,112) between '" + frm.ToString("yyyyMMdd") + "' and '" + todte.ToString("yyyyMMdd") + "' order  by dateoffice";
+                query = "select convert(char(10), dateoffice,103) as Att_Date ,";
+                query = query + "  SHIFTATTENDED  from tran_attendance where empid ="
+                    + Employeeid + " and convert(char(10), dateoffice,112) between '" + startDate.ToString("yyyyMMdd") + "' and '" + todte.ToString("yyyyMMdd") + "' order  by dateoffice";
 
 
-                dt = Database.ExecuteTextDataTable(Context.Session["Con"].ToString(), str);
+                dt = Database.ExecuteTextDataTable(Context.Session["Con"].ToString(), query);
                 if (dt.Rows.Count == 0)
                 {
-                    string script1 = "<script> alert('Message: Please Genrate shift for this month First')</script>";
-                    this.Page.RegisterStartupScript("vv", script1.ToString());
+                    string script = "<script> alert('Message: Please Genrate shift for this month First')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                     return;
 
                 }
@@ -763,8 +763,8 @@ public partial class ChangeShiftNew : System.Web.UI.Page
             }
             else
             {
-                string script1 = "<script> alert('Message:please select employee first')</script>";
-                this.Page.RegisterStartupScript("vv", script1.ToString());
+                string script = "<script> alert('Message:please select employee first')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
             }
         }
         catch (Exception ex)
@@ -782,13 +782,13 @@ public partial class ChangeShiftNew : System.Web.UI.Page
                 {
 
                     string Employeeid = emptable.Rows[0]["empid"].ToString();
-                    DateTime frm;
+                    DateTime startDate;
                     DateTime todte;
 
                     try
                     {
-                        DateTime dt1 = DateTime.Parse(fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2));
-                        string badate = fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2);
+                        DateTime parsedDate = DateTime.Parse(fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2));
+                        string dateText = fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2);
                     }
                     catch (Exception ex)
                     {
@@ -801,8 +801,8 @@ public partial class ChangeShiftNew : System.Web.UI.Page
                     try
                     {                       
 
-                        DateTime dt1 = DateTime.Parse(todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2));
-                        string badate = todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2);
+                        DateTime parsedDate = DateTime.Parse(todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2));
+                        string dateText = todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2);
                     }
                     catch (Exception ex)
                     {
@@ -813,10 +813,10 @@ public partial class ChangeShiftNew : System.Web.UI.Page
 
 
                     Employeeid = emptable.Rows[0]["empid"].ToString();
-                    frm = DateTime.Parse(fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2));
+                    startDate = DateTime.Parse(fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2));
                     todte = DateTime.Parse(todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2));
                     {
-                        var days = todte.Subtract(frm).Days;
+                        var days = todte.Subtract(startDate).Days;
                         {
                             var loopTo = days;
                             for (int ik = 0; ik <= loopTo; ik++)
@@ -824,13 +824,13 @@ public partial class ChangeShiftNew : System.Web.UI.Page
                                 TextBox datebox = (TextBox)(updatelogdiv.FindControl("date" + (ik + 1)));
                                 if (datebox.Text.Length > 8)
                                 {
-                                    DateTime dt1 = DateTime.Parse(datebox.Text.Substring(6, 4) + "-" + datebox.Text.Substring(3, 2) + "-" + datebox.Text.Substring(0, 2));
+                                    DateTime rowDate = DateTime.Parse(datebox.Text.Substring(6, 4) + "-" + datebox.Text.Substring(3, 2) + "-" + datebox.Text.Substring(0, 2));
                                     try
                                     {
                                         DropDownList intime = (DropDownList)(updatelogdiv.FindControl("in" + (ik + 1)));
                                         if (intime.Text.Trim().Length > 1)
                                         {
-                                            string indate = dt1.ToString("yyyyMMdd").Trim();
+                                            string indate = rowDate.ToString("yyyyMMdd").Trim();
                                             string shiftcode = intime.Text.Trim().Replace("'", "''");
                                             Database.ExecuteText(Context.Session["Con"].ToString(), "update  Tran_Attendance set  SHIFT='" + shiftcode + "', SHIFTATTENDED='" + shiftcode + "'  where EmpId=" + Employeeid + " and convert(char(10), DateOFFICE,112)='" + indate + "'");
                                         }
@@ -852,8 +852,8 @@ public partial class ChangeShiftNew : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            string script1 = "<script> alert('Error : " + ex + "')</script>";
-            this.Page.RegisterStartupScript("vv", script1.ToString());
+            string script = "<script> alert('Error : " + ex + "')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
     }
@@ -865,12 +865,12 @@ public partial class ChangeShiftNew : System.Web.UI.Page
             lblEMpidid.Text = id.ToString();
             try
             {
-                DataTable dt11;
-                dt11 = SelectByEmpId("select empcode,Empname,Dept_Names from mst_employee  where empid=@empid", id.ToString());
-                if (dt11.Rows.Count > 0)
+                DataTable employeeRows;
+                employeeRows = SelectByEmpId("select empcode,Empname,Dept_Names from mst_employee  where empid=@empid", id.ToString());
+                if (employeeRows.Rows.Count > 0)
                 {
-                    empopid.Text = "E.Code =" + dt11.Rows[0]["empcode"].ToString() + "  ,  Emp Name =" + dt11.Rows[0]["Empname"].ToString()
-                        + "  , Department =" + dt11.Rows[0]["Dept_Names"].ToString();
+                    empopid.Text = "E.Code =" + employeeRows.Rows[0]["empcode"].ToString() + "  ,  Emp Name =" + employeeRows.Rows[0]["Empname"].ToString()
+                        + "  , Department =" + employeeRows.Rows[0]["Dept_Names"].ToString();
                     generatedate_Click(null, null);
                 }
             }

@@ -38,9 +38,9 @@ public partial class DeviceselectionAccess : System.Web.UI.Page
             }
             // The list is filled only on the first load. On postbacks it keeps its items and the
             // user's choice from view state.
-            System.Data.DataTable dtc = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select distinct MachineType from mst_machineType1");
+            System.Data.DataTable machineTypes = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select distinct MachineType from mst_machineType1");
 
-            DropDownList1.DataSource = dtc;
+            DropDownList1.DataSource = machineTypes;
             DropDownList1.DataTextField = "MachineType";
             DropDownList1.DataValueField = "MachineType";
 
@@ -65,16 +65,16 @@ public partial class DeviceselectionAccess : System.Web.UI.Page
         }
 
         // The id is parsed to a long first, so only digits from the session reach this query text.
-        System.Data.DataTable dtr = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + userId.ToString(CultureInfo.InvariantCulture));
-        if (dtr.Rows.Count > 0)
+        System.Data.DataTable userRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + userId.ToString(CultureInfo.InvariantCulture));
+        if (userRows.Rows.Count > 0)
         {
 
-            string per = "";
+            string permissionNumber = "";
             // This page's own right code. The user's "per" list must contain it, or the user is
             // sent to the welcome page.
             int pagecode = 103;
             bool Iscode = false;
-            string UserCodes = dtr.Rows[0]["per"].ToString();
+            string UserCodes = userRows.Rows[0]["per"].ToString();
             // Codes are read as a comma-separated list, and a code is compared only when a comma
             // follows it. For example, "12,103," grants page 103 but "12,103" does not.
             for (int i = 0; i < UserCodes.Length; i++)
@@ -82,16 +82,16 @@ public partial class DeviceselectionAccess : System.Web.UI.Page
                 object s = UserCodes[i];
                 if (s.ToString() == ",")
                 {
-                    if (pagecode == Convert.ToInt32(per))
+                    if (pagecode == Convert.ToInt32(permissionNumber))
                     {
                         Iscode = true;
                     }
-                    per = "";
+                    permissionNumber = "";
                 }
                 else
                 {
 
-                    per = per + s.ToString().Trim();
+                    permissionNumber = permissionNumber + s.ToString().Trim();
                 }
             }
 

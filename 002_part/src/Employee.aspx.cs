@@ -55,13 +55,13 @@ public partial class Employee : System.Web.UI.Page
 
 
             // photo name
-            string Cname;
+            string databaseName;
             string uploadPath;
             try
             {
                 SqlConnectionStringBuilder connectionStringBuilder = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
-                Cname = connectionStringBuilder.InitialCatalog;
-                uploadPath = Server.MapPath("~/UserPhoto/" + Cname);
+                databaseName = connectionStringBuilder.InitialCatalog;
+                uploadPath = Server.MapPath("~/UserPhoto/" + databaseName);
                 if (!System.IO.Directory.Exists(uploadPath))
                 {
                     System.IO.Directory.CreateDirectory(uploadPath);
@@ -128,10 +128,10 @@ public partial class Employee : System.Web.UI.Page
             if (Session["language"] != null)
             {
 
-                string f = Session["language"].ToString().Trim();
-                if (f != "English")
+                string language = Session["language"].ToString().Trim();
+                if (language != "English")
                 {
-                    System.Xml.XmlTextReader reader = new System.Xml.XmlTextReader(Server.MapPath("~/App_Data/" + f + ".xml"));
+                    System.Xml.XmlTextReader reader = new System.Xml.XmlTextReader(Server.MapPath("~/App_Data/" + language + ".xml"));
                     reader.XmlResolver = null;
                     DataSet MyDataSet = new DataSet();
                     MyDataSet.ReadXml(reader);
@@ -447,11 +447,11 @@ public partial class Employee : System.Web.UI.Page
 
                                     foreach (string branchId in branchIds)
                                     {
-                                        int selpatival3 = int.Parse(branchId.ToString());
+                                        int selectedBranchId = int.Parse(branchId.ToString());
                                         for (int i = 0; i < chkbranchccess.Items.Count; i++)
                                         {
 
-                                            if (selpatival3 == int.Parse(chkbranchccess.Items[i].Value))
+                                            if (selectedBranchId == int.Parse(chkbranchccess.Items[i].Value))
                                             {
                                                 chkbranchccess.Items[i].Selected = true;
 
@@ -542,7 +542,7 @@ public partial class Employee : System.Web.UI.Page
                             {
                                 try
                                 {
-                                    DateTime test = DateTime.Parse(TxtDOJ.Text.Substring(3, 2) + "/" + TxtDOJ.Text.Substring(0, 2) + "/" + TxtDOJ.Text.Substring(6, 4));
+                                    DateTime parsedDate = DateTime.Parse(TxtDOJ.Text.Substring(3, 2) + "/" + TxtDOJ.Text.Substring(0, 2) + "/" + TxtDOJ.Text.Substring(6, 4));
                                 }
                                 catch (Exception ex)
                                 {
@@ -557,7 +557,7 @@ public partial class Employee : System.Web.UI.Page
                             {
                                 try
                                 {
-                                    DateTime test = DateTime.Parse(txtshiftstartdate.Text.Substring(3, 2) + "/" + txtshiftstartdate.Text.Substring(0, 2) + "/" + txtshiftstartdate.Text.Substring(6, 4));
+                                    DateTime parsedDate = DateTime.Parse(txtshiftstartdate.Text.Substring(3, 2) + "/" + txtshiftstartdate.Text.Substring(0, 2) + "/" + txtshiftstartdate.Text.Substring(6, 4));
                                 }
                                 catch (Exception ex)
                                 {
@@ -585,7 +585,7 @@ public partial class Employee : System.Web.UI.Page
                             {
                                 try
                                 {
-                                    DateTime test = DateTime.Parse(txtDateofBirth.Value.Substring(3, 2) + "/" + txtDateofBirth.Value.Substring(0, 2) + "/" + txtDateofBirth.Value.Substring(6, 4));
+                                    DateTime parsedDate = DateTime.Parse(txtDateofBirth.Value.Substring(3, 2) + "/" + txtDateofBirth.Value.Substring(0, 2) + "/" + txtDateofBirth.Value.Substring(6, 4));
                                 }
                                 catch (Exception ex)
                                 {
@@ -605,7 +605,7 @@ public partial class Employee : System.Web.UI.Page
                             {
                                 try
                                 {
-                                    DateTime test = DateTime.Parse(txtreginnationdate.Text.Substring(3, 2) + "/" + txtreginnationdate.Text.Substring(0, 2) + "/" + txtreginnationdate.Text.Substring(6, 4));
+                                    DateTime parsedDate = DateTime.Parse(txtreginnationdate.Text.Substring(3, 2) + "/" + txtreginnationdate.Text.Substring(0, 2) + "/" + txtreginnationdate.Text.Substring(6, 4));
                                 }
                                 catch (Exception ex)
                                 {
@@ -736,11 +736,11 @@ public partial class Employee : System.Web.UI.Page
                                 {
                                     try
                                     {
-                                        int selpatival = int.Parse(autoshifts[s].ToString());
+                                        int autoShiftId = int.Parse(autoshifts[s].ToString());
                                         for (int i = 0; i < ChkAutoshift1.Items.Count; i++)
                                         {
 
-                                            if (selpatival == int.Parse(ChkAutoshift1.Items[i].Value))
+                                            if (autoShiftId == int.Parse(ChkAutoshift1.Items[i].Value))
                                             {
                                                 ChkAutoshift1.Items[i].Selected = true;
 
@@ -1361,23 +1361,23 @@ public partial class Employee : System.Web.UI.Page
                     // Zone time logic
                     if ((Txtvalidityend.Text != "" && Txtvaliditystart.Text != "") || (Txtvaliditystart1.Text != "" && Txtvalidityend1.Text != ""))
                     {
-                        string st = "";
-                        string en = "";
+                        string validityStart = "";
+                        string validityEnd = "";
                         if (Session["language"] == "Persian")
                         {
-                            st = Database.getEnglishDate(Txtvaliditystart1.Text.Substring(0, 4), Txtvaliditystart1.Text.Substring(5, 2), Txtvaliditystart1.Text.Substring(8, 2), "MM/dd/yyyy");
-                            en = Database.getEnglishDate(Txtvalidityend1.Text.Substring(0, 4), Txtvalidityend1.Text.Substring(5, 2), Txtvalidityend1.Text.Substring(8, 2), "MM/dd/yyyy");
+                            validityStart = Database.getEnglishDate(Txtvaliditystart1.Text.Substring(0, 4), Txtvaliditystart1.Text.Substring(5, 2), Txtvaliditystart1.Text.Substring(8, 2), "MM/dd/yyyy");
+                            validityEnd = Database.getEnglishDate(Txtvalidityend1.Text.Substring(0, 4), Txtvalidityend1.Text.Substring(5, 2), Txtvalidityend1.Text.Substring(8, 2), "MM/dd/yyyy");
 
                         }
                         else
                         {
-                            st = Txtvaliditystart.Text.Substring(6, 4) + "/" + Txtvaliditystart.Text.Substring(3, 2) + "/" + Txtvaliditystart.Text.Substring(0, 2);
-                            en = Txtvalidityend.Text.Substring(6, 4) + "/" + Txtvalidityend.Text.Substring(3, 2) + "/" + Txtvalidityend.Text.Substring(0, 2);
+                            validityStart = Txtvaliditystart.Text.Substring(6, 4) + "/" + Txtvaliditystart.Text.Substring(3, 2) + "/" + Txtvaliditystart.Text.Substring(0, 2);
+                            validityEnd = Txtvalidityend.Text.Substring(6, 4) + "/" + Txtvalidityend.Text.Substring(3, 2) + "/" + Txtvalidityend.Text.Substring(0, 2);
                         }
 
                         try
                         {
-                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set   weektimeZone=" + cboWeekZone.Text.Trim() + ",weektimeZone2=" + cboWeekZone2.Text.Trim() + ",weektimeZone3=" + cboWeekZone3.Text.Trim() + ",weektimeZone4=" + cboWeekZone4.Text.Trim() + "  ,Validitystart='" + SqlSafe(st.Trim()) + "' , Validityend='" + SqlSafe(en.Trim()) + "' where empid=" + dtLastEmp.Rows[0]["Empid"].ToString() + "" ?? "");
+                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set   weektimeZone=" + cboWeekZone.Text.Trim() + ",weektimeZone2=" + cboWeekZone2.Text.Trim() + ",weektimeZone3=" + cboWeekZone3.Text.Trim() + ",weektimeZone4=" + cboWeekZone4.Text.Trim() + "  ,Validitystart='" + SqlSafe(validityStart.Trim()) + "' , Validityend='" + SqlSafe(validityEnd.Trim()) + "' where empid=" + dtLastEmp.Rows[0]["Empid"].ToString() + "" ?? "");
                         }
                         catch (Exception ex)
                         {
@@ -1421,7 +1421,7 @@ public partial class Employee : System.Web.UI.Page
 
 
 
-                    SqlConnection conn1 = new SqlConnection(HttpContext.Current.Session["con"].ToString());
+                    SqlConnection conn = new SqlConnection(HttpContext.Current.Session["con"].ToString());
                     try
                     {
                         if (Database.Picdata.Length != 0)
@@ -1608,8 +1608,8 @@ public partial class Employee : System.Web.UI.Page
             }
             try
             {
-                DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  CardNo  from  mst_employee  Where (CardNo='" + SqlSafe(Txtcardno.Text.Trim()) + "'  or  empcode='" + SqlSafe(Txtpaycode.Text.Trim()) + "') and empid<>" + empid);
-                if (dt2.Rows.Count > 0)
+                DataTable duplicateRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  CardNo  from  mst_employee  Where (CardNo='" + SqlSafe(Txtcardno.Text.Trim()) + "'  or  empcode='" + SqlSafe(Txtpaycode.Text.Trim()) + "') and empid<>" + empid);
+                if (duplicateRows.Rows.Count > 0)
                 {
                     string script = "<script> alert('Message: This Cardno OR Empcode Already Used')</script>";
                     Page.RegisterStartupScript("vv", script.ToString());
@@ -1617,7 +1617,7 @@ public partial class Employee : System.Web.UI.Page
                 }
                 status = BusinessObject.Updatemst_employee(Txtempname.Text.ToString().Trim(), txtfartherhusname.Text.ToString().Trim(), Txtpaycode.Text.ToString().Trim(), joinDate, Txtcardno.Text.ToString().Trim(), int.Parse(cbocompnayname.SelectedValue.ToString()), int.Parse(cbodeptname.SelectedValue.ToString()), int.Parse(cbodesignation.SelectedValue.ToString()), int.Parse(cbobranchname.SelectedValue.ToString()), int.Parse(cboofficetimepolicy.SelectedValue.ToString()), joinDate, int.Parse(cboshiftname.SelectedValue.ToString().Trim()), cboshifttype.SelectedItem.Text.ToString().Trim(), lblshiftorder.Text.Trim(), 1, ChkAutoshift.Checked, selshiftid.Trim(), cboFWOff.SelectedItem.Text.ToString().Trim(), cboSWOtype.SelectedItem.Text.Trim(), cboSWOff.SelectedItem.Text.Trim(), int.Parse(cbohalfdayshift.SelectedValue.ToString().Trim()), secodetype.Trim(), Convert.ToInt32(ShiftDays.Text), Convert.ToInt32(ShiftDays.Text.Trim()), shiftStartDate.Trim(), cboshiftname.SelectedItem.Text.Trim(), cbohalfdayshift.SelectedItem.Text.Trim(), imgpath, empid, TxtEmailAddress.Text.Trim(), TxtLeaveOpeningBalance.Text.Trim());
 
-                SqlConnection conn1 = new SqlConnection(HttpContext.Current.Session["con"].ToString());
+                SqlConnection conn = new SqlConnection(HttpContext.Current.Session["con"].ToString());
 
                 try
                 {
@@ -1673,21 +1673,21 @@ public partial class Employee : System.Web.UI.Page
                 {
                     try
                     {
-                        string st = "";
-                        string en = "";
+                        string validityStart = "";
+                        string validityEnd = "";
 
                         if (Session["language"] == "Persian")
                         {
-                            st = Database.getEnglishDate(Txtvaliditystart1.Text.Substring(0, 4), Txtvaliditystart1.Text.Substring(5, 2), Txtvaliditystart1.Text.Substring(8, 2), "MM/dd/yyyy");
-                            en = Database.getEnglishDate(Txtvalidityend1.Text.Substring(0, 4), Txtvalidityend1.Text.Substring(5, 2), Txtvalidityend1.Text.Substring(8, 2), "MM/dd/yyyy");
+                            validityStart = Database.getEnglishDate(Txtvaliditystart1.Text.Substring(0, 4), Txtvaliditystart1.Text.Substring(5, 2), Txtvaliditystart1.Text.Substring(8, 2), "MM/dd/yyyy");
+                            validityEnd = Database.getEnglishDate(Txtvalidityend1.Text.Substring(0, 4), Txtvalidityend1.Text.Substring(5, 2), Txtvalidityend1.Text.Substring(8, 2), "MM/dd/yyyy");
 
                         }
                         else
                         {
-                            st = Txtvaliditystart.Text.Substring(6, 4) + "/" + Txtvaliditystart.Text.Substring(3, 2) + "/" + Txtvaliditystart.Text.Substring(0, 2);
-                            en = Txtvalidityend.Text.Substring(6, 4) + "/" + Txtvalidityend.Text.Substring(3, 2) + "/" + Txtvalidityend.Text.Substring(0, 2);
+                            validityStart = Txtvaliditystart.Text.Substring(6, 4) + "/" + Txtvaliditystart.Text.Substring(3, 2) + "/" + Txtvaliditystart.Text.Substring(0, 2);
+                            validityEnd = Txtvalidityend.Text.Substring(6, 4) + "/" + Txtvalidityend.Text.Substring(3, 2) + "/" + Txtvalidityend.Text.Substring(0, 2);
                         }
-                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set  weektimeZone=" + cboWeekZone.Text.Trim() + ",weektimeZone2=" + cboWeekZone2.Text.Trim() + ",weektimeZone3=" + cboWeekZone3.Text.Trim() + ",weektimeZone4=" + cboWeekZone4.Text.Trim() + "  ,Validitystart='" + SqlSafe(st.Trim()) + "' , Validityend='" + SqlSafe(en.Trim()) + "' where empid=" + empid + "" ?? "");
+                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set  weektimeZone=" + cboWeekZone.Text.Trim() + ",weektimeZone2=" + cboWeekZone2.Text.Trim() + ",weektimeZone3=" + cboWeekZone3.Text.Trim() + ",weektimeZone4=" + cboWeekZone4.Text.Trim() + "  ,Validitystart='" + SqlSafe(validityStart.Trim()) + "' , Validityend='" + SqlSafe(validityEnd.Trim()) + "' where empid=" + empid + "" ?? "");
                     }
                     catch (Exception ex)
                     {
@@ -1716,8 +1716,8 @@ public partial class Employee : System.Web.UI.Page
 
 
 
-                string oldu = "12/31/" + txtshiftstartdate.Text.Substring(6, 4);
-                string myDate1 = txtshiftstartdate.Text.Substring(3, 2) + "/" + txtshiftstartdate.Text.Substring(0, 2) + "/" + txtshiftstartdate.Text.Substring(6, 4);
+                string yearEndDate = "12/31/" + txtshiftstartdate.Text.Substring(6, 4);
+                string shiftStartText = txtshiftstartdate.Text.Substring(3, 2) + "/" + txtshiftstartdate.Text.Substring(0, 2) + "/" + txtshiftstartdate.Text.Substring(6, 4);
 
             }
             catch (Exception ex)
@@ -2311,8 +2311,8 @@ public partial class Employee : System.Web.UI.Page
                             };
                 string tmp_msg = jo.ToString(Formatting.None);
 
-                byte[] bytes1 = new byte[0];
-                fWebCmd.CreateBSCommBufferFromString(tmp_msg, ref bytes1);
+                byte[] commandBuffer = new byte[0];
+                fWebCmd.CreateBSCommBufferFromString(tmp_msg, ref commandBuffer);
 
                 conn = new SqlConnection(Database._WF_APPLICATION);
                 if (conn.State == System.Data.ConnectionState.Open)
@@ -2332,7 +2332,7 @@ public partial class Employee : System.Web.UI.Page
 
                 selRow = Device_List.SelectedValue.ToString();
 
-                FKWeb.FKWebTools.MakeCmd(conn, "ENABLE_USER", selRow, bytes1);
+                FKWeb.FKWebTools.MakeCmd(conn, "ENABLE_USER", selRow, commandBuffer);
                 Thread.Sleep(5000);
                 msgdevice.Text = " User successfully  Disable ";
 
@@ -2340,24 +2340,24 @@ public partial class Employee : System.Web.UI.Page
                 if ((this.Txtvalidityend.Text != "" && this.Txtvaliditystart.Text != "") || (this.Txtvaliditystart1.Text != "" && this.Txtvalidityend1.Text != ""))
                 {
                     {
-                        string st = "";
-                        string en = "";
+                        string validityStart = "";
+                        string validityEnd = "";
 
                         if (Session["language"] == "Persian")
                         {
-                            st = Database.getEnglishDate(Txtvaliditystart1.Text.Substring(0, 4), Txtvaliditystart1.Text.Substring(5, 2), Txtvaliditystart1.Text.Substring(8, 2), "MM/dd/yyyy");
-                            en = Database.getEnglishDate(Txtvalidityend1.Text.Substring(0, 4), Txtvalidityend1.Text.Substring(5, 2), Txtvalidityend1.Text.Substring(8, 2), "MM/dd/yyyy");
+                            validityStart = Database.getEnglishDate(Txtvaliditystart1.Text.Substring(0, 4), Txtvaliditystart1.Text.Substring(5, 2), Txtvaliditystart1.Text.Substring(8, 2), "MM/dd/yyyy");
+                            validityEnd = Database.getEnglishDate(Txtvalidityend1.Text.Substring(0, 4), Txtvalidityend1.Text.Substring(5, 2), Txtvalidityend1.Text.Substring(8, 2), "MM/dd/yyyy");
 
                         }
                         else
                         {
-                            st = Txtvaliditystart.Text.Substring(6, 4) + "/" + Txtvaliditystart.Text.Substring(3, 2) + "/" + Txtvaliditystart.Text.Substring(0, 2);
-                            en = Txtvalidityend.Text.Substring(6, 4) + "/" + Txtvalidityend.Text.Substring(3, 2) + "/" + Txtvalidityend.Text.Substring(0, 2);
+                            validityStart = Txtvaliditystart.Text.Substring(6, 4) + "/" + Txtvaliditystart.Text.Substring(3, 2) + "/" + Txtvaliditystart.Text.Substring(0, 2);
+                            validityEnd = Txtvalidityend.Text.Substring(6, 4) + "/" + Txtvalidityend.Text.Substring(3, 2) + "/" + Txtvalidityend.Text.Substring(0, 2);
                         }
 
                         try
                         {
-                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set   weektimeZone=" + cboWeekZone.Text.Trim() + ",weektimeZone2=" + cboWeekZone2.Text.Trim() + ",weektimeZone3=" + cboWeekZone3.Text.Trim() + ",weektimeZone4=" + cboWeekZone4.Text.Trim() + "  ,Validitystart='" + SqlSafe(st.Trim()) + "' , Validityend='" + SqlSafe(en.Trim()) + "',chkactiveAccess1=1 where cardno= '" + SqlSafe(Txtcardno.Text.Trim()) + "'");
+                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set   weektimeZone=" + cboWeekZone.Text.Trim() + ",weektimeZone2=" + cboWeekZone2.Text.Trim() + ",weektimeZone3=" + cboWeekZone3.Text.Trim() + ",weektimeZone4=" + cboWeekZone4.Text.Trim() + "  ,Validitystart='" + SqlSafe(validityStart.Trim()) + "' , Validityend='" + SqlSafe(validityEnd.Trim()) + "',chkactiveAccess1=1 where cardno= '" + SqlSafe(Txtcardno.Text.Trim()) + "'");
                         }
                         catch (Exception ex)
                         {
@@ -2382,30 +2382,30 @@ public partial class Employee : System.Web.UI.Page
             if ((this.Txtvalidityend.Text != "" && this.Txtvaliditystart.Text != "") || (this.Txtvaliditystart1.Text != "" && this.Txtvalidityend1.Text != ""))
             {
                 {
-                    string st = "";
-                    string en = "";
+                    string validityStart = "";
+                    string validityEnd = "";
 
                     if (Session["language"] == "Persian")
                     {
-                        st = Database.getEnglishDate(Txtvaliditystart1.Text.Substring(0, 4), Txtvaliditystart1.Text.Substring(5, 2), Txtvaliditystart1.Text.Substring(8, 2), "MM/dd/yyyy");
-                        en = Database.getEnglishDate(Txtvalidityend1.Text.Substring(0, 4), Txtvalidityend1.Text.Substring(5, 2), Txtvalidityend1.Text.Substring(8, 2), "MM/dd/yyyy");
+                        validityStart = Database.getEnglishDate(Txtvaliditystart1.Text.Substring(0, 4), Txtvaliditystart1.Text.Substring(5, 2), Txtvaliditystart1.Text.Substring(8, 2), "MM/dd/yyyy");
+                        validityEnd = Database.getEnglishDate(Txtvalidityend1.Text.Substring(0, 4), Txtvalidityend1.Text.Substring(5, 2), Txtvalidityend1.Text.Substring(8, 2), "MM/dd/yyyy");
 
                     }
                     else
                     {
-                        st = Txtvaliditystart.Text.Substring(6, 4) + "/" + Txtvaliditystart.Text.Substring(3, 2) + "/" + Txtvaliditystart.Text.Substring(0, 2);
-                        en = Txtvalidityend.Text.Substring(6, 4) + "/" + Txtvalidityend.Text.Substring(3, 2) + "/" + Txtvalidityend.Text.Substring(0, 2);
+                        validityStart = Txtvaliditystart.Text.Substring(6, 4) + "/" + Txtvaliditystart.Text.Substring(3, 2) + "/" + Txtvaliditystart.Text.Substring(0, 2);
+                        validityEnd = Txtvalidityend.Text.Substring(6, 4) + "/" + Txtvalidityend.Text.Substring(3, 2) + "/" + Txtvalidityend.Text.Substring(0, 2);
                     }
                     try
                     {
-                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set   weektimeZone=" + cboWeekZone.Text.Trim() + ",weektimeZone2=" + cboWeekZone2.Text.Trim() + ",weektimeZone3=" + cboWeekZone3.Text.Trim() + ",weektimeZone4=" + cboWeekZone4.Text.Trim() + "  ,Validitystart='" + SqlSafe(st.Trim()) + "' , Validityend='" + SqlSafe(en.Trim()) + "',chkactiveAccess1=1 where cardno= '" + SqlSafe(Txtcardno.Text.Trim()) + "'");
+                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set   weektimeZone=" + cboWeekZone.Text.Trim() + ",weektimeZone2=" + cboWeekZone2.Text.Trim() + ",weektimeZone3=" + cboWeekZone3.Text.Trim() + ",weektimeZone4=" + cboWeekZone4.Text.Trim() + "  ,Validitystart='" + SqlSafe(validityStart.Trim()) + "' , Validityend='" + SqlSafe(validityEnd.Trim()) + "',chkactiveAccess1=1 where cardno= '" + SqlSafe(Txtcardno.Text.Trim()) + "'");
                     }
                     catch (Exception ex)
                     {
 
                     }
 
-                    DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno,WeekTimeZone2,WeekTimeZone3,WeekTimeZone4, CONVERT(char(10),Validitystart,126) as Validitystart, CONVERT(char(10),Validityend,126) as Validityend,WeekTimeZone from  mst_employee  WHere len(Validitystart)>7 and len(Validityend)>7 and cardno= '" + SqlSafe(Txtcardno.Text.Trim()) + "'");
+                    DataTable employeeZones = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno,WeekTimeZone2,WeekTimeZone3,WeekTimeZone4, CONVERT(char(10),Validitystart,126) as Validitystart, CONVERT(char(10),Validityend,126) as Validityend,WeekTimeZone from  mst_employee  WHere len(Validitystart)>7 and len(Validityend)>7 and cardno= '" + SqlSafe(Txtcardno.Text.Trim()) + "'");
 
                 }
             }
@@ -2449,8 +2449,8 @@ public partial class Employee : System.Web.UI.Page
                             };
                 string tmp_msg = jo.ToString(Formatting.None);
 
-                byte[] bytes1 = new byte[0];
-                fWebCmd.CreateBSCommBufferFromString(tmp_msg, ref bytes1);
+                byte[] commandBuffer = new byte[0];
+                fWebCmd.CreateBSCommBufferFromString(tmp_msg, ref commandBuffer);
 
                 conn = new SqlConnection(Database._WF_APPLICATION);
                 if (conn.State == System.Data.ConnectionState.Open)
@@ -2470,29 +2470,29 @@ public partial class Employee : System.Web.UI.Page
 
                 selRow = Device_List.SelectedValue.ToString();
 
-                FKWeb.FKWebTools.MakeCmd(conn, "ENABLE_USER", selRow, bytes1);
+                FKWeb.FKWebTools.MakeCmd(conn, "ENABLE_USER", selRow, commandBuffer);
                 Thread.Sleep(5000);
                 msgdevice.Text = " User successfully  Enable ";
                 if ((this.Txtvalidityend.Text != "" && this.Txtvaliditystart.Text != "") || (this.Txtvaliditystart1.Text != "" && this.Txtvalidityend1.Text != ""))
                 {
                     {
-                        string st = "";
-                        string en = "";
+                        string validityStart = "";
+                        string validityEnd = "";
                         if (Session["language"] == "Persian")
                         {
-                            st = Database.getEnglishDate(Txtvaliditystart1.Text.Substring(0, 4), Txtvaliditystart1.Text.Substring(5, 2), Txtvaliditystart1.Text.Substring(8, 2), "MM/dd/yyyy");
-                            en = Database.getEnglishDate(Txtvalidityend1.Text.Substring(0, 4), Txtvalidityend1.Text.Substring(5, 2), Txtvalidityend1.Text.Substring(8, 2), "MM/dd/yyyy");
+                            validityStart = Database.getEnglishDate(Txtvaliditystart1.Text.Substring(0, 4), Txtvaliditystart1.Text.Substring(5, 2), Txtvaliditystart1.Text.Substring(8, 2), "MM/dd/yyyy");
+                            validityEnd = Database.getEnglishDate(Txtvalidityend1.Text.Substring(0, 4), Txtvalidityend1.Text.Substring(5, 2), Txtvalidityend1.Text.Substring(8, 2), "MM/dd/yyyy");
 
                         }
                         else
                         {
-                            st = Txtvaliditystart.Text.Substring(6, 4) + "/" + Txtvaliditystart.Text.Substring(3, 2) + "/" + Txtvaliditystart.Text.Substring(0, 2);
-                            en = Txtvalidityend.Text.Substring(6, 4) + "/" + Txtvalidityend.Text.Substring(3, 2) + "/" + Txtvalidityend.Text.Substring(0, 2);
+                            validityStart = Txtvaliditystart.Text.Substring(6, 4) + "/" + Txtvaliditystart.Text.Substring(3, 2) + "/" + Txtvaliditystart.Text.Substring(0, 2);
+                            validityEnd = Txtvalidityend.Text.Substring(6, 4) + "/" + Txtvalidityend.Text.Substring(3, 2) + "/" + Txtvalidityend.Text.Substring(0, 2);
                         }
 
                         try
                         {
-                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set   weektimeZone=" + cboWeekZone.Text.Trim() + ",weektimeZone2=" + cboWeekZone2.Text.Trim() + ",weektimeZone3=" + cboWeekZone3.Text.Trim() + ",weektimeZone4=" + cboWeekZone4.Text.Trim() + "  ,Validitystart='" + SqlSafe(st.Trim()) + "' , Validityend='" + SqlSafe(en.Trim()) + "',chkactiveAccess1=1 where cardno= '" + SqlSafe(Txtcardno.Text.Trim()) + "'");
+                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set   weektimeZone=" + cboWeekZone.Text.Trim() + ",weektimeZone2=" + cboWeekZone2.Text.Trim() + ",weektimeZone3=" + cboWeekZone3.Text.Trim() + ",weektimeZone4=" + cboWeekZone4.Text.Trim() + "  ,Validitystart='" + SqlSafe(validityStart.Trim()) + "' , Validityend='" + SqlSafe(validityEnd.Trim()) + "',chkactiveAccess1=1 where cardno= '" + SqlSafe(Txtcardno.Text.Trim()) + "'");
                         }
                         catch (Exception ex)
                         {
@@ -2514,30 +2514,30 @@ public partial class Employee : System.Web.UI.Page
             if ((this.Txtvalidityend.Text != "" && this.Txtvaliditystart.Text != "") || (this.Txtvaliditystart1.Text != "" && this.Txtvalidityend1.Text != ""))
             {
                 {
-                    string st = "";
-                    string en = "";
+                    string validityStart = "";
+                    string validityEnd = "";
 
                     if (Session["language"] == "Persian")
                     {
-                        st = Database.getEnglishDate(Txtvaliditystart1.Text.Substring(0, 4), Txtvaliditystart1.Text.Substring(5, 2), Txtvaliditystart1.Text.Substring(8, 2), "MM/dd/yyyy");
-                        en = Database.getEnglishDate(Txtvalidityend1.Text.Substring(0, 4), Txtvalidityend1.Text.Substring(5, 2), Txtvalidityend1.Text.Substring(8, 2), "MM/dd/yyyy");
+                        validityStart = Database.getEnglishDate(Txtvaliditystart1.Text.Substring(0, 4), Txtvaliditystart1.Text.Substring(5, 2), Txtvaliditystart1.Text.Substring(8, 2), "MM/dd/yyyy");
+                        validityEnd = Database.getEnglishDate(Txtvalidityend1.Text.Substring(0, 4), Txtvalidityend1.Text.Substring(5, 2), Txtvalidityend1.Text.Substring(8, 2), "MM/dd/yyyy");
 
                     }
                     else
                     {
-                        st = Txtvaliditystart.Text.Substring(6, 4) + "/" + Txtvaliditystart.Text.Substring(3, 2) + "/" + Txtvaliditystart.Text.Substring(0, 2);
-                        en = Txtvalidityend.Text.Substring(6, 4) + "/" + Txtvalidityend.Text.Substring(3, 2) + "/" + Txtvalidityend.Text.Substring(0, 2);
+                        validityStart = Txtvaliditystart.Text.Substring(6, 4) + "/" + Txtvaliditystart.Text.Substring(3, 2) + "/" + Txtvaliditystart.Text.Substring(0, 2);
+                        validityEnd = Txtvalidityend.Text.Substring(6, 4) + "/" + Txtvalidityend.Text.Substring(3, 2) + "/" + Txtvalidityend.Text.Substring(0, 2);
                     }
                     try
                     {
-                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set   weektimeZone=" + cboWeekZone.Text.Trim() + ",weektimeZone2=" + cboWeekZone2.Text.Trim() + ",weektimeZone3=" + cboWeekZone3.Text.Trim() + ",weektimeZone4=" + cboWeekZone4.Text.Trim() + "  ,Validitystart='" + SqlSafe(st.Trim()) + "' , Validityend='" + SqlSafe(en.Trim()) + "' ,chkactiveAccess1=1 where cardno= '" + SqlSafe(Txtcardno.Text.Trim()) + "'");
+                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Mst_employee   set   weektimeZone=" + cboWeekZone.Text.Trim() + ",weektimeZone2=" + cboWeekZone2.Text.Trim() + ",weektimeZone3=" + cboWeekZone3.Text.Trim() + ",weektimeZone4=" + cboWeekZone4.Text.Trim() + "  ,Validitystart='" + SqlSafe(validityStart.Trim()) + "' , Validityend='" + SqlSafe(validityEnd.Trim()) + "' ,chkactiveAccess1=1 where cardno= '" + SqlSafe(Txtcardno.Text.Trim()) + "'");
                     }
                     catch (Exception ex)
                     {
 
                     }
 
-                    DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno,WeekTimeZone2,WeekTimeZone3,WeekTimeZone4, CONVERT(char(10),Validitystart,126) as Validitystart, CONVERT(char(10),Validityend,126) as Validityend,WeekTimeZone from  mst_employee  WHere len(Validitystart)>7 and len(Validityend)>7 and cardno= '" + SqlSafe(Txtcardno.Text.Trim()) + "'");
+                    DataTable employeeZones = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno,WeekTimeZone2,WeekTimeZone3,WeekTimeZone4, CONVERT(char(10),Validitystart,126) as Validitystart, CONVERT(char(10),Validityend,126) as Validityend,WeekTimeZone from  mst_employee  WHere len(Validitystart)>7 and len(Validityend)>7 and cardno= '" + SqlSafe(Txtcardno.Text.Trim()) + "'");
 
 
                 }
@@ -2565,15 +2565,15 @@ public partial class Employee : System.Web.UI.Page
                 string userid = int.Parse(Txtcardno.Text.Trim()).ToString();
                 Session["operation"] = opcodecheck;
                 FKWeb.FKWebCmdTrans fWebCmd = new FKWeb.FKWebCmdTrans();
-                JObject jo1 = new JObject()
+                JObject jo = new JObject()
                                 {
                                     {"user_id",userid  },
 
                                 };
-                string tmp_msg = jo1.ToString(Formatting.None);
+                string tmp_msg = jo.ToString(Formatting.None);
 
-                byte[] bytes1 = new byte[0];
-                fWebCmd.CreateBSCommBufferFromString(tmp_msg, ref bytes1);
+                byte[] commandBuffer = new byte[0];
+                fWebCmd.CreateBSCommBufferFromString(tmp_msg, ref commandBuffer);
 
                 conn = new SqlConnection(Database._WF_APPLICATION);
 
@@ -2593,7 +2593,7 @@ public partial class Employee : System.Web.UI.Page
                 conn.Open();
                 selRow = Device_List.SelectedValue.ToString();
 
-                FKWeb.FKWebTools.MakeCmd(conn, "DELETE_USER", selRow, bytes1);
+                FKWeb.FKWebTools.MakeCmd(conn, "DELETE_USER", selRow, commandBuffer);
 
                 Thread.Sleep(5000);
                 msgdevice.Text = " User Deleted successfully  ";
@@ -2631,13 +2631,13 @@ public partial class Employee : System.Web.UI.Page
                 string userid = int.Parse(Txtcardno.Text.Trim()).ToString();
 
                 FKWeb.FKWebCmdTrans fWebCmd = new FKWeb.FKWebCmdTrans();
-                JObject jo1 = new JObject()
+                JObject jo = new JObject()
                                 {
                                     {"user_id",userid  },
                                     {"user_name",Txtempname.Text.Trim()  },
 
                                 };
-                String tmp_msg = jo1.ToString(Newtonsoft.Json.Formatting.None);
+                String tmp_msg = jo.ToString(Newtonsoft.Json.Formatting.None);
                 while (tmp_msg.Contains("\r\n "))
                 {
                     tmp_msg.Replace("\r\n ", "\r\n");
@@ -2646,8 +2646,8 @@ public partial class Employee : System.Web.UI.Page
 
                 tmp_msg.Replace("\r\n", "");
 
-                byte[] bytes1 = new byte[0];
-                fWebCmd.CreateBSCommBufferFromString(tmp_msg, ref bytes1);
+                byte[] commandBuffer = new byte[0];
+                fWebCmd.CreateBSCommBufferFromString(tmp_msg, ref commandBuffer);
 
 
 
@@ -2679,7 +2679,7 @@ public partial class Employee : System.Web.UI.Page
 
                 selRow = Device_List.SelectedValue.ToString();
 
-                FKWeb.FKWebTools.MakeCmd(conn, "SET_USER_NAME", selRow, bytes1);
+                FKWeb.FKWebTools.MakeCmd(conn, "SET_USER_NAME", selRow, commandBuffer);
 
                 Thread.Sleep(5000);
                 msgdevice.Text = " User Name Upload successfully  ";

@@ -253,14 +253,14 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
                 string result = "";
                 if (result == "Enroll Complete")
                 {
-                    String MessageBox1 = "<script> alert('Message: Enroll from Photo complete')</script>";
+                    String successScript = "<script> alert('Message: Enroll from Photo complete')</script>";
                     txtuserid.Text = "";
                     txtusername.Text = "";
-                    Page.RegisterStartupScript("vv", MessageBox1.ToString());
+                    Page.RegisterStartupScript("vv", successScript.ToString());
                     return;
                 }
-                String MessageBox2 = "<script> alert('Message: Enroll from Photo  Failed')</script>";
-                Page.RegisterStartupScript("vv", MessageBox2.ToString());
+                String failScript = "<script> alert('Message: Enroll from Photo  Failed')</script>";
+                Page.RegisterStartupScript("vv", failScript.ToString());
             }
             catch (Exception ex)
             {
@@ -338,8 +338,8 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
                     deviceSRno.Text = Device_List.SelectedValue.ToString();
                     StatusImg.ImageUrl = "~/images/greenon.png";
 
-                    String MessageBox2 = "<script> alert('Message:  Device Connected Successfully')</script>";
-                    Page.RegisterStartupScript("vv", MessageBox2.ToString());
+                    String script = "<script> alert('Message:  Device Connected Successfully')</script>";
+                    Page.RegisterStartupScript("vv", script.ToString());
                     
                     return;
                 }
@@ -347,8 +347,8 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
                 {
                     devListReader.Close();
                     msqlConn.Close();
-                   String MessageBox2 = "<script> alert('Message:  Device Not Connected')</script>";
-                    Page.RegisterStartupScript("vv", MessageBox2.ToString());
+                   String script = "<script> alert('Message:  Device Not Connected')</script>";
+                    Page.RegisterStartupScript("vv", script.ToString());
     
                     StatusImg.ImageUrl = "~/images/redon.png";
                     return;
@@ -368,9 +368,9 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
         try
         {
            
-            string sql = Device_List.SelectedValue.ToString();
+            string deviceIp = Device_List.SelectedValue.ToString();
             DataTable dt = new DataTable();
-            dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), " select  MachineIP,MachineType,MachineNo  from dbo.mst_machineType1  where   MachineIP='" + sql.Replace("'", "''") + "'");
+            dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), " select  MachineIP,MachineType,MachineNo  from dbo.mst_machineType1  where   MachineIP='" + deviceIp.Replace("'", "''") + "'");
             if (dt.Rows.Count > 0)
             {
                 LDev_ID.Text = dt.Rows[0]["MachineType"].ToString();
@@ -401,8 +401,8 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
         string username = txtusername.Text.Trim();
         if (username == "")
         {
-            String MessageBox2 = "<script> alert('Message: Required User Name')</script>";
-            Page.RegisterStartupScript("vv", MessageBox2.ToString());
+            String script = "<script> alert('Message: Required User Name')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
 
@@ -481,15 +481,15 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
                 if (FKWebTools.mPhoto.Length != 0) FKWebTools.AppendBinaryData(ref tempBinData, bytes);
                 if (mPassword.Length > 0)
                 {
-                    Byte[] tempBinData1 = new byte[0];
-                    mFkWeb.CreateBSCommBufferFromString(mPassword, ref tempBinData1);
-                    FKWebTools.ConcateByteArray(ref tempBinData, tempBinData1);
+                    Byte[] passwordData = new byte[0];
+                    mFkWeb.CreateBSCommBufferFromString(mPassword, ref passwordData);
+                    FKWebTools.ConcateByteArray(ref tempBinData, passwordData);
                 }
                 if (mCardNumber.Length > 0)
                 {
-                    Byte[] tempBinData1 = new byte[0];
-                    mFkWeb.CreateBSCommBufferFromString(mCardNumber, ref tempBinData1);
-                    FKWebTools.ConcateByteArray(ref tempBinData, tempBinData1);
+                    Byte[] cardData = new byte[0];
+                    mFkWeb.CreateBSCommBufferFromString(mCardNumber, ref cardData);
+                    FKWebTools.ConcateByteArray(ref tempBinData, cardData);
                 }
 
                 mFkWeb.CreateBSCommBufferFromString(strData, ref WriteBinData);
@@ -505,20 +505,20 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
                 try
                 {
                     string Connstr = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
-                    DataTable dt11 = Database.ExecuteTextDataTable(Connstr, "Select empcode,empname from mst_employee where CardNo='" + cardNoText + "'  ");
-                    if (dt11.Rows.Count <= 0)
+                    DataTable existingEmployees = Database.ExecuteTextDataTable(Connstr, "Select empcode,empname from mst_employee where CardNo='" + cardNoText + "'  ");
+                    if (existingEmployees.Rows.Count <= 0)
                     {
                         string sql;
-                        DataTable dt1 = Database.ExecuteTextDataTable(Connstr, "SELECT  * FROM mst_employee where empid=(select min(empid) from Mst_Employee)");
-                        if (dt1.Rows.Count > 0)
+                        DataTable firstEmployee = Database.ExecuteTextDataTable(Connstr, "SELECT  * FROM mst_employee where empid=(select min(empid) from Mst_Employee)");
+                        if (firstEmployee.Rows.Count > 0)
                         {
                             sql = "INSERT INTO [dbo].[Mst_Employee]([EmpName],[FatherName],[EmpCode],[pwd],[CardNo],[CompanyId],[DeptId],[DesigId],[BranchId],[OTimePoliceId],[DateofJoin],[ReginDate],[SuperiourName] ,[ShiftId],[ShiftType] ,[ShiftPatternId],[IsAutoShift],[Auto_Shifts] ,[FirstOffDay],[SecondOffDayType],[SecondOffDay] ,[HalfDayShiftId]  ,[SecondWeekOffDays],[ShiftRemaindays],[CDays],[ShiftStartDate] ,[ShiftCode],[HalfDayShiftCode] ,[ImagePath],[active] ,[On_Date],[By_User],[EmailAddress] ,[BSalary]  ,[LeaveActive] ,[LaveBalance] ,[PhoneNo],[CorpPolicyid],[DateofBirth],[GPSActive] ,[cardno1]) " +
-                               "    VALUES     ('" + txtusername.Text.Replace("'", "''") + "','','" + cardNoText + "','" + cardNoText + "','" + cardNoText + "'," + dt1.Rows[0]["CompanyId"].ToString() + "," + dt1.Rows[0]["Deptid"].ToString() + "," + dt1.Rows[0]["DesigId"].ToString() + "," + dt1.Rows[0]["BranchId"].ToString() + "," + dt1.Rows[0]["OTimePoliceId"].ToString() + ",'" + System.DateTime.Now.ToString("01/01/yyyy") + "','','','" + dt1.Rows[0]["ShiftId"].ToString() + "','','',0,'','','','',1,'',1,1,getdate(),'','','',1,getdate(),1,'','','','','',1,'',1,'')";
+                               "    VALUES     ('" + txtusername.Text.Replace("'", "''") + "','','" + cardNoText + "','" + cardNoText + "','" + cardNoText + "'," + firstEmployee.Rows[0]["CompanyId"].ToString() + "," + firstEmployee.Rows[0]["Deptid"].ToString() + "," + firstEmployee.Rows[0]["DesigId"].ToString() + "," + firstEmployee.Rows[0]["BranchId"].ToString() + "," + firstEmployee.Rows[0]["OTimePoliceId"].ToString() + ",'" + System.DateTime.Now.ToString("01/01/yyyy") + "','','','" + firstEmployee.Rows[0]["ShiftId"].ToString() + "','','',0,'','','','',1,'',1,1,getdate(),'','','',1,getdate(),1,'','','','','',1,'',1,'')";
 
                             Database.ExecuteText(Connstr, sql);
 
                             sql = "";
-                            Database.ExecuteText(Connstr, "update mst_employee  Set FirstOffDay='" + dt1.Rows[0]["FirstOffDay"].ToString() + "', shiftType ='" + dt1.Rows[0]["shiftType"].ToString() + "',SecondOffDayType='" + dt1.Rows[0]["SecondOffDayType"].ToString() + "',SecondOffDay='" + dt1.Rows[0]["SecondOffDay"].ToString().Trim() + "',HalfDayShiftId=" + dt1.Rows[0]["HalfDayShiftId"].ToString() + ",ShiftCode='" + dt1.Rows[0]["ShiftCode"].ToString() + "',HalfDayShiftCode='" + dt1.Rows[0]["HalfDayShiftCode"].ToString() + "',ShiftRemainDays=" + dt1.Rows[0]["ShiftRemainDays"].ToString() + ",CDays=" + dt1.Rows[0]["CDays"].ToString() + " where empid=(select max(empid) from mst_employee)");
+                            Database.ExecuteText(Connstr, "update mst_employee  Set FirstOffDay='" + firstEmployee.Rows[0]["FirstOffDay"].ToString() + "', shiftType ='" + firstEmployee.Rows[0]["shiftType"].ToString() + "',SecondOffDayType='" + firstEmployee.Rows[0]["SecondOffDayType"].ToString() + "',SecondOffDay='" + firstEmployee.Rows[0]["SecondOffDay"].ToString().Trim() + "',HalfDayShiftId=" + firstEmployee.Rows[0]["HalfDayShiftId"].ToString() + ",ShiftCode='" + firstEmployee.Rows[0]["ShiftCode"].ToString() + "',HalfDayShiftCode='" + firstEmployee.Rows[0]["HalfDayShiftCode"].ToString() + "',ShiftRemainDays=" + firstEmployee.Rows[0]["ShiftRemainDays"].ToString() + ",CDays=" + firstEmployee.Rows[0]["CDays"].ToString() + " where empid=(select max(empid) from mst_employee)");
                             try
                             {
                                 SqlConnection Objdataconn = new SqlConnection(Connstr);
@@ -578,9 +578,9 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
             if ((string)Session["trans_id"] == null) { msqlConn.Close(); return; }
         }
 
-        SqlCommand Cmd = new SqlCommand("select status " + "from tbl_fkcmd_trans where trans_id=@trans_id", msqlConn);
-        Cmd.Parameters.AddWithValue("@trans_id", strTransId);
-        SqlDataReader devListReader = Cmd.ExecuteReader();
+        SqlCommand cmd = new SqlCommand("select status " + "from tbl_fkcmd_trans where trans_id=@trans_id", msqlConn);
+        cmd.Parameters.AddWithValue("@trans_id", strTransId);
+        SqlDataReader devListReader = cmd.ExecuteReader();
 
         try
         {
@@ -631,8 +631,8 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
             string username = txtusername.Text.Trim();
             if (username == "")
             {
-                String MessageBox2 = "<script> alert('Message: Required User Name')</script>";
-                Page.RegisterStartupScript("vv", MessageBox2.ToString());
+                String script = "<script> alert('Message: Required User Name')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
             }          
          
                 msqlConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString);
@@ -644,9 +644,9 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
                 var bytes = File.ReadAllBytes(subFile); //subfile is a path to the file to open
 
 
-                Byte[] bytesq = bytes;
-                FKWebTools.mPhoto = bytesq;
-                string base64String = Convert.ToBase64String(bytesq, 0, bytesq.Length);
+                Byte[] photoBytes = bytes;
+                FKWebTools.mPhoto = photoBytes;
+                string base64String = Convert.ToBase64String(photoBytes, 0, photoBytes.Length);
 
 
                 string mDevId = Device_List.SelectedValue.ToString();
@@ -706,15 +706,15 @@ public partial class EnrollFromPhoto : System.Web.UI.Page
                     if (FKWebTools.mPhoto.Length != 0) FKWebTools.AppendBinaryData(ref tempBinData, bytes);
                     if (mPassword.Length > 0)
                     {
-                        Byte[] tempBinData1 = new byte[0];
-                        mFkWeb.CreateBSCommBufferFromString(mPassword, ref tempBinData1);
-                        FKWebTools.ConcateByteArray(ref tempBinData, tempBinData1);
+                        Byte[] passwordData = new byte[0];
+                        mFkWeb.CreateBSCommBufferFromString(mPassword, ref passwordData);
+                        FKWebTools.ConcateByteArray(ref tempBinData, passwordData);
                     }
                     if (mCardNumber.Length > 0)
                     {
-                        Byte[] tempBinData1 = new byte[0];
-                        mFkWeb.CreateBSCommBufferFromString(mCardNumber, ref tempBinData1);
-                        FKWebTools.ConcateByteArray(ref tempBinData, tempBinData1);
+                        Byte[] cardData = new byte[0];
+                        mFkWeb.CreateBSCommBufferFromString(mCardNumber, ref cardData);
+                        FKWebTools.ConcateByteArray(ref tempBinData, cardData);
                     }
 
                     mFkWeb.CreateBSCommBufferFromString(strData, ref WriteBinData);

@@ -45,9 +45,9 @@ public partial class LeaveReport : System.Web.UI.Page
           
             if (Session["language"] != null)
             {
-                string abc;
-                abc = Session["language"].ToString().Trim();
-                System.Xml.XmlTextReader reader = new System.Xml.XmlTextReader(Server.MapPath("~/App_Data/" + abc + ".xml"));
+                string language;
+                language = Session["language"].ToString().Trim();
+                System.Xml.XmlTextReader reader = new System.Xml.XmlTextReader(Server.MapPath("~/App_Data/" + language + ".xml"));
                 DataSet ds = new DataSet();
                 ds.ReadXml(reader);
                 reader.Close();
@@ -114,10 +114,10 @@ public partial class LeaveReport : System.Web.UI.Page
 
             if (com_ids.Length > 0)
             {
-                DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + com_ids + ")  order By CompanyId ");
-                chkcompanylist.DataSource = dt1;
-                chkcompanylist.DataTextField = dt1.Columns[1].ToString();
-                chkcompanylist.DataValueField = dt1.Columns[0].ToString();
+                DataTable companies = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + com_ids + ")  order By CompanyId ");
+                chkcompanylist.DataSource = companies;
+                chkcompanylist.DataTextField = companies.Columns[1].ToString();
+                chkcompanylist.DataValueField = companies.Columns[0].ToString();
                 chkcompanylist.DataBind();
             }
 
@@ -148,16 +148,16 @@ public partial class LeaveReport : System.Web.UI.Page
             Chkshiftlist.DataValueField = dt.Columns[0].ToString();
             Chkshiftlist.DataBind();
 
-            DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + Branchids + ")) and  Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
-            chkdepartmentlist.DataSource = dt3;
-            chkdepartmentlist.DataTextField = dt3.Columns[1].ToString();
-            chkdepartmentlist.DataValueField = dt3.Columns[0].ToString();
+            DataTable departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + Branchids + ")) and  Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
+            chkdepartmentlist.DataSource = departments;
+            chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+            chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
             chkdepartmentlist.DataBind();
 
-            DataTable dt4 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_designation  order by Desig_name");
-            ChkDesignationList.DataSource = dt4;
-            ChkDesignationList.DataTextField = dt4.Columns[1].ToString();
-            ChkDesignationList.DataValueField = dt4.Columns[0].ToString();
+            DataTable designations = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_designation  order by Desig_name");
+            ChkDesignationList.DataSource = designations;
+            ChkDesignationList.DataTextField = designations.Columns[1].ToString();
+            ChkDesignationList.DataValueField = designations.Columns[0].ToString();
             ChkDesignationList.DataBind();
 
             qry1 = "";
@@ -255,11 +255,11 @@ public partial class LeaveReport : System.Web.UI.Page
                 }
 
 
-                DataTable dt101 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee where   (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()  and branchid in(" + Branchids + ") and " + qry1 + qry2 + qry3 + qry4 + " and  Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
+                DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee where   (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()  and branchid in(" + Branchids + ") and " + qry1 + qry2 + qry3 + qry4 + " and  Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
 
-                chkemployeelist.DataSource = dt101;
-                chkemployeelist.DataTextField = dt101.Columns[1].ToString();
-                chkemployeelist.DataValueField = dt101.Columns[0].ToString();
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
 
             }
@@ -313,7 +313,7 @@ public partial class LeaveReport : System.Web.UI.Page
     private void CheckRights()
     {
         string rights = "";
-        bool chk = false;
+        bool found = false;
         try
         {
             if (Session["uid"].ToString() != "emp")
@@ -324,32 +324,32 @@ public partial class LeaveReport : System.Web.UI.Page
             {
                 rights = "21,42,43,52,27";
             }
-            string r = "";
-            int chk1 = 44;
+            string permissionNumber = "";
+            int requiredPermission = 44;
             foreach (char c in rights)
             {
-                object cn = c;
-                if (cn.ToString() == ",")
+                object chr = c;
+                if (chr.ToString() == ",")
                 {
-                    if (chk1 == Convert.ToInt32(r))
+                    if (requiredPermission == Convert.ToInt32(permissionNumber))
                     {
-                        chk = true;
+                        found = true;
                     }
-                    r = "";
+                    permissionNumber = "";
                 }
                 else
-                    r = r + cn.ToString().Trim();
+                    permissionNumber = permissionNumber + chr.ToString().Trim();
             }
-            if (r.Length > 0 && chk1 == Convert.ToInt32(r))
+            if (permissionNumber.Length > 0 && requiredPermission == Convert.ToInt32(permissionNumber))
             {
-                chk = true;
+                found = true;
             }
         }
         catch (Exception ex)
         {
         }
 
-        if (chk == false && Session["uid"] != null)
+        if (found == false && Session["uid"] != null)
         {
             Response.Redirect("welcome.aspx");
 
@@ -385,10 +385,10 @@ public partial class LeaveReport : System.Web.UI.Page
         else
         {
 
-            DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
-            chkdepartmentlist.DataSource = dt1;
-            chkdepartmentlist.DataTextField = dt1.Columns[1].ToString();
-            chkdepartmentlist.DataValueField = dt1.Columns[0].ToString();
+            DataTable departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
+            chkdepartmentlist.DataSource = departments;
+            chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+            chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
             chkdepartmentlist.DataBind();
 
         }
@@ -516,14 +516,14 @@ public partial class LeaveReport : System.Web.UI.Page
             {
                 Session["Branch_per"] = ("0");
             }
-            DataTable dt101 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee where  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()   " + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
-            if (dt101.Rows.Count > 0)
+            DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee where  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()   " + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
+            if (employees.Rows.Count > 0)
             {
 
 
-                chkemployeelist.DataSource = dt101;
-                chkemployeelist.DataTextField = dt101.Columns[1].ToString();
-                chkemployeelist.DataValueField = dt101.Columns[0].ToString();
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
 
 
@@ -644,12 +644,12 @@ public partial class LeaveReport : System.Web.UI.Page
 
 
 
-            DataTable dt101 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee where  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()   " + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname");
-            if (dt101.Rows.Count > 0)
+            DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee where  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()   " + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname");
+            if (employees.Rows.Count > 0)
             {
-                chkemployeelist.DataSource = dt101;
-                chkemployeelist.DataTextField = dt101.Columns[1].ToString();
-                chkemployeelist.DataValueField = dt101.Columns[0].ToString();
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
             }
             else
@@ -685,10 +685,10 @@ public partial class LeaveReport : System.Web.UI.Page
             }
             try
             {
-                DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere BranchId in (" + Branchids + ")  and  Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
-                chkdepartmentlist.DataSource = dt1;
-                chkdepartmentlist.DataTextField = dt1.Columns[1].ToString();
-                chkdepartmentlist.DataValueField = dt1.Columns[0].ToString();
+                DataTable departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere BranchId in (" + Branchids + ")  and  Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
+                chkdepartmentlist.DataSource = departments;
+                chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+                chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
                 chkdepartmentlist.DataBind();
             }
             catch (Exception ex)
@@ -697,10 +697,10 @@ public partial class LeaveReport : System.Web.UI.Page
         }
         else
         {
-            DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
-            chkdepartmentlist.DataSource = dt1;
-            chkdepartmentlist.DataTextField = dt1.Columns[1].ToString();
-            chkdepartmentlist.DataValueField = dt1.Columns[0].ToString();
+            DataTable departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
+            chkdepartmentlist.DataSource = departments;
+            chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+            chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
             chkdepartmentlist.DataBind();
         }
     }
@@ -725,8 +725,8 @@ public partial class LeaveReport : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            string vv = "<script> alert('Message: Please select fromdate to Todate')</script>";
-            this.Page.RegisterStartupScript("vv", vv.ToString());
+            string script = "<script> alert('Message: Please select fromdate to Todate')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
 
@@ -757,8 +757,8 @@ public partial class LeaveReport : System.Web.UI.Page
 
             if (emplist.Trim().ToString().Equals(""))
             {
-                string abc = "<script> alert('Message: Please select employee name')</script>";
-                this.Page.RegisterStartupScript("vv", abc.ToString());
+                string script = "<script> alert('Message: Please select employee name')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
             BusinessObject.InsertEmpId(emplist);
@@ -895,24 +895,24 @@ public partial class LeaveReport : System.Web.UI.Page
             fromdate = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
             todate = txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2);
             Session["ReportName"] = "RDyearlysummary";
-            DataTable dt11 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Empcode, Empname ,e.Dept_Names as Department ,SUM(PRESENTVALUE) as PRESENTVALUE,SUM(ABSENTVALUE) as ABSENTVALUE, sum(LEAVEVALUE) as LEAVEVALUE, sum(HOLIDAY_VALUE) as HOLIDAY_VALUE,SUM(CASE WHEN HOLIDAY_VALUE = 1  and len(in1) > 10  THEN  1 ELSE 0 END) as Holiday_Present,sum(WO_VALUE) as WO_VALUE,SUM(CASE WHEN WO_VALUE = 1  and len(in1) > 10  THEN  1 ELSE 0 END) as WeeklyOffPresent,SUM(PRESENTVALUE) +sum(LEAVEVALUE) +sum(HOLIDAY_VALUE)+SUM(CASE WHEN HOLIDAY_VALUE = 1  and len(in1)>10  THEN  1 ELSE 0 END)+sum(WO_VALUE)  +SUM(CASE WHEN WO_VALUE = 1  and len(in1)>10  THEN  1 ELSE 0 END)  as Total_PaidDay from Tran_Attendance t , Mst_Employee e, Temp_EmpId te where  t.EmpId = e.EmpId  and te.EmpId = t.EmpId  and   convert(char(10), dateoffice, 112)   between '" + fromdate + "'   and '" + todate + "' group  by Empcode, Empname, e.Dept_Names  order by Empname  ");
+            DataTable reportRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Empcode, Empname ,e.Dept_Names as Department ,SUM(PRESENTVALUE) as PRESENTVALUE,SUM(ABSENTVALUE) as ABSENTVALUE, sum(LEAVEVALUE) as LEAVEVALUE, sum(HOLIDAY_VALUE) as HOLIDAY_VALUE,SUM(CASE WHEN HOLIDAY_VALUE = 1  and len(in1) > 10  THEN  1 ELSE 0 END) as Holiday_Present,sum(WO_VALUE) as WO_VALUE,SUM(CASE WHEN WO_VALUE = 1  and len(in1) > 10  THEN  1 ELSE 0 END) as WeeklyOffPresent,SUM(PRESENTVALUE) +sum(LEAVEVALUE) +sum(HOLIDAY_VALUE)+SUM(CASE WHEN HOLIDAY_VALUE = 1  and len(in1)>10  THEN  1 ELSE 0 END)+sum(WO_VALUE)  +SUM(CASE WHEN WO_VALUE = 1  and len(in1)>10  THEN  1 ELSE 0 END)  as Total_PaidDay from Tran_Attendance t , Mst_Employee e, Temp_EmpId te where  t.EmpId = e.EmpId  and te.EmpId = t.EmpId  and   convert(char(10), dateoffice, 112)   between '" + fromdate + "'   and '" + todate + "' group  by Empcode, Empname, e.Dept_Names  order by Empname  ");
             Aspose.Excel.Excel excel = new Aspose.Excel.Excel();
             string strPat = Server.MapPath("~/Template/") + "yearlySummaryDetails.xls";
             excel.Open(strPat);
             Aspose.Excel.Worksheet currentSheet = excel.Worksheets[0];
-            int colStats = dt11.Rows.Count - 1;
-            int colcount = dt11.Columns.Count;
+            int colStats = reportRows.Rows.Count - 1;
+            int colcount = reportRows.Columns.Count;
             int rowcount = 2;
-            int mm = colStats + rowcount;
-            currentSheet.Cells.ImportDataTable(dt11, false, rowcount, 0);
+            int lastDataRow = colStats + rowcount;
+            currentSheet.Cells.ImportDataTable(reportRows, false, rowcount, 0);
             currentSheet.Cells[0, 0].PutValue("Attendance Summary Report for the perid : " + txtdate.Text.ToString() + " To " + txttodate.Text.ToString());
-            if (dt11.Rows.Count == 0)
+            if (reportRows.Rows.Count == 0)
             {
-                currentSheet.Cells.DeleteRows(mm + 1, 10 - (rowcount - 1));
+                currentSheet.Cells.DeleteRows(lastDataRow + 1, 10 - (rowcount - 1));
             }
 
             else
-                currentSheet.Cells.DeleteRows(mm + 1, 10 - rowcount);
+                currentSheet.Cells.DeleteRows(lastDataRow + 1, 10 - rowcount);
             System.IO.MemoryStream MyStream = new System.IO.MemoryStream();
 
 
@@ -953,13 +953,13 @@ public partial class LeaveReport : System.Web.UI.Page
           fromdate = txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2) + "/" + txtdate.Text.Substring(6, 4);
 
             todate = txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2) + "/" + txttodate.Text.Substring(6, 4);
-            DataTable dt11 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select ROW_NUMBER() Over (Order by EmpCode) As SNo  ,EmpCode 'Employee Code' ,empname as 'Employee Name' ,'" + txttodate.Text.Trim() + "' as PayDate ,sum(AbsentValue) as LWP ,'' as Remarks  from  tran_Attendance t,mst_employee e where AbsentValue>0  and t.empid=e.empid  And  convert(char(10),dateoffice,101)  between '" + fromdate + "' and '" + todate + "'    and year(dateoffice)=" + txttodate.Text.Substring(6, 4) + "    and  LEN(ReginDate)<3     and  e.Deptid in(" + Session["Department_per"].ToString() + ")  group by EmpCode,empname order by EmpCode ");
+            DataTable reportRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select ROW_NUMBER() Over (Order by EmpCode) As SNo  ,EmpCode 'Employee Code' ,empname as 'Employee Name' ,'" + txttodate.Text.Trim() + "' as PayDate ,sum(AbsentValue) as LWP ,'' as Remarks  from  tran_Attendance t,mst_employee e where AbsentValue>0  and t.empid=e.empid  And  convert(char(10),dateoffice,101)  between '" + fromdate + "' and '" + todate + "'    and year(dateoffice)=" + txttodate.Text.Substring(6, 4) + "    and  LEN(ReginDate)<3     and  e.Deptid in(" + Session["Department_per"].ToString() + ")  group by EmpCode,empname order by EmpCode ");
             System.Data.DataSet ds11 = new System.Data.DataSet();
           
-                if (dt11.Rows.Count > 0)
+                if (reportRows.Rows.Count > 0)
                 {
               
-                    string dd = "LWPReport.xls";
+                    string fileName = "LWPReport.xls";
                     System.IO.StringWriter stringWrite = new System.IO.StringWriter();
                     System.Web.UI.HtmlTextWriter htmlWrite = new System.Web.UI.HtmlTextWriter(stringWrite);
              
@@ -968,12 +968,12 @@ public partial class LeaveReport : System.Web.UI.Page
                
 
 
-                    dgGrid.DataSource = dt11;
+                    dgGrid.DataSource = reportRows;
                     dgGrid.DataBind();
 
                     dgGrid.RenderControl(htmlWrite);
                     Response.ContentType = "application/vnd.ms-excel";
-                    Response.AppendHeader("Content-Disposition", "attachment; filename=" + dd + "");
+                    Response.AppendHeader("Content-Disposition", "attachment; filename=" + fileName + "");
                     this.EnableViewState = false;
                     Response.Write(stringWrite.ToString());
                     Response.End();
@@ -988,16 +988,16 @@ public partial class LeaveReport : System.Web.UI.Page
                 fromdate = txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2) + "/" + txtdate.Text.Substring(6, 4);
                 todate = txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2) + "/" + txttodate.Text.Substring(6, 4);
 
-                DataTable dt11 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select ROW_NUMBER() Over (Order by EmpCode) As SNo  ,EmpCode 'Employee Code' ,empname as 'Employee Name' ,'" + txttodate.Text.Trim() + "' as PayDate ,sum(AbsentValue) as LWP ,'' as Remarks  from  tran_Attendance t,mst_employee e where AbsentValue>0  and t.empid=e.empid  And  convert(char(10),dateoffice,101)  between '" + fromdate + "' and '" + todate + "'    and year(dateoffice)=" + txttodate.Text.Substring(6, 4) + "    and  LEN(ReginDate)<3    and  e.Deptid in(" + Session["Department_per"].ToString() + ") group by EmpCode,empname order by EmpCode ");
+                DataTable reportRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select ROW_NUMBER() Over (Order by EmpCode) As SNo  ,EmpCode 'Employee Code' ,empname as 'Employee Name' ,'" + txttodate.Text.Trim() + "' as PayDate ,sum(AbsentValue) as LWP ,'' as Remarks  from  tran_Attendance t,mst_employee e where AbsentValue>0  and t.empid=e.empid  And  convert(char(10),dateoffice,101)  between '" + fromdate + "' and '" + todate + "'    and year(dateoffice)=" + txttodate.Text.Substring(6, 4) + "    and  LEN(ReginDate)<3    and  e.Deptid in(" + Session["Department_per"].ToString() + ") group by EmpCode,empname order by EmpCode ");
                 System.Data.DataSet ds11 = new System.Data.DataSet();
 
-                if (dt11.Rows.Count > 0)
+                if (reportRows.Rows.Count > 0)
                 {
                     
                     System.Web.UI.WebControls.GridView gv = new System.Web.UI.WebControls.GridView();
                     gv.AllowPaging = false;
                     gv.HeaderStyle.BackColor = System.Drawing.Color.Magenta;
-                    gv.DataSource = dt11;
+                    gv.DataSource = reportRows;
                     gv.DataBind();
                     Response.ContentType = "application/pdf";
                     Response.AddHeader("content-disposition", "attachment;filename=LWPReport.pdf");
@@ -1021,15 +1021,15 @@ public partial class LeaveReport : System.Web.UI.Page
             {
                  fromdate = txtdate.Text.Substring(6, 4);
 
-                DataTable dt11 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select ROW_NUMBER() Over (Order by EmpCode) As SNo ,EmpCode,CardNo,EmpName,LeaveCode,LeaveInCash as LeaveEnCash,CONVERT(char(10),Date1,103) as LeaveEnCashDate from LeaveIncash l,Mst_Employee e ,Temp_EmpId t where e.EmpId=l.empid and e.EmpId=t.EmpId    and  e.Deptid in(" + Session["Department_per"].ToString() + ") and year(Date1)=" + fromdate);
+                DataTable reportRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select ROW_NUMBER() Over (Order by EmpCode) As SNo ,EmpCode,CardNo,EmpName,LeaveCode,LeaveInCash as LeaveEnCash,CONVERT(char(10),Date1,103) as LeaveEnCashDate from LeaveIncash l,Mst_Employee e ,Temp_EmpId t where e.EmpId=l.empid and e.EmpId=t.EmpId    and  e.Deptid in(" + Session["Department_per"].ToString() + ") and year(Date1)=" + fromdate);
 
 
                 System.Data.DataSet ds11 = new System.Data.DataSet();
 
-                if (dt11.Rows.Count > 0)
+                if (reportRows.Rows.Count > 0)
                 {
 
-                    string dd = "LeaveEn_Cash.xls";
+                    string fileName = "LeaveEn_Cash.xls";
                     System.IO.StringWriter stringWrite = new System.IO.StringWriter();
                     System.Web.UI.HtmlTextWriter htmlWrite = new System.Web.UI.HtmlTextWriter(stringWrite);
 
@@ -1038,12 +1038,12 @@ public partial class LeaveReport : System.Web.UI.Page
 
 
 
-                    dgGrid.DataSource = dt11;
+                    dgGrid.DataSource = reportRows;
                     dgGrid.DataBind();
 
                     dgGrid.RenderControl(htmlWrite);
                     Response.ContentType = "application/vnd.ms-excel";
-                    Response.AppendHeader("Content-Disposition", "attachment; filename=" + dd + "");
+                    Response.AppendHeader("Content-Disposition", "attachment; filename=" + fileName + "");
                     this.EnableViewState = false;
                     Response.Write(stringWrite.ToString());
                     Response.End();
@@ -1064,8 +1064,8 @@ public partial class LeaveReport : System.Web.UI.Page
             {
                 if (chknewwindow.Checked == true)
                 {
-                    string t = "<script>window.open('ReportViewer.aspx')</script>";
-                    this.Page.RegisterStartupScript("vv", t.ToString());
+                    string script = "<script>window.open('ReportViewer.aspx')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
                 else
                 {
@@ -1076,8 +1076,8 @@ public partial class LeaveReport : System.Web.UI.Page
             {
                 if (chknewwindow.Checked == true)
                 {
-                    string t = "<script>window.open('Norwegian_ReportViewer.aspx')</script>";
-                    this.Page.RegisterStartupScript("vv", t.ToString());
+                    string script = "<script>window.open('Norwegian_ReportViewer.aspx')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
                 else
                 {
@@ -1088,8 +1088,8 @@ public partial class LeaveReport : System.Web.UI.Page
             {
                 if (chknewwindow.Checked == true)
                 {
-                    string t = "<script>window.open('Swedish_ReportViewer.aspx')</script>";
-                    this.Page.RegisterStartupScript("vv", t.ToString());
+                    string script = "<script>window.open('Swedish_ReportViewer.aspx')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
                 else
                 {
@@ -1100,8 +1100,8 @@ public partial class LeaveReport : System.Web.UI.Page
             {
                 if (chknewwindow.Checked == true)
                 {
-                    string t = "<script>window.open('ReportViewer_Spanish.aspx')</script>";
-                    this.Page.RegisterStartupScript("vv", t.ToString());
+                    string script = "<script>window.open('ReportViewer_Spanish.aspx')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
                 else
                 {
@@ -1112,8 +1112,8 @@ public partial class LeaveReport : System.Web.UI.Page
             {
                 if (chknewwindow.Checked == true)
                 {
-                    string t = "<script>window.open('Danish_ReportViewer.aspx')</script>";
-                    this.Page.RegisterStartupScript("vv", t.ToString());
+                    string script = "<script>window.open('Danish_ReportViewer.aspx')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
                 else
                 {
@@ -1124,8 +1124,8 @@ public partial class LeaveReport : System.Web.UI.Page
             {
                 if (chknewwindow.Checked == true)
                 {
-                    string t = "<script>window.open('Thai_ReportViewer.aspx')</script>";
-                    this.Page.RegisterStartupScript("vv", t.ToString());
+                    string script = "<script>window.open('Thai_ReportViewer.aspx')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
                 else
                 {
@@ -1137,8 +1137,8 @@ public partial class LeaveReport : System.Web.UI.Page
             {
                 if (chknewwindow.Checked == true)
                 {
-                    string t = "<script>window.open('Persian_ReportViewer.aspx')</script>";
-                    this.Page.RegisterStartupScript("vv", t.ToString());
+                    string script = "<script>window.open('Persian_ReportViewer.aspx')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
                 else
                 {
@@ -1150,8 +1150,8 @@ public partial class LeaveReport : System.Web.UI.Page
             {
                 if (chknewwindow.Checked == true)
                 {
-                    string t = "<script>window.open('Arabic_ReportViewer.aspx')</script>";
-                    this.Page.RegisterStartupScript("vv", t.ToString());
+                    string script = "<script>window.open('Arabic_ReportViewer.aspx')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
                 else
                 {
@@ -1163,8 +1163,8 @@ public partial class LeaveReport : System.Web.UI.Page
             {
                 if (chknewwindow.Checked == true)
                 {
-                    string t = "<script>window.open('Turkish_ReportViewer.aspx')</script>";
-                    this.Page.RegisterStartupScript("vv", t.ToString());
+                    string script = "<script>window.open('Turkish_ReportViewer.aspx')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
                 else
                 {
@@ -1176,8 +1176,8 @@ public partial class LeaveReport : System.Web.UI.Page
             {
                 if (chknewwindow.Checked == true)
                 {
-                    string t = "<script>window.open('ReportViewer_vietnamese.aspx')</script>";
-                    this.Page.RegisterStartupScript("vv", t.ToString());
+                    string script = "<script>window.open('ReportViewer_vietnamese.aspx')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
                 else
                 {

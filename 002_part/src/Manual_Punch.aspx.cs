@@ -201,9 +201,9 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
             }
             try
             {
-                System.Data.DataTable shiftdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select    MachineNo+' / '+  in_Out+' /' + pwd  as nameofdevice ,MachineNo from  dbo.mst_machineType1   ");
+                System.Data.DataTable devices = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select    MachineNo+' / '+  in_Out+' /' + pwd  as nameofdevice ,MachineNo from  dbo.mst_machineType1   ");
 
-                this.Cbodevice.DataSource = shiftdt;
+                this.Cbodevice.DataSource = devices;
                 this.Cbodevice.DataTextField = "nameofdevice";
                 this.Cbodevice.DataValueField = "MachineNo";
                 this.Cbodevice.DataBind();
@@ -220,14 +220,14 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
             {
 
             }
-            string str1;
-            str1 = "";
+            string companyIds;
+            companyIds = "";
             if ((Session["Company_per"]).ToString().Length > 0)
             {
-                str1 = Session["Company_per"].ToString();
+                companyIds = Session["Company_per"].ToString();
                 System.Data.DataTable dt;
 
-                dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + str1 + ")  order By CompanyId ");
+                dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + companyIds + ")  order By CompanyId ");
                 chkcompanylist.DataSource = dt;
                 chkcompanylist.DataTextField = dt.Columns[1].ToString();
                 chkcompanylist.DataValueField = dt.Columns[0].ToString();
@@ -235,39 +235,39 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
             }
 
 
-            string str2 = "";
+            string branchIds = "";
             if ((Session["Branch_per"]) != null)
             {
-                str2 = Session["Branch_per"].ToString();
-                if (str2.Length == 0)
+                branchIds = Session["Branch_per"].ToString();
+                if (branchIds.Length == 0)
                 {
-                    str2 = "0";
+                    branchIds = "0";
                 }
             }
             else
             {
                 Session["Branch_per"] = "0";
-                str2 = "0";
+                branchIds = "0";
             }
-            string str;
-            str = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + str2 + ") Order By  Branch_Name ";
-            System.Data.DataTable dt2;
-            dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), str);
-            Chkshiftlist.DataSource = dt2;
-            Chkshiftlist.DataTextField = dt2.Columns[1].ToString();
-            Chkshiftlist.DataValueField = dt2.Columns[0].ToString();
+            string query;
+            query = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + branchIds + ") Order By  Branch_Name ";
+            System.Data.DataTable branches;
+            branches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
+            Chkshiftlist.DataSource = branches;
+            Chkshiftlist.DataTextField = branches.Columns[1].ToString();
+            Chkshiftlist.DataValueField = branches.Columns[0].ToString();
             Chkshiftlist.DataBind();
-            System.Data.DataTable dt3;
-            dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + str2 + "))  and  Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
-            chkdepartmentlist.DataSource = dt3;
-            chkdepartmentlist.DataTextField = dt3.Columns[1].ToString();
-            chkdepartmentlist.DataValueField = dt3.Columns[0].ToString();
+            System.Data.DataTable departments;
+            departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + branchIds + "))  and  Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
+            chkdepartmentlist.DataSource = departments;
+            chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+            chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
             chkdepartmentlist.DataBind();
-            System.Data.DataTable dt4;
-            dt4 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_designation  order by Desig_name");
-            ChkDesignationList.DataSource = dt4;
-            ChkDesignationList.DataTextField = dt4.Columns[1].ToString();
-            ChkDesignationList.DataValueField = dt4.Columns[0].ToString();
+            System.Data.DataTable designations;
+            designations = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_designation  order by Desig_name");
+            ChkDesignationList.DataSource = designations;
+            ChkDesignationList.DataTextField = designations.Columns[1].ToString();
+            ChkDesignationList.DataValueField = designations.Columns[0].ToString();
             ChkDesignationList.DataBind();
             qry1 = "";
             qry2 = "";
@@ -350,21 +350,21 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
             {
                 if ((Session["Branch_per"]) != null)
                 {
-                    str2 = Session["Branch_per"].ToString();
-                    if (str2.Length == 0)
+                    branchIds = Session["Branch_per"].ToString();
+                    if (branchIds.Length == 0)
                     {
-                        str2 = "0";
+                        branchIds = "0";
                     }
                 }
                 else
                 {
                     Session["Branch_per"] = "0";
                 }
-                System.Data.DataTable dt5;
-                dt5 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee where  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()   and branchid in(" + str2 + ") and " + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname");
-                chkemployeelist.DataSource = dt5;
-                chkemployeelist.DataTextField = dt5.Columns[1].ToString();
-                chkemployeelist.DataValueField = dt5.Columns[0].ToString();
+                System.Data.DataTable employees;
+                employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee where  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()   and branchid in(" + branchIds + ") and " + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname");
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
             }
             catch (Exception ex)
@@ -416,52 +416,52 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
     }
     private void CheckRights()
     {
-        string per = "";
-        Boolean ch = false;
+        string rights = "";
+        Boolean found = false;
         //Getting All Access Rights
         try
         {
             //WHENEVER CRETAE NEW PAGE THEN NEW PAGE RIGHTS SETTING ALSO SHOULD BE DONE
             if (Session["uid"].ToString() != "emp")
             {
-                per = (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + (Session["uid"].ToString().Trim() ?? "")).Rows[0]["per"]).ToString();
+                rights = (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + (Session["uid"].ToString().Trim() ?? "")).Rows[0]["per"]).ToString();
             }
             else
             {
-                per = "21,42,43,52,27";
+                rights = "21,42,43,52,27";
             }
-            string val = "";
+            string permissionNumber = "";
             int checkvalue = 32;
 
             //Checking all values one by one
-            foreach (char c in per)
+            foreach (char c in rights)
             {
                 if (c.ToString() == ",")
                 {
-                    if (checkvalue == Convert.ToInt32(val))
+                    if (checkvalue == Convert.ToInt32(permissionNumber))
                     {
-                        ch = true;
+                        found = true;
                     }
-                    val = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    val = val + c.ToString().Trim();
+                    permissionNumber = permissionNumber + c.ToString().Trim();
                 }
             }
             int lastValue;
-            if (int.TryParse(val, out lastValue) && lastValue == checkvalue)
+            if (int.TryParse(permissionNumber, out lastValue) && lastValue == checkvalue)
             {
-                ch = true;
+                found = true;
             }
         }
         catch (Exception)
         {
-            ch = false;
+            found = false;
         }
 
         //If No Such Rights is available
-        if (ch == false && Session["uid"] != null)
+        if (found == false && Session["uid"] != null)
         {
             Response.Redirect("welcome.aspx");
         }
@@ -484,11 +484,11 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
             qry1 = (qry1 + ")");
             try
             {
-                System.Data.DataTable dt5;
-                dt5 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch Where  (" + qry1 + ") Order by  Branch_Name");
-                Chkshiftlist.DataSource = dt5;
-                Chkshiftlist.DataTextField = dt5.Columns[1].ToString();
-                Chkshiftlist.DataValueField = dt5.Columns[0].ToString();
+                System.Data.DataTable branches;
+                branches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch Where  (" + qry1 + ") Order by  Branch_Name");
+                Chkshiftlist.DataSource = branches;
+                Chkshiftlist.DataTextField = branches.Columns[1].ToString();
+                Chkshiftlist.DataValueField = branches.Columns[0].ToString();
                 Chkshiftlist.DataBind();
             }
             catch (Exception ex)
@@ -498,12 +498,12 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
         }
         else
         {
-            System.Data.DataTable dt3;
-            dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
-            chkdepartmentlist.DataSource = dt3;
+            System.Data.DataTable departments;
+            departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
+            chkdepartmentlist.DataSource = departments;
 
-            chkdepartmentlist.DataTextField = dt3.Columns[1].ToString();
-            chkdepartmentlist.DataValueField = dt3.Columns[0].ToString();
+            chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+            chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
             chkdepartmentlist.DataBind();
         }
     }
@@ -626,20 +626,20 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
         {
             if ((Session["Branch_per"]) != null)
             {
-                string str2;
-                str2 = Session["Branch_per"].ToString();
+                string branchIds;
+                branchIds = Session["Branch_per"].ToString();
             }
             else
             {
                 Session["Branch_per"] = "0";
             }
-            System.Data.DataTable dt5;
-            dt5 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee where (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()   " + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname");
-            if (dt5.Rows.Count > 0)
+            System.Data.DataTable employees;
+            employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee where (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()   " + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname");
+            if (employees.Rows.Count > 0)
             {
-                chkemployeelist.DataSource = dt5;
-                chkemployeelist.DataTextField = dt5.Columns[1].ToString();
-                chkemployeelist.DataValueField = dt5.Columns[0].ToString();
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
             }
             else
@@ -742,28 +742,28 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
 
         try
         {
-            string str2;
-            str2 = "";
+            string branchIds;
+            branchIds = "";
             if ((Session["Branch_per"]) != null)
             {
-                str2 = Session["Branch_per"].ToString();
-                if (str2.Length == 0)
+                branchIds = Session["Branch_per"].ToString();
+                if (branchIds.Length == 0)
                 {
-                    str2 = "0";
+                    branchIds = "0";
                 }
             }
             else
             {
                 Session["Branch_per"] = "0";
-                str2 = "0";
+                branchIds = "0";
             }
-            System.Data.DataTable dt5;
-            dt5 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,LOWER(empname) +'('+Empcode +')'   as Empname  from dbo.mst_employee where    (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()  and branchid in(" + str2 + ")  " + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
-            if (dt5.Rows.Count > 0)
+            System.Data.DataTable employees;
+            employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,LOWER(empname) +'('+Empcode +')'   as Empname  from dbo.mst_employee where    (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()  and branchid in(" + branchIds + ")  " + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
+            if (employees.Rows.Count > 0)
             {
-                chkemployeelist.DataSource = dt5;
-                chkemployeelist.DataTextField = dt5.Columns[1].ToString();
-                chkemployeelist.DataValueField = dt5.Columns[0].ToString();
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
             }
             else
@@ -781,8 +781,8 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
 
     private void Filldepartment()
     {
-        string strf;
-        strf = "";
+        string branchIds;
+        branchIds = "";
         if (Allshift1.Checked == true)
         {
             qry1 = "BranchID in(";
@@ -790,23 +790,23 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
             {
                 if (item.Selected)
                 {
-                    strf = strf + item.Value + ",";
+                    branchIds = branchIds + item.Value + ",";
                 }
 
             }
-            if (strf.Length > 1)
+            if (branchIds.Length > 1)
             {
-                strf = strf.Remove(strf.Length - 1);
-                strf = (strf + ")");
+                branchIds = branchIds.Remove(branchIds.Length - 1);
+                branchIds = (branchIds + ")");
             }
 
             try
             {
-                System.Data.DataTable dt3;
-                dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere BranchId in (" + strf + ")   and  Deptid in(" + Session["Department_per"].ToString() + ") order BY Dept_name");
-                chkdepartmentlist.DataSource = dt3;
-                chkdepartmentlist.DataTextField = dt3.Columns[1].ToString();
-                chkdepartmentlist.DataValueField = dt3.Columns[0].ToString();
+                System.Data.DataTable departments;
+                departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere BranchId in (" + branchIds + ")   and  Deptid in(" + Session["Department_per"].ToString() + ") order BY Dept_name");
+                chkdepartmentlist.DataSource = departments;
+                chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+                chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
                 chkdepartmentlist.DataBind();
 
             }
@@ -817,12 +817,12 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
         }
         else
         {
-            System.Data.DataTable dt3;
-            dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
-            chkdepartmentlist.DataSource = dt3;
+            System.Data.DataTable departments;
+            departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
+            chkdepartmentlist.DataSource = departments;
 
-            chkdepartmentlist.DataTextField = dt3.Columns[1].ToString();
-            chkdepartmentlist.DataValueField = dt3.Columns[0].ToString();
+            chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+            chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
             chkdepartmentlist.DataBind();
         }
     }
@@ -832,10 +832,10 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
         System.Data.DataTable dt;
         if (ChkManualPunch.Checked)
         {
-            string str1, str2;
-            str1 = (txtfromdate.Text.Substring(6, 4) + txtfromdate.Text.Substring(3, 2) + txtfromdate.Text.Substring(0, 2));
-            str2 = (txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2));
-            qry = "Select Tran_MachineRawPunchId as Rwid,Empname,Dept_Name,t1.Cardno,CONVERT(VARCHAR(26), PunchDateTime, 109) as PunchDateTime from  dbo.Mst_Employee e, dbo.Temp_empid t ,dbo.Mst_department d ,dbo.Tran_MachineRawPunch t1 where e.empid=t.empid And e.Deptid=d.DeptId  and e.CardNo=t1.cardno  and  convert(char(10),punchdatetime,112) between '" + str1.Replace("'", "''") + "' and  '" + str2.Replace("'", "''") + "' and      Ismanual in('Y','G')  order by PunchDateTime ";
+            string fromDate, toDate;
+            fromDate = (txtfromdate.Text.Substring(6, 4) + txtfromdate.Text.Substring(3, 2) + txtfromdate.Text.Substring(0, 2));
+            toDate = (txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2));
+            qry = "Select Tran_MachineRawPunchId as Rwid,Empname,Dept_Name,t1.Cardno,CONVERT(VARCHAR(26), PunchDateTime, 109) as PunchDateTime from  dbo.Mst_Employee e, dbo.Temp_empid t ,dbo.Mst_department d ,dbo.Tran_MachineRawPunch t1 where e.empid=t.empid And e.Deptid=d.DeptId  and e.CardNo=t1.cardno  and  convert(char(10),punchdatetime,112) between '" + fromDate.Replace("'", "''") + "' and  '" + toDate.Replace("'", "''") + "' and      Ismanual in('Y','G')  order by PunchDateTime ";
             dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), qry);
             Grid1.DataSource = dt;
             Grid1.ShowHeader = true;
@@ -844,13 +844,13 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
         }
         else
         {
-            string str1, str2;
-            str1 = (txtfromdate.Text.Substring(6, 4) + txtfromdate.Text.Substring(3, 2) + txtfromdate.Text.Substring(0, 2));
-            str2 = (txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2));
-            qry = "Select Tran_MachineRawPunchId as Rwid,Empname,Dept_Name,t1.Cardno,CONVERT(VARCHAR(26), PunchDateTime, 109) as PunchDateTime from  dbo.Mst_Employee e, dbo.Temp_empid t ,dbo.Mst_department d ,dbo.Tran_MachineRawPunch t1 where e.empid=t.empid And e.Deptid=d.DeptId  and e.CardNo=t1.cardno  and  convert(char(10),punchdatetime,112) between '" + str1.Replace("'", "''") + "' and  '" + str2.Replace("'", "''") + "' order by PunchDateTime ";
-            System.Data.DataTable dt4;
-            dt4 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), qry);
-            Grid1.DataSource = dt4;
+            string fromDate, toDate;
+            fromDate = (txtfromdate.Text.Substring(6, 4) + txtfromdate.Text.Substring(3, 2) + txtfromdate.Text.Substring(0, 2));
+            toDate = (txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2));
+            qry = "Select Tran_MachineRawPunchId as Rwid,Empname,Dept_Name,t1.Cardno,CONVERT(VARCHAR(26), PunchDateTime, 109) as PunchDateTime from  dbo.Mst_Employee e, dbo.Temp_empid t ,dbo.Mst_department d ,dbo.Tran_MachineRawPunch t1 where e.empid=t.empid And e.Deptid=d.DeptId  and e.CardNo=t1.cardno  and  convert(char(10),punchdatetime,112) between '" + fromDate.Replace("'", "''") + "' and  '" + toDate.Replace("'", "''") + "' order by PunchDateTime ";
+            System.Data.DataTable punches;
+            punches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), qry);
+            Grid1.DataSource = punches;
 
             Grid1.EmptyDataText = "No Data Found";
             Grid1.DataBind();
@@ -1258,25 +1258,25 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
         }
         catch (Exception ex)
         {
-            string script0;
-            script0 = "<script> alert('Message: Please select fromdate to Todate')</script>";
-            Page.RegisterStartupScript("vv", script0.ToString());
+            string script;
+            script = "<script> alert('Message: Please select fromdate to Todate')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
 
         if (txtfromdate.Text.Length < 9)
         {
-            string script1;
-            script1 = "<script> alert('Message: Please Select From Date ! :')</script>";
-            Page.RegisterStartupScript("vv", script1.ToString());
+            string script;
+            script = "<script> alert('Message: Please Select From Date ! :')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             txtfromdate.Focus();
             return;
         }
         if (txttodate.Text.Length < 9)
         {
-            string script1;
-            script1 = "<script> alert('Message: Please Select To date ! :')</script>";
-            Page.RegisterStartupScript("vv", script1.ToString());
+            string script;
+            script = "<script> alert('Message: Please Select To date ! :')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             txttodate.Focus();
             return;
         }
@@ -1534,12 +1534,12 @@ public class Manual_Punch : System.Web.UI.Page, System.Web.SessionState.IRequire
                 {
                     qry4 = qry4 + item.Value;
 
-                    System.Data.DataTable dt5;
-                    dt5 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select 'Shift Code : ' + cast(ShiftCode as Nvarchar) +' Start Time :  '+cast(starttime  as Nvarchar)+' End Time :'+ cast(endtime  as Nvarchar) as shift from mst_shift  where ShiftCode in ( Select Distinct Top 1 Shiftcode  from dbo.mst_employee where     (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()     and empid=" + qry4 + ")");
+                    System.Data.DataTable shiftRows;
+                    shiftRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select 'Shift Code : ' + cast(ShiftCode as Nvarchar) +' Start Time :  '+cast(starttime  as Nvarchar)+' End Time :'+ cast(endtime  as Nvarchar) as shift from mst_shift  where ShiftCode in ( Select Distinct Top 1 Shiftcode  from dbo.mst_employee where     (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()     and empid=" + qry4 + ")");
 
-                    if (dt5.Rows.Count > 0)
+                    if (shiftRows.Rows.Count > 0)
                     {
-                        Label7.Text = dt5.Rows[0]["shift"].ToString();
+                        Label7.Text = shiftRows.Rows[0]["shift"].ToString();
                     }
 
                     break;

@@ -198,14 +198,14 @@ public partial class NewReportViewer : System.Web.UI.Page
                               BETWEEN @fromDate AND @toDate
                         ORDER BY ta.DateOffice";
 
-  DataTable table123 = ExecuteParameterizedDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(),
+  DataTable reportTable = ExecuteParameterizedDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(),
    query, new SqlParameter("@fromDate", fromDate), new SqlParameter("@toDate", toDate));
-   DataSet DB = new DataSet();
-    DB.Tables.Add(table123);
+   DataSet reportData = new DataSet();
+    reportData.Tables.Add(reportTable);
 
     // The first argument must match the dataset name defined inside the .rdlc file, or the report
     // cannot find its data. This holds for every ReportDataSource on this page.
-    ReportDataSource rds = new ReportDataSource("AllinOutDataSet2", DB.Tables[0]);
+    ReportDataSource rds = new ReportDataSource("AllinOutDataSet2", reportData.Tables[0]);
                         ReportViewer1.LocalReport.ReportPath = "report/RDMonthlyIn_OutDatewise.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
                         ReportViewer1.LocalReport.Refresh();
@@ -298,14 +298,14 @@ public partial class NewReportViewer : System.Web.UI.Page
                               BETWEEN @fromDate AND @toDate
                         ORDER BY ta.DateOFFICE";
 
-                DataTable table123 = ExecuteParameterizedDataTable(
+                DataTable reportTable = ExecuteParameterizedDataTable(
                     System.Web.HttpContext.Current.Session["con"].ToString().Trim(), query,
                     new SqlParameter("@fromDate", fromDate), new SqlParameter("@toDate", toDate));
 
-                DataSet DB = new DataSet();
-                DB.Tables.Add(table123);
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
 
-                ReportDataSource rds = new ReportDataSource("AllinOutDataSet2", DB.Tables[0]);
+                ReportDataSource rds = new ReportDataSource("AllinOutDataSet2", reportData.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "report/AllInout_WithBreak.rdlc";
                 // The data source list is cleared before adding, so only one "AllinOutDataSet2"
                 // source is bound to the report.
@@ -331,12 +331,12 @@ public partial class NewReportViewer : System.Web.UI.Page
                 toDate = toDate.Replace("/", "");
                 string query = "SELECT Desig_Names as Desig_name, me.EmpCode AS PayCode, me.CardNo, dept_names as Department , me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,me.CompanyNames as CompanyName,me.Branch_Names as Branch_Name, Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks] , Ta.STATUS AS Status, me.Dept_Names as Department,convert(varchar,ta.dateoffice,103) as PerformanceDate, ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOURSWORKED,me.Desig_Names,Right(CONVERT(VARCHAR(5),Ta.punch1,108),7)    as temp1,Right(CONVERT(VARCHAR(5),Ta.punch2,108),7)    as temp2,Right(CONVERT(VARCHAR(5),Ta.punch3,108),7)    as temp3,Right(CONVERT(VARCHAR(5),Ta.punch4,108),7)    as temp4,Right(CONVERT(VARCHAR(5),Ta.Punch5,108),7) as punch5,Right(CONVERT(VARCHAR(5),Ta.Punch6,108),7) as punch6,Right(CONVERT(VARCHAR(5),Ta.Punch7,108),7) as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11, 108),7) as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7)  as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7) as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),  Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18   FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me,   dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId and Ta.EmpId = e.EmpId and des.desigid=me.desigid   and  convert(varchar(10),ta.dateoffice,112) between @fromDate  and @toDate order by  dateoffice";
 
-                DataTable table123 = ExecuteParameterizedDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(),
+                DataTable reportTable = ExecuteParameterizedDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(),
                 query, new SqlParameter("@fromDate", fromDate), new SqlParameter("@toDate", toDate));
 
-                DataSet DB = new DataSet();
-                DB.Tables.Add(table123);
-                ReportDataSource rds = new ReportDataSource("AllinOutDataSet2", DB.Tables[0]);
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource rds = new ReportDataSource("AllinOutDataSet2", reportData.Tables[0]);
 
                 ReportViewer1.LocalReport.ReportPath = "report/AllInoutReportNewMonthly.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
@@ -359,12 +359,12 @@ public partial class NewReportViewer : System.Web.UI.Page
                 toDate = toDate.Replace("/", "");
                 string query = "SELECT   Desig_Names as   Desig_name ,  me.EmpCode AS PayCode, me.CardNo, dept_names as Department , me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,me.CompanyNames as CompanyName,me.Branch_Names as Branch_Name, Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks] , Ta.STATUS AS Status, me.Dept_Names as Department,convert(varchar,ta.dateoffice,103) as PerformanceDate, ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOURSWORKED,me.Desig_Names,Right(CONVERT(VARCHAR(5),Ta.punch1,108),7)    as temp1,Right(CONVERT(VARCHAR(5),Ta.punch2,108),7)    as temp2,Right(CONVERT(VARCHAR(5),Ta.punch3,108),7)    as temp3,Right(CONVERT(VARCHAR(5),Ta.punch4,108),7)    as temp4,Right(CONVERT(VARCHAR(5),Ta.Punch5,108),7) as punch5,Right(CONVERT(VARCHAR(5),Ta.Punch6,108),7) as punch6,Right(CONVERT(VARCHAR(5),Ta.Punch7,108),7) as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11, 108),7) as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7)  as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7) as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),  Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18   FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me,   dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId and Ta.EmpId = e.EmpId and des.desigid=me.desigid   and  convert(varchar(10),ta.dateoffice,112) between @fromDate  and @toDate order by  dateoffice";
 
-                DataTable table123 = ExecuteParameterizedDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(),
+                DataTable reportTable = ExecuteParameterizedDataTable(System.Web.HttpContext.Current.Session["con"].ToString().Trim(),
                 query, new SqlParameter("@fromDate", fromDate), new SqlParameter("@toDate", toDate));
 
-                DataSet DB = new DataSet();
-                DB.Tables.Add(table123);
-                ReportDataSource rds = new ReportDataSource("AllinOutDataSet2", DB.Tables[0]);
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource rds = new ReportDataSource("AllinOutDataSet2", reportData.Tables[0]);
 
                 ReportViewer1.LocalReport.ReportPath = "report/AllInoutReportNewMonthlyNew.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
@@ -373,9 +373,9 @@ public partial class NewReportViewer : System.Web.UI.Page
             }
             else if (Session["ReportName"] == "MonthlyOutDutyReport")
             {
-                DataTable table123 = TelreVo.BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), 3);
+                DataTable reportTable = TelreVo.BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), 3);
 
-                ReportDataSource rds = new ReportDataSource("TeaDailyReportDataSet", table123);
+                ReportDataSource rds = new ReportDataSource("TeaDailyReportDataSet", reportTable);
                 ReportViewer1.LocalReport.ReportPath = "Report/OutDutyMonthlyReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
                 ReportViewer1.LocalReport.Refresh();
@@ -739,11 +739,11 @@ public partial class NewReportViewer : System.Web.UI.Page
                 Session["rpttodt"] = Session["rpttodt"].ToString().Replace("/", "");
                 // Only raw punches flagged isManual = 'y' for employees listed in Temp_EmpId are
                 // included. The employee match is on card number, not employee id.
-                DataTable table123 = ExecuteParameterizedDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select ta.Tran_MachineRawPunchId, b.EmpName, b.CardNo, convert(Nvarchar, ta.punchdatetime, 103) as [PunchDate], b.Dept_Names as P_Day, b.EmpCode as Paycode, ta.MachineNo, b.Desig_Names as  isManual From Tran_MachineRawPunch ta, Mst_Employee b where ta.isManual = 'y' and b.cardno = ta.cardno  and b.empid in (select empid from Temp_EmpId)  and convert(Nvarchar, ta.punchdatetime,112)  between convert(Nvarchar, @rptfrdt,112) and convert(Nvarchar, @rpttodt, 112) Order By  ta.punchdatetime",
+                DataTable reportTable = ExecuteParameterizedDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select ta.Tran_MachineRawPunchId, b.EmpName, b.CardNo, convert(Nvarchar, ta.punchdatetime, 103) as [PunchDate], b.Dept_Names as P_Day, b.EmpCode as Paycode, ta.MachineNo, b.Desig_Names as  isManual From Tran_MachineRawPunch ta, Mst_Employee b where ta.isManual = 'y' and b.cardno = ta.cardno  and b.empid in (select empid from Temp_EmpId)  and convert(Nvarchar, ta.punchdatetime,112)  between convert(Nvarchar, @rptfrdt,112) and convert(Nvarchar, @rpttodt, 112) Order By  ta.punchdatetime",
                     new SqlParameter("@rptfrdt", Session["rptfrdt"].ToString()), new SqlParameter("@rpttodt", Session["rpttodt"].ToString()));
 
 
-                ReportDataSource rds = new ReportDataSource("MonthlyManualPunchDs", table123);
+                ReportDataSource rds = new ReportDataSource("MonthlyManualPunchDs", reportTable);
                 ReportViewer1.LocalReport.ReportPath = "Report/MonthlyManualPunchReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
                 ReportViewer1.LocalReport.Refresh();
@@ -755,9 +755,9 @@ public partial class NewReportViewer : System.Web.UI.Page
                 // yyyyMMdd to compare against style 112.
                 DateTime fdate = DateTime.Parse(Session["rptfrdt"].ToString());
                 DateTime tdate = DateTime.Parse(Session["rpttodt"].ToString());
-                DataTable table123 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "SELECT   left(Datename(weekday, dateoffice),3)  as Remark,  me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime], Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks], Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], '" + tdate.ToString("dd-MM-yyyy") + "' AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,101) as PerformanceDate, Ta.LEAVECODE as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as CompanyName,'" + tdate.ToString("dd-MM-yyyy") + "' as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as Branch_Name, Ta.LUNCHLATEARRIVAL,ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED,des.Desig_name,allpunchs    as temp1,Right(CONVERT(VARCHAR(5),Ta.punch2,108),7)    as temp2,Right(CONVERT(VARCHAR(5),Ta.punch3,108),7)    as temp3,Right(CONVERT(VARCHAR(5),Ta.punch4,108),7)    as temp4,Right(CONVERT(VARCHAR(5),Ta.Punch5,108),7) as punch5,Right(CONVERT(VARCHAR(5),Ta.Punch6,108),7) as punch6,Right(CONVERT(VARCHAR(5),Ta.Punch7,108),7) as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11,108),7) as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7) as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7) as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18 FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId and des.desigid=me.desigid and convert(varchar, ta.dateoffice,112)   between    convert(varchar,'" + fdate.ToString("yyyyMMdd") + "',112)    and   convert(varchar,'" + tdate.ToString("yyyyMMdd") + "',112)  order by  dateoffice,me.EmpCode");
+                DataTable reportTable = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "SELECT   left(Datename(weekday, dateoffice),3)  as Remark,  me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime], Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks], Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], '" + tdate.ToString("dd-MM-yyyy") + "' AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,101) as PerformanceDate, Ta.LEAVECODE as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as CompanyName,'" + tdate.ToString("dd-MM-yyyy") + "' as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as Branch_Name, Ta.LUNCHLATEARRIVAL,ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED,des.Desig_name,allpunchs    as temp1,Right(CONVERT(VARCHAR(5),Ta.punch2,108),7)    as temp2,Right(CONVERT(VARCHAR(5),Ta.punch3,108),7)    as temp3,Right(CONVERT(VARCHAR(5),Ta.punch4,108),7)    as temp4,Right(CONVERT(VARCHAR(5),Ta.Punch5,108),7) as punch5,Right(CONVERT(VARCHAR(5),Ta.Punch6,108),7) as punch6,Right(CONVERT(VARCHAR(5),Ta.Punch7,108),7) as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11,108),7) as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7) as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7) as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18 FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId and des.desigid=me.desigid and convert(varchar, ta.dateoffice,112)   between    convert(varchar,'" + fdate.ToString("yyyyMMdd") + "',112)    and   convert(varchar,'" + tdate.ToString("yyyyMMdd") + "',112)  order by  dateoffice,me.EmpCode");
 
-                ReportDataSource rds = new ReportDataSource("AllinOutDataSet2", table123);
+                ReportDataSource rds = new ReportDataSource("AllinOutDataSet2", reportTable);
                 ReportViewer1.LocalReport.ReportPath = "Report/AllInoutReportNewMonthly1.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
                 ReportViewer1.LocalReport.Refresh();
@@ -770,12 +770,12 @@ public partial class NewReportViewer : System.Web.UI.Page
                 // stripping 'C', for example 37 gives 37 × 9 / 5 + 32 = 98.6. The len(temp) > 1
                 // test sits in the join condition, so only punches with a temperature reading
                 // longer than one character pass. Rows are ordered newest first.
-                DataTable table123 = ExecuteParameterizedDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select    a.Machineno as Manual, b.CardNo as CardNo,EmpName as EmployeeName, b.CompanyNames as timeloss ,bs.branch_Name as TOTALLOSSHRS, EmpCode as paycode, Dept_Names as Shift, Desig_names as Leave, convert(char(10), PunchDatetime, 103) as Remark, convert(char(8), PunchDatetime, 108) as latearrival1, temp as InTime,(cast(REPLACE(temp, 'C', '') as float) * 9) / 5 + 32 as OutTime, Tran_MachineRawPunchid, ImageData as Out_imageData  from Tran_MachineRawPunch a inner join Mst_Employee b on a.CardNo = b.CardNo left join Temprature_data c on a.Tran_MachineRawPunchid = c.Tran_MachineRawPunch  inner join Mst_Branch bs on b.Branchid = bs.branchid and  len(temp) > 1 and convert(char(10), a.punchdatetime, 112) between @rptfrdt    and @rpttodt        order by  PunchDatetime desc",
+                DataTable reportTable = ExecuteParameterizedDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select    a.Machineno as Manual, b.CardNo as CardNo,EmpName as EmployeeName, b.CompanyNames as timeloss ,bs.branch_Name as TOTALLOSSHRS, EmpCode as paycode, Dept_Names as Shift, Desig_names as Leave, convert(char(10), PunchDatetime, 103) as Remark, convert(char(8), PunchDatetime, 108) as latearrival1, temp as InTime,(cast(REPLACE(temp, 'C', '') as float) * 9) / 5 + 32 as OutTime, Tran_MachineRawPunchid, ImageData as Out_imageData  from Tran_MachineRawPunch a inner join Mst_Employee b on a.CardNo = b.CardNo left join Temprature_data c on a.Tran_MachineRawPunchid = c.Tran_MachineRawPunch  inner join Mst_Branch bs on b.Branchid = bs.branchid and  len(temp) > 1 and convert(char(10), a.punchdatetime, 112) between @rptfrdt    and @rpttodt        order by  PunchDatetime desc",
                     new SqlParameter("@rptfrdt", Convert.ToString(Session["rptfrdt"])), new SqlParameter("@rpttodt", Convert.ToString(Session["rpttodt"])));
 
 
 
-                ReportDataSource rds = new ReportDataSource("DailyAttendnace_PhotoReportDataSet", table123);
+                ReportDataSource rds = new ReportDataSource("DailyAttendnace_PhotoReportDataSet", reportTable);
                 ReportViewer1.LocalReport.ReportPath = "Report/TempratureReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
                 ReportViewer1.LocalReport.Refresh();
@@ -789,15 +789,15 @@ public partial class NewReportViewer : System.Web.UI.Page
                 // counts 1. Only applications with the status 'Approved' are listed. DISTINCT
                 // removes rows that the joins duplicate.
                 string query = "select Distinct  empcode,empname,convert(Nchar(10),dateofjoin,103) as dtjoin,dept_name,desig_name, convert(Nchar(10),fromdate,103) fromdate,convert(Nchar(10),todate,103) todate,d.ltypecode as leavename,datediff(d,fromdate,todate)+1 as LeaveDays,reason from mst_employee a,mst_department b,mst_designation c,mst_LeaveType d,Temp_EmpId e,mst_leaveapplication f where a.deptid=b.deptid and a.desigid=c.desigid and a.empid=e.empid and a.empid=f.empid  and f.leaveid=d.leavetypeid and approvedstatus='Approved'  and ( fromdate between @rptfrdt and @rpttodt or todate between @rptfrdt and @rpttodt) ";
-                DataTable table123 = ExecuteParameterizedDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), query,
+                DataTable reportTable = ExecuteParameterizedDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), query,
                     new SqlParameter("@rptfrdt", Session["rptfrdt"].ToString()), new SqlParameter("@rpttodt", Session["rpttodt"].ToString()));
 
 
 
 
                 DataSet ds = new DataSet();
-                ds.Tables.Add(table123);
-                ReportDataSource rds = new ReportDataSource("Select_LeaveDetailReportDataSet", table123);
+                ds.Tables.Add(reportTable);
+                ReportDataSource rds = new ReportDataSource("Select_LeaveDetailReportDataSet", reportTable);
                 ReportViewer1.LocalReport.ReportPath = "Report/Monthly_LeaveDetailReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
                 ReportViewer1.LocalReport.Refresh();
@@ -889,15 +889,15 @@ f.Ded1,f.Ded2,f.Ded3, f.Ded4,f.Ded5 ,F.FDed1,F.FDed2,F.FDed3,F.FDed4,F.FDed5,Tds
                 {
 
 
-                    DataTable dt1 = null;
+                    DataTable payslipRows = null;
 
 
 
                     // The payslip report is bound per employee. The Clear at the end of each pass
                     // keeps sources from piling up across iterations.
-                    ReportDataSource rds1 = new ReportDataSource("MonthlySalaryStatementsDataSet", dt1);
+                    ReportDataSource rds = new ReportDataSource("MonthlySalaryStatementsDataSet", payslipRows);
                     ReportViewer1.LocalReport.ReportPath = "SalaryReports/Monthly_PaySlip.rdlc";
-                    ReportViewer1.LocalReport.DataSources.Add(rds1);
+                    ReportViewer1.LocalReport.DataSources.Add(rds);
 
               
 
