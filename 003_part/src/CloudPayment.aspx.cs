@@ -492,9 +492,9 @@ public class CloudPayment : System.Web.UI.Page
                     else
 
                     {
-                        string abc = "<script> alert('Message:  This Corporate Id Not Exist Please try Another !')</script>";
+                        string script = "<script> alert('Message:  This Corporate Id Not Exist Please try Another !')</script>";
 
-                        Page.RegisterStartupScript("vv", abc.ToString());
+                        Page.RegisterStartupScript("vv", script.ToString());
                         return;
                     }
                 }
@@ -505,9 +505,9 @@ public class CloudPayment : System.Web.UI.Page
         catch (Exception)
         {
 
-            string abc = "<script> alert('Message:  This Corporate Id Not Exist Please try Another !')</script>";
+            string script = "<script> alert('Message:  This Corporate Id Not Exist Please try Another !')</script>";
 
-            Page.RegisterStartupScript("vv", abc.ToString());
+            Page.RegisterStartupScript("vv", script.ToString());
 
         }
 

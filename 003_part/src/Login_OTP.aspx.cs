@@ -111,9 +111,9 @@ public partial class otpverify : System.Web.UI.Page
                 created = true;
                 SqlConnectionStringBuilder connectionStringBuilder
       = new SqlConnectionStringBuilder(Database._WF_APPLICATION);
-                string s_con = connectionStringBuilder.InitialCatalog.ToString();
+                string catalogName = connectionStringBuilder.InitialCatalog.ToString();
 
-                string constr = Database._WF_APPLICATION.Replace(s_con, DBname.Trim());
+                string constr = Database._WF_APPLICATION.Replace(catalogName, DBname.Trim());
 
                 string strFile = File.ReadAllText(MapPath("~/App_Data/DbScript.sql"));
                 ExecuteSqlScript(strFile, constr);
@@ -164,7 +164,7 @@ public partial class otpverify : System.Web.UI.Page
         if (first.Value.Length > 0 && second.Value.Length > 0 && third.Value.Length > 0 && fourth.Value.Length > 0 && fifth.Value.Length > 0 && sixth.Value.Length > 0)
         {
 
-            string strwork = first.Value + second.Value + third.Value + fourth.Value + fifth.Value + sixth.Value;
+            string enteredOtp = first.Value + second.Value + third.Value + fourth.Value + fifth.Value + sixth.Value;
             string  MobileNO = HttpContext.Current.Session["UidMob"].ToString();
             DataTable DT = new DataTable();
             using (SqlDataAdapter adapter = new SqlDataAdapter("select  user_type,MObileno,OTP_pwd,DB_number from    user_info where       OTP_Validity>=getdate()  and MObileno =@mobile  ", Database._WF_APPLICATION))
@@ -175,7 +175,7 @@ public partial class otpverify : System.Web.UI.Page
             if (DT.Rows.Count > 0)
             {
 
-                if (DT.Rows[0]["OTP_pwd"].ToString() == strwork)
+                if (DT.Rows[0]["OTP_pwd"].ToString() == enteredOtp)
                 {
                     if (DT.Rows[0]["user_type"].ToString().Trim() == "1" && DT.Rows[0]["DB_number"].ToString().Length == 0)
                     {

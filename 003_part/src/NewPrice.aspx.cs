@@ -109,8 +109,8 @@ public partial class NewPrice : System.Web.UI.Page
         string url;
         if (DropDownList12.SelectedValue == "0")
         {
-            string ValMsg1 = "<script> alert('Message: Please select Price user first!')</script>";
-            Page.RegisterStartupScript("vv", ValMsg1.ToString());
+            string script = "<script> alert('Message: Please select Price user first!')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
         Session["LblAmountValue"] = Label1.Text.Trim();

@@ -27,12 +27,12 @@ public partial class Send_Sms : System.Web.UI.Page
             {
                 try
                 {
-                    string pnoff = GridView1.Rows[i].Cells[0].Text;
-                    if (pnoff.Length > 9)
+                    string phoneNumber = GridView1.Rows[i].Cells[0].Text;
+                    if (phoneNumber.Length > 9)
                     {
 
                         System.Net.WebRequest req = System.Net.WebRequest.Create("http://203.0.113.52:8080/sendsms/bulksms?username=SMS_USERNAME&password=SMS_PASSWORD&type=0&dlr=1"
-                                + "&destination=" + Uri.EscapeDataString(pnoff) + "&source=SENDER_ID&message=" + Uri.EscapeDataString(this.TextBox1.Value.Trim()) + "");
+                                + "&destination=" + Uri.EscapeDataString(phoneNumber) + "&source=SENDER_ID&message=" + Uri.EscapeDataString(this.TextBox1.Value.Trim()) + "");
                         req.GetResponse().Close();
                         msg.Text = "Sms Send";
                     }
@@ -58,8 +58,8 @@ public partial class Send_Sms : System.Web.UI.Page
 
     public System.Data.DataSet ImportFromExcel(string file)
     {
-        int y = 0;
-        System.Data.DataSet Dt = new System.Data.DataSet();
+        int sheetCount = 0;
+        System.Data.DataSet excelData = new System.Data.DataSet();
         Dictionary<string, string> connectionProperties = new Dictionary<string, string>();
 
 
@@ -103,7 +103,7 @@ public partial class Send_Sms : System.Web.UI.Page
             foreach (DataRow Sheet in Sheets.Rows)
             {
                 // Only the first sheet is read
-                if (y == 0)
+                if (sheetCount == 0)
                 {
 
 
@@ -113,21 +113,21 @@ public partial class Send_Sms : System.Web.UI.Page
 
 
                     // Create the data set and add the table
-                    System.Data.DataTable Dtrec = new System.Data.DataTable();
-                    Dtrec.TableName = SheetName.Replace("$", string.Empty);
+                    System.Data.DataTable sheetTable = new System.Data.DataTable();
+                    sheetTable.TableName = SheetName.Replace("$", string.Empty);
 
 
                     System.Data.OleDb.OleDbDataAdapter Adptr = new System.Data.OleDb.OleDbDataAdapter(Qcmd);
-                    Adptr.Fill(Dtrec);
-                    Dt.Tables.Add(Dtrec);
-                    y = y + 1;
+                    Adptr.Fill(sheetTable);
+                    excelData.Tables.Add(sheetTable);
+                    sheetCount = sheetCount + 1;
                 }
             }
 
             Qcmd = null;
             Conn.Close();
         }
-        return Dt;
+        return excelData;
     }
 
 
@@ -180,7 +180,7 @@ public partial class Send_Sms : System.Web.UI.Page
 
         if (FileUpload1.HasFile)
         {
-            String ss = Path.GetFileName(FileUpload1.PostedFile.FileName);
+            String originalName = Path.GetFileName(FileUpload1.PostedFile.FileName);
             String savePath = "Databasebackup";
             String fileName = Guid.NewGuid().ToString("N") + ".csv";
 

@@ -77,8 +77,8 @@ public partial class Visitor : System.Web.UI.MasterPage
             {
                 SqlConnectionStringBuilder connectionStringBuilder
            = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
-                string sto = connectionStringBuilder.InitialCatalog.ToString();
-                string imagePath = Server.MapPath("~/VisitorImage/" + sto);
+                string databaseName = connectionStringBuilder.InitialCatalog.ToString();
+                string imagePath = Server.MapPath("~/VisitorImage/" + databaseName);
                 if (!Directory.Exists(imagePath))
                 {
                     Directory.CreateDirectory(imagePath);
@@ -91,12 +91,12 @@ public partial class Visitor : System.Web.UI.MasterPage
 
             try
             {
-                DataTable DataT = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select count(id) as totalin from Visitorinfo  where convert(char(10), InTime, 112) = '" + System.DateTime.Now.ToString("yyyyMMdd") + "'");
-                lbltotal.Text = DataT.Rows[0]["totalin"].ToString();
-                DataTable DataT12 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select count(id) as totalin from Visitorinfo  where convert(char(10), InTime, 112) = '" + System.DateTime.Now.ToString("yyyyMMdd") + "'   and Outtime is null");
-                lblin.Text = DataT12.Rows[0]["totalin"].ToString();
-                DataTable DataT13 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select count(id) as totalin from Visitorinfo  where convert(char(10), InTime, 112) = '" + System.DateTime.Now.ToString("yyyyMMdd") + "'   and len(Outtime)> 8");
-                lblout.Text = DataT13.Rows[0]["totalin"].ToString();
+                DataTable totalVisitors = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select count(id) as totalin from Visitorinfo  where convert(char(10), InTime, 112) = '" + System.DateTime.Now.ToString("yyyyMMdd") + "'");
+                lbltotal.Text = totalVisitors.Rows[0]["totalin"].ToString();
+                DataTable visitorsIn = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select count(id) as totalin from Visitorinfo  where convert(char(10), InTime, 112) = '" + System.DateTime.Now.ToString("yyyyMMdd") + "'   and Outtime is null");
+                lblin.Text = visitorsIn.Rows[0]["totalin"].ToString();
+                DataTable visitorsOut = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select count(id) as totalin from Visitorinfo  where convert(char(10), InTime, 112) = '" + System.DateTime.Now.ToString("yyyyMMdd") + "'   and len(Outtime)> 8");
+                lblout.Text = visitorsOut.Rows[0]["totalin"].ToString();
                 
             }
             catch (Exception ex)
@@ -106,16 +106,16 @@ public partial class Visitor : System.Web.UI.MasterPage
 
             try
             {
-                SqlConnectionStringBuilder connectionStringBuilder1
+                SqlConnectionStringBuilder connectionStringBuilder
                     = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
-                string sto = connectionStringBuilder1.InitialCatalog.ToString();
+                string databaseName = connectionStringBuilder.InitialCatalog.ToString();
 
-                string comName = "~/VisitorImage/" + sto;
-                DataTable dr = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT  '" + comName + "/'+cast(id as Nvarchar(10))+'.Jpg' as id, VisitorName,contactNumber,Tomeet, convert(char(5),intime,108) as intime,carddvalidity  from Visitorinfo  where Outtime is null   and   convert(char(10), intime, 112) = '" + System.DateTime.Now.ToString("yyyyMMdd") + "' and   intime > CONVERT(DATETIME, CONVERT(CHAR(8), Intime, 112)) + carddvalidity order by intime desc ");
+                string comName = "~/VisitorImage/" + databaseName;
+                DataTable visitorRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT  '" + comName + "/'+cast(id as Nvarchar(10))+'.Jpg' as id, VisitorName,contactNumber,Tomeet, convert(char(5),intime,108) as intime,carddvalidity  from Visitorinfo  where Outtime is null   and   convert(char(10), intime, 112) = '" + System.DateTime.Now.ToString("yyyyMMdd") + "' and   intime > CONVERT(DATETIME, CONVERT(CHAR(8), Intime, 112)) + carddvalidity order by intime desc ");
 
-                lblleavecount.Text = dr.Rows.Count.ToString();
+                lblleavecount.Text = visitorRows.Rows.Count.ToString();
 
-               Gpspunch.DataSource = dr;
+               Gpspunch.DataSource = visitorRows;
                Gpspunch.DataBind();
             }
             catch (Exception ex)
@@ -154,12 +154,12 @@ public partial class Visitor : System.Web.UI.MasterPage
 
                 if (this.Session["Company_per"].ToString().Length > 0)
                 {
-                    string cmID = this.Session["Company_per"].ToString();
+                    string companyIds = this.Session["Company_per"].ToString();
 
-                    DataTable dataapp1234567 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT companyname  FROM dbo.Mst_Company  where companyId in(" + cmID + ") Order by [CompanyId] ");
-                    if (dataapp1234567.Rows.Count > 0)
+                    DataTable companies = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT companyname  FROM dbo.Mst_Company  where companyId in(" + companyIds + ") Order by [CompanyId] ");
+                    if (companies.Rows.Count > 0)
                     {
-                        this.LblCompanyName.Text = dataapp1234567.Rows[0]["CompanyNAme"].ToString();
+                        this.LblCompanyName.Text = companies.Rows[0]["CompanyNAme"].ToString();
 
 
                     }
@@ -182,7 +182,7 @@ public partial class Visitor : System.Web.UI.MasterPage
     }
     public void CountGpsPunch()
     {
-        string cmID = this.Session["Branch_per"].ToString();
+        string branchIds = this.Session["Branch_per"].ToString();
     }
    
 

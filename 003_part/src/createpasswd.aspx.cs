@@ -30,18 +30,18 @@ public partial class createpasswd : System.Web.UI.Page
 
         string Mobileno = HttpContext.Current.Session["UidMob"].ToString().Replace("'", "''");
         Database.ExecuteTextDataTable(Database._WF_APPLICATION, "update user_info set user_pwd='" + paswd.Value.Trim().Replace("'", "''") + "'  where  mobileNO='" + Mobileno + "' ");
-        DataTable DataTable1 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  Mobileno,user_type,DB_number  from user_info  where mobileNO='" + Mobileno + "'");
-        if (DataTable1.Rows.Count > 0)
+        DataTable userRows = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  Mobileno,user_type,DB_number  from user_info  where mobileNO='" + Mobileno + "'");
+        if (userRows.Rows.Count > 0)
         {
-            if (DataTable1.Rows[0]["user_type"].ToString() == "1")
+            if (userRows.Rows[0]["user_type"].ToString() == "1")
             {
-                string ValMsg2 = "<script> alert('Message: password successfully created ! please login Now')</script>";
-                Page.RegisterStartupScript("vv", ValMsg2.ToString());
+                string script = "<script> alert('Message: password successfully created ! please login Now')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
             }
             else
             {
-                string ValMsg2 = "<script> alert('Message: password successfully created ! please login Now')</script>";
-                Page.RegisterStartupScript("vv", ValMsg2.ToString());
+                string script = "<script> alert('Message: password successfully created ! please login Now')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
             }
           
           

@@ -23,36 +23,36 @@ public partial class forgetpasswd : System.Web.UI.Page
 
         }
         string frmadd = System.Configuration.ConfigurationManager.ConnectionStrings["email1"].ConnectionString;
-        string toadd2 = toadd;
+        string recipient = toadd;
 
-        System.Net.Mail.MailMessage ee = new System.Net.Mail.MailMessage();
-        ee.To.Add(toadd2);
-        ee.From = new System.Net.Mail.MailAddress(frmadd, sub, System.Text.Encoding.UTF8);
-        ee.Subject = "Attendance Management System";
-        ee.SubjectEncoding = System.Text.Encoding.UTF8;
-        ee.Body = link;
-        ee.BodyEncoding = System.Text.Encoding.UTF8;
-        ee.IsBodyHtml = true;
-        ee.Priority = System.Net.Mail.MailPriority.High;
+        System.Net.Mail.MailMessage mail = new System.Net.Mail.MailMessage();
+        mail.To.Add(recipient);
+        mail.From = new System.Net.Mail.MailAddress(frmadd, sub, System.Text.Encoding.UTF8);
+        mail.Subject = "Attendance Management System";
+        mail.SubjectEncoding = System.Text.Encoding.UTF8;
+        mail.Body = link;
+        mail.BodyEncoding = System.Text.Encoding.UTF8;
+        mail.IsBodyHtml = true;
+        mail.Priority = System.Net.Mail.MailPriority.High;
 
-        System.Net.Mail.SmtpClient i = new System.Net.Mail.SmtpClient();
-        i.Credentials = new System.Net.NetworkCredential(frmadd, System.Configuration.ConfigurationManager.ConnectionStrings["pwd1"].ConnectionString.Trim());
-        i.Port = int.Parse(System.Configuration.ConfigurationManager.ConnectionStrings["port1"].ConnectionString.Trim());
-        i.Host = System.Configuration.ConfigurationManager.ConnectionStrings["smtp1"].ConnectionString.Trim();
-        i.EnableSsl = true;
+        System.Net.Mail.SmtpClient smtp = new System.Net.Mail.SmtpClient();
+        smtp.Credentials = new System.Net.NetworkCredential(frmadd, System.Configuration.ConfigurationManager.ConnectionStrings["pwd1"].ConnectionString.Trim());
+        smtp.Port = int.Parse(System.Configuration.ConfigurationManager.ConnectionStrings["port1"].ConnectionString.Trim());
+        smtp.Host = System.Configuration.ConfigurationManager.ConnectionStrings["smtp1"].ConnectionString.Trim();
+        smtp.EnableSsl = true;
         
         try
         {
-            i.Send(ee);
+            smtp.Send(mail);
             return true;
         }
         catch (System.Exception ex)
         {
 
-            string str = string.Empty;
+            string errorText = string.Empty;
             while (ex != null)
             {
-                str += ex.ToString();
+                errorText += ex.ToString();
                 ex = ex.InnerException;
             }
             return false;
@@ -137,11 +137,11 @@ public partial class forgetpasswd : System.Web.UI.Page
                 this.Page.RegisterStartupScript("vv", message.ToString());
                 return;
             }
-            DataTable dt1= Database.ExecuteTextDataTable(Database._WF_APPLICATION, "Select Domain from Machinedetails where  srno='" + txtloginname.Text.Trim().Replace("'", "''") + "'");
-            if (dt1.Rows.Count > 0)
+            DataTable machineRows= Database.ExecuteTextDataTable(Database._WF_APPLICATION, "Select Domain from Machinedetails where  srno='" + txtloginname.Text.Trim().Replace("'", "''") + "'");
+            if (machineRows.Rows.Count > 0)
             {
            
-                System.Data.SqlClient.SqlConnectionStringBuilder scsFK = new System.Data.SqlClient.SqlConnectionStringBuilder(dt1.Rows[0]["Domain"].ToString());
+                System.Data.SqlClient.SqlConnectionStringBuilder scsFK = new System.Data.SqlClient.SqlConnectionStringBuilder(machineRows.Rows[0]["Domain"].ToString());
                 string initCatFK = scsFK.InitialCatalog;
                 string machinedbname = initCatFK;
                 
@@ -167,17 +167,17 @@ public partial class forgetpasswd : System.Web.UI.Page
         {
             try
             {
-                DataTable  dt1 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select SQLconstr  from  User_info where domain='" + dt.Rows[0]["domain"].ToString().ToString() +"'");
-                if (dt1.Rows.Count > 0)
+                DataTable  connectionRows = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select SQLconstr  from  User_info where domain='" + dt.Rows[0]["domain"].ToString().ToString() +"'");
+                if (connectionRows.Rows.Count > 0)
                 {
-                    DataTable mydt = Database.ExecuteTextDataTable(dt1.Rows[0]["SQLconstr"].ToString(), "Select  * from mst_user  Order by user_id");
-                    if (mydt.Rows.Count > 0)
+                    DataTable users = Database.ExecuteTextDataTable(connectionRows.Rows[0]["SQLconstr"].ToString(), "Select  * from mst_user  Order by user_id");
+                    if (users.Rows.Count > 0)
                     {
                         Session["Companyname"] = dt.Rows[0]["CompanyName"].ToString();
 
-                        string po = "</br>Your Corporate Id: " + dt.Rows[0]["SqlCon"].ToString() + " </br>User Name: " + mydt.Rows[0]["user_login_id"].ToString() + " </br> Password: " + mydt.Rows[0]["user_password"].ToString();
+                        string accountDetails = "</br>Your Corporate Id: " + dt.Rows[0]["SqlCon"].ToString() + " </br>User Name: " + users.Rows[0]["user_login_id"].ToString() + " </br> Password: " + users.Rows[0]["user_password"].ToString();
                         string body = System.IO.File.ReadAllText(MapPath("~/App_Data/RecoverPassword.txt"));
-                        body = body.Replace("DataHere", po);
+                        body = body.Replace("DataHere", accountDetails);
 
                         string name = System.Configuration.ConfigurationManager.ConnectionStrings["CompanyName"].ConnectionString;
                         string PhoneNum = System.Configuration.ConfigurationManager.ConnectionStrings["Phoneno"].ConnectionString;
@@ -192,8 +192,8 @@ public partial class forgetpasswd : System.Web.UI.Page
                         try
                         {
                             System.Net.WebRequest req = System.Net.WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=SMS_USERNAME&password=SMS_PASSWORD&senderid=SENDER_ID&channel=Trans&DCS=0&flashsms=0" +
-                                        "&number=" +  dt.Rows[0]["Companyphone"].ToString().Trim() + "&text=Dear Customer your User Name is " + mydt.Rows[0]["user_login_id"].ToString().Trim()
-                                        + " and password is  " + mydt.Rows[0]["user_password"].ToString().Trim() + "  of your Corporate id " + dt.Rows[0]["SqlCon"].ToString() +
+                                        "&number=" +  dt.Rows[0]["Companyphone"].ToString().Trim() + "&text=Dear Customer your User Name is " + users.Rows[0]["user_login_id"].ToString().Trim()
+                                        + " and password is  " + users.Rows[0]["user_password"].ToString().Trim() + "  of your Corporate id " + dt.Rows[0]["SqlCon"].ToString() +
                                         " Attendance Cloud&route=7");
                             req.GetResponse().Close();
                         }
@@ -205,8 +205,8 @@ public partial class forgetpasswd : System.Web.UI.Page
                         {
                           
                             System.Net.WebRequest req = System.Net.WebRequest.Create("http://203.0.113.161/wapp/api/send?apikey=WAPP_API_KEY&mobile=" 
-                          + dt.Rows[0]["Companyphone"].ToString().Trim() + "&msg=Dear Customer your User Name is " + mydt.Rows[0]["user_login_id"].ToString().Trim()
-                           + " and password is  " + mydt.Rows[0]["user_password"].ToString().Trim() + "  of your Corporate id " + dt.Rows[0]["SqlCon"].ToString() + 
+                          + dt.Rows[0]["Companyphone"].ToString().Trim() + "&msg=Dear Customer your User Name is " + users.Rows[0]["user_login_id"].ToString().Trim()
+                           + " and password is  " + users.Rows[0]["user_password"].ToString().Trim() + "  of your Corporate id " + dt.Rows[0]["SqlCon"].ToString() + 
                         " Attendance Cloud");
                             req.GetResponse().Close();
                         }

@@ -25,16 +25,16 @@ public partial class forgetpsd : System.Web.UI.Page
             // Corporate Id
             if (txtloginname.Text.Trim() == "")
             {
-                string ValMsg1 = "<script> alert('Message: Required Corporate Id !')</script>";
-                Page.RegisterStartupScript("vv", ValMsg1.ToString());
+                string message = "<script> alert('Message: Required Corporate Id !')</script>";
+                Page.RegisterStartupScript("vv", message.ToString());
                 return;
 
             }
             dt = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "Select * from User_Info where  domain='" + txtloginname.Text.Trim().Replace("'", "''") + "'");
             if (dt.Rows.Count <= 0)
             {
-                string ValMsg1 = "<script> alert('Message: This Corporate Id not Found In Our Database  !')</script>";
-                Page.RegisterStartupScript("vv", ValMsg1.ToString());
+                string message = "<script> alert('Message: This Corporate Id not Found In Our Database  !')</script>";
+                Page.RegisterStartupScript("vv", message.ToString());
                 return;
             }
 
@@ -45,8 +45,8 @@ public partial class forgetpsd : System.Web.UI.Page
             // Email Address
             if (txtemail.Text.Trim() == "")
             {
-                string ValMsg1 = "<script> alert('Message: Required Email Address !')</script>";
-                Page.RegisterStartupScript("vv", ValMsg1.ToString());
+                string message = "<script> alert('Message: Required Email Address !')</script>";
+                Page.RegisterStartupScript("vv", message.ToString());
                 return;
 
 
@@ -55,8 +55,8 @@ public partial class forgetpsd : System.Web.UI.Page
             dt = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "Select * from User_Info where   CompanyEmail ='" + txtemail.Text.Trim().Replace("'", "''") + "'");
             if (dt.Rows.Count <= 0)
             {
-                string ValMsg2 = "<script> alert('Message: This Email Address not Found In Our Database  !')</script>";
-                Page.RegisterStartupScript("vv", ValMsg2.ToString());
+                string message = "<script> alert('Message: This Email Address not Found In Our Database  !')</script>";
+                Page.RegisterStartupScript("vv", message.ToString());
                 return;
             }
         }
@@ -69,11 +69,11 @@ public partial class forgetpsd : System.Web.UI.Page
         {
             try
             {
-                DataTable dtQ = Database.ExecuteTextDataTable(Database._WF_APPLICATION.Replace("selmeliowebuser", dt.Rows[0]["domain"].ToString().ToString()), "Select  * from mst_user  Order by user_id");
-                if (dtQ.Rows.Count > 0)
+                DataTable users = Database.ExecuteTextDataTable(Database._WF_APPLICATION.Replace("selmeliowebuser", dt.Rows[0]["domain"].ToString().ToString()), "Select  * from mst_user  Order by user_id");
+                if (users.Rows.Count > 0)
                 {
                     Session["Companyname"] = dt.Rows[0]["CompanyName"].ToString();
-                    string dataSendToClient = "Your Corporate Id: " + dt.Rows[0]["SqlCon"].ToString() + " </br>User Name: " + dtQ.Rows[0]["user_login_id"].ToString() + " </br> Password: " + dtQ.Rows[0]["user_password"].ToString() + "";
+                    string dataSendToClient = "Your Corporate Id: " + dt.Rows[0]["SqlCon"].ToString() + " </br>User Name: " + users.Rows[0]["user_login_id"].ToString() + " </br> Password: " + users.Rows[0]["user_password"].ToString() + "";
 
                     string MailBody = File.ReadAllText(MapPath("~/App_Data/RecoverPassword.txt"));
                     MailBody = MailBody.Replace("DataHere", dataSendToClient);
@@ -87,21 +87,21 @@ public partial class forgetpsd : System.Web.UI.Page
                     MailBody = MailBody.Replace("Ph: (555)01000000,(555)01000001", Ph);
                     MailBody = MailBody.Replace("info@company.example", Email);
 
-                    SendEmail wc = new SendEmail();
+                    SendEmail mailer = new SendEmail();
                     string email1 = ConfigurationManager.ConnectionStrings["email1"].ConnectionString;
-                    wc.sendmail_Admin(dt.Rows[0]["companyemail"].ToString(), MailBody, "Attendance Management Password Recover");
+                    mailer.sendmail_Admin(dt.Rows[0]["companyemail"].ToString(), MailBody, "Attendance Management Password Recover");
 
-                    wc.Dispose();
+                    mailer.Dispose();
 
 
-                    string ValMsg1 = "<script> alert('Message: Your Login Details send your email Please check your email !')</script>";
-                    Page.RegisterStartupScript("vv", ValMsg1.ToString());
+                    string message = "<script> alert('Message: Your Login Details send your email Please check your email !')</script>";
+                    Page.RegisterStartupScript("vv", message.ToString());
                 }
             }
             catch (Exception ey)
             {
-                string ValMsg1 = "<script> alert('Message: Some issue with your Database !')</script>";
-                Page.RegisterStartupScript("vv", ValMsg1.ToString());
+                string message = "<script> alert('Message: Some issue with your Database !')</script>";
+                Page.RegisterStartupScript("vv", message.ToString());
             }
 
         }

@@ -268,13 +268,13 @@ public partial class loginnew : System.Web.UI.Page
             Session["con"] = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
 
-            Char[] arr2 = new Char[] { '=', '<', '>', '/' };
-            if (TextBox2.Text.IndexOfAny(arr2) >= 0)
+            Char[] forbiddenChars = new Char[] { '=', '<', '>', '/' };
+            if (TextBox2.Text.IndexOfAny(forbiddenChars) >= 0)
             {
                 TextBox2.Text = "";
                 return;
             }
-            if (TextBox3.Text.IndexOfAny(arr2) >= 0)
+            if (TextBox3.Text.IndexOfAny(forbiddenChars) >= 0)
             {
                 TextBox3.Text = "";
                 return;
@@ -300,17 +300,17 @@ public partial class loginnew : System.Web.UI.Page
 
         try
         {
-            string username1 = string.Empty;
-            string passsword1 = string.Empty;
-            username1 = username.Trim();
-           passsword1 = pwd.Trim();
+            string loginId = string.Empty;
+            string password = string.Empty;
+            loginId = username.Trim();
+           password = pwd.Trim();
 
             System.Data.DataTable dtcheckuser = new System.Data.DataTable();
             using (SqlConnection conn = new SqlConnection(System.Web.HttpContext.Current.Session["con"].ToString()))
             using (SqlCommand cmd = new SqlCommand("select * from  mst_user where  user_login_id=@user_login_id and user_password=@user_password", conn))
             {
-                cmd.Parameters.AddWithValue("@user_login_id", username1);
-                cmd.Parameters.AddWithValue("@user_password", passsword1);
+                cmd.Parameters.AddWithValue("@user_login_id", loginId);
+                cmd.Parameters.AddWithValue("@user_password", password);
                 using (SqlDataAdapter adapter = new SqlDataAdapter(cmd))
                 {
                     adapter.Fill(dtcheckuser);
@@ -322,7 +322,7 @@ public partial class loginnew : System.Web.UI.Page
                 Session["uid"] = "";
 
                 Session["uid"] = dtcheckuser.Rows[0]["User_Id"].ToString();
-                Session["uname"] = username1;
+                Session["uname"] = loginId;
                 Session["DisplayName"] = dtcheckuser.Rows[0]["User_Name"].ToString();
                 Session["Parent_UserId"] = dtcheckuser.Rows[0]["Parent_User_Id"].ToString();
                
@@ -334,25 +334,25 @@ public partial class loginnew : System.Web.UI.Page
 
 
 
-                string dp = dtcheckuser.Rows[0]["Department_per"].ToString();
-                if (dp.Length > 0 && dp[dp.Length - 1].ToString() == ",")
+                string departmentIds = dtcheckuser.Rows[0]["Department_per"].ToString();
+                if (departmentIds.Length > 0 && departmentIds[departmentIds.Length - 1].ToString() == ",")
                 {
-                    dp = dp.Remove(dp.Length - 1);
+                    departmentIds = departmentIds.Remove(departmentIds.Length - 1);
                 }
-                Session["Department_per"] = dp;
-                string bp = dtcheckuser.Rows[0]["Branch_per"].ToString();
-                if (bp.Length > 0 && bp[bp.Length - 1].ToString() == ",")
+                Session["Department_per"] = departmentIds;
+                string branchIds = dtcheckuser.Rows[0]["Branch_per"].ToString();
+                if (branchIds.Length > 0 && branchIds[branchIds.Length - 1].ToString() == ",")
                 {
-                    bp = bp.Remove(bp.Length - 1);
+                    branchIds = branchIds.Remove(branchIds.Length - 1);
                 }
-                Session["Branch_per"] = bp;
+                Session["Branch_per"] = branchIds;
 
-                string cp = dtcheckuser.Rows[0]["Company_per"].ToString();
-                if (cp.Length > 0 && cp[cp.Length - 1].ToString() == ",")
+                string companyIds = dtcheckuser.Rows[0]["Company_per"].ToString();
+                if (companyIds.Length > 0 && companyIds[companyIds.Length - 1].ToString() == ",")
                 {
-                    cp = cp.Remove(cp.Length - 1);
+                    companyIds = companyIds.Remove(companyIds.Length - 1);
                 }
-                Session["Company_per"] = cp;
+                Session["Company_per"] = companyIds;
 
 
 
@@ -712,12 +712,12 @@ public partial class loginnew : System.Web.UI.Page
 
             Database.ExecuteText(Database._WF_APPLICATION, " Alter Table   mst_user Add Department_per Nvarchar(max)");
 
-            DataTable dept = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select   DeptId  from  Mst_Department  ");
+            DataTable departments = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select   DeptId  from  Mst_Department  ");
             string Department_per = "";
-            for (int i = 0; i <= dept.Rows.Count - 1; i++)
+            for (int i = 0; i <= departments.Rows.Count - 1; i++)
             {
 
-                Department_per = Department_per + dept.Rows[i]["DeptId"].ToString() + ",";
+                Department_per = Department_per + departments.Rows[i]["DeptId"].ToString() + ",";
 
             }
             if (Department_per.Length > 0)
@@ -797,10 +797,10 @@ public partial class loginnew : System.Web.UI.Page
 
         try
         {
-            string String1 = "alter table mst_employee add  Branch_Names  nvarchar(255),CompanyNames  nvarchar(255),Dept_Names  nvarchar(255),Desig_Names  nvarchar(255)";
+            string sql = "alter table mst_employee add  Branch_Names  nvarchar(255),CompanyNames  nvarchar(255),Dept_Names  nvarchar(255),Desig_Names  nvarchar(255)";
 
 
-            Database.ExecuteText(Database._WF_APPLICATION, String1);
+            Database.ExecuteText(Database._WF_APPLICATION, sql);
 
         }
         catch (Exception ex)
@@ -811,9 +811,9 @@ public partial class loginnew : System.Web.UI.Page
 
         try
         {
-            string String1 = "create Proc updateallemp as begin Update Mst_employee  set Dept_Names = dept.Dept_Name  from Mst_employee emp  INNER JOIN Mst_department dept on emp.deptid = dept.deptid; Update Mst_employee  set desig_names = dept.desig_name  from Mst_employee emp  INNER JOIN Mst_designation dept on emp.desigid = dept.desigid; Update Mst_employee  set CompanyNames = dept.CompanyName  from Mst_employee emp  INNER JOIN mst_company dept on emp.companyid = dept.companyid; Update Mst_employee  set Branch_Names = dept.Branch_Name  from Mst_employee emp  INNER JOIN mst_branch dept on emp.Branchid = dept.Branchid;  end";
+            string sql = "create Proc updateallemp as begin Update Mst_employee  set Dept_Names = dept.Dept_Name  from Mst_employee emp  INNER JOIN Mst_department dept on emp.deptid = dept.deptid; Update Mst_employee  set desig_names = dept.desig_name  from Mst_employee emp  INNER JOIN Mst_designation dept on emp.desigid = dept.desigid; Update Mst_employee  set CompanyNames = dept.CompanyName  from Mst_employee emp  INNER JOIN mst_company dept on emp.companyid = dept.companyid; Update Mst_employee  set Branch_Names = dept.Branch_Name  from Mst_employee emp  INNER JOIN mst_branch dept on emp.Branchid = dept.Branchid;  end";
 
-            Database.ExecuteText(Database._WF_APPLICATION, String1);
+            Database.ExecuteText(Database._WF_APPLICATION, sql);
 
         }
         catch (Exception ex)
@@ -1223,8 +1223,8 @@ public partial class loginnew : System.Web.UI.Page
             }
 
 
-            string sqlstr1 = "select 1 from sys.columns where name='DeviceToken' and  object_id=(select object_id from sys.objects where name='MST_EMPLOYEE')";
-            if (Database.ExecuteTextDataTable(connectionString, sqlstr1).Rows.Count == 0)
+            string tokenColumnQuery = "select 1 from sys.columns where name='DeviceToken' and  object_id=(select object_id from sys.objects where name='MST_EMPLOYEE')";
+            if (Database.ExecuteTextDataTable(connectionString, tokenColumnQuery).Rows.Count == 0)
             {
 
                 Database.ExecuteText(connectionString, "ALTER TABLE MST_EMPLOYEE  ADD  DeviceToken VARCHAR(MAX);ALTER TABLE MST_EMPLOYEE  ADD  type int;alter table mst_employee add  adminnotification int");
@@ -1232,13 +1232,13 @@ public partial class loginnew : System.Web.UI.Page
             }
 
 
-            string sqlstr2 = "select 1 from sys.objects where  name ='SplitString'";
-            if (Database.ExecuteTextDataTable(connectionString, sqlstr2).Rows.Count == 0)
+            string splitFunctionQuery = "select 1 from sys.objects where  name ='SplitString'";
+            if (Database.ExecuteTextDataTable(connectionString, splitFunctionQuery).Rows.Count == 0)
             {
 
-                string sqlstr3 = "Create FUNCTION [dbo].[SplitString]  \r\n(      \r\n      @Input NVARCHAR(MAX),  \r\n      @Character CHAR(1)  \r\n)  \r\nRETURNS @Output TABLE (  \r\n      Item NVARCHAR(1000)  \r\n)  \r\nAS  \r\nBEGIN  \r\n      DECLARE @StartIndex INT, @EndIndex INT  \r\n   \r\n      SET @StartIndex = 1  \r\n      IF SUBSTRING(@Input, LEN(@Input) - 1, LEN(@Input)) <> @Character  \r\n      BEGIN  \r\n            SET @Input = @Input + @Character  \r\n      END  \r\n   \r\n      WHILE CHARINDEX(@Character, @Input) > 0  \r\n      BEGIN  \r\n            SET @EndIndex = CHARINDEX(@Character, @Input)  \r\n             \r\n            INSERT INTO @Output(Item)  \r\n            SELECT SUBSTRING(@Input, @StartIndex, @EndIndex - 1)  \r\n             \r\n            SET @Input = SUBSTRING(@Input, @EndIndex + 1, LEN(@Input))  \r\n      END  \r\n   \r\n      RETURN  \r\nEND\r\n";
+                string splitFunctionScript = "Create FUNCTION [dbo].[SplitString]  \r\n(      \r\n      @Input NVARCHAR(MAX),  \r\n      @Character CHAR(1)  \r\n)  \r\nRETURNS @Output TABLE (  \r\n      Item NVARCHAR(1000)  \r\n)  \r\nAS  \r\nBEGIN  \r\n      DECLARE @StartIndex INT, @EndIndex INT  \r\n   \r\n      SET @StartIndex = 1  \r\n      IF SUBSTRING(@Input, LEN(@Input) - 1, LEN(@Input)) <> @Character  \r\n      BEGIN  \r\n            SET @Input = @Input + @Character  \r\n      END  \r\n   \r\n      WHILE CHARINDEX(@Character, @Input) > 0  \r\n      BEGIN  \r\n            SET @EndIndex = CHARINDEX(@Character, @Input)  \r\n             \r\n            INSERT INTO @Output(Item)  \r\n            SELECT SUBSTRING(@Input, @StartIndex, @EndIndex - 1)  \r\n             \r\n            SET @Input = SUBSTRING(@Input, @EndIndex + 1, LEN(@Input))  \r\n      END  \r\n   \r\n      RETURN  \r\nEND\r\n";
 
-                Database.ExecuteText(connectionString, sqlstr3);
+                Database.ExecuteText(connectionString, splitFunctionScript);
 
             }
         }
@@ -1285,7 +1285,7 @@ public partial class loginnew : System.Web.UI.Page
         }
 
         UpdateDB.upgradeDBs(Database._WF_APPLICATION);
-        string s1 = Database._WF_APPLICATION;
+        string connstr = Database._WF_APPLICATION;
         try
         {
             Database.ExecuteText(Database._WF_APPLICATION, "CREATE UNIQUE NONCLUSTERED INDEX [index_name12] ON [dbo].[Tran_Attendance] ([EmpId] ASC, [DateOFFICE] ASC )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, SORT_IN_TEMPDB = OFF, IGNORE_DUP_KEY = OFF, DROP_EXISTING = OFF, ONLINE = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ");
@@ -1301,10 +1301,10 @@ public partial class loginnew : System.Web.UI.Page
 
         try
         {
-            string String1 = "alter table mst_employee add  Branch_Names  nvarchar(255),CompanyNames  nvarchar(255),Dept_Names  nvarchar(255),Desig_Names  nvarchar(255)";
+            string sql = "alter table mst_employee add  Branch_Names  nvarchar(255),CompanyNames  nvarchar(255),Dept_Names  nvarchar(255),Desig_Names  nvarchar(255)";
 
 
-            Database.ExecuteText(Database._WF_APPLICATION, String1);
+            Database.ExecuteText(Database._WF_APPLICATION, sql);
 
         }
         catch (Exception ex)
@@ -1340,7 +1340,7 @@ public partial class loginnew : System.Web.UI.Page
 
         try
         {
-            Database.ExecuteText(s1, " alter table Tran_ManualPunch_loc add remark1 nvarchar(255)");
+            Database.ExecuteText(connstr, " alter table Tran_ManualPunch_loc add remark1 nvarchar(255)");
 
         }
         catch (Exception ex)
@@ -1353,8 +1353,8 @@ public partial class loginnew : System.Web.UI.Page
         try
         {
 
-            Database.ExecuteText(s1, "alter  table  MSt_employee Add TourAmt varchar(10)  ");
-            Database.ExecuteText(s1, "update  MSt_employee set  TourAmt=0 ");
+            Database.ExecuteText(connstr, "alter  table  MSt_employee Add TourAmt varchar(10)  ");
+            Database.ExecuteText(connstr, "update  MSt_employee set  TourAmt=0 ");
         }
         catch (Exception ex)
         {
@@ -1368,7 +1368,7 @@ public partial class loginnew : System.Web.UI.Page
 
         try
         {
-            Database.ExecuteText(s1, "alter table mst_user add  adminnotification int ");
+            Database.ExecuteText(connstr, "alter table mst_user add  adminnotification int ");
 
         }
         catch (Exception ex)
@@ -1381,7 +1381,7 @@ public partial class loginnew : System.Web.UI.Page
 
         try
         {
-            Database.ExecuteText(s1, "alter table mst_employee add  adminnotification int");
+            Database.ExecuteText(connstr, "alter table mst_employee add  adminnotification int");
 
         }
         catch (Exception ex)

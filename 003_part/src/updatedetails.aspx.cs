@@ -39,9 +39,9 @@ public class Update_Details : System.Web.UI.Page
         {
             string conn = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
-            DataTable dt1 = Database.ExecuteTextDataTable(conn, "Select CompanyEMail,companyPhone,paymentmode, DATEDIFF(day, On_Date ,getdate()) AS DiffDate,convert(char(10),On_Date,101) as OnDate,Account_type,convert(char(10),createDate,101) as CreateDate,users,freesub_month from User_Info where  Domain='" + Request.QueryString["DbName"].ToString().Replace("'", "''") + "'");
-            txtemailid.Text = dt1.Rows[0]["CompanyEMail"].ToString().Trim();
-            txtphoneno.Text = dt1.Rows[0]["companyPhone"].ToString().Trim();
+            DataTable userRows = Database.ExecuteTextDataTable(conn, "Select CompanyEMail,companyPhone,paymentmode, DATEDIFF(day, On_Date ,getdate()) AS DiffDate,convert(char(10),On_Date,101) as OnDate,Account_type,convert(char(10),createDate,101) as CreateDate,users,freesub_month from User_Info where  Domain='" + Request.QueryString["DbName"].ToString().Replace("'", "''") + "'");
+            txtemailid.Text = userRows.Rows[0]["CompanyEMail"].ToString().Trim();
+            txtphoneno.Text = userRows.Rows[0]["companyPhone"].ToString().Trim();
 
         }
 
@@ -113,23 +113,23 @@ public class Update_Details : System.Web.UI.Page
 
         string strTo = toadd;
 
-        MailMessage m = new MailMessage();
+        MailMessage mail = new MailMessage();
 
-        m.To.Add(strTo);
+        mail.To.Add(strTo);
 
-        m.From = new MailAddress(fromAddress, sub, System.Text.Encoding.UTF8);
+        mail.From = new MailAddress(fromAddress, sub, System.Text.Encoding.UTF8);
 
-        m.Subject = "Attendance Management System";
+        mail.Subject = "Attendance Management System";
 
-        m.SubjectEncoding = System.Text.Encoding.UTF8;
+        mail.SubjectEncoding = System.Text.Encoding.UTF8;
 
-        m.Body = link;
+        mail.Body = link;
 
-        m.BodyEncoding = System.Text.Encoding.UTF8;
+        mail.BodyEncoding = System.Text.Encoding.UTF8;
 
-        m.IsBodyHtml = true;
+        mail.IsBodyHtml = true;
 
-        m.Priority = MailPriority.High;
+        mail.Priority = MailPriority.High;
 
  
 
@@ -142,7 +142,7 @@ public class Update_Details : System.Web.UI.Page
 
         try
         {
-            smtpClient.Send(m);
+            smtpClient.Send(mail);
             return true;
         }
         catch (Exception)
@@ -181,8 +181,8 @@ public class Update_Details : System.Web.UI.Page
         {
             if (System.Configuration.ConfigurationManager.ConnectionStrings["IsOem"].ConnectionString == "0")
             {
-                string pp2 = "Thank you for choosing Contoso Systems. Your verification otp is " + otp + ".";
-                WebRequest request = WebRequest.Create("http://sms-gateway.example/api/mt/SendSMS?user=<SMS_USER>&password=<SMS_PASSWORD>&senderid=<SENDER_ID>&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(txtphoneno.Text.Trim()) + "&text=" + pp2 + "&route=7");
+                string smsText = "Thank you for choosing Contoso Systems. Your verification otp is " + otp + ".";
+                WebRequest request = WebRequest.Create("http://sms-gateway.example/api/mt/SendSMS?user=<SMS_USER>&password=<SMS_PASSWORD>&senderid=<SENDER_ID>&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(txtphoneno.Text.Trim()) + "&text=" + smsText + "&route=7");
 
                 request.Timeout = 5000;
                 request.GetResponse().Close();

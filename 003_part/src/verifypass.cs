@@ -69,28 +69,28 @@ public partial class verifypass : System.Web.UI.Page
 
                 SqlConnectionStringBuilder connectionStringBuilder = new SqlConnectionStringBuilder(Database._WF_APPLICATION);
 
-                string dt9 = connectionStringBuilder.InitialCatalog;
+                string catalogName = connectionStringBuilder.InitialCatalog;
 
-                System.Web.HttpContext.Current.Session["con"] = Database._WF_APPLICATION.Replace(dt9, dt.Rows[0]["DB_number"].ToString());
+                System.Web.HttpContext.Current.Session["con"] = Database._WF_APPLICATION.Replace(catalogName, dt.Rows[0]["DB_number"].ToString());
 
 
 
-                DataTable dta = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select  top 1 user_id,Company_per, branch_per, department_per,leaveaccess,AllowAccess,dept_per   from mst_user where Parent_User_Id = 1");
+                DataTable adminRows = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select  top 1 user_id,Company_per, branch_per, department_per,leaveaccess,AllowAccess,dept_per   from mst_user where Parent_User_Id = 1");
 
                 Session["DbName"] = dt.Rows[0]["DB_number"].ToString();
-                Session["Branch_per"] = dta.Rows[0]["branch_per"].ToString();
-                Session["Department_per"] = dta.Rows[0]["department_per"].ToString();
-                Session["uid"] = dta.Rows[0]["user_id"].ToString();
+                Session["Branch_per"] = adminRows.Rows[0]["branch_per"].ToString();
+                Session["Department_per"] = adminRows.Rows[0]["department_per"].ToString();
+                Session["uid"] = adminRows.Rows[0]["user_id"].ToString();
                 Session["DisplayName"] = System.Web.HttpContext.Current.Session["UidMob"].ToString();
                 Session["user_type"] = "admin";
-                Session["Company_per"] = dta.Rows[0]["Company_per"].ToString();
+                Session["Company_per"] = adminRows.Rows[0]["Company_per"].ToString();
                 Session["utype"] = "admin";
                 // The visitor pages' access, from the company's User_Info row (the one matched above).
                 Session["VisitorAccess"] = QuerySql(Database._WF_APPLICATION, "select VisitorAccess from user_info where Mobileno=@Mobileno", new SqlParameter("@Mobileno", Convert.ToString(System.Web.HttpContext.Current.Session["UidMob"]))).Rows[0]["VisitorAccess"].ToString();
 
                 try
                 {
-                    Session["fullaccess"] = dta.Rows[0]["dept_per"].ToString();
+                    Session["fullaccess"] = adminRows.Rows[0]["dept_per"].ToString();
                 }
                 catch (Exception ext)
                 {
@@ -99,7 +99,7 @@ public partial class verifypass : System.Web.UI.Page
 
                 try
                 {
-                    Session["AllowAccess"] = dta.Rows[0]["AllowAccess"].ToString();
+                    Session["AllowAccess"] = adminRows.Rows[0]["AllowAccess"].ToString();
                 }
                 catch (Exception ext)
                 {
@@ -108,7 +108,7 @@ public partial class verifypass : System.Web.UI.Page
 
                 try
                 {
-                    Session["leaveaccess"] = dta.Rows[0]["leaveaccess"].ToString();
+                    Session["leaveaccess"] = adminRows.Rows[0]["leaveaccess"].ToString();
                 }
                 catch (Exception ext)
                 {
@@ -122,18 +122,18 @@ public partial class verifypass : System.Web.UI.Page
 
                 SqlConnectionStringBuilder connectionStringBuilder = new SqlConnectionStringBuilder(Database._WF_APPLICATION);
 
-                string dt9 = connectionStringBuilder.InitialCatalog;
+                string catalogName = connectionStringBuilder.InitialCatalog;
 
-                System.Web.HttpContext.Current.Session["con"] = Database._WF_APPLICATION.Replace(dt9, dt.Rows[0]["DB_number"].ToString());
+                System.Web.HttpContext.Current.Session["con"] = Database._WF_APPLICATION.Replace(catalogName, dt.Rows[0]["DB_number"].ToString());
                 Session["user_type"] = "user";
                 Session["utype"] = "emp";
                 Session["uid"] = System.Web.HttpContext.Current.Session["UidMob"].ToString();
 
-                DataTable dtcheck = QuerySql(System.Web.HttpContext.Current.Session["con"].ToString(), "select empid,empcode from  mst_employee  where  phoneno=@phoneno", new SqlParameter("@phoneno", System.Web.HttpContext.Current.Session["UidMob"].ToString().Trim()));
-                if (dtcheck.Rows.Count > 0)
+                DataTable employeeRows = QuerySql(System.Web.HttpContext.Current.Session["con"].ToString(), "select empid,empcode from  mst_employee  where  phoneno=@phoneno", new SqlParameter("@phoneno", System.Web.HttpContext.Current.Session["UidMob"].ToString().Trim()));
+                if (employeeRows.Rows.Count > 0)
                 {
-                    Session["empid"] = dtcheck.Rows[0]["empid"].ToString();
-                    Session["empcode"] = dtcheck.Rows[0]["empcode"].ToString();
+                    Session["empid"] = employeeRows.Rows[0]["empid"].ToString();
+                    Session["empcode"] = employeeRows.Rows[0]["empcode"].ToString();
                 }
                 else
                     Session["empcode"] = "0";
@@ -167,17 +167,17 @@ public partial class verifypass : System.Web.UI.Page
 
         string account = Session["UidMob"].ToString();
 
-        string okk = TelreVo.BusinessObjectNew.loginOTP_User_info(account);
+        string otp = TelreVo.BusinessObjectNew.loginOTP_User_info(account);
 
-        if (okk.Length == 6)
+        if (otp.Length == 6)
         {
             System.Web.HttpContext.Current.Session["UidMob"] = account;
-            System.Web.HttpContext.Current.Session["Otp"] = okk.Trim();
+            System.Web.HttpContext.Current.Session["Otp"] = otp.Trim();
 
             try
             {
 
-                WebRequest request = WebRequest.Create("http://sms-gateway.example/api/mt/SendSMS?user=<SMS_USER>&password=<SMS_PASSWORD>&senderid=<SMS_SENDER_ID>&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(account.Trim()) + "&text=" + okk + " is your verification code for signup on Staff-Khata Cloud Attendance Software. Do not share the details&route=7");
+                WebRequest request = WebRequest.Create("http://sms-gateway.example/api/mt/SendSMS?user=<SMS_USER>&password=<SMS_PASSWORD>&senderid=<SMS_SENDER_ID>&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(account.Trim()) + "&text=" + otp + " is your verification code for signup on Staff-Khata Cloud Attendance Software. Do not share the details&route=7");
                 WebResponse response = request.GetResponse();
                 response.Close();
 

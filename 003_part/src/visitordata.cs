@@ -50,10 +50,10 @@ public partial class visitordata : System.Web.UI.Page
             String rowid = Request.QueryString["RowId"].ToString();
             String dbname = Request.QueryString["DbName"].ToString();
 
-            string fixedConn1 = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
-            SqlConnectionStringBuilder connectionStringBuilder = new SqlConnectionStringBuilder(fixedConn1);
+            string masterConnstr = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+            SqlConnectionStringBuilder connectionStringBuilder = new SqlConnectionStringBuilder(masterConnstr);
 
-            string dt9 = connectionStringBuilder.InitialCatalog;
+            string catalogName = connectionStringBuilder.InitialCatalog;
 
             connectionStringBuilder.InitialCatalog = dbname;
             string constr = connectionStringBuilder.ConnectionString;
@@ -63,21 +63,21 @@ public partial class visitordata : System.Web.UI.Page
             String sql = "select      a.Machineno as DeviceID, CardNo as 'Biometric ID',V_name as 'Name', v_Address as 'Address',V_Phoneno as 'Contact No', convert(char(10),PunchDatetime,103) as Punch_Date,convert(char(8),PunchDatetime,108) as Punch_Time,temp as Temp_In_Celsius,  (cast( REPLACE(temp, 'C','') as float  )*9)/5+32  as 'Temp_In_Fahrenheit',Tran_MachineRawPunchid,ImageData  from  Tran_MachineRawPunch a  inner join Temprature_data c on a.Tran_MachineRawPunchid=c.Tran_MachineRawPunch   and  len(temp)>2    and a.Tran_MachineRawPunchid=@RowId       and CardNo='00000000'  order by  PunchDatetime desc ";
 
 
-            DataTable dataTable3 = QuerySql(constr, sql, new SqlParameter("@RowId", rowid));
-            if (dataTable3.Rows.Count > 0)
+            DataTable punchRows = QuerySql(constr, sql, new SqlParameter("@RowId", rowid));
+            if (punchRows.Rows.Count > 0)
             {
 
 
                 try
                 {
-                    Temp_In_Celsius.Text = dataTable3.Rows[0]["Temp_In_Celsius"].ToString();
-                    Image1.ImageUrl = "data:image/jpg;base64," + dataTable3.Rows[0]["ImageData"].ToString();
+                    Temp_In_Celsius.Text = punchRows.Rows[0]["Temp_In_Celsius"].ToString();
+                    Image1.ImageUrl = "data:image/jpg;base64," + punchRows.Rows[0]["ImageData"].ToString();
 
 
 
 
                 }
-                catch (Exception qqw)
+                catch (Exception ex)
                 {
                 }
             }
@@ -93,10 +93,10 @@ public partial class visitordata : System.Web.UI.Page
         String rowid = Request.QueryString["RowId"].ToString();
         String dbname = Request.QueryString["DbName"].ToString();
 
-        string fixedConn1 = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
-        SqlConnectionStringBuilder connectionStringBuilder = new SqlConnectionStringBuilder(fixedConn1);
+        string masterConnstr = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+        SqlConnectionStringBuilder connectionStringBuilder = new SqlConnectionStringBuilder(masterConnstr);
 
-        string dt9 = connectionStringBuilder.InitialCatalog;
+        string catalogName = connectionStringBuilder.InitialCatalog;
 
         connectionStringBuilder.InitialCatalog = dbname;
         string constr = connectionStringBuilder.ConnectionString;
@@ -105,7 +105,7 @@ public partial class visitordata : System.Web.UI.Page
         {
             Database.ExecuteText(constr, "Alter table  Tran_machinerawpunch  Add  EMailid Nvarchar(255)");
         }
-        catch (Exception qww
+        catch (Exception ex
             )
         {
 
@@ -114,7 +114,7 @@ public partial class visitordata : System.Web.UI.Page
             try {
         ExecuteSql(constr, "update Tran_machinerawpunch Set  EMailid=@EMailid, V_name=@V_name,v_Address=@v_Address  ,V_Phoneno=@V_Phoneno  where  Tran_MachineRawPunchid=@RowId", new SqlParameter("@EMailid", txtemail.Text.Trim()), new SqlParameter("@V_name", txtName.Text), new SqlParameter("@v_Address", txtaddress.Text.Trim()), new SqlParameter("@V_Phoneno", no.Text.Trim()), new SqlParameter("@RowId", rowid));
     }
-     catch(Exception qww
+     catch(Exception ex
             )
         {
             throw;
