@@ -46,9 +46,9 @@ using TelreVo;
                  }
                 catch (Exception topException)
                 {
-                    String csname12 = "vv";
-                    String cstext12 = "<script> alert('Message: Please check your input')</script>";
-                    Page.RegisterStartupScript(csname12, cstext12.ToString());
+                    String inputErrorKey = "vv";
+                    String inputErrorScript = "<script> alert('Message: Please check your input')</script>";
+                    Page.RegisterStartupScript(inputErrorKey, inputErrorScript.ToString());
                     return;
                 }
             }
@@ -60,9 +60,9 @@ using TelreVo;
                 }
                 catch (Exception topException)
                 {
-                    String csname12 = "vv";
-                    String cstext12 = "<script> alert('Message: Please check your input')</script>";
-                    Page.RegisterStartupScript(csname12, cstext12.ToString());
+                    String inputErrorKey = "vv";
+                    String inputErrorScript = "<script> alert('Message: Please check your input')</script>";
+                    Page.RegisterStartupScript(inputErrorKey, inputErrorScript.ToString());
                     return;
                 }
             }
@@ -71,26 +71,26 @@ using TelreVo;
 
             if (flag == 1)
             {
-                String csname1 = "vv";
-                String cstext1 = "<script> alert('Message: This Record Alaready Exist')</script>";
-                Page.RegisterStartupScript(csname1, cstext1.ToString());
+                String duplicateKey = "vv";
+                String duplicateScript = "<script> alert('Message: This Record Alaready Exist')</script>";
+                Page.RegisterStartupScript(duplicateKey, duplicateScript.ToString());
                 txtdept.Focus();
                 return;
             }
             if (flag == 9)
             {
-                String csname123 = "vv";
-                String cstext123 = "<script> alert('Message: Error In Executing Query')</script>";
-                Page.RegisterStartupScript(csname123, cstext123.ToString());
+                String queryErrorKey = "vv";
+                String queryErrorScript = "<script> alert('Message: Error In Executing Query')</script>";
+                Page.RegisterStartupScript(queryErrorKey, queryErrorScript.ToString());
                 txtdept.Focus();
                 return;
             }
 
 
 
-            String csname12z = "vv";
-            String cstext12z = "<script> alert('Message: Your Record Successfully Saved')</script>";
-            Page.RegisterStartupScript(csname12z, cstext12z.ToString());
+            String savedKey = "vv";
+            String savedScript = "<script> alert('Message: Your Record Successfully Saved')</script>";
+            Page.RegisterStartupScript(savedKey, savedScript.ToString());
             Response.Redirect("ActivityList.aspx");
         }
 

@@ -150,11 +150,11 @@ public partial class AdvanceList : System.Web.UI.Page
                     for (int i = 0; i <= Grid1.Rows.Count - 1; i++)
                     {
                         string strOldDate = Grid1.Rows[i].Cells[6].Text;
-                        DateTime date1;
+                        DateTime joinDate;
                         // Cell 6 holds dd/mm/yyyy from style 103; it is rebuilt as mm/dd/yyyy
                         // before parsing, e.g. 05/03/2020 becomes 03/05/2020.
-                        date1 = DateTime.Parse(strOldDate.Substring(3,2) + "/" + strOldDate.Substring(0,2) + "/" + strOldDate.Substring(6,4));
-                        strOldDate = Database.getPersianDate(date1);
+                        joinDate = DateTime.Parse(strOldDate.Substring(3,2) + "/" + strOldDate.Substring(0,2) + "/" + strOldDate.Substring(6,4));
+                        strOldDate = Database.getPersianDate(joinDate);
                         Grid1.Rows[i].Cells[6].Text = strOldDate;
                     }
                 }

@@ -207,10 +207,10 @@ using TelreVo;
                     return;
                 }
 
-                DataTable dtt = TelreVo.BusinessObject.SelectMst_UserAll();
-                if (dtt.Rows.Count > 0)
+                DataTable users = TelreVo.BusinessObject.SelectMst_UserAll();
+                if (users.Rows.Count > 0)
                 {
-                    chkuser.DataSource = dtt;
+                    chkuser.DataSource = users;
                     chkuser.DataTextField = "user_name";
                     chkuser.DataBind();
                 }
@@ -220,11 +220,11 @@ using TelreVo;
                 {
                     txtComname.Text = dt.Rows[0]["CompanyName"].ToString();
                     //For Restricting UserType User to make changes in Company Nm!!
-                    DataTable dts100 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select top 1 CompanyName from  mst_company where CompanyName <> 'DEMO' order by  CompanyId");
-                    if (dts100.Rows.Count > 0)
+                    DataTable firstCompany = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select top 1 CompanyName from  mst_company where CompanyName <> 'DEMO' order by  CompanyId");
+                    if (firstCompany.Rows.Count > 0)
                     {
                         if ((Database.ismultiusers == "0")
-                         && ((dts100.Rows[0]["CompanyName"].ToString() == txtComname.Text.Trim())))
+                         && ((firstCompany.Rows[0]["CompanyName"].ToString() == txtComname.Text.Trim())))
                         {
                             txtComname.Enabled = false;
                             txtComname.CssClass="form-control";
@@ -287,80 +287,80 @@ using TelreVo;
         protected void cmdsave_Click(object sender, EventArgs e)
         {
 //apostrophe not work
-char[] MyChar = { '=', '<','>','/'};
-if (txtComname.Text.IndexOfAny(MyChar) >= 0)
+char[] forbiddenChars = { '=', '<','>','/'};
+if (txtComname.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtComname.Text=""; return;}
-if (txtComDesc.Text.IndexOfAny(MyChar) >= 0)
+if (txtComDesc.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtComDesc.Text=""; return;}
-if (txtComaddress.Text.IndexOfAny(MyChar) >= 0)
+if (txtComaddress.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtComaddress.Text=""; return;}
-if (txtComPhone.Text.IndexOfAny(MyChar) >= 0)
+if (txtComPhone.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtComPhone.Text=""; return;}
-if (txtComEmail.Text.IndexOfAny(MyChar) >= 0)
+if (txtComEmail.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtComEmail.Text=""; return;}
-if (txtComvat.Text.IndexOfAny(MyChar) >= 0)
+if (txtComvat.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtComvat.Text=""; return;}
-if (txtComPf.Text.IndexOfAny(MyChar) >= 0)
+if (txtComPf.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtComPf.Text=""; return;}
-if (txtComtan.Text.IndexOfAny(MyChar) >= 0)
+if (txtComtan.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtComtan.Text=""; return;}
-if (txtComReg.Text.IndexOfAny(MyChar) >= 0)
+if (txtComReg.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtComReg.Text=""; return;}
-if (txtComEsi.Text.IndexOfAny(MyChar) >= 0)
+if (txtComEsi.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtComEsi.Text=""; return;}
-if (txtComPancard.Text.IndexOfAny(MyChar) >= 0)
+if (txtComPancard.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtComPancard.Text=""; return;}
-if (txtpf.Text.IndexOfAny(MyChar) >= 0)
+if (txtpf.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtpf.Text=""; return;}
-if (txtfpf.Text.IndexOfAny(MyChar) >= 0)
+if (txtfpf.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtfpf.Text=""; return;}
-if (txtesi.Text.IndexOfAny(MyChar) >= 0)
+if (txtesi.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtesi.Text=""; return;}
 
-if (txtadd1.Text.IndexOfAny(MyChar) >= 0)
+if (txtadd1.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtadd1.Text=""; return;}
-if (txtadd2.Text.IndexOfAny(MyChar) >= 0)
+if (txtadd2.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtadd2.Text=""; return;}
-if (txtadd3.Text.IndexOfAny(MyChar) >= 0)
+if (txtadd3.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtadd3.Text=""; return;}
-if (txtadd4.Text.IndexOfAny(MyChar) >= 0)
+if (txtadd4.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtadd4.Text=""; return;}
-if (txtadd5.Text.IndexOfAny(MyChar) >= 0)
+if (txtadd5.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtadd5.Text=""; return;}
-if (txtadd6.Text.IndexOfAny(MyChar) >= 0)
+if (txtadd6.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtadd6.Text=""; return;}
-if (txtadd7.Text.IndexOfAny(MyChar) >= 0)
+if (txtadd7.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtadd7.Text=""; return;}
-if (txtadd8.Text.IndexOfAny(MyChar) >= 0)
+if (txtadd8.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtadd8.Text=""; return;}
-if (txtadd9.Text.IndexOfAny(MyChar) >= 0)
+if (txtadd9.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtadd9.Text=""; return;}
-if (txtadd10.Text.IndexOfAny(MyChar) >= 0)
+if (txtadd10.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtadd10.Text=""; return;}
 
-if (txtsub1.Text.IndexOfAny(MyChar) >= 0)
+if (txtsub1.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtsub1.Text=""; return;}
-if (txtsub2.Text.IndexOfAny(MyChar) >= 0)
+if (txtsub2.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtsub2.Text=""; return;}
-if (txtsub3.Text.IndexOfAny(MyChar) >= 0)
+if (txtsub3.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtsub3.Text=""; return;}
-if (txtsub4.Text.IndexOfAny(MyChar) >= 0)
+if (txtsub4.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtsub4.Text=""; return;}
-if (txtsub5.Text.IndexOfAny(MyChar) >= 0)
+if (txtsub5.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtsub5.Text=""; return;}
 
 
-if (txtFDed1.Text.IndexOfAny(MyChar) >= 0)
+if (txtFDed1.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtFDed1.Text=""; return;}
-if (txtFDed2.Text.IndexOfAny(MyChar) >= 0)
+if (txtFDed2.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtFDed2.Text=""; return;}
-if (txtFDed3.Text.IndexOfAny(MyChar) >= 0)
+if (txtFDed3.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtFDed3.Text=""; return;}
-if (txtFDed4.Text.IndexOfAny(MyChar) >= 0)
+if (txtFDed4.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtFDed4.Text=""; return;}
-if (txtFDed5.Text.IndexOfAny(MyChar) >= 0)
+if (txtFDed5.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtFDed5.Text=""; return;}
-if (txtppf.Text.IndexOfAny(MyChar) >= 0)
+if (txtppf.Text.IndexOfAny(forbiddenChars) >= 0)
 {txtppf.Text=""; return;}
 
 
@@ -387,7 +387,7 @@ if (txtppf.Text.IndexOfAny(MyChar) >= 0)
                 {
                     try
                     {
-                        DataTable dtcompanyck = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
+                        DataTable maxCompanyRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
                             "select isnull(Max(companyId),0)as companyId from dbo.mst_company");
                         if (txtppf.Text.Length <= 0)
                         { txtppf.Text = "0.0"; }
@@ -403,24 +403,24 @@ if (txtppf.Text.IndexOfAny(MyChar) >= 0)
                         txtFDed1.Text,txtFDed2.Text, txtFDed3.Text, txtFDed4.Text, txtFDed5.Text,
                             decimal.Parse(txtppf.Text));
                         //give the administrator users access to the new company
-                        if (dtcompanyck.Rows.Count > 0)
+                        if (maxCompanyRows.Rows.Count > 0)
                         {
 
-                            if (dtcompanyck.Rows[0]["companyId"].ToString() == "0")
+                            if (maxCompanyRows.Rows[0]["companyId"].ToString() == "0")
                             {
-                                string Strsss = "Update dbo.mst_user set company_per=company_per+','+convert(varchar(10),(select Max(companyId) from dbo.mst_company)) where Parent_user_id=1";
-                                Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), Strsss);
+                                string query = "Update dbo.mst_user set company_per=company_per+','+convert(varchar(10),(select Max(companyId) from dbo.mst_company)) where Parent_user_id=1";
+                                Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
                             }
                             else
                             {
                                 string lguserid = Session["uid"].ToString();
-                                string Strsss = "Update dbo.mst_user set company_per=company_per+','+convert(varchar(10),(select Max(companyId) from dbo.mst_company)) where Parent_user_id=1";
-                                Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), Strsss);
+                                string query = "Update dbo.mst_user set company_per=company_per+','+convert(varchar(10),(select Max(companyId) from dbo.mst_company)) where Parent_user_id=1";
+                                Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
                             }
-                            DataTable dtargs = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),"select * from dbo.mst_user where user_Id=" + Session["uid"].ToString());
-                            if (dtargs.Rows.Count>0)
+                            DataTable currentUser = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),"select * from dbo.mst_user where user_Id=" + Session["uid"].ToString());
+                            if (currentUser.Rows.Count>0)
                             {
-                                Session["Company_per"] = dtargs.Rows[0]["Company_per"].ToString();
+                                Session["Company_per"] = currentUser.Rows[0]["Company_per"].ToString();
                             }
                         }
 
@@ -428,9 +428,9 @@ if (txtppf.Text.IndexOfAny(MyChar) >= 0)
                     }
                     catch (Exception topException)
                     {
-                        String csname12 = "vv";
-                        String cstext12 = "<script> alert('Message: Please check your input')</script>";
-                        Page.RegisterStartupScript(csname12, cstext12.ToString());
+                        String inputErrorKey = "vv";
+                        String inputErrorScript = "<script> alert('Message: Please check your input')</script>";
+                        Page.RegisterStartupScript(inputErrorKey, inputErrorScript.ToString());
                         return;
                     }
                 }
@@ -451,9 +451,9 @@ if (txtppf.Text.IndexOfAny(MyChar) >= 0)
                     }
                     catch (Exception topException)
                     {
-                        String csname12 = "vv";
-                        String cstext12 = "<script> alert('Message: Please check your input')</script>";
-                        Page.RegisterStartupScript(csname12, cstext12.ToString());
+                        String inputErrorKey = "vv";
+                        String inputErrorScript = "<script> alert('Message: Please check your input')</script>";
+                        Page.RegisterStartupScript(inputErrorKey, inputErrorScript.ToString());
                         return;
                     }
 
@@ -463,34 +463,34 @@ if (txtppf.Text.IndexOfAny(MyChar) >= 0)
 
                 if (flag == 1)
                 {
-                    String csname1 = "vv";
-                    String cstext1 = "<script> alert('Message: This Record Alaready Exist')</script>";
-                    Page.RegisterStartupScript(csname1, cstext1.ToString());
+                    String duplicateKey = "vv";
+                    String duplicateScript = "<script> alert('Message: This Record Alaready Exist')</script>";
+                    Page.RegisterStartupScript(duplicateKey, duplicateScript.ToString());
                     txtComname.Focus();
                     return;
                 }
                 if (flag == 9)
                 {
-                    String csname123 = "vv";
-                    String cstext123 = "<script> alert('Message: Error In Executing Query')</script>";
-                    Page.RegisterStartupScript(csname123, cstext123.ToString());
+                    String queryErrorKey = "vv";
+                    String queryErrorScript = "<script> alert('Message: Error In Executing Query')</script>";
+                    Page.RegisterStartupScript(queryErrorKey, queryErrorScript.ToString());
                     txtComEmail.Focus();
                     return;
                 }
 
 
 
-                String csname12z = "vv";
-                String cstext12z = "<script> alert('Message: Your Record Successfully Saved')</script>";
-                Page.RegisterStartupScript(csname12z, cstext12z.ToString());
+                String savedKey = "vv";
+                String savedScript = "<script> alert('Message: Your Record Successfully Saved')</script>";
+                Page.RegisterStartupScript(savedKey, savedScript.ToString());
                 Response.Redirect("CompanyList.aspx");
 
             }
             else
             {
-                String csname12 = "vv";
-                String cstext12 = "<script> alert('Message: Please check your input')</script>";
-                Page.RegisterStartupScript(csname12, cstext12.ToString());
+                String inputErrorKey = "vv";
+                String inputErrorScript = "<script> alert('Message: Please check your input')</script>";
+                Page.RegisterStartupScript(inputErrorKey, inputErrorScript.ToString());
             }
         }
 

@@ -64,7 +64,7 @@ public partial class Download_M : System.Web.UI.Page
         }
         try
         {
-            string dtserver = System.Web.HttpContext.Current.Session["ClientDate1"].ToString();
+            string clientDate = System.Web.HttpContext.Current.Session["ClientDate1"].ToString();
         }
         catch (Exception)
         {
@@ -119,9 +119,9 @@ public partial class Download_M : System.Web.UI.Page
                     DataTable dtstatus = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  device_id,last_update_time  from  tbl_fkdevice_status where device_id='" + dtdevicelist.Rows[i]["MachineIp"].ToString().Replace("'", "''") + "'");
                     if (dtstatus.Rows.Count > 0 && dtstatus.Rows.Count > 0)
                     {
-                        DateTime dt = System.DateTime.Now;
+                        DateTime now = System.DateTime.Now;
                         DateTime lastupdat = System.DateTime.Parse(dtstatus.Rows[0]["last_update_time"].ToString());
-                        long diff = dt.Ticks - lastupdat.Ticks;
+                        long diff = now.Ticks - lastupdat.Ticks;
                         if (diff < 1800000000)
                         {
                             dtdevicelist.Rows[i]["Machineno"] = dtdevicelist.Rows[i]["Machineno"].ToString() + " - Online";
@@ -167,18 +167,18 @@ public partial class Download_M : System.Web.UI.Page
         if (dtrights.Rows.Count > 0)
         {
             string menuid = "";
-            int tarrthis = 101;
+            int requiredPermission = 101;
             bool find = false;
 
             string perstr = dtrights.Rows[0]["per"].ToString();
             for (int j = 0; j < perstr.Length; j++)
             {
 
-                object r = perstr[j];
+                object chr = perstr[j];
 
-                if (r.ToString() == ",")
+                if (chr.ToString() == ",")
                 {
-                    if (tarrthis == Convert.ToInt32(menuid))
+                    if (requiredPermission == Convert.ToInt32(menuid))
                     {
 
                         find = true;
@@ -189,7 +189,7 @@ public partial class Download_M : System.Web.UI.Page
                 }
                 else
                 {
-                    menuid += r.ToString().Trim();
+                    menuid += chr.ToString().Trim();
                 }
             }
             if (find == false)
@@ -200,21 +200,21 @@ public partial class Download_M : System.Web.UI.Page
         }
 
     }
-    private void select_device(string Devicesno)
+    private void select_device(string deviceSerialNo)
     {
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
         SqlConnection con;
         con = new SqlConnection(Database._WF_APPLICATION);
         con.Open();
-        string sndid = Devicesno;
+        string deviceId = deviceSerialNo;
 
         LDev_Name.Text = Device_List.SelectedItem.Text + ":" + Device_List.SelectedItem.Value;
         int exist = 0;
 
         SqlCommand command = new SqlCommand("select * from tbl_fkdevice_status where device_id=@device_id", con);
-        command.Parameters.AddWithValue("@device_id", sndid);
+        command.Parameters.AddWithValue("@device_id", deviceId);
         SqlDataReader reader = command.ExecuteReader();
-        DateTime dt = DateTime.Now;
+        DateTime now = DateTime.Now;
         try
         {
 
@@ -226,13 +226,13 @@ public partial class Download_M : System.Web.UI.Page
                     LDev_Name.Text = reader.GetString(1);
                     JObject recdata = JObject.Parse(reader.GetString(5));
                     DateTime lastupdat = reader.GetDateTime(3);
-                    long diff = dt.Ticks - lastupdat.Ticks;
+                    long diff = now.Ticks - lastupdat.Ticks;
                     UpdateTimeTxt.Text = Convert.ToString(lastupdat);
 
                     if (diff > 1800000000)
                     {
                         reader.Close();
-                        FKWeb.FKWebTools.CheckDeviceLives(con, StatusImg, UpdateTimeTxt, sndid);
+                        FKWeb.FKWebTools.CheckDeviceLives(con, StatusImg, UpdateTimeTxt, deviceId);
                         con.Close();
                         return;
                     }
@@ -240,12 +240,12 @@ public partial class Download_M : System.Web.UI.Page
             }
             if (exist == 0)
             {
-                LDev_ID.Text = sndid;
+                LDev_ID.Text = deviceId;
                 LDev_Name.Text = Device_List.SelectedItem.Text;
 
             }
             reader.Close();
-            FKWeb.FKWebTools.CheckDeviceLives(con, StatusImg, UpdateTimeTxt, sndid);
+            FKWeb.FKWebTools.CheckDeviceLives(con, StatusImg, UpdateTimeTxt, deviceId);
         }
         catch (Exception)
         {
@@ -257,8 +257,8 @@ public partial class Download_M : System.Web.UI.Page
     {
         try
         {
-            String selstrd = "select  FK_URL from tbl_fkdevice_status where device_id='" + Devicesrno.ToString().Replace("'", "''") + "' and last_update_fk_time>  DATEADD( MINUTE , -3, GETDATE()) ";
-            DataTable dtdevices = Database.ExecuteTextDataTable(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, selstrd);
+            String query = "select  FK_URL from tbl_fkdevice_status where device_id='" + Devicesrno.ToString().Replace("'", "''") + "' and last_update_fk_time>  DATEADD( MINUTE , -3, GETDATE()) ";
+            DataTable dtdevices = Database.ExecuteTextDataTable(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, query);
             if (dtdevices.Rows.Count > 0)
             {
                 string URLString=dtdevices.Rows[0]["FK_URL"].ToString();
@@ -303,19 +303,19 @@ public partial class Download_M : System.Web.UI.Page
             {
                 if (reader.Read() && reader.GetInt32(0) == 1)
                 {
-                    DateTime dt = DateTime.Now;
+                    DateTime now = DateTime.Now;
                     DateTime lastupdat = reader.GetDateTime(1);
 
-                    if (dt.Ticks - lastupdat.Ticks > 1800000000)
+                    if (now.Ticks - lastupdat.Ticks > 1800000000)
                     {
                         reader.Close();
-                        string updstr = "UPDATE tbl_fkdevice_status SET connected='0' where device_id='" + Device_List.SelectedValue.ToString().Replace("'", "''") + "'";
-                        FKWeb.FKWebTools.ExecuteSimpleCmd(con, updstr);
+                        string query = "UPDATE tbl_fkdevice_status SET connected='0' where device_id='" + Device_List.SelectedValue.ToString().Replace("'", "''") + "'";
+                        FKWeb.FKWebTools.ExecuteSimpleCmd(con, query);
                         Button3.Visible = false;
                         Button4.Visible = false;
                         StatusImg.ImageUrl = "~/images/redon.png";
-                        string myStringVariablemsg = "<script> alert('Message:  Device Not  Connected')</script>";
-                        this.Page.RegisterStartupScript("vv", myStringVariablemsg.ToString());
+                        string script = "<script> alert('Message:  Device Not  Connected')</script>";
+                        this.Page.RegisterStartupScript("vv", script.ToString());
                         con.Close();
                         return;
                     }
@@ -341,10 +341,10 @@ public partial class Download_M : System.Web.UI.Page
                                 request.Timeout = 5000;
                                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                                 Stream dataStream = response.GetResponseStream();
-                                StreamReader reader4 = new StreamReader(dataStream);
-                                string responseFromServer = reader4.ReadToEnd();
+                                StreamReader responseReader = new StreamReader(dataStream);
+                                string responseFromServer = responseReader.ReadToEnd();
                                 dataStream.Close();
-                                reader4.Close();
+                                responseReader.Close();
                             }
                             catch (Exception)
                             {
@@ -354,8 +354,8 @@ public partial class Download_M : System.Web.UI.Page
                         catch (Exception)
                         {
                         }
-                        string myStringVariablemsg = "<script> alert('Message:  Device Connected Successfully')</script>";
-                        this.Page.RegisterStartupScript("vv", myStringVariablemsg.ToString());
+                        string script = "<script> alert('Message:  Device Connected Successfully')</script>";
+                        this.Page.RegisterStartupScript("vv", script.ToString());
                         reader.Close();
                         con.Close();
                         return;
@@ -368,8 +368,8 @@ public partial class Download_M : System.Web.UI.Page
                 Button3.Visible = false;
                 Button4.Visible = false;
                 StatusImg.ImageUrl = "~/images/redon.png";
-                string myStringVariablemsg = "<script> alert('Message:  Device Not  Connected')</script>";
-                this.Page.RegisterStartupScript("vv", myStringVariablemsg.ToString());
+                string script = "<script> alert('Message:  Device Not  Connected')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 reader.Close();
                 con.Close();
                 return;
@@ -392,7 +392,7 @@ public partial class Download_M : System.Web.UI.Page
     }
     protected void Button3_Click(object sender, EventArgs e)
     {
-        int i = 0;
+        int anySelected = 0;
         string dates;
         string sdate;
         string endSQLdate;
@@ -402,13 +402,13 @@ public partial class Download_M : System.Web.UI.Page
         {
             if (list.Selected == true)
             {
-                i = 1;
+                anySelected = 1;
             }
         }
-        if (i == 0)
+        if (anySelected == 0)
         {
-            string myStringVariablemsg = "<script> alert('Message: Please select Device from Device List')</script>";
-            this.Page.RegisterStartupScript("vv", myStringVariablemsg.ToString());
+            string script = "<script> alert('Message: Please select Device from Device List')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
         foreach (ListItem list in Device_List.Items)
@@ -465,21 +465,21 @@ public partial class Download_M : System.Web.UI.Page
                     mTransIdTxt.Text = FKWeb.FKWebTools.MakeCmd2024(Database._WF_APPLICATION, "GET_LOG_DATA", list.Value.ToString(), binOut);
                     
                 }
-                catch (Exception ee)
+                catch (Exception ex)
                 {
-                    StatusTxt.Text = "Fail! Get Log Data! " + ee.ToString();
+                    StatusTxt.Text = "Fail! Get Log Data! " + ex.ToString();
                 }
             }
 
         }
         if (deviceStr.Length > 3)
         {
-            String deviceStr2 = "" + deviceStr;
-            if (deviceStr2[deviceStr2.Length - 1].ToString() == ",")
+            String trimmedDevices = "" + deviceStr;
+            if (trimmedDevices[trimmedDevices.Length - 1].ToString() == ",")
             {
-                deviceStr2 = deviceStr2.Remove(deviceStr2.Length - 1);
+                trimmedDevices = trimmedDevices.Remove(trimmedDevices.Length - 1);
             }
-            deviceStr = deviceStr2;
+            deviceStr = trimmedDevices;
             System.Threading.Thread.Sleep(10000);
 
             sdate = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
@@ -496,8 +496,8 @@ public partial class Download_M : System.Web.UI.Page
             Grid1.DataBind();
            
             System.Threading.Thread.Sleep(200);
-            string myStringVariablemsg = "<script> alert('Message: Data Download Complete')</script>";
-            this.Page.RegisterStartupScript("vv", myStringVariablemsg.ToString());
+            string script = "<script> alert('Message: Data Download Complete')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
 
         }
         

@@ -56,8 +56,8 @@ public partial class EmployeeOLd : System.Web.UI.Page
             }
             if (Session["language"] != null)
             {
-                string lan = Session["language"].ToString().Trim();
-                XmlTextReader reader = new XmlTextReader(Server.MapPath("~/App_Data/" + lan + ".xml"));
+                string language = Session["language"].ToString().Trim();
+                XmlTextReader reader = new XmlTextReader(Server.MapPath("~/App_Data/" + language + ".xml"));
 
                 DataSet ds = new DataSet();
                 ds.ReadXml(reader);
@@ -153,14 +153,14 @@ public partial class EmployeeOLd : System.Web.UI.Page
                 cboRemovepat.DataBind();
 
                 DataTable dtcompany;
-                string CompanarName = "";
+                string companyIds = "";
 
                 if (Session["Company_per"].ToString().Length > 0)
                 {
-                    string tttt = Session["Company_per"].ToString();
-                    CompanarName = Session["Company_per"].ToString();
+                    string companyPermissions = Session["Company_per"].ToString();
+                    companyIds = Session["Company_per"].ToString();
 
-                    dtcompany = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString()," SELECT CompanyId,CompanyName  FROM [Mst_Company]  where companyId in(" + CompanarName + ") Order by [CompanyId] ");
+                    dtcompany = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString()," SELECT CompanyId,CompanyName  FROM [Mst_Company]  where companyId in(" + companyIds + ") Order by [CompanyId] ");
                     cbocompnayname.DataSource = dtcompany;
                     cbocompnayname.DataValueField = dtcompany.Columns[0].ToString();
                     cbocompnayname.DataTextField = dtcompany.Columns[1].ToString();
@@ -196,20 +196,20 @@ public partial class EmployeeOLd : System.Web.UI.Page
                 cboofficetimepolicy.DataTextField = dtotimepolicy.Columns[1].ToString();
                 cboofficetimepolicy.DataBind();
 
-                DataTable dtshift2 = BusinessObject.SelectMst_ShiftList();
-                cboshiftname.DataSource = dtshift2;
-                cboshiftname.DataValueField = dtshift2.Columns[0].ToString();
-                cboshiftname.DataTextField = dtshift2.Columns[1].ToString();
+                DataTable shifts = BusinessObject.SelectMst_ShiftList();
+                cboshiftname.DataSource = shifts;
+                cboshiftname.DataValueField = shifts.Columns[0].ToString();
+                cboshiftname.DataTextField = shifts.Columns[1].ToString();
                 cboshiftname.DataBind();
 
-                DataTable dtshift3 = Database.ExecuteTextDataTable(
+                DataTable halfDayShifts = Database.ExecuteTextDataTable(
                      HttpContext.Current.Session["con"].ToString()
                     ,@"  select 0 as ShiftId, 'None' as ShiftCode  union all   
                         SELECT  [ShiftId],[ShiftCode]  FROM [Mst_Shift]  Order by ShiftId   ");
 
-                cbohalfdayshift.DataSource = dtshift3;
-                cbohalfdayshift.DataValueField = dtshift3.Columns[0].ToString();
-                cbohalfdayshift.DataTextField = dtshift3.Columns[1].ToString();
+                cbohalfdayshift.DataSource = halfDayShifts;
+                cbohalfdayshift.DataValueField = halfDayShifts.Columns[0].ToString();
+                cbohalfdayshift.DataTextField = halfDayShifts.Columns[1].ToString();
                 cbohalfdayshift.DataBind();
 
                 DataTable dtiiwotype = BusinessObject.Select_IIWOtypeList();
@@ -218,34 +218,34 @@ public partial class EmployeeOLd : System.Web.UI.Page
                 cboSWOtype.DataTextField = dtiiwotype.Columns[1].ToString();
                 cboSWOtype.DataBind();
 
-                DataTable dtd3 = Database.ExecuteTextDataTable(
+                DataTable firstOffDays = Database.ExecuteTextDataTable(
                     HttpContext.Current.Session["con"].ToString()
                     ,"Select 1 as DayId, 'Sunday' as DayName union all select 2 as DayId, 'Monday' as DayName union all select 3 as DayId, 'Tuesday' as DayName union all select 4 as DayId, 'Wednesday' as DayName union all select 5 as DayId, 'Thursday' as DayName union all select 6 as DayId, 'Friday' as DayName union all select 7 as DayId, 'Saturday' as DayName union all select top 1  8 as DayId, 'None' as DayName from Mst_user ");
-                cboFWOff.DataSource = dtd3;
-                cboFWOff.DataValueField = dtd3.Columns[0].ToString();
-                cboFWOff.DataTextField = dtd3.Columns[1].ToString();
+                cboFWOff.DataSource = firstOffDays;
+                cboFWOff.DataValueField = firstOffDays.Columns[0].ToString();
+                cboFWOff.DataTextField = firstOffDays.Columns[1].ToString();
                 cboFWOff.DataBind();
 
-                DataTable dtd = Database.ExecuteTextDataTable(
+                DataTable secondOffDays = Database.ExecuteTextDataTable(
                         HttpContext.Current.Session["con"].ToString()
                         ,"Select 1 as DayId, 'Sunday' as DayName union all select 2 as DayId, 'Monday' as DayName union all select 3 as DayId, 'Tuesday' as DayName union all select 4 as DayId, 'Wednesday' as DayName union all select 5 as DayId, 'Thursday' as DayName union all select 6 as DayId, 'Friday' as DayName union all select 7 as DayId, 'Saturday' as DayName union all select  top 1 8 as DayId, 'None' as DayName from Mst_user ");
-                cboSWOff.DataSource = dtd;
-                cboSWOff.DataValueField = dtd.Columns[0].ToString();
-                cboSWOff.DataTextField = dtd.Columns[1].ToString();
+                cboSWOff.DataSource = secondOffDays;
+                cboSWOff.DataValueField = secondOffDays.Columns[0].ToString();
+                cboSWOff.DataTextField = secondOffDays.Columns[1].ToString();
                 cboSWOff.DataBind();
 
-                DataTable dt3 = BusinessObject.SelectMst_ShiftList();
-                ChkAutoshift1.DataSource = dt3;
-                ChkAutoshift1.DataTextField = dt3.Columns[1].ToString();
-                ChkAutoshift1.DataValueField = dt3.Columns[0].ToString();
+                DataTable autoShifts = BusinessObject.SelectMst_ShiftList();
+                ChkAutoshift1.DataSource = autoShifts;
+                ChkAutoshift1.DataTextField = autoShifts.Columns[1].ToString();
+                ChkAutoshift1.DataValueField = autoShifts.Columns[0].ToString();
                 ChkAutoshift1.DataBind();
 
                 if (Session["empid"] != null)
                 {
-                    string empid1 = Session["empid"].ToString();
+                    string sessionEmpId = Session["empid"].ToString();
                     Session["empid"] = null;
 
-                    this.Response.Redirect("Employee.aspx?RowId=" + empid1.ToString());
+                    this.Response.Redirect("Employee.aspx?RowId=" + sessionEmpId.ToString());
                 }
                 else if (Convert.ToInt32(Request.QueryString["RowId"].ToString()) > 0)
                 {
@@ -301,8 +301,8 @@ public partial class EmployeeOLd : System.Web.UI.Page
                         {
                             try
                             {
-                                DateTime gd = DateTime.Parse(TxtDOJ.Text.Substring(3, 2) + "/" + TxtDOJ.Text.Substring(0, 2) + "/" + TxtDOJ.Text.Substring(6, 4));
-                                TxtDOJ1.Text = Database.getPersianDate(gd);
+                                DateTime gregorianDate = DateTime.Parse(TxtDOJ.Text.Substring(3, 2) + "/" + TxtDOJ.Text.Substring(0, 2) + "/" + TxtDOJ.Text.Substring(6, 4));
+                                TxtDOJ1.Text = Database.getPersianDate(gregorianDate);
                             }
                             catch (Exception ex)
                             {
@@ -313,8 +313,8 @@ public partial class EmployeeOLd : System.Web.UI.Page
                         {
                             try
                             {
-                                DateTime gd = DateTime.Parse(txtshiftstartdate.Text.Substring(3, 2) + "/" + txtshiftstartdate.Text.Substring(0, 2) + "/" + txtshiftstartdate.Text.Substring(6, 4));
-                                txtshiftstartdate1.Text = Database.getPersianDate(gd);
+                                DateTime gregorianDate = DateTime.Parse(txtshiftstartdate.Text.Substring(3, 2) + "/" + txtshiftstartdate.Text.Substring(0, 2) + "/" + txtshiftstartdate.Text.Substring(6, 4));
+                                txtshiftstartdate1.Text = Database.getPersianDate(gregorianDate);
                             }
                             catch (Exception ex)
                             {
@@ -336,8 +336,8 @@ public partial class EmployeeOLd : System.Web.UI.Page
                         {
                             try
                             {
-                                DateTime gd = DateTime.Parse(txtDateofBirth.Text.Substring(3, 2) + "/" + txtDateofBirth.Text.Substring(0, 2) + "/" + txtDateofBirth.Text.Substring(6, 4));
-                                txtDateofBirth1.Text = Database.getPersianDate(gd);
+                                DateTime gregorianDate = DateTime.Parse(txtDateofBirth.Text.Substring(3, 2) + "/" + txtDateofBirth.Text.Substring(0, 2) + "/" + txtDateofBirth.Text.Substring(6, 4));
+                                txtDateofBirth1.Text = Database.getPersianDate(gregorianDate);
                             }
                             catch (Exception ex)
                             {
@@ -349,8 +349,8 @@ public partial class EmployeeOLd : System.Web.UI.Page
                         {
                             try
                             {
-                                DateTime gd = DateTime.Parse(txtreginnationdate.Text.Substring(3, 2) + "/" + txtreginnationdate.Text.Substring(0, 2) + "/" + txtreginnationdate.Text.Substring(6, 4));
-                                txtreginnationdate1.Text = Database.getPersianDate(gd);
+                                DateTime gregorianDate = DateTime.Parse(txtreginnationdate.Text.Substring(3, 2) + "/" + txtreginnationdate.Text.Substring(0, 2) + "/" + txtreginnationdate.Text.Substring(6, 4));
+                                txtreginnationdate1.Text = Database.getPersianDate(gregorianDate);
                             }
                             catch (Exception ex)
                             {
@@ -442,15 +442,15 @@ public partial class EmployeeOLd : System.Web.UI.Page
                      
                     }
 
-                    string[] sw2 = null;
+                    string[] secondWeekOffs = null;
                     if (!dt.Rows[0]["SecondWeekOffDays"].ToString().Trim().Equals(""))
                     {
-                        sw2 = dt.Rows[0]["SecondWeekOffDays"].ToString().Trim().Trim().Split(',');
-                        for (int i = 0; i <= sw2.Length - 1; i++)
+                        secondWeekOffs = dt.Rows[0]["SecondWeekOffDays"].ToString().Trim().Trim().Split(',');
+                        for (int i = 0; i <= secondWeekOffs.Length - 1; i++)
                         {
                             try
                             {
-                                switch (int.Parse(sw2[i].ToString()))
+                                switch (int.Parse(secondWeekOffs[i].ToString()))
                                 {
                                     case 1:
                                         chksw1.Checked = true;
@@ -475,11 +475,11 @@ public partial class EmployeeOLd : System.Web.UI.Page
                     }
                     if (Convert.ToBoolean(dt.Rows[0]["IsAutoShift"]))
                     {
-                        string[] sw = null;
+                        string[] autoShiftIds = null;
                         if (!dt.Rows[0]["Auto_Shifts"].ToString().Trim().Equals(""))
                         {
-                            sw = dt.Rows[0]["Auto_Shifts"].ToString().Split(',');
-                            foreach (string s in sw)
+                            autoShiftIds = dt.Rows[0]["Auto_Shifts"].ToString().Split(',');
+                            foreach (string s in autoShiftIds)
                             {
                                 int value = int.Parse(s.ToString());
 
@@ -529,38 +529,38 @@ public partial class EmployeeOLd : System.Web.UI.Page
 
         if (cbocompnayname.Items.Count == 0)
         {
-            string xx = "<script> alert('Message:  Create Company  First')</script>";
-            Page.RegisterStartupScript("vv", xx.ToString());
+            string script = "<script> alert('Message:  Create Company  First')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
         if (cbobranchname.Items.Count == 0)
         {
-            string xx1 = "<script> alert('Message:  Create Branch  First')</script>";
-            Page.RegisterStartupScript("vv", xx1.ToString());
+            string script = "<script> alert('Message:  Create Branch  First')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
         if (cboshiftname.Items.Count == 0)
         {
-            string xx1 = "<script> alert('Message:  Create Shift First')</script>";
-            Page.RegisterStartupScript("vv", xx1.ToString());
+            string script = "<script> alert('Message:  Create Shift First')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
         if (cboofficetimepolicy.Items.Count == 0)
         {
-            string xx1 = "<script> alert('Message:  Create Employee Time Policy First')</script>";
-            Page.RegisterStartupScript("vv", xx1.ToString());
+            string script = "<script> alert('Message:  Create Employee Time Policy First')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
 
         int output = 0;
         string strselected1 = "";
-        string strselected = "";
-        string datetodate = "1900/01/01";
+        string autoShiftIds = "";
+        string joinDate = "1900/01/01";
 
         if (Txtcardno.Text.Length < 8)
         {
-            string SD1 = "<script> alert('Message: Required Eight Digit in Employee Biometrics Code')</script>";
-            Page.RegisterStartupScript("vv", SD1.ToString());
+            string script = "<script> alert('Message: Required Eight Digit in Employee Biometrics Code')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
 
             return;
         }
@@ -569,8 +569,8 @@ public partial class EmployeeOLd : System.Web.UI.Page
         {
             if (lblshiftorder.Text == "")
             {
-                string S1 = "<script> alert('Message: Please Create Roaster First')</script>";
-                Page.RegisterStartupScript("vv", S1.ToString());
+                string script = "<script> alert('Message: Please Create Roaster First')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
 
                 return;
             }
@@ -595,7 +595,7 @@ public partial class EmployeeOLd : System.Web.UI.Page
             {
                 try
                 {
-                    datetodate = Database.getEnglishDate(TxtDOJ1.Text.Substring(0, 4),
+                    joinDate = Database.getEnglishDate(TxtDOJ1.Text.Substring(0, 4),
                                          TxtDOJ1.Text.Substring(5, 2),
                                          TxtDOJ1.Text.Substring(8, 2), "MM/dd/yyyy");
                 }
@@ -605,7 +605,7 @@ public partial class EmployeeOLd : System.Web.UI.Page
             }
             else
             {
-                datetodate = TxtDOJ.Text.Substring(6, 4) + "/" + TxtDOJ.Text.Substring(3, 2) + "/" + TxtDOJ.Text.Substring(0, 2);
+                joinDate = TxtDOJ.Text.Substring(6, 4) + "/" + TxtDOJ.Text.Substring(3, 2) + "/" + TxtDOJ.Text.Substring(0, 2);
             }
         }
 
@@ -629,12 +629,12 @@ public partial class EmployeeOLd : System.Web.UI.Page
             {
                 if (ChkAutoshift1.Items[i].Selected)
                 {
-                    strselected = strselected + ChkAutoshift1.Items[i].Value.ToString() + ",";
+                    autoShiftIds = autoShiftIds + ChkAutoshift1.Items[i].Value.ToString() + ",";
                 }
             }
-            if (strselected.Length > 0)
+            if (autoShiftIds.Length > 0)
             {
-                strselected = strselected.Remove(strselected.Length - 1, 1);
+                autoShiftIds = autoShiftIds.Remove(autoShiftIds.Length - 1, 1);
             }
         }
         if (chksw1.Checked)
@@ -661,23 +661,23 @@ public partial class EmployeeOLd : System.Web.UI.Page
 
         if (empid == 0)
         {
-          string cc=  ConfigurationManager.ConnectionStrings["showpricelist"].ConnectionString;//check users
+          string showPriceList=  ConfigurationManager.ConnectionStrings["showpricelist"].ConnectionString;//check users
 
-            if (cc.Trim() == "1")
+            if (showPriceList.Trim() == "1")
             {
-                DataTable dt2maxuser = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "Select convert(char(10),On_Date,101) as OnDate,Account_type from User_Info where  Domain='"+ Session["DbName"].ToString()+"'");
-                if (dt2maxuser.Rows.Count > 0)
+                DataTable userInfo = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "Select convert(char(10),On_Date,101) as OnDate,Account_type from User_Info where  Domain='"+ Session["DbName"].ToString()+"'");
+                if (userInfo.Rows.Count > 0)
                 {
-                    int myuserlist = int.Parse(Session["users"].ToString());
+                    int maxUsers = int.Parse(Session["users"].ToString());
 
-                    DataTable dtmy1 = Database.ExecuteTextDataTable(
+                    DataTable employees = Database.ExecuteTextDataTable(
                         HttpContext.Current.Session["con"].ToString()
                          , "Select Empid as totalEmployee from dbo.mst_employee");
 
-                    if (dtmy1.Rows.Count >= myuserlist)
+                    if (employees.Rows.Count >= maxUsers)
                     {
-                      string yy1 = "<script> alert('Message:  you Cant Add more then " + myuserlist + " Users:')</script>";
-                       Page.RegisterStartupScript("vv", yy1.ToString());
+                      string script = "<script> alert('Message:  you Cant Add more then " + maxUsers + " Users:')</script>";
+                       Page.RegisterStartupScript("vv", script.ToString());
 
                         return;
                     }
@@ -701,21 +701,21 @@ public partial class EmployeeOLd : System.Web.UI.Page
                      Txtcardno.Text.ToString().Trim(), int.Parse(cbocompnayname.SelectedValue.ToString().Trim()),
                     int.Parse(cbodeptname.SelectedValue.ToString().Trim()),
                      int.Parse(cbodesignation.SelectedValue.ToString().Trim()), int.Parse(cbobranchname.SelectedValue.ToString()),
-                     int.Parse(cboofficetimepolicy.SelectedValue.ToString()), datetodate.Trim(),
+                     int.Parse(cboofficetimepolicy.SelectedValue.ToString()), joinDate.Trim(),
                      int.Parse(cboshiftname.SelectedValue.ToString()), cboshifttype.SelectedItem.Text.ToString().Trim(),
-                     lblshiftorder.Text.Trim(), 1, ChkAutoshift.Checked, strselected, cboFWOff.SelectedItem.Text.ToString().Trim(),
+                     lblshiftorder.Text.Trim(), 1, ChkAutoshift.Checked, autoShiftIds, cboFWOff.SelectedItem.Text.ToString().Trim(),
                      cboSWOtype.SelectedItem.Text.Trim(),
                      cboSWOff.SelectedItem.Text.Trim(), int.Parse(cbohalfdayshift.SelectedValue.ToString().Trim()), strselected1.Trim(),
                      Convert.ToInt32(ShiftRemainDays.Text),
                     Convert.ToInt32(ShiftDays.Text), shiftdatetostring.Trim(), cboshiftname.SelectedItem.Text.Trim(),
                      cbohalfdayshift.SelectedItem.Text.Trim(), imgpath, Convert.ToInt32(Session["uid"].ToString()),
                      TxtEmailAddress.Text.Trim(), TxtLeaveOpeningBalance.Text.Trim());
-                DataTable dtid = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select isnull(Max(EMpid),0) as empid from dbo.mst_employee");
+                DataTable lastEmpId = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select isnull(Max(EMpid),0) as empid from dbo.mst_employee");
                 Session["Imagename"] = null;
-                if (dtid.Rows.Count > 0)
+                if (lastEmpId.Rows.Count > 0)
                 {
                     if (output != -1 && output != 9)
-                        empid = Convert.ToInt32(dtid.Rows[0]["Empid"].ToString());
+                        empid = Convert.ToInt32(lastEmpId.Rows[0]["Empid"].ToString());
                     try
                     {
                         if (Session["language"] == "Persian")
@@ -725,10 +725,10 @@ public partial class EmployeeOLd : System.Web.UI.Page
                                               txtDateofBirth1.Text.Substring(8, 2), "dd/MM/yyyy");
                         }
 
-                        string dt2 = txtDateofBirth.Text.Substring(6, 4) + "/" + txtDateofBirth.Text.Substring(3, 2) + "/" + txtDateofBirth.Text.Substring(0, 2);
+                        string dateOfBirth = txtDateofBirth.Text.Substring(6, 4) + "/" + txtDateofBirth.Text.Substring(3, 2) + "/" + txtDateofBirth.Text.Substring(0, 2);
                         ExecuteParameterized(
-                            "Update Dbo.Mst_Employee  Set DateofBirth=@dateofbirth WHere Empid=" + dtid.Rows[0]["Empid"].ToString() + "",
-                            new SqlParameter("@dateofbirth", dt2));
+                            "Update Dbo.Mst_Employee  Set DateofBirth=@dateofbirth WHere Empid=" + lastEmpId.Rows[0]["Empid"].ToString() + "",
+                            new SqlParameter("@dateofbirth", dateOfBirth));
 
                     }
                     catch (Exception ex)
@@ -738,7 +738,7 @@ public partial class EmployeeOLd : System.Web.UI.Page
                     if (TxtPhoneNo.Text.Length > 8)
                     {
                         ExecuteParameterized(
-                            "Update Dbo.Mst_Employee  Set PhoneNo=@phoneno WHere Empid=" + dtid.Rows[0]["Empid"].ToString() + "",
+                            "Update Dbo.Mst_Employee  Set PhoneNo=@phoneno WHere Empid=" + lastEmpId.Rows[0]["Empid"].ToString() + "",
                             new SqlParameter("@phoneno", TxtPhoneNo.Text));
                     }
 
@@ -747,24 +747,24 @@ public partial class EmployeeOLd : System.Web.UI.Page
                         if (Txtvalidityend.Text != "" && Txtvaliditystart.Text != "" ||
                             Txtvaliditystart1.Text != "" && Txtvalidityend1.Text != "")
                         {
-                            string st = "";
-                            string en = "";
+                            string validityStart = "";
+                            string validityEnd = "";
 
                             if (Session["language"] == "Persian")
                             {
-                                st = Database.getEnglishDate(Txtvaliditystart1.Text.Substring(0, 4),
+                                validityStart = Database.getEnglishDate(Txtvaliditystart1.Text.Substring(0, 4),
                                     Txtvaliditystart1.Text.Substring(5, 2),
                                     Txtvaliditystart1.Text.Substring(8, 2), "MM/dd/yyyy");
-                                en = Database.getEnglishDate(Txtvalidityend1.Text.Substring(0, 4),
+                                validityEnd = Database.getEnglishDate(Txtvalidityend1.Text.Substring(0, 4),
                                     Txtvalidityend1.Text.Substring(5, 2),
                                     Txtvalidityend1.Text.Substring(8, 2), "MM/dd/yyyy");
                             }
                             else
                             {
-                                st = Txtvaliditystart.Text.Substring(6, 4) + "/" + Txtvaliditystart.Text.Substring(3, 2) +
+                                validityStart = Txtvaliditystart.Text.Substring(6, 4) + "/" + Txtvaliditystart.Text.Substring(3, 2) +
                                   "/" + Txtvaliditystart.Text.Substring(0, 2);
 
-                                en = Txtvalidityend.Text.Substring(6, 4) + "/" + Txtvalidityend.Text.Substring(3, 2) +
+                                validityEnd = Txtvalidityend.Text.Substring(6, 4) + "/" + Txtvalidityend.Text.Substring(3, 2) +
                                   "/" + Txtvalidityend.Text.Substring(0, 2);
                             }
                             try
@@ -778,13 +778,13 @@ public partial class EmployeeOLd : System.Web.UI.Page
                                     ",weektimeZone3=@weektimezone3" +
                                     ",weektimeZone4=@weektimezone4" +
                                     "  ,Validitystart=@validitystart , " +
-                                    "Validityend=@validityend where empid=" + dtid.Rows[0]["Empid"].ToString() + "",
+                                    "Validityend=@validityend where empid=" + lastEmpId.Rows[0]["Empid"].ToString() + "",
                                     new SqlParameter("@weektimezone", cboWeekZone.Text.Trim()),
                                     new SqlParameter("@weektimezone2", cboWeekZone2.Text.Trim()),
                                     new SqlParameter("@weektimezone3", cboWeekZone3.Text.Trim()),
                                     new SqlParameter("@weektimezone4", cboWeekZone4.Text.Trim()),
-                                    new SqlParameter("@validitystart", st.Trim()),
-                                    new SqlParameter("@validityend", en.Trim()));
+                                    new SqlParameter("@validitystart", validityStart.Trim()),
+                                    new SqlParameter("@validityend", validityEnd.Trim()));
 
                             }
                             catch (Exception ex)
@@ -796,7 +796,7 @@ public partial class EmployeeOLd : System.Web.UI.Page
                             ExecuteParameterized("update " + 
                                 "   Mst_employee   set  " +
                                 " EAddress=@address" + 
-                                ",cardno1=@cardno1,TourAmt=@touramt where empid=" + dtid.Rows[0]["Empid"].ToString() + "",
+                                ",cardno1=@cardno1,TourAmt=@touramt where empid=" + lastEmpId.Rows[0]["Empid"].ToString() + "",
                                 new SqlParameter("@address", txtaddress.Text.Trim()),
                                 new SqlParameter("@cardno1", txtpcardno.Text.Trim()),
                                 new SqlParameter("@touramt", txtTourAmt.Text.Trim()));
@@ -805,26 +805,26 @@ public partial class EmployeeOLd : System.Web.UI.Page
                         {
                         }
                     
-                        SqlConnection c1 = new SqlConnection(HttpContext.Current.Session["con"].ToString());
+                        SqlConnection con = new SqlConnection(HttpContext.Current.Session["con"].ToString());
                         try
                         {
-                            SqlCommand com;
-                            com = new SqlCommand("Update Dbo.Mst_Employee  Set ProfilePic =@img WHere Empid=" + dtid.Rows[0]["Empid"].ToString() + "", c1);
-                            com.Parameters.AddWithValue("@img", Database.Picdata);
-                            c1.Open();
-                            com.ExecuteNonQuery();
-                            c1.Close();
+                            SqlCommand cmd;
+                            cmd = new SqlCommand("Update Dbo.Mst_Employee  Set ProfilePic =@img WHere Empid=" + lastEmpId.Rows[0]["Empid"].ToString() + "", con);
+                            cmd.Parameters.AddWithValue("@img", Database.Picdata);
+                            con.Open();
+                            cmd.ExecuteNonQuery();
+                            con.Close();
  
                             Database.Picdata = null;
                         }
                         catch (Exception ex)
                         {
-                            c1.Close();
+                            con.Close();
                             Database.Picdata = null;
                             Session["Imagename"] = null;
                         }
 
-                        AttendanceCalculation.GenerateDutyRegisterforMonth(Double.Parse(dtid.Rows[0]["Empid"].ToString()),
+                        AttendanceCalculation.GenerateDutyRegisterforMonth(Double.Parse(lastEmpId.Rows[0]["Empid"].ToString()),
                                                             DateTime.Parse(DateTime.Now.ToShortDateString()),
                                                             DateTime.Parse(DateTime.Now.ToShortDateString()),
                                                            HttpContext.Current.Session["con"].ToString());
@@ -832,10 +832,10 @@ public partial class EmployeeOLd : System.Web.UI.Page
                     
                 }
             }
-            catch (Exception x)
+            catch (Exception ex)
             {
-                string SD = "<script> alert('Message: Please check your input')</script>";
-                Page.RegisterStartupScript("vv", SD.ToString());
+                string script = "<script> alert('Message: Please check your input')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
         }
@@ -849,23 +849,23 @@ public partial class EmployeeOLd : System.Web.UI.Page
                                          txtreginnationdate1.Text.Substring(5, 2),
                                          txtreginnationdate1.Text.Substring(8, 2), "dd/MM/yyyy");
                 }
-                catch (Exception eee)
+                catch (Exception ex)
                 {
                     txtreginnationdate.Text = "";
                 }
             }
              try
             {
-                DataTable dt8 = SelectParameterized(" select * from  mst_employee  Where (CardNo=@cardno" +
+                DataTable duplicates = SelectParameterized(" select * from  mst_employee  Where (CardNo=@cardno" +
                    "  or  empcode=@empcode) and empid<>@empid ",
                    new SqlParameter("@cardno", Txtcardno.Text.Trim()),
                    new SqlParameter("@empcode", Txtpaycode.Text.Trim()),
                    new SqlParameter("@empid", empid));
 
-                if (dt8.Rows.Count > 0)
+                if (duplicates.Rows.Count > 0)
                 {
-                    string SD1 = "<script> alert('Message: This Cardno OR Empcode Already Used')</script>";
-                    Page.RegisterStartupScript("vv", SD1.ToString());
+                    string script = "<script> alert('Message: This Cardno OR Empcode Already Used')</script>";
+                    Page.RegisterStartupScript("vv", script.ToString());
                     return;
                 }
 
@@ -873,8 +873,8 @@ public partial class EmployeeOLd : System.Web.UI.Page
                          txtfartherhusname.Text.ToString().Trim(), Txtpaycode.Text.ToString().Trim(), TxtDOJ.Text,
                      Txtcardno.Text.ToString().Trim(), int.Parse(cbocompnayname.SelectedValue.ToString()), int.Parse(cbodeptname.SelectedValue.ToString()),
                     int.Parse(cbodesignation.SelectedValue.ToString()), int.Parse(cbobranchname.SelectedValue.ToString()), int.Parse(cboofficetimepolicy.SelectedValue.ToString()),
-                     datetodate, int.Parse(cboshiftname.SelectedValue.ToString().Trim()),cboshifttype.SelectedItem.Text.ToString().Trim(),
-                    lblshiftorder.Text.Trim(), 1, ChkAutoshift.Checked, strselected.Trim(),
+                     joinDate, int.Parse(cboshiftname.SelectedValue.ToString().Trim()),cboshifttype.SelectedItem.Text.ToString().Trim(),
+                    lblshiftorder.Text.Trim(), 1, ChkAutoshift.Checked, autoShiftIds.Trim(),
                      cboFWOff.SelectedItem.Text.ToString().Trim(), cboSWOtype.SelectedItem.Text.Trim(),
                     cboSWOff.SelectedItem.Text.Trim(), int.Parse(cbohalfdayshift.SelectedValue.ToString().Trim()),
                      strselected1.Trim(), Convert.ToInt32(ShiftRemainDays.Text), Convert.ToInt32(ShiftDays.Text.Trim()), shiftdatetostring.Trim(),
@@ -883,22 +883,22 @@ public partial class EmployeeOLd : System.Web.UI.Page
 
                 // to ImageByte
                
-                    SqlConnection c1 = new SqlConnection(HttpContext.Current.Session["con"].ToString());
+                    SqlConnection con = new SqlConnection(HttpContext.Current.Session["con"].ToString());
                     try
                     {
-                        SqlCommand com;
-                        com = new SqlCommand("Update Dbo.Mst_Employee  Set ProfilePic =@img WHere Empid=" + empid + "", c1);
-                        com.Parameters.AddWithValue("@img", Database.Picdata);
+                        SqlCommand cmd;
+                        cmd = new SqlCommand("Update Dbo.Mst_Employee  Set ProfilePic =@img WHere Empid=" + empid + "", con);
+                        cmd.Parameters.AddWithValue("@img", Database.Picdata);
 
-                        c1.Open();
-                        com.ExecuteNonQuery();
-                        c1.Close();
+                        con.Open();
+                        cmd.ExecuteNonQuery();
+                        con.Close();
                         Database.Picdata = null;
                         Session["Imagename"] = null;
                     }
-                    catch (Exception exx)
+                    catch (Exception ex)
                     {
-                        c1.Close();
+                        con.Close();
                         Database.Picdata = null;
                          Session["Imagename"] = null;
                        
@@ -930,10 +930,10 @@ public partial class EmployeeOLd : System.Web.UI.Page
                                          txtDateofBirth1.Text.Substring(8, 2), "dd/MM/yyyy");
                     }
 
-                    string dt2 = txtDateofBirth.Text.Substring(6, 4) + "/" + txtDateofBirth.Text.Substring(3, 2) + "/" + txtDateofBirth.Text.Substring(0, 2);
+                    string dateOfBirth = txtDateofBirth.Text.Substring(6, 4) + "/" + txtDateofBirth.Text.Substring(3, 2) + "/" + txtDateofBirth.Text.Substring(0, 2);
                       ExecuteParameterized(
                           "Update Dbo.Mst_Employee  Set DateofBirth=@dateofbirth WHere Empid=" + empid + "",
-                          new SqlParameter("@dateofbirth", dt2));
+                          new SqlParameter("@dateofbirth", dateOfBirth));
                     
                 }
                 catch (Exception ex)
@@ -954,24 +954,24 @@ public partial class EmployeeOLd : System.Web.UI.Page
                     {
 
                       
-                        string st = "";
-                        string en = "";
+                        string validityStart = "";
+                        string validityEnd = "";
 
                         if (Session["language"] == "Persian")
                         {
-                            st = Database.getEnglishDate(Txtvaliditystart1.Text.Substring(0, 4),
+                            validityStart = Database.getEnglishDate(Txtvaliditystart1.Text.Substring(0, 4),
                                 Txtvaliditystart1.Text.Substring(5, 2),
                                 Txtvaliditystart1.Text.Substring(8, 2), "MM/dd/yyyy");
-                            en = Database.getEnglishDate(Txtvalidityend1.Text.Substring(0, 4),
+                            validityEnd = Database.getEnglishDate(Txtvalidityend1.Text.Substring(0, 4),
                                 Txtvalidityend1.Text.Substring(5, 2),
                                 Txtvalidityend1.Text.Substring(8, 2), "MM/dd/yyyy");
                         }
                         else
                         {
-                            st = Txtvaliditystart.Text.Substring(6, 4) + "/" + Txtvaliditystart.Text.Substring(3, 2) +
+                            validityStart = Txtvaliditystart.Text.Substring(6, 4) + "/" + Txtvaliditystart.Text.Substring(3, 2) +
                               "/" + Txtvaliditystart.Text.Substring(0, 2);
 
-                            en = Txtvalidityend.Text.Substring(6, 4) + "/" + Txtvalidityend.Text.Substring(3, 2) +
+                            validityEnd = Txtvalidityend.Text.Substring(6, 4) + "/" + Txtvalidityend.Text.Substring(3, 2) +
                               "/" + Txtvalidityend.Text.Substring(0, 2);
                         }
 
@@ -990,8 +990,8 @@ public partial class EmployeeOLd : System.Web.UI.Page
                             new SqlParameter("@weektimezone2", cboWeekZone2.Text.Trim()),
                             new SqlParameter("@weektimezone3", cboWeekZone3.Text.Trim()),
                             new SqlParameter("@weektimezone4", cboWeekZone4.Text.Trim()),
-                            new SqlParameter("@validitystart", st.Trim()),
-                            new SqlParameter("@validityend", en.Trim()));
+                            new SqlParameter("@validitystart", validityStart.Trim()),
+                            new SqlParameter("@validityend", validityEnd.Trim()));
 
                     }
                     catch (Exception ex)
@@ -1014,10 +1014,10 @@ public partial class EmployeeOLd : System.Web.UI.Page
                 }
                 
             }
-            catch (Exception r)
+            catch (Exception ex)
             {
-                string xx1 = "<script> alert('Message: Please check your input')</script>";
-                Page.RegisterStartupScript("vv", xx1.ToString());
+                string script = "<script> alert('Message: Please check your input')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
                 
                 System.Threading.Thread.Sleep(200);
                 return;
@@ -1026,34 +1026,34 @@ public partial class EmployeeOLd : System.Web.UI.Page
 
         if (Chknotification.Checked == true)
         {
-            string stradmin = "Update mst_employee set adminnotification=1  where empid=" + empid + "";
-            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), stradmin);
+            string query = "Update mst_employee set adminnotification=1  where empid=" + empid + "";
+            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), query);
                 
         }
         else
         {
-            string stradmin = "Update dbo.mst_employee set adminnotification=0  where empid=" + empid + "";
-            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), stradmin);
+            string query = "Update dbo.mst_employee set adminnotification=0  where empid=" + empid + "";
+            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), query);
         }
 
 
 
         if (output == -1)
         {
-            string xx11 = "<script> alert('Message: This Record Alaready Exist')</script>";
-            Page.RegisterStartupScript("vv", xx11.ToString());
+            string script = "<script> alert('Message: This Record Alaready Exist')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
         else if (output == 9)
         {
-            string xx12 = "<script> alert('Message: Error In Executing Query')</script>";
-            Page.RegisterStartupScript("vv", xx12.ToString());
+            string script = "<script> alert('Message: Error In Executing Query')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
         else
         {
-            string xx13 = "<script> alert('Message: Your Record Successfully Saved')</script>";
-            Page.RegisterStartupScript("vv", xx13.ToString());
+            string script = "<script> alert('Message: Your Record Successfully Saved')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             Response.Redirect("EmployeeList.aspx");
         }
     }
@@ -1086,69 +1086,69 @@ public partial class EmployeeOLd : System.Web.UI.Page
             try
             {
 
-            DataTable dt4 = SelectParameterized(
+            DataTable shift = SelectParameterized(
                  "Select FirstOffDay,SecondOffDaytype,SecondOffDay,HalfDayShiftID,SecondWeekOffDays from Mst_shift where shiftcode=@shiftcode ",
                  new SqlParameter("@shiftcode", cboshiftname.SelectedItem.Text.Trim()));
-            if (dt4.Rows.Count > 0)
+            if (shift.Rows.Count > 0)
             {
-                cboFWOff.SelectedIndex = cboFWOff.Items.IndexOf(cboFWOff.Items.FindByText(dt4.Rows[0]["FirstOffDay"].ToString().Trim()));
-                if (dt4.Rows[0]["SecondOffDayType"].ToString().Trim() == "None")
+                cboFWOff.SelectedIndex = cboFWOff.Items.IndexOf(cboFWOff.Items.FindByText(shift.Rows[0]["FirstOffDay"].ToString().Trim()));
+                if (shift.Rows[0]["SecondOffDayType"].ToString().Trim() == "None")
                 {
                     cboSWOtype.SelectedValue = "1";
                 }
-                if (dt4.Rows[0]["SecondOffDayType"].ToString().Trim() == "Half")
+                if (shift.Rows[0]["SecondOffDayType"].ToString().Trim() == "Half")
                 {
                     cboSWOtype.SelectedValue = "2";
                 }
-                if (dt4.Rows[0]["SecondOffDayType"].ToString().Trim() == "Full")
+                if (shift.Rows[0]["SecondOffDayType"].ToString().Trim() == "Full")
                 {
                     cboSWOtype.SelectedValue = "3";
                 }
-                cbohalfdayshift.SelectedValue = dt4.Rows[0]["HalfDayShiftId"].ToString();
-                if (dt4.Rows[0]["SecondOffDay"].ToString().Trim() == "Sunday")
+                cbohalfdayshift.SelectedValue = shift.Rows[0]["HalfDayShiftId"].ToString();
+                if (shift.Rows[0]["SecondOffDay"].ToString().Trim() == "Sunday")
                 {
                     cboSWOff.SelectedValue = "1";
 
                 }
-                if (dt4.Rows[0]["SecondOffDay"].ToString().Trim() == "Monday")
+                if (shift.Rows[0]["SecondOffDay"].ToString().Trim() == "Monday")
                 {
                     cboSWOff.SelectedValue = "2";
                 }
-                if (dt4.Rows[0]["SecondOffDay"].ToString().Trim() == "Tuesday")
+                if (shift.Rows[0]["SecondOffDay"].ToString().Trim() == "Tuesday")
                 {
                     cboSWOff.SelectedValue = "3";
                 }
-                if (dt4.Rows[0]["SecondOffDay"].ToString().Trim() == "Wednesday")
+                if (shift.Rows[0]["SecondOffDay"].ToString().Trim() == "Wednesday")
                 {
                     cboSWOff.SelectedValue = "4";
                 }
-                if (dt4.Rows[0]["SecondOffDay"].ToString().Trim() == "Thursday")
+                if (shift.Rows[0]["SecondOffDay"].ToString().Trim() == "Thursday")
                 {
                     cboSWOff.SelectedValue = "5";
                 }
-                if (dt4.Rows[0]["SecondOffDay"].ToString().Trim() == "Friday")
+                if (shift.Rows[0]["SecondOffDay"].ToString().Trim() == "Friday")
                 {
                     cboSWOff.SelectedValue = "6";
                 }
-                if (dt4.Rows[0]["SecondOffDay"].ToString().Trim() == "Saturday")
+                if (shift.Rows[0]["SecondOffDay"].ToString().Trim() == "Saturday")
                 {
                     cboSWOff.SelectedIndex = 6;
                 }
-                if (dt4.Rows[0]["SecondOffDay"].ToString().Trim() == "None")
+                if (shift.Rows[0]["SecondOffDay"].ToString().Trim() == "None")
                 {
                     cboSWOff.SelectedValue = "8";
                 }
 
             }
-            string[] sw2 = null;
-            if (!dt4.Rows[0]["SecondWeekOffDays"].ToString().Trim().Equals(""))
+            string[] secondWeekOffs = null;
+            if (!shift.Rows[0]["SecondWeekOffDays"].ToString().Trim().Equals(""))
             {
-                sw2 = dt4.Rows[0]["SecondWeekOffDays"].ToString().Trim().Trim().Split(',');
-                for (int i = 0; i <= sw2.Length - 1; i++)
+                secondWeekOffs = shift.Rows[0]["SecondWeekOffDays"].ToString().Trim().Trim().Split(',');
+                for (int i = 0; i <= secondWeekOffs.Length - 1; i++)
                 {
                     try
                     {
-                        switch (int.Parse(sw2[i].ToString()))
+                        switch (int.Parse(secondWeekOffs[i].ToString()))
                         {
                             case 1:
                                 chksw1.Checked = true;
@@ -1204,17 +1204,17 @@ public partial class EmployeeOLd : System.Web.UI.Page
     }
     protected void btnadd_Click(object sender, EventArgs e)
     {
-        string b = "";
-        b = lblshiftorder.Text.ToString() + cboAddpatern.SelectedItem.Text.ToString() + ",";
-        lblshiftorder.Text = b.ToString();
+        string shiftOrder = "";
+        shiftOrder = lblshiftorder.Text.ToString() + cboAddpatern.SelectedItem.Text.ToString() + ",";
+        lblshiftorder.Text = shiftOrder.ToString();
 
     }
     protected void btnremove_Click(object sender, EventArgs e)
     {
-        string b;
-        b = lblshiftorder.Text.ToString();
-        string a = cboRemovepat.SelectedItem.Text.ToString() + ",";
-        lblshiftorder.Text = b.Replace(a, "");
+        string shiftOrder;
+        shiftOrder = lblshiftorder.Text.ToString();
+        string removedShift = cboRemovepat.SelectedItem.Text.ToString() + ",";
+        lblshiftorder.Text = shiftOrder.Replace(removedShift, "");
 
 
     }
@@ -1354,8 +1354,8 @@ public partial class EmployeeOLd : System.Web.UI.Page
         {
             Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " update   Mst_Employee set  ProfilePic=null  where EmpId=" + EmpId + "");
             output.Src = "~/images/profile-icon.png";
-            string SD10 = "<script> alert('Message: Employee Profile Image Deleted')</script>";
-            Page.RegisterStartupScript("vv", SD10.ToString());
+            string script = "<script> alert('Message: Employee Profile Image Deleted')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
     }

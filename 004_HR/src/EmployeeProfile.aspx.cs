@@ -155,15 +155,15 @@ public partial class EmployeeProfile : System.Web.UI.Page
             {
                 JObject updates = JObject.Parse(jsondata);
 
-                foreach (JToken ToFile in updates["result"])
+                foreach (JToken update in updates["result"])
                 {
-                    var k = ToFile["message"]["from"];
+                    var fromUser = update["message"]["from"];
 
-                    var s = k.ToString();
+                    var fromJson = fromUser.ToString();
 
-                    if (s.Length > 100)
+                    if (fromJson.Length > 100)
                     {
-                        chatId = k.Value<string>("id");
+                        chatId = fromUser.Value<string>("id");
                         break;
                     }
                 }
@@ -211,7 +211,7 @@ public partial class EmployeeProfile : System.Web.UI.Page
         {
         }
 
-        string id = Session["empcode"].ToString();
+        string empCode = Session["empcode"].ToString();
 
         DataTable dtProfile = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select   TeleGramapi,chatid ,empname,Desig_name,EmailAddress,phoneno,convert(char(10),Dateofjoin,103) as Doj,EMpcode,ProfilePic,phoneno from mst_employee  e,mst_designation d  Where  e.desigid=d.desigid and empid=" + Session["empid"].ToString() + " ");
         if (dtProfile.Rows.Count > 0)

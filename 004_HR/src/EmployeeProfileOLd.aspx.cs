@@ -136,7 +136,7 @@ public partial class EmployeeProfileOLd : System.Web.UI.Page
                 // Bytes are always labelled image/png whatever format was stored.
                 Procfilepic.Src= "data:image/png;base64,"+strBase64; 
                 }
-                catch (Exception EXOBJ)
+                catch (Exception ex)
                 {
                    
                 }
@@ -145,14 +145,14 @@ public partial class EmployeeProfileOLd : System.Web.UI.Page
         // Leave totals cover the current calendar year only, matched against both YearNo and
         // year(DateOffice).
         string currentYear=DateTime.Now.Year.ToString();
-        DataTable dt1 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(),
+        DataTable leaveBalances = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(),
  "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode" +
 " and Empid=" + Session["empid"].ToString() + " and year(DateOffice)=" + currentYear + ") as Consume" +
 ",m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode" +
 " and Empid=" + Session["empid"].ToString() + " and year(DateOffice)=" + currentYear + ") as Balance, m.LTypeCode as Leave from " +
 " Mst_LeaveOpening m  where Empid=" + Session["empid"].ToString() + " and YearNo=" + currentYear);
         GridView1.EmptyDataText = "No Data Found";
-        GridView1.DataSource = dt1;
+        GridView1.DataSource = leaveBalances;
         GridView1.DataBind();
     }
     private void FIllCount()
@@ -194,7 +194,7 @@ public partial class EmployeeProfileOLd : System.Web.UI.Page
                     lblPrentofmonth.Text=dt.Rows[0]["TotalPresent"].ToString();
                 }
             }
-            catch(Exception Exob)
+            catch(Exception ex)
             {
               
             }
@@ -229,7 +229,7 @@ public partial class EmployeeProfileOLd : System.Web.UI.Page
                     lblabsent.Text = absentSum == DBNull.Value ? "0" : Convert.ToDecimal(absentSum).ToString("0.##");
                 }
             }
-            catch(Exception Exopbk)
+            catch(Exception ex)
             {
                 
             }

@@ -19,13 +19,13 @@ public partial class LeaveApplicationList : System.Web.UI.Page
     {
         try
         {
-            DataTable da = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
-            if (da.Rows.Count > 0)
+            DataTable currentUser = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
+            if (currentUser.Rows.Count > 0)
             {
                 string menuId = "";
                 int rightId = 29;
                 bool found = false;
-                foreach (char s in da.Rows[0]["per"].ToString())
+                foreach (char s in currentUser.Rows[0]["per"].ToString())
                 {
                     if (s == ',')
                     {
@@ -130,18 +130,18 @@ public partial class LeaveApplicationList : System.Web.UI.Page
                 Session["Department_per"] = "0";
                 deptIds = "0";
             }
-            DataTable bind = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select Rwid,e.EmpName,l.Fromdate,convert(char(10),l.todate,103) as LeavetoDate,convert(char(10),l.Fromdate,103) as LeaveFromDate ,l.ApprovedStatus,l.ApplicationDate, (select Dept_name  from  Mst_Department where Mst_Department.deptid=e.deptid)as Dept_name,    l.Todate,l.Reason,c.LTypeName,l.Dur1,l.Dur2,l.Dur3,l.Dur4,l.ApprovedStatus,l.ApprovedBy   " +
+            DataTable leaveApplications = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select Rwid,e.EmpName,l.Fromdate,convert(char(10),l.todate,103) as LeavetoDate,convert(char(10),l.Fromdate,103) as LeaveFromDate ,l.ApprovedStatus,l.ApplicationDate, (select Dept_name  from  Mst_Department where Mst_Department.deptid=e.deptid)as Dept_name,    l.Todate,l.Reason,c.LTypeName,l.Dur1,l.Dur2,l.Dur3,l.Dur4,l.ApprovedStatus,l.ApprovedBy   " +
                 " from  Mst_LeaveApplication l,mst_Employee e ,Mst_LeaveType c where l.Empid=e.empid  and c.LeaveTypeiD=l.leaveid   " +
                 "   And e.Branchid in (" + branchIds + ")   and e.DeptId in(" + deptIds + ")  order BY Fromdate     Desc ");
-            if (bind.Rows.Count > 0)
+            if (leaveApplications.Rows.Count > 0)
             {
-                Grid1.DataSource = bind;
+                Grid1.DataSource = leaveApplications;
                 Grid1.DataBind();
             }
             else
             {
-                bind = null;
-                Grid1.DataSource = bind;
+                leaveApplications = null;
+                Grid1.DataSource = leaveApplications;
                 Grid1.DataBind();
                 Grid1.EmptyDataText = "There is no record";
             }
@@ -150,18 +150,18 @@ public partial class LeaveApplicationList : System.Web.UI.Page
 
     public void Binddata1()
     {
-        DataTable bind = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select Rwid,e.EmpName,l.Fromdate,CONVERT(VARCHAR(10), l.ApplicationDate, 103) AS ApplicationDate,l.ApprovedStatus,    (select Dept_name  from  Mst_Department where Mst_Department.deptid=e.deptid) as Dept_name,    l.Todate,l.Reason,c.LTypeName,l.Dur1,l.Dur2,l.Dur3,l.Dur4,l.ApprovedStatus,l.ApprovedBy   " +
+        DataTable leaveApplications = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select Rwid,e.EmpName,l.Fromdate,CONVERT(VARCHAR(10), l.ApplicationDate, 103) AS ApplicationDate,l.ApprovedStatus,    (select Dept_name  from  Mst_Department where Mst_Department.deptid=e.deptid) as Dept_name,    l.Todate,l.Reason,c.LTypeName,l.Dur1,l.Dur2,l.Dur3,l.Dur4,l.ApprovedStatus,l.ApprovedBy   " +
             " from  Mst_LeaveApplication l,mst_Employee e ,Mst_LeaveType c where l.Empid=e.empid  and c.LeaveTypeiD=l.leaveid and  l.ApprovedBy=1  And e.deptid=" + Session["DeptID"] + " order BY Fromdate     Desc ");
-        if (bind.Rows.Count > 0)
+        if (leaveApplications.Rows.Count > 0)
         {
-            Grid1.DataSource = bind;
+            Grid1.DataSource = leaveApplications;
             Grid1.DataBind();
 
         }
         else
         {
-            bind = null;
-            Grid1.DataSource = bind;
+            leaveApplications = null;
+            Grid1.DataSource = leaveApplications;
             Grid1.DataBind();
             Grid1.EmptyDataText = "There is no record";
         }

@@ -95,35 +95,35 @@ public partial class ParametersSetting :System.Web.UI.Page
         DataTable dtper = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), @"Select * from  Mst_user Where  User_Id=@UserId", userParams);
 
 
-        string str = "";
+        string permissionNumber = "";
 
         int rightId = 6;
-        bool chkrights = false;
+        bool hasRight = false;
         if (dtper.Rows.Count > 0)
         {
 
 
-            string pers = dtper.Rows[0]["per"].ToString();
+            string permissions = dtper.Rows[0]["per"].ToString();
 
-            for (int i = 0; i < pers.Length; i++)
+            for (int i = 0; i < permissions.Length; i++)
             {
 
-                if (pers[i].ToString() == ",")
+                if (permissions[i].ToString() == ",")
                 {
 
-                    if (rightId == Convert.ToInt32(str))
+                    if (rightId == Convert.ToInt32(permissionNumber))
                     {
-                        chkrights = true;
+                        hasRight = true;
 
                     }
-                    str = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    str = str + pers[i].ToString().Trim();
+                    permissionNumber = permissionNumber + permissions[i].ToString().Trim();
                 }
             }
-            if (chkrights == false)
+            if (hasRight == false)
             {
                
                 Response.Redirect("welcome.aspx");

@@ -112,16 +112,16 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             }
             if (Session["ReportName"] == "Company")
             {
-                string Company;
+                string companyIds;
                 if (Session["Company_per"].ToString().Length > 0)
                 {
-                    Company = Session["Company_per"].ToString();
+                    companyIds = Session["Company_per"].ToString();
                 }
                 else
                 {
-                    Company = "0";
+                    companyIds = "0";
                 }
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT [CompanyName],[Description],[Address],[PhoneNo] ,[Vat_No],[Pf_No],[Tan_No],[Reg_No],[Esi_No],[Pan_No]  FROM dbo.Mst_Company  Where Companyid in(" + Company + ")  Order by [CompanyName] ");
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT [CompanyName],[Description],[Address],[PhoneNo] ,[Vat_No],[Pf_No],[Tan_No],[Reg_No],[Esi_No],[Pan_No]  FROM dbo.Mst_Company  Where Companyid in(" + companyIds + ")  Order by [CompanyName] ");
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
                 ReportDataSource rds = new ReportDataSource("CompanyReportDataset", ds.Tables[0]);
@@ -220,8 +220,8 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
 
             if (Session["ReportName"] == "NytShiftReportWithDate")
             {
-                string Mannual = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,convert(char(10),IN1,103)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,103)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,103)='"+ Session["rptfrdt"].ToString() + "' order by e.empcode,e.cardno   ";
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), Mannual);
+                string query = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,convert(char(10),IN1,103)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,103)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,103)='"+ Session["rptfrdt"].ToString() + "' order by e.empcode,e.cardno   ";
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
                 ReportDataSource rds = new ReportDataSource("DailyNytReportDataSet", ds.Tables[0]);
@@ -233,8 +233,8 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
 
             if (Session["ReportName"] == "MNytShiftReportWithDate")
             {
-                string Mannual = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,  convert(char(10),IN1,120)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,120)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And cast(t.dateoffice as date)  Between  convert(date,'" + Session["rptfrdt"].ToString() + "',101)  And  convert(date,'" + Session["rpttodt"].ToString() + "',101) order by e.empcode,e.cardno   ";               
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), Mannual);
+                string query = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,  convert(char(10),IN1,120)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,120)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And cast(t.dateoffice as date)  Between  convert(date,'" + Session["rptfrdt"].ToString() + "',101)  And  convert(date,'" + Session["rpttodt"].ToString() + "',101) order by e.empcode,e.cardno   ";               
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
                 ReportDataSource rds = new ReportDataSource("DailyNytReportDataSet", ds.Tables[0]);
@@ -249,8 +249,8 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             if (Session["ReportName"] == "MNytShiftReportWithDate1")
             {
 
-                string Mannual = "select  Distinct ROW_NUMBER() Over (Order by empcode) As [S.N.],e.empcode  'Emp ID',e.Empname as ' First Name' ,'' as 'Middle Name' ,'' as 'Last Name', convert(char(10),IN1,120) as 'Date Of Month',convert(char(5),IN1,108)as 'Arrival Time',convert(char(5),OUT2,108) as 'Departure Time',  dbo.convertTime(t.HOURSWORKED) AS 'Total working Hrs in a day' from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  '" + Session["rptfrdt"].ToString() + "'  And  '" + Session["rpttodt"].ToString() + "'order by e.empcode   ";
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), Mannual);
+                string query = "select  Distinct ROW_NUMBER() Over (Order by empcode) As [S.N.],e.empcode  'Emp ID',e.Empname as ' First Name' ,'' as 'Middle Name' ,'' as 'Last Name', convert(char(10),IN1,120) as 'Date Of Month',convert(char(5),IN1,108)as 'Arrival Time',convert(char(5),OUT2,108) as 'Departure Time',  dbo.convertTime(t.HOURSWORKED) AS 'Total working Hrs in a day' from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  '" + Session["rptfrdt"].ToString() + "'  And  '" + Session["rpttodt"].ToString() + "'order by e.empcode   ";
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
                 System.Web.UI.WebControls.DataGrid GRD = new System.Web.UI.WebControls.DataGrid();
@@ -307,15 +307,15 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             }
             if (Session["ReportName"] == "MonthlyPunhingreport")
             {
-                string year4 = Session["rptfrdt"].ToString().Substring(6, 4);
+                string year = Session["rptfrdt"].ToString().Substring(6, 4);
 
-                string rptfrdt = Session["rptfrdt"].ToString().Substring(3, 2) + "/" + Session["rptfrdt"].ToString().Substring(0, 2) + "/" + Session["rptfrdt"].ToString().Substring(6, 4);
-                string rpttodt = Session["rpttodt"].ToString().Substring(3, 2) + "/" + Session["rpttodt"].ToString().Substring(0, 2) + "/" + Session["rpttodt"].ToString().Substring(6, 4);
+                string fromDate = Session["rptfrdt"].ToString().Substring(3, 2) + "/" + Session["rptfrdt"].ToString().Substring(0, 2) + "/" + Session["rptfrdt"].ToString().Substring(6, 4);
+                string toDate = Session["rpttodt"].ToString().Substring(3, 2) + "/" + Session["rpttodt"].ToString().Substring(0, 2) + "/" + Session["rpttodt"].ToString().Substring(6, 4);
 
 
-                string PV = "SELECT     me.EmpCode AS PayCode, me.CardNo, dept_names as Department , me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,me.CompanyNames as CompanyName,me.Branch_Names as Branch_Name, Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks] , Ta.STATUS AS Status, me.Dept_Names as Department,convert(varchar,ta.dateoffice,103) as PerformanceDate, ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOURSWORKED,me.Desig_Names,Right(CONVERT(VARCHAR(5),Ta.punch1,108),7)    as temp1,Right(CONVERT(VARCHAR(5),Ta.punch2,108),7)    as temp2,Right(CONVERT(VARCHAR(5),Ta.punch3,108),7)    as temp3,Right(CONVERT(VARCHAR(5),Ta.punch4,108),7)    as temp4,Right(CONVERT(VARCHAR(5),Ta.Punch5,108),7) as punch5,Right(CONVERT(VARCHAR(5),Ta.Punch6,108),7) as punch6,Right(CONVERT(VARCHAR(5),Ta.Punch7,108),7) as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11, 108),7) as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7)  as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7) as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),  Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18   FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me,   dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId and Ta.EmpId = e.EmpId and des.desigid=me.desigid and  year(ta.dateoffice)="+Session["rptfrdt"].ToString().Substring(6, 4)+" and  convert(varchar(10),ta.dateoffice,101) between '"+Session["rptfrdt"].ToString().Trim()+ "'  and '" + Session["rpttodt"].ToString() + "' order by  dateoffice";
+                string query = "SELECT     me.EmpCode AS PayCode, me.CardNo, dept_names as Department , me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,me.CompanyNames as CompanyName,me.Branch_Names as Branch_Name, Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks] , Ta.STATUS AS Status, me.Dept_Names as Department,convert(varchar,ta.dateoffice,103) as PerformanceDate, ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOURSWORKED,me.Desig_Names,Right(CONVERT(VARCHAR(5),Ta.punch1,108),7)    as temp1,Right(CONVERT(VARCHAR(5),Ta.punch2,108),7)    as temp2,Right(CONVERT(VARCHAR(5),Ta.punch3,108),7)    as temp3,Right(CONVERT(VARCHAR(5),Ta.punch4,108),7)    as temp4,Right(CONVERT(VARCHAR(5),Ta.Punch5,108),7) as punch5,Right(CONVERT(VARCHAR(5),Ta.Punch6,108),7) as punch6,Right(CONVERT(VARCHAR(5),Ta.Punch7,108),7) as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11, 108),7) as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7)  as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7) as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),  Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18   FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me,   dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId and Ta.EmpId = e.EmpId and des.desigid=me.desigid and  year(ta.dateoffice)="+Session["rptfrdt"].ToString().Substring(6, 4)+" and  convert(varchar(10),ta.dateoffice,101) between '"+Session["rptfrdt"].ToString().Trim()+ "'  and '" + Session["rpttodt"].ToString() + "' order by  dateoffice";
                  
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), PV);
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), query);
                 DataSet ds=new DataSet();
                 ds.Tables.Add(dt);
                 ReportDataSource rds = new ReportDataSource("AllinOutDataSet2", ds.Tables[0]);
@@ -330,8 +330,8 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             {
 
 
-                string Access = "select  t.MachineNo,Branch_name as Location,Empcode,empname as EmployeeName,convert(char(10),punchdatetime,103) as 'Visit-Date',convert(char(5),punchdatetime,108) as 'Visit-Time' from  tran_machinerawpunch t , mst_employee e, mst_machineType1 m ,mst_branch B where t.cardno=e.cardno and e.branchid=B.branchid    And  m.machineno=t.machineno and  convert(varchar(10),punchdatetime,101)  Between  '" + Session["rptfrdt"].ToString() + "' And   '" + Session["rpttodt"].ToString() + "' Order by Empcode , punchdatetime";
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), Access);
+                string query = "select  t.MachineNo,Branch_name as Location,Empcode,empname as EmployeeName,convert(char(10),punchdatetime,103) as 'Visit-Date',convert(char(5),punchdatetime,108) as 'Visit-Time' from  tran_machinerawpunch t , mst_employee e, mst_machineType1 m ,mst_branch B where t.cardno=e.cardno and e.branchid=B.branchid    And  m.machineno=t.machineno and  convert(varchar(10),punchdatetime,101)  Between  '" + Session["rptfrdt"].ToString() + "' And   '" + Session["rpttodt"].ToString() + "' Order by Empcode , punchdatetime";
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), query);
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
                 ReportDataSource rds = new ReportDataSource("DailypunchingDataSet", ds.Tables[0]);
@@ -513,18 +513,18 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
 			if (Session["ReportName"] == "Monthlymainattendence")
             {
 
-                string rptfrdt = Session["rptfrdt"].ToString().Substring(5, 2) + "/" + Session["rptfrdt"].ToString().Substring(8, 2) + "/" + Session["rptfrdt"].ToString().Substring(0, 4);
+                string fromDate = Session["rptfrdt"].ToString().Substring(5, 2) + "/" + Session["rptfrdt"].ToString().Substring(8, 2) + "/" + Session["rptfrdt"].ToString().Substring(0, 4);
  
                 DataTable dt = null;
 
 
 
-                string rpttodt = Session["rpttodt"].ToString().Substring(5, 2) + "/" + Session["rpttodt"].ToString().Substring(8, 2) + "/" + Session["rpttodt"].ToString().Substring(0, 4);
+                string toDate = Session["rpttodt"].ToString().Substring(5, 2) + "/" + Session["rpttodt"].ToString().Substring(8, 2) + "/" + Session["rpttodt"].ToString().Substring(0, 4);
 
                 dt = Database.ExecuteTextDataTable(
 
                     HttpContext.Current.Session["con"].ToString()
-                    , "SELECT   me.EmpCode   AS PayCode,me.Empname,me.Dept_Names as Dept_name, ta.leaveValue as Leave,ta.HoursWorked as Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO,Ta.IN1 AS [InTime], Ta.OUT2 AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],Ta.STATUS AS Status, Ta.LATEARRIVAL as [Clatearrival], dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount],  ta.dateoffice  as PerformanceDate,dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL ,ta.LEAVEVALUE as Cleave,ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] , Ta.OUT2 AS OutTime1,me.Branch_Names as Branch_Name ,me.CompanyNames as CompanyNAme,c.address as CompanyAddress,convert(char(10),'" + rptfrdt + "',103) as temp1,convert(char(10),'" + rpttodt + "',103) as temp2,left(DATENAME(dw,dateoffice),3)  as temp3,'t1' as temp4,'t1' as temp5,'t1' as temp6 FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, Temp_EmpId as e,Mst_Company as c WHERE me.empid =ta.empid and  me.empid =e.empid and  convert(varchar,ta.dateoffice,101) between convert(varchar,'" + rptfrdt + "',101) and  convert(varchar,'" + rpttodt + "',101)  And me.CompanyId=c.CompanyID  and  year(dateoffice)=" + Session["rpttodt"].ToString().Substring(0, 4) + " order By me.empid,ta.dateoffice  ");
+                    , "SELECT   me.EmpCode   AS PayCode,me.Empname,me.Dept_Names as Dept_name, ta.leaveValue as Leave,ta.HoursWorked as Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO,Ta.IN1 AS [InTime], Ta.OUT2 AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],Ta.STATUS AS Status, Ta.LATEARRIVAL as [Clatearrival], dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount],  ta.dateoffice  as PerformanceDate,dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL ,ta.LEAVEVALUE as Cleave,ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] , Ta.OUT2 AS OutTime1,me.Branch_Names as Branch_Name ,me.CompanyNames as CompanyNAme,c.address as CompanyAddress,convert(char(10),'" + fromDate + "',103) as temp1,convert(char(10),'" + toDate + "',103) as temp2,left(DATENAME(dw,dateoffice),3)  as temp3,'t1' as temp4,'t1' as temp5,'t1' as temp6 FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, Temp_EmpId as e,Mst_Company as c WHERE me.empid =ta.empid and  me.empid =e.empid and  convert(varchar,ta.dateoffice,101) between convert(varchar,'" + fromDate + "',101) and  convert(varchar,'" + toDate + "',101)  And me.CompanyId=c.CompanyID  and  year(dateoffice)=" + Session["rpttodt"].ToString().Substring(0, 4) + " order By me.empid,ta.dateoffice  ");
                 ReportDataSource rds = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
 
                 ReportViewer1.LocalReport.ReportPath = "Report_Macedonian/MonthlyAttendanceReport.rdlc";
@@ -534,11 +534,11 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             
 			if (Session["ReportName"] == "Monthlymainperformence")
             {
-                string ssql = "SELECT     me.EmpCode AS PayCode,me.Empname, me.Dept_Names as Dept_name, ta.presentvalue,Ta.OTDuration as OverTime, ta.absentvalue,ta.leaveValue as Leave,Ta.SHIFTATTENDED AS Shift,ta.HoursWorked as Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO,Right(CONVERT(VARCHAR(20),Ta.SHIFTSTARTTIME,100),7) AS [ShiftStartTime],  Ta.IN1 AS [InTime], Ta.OUT2 AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],BSalary,Ta.STATUS AS Status,  ISNULL(nullif(dbo.convertTime(LATEARRIVAL) ,'' ),'00:00')  AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival], dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],Ta.EARLYARRIVAL  as [earlyarrival1],dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], ta.dateoffice as PerformanceDate,ta.LEAVEVALUE as Cleave,  ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] ,Ta.OUT2 AS OutTime1,me.Branch_Names as Branch_Name ,me.CompanyNames as CompanyNAme, c.address as CompanyAddress, '" + Session["rptfrdt"].ToString() + "' as temp1,'" + Session["rpttodt"].ToString() + "' as temp2,left(DATENAME(dw,dateoffice),3)  as temp3, me.Desig_Names as temp4,'t1' as temp5,'t1' as temp6 FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, Temp_EmpId as e,Mst_Company as c WHERE me.empid =ta.empid and  me.empid =e.empid And me.CompanyId=c.CompanyID and  cast(ta.dateoffice as date) between '" + Session["rptfrdt"].ToString() + "' and '" + Session["rpttodt"].ToString() + "'  order By me.empid,ta.dateoffice";
+                string query = "SELECT     me.EmpCode AS PayCode,me.Empname, me.Dept_Names as Dept_name, ta.presentvalue,Ta.OTDuration as OverTime, ta.absentvalue,ta.leaveValue as Leave,Ta.SHIFTATTENDED AS Shift,ta.HoursWorked as Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO,Right(CONVERT(VARCHAR(20),Ta.SHIFTSTARTTIME,100),7) AS [ShiftStartTime],  Ta.IN1 AS [InTime], Ta.OUT2 AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],BSalary,Ta.STATUS AS Status,  ISNULL(nullif(dbo.convertTime(LATEARRIVAL) ,'' ),'00:00')  AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival], dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],Ta.EARLYARRIVAL  as [earlyarrival1],dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], ta.dateoffice as PerformanceDate,ta.LEAVEVALUE as Cleave,  ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] ,Ta.OUT2 AS OutTime1,me.Branch_Names as Branch_Name ,me.CompanyNames as CompanyNAme, c.address as CompanyAddress, '" + Session["rptfrdt"].ToString() + "' as temp1,'" + Session["rpttodt"].ToString() + "' as temp2,left(DATENAME(dw,dateoffice),3)  as temp3, me.Desig_Names as temp4,'t1' as temp5,'t1' as temp6 FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, Temp_EmpId as e,Mst_Company as c WHERE me.empid =ta.empid and  me.empid =e.empid And me.CompanyId=c.CompanyID and  cast(ta.dateoffice as date) between '" + Session["rptfrdt"].ToString() + "' and '" + Session["rpttodt"].ToString() + "'  order By me.empid,ta.dateoffice";
 
 
 
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), ssql);
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
                 ReportDataSource rds = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Report_Macedonian/MonthlyPerformanceReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
@@ -551,8 +551,8 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
                  
 
 
-                string ssqlV = "SELECT     me.EmpCode AS PayCode,me.Empname,me.Dept_Names as Dept_name, ta.presentvalue, ta.absentvalue,ta.leaveValue as Leave,Ta.SHIFTATTENDED AS Shift,ta.HoursWorked as Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO, convert(char(5), Ta.IN1,108) AS [InTime],convert(char(5), Ta.OUT2,108) AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],Ta.STATUS AS Status,dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival], dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],  ta.otduration as [cotduration],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],   Ta.EARLYARRIVAL  as [earlyarrival1],dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],    dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount],   ta.dateoffice as PerformanceDate, Ta.LEAVECODE as Leave1 ,   dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime,  Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL,  ta.LEAVEVALUE as Cleave,   ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,  me.Branch_Names as Branch_Name    ,me.CompanyNames as CompanyNAme,c.address as CompanyAddress,  '" + Session["rptfrdt"].ToString() + "' as temp1,'" + Session["rpttodt"].ToString() + "' as temp2,left(DATENAME(dw,dateoffice),3)  as temp3,   me.Desig_Names as temp4,   't1' as temp5,'t1' as temp6 FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me,Temp_EmpId as e,Mst_Company as c WHERE me.empid =ta.empid and  me.empid =e.empid and   cast(ta.dateoffice as date) between '" + Session["rptfrdt"].ToString() + "' and '" + Session["rpttodt"].ToString() + "'  And me.CompanyId=c.CompanyID order By me.empid,ta.dateoffice";
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), ssqlV);
+                string query = "SELECT     me.EmpCode AS PayCode,me.Empname,me.Dept_Names as Dept_name, ta.presentvalue, ta.absentvalue,ta.leaveValue as Leave,Ta.SHIFTATTENDED AS Shift,ta.HoursWorked as Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO, convert(char(5), Ta.IN1,108) AS [InTime],convert(char(5), Ta.OUT2,108) AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],Ta.STATUS AS Status,dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival], dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],  ta.otduration as [cotduration],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],   Ta.EARLYARRIVAL  as [earlyarrival1],dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],    dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount],   ta.dateoffice as PerformanceDate, Ta.LEAVECODE as Leave1 ,   dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime,  Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL,  ta.LEAVEVALUE as Cleave,   ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,  me.Branch_Names as Branch_Name    ,me.CompanyNames as CompanyNAme,c.address as CompanyAddress,  '" + Session["rptfrdt"].ToString() + "' as temp1,'" + Session["rpttodt"].ToString() + "' as temp2,left(DATENAME(dw,dateoffice),3)  as temp3,   me.Desig_Names as temp4,   't1' as temp5,'t1' as temp6 FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me,Temp_EmpId as e,Mst_Company as c WHERE me.empid =ta.empid and  me.empid =e.empid and   cast(ta.dateoffice as date) between '" + Session["rptfrdt"].ToString() + "' and '" + Session["rpttodt"].ToString() + "'  And me.CompanyId=c.CompanyID order By me.empid,ta.dateoffice";
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
                 ReportDataSource rds = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Report_Macedonian/VerticalMonthlyPerformanceReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
@@ -612,8 +612,8 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             }
             if (Session["ReportName"] == "Monthlymainearlydeparture")
             {
-                string ssql1 = "SELECT  me.EmpCode AS PayCode,me.Empname, me.Dept_Names as Dept_name,Ta.SHIFTSTARTTIME AS [ShiftStartTime],Ta.IN1 AS [InTime], Ta.OUT2 AS [OutTime],Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],Ta.EARLYARRIVAL  as [earlyarrival1],dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture], CONVERT(NVARCHAR(10),ta.dateoffice,101)  as PerformanceDate, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL      , ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent   FROM dbo.Tran_Attendance AS Ta INNER JOIN dbo.Mst_Employee AS me ON Ta.EmpId = me.EmpId  join Temp_EmpId as e on e.empid=ta.empid  where cast(ta.dateoffice as date) between convert(varchar,'" + Session["rptfrdt"].ToString() + "',112) and  convert(varchar,'" + Session["rpttodt"].ToString() + "',112) and Ta.EARLYDEPARTURE<>00.00 ";
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), ssql1);
+                string query = "SELECT  me.EmpCode AS PayCode,me.Empname, me.Dept_Names as Dept_name,Ta.SHIFTSTARTTIME AS [ShiftStartTime],Ta.IN1 AS [InTime], Ta.OUT2 AS [OutTime],Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],Ta.EARLYARRIVAL  as [earlyarrival1],dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture], CONVERT(NVARCHAR(10),ta.dateoffice,101)  as PerformanceDate, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL      , ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent   FROM dbo.Tran_Attendance AS Ta INNER JOIN dbo.Mst_Employee AS me ON Ta.EmpId = me.EmpId  join Temp_EmpId as e on e.empid=ta.empid  where cast(ta.dateoffice as date) between convert(varchar,'" + Session["rptfrdt"].ToString() + "',112) and  convert(varchar,'" + Session["rpttodt"].ToString() + "',112) and Ta.EARLYDEPARTURE<>00.00 ";
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
                 ReportDataSource rds = new ReportDataSource("ReportsubmonthlyearlydepartureDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Report_Macedonian/Reportsubmonthlyearlydeparture.rdlc";
  
@@ -622,17 +622,17 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             }
             if (Session["ReportName"] == "monthlymainlatearrival")
             {
-                string ssql2 = "";
-                string rptfrdt1 = "";
-                string rpttodt1 = "";
+                string query = "";
+                string fromDate = "";
+                string toDate = "";
 
-                rptfrdt1 = Session["rptfrdt"].ToString().Replace("/","");
-                rpttodt1 = Session["rpttodt"].ToString().Replace("/", "");
+                fromDate = Session["rptfrdt"].ToString().Replace("/","");
+                toDate = Session["rpttodt"].ToString().Replace("/", "");
 
 
-                ssql2 = "SELECT     me.EmpCode AS PayCode,me.Empname,me.Dept_Names as Dept_name, ta.presentvalue,Ta.OTDuration as OverTime, ta.absentvalue,ta.leaveValue as Leave,Ta.SHIFTATTENDED AS Shift,ta.HoursWorked as  Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO,Right(CONVERT(NVARCHAR(20),Ta.SHIFTSTARTTIME,100),7) AS [ShiftStartTime],            convert(Nchar(5), Ta.IN1,108) AS [InTime], Ta.OUT2 AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],BSalary,            Ta.STATUS AS Status,  dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival],dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],Ta.EARLYARRIVAL  as [earlyarrival1],      dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLunchHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay],ta.dateoffice  as PerformanceDate, Ta.LEAVECODE as Leave1 , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime, dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL ,ta.LEAVEVALUE as Cleave,ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(NVARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] ,        Ta.OUT2 AS OutTime1,me.Branch_Names as Branch_Name ,me.CompanyNames as CompanyNAme,c.address as CompanyAddress,convert(Nchar(10),'"+ rptfrdt1+"',103) as temp1,convert(Nchar(10),'"+ rpttodt1+"',103) as temp2,'t1' as temp3,'t1' as temp4,'t1' as temp5,'t1' as temp6       FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, dbo.Mst_Department DEPT,Temp_EmpId as e, Mst_Branch as  b,Mst_Company as c  WHERE me.empid =ta.empid and  me.empid =e.empid and me.deptid =dept.deptid and  convert(Nvarchar,ta.dateoffice,112) between '" + rptfrdt1 + "' and  '" + rpttodt1 + "'   And  me.Branchid=b.branchID And me.CompanyId=c.CompanyID   order By me.empid,ta.dateoffice      ";
+                query = "SELECT     me.EmpCode AS PayCode,me.Empname,me.Dept_Names as Dept_name, ta.presentvalue,Ta.OTDuration as OverTime, ta.absentvalue,ta.leaveValue as Leave,Ta.SHIFTATTENDED AS Shift,ta.HoursWorked as  Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO,Right(CONVERT(NVARCHAR(20),Ta.SHIFTSTARTTIME,100),7) AS [ShiftStartTime],            convert(Nchar(5), Ta.IN1,108) AS [InTime], Ta.OUT2 AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],BSalary,            Ta.STATUS AS Status,  dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival],dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],Ta.EARLYARRIVAL  as [earlyarrival1],      dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLunchHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay],ta.dateoffice  as PerformanceDate, Ta.LEAVECODE as Leave1 , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime, dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL ,ta.LEAVEVALUE as Cleave,ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(NVARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] ,        Ta.OUT2 AS OutTime1,me.Branch_Names as Branch_Name ,me.CompanyNames as CompanyNAme,c.address as CompanyAddress,convert(Nchar(10),'"+ fromDate+"',103) as temp1,convert(Nchar(10),'"+ toDate+"',103) as temp2,'t1' as temp3,'t1' as temp4,'t1' as temp5,'t1' as temp6       FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, dbo.Mst_Department DEPT,Temp_EmpId as e, Mst_Branch as  b,Mst_Company as c  WHERE me.empid =ta.empid and  me.empid =e.empid and me.deptid =dept.deptid and  convert(Nvarchar,ta.dateoffice,112) between '" + fromDate + "' and  '" + toDate + "'   And  me.Branchid=b.branchID And me.CompanyId=c.CompanyID   order By me.empid,ta.dateoffice      ";
           
-            DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), ssql2);
+            DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
                 ReportDataSource rds = new ReportDataSource("ReportsubmonthlylatearrivalDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Report_Macedonian/Reportsubmonthlylatearrival.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
@@ -642,10 +642,10 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             if (Session["ReportName"] == "OptEmpwiseinExcel")
             {
            
-                 string rptfrdt1 = Session["rptfrdt"].ToString().Replace("/","");
-                string rpttodt1 = Session["rpttodt"].ToString().Replace("/", "");
+                 string fromDate = Session["rptfrdt"].ToString().Replace("/","");
+                string toDate = Session["rpttodt"].ToString().Replace("/", "");
                
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT   convert(varchar,ta.dateoffice,103) as Date, me.EmpCode AS 'Employee Code',  me.EmpName AS 'Employee Name',dept_name as Department ,convert(char(3),Ta.SHIFTATTENDED) AS Shift,  Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)   AS [OutTime],dbo.convertTime(Ta.HOURSWORKED) AS Duration,dbo.convertTime(Ta.LATEARRIVAL) AS 'Late By', dbo.convertTime(Ta.EARLYDEPARTURE) as 'Early By',CASE WHEN ta.Status='P' THEN 'Present' ELSE 'Absent' END  as Status ,dbo.convertTime(Ta.OTDURATION) AS Overtime FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between '" + rptfrdt1 + "' and '" + rpttodt1 + "' ");
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT   convert(varchar,ta.dateoffice,103) as Date, me.EmpCode AS 'Employee Code',  me.EmpName AS 'Employee Name',dept_name as Department ,convert(char(3),Ta.SHIFTATTENDED) AS Shift,  Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)   AS [OutTime],dbo.convertTime(Ta.HOURSWORKED) AS Duration,dbo.convertTime(Ta.LATEARRIVAL) AS 'Late By', dbo.convertTime(Ta.EARLYDEPARTURE) as 'Early By',CASE WHEN ta.Status='P' THEN 'Present' ELSE 'Absent' END  as Status ,dbo.convertTime(Ta.OTDURATION) AS Overtime FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between '" + fromDate + "' and '" + toDate + "' ");
                 DataSet ds = new DataSet();
                  if (dt.Rows.Count > 0)
                     {
@@ -668,11 +668,11 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             }
             if (Session["ReportName"] == "DailyEmpDateWiseSummary")
             {
-				string rptfrdt1 = Session["rptfrdt"].ToString().Replace("/","");
-                string rpttodt1 = Session["rptfrdt"].ToString().Replace("/", "");
+				string fromDate = Session["rptfrdt"].ToString().Replace("/","");
+                string toDate = Session["rptfrdt"].ToString().Replace("/", "");
 
 
-                DataTable dt =Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),"SELECT     me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime],   Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],   Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture],   dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],isnull(Ta.OTDURATION,0) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay],    Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate,  me.companyId as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as BreakTime,  dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL,  ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED  FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between '" + rptfrdt1 + "' and '" + rpttodt1 + "' ");
+                DataTable dt =Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),"SELECT     me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime],   Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],   Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture],   dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],isnull(Ta.OTDURATION,0) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay],    Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate,  me.companyId as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as BreakTime,  dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL,  ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED  FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between '" + fromDate + "' and '" + toDate + "' ");
                 DataSet ds=new DataSet();
                 ds.Tables.Add(dt);
                 ReportDataSource rds = new ReportDataSource("ReportDailyperfomenceDs1", ds.Tables[0]);
@@ -706,8 +706,8 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             }
             if (Session["ReportName"] == "MonthlyMachinePunch")
             {
-                string year41 = Session["rpttodt"].ToString().Substring(6, 4);
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select ta.Tran_MachineRawPunchId,b.EmpName,b.CardNo,convert(varchar,ta.punchdatetime,103) as [PunchDate],convert(varchar(5),ta.punchdatetime,108)  as P_Day ,  ta.isManual,b.EmpCode as Paycode,ta.MachineNo  From Tran_MachineRawPunch ta ,Mst_Employee b where  b.empid in(select empid from Temp_EmpId) and  b.cardno=ta.cardno   and  year(ta.punchdatetime)="+ year41+ "  and convert(varchar,ta.punchdatetime,101)  between '" + Session["rptfrdt"].ToString() + "'   and '" + Session["rpttodt"].ToString() + "'   Order By  ta.punchdatetime  ");
+                string year = Session["rpttodt"].ToString().Substring(6, 4);
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select ta.Tran_MachineRawPunchId,b.EmpName,b.CardNo,convert(varchar,ta.punchdatetime,103) as [PunchDate],convert(varchar(5),ta.punchdatetime,108)  as P_Day ,  ta.isManual,b.EmpCode as Paycode,ta.MachineNo  From Tran_MachineRawPunch ta ,Mst_Employee b where  b.empid in(select empid from Temp_EmpId) and  b.cardno=ta.cardno   and  year(ta.punchdatetime)="+ year+ "  and convert(varchar,ta.punchdatetime,101)  between '" + Session["rptfrdt"].ToString() + "'   and '" + Session["rpttodt"].ToString() + "'   Order By  ta.punchdatetime  ");
                 ReportDataSource rds = new ReportDataSource("MonthlyMachinePunchDs", dt);
                 ReportViewer1.LocalReport.ReportPath = "Report_Macedonian/MonthlyMachinePunchReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
@@ -866,9 +866,9 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             
 			if (Session["ReportName"] == "YearlyLeaveBalance")
             {
-                string year33 = Session["rptfrdt"].ToString().Substring(0, 4);
-                string ssql = "Select Distinct  Emp.EmpCode ,emp.CardNo,emp.EmpName  ,m.Opening,(select isnull(sum(LeaveValue),0) as TotalConsume from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=" + year33 + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=" + year33 + ") as Balance, m.LTypeCode as Leave ,b.Branch_Name,c.CompanyName,d.Dept_Name ,desig.Desig_Name, 'temp1' as temp1,'Temp2' as temp2 ,'Temp3' as temp3,'temp4' as temp4 from  Mst_LeaveOpening m  ,Mst_Employee Emp,Mst_Branch b,Mst_company c, Mst_Department d ,Mst_Designation desig, temp_empid tt  where  YearNo=" + year33 + "  ANd m.LTypeCode<>'' and  Emp.BranchId=b.BranchId and emp.companyid=c.companyid and emp.DeptId=d.DeptId  and emp.DesigId=desig.desigid  And m.empid=emp.EmpId   and m.empid=tt.empid ";
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), ssql);
+                string year = Session["rptfrdt"].ToString().Substring(0, 4);
+                string query = "Select Distinct  Emp.EmpCode ,emp.CardNo,emp.EmpName  ,m.Opening,(select isnull(sum(LeaveValue),0) as TotalConsume from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=" + year + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=" + year + ") as Balance, m.LTypeCode as Leave ,b.Branch_Name,c.CompanyName,d.Dept_Name ,desig.Desig_Name, 'temp1' as temp1,'Temp2' as temp2 ,'Temp3' as temp3,'temp4' as temp4 from  Mst_LeaveOpening m  ,Mst_Employee Emp,Mst_Branch b,Mst_company c, Mst_Department d ,Mst_Designation desig, temp_empid tt  where  YearNo=" + year + "  ANd m.LTypeCode<>'' and  Emp.BranchId=b.BranchId and emp.companyid=c.companyid and emp.DeptId=d.DeptId  and emp.DesigId=desig.desigid  And m.empid=emp.EmpId   and m.empid=tt.empid ";
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
                 ReportDataSource rds = new ReportDataSource("YearlyLeaveBalanceReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Report_Macedonian/YearlyLeaveBalanceReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
@@ -910,9 +910,9 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
 			if (Session["ReportName"] == "rdDistance")
             {
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c ,temp_empid t1 Where  E.empid=t1.empid and  e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,112)='" + Session["rptfrdt"].ToString() + "'  order by G.cardno");
-                DataSet obj = new DataSet();
-                obj.Tables.Add(dt);
-                ReportDataSource rds = new ReportDataSource("GpsDataSet", obj.Tables[0]);
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("GpsDataSet", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Gpsreport/GPSRouting.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
                 ReportViewer1.Visible = true;
@@ -921,9 +921,9 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             if (Session["ReportName"] == "RdWorkinghrs")
             {
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(5),G.Punchdatetime1,108) as t1,convert(char(8),G.Punchdatetime2,108) as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c ,temp_empid t1 Where  E.empid=t1.empid and  e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,112)='" + Session["rptfrdt"].ToString() + "'  order by G.cardno");
-                DataSet obj = new DataSet();
-                obj.Tables.Add(dt);
-                ReportDataSource rds = new ReportDataSource("GpsDataSet", obj.Tables[0]);
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("GpsDataSet", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Gpsreport/GPSDurationReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
                 ReportViewer1.Visible = true;
@@ -932,9 +932,9 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             if (Session["ReportName"] == "RdOtherReport")
             {
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName , convert(char(10),G.Punchdatetime,103) +' '+ convert(char(5),G.Punchdatetime,108) as t1,convert(char(8),G.Punchdatetime,108) as t2, remark1 as t3,convert(char(10),g.punchdatetime,108) as t4,g.location  as t5 from Tran_ManualPunch_loc  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c ,temp_empid t1 Where  E.empid=t1.empid and  e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID  And ImageData is not null  And Convert(char(10),Punchdatetime,112)  between '" + Session["rptfrdt"].ToString() + "' and  '" + Session["rpttodt"].ToString() + "' order by G.Punchdatetime,  G.cardno");
-                DataSet obj = new DataSet();
-                obj.Tables.Add(dt);
-                ReportDataSource rds = new ReportDataSource("GpsPhotoReportDataSet", obj.Tables[0]);
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("GpsPhotoReportDataSet", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Gpsreport/GpsPhotoReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
                 ReportViewer1.Visible = true;
@@ -943,9 +943,9 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             if (Session["ReportName"] == "rdmonthlyDistance")
             {
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,112) between  '" + Session["rptfrdt"].ToString() + "'  and '" + Session["rpttodt"].ToString() + "'  order by Punchdatetime1,G.cardno");
-                DataSet obj = new DataSet();
-                obj.Tables.Add(dt);
-                ReportDataSource rds = new ReportDataSource("GpsDataSet", obj.Tables[0]);
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("GpsDataSet", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Gpsreport/GPSRoutingmonthly.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
                 ReportViewer1.Visible = true;
@@ -954,9 +954,9 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             if (Session["ReportName"] == "RdmonthlyWorkinghrs")
             {
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(5),G.Punchdatetime1,108) as t1,convert(char(8),G.Punchdatetime2,108) as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101) between '" + Session["rptfrdt"].ToString() + "' and '" + Session["rpttodt"].ToString() + "'  order by Punchdatetime1,G.cardno");
-                DataSet obj = new DataSet();
-                obj.Tables.Add(dt);
-                ReportDataSource rds = new ReportDataSource("GpsDataSet", obj.Tables[0]);
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("GpsDataSet", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Gpsreport/GPSDurationMonthlyReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
                 ReportViewer1.Visible = true;
@@ -965,9 +965,9 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
             if (Session["ReportName"] == "RdmonthlyOtherReport")
             {
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(10),G.Punchdatetime,103) +' '+ convert(char(5),G.Punchdatetime,108) as t1,convert(char(8),G.Punchdatetime,108) as t2,'t3' as t3,convert(char(10),g.punchdatetime,108) as t4,g.location  as t5 from Tran_ManualPunch_loc  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID  And ImageData is not null  And Convert(char(10),Punchdatetime,101) between '" + Session["rptfrdt"].ToString() + "' and '" + Session["rpttodt"].ToString() + "'  order by Punchdatetime,G.cardno");
-                DataSet obj = new DataSet();
-                obj.Tables.Add(dt);
-                ReportDataSource rds = new ReportDataSource("GpsPhotoReportDataSet", obj.Tables[0]);
+                DataSet ds = new DataSet();
+                ds.Tables.Add(dt);
+                ReportDataSource rds = new ReportDataSource("GpsPhotoReportDataSet", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Gpsreport/GpsPhotoMonthlyReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);
                 ReportViewer1.Visible = true;
@@ -998,19 +998,19 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
         {
             try
             {
-                string clallQury = "alter    PROCEDURE [dbo].[Select_Tran_PaidSalaryDetailPrint1sendmail]        \r\n         \r\n          @MonthNo int,            \r\n          @YearNo int,  \r\n          @empid int            \r\n            \r\n AS            \r\n            \r\n  SET NOCOUNT ON            \r\n  BEGIN             \r\n            \r\n   SELECT a.empid,a.empname,fathername,empcode,desig_name,dept_name,e.pfno,e.esino,f.companyname,            \r\n   [MonthNo],[YearNo],[MonthDay],[Present],[Absent],[WeeklyOff],[Holidays],[PaidLeave],[PayDays],[Addtion1_Rate]         \r\n,[Addition2_Rate] ,[Addition3_Rate] ,[Addition4_Rate],[Addition5_Rate] ,[Addition6_Rate],[Addition7_Rate],        \r\n[Addition8_Rate],[Addition9_Rate],[Addition10_Rate] ,       \r\n  Addition1_paid as [Addition1_Paid] ,[Addition2_Paid] ,[Addition3_Paid] ,[Addition4_Paid] , Addition5_Paid ,Addition6_Paid ,Addition7_Paid ,        \r\nAddition8_Paid ,Addition9_Paid ,Addition10_Paid ,[PF_Ded],[EPF_Ded],[ESI_Ded], [PPF_Ded],        \r\n[Ded1_Rate] ,[Ded2_Rate] ,[Ded3_Rate] ,[Ded4_Rate],[Ded5_Rate],[Ded1_Ded] ,[Ded2_Ded] ,[Ded3_Ded] ,[Ded4_Ded],[Ded5_Ded] ,        \r\nb.FDed1,b.FDed2,b.FDed3,b.FDed4,b.FDed5        \r\n,[OTHours],b.[OTRate],[OTAmount],[Tota_Earning],[Total_Ded],[NetPay] , AmtInWord ,          \r\nf.Addition1,f.Addition2,f.Addition3,f.Addition4,f.Addition5,f.Addition6,f.Addition7,f.Addition8,f.Addition9,f.Addition10,        \r\nf.Ded1,f.Ded2,f.Ded3, f.Ded4,f.Ded5 ,F.FDed1,F.FDed2,F.FDed3,F.FDed4,F.FDed5,TdsAmountVal,TdsRate,b.TdsAmt,        \r\n        \r\n'e'as c1 ,'e' as c2,'s' as c3,'s' as c4,'e' as c5,'c' as c6,'c' as c7  ,'c' as c8,'c' as c9, 'c' as c10, b.Loanname as c11,        \r\n'c' as c12, 'c' as c13  ,convert(Nchar(10),getdate(),103) as c14        \r\n   FROM dbo.Mst_Employee a,dbo.Tran_PaidSalaryDetail b,dbo.Mst_Designation c,dbo.Mst_Department d,dbo.Mst_SalaryDetail e ,dbo.Mst_company f ,dbo.temp_empid  te         \r\n   WHERE   a.desigid=c.desigid and a.deptid=d.deptid  and a.empid=b.empid and a.empid=e.empid and a.companyid=f.companyid  and a.empid=  te.empid        \r\n   and [MonthNo] = @MonthNo And [YearNo] = @YearNo and a.EmpId=@empid and e.empid=@empid and b.empid=@empid and te.empid=@empid order by a.empcode            \r\n            \r\n  END            \r\n   \r\n    ";
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), clallQury);
+                string procedureSql = "alter    PROCEDURE [dbo].[Select_Tran_PaidSalaryDetailPrint1sendmail]        \r\n         \r\n          @MonthNo int,            \r\n          @YearNo int,  \r\n          @empid int            \r\n            \r\n AS            \r\n            \r\n  SET NOCOUNT ON            \r\n  BEGIN             \r\n            \r\n   SELECT a.empid,a.empname,fathername,empcode,desig_name,dept_name,e.pfno,e.esino,f.companyname,            \r\n   [MonthNo],[YearNo],[MonthDay],[Present],[Absent],[WeeklyOff],[Holidays],[PaidLeave],[PayDays],[Addtion1_Rate]         \r\n,[Addition2_Rate] ,[Addition3_Rate] ,[Addition4_Rate],[Addition5_Rate] ,[Addition6_Rate],[Addition7_Rate],        \r\n[Addition8_Rate],[Addition9_Rate],[Addition10_Rate] ,       \r\n  Addition1_paid as [Addition1_Paid] ,[Addition2_Paid] ,[Addition3_Paid] ,[Addition4_Paid] , Addition5_Paid ,Addition6_Paid ,Addition7_Paid ,        \r\nAddition8_Paid ,Addition9_Paid ,Addition10_Paid ,[PF_Ded],[EPF_Ded],[ESI_Ded], [PPF_Ded],        \r\n[Ded1_Rate] ,[Ded2_Rate] ,[Ded3_Rate] ,[Ded4_Rate],[Ded5_Rate],[Ded1_Ded] ,[Ded2_Ded] ,[Ded3_Ded] ,[Ded4_Ded],[Ded5_Ded] ,        \r\nb.FDed1,b.FDed2,b.FDed3,b.FDed4,b.FDed5        \r\n,[OTHours],b.[OTRate],[OTAmount],[Tota_Earning],[Total_Ded],[NetPay] , AmtInWord ,          \r\nf.Addition1,f.Addition2,f.Addition3,f.Addition4,f.Addition5,f.Addition6,f.Addition7,f.Addition8,f.Addition9,f.Addition10,        \r\nf.Ded1,f.Ded2,f.Ded3, f.Ded4,f.Ded5 ,F.FDed1,F.FDed2,F.FDed3,F.FDed4,F.FDed5,TdsAmountVal,TdsRate,b.TdsAmt,        \r\n        \r\n'e'as c1 ,'e' as c2,'s' as c3,'s' as c4,'e' as c5,'c' as c6,'c' as c7  ,'c' as c8,'c' as c9, 'c' as c10, b.Loanname as c11,        \r\n'c' as c12, 'c' as c13  ,convert(Nchar(10),getdate(),103) as c14        \r\n   FROM dbo.Mst_Employee a,dbo.Tran_PaidSalaryDetail b,dbo.Mst_Designation c,dbo.Mst_Department d,dbo.Mst_SalaryDetail e ,dbo.Mst_company f ,dbo.temp_empid  te         \r\n   WHERE   a.desigid=c.desigid and a.deptid=d.deptid  and a.empid=b.empid and a.empid=e.empid and a.companyid=f.companyid  and a.empid=  te.empid        \r\n   and [MonthNo] = @MonthNo And [YearNo] = @YearNo and a.EmpId=@empid and e.empid=@empid and b.empid=@empid and te.empid=@empid order by a.empcode            \r\n            \r\n  END            \r\n   \r\n    ";
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), procedureSql);
 
                  
             }
 
             catch
             { }
-            DataTable dt2;
-            dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select e.*,EmailAddress from Temp_EmpId e inner join Mst_Employee b on  e.empid=b.empid");
-            if (dt2.Rows.Count > 0)
+            DataTable employees;
+            employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select e.*,EmailAddress from Temp_EmpId e inner join Mst_Employee b on  e.empid=b.empid");
+            if (employees.Rows.Count > 0)
             {
-                for (int i = 0; i < dt2.Rows.Count; i++)
+                for (int i = 0; i < employees.Rows.Count; i++)
                 {
                     DataTable dt = null;
                     dt = null;
@@ -1024,9 +1024,9 @@ public partial class ReportViewer_Macedonian : System.Web.UI.Page
                     try
                     {
 
-                        if (dt2.Rows[i]["EmailAddress"].ToString().Trim() != "")
+                        if (employees.Rows[i]["EmailAddress"].ToString().Trim() != "")
                         {
-                            using (System.Net.Mail.MailMessage mm = new System.Net.Mail.MailMessage("payslips@mailer.example", dt2.Rows[i]["EmailAddress"].ToString().Trim()))
+                            using (System.Net.Mail.MailMessage mm = new System.Net.Mail.MailMessage("payslips@mailer.example", employees.Rows[i]["EmailAddress"].ToString().Trim()))
                             {
 
 

@@ -59,9 +59,9 @@ public partial class S_Hardware : System.Web.UI.Page
             Database._WF_APPLICATION1 = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
             try
             {
-                string testing = Session["con"].ToString().Trim();
+                string connstr = Session["con"].ToString().Trim();
             }
-            catch (Exception ee1)
+            catch (Exception ex)
             {
                 Response.Redirect("default.aspx");
 
@@ -86,7 +86,7 @@ public partial class S_Hardware : System.Web.UI.Page
                     "([id][int] IDENTITY(1, 1) NOT NULL,[update_time][datetime] NOT NULL,  [device_id][nvarchar](24) NOT NULL," +
                     "[user_id][nvarchar](24) NOT NULL, [user_data][varbinary](max) NULL) ON[PRIMARY] TEXTIMAGE_ON[PRIMARY]");
             }
-            catch (Exception ee3)
+            catch (Exception ex)
             {
 
             }
@@ -94,46 +94,46 @@ public partial class S_Hardware : System.Web.UI.Page
             {
                 Database.ExecuteText(Session["con"].ToString().Trim(), " Alter table tbl_realtime_enroll_data Add  Model Nvarchar(50)");
             }
-            catch (Exception ee)
+            catch (Exception ex)
             {
 
             }
-            DataTable dt12 = Database.ExecuteTextDataTable(Session["con"].ToString().Trim(), @"  Select  Machineno +'-'+ MachineIp  +' / '+ pwd  as  Machineno , MachineIp from dbo.mst_machineType1 m , dbo.mst_branch b where m.branchid=b.branchId   and b.BranchId in(" + Session["Branch_per"].ToString() + @")  and MachineType in (" + WebSocketLoader.M60devicelist + ") order by cast( MachineNo as int) ");
+            DataTable devices = Database.ExecuteTextDataTable(Session["con"].ToString().Trim(), @"  Select  Machineno +'-'+ MachineIp  +' / '+ pwd  as  Machineno , MachineIp from dbo.mst_machineType1 m , dbo.mst_branch b where m.branchid=b.branchId   and b.BranchId in(" + Session["Branch_per"].ToString() + @")  and MachineType in (" + WebSocketLoader.M60devicelist + ") order by cast( MachineNo as int) ");
 
-             if (dt12.Rows.Count > 0)
+             if (devices.Rows.Count > 0)
             {
-                for (int i = 0; i <= dt12.Rows.Count - 1; i++)
+                for (int i = 0; i <= devices.Rows.Count - 1; i++)
                 {
-                    DataTable dt13 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  device_id,last_update_time  from  tbl_fkdevice_status where device_id='" + dt12.Rows[i]["MachineIp"].ToString() + "'");
-                    if (dt13.Rows.Count > 0 && dt13.Rows.Count > 0)
+                    DataTable deviceStatus = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  device_id,last_update_time  from  tbl_fkdevice_status where device_id='" + devices.Rows[i]["MachineIp"].ToString() + "'");
+                    if (deviceStatus.Rows.Count > 0 && deviceStatus.Rows.Count > 0)
                     {
-                        DateTime d52 = DateTime.Now;
-                        DateTime d53 = DateTime.Parse(dt13.Rows[0]["last_update_time"].ToString());
-                        if (d52.Ticks - d53.Ticks < 1800000000)
+                        DateTime now = DateTime.Now;
+                        DateTime lastUpdate = DateTime.Parse(deviceStatus.Rows[0]["last_update_time"].ToString());
+                        if (now.Ticks - lastUpdate.Ticks < 1800000000)
                         {
-                            dt12.Rows[i]["Machineno"] = dt12.Rows[i]["Machineno"].ToString() + " - " + "Online";
+                            devices.Rows[i]["Machineno"] = devices.Rows[i]["Machineno"].ToString() + " - " + "Online";
                         }
                         else
                         {
-                            dt12.Rows[i]["Machineno"] = dt12.Rows[i]["Machineno"].ToString() + " - Offline";
+                            devices.Rows[i]["Machineno"] = devices.Rows[i]["Machineno"].ToString() + " - Offline";
                         }
 
                     }
                     else
                     {
-                        dt12.Rows[i]["Machineno"] = dt12.Rows[i]["Machineno"].ToString() + " - Offline";
+                        devices.Rows[i]["Machineno"] = devices.Rows[i]["Machineno"].ToString() + " - Offline";
                     }
 
                 }
 
             }
-            Device_List.DataSource = dt12;
+            Device_List.DataSource = devices;
             Device_List.DataValueField = "MachineIp";
             Device_List.DataTextField = "Machineno";
             Device_List.DataBind();
 
 
-            lstBoxTest.DataSource = dt12;
+            lstBoxTest.DataSource = devices;
             lstBoxTest.DataValueField = "MachineIp";
             lstBoxTest.DataTextField = "Machineno";
             lstBoxTest.DataBind();
@@ -146,7 +146,7 @@ public partial class S_Hardware : System.Web.UI.Page
             {
                 Database.tempconstr =Session["con"].ToString();
             }
-            catch (Exception d5)
+            catch (Exception ex)
             {
                 Response.Redirect("default.aspx");
             }
@@ -157,7 +157,7 @@ public partial class S_Hardware : System.Web.UI.Page
     protected void EnableUserFunc(bool bFlag)
     {
         Database.tempconstr = Session["con"].ToString();
-        string test = Device_List.SelectedValue.ToString();
+        string selectedDevice = Device_List.SelectedValue.ToString();
 
         foreach (GridViewRow s in Grid1.Rows)
         {
@@ -202,15 +202,15 @@ public partial class S_Hardware : System.Web.UI.Page
                     }
                     
                 }
-                catch (Exception ykykyk)
+                catch (Exception ex)
                 {
 
                 }
             }
         }
         System.Threading.Thread.Sleep(2000);
-        String strScript2 = "<script> alert('Message: User Delete Successfully')</script>";
-        Page.RegisterStartupScript("vv", strScript2.ToString());
+        String doneScript = "<script> alert('Message: User Delete Successfully')</script>";
+        Page.RegisterStartupScript("vv", doneScript.ToString());
 
 
     }
@@ -246,49 +246,49 @@ public partial class S_Hardware : System.Web.UI.Page
     void binddata(string type)
     {
         Label16.Text = "";
-        string ty = "";
+        string activeFilter = "";
         if (type == "Active Employee")
         {
-            ty = " and  active=1  ";
+            activeFilter = " and  active=1  ";
         }
         if (type == "All Employee")
         {
-            ty = " ";
+            activeFilter = " ";
 
         }
         if (type == "Not Active Employee")
         {
-            ty = " and  active=0  ";
+            activeFilter = " and  active=0  ";
         }
-        DataTable dt1 = new DataTable();
+        DataTable enrollData = new DataTable();
         try
         {
-            dt1 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select id,update_time,device_id,user_id,  '' as user_type, '' as  EnrollmentBackup ,user_data,EmpName ,Dept_Names,Desig_Names  from tbl_realtime_enroll_data D,Mst_Employee  where Model='M60'"+ " and  cast(user_id as Bigint )  =cast(CardNo as Bigint )" + ty + @" 
+            enrollData = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select id,update_time,device_id,user_id,  '' as user_type, '' as  EnrollmentBackup ,user_data,EmpName ,Dept_Names,Desig_Names  from tbl_realtime_enroll_data D,Mst_Employee  where Model='M60'"+ " and  cast(user_id as Bigint )  =cast(CardNo as Bigint )" + activeFilter + @" 
                                                    order by      cast(user_id as Bigint )  desc ");
             try
                 {
-                    for (int x = 0; x <= dt1.Rows.Count-1; x++)
+                    for (int x = 0; x <= enrollData.Rows.Count-1; x++)
                     {
-                        string UserPrivilege1 = getdataforadmin((byte[])dt1.Rows[x]["user_data"], Device_List.SelectedValue.ToString(),
-                                  dt1.Rows[x]["user_id"].ToString());
-                        string backupenroll1 = getdataNew((byte[])dt1.Rows[x]["user_data"], Device_List.SelectedValue.ToString(),
-                                  dt1.Rows[x]["user_id"].ToString());
-                        dt1.Rows[x]["user_type"] = UserPrivilege1;
-                        if (UserPrivilege1 == "USER" || UserPrivilege1 == "0")
+                        string privilege = getdataforadmin((byte[])enrollData.Rows[x]["user_data"], Device_List.SelectedValue.ToString(),
+                                  enrollData.Rows[x]["user_id"].ToString());
+                        string backupTypes = getdataNew((byte[])enrollData.Rows[x]["user_data"], Device_List.SelectedValue.ToString(),
+                                  enrollData.Rows[x]["user_id"].ToString());
+                        enrollData.Rows[x]["user_type"] = privilege;
+                        if (privilege == "USER" || privilege == "0")
                         {
-                            dt1.Rows[x]["user_type"] = "User";
-                            dt1.Rows[x]["EnrollmentBackup"] = "( " + backupenroll1 + " )"; ;
+                            enrollData.Rows[x]["user_type"] = "User";
+                            enrollData.Rows[x]["EnrollmentBackup"] = "( " + backupTypes + " )"; ;
                         }
-                        else if (UserPrivilege1 == "1" || UserPrivilege1 == "MANAGER")
+                        else if (privilege == "1" || privilege == "MANAGER")
                         {
-                            dt1.Rows[x]["user_type"] = "MANAGER";
-                            dt1.Rows[x]["EnrollmentBackup"] = " ( " + backupenroll1 + " )"; ;
+                            enrollData.Rows[x]["user_type"] = "MANAGER";
+                            enrollData.Rows[x]["EnrollmentBackup"] = " ( " + backupTypes + " )"; ;
                         }
 
 
                     }
                 }
-                catch (Exception L)
+                catch (Exception ex)
                 {
                      
 
@@ -296,12 +296,12 @@ public partial class S_Hardware : System.Web.UI.Page
   
 
             Grid1.ShowHeader = true;
-            Grid1.DataSource = dt1;
+            Grid1.DataSource = enrollData;
             Grid1.ShowHeaderWhenEmpty = true;
             Grid1.DataBind();
-            StatusTxt.Text = "Total :" + dt1.Rows.Count.ToString() + " Record Found ";
+            StatusTxt.Text = "Total :" + enrollData.Rows.Count.ToString() + " Record Found ";
         }
-        catch (Exception ee)
+        catch (Exception ex)
         {
             
         }
@@ -332,13 +332,13 @@ public partial class S_Hardware : System.Web.UI.Page
             int nDataIndex = 1;
 
 
-            string userID1= this.UserID.Text;
-            userID1 = "4";
-            string UserName1 = this.UserName.Text;
+            string userID= this.UserID.Text;
+            userID = "4";
+            string name = this.UserName.Text;
             string   UserPriv = this.UserPriv.SelectedItem.Text;
-            this.UserPhoto.ImageUrl = ".\\photo\\" + this.mDevId + "_" + userID1 + ".jpg";
-            json_UserInfo.Add("user_id", userID1);
-            json_UserInfo.Add("user_name", UserName1);
+            this.UserPhoto.ImageUrl = ".\\photo\\" + this.mDevId + "_" + userID + ".jpg";
+            json_UserInfo.Add("user_id", userID);
+            json_UserInfo.Add("user_name", name);
             json_UserInfo.Add("user_privilege", UserPriv);
 
             if (FKWebTools.mPhoto != null)
@@ -365,9 +365,9 @@ public partial class S_Hardware : System.Web.UI.Page
 
             if (CardNum.Length > 0)
             {
-                byte[] bMfData1 = new byte[] { };
-                wfFkCmd.CreateBSCommBufferFromString(CardNum, ref bMfData1);
-                FKWebTools.ConcateByteArray(ref aData, bMfData1);
+                byte[] bMfData = new byte[] { };
+                wfFkCmd.CreateBSCommBufferFromString(CardNum, ref bMfData);
+                FKWebTools.ConcateByteArray(ref aData, bMfData);
             }
 
             wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aTemp);
@@ -375,9 +375,9 @@ public partial class S_Hardware : System.Web.UI.Page
             mTransIdTxt.Text = FKWebTools.MakeCmd(msqlConn, "SET_USER_INFO", mDevId, aTemp);
             Enables(false);
         }
-        catch (Exception ee1)
+        catch (Exception ex)
         {
-            StatusTxt.Text = ee1.ToString();
+            StatusTxt.Text = ex.ToString();
         }
          
         Response.Redirect("welcome.aspx");
@@ -442,7 +442,7 @@ public partial class S_Hardware : System.Web.UI.Page
          
 
         }
-        catch (Exception ee123)
+        catch (Exception ex)
         {
             try
             {
@@ -450,7 +450,7 @@ public partial class S_Hardware : System.Web.UI.Page
                     "   if @trans_id is null or len(@trans_id) = 0 return -1  begin transaction  BEGIN TRY " + "   select trans_id from tbl_fkcmd_trans where trans_id = @trans_id and status = 'RUN' if @@ROWCOUNT != 1 begin  return -2 end " + "   delete from tbl_fkcmd_trans_cmd_result where trans_id = @trans_id" + "   if len(@cmd_result_bin) > 0 begin insert into tbl_fkcmd_trans_cmd_result(trans_id, device_id, cmd_result) values(@trans_id, @dev_id, @cmd_result_bin) end " + "   update tbl_fkcmd_trans set status = 'RESULT', return_code = @return_code, update_time = GETDATE() where trans_id = @trans_id and device_id = @dev_id and status = 'RUN' END TRY BEGIN CATCH rollback transaction  return -3  END CATCH  if @@error <> 0" + "  begin rollback transaction  return -3 end commit transaction return 0 END");
 
             }
-            catch (Exception pyw)
+            catch (Exception alterEx)
             {
 
             }
@@ -460,14 +460,14 @@ public partial class S_Hardware : System.Web.UI.Page
     public static string sReplicate1(String sVal, int maxlength)
     {
         int Length, j;
-        string temp1 = "";
+        string padded = "";
         Length = maxlength - sVal.ToString().Length;
         for (j = 0; j < Length; j++)
         {
-            temp1 = temp1 + "0";
+            padded = padded + "0";
         }
-        temp1 = temp1 + sVal.ToString().Trim();
-        return temp1;
+        padded = padded + sVal.ToString().Trim();
+        return padded;
     }
 
     public void InsertRealtimeEnrollData(string asDevId, string asUserId, byte[] abytUserData, string constr, string user_name)
@@ -482,7 +482,7 @@ public partial class S_Hardware : System.Web.UI.Page
             {
                 Database.ExecuteText(constr, "delete from tbl_realtime_enroll_data where  user_id='" + asUserId + "'");
             }
-            catch(Exception y33)
+            catch(Exception ex)
             {
 
             }
@@ -508,7 +508,7 @@ public partial class S_Hardware : System.Web.UI.Page
             objConn.Close();
             objConn.Dispose();
     }
-    catch (Exception ye)
+    catch (Exception ex)
     {
 
     }
@@ -529,8 +529,8 @@ public partial class S_Hardware : System.Web.UI.Page
                 msqlConn.Close();
             }
             msqlConn.Open();
-            int id11 = id;
-            string userID = id11.ToString();
+            int enrollId = id;
+            string userID = enrollId.ToString();
             json_UserId.Add("user_id", userID);
             jsonData = json_UserId.ToString(Formatting.None);
             this.UserPhoto.ImageUrl = null;
@@ -554,7 +554,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
     private void getuserid(int id)
     {
-        string  path1 = WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
+        string  fkConnstr = WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
         if (this.DropDownList1.Items.Count > 0)
         {
             try
@@ -564,15 +564,15 @@ public partial class S_Hardware : System.Web.UI.Page
                 string jsonData;
                 FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
 
-                int id11 = Convert.ToInt32(Session["recordcount"]);
-                string userID = this.DropDownList1.Items[id11].Value.ToString();
+                int recordIndex = Convert.ToInt32(Session["recordcount"]);
+                string userID = this.DropDownList1.Items[recordIndex].Value.ToString();
                 json_UserId.Add("user_id", userID);
                 jsonData = json_UserId.ToString(Formatting.None);
                 Label17.Text = jsonData;
                 this.UserPhoto.ImageUrl = null;
                 wfFkCmd.CreateBSCommBufferFromString(jsonData, ref bytFormContent);
 
-                string transId = FKWebTools.MakeCmd2024(path1, "GET_USER_INFO",
+                string transId = FKWebTools.MakeCmd2024(fkConnstr, "GET_USER_INFO",
                     Device_List.SelectedValue.ToString(), bytFormContent);
 
                 mTransIdTxt.Text = transId;
@@ -612,7 +612,7 @@ public partial class S_Hardware : System.Web.UI.Page
     protected void Button4_Click(object sender, EventArgs e)
     {
         String mDevId = Device_List.SelectedValue.ToString();
-        String mDevId1 = mDevId;
+        String deviceId = mDevId;
         foreach (GridViewRow s in Grid1.Rows)
         {
             CheckBox checkBox = ((CheckBox)s.FindControl("cbRows"));
@@ -646,19 +646,19 @@ public partial class S_Hardware : System.Web.UI.Page
                     string bsCmdResult_defn = "";
                     wfFkCmd.GetStringAndBinaryFromBSCommBuffer((byte[])ds.Tables["s"].Rows[0]["user_Data"], ref bsCmdResult_defn, ref aFaceData);
 
-                    JObject json_UserInfo1 = JObject.Parse(bsCmdResult_defn);
-                    this.UserID.Text = json_UserInfo1["user_id"].ToString();
-                    this.UserName.Text = json_UserInfo1["user_name"].ToString();
+                    JObject receivedUserInfo = JObject.Parse(bsCmdResult_defn);
+                    this.UserID.Text = receivedUserInfo["user_id"].ToString();
+                    this.UserName.Text = receivedUserInfo["user_name"].ToString();
 
 
                     string userID = this.UserID.Text;
-                    string UserName1 = this.UserName.Text;
+                    string name = this.UserName.Text;
                     this.UserPriv.SelectedIndex = UserPriv.Items.IndexOf(this.UserPriv.Items.FindByText("User"));
-                    string UserPriv1 = this.UserPriv.SelectedItem.Text;
-                    UserPriv1 = "User";
+                    string privilege = this.UserPriv.SelectedItem.Text;
+                    privilege = "User";
                     json_UserInfo.Add("user_id", userID);
-                    json_UserInfo.Add("user_name", UserName1);
-                    json_UserInfo.Add("user_privilege", UserPriv1);
+                    json_UserInfo.Add("user_name", name);
+                    json_UserInfo.Add("user_privilege", privilege);
 
                     
                     if (FKWebTools.mPhoto.Length != 0)
@@ -756,14 +756,14 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
                 }
-                catch (Exception hfhh)
+                catch (Exception ex)
                 {
-                    StatusTxt.Text = hfhh.ToString();
+                    StatusTxt.Text = ex.ToString();
                 }
             }
         }
-        string strScript2 = "<script> alert('Message: Admin Remove Successfully')</script>";
-        Page.RegisterStartupScript("vv", strScript2.ToString());
+        string doneScript = "<script> alert('Message: Admin Remove Successfully')</script>";
+        Page.RegisterStartupScript("vv", doneScript.ToString());
     }
     protected void Button3_Click(object sender, EventArgs e)
     {
@@ -779,13 +779,13 @@ public partial class S_Hardware : System.Web.UI.Page
                 Device_List.SelectedValue.ToString()), "CLEAR_LOG_DATA", mDevId, null);
             StatusTxt.Text = "Success : All of log data has been deleted!";
         }
-        catch (Exception xx)
+        catch (Exception ex)
         {
             StatusTxt.Text = "Error: All of log data delete operation failed!";
         }
         System.Threading.Thread.Sleep(1200);
-        String strScript2 = "<script> alert('Message: Log Clear Successfully')</script>";
-        Page.RegisterStartupScript("vv", strScript2.ToString());
+        String doneScript = "<script> alert('Message: Log Clear Successfully')</script>";
+        Page.RegisterStartupScript("vv", doneScript.ToString());
     }
 
     private string getdataforadmin(byte[] bytCmdResult, string mDevId, string mUserId)
@@ -806,7 +806,7 @@ public partial class S_Hardware : System.Web.UI.Page
     }
     private string getdataNew(byte[] bytCmdResult, string mDevId, string mUserId)
     {
-      string r = "";
+      string backupTypes = "";
         string r1 = "";
         string bsCmdResult_defn = null;
         byte[] abyData;
@@ -817,22 +817,22 @@ public partial class S_Hardware : System.Web.UI.Page
         bsCmdResult_defn = bsCmdResult_defn.Replace("null", "[{\"backup_number\":30,\"enroll_data\":\"BIN_2\"}]");
         JObject json_UserInfo = JObject.Parse(bsCmdResult_defn);
          
-        string userPriv1 = json_UserInfo["user_privilege"].ToString();
+        string privilege = json_UserInfo["user_privilege"].ToString();
      
 
          
         
-        UserPriv.SelectedIndex = UserPriv.Items.IndexOf(this.UserPriv.Items.FindByText(userPriv1));
+        UserPriv.SelectedIndex = UserPriv.Items.IndexOf(this.UserPriv.Items.FindByText(privilege));
 
         try
         {
-            if (userPriv1 == "0")
+            if (privilege == "0")
             {
-                userPriv1 = "User";
+                privilege = "User";
             }
-            sUserPriv1 = this.UserPriv.Items.FindByText(userPriv1).Text;
+            sUserPriv1 = this.UserPriv.Items.FindByText(privilege).Text;
         }
-        catch (Exception Y)
+        catch (Exception ex)
         {
 
         }
@@ -859,7 +859,7 @@ public partial class S_Hardware : System.Web.UI.Page
                 objIndexBackupNumberRelMap[fingerIndex] = FKWebTools.BACKUP_USER_PHOTO;
             }
         }
-        catch (Exception i1)
+        catch (Exception ex)
         {
 
         }
@@ -869,7 +869,7 @@ public partial class S_Hardware : System.Web.UI.Page
         {
             json_EnrollDataArray = JArray.Parse(json_UserInfo["enroll_data_array"].ToString());
         }
-        catch (Exception rw)
+        catch (Exception ex)
         {
 
         }
@@ -899,16 +899,16 @@ public partial class S_Hardware : System.Web.UI.Page
                     this.UserPhoto.ImageUrl = "data:image/jpg;base64," + imageBase64;
 
 
-                    if (r.Contains("Face") == false)
+                    if (backupTypes.Contains("Face") == false)
                     {
-                        r = r + "Face -";
+                        backupTypes = backupTypes + "Face -";
                     }
                 }
                 else if (objIndexBackupNumberRelMap[i] == FKWebTools.BACKUP_PSW)
                 {
-                    if (r.Contains("Pin") == false)
+                    if (backupTypes.Contains("Pin") == false)
                     {
-                        r = r + "Pin -";
+                        backupTypes = backupTypes + "Pin -";
                     }
 
                     byte[] bytTempPWD = new byte[] { };
@@ -921,9 +921,9 @@ public partial class S_Hardware : System.Web.UI.Page
                 {
 
 
-                    if (r.Contains("Card") == false)
+                    if (backupTypes.Contains("Card") == false)
                     {
-                        r = r + "Card -";
+                        backupTypes = backupTypes + "Card -";
                     }
                     byte[] bytTempMFCard = new byte[] { };
                     CardNum.Text = wfFkCmd.GetStringFromBSCommBuffer(abyData);
@@ -933,9 +933,9 @@ public partial class S_Hardware : System.Web.UI.Page
                 }
                 else if (objIndexBackupNumberRelMap[i] == FKWebTools.BACKUP_FACE)
                 {
-                    if (r.Contains("Face") == false)
+                    if (backupTypes.Contains("Face") == false)
                     {
-                        r = r + "Face -";
+                        backupTypes = backupTypes + "Face -";
                     }
 
                     byte[] bytTempFace = new byte[] { };
@@ -958,15 +958,15 @@ public partial class S_Hardware : System.Web.UI.Page
                     System.Array.Copy(bytTempFpData, FKWebTools.mFinger[objIndexBackupNumberRelMap[i]], nSize);
 
                    
-                    if (r.Contains("Finger") == false)
+                    if (backupTypes.Contains("Finger") == false)
                     {
-                        r = r + "Finger -";
+                        backupTypes = backupTypes + "Finger -";
                     }
                 }
-                r = r + r1;
+                backupTypes = backupTypes + r1;
             }
         }
-        return r;
+        return backupTypes;
     }
     private void getdata(byte[] bytCmdResult, string mDevId, string mUserId)
     {
@@ -981,19 +981,19 @@ public partial class S_Hardware : System.Web.UI.Page
 
         this.UserID.Text = json_UserInfo["user_id"].ToString();
         this.UserName.Text = json_UserInfo["user_name"].ToString();
-        string userPriv1 = json_UserInfo["user_privilege"].ToString();
+        string privilege = json_UserInfo["user_privilege"].ToString();
      
-        this.UserPriv.SelectedIndex = UserPriv.Items.IndexOf(this.UserPriv.Items.FindByText(userPriv1));
+        this.UserPriv.SelectedIndex = UserPriv.Items.IndexOf(this.UserPriv.Items.FindByText(privilege));
 
         try
         {
-            if(userPriv1 == "0")
+            if(privilege == "0")
             {
-                userPriv1 = "User";
+                privilege = "User";
             }
-            sUserPriv1 = this.UserPriv.Items.FindByText(userPriv1).Text;
+            sUserPriv1 = this.UserPriv.Items.FindByText(privilege).Text;
         }
-        catch(Exception Y)
+        catch(Exception ex)
         {
 
         }
@@ -1021,7 +1021,7 @@ public partial class S_Hardware : System.Web.UI.Page
                 objIndexBackupNumberRelMap[fingerIndex] = FKWebTools.BACKUP_USER_PHOTO;
             }
         }
-        catch (Exception i1)
+        catch (Exception ex)
         {
 
         }
@@ -1031,7 +1031,7 @@ public partial class S_Hardware : System.Web.UI.Page
         {
             json_EnrollDataArray = JArray.Parse(json_UserInfo["enroll_data_array"].ToString());
         }
-        catch (Exception rw)
+        catch (Exception ex)
         {
 
         }
@@ -1175,7 +1175,7 @@ public partial class S_Hardware : System.Web.UI.Page
                 objIndexBackupNumberRelMap[fingerIndex] = FKWebTools.BACKUP_USER_PHOTO;
             }
         }
-        catch (Exception i1)
+        catch (Exception ex)
         {
 
         }
@@ -1234,7 +1234,7 @@ public partial class S_Hardware : System.Web.UI.Page
                             this.UserName.Text = "";
                            
                             string password = this.Password.Text;
-                            string cardNum12 = this.CardNum.Text;
+                            string cardNo = this.CardNum.Text;
                             UserPriv.SelectedIndex = 0;
 
                             Session["operation"] = SET_USER_INFO.ToString();
@@ -1244,12 +1244,12 @@ public partial class S_Hardware : System.Web.UI.Page
 
                             string userName = "";
 
-                            string UserPriv1 = "User";
+                            string privilege = "User";
                             password = Password.Text;
-                            cardNum12 = CardNum.Text;
+                            cardNo = CardNum.Text;
                             if (sUserPriv1.Length > 1)
                             {
-                                UserPriv1 = sUserPriv1;
+                                privilege = sUserPriv1;
                             }
 
                             json_UserInfo.Add("user_id", userID);
@@ -1257,26 +1257,26 @@ public partial class S_Hardware : System.Web.UI.Page
 
                             try
                             {
-                                DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname,isnull(cardno1,'') as cardno1   from  mst_employee  where cast(cardno as int)='" + int.Parse(userID) + "'");
+                                DataTable employee = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname,isnull(cardno1,'') as cardno1   from  mst_employee  where cast(cardno as int)='" + int.Parse(userID) + "'");
 
                                 userName = userID;
-                                if (dt44.Rows.Count > 0)
+                                if (employee.Rows.Count > 0)
                                 {
-                                    userName = dt44.Rows[0]["empname"].ToString();
+                                    userName = employee.Rows[0]["empname"].ToString();
 
-                                    if (dt44.Rows[0]["cardno1"].ToString().Length > 3)
+                                    if (employee.Rows[0]["cardno1"].ToString().Length > 3)
                                     {
-                                        cardNum12 = dt44.Rows[0]["cardno1"].ToString();
-                                        CardNum.Text = dt44.Rows[0]["cardno1"].ToString();
+                                        cardNo = employee.Rows[0]["cardno1"].ToString();
+                                        CardNum.Text = employee.Rows[0]["cardno1"].ToString();
                                     }
                                 }
                             }
-                            catch (Exception fdfd)
+                            catch (Exception ex)
                             {
                                 userName = userID.ToString();
                             }
                             json_UserInfo.Add("user_name", userName);
-                            json_UserInfo.Add("user_privilege", UserPriv1);
+                            json_UserInfo.Add("user_privilege", privilege);
 
 
 
@@ -1298,7 +1298,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                         json_EnrollDataArray.Add(json_FpData);
                                     }
                                 }
-                                catch (Exception dfdfd)
+                                catch (Exception ex)
                                 {
 
                                 }
@@ -1312,7 +1312,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                 json_EnrollDataArray.Add(json_PwdData);
                             }
 
-                            if (cardNum12.Length > 0)
+                            if (cardNo.Length > 0)
                             {
                                 JObject json_MfData = new JObject();
                                 json_MfData.Add("backup_number", FKWebTools.BACKUP_CARD);
@@ -1347,7 +1347,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                     }
                                 }
                             }
-                            catch (Exception yk)
+                            catch (Exception ex)
                             {
 
                             }
@@ -1358,10 +1358,10 @@ public partial class S_Hardware : System.Web.UI.Page
                                 FKWebTools.ConcateByteArray(ref aData, bPwdData);
                             }
 
-                            if (cardNum12.Length > 0)
+                            if (cardNo.Length > 0)
                             {
                                 byte[] bMfData = new byte[] { };
-                                CreateBSCommBufferFromString(cardNum12, out bMfData);
+                                CreateBSCommBufferFromString(cardNo, out bMfData);
                                 FKWebTools.ConcateByteArray(ref aData, bMfData);
                             }
 
@@ -1385,12 +1385,12 @@ public partial class S_Hardware : System.Web.UI.Page
                     }
                 }
             }
-            catch (Exception EE)
+            catch (Exception ex)
             {
 
             }
         }
-        catch (Exception er)
+        catch (Exception ex)
         {
 
         }
@@ -1429,17 +1429,17 @@ public partial class S_Hardware : System.Web.UI.Page
      
       protected void Button6_Click(object sender, EventArgs e)
     {
-        int x = 0;
+        int deviceSelected = 0;
         foreach (object lstItem in lstBoxTest.Items)
         {
             if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
             {
-                x = 1;
+                deviceSelected = 1;
 
             }
 
         }
-        if (x == 1)
+        if (deviceSelected == 1)
         {
 
             foreach (ListItem item in lstBoxTest.Items)
@@ -1447,7 +1447,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
                 if (item.Selected == true)
                 {
-                    string path1 = WebSocketLoader.devicestatus(item.Value.ToString());
+                    string fkConnstr = WebSocketLoader.devicestatus(item.Value.ToString());
                 }
 
             }
@@ -1455,7 +1455,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
 
-        if (x == 0)
+        if (deviceSelected == 0)
         {
             string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
             Page.RegisterStartupScript("vv", strScript.ToString());
@@ -1466,7 +1466,7 @@ public partial class S_Hardware : System.Web.UI.Page
         
         TimerCount = 0;
         Database.tempconstr = Session["con"].ToString();
-        string test = Device_List.SelectedValue.ToString();
+        string selectedDevice = Device_List.SelectedValue.ToString();
 
         foreach (GridViewRow s in Grid1.Rows)
         {
@@ -1500,21 +1500,21 @@ public partial class S_Hardware : System.Web.UI.Page
 
                     }
                 }
-                catch (Exception ykykyk)
+                catch (Exception ex)
                 {
 
                 }
             }
         }
-        string strScript2 = "<script> alert('Message: All User Delete Successfully from Selected Device')</script>";
-        Page.RegisterStartupScript("vv", strScript2.ToString());
+        string doneScript = "<script> alert('Message: All User Delete Successfully from Selected Device')</script>";
+        Page.RegisterStartupScript("vv", doneScript.ToString());
 
 
     }
     protected void Button7_Click(object sender, EventArgs e)
     {
         Database.tempconstr = Session["con"].ToString();
-        string test = Device_List.SelectedValue.ToString();
+        string selectedDevice = Device_List.SelectedValue.ToString();
         foreach (GridViewRow s in Grid1.Rows)
         {
             CheckBox checkBox = ((CheckBox)s.FindControl("cbRows"));
@@ -1527,25 +1527,25 @@ public partial class S_Hardware : System.Web.UI.Page
         }
         System.Threading.Thread.Sleep(5000);
         binddata(CboEmp_selection.Text.Trim());
-        String strScript2 = "<script> alert('Message: Delete from DataBase Complete')</script>";
-        Page.RegisterStartupScript("vv", strScript2.ToString());
+        String doneScript = "<script> alert('Message: Delete from DataBase Complete')</script>";
+        Page.RegisterStartupScript("vv", doneScript.ToString());
     }
     protected void btnsettime_Click(object sender, EventArgs e)
     {
     }
     protected void BtnDeleteUser_Click(object sender, EventArgs e)
     {
-        int x = 0;
+        int deviceSelected = 0;
         foreach (object lstItem in lstBoxTest.Items)
         {
             if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
             {
-                x = 1;
+                deviceSelected = 1;
 
             }
 
         }
-        if (x == 1)
+        if (deviceSelected == 1)
         {
 
             foreach (ListItem item in lstBoxTest.Items)
@@ -1553,14 +1553,14 @@ public partial class S_Hardware : System.Web.UI.Page
 
                 if (item.Selected == true)
                 {
-                    string path1 = WebSocketLoader.devicestatus(item.Value.ToString());
+                    string fkConnstr = WebSocketLoader.devicestatus(item.Value.ToString());
                 }
             }
         }
 
 
 
-        if (x == 0)
+        if (deviceSelected == 0)
         {
             string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
             Page.RegisterStartupScript("vv", strScript.ToString());
@@ -1570,7 +1570,7 @@ public partial class S_Hardware : System.Web.UI.Page
          
         TimerCount = 0;
         Database.tempconstr = Session["con"].ToString();
-        string test = Device_List.SelectedValue.ToString();
+        string selectedDevice = Device_List.SelectedValue.ToString();
 
         foreach (GridViewRow s in Grid1.Rows)
         {
@@ -1607,15 +1607,15 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
                 }
-                catch (Exception ykykyk)
+                catch (Exception ex)
                 {
 
                 }
             }
         }
         System.Threading.Thread.Sleep(2000);
-        String strScript2 = "<script> alert('Message: User Delete Successfully from Selected Device')</script>";
-        Page.RegisterStartupScript("vv", strScript2.ToString());
+        String doneScript = "<script> alert('Message: User Delete Successfully from Selected Device')</script>";
+        Page.RegisterStartupScript("vv", doneScript.ToString());
 
 
     }
@@ -1624,9 +1624,9 @@ public partial class S_Hardware : System.Web.UI.Page
     }
     protected void Button8_Click(object sender, EventArgs e)
     {
-        DataTable dt1 = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select empid as Id,'1' as EMachineNumber,cardno as EnrollNumber,'11' as FingerNumber,'0' as Privilige,'0' as pwd, Cardno1 as fpData  from Mst_employee where  len(Cardno1)>4 Order by EnrollNumber");
+        DataTable employees = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select empid as Id,'1' as EMachineNumber,cardno as EnrollNumber,'11' as FingerNumber,'0' as Privilige,'0' as pwd, Cardno1 as fpData  from Mst_employee where  len(Cardno1)>4 Order by EnrollNumber");
         Grid1.ShowHeaderWhenEmpty = true;
-        Grid1.DataSource = dt1;
+        Grid1.DataSource = employees;
         Grid1.DataBind();
         if (Session["language"] == "Chiness")
         {
@@ -1649,35 +1649,35 @@ public partial class S_Hardware : System.Web.UI.Page
     {
         try
         {
-            string testip1 = Device_List.SelectedValue.ToString();
+            string selectedDevice = Device_List.SelectedValue.ToString();
 
-            DataTable dt11 = QueryWithDeviceId(Session["con"].ToString(), " select  MachineIP,MachineType,MachineNo  from dbo.mst_machineType1  where   MachineIP=@device_id", testip1);
-            if (dt11.Rows.Count > 0)
+            DataTable machine = QueryWithDeviceId(Session["con"].ToString(), " select  MachineIP,MachineType,MachineNo  from dbo.mst_machineType1  where   MachineIP=@device_id", selectedDevice);
+            if (machine.Rows.Count > 0)
             {
-                LDev_ID.Text = dt11.Rows[0]["MachineType"].ToString();
-                LDev_Name.Text = dt11.Rows[0]["MachineIP"].ToString();
+                LDev_ID.Text = machine.Rows[0]["MachineType"].ToString();
+                LDev_Name.Text = machine.Rows[0]["MachineIP"].ToString();
 
             }
         }
-        catch (Exception ee)
+        catch (Exception ex)
         {
 
         }
     }
 
-    private void select_device(string Devicesno)
+    private void select_device(string deviceSerialNo)
     {
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
         SqlConnection conn = new SqlConnection(Database._WF_APPLICATION);
         conn.Open();
 
-        string sel = Devicesno;
+        string deviceId = deviceSerialNo;
         LDev_Name.Text = Device_List.SelectedItem.Text + ":" + Device_List.SelectedItem.Value;
         int flag = 0;
         SqlCommand cmd = new SqlCommand("select * from tbl_fkdevice_status where device_id=@device_id", conn);
-        cmd.Parameters.AddWithValue("@device_id", sel);
+        cmd.Parameters.AddWithValue("@device_id", deviceId);
         SqlDataReader reader = cmd.ExecuteReader();
-        DateTime d1 = DateTime.Now;
+        DateTime now = DateTime.Now;
         try
         {
             if (reader.HasRows == true)
@@ -1689,13 +1689,13 @@ public partial class S_Hardware : System.Web.UI.Page
 
                     JObject dev_infor = JObject.Parse(reader.GetString(5));
 
-                    DateTime d2 = reader.GetDateTime(3);
-                    long interva = (d1.Ticks - d2.Ticks);
-                    UpdateTimeTxt.Text = Convert.ToString(d2);
+                    DateTime lastUpdate = reader.GetDateTime(3);
+                    long interva = (now.Ticks - lastUpdate.Ticks);
+                    UpdateTimeTxt.Text = Convert.ToString(lastUpdate);
                     if (interva > 2 * 60 * 60 * 1000 * (long)1000)
                     {
                         reader.Close();
-                        FKWebTools.CheckDeviceLives(conn, StatusImg, UpdateTimeTxt, Devicesno);
+                        FKWebTools.CheckDeviceLives(conn, StatusImg, UpdateTimeTxt, deviceSerialNo);
                         conn.Close();
                         return;
 
@@ -1705,17 +1705,17 @@ public partial class S_Hardware : System.Web.UI.Page
             }
             if (flag == 0)
             {
-                LDev_ID.Text = Devicesno;
+                LDev_ID.Text = deviceSerialNo;
                 LDev_Name.Text = Device_List.SelectedItem.Text;
             }
 
             reader.Close();
 
-            FKWebTools.CheckDeviceLives(conn, StatusImg, UpdateTimeTxt, Devicesno);
+            FKWebTools.CheckDeviceLives(conn, StatusImg, UpdateTimeTxt, deviceSerialNo);
 
 
         }
-        catch (Exception ee1)
+        catch (Exception ex)
         {
             reader.Close();
 
@@ -1728,16 +1728,16 @@ public partial class S_Hardware : System.Web.UI.Page
 
     protected void Button1_Click1(object sender, EventArgs e)
     {
-        string path1 = WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
+        string fkConnstr = WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
-        SqlConnection conn = new SqlConnection(path1);
+        SqlConnection conn = new SqlConnection(fkConnstr);
         conn.Open();
         try
         {
-            DataTable dt12 = Database.ExecuteTextDataTable(path1, "ALter Table  tbl_fkdevice_status Add  FK_URL Nvarchar(500)");
+            DataTable dt12 = Database.ExecuteTextDataTable(fkConnstr, "ALter Table  tbl_fkdevice_status Add  FK_URL Nvarchar(500)");
 
         }
-        catch (Exception Y)
+        catch (Exception ex)
         {
 
         }
@@ -1757,9 +1757,9 @@ public partial class S_Hardware : System.Web.UI.Page
 
                         Session["dev_id"] = Device_List.SelectedValue.ToString();
 
-                        DateTime d2, d1 = DateTime.Now;
-                        d2 = reader.GetDateTime(1);
-                        if (d1.Ticks - d2.Ticks > 30 * 60 * 1000 * (long)1000)
+                        DateTime lastUpdate, now = DateTime.Now;
+                        lastUpdate = reader.GetDateTime(1);
+                        if (now.Ticks - lastUpdate.Ticks > 30 * 60 * 1000 * (long)1000)
                         {
                             reader.Close();
 
@@ -1789,7 +1789,7 @@ public partial class S_Hardware : System.Web.UI.Page
                             
                             StatusImg.ImageUrl = "~/images/greenon.png";
                             var db = new SqlConnectionStringBuilder(Session["con"].ToString());
-                            string DB_dt = db.InitialCatalog;
+                            string dbName = db.InitialCatalog;
 
                             Button3.Visible = true;
                             Button4.Visible = true;
@@ -1854,7 +1854,7 @@ public partial class S_Hardware : System.Web.UI.Page
         {
             msqlConn.Open();
         }
-        catch (Exception yy)
+        catch (Exception ex)
         {
             return;
         }
@@ -1892,31 +1892,31 @@ public partial class S_Hardware : System.Web.UI.Page
             {
                 msqlConn.Close();
             }
-            string filter123 = " SELECT DISTINCT * FROM(" + @" select DISTINCT cast( user_id as numeric) as user_id from tbl_user where  dev_id=@device_id Union all " + 
+            string query = " SELECT DISTINCT * FROM(" + @" select DISTINCT cast( user_id as numeric) as user_id from tbl_user where  dev_id=@device_id Union all " + 
                 " select DISTINCT cast( user_id as numeric)  as  user_id from tbl_fkcmd_trans_cmd_result_user_id_list where  device_id=@device_id ) a" ;
-            DataTable dt23=QueryWithDeviceId(WebSocketLoader.devicestatus(Deviceid), filter123, Deviceid);
+            DataTable deviceUsers=QueryWithDeviceId(WebSocketLoader.devicestatus(Deviceid), query, Deviceid);
             DataTable dt = new DataTable();
             int rec = 0;
             dt.Columns.Add(new DataColumn("UserName", typeof(string)));
             dt.Columns.Add(new DataColumn("UserID", typeof(string)));
-           if (dt23.Rows.Count > 0)
+           if (deviceUsers.Rows.Count > 0)
             {
-                for (int i = 0; i <= dt23.Rows.Count - 1; i++)
+                for (int i = 0; i <= deviceUsers.Rows.Count - 1; i++)
                 {
                     rec = rec + 1;
 
                     if (uniquerecord == true)
                     {
-                        if (Database.ExecuteTextDataTable(Session["con"].ToString(), " select Distinct  user_id from  tbl_realtime_enroll_data where user_id=" + dt23.Rows[i]["user_id"].ToString() + " ").Rows.Count <= 0)
+                        if (Database.ExecuteTextDataTable(Session["con"].ToString(), " select Distinct  user_id from  tbl_realtime_enroll_data where user_id=" + deviceUsers.Rows[i]["user_id"].ToString() + " ").Rows.Count <= 0)
                         {
-                            dt.Rows.Add(CreateRow( dt23.Rows[i]["user_id"].ToString(), dt23.Rows[i]["user_id"].ToString(), dt));
+                            dt.Rows.Add(CreateRow( deviceUsers.Rows[i]["user_id"].ToString(), deviceUsers.Rows[i]["user_id"].ToString(), dt));
 
                         }
 
                     }
                     else
                     {
-                        dt.Rows.Add(CreateRow( dt23.Rows[i]["user_id"].ToString(), dt23.Rows[i]["user_id"].ToString(), dt));
+                        dt.Rows.Add(CreateRow( deviceUsers.Rows[i]["user_id"].ToString(), deviceUsers.Rows[i]["user_id"].ToString(), dt));
                     }
 
                 }
@@ -1933,7 +1933,7 @@ public partial class S_Hardware : System.Web.UI.Page
             LDev_ID.Text.Trim() == "Pro-1400" || LDev_ID.Text.Trim() == "Pro-1400T" || LDev_ID.Text.Trim() == "Pro-1100")
         {
             String mDevId = Device_List.SelectedValue.ToString();
-            String mDevId1 = mDevId;
+            String deviceId = mDevId;
             foreach (GridViewRow s in Grid1.Rows)
             {
                 CheckBox checkBox = ((CheckBox)s.FindControl("cbRows"));
@@ -1962,22 +1962,22 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
                         string userID = ds.Tables["s"].Rows[0]["enrollnumber"].ToString();
-                        string UserName1 = this.UserName.Text;
-                        string UserPriv1 = this.UserPriv.SelectedItem.Text;
-                        this.UserPhoto.ImageUrl = ".\\photo\\" + mDevId1 + "_" + userID + ".jpg";
+                        string name = this.UserName.Text;
+                        string privilege = this.UserPriv.SelectedItem.Text;
+                        this.UserPhoto.ImageUrl = ".\\photo\\" + deviceId + "_" + userID + ".jpg";
 
-                        DataTable dt23 = Database.ExecuteTextDataTable(Session["con"].ToString(), "select  empname,cardno1    from  mst_employee  where cardno=" + userID + "");
+                        DataTable employee = Database.ExecuteTextDataTable(Session["con"].ToString(), "select  empname,cardno1    from  mst_employee  where cardno=" + userID + "");
                         json_UserInfo.Add("user_id", userID);
-                        if (dt23.Rows.Count > 0)
+                        if (employee.Rows.Count > 0)
                         {
-                            json_UserInfo.Add("user_name", dt23.Rows[0]["empname"].ToString());
-                            CardNum = dt23.Rows[0]["cardno1"].ToString();
+                            json_UserInfo.Add("user_name", employee.Rows[0]["empname"].ToString());
+                            CardNum = employee.Rows[0]["cardno1"].ToString();
                         }
                         else
                         {
                             json_UserInfo.Add("user_name", userID);
                         }
-                        json_UserInfo.Add("user_privilege", UserPriv1);
+                        json_UserInfo.Add("user_privilege", privilege);
 
                         if (FKWebTools.mPhoto.Length != 0)
                         {
@@ -2070,35 +2070,35 @@ public partial class S_Hardware : System.Web.UI.Page
 
                     }
                     catch (Exception 
-                        hfhh)
+                        ex)
                     {
-                        StatusTxt.Text = hfhh.ToString();
+                        StatusTxt.Text = ex.ToString();
                     }
                 }
             }
-            String strScript2 = "<script> alert('Message: Card  Data upload')</script>";
-            Page.RegisterStartupScript("vv", strScript2.ToString());
+            String doneScript = "<script> alert('Message: Card  Data upload')</script>";
+            Page.RegisterStartupScript("vv", doneScript.ToString());
             return;
         }
     }
     protected void Button12_Click(object sender, EventArgs e)
     {
-        string path1 = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+        string fkConnstr = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
 
-        int x = 0;
-        string mDevId1 = Device_List.SelectedValue.ToString();
-        string mDevId = mDevId1;
+        int deviceSelected = 0;
+        string deviceId = Device_List.SelectedValue.ToString();
+        string mDevId = deviceId;
         foreach (object lstItem in lstBoxTest.Items)
         {
             if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
             {
-                x = 1;
+                deviceSelected = 1;
 
             }
 
         }
-        if (x == 1)
+        if (deviceSelected == 1)
         {
 
             foreach (ListItem item in lstBoxTest.Items)
@@ -2106,7 +2106,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
                 if (item.Selected == true && item.Text.Contains("- Online"))
                 {
-                    string path11 = WebSocketLoader.devicestatus(item.Value.ToString());
+                    string deviceConnstr = WebSocketLoader.devicestatus(item.Value.ToString());
                 }
 
             }
@@ -2114,7 +2114,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
 
-        if (x == 0)
+        if (deviceSelected == 0)
         {
             string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
             Page.RegisterStartupScript("vv", strScript.ToString());
@@ -2155,25 +2155,25 @@ public partial class S_Hardware : System.Web.UI.Page
                     string bsCmdResult_defn = "";
                     wfFkCmd.GetStringAndBinaryFromBSCommBuffer((byte[])ds.Tables["s"].Rows[0]["user_Data"], ref bsCmdResult_defn, ref aFaceData);
 
-                    JObject json_UserInfo1 = JObject.Parse(bsCmdResult_defn);
-                    this.UserID.Text = json_UserInfo1["user_id"].ToString();
-                    this.UserName.Text = json_UserInfo1["user_name"].ToString();
+                    JObject receivedUserInfo = JObject.Parse(bsCmdResult_defn);
+                    this.UserID.Text = receivedUserInfo["user_id"].ToString();
+                    this.UserName.Text = receivedUserInfo["user_name"].ToString();
 
 
                     string userID = this.UserID.Text;
-                    string UserName1 = this.UserName.Text;
-                    string UserPriv1 = json_UserInfo1["user_privilege"].ToString();
-                    if (UserPriv1 == "0" || UserPriv1 == "1" )
+                    string name = this.UserName.Text;
+                    string privilege = receivedUserInfo["user_privilege"].ToString();
+                    if (privilege == "0" || privilege == "1" )
                     {
-                        UserPriv1 = "0";
+                        privilege = "0";
                     }
-                    if (UserPriv1 == "Manager" || UserPriv1 == "User")
+                    if (privilege == "Manager" || privilege == "User")
                     {
-                        UserPriv1 = "Manager";
+                        privilege = "Manager";
                     }
                     json_UserInfo.Add("user_id", userID);
-                    json_UserInfo.Add("user_name", UserName1);
-                    json_UserInfo.Add("user_privilege", UserPriv1);
+                    json_UserInfo.Add("user_name", name);
+                    json_UserInfo.Add("user_privilege", privilege);
 
                     if (FKWebTools.mPhoto.Length != 0)
                     {
@@ -2282,21 +2282,21 @@ public partial class S_Hardware : System.Web.UI.Page
                     }
                     msqlConn.Close();
                 }
-                catch (Exception ber)
+                catch (Exception ex)
                 {
-                    StatusTxt.Text = ber.ToString();
+                    StatusTxt.Text = ex.ToString();
                 }
             }
         }
-        String strScript2 = "<script> alert('Message: Admin Set Successfully')</script>";
-        Page.RegisterStartupScript("vv", strScript2.ToString());
+        String doneScript = "<script> alert('Message: Admin Set Successfully')</script>";
+        Page.RegisterStartupScript("vv", doneScript.ToString());
     }
 
     protected void Timer_Watch(object sender, EventArgs e)
     {
 
-        string path1 = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
-        SqlConnection conn = new SqlConnection(path1);
+        string fkConnstr = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+        SqlConnection conn = new SqlConnection(fkConnstr);
 
         if (conn.State == System.Data.ConnectionState.Open)
         {
@@ -2306,7 +2306,7 @@ public partial class S_Hardware : System.Web.UI.Page
         {
             conn.Open();
         }
-        catch (Exception eew)
+        catch (Exception ex)
         {
             Timer.Enabled = false;
             return;
@@ -2339,7 +2339,7 @@ public partial class S_Hardware : System.Web.UI.Page
                         if (reader.GetString(1) == "GET_USER_INFO")
                         {
                             Timer.Enabled = false;
-                            DisplayUserInfo(Device_List.SelectedValue.ToString(),this.DropDownList1.Items[Convert.ToInt32(Session["recordcount"])].Value,path1);
+                            DisplayUserInfo(Device_List.SelectedValue.ToString(),this.DropDownList1.Items[Convert.ToInt32(Session["recordcount"])].Value,fkConnstr);
                             WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
                             Timer.Enabled = true;
                             try
@@ -2354,9 +2354,9 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
                             }
-                            catch (Exception tth)
+                            catch (Exception ex)
                             {
-                                if (tth.Message.Contains("'DropDownList1' has a SelectedIndex which is invalid ") == true)
+                                if (ex.Message.Contains("'DropDownList1' has a SelectedIndex which is invalid ") == true)
                                 {
                                     Timer.Enabled = false;
                                     return;
@@ -2393,10 +2393,10 @@ public partial class S_Hardware : System.Web.UI.Page
 
             }
         }
-        catch (Exception te)
+        catch (Exception ex)
         {
 
-            StatusTxt.Text = StatusTxt.Text + te.ToString();
+            StatusTxt.Text = StatusTxt.Text + ex.ToString();
 
             reader.Close();
             Timer.Enabled = false;
@@ -2418,7 +2418,7 @@ public partial class S_Hardware : System.Web.UI.Page
         {
             ExecuteWithDeviceId(Database._WF_APPLICATION, "Delete from  tbl_user  where dev_id=@device_id", Device_List.SelectedValue.ToString());
         }
-        catch (Exception eyt)
+        catch (Exception ex)
         {
             try
             {
@@ -2428,7 +2428,7 @@ public partial class S_Hardware : System.Web.UI.Page
                 " [privilige][varchar](24) NOT NULL,      [regtime][datetime] NOT NULL, [note][varbinary](max) NULL) ");
 
             }
-            catch (Exception wuw)
+            catch (Exception createEx)
             {
 
             }
@@ -2440,11 +2440,11 @@ public partial class S_Hardware : System.Web.UI.Page
     {
 
         var db = new SqlConnectionStringBuilder(Session["con"].ToString());
-        string DB_dt = db.InitialCatalog;
-        string path1 = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+        string dbName = db.InitialCatalog;
+        string fkConnstr = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
         TimerCount = 0;
-        string path11 = WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
+        string deviceConnstr = WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
 
 
 
@@ -2458,7 +2458,7 @@ public partial class S_Hardware : System.Web.UI.Page
                 {
                     this.UserPhoto.ImageUrl = null;
                 }
-                catch (Exception er)
+                catch (Exception ex)
                 {
 
                 }
@@ -2469,7 +2469,7 @@ public partial class S_Hardware : System.Web.UI.Page
                     SqlConnection objConn = new SqlConnection(Session["con"].ToString());
 
 
-                    DataTable dt23 = QueryWithDeviceId(Database._WF_APPLICATION, @" SELECT DISTINCT * FROM(" + @" select DISTINCT cast( user_id as numeric) as user_id from tbl_user where  dev_id=@device_id Union all " +
+                    DataTable deviceUsers = QueryWithDeviceId(Database._WF_APPLICATION, @" SELECT DISTINCT * FROM(" + @" select DISTINCT cast( user_id as numeric) as user_id from tbl_user where  dev_id=@device_id Union all " +
                 " select DISTINCT cast(user_id as numeric) as user_id from tbl_fkcmd_trans_cmd_result_user_id_list where  device_id = @device_id ) a", Device_List.SelectedValue.ToString());
 
                     objConn.Open();
@@ -2492,7 +2492,7 @@ public partial class S_Hardware : System.Web.UI.Page
                             {
                                 try
                                 {
-                                    if (dt23.Select("user_id='" + userID + "'")[0]["user_id"].ToString().Length > 0)
+                                    if (deviceUsers.Select("user_id='" + userID + "'")[0]["user_id"].ToString().Length > 0)
                                     {
                                         rec = 0;
                                     }
@@ -2501,7 +2501,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                         rec = 1;
                                     }
                                 }
-                                catch (Exception er)
+                                catch (Exception ex)
                                 {
                                     rec = 1;
                                 }
@@ -2540,21 +2540,21 @@ public partial class S_Hardware : System.Web.UI.Page
 
                                 try
                                 {
-                                    DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname,isnull(cardno1,'') as cardno1   from  mst_employee  where cast(cardno as int)='" + int.Parse(userID) + "'");
+                                    DataTable employee = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname,isnull(cardno1,'') as cardno1   from  mst_employee  where cast(cardno as int)='" + int.Parse(userID) + "'");
 
                                     userName = userID;
-                                    if (dt44.Rows.Count > 0)
+                                    if (employee.Rows.Count > 0)
                                     {
-                                        userName = dt44.Rows[0]["empname"].ToString();
+                                        userName = employee.Rows[0]["empname"].ToString();
 
-                                        if(dt44.Rows[0]["cardno1"].ToString().Length>3)
+                                        if(employee.Rows[0]["cardno1"].ToString().Length>3)
                                         {
-                                            cardNum = dt44.Rows[0]["cardno1"].ToString();
-                                            this.CardNum.Text = dt44.Rows[0]["cardno1"].ToString();
+                                            cardNum = employee.Rows[0]["cardno1"].ToString();
+                                            this.CardNum.Text = employee.Rows[0]["cardno1"].ToString();
                                         }
                                     }
                                 }
-                                catch (Exception fdfd)
+                                catch (Exception ex)
                                 {
                                     userName = userID.ToString();
                                 }
@@ -2580,7 +2580,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                         }
                                     }
                                 }
-                                catch (Exception fffg)
+                                catch (Exception ex)
                                 {
 
                                 }
@@ -2628,7 +2628,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                         }
                                     }
                                 }
-                                catch (Exception eees)
+                                catch (Exception ex)
                                 {
 
                                 }
@@ -2657,12 +2657,12 @@ public partial class S_Hardware : System.Web.UI.Page
                                 Password.Text = "";
                                 CardNum.Text = "";
                                 UserName.Text = "";
-                                mTransIdTxt.Text = FKWebTools.MakeCmd2024(path1, "SET_USER_INFO", Device_List.SelectedValue.ToString(), aTemp);
+                                mTransIdTxt.Text = FKWebTools.MakeCmd2024(fkConnstr, "SET_USER_INFO", Device_List.SelectedValue.ToString(), aTemp);
                                 try
                                 {
-                                    Database.ExecuteText(Database._WF_APPLICATION, " update  tbl_fkcmd_trans   set DBName='" + DB_dt + "',UserCode='" + userID + "' where  trans_id='" + mTransIdTxt.Text + "'");
+                                    Database.ExecuteText(Database._WF_APPLICATION, " update  tbl_fkcmd_trans   set DBName='" + dbName + "',UserCode='" + userID + "' where  trans_id='" + mTransIdTxt.Text + "'");
                                 }
-                                catch (Exception ed1)
+                                catch (Exception ex)
                                 {
                                     Database.ExecuteText(Database._WF_APPLICATION, " alter table  tbl_fkcmd_trans Add DBName Nvarchar(255),UserCode Nvarchar(15)");
 
@@ -2676,12 +2676,12 @@ public partial class S_Hardware : System.Web.UI.Page
                         }
                     }
                 }
-                catch (Exception ww)
+                catch (Exception ex)
                 {
 
                 }
                 }
-                catch (Exception erwww)
+                catch (Exception ex)
                 {
                     return;
                 }
@@ -2696,15 +2696,15 @@ public partial class S_Hardware : System.Web.UI.Page
 
         if (txtremoteENrollnumber.Text.Trim() == "")
         {
-            String strScript123 = "<script> alert('Message: Required Enroll Number')</script>";
-            Page.RegisterStartupScript("vv", strScript123.ToString());
+            String errorScript = "<script> alert('Message: Required Enroll Number')</script>";
+            Page.RegisterStartupScript("vv", errorScript.ToString());
             return;
         }
 
         if (txtremoteName.Text.Trim() == "")
         {
-            String strScript123 = "<script> alert('Message: Required User Name')</script>";
-            Page.RegisterStartupScript("vv", strScript123.ToString());
+            String errorScript = "<script> alert('Message: Required User Name')</script>";
+            Page.RegisterStartupScript("vv", errorScript.ToString());
             return;
         }
         msqlConn = new SqlConnection(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString);
@@ -2720,7 +2720,7 @@ public partial class S_Hardware : System.Web.UI.Page
             HttpPostedFile postedFile = FileUpload1.PostedFile;
             string path = Path.GetExtension(Path.GetFileName(FileUpload1.PostedFile.FileName));
             int fileSize = postedFile.ContentLength;
-            string path123 = WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
+            string deviceConnstr = WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
             Device_List.SelectedValue.ToString();
 
 
@@ -2760,12 +2760,12 @@ public partial class S_Hardware : System.Web.UI.Page
 
                 int nDataIndex = 1;
                 string userID = txtremoteENrollnumber.Text;
-                string UserName1 = txtremoteName.Text;
-                string UserPriv1 = this.UserPriv.SelectedItem.Text;
+                string name = txtremoteName.Text;
+                string privilege = this.UserPriv.SelectedItem.Text;
                 FKWebTools.BACKUP_FP_9 = 9;
                 json_UserInfo.Add("user_id", userID);
-                json_UserInfo.Add("user_name", UserName1);
-                json_UserInfo.Add("user_privilege", UserPriv1);
+                json_UserInfo.Add("user_name", name);
+                json_UserInfo.Add("user_privilege", privilege);
 
 
                 if (FKWebTools1.mPhoto.Length != 0)
@@ -2816,28 +2816,28 @@ public partial class S_Hardware : System.Web.UI.Page
                 wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aTemp);
                 FKWebTools.ConcateByteArray(ref aTemp, aData);
 
-                string x = "0";
+                string deviceSelected = "0";
                 foreach (ListItem item in lstBoxTest.Items)
                 {
                     if (item.Selected == true)
                     {
-                        x = "1";
-                        string path1 = WebSocketLoader.devicestatus(item.Value.ToString());
-                        mTransIdTxt.Text = FKWebTools.MakeCmd2024(path1, "ENROLL_USER_PHOTO", item.Value.ToString(), aTemp);
+                        deviceSelected = "1";
+                        string fkConnstr = WebSocketLoader.devicestatus(item.Value.ToString());
+                        mTransIdTxt.Text = FKWebTools.MakeCmd2024(fkConnstr, "ENROLL_USER_PHOTO", item.Value.ToString(), aTemp);
                         Label16.Text = "User :" + userID.ToString() + " Upload complete in Device: " + item.Value.ToString();
 
                     }
                 }
-                if (x == "0")
+                if (deviceSelected == "0")
                 {
-                    String strScript123 = "<script> alert('Message: Please Select Device to upload Enroll Photo')</script>";
-                    Page.RegisterStartupScript("vv", strScript123.ToString());
+                    String errorScript = "<script> alert('Message: Please Select Device to upload Enroll Photo')</script>";
+                    Page.RegisterStartupScript("vv", errorScript.ToString());
 
                 }
             }
-            catch (Exception hnhn)
+            catch (Exception ex)
             {
-                Label16.Text = hnhn.ToString();
+                Label16.Text = ex.ToString();
             }
 
         }
@@ -2865,7 +2865,7 @@ public partial class S_Hardware : System.Web.UI.Page
                 {
                     this.UserPhoto.ImageUrl = null;
                 }
-                catch (Exception er)
+                catch (Exception ex)
                 {
 
                 }
@@ -2912,15 +2912,15 @@ public partial class S_Hardware : System.Web.UI.Page
 
                             try
                             {
-                                DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname  from  mst_employee  where cast(cardno as int)='" + userID + "'");
+                                DataTable employee = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname  from  mst_employee  where cast(cardno as int)='" + userID + "'");
 
                                 userName = userID;
-                                if (dt44.Rows.Count > 0)
+                                if (employee.Rows.Count > 0)
                                 {
-                                    userName = dt44.Rows[0]["empname"].ToString();
+                                    userName = employee.Rows[0]["empname"].ToString();
                                 }
                             }
-                            catch (Exception fdfd)
+                            catch (Exception ex)
                             {
 
                             }
@@ -2947,7 +2947,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                     }
                                 }
                             }
-                            catch (Exception fffg)
+                            catch (Exception ex)
                             {
 
                             }
@@ -2996,7 +2996,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                     }
                                 }
                             }
-                            catch (Exception eees)
+                            catch (Exception ex)
                             {
 
                             }
@@ -3026,12 +3026,12 @@ public partial class S_Hardware : System.Web.UI.Page
                         }
                     }
                 }
-                catch (Exception dfrf)
+                catch (Exception ex)
                 {
 
                 }
                 }
-                catch (Exception er)
+                catch (Exception ex)
                 {
                     return;
                 }
@@ -3043,17 +3043,17 @@ public partial class S_Hardware : System.Web.UI.Page
     {
         TimerCount = 0;
         string Devicesrno = Device_List.SelectedValue.ToString();
-        int x = 0;
+        int deviceSelected = 0;
         foreach (object lstItem in lstBoxTest.Items)
         {
             if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
             {
-                x = 1;
+                deviceSelected = 1;
 
             }
 
         }
-        if (x == 1)
+        if (deviceSelected == 1)
         {
 
             foreach (ListItem item in lstBoxTest.Items)
@@ -3069,7 +3069,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
 
-        if (x == 0)
+        if (deviceSelected == 0)
         {
             string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
             Page.RegisterStartupScript("vv", strScript.ToString());
@@ -3087,19 +3087,19 @@ public partial class S_Hardware : System.Web.UI.Page
 
                 try
                 {
-                    DataTable dt23 = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  user_id  from tbl_realtime_enroll_data where id=" + i + "" + "");
-                    if (dt23.Rows.Count > 0)
+                    DataTable enrollRow = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  user_id  from tbl_realtime_enroll_data where id=" + i + "" + "");
+                    if (enrollRow.Rows.Count > 0)
                     {
                         try
                         {
-                            DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select EMpname,Dept_Names from Mst_employee  where cast( cardno as int) = " + int.Parse(dt23.Rows[0]["user_id"].ToString()) + "" + "");
+                            DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select EMpname,Dept_Names from Mst_employee  where cast( cardno as int) = " + int.Parse(enrollRow.Rows[0]["user_id"].ToString()) + "" + "");
 
                             if (dt.Rows.Count > 0)
                             {
                                 try
                                 {
                                     Session["operation"] =  SET_USER_PROFILE;
-                                    string userID = dt23.Rows[0]["user_id"].ToString();
+                                    string userID = enrollRow.Rows[0]["user_id"].ToString();
                                     FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
                                     var jsonData = new JObject { { "user_id", userID },
                                                 { "user_name",  dt.Rows[0]["EMpname"].ToString()},
@@ -3138,7 +3138,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
                                     System.Threading.Thread.Sleep(2000);
                                 }
-                                catch (Exception ykykyk)
+                                catch (Exception ex)
                                 {
 
                                 }
@@ -3146,14 +3146,14 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
                         }
-                        catch (Exception ee)
+                        catch (Exception ex)
                         {
-                            StatusTxt.Text = ee.ToString();
+                            StatusTxt.Text = ex.ToString();
 
                         }
                     }
                 }
-                catch (Exception vd)
+                catch (Exception ex)
                 {
 
                 }
@@ -3162,8 +3162,8 @@ public partial class S_Hardware : System.Web.UI.Page
         }
         System.Threading.Thread.Sleep(2000);
 
-        String strScript2 = "<script> alert('Message: User Successfully disabled in device')</script>";
-        Page.RegisterStartupScript("vv", strScript2.ToString());
+        String doneScript = "<script> alert('Message: User Successfully disabled in device')</script>";
+        Page.RegisterStartupScript("vv", doneScript.ToString());
 
 
     }
@@ -3172,17 +3172,17 @@ public partial class S_Hardware : System.Web.UI.Page
     {
         TimerCount = 0;
         string Devicesrno = Device_List.SelectedValue.ToString();
-        int x = 0;
+        int deviceSelected = 0;
         foreach (object lstItem in lstBoxTest.Items)
         {
             if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
             {
-                x = 1;
+                deviceSelected = 1;
 
             }
 
         }
-        if (x == 1)
+        if (deviceSelected == 1)
         {
 
             foreach (ListItem item in lstBoxTest.Items)
@@ -3198,7 +3198,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
 
-        if (x == 0)
+        if (deviceSelected == 0)
         {
             string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
             Page.RegisterStartupScript("vv", strScript.ToString());
@@ -3216,19 +3216,19 @@ public partial class S_Hardware : System.Web.UI.Page
 
                 try
                 {
-                    DataTable dt23 = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  user_id  from tbl_realtime_enroll_data where id=" + i + "" + "");
-                    if (dt23.Rows.Count > 0)
+                    DataTable enrollRow = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  user_id  from tbl_realtime_enroll_data where id=" + i + "" + "");
+                    if (enrollRow.Rows.Count > 0)
                     {
                         try
                         {
-                            DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select EMpname,Dept_Names from Mst_employee  where cast( cardno as int) = " + int.Parse(dt23.Rows[0]["user_id"].ToString()) + "" + "");
+                            DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select EMpname,Dept_Names from Mst_employee  where cast( cardno as int) = " + int.Parse(enrollRow.Rows[0]["user_id"].ToString()) + "" + "");
 
                             if (dt.Rows.Count > 0)
                             {
                                 try
                                 {
                                     Session["operation"] =  SET_USER_PROFILE;
-                                    string userID = dt23.Rows[0]["user_id"].ToString();
+                                    string userID = enrollRow.Rows[0]["user_id"].ToString();
                                     FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
                                     var jsonData = new JObject { { "user_id", userID },
                                                 { "user_name", dt.Rows[0]["EMpname"].ToString()},
@@ -3265,21 +3265,21 @@ public partial class S_Hardware : System.Web.UI.Page
 
                                     System.Threading.Thread.Sleep(2000);
                                 }
-                                catch (Exception ykykyk)
+                                catch (Exception ex)
                                 {
 
                                 }
                             }
 
                         }
-                        catch (Exception ee)
+                        catch (Exception ex)
                         {
-                            StatusTxt.Text = ee.ToString();
+                            StatusTxt.Text = ex.ToString();
 
                         }
                     }
                 }
-                catch (Exception vd)
+                catch (Exception ex)
                 {
 
                 }
@@ -3288,8 +3288,8 @@ public partial class S_Hardware : System.Web.UI.Page
         }
         System.Threading.Thread.Sleep(2000);
 
-        String strScript2 = "<script> alert('Message: User Successfully Enable in device')</script>";
-        Page.RegisterStartupScript("vv", strScript2.ToString());
+        String doneScript = "<script> alert('Message: User Successfully Enable in device')</script>";
+        Page.RegisterStartupScript("vv", doneScript.ToString());
 
 
     }
@@ -3298,17 +3298,17 @@ public partial class S_Hardware : System.Web.UI.Page
     {
         TimerCount = 0;
         string Devicesrno = Device_List.SelectedValue.ToString();
-        int x = 0;
+        int deviceSelected = 0;
         foreach (object lstItem in lstBoxTest.Items)
         {
             if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
             {
-                x = 1;
+                deviceSelected = 1;
 
             }
 
         }
-        if (x == 1)
+        if (deviceSelected == 1)
         {
 
             foreach (ListItem item in lstBoxTest.Items)
@@ -3324,7 +3324,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
 
-        if (x == 0)
+        if (deviceSelected == 0)
         {
             string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
             Page.RegisterStartupScript("vv", strScript.ToString());
@@ -3342,19 +3342,19 @@ public partial class S_Hardware : System.Web.UI.Page
 
                 try
                 {
-                    DataTable dt23 = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  user_id  from tbl_realtime_enroll_data where id=" + i + "" + "");
-                    if (dt23.Rows.Count > 0)
+                    DataTable enrollRow = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  user_id  from tbl_realtime_enroll_data where id=" + i + "" + "");
+                    if (enrollRow.Rows.Count > 0)
                     {
                         try
                         {
-                            DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select EMpname,Dept_Names from Mst_employee  where cast( cardno as int) = " + int.Parse(dt23.Rows[0]["user_id"].ToString()) + "" + "");
+                            DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select EMpname,Dept_Names from Mst_employee  where cast( cardno as int) = " + int.Parse(enrollRow.Rows[0]["user_id"].ToString()) + "" + "");
 
                             if (dt.Rows.Count > 0)
                             {
                                 try
                                 {
                                     Session["operation"] =  SET_USER_PROFILE;
-                                    string userID = dt23.Rows[0]["user_id"].ToString();
+                                    string userID = enrollRow.Rows[0]["user_id"].ToString();
                                     FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
                                     var jsonData = new JObject { { "user_id", userID },
                                                 { "user_name", dt.Rows[0]["EMpname"].ToString()},
@@ -3391,21 +3391,21 @@ public partial class S_Hardware : System.Web.UI.Page
 
                                     System.Threading.Thread.Sleep(2000);
                                 }
-                                catch (Exception ykykyk)
+                                catch (Exception ex)
                                 {
 
                                 }
                             }
 
                         }
-                        catch (Exception ee)
+                        catch (Exception ex)
                         {
-                            StatusTxt.Text = ee.ToString();
+                            StatusTxt.Text = ex.ToString();
 
                         }
                     }
                 }
-                catch (Exception vd)
+                catch (Exception ex)
                 {
 
                 }
@@ -3414,8 +3414,8 @@ public partial class S_Hardware : System.Web.UI.Page
         }
         System.Threading.Thread.Sleep(2000);
 
-        String strScript2 = "<script> alert('Message: User Name upload Complete')</script>";
-        Page.RegisterStartupScript("vv", strScript2.ToString());
+        String doneScript = "<script> alert('Message: User Name upload Complete')</script>";
+        Page.RegisterStartupScript("vv", doneScript.ToString());
 
 
     }
@@ -3432,7 +3432,7 @@ public partial class S_Hardware : System.Web.UI.Page
         {
             this.UserPhoto.ImageUrl = null;
         }
-        catch (Exception er)
+        catch (Exception ex)
         {
 
         }
@@ -3440,14 +3440,14 @@ public partial class S_Hardware : System.Web.UI.Page
         {
 
 
-            int id55 = 0;
+            int enrollId = 0;
             try
             {
-                id55 = Convert.ToInt32(e.CommandArgument.ToString());
+                enrollId = Convert.ToInt32(e.CommandArgument.ToString());
             }
-            catch (Exception eer)
+            catch (Exception ex)
             {
-                id55 = 0;
+                enrollId = 0;
             }
 
             try
@@ -3456,7 +3456,7 @@ public partial class S_Hardware : System.Web.UI.Page
             {
                 SqlConnection objConn = new SqlConnection(Session["con"].ToString());
                 objConn.Open();
-                SqlDataAdapter sqlda = new SqlDataAdapter(" select  user_id,user_data  from tbl_realtime_enroll_data  where id=" + id55 + " ", objConn);
+                SqlDataAdapter sqlda = new SqlDataAdapter(" select  user_id,user_data  from tbl_realtime_enroll_data  where id=" + enrollId + " ", objConn);
                 DataSet ds = new DataSet();
                 sqlda.Fill(ds, "s");
                 objConn.Close();
@@ -3464,7 +3464,7 @@ public partial class S_Hardware : System.Web.UI.Page
                 {
                     for (int x = 0; x < ds.Tables[0].Rows.Count; x++)
                     {
-                      string   userID123 = ds.Tables[0].Rows[0]["user_id"].ToString();
+                      string   userID = ds.Tables[0].Rows[0]["user_id"].ToString();
                         Session["operation"] = SET_USER_INFO.ToString();
                         JObject json_UserInfo = new JObject();
                         JArray json_EnrollDataArray = new JArray();
@@ -3478,28 +3478,28 @@ public partial class S_Hardware : System.Web.UI.Page
 
                         int nDataIndex = 1;
 
-                        getdata((byte[])ds.Tables[0].Rows[0]["user_Data"], Device_List.SelectedValue.ToString(), userID123);
+                        getdata((byte[])ds.Tables[0].Rows[0]["user_Data"], Device_List.SelectedValue.ToString(), userID);
 
 
 
 
 
-                        userName = userID123;
+                        userName = userID;
 
 
-                        json_UserInfo.Add("user_id", userID123);
+                        json_UserInfo.Add("user_id", userID);
 
                         try
                         {
-                            DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname  from  mst_employee  where cast(cardno as int)='" + userID123 + "'");
+                            DataTable employee = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname  from  mst_employee  where cast(cardno as int)='" + userID + "'");
 
-                            userName = userID123;
-                            if (dt44.Rows.Count > 0)
+                            userName = userID;
+                            if (employee.Rows.Count > 0)
                             {
-                                userName = dt44.Rows[0]["empname"].ToString();
+                                userName = employee.Rows[0]["empname"].ToString();
                             }
                         }
-                        catch (Exception fdfd)
+                        catch (Exception ex)
                         {
 
                         }
@@ -3526,7 +3526,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                 }
                             }
                         }
-                        catch (Exception fffg)
+                        catch (Exception ex)
                         {
 
                         }
@@ -3576,7 +3576,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                 }
                             }
                         }
-                        catch (Exception eees)
+                        catch (Exception ex)
                         {
 
                         }
@@ -3606,12 +3606,12 @@ public partial class S_Hardware : System.Web.UI.Page
                     }
                 }
             }
-            catch (Exception dfrf)
+            catch (Exception ex)
             {
 
             }
             }
-            catch (Exception er)
+            catch (Exception ex)
             {
                 return;
             }
@@ -3630,7 +3630,7 @@ public partial class S_Hardware : System.Web.UI.Page
             {
                 this.UserPhoto.ImageUrl = null;
             }
-            catch (Exception erv)
+            catch (Exception ex)
             {
 
             }
@@ -3666,7 +3666,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
                         string username = "";
                         username = this.UserName.Text;
-                        string UserPriv12 = this.UserPriv.Text;
+                        string privilege = this.UserPriv.Text;
                         getdata((byte[])ds.Tables[0].Rows[0]["user_Data"],
                             Device_List.SelectedValue.ToString(), userID);
 
@@ -3675,7 +3675,7 @@ public partial class S_Hardware : System.Web.UI.Page
                         string cardNum = this.CardNum.Text.Trim();
                         json_UserInfo.Add("user_id", userID);
                         json_UserInfo.Add("user_name", username);
-                        json_UserInfo.Add("user_privilege", UserPriv12);
+                        json_UserInfo.Add("user_privilege", privilege);
 
 
 
@@ -3697,7 +3697,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                 }
                             }
                         }
-                        catch (Exception fffg)
+                        catch (Exception ex)
                         {
 
                         }
@@ -3745,7 +3745,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                 }
                             }
                         }
-                        catch (Exception eees)
+                        catch (Exception ex)
                         {
 
                         }
@@ -3784,7 +3784,7 @@ public partial class S_Hardware : System.Web.UI.Page
                         {
                             getuseridByenrollnumbner(int.Parse(this.UserID.Text.Trim()));
                         }
-                        catch (Exception e66)
+                        catch (Exception ex)
                         {
 
                         }
@@ -3795,7 +3795,7 @@ public partial class S_Hardware : System.Web.UI.Page
                     }
                 }
             }
-            catch (Exception ere)
+            catch (Exception ex)
             {
 
             }
@@ -3815,7 +3815,7 @@ public partial class S_Hardware : System.Web.UI.Page
                 msqlConn.Open();
             }
         }
-        catch (Exception ey)
+        catch (Exception ex)
         {
             return;
         }
@@ -3824,18 +3824,18 @@ public partial class S_Hardware : System.Web.UI.Page
         try
        {
             string set_Door_comm = "1";
-        JObject j12 = new JObject();
+        JObject doorCommand = new JObject();
         FKWebCmdTrans wfFkCmd =
         new FKWebCmdTrans();
-        j12.Add("set_Door_comm", set_Door_comm);
-        string jsonData = j12.ToString(Formatting.None);
+        doorCommand.Add("set_Door_comm", set_Door_comm);
+        string jsonData = doorCommand.ToString(Formatting.None);
         byte[] aData = new byte[] { };
         wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aData);
         mTransIdTxt.Text = FKWebTools.MakeCmd(msqlConn,
         "OPEN_DOOR", mDevId, aData);
         System.Threading.Thread.Sleep(1200);
-        String strScript2 = "<script> alert('Message: Door Open Successfully')</script>";
-        Page.RegisterStartupScript("vv", strScript2.ToString());
+        String doneScript = "<script> alert('Message: Door Open Successfully')</script>";
+        Page.RegisterStartupScript("vv", doneScript.ToString());
     }
        catch
         {
@@ -3859,17 +3859,17 @@ public partial class S_Hardware : System.Web.UI.Page
             {
                 try
                 {
-                    int xx = int.Parse(txtremoteENrollnumber.Text);
+                    int parsedEnrollNumber = int.Parse(txtremoteENrollnumber.Text);
                 }
-                catch(Exception eew)
+                catch(Exception ex)
                 {
-                    String strScript11 = "<script> alert('Message: Required Enroll Number in Numaric format !')</script>";
-                    Page.RegisterStartupScript("vv", strScript11.ToString());
+                    String formatScript = "<script> alert('Message: Required Enroll Number in Numaric format !')</script>";
+                    Page.RegisterStartupScript("vv", formatScript.ToString());
                     txtremoteENrollnumber.Focus();
                     return;
                 }
-                String strScript1 = "<script> alert('Message: Required Enroll Number !')</script>";
-                Page.RegisterStartupScript("vv", strScript1.ToString());
+                String requiredScript = "<script> alert('Message: Required Enroll Number !')</script>";
+                Page.RegisterStartupScript("vv", requiredScript.ToString());
                 txtremoteENrollnumber.Focus();
                 return;
             }
@@ -3893,13 +3893,13 @@ public partial class S_Hardware : System.Web.UI.Page
             FKWebTools.ConcateByteArray(ref aTemp, aData);
             if (cbo_remote_backupnumber.SelectedValue.ToString() != "10" && Face1.Checked == true)
             {
-                var path123 = WebSocketLoader.devicestatus(mDevId);
-                mTransIdTxt.Text = FKWebTools.MakeCmd2024( path123, "SET_REMOTE_ENROLL", mDevId, aTemp);
+                var deviceConnstr = WebSocketLoader.devicestatus(mDevId);
+                mTransIdTxt.Text = FKWebTools.MakeCmd2024( deviceConnstr, "SET_REMOTE_ENROLL", mDevId, aTemp);
             }
         }
-        catch (Exception ee1)
+        catch (Exception ex)
         {
-            StatusTxt.Text = ee1.ToString();
+            StatusTxt.Text = ex.ToString();
         }
         System.Threading.Thread.Sleep(1200);
         String strScript = "<script> alert('Message: Remote Enroll Successfully Send to Device !')</script>";
@@ -3910,17 +3910,17 @@ public partial class S_Hardware : System.Web.UI.Page
 
     protected void Btn_Settime_Click(object sender, EventArgs e)
     {
-        int x = 0;
+        int deviceSelected = 0;
         foreach (object lstItem in lstBoxTest.Items)
         {
             if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
             {
-                x = 1;
+                deviceSelected = 1;
 
             }
 
         }
-        if (x == 1)
+        if (deviceSelected == 1)
         {
 
             foreach (ListItem item in lstBoxTest.Items)
@@ -3936,7 +3936,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
 
-        if (x == 0)
+        if (deviceSelected == 0)
         {
             string strScript = "<script> alert('Message: Please select Device from Multiple  Device List ')</script>";
             Page.RegisterStartupScript("vv", strScript.ToString());
@@ -3955,31 +3955,31 @@ public partial class S_Hardware : System.Web.UI.Page
                     if (dt.Rows.Count > 0)
                     {
 
-                        string gg;
-                        DateTime w1 = System.DateTime.Now;
+                        string deviceTime;
+                        DateTime now = System.DateTime.Now;
                         if (dt.Rows[0]["TimeZone1"].ToString() == "Default value")
                         {
-                            gg = w1.ToString("yyyy-MM-dd HH:mm:ss");
+                            deviceTime = now.ToString("yyyy-MM-dd HH:mm:ss");
                         }
                         else
                         {
-                            gg = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(w1, TimeZoneInfo.Local.Id, dt.Rows[0]["TimeZone1"].ToString()).ToString("yyyy-MM-dd HH:mm:ss");
+                            deviceTime = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(now, TimeZoneInfo.Local.Id, dt.Rows[0]["TimeZone1"].ToString()).ToString("yyyy-MM-dd HH:mm:ss");
                         }
                         WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
                         JObject json_Time = new JObject();
-                        json_Time.Add("time", FKWebTools.GetFKTimeString14(System.DateTime.Parse(gg)));
+                        json_Time.Add("time", FKWebTools.GetFKTimeString14(System.DateTime.Parse(deviceTime)));
                         FKWebCmdTrans wfFkCmd = new FKWebCmdTrans();
 
                         string jsonData = json_Time.ToString(Formatting.None);
                         byte[] aData = new byte[] { };
                         wfFkCmd.CreateBSCommBufferFromString(jsonData, ref aData);
-                        var path123 = WebSocketLoader.devicestatus(item.Value.ToString());
-                        mTransIdTxt.Text = FKWebTools.MakeCmd2024(path123, "SET_TIME", item.Value.ToString(), aData);
+                        var deviceConnstr = WebSocketLoader.devicestatus(item.Value.ToString());
+                        mTransIdTxt.Text = FKWebTools.MakeCmd2024(deviceConnstr, "SET_TIME", item.Value.ToString(), aData);
                     }
                 }
-                catch (Exception ff)
+                catch (Exception ex)
                 {
-                    StatusTxt.Text = "Error: Set time fail!" + ff.ToString();
+                    StatusTxt.Text = "Error: Set time fail!" + ex.ToString();
                 }
 
             }
@@ -4002,31 +4002,31 @@ public partial class S_Hardware : System.Web.UI.Page
 
         DropDownList1.SelectedIndex = 0;
 
-        string filter1 = "";
+        string userIds = "";
         for (int x = 0; x <= DropDownList1.Items.Count - 1; x++)
         {
-            filter1 = filter1 + DropDownList1.Items[x].Text.Trim() + ",";
+            userIds = userIds + DropDownList1.Items[x].Text.Trim() + ",";
         }
-        if (filter1.Length > 1)
+        if (userIds.Length > 1)
         {
-            if (filter1[filter1.Length - 1].ToString() == ",")
+            if (userIds[userIds.Length - 1].ToString() == ",")
             {
-                filter1 = filter1.Remove(filter1.Length - 1);
+                userIds = userIds.Remove(userIds.Length - 1);
             }
-            if (filter1.Length > 0)
+            if (userIds.Length > 0)
             {
                
                     string attachment = string.Empty;
 
-                    string bb = "";
-                    string filter11 = "";
+                    string branchIds = "";
+                    string departmentIds = "";
 
                     if (Session["Branch_per"] != null)
                     {
-                        bb = Session["Branch_per"].ToString();
-                        if (bb.Length == 0)
+                        branchIds = Session["Branch_per"].ToString();
+                        if (branchIds.Length == 0)
                         {
-                            bb = "0";
+                            branchIds = "0";
                         }
                     }
                     else
@@ -4036,24 +4036,24 @@ public partial class S_Hardware : System.Web.UI.Page
 
                     if (Session["Department_per"] != null)
                     {
-                        filter11 = Session["Department_per"].ToString();
-                        if (filter11.Length == 0)
+                        departmentIds = Session["Department_per"].ToString();
+                        if (departmentIds.Length == 0)
                         {
-                            filter11 = "0";
+                            departmentIds = "0";
                         }
                     }
                     else
                     {
                         Session["Department_per"] = "0";
                     }
-                    string qry = " SELECT [EmpName],FatherName,[EmpCode],cardno , [cardno1] as ProximityCardNo,EmailAddress AS EmailID,a.PhoneNo,Dept_Names as Department,Desig_Names AS Designation, d.Branch_Name as BranchName,Ep.OfficeTimePolicyName as OfficeTimePolicy,CONVERT(char(10), DateofBirth, 103) as DateOfBirth,  CONVERT(char(10), DateofJoin, 103) as DateOfJoin, CONVERT(char(10), ShiftStartDate, 103) as ShiftStartDate,ShiftCode,FirstOffDay as WeeklyOff,CompanyNames as CompanyName FROM dbo.mst_employee a, dbo.[mst_DEpartment] b, dbo.[mst_designation] c, dbo.mst_branch d, Mst_EmpOfficeTime Ep  where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and Ep.OTimePoliceId=a.OTimePoliceId  and a.branchId in("+ bb + ") and a.DeptId in("+ filter11 + ") and  a.active=1 and  cast( cardno as decimal )     in(" + filter1 + ") Order by Branch_NAme, Empcode";
+                    string query = " SELECT [EmpName],FatherName,[EmpCode],cardno , [cardno1] as ProximityCardNo,EmailAddress AS EmailID,a.PhoneNo,Dept_Names as Department,Desig_Names AS Designation, d.Branch_Name as BranchName,Ep.OfficeTimePolicyName as OfficeTimePolicy,CONVERT(char(10), DateofBirth, 103) as DateOfBirth,  CONVERT(char(10), DateofJoin, 103) as DateOfJoin, CONVERT(char(10), ShiftStartDate, 103) as ShiftStartDate,ShiftCode,FirstOffDay as WeeklyOff,CompanyNames as CompanyName FROM dbo.mst_employee a, dbo.[mst_DEpartment] b, dbo.[mst_designation] c, dbo.mst_branch d, Mst_EmpOfficeTime Ep  where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and Ep.OTimePoliceId=a.OTimePoliceId  and a.branchId in("+ branchIds + ") and a.DeptId in("+ departmentIds + ") and  a.active=1 and  cast( cardno as decimal )     in(" + userIds + ") Order by Branch_NAme, Empcode";
 
 
-                DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), qry);
-                foreach (string rr in " EmpName,FatherName,EmpCode,CardNo,ProximityCardNo,EmailID,PhoneNo,Department,Designation,BranchName,OfficeTimePolicy,DateOfBirth,DateOfJoin,ShiftStartDate,ShiftCode,WeeklyOff,CompanyName,".Split(new char[] { ',' }))
+                DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), query);
+                foreach (string column in " EmpName,FatherName,EmpCode,CardNo,ProximityCardNo,EmailID,PhoneNo,Department,Designation,BranchName,OfficeTimePolicy,DateOfBirth,DateOfJoin,ShiftStartDate,ShiftCode,WeeklyOff,CompanyName,".Split(new char[] { ',' }))
                 {
 
-                    attachment += rr + ",";
+                    attachment += column + ",";
 
 
                 }
@@ -4062,11 +4062,11 @@ public partial class S_Hardware : System.Web.UI.Page
                 if (dt.Rows.Count > 0)
                 {
 
-                    foreach (DataRow dr1 in dt.Rows)
+                    foreach (DataRow row in dt.Rows)
                     {
                         foreach (DataColumn dc12 in dt.Columns)
                         {
-                            attachment = attachment + dr1[dc12.ColumnName].ToString().Replace(",", ";") + ",";
+                            attachment = attachment + row[dc12.ColumnName].ToString().Replace(",", ";") + ",";
                         }
                         attachment += "\r\n";
                     }
@@ -4090,20 +4090,20 @@ public partial class S_Hardware : System.Web.UI.Page
     {
            
         
-        string x = "0";
+        string deviceSelected = "0";
         foreach (object lstItem in lstBoxTest.Items)
         {
             if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
             {
-                x = "1";
+                deviceSelected = "1";
 
             }
 
         }
-        if (x == "0")
+        if (deviceSelected == "0")
         {
-            string strScript12 = "<script> alert('Message: Please Select Device to upload Enroll Photo from .Zip File')</script>";
-            Page.RegisterStartupScript("vv", strScript12.ToString());
+            string errorScript = "<script> alert('Message: Please Select Device to upload Enroll Photo from .Zip File')</script>";
+            Page.RegisterStartupScript("vv", errorScript.ToString());
 
             return;
 
@@ -4119,8 +4119,8 @@ public partial class S_Hardware : System.Web.UI.Page
                 {
                     if (path != ".zip")
                     {
-                        string strScript12 = "<script> alert('Message: Invalid File format')</script>";
-                        Page.RegisterStartupScript("vv", strScript12.ToString());
+                        string errorScript = "<script> alert('Message: Invalid File format')</script>";
+                        Page.RegisterStartupScript("vv", errorScript.ToString());
                         return;
                     }
                 }
@@ -4143,9 +4143,9 @@ public partial class S_Hardware : System.Web.UI.Page
                         
 
                         var db = new SqlConnectionStringBuilder(Session["con"].ToString());
-                        string DB_dt = db.InitialCatalog;
-                        string filePath = Server.MapPath("~/UserPhoto/" + DB_dt + "/" + DateTime.Now.ToString("yyyyMMddHHmm") + path);
-                        string FolderPath = Server.MapPath("~/UserPhoto/" + DB_dt);
+                        string dbName = db.InitialCatalog;
+                        string filePath = Server.MapPath("~/UserPhoto/" + dbName + "/" + DateTime.Now.ToString("yyyyMMddHHmm") + path);
+                        string FolderPath = Server.MapPath("~/UserPhoto/" + dbName);
                         File.WriteAllBytes(filePath, bytes);
                         using (ZipFile zip = ZipFile.Read(filePath))
                         {
@@ -4161,16 +4161,16 @@ public partial class S_Hardware : System.Web.UI.Page
                                         filename1 = filename1.Replace("LF", "");
                                         filename1 = filename1.Split(new char[] { '.' })[0];
 
-                                        var ms = zipitem.OpenReader();
+                                        var entryStream = zipitem.OpenReader();
                                         MemoryStream memoryStream = new MemoryStream();
-                                        ms.CopyTo(memoryStream);
+                                        entryStream.CopyTo(memoryStream);
                                         string base64String = Convert.ToBase64String(memoryStream.ToArray());
                                         
                                         foreach (ListItem item in lstBoxTest.Items)
                                         {
                                             if (item.Selected == true)
                                             {
-                                                x = "1";
+                                                deviceSelected = "1";
                                                 WebSocketLoader.devicestatus(item.Value.ToString());
                                                 Android_New ga1 = new Android_New();
                                                 ga1.Enroll_Photo_InDevice("RB-Series", item.Value.ToString(), filename1, filename1, "USER", base64String);
@@ -4179,7 +4179,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                         }
                                     }
                                 }
-                                catch (Exception hh)
+                                catch (Exception ex)
                                 {
 
                                 }
@@ -4187,7 +4187,7 @@ public partial class S_Hardware : System.Web.UI.Page
                             
                         }
                     }
-                    catch (Exception yy)
+                    catch (Exception ex)
                     {
 
                     }
@@ -4213,17 +4213,17 @@ public partial class S_Hardware : System.Web.UI.Page
     {
         TimerCount = 0;
         string Devicesrno = Device_List.SelectedValue.ToString();
-        int x = 0;
+        int deviceSelected = 0;
         foreach (object lstItem in lstBoxTest.Items)
         {
             if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
             {
-                x = 1;
+                deviceSelected = 1;
 
             }
 
         }
-        if (x == 1)
+        if (deviceSelected == 1)
         {
 
             foreach (ListItem item in lstBoxTest.Items)
@@ -4239,7 +4239,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
 
-        if (x == 0)
+        if (deviceSelected == 0)
         {
             string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
             Page.RegisterStartupScript("vv", strScript.ToString());
@@ -4266,13 +4266,13 @@ public partial class S_Hardware : System.Web.UI.Page
             System.Threading.Thread.Sleep(2000);
 
         }
-        catch (Exception ee1)
+        catch (Exception ex)
         {
-            StatusTxt.Text = ee1.ToString();
+            StatusTxt.Text = ex.ToString();
         }
         System.Threading.Thread.Sleep(3000);
-        String strScript2 = "<script> alert('Message: Admin Successfully Removed from Device')</script>";
-        Page.RegisterStartupScript("vv", strScript2.ToString());
+        String doneScript = "<script> alert('Message: Admin Successfully Removed from Device')</script>";
+        Page.RegisterStartupScript("vv", doneScript.ToString());
     }
 
     protected void chkall_CheckedChanged(object sender, EventArgs e)
@@ -4285,22 +4285,22 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
         var db = new SqlConnectionStringBuilder(Session["con"].ToString());
-        string DB_dt = db.InitialCatalog;
-        string path1 = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+        string dbName = db.InitialCatalog;
+        string fkConnstr = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
         TimerCount = 0;
-        int x = 0;
+        int deviceSelected = 0;
         WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
 
         foreach (object lstItem in lstBoxTest.Items)
         {
             if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
             {
-                x = 1;
+                deviceSelected = 1;
 
             }
 
         }
-        if (x == 1)
+        if (deviceSelected == 1)
         {
 
             foreach (ListItem item in lstBoxTest.Items)
@@ -4308,7 +4308,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
                 if (item.Selected == true && item.Text.Contains("- Online"))
                 {
-                    path1 = WebSocketLoader.devicestatus(item.Value.ToString());
+                    fkConnstr = WebSocketLoader.devicestatus(item.Value.ToString());
                 }
 
             }
@@ -4316,7 +4316,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
 
-        if (x == 0)
+        if (deviceSelected == 0)
         {
             string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
             Page.RegisterStartupScript("vv", strScript.ToString());
@@ -4334,7 +4334,7 @@ public partial class S_Hardware : System.Web.UI.Page
                 {
                     this.UserPhoto.ImageUrl = null;
                 }
-                catch (Exception er)
+                catch (Exception ex)
                 {
 
                 }
@@ -4381,21 +4381,21 @@ public partial class S_Hardware : System.Web.UI.Page
                                 json_UserInfo.Add("user_id", userID);
                                 try
                                 {
-                                    DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname,isnull(cardno1,'') as cardno1   from  mst_employee  where cast(cardno as int)='" + int.Parse(userID) + "'");
+                                    DataTable employee = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname,isnull(cardno1,'') as cardno1   from  mst_employee  where cast(cardno as int)='" + int.Parse(userID) + "'");
 
                                     userName = userID;
-                                    if (dt44.Rows.Count > 0)
+                                    if (employee.Rows.Count > 0)
                                     {
-                                        userName = dt44.Rows[0]["empname"].ToString();
+                                        userName = employee.Rows[0]["empname"].ToString();
 
-                                        if (dt44.Rows[0]["cardno1"].ToString().Length > 3)
+                                        if (employee.Rows[0]["cardno1"].ToString().Length > 3)
                                         {
-                                            cardNum = dt44.Rows[0]["cardno1"].ToString();
-                                            CardNum.Text = dt44.Rows[0]["cardno1"].ToString();
+                                            cardNum = employee.Rows[0]["cardno1"].ToString();
+                                            CardNum.Text = employee.Rows[0]["cardno1"].ToString();
                                         }
                                     }
                                 }
-                                catch (Exception fdfd)
+                                catch (Exception ex)
                                 {
                                     userName = userID.ToString();
                                 }
@@ -4421,7 +4421,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                         }
                                     }
                                 }
-                                catch (Exception fffg)
+                                catch (Exception ex)
                                 {
 
                                 }
@@ -4468,7 +4468,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                         }
                                     }
                                 }
-                                catch (Exception eees)
+                                catch (Exception ex)
                                 {
 
                                 }
@@ -4502,12 +4502,12 @@ public partial class S_Hardware : System.Web.UI.Page
                                     if (item.Selected == true && item.Text.Contains("- Online"))
                                     {
                                         WebSocketLoader.devicestatus(item.Value);
-                                        mTransIdTxt.Text = FKWebTools.MakeCmd2024(path1, "SET_USER_INFO", item.Value.ToString(), aTemp);
+                                        mTransIdTxt.Text = FKWebTools.MakeCmd2024(fkConnstr, "SET_USER_INFO", item.Value.ToString(), aTemp);
                                         try
                                         {
-                                            Database.ExecuteText(Database._WF_APPLICATION, " update  tbl_fkcmd_trans   set DBName='" + DB_dt + "',UserCode='" + userID + "' where  trans_id='" + mTransIdTxt.Text + "'");
+                                            Database.ExecuteText(Database._WF_APPLICATION, " update  tbl_fkcmd_trans   set DBName='" + dbName + "',UserCode='" + userID + "' where  trans_id='" + mTransIdTxt.Text + "'");
                                         }
-                                        catch (Exception ed1)
+                                        catch (Exception ex)
                                         {
                                             Database.ExecuteText(Database._WF_APPLICATION, " alter table  tbl_fkcmd_trans Add DBName Nvarchar(255),UserCode Nvarchar(15)");
 
@@ -4525,12 +4525,12 @@ public partial class S_Hardware : System.Web.UI.Page
                         }
                     }
                 }
-                catch (Exception ww)
+                catch (Exception ex)
                 {
 
                 }
                 }
-                catch (Exception erwww)
+                catch (Exception ex)
                 {
                     return;
                 }
@@ -4546,24 +4546,24 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
         var db = new SqlConnectionStringBuilder(Session["con"].ToString());
-        string DB_dt = db.InitialCatalog;
-        string path1 = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+        string dbName = db.InitialCatalog;
+        string fkConnstr = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
 
         TimerCount = 0;
-        int x = 0;
+        int deviceSelected = 0;
         WebSocketLoader.devicestatus(Device_List.SelectedValue.ToString());
 
         foreach (object lstItem in lstBoxTest.Items)
         {
             if (((System.Web.UI.WebControls.ListItem)lstItem).Selected == true)
             {
-                x = 1;
+                deviceSelected = 1;
 
             }
 
         }
-        if (x == 1)
+        if (deviceSelected == 1)
         {
 
             foreach (ListItem item in lstBoxTest.Items)
@@ -4571,7 +4571,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
                 if (item.Selected == true && item.Text.Contains("- Online"))
                 {
-                    path1 = WebSocketLoader.devicestatus(item.Value.ToString());
+                    fkConnstr = WebSocketLoader.devicestatus(item.Value.ToString());
                 }
 
             }
@@ -4579,7 +4579,7 @@ public partial class S_Hardware : System.Web.UI.Page
 
 
 
-        if (x == 0)
+        if (deviceSelected == 0)
         {
             string strScript = "<script> alert('Message: Please select Device from Device List')</script>";
             Page.RegisterStartupScript("vv", strScript.ToString());
@@ -4595,7 +4595,7 @@ public partial class S_Hardware : System.Web.UI.Page
                 {
                     this.UserPhoto.ImageUrl = null;
                 }
-                catch (Exception er)
+                catch (Exception ex)
                 {
 
                 }
@@ -4643,21 +4643,21 @@ public partial class S_Hardware : System.Web.UI.Page
                                 json_UserInfo.Add("user_id", userID);
                                 try
                                 {
-                                    DataTable dt44 = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname,isnull(cardno1,'') as cardno1   from  mst_employee  where cast(cardno as int)='" + int.Parse(userID) + "'");
+                                    DataTable employee = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select empname,isnull(cardno1,'') as cardno1   from  mst_employee  where cast(cardno as int)='" + int.Parse(userID) + "'");
 
                                     userName = userID;
-                                    if (dt44.Rows.Count > 0)
+                                    if (employee.Rows.Count > 0)
                                     {
-                                        userName = dt44.Rows[0]["empname"].ToString();
+                                        userName = employee.Rows[0]["empname"].ToString();
 
-                                        if (dt44.Rows[0]["cardno1"].ToString().Length > 3)
+                                        if (employee.Rows[0]["cardno1"].ToString().Length > 3)
                                         {
-                                            cardNum = dt44.Rows[0]["cardno1"].ToString();
-                                            CardNum.Text = dt44.Rows[0]["cardno1"].ToString();
+                                            cardNum = employee.Rows[0]["cardno1"].ToString();
+                                            CardNum.Text = employee.Rows[0]["cardno1"].ToString();
                                         }
                                     }
                                 }
-                                catch (Exception fdfd)
+                                catch (Exception ex)
                                 {
                                     userName = userID.ToString();
                                 }
@@ -4683,7 +4683,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                         }
                                     }
                                 }
-                                catch (Exception fffg)
+                                catch (Exception ex)
                                 {
 
                                 }
@@ -4730,7 +4730,7 @@ public partial class S_Hardware : System.Web.UI.Page
                                         }
                                     }
                                 }
-                                catch (Exception eees)
+                                catch (Exception ex)
                                 {
 
                                 }
@@ -4764,12 +4764,12 @@ public partial class S_Hardware : System.Web.UI.Page
                                     if (item.Selected == true && item.Text.Contains("- Online"))
                                     {
                                         WebSocketLoader.devicestatus(item.Value);
-                                        mTransIdTxt.Text = FKWebTools.MakeCmd2024(path1, "ENROLL_USER_PHOTO", item.Value.ToString(), aTemp);
+                                        mTransIdTxt.Text = FKWebTools.MakeCmd2024(fkConnstr, "ENROLL_USER_PHOTO", item.Value.ToString(), aTemp);
                                         try
                                         {
-                                            Database.ExecuteText(Database._WF_APPLICATION, " update  tbl_fkcmd_trans   set DBName='" + DB_dt + "',UserCode='" + userID + "' where  trans_id='" + mTransIdTxt.Text + "'");
+                                            Database.ExecuteText(Database._WF_APPLICATION, " update  tbl_fkcmd_trans   set DBName='" + dbName + "',UserCode='" + userID + "' where  trans_id='" + mTransIdTxt.Text + "'");
                                         }
-                                        catch (Exception ed1)
+                                        catch (Exception ex)
                                         {
                                             Database.ExecuteText(Database._WF_APPLICATION, " alter table  tbl_fkcmd_trans Add DBName Nvarchar(255),UserCode Nvarchar(15)");
 
@@ -4787,12 +4787,12 @@ public partial class S_Hardware : System.Web.UI.Page
                         }
                     }
                 }
-                catch (Exception ww)
+                catch (Exception ex)
                 {
 
                 }
                 }
-                catch (Exception erwww)
+                catch (Exception ex)
                 {
                     return;
                 }

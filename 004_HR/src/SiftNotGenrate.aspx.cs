@@ -62,9 +62,9 @@ public partial class SiftNotGenrate : System.Web.UI.Page
             for (int j = 0; j < perstr.Length; j++)
             {
 
-                object r = perstr[j];
+                object chr = perstr[j];
 
-                if (r.ToString() == ",")
+                if (chr.ToString() == ",")
                 {
                     if (rightId == Convert.ToInt32(menuid))
                     {
@@ -77,7 +77,7 @@ public partial class SiftNotGenrate : System.Web.UI.Page
                 }
                 else
                 {
-                    menuid += r.ToString().Trim();
+                    menuid += chr.ToString().Trim();
                 }
             }
             if (find == false)
@@ -90,7 +90,7 @@ public partial class SiftNotGenrate : System.Web.UI.Page
     }
     public void Binddata()
     {
-        string Branchid = Session["Branch_per"].ToString();
+        string branchIds = Session["Branch_per"].ToString();
         DataTable dt=new DataTable();
        
             string cmdText = "select   distinct    empid,count(empid) as count ,"+
@@ -123,9 +123,9 @@ public partial class SiftNotGenrate : System.Web.UI.Page
                     Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), Txtsql);
                     AttendanceCalculation.GenerateDutyRegisterforMonth(empid, DateTime.Now, DateTime.Now, System.Web.HttpContext.Current.Session["con"].ToString());
                     DataTable dtsms = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from  Sms_Api");
-                    DataTable dtShift2 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from mst_shift order by shiftcode");
+                    DataTable shifts = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from mst_shift order by shiftcode");
                     DataTable dtOfftime = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from Mst_EmpOfficeTime");
-                    AttendanceCalculation.CalculateAttendanceFast(empid, new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1), new DateTime(DateTime.Now.Year, DateTime.Now.Month, daysCount), System.Web.HttpContext.Current.Session["con"].ToString(), dtShift2, dtsms, 0, dtOfftime);
+                    AttendanceCalculation.CalculateAttendanceFast(empid, new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1), new DateTime(DateTime.Now.Year, DateTime.Now.Month, daysCount), System.Web.HttpContext.Current.Session["con"].ToString(), shifts, dtsms, 0, dtOfftime);
                 }
                 catch (Exception)
                 {
@@ -146,11 +146,11 @@ public partial class SiftNotGenrate : System.Web.UI.Page
 
         try
         {
-            GridViewRow row1 = new GridViewRow(0, 0, DataControlRowType.Header, DataControlRowState.Normal);
+            GridViewRow searchRow = new GridViewRow(0, 0, DataControlRowType.Header, DataControlRowState.Normal);
             for (int i = 0; i < Grid1.Columns.Count; i++)
             {
 
-                TableHeaderCell headerCell1 = new TableHeaderCell();
+                TableHeaderCell headerCell = new TableHeaderCell();
                 TextBox txtSearch = new TextBox();
                 Label lblSearch = new Label();
 
@@ -161,8 +161,8 @@ public partial class SiftNotGenrate : System.Web.UI.Page
                     lblSearch.Width = 70;
                     
                     lblSearch.CssClass = "search_textbox";
-                    headerCell1.Controls.Add(lblSearch);
-                    row1.Controls.Add(headerCell1);
+                    headerCell.Controls.Add(lblSearch);
+                    searchRow.Controls.Add(headerCell);
                 }
                 else if (i == 1 || i == 2 || i==3||i==4||i==5|| i==6)
                 {
@@ -172,14 +172,14 @@ public partial class SiftNotGenrate : System.Web.UI.Page
                    
                     txtSearch.CssClass = "search_textbox";
                     
-                    headerCell1.Controls.Add(txtSearch);
+                    headerCell.Controls.Add(txtSearch);
                    
-                    row1.Controls.Add(headerCell1);
+                    searchRow.Controls.Add(headerCell);
                 }
                
                
             }
-            Grid1.HeaderRow.Parent.Controls.AddAt(1, row1);
+            Grid1.HeaderRow.Parent.Controls.AddAt(1, searchRow);
 
         }
         catch (Exception )

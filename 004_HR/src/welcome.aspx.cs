@@ -17,12 +17,12 @@ public partial class Welcome : System.Web.UI.Page
 
     void checkerroremployee()
     {
-        int count = DateTime.DaysInMonth(DateTime.Now.Year, DateTime.Now.Month);
+        int daysInMonth = DateTime.DaysInMonth(DateTime.Now.Year, DateTime.Now.Month);
 
-        int rcount = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select distinct    t.empid,count(t.empid) as count  from tran_attendance  t, mst_employee e where year(dateoffice)=" + DateTime.Now.Year + "   and month(dateoffice)=" + DateTime.Now.Month + "  and  e.empid=t.empid  and  len(regindate)<8 group by t.empid HAVING COUNT(t.empid) <" + count + " ").Rows.Count;
+        int employeesWithGaps = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select distinct    t.empid,count(t.empid) as count  from tran_attendance  t, mst_employee e where year(dateoffice)=" + DateTime.Now.Year + "   and month(dateoffice)=" + DateTime.Now.Month + "  and  e.empid=t.empid  and  len(regindate)<8 group by t.empid HAVING COUNT(t.empid) <" + daysInMonth + " ").Rows.Count;
 
 
-        int rcount1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), @" select   empid,count(*) as count1 from mst_employee where  len(regindate)<8 and  empid not in (select distinct  empid from tran_attendance where year(dateoffice)=" + DateTime.Now.Year + "   and month(dateoffice)=" + DateTime.Now.Month + "  ) group by empid").Rows.Count;
+        int employeesWithoutAttendance = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), @" select   empid,count(*) as count1 from mst_employee where  len(regindate)<8 and  empid not in (select distinct  empid from tran_attendance where year(dateoffice)=" + DateTime.Now.Year + "   and month(dateoffice)=" + DateTime.Now.Month + "  ) group by empid").Rows.Count;
 
 
 
@@ -31,22 +31,22 @@ public partial class Welcome : System.Web.UI.Page
     [WebMethod]
     public static List<object> GetChartDataabsent()
     {
-        string bb = "";
-        string d = "";
+        string branchIds = "";
+        string departmentIds = "";
 
         if (HttpContext.Current.Session["Branch_per"] != null)
         {
-            bb = HttpContext.Current.Session["Branch_per"].ToString();
-            int cnt = bb.Length;
+            branchIds = HttpContext.Current.Session["Branch_per"].ToString();
+            int cnt = branchIds.Length;
 
-            if (bb.Length == 0)
+            if (branchIds.Length == 0)
             {
-                bb = "0";
+                branchIds = "0";
             }
         }
         else
         {
-            bb = "0";
+            branchIds = "0";
 
         }
 
@@ -57,21 +57,21 @@ public partial class Welcome : System.Web.UI.Page
 
         if (HttpContext.Current.Session["Department_per"] != null)
         {
-            d = HttpContext.Current.Session["Department_per"].ToString();
-            int cnt = d.Length;
+            departmentIds = HttpContext.Current.Session["Department_per"].ToString();
+            int cnt = departmentIds.Length;
 
-            if (d.Length == 0)
+            if (departmentIds.Length == 0)
             {
-                d = "0";
+                departmentIds = "0";
             }
         }
         else
         {
-            d = "0";
+            departmentIds = "0";
 
         }
 
-        string query = "select distinct left(b.Dept_Name,10) as  Department,sum(Absentvalue) as Total from tran_attendance a,Mst_Department b,mst_employee c where b.deptid =c.deptid   and a.EmpId=c.EmpId and a.in1 is  null  and CONVERT(char(10),a.dateoffice,112)='" + DateTime.Parse(System.Web.HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "'  and c.Branchid in(" + bb + ") and    c.DeptId in(" + d + ")   group by b.Dept_Name,a.dateoffice";
+        string query = "select distinct left(b.Dept_Name,10) as  Department,sum(Absentvalue) as Total from tran_attendance a,Mst_Department b,mst_employee c where b.deptid =c.deptid   and a.EmpId=c.EmpId and a.in1 is  null  and CONVERT(char(10),a.dateoffice,112)='" + DateTime.Parse(System.Web.HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "'  and c.Branchid in(" + branchIds + ") and    c.DeptId in(" + departmentIds + ")   group by b.Dept_Name,a.dateoffice";
         string constr = HttpContext.Current.Session["con"].ToString();
         List<object> chartData = new List<object>();
         chartData.Add(new object[]
@@ -118,22 +118,22 @@ public partial class Welcome : System.Web.UI.Page
     [WebMethod]
     public static List<object> GetChartData()
     {
-        string bb = "";
-        string d = "";
+        string branchIds = "";
+        string departmentIds = "";
 
         if (HttpContext.Current.Session["Branch_per"] != null)
         {
-            bb = HttpContext.Current.Session["Branch_per"].ToString();
-            int cnt = bb.Length;
+            branchIds = HttpContext.Current.Session["Branch_per"].ToString();
+            int cnt = branchIds.Length;
 
-            if (bb.Length == 0)
+            if (branchIds.Length == 0)
             {
-                bb = "0";
+                branchIds = "0";
             }
         }
         else
         {
-            bb = "0";
+            branchIds = "0";
 
         }
 
@@ -144,21 +144,21 @@ public partial class Welcome : System.Web.UI.Page
 
         if (HttpContext.Current.Session["Department_per"] != null)
         {
-            d = HttpContext.Current.Session["Department_per"].ToString();
-            int cnt = d.Length;
+            departmentIds = HttpContext.Current.Session["Department_per"].ToString();
+            int cnt = departmentIds.Length;
 
-            if (d.Length == 0)
+            if (departmentIds.Length == 0)
             {
-                d = "0";
+                departmentIds = "0";
             }
         }
         else
         {
-            d = "0";
+            departmentIds = "0";
 
         }
 
-        string query = "select distinct left(b.Dept_Name,10) as  Department,sum(Presentvalue) as Total from tran_attendance a,Mst_Department b,mst_employee c where b.deptid =c.deptid   and a.EmpId=c.EmpId and a.in1 is not null  and CONVERT(char(10),a.dateoffice,112)='" + DateTime.Parse(System.Web.HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "'   and c.Branchid in(" + bb + ") and    c.DeptId in(" + d + ")  group by b.Dept_Name,a.dateoffice";
+        string query = "select distinct left(b.Dept_Name,10) as  Department,sum(Presentvalue) as Total from tran_attendance a,Mst_Department b,mst_employee c where b.deptid =c.deptid   and a.EmpId=c.EmpId and a.in1 is not null  and CONVERT(char(10),a.dateoffice,112)='" + DateTime.Parse(System.Web.HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "'   and c.Branchid in(" + branchIds + ") and    c.DeptId in(" + departmentIds + ")  group by b.Dept_Name,a.dateoffice";
 
         string constr = "";
 
@@ -215,31 +215,31 @@ public partial class Welcome : System.Web.UI.Page
         try
         {
 
-            string bb = Session["Branch_per"].ToString();
-            string d = ""; if (HttpContext.Current.Session["Department_per"] != null)
+            string branchIds = Session["Branch_per"].ToString();
+            string departmentIds = ""; if (HttpContext.Current.Session["Department_per"] != null)
             {
-                d = HttpContext.Current.Session["Department_per"].ToString();
-                int cnt = d.Length;
+                departmentIds = HttpContext.Current.Session["Department_per"].ToString();
+                int cnt = departmentIds.Length;
 
-                if (d.Length == 0)
+                if (departmentIds.Length == 0)
                 {
-                    d = "0";
+                    departmentIds = "0";
                 }
             }
             else
             {
-                d = "0";
+                departmentIds = "0";
 
             }
 
-            string query = @"Select top 15  t.id,t.imagepath, e.cardno, e.Empcode+':'+ e.empname as empname,Convert(Char(10),t.Punchdatetime,103) +' '+convert(char(5),t.PunchDatetime,108) as Time1,location from Tran_ManualPunch_loc  T,Mst_Employee E Where t.cardno=e.cardNo and e.BranchId in(" + bb + ") and e.deptid in(" + d + ")   and remark1<>'Live Tracking'   and convert(char(10), Punchdatetime,112)<='" + DateTime.Parse(System.Web.HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + @"'   Order By  Punchdatetime  Desc  ";
+            string query = @"Select top 15  t.id,t.imagepath, e.cardno, e.Empcode+':'+ e.empname as empname,Convert(Char(10),t.Punchdatetime,103) +' '+convert(char(5),t.PunchDatetime,108) as Time1,location from Tran_ManualPunch_loc  T,Mst_Employee E Where t.cardno=e.cardNo and e.BranchId in(" + branchIds + ") and e.deptid in(" + departmentIds + ")   and remark1<>'Live Tracking'   and convert(char(10), Punchdatetime,112)<='" + DateTime.Parse(System.Web.HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + @"'   Order By  Punchdatetime  Desc  ";
 
             DataTable dtbl = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
             Gpspunch.DataSource = dtbl;
             Gpspunch.DataBind();
 
         }
-        catch (Exception e1)
+        catch (Exception ex)
         {
         }
     }
@@ -257,9 +257,9 @@ public partial class Welcome : System.Web.UI.Page
 
         try
         {
-            string abx = HttpContext.Current.Session["con"].ToString();
+            string connstr = HttpContext.Current.Session["con"].ToString();
         }
-        catch (Exception e1)
+        catch (Exception ex)
         {
             Response.Redirect("Default.aspx");
         }
@@ -317,7 +317,7 @@ public partial class Welcome : System.Web.UI.Page
 
 
             }
-            catch (Exception ww)
+            catch (Exception ex)
             {
             }
 
@@ -338,8 +338,8 @@ public partial class Welcome : System.Web.UI.Page
 
             if (Session["language"] != null)
             {
-                string l = Session["language"].ToString().Trim();
-                XmlTextReader xmlreader = new XmlTextReader(Server.MapPath("~/App_Data/" + l + ".xml"));
+                string language = Session["language"].ToString().Trim();
+                XmlTextReader xmlreader = new XmlTextReader(Server.MapPath("~/App_Data/" + language + ".xml"));
                 DataSet ds = new System.Data.DataSet();
                 ds.ReadXml(xmlreader);
                 xmlreader.Close();
@@ -360,7 +360,7 @@ public partial class Welcome : System.Web.UI.Page
                         lblViewAllGpspunch.Text = ds.Tables["welcome"].Rows[0]["lblViewAllGpspunch"].ToString();
                         lblMachineStatus.Text = ds.Tables["welcome"].Rows[0]["lblMachineStatus"].ToString();
                     }
-                    catch (Exception ww)
+                    catch (Exception ex)
                     {
                     }
                     txtTotalPresentEmployees.Text = ds.Tables["welcome"].Rows[0]["txtTotalPresentEmployees"].ToString();
@@ -411,17 +411,17 @@ public partial class Welcome : System.Web.UI.Page
             if (Session["utype"] == "emp")
             {
 
-                DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select convert(char(10),Dateofjoin,103) as Doj,EMpcode,ProfilePic,phoneno from Mst_employee Where empid=" + Session["empid"].ToString());
-                if (dt1.Rows.Count > 0 && dt1.Rows[0]["ProfilePic"] != null)
+                DataTable employee = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select convert(char(10),Dateofjoin,103) as Doj,EMpcode,ProfilePic,phoneno from Mst_employee Where empid=" + Session["empid"].ToString());
+                if (employee.Rows.Count > 0 && employee.Rows[0]["ProfilePic"] != null)
                 {
                     try
                     {
 
-                        byte[] data = (byte[])dt1.Rows[0]["ProfilePic"];
+                        byte[] data = (byte[])employee.Rows[0]["ProfilePic"];
                         string str = Convert.ToBase64String(data, 0, data.Length);
 
                     }
-                    catch (Exception w)
+                    catch (Exception ex)
                     {
 
                     }
@@ -431,7 +431,7 @@ public partial class Welcome : System.Web.UI.Page
 
 
 
-            string bb = "";
+            string branchIds = "";
             #region
 
 
@@ -440,12 +440,12 @@ public partial class Welcome : System.Web.UI.Page
 
             if (Session["Branch_per"] != null)
             {
-                bb = Session["Branch_per"].ToString();
-                int cnt = bb.Length;
+                branchIds = Session["Branch_per"].ToString();
+                int cnt = branchIds.Length;
 
-                if (bb.Length == 0)
+                if (branchIds.Length == 0)
                 {
-                    bb = "0";
+                    branchIds = "0";
                 }
             }
             else
@@ -458,18 +458,18 @@ public partial class Welcome : System.Web.UI.Page
             {
                 if (HttpContext.Current.Session["Department_per"] != null)
                 {
-                    string d = HttpContext.Current.Session["Department_per"].ToString();
-                    int cnt = d.Length;
+                    string departmentIds = HttpContext.Current.Session["Department_per"].ToString();
+                    int cnt = departmentIds.Length;
 
-                    if (d.Length == 0)
+                    if (departmentIds.Length == 0)
                     {
-                        d = "0";
+                        departmentIds = "0";
                     }
                 }
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                e1.ToString();
+                ex.ToString();
             }
 
 
@@ -480,7 +480,7 @@ public partial class Welcome : System.Web.UI.Page
             {
 
 
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select ROW_NUMBER() Over (Order by MachineNo) As [S.N.], (select count(MachineNo )   from Tran_MachineRawPunch Where MachineNo=t.MachineNo  and  convert(char(10),punchdatetime,112)=    '" + DateTime.Parse(System.Web.HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "') as totalpunch ,machineno ,(select  max(PunchDatetime)   from Tran_MachineRawPunch Where MachineNo=t.MachineNo and  convert(char(10),punchdatetime,112)    <= '" + DateTime.Parse(System.Web.HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "')     as LastStatus,(select top 1 Branch_name  from mst_machineType1 c ,mst_Branch bb  WHere  c.branchid=bb.branchid   And c.branchid   in (" + bb + ")   And  Machineno=t.MachineNo) as location from mst_machineType1 t  ,Mst_Branch b1 where t.BranchId=b1.BranchId And t.branchid   in (" + bb + ")    Group By MachineNo order by MachineNo ");
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select ROW_NUMBER() Over (Order by MachineNo) As [S.N.], (select count(MachineNo )   from Tran_MachineRawPunch Where MachineNo=t.MachineNo  and  convert(char(10),punchdatetime,112)=    '" + DateTime.Parse(System.Web.HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "') as totalpunch ,machineno ,(select  max(PunchDatetime)   from Tran_MachineRawPunch Where MachineNo=t.MachineNo and  convert(char(10),punchdatetime,112)    <= '" + DateTime.Parse(System.Web.HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "')     as LastStatus,(select top 1 Branch_name  from mst_machineType1 c ,mst_Branch bb  WHere  c.branchid=bb.branchid   And c.branchid   in (" + branchIds + ")   And  Machineno=t.MachineNo) as location from mst_machineType1 t  ,Mst_Branch b1 where t.BranchId=b1.BranchId And t.branchid   in (" + branchIds + ")    Group By MachineNo order by MachineNo ");
                 Grid1.DataSource = dt;
                 Grid1.ShowHeaderWhenEmpty = true;
                 Grid1.EmptyDataText = "No Record Found";
@@ -500,9 +500,9 @@ public partial class Welcome : System.Web.UI.Page
 
 
 
-                        DateTime dt11 = DateTime.Parse(GridView1.Rows[i].Cells[4].Text);
+                        DateTime punchTime = DateTime.Parse(GridView1.Rows[i].Cells[4].Text);
 
-                        GridView1.Rows[i].Cells[4].Text = Database.getPersianDateTime(dt11);
+                        GridView1.Rows[i].Cells[4].Text = Database.getPersianDateTime(punchTime);
 
 
 
@@ -512,7 +512,7 @@ public partial class Welcome : System.Web.UI.Page
 
                 }
             }
-            catch (Exception w)
+            catch (Exception ex)
             {
 
             }
@@ -531,47 +531,47 @@ public partial class Welcome : System.Web.UI.Page
         {
 
 
-            string dd = "";
+            string departmentIds = "";
 
             if (HttpContext.Current.Session["Department_per"] != null)
             {
-                dd = HttpContext.Current.Session["Department_per"].ToString();
-                int cnt = dd.Length;
+                departmentIds = HttpContext.Current.Session["Department_per"].ToString();
+                int cnt = departmentIds.Length;
 
-                if (dd.Length == 0)
+                if (departmentIds.Length == 0)
                 {
-                    dd = "0";
+                    departmentIds = "0";
                 }
             }
             else
             {
-                dd = "0";
+                departmentIds = "0";
 
             }
 
-            string bb = Session["Branch_per"].ToString();
+            string branchIds = Session["Branch_per"].ToString();
             string query = "";
-            string d111 = DateTime.Parse(System.Web.HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd");
+            string clientDate = DateTime.Parse(System.Web.HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd");
 
-            query = @" select   top 1  a.Machineno as DeviceID, b.CardNo as 'BiometricID',EmpName as 'Emp Name',convert(char(10),PunchDatetime,103) as Punch_Date,convert(char(8),PunchDatetime,108) as Punch_Time,temp as Temp_In_Celsius,  (cast( REPLACE(temp, 'C','') as float  )*9)/5+32  as 'Temp_In_Fahrenheit',Tran_MachineRawPunchid,ImageData  from  Tran_MachineRawPunch a inner join Mst_Employee b on a.CardNo=b.CardNo left join Temprature_data c on a.Tran_MachineRawPunchid=c.Tran_MachineRawPunch  inner join Mst_Branch bs on b.Branchid=bs.branchid     and convert(char(10),a.punchdatetime,112)='" + d111 + @"'      and b.branchid in(" + bb + ")  and  b.Deptid  in (" + dd + ")  and ismanual='N'    order by  Tran_MachineRawPunchid desc";
+            query = @" select   top 1  a.Machineno as DeviceID, b.CardNo as 'BiometricID',EmpName as 'Emp Name',convert(char(10),PunchDatetime,103) as Punch_Date,convert(char(8),PunchDatetime,108) as Punch_Time,temp as Temp_In_Celsius,  (cast( REPLACE(temp, 'C','') as float  )*9)/5+32  as 'Temp_In_Fahrenheit',Tran_MachineRawPunchid,ImageData  from  Tran_MachineRawPunch a inner join Mst_Employee b on a.CardNo=b.CardNo left join Temprature_data c on a.Tran_MachineRawPunchid=c.Tran_MachineRawPunch  inner join Mst_Branch bs on b.Branchid=bs.branchid     and convert(char(10),a.punchdatetime,112)='" + clientDate + @"'      and b.branchid in(" + branchIds + ")  and  b.Deptid  in (" + departmentIds + ")  and ismanual='N'    order by  Tran_MachineRawPunchid desc";
 
-            DataTable dt11 = Database.ExecuteTextDataTable(Session["con"].ToString(), query);
+            DataTable lastPunch = Database.ExecuteTextDataTable(Session["con"].ToString(), query);
 
 
 
-            if (dt11.Rows.Count > 0)
+            if (lastPunch.Rows.Count > 0)
             {
 
                 gg.Visible = true;
                 lblvisitorno.Text = "";
-                lblvisitorno.Text = dt11.Rows[0]["BiometricID"].ToString();
-                lblgateName.Text = dt11.Rows[0]["DeviceID"].ToString();
+                lblvisitorno.Text = lastPunch.Rows[0]["BiometricID"].ToString();
+                lblgateName.Text = lastPunch.Rows[0]["DeviceID"].ToString();
 
                 try
                 {
-                    int a1 = int.Parse(lblvisitorno.Text.Trim());
+                    int biometricId = int.Parse(lblvisitorno.Text.Trim());
 
-                    if (a1 == 0)
+                    if (biometricId == 0)
                     {
                         lblvisitorno.Text = "Visitor";
                     }
@@ -580,16 +580,16 @@ public partial class Welcome : System.Web.UI.Page
                         lblvisitorno.Text = "Staff";
                     }
                 }
-                catch (Exception w)
+                catch (Exception ex)
                 {
 
                 }
 
 
-                lblbodytemp.Text = dt11.Rows[0]["Temp_In_Celsius"].ToString();
-                txtdate.Text = dt11.Rows[0]["Punch_Date"].ToString();
+                lblbodytemp.Text = lastPunch.Rows[0]["Temp_In_Celsius"].ToString();
+                txtdate.Text = lastPunch.Rows[0]["Punch_Date"].ToString();
 
-                lbltime.Text = dt11.Rows[0]["Punch_Time"].ToString();
+                lbltime.Text = lastPunch.Rows[0]["Punch_Time"].ToString();
 
 
 
@@ -607,24 +607,24 @@ public partial class Welcome : System.Web.UI.Page
                         string dbname = sb.InitialCatalog;
 
 
-                        string p128 = "~/AttendancePhoto/" + dbname + "/" + dt11.Rows[0]["Tran_MachineRawPunchid"].ToString() + ".Jpg";
+                        string photoPath = "~/AttendancePhoto/" + dbname + "/" + lastPunch.Rows[0]["Tran_MachineRawPunchid"].ToString() + ".Jpg";
 
-                        if (!File.Exists(Server.MapPath("~/AttendancePhoto/" + dbname + "/" + dt11.Rows[0]["Tran_MachineRawPunchid"].ToString() + ".Jpg")))
+                        if (!File.Exists(Server.MapPath("~/AttendancePhoto/" + dbname + "/" + lastPunch.Rows[0]["Tran_MachineRawPunchid"].ToString() + ".Jpg")))
                         {
                             Image1.ImageUrl = "~/images/profile-icon.png";
                         }
                         else
                         {
-                            Image1.ImageUrl = p128;
+                            Image1.ImageUrl = photoPath;
                         }
                     }
-                    catch (Exception ww)
+                    catch (Exception ex)
                     {
                     }
 
 
                 }
-                catch (Exception w)
+                catch (Exception ex)
                 {
                     Image1.ImageUrl = "~/Image/NOimage.png";
 
@@ -660,18 +660,18 @@ public partial class Welcome : System.Web.UI.Page
             DataTable dtApi = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Sms_Api");
             if (dtApi.Rows.Count > 0)
             {
-                DataTable dtempl = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select RowID, e.empid,E.phoneNo,e.empname   FROM Tran_Attendance t,Mst_Employee e  wHERE in1 is null aND   convert(char(10),DateOffice,101)='" + DateTime.Now.ToString("MM/dd/yyyy") + "'  and  e.EmpId=t.EmpId and  e.active=1  And sms3=0 ANd len(e.phoneno )>9");
+                DataTable absentEmployees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select RowID, e.empid,E.phoneNo,e.empname   FROM Tran_Attendance t,Mst_Employee e  wHERE in1 is null aND   convert(char(10),DateOffice,101)='" + DateTime.Now.ToString("MM/dd/yyyy") + "'  and  e.EmpId=t.EmpId and  e.active=1  And sms3=0 ANd len(e.phoneno )>9");
 
                 if (dtApi.Rows[0]["Active"].ToString().Trim() == "1" && dtApi.Rows[0]["AbsentStat"].ToString().Trim() == "1")
                 {
 
-                    for (int i = 0; i <= dtempl.Rows.Count - 1; i++)
+                    for (int i = 0; i <= absentEmployees.Rows.Count - 1; i++)
                     {
                         string URL = dtApi.Rows[0]["S_Api"].ToString().Trim().Replace("SID", dtApi.Rows[0]["SenderID"].ToString().Trim()).Replace("UID", dtApi.Rows[0]["uname"].ToString().Trim()).Replace("PWD", dtApi.Rows[0]["pwd"].ToString().Trim());
-                        string s = dtApi.Rows[0]["AbsentSms"].ToString().Trim();
-                        s = (s.Replace("#", " " + dtempl.Rows[i]["Empname"].ToString() + " "));
-                        URL = URL.Replace("MSG", s).Replace("MNO", dtempl.Rows[i]["Phoneno"].ToString());
-                        if (dtempl.Rows[i]["Phoneno"].ToString().Trim().Length > 0)
+                        string message = dtApi.Rows[0]["AbsentSms"].ToString().Trim();
+                        message = (message.Replace("#", " " + absentEmployees.Rows[i]["Empname"].ToString() + " "));
+                        URL = URL.Replace("MSG", message).Replace("MNO", absentEmployees.Rows[i]["Phoneno"].ToString());
+                        if (absentEmployees.Rows[i]["Phoneno"].ToString().Trim().Length > 0)
                         {
                         }
                     }
@@ -685,22 +685,22 @@ public partial class Welcome : System.Web.UI.Page
     }
     private void FIllCount()
     {
-        string d = "";
+        string departmentIds = "";
 
         try
         {
             #region
 
-            string bb = "";
+            string branchIds = "";
 
             if (Session["Branch_per"] != null)
             {
-                bb = Session["Branch_per"].ToString();
-                int cnt = bb.Length;
+                branchIds = Session["Branch_per"].ToString();
+                int cnt = branchIds.Length;
 
-                if (bb.Length == 0)
+                if (branchIds.Length == 0)
                 {
-                    bb = "0";
+                    branchIds = "0";
                 }
             }
             else
@@ -712,30 +712,30 @@ public partial class Welcome : System.Web.UI.Page
 
             if (HttpContext.Current.Session["Department_per"] != null)
             {
-                d = HttpContext.Current.Session["Department_per"].ToString();
-                int cnt = d.Length;
+                departmentIds = HttpContext.Current.Session["Department_per"].ToString();
+                int cnt = departmentIds.Length;
 
-                if (d.Length == 0)
+                if (departmentIds.Length == 0)
                 {
-                    d = "0";
+                    departmentIds = "0";
                 }
             }
             else
             {
-                d = "0";
+                departmentIds = "0";
 
             }
 
             try
             {
-                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "  Select count(distinct e.empid )  as TotalPresent     FROM Tran_Attendance t,Mst_Employee e  wHERE LEN(IN1)>10 aND   convert(char(10),DateOffice,112)='" + DateTime.Parse(System.Web.HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "'     And  e.Branchid in(" + bb + ") and    e.DeptId in(" + d + ")  and  e.EmpId=t.EmpId and  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE() ");
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "  Select count(distinct e.empid )  as TotalPresent     FROM Tran_Attendance t,Mst_Employee e  wHERE LEN(IN1)>10 aND   convert(char(10),DateOffice,112)='" + DateTime.Parse(System.Web.HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "'     And  e.Branchid in(" + branchIds + ") and    e.DeptId in(" + departmentIds + ")  and  e.EmpId=t.EmpId and  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE() ");
 
                 if (dt.Rows.Count > 0)
                 {
                     LblPresent.Text = dt.Rows[0]["TotalPresent"].ToString();
                 }
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
 
 
@@ -746,13 +746,13 @@ public partial class Welcome : System.Web.UI.Page
 
             try
             {
-                DataTable dt1 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select  (Select COUNT(*) from Mst_Employee Where active=1) as TotalEMployee , Count(*) as Latetotal    FROM Tran_Attendance t,Mst_Employee e  wHERE    convert(char(10),DateOffice,112)='" + DateTime.Parse(System.Web.HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "' And  e.Branchid in(" + bb + ") and    e.DeptId in(" + d + ") and  e.EmpId=t.EmpId  And lateArrival>0 and  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()  ");
-                if (dt1.Rows.Count > 0)
+                DataTable lateArrivals = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select  (Select COUNT(*) from Mst_Employee Where active=1) as TotalEMployee , Count(*) as Latetotal    FROM Tran_Attendance t,Mst_Employee e  wHERE    convert(char(10),DateOffice,112)='" + DateTime.Parse(System.Web.HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "' And  e.Branchid in(" + branchIds + ") and    e.DeptId in(" + departmentIds + ") and  e.EmpId=t.EmpId  And lateArrival>0 and  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()  ");
+                if (lateArrivals.Rows.Count > 0)
                 {
-                    LblLAteArrival.Text = dt1.Rows[0]["Latetotal"].ToString();
+                    LblLAteArrival.Text = lateArrivals.Rows[0]["Latetotal"].ToString();
                 }
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
 
 
@@ -762,13 +762,13 @@ public partial class Welcome : System.Web.UI.Page
 
             try
             {
-                DataTable dt11 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select COUNT(Empid) as Empid from Mst_Employee Where    active=1   and     Branchid in(" + bb + ") and    DeptId in(" + d + ")  ");
-                if (dt11.Rows.Count > 0)
+                DataTable activeEmployees = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select COUNT(Empid) as Empid from Mst_Employee Where    active=1   and     Branchid in(" + branchIds + ") and    DeptId in(" + departmentIds + ")  ");
+                if (activeEmployees.Rows.Count > 0)
                 {
-                    lbltotalemp.Text = dt11.Rows[0]["Empid"].ToString();
+                    lbltotalemp.Text = activeEmployees.Rows[0]["Empid"].ToString();
                 }
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
 
 
@@ -780,10 +780,10 @@ public partial class Welcome : System.Web.UI.Page
                 LblAbsent.Text = LblAbsent.Text.Replace("-", "");
 
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
 
-                e1.ToString();
+                ex.ToString();
             }
 
 
@@ -794,7 +794,7 @@ public partial class Welcome : System.Web.UI.Page
 
 
         }
-        catch (Exception e1)
+        catch (Exception ex)
         {
 
 
@@ -810,11 +810,11 @@ public partial class Welcome : System.Web.UI.Page
     {
         DataTable dt = new DataTable();
         SqlCommand cmd = new SqlCommand(query);
-        SqlConnection StrCon;
+        SqlConnection con;
         SqlDataAdapter da = new SqlDataAdapter();
-        StrCon = new SqlConnection(HttpContext.Current.Session["con"].ToString());
+        con = new SqlConnection(HttpContext.Current.Session["con"].ToString());
         cmd.CommandType = CommandType.Text;
-        cmd.Connection = StrCon;
+        cmd.Connection = con;
         da.SelectCommand = cmd;
         da.Fill(dt);
         return dt;
@@ -867,13 +867,13 @@ public partial class Welcome : System.Web.UI.Page
                 #region  colours
                 try
                 {
-                    string re = "/images/redon.png";
+                    string statusImage = "/images/redon.png";
 
                     if (DateTime.Parse(rowView["LastStatus"].ToString()).ToString("yyyyMMdd") == DateTime.Parse(Session["ClientDate1"].ToString()).ToString("yyyyMMdd"))
                     {
-                        re = "/images/greenon.png";
+                        statusImage = "/images/greenon.png";
                         Image img = e.Row.FindControl("Image1") as Image;
-                        img.ImageUrl = re;
+                        img.ImageUrl = statusImage;
                     }
                 }
                 catch
@@ -882,7 +882,7 @@ public partial class Welcome : System.Web.UI.Page
                 #endregion
             }
         }
-        catch (Exception e1)
+        catch (Exception ex)
         {
         }
     }
