@@ -104,26 +104,26 @@ public partial class ApprovePunch : System.Web.UI.Page
         if (dtrights.Rows.Count > 0)
         {
 
-            string fd = "";
+            string permissionNumber = "";
             int formid = 332;
             Boolean isrighst = false;
-            String a1 = dtrights.Rows[0]["per"].ToString();
-            for (int i = 0; i < a1.Length; i++)
+            String permissions = dtrights.Rows[0]["per"].ToString();
+            for (int i = 0; i < permissions.Length; i++)
             {
 
-                Object c = a1[i];
+                Object c = permissions[i];
                 if (c.ToString() == ",")
                 {
 
-                    if (formid == Convert.ToInt32(fd))
+                    if (formid == Convert.ToInt32(permissionNumber))
                     {
                         isrighst = true;
                     }
-                    fd = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    fd = fd + c.ToString().Trim();
+                    permissionNumber = permissionNumber + c.ToString().Trim();
                 }
             }
             if (isrighst == false)

@@ -84,31 +84,31 @@ public class Data_ForErp : System.Web.UI.Page
             @"Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
         if (dt.Rows.Count > 0)
         {
-            string v = "";
-            int p = 102;
+            string permissionNumber = "";
+            int requiredPermission = 102;
             bool flag = false;
-            string sss = dt.Rows[0]["per"].ToString();
+            string permissions = dt.Rows[0]["per"].ToString();
 
             // An entry is compared only when a comma follows it. The last entry needs a trailing
             // comma, or it is never checked; for example, "5,102" does not grant access but
             // "5,102," does.
-            for (int i = 0; i < sss.Length; i++)
+            for (int i = 0; i < permissions.Length; i++)
             {
-                object VCH = sss[i];
+                object chr = permissions[i];
 
-                if (VCH.ToString() == ",")
+                if (chr.ToString() == ",")
                 {
                     // Each entry must be numeric. An empty entry such as ",," gives
                     // Convert.ToInt32 an empty string, which throws.
-                    if (p == Convert.ToInt32(v))
+                    if (requiredPermission == Convert.ToInt32(permissionNumber))
                     {
                         flag = true;
                     }
-                    v = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    v += VCH.ToString().Trim();
+                    permissionNumber += chr.ToString().Trim();
                 }
             }
             if (!flag)
@@ -125,21 +125,21 @@ public class Data_ForErp : System.Web.UI.Page
     /// </summary>
     private string sReplicate(string sVal, int maxlength)
     {
-        string vReply;
+        string padding;
         maxlength = int.Parse(ConfigurationManager.ConnectionStrings["DigitforEnrollData"].ConnectionString);
-        int iNoRep;
-        vReply = string.Empty;
+        int zeroCount;
+        padding = string.Empty;
         // For example, with the setting at 8, "123" becomes "00000123". A value already at or over
         // the length gets no zeros. The length is measured before Trim, so surrounding spaces
         // count toward it.
-        iNoRep = maxlength - sVal.ToString().Length;
-        for (int i = 0; i < iNoRep; i++)
+        zeroCount = maxlength - sVal.ToString().Length;
+        for (int i = 0; i < zeroCount; i++)
         {
             //Writing zerows
 
-            vReply = vReply + "0";
+            padding = padding + "0";
         }
-        return vReply + sVal.ToString().Trim();
+        return padding + sVal.ToString().Trim();
     }
 
     protected void Gridview1_SelectedIndexChanged(object sender, EventArgs e)
@@ -151,31 +151,31 @@ public class Data_ForErp : System.Web.UI.Page
     /// This returns the zero-based field number no of a tab-separated line. For example, "a\tbc\td"
     /// with no = 1 gives "bc". A number past the last field gives an empty string.
     /// </summary>
-    private string fsplit(string ln, int no)
+    private string fsplit(string line, int no)
     {
-        int ll;
-        string temp;
-        ll = ln.Length;
-        temp = "";
-        int nextspace = 0;
-        for (int i = 0; i < ll; i++)
+        int lineLength;
+        string field;
+        lineLength = line.Length;
+        field = "";
+        int fieldIndex = 0;
+        for (int i = 0; i < lineLength; i++)
         {
-            if (ln.Substring(i, 1) != "\t")
+            if (line.Substring(i, 1) != "\t")
             {
-                if (nextspace == no)
+                if (fieldIndex == no)
                 {
-                    temp = temp + ln.Substring(i, 1);
+                    field = field + line.Substring(i, 1);
                 }
             }
             else
             {
-                nextspace++;
+                fieldIndex++;
             }
 
-            if (nextspace > no)
-                return temp;
+            if (fieldIndex > no)
+                return field;
         }
-        return temp;
+        return field;
 
     }
     protected void cmdcancel_Click1(object sender, EventArgs e)
@@ -187,7 +187,7 @@ public class Data_ForErp : System.Web.UI.Page
     /// only when the card maps to an employee and the device is listed in mst_machineType1.
     /// Otherwise nothing is written and nothing is logged.
     /// </summary>
-    private static void Save_Data_inOracle(int CARDNO, DateTime OFFICEPUNCH, string INOUT, string DeviceSrno, OracleConnection cnt)
+    private static void Save_Data_inOracle(int CARDNO, DateTime OFFICEPUNCH, string INOUT, string DeviceSrno, OracleConnection oracleCon)
     {
         string pday = "", ismanual = "N", OracleTableName;
 
@@ -203,34 +203,34 @@ public class Data_ForErp : System.Web.UI.Page
         {
 
             string EMPCODE = dt.Rows[0]["Empcode"].ToString();
-            DataTable DTIrisAttendanceMacLocation = Database.ExecuteTextDataTable(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString,
+            DataTable deviceRows = Database.ExecuteTextDataTable(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString,
         @"select In_out  from  mst_machineType1   where  Machineip='" + DeviceSrno.Trim().Replace("'", "''") + "'");
-            if (DTIrisAttendanceMacLocation.Rows.Count > 0)
+            if (deviceRows.Rows.Count > 0)
             {
                 // The INOUT passed in by the caller is replaced by the device's own In_out value,
                 // so the argument only matters as a placeholder.
-                INOUT = DTIrisAttendanceMacLocation.Rows[0]["In_out"].ToString().Trim();
+                INOUT = deviceRows.Rows[0]["In_out"].ToString().Trim();
 
                 try
                 {
-                    string var = ConfigurationManager.ConnectionStrings["Oracle_Con"].ConnectionString;
+                    string oracleConnstr = ConfigurationManager.ConnectionStrings["Oracle_Con"].ConnectionString;
 
-                    if (cnt.State == ConnectionState.Closed)
-                        cnt.Open();
+                    if (oracleCon.State == ConnectionState.Closed)
+                        oracleCon.Open();
                     // The date is bound as dd/MM/yyyy text and read back with the matching to_date
                     // mask. The time of day goes into TIME separately as HH:mm:ss text.
-                    using (OracleCommand oec = new OracleCommand("insert into " + OracleTableName + " (CARDNO,OFFICEPUNCH,TIME,INOUT,MC_NO,P_DAY,ISMANUAL) values(:cardno, to_date(:officepunch,'dd/mm/yyyy'),:ptime,:inout,:mcno,:pday,:ismanual)", cnt))
+                    using (OracleCommand cmd = new OracleCommand("insert into " + OracleTableName + " (CARDNO,OFFICEPUNCH,TIME,INOUT,MC_NO,P_DAY,ISMANUAL) values(:cardno, to_date(:officepunch,'dd/mm/yyyy'),:ptime,:inout,:mcno,:pday,:ismanual)", oracleCon))
                     {
-                    oec.BindByName = true;
-                    oec.Parameters.Add("cardno", EMPCODE);
-                    oec.Parameters.Add("officepunch", OFFICEPUNCH.ToString("dd/MM/yyyy"));
-                    oec.Parameters.Add("ptime", OFFICEPUNCH.ToString("HH:mm:ss"));
-                    oec.Parameters.Add("inout", INOUT);
-                    oec.Parameters.Add("mcno", DeviceSrno);
+                    cmd.BindByName = true;
+                    cmd.Parameters.Add("cardno", EMPCODE);
+                    cmd.Parameters.Add("officepunch", OFFICEPUNCH.ToString("dd/MM/yyyy"));
+                    cmd.Parameters.Add("ptime", OFFICEPUNCH.ToString("HH:mm:ss"));
+                    cmd.Parameters.Add("inout", INOUT);
+                    cmd.Parameters.Add("mcno", DeviceSrno);
                     // P_DAY is always written as an empty string and ISMANUAL as "N".
-                    oec.Parameters.Add("pday", pday);
-                    oec.Parameters.Add("ismanual", ismanual);
-                    using (OracleDataReader orc1 = oec.ExecuteReader())
+                    cmd.Parameters.Add("pday", pday);
+                    cmd.Parameters.Add("ismanual", ismanual);
+                    using (OracleDataReader reader = cmd.ExecuteReader())
                     {
                     }
                     }
@@ -254,14 +254,14 @@ public class Data_ForErp : System.Web.UI.Page
     protected void cmdsave_Click(object sender, EventArgs e)
     {
 
-        string fullpath = "";
+        string connstr = "";
         try
         {
-            fullpath = Database._WF_APPLICATION;
+            connstr = Database._WF_APPLICATION;
         }
         catch (Exception)
         {
-            fullpath = Database._WF_APPLICATION;
+            connstr = Database._WF_APPLICATION;
 
         }
 
@@ -303,15 +303,15 @@ public class Data_ForErp : System.Web.UI.Page
 
         {
 
-            DataTable DT_Lates;
+            DataTable punches;
 
             // A failure to open the connection is only logged, and the loop still runs. Each later
             // insert then tries to open the same connection again.
-            OracleConnection cnt = new OracleConnection(ConfigurationManager.ConnectionStrings["Oracle_Con"].ConnectionString);
+            OracleConnection oracleCon = new OracleConnection(ConfigurationManager.ConnectionStrings["Oracle_Con"].ConnectionString);
             try
             {
-                if (cnt.State == ConnectionState.Closed)
-                    cnt.Open();
+                if (oracleCon.State == ConnectionState.Closed)
+                    oracleCon.Open();
             }
             catch (Exception ex)
             {
@@ -327,25 +327,25 @@ public class Data_ForErp : System.Web.UI.Page
 
             try
             {
-            DT_Lates = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
+            punches = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
                                        @"select   *  from Tran_MachineRawPunch where      convert(varchar, punchdatetime,112)   Between   '" + fdate + "'  and   '" + tdate + "' order by  punchdatetime ");
 
 
-            for (int j = 0; j < DT_Lates.Rows.Count; j++)
+            for (int j = 0; j < punches.Rows.Count; j++)
             {
-                int Cardno_ = int.Parse(DT_Lates.Rows[j]["cardno"].ToString());
+                int Cardno_ = int.Parse(punches.Rows[j]["cardno"].ToString());
                 // This value is read but Save_Data_inOracle replaces it with the device's
                 // direction.
-                string INOUT = DT_Lates.Rows[j]["inout"].ToString();
+                string INOUT = punches.Rows[j]["inout"].ToString();
 
-                string Srno = DT_Lates.Rows[j]["DeviceIp_SRNo"].ToString();
-                DateTime Date_Time = DateTime.Parse(DT_Lates.Rows[j]["punchdatetime"].ToString());
-                Save_Data_inOracle(Cardno_, Date_Time, INOUT, Srno, cnt);
+                string Srno = punches.Rows[j]["DeviceIp_SRNo"].ToString();
+                DateTime punchTime = DateTime.Parse(punches.Rows[j]["punchdatetime"].ToString());
+                Save_Data_inOracle(Cardno_, punchTime, INOUT, Srno, oracleCon);
             }
             }
             finally
             {
-                cnt.Dispose();
+                oracleCon.Dispose();
             }
 
 
@@ -364,7 +364,7 @@ public class Data_ForErp : System.Web.UI.Page
                 {
                     // The create runs on every click. When the table already exists, it fails and
                     // the empty catch lets the copy go on.
-                    Database.ExecuteText(fullpath,
+                    Database.ExecuteText(connstr,
              @"create Table KEKA_ERP(LogIndex Bigint identity(1,1),DeviceNumber int,UserID int, LogDate datetime, Direction int)");
                 }
                 catch (Exception)
@@ -375,60 +375,60 @@ public class Data_ForErp : System.Web.UI.Page
                 try
                 {
 
-                    DataTable dtt;
-                    dtt = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
+                    DataTable punches;
+                    punches = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
                                                @"select   punchdatetime ,cardno,Machineno   from Tran_MachineRawPunch where      convert(varchar, punchdatetime,112)   Between   '" + fdate + "'  and   '" + tdate + "'  order by  punchdatetime ");
 
-                    for (int j = 0; j < dtt.Rows.Count; j++)
+                    for (int j = 0; j < punches.Rows.Count; j++)
                     {
-                        int Cardno_ = int.Parse(dtt.Rows[j]["cardno"].ToString());
+                        int Cardno_ = int.Parse(punches.Rows[j]["cardno"].ToString());
                         // Machineno goes into the SQL without quotes, so it must be numeric text
                         // for the insert to succeed.
-                        string Machineno = dtt.Rows[j]["Machineno"].ToString();
-                        DateTime Date_Time = DateTime.Parse(dtt.Rows[j]["punchdatetime"].ToString());
+                        string Machineno = punches.Rows[j]["Machineno"].ToString();
+                        DateTime punchTime = DateTime.Parse(punches.Rows[j]["punchdatetime"].ToString());
                        
                         // A punch is skipped if this card already has a row at the same second.
                         // This makes a repeated click over the same range add nothing new.
-                        DataTable DTK = Database.ExecuteTextDataTable(fullpath,
-                       @"Select UserID from  KEKA_ERP  Where UserID=" + Cardno_ + " and LogDate= '" + Date_Time.ToString("MMM dd yyyy HH:mm:ss") + "'");
-                        if (DTK.Rows.Count <= 0)
+                        DataTable existingRows = Database.ExecuteTextDataTable(connstr,
+                       @"Select UserID from  KEKA_ERP  Where UserID=" + Cardno_ + " and LogDate= '" + punchTime.ToString("MMM dd yyyy HH:mm:ss") + "'");
+                        if (existingRows.Rows.Count <= 0)
                         {
 
                           // The number of rows this card already has on the punch's day decides
                           // the direction. That count is read before the insert, so the new punch
                           // counts itself out.
-                          DataTable DTEMPDate =  Database.ExecuteTextDataTable(fullpath,
-                       @"Select UserID from  KEKA_ERP Where UserID=" + Cardno_ + " and convert(char(10), LogDate,112)= '" + Date_Time.ToString("yyyyMMdd") + "'");
+                          DataTable sameDayRows =  Database.ExecuteTextDataTable(connstr,
+                       @"Select UserID from  KEKA_ERP Where UserID=" + Cardno_ + " and convert(char(10), LogDate,112)= '" + punchTime.ToString("yyyyMMdd") + "'");
                             // The direction is the parity of the earlier same-day rows: 0 for none
                             // or an even count, 1 for an odd count. For example, a fourth punch on
                             // a day with three earlier rows is stored as 1.
-                            if (DTEMPDate.Rows.Count == 0)
+                            if (sameDayRows.Rows.Count == 0)
                             {
 
-                                Database.ExecuteText(fullpath,
-                                      @"insert into KEKA_ERP(UserID,DeviceNumber,LogDate,Direction) values('" + Cardno_ + "'," + Machineno + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "',0)");
+                                Database.ExecuteText(connstr,
+                                      @"insert into KEKA_ERP(UserID,DeviceNumber,LogDate,Direction) values('" + Cardno_ + "'," + Machineno + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "',0)");
                             }
 
                             // This is a separate if rather than an else, but since the count can
                             // only be 0, 1 or more, only one insert ever runs per punch.
-                            if (DTEMPDate.Rows.Count == 1)
+                            if (sameDayRows.Rows.Count == 1)
                             {
 
-                                Database.ExecuteText(fullpath,
-                                      @"insert into KEKA_ERP(UserID,DeviceNumber,LogDate,Direction) values('" + Cardno_ + "'," + Machineno + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "',1)");
+                                Database.ExecuteText(connstr,
+                                      @"insert into KEKA_ERP(UserID,DeviceNumber,LogDate,Direction) values('" + Cardno_ + "'," + Machineno + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "',1)");
                             }
-                            else if (DTEMPDate.Rows.Count > 1)
+                            else if (sameDayRows.Rows.Count > 1)
                             {
-                                if (DTEMPDate.Rows.Count % 2 == 0)
+                                if (sameDayRows.Rows.Count % 2 == 0)
                                 {
-                                    Database.ExecuteText(fullpath,
-                                    @"insert into KEKA_ERP(UserID,DeviceNumber,LogDate,Direction) values('" + Cardno_ + "'," + Machineno + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "',0)");
+                                    Database.ExecuteText(connstr,
+                                    @"insert into KEKA_ERP(UserID,DeviceNumber,LogDate,Direction) values('" + Cardno_ + "'," + Machineno + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "',0)");
 
                                 }
                                 else
                                 {
-                                    Database.ExecuteText(fullpath,
-                                     @"insert into KEKA_ERP(UserID,DeviceNumber,LogDate,Direction) values('" + Cardno_ + "'," + Machineno + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "',1)");
+                                    Database.ExecuteText(connstr,
+                                     @"insert into KEKA_ERP(UserID,DeviceNumber,LogDate,Direction) values('" + Cardno_ + "'," + Machineno + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "',1)");
 
                                 }
                             }
@@ -456,7 +456,7 @@ public class Data_ForErp : System.Web.UI.Page
                 {
                     try
                     {
-                        Database.ExecuteText(fullpath,
+                        Database.ExecuteText(connstr,
                    @"CREATE TABLE [dbo].[Attendance]([id][int] NULL,[EmployeeNumber][nvarchar](10) NULL,[EmployeeName][nvarchar](200) NULL,[AccessCardNumber][nvarchar](20) NULL,[AttDateandTime][datetime] NULL,[DoorName][nvarchar](50) NULL) ON[PRIMARY]");
                     }
                     catch (Exception)
@@ -468,31 +468,31 @@ public class Data_ForErp : System.Web.UI.Page
                     {
 
 
-                        DataTable dtt;
+                        DataTable punches;
                         // The inner join with mst_employee means punches whose card has no
                         // employee row are never copied.
-                        dtt = Database.ExecuteTextDataTable(fullpath,
+                        punches = Database.ExecuteTextDataTable(connstr,
  @"select   punchdatetime ,t.cardno,machineno ,empname  from Tran_MachineRawPunch t,mst_employee e where  e.cardno=t.cardno  and       convert(varchar, punchdatetime,112)   Between       '" + fdate + "'  and   '" + tdate + "'  order by  punchdatetime ");
 
 
 
-                        for (int j = 0; j < dtt.Rows.Count; j++)
+                        for (int j = 0; j < punches.Rows.Count; j++)
                         {
-                            int Cardno_ = int.Parse(dtt.Rows[j]["cardno"].ToString());
+                            int Cardno_ = int.Parse(punches.Rows[j]["cardno"].ToString());
                             // Quotes in the name are doubled because the name is placed inside a
                             // quoted SQL literal.
-                            string empname = dtt.Rows[j]["empname"].ToString().Replace("'", "''");
-                            string Machineno = dtt.Rows[j]["machineno"].ToString();
-                            DateTime Date_Time = DateTime.Parse(dtt.Rows[j]["punchdatetime"].ToString());
+                            string empname = punches.Rows[j]["empname"].ToString().Replace("'", "''");
+                            string Machineno = punches.Rows[j]["machineno"].ToString();
+                            DateTime punchTime = DateTime.Parse(punches.Rows[j]["punchdatetime"].ToString());
                        
-                            DataTable DTK = Database.ExecuteTextDataTable(fullpath,
-                           @"Select EmployeeNumber from  Attendance Where EmployeeNumber=" + Cardno_ + " and AttDateandTime= '" + Date_Time.ToString("MMM dd yyyy HH:mm") + "'");
-                            if (DTK.Rows.Count <= 0)
+                            DataTable existingRows = Database.ExecuteTextDataTable(connstr,
+                           @"Select EmployeeNumber from  Attendance Where EmployeeNumber=" + Cardno_ + " and AttDateandTime= '" + punchTime.ToString("MMM dd yyyy HH:mm") + "'");
+                            if (existingRows.Rows.Count <= 0)
                             {
                                 // The stored time keeps only hours and minutes, so two punches in
                                 // the same minute land on the same AttDateandTime.
-                                Database.ExecuteText(fullpath,
-                                      @"insert into Attendance(EmployeeNumber,EmployeeName,AccessCardNumber,AttDateandTime,DoorName) Values('" + Cardno_ + "','" + empname + "','" + Cardno_ + "','" + Date_Time.ToString("MM/dd/yyyy HH:mm") + "','" + Machineno + "')");
+                                Database.ExecuteText(connstr,
+                                      @"insert into Attendance(EmployeeNumber,EmployeeName,AccessCardNumber,AttDateandTime,DoorName) Values('" + Cardno_ + "','" + empname + "','" + Cardno_ + "','" + punchTime.ToString("MM/dd/yyyy HH:mm") + "','" + Machineno + "')");
                             }
 
 
@@ -522,23 +522,23 @@ public class Data_ForErp : System.Web.UI.Page
                     {
                         try
                         {
-                            DataTable dtt;
-                            dtt = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
+                            DataTable punches;
+                            punches = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
 @"select   punchdatetime ,cardno   from Tran_MachineRawPunch where      convert(varchar, punchdatetime,112)   Between   '" + fdate + "'  and   '" + tdate + "' order by  punchdatetime ");
-                            for (int j = 0; j < dtt.Rows.Count; j++)
+                            for (int j = 0; j < punches.Rows.Count; j++)
                             {
-                                int Cardno_ = int.Parse(dtt.Rows[j]["cardno"].ToString());
+                                int Cardno_ = int.Parse(punches.Rows[j]["cardno"].ToString());
 
-                                DateTime Date_Time = DateTime.Parse(dtt.Rows[j]["punchdatetime"].ToString());
-                                DataTable DTK = Database.ExecuteTextDataTable(fullpath,
-                           @"Select TicketNo from  AttenInfo Where TicketNo=" + Cardno_ + " and EntryDate= '" + Date_Time.ToString("MMM dd yyyy HH:mm:ss") + "'");
-                                if (DTK.Rows.Count <= 0)
+                                DateTime punchTime = DateTime.Parse(punches.Rows[j]["punchdatetime"].ToString());
+                                DataTable existingRows = Database.ExecuteTextDataTable(connstr,
+                           @"Select TicketNo from  AttenInfo Where TicketNo=" + Cardno_ + " and EntryDate= '" + punchTime.ToString("MMM dd yyyy HH:mm:ss") + "'");
+                                if (existingRows.Rows.Count <= 0)
                                 {
                                     // Like the other targets, this count covers only the ticket's
                                     // rows on the punch's day, so the I/O flag starts again each
                                     // day.
-                                    int totalcount = int.Parse(Database.ExecuteTextDataTable(fullpath,
-                      @"Select  isnull( count(TicketNo),0) as total from  AttenInfo Where TicketNo=" + Cardno_ + " and convert(char(10), EntryDate,112)= '" + Date_Time.ToString("yyyyMMdd") + "'").Rows[0]["total"].ToString());
+                                    int totalcount = int.Parse(Database.ExecuteTextDataTable(connstr,
+                      @"Select  isnull( count(TicketNo),0) as total from  AttenInfo Where TicketNo=" + Cardno_ + " and convert(char(10), EntryDate,112)= '" + punchTime.ToString("yyyyMMdd") + "'").Rows[0]["total"].ToString());
 
 
 
@@ -547,27 +547,27 @@ public class Data_ForErp : System.Web.UI.Page
                                     // on that day gets 'O'.
                                     if (totalcount == 0)
                                     {
-                                        Database.ExecuteText(fullpath,
-                                            @"insert into AttenInfo(EmpCode,TicketNo,EntryDate,EntryTime,InOutFlag) values('" + Cardno_ + "'," + Cardno_ + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','I')");
+                                        Database.ExecuteText(connstr,
+                                            @"insert into AttenInfo(EmpCode,TicketNo,EntryDate,EntryTime,InOutFlag) values('" + Cardno_ + "'," + Cardno_ + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','I')");
                                     }
 
                                     if (totalcount == 1)
                                     {
-                                        Database.ExecuteText(fullpath,
-                                            @"insert into AttenInfo(EmpCode,TicketNo,EntryDate,EntryTime,InOutFlag) values('" + Cardno_ + "'," + Cardno_ + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','O')");
+                                        Database.ExecuteText(connstr,
+                                            @"insert into AttenInfo(EmpCode,TicketNo,EntryDate,EntryTime,InOutFlag) values('" + Cardno_ + "'," + Cardno_ + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','O')");
                                     }
                                     else if (totalcount > 1)
                                     {
                                         if (totalcount % 2 == 0)
                                         {
-                                            Database.ExecuteText(fullpath,
-                                            @"insert into AttenInfo(EmpCode,TicketNo,EntryDate,EntryTime,InOutFlag) values('" + Cardno_ + "'," + Cardno_ + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','I')");
+                                            Database.ExecuteText(connstr,
+                                            @"insert into AttenInfo(EmpCode,TicketNo,EntryDate,EntryTime,InOutFlag) values('" + Cardno_ + "'," + Cardno_ + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','I')");
 
                                         }
                                         else
                                         {
-                                            Database.ExecuteText(fullpath,
-                                             @"insert into AttenInfo(EmpCode,TicketNo,EntryDate,EntryTime,InOutFlag) values('" + Cardno_ + "'," + Cardno_ + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','O')");
+                                            Database.ExecuteText(connstr,
+                                             @"insert into AttenInfo(EmpCode,TicketNo,EntryDate,EntryTime,InOutFlag) values('" + Cardno_ + "'," + Cardno_ + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','O')");
 
                                         }
                                     }
@@ -587,8 +587,8 @@ public class Data_ForErp : System.Web.UI.Page
                         if (cb_CompanyName.Text.Trim() == "Ascent_HRMS")
                         {
                             // This target always uses the connection held in _WF_APPLICATION,
-                            // whatever fullpath held before.
-                            fullpath = Database._WF_APPLICATION;
+                            // whatever connstr held before.
+                            connstr = Database._WF_APPLICATION;
                             try
                             {
                                 Database.ExecuteText(Database._WF_APPLICATION,
@@ -601,50 +601,50 @@ public class Data_ForErp : System.Web.UI.Page
                             }
                             try
                             {
-                                DataTable dtt;
-                                dtt = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
+                                DataTable punches;
+                                punches = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
                                                            @"select   punchdatetime ,cardno,Machineno   from Tran_MachineRawPunch where      convert(varchar, punchdatetime,112)  Between   '" + fdate + "'  and   '" + tdate + "'  order by  punchdatetime ");
 
-                                for (int j = 0; j < dtt.Rows.Count; j++)
+                                for (int j = 0; j < punches.Rows.Count; j++)
                                 {
-                                    int Cardno_ = int.Parse(dtt.Rows[j]["cardno"].ToString());
+                                    int Cardno_ = int.Parse(punches.Rows[j]["cardno"].ToString());
                                     // Machineno must parse as an integer here, and it is written
                                     // into the IP column as text.
-                                    int Machineno = int.Parse(dtt.Rows[j]["Machineno"].ToString());
-                                    DateTime Date_Time = DateTime.Parse(dtt.Rows[j]["punchdatetime"].ToString());
+                                    int Machineno = int.Parse(punches.Rows[j]["Machineno"].ToString());
+                                    DateTime punchTime = DateTime.Parse(punches.Rows[j]["punchdatetime"].ToString());
 
-                                    DataTable DTK = Database.ExecuteTextDataTable(fullpath,
-                               @"Select * from  Ascent_HRMS Where UserID=" + Cardno_ + " and PunchTime= '" + Date_Time.ToString("MMM dd yyyy HH:mm:ss") + "'");
-                                    if (DTK.Rows.Count <= 0)
+                                    DataTable existingRows = Database.ExecuteTextDataTable(connstr,
+                               @"Select * from  Ascent_HRMS Where UserID=" + Cardno_ + " and PunchTime= '" + punchTime.ToString("MMM dd yyyy HH:mm:ss") + "'");
+                                    if (existingRows.Rows.Count <= 0)
                                     {
-                                        DataTable DTEMPDate = Database.ExecuteTextDataTable(fullpath,
-                               @"Select * from  Ascent_HRMS Where UserID=" + Cardno_ + " and convert(char(10), PunchTime,112)= '" + Date_Time.ToString("yyyyMMdd") + "'");
+                                        DataTable sameDayRows = Database.ExecuteTextDataTable(connstr,
+                               @"Select * from  Ascent_HRMS Where UserID=" + Cardno_ + " and convert(char(10), PunchTime,112)= '" + punchTime.ToString("yyyyMMdd") + "'");
                                         // This uses the same parity rule as the KEKA_ERP rows: no
                                         // rows or an even count that day gives 'I', and an odd
                                         // count gives 'O'.
-                                        if (DTEMPDate.Rows.Count == 0)
+                                        if (sameDayRows.Rows.Count == 0)
                                         {
-                                            Database.ExecuteText(fullpath,
-                                                @"insert into Ascent_HRMS(EmpNo,UserID,PunchTime,Mode,IP,IsProcessed) values('" + Cardno_ + "'," + Cardno_ + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','I','" + Machineno + "',0)");
+                                            Database.ExecuteText(connstr,
+                                                @"insert into Ascent_HRMS(EmpNo,UserID,PunchTime,Mode,IP,IsProcessed) values('" + Cardno_ + "'," + Cardno_ + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','I','" + Machineno + "',0)");
                                         }
 
-                                        if (DTEMPDate.Rows.Count == 1)
+                                        if (sameDayRows.Rows.Count == 1)
                                         {
-                                            Database.ExecuteText(fullpath,
-                                                @"insert into Ascent_HRMS(EmpNo,UserID,PunchTime,Mode,IP,IsProcessed) values('" + Cardno_ + "'," + Cardno_ + " ,'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','O','" + Machineno + "',0)");
+                                            Database.ExecuteText(connstr,
+                                                @"insert into Ascent_HRMS(EmpNo,UserID,PunchTime,Mode,IP,IsProcessed) values('" + Cardno_ + "'," + Cardno_ + " ,'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','O','" + Machineno + "',0)");
                                         }
-                                        else if (DTEMPDate.Rows.Count > 1)
+                                        else if (sameDayRows.Rows.Count > 1)
                                         {
-                                            if (DTEMPDate.Rows.Count % 2 == 0)
+                                            if (sameDayRows.Rows.Count % 2 == 0)
                                             {
-                                                Database.ExecuteText(fullpath,
-                                                @"insert into Ascent_HRMS(EmpNo,UserID,PunchTime,Mode,IP,IsProcessed) values('" + Cardno_ + "'," + Cardno_ + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','I','" + Machineno + "',0)");
+                                                Database.ExecuteText(connstr,
+                                                @"insert into Ascent_HRMS(EmpNo,UserID,PunchTime,Mode,IP,IsProcessed) values('" + Cardno_ + "'," + Cardno_ + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','I','" + Machineno + "',0)");
 
                                             }
                                             else
                                             {
-                                                Database.ExecuteText(fullpath,
-                                                 @"insert into Ascent_HRMS(EmpNo,UserID,PunchTime,Mode,IP,IsProcessed) values('" + Cardno_ + "'," + Cardno_ + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','O','" + Machineno + "',0)");
+                                                Database.ExecuteText(connstr,
+                                                 @"insert into Ascent_HRMS(EmpNo,UserID,PunchTime,Mode,IP,IsProcessed) values('" + Cardno_ + "'," + Cardno_ + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','O','" + Machineno + "',0)");
 
                                             }
                                         }
@@ -673,14 +673,14 @@ public class Data_ForErp : System.Web.UI.Page
     protected void Button1_Click(object sender, EventArgs e)
     {
 
-        string fullpath = "";
+        string connstr = "";
         try
         {
-            fullpath = Database._WF_APPLICATION;
+            connstr = Database._WF_APPLICATION;
         }
         catch (Exception)
         {
-            fullpath = Database._WF_APPLICATION;
+            connstr = Database._WF_APPLICATION;
 
         }
 
@@ -693,14 +693,14 @@ public class Data_ForErp : System.Web.UI.Page
     protected void Button1_Click1(object sender, EventArgs e)
     {
 
-        string fullpath = "";
+        string connstr = "";
         try
         {
-            fullpath = Database._WF_APPLICATION;
+            connstr = Database._WF_APPLICATION;
         }
         catch (Exception)
         {
-            fullpath = Database._WF_APPLICATION;
+            connstr = Database._WF_APPLICATION;
         }
 
         if (txtfromData.Text.Trim() == "")
@@ -738,7 +738,7 @@ public class Data_ForErp : System.Web.UI.Page
 
             try
             {
-                Database.ExecuteText(fullpath,
+                Database.ExecuteText(connstr,
          @"create Table KEKA_ERP(LogIndex Bigint identity(1,1),DeviceNumber int,UserID int, LogDate datetime, Direction int)");
             }
             catch (Exception)
@@ -749,45 +749,45 @@ public class Data_ForErp : System.Web.UI.Page
             try
             {
 
-                DataTable dtt;
-                dtt = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
+                DataTable punches;
+                punches = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
                                            @"select   punchdatetime ,cardno,Machineno   from Tran_MachineRawPunch where      convert(varchar, punchdatetime,112)   Between   '" + fdate + "'  and   '" + tdate + "'  order by  punchdatetime ");
 
-                for (int j = 0; j < dtt.Rows.Count; j++)
+                for (int j = 0; j < punches.Rows.Count; j++)
                 {
-                    int Cardno_ = int.Parse(dtt.Rows[j]["cardno"].ToString());
-                    string Machineno = dtt.Rows[j]["Machineno"].ToString();
-                    DateTime Date_Time = DateTime.Parse(dtt.Rows[j]["punchdatetime"].ToString());
+                    int Cardno_ = int.Parse(punches.Rows[j]["cardno"].ToString());
+                    string Machineno = punches.Rows[j]["Machineno"].ToString();
+                    DateTime punchTime = DateTime.Parse(punches.Rows[j]["punchdatetime"].ToString());
 
-                    DataTable DTK = Database.ExecuteTextDataTable(fullpath,
-                   @"Select UserID from  KEKA_ERP  Where UserID=" + Cardno_ + " and LogDate= '" + Date_Time.ToString("MMM dd yyyy HH:mm:ss") + "'");
-                    if (DTK.Rows.Count <= 0)
+                    DataTable existingRows = Database.ExecuteTextDataTable(connstr,
+                   @"Select UserID from  KEKA_ERP  Where UserID=" + Cardno_ + " and LogDate= '" + punchTime.ToString("MMM dd yyyy HH:mm:ss") + "'");
+                    if (existingRows.Rows.Count <= 0)
                     {
 
-                        DataTable DTEMPDate = Database.ExecuteTextDataTable(fullpath,
-                       @"Select UserID from  KEKA_ERP Where UserID=" + Cardno_ + " and convert(char(10), LogDate,112)= '" + Date_Time.ToString("yyyyMMdd") + "'");
-                        if (DTEMPDate.Rows.Count == 0)
+                        DataTable sameDayRows = Database.ExecuteTextDataTable(connstr,
+                       @"Select UserID from  KEKA_ERP Where UserID=" + Cardno_ + " and convert(char(10), LogDate,112)= '" + punchTime.ToString("yyyyMMdd") + "'");
+                        if (sameDayRows.Rows.Count == 0)
                         {
-                            Database.ExecuteText(fullpath,
-                                  @"insert into KEKA_ERP(UserID,DeviceNumber,LogDate,Direction) values('" + Cardno_ + "'," + Machineno + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "',0)");
+                            Database.ExecuteText(connstr,
+                                  @"insert into KEKA_ERP(UserID,DeviceNumber,LogDate,Direction) values('" + Cardno_ + "'," + Machineno + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "',0)");
                         }
 
-                        if (DTEMPDate.Rows.Count == 1)
+                        if (sameDayRows.Rows.Count == 1)
                         {
-                            Database.ExecuteText(fullpath,
-                                  @"insert into KEKA_ERP(UserID,DeviceNumber,LogDate,Direction) values('" + Cardno_ + "'," + Machineno + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "',1)");
+                            Database.ExecuteText(connstr,
+                                  @"insert into KEKA_ERP(UserID,DeviceNumber,LogDate,Direction) values('" + Cardno_ + "'," + Machineno + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "',1)");
                         }
-                        else if (DTEMPDate.Rows.Count > 1)
+                        else if (sameDayRows.Rows.Count > 1)
                         {
-                            if (DTEMPDate.Rows.Count % 2 == 0)
+                            if (sameDayRows.Rows.Count % 2 == 0)
                             {
-                                Database.ExecuteText(fullpath,
-                                @"insert into KEKA_ERP(UserID,DeviceNumber,LogDate,Direction) values('" + Cardno_ + "'," + Machineno + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "',0)");
+                                Database.ExecuteText(connstr,
+                                @"insert into KEKA_ERP(UserID,DeviceNumber,LogDate,Direction) values('" + Cardno_ + "'," + Machineno + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "',0)");
                             }
                             else
                             {
-                                Database.ExecuteText(fullpath,
-                                 @"insert into KEKA_ERP(UserID,DeviceNumber,LogDate,Direction) values('" + Cardno_ + "'," + Machineno + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "',1)");
+                                Database.ExecuteText(connstr,
+                                 @"insert into KEKA_ERP(UserID,DeviceNumber,LogDate,Direction) values('" + Cardno_ + "'," + Machineno + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "',1)");
                             }
                         }
                     }
@@ -825,7 +825,7 @@ public class Data_ForErp : System.Web.UI.Page
             {
                 try
                 {
-                    Database.ExecuteText(fullpath,
+                    Database.ExecuteText(connstr,
                @"CREATE TABLE [dbo].[Attendance]([id][int] NULL,[EmployeeNumber][nvarchar](10) NULL,[EmployeeName][nvarchar](200) NULL,[AccessCardNumber][nvarchar](20) NULL,[AttDateandTime][datetime] NULL,[DoorName][nvarchar](50) NULL) ON[PRIMARY]");
                 }
                 catch (Exception)
@@ -837,27 +837,27 @@ public class Data_ForErp : System.Web.UI.Page
                 {
 
 
-                    DataTable dtt;
-                    dtt = Database.ExecuteTextDataTable(fullpath,
+                    DataTable punches;
+                    punches = Database.ExecuteTextDataTable(connstr,
  @"select   punchdatetime ,t.cardno,machineno ,empname  from Tran_MachineRawPunch t,mst_employee e where  e.cardno=t.cardno  and       convert(varchar, punchdatetime,112)   Between       '" + fdate + "'  and   '" + tdate + "'  order by  punchdatetime ");
 
 
 
-                    for (int j = 0; j < dtt.Rows.Count; j++)
+                    for (int j = 0; j < punches.Rows.Count; j++)
                     {
-                        int Cardno_ = int.Parse(dtt.Rows[j]["cardno"].ToString());
-                        string empname = dtt.Rows[j]["empname"].ToString().Replace("'", "''");
-                        string Machineno = dtt.Rows[j]["machineno"].ToString();
-                        DateTime Date_Time = DateTime.Parse(dtt.Rows[j]["punchdatetime"].ToString());
+                        int Cardno_ = int.Parse(punches.Rows[j]["cardno"].ToString());
+                        string empname = punches.Rows[j]["empname"].ToString().Replace("'", "''");
+                        string Machineno = punches.Rows[j]["machineno"].ToString();
+                        DateTime punchTime = DateTime.Parse(punches.Rows[j]["punchdatetime"].ToString());
                        
                         // The duplicate check compares to the minute, as the insert below keeps
                         // only minutes.
-                        DataTable DTK = Database.ExecuteTextDataTable(fullpath,
-                       @"Select EmployeeNumber from  Attendance Where EmployeeNumber=" + Cardno_ + " and AttDateandTime= '" + Date_Time.ToString("MMM dd yyyy HH:mm") + "'");
-                        if (DTK.Rows.Count <= 0)
+                        DataTable existingRows = Database.ExecuteTextDataTable(connstr,
+                       @"Select EmployeeNumber from  Attendance Where EmployeeNumber=" + Cardno_ + " and AttDateandTime= '" + punchTime.ToString("MMM dd yyyy HH:mm") + "'");
+                        if (existingRows.Rows.Count <= 0)
                         {
-                            Database.ExecuteText(fullpath,
-                                  @"insert into Attendance(EmployeeNumber,EmployeeName,AccessCardNumber,AttDateandTime,DoorName) Values('" + Cardno_ + "','" + empname + "','" + Cardno_ + "','" + Date_Time.ToString("MM/dd/yyyy HH:mm") + "','" + Machineno + "')");
+                            Database.ExecuteText(connstr,
+                                  @"insert into Attendance(EmployeeNumber,EmployeeName,AccessCardNumber,AttDateandTime,DoorName) Values('" + Cardno_ + "','" + empname + "','" + Cardno_ + "','" + punchTime.ToString("MM/dd/yyyy HH:mm") + "','" + Machineno + "')");
                         }
 
 
@@ -887,47 +887,47 @@ public class Data_ForErp : System.Web.UI.Page
                 {
                     try
                     {
-                        DataTable dtt;
-                        dtt = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
+                        DataTable punches;
+                        punches = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
 @"select   punchdatetime ,cardno   from Tran_MachineRawPunch where      convert(varchar, punchdatetime,112)   Between   '" + fdate + "'  and   '" + tdate + "' order by  punchdatetime ");
-                        for (int j = 0; j < dtt.Rows.Count; j++)
+                        for (int j = 0; j < punches.Rows.Count; j++)
                         {
-                            int Cardno_ = int.Parse(dtt.Rows[j]["cardno"].ToString());
+                            int Cardno_ = int.Parse(punches.Rows[j]["cardno"].ToString());
 
-                            DateTime Date_Time = DateTime.Parse(dtt.Rows[j]["punchdatetime"].ToString());
-                            DataTable DTK = Database.ExecuteTextDataTable(fullpath,
-                       @"Select TicketNo from  AttenInfo Where TicketNo=" + Cardno_ + " and EntryDate= '" + Date_Time.ToString("MMM dd yyyy HH:mm:ss") + "'");
-                            if (DTK.Rows.Count <= 0)
+                            DateTime punchTime = DateTime.Parse(punches.Rows[j]["punchdatetime"].ToString());
+                            DataTable existingRows = Database.ExecuteTextDataTable(connstr,
+                       @"Select TicketNo from  AttenInfo Where TicketNo=" + Cardno_ + " and EntryDate= '" + punchTime.ToString("MMM dd yyyy HH:mm:ss") + "'");
+                            if (existingRows.Rows.Count <= 0)
                             {
                                 // This count covers only the ticket's rows on the punch's day.
-                                int totalcount = int.Parse(Database.ExecuteTextDataTable(fullpath,
-                  @"Select  isnull( count(TicketNo),0) as total from  AttenInfo Where TicketNo=" + Cardno_ + " and convert(char(10), EntryDate,112)= '" + Date_Time.ToString("yyyyMMdd") + "'").Rows[0]["total"].ToString());
+                                int totalcount = int.Parse(Database.ExecuteTextDataTable(connstr,
+                  @"Select  isnull( count(TicketNo),0) as total from  AttenInfo Where TicketNo=" + Cardno_ + " and convert(char(10), EntryDate,112)= '" + punchTime.ToString("yyyyMMdd") + "'").Rows[0]["total"].ToString());
 
 
 
                                 if (totalcount == 0)
                                 {
-                                    Database.ExecuteText(fullpath,
-                                        @"insert into AttenInfo(EmpCode,TicketNo,EntryDate,EntryTime,InOutFlag) values('" + Cardno_ + "'," + Cardno_ + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','I')");
+                                    Database.ExecuteText(connstr,
+                                        @"insert into AttenInfo(EmpCode,TicketNo,EntryDate,EntryTime,InOutFlag) values('" + Cardno_ + "'," + Cardno_ + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','I')");
                                 }
 
                                 if (totalcount == 1)
                                 {
-                                    Database.ExecuteText(fullpath,
-                                        @"insert into AttenInfo(EmpCode,TicketNo,EntryDate,EntryTime,InOutFlag) values('" + Cardno_ + "'," + Cardno_ + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','O')");
+                                    Database.ExecuteText(connstr,
+                                        @"insert into AttenInfo(EmpCode,TicketNo,EntryDate,EntryTime,InOutFlag) values('" + Cardno_ + "'," + Cardno_ + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','O')");
                                 }
                                 else if (totalcount > 1)
                                 {
                                     if (totalcount % 2 == 0)
                                     {
-                                        Database.ExecuteText(fullpath,
-                                        @"insert into AttenInfo(EmpCode,TicketNo,EntryDate,EntryTime,InOutFlag) values('" + Cardno_ + "'," + Cardno_ + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','I')");
+                                        Database.ExecuteText(connstr,
+                                        @"insert into AttenInfo(EmpCode,TicketNo,EntryDate,EntryTime,InOutFlag) values('" + Cardno_ + "'," + Cardno_ + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','I')");
 
                                     }
                                     else
                                     {
-                                        Database.ExecuteText(fullpath,
-                                         @"insert into AttenInfo(EmpCode,TicketNo,EntryDate,EntryTime,InOutFlag) values('" + Cardno_ + "'," + Cardno_ + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','O')");
+                                        Database.ExecuteText(connstr,
+                                         @"insert into AttenInfo(EmpCode,TicketNo,EntryDate,EntryTime,InOutFlag) values('" + Cardno_ + "'," + Cardno_ + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','O')");
 
                                     }
                                 }
@@ -946,7 +946,7 @@ public class Data_ForErp : System.Web.UI.Page
                 {
                     if (cb_CompanyName.Text.Trim() == "Ascent_HRMS")
                     {
-                        fullpath = Database._WF_APPLICATION;
+                        connstr = Database._WF_APPLICATION;
                         try
                         {
                             Database.ExecuteText(Database._WF_APPLICATION,
@@ -959,47 +959,47 @@ public class Data_ForErp : System.Web.UI.Page
                         }
                         try
                         {
-                            DataTable dtt;
-                            dtt = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
+                            DataTable punches;
+                            punches = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
                                                        @"select   punchdatetime ,cardno,Machineno   from Tran_MachineRawPunch where      convert(varchar, punchdatetime,112)  Between   '" + fdate + "'  and   '" + tdate + "'  order by  punchdatetime ");
 
-                            for (int j = 0; j < dtt.Rows.Count; j++)
+                            for (int j = 0; j < punches.Rows.Count; j++)
                             {
-                                int Cardno_ = int.Parse(dtt.Rows[j]["cardno"].ToString());
+                                int Cardno_ = int.Parse(punches.Rows[j]["cardno"].ToString());
                                 // A Machineno that is not an integer throws here and stops the
                                 // rest of the copy.
-                                int Machineno = int.Parse(dtt.Rows[j]["Machineno"].ToString());
-                                DateTime Date_Time = DateTime.Parse(dtt.Rows[j]["punchdatetime"].ToString());
+                                int Machineno = int.Parse(punches.Rows[j]["Machineno"].ToString());
+                                DateTime punchTime = DateTime.Parse(punches.Rows[j]["punchdatetime"].ToString());
 
-                                DataTable DTK = Database.ExecuteTextDataTable(fullpath,
-                           @"Select * from  Ascent_HRMS Where UserID=" + Cardno_ + " and PunchTime= '" + Date_Time.ToString("MMM dd yyyy HH:mm:ss") + "'");
-                                if (DTK.Rows.Count <= 0)
+                                DataTable existingRows = Database.ExecuteTextDataTable(connstr,
+                           @"Select * from  Ascent_HRMS Where UserID=" + Cardno_ + " and PunchTime= '" + punchTime.ToString("MMM dd yyyy HH:mm:ss") + "'");
+                                if (existingRows.Rows.Count <= 0)
                                 {
-                                    DataTable DTEMPDate = Database.ExecuteTextDataTable(fullpath,
-                           @"Select * from  Ascent_HRMS Where UserID=" + Cardno_ + " and convert(char(10), PunchTime,112)= '" + Date_Time.ToString("yyyyMMdd") + "'");
-                                    if (DTEMPDate.Rows.Count == 0)
+                                    DataTable sameDayRows = Database.ExecuteTextDataTable(connstr,
+                           @"Select * from  Ascent_HRMS Where UserID=" + Cardno_ + " and convert(char(10), PunchTime,112)= '" + punchTime.ToString("yyyyMMdd") + "'");
+                                    if (sameDayRows.Rows.Count == 0)
                                     {
-                                        Database.ExecuteText(fullpath,
-                                            @"insert into Ascent_HRMS(EmpNo,UserID,PunchTime,Mode,IP,IsProcessed) values('" + Cardno_ + "'," + Cardno_ + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','I','" + Machineno + "',0)");
+                                        Database.ExecuteText(connstr,
+                                            @"insert into Ascent_HRMS(EmpNo,UserID,PunchTime,Mode,IP,IsProcessed) values('" + Cardno_ + "'," + Cardno_ + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','I','" + Machineno + "',0)");
                                     }
 
-                                    if (DTEMPDate.Rows.Count == 1)
+                                    if (sameDayRows.Rows.Count == 1)
                                     {
-                                        Database.ExecuteText(fullpath,
-                                            @"insert into Ascent_HRMS(EmpNo,UserID,PunchTime,Mode,IP,IsProcessed) values('" + Cardno_ + "'," + Cardno_ + " ,'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','O','" + Machineno + "',0)");
+                                        Database.ExecuteText(connstr,
+                                            @"insert into Ascent_HRMS(EmpNo,UserID,PunchTime,Mode,IP,IsProcessed) values('" + Cardno_ + "'," + Cardno_ + " ,'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','O','" + Machineno + "',0)");
                                     }
-                                    else if (DTEMPDate.Rows.Count > 1)
+                                    else if (sameDayRows.Rows.Count > 1)
                                     {
-                                        if (DTEMPDate.Rows.Count % 2 == 0)
+                                        if (sameDayRows.Rows.Count % 2 == 0)
                                         {
-                                            Database.ExecuteText(fullpath,
-                                            @"insert into Ascent_HRMS(EmpNo,UserID,PunchTime,Mode,IP,IsProcessed) values('" + Cardno_ + "'," + Cardno_ + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','I','" + Machineno + "',0)");
+                                            Database.ExecuteText(connstr,
+                                            @"insert into Ascent_HRMS(EmpNo,UserID,PunchTime,Mode,IP,IsProcessed) values('" + Cardno_ + "'," + Cardno_ + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','I','" + Machineno + "',0)");
 
                                         }
                                         else
                                         {
-                                            Database.ExecuteText(fullpath,
-                                             @"insert into Ascent_HRMS(EmpNo,UserID,PunchTime,Mode,IP,IsProcessed) values('" + Cardno_ + "'," + Cardno_ + ",'" + Date_Time.ToString("MM/dd/yyyy HH:mm:ss") + "','O','" + Machineno + "',0)");
+                                            Database.ExecuteText(connstr,
+                                             @"insert into Ascent_HRMS(EmpNo,UserID,PunchTime,Mode,IP,IsProcessed) values('" + Cardno_ + "'," + Cardno_ + ",'" + punchTime.ToString("MM/dd/yyyy HH:mm:ss") + "','O','" + Machineno + "',0)");
 
                                         }
                                     }

@@ -85,10 +85,10 @@ public partial class Department : System.Web.UI.Page
             try
             {
                 result = BusinessObject.InsertMst_Department(txtdept.Text.ToString().Trim(),txtdeptdesc.Text.ToString().Trim(),Convert.ToInt32( Session["uid"].ToString()));
-                DataTable dt1 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select isnull(max(deptid),0) as user_dept_per from dbo.mst_department");
-                if (dt1.Rows.Count > 0)
+                DataTable maxDeptRows = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select isnull(max(deptid),0) as user_dept_per from dbo.mst_department");
+                if (maxDeptRows.Rows.Count > 0)
                 {
-                    if (dt1.Rows[0]["user_dept_per"].ToString() == "0")
+                    if (maxDeptRows.Rows[0]["user_dept_per"].ToString() == "0")
                     {
                         string isql5 = "Update dbo.mst_user set Department_per=Department_per+','+convert(varchar(10),(select  isnull(max(deptid),0) from dbo.mst_department)) where user_id=1";
                                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), isql5);
@@ -151,8 +151,8 @@ public partial class Department : System.Web.UI.Page
             txtdept.Focus();
             return;
         }
-        string strscript1 = "<script> alert('Message: " + "Your Record Successfully Saved" + "')</script>";
-        Page.RegisterStartupScript("vv", strscript1.ToString());
+        string successScript = "<script> alert('Message: " + "Your Record Successfully Saved" + "')</script>";
+        Page.RegisterStartupScript("vv", successScript.ToString());
         Response.Redirect("DepartmentList.aspx");
     }
     protected void cmdcancel_Click(object sender, EventArgs e)

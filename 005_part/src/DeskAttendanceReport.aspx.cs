@@ -73,31 +73,31 @@ public partial class DeskAttendanceReport : System.Web.UI.Page, IRequiresSession
     private void CheckRights()
     {
         // User_Id is taken from Session["uid"] and placed straight into the SQL text.
-        DataTable dt_R = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
-        if (dt_R.Rows.Count > 0)
+        DataTable userRows = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
+        if (userRows.Rows.Count > 0)
         {
-            string per = "";
+            string permissionNumber = "";
             int mnuid = 332;
-            bool rt = false;
-            string val = dt_R.Rows[0]["per"].ToString();
+            bool found = false;
+            string permissions = userRows.Rows[0]["per"].ToString();
             // Reads "per" as a comma-separated list of menu ids and looks for 332. An id after the
             // last comma is never compared, so the list must end with a comma. Two commas in a row
             // give an empty id and Convert.ToInt32 throws.
-            for (int i = 0; i < val.Length; i++)
+            for (int i = 0; i < permissions.Length; i++)
             {
-                if (val[i].ToString() == ",")
+                if (permissions[i].ToString() == ",")
                 {
-                    if (mnuid == Convert.ToInt32(per))
-                        rt = true;
-                    per = "";
+                    if (mnuid == Convert.ToInt32(permissionNumber))
+                        found = true;
+                    permissionNumber = "";
                 }
                 else
                 {
-                    per += val[i].ToString().Trim();
+                    permissionNumber += permissions[i].ToString().Trim();
                 }
             }
-            // With no Mst_user row, rt is never checked and the page stays open.
-            if (rt == false)
+            // With no Mst_user row, found is never checked and the page stays open.
+            if (found == false)
             {
                 Response.Redirect("welcome.aspx");
             }

@@ -241,15 +241,15 @@ public partial class EmployeePolicy : System.Web.UI.Page
 
                     // This second query reads the late, early-going and lunch-as-overtime columns
                     // that the first query does not select.
-                    DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select * from  dbo.Mst_EmpOfficeTime Where OTimePoliceId= " + Convert.ToInt32(Request.QueryString["RowId"].ToString()) + "");
+                    DataTable policyRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select * from  dbo.Mst_EmpOfficeTime Where OTimePoliceId= " + Convert.ToInt32(Request.QueryString["RowId"].ToString()) + "");
 
-                    if (dt1.Rows.Count > 0)
+                    if (policyRows.Rows.Count > 0)
                     {
-                        Cbonooflate.Text = dt1.Rows[0]["NoOfLateInAMonth"].ToString();
+                        Cbonooflate.Text = policyRows.Rows[0]["NoOfLateInAMonth"].ToString();
 
                         // LateSettingEnable is compared with "True", the text of a bit column,
                         // while the two flags below are compared with "1".
-                        if (dt1.Rows[0]["LateSettingEnable"].ToString() == "True")
+                        if (policyRows.Rows[0]["LateSettingEnable"].ToString() == "True")
                         {
                             chkLateactive.Checked = true;
                         }
@@ -258,7 +258,7 @@ public partial class EmployeePolicy : System.Web.UI.Page
                             chkLateactive.Checked = false;
                         }
 
-                        if (dt1.Rows[0]["chkActiveEralygoing"].ToString() == "1")
+                        if (policyRows.Rows[0]["chkActiveEralygoing"].ToString() == "1")
                         {
                             chkActiveEralygoing.Checked = true;
                         }
@@ -267,7 +267,7 @@ public partial class EmployeePolicy : System.Web.UI.Page
                             chkActiveEralygoing.Checked = false;
                         }
 
-                        if (dt1.Rows[0]["chkativelate"].ToString() == "1")
+                        if (policyRows.Rows[0]["chkativelate"].ToString() == "1")
                         {
                             chkativelate.Checked = true;
                         }
@@ -279,10 +279,10 @@ public partial class EmployeePolicy : System.Web.UI.Page
 
                         // The stored MarkifLate must be one of the items just added for the
                         // current radio, or setting Text fails.
-                        DropDownList1.Text = dt1.Rows[0]["MarkifLate"].ToString().Trim();
-                        txtlatetime.Text = dt1.Rows[0]["LateTime"].ToString().Trim();
-                        txtShowLunchAsOt.Value = dt1.Rows[0]["ShowLunchAsOtTime"].ToString().Trim();
-                        if (dt1.Rows[0]["EnableShowLunchAsOt"].ToString().Trim() == "True")
+                        DropDownList1.Text = policyRows.Rows[0]["MarkifLate"].ToString().Trim();
+                        txtlatetime.Text = policyRows.Rows[0]["LateTime"].ToString().Trim();
+                        txtShowLunchAsOt.Value = policyRows.Rows[0]["ShowLunchAsOtTime"].ToString().Trim();
+                        if (policyRows.Rows[0]["EnableShowLunchAsOt"].ToString().Trim() == "True")
                             ChkShowLunchAsOt.Checked = true;
                         else
                             ChkShowLunchAsOt.Checked = false;
@@ -622,12 +622,12 @@ public partial class EmployeePolicy : System.Web.UI.Page
     /// </summary>
     protected void txtdurationformakingpresent_changed(object sender, EventArgs e)
     {
-        int m=0, h1=0; 
+        int minutes=0, hours=0; 
         string[] split = txtdurationformakingpresent.Value.Split(new Char[] { ':' });
         try
         {
-            // A hour part that is not a number leaves h1 at 0.
-            h1 = int.Parse(split[0]);
+            // A hour part that is not a number leaves hours at 0.
+            hours = int.Parse(split[0]);
         }
         catch (Exception ex)
         {
@@ -637,8 +637,8 @@ public partial class EmployeePolicy : System.Web.UI.Page
         {
           // Minutes of 60 or more show an alert and leave the half-day field unchanged. Missing or
           // non-numeric minutes count as 0.
-          m = int.Parse(split[1]);
-            if (m >= 60)
+          minutes = int.Parse(split[1]);
+            if (minutes >= 60)
             {
                 string script1 = "<script> alert('Message:  Please Provide Valid Minutes')</script>";
                 this.Page.RegisterStartupScript("vv", script1.ToString());
@@ -647,17 +647,17 @@ public partial class EmployeePolicy : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            m = 0;
+            minutes = 0;
         }
 
-        if (h1 > 0 && m > 0)
-        { m = m - 1; }
-        if (h1 > 0 && m == 0)
+        if (hours > 0 && minutes > 0)
+        { minutes = minutes - 1; }
+        if (hours > 0 && minutes == 0)
         {
-            h1 = h1 - 1;
-            m = 59;
+            hours = hours - 1;
+            minutes = 59;
         }
-        string finalvalue = h1.ToString() + ":" + m.ToString();
+        string finalvalue = hours.ToString() + ":" + minutes.ToString();
         txtmaxworkinghourhalf.Text = finalvalue;
     }
 
@@ -666,12 +666,12 @@ public partial class EmployeePolicy : System.Web.UI.Page
     {
         // Certain required-punch counts force the single-punch choice: 5 punches selects "2", and
         // 1 punch selects "1". Other counts leave it as it is.
-        string val = cboRequiredpunchinday.SelectedValue.ToString();
-        if (val == "5")
+        string requiredPunches = cboRequiredpunchinday.SelectedValue.ToString();
+        if (requiredPunches == "5")
         {
             cbosinglepunchonly.SelectedValue = "2";
         }
-        if (val == "1")
+        if (requiredPunches == "1")
         {
             cbosinglepunchonly.SelectedValue = "1";
         }

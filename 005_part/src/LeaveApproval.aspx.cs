@@ -99,19 +99,19 @@ public partial class LeaveApproval : System.Web.UI.Page, System.Web.SessionState
                 return;
             }
 
-            DataTable dtLET = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "   SELECT [LeaveTypeId],LTypeCode  as [LTypeName] FROM [Mst_LeaveType]  Order by [LTypeName]  ");
+            DataTable leaveTypes = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "   SELECT [LeaveTypeId],LTypeCode  as [LTypeName] FROM [Mst_LeaveType]  Order by [LTypeName]  ");
 
-            cboleavename.DataSource = dtLET;
-            cboleavename.DataValueField = dtLET.Columns[0].ToString();
-            cboleavename.DataTextField = dtLET.Columns[1].ToString();
+            cboleavename.DataSource = leaveTypes;
+            cboleavename.DataValueField = leaveTypes.Columns[0].ToString();
+            cboleavename.DataTextField = leaveTypes.Columns[1].ToString();
             cboleavename.DataBind();
             int RowId = Convert.ToInt32(Request.QueryString["RowId"].ToString());
-            DataTable dttemp = null;
+            DataTable leaveRows = null;
             try
             {
 
 
-                dttemp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT StartTime,EndTime, Leave.RwId,emp.EmailAddress,CONVERT(varchar(10), FromDate,103) as fromDate, Reason,Remark, CONVERT(varchar(10), ToDate,103) as ToDate,Leave.Leaveid,Dur1,Dur2,Dur3,Dur4,ApprovedStatus,emp.empid,emp.empcode,Emp.Empname,emp.FatherName,com.CompanyName,desig.Desig_Name,emp.companyid,emp.CardNo,Dept.Dept_name ,leavetype.LTypeName,Leave.ApplicationDate " +
+                leaveRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT StartTime,EndTime, Leave.RwId,emp.EmailAddress,CONVERT(varchar(10), FromDate,103) as fromDate, Reason,Remark, CONVERT(varchar(10), ToDate,103) as ToDate,Leave.Leaveid,Dur1,Dur2,Dur3,Dur4,ApprovedStatus,emp.empid,emp.empcode,Emp.Empname,emp.FatherName,com.CompanyName,desig.Desig_Name,emp.companyid,emp.CardNo,Dept.Dept_name ,leavetype.LTypeName,Leave.ApplicationDate " +
                                "FROM mst_LeaveApplication Leave,mst_Employee emp,Mst_LeaveType leavetype,mst_department Dept,Mst_Company com ,Mst_Designation desig " +
                                " WHERE Leave.empid=emp.empid and emp.deptid=dept.deptid and Leave.leaveid=leavetype.leaveTypeid and com.Companyid=emp.companyid and desig.desigId=emp.desigId and rwid =" + RowId + "");
 
@@ -125,25 +125,25 @@ public partial class LeaveApproval : System.Web.UI.Page, System.Web.SessionState
 
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  mst_LeaveApplication set StartTime='00:00',EndTime='00:00'");
                     
-                    dttemp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT StartTime,EndTime, Leave.RwId,emp.EmailAddress,CONVERT(varchar(10), FromDate,103) as fromDate, Reason,Remark, CONVERT(varchar(10), ToDate,103) as ToDate,Leave.Leaveid,Dur1,Dur2,Dur3,Dur4,ApprovedStatus,emp.empid,emp.empcode,Emp.Empname,emp.FatherName,com.CompanyName,desig.Desig_Name,emp.companyid,emp.CardNo,Dept.Dept_name ,leavetype.LTypeName,Leave.ApplicationDate " +
+                    leaveRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT StartTime,EndTime, Leave.RwId,emp.EmailAddress,CONVERT(varchar(10), FromDate,103) as fromDate, Reason,Remark, CONVERT(varchar(10), ToDate,103) as ToDate,Leave.Leaveid,Dur1,Dur2,Dur3,Dur4,ApprovedStatus,emp.empid,emp.empcode,Emp.Empname,emp.FatherName,com.CompanyName,desig.Desig_Name,emp.companyid,emp.CardNo,Dept.Dept_name ,leavetype.LTypeName,Leave.ApplicationDate " +
                               "FROM mst_LeaveApplication Leave,mst_Employee emp,Mst_LeaveType leavetype,mst_department Dept,Mst_Company com ,Mst_Designation desig " +
                               " WHERE Leave.empid=emp.empid and emp.deptid=dept.deptid and Leave.leaveid=leavetype.leaveTypeid and com.Companyid=emp.companyid and desig.desigId=emp.desigId and rwid =" + RowId + "");
 
                 }
             }
-            if (dttemp.Rows.Count > 0)
+            if (leaveRows.Rows.Count > 0)
             {
 
 
 
-                empid = Convert.ToInt32(dttemp.Rows[0]["Empid"].ToString());
-                ViewState["empid"] = Convert.ToDouble(dttemp.Rows[0]["Empid"].ToString());
-                TxtHours.Value = dttemp.Rows[0]["StartTime"].ToString();
-                TxttoHours.Value = dttemp.Rows[0]["EndTime"].ToString();
+                empid = Convert.ToInt32(leaveRows.Rows[0]["Empid"].ToString());
+                ViewState["empid"] = Convert.ToDouble(leaveRows.Rows[0]["Empid"].ToString());
+                TxtHours.Value = leaveRows.Rows[0]["StartTime"].ToString();
+                TxttoHours.Value = leaveRows.Rows[0]["EndTime"].ToString();
 
 
-                txtcardno.Text = dttemp.Rows[0]["CardNo"].ToString();
-                if (dttemp.Rows[0]["dur1"].ToString() == "Quarter")
+                txtcardno.Text = leaveRows.Rows[0]["CardNo"].ToString();
+                if (leaveRows.Rows[0]["dur1"].ToString() == "Quarter")
                 {
                     cboquarter.Checked = true;
                     cbothreefourth.Checked = false;
@@ -151,14 +151,14 @@ public partial class LeaveApproval : System.Web.UI.Page, System.Web.SessionState
                     cbofullday.Checked = false;
                 }
 
-                if (dttemp.Rows[0]["dur2"].ToString() == "Half Day")
+                if (leaveRows.Rows[0]["dur2"].ToString() == "Half Day")
                 {
                     cboquarter.Checked = false;
                     cbothreefourth.Checked = false;
                     cbohalfday.Checked = true;
                     cbofullday.Checked = false;
                 }
-                if (dttemp.Rows[0]["dur3"].ToString() == "Three Fourth")
+                if (leaveRows.Rows[0]["dur3"].ToString() == "Three Fourth")
                 {
                     Label9.Visible = true;
                     Label6.Visible = true;
@@ -169,14 +169,14 @@ public partial class LeaveApproval : System.Web.UI.Page, System.Web.SessionState
                     cbohalfday.Checked = false;
                     cbofullday.Checked = false;
                 }
-                if (dttemp.Rows[0]["dur4"].ToString() == "Full Day")
+                if (leaveRows.Rows[0]["dur4"].ToString() == "Full Day")
                 {
                     cbofullday.Checked = true;
                     cbothreefourth.Checked = false;
                     cbohalfday.Checked = false;
                     cboquarter.Checked = false;
                 }
-                if (dttemp.Rows[0]["dur4"].ToString() == "Full Day")
+                if (leaveRows.Rows[0]["dur4"].ToString() == "Full Day")
                 {
                     cboquarter.Checked = false;
                     cbothreefourth.Checked = false;
@@ -186,18 +186,18 @@ public partial class LeaveApproval : System.Web.UI.Page, System.Web.SessionState
 
 
 
-                txtpaycode.Text = dttemp.Rows[0]["empcode"].ToString();
-                txtName.Text = dttemp.Rows[0]["empname"].ToString();
-                cboleavename.SelectedValue = dttemp.Rows[0]["LeaveId"].ToString();
+                txtpaycode.Text = leaveRows.Rows[0]["empcode"].ToString();
+                txtName.Text = leaveRows.Rows[0]["empname"].ToString();
+                cboleavename.SelectedValue = leaveRows.Rows[0]["LeaveId"].ToString();
 
-                txtName.Text = dttemp.Rows[0]["empname"].ToString();
-                txtfarther.Text = dttemp.Rows[0]["Fathername"].ToString();
-                TxtEmail.Text = dttemp.Rows[0]["EmailAddress"].ToString();
-                txtdesignation.Text = dttemp.Rows[0]["Desig_Name"].ToString();
+                txtName.Text = leaveRows.Rows[0]["empname"].ToString();
+                txtfarther.Text = leaveRows.Rows[0]["Fathername"].ToString();
+                TxtEmail.Text = leaveRows.Rows[0]["EmailAddress"].ToString();
+                txtdesignation.Text = leaveRows.Rows[0]["Desig_Name"].ToString();
 
-                txtcompnay.Text = dttemp.Rows[0]["companyname"].ToString();
-                txtdepartment.Text = dttemp.Rows[0]["Dept_Name"].ToString();
-                txtfromdate.Text = dttemp.Rows[0]["FromDate"].ToString();
+                txtcompnay.Text = leaveRows.Rows[0]["companyname"].ToString();
+                txtdepartment.Text = leaveRows.Rows[0]["Dept_Name"].ToString();
+                txtfromdate.Text = leaveRows.Rows[0]["FromDate"].ToString();
                 if (Session["language"] == "Persian")
                 {
                     try
@@ -207,7 +207,7 @@ public partial class LeaveApproval : System.Web.UI.Page, System.Web.SessionState
                     }
                     catch (Exception) { }
                 }
-                txtdateto.Text = dttemp.Rows[0]["ToDate"].ToString();
+                txtdateto.Text = leaveRows.Rows[0]["ToDate"].ToString();
                 if (Session["language"] == "Persian")
                 {
                     try
@@ -218,13 +218,13 @@ public partial class LeaveApproval : System.Web.UI.Page, System.Web.SessionState
                     catch (Exception) { }
                 }
 
-                txtreason.Text = dttemp.Rows[0]["Reason"].ToString();
-                Txtremark.Text = dttemp.Rows[0]["Remark"].ToString();
+                txtreason.Text = leaveRows.Rows[0]["Reason"].ToString();
+                Txtremark.Text = leaveRows.Rows[0]["Remark"].ToString();
 
-                emailaddress = dttemp.Rows[0]["EmailAddress"].ToString();
-                cboStatus.Text = dttemp.Rows[0]["ApprovedStatus"].ToString();
-                cname = dttemp.Rows[0]["Companyname"].ToString();
-                ViewState["cname"] = dttemp.Rows[0]["Companyname"].ToString();
+                emailaddress = leaveRows.Rows[0]["EmailAddress"].ToString();
+                cboStatus.Text = leaveRows.Rows[0]["ApprovedStatus"].ToString();
+                cname = leaveRows.Rows[0]["Companyname"].ToString();
+                ViewState["cname"] = leaveRows.Rows[0]["Companyname"].ToString();
 
             }
 
@@ -289,17 +289,17 @@ public partial class LeaveApproval : System.Web.UI.Page, System.Web.SessionState
             {
                 string toAddress = TxtEmail.Text.Trim();
 
-                string path = File.ReadAllText(MapPath("~/App_Data/Leaveapplication.txt"));
+                string mailBody = File.ReadAllText(MapPath("~/App_Data/Leaveapplication.txt"));
 
                 string companysql = "SELECT [EmpId],[EmpName],[SuperiourName],[FatherName],Mst_Department.Dept_name as Dept_Name, [EmpCode],[CardNo],e.[CompanyId],e.[DeptId],[DesigId],[BranchId],[OTimePoliceId],convert(char(10),[DateofJoin],103) as  [DateofJoin],[ShiftId],c.companyName ,[ShiftType],[ShiftPatternId],[IsAutoShift],[Auto_Shifts],[FirstOffDay],[SecondOffDayType],[SecondOffDay],[HalfDayShiftId],[SecondWeekOffDays],[ShiftRemaindays],[CDays],convert(char(10),[ShiftStartDate],103) as [ShiftStartDate] ,[ShiftCode],[HalfDayShiftCode] FROM [Mst_Employee] e ,Mst_Department,Mst_Company c  WHERE c.companyId=e.companyId and Mst_Department.Deptid=e.DEPTID and   e.[Empcode] ='" + SqlText(txtpaycode.Text) + "' ORDER BY [EmpId] ";
                 DataTable dtCompany = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), companysql);
                 if (dtCompany.Rows.Count > 0)
                 {
-                    path = path.Replace("The PriroTix Co.Limited", dtCompany.Rows[0]["CompanyName"].ToString());
+                    mailBody = mailBody.Replace("The PriroTix Co.Limited", dtCompany.Rows[0]["CompanyName"].ToString());
                 }
-                string EmailSubject = "<b>Leave Application Status:</b><br><br><b>Leave Application from </b>" + txtfromdate.Text + " to " + txtdateto.Text + "<br><br><b>Employee Code:</b> </br> " + txtpaycode.Text + "<br><br><b>Employee Name: </b>" + txtName.Text + "<br><br><b>Department:</b> " + txtdepartment.Text + "<br><br><b>Leave Name:</b> " + cboleavename.SelectedItem.Text.ToString() + "<br>Status :" + cboStatus.Text + " <br><br><b>Remark:</b> " + Txtremark.Text + "<br><br><br><br><br><b>Thanks,</b><br><br><br>" + Convert.ToString(ViewState["cname"]);
-                path = path.Replace("The PriroTix Co.Limited", "");
-                path = path.Replace("Codehere", EmailSubject);
+                string leaveDetails = "<b>Leave Application Status:</b><br><br><b>Leave Application from </b>" + txtfromdate.Text + " to " + txtdateto.Text + "<br><br><b>Employee Code:</b> </br> " + txtpaycode.Text + "<br><br><b>Employee Name: </b>" + txtName.Text + "<br><br><b>Department:</b> " + txtdepartment.Text + "<br><br><b>Leave Name:</b> " + cboleavename.SelectedItem.Text.ToString() + "<br>Status :" + cboStatus.Text + " <br><br><b>Remark:</b> " + Txtremark.Text + "<br><br><br><br><br><b>Thanks,</b><br><br><br>" + Convert.ToString(ViewState["cname"]);
+                mailBody = mailBody.Replace("The PriroTix Co.Limited", "");
+                mailBody = mailBody.Replace("Codehere", leaveDetails);
 
                 try
                 {
@@ -307,7 +307,7 @@ public partial class LeaveApproval : System.Web.UI.Page, System.Web.SessionState
                     if (dtsmtp.Rows.Count > 0 && dtsmtp.Rows[0]["Smtp_Email"].ToString().Length > 1 && dtsmtp.Rows[0]["smtp_pwd"].ToString().Length > 1)
                     {
                         SendEmail email = new SendEmail();
-                        email.sendmailUser(toAddress, path, "Leave Application Status of " + txtName.Text, HttpContext.Current.Session["con"].ToString());
+                        email.sendmailUser(toAddress, mailBody, "Leave Application Status of " + txtName.Text, HttpContext.Current.Session["con"].ToString());
                         email.Dispose();
                     }
                 }
@@ -483,17 +483,17 @@ public partial class LeaveApproval : System.Web.UI.Page, System.Web.SessionState
 
     protected void txtpaycode_TextChanged(object sender, EventArgs e)
     {
-        DataTable dttemp = Database.ExecuteTextDataTable(
+        DataTable employeeRows = Database.ExecuteTextDataTable(
                                 HttpContext.Current.Session["con"].ToString(), "SELECT [EmpId],[EmpName],[SuperiourName],[FatherName],Mst_Department.Dept_name as Dept_Name, [EmpCode],[CardNo],[CompanyId],dbo.[Mst_Employee].[DeptId],[DesigId],[BranchId],[OTimePoliceId],convert(char(10),[DateofJoin],103) as  [DateofJoin],[ShiftId],[ShiftType],[ShiftPatternId],[IsAutoShift],[Auto_Shifts],[FirstOffDay],[SecondOffDayType],[SecondOffDay],[HalfDayShiftId],[SecondWeekOffDays],[ShiftRemaindays],[CDays],convert(char(10),[ShiftStartDate],103) as [ShiftStartDate] ,[ShiftCode],[HalfDayShiftCode] FROM dbo.[Mst_Employee] ,dbo.Mst_Department  WHERE Mst_Department.Deptid=dbo.[Mst_Employee].DEPTID and   [Empcode] = '" + SqlText(txtpaycode.Text.Trim()) + "' ORDER BY [EmpId]  ");
-        if (dttemp.Rows.Count > 0)
+        if (employeeRows.Rows.Count > 0)
         {
 
-            txtcardno.Text = dttemp.Rows[0]["CardNo"].ToString();
-            empid = Convert.ToDouble(dttemp.Rows[0]["Empid"].ToString());
-            ViewState["empid"] = Convert.ToDouble(dttemp.Rows[0]["Empid"].ToString());
-            txtName.Text = dttemp.Rows[0]["empname"].ToString();
-            txtfarther.Text = dttemp.Rows[0]["Fathername"].ToString();
-            txtdepartment.Text = dttemp.Rows[0]["Dept_Name"].ToString();
+            txtcardno.Text = employeeRows.Rows[0]["CardNo"].ToString();
+            empid = Convert.ToDouble(employeeRows.Rows[0]["Empid"].ToString());
+            ViewState["empid"] = Convert.ToDouble(employeeRows.Rows[0]["Empid"].ToString());
+            txtName.Text = employeeRows.Rows[0]["empname"].ToString();
+            txtfarther.Text = employeeRows.Rows[0]["Fathername"].ToString();
+            txtdepartment.Text = employeeRows.Rows[0]["Dept_Name"].ToString();
         }
         else
         {

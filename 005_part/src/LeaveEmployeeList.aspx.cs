@@ -66,27 +66,27 @@ public partial class LeaveEmployeeList : System.Web.UI.Page
     }
     private void CheckRights()
     {
-        DataTable dttmp1 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(),"Select * from  Mst_user Where  User_Id=" + Convert.ToInt32(Session["uid"].ToString().Trim()) + "");
-        if (dttmp1.Rows.Count > 0)
+        DataTable userRows = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(),"Select * from  Mst_user Where  User_Id=" + Convert.ToInt32(Session["uid"].ToString().Trim()) + "");
+        if (userRows.Rows.Count > 0)
         {
-            string s = "";
+            string permissionNumber = "";
             int iMenu = 28;
             bool haveRight = false;
-            string str = dttmp1.Rows[0]["per"].ToString();
-            for (int t = 0; t < str.Length; t++)
+            string permissions = userRows.Rows[0]["per"].ToString();
+            for (int t = 0; t < permissions.Length; t++)
             {
-                Object obj = str[t];
+                Object obj = permissions[t];
                 if (obj.ToString() == ",")
                 {
-                    if (iMenu == Convert.ToInt32(s))
+                    if (iMenu == Convert.ToInt32(permissionNumber))
                     {
                         haveRight = true;
                     }
-                    s = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    s += obj.ToString().Trim();
+                    permissionNumber += obj.ToString().Trim();
                 }
             }
             if (haveRight == false)
@@ -100,39 +100,39 @@ public partial class LeaveEmployeeList : System.Web.UI.Page
     public void Binddata()
     {
        
-        string per = "";
+        string departmentIds = "";
         if (Session["Department_per"] != null)
         {
-            per = Session["Department_per"].ToString();
-            if (per.Length == 0)
+            departmentIds = Session["Department_per"].ToString();
+            if (departmentIds.Length == 0)
             {
-                per = "0";
+                departmentIds = "0";
             }
         }
         else
         {
             Session["Department_per"] = "0";
-            per = "0";
+            departmentIds = "0";
         }
 
-        string Branch_per = "";
+        string branchIds = "";
         if (Session["Branch_per"] != null)
         {
-            Branch_per = Session["Branch_per"].ToString();
-            if (Branch_per.Length == 0)
+            branchIds = Session["Branch_per"].ToString();
+            if (branchIds.Length == 0)
             {
-                Branch_per = "0";
+                branchIds = "0";
             }
         }
         else
         {
             Session["Branch_per"] = "0";
-            Branch_per = "0";
+            branchIds = "0";
         }
        
-        string isql2 = @"SELECT [EmpId],[EmpName],[Cardno],[EmpCode],[Dept_Name],[Desig_Name],convert(char(10),[DateofJoin],103) as [DateofJoin],d.Branch_Name as Branch  FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d    where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in(" + Branch_per + ")  and a.DeptId in(" + per + ")     Order by Branch_NAme,Empcode";
+        string query = @"SELECT [EmpId],[EmpName],[Cardno],[EmpCode],[Dept_Name],[Desig_Name],convert(char(10),[DateofJoin],103) as [DateofJoin],d.Branch_Name as Branch  FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d    where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in(" + branchIds + ")  and a.DeptId in(" + departmentIds + ")     Order by Branch_NAme,Empcode";
 
-        DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), isql2);
+        DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), query);
         if (dt.Rows.Count > 0)
         {
             Grid1.DataSource = dt;
@@ -141,9 +141,9 @@ public partial class LeaveEmployeeList : System.Web.UI.Page
             {
                 for (int k = 0; k <= Grid1.Rows.Count - 1; k++)
                 {
-                    string str = Grid1.Rows[k].Cells[6].Text;
-                    System.DateTime str1 = System.DateTime.Parse(str.Substring(3, 2) + "/" + str.Substring(0, 2) + "/" + str.Substring(6, 4));
-                    Grid1.Rows[k].Cells[6].Text = Database.getPersianDate(str1);
+                    string joinDateText = Grid1.Rows[k].Cells[6].Text;
+                    System.DateTime joinDate = System.DateTime.Parse(joinDateText.Substring(3, 2) + "/" + joinDateText.Substring(0, 2) + "/" + joinDateText.Substring(6, 4));
+                    Grid1.Rows[k].Cells[6].Text = Database.getPersianDate(joinDate);
                 }
             }
         }

@@ -46,37 +46,37 @@ public partial class MachineList : System.Web.UI.Page
     private void CheckRights()
     {
 
-        DataTable Tmptab = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select per from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
+        DataTable userRows = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select per from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
 
 
 
         // With no user row the check finds nothing and the page stays open.
-        if (Tmptab.Rows.Count > 0)
+        if (userRows.Rows.Count > 0)
         {
-            string Tmpvalue = "";
+            string permissionNumber = "";
             Boolean FoundPermission = false;
 
-            string Rights = Tmptab.Rows[0]["per"].ToString();
+            string permissions = userRows.Rows[0]["per"].ToString();
 
-            for (int index = 0; index < Rights.Length; index++)
+            for (int index = 0; index < permissions.Length; index++)
             {
-                object Tmp = Rights[index];
+                object chr = permissions[index];
 
 
                 // Only codes followed by a comma are tested, so a last code with no trailing comma
                 // is never matched. An empty entry from ",," makes Convert.ToInt32 throw.
-                if (Tmp.ToString() == ",")
+                if (chr.ToString() == ",")
                 {
-                    if (100 == Convert.ToInt32(Tmpvalue))
+                    if (100 == Convert.ToInt32(permissionNumber))
                     {
                         FoundPermission = true;
 
                     }
-                    Tmpvalue = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    Tmpvalue = Tmpvalue + Tmp.ToString().Trim();
+                    permissionNumber = permissionNumber + chr.ToString().Trim();
 
                 }
             }

@@ -104,8 +104,8 @@ public partial class MachineManagement : System.Web.UI.Page
 
             if (WebSocketLoader.devicemodel == 4)
             {
-                var modelarray1 = WebSocketLoader.Pafisdevicelist.ToString().Replace("'", "").Split(',').ToArray();
-                cbomachinetype.DataSource = modelarray1;
+                var pafisModels = WebSocketLoader.Pafisdevicelist.ToString().Replace("'", "").Split(',').ToArray();
+                cbomachinetype.DataSource = pafisModels;
 
                 cbomachinetype.DataBind();
 
@@ -115,17 +115,17 @@ public partial class MachineManagement : System.Web.UI.Page
             else
             {
 
-                string[] modelarray = WebSocketLoader.DefaultDevice.ToString().Replace("'", "").Split(',');
-                string[] modelarray1 = WebSocketLoader.Pafisdevicelist.ToString().Replace("'", "").Split(',');
-                string[] modelarray2 = WebSocketLoader.M60devicelist.ToString().Replace("'", "").Split(',');
-                string[] modelarray3 = WebSocketLoader.Fcarddevicelist.ToString().Replace("'", "").Split(',');
-                string[] modelarray4 = WebSocketLoader.Smakbiodevicelist.ToString().Replace("'", "").Split(',');
-                string[] modelarray5 = WebSocketLoader.timmydevicelist.ToString().Replace("'", "").Split(',');
+                string[] defaultModels = WebSocketLoader.DefaultDevice.ToString().Replace("'", "").Split(',');
+                string[] pafisModels = WebSocketLoader.Pafisdevicelist.ToString().Replace("'", "").Split(',');
+                string[] m60Models = WebSocketLoader.M60devicelist.ToString().Replace("'", "").Split(',');
+                string[] fcardModels = WebSocketLoader.Fcarddevicelist.ToString().Replace("'", "").Split(',');
+                string[] smakbioModels = WebSocketLoader.Smakbiodevicelist.ToString().Replace("'", "").Split(',');
+                string[] timmyModels = WebSocketLoader.timmydevicelist.ToString().Replace("'", "").Split(',');
 
 
-                var modelarray6 = modelarray.Concat(modelarray2).ToArray().Concat(modelarray3).ToArray().Concat(modelarray1).ToArray().Concat(modelarray4).ToArray().Concat(modelarray5).ToArray();
+                var allModels = defaultModels.Concat(m60Models).ToArray().Concat(fcardModels).ToArray().Concat(pafisModels).ToArray().Concat(smakbioModels).ToArray().Concat(timmyModels).ToArray();
 
-                cbomachinetype.DataSource = modelarray6;
+                cbomachinetype.DataSource = allModels;
                 cbomachinetype.DataBind();
             }
 
@@ -190,10 +190,10 @@ public partial class MachineManagement : System.Web.UI.Page
 
 
                     IsDyndns = IsDyndns + ",";
-                    string cus = "";
+                    string deviceId = "";
 
-                    string queryText = IsDyndns;
-                    foreach (var ch in queryText)
+                    string deviceIdList = IsDyndns;
+                    foreach (var ch in deviceIdList)
                     {
 
                         if (ch == ',')
@@ -201,17 +201,17 @@ public partial class MachineManagement : System.Web.UI.Page
                             int gdi = 0;
                             foreach (ListItem item in txtDeviceId.Items)
                             {
-                                if (cus == item.Value.ToString())
+                                if (deviceId == item.Value.ToString())
                                 {
                                     item.Selected = true;
                                 }
                                 gdi += 1;
                             }
-                            cus = "";
+                            deviceId = "";
                         }
                         else
                         {
-                            cus = cus + ch.ToString();
+                            deviceId = deviceId + ch.ToString();
                         }
                     }
 
@@ -229,10 +229,10 @@ public partial class MachineManagement : System.Web.UI.Page
             {
                 try
                 {
-                    DataTable dtcount1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " Select  isnull(Max(cast(MachineNo as int)),1)  as DeviceId  from mst_machineType1");
-                    if (dtcount1.Rows.Count > 0)
+                    DataTable maxDeviceRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " Select  isnull(Max(cast(MachineNo as int)),1)  as DeviceId  from mst_machineType1");
+                    if (maxDeviceRows.Rows.Count > 0)
                     {
-                        txtmachineno.Text = ((int.Parse(dtcount1.Rows[0]["DeviceId"].ToString().Trim())) + 1).ToString();
+                        txtmachineno.Text = ((int.Parse(maxDeviceRows.Rows[0]["DeviceId"].ToString().Trim())) + 1).ToString();
                     }
                 }
                 catch (Exception ex)
@@ -441,8 +441,8 @@ public partial class MachineManagement : System.Web.UI.Page
                 if (Database.ismultiusers == "1")
                 {
                     SqlConnectionStringBuilder connection = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString().Trim());
-                    string pathdb = connection.InitialCatalog;
-                    Database.ExecuteText(Database._WF_APPLICATION, "Insert Into MachineDetails(Domain,srno,loginID) Values('" + HttpContext.Current.Session["con"].ToString().Trim() + "','" + SqlText(txtmachineip.Text.Trim()) + "','" + pathdb + "')");
+                    string databaseName = connection.InitialCatalog;
+                    Database.ExecuteText(Database._WF_APPLICATION, "Insert Into MachineDetails(Domain,srno,loginID) Values('" + HttpContext.Current.Session["con"].ToString().Trim() + "','" + SqlText(txtmachineip.Text.Trim()) + "','" + databaseName + "')");
 
 
                 }

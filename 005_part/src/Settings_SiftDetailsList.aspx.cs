@@ -29,11 +29,11 @@ public partial class SiftDetailsList : System.Web.UI.Page
             }
             if (Session["language"] != null)
             {
-                string LocationName;
-                LocationName = Session["language"].ToString().Trim();
+                string language;
+                language = Session["language"].ToString().Trim();
                 // The language name picks a file under App_Data, and its SiftDetailsList table
                 // supplies the labels and the six grid column headers.
-                XmlTextReader xmlreader = new XmlTextReader(Server.MapPath("~/App_Data/" + LocationName + ".xml"));
+                XmlTextReader xmlreader = new XmlTextReader(Server.MapPath("~/App_Data/" + language + ".xml"));
                 xmlreader.XmlResolver = null;
 
                 DataSet ds = new DataSet();
@@ -116,33 +116,33 @@ public partial class SiftDetailsList : System.Web.UI.Page
     private void CheckRights()
     {
 
-        DataTable Tmptab = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
+        DataTable userRows = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
 
          
-        if (Tmptab.Rows.Count > 0)
+        if (userRows.Rows.Count > 0)
         {
-            string Tmpvalue = "";
+            string permissionNumber = "";
             Boolean FoundPermission = false;
 
-            string Rights = Tmptab.Rows[0]["per"].ToString();
+            string permissions = userRows.Rows[0]["per"].ToString();
 
-            for (int index = 0; index < Rights.Length; index++)
+            for (int index = 0; index < permissions.Length; index++)
             {
-                object Tmp = Rights[index];
+                object chr = permissions[index];
 
 
-                if (Tmp.ToString() == ",")
+                if (chr.ToString() == ",")
                 {
-                    if (7 == Convert.ToInt32(Tmpvalue))
+                    if (7 == Convert.ToInt32(permissionNumber))
                     {
                         FoundPermission = true;
 
                     }
-                    Tmpvalue = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    Tmpvalue = Tmpvalue + Tmp.ToString().Trim();
+                    permissionNumber = permissionNumber + chr.ToString().Trim();
 
                 }
             }
@@ -198,10 +198,10 @@ public partial class SiftDetailsList : System.Web.UI.Page
                     return;
                 }
 
-                int strResult = TelreVo.BusinessObject.DeleteMst_Shift(rowID);
+                int result = TelreVo.BusinessObject.DeleteMst_Shift(rowID);
 
                 // Only a 0 return is reported as a successful delete.
-                if (strResult == 0)
+                if (result == 0)
                 {
                     Label2.Text = "This Record Deleted Successfully";
                 }

@@ -82,13 +82,13 @@ public partial class StaffLogReportWithPhoto : System.Web.UI.Page
                 }
 
 
-                DataTable dtshiftemp = new DataTable();
-                dtshiftemp = Database.ExecuteTextDataTable(Context.Session["con"].ToString(), "Select    WorkHrCalc,OTFormula from   Mst_CorpPolicy ");
-                if (dtshiftemp.Rows.Count > 0)
+                DataTable corpPolicy = new DataTable();
+                corpPolicy = Database.ExecuteTextDataTable(Context.Session["con"].ToString(), "Select    WorkHrCalc,OTFormula from   Mst_CorpPolicy ");
+                if (corpPolicy.Rows.Count > 0)
                 {
                     try
                     {
-                        int wrktime = int.Parse(dtshiftemp.Rows[0]["WorkHrCalc"].ToString());
+                        int wrktime = int.Parse(corpPolicy.Rows[0]["WorkHrCalc"].ToString());
                         temp_Alert = 38;
                     }
                     catch (Exception ex)
@@ -129,26 +129,26 @@ public partial class StaffLogReportWithPhoto : System.Web.UI.Page
         if (dtrights.Rows.Count > 0)
         {
 
-            string fd = "";
+            string permissionNumber = "";
             int formid = 332;
             Boolean isrighst = false;
-            String a1 = dtrights.Rows[0]["per"].ToString();
-            for (int i = 0; i < a1.Length; i++)
+            String permissions = dtrights.Rows[0]["per"].ToString();
+            for (int i = 0; i < permissions.Length; i++)
             {
 
-                Object c = a1[i];
+                Object c = permissions[i];
                 if (c.ToString() == ",")
                 {
 
-                    if (formid == Convert.ToInt32(fd))
+                    if (formid == Convert.ToInt32(permissionNumber))
                     {
                         isrighst = true;
                     }
-                    fd = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    fd = fd + c.ToString().Trim();
+                    permissionNumber = permissionNumber + c.ToString().Trim();
                 }
             }
             if (isrighst == false)
@@ -318,7 +318,7 @@ public partial class StaffLogReportWithPhoto : System.Web.UI.Page
 
 
 
-                string s = "~/AttendancePhoto/" + databasename + "/" + dr["Tran_MachineRawPunchid"].ToString().Trim() + ".Jpg";
+                string photoUrl = "~/AttendancePhoto/" + databasename + "/" + dr["Tran_MachineRawPunchid"].ToString().Trim() + ".Jpg";
 
                 if (!File.Exists(Server.MapPath("~/AttendancePhoto/" + databasename + "/" + dr["Tran_MachineRawPunchid"].ToString() + ".Jpg")))
                 {
@@ -327,12 +327,12 @@ public partial class StaffLogReportWithPhoto : System.Web.UI.Page
                 }
                 else
                 {
-                    (e.Row.FindControl("Image1") as System.Web.UI.WebControls.Image).ImageUrl = s;
+                    (e.Row.FindControl("Image1") as System.Web.UI.WebControls.Image).ImageUrl = photoUrl;
                 }
 
 
 
-                (e.Row.FindControl("Image1") as System.Web.UI.WebControls.Image).ImageUrl = s;
+                (e.Row.FindControl("Image1") as System.Web.UI.WebControls.Image).ImageUrl = photoUrl;
 
 
 

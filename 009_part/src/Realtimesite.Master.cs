@@ -82,7 +82,7 @@ public partial class RealtimeSite : System.Web.UI.MasterPage
         Response.Cache.SetExpires(DateTime.Now.AddSeconds(60));
         try
         {
-            string date11 = Session["ClientDate1"].ToString();
+            string clientDate = Session["ClientDate1"].ToString();
         }
         catch (Exception ex)
         {
@@ -91,9 +91,9 @@ public partial class RealtimeSite : System.Web.UI.MasterPage
         try
         {
 
-            string varname1 = Session["fullaccess"].ToString();
-            string re3 = HttpContext.Current.Session["con"].ToString();
-            string varname11 = Session["fullaccess"].ToString();
+            string fullAccess = Session["fullaccess"].ToString();
+            string connstr = HttpContext.Current.Session["con"].ToString();
+            string fullAccessAgain = Session["fullaccess"].ToString();
         }
         catch (Exception ex)
         {
@@ -399,8 +399,8 @@ public partial class RealtimeSite : System.Web.UI.MasterPage
             #region Company Detail
             if (Session["Company_per"].ToString().Length > 0)
             {
-                string r1 = Session["Company_per"].ToString();
-                DataTable dtc = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT CompanyNAme  FROM dbo.Mst_Company  where companyId in(" + r1 + ") Order by [CompanyId] ");
+                string companyIds = Session["Company_per"].ToString();
+                DataTable dtc = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT CompanyNAme  FROM dbo.Mst_Company  where companyId in(" + companyIds + ") Order by [CompanyId] ");
                 if (dtc.Rows.Count > 0)
                 {
                     LblCompanyName.Text = dtc.Rows[0]["CompanyNAme"].ToString();
@@ -433,84 +433,84 @@ public partial class RealtimeSite : System.Web.UI.MasterPage
 
             if (Session["language"] != null)
             {
-                string lnguage1 = Session["language"].ToString().Trim();
+                string language = Session["language"].ToString().Trim();
 
-                System.Xml.XmlTextReader xmlreader1 = new System.Xml.XmlTextReader(Server.MapPath("~/App_Data/" + lnguage1 + ".xml"));
-                xmlreader1.XmlResolver = null;
-                DataSet lstr2 = new DataSet();
-                lstr2.ReadXml(xmlreader1);
-                xmlreader1.Close();
+                System.Xml.XmlTextReader xmlreader = new System.Xml.XmlTextReader(Server.MapPath("~/App_Data/" + language + ".xml"));
+                xmlreader.XmlResolver = null;
+                DataSet languageData = new DataSet();
+                languageData.ReadXml(xmlreader);
+                xmlreader.Close();
 
-                     if (lstr2.Tables.Count != 0)
+                     if (languageData.Tables.Count != 0)
                 {
                   
-                    lblTroubleshootingaboutSystem.Text = lstr2.Tables["Realtimesite"].Rows[0]["lblTroubleshootingaboutSystem"].ToString();
+                    lblTroubleshootingaboutSystem.Text = languageData.Tables["Realtimesite"].Rows[0]["lblTroubleshootingaboutSystem"].ToString();
                 
-                    lblAdvance.Text = lstr2.Tables["Realtimesite"].Rows[0]["lblAdvance"].ToString();
-                    lblConveyanceApproval.Text = lstr2.Tables["Realtimesite"].Rows[0]["lblConveyanceApproval"].ToString();
-                    lblStaffLogReportWithPhoto.Text = lstr2.Tables["Realtimesite"].Rows[0]["lblStaffLogReportWithPhoto"].ToString();
-                    lblCustomizedMonthlyReport.Text = lstr2.Tables["Realtimesite"].Rows[0]["lblCustomizedMonthlyReport"].ToString();
-                    lblOldVersionMonthly.Text = lstr2.Tables["Realtimesite"].Rows[0]["lblOldVersionMonthly"].ToString();
-                    Labeltransferrejoining.Text = lstr2.Tables["Realtimesite"].Rows[0]["Labeltransferrejoining"].ToString();
+                    lblAdvance.Text = languageData.Tables["Realtimesite"].Rows[0]["lblAdvance"].ToString();
+                    lblConveyanceApproval.Text = languageData.Tables["Realtimesite"].Rows[0]["lblConveyanceApproval"].ToString();
+                    lblStaffLogReportWithPhoto.Text = languageData.Tables["Realtimesite"].Rows[0]["lblStaffLogReportWithPhoto"].ToString();
+                    lblCustomizedMonthlyReport.Text = languageData.Tables["Realtimesite"].Rows[0]["lblCustomizedMonthlyReport"].ToString();
+                    lblOldVersionMonthly.Text = languageData.Tables["Realtimesite"].Rows[0]["lblOldVersionMonthly"].ToString();
+                    Labeltransferrejoining.Text = languageData.Tables["Realtimesite"].Rows[0]["Labeltransferrejoining"].ToString();
 
                     lblStaffLogReportWithPhoto.Text = "Realtime Log View";
 
 
-                    txtDashboard.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtDashboard"].ToString();
+                    txtDashboard.Text = languageData.Tables["Realtimesite"].Rows[0]["txtDashboard"].ToString();
 
 
-                    txtFile.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtFile"].ToString();
-                    txtcompany.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtcompany"].ToString();
-                    txtBranch.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtBranch"].ToString();
-                    txtDepartment.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtDepartment"].ToString();
-                    txtDesignation.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtDesignation"].ToString();
-                    txtOfficeTimePolicy.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtOfficeTimePolicy"].ToString();
-                    txtShiftDetails.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtShiftDetails"].ToString();
-                    txtEmployeeList.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtEmployeeList"].ToString();
-                    txtDefineLeave.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtDefineLeave"].ToString();
-                    txtDefineHoliday.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtDefineHoliday"].ToString();
+                    txtFile.Text = languageData.Tables["Realtimesite"].Rows[0]["txtFile"].ToString();
+                    txtcompany.Text = languageData.Tables["Realtimesite"].Rows[0]["txtcompany"].ToString();
+                    txtBranch.Text = languageData.Tables["Realtimesite"].Rows[0]["txtBranch"].ToString();
+                    txtDepartment.Text = languageData.Tables["Realtimesite"].Rows[0]["txtDepartment"].ToString();
+                    txtDesignation.Text = languageData.Tables["Realtimesite"].Rows[0]["txtDesignation"].ToString();
+                    txtOfficeTimePolicy.Text = languageData.Tables["Realtimesite"].Rows[0]["txtOfficeTimePolicy"].ToString();
+                    txtShiftDetails.Text = languageData.Tables["Realtimesite"].Rows[0]["txtShiftDetails"].ToString();
+                    txtEmployeeList.Text = languageData.Tables["Realtimesite"].Rows[0]["txtEmployeeList"].ToString();
+                    txtDefineLeave.Text = languageData.Tables["Realtimesite"].Rows[0]["txtDefineLeave"].ToString();
+                    txtDefineHoliday.Text = languageData.Tables["Realtimesite"].Rows[0]["txtDefineHoliday"].ToString();
 
-                    txtTransaction.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtTransaction"].ToString();
-                    txtLeaveOpeningEntry.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtLeaveOpeningEntry"].ToString();
-                    txtLeaveApplicaton.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtLeaveApplicaton"].ToString();
-                    txtLeaveApproval.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtLeaveApproval"].ToString();
-                    txtShiftChange.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtShiftChange"].ToString();
-                    txtGenerateShift.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtGenerateShift"].ToString();
-                    txtShiftRoaster.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtShiftRoaster"].ToString();
-                    txtManualPunch.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtManualPunch"].ToString();
-                    txtApprovalGPSPunch.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtApprovalGPSPunch"].ToString();
-                    txtApprovalManualPunch.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtApprovalManualPunch"].ToString();
-                    txtAttendanceProcess.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtAttendanceProcess"].ToString();
+                    txtTransaction.Text = languageData.Tables["Realtimesite"].Rows[0]["txtTransaction"].ToString();
+                    txtLeaveOpeningEntry.Text = languageData.Tables["Realtimesite"].Rows[0]["txtLeaveOpeningEntry"].ToString();
+                    txtLeaveApplicaton.Text = languageData.Tables["Realtimesite"].Rows[0]["txtLeaveApplicaton"].ToString();
+                    txtLeaveApproval.Text = languageData.Tables["Realtimesite"].Rows[0]["txtLeaveApproval"].ToString();
+                    txtShiftChange.Text = languageData.Tables["Realtimesite"].Rows[0]["txtShiftChange"].ToString();
+                    txtGenerateShift.Text = languageData.Tables["Realtimesite"].Rows[0]["txtGenerateShift"].ToString();
+                    txtShiftRoaster.Text = languageData.Tables["Realtimesite"].Rows[0]["txtShiftRoaster"].ToString();
+                    txtManualPunch.Text = languageData.Tables["Realtimesite"].Rows[0]["txtManualPunch"].ToString();
+                    txtApprovalGPSPunch.Text = languageData.Tables["Realtimesite"].Rows[0]["txtApprovalGPSPunch"].ToString();
+                    txtApprovalManualPunch.Text = languageData.Tables["Realtimesite"].Rows[0]["txtApprovalManualPunch"].ToString();
+                    txtAttendanceProcess.Text = languageData.Tables["Realtimesite"].Rows[0]["txtAttendanceProcess"].ToString();
 
-                    txtDeviceSetup.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtDeviceSetup"].ToString();
-                    txtAddEditMachine.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtAddEditMachine"].ToString();
-                    lblDataDownload.Text = lstr2.Tables["Realtimesite"].Rows[0]["lblDataDownload"].ToString();
-                    txtDownloadLogFromFingerPrint.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtDownloadLogFromFingerPrint"].ToString();
-                    txtUploadAGLFile.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtUploadAGLFile"].ToString();
-                    txtHardwareSetupFingerPrint.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtHardwareSetupFingerPrint"].ToString();
+                    txtDeviceSetup.Text = languageData.Tables["Realtimesite"].Rows[0]["txtDeviceSetup"].ToString();
+                    txtAddEditMachine.Text = languageData.Tables["Realtimesite"].Rows[0]["txtAddEditMachine"].ToString();
+                    lblDataDownload.Text = languageData.Tables["Realtimesite"].Rows[0]["lblDataDownload"].ToString();
+                    txtDownloadLogFromFingerPrint.Text = languageData.Tables["Realtimesite"].Rows[0]["txtDownloadLogFromFingerPrint"].ToString();
+                    txtUploadAGLFile.Text = languageData.Tables["Realtimesite"].Rows[0]["txtUploadAGLFile"].ToString();
+                    txtHardwareSetupFingerPrint.Text = languageData.Tables["Realtimesite"].Rows[0]["txtHardwareSetupFingerPrint"].ToString();
 
-                    txtPayRoll.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtPayRoll"].ToString();
-                    txtMonthlyPayProcess.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtMonthlyPayProcess"].ToString();
-                    txtSalaryReport.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtSalaryReport"].ToString();
+                    txtPayRoll.Text = languageData.Tables["Realtimesite"].Rows[0]["txtPayRoll"].ToString();
+                    txtMonthlyPayProcess.Text = languageData.Tables["Realtimesite"].Rows[0]["txtMonthlyPayProcess"].ToString();
+                    txtSalaryReport.Text = languageData.Tables["Realtimesite"].Rows[0]["txtSalaryReport"].ToString();
 
-                    txtAccesControl.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtAccesControl"].ToString();
-                    txtDailyAccessActivity.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtDailyAccessActivity"].ToString();
-                    txtUploadTimeZone.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtUploadTimeZone"].ToString();
-                    txtUploadUserRights.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtUploadUserRights"].ToString();
-                    txtDailyAccessReport.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtDailyAccessReport"].ToString();
+                    txtAccesControl.Text = languageData.Tables["Realtimesite"].Rows[0]["txtAccesControl"].ToString();
+                    txtDailyAccessActivity.Text = languageData.Tables["Realtimesite"].Rows[0]["txtDailyAccessActivity"].ToString();
+                    txtUploadTimeZone.Text = languageData.Tables["Realtimesite"].Rows[0]["txtUploadTimeZone"].ToString();
+                    txtUploadUserRights.Text = languageData.Tables["Realtimesite"].Rows[0]["txtUploadUserRights"].ToString();
+                    txtDailyAccessReport.Text = languageData.Tables["Realtimesite"].Rows[0]["txtDailyAccessReport"].ToString();
 
-                    txtReport.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtReport"].ToString();
-                    txtmaster.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtmaster"].ToString();
-                    txtDaily.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtDaily"].ToString();
-                    txtMonthly.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtMonthly"].ToString();
-                    txtLeaveReport.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtLeaveReport"].ToString();
-                    txtGPSReport.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtGPSReport"].ToString();
+                    txtReport.Text = languageData.Tables["Realtimesite"].Rows[0]["txtReport"].ToString();
+                    txtmaster.Text = languageData.Tables["Realtimesite"].Rows[0]["txtmaster"].ToString();
+                    txtDaily.Text = languageData.Tables["Realtimesite"].Rows[0]["txtDaily"].ToString();
+                    txtMonthly.Text = languageData.Tables["Realtimesite"].Rows[0]["txtMonthly"].ToString();
+                    txtLeaveReport.Text = languageData.Tables["Realtimesite"].Rows[0]["txtLeaveReport"].ToString();
+                    txtGPSReport.Text = languageData.Tables["Realtimesite"].Rows[0]["txtGPSReport"].ToString();
 
-                    txtAdmin.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtAdmin"].ToString();
-                    txtUserManager.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtUserManager"].ToString();
-                    txtChangePassword.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtChangePassword"].ToString();
-                    txtSMSSetting.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtSMSSetting"].ToString();                    
-                    txtMobileNotification.Text = lstr2.Tables["Realtimesite"].Rows[0]["txtMobileNotification"].ToString();
+                    txtAdmin.Text = languageData.Tables["Realtimesite"].Rows[0]["txtAdmin"].ToString();
+                    txtUserManager.Text = languageData.Tables["Realtimesite"].Rows[0]["txtUserManager"].ToString();
+                    txtChangePassword.Text = languageData.Tables["Realtimesite"].Rows[0]["txtChangePassword"].ToString();
+                    txtSMSSetting.Text = languageData.Tables["Realtimesite"].Rows[0]["txtSMSSetting"].ToString();                    
+                    txtMobileNotification.Text = languageData.Tables["Realtimesite"].Rows[0]["txtMobileNotification"].ToString();
 
                 }
             }
@@ -725,7 +725,7 @@ public partial class RealtimeSite : System.Web.UI.MasterPage
         DataTable dtgetgps;
 
         #region Bind Company Department  
-        string str = Session["Branch_per"].ToString();
+        string branchIds = Session["Branch_per"].ToString();
 
         string departmentid = "";
 
@@ -742,13 +742,13 @@ public partial class RealtimeSite : System.Web.UI.MasterPage
             departmentid = "0";
         }
         #endregion
-        string selcmd1 = "Select isnull(count(t.id),0) as id  from Tran_ManualPunch_loc  T,Mst_Employee E Where t.cardno=e.cardNo and e.BranchId in(" + str + ")   And  Temp2 is NUll   and  COnvert(Char(10),t.Punchdatetime,112) ='" + DateTime.Parse(HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "'      and   AttendanceType is null  and  len(t.imagepath)>2  and  E.Deptid in(" + departmentid + ")    ";
-        dtgetgps = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), selcmd1);
+        string query = "Select isnull(count(t.id),0) as id  from Tran_ManualPunch_loc  T,Mst_Employee E Where t.cardno=e.cardNo and e.BranchId in(" + branchIds + ")   And  Temp2 is NUll   and  COnvert(Char(10),t.Punchdatetime,112) ='" + DateTime.Parse(HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "'      and   AttendanceType is null  and  len(t.imagepath)>2  and  E.Deptid in(" + departmentid + ")    ";
+        dtgetgps = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
         lblgpscount.Text = dtgetgps.Rows[0]["id"].ToString();
         try
         {
-            DataTable dtcou = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select isnull(count(Rwid),0)  as  Rwid  from  Mst_LeaveApplication l,mst_Employee e ,Mst_LeaveType c where l.Empid=e.empid  and c.LeaveTypeiD=l.leaveid   And e.Branchid in (" + str + ") and e.deptid in(" + departmentid + ")  and   ApprovedStatus='UnApproved'     ");
-            lblleavecount.Text = dtcou.Rows[0]["Rwid"].ToString();
+            DataTable pendingLeaves = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select isnull(count(Rwid),0)  as  Rwid  from  Mst_LeaveApplication l,mst_Employee e ,Mst_LeaveType c where l.Empid=e.empid  and c.LeaveTypeiD=l.leaveid   And e.Branchid in (" + branchIds + ") and e.deptid in(" + departmentid + ")  and   ApprovedStatus='UnApproved'     ");
+            lblleavecount.Text = pendingLeaves.Rows[0]["Rwid"].ToString();
         }
         catch (Exception)
         {
@@ -1047,27 +1047,27 @@ public partial class RealtimeSite : System.Web.UI.MasterPage
 
 
         string to = toadd;
-        System.Net.Mail.MailMessage msm = new System.Net.Mail.MailMessage();
-        msm.To.Add(to);
-        msm.From = new System.Net.Mail.MailAddress(fromadd, sub, System.Text.Encoding.UTF8);
+        System.Net.Mail.MailMessage mailMessage = new System.Net.Mail.MailMessage();
+        mailMessage.To.Add(to);
+        mailMessage.From = new System.Net.Mail.MailAddress(fromadd, sub, System.Text.Encoding.UTF8);
 
-        msm.Subject = "Attendance Management System";
-        msm.SubjectEncoding = System.Text.Encoding.UTF8;
+        mailMessage.Subject = "Attendance Management System";
+        mailMessage.SubjectEncoding = System.Text.Encoding.UTF8;
 
-        msm.Body = link;
-        msm.BodyEncoding = System.Text.Encoding.UTF8;
-        msm.IsBodyHtml = true;
-        msm.Priority = System.Net.Mail.MailPriority.High;
+        mailMessage.Body = link;
+        mailMessage.BodyEncoding = System.Text.Encoding.UTF8;
+        mailMessage.IsBodyHtml = true;
+        mailMessage.Priority = System.Net.Mail.MailPriority.High;
 
-        System.Net.Mail.SmtpClient smc = new System.Net.Mail.SmtpClient();
-        smc.Credentials = new System.Net.NetworkCredential(fromadd, System.Configuration.ConfigurationManager.ConnectionStrings["pwd1"].ConnectionString.Trim());
+        System.Net.Mail.SmtpClient smtpClient = new System.Net.Mail.SmtpClient();
+        smtpClient.Credentials = new System.Net.NetworkCredential(fromadd, System.Configuration.ConfigurationManager.ConnectionStrings["pwd1"].ConnectionString.Trim());
 
-        smc.Port = int.Parse(System.Configuration.ConfigurationManager.ConnectionStrings["port1"].ConnectionString.Trim());
-        smc.Host = System.Configuration.ConfigurationManager.ConnectionStrings["smtp1"].ConnectionString.Trim();
-        smc.EnableSsl = true;
+        smtpClient.Port = int.Parse(System.Configuration.ConfigurationManager.ConnectionStrings["port1"].ConnectionString.Trim());
+        smtpClient.Host = System.Configuration.ConfigurationManager.ConnectionStrings["smtp1"].ConnectionString.Trim();
+        smtpClient.EnableSsl = true;
         try
         {
-            smc.Send(msm);
+            smtpClient.Send(mailMessage);
             return true;
         }
         catch (Exception exc)

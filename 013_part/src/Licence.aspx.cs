@@ -478,8 +478,8 @@ public partial class Licence : System.Web.UI.Page
         txtCompanyName.Text = txtCompanyName.Text.Trim();
         if (TextBox2.Visible && TextBox2.Text.Trim() == "")
         {
-            string sk = "<script> alert('Message: Required  Registration key')</script>";
-            Page.RegisterStartupScript("vv", sk.ToString());
+            string script = "<script> alert('Message: Required  Registration key')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
 
@@ -488,26 +488,26 @@ public partial class Licence : System.Web.UI.Page
 
             if (txtCompanyName.Text.Trim() == "")
             {
-                string sk = "<script> alert('Message: Required Company Name')</script>";
-                Page.RegisterStartupScript("vv", sk.ToString());
+                string script = "<script> alert('Message: Required Company Name')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
             if (txtphoneno.Text.Trim() == "")
             {
-                string sk = "<script> alert('Message: Required Phone No')</script>";
-                Page.RegisterStartupScript("vv", sk.ToString());
+                string script = "<script> alert('Message: Required Phone No')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
             if (txtaddress.Text.Trim() == "")
             {
-                string sk = "<script> alert('Message: Required Company Address')</script>";
-                Page.RegisterStartupScript("vv", sk.ToString());
+                string script = "<script> alert('Message: Required Company Address')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
             if (txtEmail.Text.Trim() == "")
             {
-                string sk = "<script> alert('Message: Required Company Email Address')</script>";
-                Page.RegisterStartupScript("vv", sk.ToString());
+                string script = "<script> alert('Message: Required Company Email Address')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
 
@@ -515,8 +515,8 @@ public partial class Licence : System.Web.UI.Page
         }
         catch (Exception ec)
         {
-            string sk = "<script> alert('Message: " + ec + "')</script>";
-            Page.RegisterStartupScript("vv", sk.ToString());
+            string script = "<script> alert('Message: " + ec + "')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
         }
     }
 
