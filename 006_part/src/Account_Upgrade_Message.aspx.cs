@@ -250,25 +250,25 @@ public partial class AccountUpgradeMessage : System.Web.UI.Page
        
         DataTable dtUser = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), strqueryUser);
         Label1.Text =" Total Employee :" + (dtUser.Rows.Count).ToString() + "       ";
-        string strquery1 = "SELECT [EmpId],[EmpName], FatherName ,[Cardno],[EmpCode],[Dept_Name],[Desig_Name],pwd  as [DateofJoin],d.Branch_Name as Branch"
+        string branchEmployeeQuery = "SELECT [EmpId],[EmpName], FatherName ,[Cardno],[EmpCode],[Dept_Name],[Desig_Name],pwd  as [DateofJoin],d.Branch_Name as Branch"
    + " FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d   "
    + " where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in(" + strworkingbranch + ")"
    + "  and  a.active=1" +
    " Order by Branch_NAme,Empcode ";
 
 
-        DataTable dt1 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), strquery1);
+        DataTable branchEmployees = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), branchEmployeeQuery);
 
-        if (dt1.Rows.Count > 0)
+        if (branchEmployees.Rows.Count > 0)
         {
 
-            Grid1.DataSource = dt1;
+            Grid1.DataSource = branchEmployees;
             Grid1.DataBind();
         }
         else
         {
-            dt1 = null;
-            Grid1.DataSource = dt1;
+            branchEmployees = null;
+            Grid1.DataSource = branchEmployees;
             Grid1.DataBind();
             Grid1.EmptyDataText = "There is no record";
 
@@ -282,8 +282,8 @@ public partial class AccountUpgradeMessage : System.Web.UI.Page
         if (dt.Rows.Count > 0)
         {
 
-            string str1 = "";
-            int tempid = 8;
+            string currentId = "";
+            int pageId = 8;
             bool IsRightExist = false;
 
             string menuitemid = dt.Rows[0]["per"].ToString();
@@ -294,16 +294,16 @@ public partial class AccountUpgradeMessage : System.Web.UI.Page
 
                 if (ch.ToString() == ",")
                 {
-                    if (tempid == Convert.ToInt32(str1))
+                    if (pageId == Convert.ToInt32(currentId))
                     {
                         IsRightExist = true;
                     }
 
-                    str1 = "";
+                    currentId = "";
                 }
                 else
                 {
-                    str1 = str1 + ch.ToString().Trim();
+                    currentId = currentId + ch.ToString().Trim();
                 }
             }
 
@@ -354,13 +354,13 @@ public partial class AccountUpgradeMessage : System.Web.UI.Page
             if (chkRow.Checked)
             {
 
-                int i1 = Convert.ToInt32(Grid1.DataKeys[row.RowIndex].Value);
-                TelreVo.BusinessObject.DeleteMst_SalaryDetail(Convert.ToDecimal(i1));
-                int ext = TelreVo.BusinessObject.Deletemst_employee(Convert.ToDecimal(i1));
+                int empId = Convert.ToInt32(Grid1.DataKeys[row.RowIndex].Value);
+                TelreVo.BusinessObject.DeleteMst_SalaryDetail(Convert.ToDecimal(empId));
+                int ext = TelreVo.BusinessObject.Deletemst_employee(Convert.ToDecimal(empId));
 
                 if (ext == 0)
                 {
-                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), ("Delete from tran_Attendance Where empid=" + i1 + ""));
+                    Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), ("Delete from tran_Attendance Where empid=" + empId + ""));
                 }
             }
 

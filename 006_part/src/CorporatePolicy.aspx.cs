@@ -108,25 +108,25 @@ public partial class CorporatePolicy : System.Web.UI.Page
 
         if (dt.Rows.Count > 0)
         {
-            string Perr = "";
-            int Flag = 6;
+            string currentId = "";
+            int pageId = 6;
 
             bool Found = false;
 
-            string a = dt.Rows[0]["per"].ToString();
-            for (int i = 0; i < a.Length; i++)
+            string rights = dt.Rows[0]["per"].ToString();
+            for (int i = 0; i < rights.Length; i++)
             {
-                object b;
-                b = a[i];
-                if (b.ToString() == ",")
+                object ch;
+                ch = rights[i];
+                if (ch.ToString() == ",")
                 {
-                    if (Flag == System.Convert.ToInt32(Perr))
+                    if (pageId == System.Convert.ToInt32(currentId))
                         Found = true;
 
-                    Perr = "";
+                    currentId = "";
                 }
                 else
-                    Perr = Perr + b.ToString().Trim();
+                    currentId = currentId + ch.ToString().Trim();
             }
             if (Found == false)
             {
@@ -165,21 +165,21 @@ public partial class CorporatePolicy : System.Web.UI.Page
         {
             Hours_Worked = "3";
         }
-        string avl = txtchekmin.Text;
-        avl = avl.Replace(':', '.');
-        txtchekmin.Text = avl;
+        string text = txtchekmin.Text;
+        text = text.Replace(':', '.');
+        txtchekmin.Text = text;
 
-        avl = txtmaxearly.Text;
-        avl = avl.Replace(':', '.');
-        txtmaxearly.Text = avl;
+        text = txtmaxearly.Text;
+        text = text.Replace(':', '.');
+        txtmaxearly.Text = text;
 
-        avl = txtmaxrate.Text;
-        avl = avl.Replace(':', '.');
-        txtmaxrate.Text = avl;
+        text = txtmaxrate.Text;
+        text = text.Replace(':', '.');
+        txtmaxrate.Text = text;
 
-        avl = txtnoofweek.Text;
-        avl = avl.Replace(':', '.');
-        txtnoofweek.Text = avl;
+        text = txtnoofweek.Text;
+        text = text.Replace(':', '.');
+        txtnoofweek.Text = text;
 
         try
         {
@@ -189,8 +189,8 @@ public partial class CorporatePolicy : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            string str1 = "<script> alert('Message: Settings could not be saved. Check the values entered and the hours calculation option :')</script>";
-            this.Page.RegisterStartupScript("vv", str1.ToString());
+            string script = "<script> alert('Message: Settings could not be saved. Check the values entered and the hours calculation option :')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
     }
     protected void Button2_Click(object sender, EventArgs e)
@@ -199,41 +199,41 @@ public partial class CorporatePolicy : System.Web.UI.Page
     }
     protected void txtchekmin_TextChanged(object sender, EventArgs e)
     {
-        TimeSpan fa2;
+        TimeSpan time;
         try
         {
-            fa2 = TimeSpan.Parse(txtchekmin.Text);
+            time = TimeSpan.Parse(txtchekmin.Text);
         }
         catch (Exception ex)
         {
-            string str1 = "<script> alert('Message: Check Time for Remove Duplicate Punch :')</script>";
-            this.Page.RegisterStartupScript("vv", str1.ToString());
+            string script = "<script> alert('Message: Check Time for Remove Duplicate Punch :')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
     }
     protected void txtmaxearly_TextChanged(object sender, EventArgs e)
     {
-        TimeSpan fa2;
+        TimeSpan time;
         try
         {
-            fa2 = TimeSpan.Parse(txtmaxearly.Text);
+            time = TimeSpan.Parse(txtmaxearly.Text);
         }
         catch (Exception ex)
         {
-            string str1 = "<script> alert('Message: Check Time for Max.Early Hour :')</script>";
-            this.Page.RegisterStartupScript("vv", str1.ToString());
+            string script = "<script> alert('Message: Check Time for Max.Early Hour :')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
     }
     protected void txtmaxrate_TextChanged(object sender, EventArgs e)
     {
-        TimeSpan fa2;
+        TimeSpan time;
         try
         {
-            fa2 = TimeSpan.Parse(txtmaxrate.Text);
+            time = TimeSpan.Parse(txtmaxrate.Text);
         }
         catch (Exception ex)
         {
-            string str1 = "<script> alert('Message: Check Time Max Late departure :')</script>";
-            this.Page.RegisterStartupScript("vv", str1.ToString());
+            string script = "<script> alert('Message: Check Time Max Late departure :')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
     }
 }

@@ -72,7 +72,7 @@ public partial class DesignationList : System.Web.UI.Page
         dt = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim());
         if (dt.Rows.Count > 0)
         {
-            string Path = "";
+            string currentId = "";
             int CurrentPageId;
             bool IsRight = false;
             string Pages;
@@ -84,15 +84,15 @@ public partial class DesignationList : System.Web.UI.Page
                 c = Pages[i];
                 if (c.ToString() == ",")
                 {
-                    if (CurrentPageId == Convert.ToInt32(Path))
+                    if (CurrentPageId == Convert.ToInt32(currentId))
                     {
                         IsRight = true;
                     }
-                    Path = "";
+                    currentId = "";
                 }
                 else
                 {
-                    Path = Path + c.ToString().Trim();
+                    currentId = currentId + c.ToString().Trim();
                 }
             }
             if (IsRight == false)

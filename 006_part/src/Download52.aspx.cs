@@ -18,7 +18,7 @@ public partial class Download52 : System.Web.UI.Page
         dt = Database.ExecuteTextDataTable(Session["con"].ToString(), " Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim());
         if (dt.Rows.Count > 0)
         {
-            string Path = "";
+            string currentId = "";
             int CurrentPageId;
             Boolean IsRight = false;
             string Pages;
@@ -31,15 +31,15 @@ public partial class Download52 : System.Web.UI.Page
                 c = Pages[i];
                 if (c.ToString() == ",")
                 {
-                    if (CurrentPageId == Convert.ToInt32(Path))
+                    if (CurrentPageId == Convert.ToInt32(currentId))
                     {
                         IsRight = true;
                     }
-                    Path = "";
+                    currentId = "";
                 }
                 else
                 {
-                    Path = Path + c.ToString().Trim();
+                    currentId = currentId + c.ToString().Trim();
                 }
             }
             if (IsRight == false)
@@ -148,10 +148,10 @@ public partial class Download52 : System.Web.UI.Page
             StatusImg.ImageUrl = "~/images/greenon.png";
             Button3.Visible = false;
             Button4.Visible = true;
-            String csname1;
+            String script;
             Type cstype = this.GetType();
-            csname1 = "<script> alert('Message:  Device Connected Successfully')</script>";
-            this.Page.RegisterStartupScript("vv", csname1.ToString());
+            script = "<script> alert('Message:  Device Connected Successfully')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
     }
@@ -171,12 +171,12 @@ public partial class Download52 : System.Web.UI.Page
         if (txtdate.Text != "" && txttodate.Text != "")
         {
             String URL;
-            String d;
-            String td;
+            String fromDate;
+            String toDate;
             URL = ConfigurationManager.ConnectionStrings["RT_Series_Url"].ConnectionString;
-            d = txtdate.Text.Substring(6, 4) + "-" + txtdate.Text.Substring(3, 2) + "-" + txtdate.Text.Substring(0, 2);
-            td = txttodate.Text.Substring(6, 4) + "-" + txttodate.Text.Substring(3, 2) + "-" + txttodate.Text.Substring(0, 2);
-            URL = URL + "Default.aspx?Download_All_log=" + Device_List.SelectedValue.ToString() + "&from_date=" + d + "&to_date=" + td;
+            fromDate = txtdate.Text.Substring(6, 4) + "-" + txtdate.Text.Substring(3, 2) + "-" + txtdate.Text.Substring(0, 2);
+            toDate = txttodate.Text.Substring(6, 4) + "-" + txttodate.Text.Substring(3, 2) + "-" + txttodate.Text.Substring(0, 2);
+            URL = URL + "Default.aspx?Download_All_log=" + Device_List.SelectedValue.ToString() + "&from_date=" + fromDate + "&to_date=" + toDate;
             int status = 0;
             HttpWebResponse httpWebResponse;
             try
@@ -197,27 +197,27 @@ public partial class Download52 : System.Web.UI.Page
             }
             if (status == 0)
             {
-                String csname1;
+                String script;
                 Type cstype = this.GetType();
-                csname1 = "<script> alert('Message:Error While Downloading Attendance Log')</script>";
-                this.Page.RegisterStartupScript("vv", csname1.ToString());
+                script = "<script> alert('Message:Error While Downloading Attendance Log')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
             else
             {
-                String csname1;
+                String script;
                 Type cstype = this.GetType();
-                csname1 = "<script> alert('Message:  Attendance Log Downloading take few Minutus')</script>";
-                this.Page.RegisterStartupScript("vv", csname1.ToString());
+                script = "<script> alert('Message:  Attendance Log Downloading take few Minutus')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
         }
         else
         {
-            String csname1;
+            String script;
             Type cstype = this.GetType();
-            csname1 = "<script> alert('Message:  Please Select from Date & To Date First')</script>";
-            this.Page.RegisterStartupScript("vv", csname1.ToString());
+            script = "<script> alert('Message:  Please Select from Date & To Date First')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
     }
@@ -247,18 +247,18 @@ public partial class Download52 : System.Web.UI.Page
         }
         if (status == 0)
         {
-            String csname1;
+            String script;
             Type cstype = this.GetType();
-            csname1 = "<script> alert('Message:Error While Downloading Attendance Log')</script>";
-            this.Page.RegisterStartupScript("vv", csname1.ToString());
+            script = "<script> alert('Message:Error While Downloading Attendance Log')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
         else
         {
-            String csname1;
+            String script;
             Type cstype = this.GetType();
-            csname1 = "<script> alert('Message:  Attendance Log Downloading take few Minutus')</script>";
-            this.Page.RegisterStartupScript("vv", csname1.ToString());
+            script = "<script> alert('Message:  Attendance Log Downloading take few Minutus')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
     }
@@ -267,9 +267,9 @@ public partial class Download52 : System.Web.UI.Page
     {
         try
         {
-            String sursr1;
-            sursr1 = Device_List.SelectedValue.ToString();
-            DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), " select  MachineIP,MachineType,MachineNo  from dbo.mst_machineType1  where   MachineIP='" + sursr1.Replace("'", "''") + "'");
+            String deviceSerial;
+            deviceSerial = Device_List.SelectedValue.ToString();
+            DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), " select  MachineIP,MachineType,MachineNo  from dbo.mst_machineType1  where   MachineIP='" + deviceSerial.Replace("'", "''") + "'");
             if (dt.Rows.Count > 0)
             {
                 LDev_ID.Text = dt.Rows[0]["MachineType"].ToString();
@@ -285,21 +285,21 @@ public partial class Download52 : System.Web.UI.Page
     {
         if (txtdate.Text != "" && txttodate.Text != "")
         {
-            String d;
-            String td;
-            d = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
-            td = txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2);
+            String fromDate;
+            String toDate;
+            fromDate = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
+            toDate = txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2);
 
-            DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select t1.Cardno,CONVERT(VARCHAR(26), PunchDateTime, 109) as PunchDateTime,DeviceIp_SRNo as Device_Srno from  dbo.tran_machinerawpunch t1 where    convert(char(10),PunchDateTime,112)   between '" + d.Trim().Replace("'", "''") + "' and '" + td.Trim().Replace("'", "''") + "'  and DeviceIp_SRNo  = '" + Device_List.SelectedValue.ToString().Replace("'", "''") + "'  order by  convert(char(10),PunchDateTime,112)");
+            DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select t1.Cardno,CONVERT(VARCHAR(26), PunchDateTime, 109) as PunchDateTime,DeviceIp_SRNo as Device_Srno from  dbo.tran_machinerawpunch t1 where    convert(char(10),PunchDateTime,112)   between '" + fromDate.Trim().Replace("'", "''") + "' and '" + toDate.Trim().Replace("'", "''") + "'  and DeviceIp_SRNo  = '" + Device_List.SelectedValue.ToString().Replace("'", "''") + "'  order by  convert(char(10),PunchDateTime,112)");
 
             Grid1.DataSource = dt;
             Grid1.EmptyDataText = "No Data Found";
             Grid1.DataBind();
             System.Threading.Thread.Sleep(200);
-            String csname1;
+            String script;
             Type cstype = this.GetType();
-            csname1 = "<script> alert('Message: Data Download Complete')</script>";
-            this.Page.RegisterStartupScript("vv", csname1.ToString());
+            script = "<script> alert('Message: Data Download Complete')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
     }

@@ -100,38 +100,38 @@ public partial class DownloadPro2k : System.Web.UI.Page
     void CheckRights()
     {
 
-        DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select per from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
+        DataTable userRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select per from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
 
         String Rights;
 
-        if (dt2.Rows.Count > 0)
+        if (userRows.Rows.Count > 0)
         {
-            String oo1 = "";
-            int off = 101;
-            Boolean f = false;
+            String currentId = "";
+            int pageId = 101;
+            Boolean found = false;
 
-            Rights = dt2.Rows[0]["per"].ToString();
+            Rights = userRows.Rows[0]["per"].ToString();
 
             for (int j = 0; j < Rights.Length; j++)
             {
-                char? c1 = Rights[j];
+                char? ch = Rights[j];
 
-                if (c1.Value.ToString() == ",")
+                if (ch.Value.ToString() == ",")
                 {
-                    if (off == Convert.ToInt32(oo1))
+                    if (pageId == Convert.ToInt32(currentId))
                     {
-                        f = true;
+                        found = true;
                     }
 
-                    oo1 = "";
+                    currentId = "";
                 }
                 else
                 {
-                    oo1 = oo1 + c1.Value.ToString().Trim();
+                    currentId = currentId + ch.Value.ToString().Trim();
                 }
             }
 
-            if (f == false)
+            if (found == false)
             {
                 Response.Redirect("welcome.aspx");
             }
@@ -188,22 +188,22 @@ public partial class DownloadPro2k : System.Web.UI.Page
         var data = webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString(), url);
         var result = JObject.Parse(data);
 
-        bool f = false;
+        bool connected = false;
         // Value<string> returns null when "status" is absent, so ToString throws.
         if (result.Value<string>("status").ToString() == "success")
         {
-            f = true;
+            connected = true;
         }
 
-        if (f == true)
+        if (connected == true)
         {
             StatusImg.ImageUrl = "~/images/greenon.png";
             Button3.Visible = true;
             Button5.Visible = true;
 
-            String s  = "<script> alert('Message:  Device Connected Successfully')</script>";
+            String script  = "<script> alert('Message:  Device Connected Successfully')</script>";
             // Reusing the key "vv" means only one alert is registered per response.
-            this.Page.RegisterStartupScript("vv", s.ToString());
+            this.Page.RegisterStartupScript("vv", script.ToString());
 
 
         }
@@ -212,8 +212,8 @@ public partial class DownloadPro2k : System.Web.UI.Page
             Button3.Visible = false;
             Button5.Visible = false;
             Button4.Visible = false;
-            string ss32 = "<script> alert('Message:  Device Not Connected')</script>";
-            this.Page.RegisterStartupScript("vv", ss32.ToString());
+            string script = "<script> alert('Message:  Device Not Connected')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             StatusImg.ImageUrl = "~/images/redon.png";
 
 
@@ -245,14 +245,14 @@ public partial class DownloadPro2k : System.Web.UI.Page
 
             // CommandTimeout is in seconds, so this waits about nine days.
             cmd.CommandTimeout = 800000;
-            DataTable dtl = new DataTable();
-            SqlDataAdapter dal = new SqlDataAdapter(cmd);
-            dal.Fill(dtl);
+            DataTable machines = new DataTable();
+            SqlDataAdapter adapter = new SqlDataAdapter(cmd);
+            adapter.Fill(machines);
 
-            if (dtl.Rows.Count > 0)
+            if (machines.Rows.Count > 0)
             {
-                LDev_ID.Text = dtl.Rows[0]["MachineType"].ToString();
-                LDev_Name.Text = dtl.Rows[0]["MachineIP"].ToString();
+                LDev_ID.Text = machines.Rows[0]["MachineType"].ToString();
+                LDev_Name.Text = machines.Rows[0]["MachineIP"].ToString();
             }
         }
         catch (Exception ex)
@@ -273,18 +273,18 @@ public partial class DownloadPro2k : System.Web.UI.Page
 
         var data = webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString(), url);
         var result = JObject.Parse(data);
-        var ss1 = result.Value<string>("status");
-        if (ss1.ToString()== "success")
+        var status = result.Value<string>("status");
+        if (status.ToString()== "success")
         {
-            string ss32 = "<script> alert('Message: Log Index Repair Complete.')</script>";
-            this.Page.RegisterStartupScript("vv", ss32.ToString());
+            string script = "<script> alert('Message: Log Index Repair Complete.')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
 
         }else
         {
             // JavaScriptStringEncode escapes the service message so quotes in it cannot end the
             // alert string; a null status throws before this.
-            string ss32 = "<script> alert('Message: "+HttpUtility.JavaScriptStringEncode(ss1)+" ')</script>";
-            this.Page.RegisterStartupScript("vv", ss32.ToString());
+            string script = "<script> alert('Message: "+HttpUtility.JavaScriptStringEncode(status)+" ')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
 
         }
 
@@ -333,17 +333,17 @@ public partial class DownloadPro2k : System.Web.UI.Page
 
         var data = webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString(), url);
         var result = JObject.Parse(data);
-        var ss1 = result.Value<string>("status");
-            if (ss1.ToString() == "success")
+        var status = result.Value<string>("status");
+            if (status.ToString() == "success")
             {
-            string ss32 = "<script> alert('Message: Data Downloading in Process take few minutes.')</script>";
-            this.Page.RegisterStartupScript("vv", ss32.ToString());
+            string script = "<script> alert('Message: Data Downloading in Process take few minutes.')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
 
         }
             else
             {
-            string ss32 = "<script> alert('Message: " + HttpUtility.JavaScriptStringEncode(ss1) + " ')</script>";
-            this.Page.RegisterStartupScript("vv", ss32.ToString());
+            string script = "<script> alert('Message: " + HttpUtility.JavaScriptStringEncode(status) + " ')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
 
     }
@@ -388,15 +388,15 @@ public partial class DownloadPro2k : System.Web.UI.Page
     /// </summary>
     public static string sReplicate(string sVal, int maxlength)
     {
-        int icopy = 0;
-        string flag = "";
-        icopy = maxlength - sVal.ToString().Length;
-        for (int j = 0; j < icopy; j++)
+        int padCount = 0;
+        string padded = "";
+        padCount = maxlength - sVal.ToString().Length;
+        for (int j = 0; j < padCount; j++)
         {
-            flag = flag + "0";
+            padded = padded + "0";
         }
-        flag = flag + sVal.ToString().Trim();
-        return flag;
+        padded = padded + sVal.ToString().Trim();
+        return padded;
     }
 
     protected void Button6_Click(object sender, EventArgs e)
@@ -419,16 +419,16 @@ public partial class DownloadPro2k : System.Web.UI.Page
         // view may not show them yet.
         var data = webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString(), url);
         var result = JObject.Parse(data);
-        var ss1 = result.Value<string>("status");
-        if (ss1.ToString() == "success")
+        var status = result.Value<string>("status");
+        if (status.ToString() == "success")
         {
-            string ss32 = "<script> alert('Message: Data Downloading in Process take few minutes.')</script>";
-            this.Page.RegisterStartupScript("vv", ss32.ToString());
+            string script = "<script> alert('Message: Data Downloading in Process take few minutes.')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
         else
         {
-            string ss32 = "<script> alert('Message: " + HttpUtility.JavaScriptStringEncode(ss1) + " ')</script>";
-            this.Page.RegisterStartupScript("vv", ss32.ToString());
+            string script = "<script> alert('Message: " + HttpUtility.JavaScriptStringEncode(status) + " ')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
 
 
@@ -438,7 +438,7 @@ public partial class DownloadPro2k : System.Web.UI.Page
     {
 
 
-        string qry1 = "";
+        string query = "";
         // Turns dd/MM/yyyy into yyyyMMdd to match CONVERT style 112; "05/03/2024" becomes
         // "20240305". Text shorter than 10 characters throws.
         string fdate = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
@@ -447,9 +447,9 @@ public partial class DownloadPro2k : System.Web.UI.Page
 
         // Compares style-112 strings, which sort like dates, so both ends of the range are
         // inclusive whole days.
-        qry1 = "Select t1.Cardno,    PunchDateTime   from  dbo.tran_machinerawpunch t1 where    convert(char(10),PunchDateTime,112)  between @fdate and @todate  and  DeviceIp_SRNo=@DeviceSrNo order by     PunchDateTime  desc ";
+        query = "Select t1.Cardno,    PunchDateTime   from  dbo.tran_machinerawpunch t1 where    convert(char(10),PunchDateTime,112)  between @fdate and @todate  and  DeviceIp_SRNo=@DeviceSrNo order by     PunchDateTime  desc ";
 
-         SqlCommand cmd = new SqlCommand(qry1, new SqlConnection(HttpContext.Current.Session["con"].ToString()));
+         SqlCommand cmd = new SqlCommand(query, new SqlConnection(HttpContext.Current.Session["con"].ToString()));
          cmd.Parameters.AddWithValue("@fdate", fdate);
          cmd.Parameters.AddWithValue("@todate", todate);
          cmd.Parameters.AddWithValue("@DeviceSrNo", Device_List.SelectedValue.ToString());

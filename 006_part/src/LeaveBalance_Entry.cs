@@ -43,8 +43,8 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
             #region Language
             if (Session["language"] != null) {
-                string val = Session["language"].ToString().Trim();
-                XmlTextReader theReader = new XmlTextReader(Server.MapPath("~/App_Data/" + val + ".xml"));
+                string languageName = Session["language"].ToString().Trim();
+                XmlTextReader theReader = new XmlTextReader(Server.MapPath("~/App_Data/" + languageName + ".xml"));
                 DataSet theDataSet = new DataSet();
                 theDataSet.ReadXml(theReader);
                 theReader.Close();
@@ -83,11 +83,11 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
                 if (Session["Company_per"].ToString().Length > 0) {
                     string company_per = "";
                     company_per = Session["Company_per"].ToString();
-                    DataTable dtc = new DataTable();
-                    dtc = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + company_per + ")  order By CompanyId ");
-                    chkcompanylist.DataSource = dtc;
-                    chkcompanylist.DataTextField = dtc.Columns[1].ToString();
-                    chkcompanylist.DataValueField = dtc.Columns[0].ToString();
+                    DataTable companies = new DataTable();
+                    companies = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + company_per + ")  order By CompanyId ");
+                    chkcompanylist.DataSource = companies;
+                    chkcompanylist.DataTextField = companies.Columns[1].ToString();
+                    chkcompanylist.DataValueField = companies.Columns[0].ToString();
                     chkcompanylist.DataBind();
                 }
                 string branchper = "";
@@ -102,32 +102,32 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
                     branchper = "0";
                 }
 
-                string qrys = "";
+                string branchQuery = "";
 
-                qrys = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + branchper + ") Order By  Branch_Name ";
-                DataTable dtships = new DataTable();
-                dtships = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), qrys);
+                branchQuery = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + branchper + ") Order By  Branch_Name ";
+                DataTable branches = new DataTable();
+                branches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), branchQuery);
 
-                Chkshiftlist.DataSource = dtships;
-                Chkshiftlist.DataTextField = dtships.Columns[1].ToString();
-                Chkshiftlist.DataValueField = dtships.Columns[0].ToString();
+                Chkshiftlist.DataSource = branches;
+                Chkshiftlist.DataTextField = branches.Columns[1].ToString();
+                Chkshiftlist.DataValueField = branches.Columns[0].ToString();
                 Chkshiftlist.DataBind();
 
-                DataTable dtsdept = new DataTable();
-                dtsdept = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + branchper + ")) order by dept_name");
+                DataTable departments = new DataTable();
+                departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + branchper + ")) order by dept_name");
 
-                chkdepartmentlist.DataSource = dtsdept;
-                chkdepartmentlist.DataTextField = dtsdept.Columns[1].ToString();
-                chkdepartmentlist.DataValueField = dtsdept.Columns[0].ToString();
+                chkdepartmentlist.DataSource = departments;
+                chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+                chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
                 chkdepartmentlist.DataBind();
 
 
-                DataTable dtsdept1 = new DataTable();
-                dtsdept1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_designation  Order by  Desig_name");
+                DataTable designations = new DataTable();
+                designations = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_designation  Order by  Desig_name");
 
-                ChkDesignationList.DataSource = dtsdept1;
-                ChkDesignationList.DataTextField = dtsdept1.Columns[1].ToString();
-                ChkDesignationList.DataValueField = dtsdept1.Columns[0].ToString();
+                ChkDesignationList.DataSource = designations;
+                ChkDesignationList.DataTextField = designations.Columns[1].ToString();
+                ChkDesignationList.DataValueField = designations.Columns[0].ToString();
                 ChkDesignationList.DataBind();
 
 
@@ -147,9 +147,9 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
                 if (FewCompany.Checked) {
                     qry1 = "companyid in(";
-                    foreach (ListItem item2 in chkcompanylist.Items) {
-                        if (item2.Selected) {
-                            qry1 = qry1 + item2.Value + ",";
+                    foreach (ListItem item in chkcompanylist.Items) {
+                        if (item.Selected) {
+                            qry1 = qry1 + item.Value + ",";
                         }
                     }
                     qry1 = qry1.Remove(qry1.Length - 1);
@@ -160,9 +160,9 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
                 if (Allshift1.Checked) {
                     qry2 = "and BranchID in(";
-                    foreach (ListItem item2 in Chkshiftlist.Items) {
-                        if (item2.Selected) {
-                            qry2 = qry2 + item2.Value + ",";
+                    foreach (ListItem item in Chkshiftlist.Items) {
+                        if (item.Selected) {
+                            qry2 = qry2 + item.Value + ",";
                         }
                     }
                     qry2 = qry2.Remove(qry2.Length - 1);
@@ -172,9 +172,9 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
                 }
                 if (optfewDesignation.Checked) {
                     qry3 = "and deptid in(";
-                    foreach (ListItem item2 in chkdepartmentlist.Items) {
-                        if (item2.Selected) {
-                            qry3 = qry3 + item2.Value + ",";
+                    foreach (ListItem item in chkdepartmentlist.Items) {
+                        if (item.Selected) {
+                            qry3 = qry3 + item.Value + ",";
                         }
                     }
                     qry3 = qry3.Remove(qry3.Length - 1);
@@ -199,11 +199,11 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
                         Session["Branch_per"] = "0";
                     }
 
-                    DataTable dtemp = new DataTable();
-                    dtemp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()  and branchid in(" + branchper + ") and " + qry1 + qry2 + qry3 + qry4 + " Order By Empname");
-                    chkemployeelist.DataSource = dtemp;
-                    chkemployeelist.DataTextField = dtemp.Columns[1].ToString();
-                    chkemployeelist.DataValueField = dtemp.Columns[0].ToString();
+                    DataTable employees = new DataTable();
+                    employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()  and branchid in(" + branchper + ") and " + qry1 + qry2 + qry3 + qry4 + " Order By Empname");
+                    chkemployeelist.DataSource = employees;
+                    chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                    chkemployeelist.DataValueField = employees.Columns[0].ToString();
                     chkemployeelist.DataBind();
                 } catch (Exception ex) {
 
@@ -285,17 +285,17 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
         qry4 = "";
         if (FewCompany.Checked) {
             qry1 = " And companyid in(";
-            foreach (ListItem item2 in chkcompanylist.Items) {
-                if (item2.Selected) {
-                    qry1 = qry1 + item2.Value + ",";
+            foreach (ListItem item in chkcompanylist.Items) {
+                if (item.Selected) {
+                    qry1 = qry1 + item.Value + ",";
                 }
             }
             qry1 = qry1.Remove(qry1.Length - 1);
             qry1 = qry1 + ")";
         } else {
             qry1 = " And companyid in(";
-            foreach (ListItem item2 in chkcompanylist.Items) {
-                qry1 = qry1 + item2.Value + ",";
+            foreach (ListItem item in chkcompanylist.Items) {
+                qry1 = qry1 + item.Value + ",";
             }
             qry1 = qry1.Remove(qry1.Length - 1);
             qry1 = qry1 + ")";
@@ -303,34 +303,34 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
         if (Allshift1.Checked) {
             qry2 = "and BranchID in(";
-            foreach (ListItem item2 in Chkshiftlist.Items) {
-                if (item2.Selected) {
-                    qry2 = qry2 + item2.Value + ",";
+            foreach (ListItem item in Chkshiftlist.Items) {
+                if (item.Selected) {
+                    qry2 = qry2 + item.Value + ",";
                 }
             }
             qry2 = qry2.Remove(qry2.Length - 1);
             qry2 = qry2 + ")";
         } else {
             qry2 = "and BranchID in(";
-            foreach (ListItem item2 in Chkshiftlist.Items) {
-                qry2 = qry2 + item2.Value + ",";
+            foreach (ListItem item in Chkshiftlist.Items) {
+                qry2 = qry2 + item.Value + ",";
             }
             qry2 = qry2.Remove(qry2.Length - 1);
             qry2 = qry2 + ")";
         }
         if (optfewDesignation.Checked) {
             qry3 = "and deptid in(";
-            foreach (ListItem item2 in chkdepartmentlist.Items) {
-                if (item2.Selected) {
-                    qry3 = qry3 + item2.Value + ",";
+            foreach (ListItem item in chkdepartmentlist.Items) {
+                if (item.Selected) {
+                    qry3 = qry3 + item.Value + ",";
                 }
             }
             qry3 = qry3.Remove(qry3.Length - 1);
             qry3 = qry3 + ")";
         } else {
             qry3 = "and deptid in(";
-            foreach (ListItem item2 in chkdepartmentlist.Items) {
-                qry3 = qry3 + item2.Value + ",";
+            foreach (ListItem item in chkdepartmentlist.Items) {
+                qry3 = qry3 + item.Value + ",";
             }
             qry3 = qry3.Remove(qry3.Length - 1);
             qry3 = qry3 + ")";
@@ -338,17 +338,17 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
         if (optFewEmployee0.Checked) {
             qry4 = "and DesigID in(";
-            foreach (ListItem item2 in ChkDesignationList.Items) {
-                if (item2.Selected) {
-                    qry4 = qry4 + item2.Value + ",";
+            foreach (ListItem item in ChkDesignationList.Items) {
+                if (item.Selected) {
+                    qry4 = qry4 + item.Value + ",";
                 }
             }
             qry4 = qry4.Remove(qry4.Length - 1);
             qry4 = qry4 + ")";
         } else {
             qry4 = "and DesigID in(";
-            foreach (ListItem item2 in ChkDesignationList.Items) {
-                qry4 = qry4 + item2.Value + ",";
+            foreach (ListItem item in ChkDesignationList.Items) {
+                qry4 = qry4 + item.Value + ",";
             }
             qry4 = qry4.Remove(qry4.Length - 1);
             qry4 = qry4 + ")";
@@ -362,12 +362,12 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
             if (Session["Branch_per"] == null) {
                 Session["Branch_per"] = "0";
             }
-            DataTable dtemp2 = new DataTable();
-            dtemp2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,cardno+' : ' +empname as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()    " + qry1 + qry2 + qry3 + qry4 + " Order By Empname");
-            if (dtemp2.Rows.Count > 0) {
-                chkemployeelist.DataSource = dtemp2;
-                chkemployeelist.DataTextField = dtemp2.Columns[1].ToString();
-                chkemployeelist.DataValueField = dtemp2.Columns[0].ToString();
+            DataTable employees = new DataTable();
+            employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,cardno+' : ' +empname as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()    " + qry1 + qry2 + qry3 + qry4 + " Order By Empname");
+            if (employees.Rows.Count > 0) {
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
             } else {
 
@@ -386,19 +386,19 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
     private void Filldepartment() {
         if (FewCompany.Checked) {
             qry1 = "companyid in(";
-            foreach (ListItem item2 in chkcompanylist.Items) {
-                if (item2.Selected) {
-                    qry1 = qry1 + item2.Value + ",";
+            foreach (ListItem item in chkcompanylist.Items) {
+                if (item.Selected) {
+                    qry1 = qry1 + item.Value + ",";
                 }
             }
             qry1 = qry1.Remove(qry1.Length - 1);
             qry1 = qry1 + ")";
             try {
-                DataTable dtemp2 = new DataTable();
-                dtemp2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Distinct e.deptid ,Dept_name  from  dbo.mst_employee e,dbo.Mst_department d  where  " + qry1 + " and e.deptid=d.deptId and e.active=1");
-                chkdepartmentlist.DataSource = dtemp2;
-                chkdepartmentlist.DataTextField = dtemp2.Columns[1].ToString();
-                chkdepartmentlist.DataValueField = dtemp2.Columns[0].ToString();
+                DataTable departments = new DataTable();
+                departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Distinct e.deptid ,Dept_name  from  dbo.mst_employee e,dbo.Mst_department d  where  " + qry1 + " and e.deptid=d.deptId and e.active=1");
+                chkdepartmentlist.DataSource = departments;
+                chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+                chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
                 chkdepartmentlist.DataBind();
 
 
@@ -426,17 +426,17 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
         qry3 = "";
         if (FewCompany.Checked) {
             qry1 = "And companyid in(";
-            foreach (ListItem item2 in chkcompanylist.Items) {
-                if (item2.Selected) {
-                    qry1 = qry1 + item2.Value + ",";
+            foreach (ListItem item in chkcompanylist.Items) {
+                if (item.Selected) {
+                    qry1 = qry1 + item.Value + ",";
                 }
             }
             qry1 = qry1.Remove(qry1.Length - 1);
             qry1 = qry1 + ")";
         } else {
             qry1 = "And companyid in(";
-            foreach (ListItem item2 in chkcompanylist.Items) {
-                qry1 = qry1 + item2.Value + ",";
+            foreach (ListItem item in chkcompanylist.Items) {
+                qry1 = qry1 + item.Value + ",";
             }
             qry1 = qry1.Remove(qry1.Length - 1);
             qry1 = qry1 + ")";
@@ -444,34 +444,34 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
         if (Allshift1.Checked) {
             qry2 = "and BranchID in(";
-            foreach (ListItem item2 in Chkshiftlist.Items) {
-                if (item2.Selected) {
-                    qry2 = qry2 + item2.Value + ",";
+            foreach (ListItem item in Chkshiftlist.Items) {
+                if (item.Selected) {
+                    qry2 = qry2 + item.Value + ",";
                 }
             }
             qry2 = qry2.Remove(qry2.Length - 1);
             qry2 = qry2 + ")";
         } else {
             qry2 = "and BranchID in(";
-            foreach (ListItem item2 in Chkshiftlist.Items) {
-                qry2 = qry2 + item2.Value + ",";
+            foreach (ListItem item in Chkshiftlist.Items) {
+                qry2 = qry2 + item.Value + ",";
             }
             qry2 = qry2.Remove(qry2.Length - 1);
             qry2 = qry2 + ")";
         }
         if (optfewDesignation.Checked) {
             qry3 = "and deptid in(";
-            foreach (ListItem item2 in chkdepartmentlist.Items) {
-                if (item2.Selected) {
-                    qry3 = qry3 + item2.Value + ",";
+            foreach (ListItem item in chkdepartmentlist.Items) {
+                if (item.Selected) {
+                    qry3 = qry3 + item.Value + ",";
                 }
             }
             qry3 = qry3.Remove(qry3.Length - 1);
             qry3 = qry3 + ")";
         } else {
             qry3 = "and deptid in(";
-            foreach (ListItem item2 in chkdepartmentlist.Items) {
-                qry3 = qry3 + item2.Value + ",";
+            foreach (ListItem item in chkdepartmentlist.Items) {
+                qry3 = qry3 + item.Value + ",";
             }
             qry3 = qry3.Remove(qry3.Length - 1);
             qry3 = qry3 + ")";
@@ -485,12 +485,12 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
             if (Session["Branch_per"] == null) {
                 Session["Branch_per"] = "0";
             }
-            DataTable dtemp2 = new DataTable();
-            dtemp2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,cardno+' : ' +empname as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()    " + qry1 + qry2 + qry3 + qry4 + " Order By Empname");
-            if (dtemp2.Rows.Count > 0) {
-                chkemployeelist.DataSource = dtemp2;
-                chkemployeelist.DataTextField = dtemp2.Columns[1].ToString();
-                chkemployeelist.DataValueField = dtemp2.Columns[0].ToString();
+            DataTable employees = new DataTable();
+            employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,cardno+' : ' +empname as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()    " + qry1 + qry2 + qry3 + qry4 + " Order By Empname");
+            if (employees.Rows.Count > 0) {
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
             } else {
 
@@ -508,20 +508,20 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
         DataTable dt = new DataTable();
         dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim());
         if (dt.Rows.Count > 0) {
-            string txt = "";
-            Int32 i = 26;
+            string currentId = "";
+            Int32 pageId = 26;
             Boolean isExists = false;
 
             string perms = dt.Rows[0]["per"].ToString();
-            foreach (char s1 in perms) {
-                if (s1.ToString() == ",") {
-                    if (i == Convert.ToInt32(txt)) {
+            foreach (char ch in perms) {
+                if (ch.ToString() == ",") {
+                    if (pageId == Convert.ToInt32(currentId)) {
                         isExists = true;
                     }
 
-                    txt = "";
+                    currentId = "";
                 } else {
-                    txt = txt + s1.ToString().Trim();
+                    currentId = currentId + ch.ToString().Trim();
                 }
             }
 
@@ -584,17 +584,17 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
         qry6 = "";
         if (optFewEmployee.Checked) {
             qry4 = "";
-            foreach (ListItem item2 in chkemployeelist.Items) {
-                if (item2.Selected) {
-                    qry4 = qry4 + item2.Value + "|";
+            foreach (ListItem item in chkemployeelist.Items) {
+                if (item.Selected) {
+                    qry4 = qry4 + item.Value + "|";
                 }
             }
             
         } else {
             qry4 = "";
-            foreach (ListItem item2 in chkemployeelist.Items) {
+            foreach (ListItem item in chkemployeelist.Items) {
 
-                qry4 = qry4 + item2.Value + "|";
+                qry4 = qry4 + item.Value + "|";
             }
 
             
@@ -608,9 +608,9 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
 
         #region AddNew
-        int y;
+        int year;
         string message;
-        y = Convert.ToInt32(txtyear.Text);
+        year = Convert.ToInt32(txtyear.Text);
 
         #region Leave1
 
@@ -618,22 +618,22 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
         if (txt1.Visible == true) {
             string opening1 = txt1.Text.Trim().Length == 0 ? "0" : txt1.Text;
-            DataTable emp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
-            for (int j = 0; j <= emp.Rows.Count - 1; j++) {
+            DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
+            for (int j = 0; j <= employees.Rows.Count - 1; j++) {
                 txt1.Text = opening1;
-                Int32 yy1 = Convert.ToInt32(txtyear.Text) - 1;
-                DataTable dthgvr = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.LtypeCode, sum(m.Opening) as Opening  ,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance " +
-                     "Where  LeaveCode=m.LTypeCode and Empid=" + emp.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + yy1 + ") as Consume," +
-                     "sum(m.Opening)-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + emp.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + yy1 + ") as Balance, m.LTypeCode as Leave " +
-                    "from  Mst_LeaveOpening m  where Empid=" + emp.Rows[j]["Empid"].ToString() + " and YearNo=" + yy1 + "  and m.LtypeCode='" + Label1.Text + "' " +
+                Int32 previousYear = Convert.ToInt32(txtyear.Text) - 1;
+                DataTable leaveBalances = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.LtypeCode, sum(m.Opening) as Opening  ,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance " +
+                     "Where  LeaveCode=m.LTypeCode and Empid=" + employees.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + previousYear + ") as Consume," +
+                     "sum(m.Opening)-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + employees.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + previousYear + ") as Balance, m.LTypeCode as Leave " +
+                    "from  Mst_LeaveOpening m  where Empid=" + employees.Rows[j]["Empid"].ToString() + " and YearNo=" + previousYear + "  and m.LtypeCode='" + Label1.Text + "' " +
                     "group by   m.LtypeCode,m.Opening");
 
 
 
-                for (int i = 0; i <= dthgvr.Rows.Count - 1; i++) {
+                for (int i = 0; i <= leaveBalances.Rows.Count - 1; i++) {
                     try {
-                        if (Convert.ToDecimal(dthgvr.Rows[i]["Balance"].ToString().Trim()) > 0 && txt1.ToolTip.Trim() == "Yes") {
-                            txt1.Text = (Convert.ToDecimal(txt1.Text) + Convert.ToDecimal(dthgvr.Rows[i]["Balance"].ToString().Trim())).ToString();
+                        if (Convert.ToDecimal(leaveBalances.Rows[i]["Balance"].ToString().Trim()) > 0 && txt1.ToolTip.Trim() == "Yes") {
+                            txt1.Text = (Convert.ToDecimal(txt1.Text) + Convert.ToDecimal(leaveBalances.Rows[i]["Balance"].ToString().Trim())).ToString();
                         }
                     }
                     catch (Exception ex) {
@@ -647,11 +647,11 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
 
 
-                if (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + y + " and EmpId=" + emp.Rows[j]["Empid"].ToString() + " and LtypeCode='" + Label1.Text + "' ").Rows.Count > 0) {
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + Convert.ToDecimal(txt1.Text) + " where   Empid=" + emp.Rows[j]["Empid"].ToString() + " and YearNo=" + y + "   and LtypeCode='" + Label1.Text + "'");
+                if (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + year + " and EmpId=" + employees.Rows[j]["Empid"].ToString() + " and LtypeCode='" + Label1.Text + "' ").Rows.Count > 0) {
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + Convert.ToDecimal(txt1.Text) + " where   Empid=" + employees.Rows[j]["Empid"].ToString() + " and YearNo=" + year + "   and LtypeCode='" + Label1.Text + "'");
                 } else {
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode])" +
-                       " Values(" + emp.Rows[j]["Empid"].ToString() + "," + Label1.ToolTip.ToString() + "," + y + "," + Convert.ToDecimal(txt1.Text) + ",'" + Label1.Text + "') ");
+                       " Values(" + employees.Rows[j]["Empid"].ToString() + "," + Label1.ToolTip.ToString() + "," + year + "," + Convert.ToDecimal(txt1.Text) + ",'" + Label1.Text + "') ");
                 }
 
                 txt1.Text = "0";
@@ -664,31 +664,31 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
         if (txt2.Visible == true) {
             string opening2 = txt2.Text.Trim().Length == 0 ? "0" : txt2.Text;
-            DataTable emp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
-            for (int j = 0; j <= emp.Rows.Count - 1; j++) {
+            DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
+            for (int j = 0; j <= employees.Rows.Count - 1; j++) {
                 txt2.Text = opening2;
-                Int32 yy1 = Convert.ToInt32(txtyear.Text) - 1;
-                DataTable dthgvr = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance " +
-                   "Where  LeaveCode=m.LTypeCode and Empid=" + emp.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + yy1 + ") as Consume," +
-                   "m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + emp.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + yy1 + ") as Balance, m.LTypeCode as Leave " +
-                  "from  Mst_LeaveOpening m  where Empid=" + emp.Rows[j]["Empid"].ToString() + " and YearNo=" + yy1 + "  and m.LtypeCode='" + Label3.Text + "'");
+                Int32 previousYear = Convert.ToInt32(txtyear.Text) - 1;
+                DataTable leaveBalances = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance " +
+                   "Where  LeaveCode=m.LTypeCode and Empid=" + employees.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + previousYear + ") as Consume," +
+                   "m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + employees.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + previousYear + ") as Balance, m.LTypeCode as Leave " +
+                  "from  Mst_LeaveOpening m  where Empid=" + employees.Rows[j]["Empid"].ToString() + " and YearNo=" + previousYear + "  and m.LtypeCode='" + Label3.Text + "'");
 
 
-                for (int i = 0; i <= dthgvr.Rows.Count - 1; i++) {
+                for (int i = 0; i <= leaveBalances.Rows.Count - 1; i++) {
 
                     try {
-                        if ((Convert.ToDecimal(dthgvr.Rows[i]["Balance"].ToString().Trim()) > 0) && (txt2.ToolTip.Trim() == "Yes")) {
-                            txt2.Text = (Convert.ToDecimal(txt2.Text) + Convert.ToDecimal(dthgvr.Rows[i]["Balance"].ToString().Trim())).ToString();
+                        if ((Convert.ToDecimal(leaveBalances.Rows[i]["Balance"].ToString().Trim()) > 0) && (txt2.ToolTip.Trim() == "Yes")) {
+                            txt2.Text = (Convert.ToDecimal(txt2.Text) + Convert.ToDecimal(leaveBalances.Rows[i]["Balance"].ToString().Trim())).ToString();
                         }
                     }
                     catch (Exception ex) {
                     }
                 }
-                if (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + y + " and EmpId=" + emp.Rows[j]["Empid"].ToString() + " and LtypeCode='" + Label3.Text + "' ").Rows.Count > 0) {
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set Opening=Opening+" + Convert.ToDecimal(txt2.Text) + " where   Empid=" + emp.Rows[j]["Empid"].ToString() + " and YearNo=" + y + "  and LtypeCode='" + Label3.Text + "'");
+                if (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + year + " and EmpId=" + employees.Rows[j]["Empid"].ToString() + " and LtypeCode='" + Label3.Text + "' ").Rows.Count > 0) {
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set Opening=Opening+" + Convert.ToDecimal(txt2.Text) + " where   Empid=" + employees.Rows[j]["Empid"].ToString() + " and YearNo=" + year + "  and LtypeCode='" + Label3.Text + "'");
                 } else {
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode])" +
-                      " Values(" + emp.Rows[j]["Empid"].ToString() + "," + Label3.ToolTip.ToString() + "," + y + "," + Convert.ToDecimal(txt2.Text) + ",'" + Label3.Text + "') ");
+                      " Values(" + employees.Rows[j]["Empid"].ToString() + "," + Label3.ToolTip.ToString() + "," + year + "," + Convert.ToDecimal(txt2.Text) + ",'" + Label3.Text + "') ");
                 }
 
             }
@@ -702,19 +702,19 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
         if (txt3.Visible == true) {
             string opening3 = txt3.Text.Trim().Length == 0 ? "0" : txt3.Text;
-            DataTable emp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
-            for (int j = 0; j <= emp.Rows.Count - 1; j++) {
+            DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
+            for (int j = 0; j <= employees.Rows.Count - 1; j++) {
                 txt3.Text = opening3;
-                Int32 yy1 = Convert.ToInt32(txtyear.Text) - 1;
-                DataTable dthgvr = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance " +
-                   "Where  LeaveCode=m.LTypeCode and Empid=" + emp.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + yy1 + ") as Consume," +
-                   "m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + emp.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + yy1 + ") as Balance, m.LTypeCode as Leave " +
-                  "from  Mst_LeaveOpening m  where Empid=" + emp.Rows[j]["Empid"].ToString() + " and YearNo=" + yy1 + "  and m.LtypeCode='" + Label4.Text + "'");
+                Int32 previousYear = Convert.ToInt32(txtyear.Text) - 1;
+                DataTable leaveBalances = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance " +
+                   "Where  LeaveCode=m.LTypeCode and Empid=" + employees.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + previousYear + ") as Consume," +
+                   "m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + employees.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + previousYear + ") as Balance, m.LTypeCode as Leave " +
+                  "from  Mst_LeaveOpening m  where Empid=" + employees.Rows[j]["Empid"].ToString() + " and YearNo=" + previousYear + "  and m.LtypeCode='" + Label4.Text + "'");
 
-                for (int i = 0; i <= dthgvr.Rows.Count - 1; i++) {
+                for (int i = 0; i <= leaveBalances.Rows.Count - 1; i++) {
                     try {
-                        if ((Convert.ToDecimal(dthgvr.Rows[i]["Balance"].ToString().Trim()) > 0) && (txt3.ToolTip.Trim() == "Yes")) {
-                            txt3.Text = (Convert.ToDecimal(txt3.Text) + Convert.ToDecimal(dthgvr.Rows[i]["Balance"].ToString().Trim())).ToString();
+                        if ((Convert.ToDecimal(leaveBalances.Rows[i]["Balance"].ToString().Trim()) > 0) && (txt3.ToolTip.Trim() == "Yes")) {
+                            txt3.Text = (Convert.ToDecimal(txt3.Text) + Convert.ToDecimal(leaveBalances.Rows[i]["Balance"].ToString().Trim())).ToString();
                         }
                     }
                     catch (Exception ex) {
@@ -722,11 +722,11 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
                 }
 
 
-                if (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + y + " and EmpId=" + emp.Rows[j]["Empid"].ToString() + " and LtypeCode='" + Label4.Text + "' ").Rows.Count > 0) {
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + Convert.ToDecimal(txt3.Text) + " where   Empid=" + emp.Rows[j]["Empid"].ToString() + " and YearNo=" + y + "  and LtypeCode='" + Label4.Text + "'");
+                if (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + year + " and EmpId=" + employees.Rows[j]["Empid"].ToString() + " and LtypeCode='" + Label4.Text + "' ").Rows.Count > 0) {
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + Convert.ToDecimal(txt3.Text) + " where   Empid=" + employees.Rows[j]["Empid"].ToString() + " and YearNo=" + year + "  and LtypeCode='" + Label4.Text + "'");
                 } else {
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode])" +
-                      " Values(" + emp.Rows[j]["Empid"].ToString() + "," + Label4.ToolTip.ToString() + "," + y + "," + Convert.ToDecimal(txt3.Text) + ",'" + Label4.Text + "') ");
+                      " Values(" + employees.Rows[j]["Empid"].ToString() + "," + Label4.ToolTip.ToString() + "," + year + "," + Convert.ToDecimal(txt3.Text) + ",'" + Label4.Text + "') ");
                 }
 
             }
@@ -739,30 +739,30 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
         if (txt4.Visible == true) {
             string opening4 = txt4.Text.Trim().Length == 0 ? "0" : txt4.Text;
-            DataTable emp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
-            for (int j = 0; j <= emp.Rows.Count - 1; j++) {
+            DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
+            for (int j = 0; j <= employees.Rows.Count - 1; j++) {
                 txt4.Text = opening4;
-                Int32 yy1 = Convert.ToInt32(txtyear.Text) - 1;
-                DataTable dthgvr = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance " +
-                   "Where  LeaveCode=m.LTypeCode and Empid=" + emp.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + yy1 + ") as Consume," +
-                   "m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + emp.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + yy1 + ") as Balance, m.LTypeCode as Leave " +
-                  "from  Mst_LeaveOpening m  where Empid=" + emp.Rows[j]["Empid"].ToString() + " and YearNo=" + yy1 + "  and m.LtypeCode='" + Label5.Text + "'");
+                Int32 previousYear = Convert.ToInt32(txtyear.Text) - 1;
+                DataTable leaveBalances = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance " +
+                   "Where  LeaveCode=m.LTypeCode and Empid=" + employees.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + previousYear + ") as Consume," +
+                   "m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + employees.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + previousYear + ") as Balance, m.LTypeCode as Leave " +
+                  "from  Mst_LeaveOpening m  where Empid=" + employees.Rows[j]["Empid"].ToString() + " and YearNo=" + previousYear + "  and m.LtypeCode='" + Label5.Text + "'");
 
 
-                for (int i = 0; i <= dthgvr.Rows.Count - 1; i++) {
+                for (int i = 0; i <= leaveBalances.Rows.Count - 1; i++) {
                     try {
-                        if ((Convert.ToDecimal(dthgvr.Rows[i]["Balance"].ToString().Trim()) > 0) && (txt4.ToolTip.Trim() == "Yes")) {
-                            txt4.Text = (Convert.ToDecimal(txt4.Text) + Convert.ToDecimal(dthgvr.Rows[i]["Balance"].ToString().Trim())).ToString();
+                        if ((Convert.ToDecimal(leaveBalances.Rows[i]["Balance"].ToString().Trim()) > 0) && (txt4.ToolTip.Trim() == "Yes")) {
+                            txt4.Text = (Convert.ToDecimal(txt4.Text) + Convert.ToDecimal(leaveBalances.Rows[i]["Balance"].ToString().Trim())).ToString();
                         }
                     }
                     catch (Exception ex) {
                     }
                 }
-                if (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + y + " and EmpId=" + emp.Rows[j]["Empid"].ToString() + " and LtypeCode='" + Label5.Text + "' ").Rows.Count > 0) {
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set Opening=Opening+" + Convert.ToDecimal(txt4.Text) + " where   Empid=" + emp.Rows[j]["Empid"].ToString() + " and YearNo=" + y + "  and LtypeCode='" + Label5.Text + "'");
+                if (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + year + " and EmpId=" + employees.Rows[j]["Empid"].ToString() + " and LtypeCode='" + Label5.Text + "' ").Rows.Count > 0) {
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set Opening=Opening+" + Convert.ToDecimal(txt4.Text) + " where   Empid=" + employees.Rows[j]["Empid"].ToString() + " and YearNo=" + year + "  and LtypeCode='" + Label5.Text + "'");
                 } else {
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode])" +
-                      " Values(" + emp.Rows[j]["Empid"].ToString() + "," + Label5.ToolTip.ToString() + "," + y + "," + Convert.ToDecimal(txt4.Text) + ",'" + Label5.Text + "') ");
+                      " Values(" + employees.Rows[j]["Empid"].ToString() + "," + Label5.ToolTip.ToString() + "," + year + "," + Convert.ToDecimal(txt4.Text) + ",'" + Label5.Text + "') ");
                 }
 
             }
@@ -775,31 +775,31 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
         if (txt5.Visible == true) {
             string opening5 = txt5.Text.Trim().Length == 0 ? "0" : txt5.Text;
-            DataTable emp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
-            for (int j = 0; j <= emp.Rows.Count - 1; j++) {
+            DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
+            for (int j = 0; j <= employees.Rows.Count - 1; j++) {
                 txt5.Text = opening5;
-                Int32 yy1 = Convert.ToInt32(txtyear.Text) - 1;
-                DataTable dthgvr = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance " +
-                   "Where  LeaveCode=m.LTypeCode and Empid=" + emp.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + yy1 + ") as Consume," +
-                   "m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + emp.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + yy1 + ") as Balance, m.LTypeCode as Leave " +
-                  "from  Mst_LeaveOpening m  where Empid=" + emp.Rows[j]["Empid"].ToString() + " and YearNo=" + yy1 + "  and m.LtypeCode='" + Label6.Text + "'");
+                Int32 previousYear = Convert.ToInt32(txtyear.Text) - 1;
+                DataTable leaveBalances = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance " +
+                   "Where  LeaveCode=m.LTypeCode and Empid=" + employees.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + previousYear + ") as Consume," +
+                   "m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + employees.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + previousYear + ") as Balance, m.LTypeCode as Leave " +
+                  "from  Mst_LeaveOpening m  where Empid=" + employees.Rows[j]["Empid"].ToString() + " and YearNo=" + previousYear + "  and m.LtypeCode='" + Label6.Text + "'");
 
 
-                for (int i = 0; i <= dthgvr.Rows.Count - 1; i++) {
+                for (int i = 0; i <= leaveBalances.Rows.Count - 1; i++) {
                     try {
-                        if ((Convert.ToDecimal(dthgvr.Rows[i]["Balance"].ToString().Trim()) > 0) && (txt5.ToolTip.Trim() == "Yes")) {
-                            txt5.Text = (Convert.ToDecimal(txt5.Text) + Convert.ToDecimal(dthgvr.Rows[i]["Balance"].ToString().Trim())).ToString();
+                        if ((Convert.ToDecimal(leaveBalances.Rows[i]["Balance"].ToString().Trim()) > 0) && (txt5.ToolTip.Trim() == "Yes")) {
+                            txt5.Text = (Convert.ToDecimal(txt5.Text) + Convert.ToDecimal(leaveBalances.Rows[i]["Balance"].ToString().Trim())).ToString();
                         }
                     }
                     catch (Exception ex) {
                     }
                 }
 
-                if (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + y + " and EmpId=" + emp.Rows[j]["Empid"].ToString() + " and LtypeCode='" + Label6.Text + "' ").Rows.Count > 0) {
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set Opening=Opening+" + Convert.ToDecimal(txt5.Text) + " where   Empid=" + emp.Rows[j]["Empid"].ToString() + " and YearNo=" + y + "  and LtypeCode='" + Label6.Text + "'");
+                if (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + year + " and EmpId=" + employees.Rows[j]["Empid"].ToString() + " and LtypeCode='" + Label6.Text + "' ").Rows.Count > 0) {
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set Opening=Opening+" + Convert.ToDecimal(txt5.Text) + " where   Empid=" + employees.Rows[j]["Empid"].ToString() + " and YearNo=" + year + "  and LtypeCode='" + Label6.Text + "'");
                 } else {
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode])" +
-                      " Values(" + emp.Rows[j]["Empid"].ToString() + "," + Label6.ToolTip.ToString() + "," + y + "," + Convert.ToDecimal(txt5.Text) + ",'" + Label6.Text + "') ");
+                      " Values(" + employees.Rows[j]["Empid"].ToString() + "," + Label6.ToolTip.ToString() + "," + year + "," + Convert.ToDecimal(txt5.Text) + ",'" + Label6.Text + "') ");
                 }
 
             }
@@ -811,31 +811,31 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
         if (txt6.Visible == true) {
             string opening6 = txt6.Text.Trim().Length == 0 ? "0" : txt6.Text;
-            DataTable emp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
-            for (int j = 0; j <= emp.Rows.Count - 1; j++) {
+            DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Temp_EmpId ");
+            for (int j = 0; j <= employees.Rows.Count - 1; j++) {
                 txt6.Text = opening6;
 
-                Int32 yy1 = Convert.ToInt32(txtyear.Text) - 1;
-                DataTable dthgvr = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance " +
-     "Where  LeaveCode=m.LTypeCode and Empid=" + emp.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + yy1 + ") as Consume," +
-     "m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + emp.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + yy1 + ") as Balance, m.LTypeCode as Leave " +
-    "from  Mst_LeaveOpening m  where Empid=" + emp.Rows[j]["Empid"].ToString() + " and YearNo=" + yy1 + "  and m.LtypeCode='" + Label8.Text + "'");
+                Int32 previousYear = Convert.ToInt32(txtyear.Text) - 1;
+                DataTable leaveBalances = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select m.Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance " +
+     "Where  LeaveCode=m.LTypeCode and Empid=" + employees.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + previousYear + ") as Consume," +
+     "m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + employees.Rows[j]["Empid"].ToString() + " and year(DateOffice)=" + previousYear + ") as Balance, m.LTypeCode as Leave " +
+    "from  Mst_LeaveOpening m  where Empid=" + employees.Rows[j]["Empid"].ToString() + " and YearNo=" + previousYear + "  and m.LtypeCode='" + Label8.Text + "'");
 
 
-                for (int i = 0; i <= dthgvr.Rows.Count - 1; i++) {
+                for (int i = 0; i <= leaveBalances.Rows.Count - 1; i++) {
                     try {
-                        if ((Convert.ToDecimal(dthgvr.Rows[i]["Balance"].ToString().Trim()) > 0) && (txt6.ToolTip.Trim() == "Yes")) {
-                            txt6.Text = (Convert.ToDecimal(txt6.Text) + Convert.ToDecimal(dthgvr.Rows[i]["Balance"].ToString().Trim())).ToString();
+                        if ((Convert.ToDecimal(leaveBalances.Rows[i]["Balance"].ToString().Trim()) > 0) && (txt6.ToolTip.Trim() == "Yes")) {
+                            txt6.Text = (Convert.ToDecimal(txt6.Text) + Convert.ToDecimal(leaveBalances.Rows[i]["Balance"].ToString().Trim())).ToString();
                         }
                     }
                     catch (Exception ex) {
                     }
                 }
-                if (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + y + " and EmpId=" + emp.Rows[j]["Empid"].ToString() + " and LtypeCode='" + Label8.Text + "' ").Rows.Count > 0) {
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + Convert.ToDecimal(txt6.Text) + " where   Empid=" + emp.Rows[j]["Empid"].ToString() + " and YearNo=" + y + "  and LtypeCode='" + Label8.Text + "'");
+                if (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " select EmpId  from  Mst_LeaveOpening  where yearno=" + year + " and EmpId=" + employees.Rows[j]["Empid"].ToString() + " and LtypeCode='" + Label8.Text + "' ").Rows.Count > 0) {
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  [Mst_LeaveOpening] set  Opening=Opening+" + Convert.ToDecimal(txt6.Text) + " where   Empid=" + employees.Rows[j]["Empid"].ToString() + " and YearNo=" + year + "  and LtypeCode='" + Label8.Text + "'");
                 } else {
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "INSERT INTO [Mst_LeaveOpening]([EmpId],[LeaveTypeId],[YearNo],[Opening],[LtypeCode])" +
-                      " Values(" + emp.Rows[j]["Empid"].ToString() + "," + Label8.ToolTip.ToString() + "," + y + "," + Convert.ToDecimal(txt6.Text) + ",'" + Label8.Text + "') ");
+                      " Values(" + employees.Rows[j]["Empid"].ToString() + "," + Label8.ToolTip.ToString() + "," + year + "," + Convert.ToDecimal(txt6.Text) + ",'" + Label8.Text + "') ");
                 }
 
             }
@@ -869,9 +869,9 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
         if (optfewDesignation.Checked) {
             qry3 = "and deptid in(";
-            foreach (ListItem item2 in chkdepartmentlist.Items) {
-                if (item2.Selected) {
-                    qry3 = qry3 + item2.Value + ",";
+            foreach (ListItem item in chkdepartmentlist.Items) {
+                if (item.Selected) {
+                    qry3 = qry3 + item.Value + ",";
                 }
             }
             qry3 = qry3.Remove(qry3.Length - 1);
@@ -888,11 +888,11 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
         try {
 
-            DataTable dtemp2 = new DataTable();
-            dtemp2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,empname   from dbo.Mst_Employee where " + qry4 + qry1 + qry2 + qry3);
-            chkemployeelist.DataSource = dtemp2;
-            chkemployeelist.DataTextField = dtemp2.Columns[1].ToString();
-            chkemployeelist.DataValueField = dtemp2.Columns[0].ToString();
+            DataTable employees = new DataTable();
+            employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,empname   from dbo.Mst_Employee where " + qry4 + qry1 + qry2 + qry3);
+            chkemployeelist.DataSource = employees;
+            chkemployeelist.DataTextField = employees.Columns[1].ToString();
+            chkemployeelist.DataValueField = employees.Columns[0].ToString();
             chkemployeelist.DataBind();
         } catch (Exception ex) {
         }
@@ -949,8 +949,8 @@ public partial class LeaveBalance_Entry : System.Web.UI.Page {
 
         if (optFewEmployee.Checked) {
             chkemployeelist.Enabled = true;
-            foreach (ListItem item1 in chkemployeelist.Items) {
-                item1.Selected = false;
+            foreach (ListItem item in chkemployeelist.Items) {
+                item.Selected = false;
             }
 
 

@@ -373,15 +373,15 @@ public partial class LoanNew : System.Web.UI.Page
 
         if (dt.Rows.Count == 0) return "";
 
-        DataRow d = dt.Rows[0];
-        string empName = d["EmpName"].ToString();
-        string empCode = d["EmpCode"].ToString();
-        string designation = d["Desig_Name"].ToString();
-        string companyName = d["CompanyName"].ToString();
-        string companyAddress = d["Address"].ToString();
-        string loanIdNo = d["LoanId"].ToString();
-        decimal loanAmount = Convert.ToDecimal(d["TotalAmount"]);
-        DateTime approvalDate = Convert.ToDateTime(d["on_Date"]);
+        DataRow loanRow = dt.Rows[0];
+        string empName = loanRow["EmpName"].ToString();
+        string empCode = loanRow["EmpCode"].ToString();
+        string designation = loanRow["Desig_Name"].ToString();
+        string companyName = loanRow["CompanyName"].ToString();
+        string companyAddress = loanRow["Address"].ToString();
+        string loanIdNo = loanRow["LoanId"].ToString();
+        decimal loanAmount = Convert.ToDecimal(loanRow["TotalAmount"]);
+        DateTime approvalDate = Convert.ToDateTime(loanRow["on_Date"]);
         string approvalMonthYear = approvalDate.ToString("MMMM yyyy"); // e.g. May 2025
         string approvalDateStr = approvalDate.ToString("dd/MM/yyyy");  // e.g. 16/07/2025
 
@@ -772,9 +772,9 @@ public partial class LoanNew : System.Web.UI.Page
             // Correct simple interest formula:
             decimal monthlyRate = intRate / 100;
 
-            decimal TAmount = amount * (1 + (monthlyRate * term)) / term * term;
+            decimal totalAmount = amount * (1 + (monthlyRate * term)) / term * term;
 
-            txtTotalAmount.Text = Convert.ToInt64(TAmount).ToString();
+            txtTotalAmount.Text = Convert.ToInt64(totalAmount).ToString();
 
             string actionType = loanId == 0 ? "Insert" : "Update";
 
@@ -838,7 +838,7 @@ public partial class LoanNew : System.Web.UI.Page
                     cmd.Parameters.AddWithValue("@IntRate", intRate);
                     DateTime startFrom = DateTime.ParseExact(txtStartFrom.Text, "dd/MM/yyyy", null);
                     cmd.Parameters.AddWithValue("@StartFrom", startFrom);
-                    cmd.Parameters.AddWithValue("@TotalAmount", TAmount);
+                    cmd.Parameters.AddWithValue("@TotalAmount", totalAmount);
 
                     // ✅ Add output parameter
                     SqlParameter outputParam = new SqlParameter("@NewLoanId", SqlDbType.Int)
@@ -1275,9 +1275,9 @@ public partial class LoanNew : System.Web.UI.Page
                 decimal pintRate = Convert.ToDecimal(dr["IntRate"]); ;
                 int pterm = Convert.ToInt32(dr["Term"]);
 
-                decimal TAmount = pamount + (pamount * pintRate / 100 * pterm / 12);
+                decimal totalAmount = pamount + (pamount * pintRate / 100 * pterm / 12);
 
-                txtTotalAmount.Text = Convert.ToInt64(TAmount).ToString("0");
+                txtTotalAmount.Text = Convert.ToInt64(totalAmount).ToString("0");
                 lblLoanFormTitle.Text = "Edit Loan/Advance";
             }
         }

@@ -126,7 +126,7 @@ public partial class LogManager : System.Web.UI.Page
         string endT = EndDate.Text.Substring(6, 4) + "/" + EndDate.Text.Substring(3, 2) + "/" + EndDate.Text.Substring(0, 2);
 
         StatusTxt.Text = "";
-        Newtonsoft.Json.Linq.JObject JO = new Newtonsoft.Json.Linq.JObject();
+        Newtonsoft.Json.Linq.JObject cmdParams = new Newtonsoft.Json.Linq.JObject();
         FKWebCmdTrans mFkCmdTrans = new FKWebCmdTrans();
 
         if (begT.Length > 0)
@@ -134,7 +134,7 @@ public partial class LogManager : System.Web.UI.Page
             try
             {
                 begT = FKWebTools.GetFKTimeString14(Convert.ToDateTime(begT));
-                JO.Add(new Newtonsoft.Json.Linq.JProperty("begin_time", begT));
+                cmdParams.Add(new Newtonsoft.Json.Linq.JProperty("begin_time", begT));
             }
             catch
             {
@@ -146,7 +146,7 @@ public partial class LogManager : System.Web.UI.Page
             try
             {
                 endT = FKWebTools.GetFKTimeString14(Convert.ToDateTime(endT));
-                JO.Add(new Newtonsoft.Json.Linq.JProperty("end_time", endT));
+                cmdParams.Add(new Newtonsoft.Json.Linq.JProperty("end_time", endT));
             }
             catch
             {
@@ -155,10 +155,10 @@ public partial class LogManager : System.Web.UI.Page
         }
         try
         {
-            string cmrStr = JO.ToString(Newtonsoft.Json.Formatting.None);
+            string cmdParamText = cmdParams.ToString(Newtonsoft.Json.Formatting.None);
 
             byte[] CmdBuffer = new byte[0];
-            mFkCmdTrans.CreateBSCommBufferFromString(cmrStr, out CmdBuffer);
+            mFkCmdTrans.CreateBSCommBufferFromString(cmdParamText, out CmdBuffer);
 
             mTransIdTxt.Text = FKWebTools.MakeCmd(msqlConn, "GET_LOG_DATA", mDevId, CmdBuffer);
         }
@@ -170,14 +170,14 @@ public partial class LogManager : System.Web.UI.Page
     }
     string sReplicate(string sVal, int maxlength)
     {
-        int atC = 0;
-        string FZero = "";
-        atC = maxlength - sVal.ToString().Length;
-        for (int i = 0; i < atC; i++)
+        int padCount = 0;
+        string zeros = "";
+        padCount = maxlength - sVal.ToString().Length;
+        for (int i = 0; i < padCount; i++)
         {
-            FZero = FZero + "0";
+            zeros = zeros + "0";
         }
-        return FZero + sVal.ToString().Trim();
+        return zeros + sVal.ToString().Trim();
     }
 
     protected void Button3_Click(object sender, EventArgs e)
@@ -202,8 +202,8 @@ public partial class LogManager : System.Web.UI.Page
         }
         else if (Grid1.Rows.Count > 0)
         {
-            string str1 = "<script> alert('Message: Attendance Save Successfully')</script>";
-            this.Page.RegisterStartupScript("vv", str1.ToString());
+            string script = "<script> alert('Message: Attendance Save Successfully')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             StatusTxt.Text = "Attendance Save Successfully";
         }
     }

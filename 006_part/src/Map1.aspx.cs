@@ -30,14 +30,14 @@ public partial class Map1 : System.Web.UI.Page
 
                 txttodate.Text = Session["rpttodt"].ToString();
                 txtdate.Text = Session["rpttodt"].ToString();
-                string msdepart = Session["Branch_per"].ToString();
+                string branchIds = Session["Branch_per"].ToString();
 
-                string d1 = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
+                string fromDate = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
 
-                string d2 = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
-                string sql1 = " Select 0 as empid, 'Select All' as empname union all  SELECT empid, empname+'/'+empcode as empname from  mst_employee where  BranchId in(" + msdepart + ")  and  cardno in(select distinct cardno from Tran_ManualPunch_loc where convert(char(10), punchdatetime, 112) between @d1 and  @d2) Order by  empid";
-                DataTable dt1 = this.GetData(sql1, new SqlParameter("@d1", d1), new SqlParameter("@d2", d2));
-                cbodeptname.DataSource = dt1;
+                string toDate = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
+                string employeeQuery = " Select 0 as empid, 'Select All' as empname union all  SELECT empid, empname+'/'+empcode as empname from  mst_employee where  BranchId in(" + branchIds + ")  and  cardno in(select distinct cardno from Tran_ManualPunch_loc where convert(char(10), punchdatetime, 112) between @d1 and  @d2) Order by  empid";
+                DataTable employees = this.GetData(employeeQuery, new SqlParameter("@d1", fromDate), new SqlParameter("@d2", toDate));
+                cbodeptname.DataSource = employees;
                 cbodeptname.DataTextField = "empname";
                 cbodeptname.DataValueField = "empid";
                 cbodeptname.DataBind();
@@ -78,21 +78,21 @@ public partial class Map1 : System.Web.UI.Page
     {
         try
         {
-            string d11 = txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2);
+            string fromDate = txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2);
 
-            string d22 = txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2);
+            string toDate = txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2);
             DataTable dt;
             string servweradd = "https://app.example/";
             if (cbodeptname.SelectedValue.ToString().Trim()=="0")
             {
                dt= this.GetData("select '" + servweradd + "'  + replace(l.imagepath,'~/','')  as ImageData,convert(char(10), punchdatetime,103) as date1,convert(char(5), punchdatetime,108) as time1, Empname as Name,lan as  Latitude,long as Longitude ,location as Description   from Tran_ManualPunch_loc l  cross apply (select ImageData as '*' for xml path('')) T (baze64), mst_employee e,temp_empid s  where  e.empid=s.empid and  convert(char(10), punchdatetime,112) between @d1 and  @d2 and e.cardno=l.cardno     and  lan is not NULL and long is not NULL ",
-                   new SqlParameter("@d1", d11), new SqlParameter("@d2", d22));
+                   new SqlParameter("@d1", fromDate), new SqlParameter("@d2", toDate));
 
             }
             else
             {
               dt=  this.GetData("select '" + servweradd + "'  + replace(l.imagepath,'~/','')  as ImageData,convert(char(10), punchdatetime,103) as date1,convert(char(5), punchdatetime,108) as time1, Empname as Name,lan as  Latitude,long as Longitude ,location as Description   from Tran_ManualPunch_loc l  cross apply (select ImageData as '*' for xml path('')) T (baze64), mst_employee e,temp_empid s  where  e.empid=s.empid and  convert(char(10), punchdatetime,112) between @d1 and  @d2 and e.cardno=l.cardno    and e.empid=@empid and  lan is not NULL and long is not NULL ",
-                  new SqlParameter("@d1", d11), new SqlParameter("@d2", d22), new SqlParameter("@empid", cbodeptname.SelectedValue.ToString()));
+                  new SqlParameter("@d1", fromDate), new SqlParameter("@d2", toDate), new SqlParameter("@empid", cbodeptname.SelectedValue.ToString()));
 
 
             }
@@ -125,13 +125,13 @@ public partial class Map1 : System.Web.UI.Page
     }
     protected void cmdShowReport_Click(object sender, EventArgs e)
     {
-        string msdepart = Session["Branch_per"].ToString();
-        string d2 = txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2);
+        string branchIds = Session["Branch_per"].ToString();
+        string toDate = txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2);
 
-        string d1 = d2;
-        string sql1 = " Select 0 as empid, 'Select All' as empname union all  SELECT empid, empname+'/'+empcode as empname from  mst_employee where  BranchId in(" + msdepart + ")  and  cardno in(select distinct cardno from Tran_ManualPunch_loc where convert(char(10), punchdatetime, 112) between @d1 and  @d2) Order by  empid";
-        DataTable dt1 = this.GetData(sql1, new SqlParameter("@d1", d1), new SqlParameter("@d2", d2));
-        cbodeptname.DataSource = dt1;
+        string fromDate = toDate;
+        string employeeQuery = " Select 0 as empid, 'Select All' as empname union all  SELECT empid, empname+'/'+empcode as empname from  mst_employee where  BranchId in(" + branchIds + ")  and  cardno in(select distinct cardno from Tran_ManualPunch_loc where convert(char(10), punchdatetime, 112) between @d1 and  @d2) Order by  empid";
+        DataTable employees = this.GetData(employeeQuery, new SqlParameter("@d1", fromDate), new SqlParameter("@d2", toDate));
+        cbodeptname.DataSource = employees;
         cbodeptname.DataTextField = "empname";
         cbodeptname.DataValueField = "empid";
         cbodeptname.DataBind();
@@ -140,9 +140,9 @@ public partial class Map1 : System.Web.UI.Page
     protected void Button1_Click(object sender, EventArgs e)
     {
         Hidden1.Value = "1";
-        string d12 = txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2);
+        string toDate = txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2);
 
-        string d2 = d12;
+        string fromDate = toDate;
         try
         {
             Session["rptfrdt"] = txttodate.Text;
@@ -159,7 +159,7 @@ public partial class Map1 : System.Web.UI.Page
             {
 
                 dt = this.GetData("select ROW_NUMBER() OVER(ORDER BY (SELECT 1)) AS ItemNo ,'" + servweradd + "'  + replace(l.imagepath,'~/','')  as ImageData,convert(char(10), punchdatetime,103) as date1,convert(char(5), punchdatetime,108) as time1, Empname as Name,lan as  Latitude,long as Longitude ,location as Description   from Tran_ManualPunch_loc l  cross apply (select ImageData as '*' for xml path('')) T (baze64), mst_employee e,temp_empid s  where  e.empid=s.empid and  convert(char(10), punchdatetime,112) between @d1 and  @d2 and e.cardno=l.cardno    and e.empid=@empid and  lan is not NULL and long is not NULL  order by punchdatetime  ",
-                    new SqlParameter("@d1", d2), new SqlParameter("@d2", d12), new SqlParameter("@empid", cbodeptname.SelectedValue.ToString()));
+                    new SqlParameter("@d1", fromDate), new SqlParameter("@d2", toDate), new SqlParameter("@empid", cbodeptname.SelectedValue.ToString()));
 
 
             }

@@ -44,14 +44,14 @@ public partial class Map2 : System.Web.UI.Page
                 string fulltodate = (txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2)).Replace("'", "''");
 
 
-                string query1 = " Select 0 as empid, 'Select All' as empname union all  " +
+                string employeeQuery = " Select 0 as empid, 'Select All' as empname union all  " +
                     " SELECT empid, empname+'/'+empcode as empname from  mst_employee where  BranchId in(" + strworkingbranch + ")  and " +
                 " cardno in(select distinct cardno from Tran_ManualPunch_loc where convert(char(10), punchdatetime, 112) between '" + fullfromdate + "' and  '" + fulltodate + "') " +
                 "  Order by  empid";
 
-                DataTable dt1 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), query1);
+                DataTable employees = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), employeeQuery);
 
-                cbodeptname.DataSource = dt1;
+                cbodeptname.DataSource = employees;
                 cbodeptname.DataTextField = "empname";
                 cbodeptname.DataValueField = "empid";
                 cbodeptname.DataBind();
@@ -123,8 +123,8 @@ public partial class Map2 : System.Web.UI.Page
 
             if (dt.Rows.Count <= 0)
             {
-                string dash = "<script> alert('Message:  No Data Found')</script>";
-                this.Page.RegisterStartupScript("vv", dash.ToString());
+                string script = "<script> alert('Message:  No Data Found')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
             }
 
         }
@@ -146,14 +146,14 @@ public partial class Map2 : System.Web.UI.Page
 
         txtdate.Text = txttodate.Text;
 
-        string query1 = " Select 0 as empid, 'Select All' as empname union all  " +
+        string employeeQuery = " Select 0 as empid, 'Select All' as empname union all  " +
             " SELECT empid, empname+'/'+empcode as empname from  mst_employee where  BranchId in(" + strworkingbranch + ")  and " +
         " cardno in(select distinct cardno from Tran_ManualPunch_loc where convert(char(10), punchdatetime, 112) between '" + fulltodate + "' and  '" + fullfromdate + "') " +
         "  Order by  empid";
 
-        DataTable dt1 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), query1);
+        DataTable employees = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), employeeQuery);
 
-        cbodeptname.DataSource = dt1;
+        cbodeptname.DataSource = employees;
         cbodeptname.DataTextField = "empname";
         cbodeptname.DataValueField = "empid";
         cbodeptname.DataBind();
@@ -180,8 +180,8 @@ public partial class Map2 : System.Web.UI.Page
 
             if (cbodeptname.SelectedValue.ToString().Trim() == "0")
             {
-                string dash = "<script> alert('Message: Sorry you cant get all Employee Route Map')</script>";
-                this.Page.RegisterStartupScript("vv", dash.ToString());
+                string script = "<script> alert('Message: Sorry you cant get all Employee Route Map')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
             else

@@ -91,16 +91,16 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
 
             fun1();
 
-            string qry = "";
+            string companyIds = "";
 
 
             if (Session["Company_per"].ToString().Length > 0)
             {
-                qry = Session["Company_per"].ToString();
-                DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + qry + ")  order By CompanyId ");
-                chkcompanylist.DataSource = dt1;
-                chkcompanylist.DataTextField = dt1.Columns[1].ToString();
-                chkcompanylist.DataValueField = dt1.Columns[0].ToString();
+                companyIds = Session["Company_per"].ToString();
+                DataTable companies = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + companyIds + ")  order By CompanyId ");
+                chkcompanylist.DataSource = companies;
+                chkcompanylist.DataTextField = companies.Columns[1].ToString();
+                chkcompanylist.DataValueField = companies.Columns[0].ToString();
                 chkcompanylist.DataBind();
             }
 
@@ -120,23 +120,23 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
                 Session["Branch_per"] = "0";
                 Branch_per = "0";
             }
-                string branch = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + Branch_per + ") Order By  Branch_Name ";
-                DataTable ds_branch = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), branch);
-                Chkshiftlist.DataSource = ds_branch;
-                Chkshiftlist.DataTextField = ds_branch.Columns[1].ToString();
-                Chkshiftlist.DataValueField = ds_branch.Columns[0].ToString();
+                string branchQuery = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + Branch_per + ") Order By  Branch_Name ";
+                DataTable branches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), branchQuery);
+                Chkshiftlist.DataSource = branches;
+                Chkshiftlist.DataTextField = branches.Columns[1].ToString();
+                Chkshiftlist.DataValueField = branches.Columns[0].ToString();
                 Chkshiftlist.DataBind();
 
-                DataTable ds_dept11 =Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),"Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + Branch_per + ")) order by dept_name");
-                chkdepartmentlist.DataSource = ds_dept11;
-                chkdepartmentlist.DataTextField = ds_dept11.Columns[1].ToString();
-                chkdepartmentlist.DataValueField = ds_dept11.Columns[0].ToString();
+                DataTable departments =Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),"Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + Branch_per + ")) order by dept_name");
+                chkdepartmentlist.DataSource = departments;
+                chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+                chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
                 chkdepartmentlist.DataBind();
 
-            DataTable ds_desig = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_designation  Order by  Desig_name");
-            ChkDesignationList.DataSource = ds_desig;
-            ChkDesignationList.DataTextField = ds_desig.Columns[1].ToString();
-            ChkDesignationList.DataValueField = ds_desig.Columns[0].ToString();
+            DataTable designations = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_designation  Order by  Desig_name");
+            ChkDesignationList.DataSource = designations;
+            ChkDesignationList.DataTextField = designations.Columns[1].ToString();
+            ChkDesignationList.DataValueField = designations.Columns[0].ToString();
             ChkDesignationList.DataBind();
             qry1 = "";
             qry2 = "";
@@ -227,11 +227,11 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
                    
                 }
               
-                    string fillemp = "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()  and branchid in(" + Branch_per + ") and " + qry1 + qry2 + qry3 + qry4 + " Order By Empname";
-                    DataTable dsemployee = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), fillemp);
-                    chkemployeelist.DataSource = dsemployee;
-                    chkemployeelist.DataTextField = dsemployee.Columns[1].ToString();
-                    chkemployeelist.DataValueField = dsemployee.Columns[0].ToString();
+                    string employeeQuery = "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()  and branchid in(" + Branch_per + ") and " + qry1 + qry2 + qry3 + qry4 + " Order By Empname";
+                    DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), employeeQuery);
+                    chkemployeelist.DataSource = employees;
+                    chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                    chkemployeelist.DataValueField = employees.Columns[0].ToString();
                     chkemployeelist.DataBind();
                 
             }
@@ -240,9 +240,9 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
 
             }
 
-            string qry5 = "\tSELECT [LeaveTypeId],[LTypeCode],[LTypeName],[WeekOff]=CASE [WeekOff] WHEN 1 THEN 'Yes' ELSE 'No' END ,[Holiday] = CASE[Holiday] WHEN 1 THEN 'Yes' ELSE 'No' END,[IsAccrual] = CASE[IsAccrual] WHEN 1 THEN 'Yes' ELSE 'No' END FROM [Mst_LeaveType]  where AccrualType = 'Monthly'   Order by[LeaveTypeId]";
+            string leaveTypeQuery = "\tSELECT [LeaveTypeId],[LTypeCode],[LTypeName],[WeekOff]=CASE [WeekOff] WHEN 1 THEN 'Yes' ELSE 'No' END ,[Holiday] = CASE[Holiday] WHEN 1 THEN 'Yes' ELSE 'No' END,[IsAccrual] = CASE[IsAccrual] WHEN 1 THEN 'Yes' ELSE 'No' END FROM [Mst_LeaveType]  where AccrualType = 'Monthly'   Order by[LeaveTypeId]";
 
-            DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), qry5);
+            DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), leaveTypeQuery);
 
             if (dt.Rows.Count > 0)
             {
@@ -435,13 +435,13 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
                 
             }
 
-            string fillemp = "Select Distinct empid,cardno+' : ' +empname as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()    " + qry1 + qry2 + qry3 + qry4 + " Order By Empname";
-            DataTable dsemployee = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), fillemp);
-            if (dsemployee.Rows.Count > 0)
+            string employeeQuery = "Select Distinct empid,cardno+' : ' +empname as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()    " + qry1 + qry2 + qry3 + qry4 + " Order By Empname";
+            DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), employeeQuery);
+            if (employees.Rows.Count > 0)
             {
-                chkemployeelist.DataSource = dsemployee;
-                chkemployeelist.DataTextField = dsemployee.Columns[1].ToString();
-                chkemployeelist.DataValueField = dsemployee.Columns[0].ToString();
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
             }
             else
@@ -472,10 +472,10 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
             qry1 = qry1 + ")";
             try
             {
-                DataTable dschkdepartmentlist = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Distinct e.deptid ,Dept_name  from  dbo.mst_employee e,dbo.Mst_department d  where  " + qry1 + " and e.deptid=d.deptId and e.active=1");
-                chkdepartmentlist.DataSource = dschkdepartmentlist;
-                chkdepartmentlist.DataTextField = dschkdepartmentlist.Columns[1].ToString();
-                chkdepartmentlist.DataValueField = dschkdepartmentlist.Columns[0].ToString();
+                DataTable departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Distinct e.deptid ,Dept_name  from  dbo.mst_employee e,dbo.Mst_department d  where  " + qry1 + " and e.deptid=d.deptId and e.active=1");
+                chkdepartmentlist.DataSource = departments;
+                chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+                chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
                 chkdepartmentlist.DataBind();
             }
             catch (Exception ex)
@@ -486,10 +486,10 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
         }
         else
         {
-            DataTable ds_dept44 = TelreVo.BusinessObject.SelectMst_DepartmentList();
-            chkdepartmentlist.DataSource = ds_dept44;
-            chkdepartmentlist.DataTextField = ds_dept44.Columns[1].ToString();
-            chkdepartmentlist.DataValueField = ds_dept44.Columns[0].ToString();
+            DataTable departments = TelreVo.BusinessObject.SelectMst_DepartmentList();
+            chkdepartmentlist.DataSource = departments;
+            chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+            chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
             chkdepartmentlist.DataBind();
         }
     }
@@ -591,13 +591,13 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
                 Session["Branch_per"] = "0";
             }
 
-            string fillemp = "Select Distinct empid,cardno+' : ' +empname as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()    " + qry1 + qry2 + qry3 + qry4 + " Order By Empname";
-            DataTable dsemployee = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), fillemp);
-            if (dsemployee.Rows.Count > 0)
+            string employeeQuery = "Select Distinct empid,cardno+' : ' +empname as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()    " + qry1 + qry2 + qry3 + qry4 + " Order By Empname";
+            DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), employeeQuery);
+            if (employees.Rows.Count > 0)
             {
-                chkemployeelist.DataSource = dsemployee;
-                chkemployeelist.DataTextField = dsemployee.Columns[1].ToString();
-                chkemployeelist.DataValueField = dsemployee.Columns[0].ToString();
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
             }
             else
@@ -617,23 +617,23 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
         DataTable userdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + (Session["uid"].ToString().Trim() ?? ""));
         if (userdt.Rows.Count > 0)
         {
-            string permission = "";
-            int cntr = 26;
+            string currentId = "";
+            int pageId = 26;
             bool exist = false;
             string per = userdt.Rows[0]["per"].ToString();
             foreach (char oneChar in per)
             {
                 if (oneChar.ToString() == ",")
                 {
-                    if (cntr == Convert.ToInt32(permission))
+                    if (pageId == Convert.ToInt32(currentId))
                     {
                         exist = true;
                     }
-                    permission = "";
+                    currentId = "";
                 }
                 else
                 {
-                    permission = permission + oneChar.ToString().Trim();
+                    currentId = currentId + oneChar.ToString().Trim();
                 }
             }
 
@@ -983,8 +983,8 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
             }
             txt6.Text = "0";
         }
-        string csname1 = "<script> alert('Message: Leave Balance Successfully update')</script>";
-        this.Page.RegisterStartupScript("vv", csname1.ToString());
+        string script = "<script> alert('Message: Leave Balance Successfully update')</script>";
+        this.Page.RegisterStartupScript("vv", script.ToString());
     }
     protected void cmdcancel_Click(object sender, EventArgs e)
     {
@@ -1034,11 +1034,11 @@ public partial class Monthly_LeaveForward :System.Web.UI.Page
         try
         {
           
-                string fillemp = "Select empid,empname   from dbo.Mst_Employee where " + qry4 + qry1 + qry2 + qry3;
-                DataTable dsemployee = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), fillemp);
-                chkemployeelist.DataSource = dsemployee;
-                chkemployeelist.DataTextField = dsemployee.Columns[1].ToString();
-                chkemployeelist.DataValueField = dsemployee.Columns[0].ToString();
+                string employeeQuery = "Select empid,empname   from dbo.Mst_Employee where " + qry4 + qry1 + qry2 + qry3;
+                DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), employeeQuery);
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
             
         }

@@ -79,32 +79,32 @@ public partial class Pro_PHardware : System.Web.UI.Page
             #region DataBinding
             try
             {
-                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), "  Select  MachineIp +'-'+MachineType+ +' / '+ pwd  as  Machineno , MachineIp from dbo.mst_machineType1 m , dbo.mst_branch b where m.branchid=b.branchId   and b.BranchId in(" + Session["Branch_per"].ToString() + ")  and MachineType in (" + WebSocketLoader.Pafisdevicelist + ") order by MachineNo ");
-                if (dtt.Rows.Count >0)
+                DataTable devices = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), "  Select  MachineIp +'-'+MachineType+ +' / '+ pwd  as  Machineno , MachineIp from dbo.mst_machineType1 m , dbo.mst_branch b where m.branchid=b.branchId   and b.BranchId in(" + Session["Branch_per"].ToString() + ")  and MachineType in (" + WebSocketLoader.Pafisdevicelist + ") order by MachineNo ");
+                if (devices.Rows.Count >0)
                 {
-                    for (int i = 0; i <= dtt.Rows.Count-1; i++)
+                    for (int i = 0; i <= devices.Rows.Count-1; i++)
                     {
-                        DataTable dtn = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  device_id, last_update_time from tbl_fkdevice_status where device_id='" + dtt.Rows[i]["MachineIp"].ToString() + "'");
+                        DataTable deviceStatus = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  device_id, last_update_time from tbl_fkdevice_status where device_id='" + devices.Rows[i]["MachineIp"].ToString() + "'");
 
-                        if (dtt.Rows.Count > 0 && dtn.Rows.Count>0)
+                        if (devices.Rows.Count > 0 && deviceStatus.Rows.Count>0)
                         {
                             DateTime dtnow = System.DateTime.Now;
-                            DateTime machine_time = DateTime.Parse(dtn.Rows[0]["last_update_time"].ToString());
+                            DateTime machine_time = DateTime.Parse(deviceStatus.Rows[0]["last_update_time"].ToString());
                             if ((dtnow.Ticks - machine_time.Ticks) < 3L * 60 * 1000 * 10000)
-                            { dtt.Rows[i]["Machineno"] = dtt.Rows[i]["Machineno"].ToString() + " - Online";}
+                            { devices.Rows[i]["Machineno"] = devices.Rows[i]["Machineno"].ToString() + " - Online";}
                             else
-                            { dtt.Rows[i]["Machineno"] = dtt.Rows[i]["Machineno"].ToString() + " - Offline"; }
+                            { devices.Rows[i]["Machineno"] = devices.Rows[i]["Machineno"].ToString() + " - Offline"; }
                         }
                         else
-                        { dtt.Rows[i]["Machineno"] = dtt.Rows[i]["Machineno"].ToString() + " - Offline"; }
+                        { devices.Rows[i]["Machineno"] = devices.Rows[i]["Machineno"].ToString() + " - Offline"; }
                     }
                 
                 }
-                lstBoxTest.DataSource = dtt;
+                lstBoxTest.DataSource = devices;
                 lstBoxTest.DataValueField = "MachineIp";
                 lstBoxTest.DataTextField = "Machineno";
                 lstBoxTest.DataBind();
-                Device_List.DataSource = dtt;
+                Device_List.DataSource = devices;
                 Device_List.DataValueField = "MachineIp";
                 Device_List.DataTextField = "Machineno";
                 Device_List.DataBind();
@@ -125,13 +125,13 @@ public partial class Pro_PHardware : System.Web.UI.Page
         try
         {
             FK_URL = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString; ;
-            string mtcpstring = "select  FK_URL,SQL_constr from tbl_fkdevice_status where device_id='" + Devicesrno.ToString().Replace("'", "''") + "'";
-            DataTable dtdevplant = Database.ExecuteTextDataTable(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString,mtcpstring);
+            string statusQuery = "select  FK_URL,SQL_constr from tbl_fkdevice_status where device_id='" + Devicesrno.ToString().Replace("'", "''") + "'";
+            DataTable dtdevplant = Database.ExecuteTextDataTable(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString,statusQuery);
             if (dtdevplant.Rows.Count > 0)
             {
-                string ff = dtdevplant.Rows[0]["FK_URL"].ToString();
-                ff = "http://" + ff + "/UpdateDevice.aspx?DeviceSrno=" + Devicesrno.ToString().Trim();
-                WebRequest request = WebRequest.Create(ff);
+                string updateUrl = dtdevplant.Rows[0]["FK_URL"].ToString();
+                updateUrl = "http://" + updateUrl + "/UpdateDevice.aspx?DeviceSrno=" + Devicesrno.ToString().Trim();
+                WebRequest request = WebRequest.Create(updateUrl);
                 request.Timeout = 5000;
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                 Stream dataStream = response.GetResponseStream();
@@ -360,8 +360,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
             StatusTxt.Text = "Error: All of log data delete operation failed!";
         }
         System.Threading.Thread.Sleep(1200);
-        string script1 = "<script> alert('Message: Log Clear Successfully')</script>";
-        Page.RegisterStartupScript("vv", script1.ToString());
+        string script = "<script> alert('Message: Log Clear Successfully')</script>";
+        Page.RegisterStartupScript("vv", script.ToString());
     }
 
     private string getdataforadmin(byte[] bytCmdResult, string mDevId, string mUserId)
@@ -659,8 +659,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
             StatusTxt.Text = ex.ToString();
         }
         System.Threading.Thread.Sleep(1200);
-        string script1 = "<script> alert('Message: All user Delete Successfully')</script>";
-        Page.RegisterStartupScript("vv", script1.ToString());
+        string script = "<script> alert('Message: All user Delete Successfully')</script>";
+        Page.RegisterStartupScript("vv", script.ToString());
     }
 
     protected void Button7_Click(object sender, EventArgs e)
@@ -681,8 +681,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
         System.Threading.Thread.Sleep(5000);
         binddata();
 
-        string script1 = "<script> alert('Message: Delete from DataBase Complete')</script>";
-        Page.RegisterStartupScript("vv", script1.ToString());
+        string script = "<script> alert('Message: Delete from DataBase Complete')</script>";
+        Page.RegisterStartupScript("vv", script.ToString());
     }
 
     protected void btnsettime_Click(object sender, EventArgs e)
@@ -755,8 +755,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
 
         }
         System.Threading.Thread.Sleep(2000);
-        string script1 = "<script> alert('Message: User Delete Successfully')</script>";
-        Page.RegisterStartupScript("vv", script1.ToString());
+        string script = "<script> alert('Message: User Delete Successfully')</script>";
+        Page.RegisterStartupScript("vv", script.ToString());
     }
 
     private void binddata()
@@ -842,16 +842,16 @@ public partial class Pro_PHardware : System.Web.UI.Page
         if (transaction_id.Length == 0)
             return;
 
-        string sqldecoder2 = "select @cmd_result=cmd_result from tbl_fkcmd_trans_cmd_result where trans_id='" + transaction_id + "'";
-        string sqlstirng5 = "select cmd_result from tbl_fkcmd_trans_cmd_result where trans_id='" + transaction_id + "'";
+        string cmdResultSql = "select @cmd_result=cmd_result from tbl_fkcmd_trans_cmd_result where trans_id='" + transaction_id + "'";
+        string cmdResultQuery = "select cmd_result from tbl_fkcmd_trans_cmd_result where trans_id='" + transaction_id + "'";
         
-        SqlCommand por_db_comm2 = new SqlCommand(sqldecoder2, por_decoder_db_conn);
+        SqlCommand cmdResultCommand = new SqlCommand(cmdResultSql, por_decoder_db_conn);
         SqlParameter prm = new SqlParameter("@cmd_result", SqlDbType.VarBinary);
         prm.Direction = ParameterDirection.Output;
         prm.Size = -1;
-        por_db_comm2.Parameters.Add(prm);
+        cmdResultCommand.Parameters.Add(prm);
       
-        por_db_comm2.ExecuteNonQuery();
+        cmdResultCommand.ExecuteNonQuery();
         byte[] abytCmdResult = (byte[])prm.Value;
         
 
@@ -859,21 +859,21 @@ public partial class Pro_PHardware : System.Web.UI.Page
         string sErrMsg;
         fkWebCmdTrans.GetStringAndBinaryFromBSCommBuffer(abytCmdResult, out sErrMsg, out  abytBuffer);
         
-        DataTable dt123 = Database.ExecuteTextDataTable(constr, sqlstirng5);
+        DataTable cmdResults = Database.ExecuteTextDataTable(constr, cmdResultQuery);
      
         JObject jsonRoot;
         jsonRoot = JObject.Parse(sErrMsg);
         string UserId = jsonRoot["user_id"].ToString();
-        string UserName123 = "";
+        string userName = "";
         try
         {
-            UserName123 = jsonRoot["user_name"].ToString();
+            userName = jsonRoot["user_name"].ToString();
         }
         catch (Exception ex)
         { }
 
         // insert realtime enroll
-        InsertRealtimeEnrollData(mDevId, UserId, abytCmdResult, HttpContext.Current.Session["con"].ToString(), UserName123);
+        InsertRealtimeEnrollData(mDevId, UserId, abytCmdResult, HttpContext.Current.Session["con"].ToString(), userName);
     }
 
     public void InsertRealtimeEnrollData(string asDevId, string asUserId, byte[] abytUserData,string constr, string user_name)
@@ -943,8 +943,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
             msqlConn.Open();
 
 
-            int a = id;
-            string mUserId = a.ToString();
+            int userNumber = id;
+            string mUserId = userNumber.ToString();
 
             jsonRoot.Add("user_id", mUserId);
             sText = jsonRoot.ToString(Newtonsoft.Json.Formatting.None);
@@ -979,8 +979,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
                 msqlConn.Open();
 
 
-                int a = int.Parse(DropDownList1.Items[Convert.ToInt32(Session["recordcount"])].Value);
-                string mUserId = a.ToString();
+                int userNumber = int.Parse(DropDownList1.Items[Convert.ToInt32(Session["recordcount"])].Value);
+                string mUserId = userNumber.ToString();
 
                 jsonRoot.Add("user_id", mUserId);
                 sText = jsonRoot.ToString(Newtonsoft.Json.Formatting.None);
@@ -1014,8 +1014,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
     protected void Button2_Click(object sender, EventArgs e)
     {
         binddata();
-        string script1 = "<script> alert('Message: Load From Database Complete')</script>";
-        Page.RegisterStartupScript("vv", script1.ToString());
+        string script = "<script> alert('Message: Load From Database Complete')</script>";
+        Page.RegisterStartupScript("vv", script.ToString());
     }
     protected void Button4_Click(object sender, EventArgs e)
     {
@@ -1053,9 +1053,9 @@ public partial class Pro_PHardware : System.Web.UI.Page
                     fkWebCmdTrans.GetStringAndBinaryFromBSCommBuffer((byte[])ds1.Tables["s"].Rows[0]["user_Data"], out sErrMsg, out  abytPhoto);
 
 
-                    JObject jsonRoot1 = JObject.Parse(sErrMsg);
-                    UserID.Text = jsonRoot1["user_id"].ToString();
-                    UserName.Text = jsonRoot1["user_name"].ToString();
+                    JObject userInfo = JObject.Parse(sErrMsg);
+                    UserID.Text = userInfo["user_id"].ToString();
+                    UserName.Text = userInfo["user_name"].ToString();
 
                     string userId = UserID.Text;
                     string userName = UserName.Text;
@@ -1152,8 +1152,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
                 System.Threading.Thread.Sleep(5000);
             }
         }
-        string script1 = "<script> alert('Message: Admin Remove Successfully')</script>";
-        Page.RegisterStartupScript("vv", script1.ToString());
+        string script = "<script> alert('Message: Admin Remove Successfully')</script>";
+        Page.RegisterStartupScript("vv", script.ToString());
     }
 
     protected void Button12_Click(object sender, EventArgs e)
@@ -1185,9 +1185,9 @@ public partial class Pro_PHardware : System.Web.UI.Page
                     string sErrMsg;
                     fkWebCmdTrans.GetStringAndBinaryFromBSCommBuffer((byte[])ds1.Tables["s"].Rows[0]["user_Data"], out sErrMsg, out abytPhoto);
 
-                    JObject jsonRoot1 = JObject.Parse(sErrMsg);
-                    UserID.Text = jsonRoot1["user_id"].ToString();
-                    UserName.Text = jsonRoot1["user_name"].ToString();
+                    JObject userInfo = JObject.Parse(sErrMsg);
+                    UserID.Text = userInfo["user_id"].ToString();
+                    UserName.Text = userInfo["user_name"].ToString();
 
                     string userId = UserID.Text;
                     string userName = UserName.Text;
@@ -1281,8 +1281,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
             }
             System.Threading.Thread.Sleep(5000);
         }
-        string script1 = "<script> alert('Message: Admin Set Successfully')</script>";
-        Page.RegisterStartupScript("vv", script1.ToString());
+        string script = "<script> alert('Message: Admin Set Successfully')</script>";
+        Page.RegisterStartupScript("vv", script.ToString());
     }
     #endregion userdelete
     protected void btnsetuser_Click(object sender, EventArgs e)
@@ -1292,10 +1292,10 @@ public partial class Pro_PHardware : System.Web.UI.Page
     protected void Btn_Settime_Click(object sender, EventArgs e)
     {
 
-        int indexuniq = 0; 
-        foreach (ListItem blist  in lstBoxTest.Items  )
-        { if (blist.Selected) {  indexuniq = 1; } }
-        if(indexuniq == 1)
+        int deviceSelected = 0; 
+        foreach (ListItem item  in lstBoxTest.Items  )
+        { if (item.Selected) {  deviceSelected = 1; } }
+        if(deviceSelected == 1)
         {
             foreach (ListItem li in lstBoxTest.Items)
             {
@@ -1304,10 +1304,10 @@ public partial class Pro_PHardware : System.Web.UI.Page
                     devicestatus(li.Value.ToString()); }
             }
         }
-        if (indexuniq == 0)
+        if (deviceSelected == 0)
         {
-            string script2 = "<script> alert('Message: Please select Device from Multiple  Device List ')</script>";
-            Page.RegisterStartupScript("vv", script2.ToString());
+            string script = "<script> alert('Message: Please select Device from Multiple  Device List ')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
             foreach (ListItem li in lstBoxTest.Items)
@@ -1316,18 +1316,18 @@ public partial class Pro_PHardware : System.Web.UI.Page
                 {
                     try
                     {
-                        DataTable dtzone = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  TimeZone1  from   Mst_MachineType1 where MachineIp='" + li.Value.ToString().Trim().Replace("'", "''") + "' ");
-                        if (dtzone.Rows.Count > 0)
+                        DataTable timeZones = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  TimeZone1  from   Mst_MachineType1 where MachineIp='" + li.Value.ToString().Trim().Replace("'", "''") + "' ");
+                        if (timeZones.Rows.Count > 0)
                         {
                             string devicetime = "";
                             DateTime dtnow = DateTime.Now;
-                            if (dtzone.Rows[0]["TimeZone1"].ToString() == "Default value")
+                            if (timeZones.Rows[0]["TimeZone1"].ToString() == "Default value")
                             {
                                 devicetime = dtnow.ToString("yyyy-MM-dd HH:mm:ss");
                             }
                             else
                             {
-                                devicetime = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(dtnow, TimeZoneInfo.Local.Id, dtzone.Rows[0]["TimeZone1"].ToString()).ToString("yyyy-MM-dd HH:mm:ss");
+                                devicetime = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(dtnow, TimeZoneInfo.Local.Id, timeZones.Rows[0]["TimeZone1"].ToString()).ToString("yyyy-MM-dd HH:mm:ss");
                             }
                             devicestatus(Device_List.SelectedValue.ToString());
                             string sTime = FKWebTools.GetFKTimeString14(DateTime.Parse(devicetime));
@@ -1391,8 +1391,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
 
         }
         System.Threading.Thread.Sleep(2000);
-        string script1 = "<script> alert('Message: User Delete Successfully')</script>";
-        Page.RegisterStartupScript("vv", script1.ToString());
+        string script = "<script> alert('Message: User Delete Successfully')</script>";
+        Page.RegisterStartupScript("vv", script.ToString());
     }
 
     protected void Button8_Click(object sender, EventArgs e)
@@ -1409,8 +1409,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
         {
             Grid1.EmptyDataText = "No Data Found";
         }
-        string script1 = "<script> alert('Message: Load From Database Complete')</script>";
-        Page.RegisterStartupScript("vv", script1.ToString());
+        string script = "<script> alert('Message: Load From Database Complete')</script>";
+        Page.RegisterStartupScript("vv", script.ToString());
     }
 
     protected void Button9_Click(object sender, EventArgs e)
@@ -1421,8 +1421,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            string script2 = "<script> alert('Message: Please Enter Enroll ID or Backup Number')</script>";
-            Page.RegisterStartupScript("vv", script2.ToString());
+            string script = "<script> alert('Message: Please Enter Enroll ID or Backup Number')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
         }
     }
 
@@ -1535,9 +1535,9 @@ public partial class Pro_PHardware : System.Web.UI.Page
                         Panel2.Visible = false;
                         try
                         {
-                            string ff = por_db_reader.GetString(2);
-                            ff = "http://" + ff + "/UpdateDevice.aspx?DeviceSrno=" + Device_List.SelectedValue.ToString().Trim();
-                            WebRequest request = WebRequest.Create(ff);
+                            string updateUrl = por_db_reader.GetString(2);
+                            updateUrl = "http://" + updateUrl + "/UpdateDevice.aspx?DeviceSrno=" + Device_List.SelectedValue.ToString().Trim();
+                            WebRequest request = WebRequest.Create(updateUrl);
                             request.Timeout = 5000;
                             HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                             Stream dataStream = response.GetResponseStream();
@@ -1912,39 +1912,39 @@ public partial class Pro_PHardware : System.Web.UI.Page
         Database.result2 = -1;
         Database.result1 = 0;
 
-        DataTable dtp = new DataTable();
-        dtp.TableName = "dtp";
-        dtp.Columns.Add(new DataColumn("EnrollNumber", Type.GetType("System.String")));
-        dtp.Columns.Add(new DataColumn("FingerNumber", Type.GetType("System.String")));
-        dtp.Columns.Add(new DataColumn("pwd", Type.GetType("System.String")));
-        dtp.Columns.Add(new DataColumn("Privilige", Type.GetType("System.String")));
-        dtp.Columns.Add(new DataColumn("fpData", Type.GetType("System.String")));
+        DataTable enrollRows = new DataTable();
+        enrollRows.TableName = "dtp";
+        enrollRows.Columns.Add(new DataColumn("EnrollNumber", Type.GetType("System.String")));
+        enrollRows.Columns.Add(new DataColumn("FingerNumber", Type.GetType("System.String")));
+        enrollRows.Columns.Add(new DataColumn("pwd", Type.GetType("System.String")));
+        enrollRows.Columns.Add(new DataColumn("Privilige", Type.GetType("System.String")));
+        enrollRows.Columns.Add(new DataColumn("fpData", Type.GetType("System.String")));
         foreach (GridViewRow emprow in Grid1.Rows)
         {
             if (((CheckBox)emprow.FindControl("cbRows")).Checked)
             {
                 int empid = Convert.ToInt32(Grid1.DataKeys[emprow.RowIndex].Value);
                 DataTable dtemp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid as Id,'1' as EMachineNumber,cardno as EnrollNumber,'11' as FingerNumber,'0' as Privilige,'0' as pwd, Cardno1 as fpData  from Mst_employee where  len(Cardno1)>4  and  empid=" + empid + "");
-                DataRow dr = dtp.NewRow();
+                DataRow dr = enrollRows.NewRow();
                 dr["EnrollNumber"] = dtemp.Rows[0]["EnrollNumber"].ToString();
                 dr["FingerNumber"] = dtemp.Rows[0]["FingerNumber"].ToString();
                 dr["pwd"] = dtemp.Rows[0]["pwd"].ToString();
                 dr["Privilige"] = dtemp.Rows[0]["Privilige"].ToString();
                 dr["fpData"] = dtemp.Rows[0]["FpData"].ToString();
-                dtp.Rows.Add(dr);
+                enrollRows.Rows.Add(dr);
             }
         }
         System.Threading.Thread.Sleep(2000);
         Database.result1 = 0;
-        while (Database.result1 <= dtp.Rows.Count - 1)
+        while (Database.result1 <= enrollRows.Rows.Count - 1)
         {
             if (Database.result1 != Database.result2)
             {
                 Database.result2 = Database.result1;
                 Database.tcp = TimeSpan.Parse(DateTime.Now.ToString("HH:mm:ss"));
             }
-            TimeSpan tsdiff = TimeSpan.Parse(DateTime.Now.ToString("HH:mm:ss")).Subtract(Database.tcp);
-            if (tsdiff.Seconds > 15)
+            TimeSpan elapsed = TimeSpan.Parse(DateTime.Now.ToString("HH:mm:ss")).Subtract(Database.tcp);
+            if (elapsed.Seconds > 15)
             {
                 Database.result2 = -1;
             }
@@ -1971,15 +1971,15 @@ public partial class Pro_PHardware : System.Web.UI.Page
 
                     string sUserId = dt1.Rows[0]["user_id"].ToString();
 
-                    string ss1 = "OFF";
+                    string enableFlag = "OFF";
                     if (sUserEnable != 0)
                     {
-                        ss1 = "ON";
+                        enableFlag = "ON";
                     }
                     FKWebCmdTrans fkWebCmdTrans = new FKWebCmdTrans();
                     JObject jsonRoot = new JObject();
                     jsonRoot.Add("user_id", sUserId);
-                    jsonRoot.Add("enable_flag", ss1);
+                    jsonRoot.Add("enable_flag", enableFlag);
                     String sText = jsonRoot.ToString(Newtonsoft.Json.Formatting.None);
                     byte[] abytBSCom = new byte[0];
                     fkWebCmdTrans.CreateBSCommBufferFromString(sText, out abytBSCom);
@@ -1996,8 +1996,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
 
         }
         System.Threading.Thread.Sleep(2000);
-        string script1 = "<script> alert('Message: User Disable Successfully')</script>";
-        Page.RegisterStartupScript("vv", script1.ToString());
+        string script = "<script> alert('Message: User Disable Successfully')</script>";
+        Page.RegisterStartupScript("vv", script.ToString());
     }
     protected void btnenableuser_Click(object sender, EventArgs e)
     {
@@ -2016,15 +2016,15 @@ public partial class Pro_PHardware : System.Web.UI.Page
 
                     string sUserId = dt1.Rows[0]["user_id"].ToString();
 
-                    string ss1 = "OFF";
+                    string enableFlag = "OFF";
                     if (sUserEnable != 0)
                     {
-                        ss1 = "ON";
+                        enableFlag = "ON";
                     }
                     FKWebCmdTrans fkWebCmdTrans = new FKWebCmdTrans();
                     JObject jsonRoot = new JObject();
                     jsonRoot.Add("user_id", sUserId);
-                    jsonRoot.Add("enable_flag", ss1);
+                    jsonRoot.Add("enable_flag", enableFlag);
                     String sText = jsonRoot.ToString(Newtonsoft.Json.Formatting.None);
                     byte[] abytBSCom = new byte[0];
                     fkWebCmdTrans.CreateBSCommBufferFromString(sText, out abytBSCom);
@@ -2045,8 +2045,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
 
         }
         System.Threading.Thread.Sleep(2000);
-        string script1 = "<script> alert('Message: User Enable Successfully')</script>";
-        Page.RegisterStartupScript("vv", script1.ToString());
+        string script = "<script> alert('Message: User Enable Successfully')</script>";
+        Page.RegisterStartupScript("vv", script.ToString());
       }   
 	protected void Btnuploadname_Click(object sender, EventArgs e)
     {    Database.tempconstr = HttpContext.Current.Session["con"].ToString();
@@ -2059,8 +2059,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
                 DataTable dt1 = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  user_id  from tbl_realtime_enroll_data where id=" + userid + "");
                 try
                 {
-                    DataTable dt122 = SelectByUserId(Session["con"].ToString(), "Select EMpname from Mst_employee  where cast( cardno as int) =@user_id", dt1.Rows[0]["user_id"].ToString());
-                    if (dt122.Rows.Count > 0)
+                    DataTable employeeRows = SelectByUserId(Session["con"].ToString(), "Select EMpname from Mst_employee  where cast( cardno as int) =@user_id", dt1.Rows[0]["user_id"].ToString());
+                    if (employeeRows.Rows.Count > 0)
                     {
                         Session["operation"] = 3;
 
@@ -2069,7 +2069,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
                         FKWebCmdTrans fkWebCmdTrans = new FKWebCmdTrans();
                         JObject jsonRoot = new JObject();
                         jsonRoot.Add("user_id", sUserId);
-                        jsonRoot.Add("user_name", dt122.Rows[0]["EMpname"].ToString() );
+                        jsonRoot.Add("user_name", employeeRows.Rows[0]["EMpname"].ToString() );
                         string sText = jsonRoot.ToString(Newtonsoft.Json.Formatting.None);
 
                         while (sText.Contains("\r\n "))
@@ -2095,8 +2095,8 @@ public partial class Pro_PHardware : System.Web.UI.Page
 
         }
         System.Threading.Thread.Sleep(2000);
-        string script1 = "<script> alert('Message: User Name upload Complete')</script>";
-        Page.RegisterStartupScript("vv", script1.ToString());
+        string script = "<script> alert('Message: User Name upload Complete')</script>";
+        Page.RegisterStartupScript("vv", script.ToString());
     }
 
     protected void Grid1_DataBound(object sender, EventArgs e)
@@ -2164,11 +2164,11 @@ public partial class Pro_PHardware : System.Web.UI.Page
 
                         try
                         {
-                            DataTable dt12 = SelectByUserId(Session["con"].ToString(), " select  empname  from  mst_employee  where  cast(cardno as int)=@user_id ", mUserId);
+                            DataTable employeeRows = SelectByUserId(Session["con"].ToString(), " select  empname  from  mst_employee  where  cast(cardno as int)=@user_id ", mUserId);
                             username = mUserId;
-                            if (dt12.Rows.Count > 0)
+                            if (employeeRows.Rows.Count > 0)
                             {
-                                username = dt12.Rows[0]["empname"].ToString();
+                                username = employeeRows.Rows[0]["empname"].ToString();
                                 UserName.Text = username;
                             }
                         }
@@ -2492,12 +2492,12 @@ public partial class Pro_PHardware : System.Web.UI.Page
 
     public static string sReplicate1(string sVal, int maxlength)
     {
-        int mpad = 0;
-        string mvlu = "";
-        mpad = maxlength - sVal.ToString().Length;
-        for (int i = 0; i < mpad; i++)
-        { mvlu = mvlu + "0"; }
-        return mvlu + sVal.ToString().Trim();
+        int padCount = 0;
+        string padded = "";
+        padCount = maxlength - sVal.ToString().Length;
+        for (int i = 0; i < padCount; i++)
+        { padded = padded + "0"; }
+        return padded + sVal.ToString().Trim();
     }
     protected void btnuploadPhoto_Click(object sender, EventArgs e)
     {
@@ -2533,7 +2533,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
             string base64String = Convert.ToBase64String(mBytes, 0, mBytes.Length);
 
 
-            string s1 = Device_List.SelectedValue.ToString();
+            string deviceSerial = Device_List.SelectedValue.ToString();
 
             try
             {
@@ -2756,7 +2756,7 @@ public partial class Pro_PHardware : System.Web.UI.Page
             return;
         }
 
-        int flagd = 1;
+        int shouldLoad = 1;
 
 
         foreach (GridViewRow row in Grid1.Rows)
@@ -2796,22 +2796,22 @@ public partial class Pro_PHardware : System.Web.UI.Page
 
                                 string mUserId = ds1.Tables[0].Rows[0]["user_id"].ToString();
 
-                                flagd = 1;
+                                shouldLoad = 1;
 
                                 if (checkbox.Checked)
                                 {
                                     if (DropDownList1.Items.FindByText(mUserId) != null)
                                     {
-                                        flagd = 0;
+                                        shouldLoad = 0;
                                     }
                                     else
                                     {
-                                        flagd = 1;
+                                        shouldLoad = 1;
 
                                     }
                                 }
 
-                                if (flagd == 1)
+                                if (shouldLoad == 1)
                                 {
 
                                     Session["operation"] = "2";
