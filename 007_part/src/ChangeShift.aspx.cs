@@ -66,61 +66,61 @@ public partial class ChangeShift : Page
 
                 Cboshift1.DataBind();
 
-                string comp_str = "";
+                string companyIds = "";
 
                 if (Session["Company_per"].ToString().Length > 0)
                 {
-                    comp_str = Convert.ToString(Session["Company_per"]);
+                    companyIds = Convert.ToString(Session["Company_per"]);
 
-                    DataTable dtcmpany =
+                    DataTable companies =
                         Database.ExecuteTextDataTable(
                             Convert.ToString(HttpContext.Current.Session["con"]),
                             "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" +
-                            comp_str + ")  order By CompanyId ");
-                    chkcompanylist.DataSource = dtcmpany;
-                    chkcompanylist.DataTextField = dtcmpany.Columns[1].ToString();
-                    chkcompanylist.DataValueField = dtcmpany.Columns[0].ToString();
+                            companyIds + ")  order By CompanyId ");
+                    chkcompanylist.DataSource = companies;
+                    chkcompanylist.DataTextField = companies.Columns[1].ToString();
+                    chkcompanylist.DataValueField = companies.Columns[0].ToString();
                     chkcompanylist.DataBind();
                 }
 
-                string branch_str = "";
+                string branchIds = "";
 
                 if(Session["Branch_per"]!=null)
                 {
-                    branch_str = Session["Branch_per"].ToString();
-                    if (branch_str.Length > 0)
+                    branchIds = Session["Branch_per"].ToString();
+                    if (branchIds.Length > 0)
                     {
                     }else
                     {
-                        branch_str = "0";
+                        branchIds = "0";
                     }
                 }else
                 {
                     Session["Branch_per"] = "0";
-                    branch_str = "0";
+                    branchIds = "0";
                 }
 
-                string mainqr =
-                        "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + branch_str + ") Order By  Branch_Name ";
+                string branchQuery =
+                        "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + branchIds + ") Order By  Branch_Name ";
 
-                DataTable dtEmployee = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), mainqr);
+                DataTable branches = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), branchQuery);
 
-                Chkshiftlist.DataSource = dtEmployee;
-                Chkshiftlist.DataTextField = dtEmployee.Columns[1].ToString();
-                Chkshiftlist.DataValueField = dtEmployee.Columns[0].ToString();
+                Chkshiftlist.DataSource = branches;
+                Chkshiftlist.DataTextField = branches.Columns[1].ToString();
+                Chkshiftlist.DataValueField = branches.Columns[0].ToString();
                 Chkshiftlist.DataBind();
 
-                DataTable dtde = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + branch_str + "))  and  Deptid in(" + Session["Department_per"].ToString() + ")   order by Dept_Name");
+                DataTable departments = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + branchIds + "))  and  Deptid in(" + Session["Department_per"].ToString() + ")   order by Dept_Name");
 
-                chkdepartmentlist.DataSource = dtde;
-                chkdepartmentlist.DataTextField = dtde.Columns[1].ToString();
-                chkdepartmentlist.DataValueField = dtde.Columns[0].ToString();
+                chkdepartmentlist.DataSource = departments;
+                chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+                chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
                 chkdepartmentlist.DataBind();
 
-                DataTable dtdesig = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select Distinct * from dbo.mst_designation  order by Desig_name");
-                ChkDesignationList.DataSource = dtdesig;
-                ChkDesignationList.DataTextField = dtdesig.Columns[1].ToString();
-                ChkDesignationList.DataValueField = dtdesig.Columns[0].ToString();
+                DataTable designations = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select Distinct * from dbo.mst_designation  order by Desig_name");
+                ChkDesignationList.DataSource = designations;
+                ChkDesignationList.DataTextField = designations.Columns[1].ToString();
+                ChkDesignationList.DataValueField = designations.Columns[0].ToString();
                 ChkDesignationList.DataBind();
 
                 qry1 = "";
@@ -204,27 +204,27 @@ public partial class ChangeShift : Page
                 {
                     if (Session["Branch_per"] != null)
                     {
-                        branch_str = Session["Branch_per"].ToString();
-                        if (branch_str.Length > 0)
+                        branchIds = Session["Branch_per"].ToString();
+                        if (branchIds.Length > 0)
                         {
                         }
                         else
                         {
-                            branch_str = "0";
+                            branchIds = "0";
                         }
                     }
                     else
                     {
                         Session["Branch_per"] = "0";
                     }
-                    string strsql_1 =
+                    string employeeQuery =
                         "Select empid,LOWER(empname) +'('+Empcode +')'   as Empname  from dbo.mst_employee " +
                         "where   (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()   and branchid in(" +
-                        branch_str + ") and " + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname";
-                    DataTable dt1 = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), strsql_1);
-                    chkemployeelist.DataSource = dt1;
-                    chkemployeelist.DataTextField = dt1.Columns[1].ToString();
-                    chkemployeelist.DataValueField = dt1.Columns[0].ToString();
+                        branchIds + ") and " + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname";
+                    DataTable employees = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), employeeQuery);
+                    chkemployeelist.DataSource = employees;
+                    chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                    chkemployeelist.DataValueField = employees.Columns[0].ToString();
                     chkemployeelist.DataBind();
                 }
                 catch (Exception ex)
@@ -300,23 +300,23 @@ public partial class ChangeShift : Page
             {
                 per = "21,42,43,52,27";
             }
-            string sbuf = "";
-            int mid = 30; //30
+            string currentId = "";
+            int pageId = 30; //30
             Boolean rights = false;
 
             foreach (char c in per)
             {
                 if (c.ToString() == ",")
                 {
-                    if (mid == Convert.ToInt32(sbuf))
+                    if (pageId == Convert.ToInt32(currentId))
                     {
                         rights = true;
                     }
-                    sbuf = "";
+                    currentId = "";
                 }
                 else
                 {
-                    sbuf += c.ToString().Trim();
+                    currentId += c.ToString().Trim();
                 }
             }
             if (rights == false)
@@ -351,10 +351,10 @@ public partial class ChangeShift : Page
             qry1 = qry1 + ")";
             try
             {
-                DataTable dt1 = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select * from Mst_Branch Where  (" + qry1 + ") order by Branch_Name");
-                Chkshiftlist.DataSource = dt1;
-                Chkshiftlist.DataTextField = dt1.Columns[1].ToString();
-                Chkshiftlist.DataValueField = dt1.Columns[0].ToString();
+                DataTable branches = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select * from Mst_Branch Where  (" + qry1 + ") order by Branch_Name");
+                Chkshiftlist.DataSource = branches;
+                Chkshiftlist.DataTextField = branches.Columns[1].ToString();
+                Chkshiftlist.DataValueField = branches.Columns[0].ToString();
                 Chkshiftlist.DataBind();
             }
             catch (Exception ex)
@@ -363,10 +363,10 @@ public partial class ChangeShift : Page
         }
         else
         {
-            DataTable dtde = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
-            chkdepartmentlist.DataSource = dtde;
-            chkdepartmentlist.DataTextField = dtde.Columns[1].ToString();
-            chkdepartmentlist.DataValueField = dtde.Columns[0].ToString();
+            DataTable departments = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
+            chkdepartmentlist.DataSource = departments;
+            chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+            chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
             chkdepartmentlist.DataBind();
         }
     }
@@ -486,8 +486,8 @@ public partial class ChangeShift : Page
         {
             if (Session["Branch_per"] != null)
             {
-                string branch_str = Session["Branch_per"].ToString();
-                if (branch_str.Length > 0)
+                string branchIds = Session["Branch_per"].ToString();
+                if (branchIds.Length > 0)
                 {
                 }
                 else
@@ -499,16 +499,16 @@ public partial class ChangeShift : Page
                 Session["Branch_per"] = "0";
             }
 
-            string strsql_1 = "Select Distinct empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee " +
+            string employeeQuery = "Select Distinct empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee " +
                               "where  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) " +
                               "end) >= GETDATE()   " + qry1 + qry2 + qry3 + qry4 +
                               "  and  Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname";
-            DataTable dt1 = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), strsql_1);
-            if (dt1.Rows.Count > 0)
+            DataTable employees = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), employeeQuery);
+            if (employees.Rows.Count > 0)
             {
-                chkemployeelist.DataSource = dt1;
-                chkemployeelist.DataTextField = dt1.Columns[1].ToString();
-                chkemployeelist.DataValueField = dt1.Columns[0].ToString();
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
             }
             else
@@ -622,8 +622,8 @@ public partial class ChangeShift : Page
         {
             if (Session["Branch_per"] != null)
             {
-                string branch_str = Session["Branch_per"].ToString();
-                if (branch_str.Length > 0)
+                string branchIds = Session["Branch_per"].ToString();
+                if (branchIds.Length > 0)
                 {
                 }
                 else
@@ -634,16 +634,16 @@ public partial class ChangeShift : Page
             {
                 Session["Branch_per"] = "0";
             }
-            string strsql_1 = "Select Distinct empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee " +
+            string employeeQuery = "Select Distinct empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee " +
                               "where    (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) " +
                               "end) >= GETDATE()   " + qry1 + qry2 + qry3 + qry4 +
                               "  and  Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname";
-            DataTable dt1 = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), strsql_1);
-            if (dt1.Rows.Count > 0)
+            DataTable employees = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), employeeQuery);
+            if (employees.Rows.Count > 0)
             {
-                chkemployeelist.DataSource = dt1;
-                chkemployeelist.DataTextField = dt1.Columns[1].ToString();
-                chkemployeelist.DataValueField = dt1.Columns[0].ToString();
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
             }
             else
@@ -661,7 +661,7 @@ public partial class ChangeShift : Page
 
     private void Filldepartment()
     {
-        string branch_str = "";
+        string branchIds = "";
         if (Allshift1.Checked == true)
         {
             qry1 = "BranchID in(";
@@ -669,21 +669,21 @@ public partial class ChangeShift : Page
             {
                 if (li.Selected == true)
                 {
-                    branch_str = branch_str + li.Value + ",";
+                    branchIds = branchIds + li.Value + ",";
                 }
             }
 
-            if (branch_str.Length > 1)
+            if (branchIds.Length > 1)
             {
-                branch_str = branch_str.Remove(branch_str.Length - 1);
-                branch_str = branch_str + ")";
+                branchIds = branchIds.Remove(branchIds.Length - 1);
+                branchIds = branchIds + ")";
             }
 
             try
             {
                 DataTable dt =
                     Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]),
-                        "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere BranchId in (" + branch_str + ")" +
+                        "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere BranchId in (" + branchIds + ")" +
                         "   and  Deptid in(" + Session["Department_per"].ToString() + ") order BY Dept_name");
                 chkdepartmentlist.DataSource = dt;
                 chkdepartmentlist.DataTextField = dt.Columns[1].ToString();
@@ -696,10 +696,10 @@ public partial class ChangeShift : Page
         }
         else
         {
-            DataTable dtde = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
-            chkdepartmentlist.DataSource = dtde;
-            chkdepartmentlist.DataTextField = dtde.Columns[1].ToString();
-            chkdepartmentlist.DataValueField = dtde.Columns[0].ToString();
+            DataTable departments = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
+            chkdepartmentlist.DataSource = departments;
+            chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+            chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
             chkdepartmentlist.DataBind();
         }
     }
@@ -709,8 +709,8 @@ public partial class ChangeShift : Page
     {
         if (Cboshift1.Text == "--Select--" )
         {
-            String mgs1 = "<script> alert('Message: Please select Shift')</script>";
-            Page.RegisterStartupScript("vv", mgs1.ToString());
+            String script = "<script> alert('Message: Please select Shift')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
         try
@@ -727,9 +727,9 @@ public partial class ChangeShift : Page
                     txttodate1.Text.Substring(8, 2), "dd/MM/yyyy");
             }
 
-            string date1_str = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" +
+            string fromDate = txtdate.Text.Substring(6, 4) + "/" + txtdate.Text.Substring(3, 2) + "/" +
                                txtdate.Text.Substring(0, 2);
-            string date2_str = txttodate.Text.Substring(6, 4) + "/" + txttodate.Text.Substring(3, 2) + "/" +
+            string toDate = txttodate.Text.Substring(6, 4) + "/" + txttodate.Text.Substring(3, 2) + "/" +
                                txttodate.Text.Substring(0, 2);
 
             
@@ -738,7 +738,7 @@ public partial class ChangeShift : Page
             {
                 foreach (ListItem li in chkemployeelist.Items)
                 {
-                    TelreVo.BusinessObject.UpdateShiftDateRange(date1_str, date2_str, Cboshift1.Text, li.Value + "|");
+                    TelreVo.BusinessObject.UpdateShiftDateRange(fromDate, toDate, Cboshift1.Text, li.Value + "|");
                 }
             }
 
@@ -748,19 +748,19 @@ public partial class ChangeShift : Page
                 {
                     if (li.Selected == true)
                     {
-                        TelreVo.BusinessObject.UpdateShiftDateRange(date1_str, date2_str, Cboshift1.Text, li.Value + "|");
+                        TelreVo.BusinessObject.UpdateShiftDateRange(fromDate, toDate, Cboshift1.Text, li.Value + "|");
                     }
                 }
             }
 
 
-            String mgs = "<script> alert('Message: Shift Change Successfully.')</script>";
-            Page.RegisterStartupScript("vv", mgs.ToString());
+            String script = "<script> alert('Message: Shift Change Successfully.')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
         }
         catch (Exception ex)
         {
-            String mgs1 = "<script> alert('Message: Shift Change Failed.')</script>";
-            Page.RegisterStartupScript("vv", mgs1.ToString());
+            String script = "<script> alert('Message: Shift Change Failed.')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
         }
     }
 
@@ -788,10 +788,10 @@ public partial class ChangeShift : Page
         }
         if (SelectAllCommany.Checked == true)
         {
-            DataTable dt1 = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
-            Chkshiftlist.DataSource = dt1;
-            Chkshiftlist.DataTextField = dt1.Columns[1].ToString();
-            Chkshiftlist.DataValueField = dt1.Columns[0].ToString();
+            DataTable branches = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
+            Chkshiftlist.DataSource = branches;
+            Chkshiftlist.DataTextField = branches.Columns[1].ToString();
+            Chkshiftlist.DataValueField = branches.Columns[0].ToString();
             Chkshiftlist.DataBind();
         }
     }
@@ -993,9 +993,9 @@ public partial class ChangeShift : Page
 
     private void bindshift(string Empids)
     {
-        string str_edate = (txtdate11.Text.Substring(6, 4) + txtdate11.Text.Substring(3, 2) +
+        string fromDate = (txtdate11.Text.Substring(6, 4) + txtdate11.Text.Substring(3, 2) +
                             txtdate11.Text.Substring(0, 2));
-        string str_tdate = (txttodate11.Text.Substring(6, 4) + txttodate11.Text.Substring(3, 2) +
+        string toDate = (txttodate11.Text.Substring(6, 4) + txttodate11.Text.Substring(3, 2) +
                             txttodate11.Text.Substring(0, 2));
 
         DataTable dt_excel = new DataTable();
@@ -1034,50 +1034,50 @@ public partial class ChangeShift : Page
         dt_excel.Columns.Add(new DataColumn("30", typeof(string)));
         dt_excel.Columns.Add(new DataColumn("31", typeof(string)));
 
-        DataTable ds_1 = null;
-        ds_1 = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select empid from  Mst_employee where empid in(" + Empids + ")");
-        if (ds_1.Rows.Count > 0)
+        DataTable selectedEmployees = null;
+        selectedEmployees = Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select empid from  Mst_employee where empid in(" + Empids + ")");
+        if (selectedEmployees.Rows.Count > 0)
         {
             int ctr = 1;
-            for (int j = 0; j <= ds_1.Rows.Count - 1; j++)
+            for (int j = 0; j <= selectedEmployees.Rows.Count - 1; j++)
             {
                 ctr = ctr + 1;
 
-                DataTable dt_session_data =
+                DataTable employeeRows =
                     Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]),
-                        "Select   empid,empcode+' / '+empname as empname    from  mst_employee where empid=" + ds_1.Rows[j]["empid"].ToString() + "");
+                        "Select   empid,empcode+' / '+empname as empname    from  mst_employee where empid=" + selectedEmployees.Rows[j]["empid"].ToString() + "");
 
                 DataRow dr_excel = dt_excel.NewRow();
 
                 int row_added = 0;
 
-                if (dt_session_data.Rows.Count > 0)
+                if (employeeRows.Rows.Count > 0)
                 {
-                    DataTable dt_att =
+                    DataTable attendanceRows =
                         Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]),
-                            "Select  datediff(day, '" + str_edate.Replace("'", "''") + "', Dateoffice) + 1 as Dateoffice,  shift as  Status    from Tran_Attendance " +
-                            "where convert(varchar,dateoffice,112) between  '" + str_edate.Replace("'", "''") + "'  and   '" + str_tdate.Replace("'", "''") +
-                            "'  and empid=" + ds_1.Rows[j]["empid"].ToString() + "   Order by Dateoffice ");
+                            "Select  datediff(day, '" + fromDate.Replace("'", "''") + "', Dateoffice) + 1 as Dateoffice,  shift as  Status    from Tran_Attendance " +
+                            "where convert(varchar,dateoffice,112) between  '" + fromDate.Replace("'", "''") + "'  and   '" + toDate.Replace("'", "''") +
+                            "'  and empid=" + selectedEmployees.Rows[j]["empid"].ToString() + "   Order by Dateoffice ");
 
-                    if (dt_att.Rows.Count > 0)
+                    if (attendanceRows.Rows.Count > 0)
                     {
-                        dr_excel["empid"] = dt_session_data.Rows[0]["empid"].ToString();
-                        dr_excel["Empname"] = dt_session_data.Rows[0]["Empname"].ToString().Trim().Replace("\n", "").Replace("\r", "");
+                        dr_excel["empid"] = employeeRows.Rows[0]["empid"].ToString();
+                        dr_excel["Empname"] = employeeRows.Rows[0]["Empname"].ToString().Trim().Replace("\n", "").Replace("\r", "");
 
                         row_added = 1;
                     }
-                    if (dt_att.Rows.Count > 0)
+                    if (attendanceRows.Rows.Count > 0)
                     {
                         for (int k = 0; k <= 30; k++)
                         {
-                            if (k <= dt_att.Rows.Count - 1)
+                            if (k <= attendanceRows.Rows.Count - 1)
                             {
                                 try
                                 {
-                                    if (dt_att.Rows.Count > 0 && dt_att.Rows[k]["Status"].ToString().Length > 0)
+                                    if (attendanceRows.Rows.Count > 0 && attendanceRows.Rows[k]["Status"].ToString().Length > 0)
                                     {
-                                        string kk = dt_att.Rows[k]["Dateoffice"].ToString();
-                                        dr_excel[kk] = dt_att.Rows[k]["Status"].ToString();
+                                        string day = attendanceRows.Rows[k]["Dateoffice"].ToString();
+                                        dr_excel[day] = attendanceRows.Rows[k]["Status"].ToString();
                                     }
                                 }
                                 catch (Exception ex)
@@ -1104,9 +1104,9 @@ public partial class ChangeShift : Page
         if (Empid.Length > 0)
         {
 
-            string str_edate = (txtdate11.Text.Substring(6, 4) + txtdate11.Text.Substring(3, 2) +
+            string fromDate = (txtdate11.Text.Substring(6, 4) + txtdate11.Text.Substring(3, 2) +
                                 txtdate11.Text.Substring(0, 2));
-            string str_tdate = (txttodate11.Text.Substring(6, 4) + txttodate11.Text.Substring(3, 2) +
+            string toDate = (txttodate11.Text.Substring(6, 4) + txttodate11.Text.Substring(3, 2) +
                                 txttodate11.Text.Substring(0, 2));
 
             DataTable dt_excel = new DataTable();
@@ -1145,53 +1145,53 @@ public partial class ChangeShift : Page
             dt_excel.Columns.Add(new DataColumn("30", typeof(string)));
             dt_excel.Columns.Add(new DataColumn("31", typeof(string)));
 
-            DataTable ds_1 = null;
-            ds_1 =Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]),
+            DataTable selectedEmployees = null;
+            selectedEmployees =Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]),
                 " Select empid from  mst_employee where empid in(" + Empid + ")");
-            if (ds_1.Rows.Count > 0)
+            if (selectedEmployees.Rows.Count > 0)
             {
                 int ctr = 1;
-                for (int j = 0; j <= ds_1.Rows.Count - 1; j++)
+                for (int j = 0; j <= selectedEmployees.Rows.Count - 1; j++)
                 {
                     ctr = ctr + 1;
 
-                    DataTable dt_session_data =
+                    DataTable employeeRows =
                         Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]),
                             "Select   empid,empcode+' / '+empname as empname    from  mst_employee where empid=" +
-                            ds_1.Rows[j]["empid"].ToString() + "");
+                            selectedEmployees.Rows[j]["empid"].ToString() + "");
 
                     DataRow dr_excel = dt_excel.NewRow();
 
                     int row_added = 0;
 
-                    if (dt_session_data.Rows.Count > 0)
+                    if (employeeRows.Rows.Count > 0)
                     {
-                        DataTable dt_att =
+                        DataTable attendanceRows =
                             Database.ExecuteTextDataTable(Convert.ToString(HttpContext.Current.Session["con"]),
-                                "Select  datediff(day, '" + str_edate.Replace("'", "''") + "', Dateoffice) + 1 as Dateoffice,  shift as  Status    from Tran_Attendance " +
-                                "where convert(varchar,dateoffice,112) between  '" + str_edate.Replace("'", "''") + "'  and   '" +
-                                str_tdate.Replace("'", "''") +
-                                "'  and empid=" + ds_1.Rows[j]["empid"].ToString() + "   Order by Dateoffice ");
+                                "Select  datediff(day, '" + fromDate.Replace("'", "''") + "', Dateoffice) + 1 as Dateoffice,  shift as  Status    from Tran_Attendance " +
+                                "where convert(varchar,dateoffice,112) between  '" + fromDate.Replace("'", "''") + "'  and   '" +
+                                toDate.Replace("'", "''") +
+                                "'  and empid=" + selectedEmployees.Rows[j]["empid"].ToString() + "   Order by Dateoffice ");
 
-                        if (dt_att.Rows.Count > 0)
+                        if (attendanceRows.Rows.Count > 0)
                         {
-                            dr_excel["empid"] = dt_session_data.Rows[0]["empid"].ToString();
-                            dr_excel["Empname"] = dt_session_data.Rows[0]["Empname"].ToString().Trim()
+                            dr_excel["empid"] = employeeRows.Rows[0]["empid"].ToString();
+                            dr_excel["Empname"] = employeeRows.Rows[0]["Empname"].ToString().Trim()
                                 .Replace("\n", "").Replace("\r", "");
                             row_added = 1;
                         }
-                        if (dt_att.Rows.Count > 0)
+                        if (attendanceRows.Rows.Count > 0)
                         {
                             for (int k = 0; k <= 30; k++)
                             {
-                                if (k <= dt_att.Rows.Count - 1)
+                                if (k <= attendanceRows.Rows.Count - 1)
                                 {
                                     try
                                     {
-                                        if (dt_att.Rows.Count > 0 && dt_att.Rows[k]["Status"].ToString().Length > 0)
+                                        if (attendanceRows.Rows.Count > 0 && attendanceRows.Rows[k]["Status"].ToString().Length > 0)
                                         {
-                                            string kk = dt_att.Rows[k]["Dateoffice"].ToString();
-                                            dr_excel[kk] = dt_att.Rows[k]["Status"].ToString();
+                                            string day = attendanceRows.Rows[k]["Dateoffice"].ToString();
+                                            dr_excel[day] = attendanceRows.Rows[k]["Status"].ToString();
                                         }
                                     }
                                     catch (Exception ex)
@@ -1251,16 +1251,16 @@ public partial class ChangeShift : Page
     {
         try
         {
-            string str_edate = (txtdate11.Text.Substring(6, 4) + txtdate11.Text.Substring(3, 2) +
+            string fromDate = (txtdate11.Text.Substring(6, 4) + txtdate11.Text.Substring(3, 2) +
                                 txtdate11.Text.Substring(0, 2));
-            string str_tdate = (txttodate11.Text.Substring(6, 4) + txttodate11.Text.Substring(3, 2) +
+            string toDate = (txttodate11.Text.Substring(6, 4) + txttodate11.Text.Substring(3, 2) +
                                 txttodate11.Text.Substring(0, 2));
 
         }
         catch (Exception ex)
         {
-            String mgs1 = "<script> alert('Message:Select from Date & to Date !')</script>";
-            Page.RegisterStartupScript("vv", mgs1.ToString());
+            String script = "<script> alert('Message:Select from Date & to Date !')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
 
@@ -1293,8 +1293,8 @@ public partial class ChangeShift : Page
         }
         catch (Exception ex)
         {
-            String mgs1 = "<script> alert('Message: " + ex.ToString() + "  !')</script>";
-            Page.RegisterStartupScript("vv", mgs1.ToString());
+            String script = "<script> alert('Message: " + ex.ToString() + "  !')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
         bindshift(qry4);
@@ -1916,7 +1916,7 @@ public partial class ChangeShift : Page
     {
         RecId = Database.sReplicate1(RecId, 2);
         // Column N of the grid is the N-th day from the range's start (bindshift fills it so).
-        string DATEdt = DateTime.Parse(txtdate11.Text.Substring(6, 4) + "-" + txtdate11.Text.Substring(3, 2) + "-" + txtdate11.Text.Substring(0, 2)).AddDays(int.Parse(date) - 1).ToString("yyyyMMdd");
+        string shiftDate = DateTime.Parse(txtdate11.Text.Substring(6, 4) + "-" + txtdate11.Text.Substring(3, 2) + "-" + txtdate11.Text.Substring(0, 2)).AddDays(int.Parse(date) - 1).ToString("yyyyMMdd");
 
         try
         {
@@ -1926,7 +1926,7 @@ public partial class ChangeShift : Page
                     "update tran_Attendance set shift='" + shiftNmae.Replace("'", "''") + "'" +
                     " ,SHIFTATTENDED='" + shiftNmae.Replace("'", "''") + "' " +
                     "  Where empid=" + RecId +
-                    " and convert(varchar,dateoffice,112)='" + DATEdt.Replace("'", "''") + "'");
+                    " and convert(varchar,dateoffice,112)='" + shiftDate.Replace("'", "''") + "'");
             }
         }
         catch (Exception ex)
@@ -1943,10 +1943,10 @@ public partial class ChangeShift : Page
     {
         int ctr = 0;
 
-        string path2 = Server.MapPath("~/Databasebackup").ToString();
-        System.IO.StreamReader str = new System.IO.StreamReader(path2 + "/" + filename.Trim());
+        string folderPath = Server.MapPath("~/Databasebackup").ToString();
+        System.IO.StreamReader reader = new System.IO.StreamReader(folderPath + "/" + filename.Trim());
 
-        string headerLine = str.ReadLine();
+        string headerLine = reader.ReadLine();
         string delim = ",";
 
         if (delim == "Tab")
@@ -1975,17 +1975,17 @@ public partial class ChangeShift : Page
             dt.Columns.Add(new DataColumn(header));
         }
         string vall_rrr = "";
-        while (!str.EndOfStream)
+        while (!reader.EndOfStream)
         {
             ctr++;
 
             if (delim == ",")
             {
-                headers = str.ReadLine().Split(',');
+                headers = reader.ReadLine().Split(',');
             }
             else if (delim == ";")
             {
-                headers = str.ReadLine().Split(';');
+                headers = reader.ReadLine().Split(';');
 
             }
             else
@@ -2008,40 +2008,40 @@ public partial class ChangeShift : Page
                 }
             }
         }
-        int xx = dt.Rows.Count;
+        int rowCount = dt.Rows.Count;
 
-        string vall = (txtdate11.Text.Substring(6, 4) + "-" + txtdate11.Text.Substring(3, 2) + "-" +
+        string fromDate = (txtdate11.Text.Substring(6, 4) + "-" + txtdate11.Text.Substring(3, 2) + "-" +
                        txtdate11.Text.Substring(0, 2));
-        string vall1 = (txttodate11.Text.Substring(6, 4) + "-" + txttodate11.Text.Substring(3, 2) + "-" +
+        string toDate = (txttodate11.Text.Substring(6, 4) + "-" + txttodate11.Text.Substring(3, 2) + "-" +
                         txttodate11.Text.Substring(0, 2));
 
-        int dat_days = (DateTime.Parse(vall1) - DateTime.Parse(vall)).Days;
+        int dayCount = (DateTime.Parse(toDate) - DateTime.Parse(fromDate)).Days;
 
-        int ll = 0;
+        int dayNumber = 0;
 
-        if (vall.Length > 9 && vall1.Length > 9)
+        if (fromDate.Length > 9 && toDate.Length > 9)
         {
             for (int i = 0; i <= dt.Rows.Count - 1; i++)
             {
-                for (int j = 0; j <= dat_days; j++)
+                for (int j = 0; j <= dayCount; j++)
                 {
                     try
                     {
-                        DateTime xx1 = DateTime.Parse(vall).AddDays(j);
+                        DateTime date = DateTime.Parse(fromDate).AddDays(j);
 
-                        string kk1 = "Date" + (j + 1).ToString();
-                        ll = j + 1;
-                        string kk = ll.ToString();
-                        string valll = dt.Rows[i][kk].ToString();
+                        string dateColumn = "Date" + (j + 1).ToString();
+                        dayNumber = j + 1;
+                        string dayColumn = dayNumber.ToString();
+                        string shiftCode = dt.Rows[i][dayColumn].ToString();
 
-                        long empid_val;
-                        if (valll.Length == 3 && long.TryParse(dt.Rows[i]["empid"].ToString(), out empid_val))
+                        long empId;
+                        if (shiftCode.Length == 3 && long.TryParse(dt.Rows[i]["empid"].ToString(), out empId))
                         {
                             Database.ExecuteText(Convert.ToString(HttpContext.Current.Session["con"]),
-                                "update tran_Attendance set shift='" + valll.Replace("'", "''") +
-                                "', SHIFTATTENDED='" + valll.Replace("'", "''") +
-                                "' Where empid=" + empid_val.ToString() +
-                                " and convert(varchar,dateoffice,112)='" + (xx1.ToString("yyyyMMdd")) + "'");
+                                "update tran_Attendance set shift='" + shiftCode.Replace("'", "''") +
+                                "', SHIFTATTENDED='" + shiftCode.Replace("'", "''") +
+                                "' Where empid=" + empId.ToString() +
+                                " and convert(varchar,dateoffice,112)='" + (date.ToString("yyyyMMdd")) + "'");
                         }
                     }
                     catch (Exception ex)
@@ -2061,16 +2061,16 @@ public partial class ChangeShift : Page
     {
         try
         {
-            string str_edate = (txtdate11.Text.Substring(6, 4) + txtdate11.Text.Substring(3, 2) +
+            string fromDate = (txtdate11.Text.Substring(6, 4) + txtdate11.Text.Substring(3, 2) +
                                 txtdate11.Text.Substring(0, 2));
-            string str_tdate = (txttodate11.Text.Substring(6, 4) + txttodate11.Text.Substring(3, 2) +
+            string toDate = (txttodate11.Text.Substring(6, 4) + txttodate11.Text.Substring(3, 2) +
                                 txttodate11.Text.Substring(0, 2));
 
         }
         catch (Exception ex)
         {
-            String mgs1 = "<script> alert('Message:Select from Date & to Date !')</script>";
-            Page.RegisterStartupScript("vv", mgs1.ToString());
+            String script = "<script> alert('Message:Select from Date & to Date !')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
 
@@ -2106,16 +2106,16 @@ public partial class ChangeShift : Page
     {
         try
         {
-            string str_edate = (txtdate11.Text.Substring(6, 4) + txtdate11.Text.Substring(3, 2) +
+            string fromDate = (txtdate11.Text.Substring(6, 4) + txtdate11.Text.Substring(3, 2) +
                                 txtdate11.Text.Substring(0, 2));
-            string str_tdate = (txttodate11.Text.Substring(6, 4) + txttodate11.Text.Substring(3, 2) +
+            string toDate = (txttodate11.Text.Substring(6, 4) + txttodate11.Text.Substring(3, 2) +
                                 txttodate11.Text.Substring(0, 2));
 
         }
         catch (Exception ex)
         {
-            String mgs1 = "<script> alert('Message:Select from Date & to Date !')</script>";
-            Page.RegisterStartupScript("vv", mgs1.ToString());
+            String script = "<script> alert('Message:Select from Date & to Date !')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
 
@@ -2124,11 +2124,11 @@ public partial class ChangeShift : Page
         if (FileUpload1.HasFile)
         {
 
-            string dtf = System.DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss");
+            string timestamp = System.DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss");
 
-            string file1 = (dtf + Guid.NewGuid().ToString("N") + ".csv");
+            string fileName = (timestamp + Guid.NewGuid().ToString("N") + ".csv");
             string rootPath = "Databasebackup"; //Folder Name
-            string savePathExcel = file1;
+            string savePathExcel = fileName;
             Save_Path_Shift = System.IO.Path.Combine(System.IO.Path.Combine(Request.PhysicalApplicationPath, rootPath), System.IO.Path.GetFileName(savePathExcel));
             FileUpload1.PostedFile.SaveAs(Save_Path_Shift);
 
@@ -2137,8 +2137,8 @@ public partial class ChangeShift : Page
 
         else
         {
-            String mgs = "<script> alert('Message: Please Select Excel File First')</script>";
-            Page.RegisterStartupScript("vv", mgs.ToString());
+            String script = "<script> alert('Message: Please Select Excel File First')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
     }

@@ -37,26 +37,26 @@ public class ConveyanceApproved : System.Web.UI.Page
         DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
         if (dt.Rows.Count > 0)
         {
-            string per = "";
-            int intCnt = 34;
+            string currentId = "";
+            int pageId = 34;
             bool blnFound = false;
-            string str = dt.Rows[0]["per"].ToString();
-            for (int i = 0; i < str.Length; i++)
+            string rights = dt.Rows[0]["per"].ToString();
+            for (int i = 0; i < rights.Length; i++)
             {
-                object o = str[i];
-                if (o.ToString() == ",")
+                object ch = rights[i];
+                if (ch.ToString() == ",")
                 {
                     // Convert.ToInt32 throws on a non-numeric entry, and the page has no handler
                     // around this call.
-                    if (intCnt == Convert.ToInt32(per))
+                    if (pageId == Convert.ToInt32(currentId))
                     {
                         blnFound = true;
                     }
-                    per = "";
+                    currentId = "";
                 }
                 else
                 {
-                    per += o.ToString().Trim();
+                    currentId += ch.ToString().Trim();
                 }
             }
             // When no Mst_user row matches, the else branch below sends the user away too.
@@ -130,17 +130,17 @@ public class ConveyanceApproved : System.Web.UI.Page
             BindData();
             try
             {
-                string bra = "";
+                string branchIds = "";
                 // An empty or missing permission list becomes "0", so IN(0) matches no real id. On
                 // a missing key only the session is set to "0", and the local value stays empty.
                 if (Session["Branch_per"] != null)
                 {
-                    bra = Session["Branch_per"].ToString();
-                    int da;
-                    da = bra.Length;
-                    if (bra.Length == 0)
+                    branchIds = Session["Branch_per"].ToString();
+                    int length;
+                    length = branchIds.Length;
+                    if (branchIds.Length == 0)
                     {
-                        bra = "0";
+                        branchIds = "0";
                     }
                 }
                 else
@@ -148,15 +148,15 @@ public class ConveyanceApproved : System.Web.UI.Page
                     Session["Branch_per"] = "0";
                 }
 
-                string Dept = "";
+                string departmentIds = "";
                 if (Session["Department_per"] != null)
                 {
-                    Dept = Session["Department_per"].ToString();
-                    int da;
-                    da = Dept.Length;
-                    if (Dept.Length == 0)
+                    departmentIds = Session["Department_per"].ToString();
+                    int length;
+                    length = departmentIds.Length;
+                    if (departmentIds.Length == 0)
                     {
-                        Dept = "0";
+                        departmentIds = "0";
                     }
                 }
                 else
@@ -164,13 +164,13 @@ public class ConveyanceApproved : System.Web.UI.Page
                     Session["Department_per"] = "0";
                 }
 
-                DataTable dtinv = new DataTable();
+                DataTable employees = new DataTable();
 
                 // The permission lists are pasted into the IN clauses as stored. They must hold
                 // comma-separated numeric ids.
-                dtinv = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select empname+'/'+EmpCode+'/'+ Dept_Names as EMpname,empid    from  mst_employee a where    a.branchId in(" + bra + ") and   a.DeptId in(" + Dept + ")  order by  empname    ");
+                employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select empname+'/'+EmpCode+'/'+ Dept_Names as EMpname,empid    from  mst_employee a where    a.branchId in(" + branchIds + ") and   a.DeptId in(" + departmentIds + ")  order by  empname    ");
 
-                lstBoxTest.DataSource = dtinv;
+                lstBoxTest.DataSource = employees;
                 lstBoxTest.DataValueField = "empid";
 
                 lstBoxTest.DataTextField = "EMpname";
@@ -194,15 +194,15 @@ public class ConveyanceApproved : System.Web.UI.Page
 
         try
         {
-            string bra = "";
+            string branchIds = "";
             if (Session["Branch_per"] != null)
             {
-                bra = Session["Branch_per"].ToString();
-                int da;
-                da = bra.Length;
-                if (bra.Length == 0)
+                branchIds = Session["Branch_per"].ToString();
+                int length;
+                length = branchIds.Length;
+                if (branchIds.Length == 0)
                 {
-                    bra = "0";
+                    branchIds = "0";
                 }
             }
             else
@@ -210,15 +210,15 @@ public class ConveyanceApproved : System.Web.UI.Page
                 Session["Branch_per"] = "0";
             }
 
-            string Dept = "";
+            string departmentIds = "";
             if (Session["Department_per"] != null)
             {
-                Dept = Session["Department_per"].ToString();
-                int da;
-                da = Dept.Length;
-                if (Dept.Length == 0)
+                departmentIds = Session["Department_per"].ToString();
+                int length;
+                length = departmentIds.Length;
+                if (departmentIds.Length == 0)
                 {
-                    Dept = "0";
+                    departmentIds = "0";
                 }
             }
             else
@@ -227,7 +227,7 @@ public class ConveyanceApproved : System.Web.UI.Page
             }
 
 
-            string fromDate1 = "";
+            string dateFilter = "";
 
 
             // Both dates must be at least 10 characters in dd/MM/yyyy form. For example,
@@ -242,7 +242,7 @@ public class ConveyanceApproved : System.Web.UI.Page
 
                 // This compares the yyyyMMdd strings as text, and the order is correct only
                 // because both sides are zero-padded to 8 digits.
-                fromDate1 = "  and  convert(char(10),convinceDate,112) between   '" + frmdt + "' and '" + todt + "'";
+                dateFilter = "  and  convert(char(10),convinceDate,112) between   '" + frmdt + "' and '" + todt + "'";
 
 
 
@@ -251,18 +251,18 @@ public class ConveyanceApproved : System.Web.UI.Page
             else
             {
 
-                string td;
+                string toDate;
                 // With this format, years of 1000 or later print all four digits, giving 8
                 // characters such as 20240305.
-                td = DateTime.Now.ToString("yyyMMdd");
+                toDate = DateTime.Now.ToString("yyyMMdd");
 
-                string fd;
-                fd = DateTime.Now.AddDays(-60).ToString("yyyMMdd");
-                fromDate1 = "  and  convert(char(10),convinceDate,112) between   '" + fd + "' and '" + td + "'";
+                string fromDate;
+                fromDate = DateTime.Now.AddDays(-60).ToString("yyyMMdd");
+                dateFilter = "  and  convert(char(10),convinceDate,112) between   '" + fromDate + "' and '" + toDate + "'";
             }
 
             DataTable dt = new DataTable();
-           dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select id,Dept_Names,Desig_Names ,EmpCode  ,Remakr1,Amount, CONVERT(char(10), convinceDate,103) as dd, case  when isImage =1 then 'Approved' else 'Not Approved' End as Convence_Approved_Status,CONVERT(char(10),approvedDate,103) as Approved_Date,empname    from mst_convence_Register r,mst_employee a where  r.empid=a.empid and    a.branchId in(" + bra + ") and   a.DeptId in(" + Dept + ")  " + fromDate1 + " order by  convinceDate desc  ");
+           dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select id,Dept_Names,Desig_Names ,EmpCode  ,Remakr1,Amount, CONVERT(char(10), convinceDate,103) as dd, case  when isImage =1 then 'Approved' else 'Not Approved' End as Convence_Approved_Status,CONVERT(char(10),approvedDate,103) as Approved_Date,empname    from mst_convence_Register r,mst_employee a where  r.empid=a.empid and    a.branchId in(" + branchIds + ") and   a.DeptId in(" + departmentIds + ")  " + dateFilter + " order by  convinceDate desc  ");
 
             Grid1.DataSource = dt;
             Grid1.ShowHeaderWhenEmpty = true;
@@ -274,13 +274,13 @@ public class ConveyanceApproved : System.Web.UI.Page
 
             try
             {
-                DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  sum(amount) as total   from mst_convence_Register r,mst_employee a where  r.empid=a.empid and  a.branchId in(" + bra + ") and   a.DeptId in(" + Dept + ")  and isImage =1   " + fromDate1 + " ");
+                DataTable totals = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  sum(amount) as total   from mst_convence_Register r,mst_employee a where  r.empid=a.empid and  a.branchId in(" + branchIds + ") and   a.DeptId in(" + departmentIds + ")  and isImage =1   " + dateFilter + " ");
 
-                if (dt1.Rows.Count > 0)
+                if (totals.Rows.Count > 0)
                 {
                     // SUM returns one row even when no rows match. Its NULL value then shows as an
                     // empty box, not 0.
-                    TextBox4.Text = dt1.Rows[0]["total"].ToString();
+                    TextBox4.Text = totals.Rows[0]["total"].ToString();
 
                 }
             }
@@ -364,7 +364,7 @@ public class ConveyanceApproved : System.Web.UI.Page
     protected void Button2_Click(object sender, EventArgs e)
     {
 
-        string strEmp = "";
+        string empIds = "";
 
         foreach (ListItem item in lstBoxTest.Items)
         {
@@ -376,37 +376,37 @@ public class ConveyanceApproved : System.Web.UI.Page
                 // are skipped without notice.
                 if (long.TryParse(item.Value.ToString().Trim(), out empId))
                 {
-                    strEmp = strEmp + empId.ToString() + ",";
+                    empIds = empIds + empId.ToString() + ",";
                 }
 
             }
         }
         // This trims the trailing comma. For example, "12,15," becomes "12,15".
-        if (strEmp.Length > 1)
+        if (empIds.Length > 1)
         {
 
-            strEmp = strEmp.Remove(strEmp.Length - 1);
+            empIds = empIds.Remove(empIds.Length - 1);
 
         }
 
 
 
         // With no usable selection, the page shows the unfiltered list.
-        if (strEmp.Length > 0)
+        if (empIds.Length > 0)
         {
 
             try
             {
 
-                string bra = "";
+                string branchIds = "";
                 if (Session["Branch_per"] != null)
                 {
-                    bra = Session["Branch_per"].ToString();
-                    int da;
-                    da = bra.Length;
-                    if (bra.Length == 0)
+                    branchIds = Session["Branch_per"].ToString();
+                    int length;
+                    length = branchIds.Length;
+                    if (branchIds.Length == 0)
                     {
-                        bra = "0";
+                        branchIds = "0";
                     }
                 }
                 else
@@ -414,15 +414,15 @@ public class ConveyanceApproved : System.Web.UI.Page
                     Session["Branch_per"] = "0";
                 }
 
-                string Dept = "";
+                string departmentIds = "";
                 if (Session["Department_per"] != null)
                 {
-                    Dept = Session["Department_per"].ToString();
-                    int da;
-                    da = Dept.Length;
-                    if (Dept.Length == 0)
+                    departmentIds = Session["Department_per"].ToString();
+                    int length;
+                    length = departmentIds.Length;
+                    if (departmentIds.Length == 0)
                     {
-                        Dept = "0";
+                        departmentIds = "0";
                     }
                 }
                 else
@@ -432,7 +432,7 @@ public class ConveyanceApproved : System.Web.UI.Page
 
 
 
-                string fromDate1 = "";
+                string dateFilter = "";
 
 
                 if (txtfromdate.Text.Length > 9 && txttodate.Text.Length > 9)
@@ -442,7 +442,7 @@ public class ConveyanceApproved : System.Web.UI.Page
                     frmdt = DigitsOnly(txtfromdate.Text.ToString().Substring(6, 4) + txtfromdate.Text.ToString().Substring(3, 2) + txtfromdate.Text.ToString().Substring(0, 2));
                     todt = DigitsOnly(txttodate.Text.ToString().Substring(6, 4) + txttodate.Text.ToString().Substring(3, 2) + txttodate.Text.ToString().Substring(0, 2));
 
-                    fromDate1 = "  and  convert(char(10),convinceDate,112) between   '" + frmdt + "' and '" + todt + "'";
+                    dateFilter = "  and  convert(char(10),convinceDate,112) between   '" + frmdt + "' and '" + todt + "'";
 
 
 
@@ -451,18 +451,18 @@ public class ConveyanceApproved : System.Web.UI.Page
                 else
                 {
 
-                    string td;
-                    td = DateTime.Now.ToString("yyyMMdd");
+                    string toDate;
+                    toDate = DateTime.Now.ToString("yyyMMdd");
 
-                    string fd;
-                    fd = DateTime.Now.AddDays(-60).ToString("yyyMMdd");
-                    fromDate1 = "  and  convert(char(10),convinceDate,112) between   '" + fd + "' and '" + td + "'";
+                    string fromDate;
+                    fromDate = DateTime.Now.AddDays(-60).ToString("yyyMMdd");
+                    dateFilter = "  and  convert(char(10),convinceDate,112) between   '" + fromDate + "' and '" + toDate + "'";
                 }
 
                 DataTable dt = new DataTable();
 
                 // This is the same query as in BindData, plus the selected-employee filter.
-                dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select id,Dept_Names,Desig_Names ,EmpCode  ,Remakr1,Amount, CONVERT(char(10), convinceDate,103) as dd, case  when isImage =1 then 'Approved' else 'Not Approved' End as Convence_Approved_Status,CONVERT(char(10),approvedDate,103) as Approved_Date,empname    from mst_convence_Register r,mst_employee a where r.empid=a.empid and   a.branchId in(" + bra + ") and   a.DeptId in(" + Dept + ")  " + fromDate1 + "  and a.empid in(" + strEmp + ") order by  convinceDate desc  ");
+                dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select id,Dept_Names,Desig_Names ,EmpCode  ,Remakr1,Amount, CONVERT(char(10), convinceDate,103) as dd, case  when isImage =1 then 'Approved' else 'Not Approved' End as Convence_Approved_Status,CONVERT(char(10),approvedDate,103) as Approved_Date,empname    from mst_convence_Register r,mst_employee a where r.empid=a.empid and   a.branchId in(" + branchIds + ") and   a.DeptId in(" + departmentIds + ")  " + dateFilter + "  and a.empid in(" + empIds + ") order by  convinceDate desc  ");
 
                 Grid1.DataSource = dt;
                 Grid1.ShowHeaderWhenEmpty = true;
@@ -473,11 +473,11 @@ public class ConveyanceApproved : System.Web.UI.Page
 
                 try
                 {
-                    DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  sum(amount) as total   from mst_convence_Register r,mst_employee a where  r.empid=a.empid and  a.branchId in(" + bra + ") and   a.DeptId in(" + Dept + ")  and a.empid in(" + strEmp + ")  and isImage =1   " + fromDate1 + " ");
+                    DataTable totals = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  sum(amount) as total   from mst_convence_Register r,mst_employee a where  r.empid=a.empid and  a.branchId in(" + branchIds + ") and   a.DeptId in(" + departmentIds + ")  and a.empid in(" + empIds + ")  and isImage =1   " + dateFilter + " ");
 
-                    if (dt1.Rows.Count > 0)
+                    if (totals.Rows.Count > 0)
                     {
-                        TextBox4.Text = dt1.Rows[0]["total"].ToString();
+                        TextBox4.Text = totals.Rows[0]["total"].ToString();
 
                     }
                 }

@@ -48,7 +48,7 @@ public partial class DailyAccessReport : System.Web.UI.Page
         DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select per from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
         if (dt.Rows.Count > 0)
         {
-            string Val = "";
+            string currentId = "";
             int rightId = 334;
 
             bool Checked = false;
@@ -59,16 +59,16 @@ public partial class DailyAccessReport : System.Web.UI.Page
                 Object ch = permissions[i];
                 if (ch.ToString() == ",")
                 {
-                    if (rightId == Convert.ToInt32(Val))
+                    if (rightId == Convert.ToInt32(currentId))
                     {
                         Checked = true;
 
                     }
-                    Val = "";
+                    currentId = "";
                 }
                 else
                 {
-                    Val = Val + ch.ToString().Trim();
+                    currentId = currentId + ch.ToString().Trim();
                 }
             }
 
@@ -81,8 +81,8 @@ public partial class DailyAccessReport : System.Web.UI.Page
     }
     private void BindData(string date)
     {
-        DateTime Dt;
-        if (!DateTime.TryParseExact(date, "M/d/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out Dt))
+        DateTime parsedDate;
+        if (!DateTime.TryParseExact(date, "M/d/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out parsedDate))
         {
             return;
         }
@@ -109,10 +109,10 @@ public partial class DailyAccessReport : System.Web.UI.Page
                 {
                     string fromdate = DateTime.Now.ToString("MM/dd/yyyy");
                     string todate = DateTime.Now.ToString("MM/dd/yyyy");
-                    DataTable dtcardno = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Distinct Cardno from tran_machinerawpunch  where    convert(char(10),punchdatetime,112) Between '" + Dt.ToString("yyyyMMdd").Trim() + "' and  '" + Dt.ToString("yyyyMMdd").Trim() + "'    and ismanual='N'  ");
+                    DataTable dtcardno = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Distinct Cardno from tran_machinerawpunch  where    convert(char(10),punchdatetime,112) Between '" + parsedDate.ToString("yyyyMMdd").Trim() + "' and  '" + parsedDate.ToString("yyyyMMdd").Trim() + "'    and ismanual='N'  ");
                     for (int ij = 0; ij <= dtcardno.Rows.Count - 1; ij++)
                     {
-                        DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  tran_machinerawpunchid, convert(char(10),punchdatetime,103) as punchdate,m.pwd, (select In_out from mst_machineType1  where  Machineno=t.machineno) as machineip, convert(char(5),punchdatetime,108) as punchTime,e.empname,e.empcode,e.cardno,dept_name,(select machineno from  tran_machinerawpunch where tran_machinerawpunchid=t.tran_machinerawpunchid) as Machineno from tran_machinerawpunch t,Mst_employee e,mst_department d ,mst_machineType1 m where  t.Machineno=m.machineno and  e.cardno=t.cardno and e.deptid=d.deptid    and convert(char(10),punchdatetime,112) Between '" + Dt.ToString("yyyyMMdd").Trim() + "' and  '" + Dt.ToString("yyyyMMdd").Trim() + "'        and ismanual='N'  and  t.cardno='" + dtcardno.Rows[ij]["Cardno"].ToString().Replace("'", "''") + "'   and  e.Deptid in(" + Session["Department_per"].ToString() + ") order by   punchdatetime ");
+                        DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  tran_machinerawpunchid, convert(char(10),punchdatetime,103) as punchdate,m.pwd, (select In_out from mst_machineType1  where  Machineno=t.machineno) as machineip, convert(char(5),punchdatetime,108) as punchTime,e.empname,e.empcode,e.cardno,dept_name,(select machineno from  tran_machinerawpunch where tran_machinerawpunchid=t.tran_machinerawpunchid) as Machineno from tran_machinerawpunch t,Mst_employee e,mst_department d ,mst_machineType1 m where  t.Machineno=m.machineno and  e.cardno=t.cardno and e.deptid=d.deptid    and convert(char(10),punchdatetime,112) Between '" + parsedDate.ToString("yyyyMMdd").Trim() + "' and  '" + parsedDate.ToString("yyyyMMdd").Trim() + "'        and ismanual='N'  and  t.cardno='" + dtcardno.Rows[ij]["Cardno"].ToString().Replace("'", "''") + "'   and  e.Deptid in(" + Session["Department_per"].ToString() + ") order by   punchdatetime ");
 
                         if (dt.Rows.Count == 1)
                         {
@@ -296,16 +296,16 @@ public partial class DailyAccessReport : System.Web.UI.Page
                                     {
                                         try
                                         {
-                                            TableCell tc4;
+                                            TableCell durationCell;
 
-                                            TimeSpan ts1;
+                                            TimeSpan duration;
 
-                                            tc4 = GridView1.Rows[i].Cells[6];
-                                            ts1 = TimeSpan.Parse(GridView1.Rows[i].Cells[5].Text.Trim());
+                                            durationCell = GridView1.Rows[i].Cells[6];
+                                            duration = TimeSpan.Parse(GridView1.Rows[i].Cells[5].Text.Trim());
 
 
-                                            ts1 = ts1.Subtract(TimeSpan.Parse(GridView1.Rows[i].Cells[4].Text.Trim()));
-                                            tc4.Text = ts1.ToString();
+                                            duration = duration.Subtract(TimeSpan.Parse(GridView1.Rows[i].Cells[4].Text.Trim()));
+                                            durationCell.Text = duration.ToString();
                                            
 
                                         }
@@ -342,13 +342,13 @@ public partial class DailyAccessReport : System.Web.UI.Page
     }
     private void BindData12(string date)
     {
-        string branchid="";
+        string branchIds="";
         if (Session["Branch_per"] != null)
         {
-            branchid = Session["Branch_per"].ToString();
-            if (branchid.Length == 0)
+            branchIds = Session["Branch_per"].ToString();
+            if (branchIds.Length == 0)
             {
-                branchid = "0";
+                branchIds = "0";
             }
         }
         else
@@ -382,11 +382,11 @@ public partial class DailyAccessReport : System.Web.UI.Page
 
                     fromdate = date;
                     todate = date;
-                    string dd = fromdate.Substring(6, 4);
-                    DataTable dtcardno = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Distinct Cardno from tran_machinerawpunch  where    convert(char(10),punchdatetime,101) Between '" + fromdate.Trim() + "' and  '" + todate.Trim() + "' and  year(punchdatetime)=" + dd + "   and ismanual='N'   and cardno='00051189'");
+                    string year = fromdate.Substring(6, 4);
+                    DataTable dtcardno = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Distinct Cardno from tran_machinerawpunch  where    convert(char(10),punchdatetime,101) Between '" + fromdate.Trim() + "' and  '" + todate.Trim() + "' and  year(punchdatetime)=" + year + "   and ismanual='N'   and cardno='00051189'");
                     for (int ij = 0; ij <= dtcardno.Rows.Count - 1; ij++)
                     {
-                        DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  tran_machinerawpunchid, convert(char(10),punchdatetime,103) as punchdate,m.pwd, (select In_out from mst_machineType1  where  Machineno=t.machineno) as machineip, convert(char(5),punchdatetime,108) as punchTime,e.empname,e.empcode,e.cardno,dept_name,(select machineno from  tran_machinerawpunch where tran_machinerawpunchid=t.tran_machinerawpunchid) as Machineno from tran_machinerawpunch t,Mst_employee e,mst_department d ,mst_machineType1 m where  t.Machineno=m.machineno and  e.cardno=t.cardno and e.deptid=d.deptid    and convert(char(10),punchdatetime,101) Between '" + fromdate.Trim() + "' and  '" + todate.Trim() + "' and  year(punchdatetime)=" + dd + "   and ismanual='N' and   t.cardno='" + dtcardno.Rows[ij]["Cardno"].ToString().Replace("'", "''") + "' and e.branchId in(" + branchid + ") and  e.Deptid in(" + Session["Department_per"].ToString() + ") order by   punchdatetime ");
+                        DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  tran_machinerawpunchid, convert(char(10),punchdatetime,103) as punchdate,m.pwd, (select In_out from mst_machineType1  where  Machineno=t.machineno) as machineip, convert(char(5),punchdatetime,108) as punchTime,e.empname,e.empcode,e.cardno,dept_name,(select machineno from  tran_machinerawpunch where tran_machinerawpunchid=t.tran_machinerawpunchid) as Machineno from tran_machinerawpunch t,Mst_employee e,mst_department d ,mst_machineType1 m where  t.Machineno=m.machineno and  e.cardno=t.cardno and e.deptid=d.deptid    and convert(char(10),punchdatetime,101) Between '" + fromdate.Trim() + "' and  '" + todate.Trim() + "' and  year(punchdatetime)=" + year + "   and ismanual='N' and   t.cardno='" + dtcardno.Rows[ij]["Cardno"].ToString().Replace("'", "''") + "' and e.branchId in(" + branchIds + ") and  e.Deptid in(" + Session["Department_per"].ToString() + ") order by   punchdatetime ");
 
                         if (dt.Rows.Count == 1)
                         {

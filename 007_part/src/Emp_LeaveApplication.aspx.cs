@@ -151,29 +151,29 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
             }
 
             txtfromdate.Text = DateTime.Today.ToString("dd/MM/yyyy");
-            System.Data.DataTable dtT5 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), @" SELECT [LeaveTypeId],[LTypeCode] FROM [Mst_LeaveType]  Order by [LTypeCode]  ");
-            cboleavename.DataSource = dtT5;
-            cboleavename.DataValueField = dtT5.Columns[0].ToString();
-            cboleavename.DataTextField = dtT5.Columns[1].ToString();
+            System.Data.DataTable leaveTypes = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), @" SELECT [LeaveTypeId],[LTypeCode] FROM [Mst_LeaveType]  Order by [LTypeCode]  ");
+            cboleavename.DataSource = leaveTypes;
+            cboleavename.DataValueField = leaveTypes.Columns[0].ToString();
+            cboleavename.DataTextField = leaveTypes.Columns[1].ToString();
             cboleavename.DataBind();
             txtdateto.Text = DateTime.Today.ToString("dd/MM/yyyy");
 
             empid = Convert.ToInt32(Session["empid"].ToString());
             ViewState["empid"] = Convert.ToInt32(Session["empid"].ToString());
-            string strdate = txtfromdate.Text.Substring(6, 4).ToString();
-            DataTable datatablevv4k = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select sum(m.Opening) as Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + strdate + ") as Consume,sum(m.Opening)-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + strdate + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + empid + " and YearNo=" + strdate + "  Group BY m.LTypeCode");
+            string year = txtfromdate.Text.Substring(6, 4).ToString();
+            DataTable leaveBalances = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select sum(m.Opening) as Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + year + ") as Consume,sum(m.Opening)-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + year + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + empid + " and YearNo=" + year + "  Group BY m.LTypeCode");
             GridView1.EmptyDataText = "No Data Found";
-            GridView1.DataSource = datatablevv4k;
+            GridView1.DataSource = leaveBalances;
             GridView1.DataBind();
-            System.Data.DataTable dtname = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT [EmpId],[EmpName],[SuperiourName],[FatherName],Mst_Department.Dept_name as Dept_Name, [EmpCode],[CardNo],[CompanyId],[Mst_Employee].[DeptId],[DesigId],[BranchId],[OTimePoliceId],convert(char(10),[DateofJoin],103) as  [DateofJoin],[ShiftId],[ShiftType],[ShiftPatternId],[IsAutoShift],[Auto_Shifts],[FirstOffDay],[SecondOffDayType],[SecondOffDay],[HalfDayShiftId],[SecondWeekOffDays],[ShiftRemaindays],[CDays],convert(char(10),[ShiftStartDate],103) as [ShiftStartDate] ,[ShiftCode],[HalfDayShiftCode] FROM [Mst_Employee] ,Mst_Department  WHERE Mst_Department.Deptid=[Mst_Employee].DEPTID and   [EMpid] = " + empid + " ");
-            if (dtname.Rows.Count > 0)
+            System.Data.DataTable employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT [EmpId],[EmpName],[SuperiourName],[FatherName],Mst_Department.Dept_name as Dept_Name, [EmpCode],[CardNo],[CompanyId],[Mst_Employee].[DeptId],[DesigId],[BranchId],[OTimePoliceId],convert(char(10),[DateofJoin],103) as  [DateofJoin],[ShiftId],[ShiftType],[ShiftPatternId],[IsAutoShift],[Auto_Shifts],[FirstOffDay],[SecondOffDayType],[SecondOffDay],[HalfDayShiftId],[SecondWeekOffDays],[ShiftRemaindays],[CDays],convert(char(10),[ShiftStartDate],103) as [ShiftStartDate] ,[ShiftCode],[HalfDayShiftCode] FROM [Mst_Employee] ,Mst_Department  WHERE Mst_Department.Deptid=[Mst_Employee].DEPTID and   [EMpid] = " + empid + " ");
+            if (employeeRows.Rows.Count > 0)
             {
-                txtcardno.Text = dtname.Rows[0]["CardNo"].ToString();
-                txtpaycode.Text = dtname.Rows[0]["Empcode"].ToString();
-                txtName.Text = dtname.Rows[0]["empname"].ToString();
-                txtfarther.Text = dtname.Rows[0]["Fathername"].ToString();
-                Superiorid = int.Parse(dtname.Rows[0]["SuperiourName"].ToString());
-                txtdepartment.Text = dtname.Rows[0]["Dept_Name"].ToString();
+                txtcardno.Text = employeeRows.Rows[0]["CardNo"].ToString();
+                txtpaycode.Text = employeeRows.Rows[0]["Empcode"].ToString();
+                txtName.Text = employeeRows.Rows[0]["empname"].ToString();
+                txtfarther.Text = employeeRows.Rows[0]["Fathername"].ToString();
+                Superiorid = int.Parse(employeeRows.Rows[0]["SuperiourName"].ToString());
+                txtdepartment.Text = employeeRows.Rows[0]["Dept_Name"].ToString();
             }
 
         }
@@ -184,31 +184,31 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
         DataTable dtM = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim());
         if (dtM.Rows.Count > 0)
         {
-            string valueid = "";
-            int pageindex = 8;
+            string currentId = "";
+            int pageId = 8;
 
-            bool rollrigth = false;
+            bool hasRight = false;
 
-            string collection = dtM.Rows[0]["per"].ToString();
+            string rights = dtM.Rows[0]["per"].ToString();
 
-            for (int i = 0; i < collection.Length; i++)
+            for (int i = 0; i < rights.Length; i++)
             {
-                char ch = collection[i];
+                char ch = rights[i];
                 if (ch.ToString() == ",")
                 {
-                    if (pageindex == Convert.ToInt32(valueid))
+                    if (pageId == Convert.ToInt32(currentId))
                     {
-                        rollrigth = true;
+                        hasRight = true;
                     }
-                    valueid = "";
+                    currentId = "";
                 }
                 else
                 {
-                    valueid = valueid + ch.ToString().Trim();
+                    currentId = currentId + ch.ToString().Trim();
                 }
             }
 
-            if (rollrigth == false)
+            if (hasRight == false)
             {
                 Response.Redirect("welcome.aspx");
             }
@@ -262,8 +262,8 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
         double empid = ViewState["empid"] == null ? 0 : Convert.ToDouble(ViewState["empid"]);
         if (txtfromdate.Text.Length < 10 || txtdateto.Text.Length < 10)
         {
-            string asd1 = "<script> alert('Message: Specify From Date and To Date')</script>";
-            this.Page.RegisterStartupScript("vv", asd1.ToString());
+            string script = "<script> alert('Message: Specify From Date and To Date')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
 
@@ -271,23 +271,23 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
 
 
         string strtodate = txtdateto.Text.Substring(6, 4) + "/" + txtdateto.Text.Substring(3, 2) + "/" + txtdateto.Text.Substring(0, 2);
-        System.DateTime dtdate = System.DateTime.Now;
-        string date1 = dtdate.ToShortDateString();
-        System.DateTime dt = System.DateTime.Parse(strfromdate);
+        System.DateTime now = System.DateTime.Now;
+        string today = now.ToShortDateString();
+        System.DateTime startDate = System.DateTime.Parse(strfromdate);
         System.DateTime dtT1 = System.DateTime.Now;
         int total = 0;
         int totdays = 0;
         //***********Default check whether balance leave avaliable
-        System.DateTime dt1 = System.DateTime.Parse(txtfromdate.Text.ToString().Substring(6, 4) + "/" + txtfromdate.Text.ToString().Substring(3, 2) + "/" + txtfromdate.Text.ToString().Substring(0, 2));
-        System.DateTime dt2 = System.DateTime.Parse(txtdateto.Text.Substring(6, 4) + "/" + txtdateto.Text.Substring(3, 2) + "/" + txtdateto.Text.Substring(0, 2));
-        int strhours2 = (int)(dt2 - dt1).TotalDays + 1;
-        string strdate = int.Parse(txtfromdate.Text.Substring(6, 4)).ToString();
-        DataTable datatablevv4 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select sum(m.Opening) as Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + strdate + ") as Consume,sum(m.Opening)-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + strdate + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + empid + " and YearNo=" + strdate + "  Group BY m.LTypeCode");
-        for (int i = 0; i < datatablevv4.Rows.Count; i++)
+        System.DateTime fromDate = System.DateTime.Parse(txtfromdate.Text.ToString().Substring(6, 4) + "/" + txtfromdate.Text.ToString().Substring(3, 2) + "/" + txtfromdate.Text.ToString().Substring(0, 2));
+        System.DateTime toDate = System.DateTime.Parse(txtdateto.Text.Substring(6, 4) + "/" + txtdateto.Text.Substring(3, 2) + "/" + txtdateto.Text.Substring(0, 2));
+        int leaveDays = (int)(toDate - fromDate).TotalDays + 1;
+        string year = int.Parse(txtfromdate.Text.Substring(6, 4)).ToString();
+        DataTable leaveBalances = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select sum(m.Opening) as Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + year + ") as Consume,sum(m.Opening)-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + year + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + empid + " and YearNo=" + year + "  Group BY m.LTypeCode");
+        for (int i = 0; i < leaveBalances.Rows.Count; i++)
         {
-            if (datatablevv4.Rows[i]["Leave"].ToString() == cboleavename.SelectedItem.Text)
+            if (leaveBalances.Rows[i]["Leave"].ToString() == cboleavename.SelectedItem.Text)
             {
-                if (cbohalfday.Checked && datatablevv4.Rows[i]["Balance"].ToString() == "0.50")
+                if (cbohalfday.Checked && leaveBalances.Rows[i]["Balance"].ToString() == "0.50")
                 {
                     totdays = 0;
                     break;
@@ -295,13 +295,13 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
                 else
                 {
 
-                    if (strhours2 > Convert.ToInt32(datatablevv4.Rows[i]["Balance"]))
+                    if (leaveDays > Convert.ToInt32(leaveBalances.Rows[i]["Balance"]))
                     {
-                        total = strhours2 - Convert.ToInt32(datatablevv4.Rows[i]["Balance"]);
-                        string asd1 = "<script> alert('Message: You Dont have enough Leave Balance. please contact your Hr Manager or Administrator.')</script>";
-                        this.Page.RegisterStartupScript("vv", asd1.ToString());
+                        total = leaveDays - Convert.ToInt32(leaveBalances.Rows[i]["Balance"]);
+                        string script = "<script> alert('Message: You Dont have enough Leave Balance. please contact your Hr Manager or Administrator.')</script>";
+                        this.Page.RegisterStartupScript("vv", script.ToString());
 
-                        strtodate = dt.AddDays(total - 1).ToString();
+                        strtodate = startDate.AddDays(total - 1).ToString();
                         totdays = 1;
                         break;
                     }
@@ -323,8 +323,8 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
 
         if (totdays == 1)
         {
-            string asd = "<script> alert('Message: You Dont have enough Leave Balance. please contact your Hr Manager or Administrator.')</script>";
-            this.Page.RegisterStartupScript("vv", asd.ToString());
+            string script = "<script> alert('Message: You Dont have enough Leave Balance. please contact your Hr Manager or Administrator.')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
 
         }
@@ -332,24 +332,24 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
 
 
 
-        DataTable datatableT2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select   emailid as Email from  Mst_Branch   Where BranchId=(Select BranchId  from  Mst_employee  Where   cardno='" + txtcardno.Text.Trim().Replace("'", "''") + "')");
-        DataTable datatableT3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Dept_description as Email from  Mst_Department  Where DeptId=(Select DeptId from  Mst_employee  Where   cardno='" + txtcardno.Text.Trim().Replace("'", "''") + "')");
+        DataTable branchEmails = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select   emailid as Email from  Mst_Branch   Where BranchId=(Select BranchId  from  Mst_employee  Where   cardno='" + txtcardno.Text.Trim().Replace("'", "''") + "')");
+        DataTable departmentEmails = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Dept_description as Email from  Mst_Department  Where DeptId=(Select DeptId from  Mst_employee  Where   cardno='" + txtcardno.Text.Trim().Replace("'", "''") + "')");
 
 
-        if (datatableT3.Rows.Count > 0)
+        if (departmentEmails.Rows.Count > 0)
         {
             try
             {
-                string b = "<b>Dear Sir please Approve this Application:</b><br><br><br><b>Leave Application from:</b> " + txtfromdate.Text + " to " + txtdateto.Text + "</b><br><br><br><b>Employee Code:</b> </br> " + txtpaycode.Text + "<br><br><b>Employee Name: </b>" + txtName.Text + "<br><br><b>Department:</b>" + txtdepartment.Text + "<br>Leave Name " + cboleavename.Text + " <br>Reason " + txtreason.Text + "<br><br><br>Thanks.<br><br>Regard <br>" + txtName.Text + "";
+                string details = "<b>Dear Sir please Approve this Application:</b><br><br><br><b>Leave Application from:</b> " + txtfromdate.Text + " to " + txtdateto.Text + "</b><br><br><br><b>Employee Code:</b> </br> " + txtpaycode.Text + "<br><br><b>Employee Name: </b>" + txtName.Text + "<br><br><b>Department:</b>" + txtdepartment.Text + "<br>Leave Name " + cboleavename.Text + " <br>Reason " + txtreason.Text + "<br><br><br>Thanks.<br><br>Regard <br>" + txtName.Text + "";
                 string body = File.ReadAllText(System.Web.HttpContext.Current.Server.MapPath("~/App_Data/Leaveapplication.txt"));
-                string Employeeprofile = "SELECT [EmpId],[EmpName],[SuperiourName],[FatherName],Mst_Department.Dept_name as Dept_Name, [EmpCode],[CardNo],e.[CompanyId],e.[DeptId],[DesigId],[BranchId],[OTimePoliceId],convert(char(10),[DateofJoin],103) as  [DateofJoin],[ShiftId],c.companyName ,[ShiftType],[ShiftPatternId],[IsAutoShift],[Auto_Shifts],[FirstOffDay],[SecondOffDayType],[SecondOffDay],[HalfDayShiftId],[SecondWeekOffDays],[ShiftRemaindays],[CDays],convert(char(10),[ShiftStartDate],103) as [ShiftStartDate] ,[ShiftCode],[HalfDayShiftCode] FROM dbo.mst_employee e ,Mst_Department,Mst_Company c  WHERE c.companyId=e.companyId and Mst_Department.Deptid=e.DEPTID and   e.[Empcode] ='" + txtpaycode.Text.Replace("'", "''") + "' ORDER BY [EmpId]  ";
-                DataTable datatabl = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), Employeeprofile);
-                if (datatabl.Rows.Count > 0)
+                string profileQuery = "SELECT [EmpId],[EmpName],[SuperiourName],[FatherName],Mst_Department.Dept_name as Dept_Name, [EmpCode],[CardNo],e.[CompanyId],e.[DeptId],[DesigId],[BranchId],[OTimePoliceId],convert(char(10),[DateofJoin],103) as  [DateofJoin],[ShiftId],c.companyName ,[ShiftType],[ShiftPatternId],[IsAutoShift],[Auto_Shifts],[FirstOffDay],[SecondOffDayType],[SecondOffDay],[HalfDayShiftId],[SecondWeekOffDays],[ShiftRemaindays],[CDays],convert(char(10),[ShiftStartDate],103) as [ShiftStartDate] ,[ShiftCode],[HalfDayShiftCode] FROM dbo.mst_employee e ,Mst_Department,Mst_Company c  WHERE c.companyId=e.companyId and Mst_Department.Deptid=e.DEPTID and   e.[Empcode] ='" + txtpaycode.Text.Replace("'", "''") + "' ORDER BY [EmpId]  ";
+                DataTable profile = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), profileQuery);
+                if (profile.Rows.Count > 0)
                 {
-                    body = body.Replace("The Realtime Biometric Co.Limited", datatabl.Rows[0]["CompanyName"].ToString());
+                    body = body.Replace("The Realtime Biometric Co.Limited", profile.Rows[0]["CompanyName"].ToString());
                 }
 
-                body = body.Replace("Codehere", b);
+                body = body.Replace("Codehere", details);
 
 
 
@@ -357,18 +357,18 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
                 try
                 {
 
-                    DataTable dt2k = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Smtp_Name,Smtp_port,Smtp_Email,smtp_pwd  from SMS_API ");
-                    if (dt2k.Rows.Count > 0)
+                    DataTable smtpSettings = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Smtp_Name,Smtp_port,Smtp_Email,smtp_pwd  from SMS_API ");
+                    if (smtpSettings.Rows.Count > 0)
                     {
 
-                        if (dt2k.Rows[0]["Smtp_Email"].ToString().Length > 1 && dt2k.Rows[0]["smtp_pwd"].ToString().Length > 1)
+                        if (smtpSettings.Rows[0]["Smtp_Email"].ToString().Length > 1 && smtpSettings.Rows[0]["smtp_pwd"].ToString().Length > 1)
                         {
 
-                            SendEmail c = new SendEmail();
+                            SendEmail mailer = new SendEmail();
 
                             try
                             {
-                                c.sendmailUser(datatableT2.Rows[0]["Email"].ToString(), body, "Leave Application Request of " + txtName.Text, HttpContext.Current.Session["con"].ToString());
+                                mailer.sendmailUser(branchEmails.Rows[0]["Email"].ToString(), body, "Leave Application Request of " + txtName.Text, HttpContext.Current.Session["con"].ToString());
                             }
                             catch (Exception)
                             {
@@ -377,9 +377,9 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
                             }
                             try
                             {
-                                if (datatableT3.Rows[0]["Email"].ToString().Length > 2)
+                                if (departmentEmails.Rows[0]["Email"].ToString().Length > 2)
                                 {
-                                    c.sendmailUser(datatableT3.Rows[0]["Email"].ToString(), body, "Leave Application Request of " + txtName.Text, HttpContext.Current.Session["con"].ToString());
+                                    mailer.sendmailUser(departmentEmails.Rows[0]["Email"].ToString(), body, "Leave Application Request of " + txtName.Text, HttpContext.Current.Session["con"].ToString());
 
                                 }
                             }
@@ -390,7 +390,7 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
 
 
 
-                            c.Dispose();
+                            mailer.Dispose();
                         }
                     }
 
@@ -408,45 +408,45 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
 
 
 
-        string strquartar;
-        string strHalfday;
-        string strthriday;
-        string strfordday;
+        string quarterDay;
+        string halfDay;
+        string threeFourthDay;
+        string fullDay;
 
         if (cboquarter.Checked)
         {
-            strquartar = "Quarter";
+            quarterDay = "Quarter";
         }
         else
         {
-            strquartar = "";
+            quarterDay = "";
         }
 
         if (cbohalfday.Checked)
         {
-            strHalfday = "Half Day";
+            halfDay = "Half Day";
         }
         else
         {
-            strHalfday = "";
+            halfDay = "";
         }
 
         if (cbothreefourth.Checked)
         {
-            strthriday = "Three Fourth";
+            threeFourthDay = "Three Fourth";
         }
         else
         {
-            strthriday = "";
+            threeFourthDay = "";
         }
 
         if (cbofullday.Checked)
         {
-            strfordday = "Full Day";
+            fullDay = "Full Day";
         }
         else
         {
-            strfordday = "";
+            fullDay = "";
         }
 
         try
@@ -454,12 +454,12 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
             string strinsert = "";
             string strvalue = "";
             strinsert = "INSERT INTO Mst_LeaveApplication (EmpId,Fromdate,Todate,Reason,Leaveid,Dur1, Dur2, Dur3, Dur4, ApprovedStatus, ApprovedBy, ApplicationDate,StartTime,EndTime)  ";
-            strvalue = " VALUES  (" + empid + ",'" + strfromdate.Replace("'", "''") + "','" + strtodate.Replace("'", "''") + "','" + txtreason.Text.ToString().Replace("'", "''") + "'," + int.Parse(cboleavename.SelectedValue) + ",'" + strquartar + "', '" + strHalfday + "', '" + strthriday + "', '" + strfordday + "','UnApproved', " + Superiorid + ", getdate(), '" + TxtHours.Value.Replace("'", "''") + "','" + TxttoHours.Value.Replace("'", "''") + "')";
+            strvalue = " VALUES  (" + empid + ",'" + strfromdate.Replace("'", "''") + "','" + strtodate.Replace("'", "''") + "','" + txtreason.Text.ToString().Replace("'", "''") + "'," + int.Parse(cboleavename.SelectedValue) + ",'" + quarterDay + "', '" + halfDay + "', '" + threeFourthDay + "', '" + fullDay + "','UnApproved', " + Superiorid + ", getdate(), '" + TxtHours.Value.Replace("'", "''") + "','" + TxttoHours.Value.Replace("'", "''") + "')";
 
-            string strcompany = strinsert + strvalue;
+            string insertQuery = strinsert + strvalue;
             try
             {
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), strcompany);
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), insertQuery);
             }
             catch (Exception ex)
             {
@@ -467,7 +467,7 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
                 {
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "alter  Table  mst_LeaveApplication Add StartTime Nvarchar(7),EndTime Nvarchar(7)");
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  mst_LeaveApplication set StartTime='00:00',EndTime='00:00'");
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), strcompany);
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), insertQuery);
                 }
                 else
                 {
@@ -475,8 +475,8 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
                 }
             }
 
-            string asd = "<script> alert('Message: Leave Application Send Successfully')</script>";
-            this.Page.RegisterStartupScript("vv", asd.ToString());
+            string script = "<script> alert('Message: Leave Application Send Successfully')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
 
             txtfromdate.Text = "";
             txtdateto.Text = "";
@@ -484,8 +484,8 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
         }
         catch (Exception)
         {
-            string asd2 = "<script> alert('Message: Please check your input')</script>";
-            this.Page.RegisterStartupScript("vv", asd2.ToString());
+            string script = "<script> alert('Message: Please check your input')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
 
     }
@@ -514,8 +514,8 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
             ViewState["empid"] = 0d;
             Superiorid = 0;
             txtdepartment.Text = "";
-            string asd = "<script> alert('Message: No Employee Found')</script>";
-            this.Page.RegisterStartupScript("vv", asd.ToString());
+            string script = "<script> alert('Message: No Employee Found')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
 
         }
     }

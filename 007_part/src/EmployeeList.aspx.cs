@@ -23,21 +23,21 @@ public partial class EmployeeList : System.Web.UI.Page
 
     private string Encryptdata(string password)
     {
-        string strmsg = string.Empty;
+        string encoded = string.Empty;
         byte[] encode = new byte[password.Length];
-        strmsg = Convert.ToBase64String(System.Text.ASCIIEncoding.UTF8.GetBytes(password));
-        return strmsg;
+        encoded = Convert.ToBase64String(System.Text.ASCIIEncoding.UTF8.GetBytes(password));
+        return encoded;
     }
 
     private string Decryptdata(string encryptpwd)
     {
         string decryptpwd = string.Empty;
-        UTF8Encoding encodepwd = new UTF8Encoding();
-        Decoder Decode = encodepwd.GetDecoder();
+        UTF8Encoding encoding = new UTF8Encoding();
+        Decoder decoder = encoding.GetDecoder();
         byte[] todecode_byte = Convert.FromBase64String(encryptpwd);
-        int charCount = Decode.GetCharCount(todecode_byte, 0, todecode_byte.Length);
+        int charCount = decoder.GetCharCount(todecode_byte, 0, todecode_byte.Length);
         char[] decoded_char = new char[charCount];
-        Decode.GetChars(todecode_byte, 0, todecode_byte.Length, decoded_char, 0);
+        decoder.GetChars(todecode_byte, 0, todecode_byte.Length, decoded_char, 0);
         decryptpwd = new String(decoded_char);
         return decryptpwd;
     }
@@ -105,8 +105,8 @@ public partial class EmployeeList : System.Web.UI.Page
             {
                 try
                 {
-                    string st1 = "create Proc updateallemp as begin Update Mst_employee  set Dept_Names = dept.Dept_Name  from Mst_employee emp  INNER JOIN Mst_department dept on emp.deptid = dept.deptid; Update Mst_employee  set desig_names = dept.desig_name  from Mst_employee emp  INNER JOIN Mst_designation dept on emp.desigid = dept.desigid; Update Mst_employee  set CompanyNames = dept.CompanyName  from Mst_employee emp  INNER JOIN mst_company dept on emp.companyid = dept.companyid; Update Mst_employee  set Branch_Names = dept.Branch_Name  from Mst_employee emp  INNER JOIN mst_branch dept on emp.Branchid = dept.Branchid;  end";
-                    Database.ExecuteText(Session["con"].ToString(), st1);
+                    string createProc = "create Proc updateallemp as begin Update Mst_employee  set Dept_Names = dept.Dept_Name  from Mst_employee emp  INNER JOIN Mst_department dept on emp.deptid = dept.deptid; Update Mst_employee  set desig_names = dept.desig_name  from Mst_employee emp  INNER JOIN Mst_designation dept on emp.desigid = dept.desigid; Update Mst_employee  set CompanyNames = dept.CompanyName  from Mst_employee emp  INNER JOIN mst_company dept on emp.companyid = dept.companyid; Update Mst_employee  set Branch_Names = dept.Branch_Name  from Mst_employee emp  INNER JOIN mst_branch dept on emp.Branchid = dept.Branchid;  end";
+                    Database.ExecuteText(Session["con"].ToString(), createProc);
 
 
                 }
@@ -158,9 +158,9 @@ public partial class EmployeeList : System.Web.UI.Page
             try {
                 try
                 {
-                    SqlConnectionStringBuilder ini = new SqlConnectionStringBuilder(Session["con"].ToString());
+                    SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(Session["con"].ToString());
                     
-                    string company = ini.InitialCatalog;
+                    string company = builder.InitialCatalog;
 
 
                     string serverPath = Server.MapPath("~/GPSPUNCH/" + company);
@@ -247,28 +247,28 @@ public partial class EmployeeList : System.Web.UI.Page
         DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
         if (dt.Rows.Count > 0)
         {
-            string str = ""; int intper = 8;
+            string currentId = ""; int pageId = 8;
             bool blnuser = false;
-            string strper;
-            strper = dt.Rows[0]["per"].ToString();
+            string rights;
+            rights = dt.Rows[0]["per"].ToString();
 
 
-            for (int k = 0; k < strper.Length; k++)
+            for (int k = 0; k < rights.Length; k++)
             {
-                Object objectper;
-                objectper = strper[k];
-                if (objectper.ToString() == ",")
+                Object ch;
+                ch = rights[k];
+                if (ch.ToString() == ",")
                 {
-                    if (intper == Convert.ToInt32(str))
+                    if (pageId == Convert.ToInt32(currentId))
                     {
 
                         blnuser = true;
                     }
-                    str = "";
+                    currentId = "";
                 }
                 else
                 {
-                    str = str + objectper.ToString().Trim();
+                    currentId = currentId + ch.ToString().Trim();
                 }
 
             }
@@ -331,90 +331,90 @@ public partial class EmployeeList : System.Web.UI.Page
     public void Binddata()
     {
 
-        string strbo = "";
+        string branchIds = "";
         if (Session["Branch_per"] != null)
         {
-            strbo = Session["Branch_per"].ToString();
-            if (strbo.Length == 0)
+            branchIds = Session["Branch_per"].ToString();
+            if (branchIds.Length == 0)
             {
-                strbo = "0";
+                branchIds = "0";
             }
         }
         else
         {
             Session["Branch_per"] = "0";
-            strbo = "0";
+            branchIds = "0";
         }
-        string strdept = "";
+        string departmentIds = "";
         if (Session["Department_per"] != null)
         {
-            strdept = Session["Department_per"].ToString();
-            if (strdept.Length == 0)
+            departmentIds = Session["Department_per"].ToString();
+            if (departmentIds.Length == 0)
             {
-                strdept = "0";
+                departmentIds = "0";
             }
         }
         else
         {
             Session["Department_per"] = "0";
-            strdept = "0";
+            departmentIds = "0";
         }
-        string strsearch = "";
+        string search = "";
         if (Request.QueryString["searchemp"] != null)
         {
-            strsearch = Request.QueryString["searchemp"].ToString().Replace("'", "''");
-            string sqltxtq = "SELECT [EmpId],[EmpName] as EmpName ,[Cardno],[EmpCode],[Dept_Name],[Desig_Name],pwd   ,d.Branch_Name as Branch  FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d    where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in(" + strbo + ") and   a.DeptId in(" + strdept + ")  and empname like '%" + strsearch + "%'  Order by Branch_NAme,Empcode";
-            DataTable dtq = ExecuteTextDataTable_DirectCommand(Session["con"].ToString(), sqltxtq);
-            if (dtq.Rows.Count > 0)
+            search = Request.QueryString["searchemp"].ToString().Replace("'", "''");
+            string searchQuery = "SELECT [EmpId],[EmpName] as EmpName ,[Cardno],[EmpCode],[Dept_Name],[Desig_Name],pwd   ,d.Branch_Name as Branch  FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d    where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in(" + branchIds + ") and   a.DeptId in(" + departmentIds + ")  and empname like '%" + search + "%'  Order by Branch_NAme,Empcode";
+            DataTable matches = ExecuteTextDataTable_DirectCommand(Session["con"].ToString(), searchQuery);
+            if (matches.Rows.Count > 0)
             {
-                BindGrid(dtq);
+                BindGrid(matches);
             }
-            totalemp.Text = "Total Employee :" + dtq.Rows.Count.ToString();
-            int r = dtq.Rows.Count;
+            totalemp.Text = "Total Employee :" + matches.Rows.Count.ToString();
+            int rowCount = matches.Rows.Count;
             return;
         }
 
 
-        string sqltxt = "";
+        string query = "";
         if (RadioButton3.Checked == true)
         {
-            sqltxt = "SELECT [EmpId],[EmpName]  as EmpName,[Cardno],[EmpCode],[Dept_Name],[Desig_Name],pwd   ,d.Branch_Name as Branch  FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d    where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in(" + strbo + ")  and a.DeptId in(" + strdept + ")   Order by   cast( cardno as decimal ) ";
+            query = "SELECT [EmpId],[EmpName]  as EmpName,[Cardno],[EmpCode],[Dept_Name],[Desig_Name],pwd   ,d.Branch_Name as Branch  FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d    where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in(" + branchIds + ")  and a.DeptId in(" + departmentIds + ")   Order by   cast( cardno as decimal ) ";
         }
         if (RadioButton1.Checked == true)
         {
-            sqltxt = "SELECT [EmpId],[EmpName] as  EmpName,[Cardno],[EmpCode],[Dept_Name],[Desig_Name],pwd   ,d.Branch_Name as Branch   FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d    where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in(" + strbo + ") and a.DeptId in(" + strdept + ") and  a.Active=1  Order by   cast( cardno as decimal )";
+            query = "SELECT [EmpId],[EmpName] as  EmpName,[Cardno],[EmpCode],[Dept_Name],[Desig_Name],pwd   ,d.Branch_Name as Branch   FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d    where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in(" + branchIds + ") and a.DeptId in(" + departmentIds + ") and  a.Active=1  Order by   cast( cardno as decimal )";
         }
         if (RadioButton2.Checked == true)
         {
-            sqltxt = "SELECT [EmpId],[EmpName] as EmpName,[Cardno],[EmpCode],[Dept_Name],[Desig_Name],pwd  ,d.Branch_Name as Branch    FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d    where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in(" + strbo + ") and a.DeptId in(" + strdept + ") and  a.active=0    Order by   cast( cardno as decimal ) ";
+            query = "SELECT [EmpId],[EmpName] as EmpName,[Cardno],[EmpCode],[Dept_Name],[Desig_Name],pwd  ,d.Branch_Name as Branch    FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d    where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in(" + branchIds + ") and a.DeptId in(" + departmentIds + ") and  a.active=0    Order by   cast( cardno as decimal ) ";
 
         }
 
 
-        DataTable Ds = null;
+        DataTable employees = null;
 
         try
         {
-            Ds = ExecuteTextDataTable_DirectCommand(Session["con"].ToString(), sqltxt);
+            employees = ExecuteTextDataTable_DirectCommand(Session["con"].ToString(), query);
         }
         catch (Exception ex)
         {
-            sqltxt = sqltxt.Replace(" Order by cast( cardno as decimal )", " ");
-            Ds = ExecuteTextDataTable_DirectCommand(Session["con"].ToString(), sqltxt);
+            query = query.Replace(" Order by cast( cardno as decimal )", " ");
+            employees = ExecuteTextDataTable_DirectCommand(Session["con"].ToString(), query);
         }
-        if (Ds.Rows.Count > 0)
+        if (employees.Rows.Count > 0)
         {
-            BindGrid(Ds);
+            BindGrid(employees);
         }
 
 
-        totalemp.Text = "Total Employee :" + Ds.Rows.Count.ToString();
+        totalemp.Text = "Total Employee :" + employees.Rows.Count.ToString();
 
 
 
-        if (Ds.Rows.Count <= 0)
+        if (employees.Rows.Count <= 0)
         {
-            Ds = null;
+            employees = null;
             return;
         }
     }
@@ -422,32 +422,32 @@ public partial class EmployeeList : System.Web.UI.Page
 
     private void chnageEmpprofilephoto()
     {
-        DataTable DTemp = Database.ExecuteTextDataTable(Session["con"].ToString(), " select Empid ,empcode from Mst_employee  ");
-        if (DTemp.Rows.Count > 0)
+        DataTable employees = Database.ExecuteTextDataTable(Session["con"].ToString(), " select Empid ,empcode from Mst_employee  ");
+        if (employees.Rows.Count > 0)
         {
-            for (int k = 0; k <= DTemp.Rows.Count - 1; k++)
+            for (int k = 0; k <= employees.Rows.Count - 1; k++)
             {
                 try
                 {
-                    SqlConnectionStringBuilder ini = new SqlConnectionStringBuilder(Session["con"].ToString());
+                    SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(Session["con"].ToString());
 
 
-                    string company = ini.InitialCatalog;
+                    string company = builder.InitialCatalog;
 
 
-                    string serverPath = Server.MapPath("~/UserPhoto/" + company + "/" + DTemp.Rows[k]["Empid"].ToString().Trim() + ".Jpg");
+                    string serverPath = Server.MapPath("~/UserPhoto/" + company + "/" + employees.Rows[k]["Empid"].ToString().Trim() + ".Jpg");
                     if (File.Exists(serverPath))
                     { 
                     
                         try
                         {
-                            SqlConnectionStringBuilder ini1 = new SqlConnectionStringBuilder(Session["con"].ToString());
+                            SqlConnectionStringBuilder targetBuilder = new SqlConnectionStringBuilder(Session["con"].ToString());
 
 
-                            string company1 = ini1.InitialCatalog;
+                            string targetCompany = targetBuilder.InitialCatalog;
 
 
-                            string serverPath1 = Server.MapPath("~/UserPhoto/" + company1 + "/" + DTemp.Rows[k]["Empid"].ToString().Trim() + ".Jpg");
+                            string targetPath = Server.MapPath("~/UserPhoto/" + targetCompany + "/" + employees.Rows[k]["Empid"].ToString().Trim() + ".Jpg");
 
 
                             byte[] jpegbytes;
@@ -457,7 +457,7 @@ public partial class EmployeeList : System.Web.UI.Page
                                 img.Save(memoryStream, ImageFormat.Jpeg);
                                 jpegbytes = memoryStream.ToArray();
                             }
-                            System.IO.File.WriteAllBytes(serverPath1, jpegbytes);
+                            System.IO.File.WriteAllBytes(targetPath, jpegbytes);
                         }
                         catch (Exception ex) { }
  
@@ -480,25 +480,25 @@ public partial class EmployeeList : System.Web.UI.Page
         bool blnuser = false;
         if (dt.Rows.Count > 0)
         {
-            string str = ""; int intper = 34;
-            string strper = dt.Rows[0]["per"].ToString();
+            string currentId = ""; int pageId = 34;
+            string rights = dt.Rows[0]["per"].ToString();
 
 
-            for (int k = 0; k < strper.Length; k++)
+            for (int k = 0; k < rights.Length; k++)
             {
-                Object objectper = strper[k];
-                if (objectper.ToString() == ",")
+                Object ch = rights[k];
+                if (ch.ToString() == ",")
                 {
-                    if (intper == Convert.ToInt32(str))
+                    if (pageId == Convert.ToInt32(currentId))
                     {
 
                         blnuser = true;
                     }
-                    str = "";
+                    currentId = "";
                 }
                 else
                 {
-                    str = str + objectper.ToString().Trim();
+                    currentId = currentId + ch.ToString().Trim();
                 }
 
             }
@@ -518,85 +518,85 @@ public partial class EmployeeList : System.Web.UI.Page
     private void BindGrid(DataTable dt)
     {
         bool Rights_SalaryPaysetup = CheckRights_Paysetup();
-        StringBuilder strcheckbox = new StringBuilder();
-        strcheckbox.Append("<table id='grid2' cellspacing='0' rules='all' class='table table - bordered table - hover table - striped' border='1'   style='border - collapse:collapse;'> ");
-        strcheckbox.Append("<thead>");
-        strcheckbox.Append("<tr>");
+        StringBuilder html = new StringBuilder();
+        html.Append("<table id='grid2' cellspacing='0' rules='all' class='table table - bordered table - hover table - striped' border='1'   style='border - collapse:collapse;'> ");
+        html.Append("<thead>");
+        html.Append("<tr>");
         int j = 0;
         foreach (DataColumn dc in dt.Columns)
         {
             if (j == 0)
             {
-                strcheckbox.Append("<th>");
-                strcheckbox.Append("<input id='chkallop' type='checkbox' name='chkallop'>");
-                strcheckbox.Append("</th>");
-                strcheckbox.Append("<th>");
-                strcheckbox.Append("Photo");
-                strcheckbox.Append("</th>");
+                html.Append("<th>");
+                html.Append("<input id='chkallop' type='checkbox' name='chkallop'>");
+                html.Append("</th>");
+                html.Append("<th>");
+                html.Append("Photo");
+                html.Append("</th>");
             }
             else
             {
-                strcheckbox.Append("<th>");
-                strcheckbox.Append(dc.ColumnName);
-                strcheckbox.Append("</th>");
+                html.Append("<th>");
+                html.Append(dc.ColumnName);
+                html.Append("</th>");
             }
             j++;
         }
-        strcheckbox.Append("<th>");
-        strcheckbox.Append(" Salary Setup ");
-        strcheckbox.Append("</th>");
+        html.Append("<th>");
+        html.Append(" Salary Setup ");
+        html.Append("</th>");
 
-        strcheckbox.Append("</tr>");
-        strcheckbox.Append("</thead>");
-        strcheckbox.Append("<tbody>");
+        html.Append("</tr>");
+        html.Append("</thead>");
+        html.Append("<tbody>");
         foreach (DataRow dr in dt.Rows)
         {
-            strcheckbox.Append("<tr>");
+            html.Append("<tr>");
             int h = 0;
             foreach (DataColumn dc in dt.Columns)
             {
 
                 if (h == 0)
                 {
-                    strcheckbox.Append("<td>");
-                    strcheckbox.Append("<input type='checkbox' id='chk1' name='chk1' value=" + dr["empid"].ToString() + " />");
-                    strcheckbox.Append("</td>");
+                    html.Append("<td>");
+                    html.Append("<input type='checkbox' id='chk1' name='chk1' value=" + dr["empid"].ToString() + " />");
+                    html.Append("</td>");
 
-                    string strphotourl = "images/profile-icon.png";
+                    string photoUrl = "images/profile-icon.png";
 
                     try
                     {
-                        SqlConnectionStringBuilder ini = new SqlConnectionStringBuilder(Session["con"].ToString());
+                        SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(Session["con"].ToString());
 
 
-                        string sempid = dr["Empid"].ToString();
-                        string company = ini.InitialCatalog;
+                        string empId = dr["Empid"].ToString();
+                        string company = builder.InitialCatalog;
 
-                        string serverrelpath = "UserPhoto/" + company + "/" + sempid.Trim() + ".Jpg";
-                        if (!File.Exists(Server.MapPath("~/UserPhoto/" + company + "/" + sempid.Trim() + ".Jpg")))
+                        string serverrelpath = "UserPhoto/" + company + "/" + empId.Trim() + ".Jpg";
+                        if (!File.Exists(Server.MapPath("~/UserPhoto/" + company + "/" + empId.Trim() + ".Jpg")))
                         {
-                            strphotourl = "images/profile-icon.png";
+                            photoUrl = "images/profile-icon.png";
                         }
                         else
                         {
-                            strphotourl = serverrelpath;
+                            photoUrl = serverrelpath;
                         }
                     }
                     catch (Exception ex)
-                    { strphotourl = "images/profile-icon.png"; }
-                    strcheckbox.Append("<td>");
+                    { photoUrl = "images/profile-icon.png"; }
+                    html.Append("<td>");
 
                     
-                 strcheckbox.Append("<img src='" + strphotourl + "' style ='width:40px;border-radius:100px; cursor:pointer;'class='img-thumbnail' onclick='loadempimg(this)' />");
+                 html.Append("<img src='" + photoUrl + "' style ='width:40px;border-radius:100px; cursor:pointer;'class='img-thumbnail' onclick='loadempimg(this)' />");
                           
-                             strcheckbox.Append("</td>");
+                             html.Append("</td>");
                           
                 }
                 else
                 {
-                    strcheckbox.Append("<td>");
-                    strcheckbox.Append("<a href=Employee.aspx?RowId=" + HttpUtility.UrlEncode(dr[0].ToString()) + "> " + HttpUtility.HtmlEncode(dr[dc.ColumnName].ToString()) + "</a>");
-                    strcheckbox.Append("</td>");
+                    html.Append("<td>");
+                    html.Append("<a href=Employee.aspx?RowId=" + HttpUtility.UrlEncode(dr[0].ToString()) + "> " + HttpUtility.HtmlEncode(dr[dc.ColumnName].ToString()) + "</a>");
+                    html.Append("</td>");
                 }
                 h++;
             }
@@ -607,27 +607,27 @@ public partial class EmployeeList : System.Web.UI.Page
             {
                 if (dt.Rows.Count < 5000)
                 {
-                    DataTable Dt = Database.ExecuteTextDataTable(Session["con"].ToString(), " select(Addition1 + Addition2 + Addition3 + Addition4 + Addition5 + Addition6 + Addition7 + Addition8 + Addition9 + Addition10) as total   from[Mst_SalaryDetail]  where EmpId = " + dr[0].ToString() + "");
-                    if (Dt.Rows.Count > 0)
+                    DataTable salaryTotals = Database.ExecuteTextDataTable(Session["con"].ToString(), " select(Addition1 + Addition2 + Addition3 + Addition4 + Addition5 + Addition6 + Addition7 + Addition8 + Addition9 + Addition10) as total   from[Mst_SalaryDetail]  where EmpId = " + dr[0].ToString() + "");
+                    if (salaryTotals.Rows.Count > 0)
                     {
-                        strcheckbox.Append("<td class='btn btn-round mt-15 btn-success ml-5 text-light' style='color:White;'>");
-                        strcheckbox.Append("<a href='Paysetup_new.aspx?RowId=" + dr[0].ToString() + "' style='color:#00b8e6;'>( " + Dt.Rows[0]["total"].ToString() + ") Manage Salary</a> ");
-                        strcheckbox.Append("</td>");
+                        html.Append("<td class='btn btn-round mt-15 btn-success ml-5 text-light' style='color:White;'>");
+                        html.Append("<a href='Paysetup_new.aspx?RowId=" + dr[0].ToString() + "' style='color:#00b8e6;'>( " + salaryTotals.Rows[0]["total"].ToString() + ") Manage Salary</a> ");
+                        html.Append("</td>");
 
                     }
                     else
                     {
-                        strcheckbox.Append("<td class='btn btn-round mt-15 btn-secondary ml-5 text-light' style='color:White;'>");
-                        strcheckbox.Append("<a href='Paysetup_new.aspx?RowId=" + dr[0].ToString() + "' style='color:#009933;'>( NA ) Manage Salary</a> ");
-                        strcheckbox.Append("</td>");
+                        html.Append("<td class='btn btn-round mt-15 btn-secondary ml-5 text-light' style='color:White;'>");
+                        html.Append("<a href='Paysetup_new.aspx?RowId=" + dr[0].ToString() + "' style='color:#009933;'>( NA ) Manage Salary</a> ");
+                        html.Append("</td>");
                     }
 
                 }
                 else
                 {
-                    strcheckbox.Append("<td class='btn btn-round mt-15 btn-secondary ml-5 text-light' style='color:White;'>");
-                    strcheckbox.Append("<a href='Paysetup_new.aspx?RowId=" + dr[0].ToString() + "' style='color:#009933;'>(₹ NA ) Manage Salary</a> ");
-                    strcheckbox.Append("</td>");
+                    html.Append("<td class='btn btn-round mt-15 btn-secondary ml-5 text-light' style='color:White;'>");
+                    html.Append("<a href='Paysetup_new.aspx?RowId=" + dr[0].ToString() + "' style='color:#009933;'>(₹ NA ) Manage Salary</a> ");
+                    html.Append("</td>");
 
                 }
 
@@ -637,41 +637,41 @@ public partial class EmployeeList : System.Web.UI.Page
 
                 if (dt.Rows.Count < 5000)
                 {
-                    DataTable Dt = Database.ExecuteTextDataTable(Session["con"].ToString(), " select(Addition1 + Addition2 + Addition3 + Addition4 + Addition5 + Addition6 + Addition7 + Addition8 + Addition9 + Addition10) as total   from[Mst_SalaryDetail]  where EmpId = " + dr[0].ToString() + "");
-                    if (Dt.Rows.Count > 0)
+                    DataTable salaryTotals = Database.ExecuteTextDataTable(Session["con"].ToString(), " select(Addition1 + Addition2 + Addition3 + Addition4 + Addition5 + Addition6 + Addition7 + Addition8 + Addition9 + Addition10) as total   from[Mst_SalaryDetail]  where EmpId = " + dr[0].ToString() + "");
+                    if (salaryTotals.Rows.Count > 0)
                     {
-                        strcheckbox.Append("<td class='btn btn-round mt-15 btn-success ml-5 text-light' style='color:White;'>");
+                        html.Append("<td class='btn btn-round mt-15 btn-success ml-5 text-light' style='color:White;'>");
 
-                        strcheckbox.Append("</td>");
+                        html.Append("</td>");
 
                     }
                     else
                     {
-                        strcheckbox.Append("<td class='btn btn-round mt-15 btn-secondary ml-5 text-light' style='color:White;'>");
-                        strcheckbox.Append("</td>");
+                        html.Append("<td class='btn btn-round mt-15 btn-secondary ml-5 text-light' style='color:White;'>");
+                        html.Append("</td>");
                     }
 
                 }
                 else
                 {
-                    strcheckbox.Append("<td class='btn btn-round mt-15 btn-secondary ml-5 text-light' style='color:White;'>");
-                    strcheckbox.Append("</td>");
+                    html.Append("<td class='btn btn-round mt-15 btn-secondary ml-5 text-light' style='color:White;'>");
+                    html.Append("</td>");
 
                 }
             }
-            strcheckbox.Append("</tr>");
+            html.Append("</tr>");
         }
-        strcheckbox.Append("</tbody>");
-        strcheckbox.Append("</table>");
+        html.Append("</tbody>");
+        html.Append("</table>");
 
 
 
-        PlaceHolder1.Controls.Add(new Literal { Text = strcheckbox.ToString() });
+        PlaceHolder1.Controls.Add(new Literal { Text = html.ToString() });
 
     }
     protected void BtnDel_Click(object sender, EventArgs e)
     {
-        string strNames = "";
+        string employeeCount = "";
         string strEmpIds = HiddenField1.Value.ToString();
         try
         {
@@ -687,7 +687,7 @@ public partial class EmployeeList : System.Web.UI.Page
         {
             try
             {
-                strNames = Database.ExecuteTextDataTable(Session["con"].ToString(), "select Empid from  Mst_employee where  empid in (" + strEmpIds + ")").Rows.Count.ToString();
+                employeeCount = Database.ExecuteTextDataTable(Session["con"].ToString(), "select Empid from  Mst_employee where  empid in (" + strEmpIds + ")").Rows.Count.ToString();
             }
             catch (Exception ex) { }
 
@@ -703,7 +703,7 @@ public partial class EmployeeList : System.Web.UI.Page
                 return;
             }
         }
-        ERPtable.insert_Erp_Log("Employee Delete", "Total :" + strNames + " Employee Delete by :" + Session["DisplayName"].ToString(), Session["con"].ToString());
+        ERPtable.insert_Erp_Log("Employee Delete", "Total :" + employeeCount + " Employee Delete by :" + Session["DisplayName"].ToString(), Session["con"].ToString());
         Binddata();
     }
     protected void BtnAdd_Click(object sender, EventArgs e)
@@ -724,51 +724,51 @@ public partial class EmployeeList : System.Web.UI.Page
     }
     protected void Button2_Click(object sender, EventArgs e)
     {
-        string strline = string.Empty;
-        string strbo = "";
+        string csv = string.Empty;
+        string branchIds = "";
         if (Session["Branch_per"] != null)
         {
-            strbo = Session["Branch_per"].ToString();
-            if (strbo.Length == 0)
+            branchIds = Session["Branch_per"].ToString();
+            if (branchIds.Length == 0)
             {
-                strbo = "0";
+                branchIds = "0";
             }
         }
         else
         {
             Session["Branch_per"] = "0";
-            strbo = "0";
+            branchIds = "0";
         }
-        string strdept = "";
+        string departmentIds = "";
         if (Session["Department_per"] != null)
         {
-            strdept = Session["Department_per"].ToString();
-            if (strdept.Length == 0)
+            departmentIds = Session["Department_per"].ToString();
+            if (departmentIds.Length == 0)
             {
-                strdept = "0";
+                departmentIds = "0";
             }
         }
         else
         {
             Session["Department_per"] = "0";
-            strdept = "0";
+            departmentIds = "0";
         }
 
 
-        string strsqlexportq = "";
+        string exportQuery = "";
         if (RadioButton2.Checked == true)
         {
 
 
-            strsqlexportq = " SELECT [EmpName],FatherName,[EmpCode],cardno , [cardno1] as ProximityCardNo,EmailAddress AS EmailID,a.PhoneNo,Dept_Names as Department,Desig_Names AS Designation, d.Branch_Name as BranchName,Ep.OfficeTimePolicyName as OfficeTimePolicy,CONVERT(char(10), DateofBirth, 103) as DateOfBirth,  CONVERT(char(10), DateofJoin, 103) as DateOfJoin, CONVERT(char(10), ShiftStartDate, 103) as ShiftStartDate, CONVERT(char(10), ReginDate, 103)  as ReginDate, ShiftCode,FirstOffDay as WeeklyOff,CompanyNames as CompanyName FROM dbo.mst_employee a, dbo.[mst_DEpartment] b, dbo.[mst_designation] c, dbo.mst_branch d, Mst_EmpOfficeTime Ep  where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and Ep.OTimePoliceId=a.OTimePoliceId  and a.branchId in(" + strbo + ") and a.DeptId in(" + strdept + ") and a.active=0  Order by Branch_NAme, Empcode";
-            DataTable dtexport = Database.ExecuteTextDataTable(Session["con"].ToString(), strsqlexportq);
+            exportQuery = " SELECT [EmpName],FatherName,[EmpCode],cardno , [cardno1] as ProximityCardNo,EmailAddress AS EmailID,a.PhoneNo,Dept_Names as Department,Desig_Names AS Designation, d.Branch_Name as BranchName,Ep.OfficeTimePolicyName as OfficeTimePolicy,CONVERT(char(10), DateofBirth, 103) as DateOfBirth,  CONVERT(char(10), DateofJoin, 103) as DateOfJoin, CONVERT(char(10), ShiftStartDate, 103) as ShiftStartDate, CONVERT(char(10), ReginDate, 103)  as ReginDate, ShiftCode,FirstOffDay as WeeklyOff,CompanyNames as CompanyName FROM dbo.mst_employee a, dbo.[mst_DEpartment] b, dbo.[mst_designation] c, dbo.mst_branch d, Mst_EmpOfficeTime Ep  where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and Ep.OTimePoliceId=a.OTimePoliceId  and a.branchId in(" + branchIds + ") and a.DeptId in(" + departmentIds + ") and a.active=0  Order by Branch_NAme, Empcode";
+            DataTable dtexport = Database.ExecuteTextDataTable(Session["con"].ToString(), exportQuery);
 
             string strcolms = " EmpName,FatherName,EmpCode,CardNo,ProximityCardNo,EmailID,PhoneNo,Department,Designation,BranchName,OfficeTimePolicy,DateOfBirth,DateOfJoin,ShiftStartDate,ReginDate,ShiftCode,WeeklyOff,CompanyName,";
             foreach (var item in strcolms.Split(','))
             {
-                strline = strline + item + ",";
+                csv = csv + item + ",";
             }
-            strline = strline + "\r\n";
+            csv = csv + "\r\n";
             if (dtexport.Rows.Count > 0)
             {
 
@@ -776,10 +776,10 @@ public partial class EmployeeList : System.Web.UI.Page
                 {
                     foreach (DataColumn dc in dtexport.Columns)
                     {
-                        strline = strline + item[dc.ColumnName].ToString().Replace(",", ";") + ",";
+                        csv = csv + item[dc.ColumnName].ToString().Replace(",", ";") + ",";
 
                     }
-                    strline = strline + "\r\n";
+                    csv = csv + "\r\n";
 
                 }
 
@@ -792,7 +792,7 @@ public partial class EmployeeList : System.Web.UI.Page
             Response.ContentType = "application/text";
 
 
-            Response.Output.Write(strline);
+            Response.Output.Write(csv);
             Response.Flush();
             Response.End();
 
@@ -805,21 +805,21 @@ public partial class EmployeeList : System.Web.UI.Page
 
         if (RadioButton3.Checked == true)
         {
-            strsqlexportq = " SELECT [EmpName],FatherName,[EmpCode],cardno , [cardno1] as ProximityCardNo,EmailAddress AS EmailID,a.PhoneNo,Dept_Names as Department,Desig_Names AS Designation, d.Branch_Name as BranchName,Ep.OfficeTimePolicyName as OfficeTimePolicy,CONVERT(char(10), DateofBirth, 103) as DateOfBirth,  CONVERT(char(10), DateofJoin, 103) as DateOfJoin, CONVERT(char(10), ShiftStartDate, 103) as ShiftStartDate,ShiftCode,FirstOffDay as WeeklyOff,CompanyNames as CompanyName FROM dbo.mst_employee a, dbo.[mst_DEpartment] b, dbo.[mst_designation] c, dbo.mst_branch d, Mst_EmpOfficeTime Ep  where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and Ep.OTimePoliceId=a.OTimePoliceId  and a.branchId in(" + strbo + ") and a.DeptId in(" + strdept + ") Order by Branch_NAme, Empcode";
+            exportQuery = " SELECT [EmpName],FatherName,[EmpCode],cardno , [cardno1] as ProximityCardNo,EmailAddress AS EmailID,a.PhoneNo,Dept_Names as Department,Desig_Names AS Designation, d.Branch_Name as BranchName,Ep.OfficeTimePolicyName as OfficeTimePolicy,CONVERT(char(10), DateofBirth, 103) as DateOfBirth,  CONVERT(char(10), DateofJoin, 103) as DateOfJoin, CONVERT(char(10), ShiftStartDate, 103) as ShiftStartDate,ShiftCode,FirstOffDay as WeeklyOff,CompanyNames as CompanyName FROM dbo.mst_employee a, dbo.[mst_DEpartment] b, dbo.[mst_designation] c, dbo.mst_branch d, Mst_EmpOfficeTime Ep  where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and Ep.OTimePoliceId=a.OTimePoliceId  and a.branchId in(" + branchIds + ") and a.DeptId in(" + departmentIds + ") Order by Branch_NAme, Empcode";
         }
         if (RadioButton1.Checked == true)
         {
-            strsqlexportq = " SELECT [EmpName],FatherName,[EmpCode],cardno , [cardno1] as ProximityCardNo,EmailAddress AS EmailID,a.PhoneNo,Dept_Names as Department,Desig_Names AS Designation, d.Branch_Name as BranchName,Ep.OfficeTimePolicyName as OfficeTimePolicy,CONVERT(char(10), DateofBirth, 103) as DateOfBirth,  CONVERT(char(10), DateofJoin, 103) as DateOfJoin, CONVERT(char(10), ShiftStartDate, 103) as ShiftStartDate,ShiftCode,FirstOffDay as WeeklyOff,CompanyNames as CompanyName FROM dbo.mst_employee a, dbo.[mst_DEpartment] b, dbo.[mst_designation] c, dbo.mst_branch d, Mst_EmpOfficeTime Ep  where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and Ep.OTimePoliceId=a.OTimePoliceId  and a.branchId in(" + strbo + ") and a.DeptId in(" + strdept + ") and  a.active=1 Order by Branch_NAme, Empcode";
+            exportQuery = " SELECT [EmpName],FatherName,[EmpCode],cardno , [cardno1] as ProximityCardNo,EmailAddress AS EmailID,a.PhoneNo,Dept_Names as Department,Desig_Names AS Designation, d.Branch_Name as BranchName,Ep.OfficeTimePolicyName as OfficeTimePolicy,CONVERT(char(10), DateofBirth, 103) as DateOfBirth,  CONVERT(char(10), DateofJoin, 103) as DateOfJoin, CONVERT(char(10), ShiftStartDate, 103) as ShiftStartDate,ShiftCode,FirstOffDay as WeeklyOff,CompanyNames as CompanyName FROM dbo.mst_employee a, dbo.[mst_DEpartment] b, dbo.[mst_designation] c, dbo.mst_branch d, Mst_EmpOfficeTime Ep  where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and Ep.OTimePoliceId=a.OTimePoliceId  and a.branchId in(" + branchIds + ") and a.DeptId in(" + departmentIds + ") and  a.active=1 Order by Branch_NAme, Empcode";
         }
 
-        DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), strsqlexportq);
+        DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), exportQuery);
 
         string strcolm = " EmpName,FatherName,EmpCode,CardNo,ProximityCardNo,EmailID,PhoneNo,Department,Designation,BranchName,OfficeTimePolicy,DateOfBirth,DateOfJoin,ShiftStartDate,ShiftCode,WeeklyOff,CompanyName,";
         foreach (var item in strcolm.Split(','))
         {
-            strline = strline + item + ",";
+            csv = csv + item + ",";
         }
-        strline = strline + "\r\n";
+        csv = csv + "\r\n";
         if (dt.Rows.Count > 0)
         {
 
@@ -827,10 +827,10 @@ public partial class EmployeeList : System.Web.UI.Page
             {
                 foreach (DataColumn dc in dt.Columns)
                 {
-                    strline = strline + item[dc.ColumnName].ToString().Replace(",", ";") + ",";
+                    csv = csv + item[dc.ColumnName].ToString().Replace(",", ";") + ",";
 
                 }
-                strline = strline + "\r\n";
+                csv = csv + "\r\n";
 
             }
 
@@ -843,7 +843,7 @@ public partial class EmployeeList : System.Web.UI.Page
         Response.ContentType = "application/text";
 
 
-        Response.Output.Write(strline);
+        Response.Output.Write(csv);
         Response.Flush();
         Response.End();
     }
@@ -877,9 +877,9 @@ public partial class EmployeeList : System.Web.UI.Page
                     DataTable dt = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  device_id,last_update_time  from  tbl_fkdevice_status where device_id='" + dtdevice.Rows[j]["MachineIp"].ToString() + "'");
                     if (dt.Rows.Count > 0 && dt.Rows.Count > 0)
                     {
-                        DateTime tmnow = DateTime.Now;
-                        DateTime tlstupdate = DateTime.Parse(dt.Rows[0]["last_update_time"].ToString());
-                        if ((tmnow.Ticks - tlstupdate.Ticks) < 1800000000)
+                        DateTime now = DateTime.Now;
+                        DateTime lastUpdate = DateTime.Parse(dt.Rows[0]["last_update_time"].ToString());
+                        if ((now.Ticks - lastUpdate.Ticks) < 1800000000)
                         {
                             dtdevice.Rows[j]["Machineno"] = dtdevice.Rows[j]["Machineno"].ToString() + " - Online";
                         }
@@ -903,9 +903,9 @@ public partial class EmployeeList : System.Web.UI.Page
 
             lstBoxTest.Width = 400;
         }
-        catch (Exception mx)
+        catch (Exception ex)
         {
-            if (mx.Message.ToString().ToString().Contains("Invalid object name 'tbl_fkdevice_status'."))
+            if (ex.Message.ToString().ToString().Contains("Invalid object name 'tbl_fkdevice_status'."))
             {
                 Database.ExecuteText(Database._WF_APPLICATION, "CREATE TABLE [dbo].[tbl_fkdevice_status]([device_id][varchar](24) NOT NULL,  [device_name][varchar](24) NOT NULL, [connected][int] NOT NULL,  [last_update_time][datetime] NOT NULL, [last_update_fk_time][datetime] NULL,  [device_info][varchar](max) NULL, [FK_URL][nvarchar](max) NULL,   [SQL_constr][nvarchar](2000) NULL,CONSTRAINT[PK_tbl_fkdevice_status] PRIMARY KEY NONCLUSTERED([device_id] ASC )WITH(PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON, OPTIMIZE_FOR_SEQUENTIAL_KEY = OFF) ON[PRIMARY]");
             }
@@ -915,11 +915,11 @@ public partial class EmployeeList : System.Web.UI.Page
     protected void Btn_uploadName_Click(object sender, EventArgs e)
     {
 
-        int selvlue = 0;
+        int deviceSelected = 0;
         foreach (ListItem item in lstBoxTest.Items)
-        { if (item.Selected) { selvlue = 1; } }
+        { if (item.Selected) { deviceSelected = 1; } }
 
-        if (selvlue == 1)
+        if (deviceSelected == 1)
         {
             foreach (ListItem item in lstBoxTest.Items)
             {
@@ -930,37 +930,37 @@ public partial class EmployeeList : System.Web.UI.Page
                 }
             }
         }
-        if (selvlue == 0)
+        if (deviceSelected == 0)
         {
             Binddata();
-            String msgalert1 = "<script> alert('Message: Please select Device from Device List')</script>";
-            this.Page.RegisterStartupScript("vv", msgalert1.ToString());
+            String script = "<script> alert('Message: Please select Device from Device List')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
 
 
 
 
-        string strEmpIds1 = HiddenField1.Value.ToString();
+        string empIds = HiddenField1.Value.ToString();
         try
         {
-            if (strEmpIds1[strEmpIds1.Length - 1].ToString() == ",")
+            if (empIds[empIds.Length - 1].ToString() == ",")
             {
-                strEmpIds1 = strEmpIds1.Remove(strEmpIds1.Length - 1);
+                empIds = empIds.Remove(empIds.Length - 1);
             }
         }
         catch (Exception ex) { }
-        strEmpIds1 = ToIdList(strEmpIds1);
+        empIds = ToIdList(empIds);
 
-        if (strEmpIds1.ToString().Length > 0)
+        if (empIds.ToString().Length > 0)
         {
             try
             {
-                DataTable dtnenamesENAME = Database.ExecuteTextDataTable(Session["con"].ToString(), "  Select cardno,EMpname,Dept_Names from      Mst_employee where  empid in (" + strEmpIds1 + ")");
+                DataTable employees = Database.ExecuteTextDataTable(Session["con"].ToString(), "  Select cardno,EMpname,Dept_Names from      Mst_employee where  empid in (" + empIds + ")");
 
-                if (dtnenamesENAME.Rows.Count > 0)
+                if (employees.Rows.Count > 0)
                 {
-                    for (int k = 0; k <= dtnenamesENAME.Rows.Count - 1; k++)
+                    for (int k = 0; k <= employees.Rows.Count - 1; k++)
                     {
 
 
@@ -969,24 +969,24 @@ public partial class EmployeeList : System.Web.UI.Page
 
                             Session["operation"] = ("SET_USER_PROFILE");
 
-                            string strUSerid = dtnenamesENAME.Rows[k]["cardno"].ToString();
+                            string userId = employees.Rows[k]["cardno"].ToString();
                             FKWebCmdTrans fkcmdObj = new FKWebCmdTrans();
-                            string cardnoexist = new JObject
-                            {    { "user_id",strUSerid},
-                    { "user_name", dtnenamesENAME.Rows[k]["EMpname"].ToString() },
+                            string userProfileJson = new JObject
+                            {    { "user_id",userId},
+                    { "user_name", employees.Rows[k]["EMpname"].ToString() },
                     { "user_privilege", "USER" },
-                 { "user_depart_id",dtnenamesENAME.Rows[k]["Dept_Names"].ToString() },
+                 { "user_depart_id",employees.Rows[k]["Dept_Names"].ToString() },
                     { "user_enabled", "1"},
                      { "User_Date_Range","Use" },
                      { "From_Date" , "2020-01-01" } ,
                              { "To_Date" , "2030-01-01" }
 
                 }.ToString(Newtonsoft.Json.Formatting.None);
-                            for (; cardnoexist.Contains("\r\n "); )
+                            for (; userProfileJson.Contains("\r\n "); )
                             {
-                                cardnoexist.Replace("\r\n ", "\r\n");
+                                userProfileJson.Replace("\r\n ", "\r\n");
                             }
-                            cardnoexist.Replace("\r\n", "");
+                            userProfileJson.Replace("\r\n", "");
 
 
 
@@ -995,7 +995,7 @@ public partial class EmployeeList : System.Web.UI.Page
 
                             byte[] reqData = new byte[0];
 
-                            fkcmdObj.CreateBSCommBufferFromString(cardnoexist, ref reqData);
+                            fkcmdObj.CreateBSCommBufferFromString(userProfileJson, ref reqData);
 
                             foreach (ListItem item in lstBoxTest.Items)
                             {
@@ -1013,8 +1013,8 @@ public partial class EmployeeList : System.Web.UI.Page
 
                 }
                 Binddata();
-                String msgalert3 = "<script> alert('Message: User Name upload Complete')</script>";
-                this.Page.RegisterStartupScript("vv", msgalert3.ToString());
+                String script = "<script> alert('Message: User Name upload Complete')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
             }
             catch (Exception e1) { }
         }

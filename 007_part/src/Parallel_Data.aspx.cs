@@ -27,7 +27,7 @@ public partial class Parallel_Data : System.Web.UI.Page
         Database._WF_APPLICATION = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ToString();
         try
         {
-            string s = System.Web.HttpContext.Current.Session["con"].ToString();
+            string connstr = System.Web.HttpContext.Current.Session["con"].ToString();
         }
         catch (Exception ee)
         {
@@ -54,77 +54,77 @@ public partial class Parallel_Data : System.Web.UI.Page
                 {
                     uploadfromusb.Attributes.Add("class", "container");
                 }
-                System.Data.DataTable dd2 = null;
+                System.Data.DataTable settings = null;
             CheckRights();
             try
             {
                 
-               dd2= Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  *  from  Erp_tableName");
-                if (dd2.Rows.Count > 0)
+               settings= Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  *  from  Erp_tableName");
+                if (settings.Rows.Count > 0)
                 {
-                    Chk_upload_Manual_punch.Checked = (dd2.Rows[0]["Chk_upload_Manual_punch"].ToString() == "1" ? true : false);
-                    Chk_IsuploadEmpcode.Checked = (dd2.Rows[0]["Chk_IsuploadEmpcode"].ToString()=="1"?true:false) ;
-                    Chk_ActiveParallelDB.Checked = (dd2.Rows[0]["Chk_ActiveParallelDB"].ToString() == "1" ? true : false);
-                    Chk_uploadMobile_Att.Checked = (dd2.Rows[0]["Chk_uploadMobile_Att"].ToString() == "1" ? true : false);
-                    Chk_ActiveParallelDB.Checked = (dd2.Rows[0]["Chk_ActiveParallelDB"].ToString() == "1" ? true : false);
-                    CBODatabasetype.Text = (dd2.Rows[0]["CBODatabasetype"].ToString());
-                    txtportno.Text = (dd2.Rows[0]["txtportno"].ToString());
-                    txtserverName.Text = (dd2.Rows[0]["txtserverName"].ToString());
-                    txtdatabasename.Text = (dd2.Rows[0]["txtdatabasename"].ToString());
-                    txtusername.Text = (dd2.Rows[0]["txtusername"].ToString()); 
-                    txtpwd.Text = (dd2.Rows[0]["txtpwd"].ToString());
-                    TxtTableName.Text = (dd2.Rows[0]["TxtTableName"].ToString());
-                    txtempcode.Text = (dd2.Rows[0]["txtempcode"].ToString());
-                    chktxtempcode.Checked = (dd2.Rows[0]["chktxtempcode"].ToString()=="1"?true:false) ;
-                    CboEmpcodetype.Text = (dd2.Rows[0]["CboEmpcodetype"].ToString());
+                    Chk_upload_Manual_punch.Checked = (settings.Rows[0]["Chk_upload_Manual_punch"].ToString() == "1" ? true : false);
+                    Chk_IsuploadEmpcode.Checked = (settings.Rows[0]["Chk_IsuploadEmpcode"].ToString()=="1"?true:false) ;
+                    Chk_ActiveParallelDB.Checked = (settings.Rows[0]["Chk_ActiveParallelDB"].ToString() == "1" ? true : false);
+                    Chk_uploadMobile_Att.Checked = (settings.Rows[0]["Chk_uploadMobile_Att"].ToString() == "1" ? true : false);
+                    Chk_ActiveParallelDB.Checked = (settings.Rows[0]["Chk_ActiveParallelDB"].ToString() == "1" ? true : false);
+                    CBODatabasetype.Text = (settings.Rows[0]["CBODatabasetype"].ToString());
+                    txtportno.Text = (settings.Rows[0]["txtportno"].ToString());
+                    txtserverName.Text = (settings.Rows[0]["txtserverName"].ToString());
+                    txtdatabasename.Text = (settings.Rows[0]["txtdatabasename"].ToString());
+                    txtusername.Text = (settings.Rows[0]["txtusername"].ToString()); 
+                    txtpwd.Text = (settings.Rows[0]["txtpwd"].ToString());
+                    TxtTableName.Text = (settings.Rows[0]["TxtTableName"].ToString());
+                    txtempcode.Text = (settings.Rows[0]["txtempcode"].ToString());
+                    chktxtempcode.Checked = (settings.Rows[0]["chktxtempcode"].ToString()=="1"?true:false) ;
+                    CboEmpcodetype.Text = (settings.Rows[0]["CboEmpcodetype"].ToString());
                 
-                    if (dd2.Rows[0]["txtdigit"].ToString() == "")
+                    if (settings.Rows[0]["txtdigit"].ToString() == "")
                     {
-                        dd2.Rows[0]["txtdigit"] = "8";
+                        settings.Rows[0]["txtdigit"] = "8";
                     }
-                    txtdigit.Text = (dd2.Rows[0]["txtdigit"].ToString());
-                    txtLogDateTime.Text = (dd2.Rows[0]["txtLogDateTime"].ToString()); 
-                    chktxtLogDateTime.Checked = (dd2.Rows[0]["chktxtLogDateTime"].ToString()=="1"?true:false) ;
+                    txtdigit.Text = (settings.Rows[0]["txtdigit"].ToString());
+                    txtLogDateTime.Text = (settings.Rows[0]["txtLogDateTime"].ToString()); 
+                    chktxtLogDateTime.Checked = (settings.Rows[0]["chktxtLogDateTime"].ToString()=="1"?true:false) ;
 
-                    txtLogDateTimeformat.Text = (dd2.Rows[0]["txtLogDateTimeformat"].ToString()); 
-                    txtLogDate.Text = (dd2.Rows[0]["txtLogDate"].ToString()); 
-                    chktxtLogDate.Checked = (dd2.Rows[0]["chktxtLogDate"].ToString()=="1"?true:false);
-                    txtLogDateFormat.Text = (dd2.Rows[0]["txtLogDateFormat"].ToString()); 
-                    txtLogTime.Text = (dd2.Rows[0]["txtLogTime"].ToString()); 
-                    chktxtLogTime.Checked =(dd2.Rows[0]["chktxtLogTime"].ToString()=="1"?true:false);
-                    txtLogTimeFormat.Text = (dd2.Rows[0]["txtLogTimeFormat"].ToString()); 
+                    txtLogDateTimeformat.Text = (settings.Rows[0]["txtLogDateTimeformat"].ToString()); 
+                    txtLogDate.Text = (settings.Rows[0]["txtLogDate"].ToString()); 
+                    chktxtLogDate.Checked = (settings.Rows[0]["chktxtLogDate"].ToString()=="1"?true:false);
+                    txtLogDateFormat.Text = (settings.Rows[0]["txtLogDateFormat"].ToString()); 
+                    txtLogTime.Text = (settings.Rows[0]["txtLogTime"].ToString()); 
+                    chktxtLogTime.Checked =(settings.Rows[0]["chktxtLogTime"].ToString()=="1"?true:false);
+                    txtLogTimeFormat.Text = (settings.Rows[0]["txtLogTimeFormat"].ToString()); 
 
-                    txtDownloadDateTime.Text = (dd2.Rows[0]["txtDownloadDateTime"].ToString()); 
+                    txtDownloadDateTime.Text = (settings.Rows[0]["txtDownloadDateTime"].ToString()); 
 
-                    if (dd2.Rows[0]["chktxtDownloadDateTime"].ToString().Length > 0)
+                    if (settings.Rows[0]["chktxtDownloadDateTime"].ToString().Length > 0)
                     {
-                        chktxtDownloadDateTime.Checked = (dd2.Rows[0]["chktxtDownloadDateTime"].ToString() == "1" ? true : false);
+                        chktxtDownloadDateTime.Checked = (settings.Rows[0]["chktxtDownloadDateTime"].ToString() == "1" ? true : false);
                     }
-                    DownloadDateTimeFormat.Text = (dd2.Rows[0]["DownloadDateTimeFormat"].ToString()); 
-                    txtDirection.Text = (dd2.Rows[0]["txtDirection"].ToString()); 
-                    if (dd2.Rows[0]["chktxtDirection"].ToString().Length > 0)
+                    DownloadDateTimeFormat.Text = (settings.Rows[0]["DownloadDateTimeFormat"].ToString()); 
+                    txtDirection.Text = (settings.Rows[0]["txtDirection"].ToString()); 
+                    if (settings.Rows[0]["chktxtDirection"].ToString().Length > 0)
                     {
-                        chktxtDirection.Checked = (dd2.Rows[0]["chktxtDirection"].ToString() == "1" ? true : false);
+                        chktxtDirection.Checked = (settings.Rows[0]["chktxtDirection"].ToString() == "1" ? true : false);
                     }
-                    txtin.Text = (dd2.Rows[0]["txtin"].ToString()); 
-                    txtout.Text=(dd2.Rows[0]["txtout"].ToString()); 
+                    txtin.Text = (settings.Rows[0]["txtin"].ToString()); 
+                    txtout.Text=(settings.Rows[0]["txtout"].ToString()); 
 
-                    txtDeviceSerialNumber.Text = (dd2.Rows[0]["txtDeviceSerialNumber"].ToString()); 
+                    txtDeviceSerialNumber.Text = (settings.Rows[0]["txtDeviceSerialNumber"].ToString()); 
 
-                    if (dd2.Rows[0]["chktxtDeviceSerialNumber"].ToString().Length > 0)
+                    if (settings.Rows[0]["chktxtDeviceSerialNumber"].ToString().Length > 0)
                     {
-                        chktxtDeviceSerialNumber.Checked = (dd2.Rows[0]["chktxtDeviceSerialNumber"].ToString() == "1" ? true : false);
+                        chktxtDeviceSerialNumber.Checked = (settings.Rows[0]["chktxtDeviceSerialNumber"].ToString() == "1" ? true : false);
                     }
-                    txtdeviceid.Text = (dd2.Rows[0]["txtdeviceid"].ToString()); 
-                    txtDeviceipAddress.Text = (dd2.Rows[0]["txtDeviceipAddress"].ToString()); 
+                    txtdeviceid.Text = (settings.Rows[0]["txtdeviceid"].ToString()); 
+                    txtDeviceipAddress.Text = (settings.Rows[0]["txtDeviceipAddress"].ToString()); 
 
-                    txtDeviceipAddress.Text = (dd2.Rows[0]["txtDeviceipAddress"].ToString()); 
+                    txtDeviceipAddress.Text = (settings.Rows[0]["txtDeviceipAddress"].ToString()); 
 
-                    if (dd2.Rows[0]["chktxtDeviceipAddress"].ToString().Length > 0)
+                    if (settings.Rows[0]["chktxtDeviceipAddress"].ToString().Length > 0)
                     {
-                        chktxtDeviceipAddress.Checked = (dd2.Rows[0]["chktxtDeviceipAddress"].ToString() == "1" ? true : false);
+                        chktxtDeviceipAddress.Checked = (settings.Rows[0]["chktxtDeviceipAddress"].ToString() == "1" ? true : false);
                     }
-                    chktxtdeviceid.Checked = (dd2.Rows[0]["chktxtdeviceid"].ToString()=="1"?true:false );
+                    chktxtdeviceid.Checked = (settings.Rows[0]["chktxtdeviceid"].ToString()=="1"?true:false );
                 }   
             }
             catch (Exception ee)
@@ -137,9 +137,9 @@ public partial class Parallel_Data : System.Web.UI.Page
     }
     private int getval(CheckBox chk)
     {
-        int a = 0;
-        if (chk.Checked) { a = 1; } else { a = 0; }
-        return a;
+        int value = 0;
+        if (chk.Checked) { value = 1; } else { value = 0; }
+        return value;
 
     }
     private string sqltext(string sVal)
@@ -148,66 +148,66 @@ public partial class Parallel_Data : System.Web.UI.Page
     }
     private string OracleConnString()
     {
-        OracleConnectionStringBuilder b = new OracleConnectionStringBuilder();
-        b.DataSource = "(DESCRIPTION = " +
+        OracleConnectionStringBuilder builder = new OracleConnectionStringBuilder();
+        builder.DataSource = "(DESCRIPTION = " +
                        "(ADDRESS = (PROTOCOL = TCP)(HOST =" + txtserverName.Text.Trim() + ")(PORT = " + txtportno.Text.Trim() + "))     " +
                        "(CONNECT_DATA =       " +
                        "(SERVER = DEDICATED)  " +
                        "(SERVICE_NAME=" + txtdatabasename.Text.Trim() + ")  " +
                        "(FAILOVER_MODE = (TYPE = SELECT)  (METHOD = BASIC)  (RETRIES = 1800) (DELAY = 5))))";
-        b.UserID = txtusername.Text.Trim();
-        b.Password = txtpwd.Text.Trim();
-        return b.ConnectionString;
+        builder.UserID = txtusername.Text.Trim();
+        builder.Password = txtpwd.Text.Trim();
+        return builder.ConnectionString;
     }
     private string SqlServerConnString()
     {
-        SqlConnectionStringBuilder b = new SqlConnectionStringBuilder();
-        b.DataSource = txtserverName.Text.Trim();
-        b.InitialCatalog = txtdatabasename.Text.Trim();
-        b.UserID = txtusername.Text.Trim();
-        b.Password = txtpwd.Text.Trim();
-        b.MultipleActiveResultSets = true;
-        b.ConnectTimeout = 120;
-        b.MinPoolSize = 0;
-        b.MaxPoolSize = 500000;
-        b.Pooling = true;
-        return b.ConnectionString;
+        SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
+        builder.DataSource = txtserverName.Text.Trim();
+        builder.InitialCatalog = txtdatabasename.Text.Trim();
+        builder.UserID = txtusername.Text.Trim();
+        builder.Password = txtpwd.Text.Trim();
+        builder.MultipleActiveResultSets = true;
+        builder.ConnectTimeout = 120;
+        builder.MinPoolSize = 0;
+        builder.MaxPoolSize = 500000;
+        builder.Pooling = true;
+        return builder.ConnectionString;
     }
     private string MySqlConnString()
     {
-        MySqlConnectionStringBuilder b = new MySqlConnectionStringBuilder();
-        b.Server = txtserverName.Text.Trim();
-        b.Database = txtdatabasename.Text.Trim();
-        b.UserID = txtusername.Text.Trim();
-        b.Password = txtpwd.Text.Trim();
-        return b.ConnectionString;
+        MySqlConnectionStringBuilder builder = new MySqlConnectionStringBuilder();
+        builder.Server = txtserverName.Text.Trim();
+        builder.Database = txtdatabasename.Text.Trim();
+        builder.UserID = txtusername.Text.Trim();
+        builder.Password = txtpwd.Text.Trim();
+        return builder.ConnectionString;
     }
     private void CheckRights()
     {
-        System.Data.DataTable dd3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
-        if (dd3.Rows.Count > 0)
+        System.Data.DataTable userRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
+        if (userRows.Rows.Count > 0)
         {
-            string ss = "";
-            int sss = 102;
-            bool aa = false;
-            string Rights = dd3.Rows[0]["per"].ToString();
+            string currentId = "";
+            int pageId = 102;
+            bool found = false;
+            string Rights = userRows.Rows[0]["per"].ToString();
             for (int i = 0; i < Rights.Length; i++)
             {
                 if (Rights[i].ToString() == ",")
                 {
 
-                    if (sss == Convert.ToInt32(ss))
+                    if (pageId == Convert.ToInt32(currentId))
                     {
-                        aa = true;
+                        found = true;
                     }
-                    ss = "";
+                    currentId = "";
                 }
                 else
                 {
-                    ss += Rights[i].ToString().Trim();
+                    currentId += Rights[i].ToString().Trim();
                 }
             }
-            if (aa == false)
+            if (found == false)
             {
                 Response.Redirect("welcome.aspx");
             }
@@ -221,15 +221,15 @@ public partial class Parallel_Data : System.Web.UI.Page
     private string sReplicate(string sVal, int maxlength)
     {
         maxlength = 8;
-        int ilen = 0;
-        string str = "";
-        ilen = maxlength - sVal.ToString().Length;
-        for (int i = 0; i < ilen; i++)
+        int padCount = 0;
+        string padded = "";
+        padCount = maxlength - sVal.ToString().Length;
+        for (int i = 0; i < padCount; i++)
         {
-            str += "0";
+            padded += "0";
         }
-        str = str + sVal.ToString().Trim();
-        return str;
+        padded = padded + sVal.ToString().Trim();
+        return padded;
     }
 
    
@@ -247,12 +247,12 @@ public partial class Parallel_Data : System.Web.UI.Page
         try
         {
 
-            string str = Database._WF_APPLICATION;
+            string connstr = Database._WF_APPLICATION;
         }
-        catch (Exception ss)
+        catch (Exception ex)
         {
 
-            string str1 = Database._WF_APPLICATION;
+            string connstr = Database._WF_APPLICATION;
         }
         return;
     }
@@ -269,64 +269,64 @@ public partial class Parallel_Data : System.Web.UI.Page
     {
         if (CBODatabasetype.Text.Trim() == "ORACLE")
         {
-                string sconn = OracleConnString();
+                string connstr = OracleConnString();
 
                 try
             {
                 DbConnection oracleconn =
-                    new Oracle.ManagedDataAccess.Client.OracleConnection(sconn);
+                    new Oracle.ManagedDataAccess.Client.OracleConnection(connstr);
 
                 oracleconn.Open();
                 oracleconn.Close();
 
-                string smsg = "<script> alert('Message:Connection successfully created')</script>";
-                this.Page.RegisterStartupScript("vv", smsg.ToString());
+                string script = "<script> alert('Message:Connection successfully created')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
             }
-            catch (Exception ees)
+            catch (Exception ex)
             {
-                string st = "<script> alert('Message: " + HttpUtility.JavaScriptStringEncode(ees.Message.ToString()) + "')</script>";
-                this.Page.RegisterStartupScript("vv", st.ToString());
+                string script = "<script> alert('Message: " + HttpUtility.JavaScriptStringEncode(ex.Message.ToString()) + "')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
             }
         
     }
         else if (CBODatabasetype.Text.Trim() == "SQL SERVER")//-------------------------SQLSERVER------------------------
         {
-            string sconn = SqlServerConnString();
+            string connstr = SqlServerConnString();
 
             try
             {
-                SqlConnection oracleconn = new SqlConnection(sconn);
-                oracleconn.Open();
-                oracleconn.Close();
-                string smsg = "<script> alert('Message:Connection successfully created')</script>";
-                this.Page.RegisterStartupScript("vv", smsg.ToString());
+                SqlConnection connection = new SqlConnection(connstr);
+                connection.Open();
+                connection.Close();
+                string script = "<script> alert('Message:Connection successfully created')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
 
             }
-            catch (Exception ees)
+            catch (Exception ex)
             {
-                string st = "<script> alert('Message:" + HttpUtility.JavaScriptStringEncode(ees.Message.ToString()) + "')</script>";
-                this.Page.RegisterStartupScript("vv", st.ToString());
+                string script = "<script> alert('Message:" + HttpUtility.JavaScriptStringEncode(ex.Message.ToString()) + "')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
 
             }
         }
         else if (CBODatabasetype.Text.Trim() == "MYSQL")   //------------MYSQL--------
         {
-            string sconn = MySqlConnString();
+            string connstr = MySqlConnString();
 
             try
             {
-                DbConnection oracleconn = new MySqlConnection(sconn);
-                oracleconn.Open();
-                oracleconn.Close();
-                string smsg = "<script> alert('Message:Connection successfully created')</script>";
-                this.Page.RegisterStartupScript("vv", smsg.ToString());
+                DbConnection connection = new MySqlConnection(connstr);
+                connection.Open();
+                connection.Close();
+                string script = "<script> alert('Message:Connection successfully created')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
 
             }
-            catch (Exception ees)
+            catch (Exception ex)
             {
-                ERPtable.insert_Error("Parallel_Data", "SQL " + ees.Message.ToString(), Database._WF_APPLICATION);
-                string st = "<script> alert('Message: " + HttpUtility.JavaScriptStringEncode(ees.Message.ToString()) + "')</script>";
-                this.Page.RegisterStartupScript("vv", st.ToString());
+                ERPtable.insert_Error("Parallel_Data", "SQL " + ex.Message.ToString(), Database._WF_APPLICATION);
+                string script = "<script> alert('Message: " + HttpUtility.JavaScriptStringEncode(ex.Message.ToString()) + "')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
 
             }
         }
@@ -339,22 +339,22 @@ public partial class Parallel_Data : System.Web.UI.Page
     {
         if (txtserverName.Text.Trim() == "" || txtdatabasename.Text.Trim() == "" || txtusername.Text.Trim() == "" || txtpwd.Text.Trim() == "")
         {
-            string st = "<script> alert('Message: Missing Server Details ? Server Name or Username Or password')</script>";
-            this.Page.RegisterStartupScript("vv", st.ToString());
+            string script = "<script> alert('Message: Missing Server Details ? Server Name or Username Or password')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
         //-------------------TABLE CREATION-------------
         try
         {
-            string scmd = "SET XACT_ABORT ON; BEGIN TRAN; Delete  from  Erp_tableName; ";
-            Database.ExecuteText(Database._WF_APPLICATION, scmd + "Insert into Erp_tableName (Chk_IsuploadEmpcode,Chk_upload_Manual_punch ,Chk_uploadMobile_Att,Chk_ActiveParallelDB ,CBODatabasetype,txtportno,txtserverName,txtdatabasename,txtusername,txtpwd,TxtTableName,txtempcode,chktxtempcode,CboEmpcodetype,txtdigit,txtLogDateTime,txtLogDateTimeformat,chktxtLogDateTime,txtLogDate,chktxtLogDate,txtLogDateFormat,txtLogTime,chktxtLogTime,txtLogTimeFormat    ,txtDownloadDateTime ,chktxtDownloadDateTime ,DownloadDateTimeFormat ,txtDirection ,chktxtDirection ,txtin ,txtout ,txtDeviceSerialNumber ,chktxtDeviceSerialNumber ,txtdeviceid ,txtDeviceipAddress,chktxtDeviceipAddress,chktxtdeviceid)   " +
+            string clearSql = "SET XACT_ABORT ON; BEGIN TRAN; Delete  from  Erp_tableName; ";
+            Database.ExecuteText(Database._WF_APPLICATION, clearSql + "Insert into Erp_tableName (Chk_IsuploadEmpcode,Chk_upload_Manual_punch ,Chk_uploadMobile_Att,Chk_ActiveParallelDB ,CBODatabasetype,txtportno,txtserverName,txtdatabasename,txtusername,txtpwd,TxtTableName,txtempcode,chktxtempcode,CboEmpcodetype,txtdigit,txtLogDateTime,txtLogDateTimeformat,chktxtLogDateTime,txtLogDate,chktxtLogDate,txtLogDateFormat,txtLogTime,chktxtLogTime,txtLogTimeFormat    ,txtDownloadDateTime ,chktxtDownloadDateTime ,DownloadDateTimeFormat ,txtDirection ,chktxtDirection ,txtin ,txtout ,txtDeviceSerialNumber ,chktxtDeviceSerialNumber ,txtdeviceid ,txtDeviceipAddress,chktxtDeviceipAddress,chktxtdeviceid)   " +
                 "Values("+ 
 getval(Chk_IsuploadEmpcode)+", "+getval(Chk_upload_Manual_punch)+","+getval(Chk_uploadMobile_Att)+","+getval(Chk_ActiveParallelDB)+" ,'" +sqltext(CBODatabasetype.Text.Trim())+"','"+sqltext(txtportno.Text.Trim()) +"','"+ sqltext(txtserverName.Text.Trim())+"','"+ sqltext(txtdatabasename.Text.Trim())+"','"+ sqltext(txtusername.Text.Trim())+"','"+ sqltext(txtpwd.Text.Trim())+"','"+ sqltext(TxtTableName.Text.Trim())+"','"+ sqltext(txtempcode.Text.Trim())+"',"+getval(chktxtempcode)+",'"+
 sqltext(CboEmpcodetype.Text.Trim()) + "','" + sqltext(txtdigit.Text.Trim()) + "','" + sqltext(txtLogDateTime.Text.Trim()) + "','" + sqltext(txtLogDateTimeformat.Text.Trim()) + "'," + getval(chktxtLogDateTime) + ", '" + sqltext(txtLogDate.Text.Trim()) + "'," + getval(chktxtLogDate) + ",'" + sqltext(txtLogDateFormat.Text.Trim()) + "' ,'" + sqltext(txtLogTime.Text.Trim()) + "'," + getval(chktxtLogTime) + ",'" + sqltext(txtLogTimeFormat.Text.Trim()) + "','" + sqltext(txtDownloadDateTime.Text.Trim()) + "' ,"+getval(chktxtDownloadDateTime)+",'" + sqltext(DownloadDateTimeFormat.Text.Trim()) + "' ,'" + sqltext(txtDirection.Text.Trim()) + "'," + getval(chktxtDirection) + ",'" + sqltext(txtin.Text.Trim()) + "','" +sqltext(txtout.Text.Trim()) + "','" + sqltext(txtDeviceSerialNumber.Text.Trim()) + "'," + getval(chktxtDeviceSerialNumber) + ",'" + sqltext(txtdeviceid.Text.Trim()) + "','" + sqltext(txtDeviceipAddress.Text.Trim()) + "'," + getval(chktxtDeviceipAddress)  +","+getval(chktxtdeviceid )+"); COMMIT TRAN;");
         }
-        catch (Exception eess)
+        catch (Exception ex)
         {
-            if (eess.Message.Contains("Invalid column name 'Chk_IsuploadEmpcode'."))
+            if (ex.Message.Contains("Invalid column name 'Chk_IsuploadEmpcode'."))
             {
                 Database.ExecuteText(Database._WF_APPLICATION, "Drop Table Erp_tableName");
                 Database.ExecuteTextDataTable(Database._WF_APPLICATION, " Create Table Erp_tableName (Chk_IsuploadEmpcode int,Chk_upload_Manual_punch int ,Chk_uploadMobile_Att int, Chk_ActiveParallelDB int  ,CBODatabasetype text,txtportno text,txtserverName text,txtdatabasename text,txtusername text,txtpwd text,TxtTableName text,txtempcode text,chktxtempcode int,CboEmpcodetype text,txtdigit text,txtLogDateTime text,chktxtLogDateTime int,txtLogDateTimeformat text,txtLogDate text,chktxtLogDate int,txtLogDateFormat text,txtLogTime text,chktxtLogTime int,txtLogTimeFormat text,txtDownloadDateTime text,chktxtDownloadDateTime int,DownloadDateTimeFormat text,txtDirection text,chktxtDirection int,txtin text,txtout text,txtDeviceSerialNumber text,chktxtDeviceSerialNumber int,txtdeviceid text,txtDeviceipAddress text,chktxtDeviceipAddress int,chktxtdeviceid int  )");
@@ -367,11 +367,11 @@ sqltext(CboEmpcodetype.Text.Trim()) + "','" + sqltext(txtdigit.Text.Trim()) + "'
             }
 
 
-            ERPtable.insert_Error("Parallel_Data", "SQL " + eess.Message.ToString(), Database._WF_APPLICATION);
-            if (!eess.Message.Contains("Invalid column name 'Chk_IsuploadEmpcode'."))
+            ERPtable.insert_Error("Parallel_Data", "SQL " + ex.Message.ToString(), Database._WF_APPLICATION);
+            if (!ex.Message.Contains("Invalid column name 'Chk_IsuploadEmpcode'."))
             {
-                string st = "<script> alert('Message: " + HttpUtility.JavaScriptStringEncode(eess.Message.ToString()) + "')</script>";
-                this.Page.RegisterStartupScript("vv", st.ToString());
+                string script = "<script> alert('Message: " + HttpUtility.JavaScriptStringEncode(ex.Message.ToString()) + "')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
         }
@@ -382,8 +382,8 @@ sqltext(CboEmpcodetype.Text.Trim()) + "','" + sqltext(txtdigit.Text.Trim()) + "'
         ERPtable.setparameters();
         //------------------write parameter in static variable---------------------
 
-        string smsg = "<script> alert('Message: Parallel Database Setting save successfully ')</script>";
-        this.Page.RegisterStartupScript("vv", smsg.ToString());
+        string successScript = "<script> alert('Message: Parallel Database Setting save successfully ')</script>";
+        this.Page.RegisterStartupScript("vv", successScript.ToString());
         return;
 
     }
@@ -391,8 +391,8 @@ sqltext(CboEmpcodetype.Text.Trim()) + "','" + sqltext(txtdigit.Text.Trim()) + "'
     {
         if (txtfromdate.Text.Trim() == "" && txttodate.Text.Trim() == "")
         {
-          string str=  "<script> alert('Message: Required Date')</script>";
-           this.Page.RegisterStartupScript("vv", str.ToString());
+          string script=  "<script> alert('Message: Required Date')</script>";
+           this.Page.RegisterStartupScript("vv", script.ToString());
             return;
 
         }
@@ -400,11 +400,11 @@ sqltext(CboEmpcodetype.Text.Trim()) + "','" + sqltext(txtdigit.Text.Trim()) + "'
         {
             ERPtable.setparameters();
 
-            DateTime failfromdate = DateTime.Now;
-            DateTime failtodate = DateTime.Now;
+            DateTime fromDate = DateTime.Now;
+            DateTime toDate = DateTime.Now;
             try
             {
-                failfromdate = DateTime.Parse(txtfromdate.Text.Substring(6, 4) + "-" + txtfromdate.Text.Substring(3, 2) + "-" + txtfromdate.Text.Substring(0, 2));
+                fromDate = DateTime.Parse(txtfromdate.Text.Substring(6, 4) + "-" + txtfromdate.Text.Substring(3, 2) + "-" + txtfromdate.Text.Substring(0, 2));
 
             }
             catch (Exception esssss)
@@ -413,36 +413,36 @@ sqltext(CboEmpcodetype.Text.Trim()) + "','" + sqltext(txtdigit.Text.Trim()) + "'
             }
             try
             {
-                failtodate = DateTime.Parse(txttodate.Text.Substring(6, 4) + "-" + txttodate.Text.Substring(3, 2) + "-" + txttodate.Text.Substring(0, 2));
+                toDate = DateTime.Parse(txttodate.Text.Substring(6, 4) + "-" + txttodate.Text.Substring(3, 2) + "-" + txttodate.Text.Substring(0, 2));
             }
             catch (Exception esssss)
             {
 
             }
 
-            string scmd;
-            System.Data.DataTable dd = null;
-            scmd = "select  distinct cardno from Tran_MachineRawPunch where    convert(char(10),punchdatetime,112) Between  '" + failfromdate.ToString("yyyyMMdd") + "'  and  '" + failtodate.ToString("yyyyMMdd") + "' ";
-            dd = Database.ExecuteTextDataTable(Database._WF_APPLICATION, scmd);
+            string query;
+            System.Data.DataTable cardNumbers = null;
+            query = "select  distinct cardno from Tran_MachineRawPunch where    convert(char(10),punchdatetime,112) Between  '" + fromDate.ToString("yyyyMMdd") + "'  and  '" + toDate.ToString("yyyyMMdd") + "' ";
+            cardNumbers = Database.ExecuteTextDataTable(Database._WF_APPLICATION, query);
 
 
             OracleConnection oracleconn = new OracleConnection(OracleConnString());
 
           
 
-            SqlConnection Sscon = new SqlConnection(SqlServerConnString());
+            SqlConnection sqlConn = new SqlConnection(SqlServerConnString());
 
 
 
-            MySqlConnection Mysql = new MySqlConnection(MySqlConnString());
+            MySqlConnection mySqlConn = new MySqlConnection(MySqlConnString());
 
-            for (int i = 0; i <= dd.Rows.Count - 1; i++)
+            for (int i = 0; i <= cardNumbers.Rows.Count - 1; i++)
             {
-                System.Data.DataTable ddd = null;
-                ddd = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select CardNo,PunchDatetime,inout,m.MachineNo,MachineIp as DeviceSrno,pwd as Machineip from Tran_MachineRawPunch T ,Mst_MachineType1 m where m.MachineNo=t.MachineNo  and  cardno='"+ sqltext(dd.Rows[i]["cardno"].ToString()) + "'  and   convert(char(10),punchdatetime,112) Between  '" + failfromdate.ToString("yyyyMMdd") + "'  and  '" + failtodate.ToString("yyyyMMdd") + "' order by punchdatetime   ");
-                if (ddd.Rows.Count > 0)
+                System.Data.DataTable punches = null;
+                punches = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select CardNo,PunchDatetime,inout,m.MachineNo,MachineIp as DeviceSrno,pwd as Machineip from Tran_MachineRawPunch T ,Mst_MachineType1 m where m.MachineNo=t.MachineNo  and  cardno='"+ sqltext(cardNumbers.Rows[i]["cardno"].ToString()) + "'  and   convert(char(10),punchdatetime,112) Between  '" + fromDate.ToString("yyyyMMdd") + "'  and  '" + toDate.ToString("yyyyMMdd") + "' order by punchdatetime   ");
+                if (punches.Rows.Count > 0)
                 {
-                    for (int ij = 0; ij <= ddd.Rows.Count - 1; ij++)
+                    for (int ij = 0; ij <= punches.Rows.Count - 1; ij++)
                     {
                         string Transactiontype = "In";
                         if (ij == 0)
@@ -468,15 +468,15 @@ sqltext(CboEmpcodetype.Text.Trim()) + "','" + sqltext(txtdigit.Text.Trim()) + "'
                         int istatus = 0;
                         if (CBODatabasetype.Text == "ORACLE")
                         {
-                            istatus = ERPtable.insert_DatainERPmanual_New(ddd.Rows[ij][Cardno].ToString(), ddd.Rows[ij]["MachineNo"].ToString(), ddd.Rows[ij]["Machineip"].ToString(), ddd.Rows[ij]["DeviceSrno"].ToString(), DateTime.Parse(ddd.Rows[ij]["PunchDatetime"].ToString()), Transactiontype, null, null, oracleconn);
+                            istatus = ERPtable.insert_DatainERPmanual_New(punches.Rows[ij][Cardno].ToString(), punches.Rows[ij]["MachineNo"].ToString(), punches.Rows[ij]["Machineip"].ToString(), punches.Rows[ij]["DeviceSrno"].ToString(), DateTime.Parse(punches.Rows[ij]["PunchDatetime"].ToString()), Transactiontype, null, null, oracleconn);
                         }
                         else if (ERPtable.CBODatabasetype == "SQL SERVER")
                         {
-                            istatus = ERPtable.insert_DatainERPmanual_New(ddd.Rows[ij][Cardno].ToString(), ddd.Rows[ij]["MachineNo"].ToString(), ddd.Rows[ij]["Machineip"].ToString(), ddd.Rows[ij]["DeviceSrno"].ToString(), DateTime.Parse(ddd.Rows[ij]["PunchDatetime"].ToString()), Transactiontype, null, Sscon, null);
+                            istatus = ERPtable.insert_DatainERPmanual_New(punches.Rows[ij][Cardno].ToString(), punches.Rows[ij]["MachineNo"].ToString(), punches.Rows[ij]["Machineip"].ToString(), punches.Rows[ij]["DeviceSrno"].ToString(), DateTime.Parse(punches.Rows[ij]["PunchDatetime"].ToString()), Transactiontype, null, sqlConn, null);
                         }
                         else if (ERPtable.CBODatabasetype == "MYSQL")
                         {
-                            istatus = ERPtable.insert_DatainERPmanual_New(ddd.Rows[ij][Cardno].ToString(), ddd.Rows[ij]["MachineNo"].ToString(), ddd.Rows[ij]["Machineip"].ToString(), ddd.Rows[ij]["DeviceSrno"].ToString(), DateTime.Parse(ddd.Rows[ij]["PunchDatetime"].ToString()), Transactiontype, Mysql, null, null);
+                            istatus = ERPtable.insert_DatainERPmanual_New(punches.Rows[ij][Cardno].ToString(), punches.Rows[ij]["MachineNo"].ToString(), punches.Rows[ij]["Machineip"].ToString(), punches.Rows[ij]["DeviceSrno"].ToString(), DateTime.Parse(punches.Rows[ij]["PunchDatetime"].ToString()), Transactiontype, mySqlConn, null, null);
                         }
                     }
                 }
@@ -487,8 +487,8 @@ sqltext(CboEmpcodetype.Text.Trim()) + "','" + sqltext(txtdigit.Text.Trim()) + "'
             ERPtable.insert_Error("Parallel_Data", CBODatabasetype.Text + " " + eee.Message.ToString(), Database._WF_APPLICATION);
             return;
         }
-        string str2 = "<script> alert('Message:Attendance Logs Successfully Uploaded')</script>";
-        this.Page.RegisterStartupScript("vv", str2.ToString());
+        string successScript = "<script> alert('Message:Attendance Logs Successfully Uploaded')</script>";
+        this.Page.RegisterStartupScript("vv", successScript.ToString());
 
     }
    

@@ -67,17 +67,17 @@ public partial class RealtimeLogView : System.Web.UI.Page, System.Web.SessionSta
             {
                 // Only punches at or after the session start time are listed. For example, a
                 // run_time of 9:05:00 on 3 Mar 2024 becomes "Mar 03 2024 09:05:00".
-                string str = "select Tran_MachineRawPunchId,  CardNo,PunchDatetime,DeviceIp_SRNo as DeviceSrno ,Dateime1,'' as  log_image,Machinetype,In_out,Pwd as DeviceName from  Tran_MachineRawPunch t ,mst_machineType1 e where t.DeviceIp_SRNo = e.MachineIp   and Dateime1 >= '" + DateTime.Parse(Session["run_time"].ToString()).ToString("MMM dd yyyy HH:mm:ss") + "'  order by   Dateime1 desc";
+                string query = "select Tran_MachineRawPunchId,  CardNo,PunchDatetime,DeviceIp_SRNo as DeviceSrno ,Dateime1,'' as  log_image,Machinetype,In_out,Pwd as DeviceName from  Tran_MachineRawPunch t ,mst_machineType1 e where t.DeviceIp_SRNo = e.MachineIp   and Dateime1 >= '" + DateTime.Parse(Session["run_time"].ToString()).ToString("MMM dd yyyy HH:mm:ss") + "'  order by   Dateime1 desc";
 
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), str);
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
                 DataView dv = dt.DefaultView;
 
                 // The view wraps dt, so the log_image values set below still show in the sorted
                 // output.
                 dv.Sort = ViewState["SortExpression"].ToString();
 
-                System.Data.SqlClient.SqlConnectionStringBuilder conStr = new System.Data.SqlClient.SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
-                string DbName = conStr.InitialCatalog;
+                System.Data.SqlClient.SqlConnectionStringBuilder builder = new System.Data.SqlClient.SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
+                string DbName = builder.InitialCatalog;
 
 
                 for (int i = 0; i < dt.Rows.Count; i++)

@@ -31,26 +31,26 @@ public partial class Sms_Config : System.Web.UI.Page
         if (dt.Rows.Count > 0)
         {
 
-            string UserRights = "";
+            string currentId = "";
             int formID = 53;
             bool FormRight = false;
 
-            string strcheckper;
-            strcheckper = dt.Rows[0]["per"].ToString();
+            string rights;
+            rights = dt.Rows[0]["per"].ToString();
 
-            for (int i = 0; i < strcheckper.Length; i++)
+            for (int i = 0; i < rights.Length; i++)
             {
-                Object o = strcheckper[i];
-                if (o.ToString() == ",")
+                Object ch = rights[i];
+                if (ch.ToString() == ",")
                 {
                     int parsedRight;
-                    if (int.TryParse(UserRights, out parsedRight) && formID == parsedRight) { FormRight = true; }
+                    if (int.TryParse(currentId, out parsedRight) && formID == parsedRight) { FormRight = true; }
 
-                    UserRights = "";
+                    currentId = "";
                 }
                 else
                 {
-                    UserRights = UserRights + o.ToString().Trim();
+                    currentId = currentId + ch.ToString().Trim();
 
                 }
             }
@@ -85,23 +85,23 @@ public partial class Sms_Config : System.Web.UI.Page
             try
             {
                 string query = "select 1 from sys.columns where name='DeviceToken' and  object_id=(select object_id from sys.objects where name='mst_user')";
-                DataTable dts = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
-                if (dts.Rows.Count == 0)
+                DataTable userColumns = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
+                if (userColumns.Rows.Count == 0)
                 {
-                    string que = "ALTER TABLE mst_user  ADD  DeviceToken VARCHAR(MAX);";
-                    que = que + "ALTER TABLE mst_user  ADD  type int;";
-                    que = que + "alter table mst_user add  adminnotification int";
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), que);
+                    string alterSql = "ALTER TABLE mst_user  ADD  DeviceToken VARCHAR(MAX);";
+                    alterSql = alterSql + "ALTER TABLE mst_user  ADD  type int;";
+                    alterSql = alterSql + "alter table mst_user add  adminnotification int";
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), alterSql);
                 }
 
-                string query1 = "select 1 from sys.columns where name='DeviceToken' and  object_id=(select object_id from sys.objects where name='MST_EMPLOYEE')";
-                DataTable dts2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query1);
-                if (dts2.Rows.Count == 0)
+                string employeeColumnQuery = "select 1 from sys.columns where name='DeviceToken' and  object_id=(select object_id from sys.objects where name='MST_EMPLOYEE')";
+                DataTable employeeColumns = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), employeeColumnQuery);
+                if (employeeColumns.Rows.Count == 0)
                 {
-                    string que = "ALTER TABLE MST_EMPLOYEE  ADD  DeviceToken VARCHAR(MAX);";
-                    que = que + "ALTER TABLE MST_EMPLOYEE  ADD  type int;";
-                    que = que + "alter table mst_employee add  adminnotification int";
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), que);
+                    string alterSql = "ALTER TABLE MST_EMPLOYEE  ADD  DeviceToken VARCHAR(MAX);";
+                    alterSql = alterSql + "ALTER TABLE MST_EMPLOYEE  ADD  type int;";
+                    alterSql = alterSql + "alter table mst_employee add  adminnotification int";
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), alterSql);
                 }
             }
             catch
@@ -164,15 +164,15 @@ public partial class Sms_Config : System.Web.UI.Page
 
     private void binddata()
     {
-        DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  SMS_API");
-        if (dt1.Rows.Count > 0)
+        DataTable smsSettings = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  SMS_API");
+        if (smsSettings.Rows.Count > 0)
         {
             string activessms = "";
 
-            activessms = dt1.Rows[0]["Active"].ToString().Trim();
+            activessms = smsSettings.Rows[0]["Active"].ToString().Trim();
 
 
-            if (dt1.Rows[0]["chtemp"].ToString().Trim() == "1")
+            if (smsSettings.Rows[0]["chtemp"].ToString().Trim() == "1")
             {
                 chtemp.Checked = true;
             }
@@ -195,24 +195,24 @@ public partial class Sms_Config : System.Web.UI.Page
                 Radionotification.Checked = true;
             }
 
-            txtsmsApi.Value = dt1.Rows[0]["S_API"].ToString();
-            txtLate.Value = dt1.Rows[0]["Latesms"].ToString();
-            chklate.Checked = dt1.Rows[0]["LateStat"].ToString().Trim() == "1" ? true : false;
+            txtsmsApi.Value = smsSettings.Rows[0]["S_API"].ToString();
+            txtLate.Value = smsSettings.Rows[0]["Latesms"].ToString();
+            chklate.Checked = smsSettings.Rows[0]["LateStat"].ToString().Trim() == "1" ? true : false;
 
-            txtinsms.Value = dt1.Rows[0]["inSms"].ToString();
-            txtoutsms.Value = dt1.Rows[0]["outSms"].ToString();
-            txtabsent.Text = dt1.Rows[0]["absentSms"].ToString();
-            Chkin.Checked = dt1.Rows[0]["instat"].ToString().Trim() == "1" ? true : false;
-            chkout.Checked = dt1.Rows[0]["OutStat"].ToString().Trim() == "1" ? true : false;
-            chkabsent.Checked = dt1.Rows[0]["AbsentStat"].ToString().Trim() == "1" ? true : false;
+            txtinsms.Value = smsSettings.Rows[0]["inSms"].ToString();
+            txtoutsms.Value = smsSettings.Rows[0]["outSms"].ToString();
+            txtabsent.Text = smsSettings.Rows[0]["absentSms"].ToString();
+            Chkin.Checked = smsSettings.Rows[0]["instat"].ToString().Trim() == "1" ? true : false;
+            chkout.Checked = smsSettings.Rows[0]["OutStat"].ToString().Trim() == "1" ? true : false;
+            chkabsent.Checked = smsSettings.Rows[0]["AbsentStat"].ToString().Trim() == "1" ? true : false;
 
-            CheckBox1.Checked = dt1.Rows[0]["andriodstate"].ToString().Trim() == "1" ? true : false;
+            CheckBox1.Checked = smsSettings.Rows[0]["andriodstate"].ToString().Trim() == "1" ? true : false;
             try
             {
-                txtsmtp.Text = dt1.Rows[0]["Smtp_Name"].ToString();
-                txtmailport.Text = dt1.Rows[0]["Smtp_port"].ToString();
-                txtemail.Text = dt1.Rows[0]["Smtp_Email"].ToString();
-                txtemailpwd.Text = dt1.Rows[0]["smtp_pwd"].ToString();
+                txtsmtp.Text = smsSettings.Rows[0]["Smtp_Name"].ToString();
+                txtmailport.Text = smsSettings.Rows[0]["Smtp_port"].ToString();
+                txtemail.Text = smsSettings.Rows[0]["Smtp_Email"].ToString();
+                txtemailpwd.Text = smsSettings.Rows[0]["smtp_pwd"].ToString();
             }
             catch (Exception ex)
             { }
@@ -222,8 +222,8 @@ public partial class Sms_Config : System.Web.UI.Page
 }
         try
         {
-             SqlConnectionStringBuilder s1 = new System.Data.SqlClient.SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
-            DataTable dt = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select distinct WhatsappAPi from  user_info       where len(WhatsappAPi)>20  and Domain='" + s1.InitialCatalog + "'");
+             SqlConnectionStringBuilder builder = new System.Data.SqlClient.SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
+            DataTable dt = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select distinct WhatsappAPi from  user_info       where len(WhatsappAPi)>20  and Domain='" + builder.InitialCatalog + "'");
 
             if (dt.Rows.Count > 0)
             {
@@ -236,12 +236,12 @@ public partial class Sms_Config : System.Web.UI.Page
                     using (var streamReader = new StreamReader(httpWebResponse.GetResponseStream()))
                     {
                         var result = streamReader.ReadToEnd();
-                        JObject o = JObject.Parse(result);
+                        JObject json = JObject.Parse(result);
 
-                        string idle = o["message"].ToString();
-                        whatsapps.Text = idle;
+                        string status = json["message"].ToString();
+                        whatsapps.Text = status;
 
-                        if (idle.Trim() == "Waiting for scan" || idle.Trim()=="Not Connected")
+                        if (status.Trim() == "Waiting for scan" || status.Trim()=="Not Connected")
                         {
                             try
                             {
@@ -253,12 +253,12 @@ public partial class Sms_Config : System.Web.UI.Page
                                 var qrWebRequest = (HttpWebRequest)WebRequest.Create(webAddr);
                                 var qrWebResponse = (HttpWebResponse)qrWebRequest.GetResponse();
 
-                                using (var streamReader1 = new StreamReader(qrWebResponse.GetResponseStream()))
+                                using (var qrReader = new StreamReader(qrWebResponse.GetResponseStream()))
                                 {
-                                    var result1 = streamReader1.ReadToEnd();
-                                    JObject o1 = JObject.Parse(result1);
-                                    string QR = o1["base64"].ToString();
-                                    idwhatsapps.Src = QR;
+                                    var qrResult = qrReader.ReadToEnd();
+                                    JObject qrJson = JObject.Parse(qrResult);
+                                    string qrCode = qrJson["base64"].ToString();
+                                    idwhatsapps.Src = qrCode;
                                     whatsapps.Visible = true;
                                     idwhatsapps.Visible = true;
                                     whatsapps.ForeColor = System.Drawing.Color.Blue;
@@ -275,7 +275,7 @@ public partial class Sms_Config : System.Web.UI.Page
 
                             }
                         }
-                        if (idle.Trim() == "Connected")
+                        if (status.Trim() == "Connected")
                         {
                             whatsapps.ForeColor = System.Drawing.Color.Green;
                             whatsapps.Text = "Connected";
@@ -389,20 +389,20 @@ public partial class Sms_Config : System.Web.UI.Page
         {
             latesms = 0;
         }
-        string CheckBox11 = "";
+        string androidFlag = "";
         if (CheckBox1.Checked)
         {
-            CheckBox11 = "1";
+            androidFlag = "1";
         }
         else
-        { CheckBox11 = "0"; }
+        { androidFlag = "0"; }
 
-        string chtemp1 = "";
+        string chtempValue = "";
         if (chtemp.Checked)
         {
-            chtemp1 = "1";
+            chtempValue = "1";
         }
-        else { chtemp1 = "0"; }
+        else { chtempValue = "0"; }
 
 
         if (idwhatsapps.Src.Length >100 || idwhatsapps.Src == "images/whatsappImg.png" )
@@ -411,29 +411,29 @@ public partial class Sms_Config : System.Web.UI.Page
             {
                 try
                 {
-                    SqlConnectionStringBuilder s1 = new System.Data.SqlClient.SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
-                    DataTable dt = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select distinct WhatsappAPi from  user_info       where   Domain='" + s1.InitialCatalog + "'");
+                    SqlConnectionStringBuilder builder = new System.Data.SqlClient.SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
+                    DataTable dt = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select distinct WhatsappAPi from  user_info       where   Domain='" + builder.InitialCatalog + "'");
 
                     if (dt.Rows.Count > 0)
                     {
                         try
                         {
-                            string webAddr1 = "";
+                            string apiUrl = "";
                             if (txtsmsApi.Value.Contains(Database.whatsappdomainName))
                             {
-                                webAddr1 = txtsmsApi.Value;
+                                apiUrl = txtsmsApi.Value;
                             }
 
 
 
-                            string RCont = Database.whatsappdomainName + "api/reconnect?instance_id=instance_idKey&access_token=access_token_key";
-                            var uri = new Uri(webAddr1);
+                            string reconnectUrl = Database.whatsappdomainName + "api/reconnect?instance_id=instance_idKey&access_token=access_token_key";
+                            var uri = new Uri(apiUrl);
                             string instance = System.Web.HttpUtility.ParseQueryString(uri.Query).Get("instance");
                             string token = System.Web.HttpUtility.ParseQueryString(uri.Query).Get("apikey");
                           
 
-                            RCont = RCont.Replace("instance_idKey", instance); RCont = RCont.Replace("access_token_key", token);
-                            Database.ExecuteText(Database._WF_APPLICATION, "update user_info  set WhatsappAPi ='" + SqlText(RCont) + "' where Domain='" + s1.InitialCatalog + "'");
+                            reconnectUrl = reconnectUrl.Replace("instance_idKey", instance); reconnectUrl = reconnectUrl.Replace("access_token_key", token);
+                            Database.ExecuteText(Database._WF_APPLICATION, "update user_info  set WhatsappAPi ='" + SqlText(reconnectUrl) + "' where Domain='" + builder.InitialCatalog + "'");
                         }
                         catch (Exception ex)
                         { }
@@ -449,10 +449,10 @@ public partial class Sms_Config : System.Web.UI.Page
 
         try
         { Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), replaceSmsApi + "Insert INto SMS_API(S_API ,SenderID ,Uname ,pwd ,Active,inSms,OutSms,AbsentSms,instat,OutStat,AbsentStat,andriodstate,LateStat,Latesms, Smtp_Name,Smtp_port,Smtp_Email,smtp_pwd,chtemp) Values('" + SqlText(txtsmsApi.Value.Trim()) + "','','','',"
-         + activessms + ",N'" + SqlText(txtinsms.Value.Trim()) + "',N'" + SqlText(txtoutsms.Value.Trim()) + "',N'" + SqlText(txtabsent.Text.Trim()) + "'," + insms + "," + outsms + "," + absentsms + "," + CheckBox11 + "," + latesms + ",N'" + SqlText(txtLate.Value.Trim()) + "','" + SqlText(txtsmtp.Text.Trim()) + "','" + SqlText(txtmailport.Text.Trim()) + "','" + SqlText(txtemail.Text.Trim()) + "','" + SqlText(txtemailpwd.Text.Trim()) + "','" + chtemp1 + "'); COMMIT"); }
+         + activessms + ",N'" + SqlText(txtinsms.Value.Trim()) + "',N'" + SqlText(txtoutsms.Value.Trim()) + "',N'" + SqlText(txtabsent.Text.Trim()) + "'," + insms + "," + outsms + "," + absentsms + "," + androidFlag + "," + latesms + ",N'" + SqlText(txtLate.Value.Trim()) + "','" + SqlText(txtsmtp.Text.Trim()) + "','" + SqlText(txtmailport.Text.Trim()) + "','" + SqlText(txtemail.Text.Trim()) + "','" + SqlText(txtemailpwd.Text.Trim()) + "','" + chtempValue + "'); COMMIT"); }
         catch (Exception ex)
         { Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), replaceSmsApi + "Insert INto SMS_API(S_API ,SenderID ,Uname ,pwd ,Active,inSms,OutSms,AbsentSms,instat,OutStat,AbsentStat,andriodstate,LateStat,Latesms,chtemp) Values('" + SqlText(txtsmsApi.Value.Trim()) + "','','','',"
-         + activessms + ",N'" + SqlText(txtinsms.Value.Trim()) + "',N'" + SqlText(txtoutsms.Value.Trim()) + "',N'" + SqlText(txtabsent.Text.Trim()) + "'," + insms + "," + outsms + "," + absentsms + "," + CheckBox11 + "," + latesms + ",N'" + SqlText(txtLate.Value.Trim()) + "','" + chtemp1 + "'); COMMIT"); } activessms = 0;
+         + activessms + ",N'" + SqlText(txtinsms.Value.Trim()) + "',N'" + SqlText(txtoutsms.Value.Trim()) + "',N'" + SqlText(txtabsent.Text.Trim()) + "'," + insms + "," + outsms + "," + absentsms + "," + androidFlag + "," + latesms + ",N'" + SqlText(txtLate.Value.Trim()) + "','" + chtempValue + "'); COMMIT"); } activessms = 0;
 
 
 
@@ -490,13 +490,13 @@ public partial class Sms_Config : System.Web.UI.Page
 
         try
         {
-            char[] MyChar = { '=', '<', '>', '/' };
+            char[] badChars = { '=', '<', '>', '/' };
 
-            if (txtcompanyname.Text.IndexOfAny(MyChar) >= 0) { txtcompanyname.Text = ""; ScriptManager.RegisterStartupScript(this, this.GetType(), "HidePopup", "show();", true); BtnSendRequest.Enabled = true; return; }
-            if (txtemailadd.Text.IndexOfAny(MyChar) >= 0) { txtemailadd.Text = ""; ScriptManager.RegisterStartupScript(this, this.GetType(), "HidePopup", "show();", true); BtnSendRequest.Enabled = true; return; }
-            if (txtpersonname.Text.IndexOfAny(MyChar) >= 0) { ScriptManager.RegisterStartupScript(this, this.GetType(), "HidePopup", "show();", true); txtpersonname.Text = ""; BtnSendRequest.Enabled = true; return; }
-            if (txtaddress.Text.IndexOfAny(MyChar) >= 0) { ScriptManager.RegisterStartupScript(this, this.GetType(), "HidePopup", "show();", true); txtaddress.Text = ""; BtnSendRequest.Enabled = true; return; }
-            if (txtcorporateid.Text.IndexOfAny(MyChar) >= 0) { ScriptManager.RegisterStartupScript(this, this.GetType(), "HidePopup", "show();", true); txtcorporateid.Text = ""; BtnSendRequest.Enabled = true; return; }
+            if (txtcompanyname.Text.IndexOfAny(badChars) >= 0) { txtcompanyname.Text = ""; ScriptManager.RegisterStartupScript(this, this.GetType(), "HidePopup", "show();", true); BtnSendRequest.Enabled = true; return; }
+            if (txtemailadd.Text.IndexOfAny(badChars) >= 0) { txtemailadd.Text = ""; ScriptManager.RegisterStartupScript(this, this.GetType(), "HidePopup", "show();", true); BtnSendRequest.Enabled = true; return; }
+            if (txtpersonname.Text.IndexOfAny(badChars) >= 0) { ScriptManager.RegisterStartupScript(this, this.GetType(), "HidePopup", "show();", true); txtpersonname.Text = ""; BtnSendRequest.Enabled = true; return; }
+            if (txtaddress.Text.IndexOfAny(badChars) >= 0) { ScriptManager.RegisterStartupScript(this, this.GetType(), "HidePopup", "show();", true); txtaddress.Text = ""; BtnSendRequest.Enabled = true; return; }
+            if (txtcorporateid.Text.IndexOfAny(badChars) >= 0) { ScriptManager.RegisterStartupScript(this, this.GetType(), "HidePopup", "show();", true); txtcorporateid.Text = ""; BtnSendRequest.Enabled = true; return; }
 
             
             if (txtcompanyname.Text.Length > 1)
@@ -510,11 +510,11 @@ public partial class Sms_Config : System.Web.UI.Page
                         if (txtcompanyname.Text.Length > 1)
                         {
                             SendEmail mail = new SendEmail();
-                            string body1 = "<table border=\"1\"><tbody><tr style=\"background:#FFFFCC;\"><td>Company Name</td><td>" + txtcompanyname.Text + "</td></tr>"
+                            string body = "<table border=\"1\"><tbody><tr style=\"background:#FFFFCC;\"><td>Company Name</td><td>" + txtcompanyname.Text + "</td></tr>"
                                 + "<tr><td>Contact Person Name</td><td>" + txtpersonname.Text + "</td></tr><tr style=\"background:#FFFFCC;\"><td>Whatsapp Number</td><td>" + txtnumber.Text + "</td></tr>"
                                 + "<tr><td>Email</td><td>" + txtemailadd.Text + "  </td></tr><tr style=\"background:#FFFFCC;\"><td>Address</td><td>" + txtaddress.Text + "</td></tr><tr ><td>Corporate ID</td><td>" + txtcorporateid.Text + "</td></tr></tbody></table>";
-                            mail.sendmail_Admin("requests@vendor.example", body1, "New Whatsapp Request : " + txtcompanyname.Text);
-                            mail.sendmail_Admin("sales@vendor.example", body1, "New Whatsapp Request : " + txtcompanyname.Text);
+                            mail.sendmail_Admin("requests@vendor.example", body, "New Whatsapp Request : " + txtcompanyname.Text);
+                            mail.sendmail_Admin("sales@vendor.example", body, "New Whatsapp Request : " + txtcompanyname.Text);
                             mail.Dispose();
                         }
 

@@ -128,21 +128,21 @@ public partial class UploadManual_Punch : System.Web.UI.Page
                 per = "21,42,43,52,27";
             }
 
-            string rights_per = "";
-            int comp = 32;
+            string currentId = "";
+            int pageId = 32;
             foreach (char c in per)
             {
                 if (c.ToString() == ",")
                 {
-                    if (comp == Convert.ToInt32(rights_per))
+                    if (pageId == Convert.ToInt32(currentId))
                     {
                         rights = true;
                     }
-                    rights_per = "";
+                    currentId = "";
                 }
                 else
                 {
-                    rights_per += c.ToString().Trim();
+                    currentId += c.ToString().Trim();
                 }
             }
         }
@@ -155,14 +155,14 @@ public partial class UploadManual_Punch : System.Web.UI.Page
 
     private string  sReplicate(string sVal, int maxlength)
     {
-        int slen = 0;
-        string RetString = "";
-        slen = maxlength - sVal.ToString().Length;
-        for (int i = 0; i < slen; i++)
+        int padCount = 0;
+        string zeros = "";
+        padCount = maxlength - sVal.ToString().Length;
+        for (int i = 0; i < padCount; i++)
         {
-            RetString = RetString + "0";
+            zeros = zeros + "0";
         }
-        return RetString + sVal.ToString().Trim();
+        return zeros + sVal.ToString().Trim();
     }
    
     private void LoadDataIntoGridView(string filename)
@@ -229,8 +229,8 @@ public partial class UploadManual_Punch : System.Web.UI.Page
             {
                 try
                 {
-                    string sDt = GridView1.Rows[i].Cells[0].Text.ToString().Substring(3, 2) + "/" + GridView1.Rows[i].Cells[0].Text.ToString().Substring(0, 2) + "/" + GridView1.Rows[i].Cells[0].Text.ToString().Substring(6, 4);
-                    sDt = sDt.Replace("&nbsp;", "");
+                    string punchDate = GridView1.Rows[i].Cells[0].Text.ToString().Substring(3, 2) + "/" + GridView1.Rows[i].Cells[0].Text.ToString().Substring(0, 2) + "/" + GridView1.Rows[i].Cells[0].Text.ToString().Substring(6, 4);
+                    punchDate = punchDate.Replace("&nbsp;", "");
 
                     string CardNo = sReplicate(GridView1.Rows[i].Cells[3].Text.ToString(), 8);
                     CardNo = CardNo.Replace("&nbsp;", "");
@@ -243,13 +243,13 @@ public partial class UploadManual_Punch : System.Web.UI.Page
 
                     if (InTime.Length > 0)
                     {
-                        string INDateTime = sDt + " " + InTime;
+                        string INDateTime = punchDate + " " + InTime;
                         Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "INSERT INTO dbo.Tran_MachineRawPunch ([CardNo],[PunchDatetime],[P_Day],[ISManual],[PayCode],Remark)  VALUES('" + safeCardNo + "', '" + INDateTime.Replace("'", "''") + "','N','Y','" + safeCardNo + "','Update from CSV')");
                     }
 
                     if (OutTime.Length > 0)
                     {
-                        string OUTDateTime = sDt + " " + OutTime;
+                        string OUTDateTime = punchDate + " " + OutTime;
                         Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "INSERT INTO dbo.Tran_MachineRawPunch ([CardNo],[PunchDatetime],[P_Day],[ISManual],[PayCode],Remark)  VALUES('" + safeCardNo + "', '" + OUTDateTime.Replace("'", "''") + "','N','Y','" + safeCardNo + "','Update from CSV')");
                     }
                                         
@@ -257,16 +257,16 @@ public partial class UploadManual_Punch : System.Web.UI.Page
                 }
                 catch (Exception ex)
                 {
-                    string strEr = "<script> alert('Message:" + HttpUtility.JavaScriptStringEncode(ex.ToString()) + "')</script>";
-                    this.Page.RegisterStartupScript("vv", strEr.ToString());
+                    string errorScript = "<script> alert('Message:" + HttpUtility.JavaScriptStringEncode(ex.ToString()) + "')</script>";
+                    this.Page.RegisterStartupScript("vv", errorScript.ToString());
                     return;
 
                 }
             }
         }
 
-        string str = "<script> alert('Message: CSV Log Upload Successfully')</script>";
-        this.Page.RegisterStartupScript("vv", str.ToString());
+        string script = "<script> alert('Message: CSV Log Upload Successfully')</script>";
+        this.Page.RegisterStartupScript("vv", script.ToString());
         return;
     }
 

@@ -21,8 +21,8 @@ public partial class User : System.Web.UI.Page
     public static  string Mobile="";
     protected void Page_Load(object sender, EventArgs e)
     {
-        int[ ] pv=new int[200];
-        int cp = 0;
+        int[ ] rightIds=new int[200];
+        int rightCount = 0;
         
         Page.Title = "Admin-> Add/Edit User";
 
@@ -38,7 +38,7 @@ public partial class User : System.Web.UI.Page
             {
                 user12.Attributes.Add("class", "container");
             }
-            String current_language,file_name1;
+            String current_language,languageName;
             XmlTextReader xmlreader;
             System.Data.DataSet ds;
             
@@ -46,8 +46,8 @@ public partial class User : System.Web.UI.Page
             {
                 if (Session["language"].ToString() != "English")
                 {
-                    file_name1 = Session["language"].ToString().Trim();
-                    xmlreader = new XmlTextReader(Server.MapPath("~/App_Data/" + file_name1 + ".xml"));
+                    languageName = Session["language"].ToString().Trim();
+                    xmlreader = new XmlTextReader(Server.MapPath("~/App_Data/" + languageName + ".xml"));
                     ds = new System.Data.DataSet();
                     ds.ReadXml(xmlreader);
                     xmlreader.Close();
@@ -158,11 +158,11 @@ public partial class User : System.Web.UI.Page
             {
 
 
-                System.Data.DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Dept_name,deptid from  mst_department  where  deptid in(" + Session["Department_per"].ToString() + ") ");
+                System.Data.DataTable departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Dept_name,deptid from  mst_department  where  deptid in(" + Session["Department_per"].ToString() + ") ");
 
-                this.chkdepartment.DataSource = dt1;
-                this.chkdepartment.DataTextField = dt1.Columns[0].ToString();
-                this.chkdepartment.DataValueField = dt1.Columns[1].ToString();
+                this.chkdepartment.DataSource = departments;
+                this.chkdepartment.DataTextField = departments.Columns[0].ToString();
+                this.chkdepartment.DataValueField = departments.Columns[1].ToString();
                 this.chkdepartment.DataBind();
 
 
@@ -175,20 +175,20 @@ public partial class User : System.Web.UI.Page
 
 
 
-            String com_list;
-            com_list = "";
+            String companyIds;
+            companyIds = "";
             if (Session["Company_per"].ToString().Length > 0)
             {
-                com_list = Session["Company_per"].ToString();
+                companyIds = Session["Company_per"].ToString();
             }
 
             try
             {
-                System.Data.DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + com_list + ")  order By CompanyId ");
+                System.Data.DataTable companies = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + companyIds + ")  order By CompanyId ");
 
-                this.CheckBoxList2.DataSource = dt2;
-                this.CheckBoxList2.DataTextField = dt2.Columns[1].ToString();
-                this.CheckBoxList2.DataValueField = dt2.Columns[0].ToString();
+                this.CheckBoxList2.DataSource = companies;
+                this.CheckBoxList2.DataTextField = companies.Columns[1].ToString();
+                this.CheckBoxList2.DataValueField = companies.Columns[0].ToString();
                 this.CheckBoxList2.DataBind();
             }
             catch (Exception)
@@ -275,17 +275,17 @@ public partial class User : System.Web.UI.Page
 
 
 
-            System.Data.DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  dbo.mst_user where User_Id=" + (System.Convert.ToInt32(Request.QueryString["RowId"].ToString())) + "");
+            System.Data.DataTable userRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  dbo.mst_user where User_Id=" + (System.Convert.ToInt32(Request.QueryString["RowId"].ToString())) + "");
 
-            if (dt3.Rows.Count > 0)
+            if (userRows.Rows.Count > 0)
             {
-                txtTelegramToken.Text = dt3.Rows[0]["TeleGramapi"].ToString().Trim();
-                TxtTelegramchat_id.Text = dt3.Rows[0]["chatid"].ToString().Trim();
-                Mobile= dt3.Rows[0]["Mobile"].ToString().Trim();
+                txtTelegramToken.Text = userRows.Rows[0]["TeleGramapi"].ToString().Trim();
+                TxtTelegramchat_id.Text = userRows.Rows[0]["chatid"].ToString().Trim();
+                Mobile= userRows.Rows[0]["Mobile"].ToString().Trim();
 
                 try
                 {
-                    chkleave.Checked = (dt3.Rows[0]["leaveaccess"].ToString().Trim() == "1" ? true : false);
+                    chkleave.Checked = (userRows.Rows[0]["leaveaccess"].ToString().Trim() == "1" ? true : false);
                 }
                 catch (Exception)
                 {
@@ -294,7 +294,7 @@ public partial class User : System.Web.UI.Page
 
                 try
                 {
-                    CheckBox12.Checked = (dt3.Rows[0]["AllowAccess"].ToString().Trim() == "1" ? true : false);
+                    CheckBox12.Checked = (userRows.Rows[0]["AllowAccess"].ToString().Trim() == "1" ? true : false);
                 }
                 catch (Exception)
                 {
@@ -302,7 +302,7 @@ public partial class User : System.Web.UI.Page
                 }
                 try
                 {
-                    CheckBox11.Checked = (dt3.Rows[0]["dept_per"].ToString().Trim() == "1" ? true : false);
+                    CheckBox11.Checked = (userRows.Rows[0]["dept_per"].ToString().Trim() == "1" ? true : false);
                 }
                 catch (Exception)
                 {
@@ -312,14 +312,14 @@ public partial class User : System.Web.UI.Page
                 try
                 {
 
-                    Chknotification.Checked = (dt3.Rows[0]["adminnotification"].ToString().Trim() == "1" ? true : false);
+                    Chknotification.Checked = (userRows.Rows[0]["adminnotification"].ToString().Trim() == "1" ? true : false);
                 }
                 catch
                 {
 
                 }
 
-                if (dt3.Rows[0]["User_Id"].ToString() == "1")
+                if (userRows.Rows[0]["User_Id"].ToString() == "1")
                 {
                     CheckBoxList1.Enabled = false;
                     CheckBoxList2.Enabled = false;
@@ -359,114 +359,114 @@ public partial class User : System.Web.UI.Page
                         Session["Branch_per"] = "0";
                     }
 
-                    System.Data.DataTable dt11 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct b.Branchid,b.Branch_Name+ '('+c.companyName+ ')' as Branch_Name from dbo.Mst_Branch  b ,dbo.mst_company c  where b.companyId=c.CompanyId and  BranchId in(" + Session["Branch_per"].ToString() + ") order By Branchid ");
+                    System.Data.DataTable branches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct b.Branchid,b.Branch_Name+ '('+c.companyName+ ')' as Branch_Name from dbo.Mst_Branch  b ,dbo.mst_company c  where b.companyId=c.CompanyId and  BranchId in(" + Session["Branch_per"].ToString() + ") order By Branchid ");
 
-                    this.CheckBoxList1.DataSource = dt11;
-                    this.CheckBoxList1.DataTextField = dt11.Columns[1].ToString();
-                    this.CheckBoxList1.DataValueField = dt11.Columns[0].ToString();
+                    this.CheckBoxList1.DataSource = branches;
+                    this.CheckBoxList1.DataTextField = branches.Columns[1].ToString();
+                    this.CheckBoxList1.DataValueField = branches.Columns[0].ToString();
                     this.CheckBoxList1.DataBind();
 
                 }
-                txtuserid.Text = dt3.Rows[0]["User_Login_Id"].ToString();
-                txtusername.Text = dt3.Rows[0]["User_Name"].ToString();
+                txtuserid.Text = userRows.Rows[0]["User_Login_Id"].ToString();
+                txtusername.Text = userRows.Rows[0]["User_Name"].ToString();
 
                 try
                 {
-                    chkasAdmin.Checked = (dt3.Rows[0]["Parent_User_Id"].ToString().Trim() == "1" ? true : false);
+                    chkasAdmin.Checked = (userRows.Rows[0]["Parent_User_Id"].ToString().Trim() == "1" ? true : false);
                 }
                 catch (Exception)
                 {
                     chkasAdmin.Checked = false;
                 }
 
-                txtemail.Text = dt3.Rows[0]["email"].ToString();
-                txtmobile.Text = dt3.Rows[0]["Mobile"].ToString();
+                txtemail.Text = userRows.Rows[0]["email"].ToString();
+                txtmobile.Text = userRows.Rows[0]["Mobile"].ToString();
                 txtNew2.Value = "";  
-                String s;
-                s = dt3.Rows[0]["per"].ToString();
+                String rights;
+                rights = userRows.Rows[0]["per"].ToString();
 
 
-                dt3.Rows[0]["Company_per"] = dt3.Rows[0]["Company_per"] + ",";
-                dt3.Rows[0]["Branch_per"] = dt3.Rows[0]["Branch_per"] + ",";
-                dt3.Rows[0]["Department_per"] = dt3.Rows[0]["Department_per"] + ",";
+                userRows.Rows[0]["Company_per"] = userRows.Rows[0]["Company_per"] + ",";
+                userRows.Rows[0]["Branch_per"] = userRows.Rows[0]["Branch_per"] + ",";
+                userRows.Rows[0]["Department_per"] = userRows.Rows[0]["Department_per"] + ",";
 
 
 
-                cp = 0;
-                String buff, buff2 ,buff3,dept_buf;
+                rightCount = 0;
+                String currentId, currentBranchId ,currentCompanyId,currentDeptId;
 
-                buff = "";
-                dept_buf = "";
+                currentId = "";
+                currentDeptId = "";
 
 
                 {
-                    String data;
-                    data = s;
-                    String str = dt3.Rows[0]["Department_per"].ToString();
-                    dept_buf="";
-                    foreach (char cc in str)
+                    String permissions;
+                    permissions = rights;
+                    String permissionList = userRows.Rows[0]["Department_per"].ToString();
+                    currentDeptId="";
+                    foreach (char cc in permissionList)
                     {
                         if (cc == ',')
                         {
                             foreach (ListItem li1 in chkdepartment.Items)
                             {
-                                if (dept_buf == li1.Value.ToString())
+                                if (currentDeptId == li1.Value.ToString())
                                 {
                                     li1.Selected = true;
                                 }
                             }
 
-                            dept_buf = "";
+                            currentDeptId = "";
                         }
                         else
                         {
-                            dept_buf += cc.ToString();
+                            currentDeptId += cc.ToString();
                         }
 
                     }
 
-                    buff2 = "";
-                    str = dt3.Rows[0]["Branch_per"].ToString();
-                    foreach (char cc in str)
+                    currentBranchId = "";
+                    permissionList = userRows.Rows[0]["Branch_per"].ToString();
+                    foreach (char cc in permissionList)
                     {
                         if (cc == ',')
                         {
                             foreach (ListItem li in CheckBoxList1.Items)
                             {
-                                if (buff2 == li.Value.ToString())
+                                if (currentBranchId == li.Value.ToString())
                                 {
                                     li.Selected = true;
                                 }
                             }
 
-                            buff2 = "";
+                            currentBranchId = "";
                         }
                         else
                         {
-                            buff2 += cc.ToString();
+                            currentBranchId += cc.ToString();
                         }
 
                     }
 
-                    buff3 = "";
-                    str = dt3.Rows[0]["Company_per"].ToString();
-                    foreach (char cc in str)
+                    currentCompanyId = "";
+                    permissionList = userRows.Rows[0]["Company_per"].ToString();
+                    foreach (char cc in permissionList)
                     {
                         if (cc == ',')
                         {
                             foreach (ListItem li in CheckBoxList2.Items)
                             {
-                                if (buff3 == li.Value.ToString())
+                                if (currentCompanyId == li.Value.ToString())
                                 {
                                     li.Selected = true;
                                 }
                             }
 
-                            buff3 = "";
+                            currentCompanyId = "";
                         }
                         else
                         {
-                            buff3 += cc.ToString();
+                            currentCompanyId += cc.ToString();
                         }
 
                     }
@@ -475,132 +475,132 @@ public partial class User : System.Web.UI.Page
 
                 
                     
-                    str = data;
-                    foreach (char c in str)
+                    permissionList = permissions;
+                    foreach (char c in permissionList)
                     {
                         if (c.ToString() == ",")
                         {
 
-                            pv[cp] = (System.Convert.ToInt32(buff));
-                            buff = "";
-                            cp = cp + 1;
+                            rightIds[rightCount] = (System.Convert.ToInt32(currentId));
+                            currentId = "";
+                            rightCount = rightCount + 1;
                         }
                         else
                         {
-                            buff += c.ToString();
+                            currentId += c.ToString();
                         }
                     }
-                    if (s == "0")
+                    if (rights == "0")
                     {
-                        foreach (Control c in View1.Controls)
+                        foreach (Control control in View1.Controls)
                         {
-                            if (c is CheckBox)
+                            if (control is CheckBox)
                             {
-                                (c as CheckBox).Checked = true;
+                                (control as CheckBox).Checked = true;
                             }
                         }
-                        foreach (Control c in View2.Controls)
+                        foreach (Control control in View2.Controls)
                         {
-                            if (c is CheckBox)
+                            if (control is CheckBox)
                             {
-                                (c as CheckBox).Checked = true;
+                                (control as CheckBox).Checked = true;
                             }
                         }
-                        foreach (Control c in View3.Controls)
+                        foreach (Control control in View3.Controls)
                         {
-                            if (c is CheckBox)
+                            if (control is CheckBox)
                             {
-                                (c as CheckBox).Checked = true;
+                                (control as CheckBox).Checked = true;
                             }
                         }
-                        foreach (Control c in View4.Controls)
+                        foreach (Control control in View4.Controls)
                         {
-                            if (c is CheckBox)
+                            if (control is CheckBox)
                             {
-                                (c as CheckBox).Checked = true;
+                                (control as CheckBox).Checked = true;
                             }
                         }
-                        foreach (Control c in View5.Controls)
+                        foreach (Control control in View5.Controls)
                         {
-                            if (c is CheckBox)
+                            if (control is CheckBox)
                             {
-                                (c as CheckBox).Checked = true;
+                                (control as CheckBox).Checked = true;
                             }
                         }
                     } // Full rights for the root user.
                     else
                     {
                         // Code written in for loop for selected check box.
-                        foreach (Control f in View1.Controls)
+                        foreach (Control control in View1.Controls)
                         {
-                            if (f is CheckBox)
+                            if (control is CheckBox)
                             {
-                                for (int k = 0; k <= cp - 1; k++)
+                                for (int k = 0; k <= rightCount - 1; k++)
                                 {
-                                    CheckBox c1 = (f as CheckBox);
-                                    if (c1.TabIndex.ToString() == pv[k].ToString())
+                                    CheckBox checkBox = (control as CheckBox);
+                                    if (checkBox.TabIndex.ToString() == rightIds[k].ToString())
                                     {
-                                        c1.Checked = true;
+                                        checkBox.Checked = true;
                                     }
                                 }
                             }
 
                         }
-                        foreach (Control f in View2.Controls)
+                        foreach (Control control in View2.Controls)
                         {
-                            if (f is CheckBox)
+                            if (control is CheckBox)
                             {
-                                for (int k = 0; k <= cp - 1; k++)
+                                for (int k = 0; k <= rightCount - 1; k++)
                                 {
-                                    CheckBox c1 = (f as CheckBox);
-                                    if (c1.TabIndex.ToString() == pv[k].ToString())
+                                    CheckBox checkBox = (control as CheckBox);
+                                    if (checkBox.TabIndex.ToString() == rightIds[k].ToString())
                                     {
-                                        c1.Checked = true;
+                                        checkBox.Checked = true;
                                     }
                                 }
                             }
 
                         }
-                        foreach (Control f in View3.Controls)
+                        foreach (Control control in View3.Controls)
                         {
-                            if (f is CheckBox)
+                            if (control is CheckBox)
                             {
-                                for (int k = 0; k <= cp - 1; k++)
+                                for (int k = 0; k <= rightCount - 1; k++)
                                 {
-                                    CheckBox c1 = (f as CheckBox);
-                                    if (c1.TabIndex.ToString() == pv[k].ToString())
+                                    CheckBox checkBox = (control as CheckBox);
+                                    if (checkBox.TabIndex.ToString() == rightIds[k].ToString())
                                     {
-                                        c1.Checked = true;
+                                        checkBox.Checked = true;
                                     }
                                 }
                             }
 
                         }
-                        foreach (Control f in View4.Controls)
+                        foreach (Control control in View4.Controls)
                         {
-                            if (f is CheckBox)
+                            if (control is CheckBox)
                             {
-                                for (int k = 0; k <= cp - 1; k++)
+                                for (int k = 0; k <= rightCount - 1; k++)
                                 {
-                                    CheckBox c1 = (f as CheckBox);
-                                    if (c1.TabIndex.ToString() == pv[k].ToString())
+                                    CheckBox checkBox = (control as CheckBox);
+                                    if (checkBox.TabIndex.ToString() == rightIds[k].ToString())
                                     {
-                                        c1.Checked = true;
+                                        checkBox.Checked = true;
                                     }
                                 }
                             }
 
                         }
-                        foreach (Control f in View5.Controls)
+                        foreach (Control control in View5.Controls)
                         {
-                            if (f is CheckBox)
+                            if (control is CheckBox)
                             {
-                                for (int k = 0; k <= cp - 1; k++)
+                                for (int k = 0; k <= rightCount - 1; k++)
                                 {
-                                    CheckBox c1 = (f as CheckBox);
-                                    if (c1.TabIndex.ToString() == pv[k].ToString())
+                                    CheckBox checkBox = (control as CheckBox);
+                                    if (checkBox.TabIndex.ToString() == rightIds[k].ToString())
                                     {
-                                        c1.Checked = true;
+                                        checkBox.Checked = true;
                                     }
                                 }
                             }
@@ -667,23 +667,23 @@ public partial class User : System.Web.UI.Page
         if (badchars.IsMatch(txtuserid.Text))
         {
             txtuserid.Text = "";
-            string msg2 = "<script> alert('Message: Special characters are not allowed in User Name')</script>";
-            Page.RegisterStartupScript("vv", msg2.ToString());
+            string msg = "<script> alert('Message: Special characters are not allowed in User Name')</script>";
+            Page.RegisterStartupScript("vv", msg.ToString());
             return;
             
         }
         if (!Regex.IsMatch(txtemail.Text, @"^[a-zA-Z0-9._%+-]+@[a-zA-Z0-9.-]+\.[a-zA-Z]{2,}$"))
         {
             txtemail.Text = "";
-            string msg3 = "<script> alert('Message: Invalid email format!')</script>";
-            Page.RegisterStartupScript("vv", msg3.ToString());
+            string msg = "<script> alert('Message: Invalid email format!')</script>";
+            Page.RegisterStartupScript("vv", msg.ToString());
             return;
         }
         if (!Regex.IsMatch(txtmobile.Text, @"^[0-9]{10}$"))
         {
             txtmobile.Text = "";
-            string msg4 = "<script> alert('Message: Mobile number must be 10 digits.')</script>";
-            Page.RegisterStartupScript("vv", msg4.ToString());
+            string msg = "<script> alert('Message: Mobile number must be 10 digits.')</script>";
+            Page.RegisterStartupScript("vv", msg.ToString());
             return;
 
         }
@@ -722,67 +722,67 @@ public partial class User : System.Web.UI.Page
 
 
 
-        String val="",comp_list="",br_list="",dept_list="";
-        foreach (Control c in View1.Controls)
+        String permissions="",comp_list="",br_list="",dept_list="";
+        foreach (Control control in View1.Controls)
         {
-            if (c is CheckBox)
+            if (control is CheckBox)
             {
-                CheckBox c1 = (c as CheckBox);
-                if (c1.Checked == true)
+                CheckBox checkBox = (control as CheckBox);
+                if (checkBox.Checked == true)
                 {
-                    val = val + c1.TabIndex + ",";
+                    permissions = permissions + checkBox.TabIndex + ",";
                 }
             }
 
         }
 
-        foreach (Control c in View2.Controls)
+        foreach (Control control in View2.Controls)
         {
-            if (c is CheckBox)
+            if (control is CheckBox)
             {
-                CheckBox c1 = (c as CheckBox);
-                if (c1.Checked == true)
+                CheckBox checkBox = (control as CheckBox);
+                if (checkBox.Checked == true)
                 {
-                    val = val + c1.TabIndex + ",";
+                    permissions = permissions + checkBox.TabIndex + ",";
                 }
             }
 
         }
-        foreach (Control c in View3.Controls)
+        foreach (Control control in View3.Controls)
         {
-            if (c is CheckBox)
+            if (control is CheckBox)
             {
-                CheckBox c1 = (c as CheckBox);
-                if (c1.Checked == true)
+                CheckBox checkBox = (control as CheckBox);
+                if (checkBox.Checked == true)
                 {
-                    val = val + c1.TabIndex + ",";
-                }
-            }
-
-        }
-
-
-        foreach (Control c in View4.Controls)
-        {
-            if (c is CheckBox)
-            {
-                CheckBox c1 = (c as CheckBox);
-                if (c1.Checked == true)
-                {
-                    val = val + c1.TabIndex + ",";
+                    permissions = permissions + checkBox.TabIndex + ",";
                 }
             }
 
         }
 
-        foreach (Control c in View5.Controls)
+
+        foreach (Control control in View4.Controls)
         {
-            if (c is CheckBox)
+            if (control is CheckBox)
             {
-                CheckBox c1 = (c as CheckBox);
-                if (c1.Checked == true)
+                CheckBox checkBox = (control as CheckBox);
+                if (checkBox.Checked == true)
                 {
-                    val = val + c1.TabIndex + ",";
+                    permissions = permissions + checkBox.TabIndex + ",";
+                }
+            }
+
+        }
+
+        foreach (Control control in View5.Controls)
+        {
+            if (control is CheckBox)
+            {
+                CheckBox checkBox = (control as CheckBox);
+                if (checkBox.Checked == true)
+                {
+                    permissions = permissions + checkBox.TabIndex + ",";
                 }
             }
 
@@ -839,7 +839,7 @@ public partial class User : System.Web.UI.Page
             return;
         }
  
-        Session["SetPer"] = val;
+        Session["SetPer"] = permissions;
         int i = 0;
 
         Int32 user_id = (System.Convert.ToInt32(Request.QueryString["RowId"].ToString()));
@@ -873,17 +873,17 @@ public partial class User : System.Web.UI.Page
                                 System.Data.DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select isnull(Max(User_Id),0)as useridd from dbo.mst_user");
 
 
-                                string sql1 = "select  * from dbo.mst_user where user_id=1";
-                                System.Data.DataTable dt11 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql1);
-                                if (dt11.Rows.Count > 0)
+                                string rootUserQuery = "select  * from dbo.mst_user where user_id=1";
+                                System.Data.DataTable rootUserRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), rootUserQuery);
+                                if (rootUserRows.Rows.Count > 0)
                                 {
                                     user_id = (System.Convert.ToInt32(dt.Rows[0]["useridd"].ToString()));
-                                    String RootPer = dt11.Rows[0]["Per"].ToString();
-                                    String RootBrPer = dt11.Rows[0]["Branch_per"].ToString();
-                                    String RootCompPer = dt11.Rows[0]["Company_per"].ToString();
+                                    String RootPer = rootUserRows.Rows[0]["Per"].ToString();
+                                    String RootBrPer = rootUserRows.Rows[0]["Branch_per"].ToString();
+                                    String RootCompPer = rootUserRows.Rows[0]["Company_per"].ToString();
 
-                                    string sql2 = "Update dbo.mst_user set Per='" + RootPer + "',Parent_User_Id=1,Branch_per='" + RootBrPer + "',Company_per='" + RootCompPer + "'  where user_id='" + dt.Rows[0]["useridd"].ToString() + "'";
-                                    Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql2);
+                                    string rootRightsUpdate = "Update dbo.mst_user set Per='" + RootPer + "',Parent_User_Id=1,Branch_per='" + RootBrPer + "',Company_per='" + RootCompPer + "'  where user_id='" + dt.Rows[0]["useridd"].ToString() + "'";
+                                    Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), rootRightsUpdate);
 
 
 
@@ -1004,7 +1004,7 @@ public partial class User : System.Web.UI.Page
                     {
                         try
                         {
-                            System.Data.DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select * from Mst_User where User_Id='" + user_id + "'");
+                            System.Data.DataTable existingUser = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select * from Mst_User where User_Id='" + user_id + "'");
                             String sql;
                             if (chkasAdmin.Checked)
                             {
@@ -1176,29 +1176,29 @@ public partial class User : System.Web.UI.Page
 
     private string Getchatid(string Token)
     {
-        string str = "";
+        string chatId = "";
         ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
         WebRequest objRequest = (WebRequest)WebRequest.Create("https://api.telegram.org/bot" + Token + "/getUpdates");
         HttpWebResponse httpResponse;
         try { httpResponse = (HttpWebResponse)objRequest.GetResponse(); }
-        catch (WebException) { return str; }
-        Stream ss = httpResponse.GetResponseStream();
-        StreamReader sr = new StreamReader(ss);
-        string stt = sr.ReadToEnd();
-        ss.Close();
-        sr.Close();
+        catch (WebException) { return chatId; }
+        Stream stream = httpResponse.GetResponseStream();
+        StreamReader reader = new StreamReader(stream);
+        string json = reader.ReadToEnd();
+        stream.Close();
+        reader.Close();
 
-        if (stt.Length > 100)
+        if (json.Length > 100)
         {
             try
             {
 
-                foreach (var v in JObject.Parse(stt)["result"])
+                foreach (var update in JObject.Parse(json)["result"])
                 {
-                    var ss1 = v["message"]["from"];
-                    if (ss1.ToString().Length > 100)
+                    var fromUser = update["message"]["from"];
+                    if (fromUser.ToString().Length > 100)
                     {
-                        str = ss1.Value<string>("id");
+                        chatId = fromUser.Value<string>("id");
                         break;
 
                     }
@@ -1206,9 +1206,9 @@ public partial class User : System.Web.UI.Page
             }
             catch (Exception)
             {
-                str = "";
+                chatId = "";
             }
         }
-        return str;
+        return chatId;
     }
 }

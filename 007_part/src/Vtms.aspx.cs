@@ -66,9 +66,9 @@ public partial class Vtms : System.Web.UI.Page
             }
             try
             {
-                string que = "alter table Visitorinfo add  Dept_Names  nvarchar(255),Desig_Names  nvarchar(255)";
+                string query = "alter table Visitorinfo add  Dept_Names  nvarchar(255),Desig_Names  nvarchar(255)";
 
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), que);
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), query);
             }
             catch (Exception ex)
             {
@@ -99,35 +99,35 @@ public partial class Vtms : System.Web.UI.Page
                 Branch_per = "0";
             }
 
-            DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + Branch_per + ")) order by dept_name");
-            cboDeptid.DataSource = dt1;
-            cboDeptid.DataTextField = dt1.Columns[1].ToString();
-            cboDeptid.DataValueField = dt1.Columns[0].ToString();
+            DataTable departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + Branch_per + ")) order by dept_name");
+            cboDeptid.DataSource = departments;
+            cboDeptid.DataTextField = departments.Columns[1].ToString();
+            cboDeptid.DataValueField = departments.Columns[0].ToString();
             cboDeptid.DataBind();
 
-            DataTable dt2 = TelreVo.BusinessObject.SelectMst_DesignationList();
-            cboDesigid.DataSource = dt2;
-            cboDesigid.DataValueField = dt2.Columns[0].ToString();
-            cboDesigid.DataTextField = dt2.Columns[1].ToString();
+            DataTable designations = TelreVo.BusinessObject.SelectMst_DesignationList();
+            cboDesigid.DataSource = designations;
+            cboDesigid.DataValueField = designations.Columns[0].ToString();
+            cboDesigid.DataTextField = designations.Columns[1].ToString();
             cboDesigid.DataBind();
 
 
-            DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  empid,empname+'/'+empcode as empname from  mst_employee   where   BranchId in(" + Branch_per + ")  and  Deptid in(" + Session["Department_per"].ToString() + ") order by Empname  ");
-            cboToMeet.DataSource = dt3;
-            cboToMeet.DataTextField = dt3.Columns[1].ToString();
-            cboToMeet.DataValueField = dt3.Columns[0].ToString();
+            DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  empid,empname+'/'+empcode as empname from  mst_employee   where   BranchId in(" + Branch_per + ")  and  Deptid in(" + Session["Department_per"].ToString() + ") order by Empname  ");
+            cboToMeet.DataSource = employees;
+            cboToMeet.DataTextField = employees.Columns[1].ToString();
+            cboToMeet.DataValueField = employees.Columns[0].ToString();
             cboToMeet.DataBind();
 
             binddata();
 
             if (Session["Company_per"].ToString().Length > 0)
             {
-                string result = Session["Company_per"].ToString();
+                string companyIds = Session["Company_per"].ToString();
 
-                DataTable dt10 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT companyname  FROM dbo.Mst_Company  where companyId in(" + result + ") Order by [CompanyId] ");
-                if (dt10.Rows.Count > 0)
+                DataTable companies = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT companyname  FROM dbo.Mst_Company  where companyId in(" + companyIds + ") Order by [CompanyId] ");
+                if (companies.Rows.Count > 0)
                 {
-                    lblcompvisitpass.Text = dt10.Rows[0]["CompanyNAme"].ToString();
+                    lblcompvisitpass.Text = companies.Rows[0]["CompanyNAme"].ToString();
                 }
             }
 
@@ -136,10 +136,10 @@ public partial class Vtms : System.Web.UI.Page
     }
     void binddata()
     {
-        DateTime dt = DateTime.Now.AddDays(-3);
-        DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select id, VisitorNAme,contactNumber,EMailAddress,Visitorcompany  ,convert(char(10),InTime,103) as EntryDate,convert(char(5),InTime,108) as InTime,convert(char(5),OutTime,108) as OutTime,Status  from Visitorinfo where convert(char(10),InTime,112) between '" + dt.ToString("yyyyMMdd") + "' and '" + DateTime.Now.ToString("yyyyMMdd") + "'  order by  id desc  ");
+        DateTime fromDate = DateTime.Now.AddDays(-3);
+        DataTable visitors = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select id, VisitorNAme,contactNumber,EMailAddress,Visitorcompany  ,convert(char(10),InTime,103) as EntryDate,convert(char(5),InTime,108) as InTime,convert(char(5),OutTime,108) as OutTime,Status  from Visitorinfo where convert(char(10),InTime,112) between '" + fromDate.ToString("yyyyMMdd") + "' and '" + DateTime.Now.ToString("yyyyMMdd") + "'  order by  id desc  ");
 
-        Grid1.DataSource = dt3;
+        Grid1.DataSource = visitors;
         Grid1.DataBind();
         Grid1.ShowHeaderWhenEmpty = true;
 
@@ -248,11 +248,11 @@ public partial class Vtms : System.Web.UI.Page
 
             }
 
-            DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select isnull(max(id),0) as  dts from Visitorinfo");
+            DataTable maxIdRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select isnull(max(id),0) as  dts from Visitorinfo");
             string fname = "NA";
-            if (dt1.Rows.Count > 0)
+            if (maxIdRows.Rows.Count > 0)
             {
-                fname = dt1.Rows[0]["dts"].ToString();
+                fname = maxIdRows.Rows[0]["dts"].ToString();
 
                 try
                 {
@@ -264,14 +264,14 @@ public partial class Vtms : System.Web.UI.Page
                         using (MemoryStream ms = new MemoryStream(Convert.FromBase64String(fullData.Trim())))
                         {
 
-                            using (Bitmap bm2 = new Bitmap(ms))
+                            using (Bitmap bitmap = new Bitmap(ms))
                             {
                                 System.Data.SqlClient.SqlConnectionStringBuilder builder = new System.Data.SqlClient.SqlConnectionStringBuilder(Session["Con"].ToString());
 
                                 string dbName = builder.InitialCatalog;
 
                                 String prefix = Server.MapPath("~/VisitorImage/" + dbName + "");
-                                bm2.Save(prefix + "/" + fname + ".Jpg");
+                                bitmap.Save(prefix + "/" + fname + ".Jpg");
 
                                 HiddenField1.Value = "";
                             }
@@ -331,40 +331,40 @@ public partial class Vtms : System.Web.UI.Page
             signstatus = "Sign In";
         }
 
-        int selectVal = Convert.ToInt32(e.CommandArgument);
+        int visitorId = Convert.ToInt32(e.CommandArgument);
         if (CheckBox1.Checked)
         {
-            Rwid = selectVal;
-            DataTable dt10 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select * from  Visitorinfo where id=" + Rwid + " ");
-            if (dt10.Rows.Count > 0)
+            Rwid = visitorId;
+            DataTable visitor = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select * from  Visitorinfo where id=" + Rwid + " ");
+            if (visitor.Rows.Count > 0)
             {
-                txtVisitorName.Text = dt10.Rows[0]["VisitorName"].ToString();
-                txtVisitorCompany.Text = dt10.Rows[0]["VisitorCompany"].ToString();
-                txtAddress.Text = dt10.Rows[0]["Address"].ToString();
-                txtContactNumber.Text = dt10.Rows[0]["ContactNumber"].ToString();
-                txtEmailaddress.Text = dt10.Rows[0]["Emailaddress"].ToString();
-                cboIdProofCategory.SelectedValue = dt10.Rows[0]["IdProofCategory"].ToString();
-                txtIdProof.Text = dt10.Rows[0]["IdProof"].ToString();
-                txtAccessories.Text = dt10.Rows[0]["Accessories"].ToString();
-                txtNumberofIssueCard.Text = dt10.Rows[0]["NumberofIssueCard"].ToString();
-                cboStatus.SelectedValue = dt10.Rows[0]["Status"].ToString();
+                txtVisitorName.Text = visitor.Rows[0]["VisitorName"].ToString();
+                txtVisitorCompany.Text = visitor.Rows[0]["VisitorCompany"].ToString();
+                txtAddress.Text = visitor.Rows[0]["Address"].ToString();
+                txtContactNumber.Text = visitor.Rows[0]["ContactNumber"].ToString();
+                txtEmailaddress.Text = visitor.Rows[0]["Emailaddress"].ToString();
+                cboIdProofCategory.SelectedValue = visitor.Rows[0]["IdProofCategory"].ToString();
+                txtIdProof.Text = visitor.Rows[0]["IdProof"].ToString();
+                txtAccessories.Text = visitor.Rows[0]["Accessories"].ToString();
+                txtNumberofIssueCard.Text = visitor.Rows[0]["NumberofIssueCard"].ToString();
+                cboStatus.SelectedValue = visitor.Rows[0]["Status"].ToString();
 
-                cboDeptid.SelectedValue = dt10.Rows[0]["Deptid"].ToString();
-                cboDesigid.SelectedValue = dt10.Rows[0]["Desigid"].ToString();
-                cboToMeet.SelectedValue = dt10.Rows[0]["ToMeetid"].ToString();
-                txtFloorNo.Text = dt10.Rows[0]["FloorNo"].ToString();
-                visitper.Text = dt10.Rows[0]["visitper"].ToString();
-                txtRemark.Text = dt10.Rows[0]["Remark"].ToString();
+                cboDeptid.SelectedValue = visitor.Rows[0]["Deptid"].ToString();
+                cboDesigid.SelectedValue = visitor.Rows[0]["Desigid"].ToString();
+                cboToMeet.SelectedValue = visitor.Rows[0]["ToMeetid"].ToString();
+                txtFloorNo.Text = visitor.Rows[0]["FloorNo"].ToString();
+                visitper.Text = visitor.Rows[0]["visitper"].ToString();
+                txtRemark.Text = visitor.Rows[0]["Remark"].ToString();
             }
 
 
         }
         else
         {
-            if (selectVal > 0)
+            if (visitorId > 0)
             {
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update Visitorinfo set status='" + signstatus + "',Outtime=getdate() where id=" + selectVal + "");
-                selectVal = 0;
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update Visitorinfo set status='" + signstatus + "',Outtime=getdate() where id=" + visitorId + "");
+                visitorId = 0;
                 binddata();
             }
         }
@@ -373,16 +373,16 @@ public partial class Vtms : System.Web.UI.Page
     {
         if (txtContactNumber.Text.Length > 8)
         {
-            DataTable dt10 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select * from  Visitorinfo where ContactNumber='" + SqlText(txtContactNumber.Text.Trim()) + "' ");
-            if (dt10.Rows.Count > 0)
+            DataTable visitor = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select * from  Visitorinfo where ContactNumber='" + SqlText(txtContactNumber.Text.Trim()) + "' ");
+            if (visitor.Rows.Count > 0)
             {
-                txtVisitorName.Text = dt10.Rows[0]["VisitorName"].ToString();
-                txtVisitorCompany.Text = dt10.Rows[0]["VisitorCompany"].ToString();
-                txtAddress.Text = dt10.Rows[0]["Address"].ToString();
-                txtContactNumber.Text = dt10.Rows[0]["ContactNumber"].ToString();
-                txtEmailaddress.Text = dt10.Rows[0]["Emailaddress"].ToString();
-                cboIdProofCategory.SelectedValue = dt10.Rows[0]["IdProofCategory"].ToString();
-                txtIdProof.Text = dt10.Rows[0]["IdProof"].ToString();
+                txtVisitorName.Text = visitor.Rows[0]["VisitorName"].ToString();
+                txtVisitorCompany.Text = visitor.Rows[0]["VisitorCompany"].ToString();
+                txtAddress.Text = visitor.Rows[0]["Address"].ToString();
+                txtContactNumber.Text = visitor.Rows[0]["ContactNumber"].ToString();
+                txtEmailaddress.Text = visitor.Rows[0]["Emailaddress"].ToString();
+                cboIdProofCategory.SelectedValue = visitor.Rows[0]["IdProofCategory"].ToString();
+                txtIdProof.Text = visitor.Rows[0]["IdProof"].ToString();
             }
         }
     }
