@@ -126,8 +126,8 @@ public class Branch : System.Web.UI.Page
             return;
         }
         int Result = 0;
-        int i = Convert.ToInt32((Request.QueryString["RowId"]).ToString());
-        if (i == 0) {
+        int rowId = Convert.ToInt32((Request.QueryString["RowId"]).ToString());
+        if (rowId == 0) {
             try
             {
                 Result = TelreVo.BusinessObject.InsertMst_Branch(txtBranch.Text.ToString().Trim(), txtAddress.Text.ToString().Trim(), txtphoneno.Text.ToString(), txtemail.Text.ToString(), Convert.ToInt32(Session["uid"].ToString()), int.Parse(cbocompany.SelectedValue.ToString()));

@@ -97,15 +97,15 @@ public partial class BulkManualPunch : System.Web.UI.Page
             try {
                 try
                 {
-                    SqlConnectionStringBuilder SqlString = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
-                    string Dbname = SqlString.InitialCatalog;
+                    SqlConnectionStringBuilder connBuilder = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
+                    string Dbname = connBuilder.InitialCatalog;
 
 
                        
-                    string imagePath1 = Server.MapPath("~/GPSPUNCH/" + Dbname);
-                    if (!System.IO.Directory.Exists(imagePath1))
+                    string gpsPunchPath = Server.MapPath("~/GPSPUNCH/" + Dbname);
+                    if (!System.IO.Directory.Exists(gpsPunchPath))
                     {
-                        System.IO.Directory.CreateDirectory(imagePath1);
+                        System.IO.Directory.CreateDirectory(gpsPunchPath);
                     }
                 }
                 catch (Exception ex)
@@ -197,23 +197,23 @@ public partial class BulkManualPunch : System.Web.UI.Page
             }
 
             
-            string st = "";
+            string idText = "";
             int IsValidUser = 32;
             bool FindPer = false;
-            foreach (var ss in per)
+            foreach (var character in per)
             {
-                if (ss.ToString() == ",")
+                if (character.ToString() == ",")
                 {
-                    int tok;
-                    if (int.TryParse(st, out tok) && IsValidUser == tok)
+                    int parsedId;
+                    if (int.TryParse(idText, out parsedId) && IsValidUser == parsedId)
                     {
                         FindPer = true;
                     }
-                    st = "";
+                    idText = "";
                 }
                 else
                 {
-                    st = st + ss.ToString().Trim();
+                    idText = idText + character.ToString().Trim();
                 }
             }
 
@@ -318,8 +318,8 @@ public partial class BulkManualPunch : System.Web.UI.Page
 
                 int empid = Convert.ToInt32(Grid1.DataKeys[gvrow.RowIndex].Value);
 
-                int p = TelreVo.BusinessObject.Deletemst_employee(empid);
-                if (p == 0)
+                int deleteResult = TelreVo.BusinessObject.Deletemst_employee(empid);
+                if (deleteResult == 0)
                 {
 
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Delete from tran_Attendance Where empid=" + empid + "");
@@ -384,17 +384,17 @@ public partial class BulkManualPunch : System.Web.UI.Page
     {
         string csv = string.Empty;
 
-        string bb = "";
+        string branchIds = "";
 
         if (Session["Branch_per"] != null)
         {
-            bb = Session["Branch_per"].ToString();
+            branchIds = Session["Branch_per"].ToString();
 
 
-            int lll = bb.Length;
-            if (lll == 0)
+            int idLength = branchIds.Length;
+            if (idLength == 0)
             {
-                bb = "0";
+                branchIds = "0";
             }
 
 
@@ -402,26 +402,26 @@ public partial class BulkManualPunch : System.Web.UI.Page
         else
         {
             Session["Branch_per"] = "0";
-            bb = "0";
+            branchIds = "0";
 
         }
 
-        string dd = "";
+        string deptIds = "";
         if (Session["Department_per"] != null)
         {
-            dd = Session["Department_per"].ToString();
+            deptIds = Session["Department_per"].ToString();
 
 
-            int lll = dd.Length;
-            if (lll == 0)
+            int idLength = deptIds.Length;
+            if (idLength == 0)
             {
-                dd = "0";
+                deptIds = "0";
             }
         }
         else
         {
             Session["Department_per"] = "0";
-            dd = "0";
+            deptIds = "0";
         }
 
 
@@ -433,27 +433,27 @@ public partial class BulkManualPunch : System.Web.UI.Page
 
 
         string sql = "SELECT [EmpName],[Cardno],[EmpCode],[Dept_Name],[Desig_Name],d.Branch_Name as Branch  FROM dbo.mst_employee a,dbo.[mst_DEpartment] b, dbo.[mst_designation] c,dbo.mst_branch d" +
-" where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in(" + bb + ")  and a.DeptId in(" + dd + ")  Order by Branch_NAme,Empcode";
-        DataTable ds1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql);
+" where a.[DeptId]=b.[DeptId] and a.branchId=d.branchId and a.DesigId=c.DesigId and a.branchId in(" + branchIds + ")  and a.DeptId in(" + deptIds + ")  Order by Branch_NAme,Empcode";
+        DataTable employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql);
 
 
 
             string columnName = "Employee Name,Card No.,Employee Code,Department Name,Designation Name,Branch,";
-            foreach (string columnName1 in columnName.Split(','))
+            foreach (string header in columnName.Split(','))
             {
-                csv = csv + columnName1 + ',';
+                csv = csv + header + ',';
             }
             csv = csv + System.Environment.NewLine;
-            if (ds1.Rows.Count > 0)
+            if (employeeRows.Rows.Count > 0)
             {
 
-                foreach (DataRow dr in ds1.Rows)
+                foreach (DataRow dr in employeeRows.Rows)
                 {
-                    for (int k = 0; k < ds1.Columns.Count; k++)
+                    for (int k = 0; k < employeeRows.Columns.Count; k++)
                     {
 
                         string rowText = "";
-                        rowText = dr[ds1.Columns[k].ColumnName].ToString();
+                        rowText = dr[employeeRows.Columns[k].ColumnName].ToString();
                         csv = csv + rowText.Replace(",", ";") + ',';
 
                     }
@@ -552,19 +552,19 @@ public partial class BulkManualPunch : System.Web.UI.Page
             if (rowid > 0)
             {
                 int empidexl = Convert.ToInt32(Request.QueryString["RowId"].ToString());
-                DateTime FromDate1;
-                DateTime ToDate1;
+                DateTime startDate;
+                DateTime endDate;
                 try
                 {
 
                     string sDate = fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2);
-                    DateTime eeee = DateTime.Parse(fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2));
+                    DateTime parsedDate = DateTime.Parse(fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2));
 
                 }
                 catch (Exception aa)
                 {
-                    string popup11 = "<script> alert('Message: Please select date first')</script>";
-                    Page.RegisterStartupScript("vv", popup11.ToString());
+                    string script = "<script> alert('Message: Please select date first')</script>";
+                    Page.RegisterStartupScript("vv", script.ToString());
                     return;
                 }
 
@@ -572,13 +572,13 @@ public partial class BulkManualPunch : System.Web.UI.Page
                 {
 
                     string sDate = todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2);
-                    DateTime eeee = DateTime.Parse(todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2));
+                    DateTime parsedDate = DateTime.Parse(todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2));
 
                 }
                 catch (Exception aa)
                 {
-                    string popup11 = "<script> alert('Message: Please select date first')</script>";
-                    Page.RegisterStartupScript("vv", popup11.ToString());
+                    string script = "<script> alert('Message: Please select date first')</script>";
+                    Page.RegisterStartupScript("vv", script.ToString());
                     return;
                 }
 
@@ -588,22 +588,22 @@ public partial class BulkManualPunch : System.Web.UI.Page
                 DataTable dtempatt;
 
                 empidexl = Convert.ToInt32(Request.QueryString["RowId"].ToString());
-                FromDate1 = DateTime.Parse(fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2));
-                ToDate1 = DateTime.Parse(todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2));
+                startDate = DateTime.Parse(fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2));
+                endDate = DateTime.Parse(todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2));
 
-                int days = ToDate1.Subtract(FromDate1).Days;
+                int days = endDate.Subtract(startDate).Days;
 
                 if (days > 30)
                 {
-                    string popup111 = "<script> alert('Message: cant select more then 31 Days')</script>";
-                    Page.RegisterStartupScript("vv", popup111.ToString());
+                    string rangeScript = "<script> alert('Message: cant select more then 31 Days')</script>";
+                    Page.RegisterStartupScript("vv", rangeScript.ToString());
                     return;
                 }
 
                 dtempatt = null;
               
 
-                dtempatt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select convert(char(10), dateoffice,103) as Att_Date ,  convert(char(5), in1,108)  as In_time , convert(char(5), out2,108)  as Out_time ,remark as remark  from tran_attendance where empid =" + empidexl + " and convert(char(10), dateoffice,112) between '" + FromDate1.ToString("yyyyMMdd") + "' and '" + ToDate1.ToString("yyyyMMdd") + "' order  by dateoffice");
+                dtempatt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select convert(char(10), dateoffice,103) as Att_Date ,  convert(char(5), in1,108)  as In_time , convert(char(5), out2,108)  as Out_time ,remark as remark  from tran_attendance where empid =" + empidexl + " and convert(char(10), dateoffice,112) between '" + startDate.ToString("yyyyMMdd") + "' and '" + endDate.ToString("yyyyMMdd") + "' order  by dateoffice");
 
 
 
@@ -612,15 +612,15 @@ public partial class BulkManualPunch : System.Web.UI.Page
 
                     try
                     {
-                        Process_Data.GenerateDutyRegisterforMonthFast ((double) empidexl, FromDate1, ToDate1, HttpContext.Current.Session["con"].ToString(), 0);
+                        Process_Data.GenerateDutyRegisterforMonthFast ((double) empidexl, startDate, endDate, HttpContext.Current.Session["con"].ToString(), 0);
                     }
                     catch
                     {
 
 
                     }
-                        string popup11 = "<script> alert('Message: Please Genrate shift for this month First')</script>";
-                    Page.RegisterStartupScript("vv", popup11.ToString());
+                        string script = "<script> alert('Message: Please Genrate shift for this month First')</script>";
+                    Page.RegisterStartupScript("vv", script.ToString());
                     return;
 
 
@@ -635,40 +635,40 @@ public partial class BulkManualPunch : System.Web.UI.Page
 
                 if (i <= dtempatt.Rows.Count)
                 {
-                    TextBox date1 = (TextBox)updatelogdiv.FindControl("date" + (i+1));
+                    TextBox dateBox = (TextBox)updatelogdiv.FindControl("date" + (i+1));
 
-                    date1.Text = dtempatt.Rows [i]["Att_Date"].ToString();
-                    date1.Visible = true;
+                    dateBox.Text = dtempatt.Rows [i]["Att_Date"].ToString();
+                    dateBox.Visible = true;
 
-                    TextBox in1 = (TextBox)updatelogdiv.FindControl("in" + (i + 1));
-                    in1.Text = dtempatt.Rows[i]["In_time"].ToString();
-                    in1.Visible = true;
+                    TextBox inBox = (TextBox)updatelogdiv.FindControl("in" + (i + 1));
+                    inBox.Text = dtempatt.Rows[i]["In_time"].ToString();
+                    inBox.Visible = true;
 
-                    TextBox out1 = (TextBox)updatelogdiv.FindControl("out" + (i + 1));
-                    out1.Text = dtempatt.Rows[i]["Out_time"].ToString();
-                    out1.Visible = true;
+                    TextBox outBox = (TextBox)updatelogdiv.FindControl("out" + (i + 1));
+                    outBox.Text = dtempatt.Rows[i]["Out_time"].ToString();
+                    outBox.Visible = true;
 
-                    TextBox remark1 = (TextBox)updatelogdiv.FindControl("remark" + (i + 1));
+                    TextBox remarkBox = (TextBox)updatelogdiv.FindControl("remark" + (i + 1));
 
-                    remark1.Text = dtempatt.Rows[i]["remark"].ToString();
-                    remark1.Visible = true;
+                    remarkBox.Text = dtempatt.Rows[i]["remark"].ToString();
+                    remarkBox.Visible = true;
                 }
                 else
                 {
 
-                    TextBox date1 = (TextBox)updatelogdiv.FindControl("date" + (i + 1));
+                    TextBox dateBox = (TextBox)updatelogdiv.FindControl("date" + (i + 1));
 
-                    TextBox in1 = (TextBox)updatelogdiv.FindControl("in" + (i + 1));
+                    TextBox inBox = (TextBox)updatelogdiv.FindControl("in" + (i + 1));
 
 
-                    TextBox out1 = (TextBox)updatelogdiv.FindControl("out" + (i + 1));
+                    TextBox outBox = (TextBox)updatelogdiv.FindControl("out" + (i + 1));
 
-                    TextBox remark1 = (TextBox)updatelogdiv.FindControl("remark" + (i + 1));
+                    TextBox remarkBox = (TextBox)updatelogdiv.FindControl("remark" + (i + 1));
 
-                    date1.Visible = true;
-                    in1.Visible = true;
-                    out1.Visible = true;
-                    remark1.Visible = true;
+                    dateBox.Visible = true;
+                    inBox.Visible = true;
+                    outBox.Visible = true;
+                    remarkBox.Visible = true;
                 }
 
               
@@ -682,8 +682,8 @@ public partial class BulkManualPunch : System.Web.UI.Page
             }
             else
             {
-                string popup11 = "<script> alert('Message:please select employee first')</script>";
-                Page.RegisterStartupScript("vv", popup11.ToString());
+                string script = "<script> alert('Message:please select employee first')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
             }
 
         }
@@ -701,22 +701,22 @@ public partial class BulkManualPunch : System.Web.UI.Page
 
         if (Convert.ToInt32(Request.QueryString["RowId"].ToString()) > 0)
         {
-            DataTable ds1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select empcode,cardno from mst_employee  where empid=" + Convert.ToInt32(Request.QueryString["RowId"].ToString()) + "");
-            if(ds1.Rows .Count >0)
+            DataTable employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select empcode,cardno from mst_employee  where empid=" + Convert.ToInt32(Request.QueryString["RowId"].ToString()) + "");
+            if(employeeRows.Rows .Count >0)
             {
-                string cardno = ds1.Rows[0]["cardno"].ToString();
+                string cardno = employeeRows.Rows[0]["cardno"].ToString();
 
                 try
                 {
 
                     string sDate = fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2);
-                    DateTime eeee = DateTime.Parse(fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2));
+                    DateTime parsedDate = DateTime.Parse(fromdate.Value.Substring(6, 4) + "-" + fromdate.Value.Substring(3, 2) + "-" + fromdate.Value.Substring(0, 2));
 
                 }
                 catch (Exception aa)
                 {
-                    string popup11 = "<script> alert('Message: Please select date first')</script>";
-                    Page.RegisterStartupScript("vv", popup11.ToString());
+                    string script = "<script> alert('Message: Please select date first')</script>";
+                    Page.RegisterStartupScript("vv", script.ToString());
                     return;
                 }
 
@@ -724,13 +724,13 @@ public partial class BulkManualPunch : System.Web.UI.Page
                 {
 
                     string sDate = todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2);
-                    DateTime eeee = DateTime.Parse(todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2));
+                    DateTime parsedDate = DateTime.Parse(todate.Value.Substring(6, 4) + "-" + todate.Value.Substring(3, 2) + "-" + todate.Value.Substring(0, 2));
 
                 }
                 catch (Exception aa)
                 {
-                    string popup11 = "<script> alert('Message: Please select date first')</script>";
-                    Page.RegisterStartupScript("vv", popup11.ToString());
+                    string script = "<script> alert('Message: Please select date first')</script>";
+                    Page.RegisterStartupScript("vv", script.ToString());
                     return;
                 }
 
@@ -748,24 +748,24 @@ public partial class BulkManualPunch : System.Web.UI.Page
                     string remark = "";
                     remark = ((System.Web.UI.WebControls.TextBox)(updatelogdiv.FindControl("remark" + (i + 1) + ""))).Text;
 
-                    TextBox date1 = (TextBox)updatelogdiv.FindControl("date" + (i + 1));
+                    TextBox dateBox = (TextBox)updatelogdiv.FindControl("date" + (i + 1));
 
-                    if (date1.Text.Length > 8)
+                    if (dateBox.Text.Length > 8)
 
                     {
 
-                        DateTime date11 = DateTime.Parse(date1.Text.Substring(6, 4) + "-" + date1.Text.Substring(3, 2) + "-" + date1.Text.Substring(0, 2));
+                        DateTime punchDate = DateTime.Parse(dateBox.Text.Substring(6, 4) + "-" + dateBox.Text.Substring(3, 2) + "-" + dateBox.Text.Substring(0, 2));
 
                         try
                         {
-                            TextBox in1 = (TextBox)updatelogdiv.FindControl("in" + (i + 1));
-                            if (in1.Text.Trim().Length > 3)
+                            TextBox inBox = (TextBox)updatelogdiv.FindControl("in" + (i + 1));
+                            if (inBox.Text.Trim().Length > 3)
                             {
-                                string inn = date11.ToString("yyyy-MM-dd").Trim() + " " + in1.Text.Trim() ;
-                                string innValue = DateTime.Parse(inn).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
-                                if (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select   cardno  from Tran_MachineRawPunch where cardno ='" + cardno.Replace("'", "''") + "' and  punchdatetime between '" + DateTime.Parse(inn).ToString("MMM dd yyyy HH:mm:ss") + "' and '" + DateTime.Parse(inn).ToString("MMM dd yyyy HH:mm:ss") + "'  ").Rows.Count == 0)
+                                string inPunchText = punchDate.ToString("yyyy-MM-dd").Trim() + " " + inBox.Text.Trim() ;
+                                string inPunchValue = DateTime.Parse(inPunchText).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+                                if (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select   cardno  from Tran_MachineRawPunch where cardno ='" + cardno.Replace("'", "''") + "' and  punchdatetime between '" + DateTime.Parse(inPunchText).ToString("MMM dd yyyy HH:mm:ss") + "' and '" + DateTime.Parse(inPunchText).ToString("MMM dd yyyy HH:mm:ss") + "'  ").Rows.Count == 0)
                                 {
-                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString (), "INSERT INTO dbo.Tran_MachineRawPunch ([CardNo],[PunchDatetime],[P_Day],[ISManual],[PayCode],Remark, machineno ) VALUES('"+cardno.Replace("'", "''") +"'," +" '"+ innValue+"','N','Y','"+cardno.Replace("'", "''") +"','"+remark.Replace("'", "''") +"', 0)");
+                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString (), "INSERT INTO dbo.Tran_MachineRawPunch ([CardNo],[PunchDatetime],[P_Day],[ISManual],[PayCode],Remark, machineno ) VALUES('"+cardno.Replace("'", "''") +"'," +" '"+ inPunchValue+"','N','Y','"+cardno.Replace("'", "''") +"','"+remark.Replace("'", "''") +"', 0)");
                                 }
                             }
                         }
@@ -775,15 +775,15 @@ public partial class BulkManualPunch : System.Web.UI.Page
                         }
                         try
                         {
-                            TextBox out1 = (TextBox)updatelogdiv.FindControl("out" + (i + 1));
-                            if (out1.Text.Trim().Length > 3)
+                            TextBox outBox = (TextBox)updatelogdiv.FindControl("out" + (i + 1));
+                            if (outBox.Text.Trim().Length > 3)
                             {
-                                string outt = date11.ToString("yyyy-MM-dd").Trim() + " " + out1.Text.Trim();
-                                string outtValue = DateTime.Parse(outt).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
-                                if (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  cardno from Tran_MachineRawPunch where cardno ='" + cardno.Replace("'", "''") + "' and  punchdatetime between '" + DateTime.Parse(outt).ToString("MMM dd yyyy HH:mm:ss") + "' and '" + DateTime.Parse(outt).ToString("MMM dd yyyy HH:mm:ss") + "'  ").Rows.Count == 0)
+                                string outPunchText = punchDate.ToString("yyyy-MM-dd").Trim() + " " + outBox.Text.Trim();
+                                string outPunchValue = DateTime.Parse(outPunchText).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+                                if (Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  cardno from Tran_MachineRawPunch where cardno ='" + cardno.Replace("'", "''") + "' and  punchdatetime between '" + DateTime.Parse(outPunchText).ToString("MMM dd yyyy HH:mm:ss") + "' and '" + DateTime.Parse(outPunchText).ToString("MMM dd yyyy HH:mm:ss") + "'  ").Rows.Count == 0)
                                 {
 
-                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "INSERT INTO dbo.Tran_MachineRawPunch ([CardNo],[PunchDatetime],[P_Day],[ISManual],[PayCode],Remark, machineno  )  VALUES('" + cardno.Replace("'", "''") + "', '" + outtValue + "','N','Y','" + cardno.Replace("'", "''") + "','" + remark.Replace("'", "''") + "', 0)");
+                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "INSERT INTO dbo.Tran_MachineRawPunch ([CardNo],[PunchDatetime],[P_Day],[ISManual],[PayCode],Remark, machineno  )  VALUES('" + cardno.Replace("'", "''") + "', '" + outPunchValue + "','N','Y','" + cardno.Replace("'", "''") + "','" + remark.Replace("'", "''") + "', 0)");
                                 }
                             }
                         }
@@ -797,8 +797,8 @@ public partial class BulkManualPunch : System.Web.UI.Page
                 }
 
 
-                string popup111 = saveFailed ? "<script> alert('Message : Some punches could not be saved.')</script>" : "<script> alert('Message : Attendance Log Successfully Save.')</script>";
-                Page.RegisterStartupScript("vv", popup111.ToString());
+                string resultScript = saveFailed ? "<script> alert('Message : Some punches could not be saved.')</script>" : "<script> alert('Message : Attendance Log Successfully Save.')</script>";
+                Page.RegisterStartupScript("vv", resultScript.ToString());
                 return;
             }      
         }

@@ -67,12 +67,12 @@ public partial class Emp_ReportViewer : System.Web.UI.Page
             }
             if (Session["ReportName"] == "Branch")
             {
-                string brh = Session["Branch_per"].ToString();
-                if (brh.Length <= 0)
+                string branchIds = Session["Branch_per"].ToString();
+                if (branchIds.Length <= 0)
                 {
-                    brh = "0";
+                    branchIds = "0";
                 }
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT [Branch_Name],[Address],[PhoneNo],[EmailId]  FROM dbo.Mst_Branch where BranchId in(" + brh + ")" + " Order by [Branch_Name]  ");
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT [Branch_Name],[Address],[PhoneNo],[EmailId]  FROM dbo.Mst_Branch where BranchId in(" + branchIds + ")" + " Order by [Branch_Name]  ");
 
 
                 DataSet DS = new DataSet();
@@ -128,17 +128,17 @@ public partial class Emp_ReportViewer : System.Web.UI.Page
             //-------------------Reports--------
             if (Session["ReportName"] == "Company")
             {
-                string brh = "";
+                string companyIds = "";
 
                 if (Session["Company_per"].ToString().Length > 0)
                 {
-                    brh = Session["Company_per"].ToString();
+                    companyIds = Session["Company_per"].ToString();
                 }
-                else { brh = "0"; }
+                else { companyIds = "0"; }
 
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
                    " SELECT [CompanyName],[Description],[Address],[PhoneNo] ,[Vat_No],[Pf_No],[Tan_No],[Reg_No],[Esi_No],[Pan_No]" +
-                   " FROM dbo.Mst_Company  Where Companyid in(" + brh + "" + ")" +
+                   " FROM dbo.Mst_Company  Where Companyid in(" + companyIds + "" + ")" +
                     " Order by [CompanyName] ");
 
 
@@ -180,14 +180,14 @@ public partial class Emp_ReportViewer : System.Web.UI.Page
             }
             if (Session["ReportName"] == "Employee")
             {
-                string brh = "";
+                string branchIds = "";
                 if (Session["Branch_per"] != null)
                 {
-                    brh = Session["Branch_per"].ToString();
+                    branchIds = Session["Branch_per"].ToString();
 
-                    if (brh.Length == 0)
+                    if (branchIds.Length == 0)
                     {
-                        brh = "0";
+                        branchIds = "0";
 
                     }
                 }
@@ -204,7 +204,7 @@ public partial class Emp_ReportViewer : System.Web.UI.Page
                     dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
                    "   select a.PhoneNo as ShiftName ,empname,FatherName,EmpCode,CardNo,convert(char(10),DateofJoin,103) as DateofJoin,   convert(char(10),ShiftStartDate,103) as ShiftStartDate,  b.CompanyName,c.Dept_Name,d.Desig_Name,e.Branch_Name,f.OfficeTimePolicyName,  g.ShiftName,a.ShiftType,g.FirstOffDay,g.SecondOffDayType,g.SecondOffDay,g.SecondWeekOffDays " +
                     " From dbo.mst_employee a,dbo.Mst_Company b,dbo.Mst_Department C,dbo.Mst_Designation d,dbo.Mst_Branch e,   dbo.Mst_EmpOfficeTime f,dbo.Mst_Shift g  where a.CompanyId=b.CompanyId and a.DeptId =c.DeptId and a.DesigId=d.DesigId " +
-                    " and a.branchid=e.BranchId and a.OTimePoliceId =f.OTimePoliceId and a.shiftid=g.ShiftId and a.branchid in(" + brh + ") " + " and  a.Deptid in(" + Session["Department_per"].ToString() + ") order by EmpCode   ");
+                    " and a.branchid=e.BranchId and a.OTimePoliceId =f.OTimePoliceId and a.shiftid=g.ShiftId and a.branchid in(" + branchIds + ") " + " and  a.Deptid in(" + Session["Department_per"].ToString() + ") order by EmpCode   ");
                 }
 
                 if (Session["emptype"].ToString() == "Active Employee")
@@ -212,14 +212,14 @@ public partial class Emp_ReportViewer : System.Web.UI.Page
                     dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
                    "   select a.PhoneNo as ShiftName ,empname,FatherName,EmpCode,CardNo,convert(char(10),DateofJoin,103) as DateofJoin,   convert(char(10),ShiftStartDate,103) as ShiftStartDate,  b.CompanyName,c.Dept_Name,d.Desig_Name,e.Branch_Name,f.OfficeTimePolicyName,  g.ShiftName,a.ShiftType,g.FirstOffDay,g.SecondOffDayType,g.SecondOffDay,g.SecondWeekOffDays " +
                     " From dbo.mst_employee a,dbo.Mst_Company b,dbo.Mst_Department C,dbo.Mst_Designation d,dbo.Mst_Branch e,   dbo.Mst_EmpOfficeTime f,dbo.Mst_Shift g  where a.CompanyId=b.CompanyId and a.DeptId =c.DeptId and a.DesigId=d.DesigId " +
-                    " and a.branchid=e.BranchId and a.OTimePoliceId =f.OTimePoliceId and a.shiftid=g.ShiftId and LEN(ReginDate)<7 and a.branchid in(" + brh + ") " + " and  a.Deptid in(" + Session["Department_per"].ToString() + ") order by EmpCode   ");
+                    " and a.branchid=e.BranchId and a.OTimePoliceId =f.OTimePoliceId and a.shiftid=g.ShiftId and LEN(ReginDate)<7 and a.branchid in(" + branchIds + ") " + " and  a.Deptid in(" + Session["Department_per"].ToString() + ") order by EmpCode   ");
                 }
                 if (Session["emptype"].ToString() == "InActive Employee")
                 {
                     dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
                    "   select a.PhoneNo as ShiftName ,empname,FatherName,EmpCode,CardNo,convert(char(10),DateofJoin,103) as DateofJoin,   convert(char(10),ShiftStartDate,103) as ShiftStartDate,  b.CompanyName,c.Dept_Name,d.Desig_Name,e.Branch_Name,f.OfficeTimePolicyName,  g.ShiftName,a.ShiftType, convert(char(10),ReginDate,101) as  FirstOffDay,g.SecondOffDayType,g.SecondOffDay,g.SecondWeekOffDays " +
                     " From dbo.mst_employee a,dbo.Mst_Company b,dbo.Mst_Department C,dbo.Mst_Designation d,dbo.Mst_Branch e,   dbo.Mst_EmpOfficeTime f,dbo.Mst_Shift g  where a.CompanyId=b.CompanyId and a.DeptId =c.DeptId and a.DesigId=d.DesigId " +
-                    " and a.branchid=e.BranchId and a.OTimePoliceId =f.OTimePoliceId and a.shiftid=g.ShiftId and LEN(ReginDate)>7 and a.branchid in(" + brh + ") " + " and  a.Deptid in(" + Session["Department_per"].ToString() + ") order by EmpCode   ");
+                    " and a.branchid=e.BranchId and a.OTimePoliceId =f.OTimePoliceId and a.shiftid=g.ShiftId and LEN(ReginDate)>7 and a.branchid in(" + branchIds + ") " + " and  a.Deptid in(" + Session["Department_per"].ToString() + ") order by EmpCode   ");
                 }
                 DataSet DS1 = new DataSet();
                 DS1.Tables.Add(dt);
@@ -408,9 +408,9 @@ public partial class Emp_ReportViewer : System.Web.UI.Page
 
                 #region monthly break
 
-                string bt = Session["rptfrdt"].ToString().Substring(6, 4);
-                string dt = Session["rptfrdt"].ToString().Substring(3, 2) + "/" + Session["rptfrdt"].ToString().Substring(0, 2) + "/" + Session["rptfrdt"].ToString().Substring(6, 4);
-                string dt1 = Session["rpttodt"].ToString().Substring(3, 2) + "/" + Session["rpttodt"].ToString().Substring(0, 2) + "/" + Session["rpttodt"].ToString().Substring(6, 4);
+                string yearText = Session["rptfrdt"].ToString().Substring(6, 4);
+                string fromDateMdy = Session["rptfrdt"].ToString().Substring(3, 2) + "/" + Session["rptfrdt"].ToString().Substring(0, 2) + "/" + Session["rptfrdt"].ToString().Substring(6, 4);
+                string toDateMdy = Session["rpttodt"].ToString().Substring(3, 2) + "/" + Session["rpttodt"].ToString().Substring(0, 2) + "/" + Session["rpttodt"].ToString().Substring(6, 4);
 
                 string query = "SELECT Desig_Names as [Desig_name], convert(char(10), DateOFFICE,103) as  PerformanceDate,  me.EmpCode AS PayCode, me.CardNo, dept_names as Department , me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift," +
                                 "me.CompanyNames as CompanyName,me.Branch_Names as Branch_Name, ISNULL(convert(char(5),ta.Punch1,108) ,'00:00' ) as temp1,  ISNULL(convert(char(5),ta.Punch2,108),'00:00')  as temp2,ISNULL(convert(char(5),ta.Punch3,108),'00:00') " +
@@ -419,12 +419,12 @@ public partial class Emp_ReportViewer : System.Web.UI.Page
                                 "ISNULL(convert(char(5),ta.Punch13,108),'00:00')  as punch13,ISNULL(convert(char(5),ta.Punch14,108),'00:00')  as punch14,ISNULL(convert(char(5),ta.Punch15,108) ,'00:00')  as punch15,ISNULL(convert(char(5),ta.Punch16,108),'00:00')  as punch16, " +
                                 "ISNULL( convert(char(5),ta.Punch17,108),'00:00')  as punch17,ISNULL(convert(char(5),ta.Punch18,108) ,'00:00') as punch18 , CASE WHEN len(dbo.convertTime(OTDuration)) > 1 THEN dbo.convertTime(ta.OTDuration) ELSE '00:00' END   AS [OTDuration],IN1MANNUAL as TOTALLOSSHRS " +
                                 ",dbo.convertTime(ta.HOURSWORKED) as HoursWorks,status  FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me,   dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId " +
-                                "and Ta.EmpId = e.EmpId and des.desigid=me.desigid and  year(ta.dateoffice)=" + bt + " and  convert(varchar(10),ta.dateoffice,101) between '" + Session["rptfrdt"].ToString().Trim() + "'  and '" + Session["rpttodt"].ToString() + "' " +
+                                "and Ta.EmpId = e.EmpId and des.desigid=me.desigid and  year(ta.dateoffice)=" + yearText + " and  convert(varchar(10),ta.dateoffice,101) between '" + Session["rptfrdt"].ToString().Trim() + "'  and '" + Session["rpttodt"].ToString() + "' " +
                                 "order by  dateoffice";
-                DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), query);
+                DataTable punchRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), query);
 
                 DataSet DS = new DataSet();
-                DS.Tables.Add(dt2);
+                DS.Tables.Add(punchRows);
                 Microsoft.Reporting.WebForms.ReportDataSource rptDatasource = new Microsoft.Reporting.WebForms.ReportDataSource("AllinOutDataSet2", DS.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "report/AllInout_WithBreak.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rptDatasource);
@@ -436,9 +436,9 @@ public partial class Emp_ReportViewer : System.Web.UI.Page
 
             if (Session["ReportName"] == "MonthlyPunhingreport")
             {
-                string bt = Session["rptfrdt"].ToString().Substring(6, 4);
-                string dt = Session["rptfrdt"].ToString().Substring(3, 2) + "/" + Session["rptfrdt"].ToString().Substring(0, 2) + "/" + Session["rptfrdt"].ToString().Substring(6, 4);
-                string dt1 = Session["rpttodt"].ToString().Substring(3, 2) + "/" + Session["rpttodt"].ToString().Substring(0, 2) + "/" + Session["rpttodt"].ToString().Substring(6, 4);
+                string yearText = Session["rptfrdt"].ToString().Substring(6, 4);
+                string fromDateMdy = Session["rptfrdt"].ToString().Substring(3, 2) + "/" + Session["rptfrdt"].ToString().Substring(0, 2) + "/" + Session["rptfrdt"].ToString().Substring(6, 4);
+                string toDateMdy = Session["rpttodt"].ToString().Substring(3, 2) + "/" + Session["rpttodt"].ToString().Substring(0, 2) + "/" + Session["rpttodt"].ToString().Substring(6, 4);
 
                 string query = "SELECT   Desig_Names as   Desig_name ,  me.EmpCode AS PayCode, me.CardNo, dept_names as Department , me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift"+
                 ",me.CompanyNames as CompanyName,me.Branch_Names as Branch_Name, Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks] " +
@@ -448,13 +448,13 @@ public partial class Emp_ReportViewer : System.Web.UI.Page
                " as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11, 108),7) " +
                 " as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7)  as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7)" +
                " as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),  Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18   " +
-               "FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me,   dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId and Ta.EmpId = e.EmpId and des.desigid=me.desigid and  year(ta.dateoffice)=" + bt + " and " +
+               "FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me,   dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId and Ta.EmpId = e.EmpId and des.desigid=me.desigid and  year(ta.dateoffice)=" + yearText + " and " +
                 " convert(varchar(10),ta.dateoffice,101) between '" + Session["rptfrdt"].ToString().Trim() + "'  and '" + Session["rpttodt"].ToString() + "' order by  dateoffice";
 
-                DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), query);
+                DataTable punchRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), query);
 
                 DataSet DS = new DataSet();
-                DS.Tables.Add(dt2);
+                DS.Tables.Add(punchRows);
                 Microsoft.Reporting.WebForms.ReportDataSource rptDatasource = new Microsoft.Reporting.WebForms.ReportDataSource("AllinOutDataSet2", DS.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "report/AllInoutReportNewMonthly.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rptDatasource);
@@ -707,13 +707,13 @@ public partial class Emp_ReportViewer : System.Web.UI.Page
 
             if (Session["ReportName"] == "RDAvrage")
             {
-                string temmp = Session["rptfrdt"].ToString(), temmp2 = Session["rpttodt"].ToString();
-                temmp = temmp.Replace("/", "");
-                temmp2 = temmp2.Replace("/", "");
+                string fromYmd = Session["rptfrdt"].ToString(), toYmd = Session["rpttodt"].ToString();
+                fromYmd = fromYmd.Replace("/", "");
+                toYmd = toYmd.Replace("/", "");
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select '" + Session["rptfrdt"].ToString() + "' as  temp1 ,'" + Session["rpttodt"].ToString() + "' as temp2,CompanyNames as CompanyNAme,Branch_Names as Branch_Name ,  " +
-                 "b.empcode as PayCode,b.Empname as Empname, b.Desig_Names as Dept_name , sum(presentvalue)+sum(WO_VALUE) +sum( HOLIDAY_VALUE) as presentvalue, left((sum(isnull(HoursWorked,0))/60 ) / NULLIF(sum(presentvalue) ,0),4) as  WO, CAST((sum(HoursWorked) / 60) AS NVARCHAR(8)) + ' : ' +    RIGHT('0' + CAST((sum(HoursWorked) % 60)  AS NVARCHAR(2)), 2) as Hours_Worked , isnull(replicate('0',2-len(sum(otduration) /60))+ cast(sum(otduration) /60 as Nvarchar(2)),'00') +':'+isnull(replicate('0',2-len(sum(otduration)%60))+cast(sum(otduration)%60 as Nvarchar(2)),'00')  as OtHrs,  ((select top 1   CONVERT(char(10), IN1,108) from tran_attendance where empid=a.empid and PRESENTVALUE=1 and LATEARRIVAL =0 AND convert(char(10),dateoffice,112) between  '" + temmp + "' and '" + temmp2 + "')) AS InTime,  ((select top 1  CONVERT(char(10), OUT2,108) from tran_attendance where empid=a.empid and PRESENTVALUE=1 and LATEARRIVAL =0 AND convert(char(10),dateoffice,112) between   '" + temmp + "' and '" + temmp2 + "')) AS OutTime,  ISNULL((select count(IN1) from tran_attendance where empid=a.empid   AND OUT2 is null  and LEN(in1)>10  and  convert(char(10),dateoffice,112) between  '" + temmp + "' and '" + temmp2 + "'),0)  as Misspunch,  " +
-                 " ISNULL((select sum(LEAVEVALUE) from tran_attendance where empid=a.empid  and  convert(char(10),dateoffice,112) between  '" + temmp + "' and '" + temmp2 + "'),0)  as Leave, ISNULL((select count(IN1) from tran_attendance where empid=a.empid and HOLIDAY_VALUE>0   and LEN(in1)>10  and  convert(char(10),dateoffice,112) between  '" + temmp + "' and '" + temmp2 + "'),0)  AS Holiday  " +
-                 " From dbo.tran_attendance a, dbo.Mst_Employee b,dbo.Temp_EmpId c where a.empid=c.empid and  a.empid=b.empid and  convert(char(10),dateoffice,112) between  '" + temmp + "' and '" + temmp2 + "'   group by a.empid,b.empcode ,b.Empname,b.Desig_Names, CompanyNames  ,Branch_Names  ");
+                 "b.empcode as PayCode,b.Empname as Empname, b.Desig_Names as Dept_name , sum(presentvalue)+sum(WO_VALUE) +sum( HOLIDAY_VALUE) as presentvalue, left((sum(isnull(HoursWorked,0))/60 ) / NULLIF(sum(presentvalue) ,0),4) as  WO, CAST((sum(HoursWorked) / 60) AS NVARCHAR(8)) + ' : ' +    RIGHT('0' + CAST((sum(HoursWorked) % 60)  AS NVARCHAR(2)), 2) as Hours_Worked , isnull(replicate('0',2-len(sum(otduration) /60))+ cast(sum(otduration) /60 as Nvarchar(2)),'00') +':'+isnull(replicate('0',2-len(sum(otduration)%60))+cast(sum(otduration)%60 as Nvarchar(2)),'00')  as OtHrs,  ((select top 1   CONVERT(char(10), IN1,108) from tran_attendance where empid=a.empid and PRESENTVALUE=1 and LATEARRIVAL =0 AND convert(char(10),dateoffice,112) between  '" + fromYmd + "' and '" + toYmd + "')) AS InTime,  ((select top 1  CONVERT(char(10), OUT2,108) from tran_attendance where empid=a.empid and PRESENTVALUE=1 and LATEARRIVAL =0 AND convert(char(10),dateoffice,112) between   '" + fromYmd + "' and '" + toYmd + "')) AS OutTime,  ISNULL((select count(IN1) from tran_attendance where empid=a.empid   AND OUT2 is null  and LEN(in1)>10  and  convert(char(10),dateoffice,112) between  '" + fromYmd + "' and '" + toYmd + "'),0)  as Misspunch,  " +
+                 " ISNULL((select sum(LEAVEVALUE) from tran_attendance where empid=a.empid  and  convert(char(10),dateoffice,112) between  '" + fromYmd + "' and '" + toYmd + "'),0)  as Leave, ISNULL((select count(IN1) from tran_attendance where empid=a.empid and HOLIDAY_VALUE>0   and LEN(in1)>10  and  convert(char(10),dateoffice,112) between  '" + fromYmd + "' and '" + toYmd + "'),0)  AS Holiday  " +
+                 " From dbo.tran_attendance a, dbo.Mst_Employee b,dbo.Temp_EmpId c where a.empid=c.empid and  a.empid=b.empid and  convert(char(10),dateoffice,112) between  '" + fromYmd + "' and '" + toYmd + "'   group by a.empid,b.empcode ,b.Empname,b.Desig_Names, CompanyNames  ,Branch_Names  ");
                 ReportDataSource rptDatasource = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "report/MonthlyAvrageReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rptDatasource);
@@ -724,10 +724,10 @@ public partial class Emp_ReportViewer : System.Web.UI.Page
             if (Session["ReportName"] == "Monthlymainattendence")
             {
 
-                string v = Session["rptfrdt"].ToString();
-                string v2 = Session["rpttodt"].ToString();
-                v = v.Replace("/", "");
-                v2 = v2.Replace("/", "");
+                string fromYmd = Session["rptfrdt"].ToString();
+                string toYmd = Session["rpttodt"].ToString();
+                fromYmd = fromYmd.Replace("/", "");
+                toYmd = toYmd.Replace("/", "");
                 string Fdt = Session["rptfrdt"].ToString().Substring(5, 2) + "/" + Session["rptfrdt"].ToString().Substring(8, 2) + "/" + Session["rptfrdt"].ToString().Substring(0, 4);
                 string Tdt = Session["rpttodt"].ToString().Substring(5, 2) + "/" + Session["rpttodt"].ToString().Substring(8, 2) + "/" + Session["rpttodt"].ToString().Substring(0, 4);
                 DataTable dt = null;
@@ -735,7 +735,7 @@ public partial class Emp_ReportViewer : System.Web.UI.Page
                     dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT   me.EmpCode   AS PayCode,me.Empname,me.Dept_Names as Dept_name, ta.leaveValue as Leave,ta.HoursWorked as Hours_Worked," +
                     "Holiday_Value as Holiday , Wo_Value as WO ,Ta.IN1 AS [InTime], Ta.OUT2 AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],Ta.STATUS AS Status, Ta.LATEARRIVAL as [Clatearrival], dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount],  ta.dateoffice  as PerformanceDate,dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL ,ta.LEAVEVALUE as Cleave,ta.ABSENTVALUE as CAbsent,ta.presentvalue ,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] , Ta.OUT2 AS OutTime1,me.Branch_Names as Branch_Name ,me.CompanyNames as CompanyNAme,c.address as CompanyAddress,convert(char(10),'" + Fdt + "',103) as temp1,convert(char(10),'" + Tdt + "',103) as temp2,left(DATENAME(dw,dateoffice),3)  as temp3,'t1' as temp4,'t1' as temp5, Desig_Names as   temp6 " +
                     " FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, Temp_EmpId as e,Mst_Company as c " +
-                    " WHERE me.empid =ta.empid and  me.empid =e.empid and  convert(varchar,ta.dateoffice,112) between  '" + v + "'  and   '" + v2 + "'   And me.CompanyId=c.CompanyID   order By me.empid,ta.dateoffice  ");
+                    " WHERE me.empid =ta.empid and  me.empid =e.empid and  convert(varchar,ta.dateoffice,112) between  '" + fromYmd + "'  and   '" + toYmd + "'   And me.CompanyId=c.CompanyID   order By me.empid,ta.dateoffice  ");
                 
                 ReportDataSource rptDatasource = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "report/MonthlyAttendanceReport.rdlc";
@@ -879,13 +879,13 @@ public partial class Emp_ReportViewer : System.Web.UI.Page
             }
             if (Session["ReportName"] == "monthlymainlatearrival")
             {
-                 string v = Session["rptfrdt"].ToString();
-                 string v2 = Session["rpttodt"].ToString(); 
-                v = v.Replace("/", "");
-                v2 = v2.Replace("/", "");
+                 string fromYmd = Session["rptfrdt"].ToString();
+                 string toYmd = Session["rpttodt"].ToString(); 
+                fromYmd = fromYmd.Replace("/", "");
+                toYmd = toYmd.Replace("/", "");
                 string query = @"SELECT     me.EmpCode AS PayCode,me.Empname,me.Dept_Names as Dept_name, ta.presentvalue,Ta.OTDuration as OverTime, ta.absentvalue,ta.leaveValue as Leave,Ta.SHIFTATTENDED AS Shift,ta.HoursWorked as  Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO,Right(CONVERT(NVARCHAR(20),Ta.SHIFTSTARTTIME,100),7) AS [ShiftStartTime],   
                       convert(Nchar(5), Ta.IN1,108) AS [InTime], Ta.OUT2 AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],BSalary,     
-                       Ta.STATUS AS Status,  dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival],dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],Ta.EARLYARRIVAL  as [earlyarrival1],      dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLunchHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay],ta.dateoffice  as PerformanceDate, Ta.LEAVECODE as Leave1 , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime, dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL ,ta.LEAVEVALUE as Cleave,ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(NVARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] ,        Ta.OUT2 AS OutTime1,me.Branch_Names as Branch_Name ,me.CompanyNames as CompanyNAme,c.address as CompanyAddress,convert(Nchar(10),'" + v + "',103) as temp1,convert(Nchar(10),'" + v2 + "',103) as temp2,'t1' as temp3,'t1' as temp4,'t1' as temp5,'t1' as temp6       FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, dbo.Mst_Department DEPT,Temp_EmpId as e, Mst_Branch as  b,Mst_Company as c  WHERE me.empid =ta.empid and  me.empid =e.empid and me.deptid =dept.deptid and  convert(Nvarchar,ta.dateoffice,112) between '" + v + "' and  '" + v2 + "'   And  me.Branchid=b.branchID And me.CompanyId=c.CompanyID   order By me.empid,ta.dateoffice      ";
+                       Ta.STATUS AS Status,  dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival],dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],Ta.EARLYARRIVAL  as [earlyarrival1],      dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLunchHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay],ta.dateoffice  as PerformanceDate, Ta.LEAVECODE as Leave1 , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime, dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL ,ta.LEAVEVALUE as Cleave,ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(NVARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] ,        Ta.OUT2 AS OutTime1,me.Branch_Names as Branch_Name ,me.CompanyNames as CompanyNAme,c.address as CompanyAddress,convert(Nchar(10),'" + fromYmd + "',103) as temp1,convert(Nchar(10),'" + toYmd + "',103) as temp2,'t1' as temp3,'t1' as temp4,'t1' as temp5,'t1' as temp6       FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, dbo.Mst_Department DEPT,Temp_EmpId as e, Mst_Branch as  b,Mst_Company as c  WHERE me.empid =ta.empid and  me.empid =e.empid and me.deptid =dept.deptid and  convert(Nvarchar,ta.dateoffice,112) between '" + fromYmd + "' and  '" + toYmd + "'   And  me.Branchid=b.branchID And me.CompanyId=c.CompanyID   order By me.empid,ta.dateoffice      ";
 
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
 
@@ -897,10 +897,10 @@ public partial class Emp_ReportViewer : System.Web.UI.Page
             }
             if (Session["ReportName"] == "OptEmpwiseinExcel")
             {
-                string eemp1 = Session["rptfrdt"].ToString().Replace("/", "");
-                string eemp2 = Session["rptfrdt"].ToString().Replace("/", "");
+                string fromYmd = Session["rptfrdt"].ToString().Replace("/", "");
+                string toYmd = Session["rptfrdt"].ToString().Replace("/", "");
                 
-                DataTable table = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT   convert(varchar,ta.dateoffice,103) as Date, me.EmpCode AS 'Employee Code',  me.EmpName AS 'Employee Name',dept_name as Department ,convert(char(3),Ta.SHIFTATTENDED) AS Shift,  Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)   AS [OutTime],dbo.convertTime(Ta.HOURSWORKED) AS Duration,dbo.convertTime(Ta.LATEARRIVAL) AS 'Late By', dbo.convertTime(Ta.EARLYDEPARTURE) as 'Early By',CASE WHEN ta.Status='P' THEN 'Present' ELSE 'Absent' END  as Status ,dbo.convertTime(Ta.OTDURATION) AS Overtime FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between '" + eemp1 + "' and '" + eemp2 + "' ");
+                DataTable table = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT   convert(varchar,ta.dateoffice,103) as Date, me.EmpCode AS 'Employee Code',  me.EmpName AS 'Employee Name',dept_name as Department ,convert(char(3),Ta.SHIFTATTENDED) AS Shift,  Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)   AS [OutTime],dbo.convertTime(Ta.HOURSWORKED) AS Duration,dbo.convertTime(Ta.LATEARRIVAL) AS 'Late By', dbo.convertTime(Ta.EARLYDEPARTURE) as 'Early By',CASE WHEN ta.Status='P' THEN 'Present' ELSE 'Absent' END  as Status ,dbo.convertTime(Ta.OTDURATION) AS Overtime FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between '" + fromYmd + "' and '" + toYmd + "' ");
                 if (table.Rows.Count > 0)
                 {
                     string attachment = "EmployeeLIst.xls";
@@ -920,15 +920,15 @@ public partial class Emp_ReportViewer : System.Web.UI.Page
             }
             if (Session["ReportName"] == "DailyEmpDateWiseSummary")
             {
-                string emp1 = Session["rptfrdt"].ToString().Replace("/", "");
-                string emp2 = Session["rptfrdt"].ToString().Replace("/", "");
+                string fromYmd = Session["rptfrdt"].ToString().Replace("/", "");
+                string toYmd = Session["rptfrdt"].ToString().Replace("/", "");
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT     me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime],   Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],   Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture],   dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],isnull(Ta.OTDURATION,0) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], " +
                     "Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate, " +
                     " me.companyId as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as BreakTime, " +
                     " dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as LUNCHEARLYDEPARTURE, " +
                     " Ta.LUNCHLATEARRIVAL,  ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED " +
                     " FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId " +
-                    "and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between '" + emp1 + "' and '" + emp2 + "' ");
+                    "and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between '" + fromYmd + "' and '" + toYmd + "' ");
 
                 DataSet DS = new DataSet();
                 DS.Tables.Add(dt);
@@ -1279,9 +1279,9 @@ And Convert(char(10),Punchdatetime1,112)='" + Session["rptfrdt"].ToString() + "'
 
             if (Session["ReportName"] == "RdOtherReport")
             {
-                string loc1 = Request.PhysicalApplicationPath.ToString();
+                string appPath = Request.PhysicalApplicationPath.ToString();
 
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), @"select G.Cardno,G.PunchDatetime,G.location,G.lan,G.long,'file:///'+ '" + loc1 + @"'  + replace(g.imagepath,'~/','')  
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), @"select G.Cardno,G.PunchDatetime,G.location,G.lan,G.long,'file:///'+ '" + appPath + @"'  + replace(g.imagepath,'~/','')  
    as ImageData,G.ImeiNo,G.temp1,G.temp2,G.AttendanceType,G.Remark1,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName 
 , convert(char(10),G.Punchdatetime,103) +' '+ convert(char(5),G.Punchdatetime,108) as t1,convert(char(8),G.Punchdatetime,108) as t2, remark1 as t3,convert(char(10),g.punchdatetime,108) as t4,g.location  as t5 
 from Tran_ManualPunch_loc  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c ,temp_empid t1
@@ -1387,7 +1387,7 @@ And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID
         {
             try
             {
-                string checkquery = "alter    PROCEDURE [dbo].[Select_Tran_PaidSalaryDetailPrint1sendmail]        "+
+                string alterProcedureSql = "alter    PROCEDURE [dbo].[Select_Tran_PaidSalaryDetailPrint1sendmail]        "+
          "          "+
           "          @MonthNo int,            "+
           "          @YearNo int,  "+
@@ -1415,7 +1415,7 @@ And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID
         "   and [MonthNo] = @MonthNo And [YearNo] = @YearNo and a.EmpId=@empid and e.empid=@empid and b.empid=@empid and te.empid=@empid order by a.empcode            "+
             " "+
         "  END     "      ;
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), checkquery);
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), alterProcedureSql);
 
             }
             catch { }
@@ -1485,13 +1485,13 @@ And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID
 
     private string ExportReportToPDF(string path, string reportName)
     {
-        Microsoft.Reporting.WebForms.Warning[] winnings;
+        Microsoft.Reporting.WebForms.Warning[] warnings;
         string[] streamids;
         string mimeType;
         string encoding;
         string extension;
 
-        byte[] arrayReport = ReportViewer1.LocalReport.Render("PDF", null, out mimeType, out encoding, out extension, out streamids, out winnings);
+        byte[] arrayReport = ReportViewer1.LocalReport.Render("PDF", null, out mimeType, out encoding, out extension, out streamids, out warnings);
 
         string filepath = Server.MapPath("~/Photo/") + reportName;
 

@@ -119,8 +119,8 @@ public class Holiday : System.Web.UI.Page
             }
             if (Session["language"] == "Persian")
             {
-                System.Globalization.PersianCalendar pd = new System.Globalization.PersianCalendar();
-                string CurrentDate = pd.GetYear(DateTime.Now).ToString("0000") + "/" + pd.GetMonth(DateTime.Now).ToString("00") + "/" + pd.GetDayOfMonth(DateTime.Now).ToString("00");
+                System.Globalization.PersianCalendar persianCalendar = new System.Globalization.PersianCalendar();
+                string CurrentDate = persianCalendar.GetYear(DateTime.Now).ToString("0000") + "/" + persianCalendar.GetMonth(DateTime.Now).ToString("00") + "/" + persianCalendar.GetDayOfMonth(DateTime.Now).ToString("00");
                 txtholidate.Visible = false;
             }
             //Proper Way To handle Invalid UID 
@@ -160,10 +160,10 @@ public class Holiday : System.Web.UI.Page
                 {
                     companyIds = Session["Company_per"].ToString();
                     String companyQuery = "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + companyIds + ")  order By CompanyId ";
-                    DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), companyQuery);
-                    chkcompanylist.DataSource = dt1;
-                    chkcompanylist.DataTextField = dt1.Columns[1].ToString();
-                    chkcompanylist.DataValueField = dt1.Columns[0].ToString();
+                    DataTable companyRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), companyQuery);
+                    chkcompanylist.DataSource = companyRows;
+                    chkcompanylist.DataTextField = companyRows.Columns[1].ToString();
+                    chkcompanylist.DataValueField = companyRows.Columns[0].ToString();
                     chkcompanylist.DataBind();
                 }
 
@@ -182,23 +182,23 @@ public class Holiday : System.Web.UI.Page
                 branchIds = "0";
             }
             String branchQuery = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + branchIds + ") Order By  Branch_Name ";
-            DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), branchQuery);
-            Chkshiftlist.DataSource = dt2;
-            Chkshiftlist.DataTextField = dt2.Columns[1].ToString();
-            Chkshiftlist.DataValueField = dt2.Columns[0].ToString();
+            DataTable branchRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), branchQuery);
+            Chkshiftlist.DataSource = branchRows;
+            Chkshiftlist.DataTextField = branchRows.Columns[1].ToString();
+            Chkshiftlist.DataValueField = branchRows.Columns[0].ToString();
             Chkshiftlist.DataBind();
 
 
-            DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + branchIds + "))  and  Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
-            chkdepartmentlist.DataSource = dt3;
-            chkdepartmentlist.DataTextField = dt3.Columns[1].ToString();
-            chkdepartmentlist.DataValueField = dt3.Columns[0].ToString();
+            DataTable departmentRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + branchIds + "))  and  Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
+            chkdepartmentlist.DataSource = departmentRows;
+            chkdepartmentlist.DataTextField = departmentRows.Columns[1].ToString();
+            chkdepartmentlist.DataValueField = departmentRows.Columns[0].ToString();
             chkdepartmentlist.DataBind();
 
-            DataTable dt4 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_designation  Order by  Desig_name");
-            ChkDesignationList.DataSource = dt4;
-            ChkDesignationList.DataTextField = dt4.Columns[1].ToString();
-            ChkDesignationList.DataValueField = dt4.Columns[0].ToString();
+            DataTable designationRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_designation  Order by  Desig_name");
+            ChkDesignationList.DataSource = designationRows;
+            ChkDesignationList.DataTextField = designationRows.Columns[1].ToString();
+            ChkDesignationList.DataValueField = designationRows.Columns[0].ToString();
             ChkDesignationList.DataBind();
 
 
@@ -287,10 +287,10 @@ public class Holiday : System.Web.UI.Page
                 {
                     Session["Branch_per"] = "0";
                 }
-                DataTable dt5 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()   and branchid in(" + branchIds + ") and " + qry1 + qry2 + qry3 + qry4 + "  and   Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
-                chkemployeelist.DataSource = dt5;
-                chkemployeelist.DataTextField = dt5.Columns[1].ToString();
-                chkemployeelist.DataValueField = dt5.Columns[0].ToString();
+                DataTable employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()   and branchid in(" + branchIds + ") and " + qry1 + qry2 + qry3 + qry4 + "  and   Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
+                chkemployeelist.DataSource = employeeRows;
+                chkemployeelist.DataTextField = employeeRows.Columns[1].ToString();
+                chkemployeelist.DataValueField = employeeRows.Columns[0].ToString();
                 chkemployeelist.DataBind();
 
                 foreach (ListItem li in chkemployeelist.Items)
@@ -301,17 +301,17 @@ public class Holiday : System.Web.UI.Page
                 {
                     DataTable selectedEmployees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()   and empid in(" + dt.Rows[0]["Empid"].ToString() + ")  Order By Empname");
 
-                    CheckBoxList chk2 = new CheckBoxList();
-                    chk2.DataSource = selectedEmployees;
-                    chk2.DataTextField = selectedEmployees.Columns[1].ToString();
-                    chk2.DataValueField = selectedEmployees.Columns[0].ToString();
-                    chk2.DataBind();
+                    CheckBoxList selectedList = new CheckBoxList();
+                    selectedList.DataSource = selectedEmployees;
+                    selectedList.DataTextField = selectedEmployees.Columns[1].ToString();
+                    selectedList.DataValueField = selectedEmployees.Columns[0].ToString();
+                    selectedList.DataBind();
 
                     foreach (ListItem li in chkemployeelist.Items)
                     {
                         try
                         {
-                            if (chk2.Items.FindByValue(li.Value.Trim().ToString()).Value == li.Value)
+                            if (selectedList.Items.FindByValue(li.Value.Trim().ToString()).Value == li.Value)
                             {
                                 li.Selected = true;
                             }
@@ -458,12 +458,12 @@ public class Holiday : System.Web.UI.Page
             {
                 Session["Branch_per"] = "0";
             }
-        DataTable dt5 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,cardno+' : ' +empname as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()    " + qry1 + qry2 + qry3 + qry4 + " Order By Empname");
-        if (dt5.Rows.Count > 0)
+        DataTable employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,cardno+' : ' +empname as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()    " + qry1 + qry2 + qry3 + qry4 + " Order By Empname");
+        if (employeeRows.Rows.Count > 0)
         {
-            chkemployeelist.DataSource = dt5;
-            chkemployeelist.DataTextField = dt5.Columns[1].ToString();
-            chkemployeelist.DataValueField = dt5.Columns[0].ToString();
+            chkemployeelist.DataSource = employeeRows;
+            chkemployeelist.DataTextField = employeeRows.Columns[1].ToString();
+            chkemployeelist.DataValueField = employeeRows.Columns[0].ToString();
             chkemployeelist.DataBind();
         }
         else
@@ -480,7 +480,7 @@ public class Holiday : System.Web.UI.Page
     {
         try
         {
-            string qry1 = "";
+            string empIds = "";
           
 
             char[] invalidChars = new char[] { '=', '<', '>' };
@@ -504,7 +504,7 @@ public class Holiday : System.Web.UI.Page
 
             if (optFewEmployee.Checked == true || optFewEmployee.Checked == false)
             {
-                qry1 = "";
+                empIds = "";
 
                 if (optFewEmployee .Checked == true)
                 {
@@ -512,7 +512,7 @@ public class Holiday : System.Web.UI.Page
                     {
                         if (li.Selected)
                         {
-                            qry1 = qry1 + NumericId(li.Value) + ",";
+                            empIds = empIds + NumericId(li.Value) + ",";
                         }
                     }
                 }
@@ -520,20 +520,20 @@ public class Holiday : System.Web.UI.Page
                 {
                     foreach (ListItem li in chkemployeelist.Items)
                     {
-                        qry1 = qry1 + NumericId(li.Value) + ",";
+                        empIds = empIds + NumericId(li.Value) + ",";
                     }
                 }
-                if (qry1.Length > 1)
+                if (empIds.Length > 1)
                 {
-                    qry1 = qry1.Remove(qry1.Length - 1);
+                    empIds = empIds.Remove(empIds.Length - 1);
                 }
 
-                string Effectivedate1 = "1900/01/01";
+                string effectiveDate = "1900/01/01";
 
                 string holidayDate;
                 holidayDate = txtholidate.Value.Substring(6, 4) + "/" + txtholidate.Value.Substring(3, 2) + "/" + txtholidate.Value.Substring(0, 2);
 
-                bool chkadjust1 = chkadjust.Checked;
+                bool isAdjustment = chkadjust.Checked;
 
                int res = 0;
 
@@ -555,9 +555,9 @@ public class Holiday : System.Web.UI.Page
                             {
                                  adjustmentFlag = 0;
                             }
-                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " INSERT INTO [Mst_Holiday]" + "([HolidayName],[HolidayDate],[CompId],[Description],[IsAdjustment],[AdjustmentDate],[By_User],Empid) VALUES " + "(N'" + txtholidayname.Text.ToString().Trim().Replace("'", "''") + "','" + holidayDate.Replace("'", "''") + "',1" + ",N'" + txtholidaydesc.Text.ToString().Replace("'", "''") + "'" + "," + adjustmentFlag + ",'" + Effectivedate1 + "'" + "," + Convert.ToInt32(Session["uid"].ToString()) + ",'" + qry1.ToString() + "')");
-                            if (qry1.Length > 0)
-                                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update  TRan_Attendance set Status='HLD',Holiday_value=1,absentvalue=0,presentvalue=0,leavevalue=0  WHere  DateOffice='" + holidayDate.Replace("'", "''") + "' And Empid in(" + qry1 + ")");
+                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " INSERT INTO [Mst_Holiday]" + "([HolidayName],[HolidayDate],[CompId],[Description],[IsAdjustment],[AdjustmentDate],[By_User],Empid) VALUES " + "(N'" + txtholidayname.Text.ToString().Trim().Replace("'", "''") + "','" + holidayDate.Replace("'", "''") + "',1" + ",N'" + txtholidaydesc.Text.ToString().Replace("'", "''") + "'" + "," + adjustmentFlag + ",'" + effectiveDate + "'" + "," + Convert.ToInt32(Session["uid"].ToString()) + ",'" + empIds.ToString() + "')");
+                            if (empIds.Length > 0)
+                                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update  TRan_Attendance set Status='HLD',Holiday_value=1,absentvalue=0,presentvalue=0,leavevalue=0  WHere  DateOffice='" + holidayDate.Replace("'", "''") + "' And Empid in(" + empIds + ")");
                             }
                         }
 
@@ -572,12 +572,12 @@ public class Holiday : System.Web.UI.Page
                 {
                     try
                     {
-                        res = BusinessObject.UpdateMst_Holiday(txtholidayname.Text, holidayDate, Int32.Parse("1"),txtholidaydesc.Text.ToString() ,chkadjust.Checked, Effectivedate1,Convert.ToInt32(Session["uid"].ToString()), Rec_id);
+                        res = BusinessObject.UpdateMst_Holiday(txtholidayname.Text, holidayDate, Int32.Parse("1"),txtholidaydesc.Text.ToString() ,chkadjust.Checked, effectiveDate,Convert.ToInt32(Session["uid"].ToString()), Rec_id);
                         if (res != 1 && res != 9)
                         {
-                       Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update dbo.Mst_Holiday Set Empid='" + qry1 + "'  Where HolidayId=" + Rec_id + "");
-                            if (qry1.Length > 0)
-                                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update  TRan_Attendance set Status='HLD',Holiday_value=1,absentvalue=0,presentvalue=0,leavevalue=0  WHere  DateOffice='" + holidayDate.Replace("'", "''") + "' And Empid in(" + qry1 + ")");
+                       Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update dbo.Mst_Holiday Set Empid='" + empIds + "'  Where HolidayId=" + Rec_id + "");
+                            if (empIds.Length > 0)
+                                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update  TRan_Attendance set Status='HLD',Holiday_value=1,absentvalue=0,presentvalue=0,leavevalue=0  WHere  DateOffice='" + holidayDate.Replace("'", "''") + "' And Empid in(" + empIds + ")");
                         }
                     }
                     catch (Exception ex)
@@ -648,10 +648,10 @@ public class Holiday : System.Web.UI.Page
 
             try
             {
-                DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Distinct e.deptid ,Dept_name  from  dbo.mst_employee e,dbo.Mst_department d  where  " + qry1 + " and e.deptid=d.deptId and e.active=1 and e.Deptid in(" + Session["Department_per"].ToString() + ")");
-                chkdepartmentlist.DataSource = dt3;
-                chkdepartmentlist.DataTextField = dt3.Columns[1].ToString();
-                chkdepartmentlist.DataValueField = dt3.Columns[0].ToString();
+                DataTable departmentRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Distinct e.deptid ,Dept_name  from  dbo.mst_employee e,dbo.Mst_department d  where  " + qry1 + " and e.deptid=d.deptId and e.active=1 and e.Deptid in(" + Session["Department_per"].ToString() + ")");
+                chkdepartmentlist.DataSource = departmentRows;
+                chkdepartmentlist.DataTextField = departmentRows.Columns[1].ToString();
+                chkdepartmentlist.DataValueField = departmentRows.Columns[0].ToString();
                 chkdepartmentlist.DataBind();
             }
             catch (Exception ex)
@@ -661,10 +661,10 @@ public class Holiday : System.Web.UI.Page
         else
         {
 
-            DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Distinct e.deptid ,Dept_name  from  dbo.mst_employee e,dbo.Mst_department d  where   e.deptid=d.deptId and e.active=1 and e.Deptid in(" + Session["Department_per"].ToString() + ")");
-            chkdepartmentlist.DataSource = dt3;
-            chkdepartmentlist.DataTextField = dt3.Columns[1].ToString();
-            chkdepartmentlist.DataValueField = dt3.Columns[0].ToString();
+            DataTable departmentRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Distinct e.deptid ,Dept_name  from  dbo.mst_employee e,dbo.Mst_department d  where   e.deptid=d.deptId and e.active=1 and e.Deptid in(" + Session["Department_per"].ToString() + ")");
+            chkdepartmentlist.DataSource = departmentRows;
+            chkdepartmentlist.DataTextField = departmentRows.Columns[1].ToString();
+            chkdepartmentlist.DataValueField = departmentRows.Columns[0].ToString();
             chkdepartmentlist.DataBind();
         }
     }
@@ -867,12 +867,12 @@ public class Holiday : System.Web.UI.Page
                 Session["Branch_per"] = "0";
             }
 
-            DataTable dt5 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,cardno+' : ' +empname as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()   " + qry1 + qry2 + qry3 + qry4 + "  and Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname");
-            if (dt5.Rows.Count > 0)
+            DataTable employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,cardno+' : ' +empname as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()   " + qry1 + qry2 + qry3 + qry4 + "  and Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname");
+            if (employeeRows.Rows.Count > 0)
             {
-                chkemployeelist.DataSource = dt5;
-                chkemployeelist.DataTextField = dt5.Columns[1].ToString();
-                chkemployeelist.DataValueField = dt5.Columns[0].ToString();
+                chkemployeelist.DataSource = employeeRows;
+                chkemployeelist.DataTextField = employeeRows.Columns[1].ToString();
+                chkemployeelist.DataValueField = employeeRows.Columns[0].ToString();
                 chkemployeelist.DataBind();
             }
             else
@@ -934,10 +934,10 @@ public class Holiday : System.Web.UI.Page
     {
         if (SelectAllCommany.Checked == true)
         {
-            DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
-            Chkshiftlist.DataSource = dt3;
-            Chkshiftlist.DataTextField = dt3.Columns[1].ToString();
-            Chkshiftlist.DataValueField = dt3.Columns[0].ToString();
+            DataTable branchRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
+            Chkshiftlist.DataSource = branchRows;
+            Chkshiftlist.DataTextField = branchRows.Columns[1].ToString();
+            Chkshiftlist.DataValueField = branchRows.Columns[0].ToString();
             Chkshiftlist.DataBind();
         }
     }
@@ -953,10 +953,10 @@ public class Holiday : System.Web.UI.Page
     }
     protected void Button1_Click(object sender, EventArgs e)
     {
-        GregorianCalendar fd = new GregorianCalendar();
-        Console.WriteLine(Convert.ToString(fd.GetYear(DateTime.Now) + "/" + fd.GetMonth(DateTime.Now) + "/" + fd.GetDayOfMonth(DateTime.Now)));
+        GregorianCalendar gregorianCalendar = new GregorianCalendar();
+        Console.WriteLine(Convert.ToString(gregorianCalendar.GetYear(DateTime.Now) + "/" + gregorianCalendar.GetMonth(DateTime.Now) + "/" + gregorianCalendar.GetDayOfMonth(DateTime.Now)));
         Console.WriteLine("Gregorian date change to Persian date");
-        PersianCalendar pd = new PersianCalendar();
-        Console.WriteLine(pd.GetYear(DateTime.Now).ToString("0000") + "/" + pd.GetMonth(DateTime.Now).ToString("00") + "/" + pd.GetDayOfMonth(DateTime.Now).ToString("00"));
+        PersianCalendar persianCalendar = new PersianCalendar();
+        Console.WriteLine(persianCalendar.GetYear(DateTime.Now).ToString("0000") + "/" + persianCalendar.GetMonth(DateTime.Now).ToString("00") + "/" + persianCalendar.GetDayOfMonth(DateTime.Now).ToString("00"));
     }
 }

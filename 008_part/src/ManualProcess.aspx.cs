@@ -166,10 +166,10 @@ public partial class ManualProcess : System.Web.UI.Page
             {
                 String m_stLanguage;
                 m_stLanguage = Session["language"].ToString().Trim();
-                XmlTextReader xmlreader1 = new XmlTextReader(Server.MapPath("~/App_Data/" + m_stLanguage + ".xml"));
+                XmlTextReader reader = new XmlTextReader(Server.MapPath("~/App_Data/" + m_stLanguage + ".xml"));
                 DataSet ds = new DataSet();
-                ds.ReadXml(xmlreader1);
-                xmlreader1.Close();
+                ds.ReadXml(reader);
+                reader.Close();
                 if (ds.Tables.Count != 0)
                 {
 
@@ -500,11 +500,11 @@ public partial class ManualProcess : System.Web.UI.Page
 
         fromDate = txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2) + "/" + txtdate.Text.Substring(6, 4);
         toDate = txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2) + "/" + txttodate.Text.Substring(6, 4);
-        DateTime d = DateTime.Parse(fromDate);
+        DateTime periodStart = DateTime.Parse(fromDate);
 
 
 
-        TimeSpan dateSpan = DateTime.Parse(toDate).Subtract(d);
+        TimeSpan dateSpan = DateTime.Parse(toDate).Subtract(periodStart);
         int days = dateSpan.Days;
 
 
@@ -549,9 +549,9 @@ public partial class ManualProcess : System.Web.UI.Page
                     // Calculate Working Duration
 
 
-                    TimeSpan t1 = TimeSpan.Parse(dt.Rows[dataRowIndex]["T1"].ToString());
-                    TimeSpan t2 = TimeSpan.Parse(dt.Rows[dataRowIndex + 1]["T1"].ToString());
-                    TimeSpan t3 = t2.Subtract(t1);
+                    TimeSpan firstPunch = TimeSpan.Parse(dt.Rows[dataRowIndex]["T1"].ToString());
+                    TimeSpan secondPunch = TimeSpan.Parse(dt.Rows[dataRowIndex + 1]["T1"].ToString());
+                    TimeSpan duration = secondPunch.Subtract(firstPunch);
 
                     worksheet.Cells[rowcount + 2, 1].PutValue("OutTime");
 
@@ -559,7 +559,7 @@ public partial class ManualProcess : System.Web.UI.Page
 
                     worksheet.Cells[rowcount + 3, 1].PutValue(" Duration");
 
-                    worksheet.Cells[rowcount + 3, i + 1].PutValue(t3.ToString());
+                    worksheet.Cells[rowcount + 3, i + 1].PutValue(duration.ToString());
                 }
                 catch (Exception ex)
                 {
@@ -637,11 +637,11 @@ public partial class ManualProcess : System.Web.UI.Page
 
         fromDate = txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2) + "/" + txtdate.Text.Substring(6, 4);
         toDate = txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2) + "/" + txttodate.Text.Substring(6, 4);
-        DateTime d = DateTime.Parse(fromDate);
+        DateTime periodStart = DateTime.Parse(fromDate);
 
 
 
-        TimeSpan dateSpan = DateTime.Parse(toDate).Subtract(d);
+        TimeSpan dateSpan = DateTime.Parse(toDate).Subtract(periodStart);
         int days = dateSpan.Days;
 
 
@@ -687,11 +687,11 @@ public partial class ManualProcess : System.Web.UI.Page
                     // Calculate Working Duration
 
 
-                    TimeSpan t1 = TimeSpan.Parse(dt.Rows[dataRowIndex]["T1"].ToString());
-                    TimeSpan t2 = TimeSpan.Parse(dt.Rows[dataRowIndex + 1]["T1"].ToString());
-                    TimeSpan t3 = t2.Subtract(t1);
+                    TimeSpan firstPunch = TimeSpan.Parse(dt.Rows[dataRowIndex]["T1"].ToString());
+                    TimeSpan secondPunch = TimeSpan.Parse(dt.Rows[dataRowIndex + 1]["T1"].ToString());
+                    TimeSpan duration = secondPunch.Subtract(firstPunch);
 
-                    totaltime1 = totaltime1 + t3;
+                    totaltime1 = totaltime1 + duration;
 
                     worksheet.Cells[rowcount + 2, 1].PutValue("InTime1");
 
@@ -699,7 +699,7 @@ public partial class ManualProcess : System.Web.UI.Page
 
                     worksheet.Cells[rowcount + 3, 1].PutValue("Lunch Duration");
 
-                    worksheet.Cells[rowcount + 3, i + 1].PutValue(t3.ToString());
+                    worksheet.Cells[rowcount + 3, i + 1].PutValue(duration.ToString());
                 }
                 catch (Exception ex)
                 {
@@ -773,11 +773,11 @@ public partial class ManualProcess : System.Web.UI.Page
 
         fromDate = txtdate.Text.Substring(3, 2) + "/" + txtdate.Text.Substring(0, 2) + "/" + txtdate.Text.Substring(6, 4);
         toDate = txttodate.Text.Substring(3, 2) + "/" + txttodate.Text.Substring(0, 2) + "/" + txttodate.Text.Substring(6, 4);
-        DateTime d = DateTime.Parse(fromDate);
+        DateTime periodStart = DateTime.Parse(fromDate);
 
 
 
-        TimeSpan dateSpan = DateTime.Parse(toDate).Subtract(d);
+        TimeSpan dateSpan = DateTime.Parse(toDate).Subtract(periodStart);
         int days = dateSpan.Days;
 
 
@@ -824,11 +824,11 @@ public partial class ManualProcess : System.Web.UI.Page
                     // first duration: first out to following in
 
 
-                    TimeSpan t1 = TimeSpan.Parse(dt.Rows[dataRowIndex]["T1"].ToString());
-                    TimeSpan t2 = TimeSpan.Parse(dt.Rows[dataRowIndex + 1]["T1"].ToString());
-                    TimeSpan t3 = t2.Subtract(t1);
+                    TimeSpan firstPunch = TimeSpan.Parse(dt.Rows[dataRowIndex]["T1"].ToString());
+                    TimeSpan secondPunch = TimeSpan.Parse(dt.Rows[dataRowIndex + 1]["T1"].ToString());
+                    TimeSpan duration = secondPunch.Subtract(firstPunch);
 
-                    totaltime1 = totaltime1 + t3;
+                    totaltime1 = totaltime1 + duration;
 
                     worksheet.Cells[rowcount + 2, 1].PutValue("InTime1");
 
@@ -836,7 +836,7 @@ public partial class ManualProcess : System.Web.UI.Page
 
                     worksheet.Cells[rowcount + 3, 1].PutValue("Tea Dur1");
 
-                    worksheet.Cells[rowcount + 3, i + 1].PutValue(t3.ToString());
+                    worksheet.Cells[rowcount + 3, i + 1].PutValue(duration.ToString());
 
 
                     // second duration: second out to following in
@@ -848,11 +848,11 @@ public partial class ManualProcess : System.Web.UI.Page
 
                     worksheet.Cells[rowcount + 6, 1].PutValue("Tea Dur2");
 
-                    t1 = TimeSpan.Parse(dt.Rows[dataRowIndex + 2]["T1"].ToString());
-                    t2 = TimeSpan.Parse(dt.Rows[dataRowIndex + 3]["T1"].ToString());
-                    t3 = t2.Subtract(t1);
-                    totaltime = totaltime + t3;
-                    worksheet.Cells[rowcount + 6, i + 1].PutValue(t3.ToString());
+                    firstPunch = TimeSpan.Parse(dt.Rows[dataRowIndex + 2]["T1"].ToString());
+                    secondPunch = TimeSpan.Parse(dt.Rows[dataRowIndex + 3]["T1"].ToString());
+                    duration = secondPunch.Subtract(firstPunch);
+                    totaltime = totaltime + duration;
+                    worksheet.Cells[rowcount + 6, i + 1].PutValue(duration.ToString());
 
                     // End second duration
 
@@ -1548,11 +1548,11 @@ public partial class ManualProcess : System.Web.UI.Page
             try
             {
 
-                DataTable dt7 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
+                DataTable branchRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
             "Select * from Mst_Branch Where  (" + qry1 + ") Order by  Branch_Name");
-                Chkshiftlist.DataSource = dt7;
-                Chkshiftlist.DataTextField = dt7.Columns[1].ToString();
-                Chkshiftlist.DataValueField = dt7.Columns[0].ToString();
+                Chkshiftlist.DataSource = branchRows;
+                Chkshiftlist.DataTextField = branchRows.Columns[1].ToString();
+                Chkshiftlist.DataValueField = branchRows.Columns[0].ToString();
                 Chkshiftlist.DataBind();
             }
             catch (Exception er)
@@ -1668,11 +1668,11 @@ public partial class ManualProcess : System.Web.UI.Page
         if (SelectAllCommany.Checked)
         {
 
-            DataTable dt7 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
+            DataTable branchRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
             "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
-            Chkshiftlist.DataSource = dt7;
-            Chkshiftlist.DataTextField = dt7.Columns[1].ToString();
-            Chkshiftlist.DataValueField = dt7.Columns[0].ToString();
+            Chkshiftlist.DataSource = branchRows;
+            Chkshiftlist.DataTextField = branchRows.Columns[1].ToString();
+            Chkshiftlist.DataValueField = branchRows.Columns[0].ToString();
             Chkshiftlist.DataBind();
 
         }
@@ -2303,14 +2303,14 @@ public partial class ManualProcess : System.Web.UI.Page
                       Empid, DateTime.Parse(totime), DateTime.Parse(totime), Session["con"].ToString(), 0);
 
 
-                    DateTime com_date1 = DateTime.Parse(fromtime);
-                    DateTime com_todate1 = DateTime.Parse(totime);
+                    DateTime processFrom = DateTime.Parse(fromtime);
+                    DateTime processTo = DateTime.Parse(totime);
 
 
                     try
                     {
 
-                            Process_Data.CalculateAttendanceFast_New2025(Empid, com_date1, com_todate1, Session["con"].ToString(), 0, dt_shift);
+                            Process_Data.CalculateAttendanceFast_New2025(Empid, processFrom, processTo, Session["con"].ToString(), 0, dt_shift);
 
 
                          }
@@ -2525,14 +2525,14 @@ public partial class ManualProcess : System.Web.UI.Page
                       Empid, DateTime.Parse(totime), DateTime.Parse(totime), Session["con"].ToString(), 0);
 
 
-                    DateTime com_date1 = DateTime.Parse(fromtime);
-                    DateTime com_todate1 = DateTime.Parse(totime);
+                    DateTime processFrom = DateTime.Parse(fromtime);
+                    DateTime processTo = DateTime.Parse(totime);
 
 
                     try
                     {
 
-                        Process_Data.CalculateAttendanceFast_New2025(Empid, com_date1, com_todate1, Session["con"].ToString(), 0, dt_shift);
+                        Process_Data.CalculateAttendanceFast_New2025(Empid, processFrom, processTo, Session["con"].ToString(), 0, dt_shift);
                     }
                     catch (Exception ex)
                     {

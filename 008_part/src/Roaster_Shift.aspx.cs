@@ -99,24 +99,24 @@ public partial class Roaster_Shift : System.Web.UI.Page
             TxtDate.Text = DateTime.Now.ToString("dd/MM/yyyy");
 
 
-            DataTable Empshift = BusinessObject.SelectMst_ShiftList();
-            cboAddpatern.DataSource = Empshift;
+            DataTable shiftRows = BusinessObject.SelectMst_ShiftList();
+            cboAddpatern.DataSource = shiftRows;
 
-            cboAddpatern.DataValueField = Empshift.Columns[0].ToString();
-            cboAddpatern.DataTextField = Empshift.Columns[1].ToString();
+            cboAddpatern.DataValueField = shiftRows.Columns[0].ToString();
+            cboAddpatern.DataTextField = shiftRows.Columns[1].ToString();
             cboAddpatern.DataBind();
 
-            cboRemovepat.DataSource = Empshift;
-            cboRemovepat.DataValueField = Empshift.Columns[0].ToString();
-            cboRemovepat.DataTextField = Empshift.Columns[1].ToString();
+            cboRemovepat.DataSource = shiftRows;
+            cboRemovepat.DataValueField = shiftRows.Columns[0].ToString();
+            cboRemovepat.DataTextField = shiftRows.Columns[1].ToString();
             cboRemovepat.DataBind();
 
-            string commpanyquery = "";
+            string companyIds = "";
 
             if (Session["Company_per"].ToString().Length > 0)
             {
-                commpanyquery = Session["Company_per"].ToString();
-                DataTable Company = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + commpanyquery + ")  order By CompanyId ");
+                companyIds = Session["Company_per"].ToString();
+                DataTable Company = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + companyIds + ")  order By CompanyId ");
                 chkcompanylist.DataSource = Company;
                 chkcompanylist.DataTextField = Company.Columns[1].ToString();
                 chkcompanylist.DataValueField = Company.Columns[0].ToString();
@@ -136,11 +136,11 @@ public partial class Roaster_Shift : System.Web.UI.Page
                 Session["Branch_per"] = "0";
                 branchprivilages = "0";
             }
-            string shiftquery = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + branchprivilages + ") Order By  Branch_Name ";
-            DataTable shiftlist = Database.ExecuteTextDataTable(Session["con"].ToString(), shiftquery);
-            Chkshiftlist.DataSource = shiftlist;
-            Chkshiftlist.DataTextField = shiftlist.Columns[1].ToString();
-            Chkshiftlist.DataValueField = shiftlist.Columns[0].ToString();
+            string branchQuery = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + branchprivilages + ") Order By  Branch_Name ";
+            DataTable branchRows = Database.ExecuteTextDataTable(Session["con"].ToString(), branchQuery);
+            Chkshiftlist.DataSource = branchRows;
+            Chkshiftlist.DataTextField = branchRows.Columns[1].ToString();
+            Chkshiftlist.DataValueField = branchRows.Columns[0].ToString();
             Chkshiftlist.DataBind();
 
             DataTable Department = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + branchprivilages + "))  and  Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
@@ -316,22 +316,22 @@ public partial class Roaster_Shift : System.Web.UI.Page
             }
 
 
-            string Chk = "";
+            string idText = "";
             int chkvalue = 31;
-            bool split = false;
+            bool hasRight = false;
             foreach (var item in per)
             {
                 if (item.ToString() == ",")
                 {
-                    if (chkvalue == Convert.ToInt32(Chk)) { split = true; }
-                    Chk = "";
+                    if (chkvalue == Convert.ToInt32(idText)) { hasRight = true; }
+                    idText = "";
                 }
                 else
                 {
-                    Chk += item.ToString().Trim();
+                    idText += item.ToString().Trim();
                 }
             }
-            if (split != true)
+            if (hasRight != true)
             {
                 Response.Redirect("welcome.aspx");
             }
@@ -710,17 +710,17 @@ qry4 = "and DesigID in(";
         string bStr = (lblshiftorder.Text.Trim());
         string sDate = TxtDate.Text.Trim();
         BDate = DateTime.ParseExact(TxtDate.Text.Trim(), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
-        DataTable Empid = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  *  from dbo.Temp_Empid");
-        if (Empid.Rows.Count > 0)
+        DataTable empIdRows = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  *  from dbo.Temp_Empid");
+        if (empIdRows.Rows.Count > 0)
         {
-            for (int Aa = 0; Aa <= Empid.Rows.Count - 1; Aa++)
+            for (int i = 0; i <= empIdRows.Rows.Count - 1; i++)
             {
                 String EBDate = BDate.Substring(0,4) ;
                 EBDate = EBDate + "/12/31";
-                DataTable DisplayData = Database.ExecuteTextDataTable(Session["con"].ToString(), " Exec Select_All_DutyReg '" + BDate.Trim() + "','" + EBDate + "'," + Empid.Rows[Aa]["Empid"].ToString() + "");
-                for ( int Ab = 0; Ab <= DisplayData.Rows.Count - 1; Ab++)
+                DataTable DisplayData = Database.ExecuteTextDataTable(Session["con"].ToString(), " Exec Select_All_DutyReg '" + BDate.Trim() + "','" + EBDate + "'," + empIdRows.Rows[i]["Empid"].ToString() + "");
+                for ( int j = 0; j <= DisplayData.Rows.Count - 1; j++)
                 {
-                    if (DateTime.Parse(DisplayData.Rows[Ab]["DateOffice"].ToString()).Day.ToString().Trim() == "16")
+                    if (DateTime.Parse(DisplayData.Rows[j]["DateOffice"].ToString()).Day.ToString().Trim() == "16")
                     {
                         if (bStr.Length < 1)
                         {
@@ -735,10 +735,10 @@ qry4 = "and DesigID in(";
                         }
                         bCode = bStr.Substring(0, 3);
                     }
-                    if (DisplayData.Rows[Ab]["Shift"].ToString().Trim() != "OFF")
+                    if (DisplayData.Rows[j]["Shift"].ToString().Trim() != "OFF")
                     {
                         bCode = bStr.Substring(0, 3);
-                        Database.ExecuteText(Session["con"].ToString(), "UPDATE dbo.Tran_Attendance set shift ='" + bCode.Trim() + "',ShiftAttended ='" + bCode.Trim() + "' where  RowId=" + DisplayData.Rows[Ab]["RowId"].ToString() + "");
+                        Database.ExecuteText(Session["con"].ToString(), "UPDATE dbo.Tran_Attendance set shift ='" + bCode.Trim() + "',ShiftAttended ='" + bCode.Trim() + "' where  RowId=" + DisplayData.Rows[j]["RowId"].ToString() + "");
                     }
                 }
             }
@@ -751,17 +751,17 @@ qry4 = "and DesigID in(";
         string bStr = (lblshiftorder.Text.Trim());
         string sDate = TxtDate.Text.Trim();
         BDate = DateTime.ParseExact(TxtDate.Text.Trim(), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
-        DataTable Empid = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  *  from dbo.Temp_Empid");
-        if (Empid.Rows.Count > 0)
+        DataTable empIdRows = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  *  from dbo.Temp_Empid");
+        if (empIdRows.Rows.Count > 0)
         {
-            for (int Aa = 0; Aa <= Empid.Rows.Count - 1; Aa++)
+            for (int i = 0; i <= empIdRows.Rows.Count - 1; i++)
             {
                 String EBDate = BDate.Substring(0, 4);
                 EBDate = EBDate + "/12/31";
-                DataTable DisplayData = Database.ExecuteTextDataTable(Session["con"].ToString(), " Exec Select_All_DutyReg '" + BDate.Trim() + "','" + EBDate + "'," + Empid.Rows[Aa]["Empid"].ToString() + "");
-                for (int Ab = 0; Ab <= DisplayData.Rows.Count - 1; Ab++)
+                DataTable DisplayData = Database.ExecuteTextDataTable(Session["con"].ToString(), " Exec Select_All_DutyReg '" + BDate.Trim() + "','" + EBDate + "'," + empIdRows.Rows[i]["Empid"].ToString() + "");
+                for (int j = 0; j <= DisplayData.Rows.Count - 1; j++)
                 {
-                    if (DateTime.Parse(DisplayData.Rows[Ab]["DateOffice"].ToString()).Day.ToString().Trim() == "1")
+                    if (DateTime.Parse(DisplayData.Rows[j]["DateOffice"].ToString()).Day.ToString().Trim() == "1")
                     {
                         if (bStr.Length < 1)
                         {
@@ -776,10 +776,10 @@ qry4 = "and DesigID in(";
                         }
                         bCode = bStr.Substring(0, 3);
                     }
-                    if (DisplayData.Rows[Ab]["Shift"].ToString().Trim() != "OFF")
+                    if (DisplayData.Rows[j]["Shift"].ToString().Trim() != "OFF")
                     {
                         bCode = bStr.Substring(0, 3);
-                        Database.ExecuteText(Session["con"].ToString(), "UPDATE dbo.Tran_Attendance set shift ='" + bCode.Trim() + "',ShiftAttended ='" + bCode.Trim() + "' where  RowId=" + DisplayData.Rows[Ab]["RowId"].ToString() + "");
+                        Database.ExecuteText(Session["con"].ToString(), "UPDATE dbo.Tran_Attendance set shift ='" + bCode.Trim() + "',ShiftAttended ='" + bCode.Trim() + "' where  RowId=" + DisplayData.Rows[j]["RowId"].ToString() + "");
                     }
                 }
             }
@@ -792,19 +792,19 @@ qry4 = "and DesigID in(";
         string bStr = (lblshiftorder.Text.Trim());
         string sDate = TxtDate.Text.Trim();
         BDate = DateTime.ParseExact(TxtDate.Text.Trim(), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
-        DataTable Empid = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  *  from dbo.Temp_Empid");
-        if (Empid.Rows.Count > 0)
+        DataTable empIdRows = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  *  from dbo.Temp_Empid");
+        if (empIdRows.Rows.Count > 0)
         {
-            for (int Aa = 0; Aa <= Empid.Rows.Count - 1; Aa++)
+            for (int i = 0; i <= empIdRows.Rows.Count - 1; i++)
             {
                 String EBDate = BDate.Substring(0, 4);
                 EBDate = EBDate + "/12/31";
-                DataTable DisplayData = Database.ExecuteTextDataTable(Session["con"].ToString(), " Exec Select_All_DutyReg '" + BDate.Trim() + "','" + EBDate + "'," + Empid.Rows[Aa]["Empid"].ToString() + "");
-                for (int Ab = 0; Ab <= DisplayData.Rows.Count - 1; Ab++)
+                DataTable DisplayData = Database.ExecuteTextDataTable(Session["con"].ToString(), " Exec Select_All_DutyReg '" + BDate.Trim() + "','" + EBDate + "'," + empIdRows.Rows[i]["Empid"].ToString() + "");
+                for (int j = 0; j <= DisplayData.Rows.Count - 1; j++)
                 {
 
                     
-                    if (DisplayData.Rows[Ab]["Shift"].ToString().Trim() != "OFF")
+                    if (DisplayData.Rows[j]["Shift"].ToString().Trim() != "OFF")
                     {
                         if (bStr.Length < 1)
                         {
@@ -813,7 +813,7 @@ qry4 = "and DesigID in(";
                         if (bStr.Length > 2)
                         {
                             bCode = bStr.Substring(0, 3);
-                            Database.ExecuteText(Session["con"].ToString(), "UPDATE dbo.Tran_Attendance set shift ='" + bCode.Trim() + "',ShiftAttended ='" + bCode.Trim() + "' where  RowId=" + DisplayData.Rows[Ab]["RowId"].ToString() + "");
+                            Database.ExecuteText(Session["con"].ToString(), "UPDATE dbo.Tran_Attendance set shift ='" + bCode.Trim() + "',ShiftAttended ='" + bCode.Trim() + "' where  RowId=" + DisplayData.Rows[j]["RowId"].ToString() + "");
                             bStr = bStr.Replace(bCode + ",", "");
                             bStr = bStr.Replace(bCode, "");
                         }
@@ -833,20 +833,20 @@ qry4 = "and DesigID in(";
         string bStr =  (lblshiftorder.Text.Trim());
         string sDate = TxtDate.Text.Trim();
         BDate = DateTime.ParseExact(TxtDate.Text.Trim(), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
-        DataTable Empid = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  *  from dbo.Temp_Empid");
-        if (Empid.Rows.Count > 0)
+        DataTable empIdRows = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select  *  from dbo.Temp_Empid");
+        if (empIdRows.Rows.Count > 0)
         {
-            for (int Aa = 0; Aa <= Empid.Rows.Count - 1; Aa++)
+            for (int i = 0; i <= empIdRows.Rows.Count - 1; i++)
             {
                 String EBDate = BDate.Substring(0, 4);
                 EBDate = EBDate + "/12/31";
-                DataTable DisplayData = Database.ExecuteTextDataTable(Session["con"].ToString(), " Exec Select_All_DutyReg '" + BDate.Trim() + "','" + EBDate + "'," + Empid.Rows[Aa]["Empid"].ToString() + "");
-                for (int Ab = 0; Ab <= DisplayData.Rows.Count - 1; Ab++)
+                DataTable DisplayData = Database.ExecuteTextDataTable(Session["con"].ToString(), " Exec Select_All_DutyReg '" + BDate.Trim() + "','" + EBDate + "'," + empIdRows.Rows[i]["Empid"].ToString() + "");
+                for (int j = 0; j <= DisplayData.Rows.Count - 1; j++)
                 {
                     if (bStr.Length > 2)
                     {
                         bCode = bStr.Substring(0, 3);
-                        if (DisplayData.Rows[Ab]["Shift"].ToString().Trim() == "OFF" )
+                        if (DisplayData.Rows[j]["Shift"].ToString().Trim() == "OFF" )
                         {
                             bStr = bStr.Replace(bCode + ",", "");
                             bStr = bStr.Replace(bCode, "");
@@ -856,9 +856,9 @@ qry4 = "and DesigID in(";
                             }
                             bCode = bStr.Substring(0, 3);
                         }
-                        if (DisplayData.Rows[Ab]["Shift"].ToString().Trim() != "OFF")
+                        if (DisplayData.Rows[j]["Shift"].ToString().Trim() != "OFF")
                         {
-                            Database.ExecuteText(Session["con"].ToString(), "UPDATE dbo.Tran_Attendance set shift ='" + bCode.Trim() + "',ShiftAttended ='" + bCode.Trim() + "' where  RowId=" + DisplayData.Rows[Ab]["RowId"].ToString() + "");
+                            Database.ExecuteText(Session["con"].ToString(), "UPDATE dbo.Tran_Attendance set shift ='" + bCode.Trim() + "',ShiftAttended ='" + bCode.Trim() + "' where  RowId=" + DisplayData.Rows[j]["RowId"].ToString() + "");
                         }
                     }else{
                             bStr =  (lblshiftorder.Text.Trim());
@@ -1065,8 +1065,8 @@ qry4 = "and DesigID in(";
                 }
                 if (qry1.Trim().ToString().Equals(""))
                 {
-                    string script2 = "<script> alert('Message: Please select company name')</script>";
-                    Page.RegisterStartupScript("vv", script2.ToString());
+                    string script = "<script> alert('Message: Please select company name')</script>";
+                    Page.RegisterStartupScript("vv", script.ToString());
                 }
                
             }
@@ -1082,8 +1082,8 @@ qry4 = "and DesigID in(";
                 }
                 if (qry1.Trim().ToString().Equals(""))
                 {
-                    string script2 = "<script> alert('Message: Please select department name')</script>";
-                    Page.RegisterStartupScript("vv", script2.ToString());
+                    string script = "<script> alert('Message: Please select department name')</script>";
+                    Page.RegisterStartupScript("vv", script.ToString());
                 }
             }
             if (optFewEmployee.Checked)
@@ -1098,8 +1098,8 @@ qry4 = "and DesigID in(";
                 }
                 if (qry4.Trim().ToString().Equals(""))
                 {
-                    string script2 = "<script> alert('Message: Please select employee name')</script>";
-                    Page.RegisterStartupScript("vv", script2.ToString());
+                    string script = "<script> alert('Message: Please select employee name')</script>";
+                    Page.RegisterStartupScript("vv", script.ToString());
                 }
             }
             else

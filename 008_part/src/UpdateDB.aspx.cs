@@ -91,19 +91,19 @@ public partial class updatedb : System.Web.UI.Page
             Response.Redirect("Default.aspx");
             return;
         }
-        string  _WF_Com;
-        _WF_Com = HttpContext.Current.Session["con"].ToString();
+        string  connstr;
+        connstr = HttpContext.Current.Session["con"].ToString();
         Database._WF_APPLICATION = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
        
         try
         {
-            Database.ExecuteTextDataTable(_WF_Com, " Alter Table   dbo.Mst_EmpOfficeTime Add  cl int ");
+            Database.ExecuteTextDataTable(connstr, " Alter Table   dbo.Mst_EmpOfficeTime Add  cl int ");
         }
         catch (Exception ex) { }
 
         try
         {
-            Database.ExecuteText(_WF_Com, "  Create    PROCEDURE [dbo].[Process_Data_1] @Empid  Nvarchar(25),  @FromDate Nvarchar(25), @Todate  Nvarchar(25) , @temp   Nvarchar(10), @temp1 Nvarchar(10)  " +
+            Database.ExecuteText(connstr, "  Create    PROCEDURE [dbo].[Process_Data_1] @Empid  Nvarchar(25),  @FromDate Nvarchar(25), @Todate  Nvarchar(25) , @temp   Nvarchar(10), @temp1 Nvarchar(10)  " +
   "as begin select  chkativelate, chkActiveEralygoing, txtLate1, txtLate2, txtLate3, txtLate4, cboLateded1, cboLateded2, cboLateded3, cboLateded4, txtEalry1, txtEalry2, txtEalry3, txtEalry4, cboEarlyded1, cboEarlyded2, cboEarlyded3, cboEarlyded4, a.adminnotification, a.BranchId, a.EmailAddress, a.DeviceToken, a.type, a.empid, a.empname, b.LateSettingEnable, twoshiftinaday, s1.absentonsinglePunch, a.EmpCode, a.CardNo, Empname, a.phoneno, s1.shifttype as checkshift, a.OTimePoliceId, b.maxotsetting, b.Maxotintmonth, IgnoreOTSetting, WorkHrCalc, Maxotintmonth, a.ShiftId, a.ShiftType, a.ShiftPatternId, a.IsAutoShift, a.Auto_Shifts, a.FirstOffDay, ShiftStartDate, b.LateHour, EarlyHour, b.DayMaxworkHour, b.PresentDuration, b.HalfDayWorkHour, b.HalfDayAbsentHour, b.RoundClock, b.TimeLoss, b.HalfDay, b.cl as ShortLeave, b.OverStay, b.OverTime, b.OTRate, b.RequiredPunch,  b.SinglePunchValue, s1.DuplidatePunchMin, s1.MaxEarlyComming, s1.MaxLateGoing, s1.MaxEarlyComming2, s1.MaxLateGoing2, s1.LunchDeductAccordingtopunch, s1.LunchDeduct_lunchbreakexceeds, s1.MinPresentForWO, AWAasAAA, 'False' as HLAasAAA, otformula, b.OfficeTimePolicyName from Mst_Employee a, mst_shift s1, Mst_EmpOfficeTime b  where a.OTimePoliceId = b.OTimePoliceId and(case when   len(ReginDate) > 8 then  DATEADD(DAY, 0, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= cast(@Todate as date) and a.shiftid = s1.shiftid and a.EmpId = @Empid  Select * from Sms_Api end ");
         }
         catch (Exception ex) { }
@@ -421,21 +421,21 @@ public partial class updatedb : System.Web.UI.Page
 
         try
         {
-            DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select   DeptId  from  Mst_Department  ");
-            String files = "";
-            for (int i = 0; i <= dtt.Rows.Count - 1; i++)
+            DataTable deptRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select   DeptId  from  Mst_Department  ");
+            String deptIds = "";
+            for (int i = 0; i <= deptRows.Rows.Count - 1; i++)
             {
-                files = files + dtt.Rows[i]["DeptId"].ToString() + ",";
+                deptIds = deptIds + deptRows.Rows[i]["DeptId"].ToString() + ",";
             }
-            if (files.Length > 0)
+            if (deptIds.Length > 0)
             {
-                files = files.Remove(files.Length - 1);
+                deptIds = deptIds.Remove(deptIds.Length - 1);
 
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " Update mst_user set  Department_per='" + files + "'   where parent_user_id=1 ");
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " Update mst_user set  Department_per='" + deptIds + "'   where parent_user_id=1 ");
             }
             else
             {
-                files = "0";
+                deptIds = "0";
             }
         }
         catch (Exception ex) { }
@@ -486,99 +486,99 @@ public partial class updatedb : System.Web.UI.Page
         catch (Exception ex) { }
         try
         {
-            Database.ExecuteTextDataTable(_WF_Com, "Alter table Mst_LeaveApplication Alter column  ApprovedBy Nvarchar(100)");
+            Database.ExecuteTextDataTable(connstr, "Alter table Mst_LeaveApplication Alter column  ApprovedBy Nvarchar(100)");
         }
         catch (Exception ex) { }
         try
         {
-            Database.ExecuteTextDataTable(_WF_Com, "Alter table  Tran_Machinerawpunch  Add  inOut Nvarchar(6)");
-        }
-        catch (Exception ex) { }
-
-        try
-        {
-            Database.ExecuteTextDataTable(_WF_Com, "Alter table  Mst_LeaveOpening Add  Month_No int, Temp1 Nvarchar(20)");
-        }
-        catch (Exception ex) { }
-        try
-        {
-            Database.ExecuteTextDataTable(_WF_Com, "  Create  PROCEDURE [dbo].[Insert_Tran_ManualPunch] @Cardno Nvarchar(15), @PunchDatetime Nvarchar(25), @machineno Nvarchar(8), @ISManual Nvarchar(5), @P_Day Nvarchar(2), @temp Nvarchar(5), @inOut Nvarchar(5), @DeviceIp_SRNo Nvarchar(50), @STATUS Bigint OUTPUT AS SET NOCOUNT ON DECLARE @ErrorNo  INT  Begin try SELECT @STATUS = 0 BEGIN TRAN btrninsert select @STATUS = count(cardno)  from tran_machinerawpunch  where cardno = @Cardno and PunchDatetime = @PunchDatetime  and DeviceIp_SRNo = @DeviceIp_SRNo  select @machineno = Machineno from Mst_MachineType1 where MAchineip = @DeviceIp_SRNo select @inOut = in_Out from Mst_MachineType1 where MAchineip = @DeviceIp_SRNo IF @STATUS = 0 BEGIN select @STATUS = isnull(max(Tran_MachineRawPunchId), 0) + 1   from tran_machinerawpunch insert  into tran_machinerawpunch(cardno, PunchDateTime, machineno, ISManual, P_Day, temp, inOut, DeviceIp_SRNo) Values(@Cardno, @PunchDatetime, @machineno, @ISManual, @P_Day, @temp, @inOut, @DeviceIp_SRNo) END COMMIT TRAN btrninsert  SET NOCOUNT OFF RETURN End try BEGIN CATCH ErrorHandler: SET NOCOUNT OFF SELECT @STATUS = -1 ROLLBACK TRAN btrninsert RETURN  END CATCH");
-        }
-        catch (Exception ex) { }
-        try
-        {
-            Database.ExecuteTextDataTable(_WF_Com, "  Alter  PROCEDURE [dbo].[Insert_Tran_ManualPunch] @Cardno Nvarchar(15), @PunchDatetime Nvarchar(25), @machineno Nvarchar(8), @ISManual Nvarchar(5), @P_Day Nvarchar(2), @temp Nvarchar(5), @inOut Nvarchar(5), @DeviceIp_SRNo Nvarchar(50), @STATUS Bigint OUTPUT AS SET NOCOUNT ON DECLARE @ErrorNo  INT  Begin try SELECT @STATUS = 0 BEGIN TRAN btrninsert select @STATUS = count(cardno)  from tran_machinerawpunch  where cardno = @Cardno and PunchDatetime = @PunchDatetime  and DeviceIp_SRNo = @DeviceIp_SRNo  select @machineno = Machineno from Mst_MachineType1 where MAchineip = @DeviceIp_SRNo select @inOut = in_Out from Mst_MachineType1 where MAchineip = @DeviceIp_SRNo IF @STATUS = 0 BEGIN select @STATUS = isnull(max(Tran_MachineRawPunchId), 0) + 1   from tran_machinerawpunch insert  into tran_machinerawpunch(cardno, PunchDateTime, machineno, ISManual, P_Day, temp, inOut, DeviceIp_SRNo) Values(@Cardno, @PunchDatetime, @machineno, @ISManual, @P_Day, @temp, @inOut, @DeviceIp_SRNo) END COMMIT TRAN btrninsert  SET NOCOUNT OFF RETURN End try BEGIN CATCH ErrorHandler: SET NOCOUNT OFF SELECT @STATUS = -1 ROLLBACK TRAN btrninsert RETURN  END CATCH");
+            Database.ExecuteTextDataTable(connstr, "Alter table  Tran_Machinerawpunch  Add  inOut Nvarchar(6)");
         }
         catch (Exception ex) { }
 
         try
         {
-            Database.ExecuteTextDataTable(_WF_Com, "alter table  tran_machinerawpunch add  inOut nvarchar(10)");
+            Database.ExecuteTextDataTable(connstr, "Alter table  Mst_LeaveOpening Add  Month_No int, Temp1 Nvarchar(20)");
+        }
+        catch (Exception ex) { }
+        try
+        {
+            Database.ExecuteTextDataTable(connstr, "  Create  PROCEDURE [dbo].[Insert_Tran_ManualPunch] @Cardno Nvarchar(15), @PunchDatetime Nvarchar(25), @machineno Nvarchar(8), @ISManual Nvarchar(5), @P_Day Nvarchar(2), @temp Nvarchar(5), @inOut Nvarchar(5), @DeviceIp_SRNo Nvarchar(50), @STATUS Bigint OUTPUT AS SET NOCOUNT ON DECLARE @ErrorNo  INT  Begin try SELECT @STATUS = 0 BEGIN TRAN btrninsert select @STATUS = count(cardno)  from tran_machinerawpunch  where cardno = @Cardno and PunchDatetime = @PunchDatetime  and DeviceIp_SRNo = @DeviceIp_SRNo  select @machineno = Machineno from Mst_MachineType1 where MAchineip = @DeviceIp_SRNo select @inOut = in_Out from Mst_MachineType1 where MAchineip = @DeviceIp_SRNo IF @STATUS = 0 BEGIN select @STATUS = isnull(max(Tran_MachineRawPunchId), 0) + 1   from tran_machinerawpunch insert  into tran_machinerawpunch(cardno, PunchDateTime, machineno, ISManual, P_Day, temp, inOut, DeviceIp_SRNo) Values(@Cardno, @PunchDatetime, @machineno, @ISManual, @P_Day, @temp, @inOut, @DeviceIp_SRNo) END COMMIT TRAN btrninsert  SET NOCOUNT OFF RETURN End try BEGIN CATCH ErrorHandler: SET NOCOUNT OFF SELECT @STATUS = -1 ROLLBACK TRAN btrninsert RETURN  END CATCH");
+        }
+        catch (Exception ex) { }
+        try
+        {
+            Database.ExecuteTextDataTable(connstr, "  Alter  PROCEDURE [dbo].[Insert_Tran_ManualPunch] @Cardno Nvarchar(15), @PunchDatetime Nvarchar(25), @machineno Nvarchar(8), @ISManual Nvarchar(5), @P_Day Nvarchar(2), @temp Nvarchar(5), @inOut Nvarchar(5), @DeviceIp_SRNo Nvarchar(50), @STATUS Bigint OUTPUT AS SET NOCOUNT ON DECLARE @ErrorNo  INT  Begin try SELECT @STATUS = 0 BEGIN TRAN btrninsert select @STATUS = count(cardno)  from tran_machinerawpunch  where cardno = @Cardno and PunchDatetime = @PunchDatetime  and DeviceIp_SRNo = @DeviceIp_SRNo  select @machineno = Machineno from Mst_MachineType1 where MAchineip = @DeviceIp_SRNo select @inOut = in_Out from Mst_MachineType1 where MAchineip = @DeviceIp_SRNo IF @STATUS = 0 BEGIN select @STATUS = isnull(max(Tran_MachineRawPunchId), 0) + 1   from tran_machinerawpunch insert  into tran_machinerawpunch(cardno, PunchDateTime, machineno, ISManual, P_Day, temp, inOut, DeviceIp_SRNo) Values(@Cardno, @PunchDatetime, @machineno, @ISManual, @P_Day, @temp, @inOut, @DeviceIp_SRNo) END COMMIT TRAN btrninsert  SET NOCOUNT OFF RETURN End try BEGIN CATCH ErrorHandler: SET NOCOUNT OFF SELECT @STATUS = -1 ROLLBACK TRAN btrninsert RETURN  END CATCH");
         }
         catch (Exception ex) { }
 
         try
         {
-            Database.ExecuteText(_WF_Com, "Alter Table  Tran_Attendance Add  latesmstext varchar(5000) ");
-        }
-        catch (Exception ex) { }
-        try
-        {
-            Database.ExecuteText(_WF_Com, "Alter Table  Tran_Attendance Add  Sms1Text varchar(5000) ");
-        }
-        catch (Exception ex) { }
-        try
-        {
-            Database.ExecuteText(_WF_Com, " Alter table tbl_realtime_enroll_data Add  Model Nvarchar(50)");
-        }
-        catch (Exception ex) { }
-        try
-        {
-            Database.ExecuteText(_WF_Com, "CREATE TABLE [dbo].[tbl_user]([u_id][int] IDENTITY(1, 1) NOT NULL,[dev_id][varchar](50) NOT NULL,  [user_id][varchar](50) NOT NULL, [name][varchar](50) NOT NULL, [privilige][varchar](24) NOT NULL, [regtime][datetime] NOT NULL, [note][varbinary](max) NULL, PRIMARY KEY CLUSTERED ( [u_id] ASC )WITH(PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON[PRIMARY] ) ON[PRIMARY] TEXTIMAGE_ON[PRIMARY]");
-        }
-        catch (Exception ex) { }
-        try
-        {
-            Database.ExecuteText(_WF_Com, "CREATE TABLE [dbo].[tbl_user]([u_id][int] IDENTITY(1, 1) NOT NULL,[dev_id][varchar](50) NOT NULL,  [user_id][varchar](50) NOT NULL, [name][varchar](50) NOT NULL, [privilige][varchar](24) NOT NULL, [regtime][datetime] NOT NULL, [note][varbinary](max) NULL, PRIMARY KEY CLUSTERED ( [u_id] ASC )WITH(PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON[PRIMARY] ) ON[PRIMARY] TEXTIMAGE_ON[PRIMARY]");
-        }
-        catch (Exception ex) { }
-        try
-        {
-            Database.ExecuteText(_WF_Com, "Alter table Tran_ManualPunch_loc Add lan varchar(80),long varchar(80)");
-        }
-        catch (Exception ex) { }
-        try
-        {
-            Database.ExecuteText(_WF_Com, "Alter table Tran_ManualPunch_loc Add ImeiNo varchar(130)");
+            Database.ExecuteTextDataTable(connstr, "alter table  tran_machinerawpunch add  inOut nvarchar(10)");
         }
         catch (Exception ex) { }
 
         try
         {
-            Database.ExecuteText(_WF_Com, "Create Table mst_convence_Register(id Bigint identity(1,1),Empid int,Remakr1 Nvarchar(255),convinceDate datetime ,Amount int,Description Nvarchar(255),ISimage int, Approvedby int ,Approved_Desc Nvarchar(255), on_date datetime,Approveddate datetime)");
+            Database.ExecuteText(connstr, "Alter Table  Tran_Attendance Add  latesmstext varchar(5000) ");
         }
         catch (Exception ex) { }
         try
         {
-            Database.ExecuteText(_WF_Com, "   CREATE  PROCEDURE [dbo].[Insert_convence_Register] @Empid Nvarchar(15),@PunchDatetime Nvarchar(25), @Remakr1 Nvarchar(255), @Amount int, @STATUS Bigint OUTPUT   AS SET NOCOUNT ON DECLARE @ErrorNo INT Begin try SELECT @STATUS = 0 BEGIN TRAN btrninsert select @STATUS = isnull(max(id), 0) + 1   from mst_convence_Register insert into mst_convence_Register(Empid, convinceDate, Remakr1, Amount) Values(@Empid, @PunchDatetime, @Remakr1, @Amount) COMMIT TRAN btrninsert SET NOCOUNT OFF RETURN End try BEGIN CATCH ErrorHandler: SET NOCOUNT OFF SELECT @STATUS = -1 ROLLBACK TRAN btrninsert RETURN  END CATCH ");
+            Database.ExecuteText(connstr, "Alter Table  Tran_Attendance Add  Sms1Text varchar(5000) ");
+        }
+        catch (Exception ex) { }
+        try
+        {
+            Database.ExecuteText(connstr, " Alter table tbl_realtime_enroll_data Add  Model Nvarchar(50)");
+        }
+        catch (Exception ex) { }
+        try
+        {
+            Database.ExecuteText(connstr, "CREATE TABLE [dbo].[tbl_user]([u_id][int] IDENTITY(1, 1) NOT NULL,[dev_id][varchar](50) NOT NULL,  [user_id][varchar](50) NOT NULL, [name][varchar](50) NOT NULL, [privilige][varchar](24) NOT NULL, [regtime][datetime] NOT NULL, [note][varbinary](max) NULL, PRIMARY KEY CLUSTERED ( [u_id] ASC )WITH(PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON[PRIMARY] ) ON[PRIMARY] TEXTIMAGE_ON[PRIMARY]");
+        }
+        catch (Exception ex) { }
+        try
+        {
+            Database.ExecuteText(connstr, "CREATE TABLE [dbo].[tbl_user]([u_id][int] IDENTITY(1, 1) NOT NULL,[dev_id][varchar](50) NOT NULL,  [user_id][varchar](50) NOT NULL, [name][varchar](50) NOT NULL, [privilige][varchar](24) NOT NULL, [regtime][datetime] NOT NULL, [note][varbinary](max) NULL, PRIMARY KEY CLUSTERED ( [u_id] ASC )WITH(PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON[PRIMARY] ) ON[PRIMARY] TEXTIMAGE_ON[PRIMARY]");
+        }
+        catch (Exception ex) { }
+        try
+        {
+            Database.ExecuteText(connstr, "Alter table Tran_ManualPunch_loc Add lan varchar(80),long varchar(80)");
+        }
+        catch (Exception ex) { }
+        try
+        {
+            Database.ExecuteText(connstr, "Alter table Tran_ManualPunch_loc Add ImeiNo varchar(130)");
+        }
+        catch (Exception ex) { }
+
+        try
+        {
+            Database.ExecuteText(connstr, "Create Table mst_convence_Register(id Bigint identity(1,1),Empid int,Remakr1 Nvarchar(255),convinceDate datetime ,Amount int,Description Nvarchar(255),ISimage int, Approvedby int ,Approved_Desc Nvarchar(255), on_date datetime,Approveddate datetime)");
+        }
+        catch (Exception ex) { }
+        try
+        {
+            Database.ExecuteText(connstr, "   CREATE  PROCEDURE [dbo].[Insert_convence_Register] @Empid Nvarchar(15),@PunchDatetime Nvarchar(25), @Remakr1 Nvarchar(255), @Amount int, @STATUS Bigint OUTPUT   AS SET NOCOUNT ON DECLARE @ErrorNo INT Begin try SELECT @STATUS = 0 BEGIN TRAN btrninsert select @STATUS = isnull(max(id), 0) + 1   from mst_convence_Register insert into mst_convence_Register(Empid, convinceDate, Remakr1, Amount) Values(@Empid, @PunchDatetime, @Remakr1, @Amount) COMMIT TRAN btrninsert SET NOCOUNT OFF RETURN End try BEGIN CATCH ErrorHandler: SET NOCOUNT OFF SELECT @STATUS = -1 ROLLBACK TRAN btrninsert RETURN  END CATCH ");
         }
         catch (Exception ex) { }
         try
         {
             string sql = "select 1 from sys.columns where name='DeviceToken' and  object_id=(select object_id from sys.objects where name='mst_user')";
-            if (Database.ExecuteTextDataTable(_WF_Com, sql).Rows.Count == 0)
+            if (Database.ExecuteTextDataTable(connstr, sql).Rows.Count == 0)
             {
-                Database.ExecuteText(_WF_Com, "ALTER TABLE mst_user  ADD  DeviceToken VARCHAR(MAX);ALTER TABLE mst_user  ADD  type int;alter table mst_user add  adminnotification int");
+                Database.ExecuteText(connstr, "ALTER TABLE mst_user  ADD  DeviceToken VARCHAR(MAX);ALTER TABLE mst_user  ADD  type int;alter table mst_user add  adminnotification int");
             }
-            string sql1 = "select 1 from sys.columns where name='DeviceToken' and  object_id=(select object_id from sys.objects where name='MST_EMPLOYEE')";
-            if (Database.ExecuteTextDataTable(_WF_Com, sql1).Rows.Count == 0)
+            string employeeColumnSql = "select 1 from sys.columns where name='DeviceToken' and  object_id=(select object_id from sys.objects where name='MST_EMPLOYEE')";
+            if (Database.ExecuteTextDataTable(connstr, employeeColumnSql).Rows.Count == 0)
             {
-                Database.ExecuteText(_WF_Com, "ALTER TABLE MST_EMPLOYEE  ADD  DeviceToken VARCHAR(MAX);ALTER TABLE MST_EMPLOYEE  ADD  type int;alter table mst_employee add  adminnotification int");
+                Database.ExecuteText(connstr, "ALTER TABLE MST_EMPLOYEE  ADD  DeviceToken VARCHAR(MAX);ALTER TABLE MST_EMPLOYEE  ADD  type int;alter table mst_employee add  adminnotification int");
             }
-            string sql2 = "select 1 from sys.objects where  name ='SplitString'";
-            if (Database.ExecuteTextDataTable(_WF_Com, sql2).Rows.Count == 0)
+            string splitFunctionSql = "select 1 from sys.objects where  name ='SplitString'";
+            if (Database.ExecuteTextDataTable(connstr, splitFunctionSql).Rows.Count == 0)
             {
-                string sql3 = "Create FUNCTION [dbo].[SplitString]  \r\n" +
+                string createSplitFunctionSql = "Create FUNCTION [dbo].[SplitString]  \r\n" +
 "(      \r\n" +
 "      @Input NVARCHAR(MAX),  \r\n" +
 "      @Character CHAR(1)  \r\n" +
@@ -608,7 +608,7 @@ public partial class updatedb : System.Web.UI.Page
 "   \r\n" +
 "      RETURN  \r\n" +
 "END\r\n";
-                Database.ExecuteText(_WF_Com, sql3);
+                Database.ExecuteText(connstr, createSplitFunctionSql);
             }
         }
         catch { }
@@ -631,7 +631,7 @@ public partial class updatedb : System.Web.UI.Page
         catch (Exception ex) { }
 
         UpdateDB.upgradeDBs(HttpContext.Current.Session["con"].ToString());
-        _WF_Com = HttpContext.Current.Session["con"].ToString();
+        connstr = HttpContext.Current.Session["con"].ToString();
 
        
         try
@@ -666,27 +666,27 @@ public partial class updatedb : System.Web.UI.Page
 
         try
         {
-            Database.ExecuteText(_WF_Com, " alter table Tran_ManualPunch_loc add remark1 nvarchar(255)");
+            Database.ExecuteText(connstr, " alter table Tran_ManualPunch_loc add remark1 nvarchar(255)");
         }
         catch (Exception ex) { }
 
         try
         {
-            Database.ExecuteText(_WF_Com, "alter  table  MSt_employee Add TourAmt varchar(10)  ");
-            Database.ExecuteText(_WF_Com, "update  MSt_employee set  TourAmt=0 ");
+            Database.ExecuteText(connstr, "alter  table  MSt_employee Add TourAmt varchar(10)  ");
+            Database.ExecuteText(connstr, "update  MSt_employee set  TourAmt=0 ");
         }
         catch (Exception ex) { }
 
         try
         { 
-            Database.ExecuteText(_WF_Com, "alter table mst_user add  adminnotification int ");
+            Database.ExecuteText(connstr, "alter table mst_user add  adminnotification int ");
         }
         catch (Exception ex) { }
 
 
         try
         {  
-            Database.ExecuteText(_WF_Com, "alter table mst_employee add  adminnotification int");
+            Database.ExecuteText(connstr, "alter table mst_employee add  adminnotification int");
         }
         catch (Exception ex) { }
         ListBox1.Items.Add("Database Update Complete");

@@ -140,22 +140,22 @@ public partial class UploadTemplate : System.Web.UI.Page
     {
         maxlength = 8;
         int i = 0; 
-        string str = "";
+        string padding = "";
         i = maxlength - sVal.ToString().Length;
         for (int j = 0; j < i; j++)
         {
-            str += "0";
+            padding += "0";
         }
-        return str + sVal.ToString().Trim();
+        return padding + sVal.ToString().Trim();
     }
     private string Replicateshift(string sVal, int maxlength)
     {
-        string str = "";
-        string str1 = "";
+        string padding = "";
+        string result = "";
         if (sVal.Length >= 3)
         {
            
-            str1 = sVal;
+            result = sVal;
         }
         else
         {
@@ -166,29 +166,29 @@ public partial class UploadTemplate : System.Web.UI.Page
             i = maxlength - sVal.ToString().Length;
             for (int j = 0; j < i; j++)
             {
-                str += "0";
+                padding += "0";
             }
-            str1 = str + sVal.ToString().Trim();
+            result = padding + sVal.ToString().Trim();
         }
-        return str1;
+        return result;
      }
 
     private void LoadDataIntoGridView(string filename)
     {
          StreamReader objReader = new StreamReader(Server.MapPath("~/Databasebackup").ToString()+"/" + filename.Trim());
          string sLine = objReader.ReadLine();
-         string sLine1 = DropDownList1.SelectedValue.ToString();
-         if (sLine1== "Tab")
+         string separator = DropDownList1.SelectedValue.ToString();
+         if (separator== "Tab")
          {
-             sLine1 = " ";
+             separator = " ";
          }
 
          string[] arrValues;
-         if (sLine1 == ",")
+         if (separator == ",")
          {
               arrValues = sLine.Split(',');
          }
-         else if (sLine1 == ";")
+         else if (separator == ";")
          { 
          arrValues = sLine.Split(';');
          }
@@ -204,11 +204,11 @@ public partial class UploadTemplate : System.Web.UI.Page
          }
          while (!objReader.EndOfStream)
          {
-             if (sLine1 == ",")
+             if (separator == ",")
              {
                  arrValues = objReader.ReadLine().Split(',');
              }
-             else if (sLine1 == ";")
+             else if (separator == ";")
              {
                  arrValues = objReader.ReadLine().Split(';');
              }
@@ -327,10 +327,10 @@ public partial class UploadTemplate : System.Web.UI.Page
                             this.Page.RegisterStartupScript("vv", alertmsg.ToString());
                             return;      
                         }
-                        DataTable dtD1 = Database.ExecuteTextDataTable(conn, "Select Deptid from dbo.Mst_Department where Dept_Name='" + SqlText(dt.Rows[i]["Department"].ToString().Replace("&nbsp;", "")) + "'");
-                        if(dtD1.Rows.Count > 0)
+                        DataTable deptRows = Database.ExecuteTextDataTable(conn, "Select Deptid from dbo.Mst_Department where Dept_Name='" + SqlText(dt.Rows[i]["Department"].ToString().Replace("&nbsp;", "")) + "'");
+                        if(deptRows.Rows.Count > 0)
                         {
-                            deptid = Convert.ToInt32(dtD1.Rows[0]["Deptid"].ToString());
+                            deptid = Convert.ToInt32(deptRows.Rows[0]["Deptid"].ToString());
                         }
                         else
                         {
@@ -339,10 +339,10 @@ public partial class UploadTemplate : System.Web.UI.Page
                         DataTable dtcon = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select max(deptid) as deptid from dbo.Mst_Department");
                         if (dtcon.Rows.Count > 0)
                         {
-                            DataTable ma = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select isnull(max(deptid),0) as user_dept_per from dbo.mst_department");
-                            if (ma.Rows.Count > 0)
+                            DataTable maxDeptRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select isnull(max(deptid),0) as user_dept_per from dbo.mst_department");
+                            if (maxDeptRows.Rows.Count > 0)
                             {
-                                if (ma.Rows[0]["user_dept_per"].ToString() == "0")
+                                if (maxDeptRows.Rows[0]["user_dept_per"].ToString() == "0")
                                 {
 
                                     string sSQL = "Update dbo.mst_user set Department_per=Department_per+','+convert(varchar(10),(select isnull(max(deptid),0) from dbo.mst_department)) where user_id=1";
@@ -367,10 +367,10 @@ public partial class UploadTemplate : System.Web.UI.Page
                                         sSQL = "Update dbo.mst_user set Department_per=Department_per+','+convert(varchar(10),(select Max(deptid) from dbo.mst_department)) where user_id=" + Session["uid"].ToString() + " or Parent_user_id=" + Session["uid"].ToString() + "";
                                         Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), sSQL);
 
-                                        DataTable user_dept_per1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Department_per from dbo.mst_user where user_Id=" + Session["uid"].ToString() + "");
-                                        if (user_dept_per1.Rows.Count > 0)
+                                        DataTable userDeptPerRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Department_per from dbo.mst_user where user_Id=" + Session["uid"].ToString() + "");
+                                        if (userDeptPerRows.Rows.Count > 0)
                                         {
-                                            Session["Department_per"] = user_dept_per1.Rows[0]["Department_per"].ToString();
+                                            Session["Department_per"] = userDeptPerRows.Rows[0]["Department_per"].ToString();
                                         }
 
                                 }
@@ -386,10 +386,10 @@ public partial class UploadTemplate : System.Web.UI.Page
 
                     }
 
-                        DataTable dtG = Database.ExecuteTextDataTable(conn, "Select Desigid from dbo.Mst_Designation where Desig_name='" + SqlText(dt.Rows[i]["Designation"].ToString().Replace("&nbsp;", "").Trim()) + "'");
-                        if (dtG.Rows.Count > 0)
+                        DataTable desigRows = Database.ExecuteTextDataTable(conn, "Select Desigid from dbo.Mst_Designation where Desig_name='" + SqlText(dt.Rows[i]["Designation"].ToString().Replace("&nbsp;", "").Trim()) + "'");
+                        if (desigRows.Rows.Count > 0)
                         { 
-                            desigid = Convert.ToInt32(dtG.Rows[0]["Desigid"].ToString());
+                            desigid = Convert.ToInt32(desigRows.Rows[0]["Desigid"].ToString());
                         }
                         else
                         {
@@ -407,10 +407,10 @@ public partial class UploadTemplate : System.Web.UI.Page
 
                         }
 
-                         DataTable dtB = Database.ExecuteTextDataTable(conn, "select Branchid from dbo.mst_Branch where Branch_name='" + SqlText(dt.Rows[i]["Branchname"].ToString().Replace("&nbsp;", "").Trim()) + "'");
-                         if (dtB.Rows.Count > 0)
+                         DataTable branchRows = Database.ExecuteTextDataTable(conn, "select Branchid from dbo.mst_Branch where Branch_name='" + SqlText(dt.Rows[i]["Branchname"].ToString().Replace("&nbsp;", "").Trim()) + "'");
+                         if (branchRows.Rows.Count > 0)
                          {
-                             BranchId = Convert.ToInt32(dtB.Rows[0]["Branchid"].ToString());
+                             BranchId = Convert.ToInt32(branchRows.Rows[0]["Branchid"].ToString());
                          }
                          else
                          {

@@ -41,16 +41,16 @@ public partial class ConvenceClaimPage : System.Web.UI.Page
     protected void Btnsave_Click(object sender, EventArgs e)
     {
 
-        string dateok = DateTime.Now.ToString("yyyy-MM-dd");
+        string today = DateTime.Now.ToString("yyyy-MM-dd");
       if(empcvfile.HasFile)
         {
            
-            TelreVo.BusinessObject.Insert_convence_Register(System.Web.HttpContext.Current.Session["con"].ToString(), Session["empid"].ToString(), dateok, Txtconvenceheadname.Text.Trim(),int.Parse(txtamount.Text));
+            TelreVo.BusinessObject.Insert_convence_Register(System.Web.HttpContext.Current.Session["con"].ToString(), Session["empid"].ToString(), today, Txtconvenceheadname.Text.Trim(),int.Parse(txtamount.Text));
            
         }
       else
         {
-            TelreVo.BusinessObject.Insert_convence_Register(System.Web.HttpContext.Current.Session["con"].ToString(), Session["empid"].ToString(), dateok, Txtconvenceheadname.Text.Trim(), int.Parse(txtamount.Text));
+            TelreVo.BusinessObject.Insert_convence_Register(System.Web.HttpContext.Current.Session["con"].ToString(), Session["empid"].ToString(), today, Txtconvenceheadname.Text.Trim(), int.Parse(txtamount.Text));
            
         }
 

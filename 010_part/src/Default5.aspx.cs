@@ -160,21 +160,21 @@ public partial class signup : System.Web.UI.Page
 
     void BindingList()
     {
-        List<string> cult = CountryList();
-        string dub = "";
-        foreach (string c in cult)
+        List<string> countryNames = CountryList();
+        string previousCountry = "";
+        foreach (string countryName in countryNames)
         {
-            if (dub == "")
+            if (previousCountry == "")
             {
-                string s = string.Format("{0}-{1}\n", c.ToString(),GetCode(c.ToString()));
-                DropDownList1.Items.Add(new ListItem(s.ToString(), "http://www.geognos.com/api/en/countries/flag/" + GetCountryCode(c.ToString()) + ".png"));
-                dub = c;
+                string s = string.Format("{0}-{1}\n", countryName.ToString(),GetCode(countryName.ToString()));
+                DropDownList1.Items.Add(new ListItem(s.ToString(), "http://www.geognos.com/api/en/countries/flag/" + GetCountryCode(countryName.ToString()) + ".png"));
+                previousCountry = countryName;
             }
-            if (dub != c.ToString())
+            if (previousCountry != countryName.ToString())
             {
-                string s = string.Format("{0}-{1}\n", c.ToString(), GetCode(c.ToString()));
-                DropDownList1.Items.Add(new ListItem(s.ToString(), "http://www.geognos.com/api/en/countries/flag/" + GetCountryCode(c.ToString()) + ".png"));
-                dub = c;
+                string s = string.Format("{0}-{1}\n", countryName.ToString(), GetCode(countryName.ToString()));
+                DropDownList1.Items.Add(new ListItem(s.ToString(), "http://www.geognos.com/api/en/countries/flag/" + GetCountryCode(countryName.ToString()) + ".png"));
+                previousCountry = countryName;
             }
         }
         //bind image
@@ -187,16 +187,16 @@ public partial class signup : System.Web.UI.Page
     }
     public static List<string> CountryList()
     {
-        List<string> col = new List<string>();
+        List<string> countries = new List<string>();
         foreach (CultureInfo culture in CultureInfo.GetCultures(CultureTypes.SpecificCultures))
         {
 
             RegionInfo region = new RegionInfo(culture.LCID);
-            if (!(col.Contains(region.Name)))
-                col.Add(region.EnglishName);
+            if (!(countries.Contains(region.Name)))
+                countries.Add(region.EnglishName);
         }
-        col.Sort();
-         return col;
+        countries.Sort();
+         return countries;
     }
     protected void Imagetitlebind()
     {
@@ -210,15 +210,15 @@ public partial class signup : System.Web.UI.Page
     }
     public static string GetCountryCode(string country)
     {
-        string cc = "";
-        foreach (CultureInfo ci in CultureInfo.GetCultures(CultureTypes.SpecificCultures))
+        string isoCode = "";
+        foreach (CultureInfo culture in CultureInfo.GetCultures(CultureTypes.SpecificCultures))
         {
-            RegionInfo ri = new RegionInfo(ci.LCID);
-            if (string.Equals(ri.EnglishName, country, StringComparison.OrdinalIgnoreCase))
-                cc = ri.TwoLetterISORegionName;
+            RegionInfo region = new RegionInfo(culture.LCID);
+            if (string.Equals(region.EnglishName, country, StringComparison.OrdinalIgnoreCase))
+                isoCode = region.TwoLetterISORegionName;
 
         }
-        return cc;
+        return isoCode;
     }
 
     public string GetCode(string country)
@@ -410,7 +410,7 @@ public partial class signup : System.Web.UI.Page
             return;
         }
 
-        string pd = txtPartnerid.Text.Trim();
+        string partnerId = txtPartnerid.Text.Trim();
         Database._WF_APPLICATION1 = Convert.ToString(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"]);
         Database._WF_APPLICATION = Convert.ToString(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"]);
         if (Convert.ToString(ConfigurationManager.ConnectionStrings["IsOem"]) != "1" && QueryTable(Database._WF_APPLICATION, "select    OTP  from ValidOTP    where EMail=@EMail and mobileno=@Mobileno    and OTP=@OTP",
@@ -445,16 +445,16 @@ public partial class signup : System.Web.UI.Page
             SqlConnection serverConnection = new SqlConnection();
             serverConnection.ConnectionString = Convert.ToString(ConfigurationManager.ConnectionStrings["SqlConnFkWeb_DataServer"]);
             dbname = LoginName.Text.Trim();
-            SqlCommand cmd11 = new SqlCommand(" CREATE DATABASE [" + dbname.Replace("]", "]]") + "]", serverConnection);
+            SqlCommand createDbCommand = new SqlCommand(" CREATE DATABASE [" + dbname.Replace("]", "]]") + "]", serverConnection);
 
             try
             {
                 serverConnection.Open();
-                cmd11.ExecuteNonQuery();
+                createDbCommand.ExecuteNonQuery();
 
                 SqlConnectionStringBuilder connection = new SqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["SqlConnFkWeb_DataServer"].ConnectionString);
-                string odata = connection.InitialCatalog;
-                con1 = Convert.ToString(ConfigurationManager.ConnectionStrings["SqlConnFkWeb_DataServer"]).Replace(odata, dbname);
+                string serverDbName = connection.InitialCatalog;
+                con1 = Convert.ToString(ConfigurationManager.ConnectionStrings["SqlConnFkWeb_DataServer"]).Replace(serverDbName, dbname);
                 string Script = System.IO.File.ReadAllText(MapPath(@"~/App_Data/DbScript.sql"));
                 ExecuteSqlScript(Script, con1);
                 Database._WF_APPLICATION1 = Convert.ToString(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"]);
@@ -477,9 +477,9 @@ public partial class signup : System.Web.UI.Page
                 {
                 }
                 string Active = Convert.ToString(ConfigurationManager.ConnectionStrings["ActiveDisable"]);
-                if (pd == "")
+                if (partnerId == "")
                 {
-                    pd = "2376";
+                    partnerId = "2376";
 
                 }
                 try
@@ -494,9 +494,9 @@ public partial class signup : System.Web.UI.Page
                 tokens = DropDownList1.SelectedItem.Text.ToString().Split(new char[] { '-' });
                 string phone = "+" + (tokens.Length > 1 ? tokens[tokens.Length - 1] : DropDownList1.SelectedItem.Value.TrimStart('+')) + txtphone.Text.Trim();
                 phone = Regex.Replace(phone, @"\t|\n|\r", "");
-                string SqlStr1 = "Insert into User_Info(CompanyName,CompanyAddress,CompanyEmail,companyPhone,SecurityQuestion,SecirityAns,Sqlcon,remark,Domain,UserId,Pwd,Account_type,on_date,active,DomainName,freesub_month,users,Partnerid,SQLconstr,VisitorAccess)";
-                string SqlStr2 = "Values(@CompanyName,@CompanyAddress,@CompanyEmail,@CompanyPhone,'','',@Sqlcon,'',@Domain,@UserId,@Pwd,7,GetDate(),@Active,@DomainName," + Database.freesub_month + "," + Database.freesub_employee + ",@Partnerid,@SQLconstr,0)";
-                ExecuteCommand(Database._WF_APPLICATION1, SqlStr1 + SqlStr2,
+                string insertColumns = "Insert into User_Info(CompanyName,CompanyAddress,CompanyEmail,companyPhone,SecurityQuestion,SecirityAns,Sqlcon,remark,Domain,UserId,Pwd,Account_type,on_date,active,DomainName,freesub_month,users,Partnerid,SQLconstr,VisitorAccess)";
+                string insertValues = "Values(@CompanyName,@CompanyAddress,@CompanyEmail,@CompanyPhone,'','',@Sqlcon,'',@Domain,@UserId,@Pwd,7,GetDate(),@Active,@DomainName," + Database.freesub_month + "," + Database.freesub_employee + ",@Partnerid,@SQLconstr,0)";
+                ExecuteCommand(Database._WF_APPLICATION1, insertColumns + insertValues,
                     new SqlParameter("@CompanyName", txtcompanyname.Text),
                     new SqlParameter("@CompanyAddress", txtcompanyaddress.Text),
                     new SqlParameter("@CompanyEmail", txtemail.Text),
@@ -507,19 +507,19 @@ public partial class signup : System.Web.UI.Page
                     new SqlParameter("@Pwd", txtpwd.Text),
                     new SqlParameter("@Active", Active),
                     new SqlParameter("@DomainName", Database.domain ?? ""),
-                    new SqlParameter("@Partnerid", pd),
+                    new SqlParameter("@Partnerid", partnerId),
                     new SqlParameter("@SQLconstr", con1));
 
                 #region email
                 string url = Convert.ToString(ConfigurationManager.ConnectionStrings["domain"]) + "/login.aspx?Id=" + dbname;
-                string cc = System.IO.File.ReadAllText(MapPath(@"~/App_Data/Welcomemsg.txt"));
+                string welcomeMessage = System.IO.File.ReadAllText(MapPath(@"~/App_Data/Welcomemsg.txt"));
                 string cname = txtcompanyname.Text.Trim();
-                cc = cc.Replace("Wellera", cname);
-                cc = cc.Replace("Domainlink", url);
-                cc = cc.Replace("domainlink", url);
-                cc = cc.Replace("ClickHere", url);
-                string name = Convert.ToString(ConfigurationManager.ConnectionStrings["CompanyName"]);
-                cc = cc.Replace("PriroTix Co.Limited", name);
+                welcomeMessage = welcomeMessage.Replace("Wellera", cname);
+                welcomeMessage = welcomeMessage.Replace("Domainlink", url);
+                welcomeMessage = welcomeMessage.Replace("domainlink", url);
+                welcomeMessage = welcomeMessage.Replace("ClickHere", url);
+                string companyName = Convert.ToString(ConfigurationManager.ConnectionStrings["CompanyName"]);
+                welcomeMessage = welcomeMessage.Replace("PriroTix Co.Limited", companyName);
 
                 SendEmail email = new SendEmail();
                 string toadd = "";
@@ -531,7 +531,7 @@ public partial class signup : System.Web.UI.Page
 
                     try
                     {
-                        email.sendmail_Admin(toadd, cc, "OTP-For New Sign-up Cloud Attendance");
+                        email.sendmail_Admin(toadd, welcomeMessage, "OTP-For New Sign-up Cloud Attendance");
                         email.Dispose();
                     }
                     catch
@@ -600,16 +600,16 @@ public partial class signup : System.Web.UI.Page
                 Session["Per"] = dt.Rows[0]["per"].ToString();
                 Session["utype"] = "admin";
                 string per = dt.Rows[0]["Branch_per"].ToString();
-                char n = per[per.Length - 1];
-                if (n.ToString() == ",")
+                char lastChar = per[per.Length - 1];
+                if (lastChar.ToString() == ",")
                 {
                     per = per.Remove(per.Length - 1);
                 }
 
                 Session["Branch_per"] = per;
                 per = dt.Rows[0]["Company_per"].ToString();
-                n = per[per.Length - 1];
-                if (n.ToString() == ",")
+                lastChar = per[per.Length - 1];
+                if (lastChar.ToString() == ",")
                 {
                     per = per.Remove(per.Length - 1);
                 }
@@ -621,10 +621,10 @@ public partial class signup : System.Web.UI.Page
             }
             else
             {
-                DataTable dt2 = BusinessObject.login_For_Employee(username.Trim(), pwd.Trim());
-                if (dt2.Rows.Count > 0)
+                DataTable employeeRows = BusinessObject.login_For_Employee(username.Trim(), pwd.Trim());
+                if (employeeRows.Rows.Count > 0)
                 {
-                    if (QueryTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select * from  Mst_Employee  e ,Mst_Department  D  Where  Empcode=@Empcode And e.EmailAddress=d.Dept_Description And len(EmailAddress)>0 And e.deptid=d.deptid", new SqlParameter("@Empcode", dt2.Rows[0]["empcode"].ToString().Trim())).Rows.Count > 0)
+                    if (QueryTable(Convert.ToString(HttpContext.Current.Session["con"]), "Select * from  Mst_Employee  e ,Mst_Department  D  Where  Empcode=@Empcode And e.EmailAddress=d.Dept_Description And len(EmailAddress)>0 And e.deptid=d.deptid", new SqlParameter("@Empcode", employeeRows.Rows[0]["empcode"].ToString().Trim())).Rows.Count > 0)
                     {
                         Session["Per"] = "28,42,43,52,28,29";
                     }
@@ -633,15 +633,15 @@ public partial class signup : System.Web.UI.Page
                         Session["Per"] = "28,42,43,52,28";
                     }
                     Session["utype"] = "emp";
-                    Session["empid"] = dt2.Rows[0]["Empid"].ToString();
+                    Session["empid"] = employeeRows.Rows[0]["Empid"].ToString();
                     Session["uid"] = "emp";
-                    Session["DeptID"] = dt2.Rows[0]["DeptID"].ToString();
-                    Session["empcode"] = dt2.Rows[0]["empcode"].ToString();
-                    Session["cardno"] = dt2.Rows[0]["cardno"].ToString();
-                    Session["DisplayName"] = dt2.Rows[0]["empname"].ToString();
+                    Session["DeptID"] = employeeRows.Rows[0]["DeptID"].ToString();
+                    Session["empcode"] = employeeRows.Rows[0]["empcode"].ToString();
+                    Session["cardno"] = employeeRows.Rows[0]["cardno"].ToString();
+                    Session["DisplayName"] = employeeRows.Rows[0]["empname"].ToString();
 
                     System.Threading.Thread.Sleep(100);
-                    Session["Company_per"] = dt2.Rows[0]["CompanyId"].ToString().Trim();
+                    Session["Company_per"] = employeeRows.Rows[0]["CompanyId"].ToString().Trim();
                     Session["Branch_per"] = "0";
                     Session["PID"] = null;
                     Response.Redirect("EmployeeProfile.aspx");
@@ -680,15 +680,15 @@ public partial class signup : System.Web.UI.Page
                 // use the connection
 
                 // foreach command
-                foreach (string s in commandStrings)
+                foreach (string sqlBatch in commandStrings)
                 {
                     // trim
-                    if (s.Trim() != "")
+                    if (sqlBatch.Trim() != "")
                     {
                         // execute
                         connection.Open();
 
-                        new SqlCommand(s, connection).ExecuteNonQuery();
+                        new SqlCommand(sqlBatch, connection).ExecuteNonQuery();
                         connection.Close();
                     }
                 }
@@ -697,8 +697,8 @@ public partial class signup : System.Web.UI.Page
         {
 
             ScriptManager.RegisterStartupScript(this, GetType(), "hideload", "sig();", true);
-            string script22 = "<script> alert('" + "Message: Database setup failed ! Please try again." + "');sig();</script>";
-            Page.RegisterStartupScript("vv", script22.ToString());
+            string script = "<script> alert('" + "Message: Database setup failed ! Please try again." + "');sig();</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             throw;
         }
 
@@ -732,9 +732,9 @@ public partial class signup : System.Web.UI.Page
         {
         }
         string fromEmail = Convert.ToString(ConfigurationManager.ConnectionStrings["email1"]);
-        string ghj = toadd;
+        string recipient = toadd;
         System.Net.Mail.MailMessage msg = new System.Net.Mail.MailMessage();
-        msg.To.Add(ghj);
+        msg.To.Add(recipient);
         msg.From = new MailAddress(fromEmail, sub, System.Text.Encoding.UTF8);
         msg.Subject = "Attendance Management System";
         msg.SubjectEncoding = System.Text.Encoding.UTF8;
@@ -832,26 +832,26 @@ public partial class signup : System.Web.UI.Page
                     return;
                 }
                 string otp = BusinessObject.GetOTP(txtemail.Text.Trim(), txtphone.Text.Trim());
-                string messagekk = System.IO.File.ReadAllText(MapPath(@"~/App_Data/otp.txt"));
-                string name = Convert.ToString(ConfigurationManager.ConnectionStrings["CompanyName"]);
-                messagekk = messagekk.Replace("#name3", name);
-                messagekk=messagekk.Replace("#name1", otp);
+                string otpMessage = System.IO.File.ReadAllText(MapPath(@"~/App_Data/otp.txt"));
+                string companyName = Convert.ToString(ConfigurationManager.ConnectionStrings["CompanyName"]);
+                otpMessage = otpMessage.Replace("#name3", companyName);
+                otpMessage=otpMessage.Replace("#name1", otp);
 
 
                 try
                 {
                     if (Pricelist.Visible)
                     {
-                        WebRequest _URL = WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=SMS_USER&password=SMS_PASSWORD&senderid=SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(phone.Trim()) + "&text=" + otp + " is your verification code for signup on attendance-portal.example Cloud Attendance Software.&route=7");
-                        _URL.Timeout = 5000;
-                        _URL.GetResponse().Close();
+                        WebRequest smsRequest = WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=SMS_USER&password=SMS_PASSWORD&senderid=SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(phone.Trim()) + "&text=" + otp + " is your verification code for signup on attendance-portal.example Cloud Attendance Software.&route=7");
+                        smsRequest.Timeout = 5000;
+                        smsRequest.GetResponse().Close();
                     }
                 }
                 catch { }
 
                 try
                 {
-                    sendmail(txtemail.Text.Trim(), messagekk, "Cloud Attendance  OTP For Sign-up : " + otp.ToString());
+                    sendmail(txtemail.Text.Trim(), otpMessage, "Cloud Attendance  OTP For Sign-up : " + otp.ToString());
                 }
                 catch
                 {
@@ -888,13 +888,13 @@ public partial class signup : System.Web.UI.Page
 
 
             string otp = BusinessObject.GetOTP(txtemail.Text.Trim(), txtphone.Text.Trim());
-            string messagekk = System.IO.File.ReadAllText(MapPath(@"~/App_Data/otp.txt"));
-            messagekk = messagekk.Replace("#name1", otp);
-            string name = Convert.ToString(ConfigurationManager.ConnectionStrings["CompanyName"]);
-            messagekk = messagekk.Replace("#name3", name);
+            string otpMessage = System.IO.File.ReadAllText(MapPath(@"~/App_Data/otp.txt"));
+            otpMessage = otpMessage.Replace("#name1", otp);
+            string companyName = Convert.ToString(ConfigurationManager.ConnectionStrings["CompanyName"]);
+            otpMessage = otpMessage.Replace("#name3", companyName);
             try
             {
-                sendmail(txtemail.Text.Trim(), messagekk, "Cloud OTP For Sign-up : " + otp.ToString());
+                sendmail(txtemail.Text.Trim(), otpMessage, "Cloud OTP For Sign-up : " + otp.ToString());
             }
             catch
             {
@@ -929,10 +929,10 @@ public partial class signup : System.Web.UI.Page
 
             TextBox1.Text = "";
             string otp = BusinessObject.GetOTP(txtemail.Text.Trim(), txtphone.Text.Trim());
-            string messagekk = System.IO.File.ReadAllText(MapPath(@"~/App_Data/otp.txt"));
-            string name = Convert.ToString(ConfigurationManager.ConnectionStrings["CompanyName"]);
-            messagekk = messagekk.Replace("#name3", name);
-            messagekk = messagekk.Replace("#name1", otp);
+            string otpMessage = System.IO.File.ReadAllText(MapPath(@"~/App_Data/otp.txt"));
+            string companyName = Convert.ToString(ConfigurationManager.ConnectionStrings["CompanyName"]);
+            otpMessage = otpMessage.Replace("#name3", companyName);
+            otpMessage = otpMessage.Replace("#name1", otp);
 
 
 
@@ -944,8 +944,8 @@ public partial class signup : System.Web.UI.Page
 
                     try
                     {
-                        WebRequest _URL = WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=SMS_USER&password=SMS_PASSWORD&senderid=SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(txtphone.Text.Trim()) + "&text=" + otp + " is your verification code for signup on attendance-portal.example Cloud Attendance Software.&route=7");
-                        _URL.GetResponse().Close();
+                        WebRequest smsRequest = WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=SMS_USER&password=SMS_PASSWORD&senderid=SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(txtphone.Text.Trim()) + "&text=" + otp + " is your verification code for signup on attendance-portal.example Cloud Attendance Software.&route=7");
+                        smsRequest.GetResponse().Close();
                     }
                     catch(Exception)
                     { 
@@ -964,7 +964,7 @@ public partial class signup : System.Web.UI.Page
 
                     try
                 {
-                    sendmail(txtemail.Text.Trim(), messagekk, "Cloud OTP For Sign-up : " + otp.ToString());
+                    sendmail(txtemail.Text.Trim(), otpMessage, "Cloud OTP For Sign-up : " + otp.ToString());
                 }
                 catch (Exception rrr)
                 {

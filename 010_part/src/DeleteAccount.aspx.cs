@@ -56,18 +56,18 @@ public partial class DeleteAccount : System.Web.UI.Page
     }
     protected void cmdsave_Click(object sender, EventArgs e)
     {
-        char[] tst = { '=', '<', '>', '/' };
-        if (this.txtcorporateid.Text.IndexOfAny(tst) >= 0)
+        char[] invalidChars = { '=', '<', '>', '/' };
+        if (this.txtcorporateid.Text.IndexOfAny(invalidChars) >= 0)
         {
             txtcorporateid.Text = "";
             return;
         }
-        if (txtuserName.Text.IndexOfAny(tst) >= 0)
+        if (txtuserName.Text.IndexOfAny(invalidChars) >= 0)
         {
             txtuserName.Text = "";
             return;
         }
-        if (txtpassword.Text.IndexOfAny(tst) >= 0)
+        if (txtpassword.Text.IndexOfAny(invalidChars) >= 0)
         {
             txtpassword.Text = "";
             return;
@@ -113,13 +113,13 @@ public partial class DeleteAccount : System.Web.UI.Page
                 deleteCmd.ExecuteNonQuery();
             }
 
-            string st = "<script> alert('Message: your account was successfully deleted  from Realtime Cloud!')</script>";
-            Page.RegisterStartupScript("vv", st.ToString());
+            string script = "<script> alert('Message: your account was successfully deleted  from Realtime Cloud!')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
         }
         else
         {
-            string st = "<script> alert('Message: invalid user Name Password !')</script>";
-            Page.RegisterStartupScript("vv", st.ToString());
+            string script = "<script> alert('Message: invalid user Name Password !')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
         }
 
     }

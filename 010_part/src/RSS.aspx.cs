@@ -106,21 +106,21 @@ public partial class RSS : System.Web.UI.Page
 
 
             string folderPath = "Databasebackup";
-            string nnn = "";
-            nnn = today + Guid.NewGuid().ToString("N") + ".csv";
+            string savedFileName = "";
+            savedFileName = today + Guid.NewGuid().ToString("N") + ".csv";
             // Save the Uploaded File to the Server.
             string strFileName = "";
-            strFileName = Path.Combine(Path.Combine(Request.PhysicalApplicationPath, folderPath), Path.GetFileName(nnn));
+            strFileName = Path.Combine(Path.Combine(Request.PhysicalApplicationPath, folderPath), Path.GetFileName(savedFileName));
             FileUpload1.PostedFile.SaveAs(strFileName);
             msg.Text = "file successfully uploaded....";
-            LoadDataIntoGridView(nnn);
+            LoadDataIntoGridView(savedFileName);
         }
 
         else
         {
             msg.Text = "Select Excel File First...";
-            string st = "<script> alert('Message: Please Select Excel File First')</script>";
-            Page.RegisterStartupScript("vv", st.ToString());
+            string script = "<script> alert('Message: Please Select Excel File First')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
         }
     }
     protected void cmdsave_Click(object sender, EventArgs e)
@@ -180,8 +180,8 @@ public partial class RSS : System.Web.UI.Page
 
             if (exists)
             {
-                string st = "<script> alert('Message: this Serial no Already in database')</script>";
-                Page.RegisterStartupScript("vv", st.ToString());
+                string script = "<script> alert('Message: this Serial no Already in database')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
 
 
             }
@@ -195,16 +195,16 @@ public partial class RSS : System.Web.UI.Page
                     insertCmd.ExecuteNonQuery();
                 }
 
-                string st = "<script> alert('Message: New Serial Number Inserted in Database')</script>";
-                Page.RegisterStartupScript("vv", st.ToString());
+                string script = "<script> alert('Message: New Serial Number Inserted in Database')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
 
 
 
             }
             else
             {
-                string st = "<script> alert('Message: Required Serial No')</script>";
-                Page.RegisterStartupScript("vv", st.ToString());
+                string script = "<script> alert('Message: Required Serial No')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
 
             }
         }

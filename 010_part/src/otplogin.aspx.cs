@@ -49,37 +49,37 @@ public class otplogin : System.Web.UI.Page
                 if (IPls.Rows[0]["OTP_pwd"].ToString() == otp)
                 {
                     Database.ExecuteText(Database._WF_APPLICATION, "update    user_info  set  OTP_pwd='" + "f" + "53f6" + "" + "@" + System.DateTime.Now.ToString("mmddyyyhhmmss") + "+" + "rls" + "'    where  MObileno ='" + mono + "'  ");
-                    DataTable ds6 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  Mobileno,user_type,DB_number  from user_info  where Mobileno='" + System.Web.HttpContext.Current.Session["UidMob"].ToString().Replace("'", "''") + "' ");
-                    if (ds6.Rows.Count > 0)
+                    DataTable userRows = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  Mobileno,user_type,DB_number  from user_info  where Mobileno='" + System.Web.HttpContext.Current.Session["UidMob"].ToString().Replace("'", "''") + "' ");
+                    if (userRows.Rows.Count > 0)
                     {
-                        if (ds6.Rows[0]["user_type"].ToString() == "1")
+                        if (userRows.Rows[0]["user_type"].ToString() == "1")
                         {
                             SqlConnectionStringBuilder Builder = new SqlConnectionStringBuilder(Database._WF_APPLICATION);
-                            string str6 = Builder.InitialCatalog;
-                            System.Web.HttpContext.Current.Session["con"] = Database._WF_APPLICATION.Replace(str6, ds6.Rows[0]["DB_number"].ToString());
-                            DataTable ds1 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select  top 1 user_id,Company_per, branch_per, department_per   from mst_user where Parent_User_Id = 1");
-                            Session["Branch_per"] = ds1.Rows[0]["branch_per"].ToString();
-                            Session["Department_per"] = ds1.Rows[0]["department_per"].ToString();
-                            Session["uid"] = ds1.Rows[0]["user_id"].ToString();
+                            string catalogName = Builder.InitialCatalog;
+                            System.Web.HttpContext.Current.Session["con"] = Database._WF_APPLICATION.Replace(catalogName, userRows.Rows[0]["DB_number"].ToString());
+                            DataTable adminRows = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select  top 1 user_id,Company_per, branch_per, department_per   from mst_user where Parent_User_Id = 1");
+                            Session["Branch_per"] = adminRows.Rows[0]["branch_per"].ToString();
+                            Session["Department_per"] = adminRows.Rows[0]["department_per"].ToString();
+                            Session["uid"] = adminRows.Rows[0]["user_id"].ToString();
                             Session["DisplayName"] = System.Web.HttpContext.Current.Session["UidMob"].ToString();
-                            Session["Company_per"] = ds1.Rows[0]["Company_per"].ToString();
+                            Session["Company_per"] = adminRows.Rows[0]["Company_per"].ToString();
                             // The rest of the keys the admin master page reads, as verifypass sets them.
-                            DataTable ds2 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select  top 1 leaveaccess,AllowAccess,dept_per   from mst_user where Parent_User_Id = 1");
-                            Session["DbName"] = ds6.Rows[0]["DB_number"].ToString();
+                            DataTable adminAccessRows = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "select  top 1 leaveaccess,AllowAccess,dept_per   from mst_user where Parent_User_Id = 1");
+                            Session["DbName"] = userRows.Rows[0]["DB_number"].ToString();
                             Session["user_type"] = "admin";
                             Session["utype"] = "admin";
-                            Session["fullaccess"] = ds2.Rows[0]["dept_per"].ToString();
-                            Session["AllowAccess"] = ds2.Rows[0]["AllowAccess"].ToString();
-                            Session["leaveaccess"] = ds2.Rows[0]["leaveaccess"].ToString();
+                            Session["fullaccess"] = adminAccessRows.Rows[0]["dept_per"].ToString();
+                            Session["AllowAccess"] = adminAccessRows.Rows[0]["AllowAccess"].ToString();
+                            Session["leaveaccess"] = adminAccessRows.Rows[0]["leaveaccess"].ToString();
                             Session["VisitorAccess"] = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select VisitorAccess from user_info where Mobileno=@Mobileno", new SqlParameter[] { new SqlParameter("@Mobileno", System.Web.HttpContext.Current.Session["UidMob"].ToString()) }).Rows[0]["VisitorAccess"].ToString();
                             Response.Redirect("Welcome.aspx");
                         }
-                        if (ds6.Rows[0]["user_type"].ToString() == "0")
+                        if (userRows.Rows[0]["user_type"].ToString() == "0")
                         {
 
                             SqlConnectionStringBuilder Builder1 = new SqlConnectionStringBuilder(Database._WF_APPLICATION);
                             string dbName = Builder1.InitialCatalog;
-                            System.Web.HttpContext.Current.Session["con"] = Database._WF_APPLICATION.Replace(dbName, ds6.Rows[0]["DB_number"].ToString());
+                            System.Web.HttpContext.Current.Session["con"] = Database._WF_APPLICATION.Replace(dbName, userRows.Rows[0]["DB_number"].ToString());
                             Session["uid"] = System.Web.HttpContext.Current.Session["UidMob"].ToString();
                             Session["Branch_per"] = "0";
                             Session["Department_per"] = "0";
@@ -105,19 +105,19 @@ public class otplogin : System.Web.UI.Page
     protected void LinkButton1_Click(object sender, EventArgs e)
     {
 
-        string Mono = Session["UidMob"].ToString();
+        string mobileNo = Session["UidMob"].ToString();
 
-        string genertedOTP = TelreVo.BusinessObjectNew.loginOTP_User_info(Mono);
+        string genertedOTP = TelreVo.BusinessObjectNew.loginOTP_User_info(mobileNo);
         if (genertedOTP.Length == 6)
         {
 
-            System.Web.HttpContext.Current.Session["UidMob"] = Mono;
+            System.Web.HttpContext.Current.Session["UidMob"] = mobileNo;
             System.Web.HttpContext.Current.Session["Otp"] = genertedOTP.Trim();
             try
             {
-                WebRequest wReqq = WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=YOUR_SMS_USER&password=YOUR_SMS_PASSWORD&senderid=YOUR_SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(Mono.Trim()) + "&text=" + genertedOTP + " is your verification code for signup on Staff-Khata Cloud Attendance Software. Do not share the details&route=7");
-                WebResponse wRess = wReqq.GetResponse();
-                wRess.Close();
+                WebRequest smsRequest = WebRequest.Create("http://msg.jmdinfotek.in/api/mt/SendSMS?user=YOUR_SMS_USER&password=YOUR_SMS_PASSWORD&senderid=YOUR_SENDER_ID&channel=Trans&DCS=0&flashsms=0&number=" + Uri.EscapeDataString(mobileNo.Trim()) + "&text=" + genertedOTP + " is your verification code for signup on Staff-Khata Cloud Attendance Software. Do not share the details&route=7");
+                WebResponse smsResponse = smsRequest.GetResponse();
+                smsResponse.Close();
             }
             catch (Exception e4)
             {

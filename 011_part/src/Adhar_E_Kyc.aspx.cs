@@ -53,9 +53,9 @@ public partial class Adhar_E_Kyc : System.Web.UI.Page
         {
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
             HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
-            string x = "YOUR_API_TOKEN";
+            string apiToken = "YOUR_API_TOKEN";
 
-            httpWebRequest.Headers.Add("Authorization", "Bearer " + x);
+            httpWebRequest.Headers.Add("Authorization", "Bearer " + apiToken);
 
 
             httpWebRequest.Method = "POST";
@@ -85,14 +85,14 @@ public partial class Adhar_E_Kyc : System.Web.UI.Page
         if (aadhaar.Value.Length == 12)
         {
             string json = "{\"aadhaar_no\":\"" + this.aadhaar.Value.Trim() + "\"}";
-            string url1 = "https://api.cra.kychub.com/kyc/india/v3/initiate-aadhaar";
+            string apiUrl = "https://api.cra.kychub.com/kyc/india/v3/initiate-aadhaar";
             try
             {
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url1);
-                string x = "YOUR_API_TOKEN";
+                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(apiUrl);
+                string apiToken = "YOUR_API_TOKEN";
 
-                httpWebRequest.Headers.Add("Authorization", "Bearer " + x);
+                httpWebRequest.Headers.Add("Authorization", "Bearer " + apiToken);
 
 
                 httpWebRequest.Method = "POST";
@@ -107,7 +107,7 @@ public partial class Adhar_E_Kyc : System.Web.UI.Page
                     string responsestring = (streamReader.ReadToEnd()).ToString();
                     JObject jObject;
                     jObject = JObject.Parse(JObject.Parse(JObject.Parse(responsestring).Root["data"].ToString()).ToString());
-                    string abc1 = jObject.ToString();
+                    string responseJson = jObject.ToString();
                     try
                     {
                         Session["reference_id"] = jObject.Root["referenceId"].ToString();
@@ -131,27 +131,27 @@ public partial class Adhar_E_Kyc : System.Web.UI.Page
     {
         try
         {
-            string sqlstr1 = "select  FK_URL from tbl_fkdevice_status where device_id=@device_id";
+            string query = "select  FK_URL from tbl_fkdevice_status where device_id=@device_id";
 
-            DataTable dt11 = new DataTable();
-            using (SqlDataAdapter da11 = new SqlDataAdapter(sqlstr1, ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString))
+            DataTable deviceRows = new DataTable();
+            using (SqlDataAdapter adapter = new SqlDataAdapter(query, ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString))
             {
-                da11.SelectCommand.Parameters.AddWithValue("@device_id", Devicesrno.ToString());
-                da11.Fill(dt11);
+                adapter.SelectCommand.Parameters.AddWithValue("@device_id", Devicesrno.ToString());
+                adapter.Fill(deviceRows);
             }
-            if (dt11.Rows.Count > 0)
+            if (deviceRows.Rows.Count > 0)
             {
-                String fkurl1 = dt11.Rows[0]["FK_URL"].ToString();
-                fkurl1 = "http://" + fkurl1 + "/UpdateDevice.aspx?DeviceSrno=" + Devicesrno.ToString().Trim();
+                String deviceUrl = deviceRows.Rows[0]["FK_URL"].ToString();
+                deviceUrl = "http://" + deviceUrl + "/UpdateDevice.aspx?DeviceSrno=" + Devicesrno.ToString().Trim();
 
-                System.Net.WebRequest request1 = System.Net.WebRequest.Create(fkurl1);
-                request1.Timeout = 5000;
-                System.Net.HttpWebResponse response1 = (System.Net.HttpWebResponse)request1.GetResponse();
-                System.IO.Stream s1 = response1.GetResponseStream();
-                System.IO.StreamReader readStream1 = new System.IO.StreamReader(s1);
-                string dataString1 = readStream1.ReadToEnd();
-                s1.Close();
-                readStream1.Close();
+                System.Net.WebRequest deviceRequest = System.Net.WebRequest.Create(deviceUrl);
+                deviceRequest.Timeout = 5000;
+                System.Net.HttpWebResponse deviceResponse = (System.Net.HttpWebResponse)deviceRequest.GetResponse();
+                System.IO.Stream responseStream = deviceResponse.GetResponseStream();
+                System.IO.StreamReader reader = new System.IO.StreamReader(responseStream);
+                string responseText = reader.ReadToEnd();
+                responseStream.Close();
+                reader.Close();
 
 
             }
@@ -166,18 +166,18 @@ public partial class Adhar_E_Kyc : System.Web.UI.Page
     }
     protected void Btn_UpdateImagein_device_Click(object sender, EventArgs e)
     {
-        using (SqlConnection myConnFKWEB1 = new SqlConnection(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString))
+        using (SqlConnection fkWebConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString))
         {
-        if (myConnFKWEB1.State == ConnectionState.Open)
-        { myConnFKWEB1.Close(); }
-        myConnFKWEB1.Open();
+        if (fkWebConnection.State == ConnectionState.Open)
+        { fkWebConnection.Close(); }
+        fkWebConnection.Open();
 
         byte[] bphoto = System.Convert.FromBase64String(Convert.ToString(Session["Base64Image"]).Replace("data:image/jpeg;base64,", ""));
         bphoto = Database.resizeimage_withsize(bphoto, 300, 400);
         if (bphoto.Length > 32768)
         {
-            string cc1 = "<script> alert('File Size to to Big (Size will be less then 32 KB and Image size less then 1280 X800)')</script>";
-            this.Page.RegisterStartupScript("vv", cc1.ToString());
+            string script = "<script> alert('File Size to to Big (Size will be less then 32 KB and Image size less then 1280 X800)')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
 
@@ -189,38 +189,38 @@ public partial class Adhar_E_Kyc : System.Web.UI.Page
         {
             JObject oJsonObject = new JObject();
             JArray vJsonArray = new JArray();
-            FKWebCmdTrans vCmdTrans1 = new FKWebCmdTrans();
-            string vT10Data1 = ""; string vT12Data1 = "";
-            int vBinPos1 = 1; string Emp_Code1 = "";
+            FKWebCmdTrans vCmdTrans = new FKWebCmdTrans();
+            string vT10Data = ""; string vT12Data = "";
+            int vBinPos = 1; string empCode = "";
             try
             {
                 string aadhar = LblAdharNo.InnerText;
-                Emp_Code1 = aadhar.Substring(3, 8);
+                empCode = aadhar.Substring(3, 8);
             }
             catch (Exception)
             { }
-            string Emp_Name1 = Names.InnerText;
+            string empName = Names.InnerText;
 
             string UserPrivilege_Rights = "USER";
             FKWebTools.BACKUP_FP_9 = 9;
 
-            oJsonObject.Add("user_id", Emp_Code1);
-            oJsonObject.Add("user_name", Emp_Name1);
+            oJsonObject.Add("user_id", empCode);
+            oJsonObject.Add("user_name", empName);
             oJsonObject.Add("user_privilege", UserPrivilege_Rights);
             if (FKWebTools.mPhoto.Length > 0)
-                oJsonObject.Add("user_photo", FKWebTools.GetBinIndexString(vBinPos1++));
-            if (vT10Data1.Length > 0)
+                oJsonObject.Add("user_photo", FKWebTools.GetBinIndexString(vBinPos++));
+            if (vT10Data.Length > 0)
             {
                 JObject vObj = new JObject();
                 vObj.Add("backup_number", FKWebTools.BACKUP_PSW);
-                vObj.Add("enroll_data", FKWebTools.GetBinIndexString(vBinPos1++));
+                vObj.Add("enroll_data", FKWebTools.GetBinIndexString(vBinPos++));
                 vJsonArray.Add(vObj);
             }
-            if (vT12Data1.Length > 0)
+            if (vT12Data.Length > 0)
             {
                 JObject vObj = new JObject();
                 vObj.Add("backup_number", FKWebTools.BACKUP_CARD);
-                vObj.Add("enroll_data", FKWebTools.GetBinIndexString(vBinPos1++));
+                vObj.Add("enroll_data", FKWebTools.GetBinIndexString(vBinPos++));
                 vJsonArray.Add(vObj);
             }
             oJsonObject.Add("enroll_data_array", vJsonArray);
@@ -228,31 +228,31 @@ public partial class Adhar_E_Kyc : System.Web.UI.Page
             byte[] vBuffer2 = new byte[0], vBuffer3 = new byte[0];
             if (FKWebTools.mPhoto.Length > 0)
                 FKWebTools.AppendBinaryData(ref vBuffer2, bphoto);
-            if (vT10Data1.Length > 0)
+            if (vT10Data.Length > 0)
             {
                 byte[] vBuffer1 = new byte[0];
-                vCmdTrans1.CreateBSCommBufferFromString(vT10Data1, ref vBuffer1);
+                vCmdTrans.CreateBSCommBufferFromString(vT10Data, ref vBuffer1);
                 FKWebTools.ConcateByteArray(ref vBuffer2, vBuffer1);
             }
-            if (vT12Data1.Length > 0)
+            if (vT12Data.Length > 0)
             {
                 byte[] vBuffer1 = new byte[0];
-                vCmdTrans1.CreateBSCommBufferFromString(vT12Data1, ref vBuffer1);
+                vCmdTrans.CreateBSCommBufferFromString(vT12Data, ref vBuffer1);
                 FKWebTools.ConcateByteArray(ref vBuffer2, vBuffer1);
             }
-            vCmdTrans1.CreateBSCommBufferFromString(cmdStr, ref vBuffer3);
+            vCmdTrans.CreateBSCommBufferFromString(cmdStr, ref vBuffer3);
             FKWebTools.ConcateByteArray(ref vBuffer3, vBuffer2);
 
 
-            DataTable dt11 = new DataTable();
-            dt11 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  MachineIp  from  mst_machineType1 ");
-            if (dt11.Rows.Count > 0)
+            DataTable machineRows = new DataTable();
+            machineRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  MachineIp  from  mst_machineType1 ");
+            if (machineRows.Rows.Count > 0)
             {
-                for (int i = 0; i <= dt11.Rows.Count - 1; i++)
+                for (int i = 0; i <= machineRows.Rows.Count - 1; i++)
                 {
 
-                    devicestatus(dt11.Rows[i]["MachineIp"].ToString().Trim());
-                    FKWebTools.MakeCmd(myConnFKWEB1, "ENROLL_USER_PHOTO", dt11.Rows[i]["MachineIp"].ToString().Trim(), vBuffer3);
+                    devicestatus(machineRows.Rows[i]["MachineIp"].ToString().Trim());
+                    FKWebTools.MakeCmd(fkWebConnection, "ENROLL_USER_PHOTO", machineRows.Rows[i]["MachineIp"].ToString().Trim(), vBuffer3);
 
                 }
             }
@@ -270,14 +270,14 @@ public partial class Adhar_E_Kyc : System.Web.UI.Page
         if (reference_id.Length > 10)
         {
             string json = "{\"share_code\":\"2345\",\"aadhaar_otp\":\"" + otp.Text.Trim() + "\",\"reference_id\":\"" + reference_id + "\"}";
-            string url1 = "https://api.cra.kychub.com/kyc/india/v3/submit-aadhaar";
+            string apiUrl = "https://api.cra.kychub.com/kyc/india/v3/submit-aadhaar";
             try
             {
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url1);
-                string x = "YOUR_API_TOKEN";
+                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(apiUrl);
+                string apiToken = "YOUR_API_TOKEN";
 
-                httpWebRequest.Headers.Add("Authorization", "Bearer " + x);
+                httpWebRequest.Headers.Add("Authorization", "Bearer " + apiToken);
 
 
                 httpWebRequest.Method = "POST";

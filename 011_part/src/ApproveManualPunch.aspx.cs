@@ -111,37 +111,37 @@ public partial class ApproveManualPunch : System.Web.UI.Page
 
         if (dt.Rows.Count > 0)
         {
-            string val = "";
+            string idText = "";
             int final_val = 332;
-            bool blnboolvalval = false;
+            bool hasRight = false;
             string per = dt.Rows[0]["per"].ToString();
 
             for (int k = 0; k < per.Length; k++)
             {
-                object text = per[k];
+                object character = per[k];
 
-                if (text.ToString() == ",")
+                if (character.ToString() == ",")
                 {
-                    if (final_val == Convert.ToInt32(val))
+                    if (final_val == Convert.ToInt32(idText))
                     {
-                        blnboolvalval = true;
+                        hasRight = true;
                     }
                     else
                     {
                     }
-                    val = "";
+                    idText = "";
 
 
                 }
 
                 else
                 {
-                    val = val + text.ToString().Trim();
+                    idText = idText + character.ToString().Trim();
 
                 }
             }
 
-            if (!blnboolvalval)
+            if (!hasRight)
             {
                 Response.Redirect("welcome.aspx");
             }
@@ -154,18 +154,18 @@ public partial class ApproveManualPunch : System.Web.UI.Page
     {
         if (date1.Length > 8)
         {
-            string fm = date1.Substring(6, 4) + date1.Substring(3, 2) + date1.Substring(0, 2);
+            string punchDay = date1.Substring(6, 4) + date1.Substring(3, 2) + date1.Substring(0, 2);
 
             System.Data.DataTable dt;
             string branchids = Session["Branch_per"].ToString();
             string strQuery = "";
             if (CheckBox2.Checked)
             {
-                strQuery = "Select t.id,t.imagepath , e.cardno,e.empname,e.Empcode,COnvert(Char(10),t.Punchdatetime,103) as PunchDate,convert(char(5),t.PunchDatetime,108) as Time1,location,Remark1 from Tran_ManualPunch_loc  T,Mst_Employee E Where t.cardno=e.cardNo and e.BranchId in(" + branchids + ")   And  Temp2 is NUll   and  COnvert(Char(10),t.Punchdatetime,112) ='" + fm.Trim().Replace("'", "''") + "'      and   AttendanceType is null  and  len(t.imagepath)>2  and  E.Deptid in(" + Session["Department_per"].ToString() + ")  Order By  Punchdatetime  Desc  ";
+                strQuery = "Select t.id,t.imagepath , e.cardno,e.empname,e.Empcode,COnvert(Char(10),t.Punchdatetime,103) as PunchDate,convert(char(5),t.PunchDatetime,108) as Time1,location,Remark1 from Tran_ManualPunch_loc  T,Mst_Employee E Where t.cardno=e.cardNo and e.BranchId in(" + branchids + ")   And  Temp2 is NUll   and  COnvert(Char(10),t.Punchdatetime,112) ='" + punchDay.Trim().Replace("'", "''") + "'      and   AttendanceType is null  and  len(t.imagepath)>2  and  E.Deptid in(" + Session["Department_per"].ToString() + ")  Order By  Punchdatetime  Desc  ";
             }
             else
             {
-                strQuery = "Select t.id,t.imagepath , e.cardno,e.empname,e.Empcode,COnvert(Char(10),t.Punchdatetime,103) as PunchDate,convert(char(5),t.PunchDatetime,108) as Time1,location,Remark1 from Tran_ManualPunch_loc  T,Mst_Employee E Where t.cardno=e.cardNo and e.BranchId in(" + branchids + ")   And  Temp2 is NUll   and  COnvert(Char(10),t.Punchdatetime,112) ='" + fm.Trim().Replace("'", "''") + "'    and   AttendanceType is null  and  len(t.imagepath)<2  and  E.Deptid in(" + Session["Department_per"].ToString() + ") Order By  Punchdatetime  Desc  ";
+                strQuery = "Select t.id,t.imagepath , e.cardno,e.empname,e.Empcode,COnvert(Char(10),t.Punchdatetime,103) as PunchDate,convert(char(5),t.PunchDatetime,108) as Time1,location,Remark1 from Tran_ManualPunch_loc  T,Mst_Employee E Where t.cardno=e.cardNo and e.BranchId in(" + branchids + ")   And  Temp2 is NUll   and  COnvert(Char(10),t.Punchdatetime,112) ='" + punchDay.Trim().Replace("'", "''") + "'    and   AttendanceType is null  and  len(t.imagepath)<2  and  E.Deptid in(" + Session["Department_per"].ToString() + ") Order By  Punchdatetime  Desc  ";
             }
 
            
@@ -217,11 +217,11 @@ public partial class ApproveManualPunch : System.Web.UI.Page
         smsapi = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from  Sms_Api");
         DataTable dtoffime = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from Mst_EmpOfficeTime");
         DataTable dtshift = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select * from mst_shift order by shiftcode");
-        foreach (GridViewRow rows in Grid1.Rows)
+        foreach (GridViewRow gridRow in Grid1.Rows)
         {
-            if (((CheckBox)rows.FindControl("cbRows")).Checked)
+            if (((CheckBox)gridRow.FindControl("cbRows")).Checked)
             {
-                int id = Convert.ToInt32(Grid1.DataKeys[rows.RowIndex].Value);
+                int id = Convert.ToInt32(Grid1.DataKeys[gridRow.RowIndex].Value);
                 DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), " Select *  from Tran_ManualPunch_loc Where id=" + id + "");
 
                 if (dt.Rows.Count > 0)
@@ -229,8 +229,8 @@ public partial class ApproveManualPunch : System.Web.UI.Page
                     try
                     {
                         Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Insert into  Tran_MachineRawPunch(cardno,Punchdatetime,p_Day,IsManual,MachineNo) VAlues('" + dt.Rows[0]["Cardno"].ToString().Replace("'", "''") + "','" + Convert.ToDateTime(dt.Rows[0]["PunchDatetime"]).ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "','N','G','1')");
-                        DataTable ee = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  Empid from  Dbo.Mst_Employee where  cardno='" + dt.Rows[0]["Cardno"].ToString().Replace("'", "''") + "'");
-                        if (ee.Rows.Count > 0)
+                        DataTable employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  Empid from  Dbo.Mst_Employee where  cardno='" + dt.Rows[0]["Cardno"].ToString().Replace("'", "''") + "'");
+                        if (employeeRows.Rows.Count > 0)
                         {
                             try
                             {
@@ -239,8 +239,8 @@ public partial class ApproveManualPunch : System.Web.UI.Page
 
 
                                 DateTime dtdate = DateTime.Parse(dt.Rows[0]["PunchDatetime"].ToString());
-                                Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(ee.Rows[0]["Empid"].ToString()), dtdate, dtdate, HttpContext.Current.Session["con"].ToString(), 0);
-                                Process_Data.CalculateAttendanceFast(int.Parse(ee.Rows[0]["Empid"].ToString()), dtdate, dtdate, HttpContext.Current.Session["con"].ToString(), smsapi, dtshift, 0, 0);
+                                Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(employeeRows.Rows[0]["Empid"].ToString()), dtdate, dtdate, HttpContext.Current.Session["con"].ToString(), 0);
+                                Process_Data.CalculateAttendanceFast(int.Parse(employeeRows.Rows[0]["Empid"].ToString()), dtdate, dtdate, HttpContext.Current.Session["con"].ToString(), smsapi, dtshift, 0, 0);
                             }
                             catch (Exception eee)
                             { }
@@ -294,11 +294,11 @@ public partial class ApproveManualPunch : System.Web.UI.Page
 
 
 
-        foreach (GridViewRow rows in Grid1.Rows)
+        foreach (GridViewRow gridRow in Grid1.Rows)
         {
-            if (((CheckBox)rows.FindControl("cbRows")).Checked)
+            if (((CheckBox)gridRow.FindControl("cbRows")).Checked)
             {
-                int id = Convert.ToInt32(Grid1.DataKeys[rows.RowIndex].Value);
+                int id = Convert.ToInt32(Grid1.DataKeys[gridRow.RowIndex].Value);
                 Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), " Delete from Tran_ManualPunch_loc Where id=" + id + "");
             }
 
@@ -551,14 +551,14 @@ public partial class ApproveManualPunch : System.Web.UI.Page
 
                         try
                         {
-                            Byte[] AppImage333 = System.IO.File.ReadAllBytes(Server.MapPath("~/GPSPUNCH/" + databaseName + "/" + dt.Rows[j]["id"].ToString().Trim() + ".Jpg"));
+                            Byte[] imageBytes = System.IO.File.ReadAllBytes(Server.MapPath("~/GPSPUNCH/" + databaseName + "/" + dt.Rows[j]["id"].ToString().Trim() + ".Jpg"));
 
-                            if (AppImage333.Length > 1)
+                            if (imageBytes.Length > 1)
                             {
 
-                                if (AppImage333.Length > 6000)
+                                if (imageBytes.Length > 6000)
                                 {
-                                    File.WriteAllBytes(Server.MapPath("~/GPSPUNCH/" + databaseName + "/" + dt.Rows[j]["id"].ToString().Trim() + ".Jpg"), CreateThumbnail(AppImage333, 40));
+                                    File.WriteAllBytes(Server.MapPath("~/GPSPUNCH/" + databaseName + "/" + dt.Rows[j]["id"].ToString().Trim() + ".Jpg"), CreateThumbnail(imageBytes, 40));
 
 
                                 }
@@ -595,8 +595,8 @@ public partial class ApproveManualPunch : System.Web.UI.Page
 
 
 
-                string message11 = "<script> alert('Message: All Gps Punch Repair Successfully')</script>";
-                this.Page.RegisterStartupScript("vv", message11.ToString());
+                string script = "<script> alert('Message: All Gps Punch Repair Successfully')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 Response.Redirect("EmployeeList.aspx");
 
             }
@@ -604,8 +604,8 @@ public partial class ApproveManualPunch : System.Web.UI.Page
             else
             {
 
-                string message11 = "<script> alert('Message: No data Found')</script>";
-                this.Page.RegisterStartupScript("vv", message11.ToString());
+                string script = "<script> alert('Message: No data Found')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
             }
 
         }

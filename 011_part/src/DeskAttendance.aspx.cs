@@ -47,7 +47,7 @@ public partial class DeskAttendance : System.Web.UI.Page
 
             try
             {
-                string hell1 = Session["empid"].ToString();
+                string empId = Session["empid"].ToString();
             }
             catch (Exception ex)
             {
@@ -55,13 +55,13 @@ public partial class DeskAttendance : System.Web.UI.Page
             }
             try
             {
-                DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,Empcode, empname,Desig_Names ,Dept_Names  from mst_employee   where  empid=" + int.Parse(Session["empid"].ToString()) + " ");
-                if (dt1.Rows.Count > 0)
+                DataTable employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,Empcode, empname,Desig_Names ,Dept_Names  from mst_employee   where  empid=" + int.Parse(Session["empid"].ToString()) + " ");
+                if (employeeRows.Rows.Count > 0)
                 {
-                    txtempcode.Text = dt1.Rows[0]["Empcode"].ToString();
-                    TxtemployeeName.Text = dt1.Rows[0]["empname"].ToString();
-                    txtDepartment.Text = dt1.Rows[0]["Dept_Names"].ToString();
-                    txtdesignation.Text = dt1.Rows[0]["Desig_Names"].ToString();
+                    txtempcode.Text = employeeRows.Rows[0]["Empcode"].ToString();
+                    TxtemployeeName.Text = employeeRows.Rows[0]["empname"].ToString();
+                    txtDepartment.Text = employeeRows.Rows[0]["Dept_Names"].ToString();
+                    txtdesignation.Text = employeeRows.Rows[0]["Desig_Names"].ToString();
 
                 }
             }
@@ -72,10 +72,10 @@ public partial class DeskAttendance : System.Web.UI.Page
     }
     private void BindData()
     {
-        string sqlstr1 = " select convert(char(5), entrytime, 108) as Desk_Check_In  ,convert(char(5), Exittime, 108) as Desk_Check_Out, convert(char(5), in1, 108) as Device_In_Punch  ,convert(char(5), out2, 108) as Device_Out_Punch ,EmpCode,EmpName ,t.EmpId, D.id from  Mst_Employee m, Tran_Attendance  t , DeskAttendance D  where m.empid = t.empid and m.empid = d.empid  and  convert(char(10), dateoffice,112)='" + System.DateTime.Now.ToString("yyyyMMdd") + "' and convert(char(10), Entrytime,112)='" + System.DateTime.Now.ToString("yyyyMMdd") + "'   and  m.empid=" + int.Parse(Session["empid"].ToString()) + "  ";
+        string query = " select convert(char(5), entrytime, 108) as Desk_Check_In  ,convert(char(5), Exittime, 108) as Desk_Check_Out, convert(char(5), in1, 108) as Device_In_Punch  ,convert(char(5), out2, 108) as Device_Out_Punch ,EmpCode,EmpName ,t.EmpId, D.id from  Mst_Employee m, Tran_Attendance  t , DeskAttendance D  where m.empid = t.empid and m.empid = d.empid  and  convert(char(10), dateoffice,112)='" + System.DateTime.Now.ToString("yyyyMMdd") + "' and convert(char(10), Entrytime,112)='" + System.DateTime.Now.ToString("yyyyMMdd") + "'   and  m.empid=" + int.Parse(Session["empid"].ToString()) + "  ";
 
-        DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sqlstr1);
-        Grid1.DataSource = dt1;
+        DataTable deskRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
+        Grid1.DataSource = deskRows;
         Grid1.DataBind();
         Grid1.ShowHeaderWhenEmpty = true;
         Grid1.EmptyDataText = "No Data Found";
@@ -107,7 +107,7 @@ public partial class DeskAttendance : System.Web.UI.Page
             }
             catch (Exception ex)
             { }
-            string filename1 = "~/DeskAttendance/" + databasename + "/" + rowView["id"].ToString().Trim() + "Out.Jpg";
+            string outFilename = "~/DeskAttendance/" + databasename + "/" + rowView["id"].ToString().Trim() + "Out.Jpg";
             try
             {
 
@@ -118,7 +118,7 @@ public partial class DeskAttendance : System.Web.UI.Page
 
                 else
                 {
-                    ((System.Web.UI.WebControls.Image)e.Row.FindControl("Image2")).ImageUrl = filename1;
+                    ((System.Web.UI.WebControls.Image)e.Row.FindControl("Image2")).ImageUrl = outFilename;
 
 
                 }
@@ -148,41 +148,41 @@ public partial class DeskAttendance : System.Web.UI.Page
     {
 
 
-        string sc1 = "";
+        string empId = "";
         try
         {
-            sc1 = Session["empid"].ToString();
+            empId = Session["empid"].ToString();
         }
         catch (Exception ex)
         {
             Response.Redirect("default.aspx");
         }
-        DataTable dt5 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select isnull(max(id),1) as  dts from DeskAttendance");
+        DataTable maxIdRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select isnull(max(id),1) as  dts from DeskAttendance");
         string newid = "NA";
-        if (dt5.Rows.Count > 0)
+        if (maxIdRows.Rows.Count > 0)
         {
-            newid = dt5.Rows[0]["dts"].ToString();
+            newid = maxIdRows.Rows[0]["dts"].ToString();
 
 
 
 
 
-            string bimage1 = HiddenField1.Value;
-            bimage1 = bimage1.Replace("data:image/png;base64,", "");
-            if (bimage1.Length > 10)
+            string imageBase64 = HiddenField1.Value;
+            imageBase64 = imageBase64.Replace("data:image/png;base64,", "");
+            if (imageBase64.Length > 10)
             {
 
-                DataTable dt6 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select id, empid,ExitTime from DeskAttendance where empid=" + int.Parse(sc1) + "  and convert(char(10), Entrytime,112)='" + System.DateTime.Now.ToString("yyyyMMdd") + "' ");
-                if (dt6.Rows.Count > 0)
+                DataTable todayRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select id, empid,ExitTime from DeskAttendance where empid=" + int.Parse(empId) + "  and convert(char(10), Entrytime,112)='" + System.DateTime.Now.ToString("yyyyMMdd") + "' ");
+                if (todayRows.Rows.Count > 0)
                 {
-                    newid = dt6.Rows[0]["id"].ToString();
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  DeskAttendance  set  ExitTime=getdate() where id=" + dt6.Rows[0]["id"].ToString() + "");
+                    newid = todayRows.Rows[0]["id"].ToString();
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  DeskAttendance  set  ExitTime=getdate() where id=" + todayRows.Rows[0]["id"].ToString() + "");
 
 
 
                     try
                     {
-                        using (var image = new MemoryStream(Convert.FromBase64String(bimage1.Trim())))
+                        using (var image = new MemoryStream(Convert.FromBase64String(imageBase64.Trim())))
                         {
                             {
                                 using (var Tempimage = new System.Drawing.Bitmap(image))
@@ -216,7 +216,7 @@ public partial class DeskAttendance : System.Web.UI.Page
                 }
                 try
                 {
-                    using (var image = new MemoryStream(Convert.FromBase64String(bimage1.Trim())))
+                    using (var image = new MemoryStream(Convert.FromBase64String(imageBase64.Trim())))
                     {
                         {
                             using (var Tempimage = new System.Drawing.Bitmap(image))
@@ -225,7 +225,7 @@ public partial class DeskAttendance : System.Web.UI.Page
                                 SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(System.Web.HttpContext.Current.Session["con"].ToString());
                                 var databasename = builder.InitialCatalog;
                                 string dir_path = Server.MapPath("~/DeskAttendance/" + databasename);
-                                int newcomplaintno = TelreVo.BusinessObject.Insert_Desk_Attendance(HttpContext.Current.Session["con"].ToString(), int.Parse(sc1), System.DateTime.Now);
+                                int newcomplaintno = TelreVo.BusinessObject.Insert_Desk_Attendance(HttpContext.Current.Session["con"].ToString(), int.Parse(empId), System.DateTime.Now);
 
                                 LblResult.Text = "Message: Desk Attendance In Mark Successfully !'";
 
@@ -259,8 +259,8 @@ public partial class DeskAttendance : System.Web.UI.Page
 
     protected void Button1_Click(object sender, EventArgs e)
     {
-        string cc1 = "<script> alert('Message: Invalid Username Or Password')</script>";
-        this.Page.RegisterStartupScript("vv", cc1.ToString());
+        string script = "<script> alert('Message: Invalid Username Or Password')</script>";
+        this.Page.RegisterStartupScript("vv", script.ToString());
     }
 
     protected void Grid1_RowCommand(object sender, GridViewCommandEventArgs e)

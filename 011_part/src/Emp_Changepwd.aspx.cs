@@ -70,23 +70,23 @@ public partial class Emp_Changepwd : System.Web.UI.Page
 
                     TelreVo.BusinessObject.ChangePassword(txtNew.Text, int.Parse(Session["uid"].ToString()));
 
-                    string message11 = "<script> alert('Message: Your Password Successfully Changed')</script>";
-                    this.Page.RegisterStartupScript("vv", message11.ToString());
+                    string script = "<script> alert('Message: Your Password Successfully Changed')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
 
 
                 }
 
                 else
                 {
-                    string message11 = "<script> alert('Error: Your Old Password not matched to database please try again ')</script>";
-                    this.Page.RegisterStartupScript("vv", message11.ToString());
+                    string script = "<script> alert('Error: Your Old Password not matched to database please try again ')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
             }
             catch (Exception E)
             {
 
-                string message11 = "<script> alert('" + E.Message.ToString() + " ')</script>";
-                this.Page.RegisterStartupScript("vv", message11.ToString());
+                string script = "<script> alert('" + E.Message.ToString() + " ')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
             }
 
         }
@@ -100,23 +100,23 @@ public partial class Emp_Changepwd : System.Web.UI.Page
 
                     TelreVo.BusinessObject.Update_EmpPassword(txtNew.Text, Session["empcode"].ToString());
 
-                    string message11 = "<script> alert('Message: Your Password Successfully Changed')</script>";
-                    this.Page.RegisterStartupScript("vv", message11.ToString());
+                    string script = "<script> alert('Message: Your Password Successfully Changed')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
 
 
                 }
 
                 else
                 {
-                    string message11 = "<script> alert('Error: Your Old Password not matched to database please try again ')</script>";
-                    this.Page.RegisterStartupScript("vv", message11.ToString());
+                    string script = "<script> alert('Error: Your Old Password not matched to database please try again ')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
             }
             catch (Exception E)
             {
 
-                string message11 = "<script> alert('" + E.Message.ToString() + " ')</script>";
-                this.Page.RegisterStartupScript("vv", message11.ToString());
+                string script = "<script> alert('" + E.Message.ToString() + " ')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
             }
         }
 

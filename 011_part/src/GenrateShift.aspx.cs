@@ -133,23 +133,23 @@ public partial class GenrateShift : System.Web.UI.Page
                 {
                     Session["Department_per"] = "0";
                 }
-                string qry = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + brids + ") Order By  Branch_Name ";
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), qry);
+                string branchQuery = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + brids + ") Order By  Branch_Name ";
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), branchQuery);
                 Chkshiftlist.DataSource = dt;
                 Chkshiftlist.DataTextField = dt.Columns[1].ToString();
                 Chkshiftlist.DataValueField = dt.Columns[0].ToString();
                 Chkshiftlist.DataBind();
 
-                DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + brids + "))   and Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
-                chkdepartmentlist.DataSource = dt2;
-                chkdepartmentlist.DataTextField = dt2.Columns[1].ToString();
-                chkdepartmentlist.DataValueField = dt2.Columns[0].ToString();
+                DataTable departmentRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + brids + "))   and Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
+                chkdepartmentlist.DataSource = departmentRows;
+                chkdepartmentlist.DataTextField = departmentRows.Columns[1].ToString();
+                chkdepartmentlist.DataValueField = departmentRows.Columns[0].ToString();
                 chkdepartmentlist.DataBind();
 
-                DataTable dt4 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_designation  order by Desig_name");
-                ChkDesignationList.DataSource = dt4;
-                ChkDesignationList.DataTextField = dt4.Columns[1].ToString();
-                ChkDesignationList.DataValueField = dt4.Columns[0].ToString();
+                DataTable designationRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_designation  order by Desig_name");
+                ChkDesignationList.DataSource = designationRows;
+                ChkDesignationList.DataTextField = designationRows.Columns[1].ToString();
+                ChkDesignationList.DataValueField = designationRows.Columns[0].ToString();
                 ChkDesignationList.DataBind();
                 qry1 = "";
                 qry2 = "";
@@ -243,10 +243,10 @@ public partial class GenrateShift : System.Web.UI.Page
                         Session["Branch_per"] = "0";
                     }
 
-                    DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,LOWER(empname) +'('+Empcode +')'   as Empname  from dbo.mst_employee where    (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()  and branchid in(" + brids + ") and " + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
-                    chkemployeelist.DataSource = dt3;
-                    chkemployeelist.DataTextField = dt3.Columns[1].ToString();
-                    chkemployeelist.DataValueField = dt3.Columns[0].ToString();
+                    DataTable employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,LOWER(empname) +'('+Empcode +')'   as Empname  from dbo.mst_employee where    (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()  and branchid in(" + brids + ") and " + qry1 + qry2 + qry3 + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
+                    chkemployeelist.DataSource = employeeRows;
+                    chkemployeelist.DataTextField = employeeRows.Columns[1].ToString();
+                    chkemployeelist.DataValueField = employeeRows.Columns[0].ToString();
                     chkemployeelist.DataBind();
                 }
                 catch (Exception ex)
@@ -310,7 +310,7 @@ public partial class GenrateShift : System.Web.UI.Page
             return;
         }
         string per = "";
-        bool blnRet = false;
+        bool hasRight = false;
         try
         {
             if (Session["uid"].ToString() != "emp")
@@ -331,7 +331,7 @@ public partial class GenrateShift : System.Web.UI.Page
                     int formid;
                     if (int.TryParse(str, out formid) && intformid == formid)
                     {
-                        blnRet = true;
+                        hasRight = true;
                     }
                     str = "";
                 }
@@ -343,10 +343,10 @@ public partial class GenrateShift : System.Web.UI.Page
         }
         catch (Exception)
         {
-            blnRet = false;
+            hasRight = false;
         }
 
-        if (blnRet == false)
+        if (hasRight == false)
         {
             Response.Redirect("welcome.aspx");
         }
@@ -367,10 +367,10 @@ public partial class GenrateShift : System.Web.UI.Page
             qry1 = qry1 + ")";
             try
             {
-                DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch Where  (" + qry1 + ") Order by  Branch_Name");
-                Chkshiftlist.DataSource = dt1;
-                Chkshiftlist.DataTextField = dt1.Columns[1].ToString();
-                Chkshiftlist.DataValueField = dt1.Columns[0].ToString();
+                DataTable branchRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch Where  (" + qry1 + ") Order by  Branch_Name");
+                Chkshiftlist.DataSource = branchRows;
+                Chkshiftlist.DataTextField = branchRows.Columns[1].ToString();
+                Chkshiftlist.DataValueField = branchRows.Columns[0].ToString();
                 Chkshiftlist.DataBind();
             }
             catch (Exception)
@@ -505,12 +505,12 @@ public partial class GenrateShift : System.Web.UI.Page
             {
                 Session["Branch_per"] = "0";
             }
-            DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee where (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()  " + qry1 + qry2 + qry3 + qry4 + "  and Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname");
-            if (dt3.Rows.Count > 0)
+            DataTable employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee where (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()  " + qry1 + qry2 + qry3 + qry4 + "  and Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname");
+            if (employeeRows.Rows.Count > 0)
             {
-                chkemployeelist.DataSource = dt3;
-                chkemployeelist.DataTextField = dt3.Columns[1].ToString();
-                chkemployeelist.DataValueField = dt3.Columns[0].ToString();
+                chkemployeelist.DataSource = employeeRows;
+                chkemployeelist.DataTextField = employeeRows.Columns[1].ToString();
+                chkemployeelist.DataValueField = employeeRows.Columns[0].ToString();
                 chkemployeelist.DataBind();
             }
             else
@@ -620,12 +620,12 @@ public partial class GenrateShift : System.Web.UI.Page
             {
                 Session["Branch_per"] = "0";
             }
-            DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee where  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()  " + qry1 + qry2 + qry3 + qry4 + " and  Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
-            if (dt3.Rows.Count > 0)
+            DataTable employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee where  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()  " + qry1 + qry2 + qry3 + qry4 + " and  Deptid in(" + Session["Department_per"].ToString() + ")  Order By Empname");
+            if (employeeRows.Rows.Count > 0)
             {
-                chkemployeelist.DataSource = dt3;
-                chkemployeelist.DataTextField = dt3.Columns[1].ToString();
-                chkemployeelist.DataValueField = dt3.Columns[0].ToString();
+                chkemployeelist.DataSource = employeeRows;
+                chkemployeelist.DataTextField = employeeRows.Columns[1].ToString();
+                chkemployeelist.DataValueField = employeeRows.Columns[0].ToString();
                 chkemployeelist.DataBind();
             }
             else
@@ -662,10 +662,10 @@ public partial class GenrateShift : System.Web.UI.Page
             }
             try
             {
-                DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere BranchId in (" + brId + ") and Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
-                chkdepartmentlist.DataSource = dt1;
-                chkdepartmentlist.DataTextField = dt1.Columns[1].ToString();
-                chkdepartmentlist.DataValueField = dt1.Columns[0].ToString();
+                DataTable departmentRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere BranchId in (" + brId + ") and Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
+                chkdepartmentlist.DataSource = departmentRows;
+                chkdepartmentlist.DataTextField = departmentRows.Columns[1].ToString();
+                chkdepartmentlist.DataValueField = departmentRows.Columns[0].ToString();
                 chkdepartmentlist.DataBind();
             }
             catch (Exception)
@@ -675,10 +675,10 @@ public partial class GenrateShift : System.Web.UI.Page
         }
         else
         {
-            DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere  Deptid in(" + Session["Department_per"].ToString() + ")  ) order by Dept_Name ");
-            chkdepartmentlist.DataSource = dt1;
-            chkdepartmentlist.DataTextField = dt1.Columns[1].ToString();
-            chkdepartmentlist.DataValueField = dt1.Columns[0].ToString();
+            DataTable departmentRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere  Deptid in(" + Session["Department_per"].ToString() + ")  ) order by Dept_Name ");
+            chkdepartmentlist.DataSource = departmentRows;
+            chkdepartmentlist.DataTextField = departmentRows.Columns[1].ToString();
+            chkdepartmentlist.DataValueField = departmentRows.Columns[0].ToString();
             chkdepartmentlist.DataBind();
         }
     }
@@ -703,10 +703,10 @@ public partial class GenrateShift : System.Web.UI.Page
             }
             try
             {
-                DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere BranchId in (" + brId + ")  and  Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
-                chkdepartmentlist.DataSource = dt1;
-                chkdepartmentlist.DataTextField = dt1.Columns[1].ToString();
-                chkdepartmentlist.DataValueField = dt1.Columns[0].ToString();
+                DataTable departmentRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere BranchId in (" + brId + ")  and  Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
+                chkdepartmentlist.DataSource = departmentRows;
+                chkdepartmentlist.DataTextField = departmentRows.Columns[1].ToString();
+                chkdepartmentlist.DataValueField = departmentRows.Columns[0].ToString();
                 chkdepartmentlist.DataBind();
             }
             catch (Exception)
@@ -715,10 +715,10 @@ public partial class GenrateShift : System.Web.UI.Page
         }
         else
         {
-            DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  where  and  Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
-            chkdepartmentlist.DataSource = dt1;
-            chkdepartmentlist.DataTextField = dt1.Columns[1].ToString();
-            chkdepartmentlist.DataValueField = dt1.Columns[0].ToString();
+            DataTable departmentRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  where  and  Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
+            chkdepartmentlist.DataSource = departmentRows;
+            chkdepartmentlist.DataTextField = departmentRows.Columns[1].ToString();
+            chkdepartmentlist.DataValueField = departmentRows.Columns[0].ToString();
             chkdepartmentlist.DataBind();
         }
     }
@@ -742,10 +742,10 @@ public partial class GenrateShift : System.Web.UI.Page
     {
         try
         {
-            SqlConnectionStringBuilder con = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
-            string dbname = con.InitialCatalog;
+            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
+            string dbname = builder.InitialCatalog;
 
-            DataTable dtdafsdfdfd = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "  ALTER DATABASE " + dbname + " SET RECOVERY SIMPLE; DBCC SHRINKFILE(" + dbname.Trim() + "_Log, 1) ALTER DATABASE " + dbname + " SET RECOVERY FULL");
+            DataTable shrinkResult = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "  ALTER DATABASE " + dbname + " SET RECOVERY SIMPLE; DBCC SHRINKFILE(" + dbname.Trim() + "_Log, 1) ALTER DATABASE " + dbname + " SET RECOVERY FULL");
 
 
 
@@ -774,10 +774,10 @@ public partial class GenrateShift : System.Web.UI.Page
             }
             if (TxtfromDate.Text.Length < 5)
             {
-                string strscript1 = "<script> alert('Message: Select Month First')</script>";
+                string script = "<script> alert('Message: Select Month First')</script>";
 
 
-                this.Page.RegisterStartupScript("vv", strscript1.ToString());
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
 
             }
@@ -795,10 +795,10 @@ public partial class GenrateShift : System.Web.UI.Page
                 }
                 if (qry1.Trim().ToString().Equals(""))
                 {
-                    string strscript1 = "<script> alert('Message: Please select employee name')</script>";
+                    string script = "<script> alert('Message: Please select employee name')</script>";
 
 
-                    this.Page.RegisterStartupScript("vv", strscript1.ToString());
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                     return;
                 }
             }
@@ -819,19 +819,19 @@ public partial class GenrateShift : System.Web.UI.Page
                 qry1 = "and Empid=Empid";
             }
 
-            DataTable demo = null;
+            DataTable employeeRows = null;
             if (Session["utype"].ToString() == "emp")
             {
                 qry1 = Session["empid"].ToString();
                 qry1 = "and Empid in (" + qry1 + ")";
-                demo = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "  Select  empid from dbo.mst_employee where  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()  " + qry1 + " ");
+                employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "  Select  empid from dbo.mst_employee where  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()  " + qry1 + " ");
             }
             else
             {
                 try
                 {
                     qry1 = "and Empid in (" + qry1 + ")";
-                    demo = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "  Select  empid from dbo.mst_employee where  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()    " + qry1 + "");
+                    employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "  Select  empid from dbo.mst_employee where  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()    " + qry1 + "");
                 }
                 catch (Exception ex)
                 {
@@ -839,19 +839,19 @@ public partial class GenrateShift : System.Web.UI.Page
             }
 
 
-            if (demo.Rows.Count > 0)
+            if (employeeRows.Rows.Count > 0)
             {
 
-                for (int i = 0; i <= demo.Rows.Count - 1; i++)
+                for (int i = 0; i <= employeeRows.Rows.Count - 1; i++)
                 {
 
-                    DateTime dt1 = DateTime.Parse(TxtfromDate.Text.Substring(6, 4) + "-" + TxtfromDate.Text.Substring(3, 2) + "-01");
-                    DateTime dt2;
-                    int daysInMonth = DateTime.DaysInMonth(dt1.Year, dt1.Month);
-                    dt2 = DateTime.Parse(TxtfromDate.Text.Substring(6, 4) + "-" + TxtfromDate.Text.Substring(3, 2) + "-" + daysInMonth);
+                    DateTime monthStart = DateTime.Parse(TxtfromDate.Text.Substring(6, 4) + "-" + TxtfromDate.Text.Substring(3, 2) + "-01");
+                    DateTime monthEnd;
+                    int daysInMonth = DateTime.DaysInMonth(monthStart.Year, monthStart.Month);
+                    monthEnd = DateTime.Parse(TxtfromDate.Text.Substring(6, 4) + "-" + TxtfromDate.Text.Substring(3, 2) + "-" + daysInMonth);
                     int month = int.Parse(TxtfromDate.Text.Substring(3, 2));
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Delete Tran_Attendance Where  year(DateOffice)=" + dt1.Year + "    and Empid=" + int.Parse(demo.Rows[i]["Empid"].ToString()) + "  and month(DateOffice)=" + month + " ");
-                    Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(demo.Rows[i]["Empid"].ToString()), dt1, dt2, HttpContext.Current.Session["con"].ToString(),1);
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Delete Tran_Attendance Where  year(DateOffice)=" + monthStart.Year + "    and Empid=" + int.Parse(employeeRows.Rows[i]["Empid"].ToString()) + "  and month(DateOffice)=" + month + " ");
+                    Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(employeeRows.Rows[i]["Empid"].ToString()), monthStart, monthEnd, HttpContext.Current.Session["con"].ToString(),1);
                 }
 
 
@@ -1064,10 +1064,10 @@ public partial class GenrateShift : System.Web.UI.Page
 
             if (TxtfromDate.Text.Length < 5)
             {
-                string strscript1 = "<script> alert('Message: Select Month First')</script>";
+                string script = "<script> alert('Message: Select Month First')</script>";
 
 
-                this.Page.RegisterStartupScript("vv", strscript1.ToString());
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
 
             }
@@ -1083,10 +1083,10 @@ public partial class GenrateShift : System.Web.UI.Page
                 }
                 if (qry1.Trim().ToString().Equals(""))
                 {
-                    string strscript1 = "<script> alert('Message: Please select company name')</script>";
+                    string script = "<script> alert('Message: Please select company name')</script>";
 
 
-                    this.Page.RegisterStartupScript("vv", strscript1.ToString());
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
             }
             if (optfewDesignation.Checked)
@@ -1101,10 +1101,10 @@ public partial class GenrateShift : System.Web.UI.Page
                 }
                 if (qry1.Trim().ToString().Equals(""))
                 {
-                    string strscript1 = "<script> alert('Message: Please select department name')</script>";
+                    string script = "<script> alert('Message: Please select department name')</script>";
 
 
-                    this.Page.RegisterStartupScript("vv", strscript1.ToString());
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
             }
             if (optFewEmployee.Checked == true)
@@ -1119,10 +1119,10 @@ public partial class GenrateShift : System.Web.UI.Page
                 }
                 if (qry4.Trim().ToString().Equals(""))
                 {
-                    string strscript1 = "<script> alert('Message: Please select employee name')</script>";
+                    string script = "<script> alert('Message: Please select employee name')</script>";
 
 
-                    this.Page.RegisterStartupScript("vv", strscript1.ToString());
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
             }
             else
@@ -1145,24 +1145,24 @@ public partial class GenrateShift : System.Web.UI.Page
                 TelreVo.BusinessObject.InsertEmpId(qry4);
             }
 
-            DataTable demo = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Empid, CardNo,empcode from  dbo.Mst_EMployee where  Empid in(Select Empid  from  dbo.Temp_empid)");
+            DataTable employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Empid, CardNo,empcode from  dbo.Mst_EMployee where  Empid in(Select Empid  from  dbo.Temp_empid)");
 
            
-            if (demo.Rows.Count > 0)
+            if (employeeRows.Rows.Count > 0)
             {
 
-                for (int i = 0; i <= demo.Rows.Count - 1; i++)
+                for (int i = 0; i <= employeeRows.Rows.Count - 1; i++)
                 {
 
-                    DateTime dt1 = DateTime.Parse(TxtfromDate.Text.Substring(0, 2) + "/01/" + TxtfromDate.Text.Substring(3, 4));
-                    DateTime dt2;
+                    DateTime monthStart = DateTime.Parse(TxtfromDate.Text.Substring(0, 2) + "/01/" + TxtfromDate.Text.Substring(3, 4));
+                    DateTime monthEnd;
                     int daysInMonth = DateTime.DaysInMonth(int.Parse(TxtfromDate.Text.Substring(3, 4)), int.Parse(TxtfromDate.Text.Substring(0, 2)));
-                    dt2 = DateTime.Parse(TxtfromDate.Text.Substring(0, 2) + "/" + daysInMonth + "/" + TxtfromDate.Text.Substring(3, 4));
+                    monthEnd = DateTime.Parse(TxtfromDate.Text.Substring(0, 2) + "/" + daysInMonth + "/" + TxtfromDate.Text.Substring(3, 4));
 
 
                     int month = int.Parse(TxtfromDate.Text.Substring(0, 2));
 
-                    Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(demo.Rows[i]["Empid"].ToString()), dt1, dt2, HttpContext.Current.Session["con"].ToString(),0);
+                    Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(employeeRows.Rows[i]["Empid"].ToString()), monthStart, monthEnd, HttpContext.Current.Session["con"].ToString(),0);
 
 
                 }
@@ -1200,10 +1200,10 @@ public partial class GenrateShift : System.Web.UI.Page
             }
             if (TxtfromDate.Text.Length < 5)
             {
-                string strscript1 = "<script> alert('Message: Select Month First')</script>";
+                string script = "<script> alert('Message: Select Month First')</script>";
 
 
-                this.Page.RegisterStartupScript("vv", strscript1.ToString());
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
 
             }
@@ -1221,10 +1221,10 @@ public partial class GenrateShift : System.Web.UI.Page
                 }
                 if (qry1.Trim().ToString().Equals(""))
                 {
-                    string strscript1 = "<script> alert('Message: Please select employee name')</script>";
+                    string script = "<script> alert('Message: Please select employee name')</script>";
 
 
-                    this.Page.RegisterStartupScript("vv", strscript1.ToString());
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                     return;
                 }
             }
@@ -1245,19 +1245,19 @@ public partial class GenrateShift : System.Web.UI.Page
                 qry1 = "and Empid=Empid";
             }
 
-            DataTable demo = null;
+            DataTable employeeRows = null;
             if (Session["utype"].ToString() == "emp")
             {
                 qry1 = Session["empid"].ToString();
                 qry1 = "and Empid in (" + qry1 + ")";
-                demo = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "  Select  empid from dbo.mst_employee where  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()  " + qry1 + " ");
+                employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "  Select  empid from dbo.mst_employee where  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()  " + qry1 + " ");
             }
             else
             {
                 try
                 {
                     qry1 = "and Empid in (" + qry1 + ")";
-                    demo = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "  Select  empid from dbo.mst_employee where  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()    " + qry1 + "");
+                    employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "  Select  empid from dbo.mst_employee where  (case when   len(ReginDate) > 8 then  DATEADD(DAY, 45, cast(ReginDate as datetime)) else DATEADD(DAY, 45, cast(GETDATE() as datetime)) end) >= GETDATE()    " + qry1 + "");
                 }
                 catch (Exception ex)
                 {
@@ -1265,19 +1265,19 @@ public partial class GenrateShift : System.Web.UI.Page
             }
 
 
-            if (demo.Rows.Count > 0)
+            if (employeeRows.Rows.Count > 0)
             {
 
-                for (int i = 0; i <= demo.Rows.Count - 1; i++)
+                for (int i = 0; i <= employeeRows.Rows.Count - 1; i++)
                 {
 
-                    DateTime dt1 = DateTime.Parse(TxtfromDate.Text.Substring(6, 4) + "-" + TxtfromDate.Text.Substring(3, 2) + "-01");
-                    DateTime dt2;
-                    int daysInMonth = DateTime.DaysInMonth(dt1.Year, dt1.Month);
-                    dt2 = DateTime.Parse(TxtfromDate.Text.Substring(6, 4) + "-" + TxtfromDate.Text.Substring(3, 2) + "-" + daysInMonth);
+                    DateTime monthStart = DateTime.Parse(TxtfromDate.Text.Substring(6, 4) + "-" + TxtfromDate.Text.Substring(3, 2) + "-01");
+                    DateTime monthEnd;
+                    int daysInMonth = DateTime.DaysInMonth(monthStart.Year, monthStart.Month);
+                    monthEnd = DateTime.Parse(TxtfromDate.Text.Substring(6, 4) + "-" + TxtfromDate.Text.Substring(3, 2) + "-" + daysInMonth);
                     int month = int.Parse(TxtfromDate.Text.Substring(3, 2));
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Delete Tran_Attendance Where  year(DateOffice)=" + dt1.Year + "    and Empid=" + int.Parse(demo.Rows[i]["Empid"].ToString()) + "  and month(DateOffice)=" + month + " ");
-                    Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(demo.Rows[i]["Empid"].ToString()), dt1, dt2, HttpContext.Current.Session["con"].ToString(),1);
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Delete Tran_Attendance Where  year(DateOffice)=" + monthStart.Year + "    and Empid=" + int.Parse(employeeRows.Rows[i]["Empid"].ToString()) + "  and month(DateOffice)=" + month + " ");
+                    Process_Data.GenerateDutyRegisterforMonthFast(int.Parse(employeeRows.Rows[i]["Empid"].ToString()), monthStart, monthEnd, HttpContext.Current.Session["con"].ToString(),1);
                 }
 
 

@@ -41,17 +41,17 @@ public partial class backupdb : System.Web.UI.Page
 
             try
             {
-                string connectiontests = Server.MapPath("~/Downloads");
+                string downloadsPath = Server.MapPath("~/Downloads");
 
-                if (!System.IO.Directory.Exists(connectiontests.ToString()))
+                if (!System.IO.Directory.Exists(downloadsPath.ToString()))
                 {
-                    System.IO.Directory.CreateDirectory(connectiontests.ToString());
+                    System.IO.Directory.CreateDirectory(downloadsPath.ToString());
                 }
 
-                string _path = connectiontests.ToString()+ "\\";              
-                string _dt = dbname + DateTime.Now.ToString("dd_MMM_yyyy_HH_mm_ss");
+                string _path = downloadsPath.ToString()+ "\\";              
+                string backupName = dbname + DateTime.Now.ToString("dd_MMM_yyyy_HH_mm_ss");
 
-                string query = "backup database [" + dbname.Replace("]", "]]") + "] to disk='" + (_path + "\\" + _dt + ".Bak").Replace("'", "''") + "'";
+                string query = "backup database [" + dbname.Replace("]", "]]") + "] to disk='" + (_path + "\\" + backupName + ".Bak").Replace("'", "''") + "'";
                 Database.ExecuteTextDataTable(Database._WF_APPLICATION, query);
 
                 try
@@ -77,14 +77,14 @@ public partial class backupdb : System.Web.UI.Page
 
             catch (Exception ex)
             {
-                string User_ID = "<script> alert('Message: " + HttpUtility.JavaScriptStringEncode(ex.ToString()) + "')</script>";
-                Page.RegisterStartupScript("vv", User_ID);
+                string errorScript = "<script> alert('Message: " + HttpUtility.JavaScriptStringEncode(ex.ToString()) + "')</script>";
+                Page.RegisterStartupScript("vv", errorScript);
                 return;
             }
         }
 
-        string UserID = "<script> alert('Message: Back up complete ')</script>";
-        Page.RegisterStartupScript("vv", UserID.ToString());
+        string doneScript = "<script> alert('Message: Back up complete ')</script>";
+        Page.RegisterStartupScript("vv", doneScript.ToString());
         return;
     }
     protected void Button1_Click(object sender, EventArgs e)

@@ -32,10 +32,10 @@ public partial class EmployeepolicyList : System.Web.UI.Page
             if (Session["language"] != null)
             {
                 string xmlPath = Session["language"].ToString().Trim();
-                XmlTextReader reader1 = new XmlTextReader(Server.MapPath("~/App_Data/" + xmlPath + ".xml"));
+                XmlTextReader reader = new XmlTextReader(Server.MapPath("~/App_Data/" + xmlPath + ".xml"));
                 DataSet ds = new DataSet();
-                ds.ReadXml(reader1);
-                reader1.Close();
+                ds.ReadXml(reader);
+                reader.Close();
                 if (ds.Tables.Count != 0)
                 {
                     lblListoftimingPoliciesEmployees.Text = ds.Tables["EmployeePolicyList"].Rows[0]["lblListoftimingPoliciesEmployees"].ToString();
@@ -71,29 +71,29 @@ public partial class EmployeepolicyList : System.Web.UI.Page
         {
          
 
-            string str1 = "";
+            string idText = "";
             int k = 5;
-            bool l = false;
+            bool hasRight = false;
             string my_per;
             my_per = dt.Rows[0]["per"].ToString();
 
             for (int i = 0; i < my_per.Length; i++)
             {
-                object s = my_per[i];
-                if (s.ToString() == ",")
+                object character = my_per[i];
+                if (character.ToString() == ",")
                 {
-                    if (k == Convert.ToInt32(str1))
+                    if (k == Convert.ToInt32(idText))
                     {
-                        l = true;
+                        hasRight = true;
                     }
-                    str1 = "";
+                    idText = "";
                 }
                 else
                 {
-                    str1 = str1 + s.ToString().Trim();
+                    idText = idText + character.ToString().Trim();
                 }
             }
-            if (l == false)
+            if (hasRight == false)
             {
                 Response.Redirect("welcome.aspx");
             }

@@ -43,10 +43,10 @@ public partial class LeaveType : System.Web.UI.Page
             if (Session["language"] != null)
             {
                 string xmlPath = Session["language"].ToString().Trim();
-                XmlTextReader reader1 = new XmlTextReader(Server.MapPath("~/App_Data/" + xmlPath + ".xml"));
+                XmlTextReader reader = new XmlTextReader(Server.MapPath("~/App_Data/" + xmlPath + ".xml"));
                 DataSet ds = new DataSet();
-                ds.ReadXml(reader1);
-                reader1.Close();
+                ds.ReadXml(reader);
+                reader.Close();
                 if (ds.Tables.Count != 0)
                 {
                     lblAddEditLeaveDetails.Text = ds.Tables["LeaveType"].Rows[0]["lblAddEditLeaveDetails"].ToString();
@@ -216,8 +216,8 @@ public partial class LeaveType : System.Web.UI.Page
 
         }
 
-        string s1 = "<script> alert('Message: Your Record Successfully Saved')</script>";
-        Page.RegisterStartupScript("vv", s1.ToString());
+        string savedScript = "<script> alert('Message: Your Record Successfully Saved')</script>";
+        Page.RegisterStartupScript("vv", savedScript.ToString());
 
         Response.Redirect("LeaveTypeList.aspx");
     }

@@ -54,10 +54,10 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
             // missing name into an empty string, which matches none of them.
             if (Convert.ToString(Session["ReportName"]) == "Department")
             {
-                DataTable tmpdtt = TelreVo.BusinessObject.SelectMst_DepartmentPrint();
-                DataSet ds7 = new DataSet();
-                ds7.Tables.Add(tmpdtt);
-                ReportDataSource datasetd = new ReportDataSource("DepartmentReport", ds7.Tables[0]);
+                DataTable departmentRows = TelreVo.BusinessObject.SelectMst_DepartmentPrint();
+                DataSet departmentSet = new DataSet();
+                departmentSet.Tables.Add(departmentRows);
+                ReportDataSource datasetd = new ReportDataSource("DepartmentReport", departmentSet.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Report_Spanish/DepartmentReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(datasetd);
                  this.ReportViewer1.Visible = true;
@@ -66,9 +66,9 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
 
             if (Convert.ToString(Session["ReportName"]) == "Desgnation")
             {
-                DataTable tmp2 = TelreVo.BusinessObject.SelectMst_DesignationPrint();
+                DataTable designationRows = TelreVo.BusinessObject.SelectMst_DesignationPrint();
                 DataSet ds = new DataSet();
-                ds.Tables.Add(tmp2);
+                ds.Tables.Add(designationRows);
                 ReportDataSource datasetd = new ReportDataSource("DesigReport", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Report_Spanish/DesigReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(datasetd);
@@ -94,10 +94,10 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
             }
             if (Convert.ToString(Session["ReportName"]) == "Grade")
             {
-                DataTable tmpGT = TelreVo.BusinessObject.SelectMst_GradePrint();
-                DataSet dsGT = new DataSet();
-                dsGT.Tables.Add(tmpGT);
-                ReportDataSource datasetGT = new ReportDataSource("DataSetGrade", dsGT.Tables[0]);
+                DataTable gradeRows = TelreVo.BusinessObject.SelectMst_GradePrint();
+                DataSet gradeSet = new DataSet();
+                gradeSet.Tables.Add(gradeRows);
+                ReportDataSource datasetGT = new ReportDataSource("DataSetGrade", gradeSet.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Report_Spanish/ReportGrade.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(datasetGT);
                 ReportViewer1.LocalReport.Refresh();
@@ -253,8 +253,8 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
             {
                 // The office date is rendered with style 103 (dd/mm/yyyy) and compared as text, so
                 // rptfrdt must be in that exact form with leading zeros.
-                string query1 = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,convert(char(10),IN1,103)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,103)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,103)='" + SqlText(Session["rptfrdt"]) + "' order by e.empcode,e.cardno   ";
-                DataTable outdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query1);
+                string query = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,convert(char(10),IN1,103)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,103)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,103)='" + SqlText(Session["rptfrdt"]) + "' order by e.empcode,e.cardno   ";
+                DataTable outdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
                 DataSet ds = new DataSet();
                 ds.Tables.Add(outdt);
 
@@ -272,8 +272,8 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
                 // Style 101 gives mm/dd/yyyy text, and BETWEEN compares it as a string. rptfrdt
                 // and rpttodt must use that form, and the order is by month, then day, then year
                 // as characters.
-                string query1 = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,  convert(char(10),IN1,120)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,120)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  '" + SqlText(Session["rptfrdt"]) + "'  And  '" + SqlText(Session["rpttodt"]) + "'order by e.empcode,e.cardno   ";
-                DataTable outdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query1);
+                string query = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,  convert(char(10),IN1,120)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,120)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  '" + SqlText(Session["rptfrdt"]) + "'  And  '" + SqlText(Session["rpttodt"]) + "'order by e.empcode,e.cardno   ";
+                DataTable outdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
                 DataSet ds = new DataSet();
                 ds.Tables.Add(outdt);
                 ReportDataSource datasetd = new ReportDataSource("DailyNytReportDataSet", ds.Tables[0]);
@@ -285,8 +285,8 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
             {
                 // This branch skips the viewer and sends the rows as an Excel download. It uses
                 // the same text-date range as the monthly night-shift report above.
-                string query1 = "select  Distinct ROW_NUMBER() Over (Order by empcode) As [S.N.],e.empcode  'Emp ID',e.Empname as ' First Name' ,'' as 'Middle Name' ,'' as 'Last Name', convert(char(10),IN1,120) as 'Date Of Month',convert(char(5),IN1,108)as 'Arrival Time',convert(char(5),OUT2,108) as 'Departure Time',  dbo.convertTime(t.HOURSWORKED) AS 'Total working Hrs in a day' from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  '" + SqlText(Session["rptfrdt"]) + "'  And  '" + SqlText(Session["rpttodt"]) + "'order by e.empcode   ";
-                DataTable outdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query1);
+                string query = "select  Distinct ROW_NUMBER() Over (Order by empcode) As [S.N.],e.empcode  'Emp ID',e.Empname as ' First Name' ,'' as 'Middle Name' ,'' as 'Last Name', convert(char(10),IN1,120) as 'Date Of Month',convert(char(5),IN1,108)as 'Arrival Time',convert(char(5),OUT2,108) as 'Departure Time',  dbo.convertTime(t.HOURSWORKED) AS 'Total working Hrs in a day' from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  '" + SqlText(Session["rptfrdt"]) + "'  And  '" + SqlText(Session["rpttodt"]) + "'order by e.empcode   ";
+                DataTable outdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
                 DataSet ds = new DataSet();
                 ds.Tables.Add(outdt);
 
@@ -371,12 +371,12 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
                 // Reads rptfrdt as dd/mm/yyyy and rebuilds it as m/d/yyyy. Convert.ToInt32 drops
                 // the leading zeros, so day 05 of month 03 gives "3/5/yyyy". A shorter or
                 // non-numeric string throws.
-                string inhrs1 = Convert.ToInt32(Session["rptfrdt"].ToString().Substring(3, 2)) + "/" + Convert.ToInt32(Session["rptfrdt"].ToString().Substring(0, 2)) + "/" + Convert.ToInt32(Session["rptfrdt"].ToString().Substring(6, 4));
-                string inhrs2 = Convert.ToInt32(Session["rpttodt"].ToString().Substring(3, 2)) + "/" + Convert.ToInt32(Session["rpttodt"].ToString().Substring(0, 2)) + "/" + Convert.ToInt32(Session["rpttodt"].ToString().Substring(6, 4));
+                string punchFromDate = Convert.ToInt32(Session["rptfrdt"].ToString().Substring(3, 2)) + "/" + Convert.ToInt32(Session["rptfrdt"].ToString().Substring(0, 2)) + "/" + Convert.ToInt32(Session["rptfrdt"].ToString().Substring(6, 4));
+                string punchToDate = Convert.ToInt32(Session["rpttodt"].ToString().Substring(3, 2)) + "/" + Convert.ToInt32(Session["rpttodt"].ToString().Substring(0, 2)) + "/" + Convert.ToInt32(Session["rpttodt"].ToString().Substring(6, 4));
 
                 // The date filter still uses the raw session strings in style 101 text form, not
                 // the rebuilt values above.
-                DataTable outdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), "SELECT     me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime], Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks], Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], '" + inhrs2 + "' AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate, Ta.LEAVECODE as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as CompanyName,'" + inhrs1 + "' as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as Branch_Name, Ta.LUNCHLATEARRIVAL,ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED,des.Desig_name,Right(CONVERT(VARCHAR(5),Ta.punch1,108),7)    as temp1,Right(CONVERT(VARCHAR(5),Ta.punch2,108),7)    as temp2,Right(CONVERT(VARCHAR(5),Ta.punch3,108),7)    as temp3,Right(CONVERT(VARCHAR(5),Ta.punch4,108),7)    as temp4,Right(CONVERT(VARCHAR(5),Ta.Punch5,108),7) as punch5,Right(CONVERT(VARCHAR(5),Ta.Punch6,108),7) as punch6,Right(CONVERT(VARCHAR(5),Ta.Punch7,108),7) as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11,108),7) as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7) as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7) as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18 FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId and des.desigid=me.desigid and convert(varchar(10),ta.dateoffice,101) between '" + SqlText(Session["rptfrdt"]).Trim() + "'  and '" + SqlText(Session["rpttodt"]) + "'  order by  dateoffice");
+                DataTable outdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), "SELECT     me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime], Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks], Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], '" + punchToDate + "' AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate, Ta.LEAVECODE as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as CompanyName,'" + punchFromDate + "' as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as Branch_Name, Ta.LUNCHLATEARRIVAL,ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED,des.Desig_name,Right(CONVERT(VARCHAR(5),Ta.punch1,108),7)    as temp1,Right(CONVERT(VARCHAR(5),Ta.punch2,108),7)    as temp2,Right(CONVERT(VARCHAR(5),Ta.punch3,108),7)    as temp3,Right(CONVERT(VARCHAR(5),Ta.punch4,108),7)    as temp4,Right(CONVERT(VARCHAR(5),Ta.Punch5,108),7) as punch5,Right(CONVERT(VARCHAR(5),Ta.Punch6,108),7) as punch6,Right(CONVERT(VARCHAR(5),Ta.Punch7,108),7) as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11,108),7) as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7) as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7) as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18 FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId and des.desigid=me.desigid and convert(varchar(10),ta.dateoffice,101) between '" + SqlText(Session["rptfrdt"]).Trim() + "'  and '" + SqlText(Session["rpttodt"]) + "'  order by  dateoffice");
 
                 DataSet ds = new DataSet();
                 ds.Tables.Add(outdt);
@@ -392,8 +392,8 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
             {
                 // Raw punches are matched to employees by card number and to machines by machine
                 // number. A punch with no matching employee or machine row is left out.
-                string qr = "select  t.MachineNo,Branch_name as Location,Empcode,empname as EmployeeName,convert(char(10),punchdatetime,103) as 'Visit-Date',convert(char(5),punchdatetime,108) as 'Visit-Time' from  tran_machinerawpunch t , mst_employee e, mst_machineType1 m ,mst_branch B where t.cardno=e.cardno and e.branchid=B.branchid    And  m.machineno=t.machineno and  convert(varchar(10),punchdatetime,101)  Between  '" + SqlText(Session["rptfrdt"]) + "' And   '" + SqlText(Session["rpttodt"]) + "' Order by Empcode , punchdatetime";
-                DataTable outdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), qr);
+                string accessQuery = "select  t.MachineNo,Branch_name as Location,Empcode,empname as EmployeeName,convert(char(10),punchdatetime,103) as 'Visit-Date',convert(char(5),punchdatetime,108) as 'Visit-Time' from  tran_machinerawpunch t , mst_employee e, mst_machineType1 m ,mst_branch B where t.cardno=e.cardno and e.branchid=B.branchid    And  m.machineno=t.machineno and  convert(varchar(10),punchdatetime,101)  Between  '" + SqlText(Session["rptfrdt"]) + "' And   '" + SqlText(Session["rpttodt"]) + "' Order by Empcode , punchdatetime";
+                DataTable outdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), accessQuery);
                 DataSet ds = new DataSet();
                 ds.Tables.Add(outdt);
                 ReportDataSource datasetd = new ReportDataSource("DailypunchingDataSet", ds.Tables[0]);
@@ -626,17 +626,17 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
 
             if (Convert.ToString(Session["ReportName"]) == "Monthlymainattendence")
             {
-                string dc1;
+                string monthFromDate;
                 // rptfrdt and rpttodt are read here as yyyy-mm-dd (year at 0, month at 5, day at
-                // 8) and rebuilt as mm/dd/yyyy. dc1 takes the from-date; dc2 briefly holds it too
+                // 8) and rebuilt as mm/dd/yyyy. monthFromDate takes the from-date; monthToDate briefly holds it too
                 // and is then overwritten with the to-date on the next line.
-                string dc2 = dc1 = Session["rptfrdt"].ToString().Substring(5, 2) + "/" + Session["rptfrdt"].ToString().Substring(8, 2) + "/" + Session["rptfrdt"].ToString().Substring(0, 4);
-                dc2 = Session["rpttodt"].ToString().Substring(5, 2) + "/" + Session["rpttodt"].ToString().Substring(8, 2) + "/" + Session["rpttodt"].ToString().Substring(0, 4);
+                string monthToDate = monthFromDate = Session["rptfrdt"].ToString().Substring(5, 2) + "/" + Session["rptfrdt"].ToString().Substring(8, 2) + "/" + Session["rptfrdt"].ToString().Substring(0, 4);
+                monthToDate = Session["rpttodt"].ToString().Substring(5, 2) + "/" + Session["rpttodt"].ToString().Substring(8, 2) + "/" + Session["rpttodt"].ToString().Substring(0, 4);
                 DataTable outdt = null;
                 // The text range is further limited to the year taken from the first four
                 // characters of rpttodt. Convert.ToInt32 there means only a number is placed into
                 // the SQL.
-                outdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT   me.EmpCode   AS PayCode,me.Empname, dept.Dept_name, ta.presentvalue,Ta.OTDuration as OverTime, ta.absentvalue,ta.leaveValue as Leave,Ta.SHIFTATTENDED AS Shift,ta.HoursWorked as Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO,Right(CONVERT(VARCHAR(20),Ta.SHIFTSTARTTIME,100),7) AS [ShiftStartTime],  Ta.IN1 AS [InTime], Ta.OUT2 AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],BSalary,Ta.STATUS AS Status,  dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival], dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],Ta.EARLYARRIVAL  as [earlyarrival1],dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLunchHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay],  ta.dateoffice  as PerformanceDate, Ta.LEAVECODE as Leave1 , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime,dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL ,ta.LEAVEVALUE as Cleave,ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] , Ta.OUT2 AS OutTime1,Branch_Name ,c.CompanyNAme,c.address as CompanyAddress,convert(char(10),'" + SqlText(dc1) + "',103) as temp1,convert(char(10),'" + SqlText(dc2) + "',103) as temp2,left(DATENAME(dw,dateoffice),3)  as temp3,'t1' as temp4,'t1' as temp5,'t1' as temp6 FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, dbo.Mst_Department DEPT,Temp_EmpId as e, Mst_Branch as  b,Mst_Company as c WHERE me.empid =ta.empid and  me.empid =e.empid and me.deptid =dept.deptid and  convert(varchar,ta.dateoffice,101) between convert(varchar,'" + SqlText(dc1) + "',101) and  convert(varchar,'" + SqlText(dc2) + "',101)  And  me.Branchid=b.branchID And me.CompanyId=c.CompanyID  and  year(dateoffice)=" + Convert.ToInt32(Session["rpttodt"].ToString().Substring(0, 4)) + " order By me.empid,ta.dateoffice  ");
+                outdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT   me.EmpCode   AS PayCode,me.Empname, dept.Dept_name, ta.presentvalue,Ta.OTDuration as OverTime, ta.absentvalue,ta.leaveValue as Leave,Ta.SHIFTATTENDED AS Shift,ta.HoursWorked as Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO,Right(CONVERT(VARCHAR(20),Ta.SHIFTSTARTTIME,100),7) AS [ShiftStartTime],  Ta.IN1 AS [InTime], Ta.OUT2 AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],BSalary,Ta.STATUS AS Status,  dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival], dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],Ta.EARLYARRIVAL  as [earlyarrival1],dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLunchHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay],  ta.dateoffice  as PerformanceDate, Ta.LEAVECODE as Leave1 , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime,dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL ,ta.LEAVEVALUE as Cleave,ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] , Ta.OUT2 AS OutTime1,Branch_Name ,c.CompanyNAme,c.address as CompanyAddress,convert(char(10),'" + SqlText(monthFromDate) + "',103) as temp1,convert(char(10),'" + SqlText(monthToDate) + "',103) as temp2,left(DATENAME(dw,dateoffice),3)  as temp3,'t1' as temp4,'t1' as temp5,'t1' as temp6 FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, dbo.Mst_Department DEPT,Temp_EmpId as e, Mst_Branch as  b,Mst_Company as c WHERE me.empid =ta.empid and  me.empid =e.empid and me.deptid =dept.deptid and  convert(varchar,ta.dateoffice,101) between convert(varchar,'" + SqlText(monthFromDate) + "',101) and  convert(varchar,'" + SqlText(monthToDate) + "',101)  And  me.Branchid=b.branchID And me.CompanyId=c.CompanyID  and  year(dateoffice)=" + Convert.ToInt32(Session["rpttodt"].ToString().Substring(0, 4)) + " order By me.empid,ta.dateoffice  ");
 
                 ReportDataSource datasetd = new ReportDataSource("MonthlyPerformanceReportDataSet", outdt);
                 ReportViewer1.LocalReport.ReportPath = "Report_Spanish/MonthlyAttendanceReport.rdlc";
@@ -681,8 +681,8 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
             #region Monthly Over Time Summary Report
             if (Convert.ToString(Session["ReportName"]) == "Monthlymainovertimesummary")
             {
-                DataTable ss = TelreVo.BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource datasetd = new ReportDataSource("MonthlyPerformanceReportDataSet", ss);
+                DataTable performanceRows = TelreVo.BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource datasetd = new ReportDataSource("MonthlyPerformanceReportDataSet", performanceRows);
                 ReportViewer1.LocalReport.ReportPath = "Report_Spanish/MonthlyPerformanceotReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(datasetd);
                 ReportViewer1.LocalReport.Refresh();
@@ -693,16 +693,16 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
             #region Monthly W/staff E/Staff  Working  DurationAbsent
             if (Convert.ToString(Session["ReportName"]) == "E-StatffWorkingDurationreport")
             {
-                DataTable ss = TelreVo.BusinessObject.Select_MonthlyPerformanceReport_Wstaff(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), "2");
-                ReportDataSource datasetd = new ReportDataSource("ReportSubMonthlyperformenceDataSet", ss);
+                DataTable performanceRows = TelreVo.BusinessObject.Select_MonthlyPerformanceReport_Wstaff(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), "2");
+                ReportDataSource datasetd = new ReportDataSource("ReportSubMonthlyperformenceDataSet", performanceRows);
                 ReportViewer1.LocalReport.ReportPath = "Report_Spanish/Report_exe_Staff_monthlyperformence.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(datasetd);
                 ReportViewer1.LocalReport.Refresh();
             }
             if (Convert.ToString(Session["ReportName"]) == "W-StatffWorkingDurationreport")
             {
-                DataTable ss = TelreVo.BusinessObject.Select_MonthlyPerformanceReport_Wstaff(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), "1");
-                ReportDataSource datasetd = new ReportDataSource("ReportSubMonthlyperformenceDataSet", ss);
+                DataTable performanceRows = TelreVo.BusinessObject.Select_MonthlyPerformanceReport_Wstaff(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), "1");
+                ReportDataSource datasetd = new ReportDataSource("ReportSubMonthlyperformenceDataSet", performanceRows);
                 ReportViewer1.LocalReport.ReportPath = "Report_Spanish/Report_exe_Staff_monthlyperformence.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(datasetd);
                 ReportViewer1.LocalReport.Refresh();
@@ -782,8 +782,8 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
 
 
                     string attachment = "EmployeeLIst.xls";
-                    System.IO.StringWriter st = new System.IO.StringWriter();
-                    HtmlTextWriter htw = new HtmlTextWriter(st);
+                    System.IO.StringWriter writer = new System.IO.StringWriter();
+                    HtmlTextWriter htw = new HtmlTextWriter(writer);
                     DataGrid dg = new DataGrid();
 
                     dg.DataSource = outdt;
@@ -792,7 +792,7 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
                     Response.ContentType = "application/vnd.ms-excel";
                     Response.AppendHeader("Content-Disposition", "attachment; filename=" + attachment);
                     this.EnableViewState = false;
-                    Response.Write(st.ToString());
+                    Response.Write(writer.ToString());
                     Response.End();
                 }
             }
@@ -1035,8 +1035,8 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
             {
                 // Convert.ToInt32 of a missing "year" entry gives 0, which limits the rows to year
                 // 0. The dates are compared as style 112 (yyyymmdd) text.
-                string query1 = "Select Convert(char(10),T.dateOffice,103) as DateOffice, E.Empcode as DeptId,E.EmpName,D.Dept_Name,L.LTypeCode + ' / '+ CONVERT(varchar(10), t.LeaveValue) as LTypeCode ,l.LTypeName,    C.CompanyName,B.Branch_Name   from Tran_Attendance T,Mst_Employee E,Mst_LeaveType L,Mst_Department D,Mst_Company C,Mst_Branch B,Temp_EmpId T1    WHere T.EmpId=E.EmpId and T.LeaveCode=l.LTypeCode   ANd E.DeptId=D.DeptId and    C.companyId=E.CompanyId and b.BranchId=E.BranchId  and T.EmpId=T1.EmpId      and year(t.dateoffice)=" + Convert.ToInt32(Session["year"]) + "   and Convert(char(10),T.dateOffice,112)  Between  '" + SqlText(Session["rptfrdt"]) + "' and  '" + SqlText(Session["rpttodt"]) + "'  ";
-                DataTable outdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query1);
+                string query = "Select Convert(char(10),T.dateOffice,103) as DateOffice, E.Empcode as DeptId,E.EmpName,D.Dept_Name,L.LTypeCode + ' / '+ CONVERT(varchar(10), t.LeaveValue) as LTypeCode ,l.LTypeName,    C.CompanyName,B.Branch_Name   from Tran_Attendance T,Mst_Employee E,Mst_LeaveType L,Mst_Department D,Mst_Company C,Mst_Branch B,Temp_EmpId T1    WHere T.EmpId=E.EmpId and T.LeaveCode=l.LTypeCode   ANd E.DeptId=D.DeptId and    C.companyId=E.CompanyId and b.BranchId=E.BranchId  and T.EmpId=T1.EmpId      and year(t.dateoffice)=" + Convert.ToInt32(Session["year"]) + "   and Convert(char(10),T.dateOffice,112)  Between  '" + SqlText(Session["rptfrdt"]) + "' and  '" + SqlText(Session["rpttodt"]) + "'  ";
+                DataTable outdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
 
                 ReportDataSource datasetd = new ReportDataSource("Monthly_Leave_TransactionDataSet", outdt);
                 ReportViewer1.LocalReport.ReportPath = "Report_Spanish/Monthly_Leave_Transaction.rdlc";
@@ -1056,11 +1056,11 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
                 // Consumed leave is the sum of LeaveValue for that leave code, employee and year,
                 // with a null sum read as 0. Balance is Opening minus that sum, e.g. an opening of
                 // 12 with 4.5 used gives 7.5.
-                string sq_d = "Select Distinct  Emp.EmpCode ,emp.CardNo,emp.EmpName  ,m.Opening,(select isnull(sum(LeaveValue),0) as TotalConsume from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=" + Year + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=" + Year + ") as Balance, m.LTypeCode as Leave ,b.Branch_Name,c.CompanyName,d.Dept_Name ,desig.Desig_Name, 'temp1' as temp1,'Temp2' as temp2 ,'Temp3' as temp3,'temp4' as temp4 from  Mst_LeaveOpening m  ,Mst_Employee Emp,Mst_Branch b,Mst_company c, Mst_Department d ,Mst_Designation desig, temp_empid tt  where  YearNo=" + Year + "  ANd m.LTypeCode<>'' and  Emp.BranchId=b.BranchId and emp.companyid=c.companyid and emp.DeptId=d.DeptId  and emp.DesigId=desig.desigid  And m.empid=emp.EmpId   and m.empid=tt.empid ";
-                DataTable DT_D = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sq_d);
-                ReportDataSource RDS_A = new ReportDataSource("YearlyLeaveBalanceReportDataSet", DT_D);
+                string balanceQuery = "Select Distinct  Emp.EmpCode ,emp.CardNo,emp.EmpName  ,m.Opening,(select isnull(sum(LeaveValue),0) as TotalConsume from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=" + Year + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=" + Year + ") as Balance, m.LTypeCode as Leave ,b.Branch_Name,c.CompanyName,d.Dept_Name ,desig.Desig_Name, 'temp1' as temp1,'Temp2' as temp2 ,'Temp3' as temp3,'temp4' as temp4 from  Mst_LeaveOpening m  ,Mst_Employee Emp,Mst_Branch b,Mst_company c, Mst_Department d ,Mst_Designation desig, temp_empid tt  where  YearNo=" + Year + "  ANd m.LTypeCode<>'' and  Emp.BranchId=b.BranchId and emp.companyid=c.companyid and emp.DeptId=d.DeptId  and emp.DesigId=desig.desigid  And m.empid=emp.EmpId   and m.empid=tt.empid ";
+                DataTable balanceRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), balanceQuery);
+                ReportDataSource balanceSource = new ReportDataSource("YearlyLeaveBalanceReportDataSet", balanceRows);
                 ReportViewer1.LocalReport.ReportPath = "Report_Spanish/YearlyLeaveBalanceReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RDS_A);
+                ReportViewer1.LocalReport.DataSources.Add(balanceSource);
                 ReportViewer1.LocalReport.Refresh();
             }
             #endregion

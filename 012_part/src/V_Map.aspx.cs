@@ -119,10 +119,10 @@ public partial class V_Map : System.Web.UI.Page
                 branchNames.Add("@Branch" + i);
                 branchParams.Add(new SqlParameter("@Branch" + i, branches[i].Trim()));
             }
-            DataTable dt10 = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select MachineId,MachineNo,IsDyndns from dbo.mst_machineType1 m , dbo.mst_branch b where m.branchid=b.branchId and b.BranchId in(" + string.Join(",", branchNames) + ") and  len(IsDyndns)>0 order by  IsDyndns   ", branchParams.ToArray());
-            if (dt10.Rows.Count > 0)
+            DataTable deviceRows = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select MachineId,MachineNo,IsDyndns from dbo.mst_machineType1 m , dbo.mst_branch b where m.branchid=b.branchId and b.BranchId in(" + string.Join(",", branchNames) + ") and  len(IsDyndns)>0 order by  IsDyndns   ", branchParams.ToArray());
+            if (deviceRows.Rows.Count > 0)
             {
-                cbodeptname.DataSource = dt10;
+                cbodeptname.DataSource = deviceRows;
                 cbodeptname.DataTextField = "IsDyndns";
                 cbodeptname.DataValueField = "IsDyndns";
                 cbodeptname.DataBind();
@@ -175,8 +175,8 @@ public partial class V_Map : System.Web.UI.Page
             string photoPath = "";
             try
             {
-                SqlConnectionStringBuilder builder1 = new SqlConnectionStringBuilder(System.Web.HttpContext.Current.Session["con"].ToString());
-                string dataBaseName = builder1.InitialCatalog;
+                SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(System.Web.HttpContext.Current.Session["con"].ToString());
+                string dataBaseName = builder.InitialCatalog;
                 photoPath = "UserPhoto/" + dataBaseName + "/";
             }
             catch (Exception ex)
@@ -230,8 +230,8 @@ public partial class V_Map : System.Web.UI.Page
             string photoPath = "";
             try
             {
-                SqlConnectionStringBuilder builder1 = new SqlConnectionStringBuilder(System.Web.HttpContext.Current.Session["con"].ToString());
-                string dataBaseName = builder1.InitialCatalog;
+                SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(System.Web.HttpContext.Current.Session["con"].ToString());
+                string dataBaseName = builder.InitialCatalog;
                 photoPath = "UserPhoto/" + dataBaseName + "/";
             }
             catch (Exception ex)
@@ -285,8 +285,8 @@ public partial class V_Map : System.Web.UI.Page
             string photoPath = "";
             try
             {
-                SqlConnectionStringBuilder builder1 = new SqlConnectionStringBuilder(System.Web.HttpContext.Current.Session["con"].ToString());
-                string dataBaseName = builder1.InitialCatalog;
+                SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(System.Web.HttpContext.Current.Session["con"].ToString());
+                string dataBaseName = builder.InitialCatalog;
                 photoPath = "UserPhoto/" + dataBaseName + "/";
             }
             catch (Exception ex)
