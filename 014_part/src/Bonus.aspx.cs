@@ -299,8 +299,8 @@ END AS Remarks1
                 return;
             }
             int empId = Convert.ToInt32(ddlEmployee.SelectedValue);
-            string loanType = ddlLoanType.SelectedValue;
-            decimal loanAmount = Convert.ToDecimal(txtAmount.Text);
+            string bonusType = ddlLoanType.SelectedValue;
+            decimal bonusAmount = Convert.ToDecimal(txtAmount.Text);
             // An empty hidden BonusID means a new bonus; the edit path fills it in
             // LoadBonusForEdit.
             string mode = string.IsNullOrEmpty(hdnBonusID.Value) ? "Insert" : "Update";
@@ -308,9 +308,9 @@ END AS Remarks1
             // The date text is cut by position as dd?MM?yyyy, with any separator at indexes 2 and
             // 5, and rebuilt as yyyy-MM-dd; for example "05/03/2024" becomes 2024-03-05. Text
             // shorter than ten characters throws and is reported by the catch block.
-            DateTime loanStartDate = Convert.ToDateTime(txtStartFrom.Text.Trim().Substring(6, 4) + "-" + txtStartFrom.Text.Trim().Substring(3, 2) + "-" + txtStartFrom.Text.Trim().Substring(0, 2));
+            DateTime bonusDate = Convert.ToDateTime(txtStartFrom.Text.Trim().Substring(6, 4) + "-" + txtStartFrom.Text.Trim().Substring(3, 2) + "-" + txtStartFrom.Text.Trim().Substring(0, 2));
             
-            if (HasAlreadyBonusEnter(empId, loanStartDate, loanAmount) && mode == "Insert")
+            if (HasAlreadyBonusEnter(empId, bonusDate, bonusAmount) && mode == "Insert")
             {
                 ScriptManager.RegisterStartupScript(this, GetType(), "showalert", "alert('This employee already has already enter Bonus.');", true);
             }
@@ -330,8 +330,8 @@ END AS Remarks1
 
                         // Convert.ToString turns a null result (no paid row) into an empty string,
                         // which never equals the id.
-                        string res = Convert.ToString(cmdCheck.ExecuteScalar());
-                        if (res == bonusId.ToString())
+                        string paidBonusId = Convert.ToString(cmdCheck.ExecuteScalar());
+                        if (paidBonusId == bonusId.ToString())
                         {
                             ScriptManager.RegisterStartupScript(this, GetType(), "showalert", "alert('Bonus can cannot be changed after Salary Process.');", true);
                             conn.Close();
@@ -353,9 +353,9 @@ END AS Remarks1
                     "BonusDate=@BonusDate,Remarks=@Remarks  " +
                     "WHERE BonusID=@BonusID", connUpdate))
                 {
-                    cmdUpdate.Parameters.AddWithValue("@BonusAmount", loanAmount);
+                    cmdUpdate.Parameters.AddWithValue("@BonusAmount", bonusAmount);
                     cmdUpdate.Parameters.AddWithValue("@BonusType", ddlLoanType.Text.Trim());
-                    cmdUpdate.Parameters.AddWithValue("@BonusDate", loanStartDate.Date);
+                    cmdUpdate.Parameters.AddWithValue("@BonusDate", bonusDate.Date);
                     cmdUpdate.Parameters.AddWithValue("@Remarks", TxtRemark.Text);
                     cmdUpdate.Parameters.AddWithValue("@BonusID", bonusId);
                     connUpdate.Open();
@@ -364,12 +364,12 @@ END AS Remarks1
 
                 // Inside this branch mode is always "Update", so the update message is the one
                 // shown.
-                string message2 = mode == "Insert" ? "Bonus added successfully!" : "Bonus updated successfully!";
+                string message = mode == "Insert" ? "Bonus added successfully!" : "Bonus updated successfully!";
                 ScriptManager.RegisterStartupScript(
                     this,
                     this.GetType(),
                     "redirectAfterAlert",
-                    string.Format("alert('{0}'); window.location='Bonus.aspx';", message2),
+                    string.Format("alert('{0}'); window.location='Bonus.aspx';", message),
                     true
                 );
             }
@@ -386,10 +386,10 @@ END AS Remarks1
                     " and   year(BonusDate)=@BonusYear", connCheck))
                 {
                     cmdExisting.Parameters.AddWithValue("@EmployeeID", empId);
-                    cmdExisting.Parameters.AddWithValue("@BonusAmount", loanAmount);
+                    cmdExisting.Parameters.AddWithValue("@BonusAmount", bonusAmount);
                     cmdExisting.Parameters.AddWithValue("@BonusType", ddlLoanType.Text.Trim());
-                    cmdExisting.Parameters.AddWithValue("@BonusMonth", loanStartDate.Month);
-                    cmdExisting.Parameters.AddWithValue("@BonusYear", loanStartDate.Year);
+                    cmdExisting.Parameters.AddWithValue("@BonusMonth", bonusDate.Month);
+                    cmdExisting.Parameters.AddWithValue("@BonusYear", bonusDate.Year);
                     using (SqlDataAdapter daExisting = new SqlDataAdapter(cmdExisting))
                     {
                         daExisting.Fill(dtExisting);
@@ -404,20 +404,20 @@ END AS Remarks1
                         "insert into  EmployeeBonus(EmployeeID, BonusAmount, BonusType, BonusDate,Remarks)  Values(@EmployeeID,@BonusAmount,@BonusType,@BonusDate,@Remarks)", connInsert))
                     {
                         cmdInsert.Parameters.AddWithValue("@EmployeeID", empId);
-                        cmdInsert.Parameters.AddWithValue("@BonusAmount", loanAmount);
+                        cmdInsert.Parameters.AddWithValue("@BonusAmount", bonusAmount);
                         cmdInsert.Parameters.AddWithValue("@BonusType", ddlLoanType.Text.Trim());
-                        cmdInsert.Parameters.AddWithValue("@BonusDate", loanStartDate.Date);
+                        cmdInsert.Parameters.AddWithValue("@BonusDate", bonusDate.Date);
                         cmdInsert.Parameters.AddWithValue("@Remarks", TxtRemark.Text);
                         connInsert.Open();
                         cmdInsert.ExecuteNonQuery();
                     }
 
-                    string message2 = mode == "Insert" ? "Bonus added successfully!" : "Bonus updated successfully!";
+                    string message = mode == "Insert" ? "Bonus added successfully!" : "Bonus updated successfully!";
                     ScriptManager.RegisterStartupScript(
                         this,
                         this.GetType(),
                         "redirectAfterAlert",
-                        string.Format("alert('{0}'); window.location='Bonus.aspx';", message2),
+                        string.Format("alert('{0}'); window.location='Bonus.aspx';", message),
                         true
                     );
                     ddlEmployee.Enabled = true;
@@ -426,12 +426,12 @@ END AS Remarks1
                 {
                     // Both outcomes send the browser back to Bonus.aspx after the alert, which
                     // reloads the list.
-                    string message2 = "This Employee Bonus with Same Amount Name Same Bonus Type Already Added in same Month";
+                    string message = "This Employee Bonus with Same Amount Name Same Bonus Type Already Added in same Month";
                     ScriptManager.RegisterStartupScript(
                         this,
                         this.GetType(),
                         "redirectAfterAlert",
-                        string.Format("alert('{0}'); window.location='Bonus.aspx';", message2),
+                        string.Format("alert('{0}'); window.location='Bonus.aspx';", message),
                         true
                     );
                     ddlEmployee.Enabled = true;
@@ -533,12 +533,12 @@ END AS Remarks1
                     if (reader["Remarks1"].ToString().Length > 5)
                     {
                        
-                        string message2 = "After Bonus Process in Payroll, Bonus Cannot be Delete";
+                        string refusalMessage = "After Bonus Process in Payroll, Bonus Cannot be Delete";
                         ScriptManager.RegisterStartupScript(
                             this,
                             this.GetType(),
                             "redirectAfterAlert",
-                            string.Format("alert('{0}'); window.location='Bonus.aspx';", message2),
+                            string.Format("alert('{0}'); window.location='Bonus.aspx';", refusalMessage),
                             true
                         );
                         return;
@@ -623,12 +623,12 @@ END AS Remarks1
                     // sent back to the list.
                     if (reader["Remarks1"].ToString().Length > 5)
                     {
-                        string message2 = "After Bonus Process in Payroll, Bonus Cannot Be Edited";
+                        string message = "After Bonus Process in Payroll, Bonus Cannot Be Edited";
                         ScriptManager.RegisterStartupScript(
                             this,
                             this.GetType(),
                             "redirectAfterAlert",
-                            string.Format("alert('{0}'); window.location='Bonus.aspx';", message2),
+                            string.Format("alert('{0}'); window.location='Bonus.aspx';", message),
                             true
                         );
                         return;

@@ -43,14 +43,14 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
              // Binddata and the CSV export read these copied columns, so they must be filled
              // before either query runs. Employees with no match in a master table keep their
              // previous value.
-             String  strsql7 = "Update   Mst_employee  set       Dept_Names = dept.Dept_Name  from Mst_employee emp  INNER JOIN  Mst_department dept on emp.deptid=dept.deptid "; 
-                Database.ExecuteText(Session["con"].ToString(), strsql7); 
-                string strsql8 = " Update   Mst_employee  set       desig_names = dept.desig_name  from Mst_employee emp  INNER JOIN  Mst_designation dept on emp.desigid=dept.desigid  ";
-                Database.ExecuteText(Session["con"].ToString(), strsql8);
-                string strsql9 = "Update   Mst_employee  set       CompanyNames = dept.CompanyName  from Mst_employee emp  INNER JOIN  mst_company dept on emp.companyid=dept.companyid ";
-                Database.ExecuteText(Session["con"].ToString(), strsql9);
-                string strsql10 = " Update   Mst_employee  set       Branch_Names = dept.Branch_Name  from Mst_employee emp  INNER JOIN  mst_branch dept on emp.Branchid=dept.Branchid  ";
-                Database.ExecuteText(Session["con"].ToString(), strsql10);
+             String  deptQuery = "Update   Mst_employee  set       Dept_Names = dept.Dept_Name  from Mst_employee emp  INNER JOIN  Mst_department dept on emp.deptid=dept.deptid "; 
+                Database.ExecuteText(Session["con"].ToString(), deptQuery); 
+                string desigQuery = " Update   Mst_employee  set       desig_names = dept.desig_name  from Mst_employee emp  INNER JOIN  Mst_designation dept on emp.desigid=dept.desigid  ";
+                Database.ExecuteText(Session["con"].ToString(), desigQuery);
+                string companyQuery = "Update   Mst_employee  set       CompanyNames = dept.CompanyName  from Mst_employee emp  INNER JOIN  mst_company dept on emp.companyid=dept.companyid ";
+                Database.ExecuteText(Session["con"].ToString(), companyQuery);
+                string branchQuery = " Update   Mst_employee  set       Branch_Names = dept.Branch_Name  from Mst_employee emp  INNER JOIN  mst_branch dept on emp.Branchid=dept.Branchid  ";
+                Database.ExecuteText(Session["con"].ToString(), branchQuery);
 
 
             }
@@ -103,33 +103,33 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
         
         // The user id from the session is placed directly into the query text, so it must be
         // numeric.
-        DataTable dtpage = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select per from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() );
+        DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "Select per from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() );
 
-        if (dtpage.Rows.Count > 0)
+        if (dt.Rows.Count > 0)
         {
             string permissionNumber = "";
-            string strcheck = "8";
-            bool flg = false;
-            string per = dtpage.Rows[0]["per"].ToString();
+            string requiredPermission = "8";
+            bool found = false;
+            string rights = dt.Rows[0]["per"].ToString();
             // Splits per on commas. A number counts only when a comma follows it, so in "3,8" the
             // 8 is never checked but "3,8," passes. An empty entry such as ",," makes
             // Convert.ToInt32 throw.
-            for (int i1 = 0; i1 < per.Length; i1++)
+            for (int i = 0; i < rights.Length; i++)
             {
-                if (per[i1].ToString() == ",")
+                if (rights[i].ToString() == ",")
                 {
-                    if (Convert.ToInt32(strcheck) == Convert.ToInt32(permissionNumber))
+                    if (Convert.ToInt32(requiredPermission) == Convert.ToInt32(permissionNumber))
                     {
-                        flg = true;
+                        found = true;
                     }
                     permissionNumber = "";
                 }
                 else
                 {
-                    permissionNumber = permissionNumber + per[i1].ToString().Trim();
+                    permissionNumber = permissionNumber + rights[i].ToString().Trim();
                 }
             }
-            if (flg == false)
+            if (found == false)
             {
                 Response.Redirect("welcome.aspx");
             }
@@ -143,30 +143,30 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
     /// </summary>
     public void Binddata()
     {
-        string strbranch = "";
+        string branchIds = "";
         // An empty branch list becomes "0" so the IN clause stays valid. If the key is missing,
-        // both strbranch and the session are set to "0".
+        // both branchIds and the session are set to "0".
         if (Session["Branch_per"]!=null)
         {
-            strbranch = Session["Branch_per"].ToString();
-            if(strbranch.Length==0)
+            branchIds = Session["Branch_per"].ToString();
+            if(branchIds.Length==0)
             {
-                strbranch = "0";
+                branchIds = "0";
             }
         }
         else
         {
             Session["Branch_per"] = "0";
-            strbranch = "0";
+            branchIds = "0";
         }
         // Department_per must exist and hold a comma-separated list of ids, because it is used
         // as-is inside IN(...).
-        string strdepartment = Session["Department_per"].ToString();
+        string departmentIds = Session["Department_per"].ToString();
         // The 45-day test keeps employees whose ReginDate (when longer than 8 characters) lies
         // within the last 45 days or later. When ReginDate is short or empty, the date is today
         // plus 45, so the employee always passes. Dates are compared as yyyyMMdd text, for example
         // 20240305.
-        DataTable dtemployee = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT me.EmpId, Branch_Names as Branch,   me.EmpCode, me.EmpName AS [EmployeeName], Dept_Names  as   [Dept_Name],Desig_Names as [Desig_Name], Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime],  Ta.STATUS AS Status  FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department where    me.DeptId = dbo.Mst_Department.DeptId  and  Ta.IN1  is null and  Ta.EmpId = me.EmpId  and   (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()  and  me.branchId in(" + strbranch + ")  and me.DeptId in(" + strdepartment + ") and convert(varchar(10),ta.dateoffice,112)='" + DateTime.Parse(HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "' order by dateoffice");
+        DataTable absentRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT me.EmpId, Branch_Names as Branch,   me.EmpCode, me.EmpName AS [EmployeeName], Dept_Names  as   [Dept_Name],Desig_Names as [Desig_Name], Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime],  Ta.STATUS AS Status  FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department where    me.DeptId = dbo.Mst_Department.DeptId  and  Ta.IN1  is null and  Ta.EmpId = me.EmpId  and   (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()  and  me.branchId in(" + branchIds + ")  and me.DeptId in(" + departmentIds + ") and convert(varchar(10),ta.dateoffice,112)='" + DateTime.Parse(HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "' order by dateoffice");
         
         if (Session["language"] == "Chiness")
         {
@@ -176,7 +176,7 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
         {
             Grid1.EmptyDataText = "No Data Found";
         }
-        Grid1.DataSource = dtemployee;
+        Grid1.DataSource = absentRows;
         Grid1.DataBind();
     }
     protected void BtnAdd_Click(object sender, EventArgs e)
@@ -193,11 +193,11 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
 
         foreach (GridViewRow gr in Grid1.Rows)
         {
-            bool result = ((CheckBox)gr.FindControl("cbRows")).Checked;
-            if (result)
+            bool selected = ((CheckBox)gr.FindControl("cbRows")).Checked;
+            if (selected)
             {
                 int id = Convert.ToInt32(Grid1.DataKeys[gr.RowIndex].Value);
-                int result1 = TelreVo.BusinessObject.Deletemst_employee( id);
+                int deleted = TelreVo.BusinessObject.Deletemst_employee( id);
             }
         }
         Binddata();
@@ -209,22 +209,22 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
     protected void BtnImportFromExcel_Click(object sender, EventArgs e)
     {
         string csv = string.Empty;
-        string strbranch = "";
+        string branchIds = "";
         if (Session["Branch_per"] != null)
         {
-            strbranch = Session["Branch_per"].ToString();
-            if (strbranch.Length == 0)
+            branchIds = Session["Branch_per"].ToString();
+            if (branchIds.Length == 0)
             {
-                strbranch = "0";
+                branchIds = "0";
             }
         }
         else
         {
             Session["Branch_per"] = "0";
-            strbranch = "0";
+            branchIds = "0";
         }
-        string strdepartment = Session["Department_per"].ToString();
-        DataTable dtemployee = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT     me.EmpCode, me.EmpName AS [EmployeeName],Branch_Names as Branch , Dept_Names  as   [Dept_Name],Desig_Names as [Desig_Name], Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime],  Ta.STATUS AS Status  FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department where    me.DeptId = dbo.Mst_Department.DeptId and    Ta.IN1  is null and   (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()   and  Ta.EmpId = me.EmpId  and  me.branchId in(" + strbranch + ")    and me.DeptId in(" + strdepartment + ") and convert(varchar(10),ta.dateoffice,112)='" + DateTime.Parse(HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "' order by dateoffice");
+        string departmentIds = Session["Department_per"].ToString();
+        DataTable absentRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT     me.EmpCode, me.EmpName AS [EmployeeName],Branch_Names as Branch , Dept_Names  as   [Dept_Name],Desig_Names as [Desig_Name], Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime],  Ta.STATUS AS Status  FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department where    me.DeptId = dbo.Mst_Department.DeptId and    Ta.IN1  is null and   (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()   and  Ta.EmpId = me.EmpId  and  me.branchId in(" + branchIds + ")    and me.DeptId in(" + departmentIds + ") and convert(varchar(10),ta.dateoffice,112)='" + DateTime.Parse(HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") + "' order by dateoffice");
         // These eight headers must stay in the same order as the eight columns selected above,
         // because each row writes every column in query order.
         string[] headers = "Employee Code,Employee Name,Branch,Dept_Name,Desig_Name,In Time,Out-Time,Status".Split(',');
@@ -234,14 +234,14 @@ public partial class DailyAbsentEmployee : System.Web.UI.Page
         }
         
         csv += "\r\n";
-        if (dtemployee.Rows.Count > 0)
+        if (absentRows.Rows.Count > 0)
         {
 
 
-            foreach (DataRow dr in dtemployee.Rows)
+            foreach (DataRow dr in absentRows.Rows)
             {
                 
-                foreach (DataColumn dc in dtemployee.Columns)
+                foreach (DataColumn dc in absentRows.Columns)
                 {
                     // Commas inside a value are changed to semicolons so a field cannot split into
                     // two CSV columns. Each header line and row ends with a trailing comma.

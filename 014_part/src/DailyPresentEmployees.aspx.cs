@@ -44,14 +44,14 @@ public partial class DailyPresentEmployee : System.Web.UI.Page
             }
             try
             {
-                string strsel = "Update   Mst_employee  set       Dept_Names = dept.Dept_Name  from Mst_employee emp  INNER JOIN  Mst_department dept on emp.deptid=dept.deptid ";
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), strsel);
-                strsel = " Update   Mst_employee  set       desig_names = dept.desig_name  from Mst_employee emp  INNER JOIN  Mst_designation dept on emp.desigid=dept.desigid  ";
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), strsel);
-                strsel = "Update   Mst_employee  set       CompanyNames = dept.CompanyName  from Mst_employee emp  INNER JOIN  mst_company dept on emp.companyid=dept.companyid ";
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), strsel);
-                strsel = " Update   Mst_employee  set       Branch_Names = dept.Branch_Name  from Mst_employee emp  INNER JOIN  mst_branch dept on emp.Branchid=dept.Branchid  ";
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), strsel);
+                string query = "Update   Mst_employee  set       Dept_Names = dept.Dept_Name  from Mst_employee emp  INNER JOIN  Mst_department dept on emp.deptid=dept.deptid ";
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), query);
+                query = " Update   Mst_employee  set       desig_names = dept.desig_name  from Mst_employee emp  INNER JOIN  Mst_designation dept on emp.desigid=dept.desigid  ";
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), query);
+                query = "Update   Mst_employee  set       CompanyNames = dept.CompanyName  from Mst_employee emp  INNER JOIN  mst_company dept on emp.companyid=dept.companyid ";
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), query);
+                query = " Update   Mst_employee  set       Branch_Names = dept.Branch_Name  from Mst_employee emp  INNER JOIN  mst_branch dept on emp.Branchid=dept.Branchid  ";
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), query);
             }
             catch (Exception ex)
             {
@@ -81,23 +81,23 @@ public partial class DailyPresentEmployee : System.Web.UI.Page
         DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),"Select per from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
         if (dt.Rows.Count > 0)
         {
-            string ss = "";
-            int chk = 8;
+            string permissionNumber = "";
+            int requiredPermission = 8;
             bool blnRight = false;
-            string univ = dt.Rows[0]["per"].ToString();
-            for (int i = 0; i < univ.Length; i++)
+            string rights = dt.Rows[0]["per"].ToString();
+            for (int i = 0; i < rights.Length; i++)
             {
-                if (univ[i].ToString() == ",")
+                if (rights[i].ToString() == ",")
                 {
-                    if (chk == Convert.ToInt32(ss))
+                    if (requiredPermission == Convert.ToInt32(permissionNumber))
                     {
                         blnRight = true;
                     }
-                    ss = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    ss = ss + univ[i].ToString().Trim();
+                    permissionNumber = permissionNumber + rights[i].ToString().Trim();
                 }
             }
             if (!blnRight)
@@ -129,7 +129,7 @@ public partial class DailyPresentEmployee : System.Web.UI.Page
         }
         string department = "";
         department = Session["Department_per"].ToString();
-        DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),"SELECT   me.empid,  me.EmpCode, me.EmpName AS [EmployeeName],Dept_Names  as   [Dept_Name],Branch_Names as Branch,Desig_Names as [Desig_Name], " +
+        DataTable presentRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),"SELECT   me.empid,  me.EmpCode, me.EmpName AS [EmployeeName],Dept_Names  as   [Dept_Name],Branch_Names as Branch,Desig_Names as [Desig_Name], " +
     " Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime],  " +
     " Ta.STATUS AS Status " +
     " FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department " +
@@ -146,7 +146,7 @@ public partial class DailyPresentEmployee : System.Web.UI.Page
         {
             Grid1.EmptyDataText = "No Data Found";
         }
-        Grid1.DataSource = dt2;
+        Grid1.DataSource = presentRows;
         Grid1.DataBind();
     }
 
@@ -171,13 +171,13 @@ public partial class DailyPresentEmployee : System.Web.UI.Page
 
     protected void BtnImportFromExcel_Click(object sender, EventArgs e)
     {
-        string s = string.Empty;
+        string csv = string.Empty;
         string header = "Employee Code,Employee Name,Branch, Dept_Name , Desig_Name ,In Time,Out-Time,Status";
-        foreach (string str in header.Split(','))
+        foreach (string heading in header.Split(','))
         {
-            s += str + ",";
+            csv += heading + ",";
        }
-        s += "\r\n";
+        csv += "\r\n";
         string branch = "";
         if (Session["Branch_per"] != null)
         {
@@ -195,7 +195,7 @@ public partial class DailyPresentEmployee : System.Web.UI.Page
         string department = "";
         department = Session["Department_per"].ToString();
 
-        string str1 = "SELECT   me.EmpCode, me.EmpName AS [EmployeeName],Branch_Names as Branch , Dept_Names  as   [Dept_Name],Desig_Names as [Desig_Name] ,Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)" +
+        string query = "SELECT   me.EmpCode, me.EmpName AS [EmployeeName],Branch_Names as Branch , Dept_Names  as   [Dept_Name],Desig_Names as [Desig_Name] ,Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)" +
                              "   AS [OutTime],  Ta.STATUS AS Status " +
                              "  FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department  where" +
                               "   me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = me.EmpId " +
@@ -206,17 +206,17 @@ public partial class DailyPresentEmployee : System.Web.UI.Page
                               " and convert(varchar(10),ta.dateoffice,112)='" + DateTime.Parse(HttpContext.Current.Session["ClientDate1"].ToString()).ToString("yyyyMMdd") +
                               "' order by dateoffice";
 
-        DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),str1);
+        DataTable presentRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),query);
 
-        if (dt2.Rows.Count > 0)
+        if (presentRows.Rows.Count > 0)
         {
-            foreach (DataRow dr in dt2.Rows)
+            foreach (DataRow dr in presentRows.Rows)
             {
-                foreach (DataColumn column in dt2.Columns)
+                foreach (DataColumn column in presentRows.Columns)
                 {
-                    s = s + dr[column.ColumnName].ToString().Replace(",", ";") + ",";
+                    csv = csv + dr[column.ColumnName].ToString().Replace(",", ";") + ",";
                 }
-                s += "\r\n";
+                csv += "\r\n";
             }
            
         }
@@ -226,7 +226,7 @@ public partial class DailyPresentEmployee : System.Web.UI.Page
         Response.Charset = "";
         Response.ContentType = "application/text";
 
-        Response.Output.Write(s);
+        Response.Output.Write(csv);
         Response.Flush();
         Response.End();
     }
@@ -284,11 +284,11 @@ public partial class DailyPresentEmployee : System.Web.UI.Page
         if (e.Row.RowType == DataControlRowType.DataRow)
         {
 
-            System.Data.DataRowView drLink = (System.Data.DataRowView)e.Row.DataItem;
+            System.Data.DataRowView rowView = (System.Data.DataRowView)e.Row.DataItem;
 
             SqlConnectionStringBuilder sb = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
 
-            string empid = drLink["Empid"].ToString();
+            string empid = rowView["Empid"].ToString();
             string dbname = sb.InitialCatalog.ToString();
             string urlString = "~/UserPhoto/" + dbname + "/" + empid.Trim() + ".Jpg";
             if (File.Exists(Server.MapPath("~/UserPhoto/" + dbname + "/" + empid.Trim() + ".Jpg")))

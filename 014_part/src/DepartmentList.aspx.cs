@@ -39,8 +39,8 @@ public partial class DepartmentList : System.Web.UI.Page
             }
             if (Session["language"] != null)
             {
-                string str = Session["language"].ToString().Trim();
-                XmlTextReader xmlreader = new XmlTextReader(Server.MapPath("~/App_Data/" + str + ".xml"));
+                string language = Session["language"].ToString().Trim();
+                XmlTextReader xmlreader = new XmlTextReader(Server.MapPath("~/App_Data/" + language + ".xml"));
                 xmlreader.XmlResolver = null;
                 DataSet ds = new DataSet();
                 ds.ReadXml(xmlreader);
@@ -73,23 +73,23 @@ public partial class DepartmentList : System.Web.UI.Page
         DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),"Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
         if (dt.Rows.Count > 0)
         {
-            string ss = "";
-            int chk = 3;
+            string permissionNumber = "";
+            int requiredPermission = 3;
             bool blnRight = false;
-            string univ = dt.Rows[0]["per"].ToString();
-            for (int i = 0; i < univ.Length; i++)
+            string rights = dt.Rows[0]["per"].ToString();
+            for (int i = 0; i < rights.Length; i++)
             {
-                if (univ[i].ToString() == ",")
+                if (rights[i].ToString() == ",")
                 {
-                    if (chk == Convert.ToInt32(ss))
+                    if (requiredPermission == Convert.ToInt32(permissionNumber))
                     {
                         blnRight = true;
                     }
-                    ss = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    ss = ss + univ[i].ToString().Trim();
+                    permissionNumber = permissionNumber + rights[i].ToString().Trim();
                 }
             }
             if (!blnRight)

@@ -215,56 +215,56 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
 
              
 
-            string rights;
-            string str1;
+            string companyIds;
+            string branchIds;
             DataTable dtCom;
-            DataTable dtBig;
+            DataTable branches;
             DataTable dtDept;
             DataTable dtDesignation;
-            DataTable dtMain;
+            DataTable shifts;
 
-            rights = "";
+            companyIds = "";
 
 
             if (Session["Company_per"].ToString().Length > 0)
             {
 
-                rights = Session["Company_per"].ToString();
-                DataTable dtcompany = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + rights + ")  order By CompanyId ");
+                companyIds = Session["Company_per"].ToString();
+                DataTable dtcompany = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct CompanyId,Companyname from dbo.Mst_Company where   CompanyId in(" + companyIds + ")  order By CompanyId ");
                 chkcompanylist.DataSource = dtcompany;
                 chkcompanylist.DataTextField = dtcompany.Columns[1].ToString();
                 chkcompanylist.DataValueField = dtcompany.Columns[0].ToString();
                 chkcompanylist.DataBind();
             }
 
-            str1 = "";
+            branchIds = "";
             
             if (Session["Branch_per"] != null)
             {
 
-                str1 = Session["Branch_per"].ToString();
-                if (str1.Length == 0)
+                branchIds = Session["Branch_per"].ToString();
+                if (branchIds.Length == 0)
                 {
-                    str1 = "0";
+                    branchIds = "0";
                 }
             }
             else
             {
                 Session["Branch_per"] = "0";
-                str1 = "0";
+                branchIds = "0";
             }
-            string Strsql1 = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + str1 + ") Order By  Branch_Name ";
+            string sql = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + branchIds + ") Order By  Branch_Name ";
 
-            dtBig = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), Strsql1);
+            branches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql);
 
-            Chkshiftlist.DataSource = dtBig;
-            Chkshiftlist.DataTextField = dtBig.Columns[1].ToString();
-            Chkshiftlist.DataValueField = dtBig.Columns[0].ToString();
+            Chkshiftlist.DataSource = branches;
+            Chkshiftlist.DataTextField = branches.Columns[1].ToString();
+            Chkshiftlist.DataValueField = branches.Columns[0].ToString();
             Chkshiftlist.DataBind();
 
 
 
-              dtDept = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + str1 + "))  and  Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
+              dtDept = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + branchIds + "))  and  Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
             chkdepartmentlist.DataSource = dtDept;
             chkdepartmentlist.DataTextField = dtDept.Columns[1].ToString();
             chkdepartmentlist.DataValueField = dtDept.Columns[0].ToString();
@@ -275,11 +275,11 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
             ChkDesignationList.DataTextField = dtDesignation.Columns[1].ToString();
             ChkDesignationList.DataValueField = dtDesignation.Columns[0].ToString();
             ChkDesignationList.DataBind();
-            dtMain = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " Select 'OFF' as id, 'WEEK OFF' as ShiftCode union all select ShiftCode as id,ShiftCode  from  mst_shift  order by ShiftCode ");
+            shifts = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " Select 'OFF' as id, 'WEEK OFF' as ShiftCode union all select ShiftCode as id,ShiftCode  from  mst_shift  order by ShiftCode ");
 
-            CheckBoxList1.DataSource = dtMain;
-            CheckBoxList1.DataTextField = dtMain.Columns[1].ToString();
-            CheckBoxList1.DataValueField = dtMain.Columns[0].ToString();
+            CheckBoxList1.DataSource = shifts;
+            CheckBoxList1.DataTextField = shifts.Columns[1].ToString();
+            CheckBoxList1.DataValueField = shifts.Columns[0].ToString();
             CheckBoxList1.DataBind();
             qry1 = "";
             qry2 = "";
@@ -375,20 +375,20 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
                 if (Session["Branch_per"] != null)
                 {
 
-                    str1 = Session["Branch_per"].ToString();
-                    if (str1.Length == 0)
+                    branchIds = Session["Branch_per"].ToString();
+                    if (branchIds.Length == 0)
                     {
-                        str1 = "0";
+                        branchIds = "0";
                     }
                 }
                 else
                 {
                     Session["Branch_per"] = "0";
                 }
-                DataTable dtemp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE() and empid=" + Session["empid"] + " Order By Empname");
-                chkemployeelist.DataSource = dtemp;
-                chkemployeelist.DataTextField = dtemp.Columns[1].ToString();
-                chkemployeelist.DataValueField = dtemp.Columns[0].ToString();
+                DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE() and empid=" + Session["empid"] + " Order By Empname");
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
             }
             catch (Exception ex)
@@ -402,39 +402,39 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
 
         Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "truncate Table  All_In_Out_Table");
 
-        DataTable dtpunch1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  CardNo from  dbo.mst_employee     where Empid in(select Empid from dbo.Temp_EmpId)");
-        for (int a = 0; a <= dtpunch1.Rows.Count - 1; a++)
+        DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  CardNo from  dbo.mst_employee     where Empid in(select Empid from dbo.Temp_EmpId)");
+        for (int i = 0; i <= employees.Rows.Count - 1; i++)
         {
-            DataTable dtall = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select *  from   dbo.Tran_MachineRawPunch Where  CardNo='" + dtpunch1.Rows[a]["CardNo"].ToString() + "' And   convert(char(10),PunchDateTime,103)='" + txtdate.Text.Replace("'", "''") + "' Order By PunchDateTime ");
+            DataTable punches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select *  from   dbo.Tran_MachineRawPunch Where  CardNo='" + employees.Rows[i]["CardNo"].ToString() + "' And   convert(char(10),PunchDateTime,103)='" + txtdate.Text.Replace("'", "''") + "' Order By PunchDateTime ");
 
             try
             {
-                if (dtall.Rows.Count > 0)
+                if (punches.Rows.Count > 0)
                 {
                     int srno;
                     int rowcount;
-                    int rmndr;
+                    int remainder;
                     srno = 1;
 
-                    rowcount = dtall.Rows.Count;
+                    rowcount = punches.Rows.Count;
                     if ((rowcount == 2))
                     {
-                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Insert into dbo.All_In_Out_Table(srno,Cardno,OfficeDate,intime,OutTime) Values(" + srno + ",'" + dtpunch1.Rows[a]["CardNo"].ToString() + "','" + dtall.Rows[0]["PunchDateTime"].ToString() + "','" + dtall.Rows[0]["PunchDateTime"].ToString() + "','" + dtall.Rows[1]["PunchDateTime"].ToString() + "')");
+                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Insert into dbo.All_In_Out_Table(srno,Cardno,OfficeDate,intime,OutTime) Values(" + srno + ",'" + employees.Rows[i]["CardNo"].ToString() + "','" + punches.Rows[0]["PunchDateTime"].ToString() + "','" + punches.Rows[0]["PunchDateTime"].ToString() + "','" + punches.Rows[1]["PunchDateTime"].ToString() + "')");
                     }
-                    rmndr = rowcount % 2;
-                    if (rmndr == 1)
+                    remainder = rowcount % 2;
+                    if (remainder == 1)
                     {
                         rowcount = rowcount - 1;
                     }
                     int j = 0;
                     for (j = 1; j <= rowcount / 2; j++)
                     {
-                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Insert into dbo.All_In_Out_Table(srno,Cardno,OfficeDate,intime,OutTime) Values(" + srno + ",'" + dtpunch1.Rows[a]["CardNo"].ToString() + "','" + dtall.Rows[j]["PunchDateTime"].ToString() + "','" + dtall.Rows[j + 1]["PunchDateTime"].ToString() + "','" + dtall.Rows[j + 2]["PunchDateTime"].ToString() + "')");
+                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Insert into dbo.All_In_Out_Table(srno,Cardno,OfficeDate,intime,OutTime) Values(" + srno + ",'" + employees.Rows[i]["CardNo"].ToString() + "','" + punches.Rows[j]["PunchDateTime"].ToString() + "','" + punches.Rows[j + 1]["PunchDateTime"].ToString() + "','" + punches.Rows[j + 2]["PunchDateTime"].ToString() + "')");
                         srno = srno + 1;
                     }
-                    if (rmndr == 1)
+                    if (remainder == 1)
                     {
-                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Insert into dbo.All_In_Out_Table(srno,Cardno,OfficeDate,intime) Values(" + srno + ",'" + dtpunch1.Rows[a]["CardNo"].ToString() + "','" + dtall.Rows[j + 1]["PunchDateTime"].ToString() + "','" + dtall.Rows[j + 2]["PunchDateTime"].ToString() + "')");
+                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Insert into dbo.All_In_Out_Table(srno,Cardno,OfficeDate,intime) Values(" + srno + ",'" + employees.Rows[i]["CardNo"].ToString() + "','" + punches.Rows[j + 1]["PunchDateTime"].ToString() + "','" + punches.Rows[j + 2]["PunchDateTime"].ToString() + "')");
                     }
                 }
             }
@@ -518,37 +518,37 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
 
     private void CheckRights()
     {
-        string pages ="";
+        string rights ="";
         try
         {
             if (Session["uid"].ToString() != "emp")
             {
-              pages = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), ("Select per from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim())).Rows[0]["per"].ToString();
+              rights = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), ("Select per from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim())).Rows[0]["per"].ToString();
             }
             else
             {
-                pages = "21,42,43,52,27";
+                rights = "21,42,43,52,27";
             }
             
-            string var = "";
-            int val = 42;
-            bool IsTrue = false;
+            string permissionNumber = "";
+            int requiredPermission = 42;
+            bool found = false;
 
 
-            foreach (char chr in pages)
+            foreach (char chr in rights)
             {
                 if (chr.ToString() == ",")
                 {
-                    if (val == Convert.ToInt32(var))
+                    if (requiredPermission == Convert.ToInt32(permissionNumber))
                     {
-                        IsTrue = true;
+                        found = true;
                     }
-                    var = "";
+                    permissionNumber = "";
                     continue;
                 }
-                var += chr.ToString().Trim();
+                permissionNumber += chr.ToString().Trim();
             }
-            if (IsTrue == false)
+            if (found == false)
             {
                 Response.Redirect("welcome.aspx");
             }
@@ -661,8 +661,8 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
             if (Session["Branch_per"] != null)
             {
 
-                string str1 = Session["Branch_per"].ToString();
-                if (str1.Length == 0)
+                string branchIds = Session["Branch_per"].ToString();
+                if (branchIds.Length == 0)
                 {
                 }
             }
@@ -670,12 +670,12 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
             {
                 Session["Branch_per"] = "0";
             }
-            DataTable dtemp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE() and empid=" + Session["empid"] + " Order By Empname");
-            if (dtemp.Rows.Count > 0)
+            DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE() and empid=" + Session["empid"] + " Order By Empname");
+            if (employees.Rows.Count > 0)
             {
-                chkemployeelist.DataSource = dtemp;
-                chkemployeelist.DataTextField = dtemp.Columns[1].ToString();
-                chkemployeelist.DataValueField = dtemp.Columns[0].ToString();
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
  
             }
@@ -771,8 +771,8 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
             if (Session["Branch_per"] != null)
             {
 
-                string str1 = Session["Branch_per"].ToString();
-                if (str1.Length == 0)
+                string branchIds = Session["Branch_per"].ToString();
+                if (branchIds.Length == 0)
                 {
                 }
             }
@@ -780,10 +780,10 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
             {
                 Session["Branch_per"] = "0";
             }
-            DataTable dtemp = null;
+            DataTable employees = null;
             if (RadioButton2.Checked)
             {
-                 dtemp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,LOWER(empname) +'('+Empcode +')'  as Empname  from dbo.mst_employee where active=1  and len(ReginDate)<8 and Active=1   " + qry1 + "" + qry2 + "" + qry3 + "" + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname");
+                 employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,LOWER(empname) +'('+Empcode +')'  as Empname  from dbo.mst_employee where active=1  and len(ReginDate)<8 and Active=1   " + qry1 + "" + qry2 + "" + qry3 + "" + qry4 + "  and  Deptid in(" + Session["Department_per"].ToString() + ") Order By Empname");
             }
             else
             {
@@ -799,14 +799,14 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
 
                 strsql = strsql.Remove(strsql.Length - 1);
                 strsql = strsql + ")";
-                dtemp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE() and empid=" + Session["empid"] + " Order By Empname");                              
+                employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select empid,cardno+' : '+empname  as Empname  from dbo.mst_employee where (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE() and empid=" + Session["empid"] + " Order By Empname");                              
             }            
              
-            if (dtemp.Rows.Count>0)
+            if (employees.Rows.Count>0)
             {
-                chkemployeelist.DataSource = dtemp;
-                chkemployeelist.DataTextField = dtemp.Columns[1].ToString();
-                chkemployeelist.DataValueField = dtemp.Columns[0].ToString();
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
                  
             }
@@ -822,7 +822,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
     }
     private void fillBranch()
     {
-        DataTable dtBig;
+        DataTable branches;
         DataTable dtDept;
 
         if (FewCompany.Checked)
@@ -839,10 +839,10 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
             qry1 = qry1 + ")";
             try
             {
-                dtBig = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), ("Select * from Mst_Branch Where  (" + qry1 + ") order by Branch_Name"));
-                Chkshiftlist.DataSource = dtBig;
-                Chkshiftlist.DataTextField = dtBig.Columns[1].ToString();
-                Chkshiftlist.DataValueField = dtBig.Columns[0].ToString();
+                branches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), ("Select * from Mst_Branch Where  (" + qry1 + ") order by Branch_Name"));
+                Chkshiftlist.DataSource = branches;
+                Chkshiftlist.DataTextField = branches.Columns[1].ToString();
+                Chkshiftlist.DataValueField = branches.Columns[0].ToString();
                 Chkshiftlist.DataBind();
             }
             catch (Exception ex)
@@ -862,7 +862,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
     private void Filldepartment()
     {
         DataTable dtDept;
-        string str1 = "";
+        string branchIds = "";
         if (Allshift1.Checked)
         {
             qry1 = "BranchID in(";
@@ -870,19 +870,19 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
             {
                 if (item.Selected == true)
                 {
-                    str1 = str1 + item.Value + ",";
+                    branchIds = branchIds + item.Value + ",";
                 }
             }
-            if ((str1.Length > 1))
+            if ((branchIds.Length > 1))
             {
-                str1 = str1.Remove(str1.Length - 1);
-                str1 = str1 + ")";
+                branchIds = branchIds.Remove(branchIds.Length - 1);
+                branchIds = branchIds + ")";
             }
 
             try
             {
 
-                dtDept = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere BranchId in (" + str1 + ")   and  Deptid in(" + Session["Department_per"].ToString() + ") order BY Dept_name");
+                dtDept = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere BranchId in (" + branchIds + ")   and  Deptid in(" + Session["Department_per"].ToString() + ") order BY Dept_name");
 
                 chkdepartmentlist.DataSource = dtDept;
                 chkdepartmentlist.DataTextField = dtDept.Columns[1].ToString();
@@ -910,7 +910,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
         {
             Session["pagename"] = "Emp_Daily.aspx";
    
-            string s = "";
+            string employeeIds = "";
             string fDate;
             string tdate;
             int j;
@@ -927,8 +927,8 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
             }
             catch (Exception ex)
             {
-                string cc = "<script> alert('Message: Please select Date')</script>";
-                this.Page.RegisterStartupScript("vv", cc.ToString());
+                string script = "<script> alert('Message: Please select Date')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
 
@@ -974,21 +974,21 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
 
             if (optFewEmployee.Checked)
             {
-                s = "";
+                employeeIds = "";
                 foreach (ListItem item2 in this.chkemployeelist.Items)
                 {
                     if (item2.Selected == true)
                     {
-                        s = s + item2.Value + "|";
+                        employeeIds = employeeIds + item2.Value + "|";
                     }
                 }
-                if (s.Trim().ToString().Equals(""))
+                if (employeeIds.Trim().ToString().Equals(""))
                 {
-                    string cc = "<script> alert('Message: Please select employee name')</script>";
-                    this.Page.RegisterStartupScript("vv", cc.ToString());
+                    string script = "<script> alert('Message: Please select employee name')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                     return;
                 }
-                BusinessObject.InsertEmpId(s);
+                BusinessObject.InsertEmpId(employeeIds);
             }
             else
             {
@@ -1133,8 +1133,8 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
 
             if (Session["utype"].ToString() == "emp")
             {
-                s = Session["empid"].ToString() + "|";
-                BusinessObject.InsertEmpId(s);
+                employeeIds = Session["empid"].ToString() + "|";
+                BusinessObject.InsertEmpId(employeeIds);
             }
             if (this.optperfomence.Checked)
             {
@@ -1247,7 +1247,7 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  left(CONVERT(char(10),punchdatetime,103),2) +right(CONVERT(char(5),punchdatetime,103),2)+RIGHT( year(punchdatetime),2)+ CASE WHEN len(right(MachineNo,2)) =1 THEN  '0'+right(MachineNo,2) ELSE right(MachineNo,2) END   + left(CONVERT(char(5),punchdatetime,108),2)+right(CONVERT(char(5),punchdatetime,108),2)+' '+CardNo from  Tran_MachineRawPunch  Where    CONVERT(char(10),punchdatetime,101)='" + fDate11.ToString().Replace("'", "''") + "'   and  machineno='"+DropDownList1.Text.Replace("'", "''")+"' Order by MachineNo");
 
 
-                string dx = string.Empty;
+                string fileText = string.Empty;
                 foreach (DataColumn cols in dt.Columns)
                 {
                 }
@@ -1258,32 +1258,32 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
                     {
 
 
-                        dx = dx + dr[cols.ColumnName].ToString() + "\t\t";
+                        fileText = fileText + dr[cols.ColumnName].ToString() + "\t\t";
                     }
-                    dx += "\r\n";
+                    fileText += "\r\n";
                 }
 
 
                 Response.Clear();
                 Response.Buffer = true;
 
-                string s1="";
+                string fileName="";
                         try
                         {
-                            s1 = txtdate.Text.Substring(0, 2) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(8, 2) + Database.sReplicate1(DropDownList1.Text, 2) + ".ddd";
+                            fileName = txtdate.Text.Substring(0, 2) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(8, 2) + Database.sReplicate1(DropDownList1.Text, 2) + ".ddd";
 
                         }
                         catch (Exception ex)
                         {
-                            s1 = txtdate.Text.Substring(0, 2) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(8, 2) + Database.sReplicate1(DropDownList1.Text, 2) + ".ddd";                        
+                            fileName = txtdate.Text.Substring(0, 2) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(8, 2) + Database.sReplicate1(DropDownList1.Text, 2) + ".ddd";                        
                         }
-                        Response.AddHeader("content-disposition", "attachment;filename=" + s1 + "");
+                        Response.AddHeader("content-disposition", "attachment;filename=" + fileName + "");
 
 
                         Response.Charset = "";
                         Response.ContentType = "application/text";
 
-                        Response.Output.Write(dx);
+                        Response.Output.Write(fileText);
                         Response.Flush();
                         Response.End();
                         return;
@@ -1479,11 +1479,11 @@ public partial class Emp_Daily : System.Web.UI.Page, IRequiresSessionState
         }
         if (SelectAllCommany.Checked)
         {
-            DataTable dtBig;
-            dtBig = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
-            Chkshiftlist.DataSource = dtBig;
-            Chkshiftlist.DataTextField = dtBig.Columns[1].ToString();
-            Chkshiftlist.DataValueField = dtBig.Columns[0].ToString();
+            DataTable branches;
+            branches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
+            Chkshiftlist.DataSource = branches;
+            Chkshiftlist.DataTextField = branches.Columns[1].ToString();
+            Chkshiftlist.DataValueField = branches.Columns[0].ToString();
             Chkshiftlist.DataBind();
 
         }

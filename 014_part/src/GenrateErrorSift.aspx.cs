@@ -39,25 +39,25 @@ public partial class GenrateErrorSift : System.Web.UI.Page
         if (dtUser.Rows.Count > 0)
         {
             string permissionNumber = "";
-            string strcheck = "43";
-            bool flg = false;
-            string per = dtUser.Rows[0]["per"].ToString();
-            for (int i1 = 0; i1 < per.Length; i1++)
+            string requiredPermission = "43";
+            bool found = false;
+            string rights = dtUser.Rows[0]["per"].ToString();
+            for (int i = 0; i < rights.Length; i++)
             {
-                if (per[i1].ToString() == ",")
+                if (rights[i].ToString() == ",")
                 {
-                    if (Convert.ToInt32(strcheck) == Convert.ToInt32(permissionNumber))
+                    if (Convert.ToInt32(requiredPermission) == Convert.ToInt32(permissionNumber))
                     {
-                        flg = true;
+                        found = true;
                     }
                     permissionNumber = "";
                 }
                 else
                 {
-                    permissionNumber = permissionNumber + per[i1].ToString().Trim();
+                    permissionNumber = permissionNumber + rights[i].ToString().Trim();
                 }
             }
-            if (flg == false)
+            if (found == false)
             {
                 Response.Redirect("welcome.aspx");
             }
@@ -89,9 +89,9 @@ public partial class GenrateErrorSift : System.Web.UI.Page
         string failed = "";
         foreach (GridViewRow gr in Grid1.Rows)
         {
-            bool checkstart = ((CheckBox)gr.FindControl("cbRows")).Checked;
+            bool selected = ((CheckBox)gr.FindControl("cbRows")).Checked;
 
-            if (checkstart == true)
+            if (selected == true)
             {
                 
                 int id = Convert.ToInt32(Grid1.DataKeys[gr.RowIndex].Value);
@@ -114,7 +114,7 @@ public partial class GenrateErrorSift : System.Web.UI.Page
                     // one employee is recorded and reported, and the loop moves to the next.
                     AttendanceCalculation.CalculateAttendanceFast(id, new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1), new DateTime(DateTime.Now.Year, DateTime.Now.Month, days), System.Web.HttpContext.Current.Session["con"].ToString(), dtsifttable, dtSmsApi, 0, officedtl);
                 }
-                catch (Exception e1)
+                catch (Exception ex)
                 {
                     failed += id + ",";
 

@@ -56,10 +56,10 @@ public partial class Map : System.Web.UI.Page
                     string todate = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
                      string currpath = "https://photos.example/";
                      string sql = "select  '" + currpath + "'  + replace(l.imagepath,'~/','')  as ImageData,convert(char(10), punchdatetime,103) as date1,convert(char(5), punchdatetime,108) as time1, Empname as Name,lan as  Latitude,long as Longitude ,location as Description   from Tran_ManualPunch_loc l  cross apply (select ImageData as '*' for xml path('')) T (baze64), mst_employee e,temp_empid s  where  e.empid=s.empid and  convert(char(10), punchdatetime,112) between @fromdate and  @todate and e.cardno=l.cardno    and  lan is not NULL and long is not NULL ";
-                    DataTable dta = GetData(sql, new SqlParameter("@fromdate", fromdate), new SqlParameter("@todate", todate));
-                    rptMarkers.DataSource = dta;
+                    DataTable markers = GetData(sql, new SqlParameter("@fromdate", fromdate), new SqlParameter("@todate", todate));
+                    rptMarkers.DataSource = markers;
                     rptMarkers.DataBind();
-                    rptMarkers12.DataSource = dta;
+                    rptMarkers12.DataSource = markers;
                     rptMarkers12.DataBind();
                    
                    
@@ -71,10 +71,10 @@ public partial class Map : System.Web.UI.Page
                     Response.Redirect("default.aspx");
                 }
 
-                string strbranch = Session["Branch_per"].ToString();
+                string branchIds = Session["Branch_per"].ToString();
                 string fromdate1 = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
                 string todate1 = txtdate.Text.Substring(6, 4) + txtdate.Text.Substring(3, 2) + txtdate.Text.Substring(0, 2);
-                string employeeSql = " Select 0 as empid, 'Select All' as empname union all  SELECT empid, empname+'/'+empcode as empname from  mst_employee where  BranchId in(" + strbranch + ")  and  cardno in(select distinct cardno from Tran_ManualPunch_loc where convert(char(10), punchdatetime, 112) between @fromdate and  @todate) Order by  empid";
+                string employeeSql = " Select 0 as empid, 'Select All' as empname union all  SELECT empid, empname+'/'+empcode as empname from  mst_employee where  BranchId in(" + branchIds + ")  and  cardno in(select distinct cardno from Tran_ManualPunch_loc where convert(char(10), punchdatetime, 112) between @fromdate and  @todate) Order by  empid";
                 DataTable dt = GetData(employeeSql, new SqlParameter("@fromdate", fromdate1), new SqlParameter("@todate", todate1));
                 cbodeptname.DataSource = dt;
                 cbodeptname.DataTextField = "empname";
@@ -92,10 +92,10 @@ public partial class Map : System.Web.UI.Page
     private DataTable GetData(string query, params SqlParameter[] parameters)
     {
 
-        string connect = HttpContext.Current.Session["con"].ToString();
+        string connstr = HttpContext.Current.Session["con"].ToString();
         SqlCommand cmd = new SqlCommand(query);
         cmd.Parameters.AddRange(parameters);
-        using (SqlConnection con = new SqlConnection(connect))
+        using (SqlConnection con = new SqlConnection(connstr))
         {
             using (SqlDataAdapter sda = new SqlDataAdapter())
             {

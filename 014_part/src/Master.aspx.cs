@@ -23,25 +23,25 @@ public partial class Master : System.Web.UI.Page
         if (dtUser.Rows.Count > 0)
         {
             string permissionNumber = "";
-            string strcheck = "41";
-            bool flg = false;
-            string per = dtUser.Rows[0]["per"].ToString();
-            for (int i1 = 0; i1 < per.Length; i1++)
+            string requiredPermission = "41";
+            bool found = false;
+            string rights = dtUser.Rows[0]["per"].ToString();
+            for (int i = 0; i < rights.Length; i++)
             {
-                if (per[i1].ToString() == ",")
+                if (rights[i].ToString() == ",")
                 {
-                    if (Convert.ToInt32(strcheck) == Convert.ToInt32(permissionNumber))
+                    if (Convert.ToInt32(requiredPermission) == Convert.ToInt32(permissionNumber))
                     {
-                        flg = true;
+                        found = true;
                     }
                     permissionNumber = "";
                 }
                 else
                 {
-                    permissionNumber = permissionNumber + per[i1].ToString().Trim();
+                    permissionNumber = permissionNumber + rights[i].ToString().Trim();
                 }
             }
-            if (flg == false)
+            if (found == false)
             {
                 Response.Redirect("welcome.aspx");
             }
@@ -74,34 +74,34 @@ public partial class Master : System.Web.UI.Page
 
             if (Session["language"] != null)
             {
-                string langstring = Session["language"].ToString().Trim();
+                string language = Session["language"].ToString().Trim();
                 // The language name picks the file App_Data/<language>.xml, which must exist or
                 // the reader fails. Setting XmlResolver to null stops the reader from fetching
                 // external entities or DTDs.
-                System.Xml.XmlTextReader xmlreader = new System.Xml.XmlTextReader(Server.MapPath("~/App_Data/" + langstring + ".xml"));
+                System.Xml.XmlTextReader xmlreader = new System.Xml.XmlTextReader(Server.MapPath("~/App_Data/" + language + ".xml"));
                 xmlreader.XmlResolver = null;
-                System.Data.DataSet dschange = new System.Data.DataSet();
+                System.Data.DataSet ds = new System.Data.DataSet();
                 //reading the data in the xml file  
-                dschange.ReadXml(xmlreader);
+                ds.ReadXml(xmlreader);
                 xmlreader.Close();
                     // Expects a Master table whose first row has one column for each label key
                     // below. A missing table, row or column throws, even when other tables were
                     // read.
-                    if (dschange.Tables.Count != 0)
+                    if (ds.Tables.Count != 0)
                     {
-                        lblMasterReport.Text = dschange.Tables["Master"].Rows[0]["lblMasterReport"].ToString();
-                        lblSelectReport.Text = dschange.Tables["Master"].Rows[0]["lblSelectReport"].ToString();
+                        lblMasterReport.Text = ds.Tables["Master"].Rows[0]["lblMasterReport"].ToString();
+                        lblSelectReport.Text = ds.Tables["Master"].Rows[0]["lblSelectReport"].ToString();
  
-                        Label1.Text = dschange.Tables["Master"].Rows[0]["lblcompany"].ToString();
-                        Label2.Text = dschange.Tables["Master"].Rows[0]["lblbranch"].ToString();
-                        Label3.Text = dschange.Tables["Master"].Rows[0]["lblshiftdetails"].ToString();
-                        Label4.Text = dschange.Tables["Master"].Rows[0]["lblemployee"].ToString();
-                        Label5.Text = dschange.Tables["Master"].Rows[0]["lblleavetype"].ToString();
-                        Label6.Text = dschange.Tables["Master"].Rows[0]["lbldesignation"].ToString();
-                        Label7.Text = dschange.Tables["Master"].Rows[0]["lbldepartment"].ToString();
-                        Label8.Text = dschange.Tables["Master"].Rows[0]["lblHoliday"].ToString();
-                        cmdsave.Text = dschange.Tables["Master"].Rows[0]["cmdshowreport"].ToString();
-                        cmdcancel.Text = dschange.Tables["Master"].Rows[0]["cmdcancel"].ToString();
+                        Label1.Text = ds.Tables["Master"].Rows[0]["lblcompany"].ToString();
+                        Label2.Text = ds.Tables["Master"].Rows[0]["lblbranch"].ToString();
+                        Label3.Text = ds.Tables["Master"].Rows[0]["lblshiftdetails"].ToString();
+                        Label4.Text = ds.Tables["Master"].Rows[0]["lblemployee"].ToString();
+                        Label5.Text = ds.Tables["Master"].Rows[0]["lblleavetype"].ToString();
+                        Label6.Text = ds.Tables["Master"].Rows[0]["lbldesignation"].ToString();
+                        Label7.Text = ds.Tables["Master"].Rows[0]["lbldepartment"].ToString();
+                        Label8.Text = ds.Tables["Master"].Rows[0]["lblHoliday"].ToString();
+                        cmdsave.Text = ds.Tables["Master"].Rows[0]["cmdshowreport"].ToString();
+                        cmdcancel.Text = ds.Tables["Master"].Rows[0]["cmdcancel"].ToString();
                     }
 
             }

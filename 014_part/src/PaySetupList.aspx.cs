@@ -76,20 +76,20 @@ public partial class PaySetupList : System.Web.UI.Page
                 String language = Session["language"].ToString().Trim();
                 XmlTextReader xmlreader = new XmlTextReader(Server.MapPath("~/App_Data/" + language + ".xml"));
                 xmlreader.XmlResolver = null;
-                DataSet ds1 = new DataSet();
-                ds1.ReadXml(xmlreader);
+                DataSet ds = new DataSet();
+                ds.ReadXml(xmlreader);
                 xmlreader.Close();
-                if (ds1.Tables.Count > 0)
+                if (ds.Tables.Count > 0)
                 {
-                    lblEmployeeListInSalary.Text = ds1.Tables["Paysetuplist"].Rows[0]["lblEmployeeListInSalary"].ToString();
-                    BtnAdd.Text = ds1.Tables["Paysetuplist"].Rows[0]["cmdAdd"].ToString();
-                    BtnDel.Text = ds1.Tables["Paysetuplist"].Rows[0]["cmdDel"].ToString();
-                    Button1.Text = ds1.Tables["Paysetuplist"].Rows[0]["cmdclose"].ToString();
-                    Grid1.Columns[0].HeaderText = ds1.Tables["Paysetuplist"].Rows[0]["Grid1.Columns0"].ToString();
-                    Grid1.Columns[1].HeaderText = ds1.Tables["Paysetuplist"].Rows[0]["Grid1.Columns1"].ToString();
-                    Grid1.Columns[2].HeaderText = ds1.Tables["Paysetuplist"].Rows[0]["Grid1.Columns2"].ToString();
-                    Grid1.Columns[3].HeaderText = ds1.Tables["Paysetuplist"].Rows[0]["Grid1.Columns3"].ToString();
-                    Grid1.Columns[4].HeaderText = ds1.Tables["Paysetuplist"].Rows[0]["Grid1.Columns4"].ToString();
+                    lblEmployeeListInSalary.Text = ds.Tables["Paysetuplist"].Rows[0]["lblEmployeeListInSalary"].ToString();
+                    BtnAdd.Text = ds.Tables["Paysetuplist"].Rows[0]["cmdAdd"].ToString();
+                    BtnDel.Text = ds.Tables["Paysetuplist"].Rows[0]["cmdDel"].ToString();
+                    Button1.Text = ds.Tables["Paysetuplist"].Rows[0]["cmdclose"].ToString();
+                    Grid1.Columns[0].HeaderText = ds.Tables["Paysetuplist"].Rows[0]["Grid1.Columns0"].ToString();
+                    Grid1.Columns[1].HeaderText = ds.Tables["Paysetuplist"].Rows[0]["Grid1.Columns1"].ToString();
+                    Grid1.Columns[2].HeaderText = ds.Tables["Paysetuplist"].Rows[0]["Grid1.Columns2"].ToString();
+                    Grid1.Columns[3].HeaderText = ds.Tables["Paysetuplist"].Rows[0]["Grid1.Columns3"].ToString();
+                    Grid1.Columns[4].HeaderText = ds.Tables["Paysetuplist"].Rows[0]["Grid1.Columns4"].ToString();
 
                 }
             }

@@ -38,9 +38,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.SelectMst_DepartmentPrint();
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource ReportDataSource1 = new ReportDataSource("DepartmentReport", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DepartmentReport", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/DepartmentReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(ReportDataSource1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.Visible = true;
                 ReportViewer1.LocalReport.Refresh();
             }
@@ -50,9 +50,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.SelectMst_DesignationPrint();
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource ReportDataSource1 = new ReportDataSource("DesigReport", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DesigReport", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/DesigReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(ReportDataSource1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
 
             }
@@ -60,17 +60,17 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
 
             if (Session["ReportName"] == "Branch")
             {
-                string strBranch = Convert.ToString(Session["Branch_per"]);
-                if (strBranch.Length <= 0)
+                string branchIds = Convert.ToString(Session["Branch_per"]);
+                if (branchIds.Length <= 0)
                 {
-                    strBranch = "0";
+                    branchIds = "0";
                 }
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT [Branch_Name],[Address],[PhoneNo],[EmailId]  FROM dbo.Mst_Branch where BranchId in(" + strBranch + ") Order by [Branch_Name]  ");
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT [Branch_Name],[Address],[PhoneNo],[EmailId]  FROM dbo.Mst_Branch where BranchId in(" + branchIds + ") Order by [Branch_Name]  ");
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource ReportDataSource1 = new ReportDataSource("DataSetBranch", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DataSetBranch", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportBranch.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(ReportDataSource1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -80,9 +80,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.SelectMst_GradePrint();
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource ReportDataSource1 = new ReportDataSource("DataSetGrade", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DataSetGrade", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportGrade.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(ReportDataSource1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -92,9 +92,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.SelectMst_EmploymentTypePrint();
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource ReportDataSource1 = new ReportDataSource("DataSetEmploymentType", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DataSetEmploymentType", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportEmploymentType.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(ReportDataSource1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "ShiftDetail")
@@ -103,30 +103,30 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.SelectMst_ShiftPrint();
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource ReportDataSource1 = new ReportDataSource("DataSetShiftDetails", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DataSetShiftDetails", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportShiftDetails.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(ReportDataSource1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
 
             }
 
             if (Session["ReportName"] == "Company")
             {
-                string strcom = "";
+                string companyIds = "";
                 if (Session["Company_per"].ToString().Length > 0)
                 {
-                    strcom = Session["Company_per"].ToString();
+                    companyIds = Session["Company_per"].ToString();
                 }
                 else
                 {
-                    strcom = "0";
+                    companyIds = "0";
                 }
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT [CompanyName],[Description],[Address],[PhoneNo] ,[Vat_No],[Pf_No],[Tan_No],[Reg_No],[Esi_No],[Pan_No]  FROM dbo.Mst_Company  Where Companyid in(" + strcom + ")  Order by [CompanyName] ");
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT [CompanyName],[Description],[Address],[PhoneNo] ,[Vat_No],[Pf_No],[Tan_No],[Reg_No],[Esi_No],[Pan_No]  FROM dbo.Mst_Company  Where Companyid in(" + companyIds + ")  Order by [CompanyName] ");
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource ReportDataSource1 = new ReportDataSource("CompanyReportDataset", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("CompanyReportDataset", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/CompanyReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(ReportDataSource1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -136,9 +136,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.SelectMst_HolidayPrint();
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource ReportDataSource1 = new ReportDataSource("DataSetHoliDays", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DataSetHoliDays", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportHoliDays.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(ReportDataSource1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -148,39 +148,39 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.SelectMst_LeaveTypePrint();
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource ReportDataSource1 = new ReportDataSource("DataSetLeaveType", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DataSetLeaveType", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportLeaveType.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(ReportDataSource1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "Employee")
             {
-                string strBranch = "";
+                string branchIds = "";
 
                 if (Session["Branch_per"] != null)
                 {
-                    strBranch = Session["Branch_per"].ToString();
-                    if (strBranch.Length == 0)
+                    branchIds = Session["Branch_per"].ToString();
+                    if (branchIds.Length == 0)
                     {
-                        strBranch = "0";
+                        branchIds = "0";
                     }
 
                 }
                 else
                 {
                     Session["Branch_per"] = "0";
-                    strBranch = "0";
+                    branchIds = "0";
                 }
 
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
-                    "   select a.PhoneNo as ShiftName ,empname,FatherName,EmpCode,CardNo,convert(char(10),DateofJoin,103) as DateofJoin,   convert(char(10),ShiftStartDate,103) as ShiftStartDate,  b.CompanyName,c.Dept_Name,d.Desig_Name,e.Branch_Name,f.OfficeTimePolicyName,  g.ShiftName,a.ShiftType,g.FirstOffDay,g.SecondOffDayType,g.SecondOffDay,g.SecondWeekOffDays  From dbo.mst_employee a,dbo.Mst_Company b,dbo.Mst_Department C,dbo.Mst_Designation d,dbo.Mst_Branch e,   dbo.Mst_EmpOfficeTime f,dbo.Mst_Shift g  where a.CompanyId=b.CompanyId and a.DeptId =c.DeptId and a.DesigId=d.DesigId  and a.branchid=e.BranchId and a.OTimePoliceId =f.OTimePoliceId and a.shiftid=g.ShiftId and a.branchid in(" + strBranch + ") order by EmpCode   ");
+                    "   select a.PhoneNo as ShiftName ,empname,FatherName,EmpCode,CardNo,convert(char(10),DateofJoin,103) as DateofJoin,   convert(char(10),ShiftStartDate,103) as ShiftStartDate,  b.CompanyName,c.Dept_Name,d.Desig_Name,e.Branch_Name,f.OfficeTimePolicyName,  g.ShiftName,a.ShiftType,g.FirstOffDay,g.SecondOffDayType,g.SecondOffDay,g.SecondWeekOffDays  From dbo.mst_employee a,dbo.Mst_Company b,dbo.Mst_Department C,dbo.Mst_Designation d,dbo.Mst_Branch e,   dbo.Mst_EmpOfficeTime f,dbo.Mst_Shift g  where a.CompanyId=b.CompanyId and a.DeptId =c.DeptId and a.DesigId=d.DesigId  and a.branchid=e.BranchId and a.OTimePoliceId =f.OTimePoliceId and a.shiftid=g.ShiftId and a.branchid in(" + branchIds + ") order by EmpCode   ");
 
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource ReportDataSource1 = new ReportDataSource("DataSetEmployeeReport", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DataSetEmployeeReport", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportEmployee.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(ReportDataSource1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
 
             }
@@ -190,10 +190,10 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.Selectmst_employeeTimePolicyPrint();
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource ReportDataSource1 = new ReportDataSource("DataSetOfficeTomePolicy", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DataSetOfficeTomePolicy", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReporOfficeTimePolicy.rdlc";
 
-                ReportViewer1.LocalReport.DataSources.Add(ReportDataSource1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -202,10 +202,10 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.Select_DailyPerformanceReportPrint(Session["rptfrdt"].ToString());
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource ReportDataSource1 = new ReportDataSource("ReportDailyperfomenceDs1", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("ReportDailyperfomenceDs1", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportDailyperfomence.rdlc";
 
-                ReportViewer1.LocalReport.DataSources.Add(ReportDataSource1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -214,22 +214,22 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.Select_DailyAttendenceReportPrint(Session["rptfrdt"].ToString());
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource ReportDataSource1 = new ReportDataSource("DataSetDailyAttendence", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DataSetDailyAttendence", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportDailyAttendence.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(ReportDataSource1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "NytShiftReportWithDate")
             {
 
-                string strsql = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,convert(char(10),IN1,103)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,103)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,103)='" + SqlText(Session["rptfrdt"].ToString()) + "' order by e.empcode,e.cardno   ";
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), strsql);
+                string sql = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,convert(char(10),IN1,103)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,103)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,103)='" + SqlText(Session["rptfrdt"].ToString()) + "' order by e.empcode,e.cardno   ";
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql);
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource ReportDataSource1 = new ReportDataSource("DailyNytReportDataSet", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DailyNytReportDataSet", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/DailyNytReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(ReportDataSource1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
 
             }
@@ -238,13 +238,13 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             if (Session["ReportName"] == "MNytShiftReportWithDate")
             {
 
-                string strsql = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,  convert(char(10),IN1,120)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,120)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(datetime,convert(varchar(10),t.dateoffice,101),101)  Between  convert(datetime,'" + SqlText(Session["rptfrdt"].ToString()) + "',101)  And  convert(datetime,'" + SqlText(Session["rpttodt"].ToString()) + "',101) order by e.empcode,e.cardno   ";
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), strsql);
+                string sql = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,  convert(char(10),IN1,120)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,120)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(datetime,convert(varchar(10),t.dateoffice,101),101)  Between  convert(datetime,'" + SqlText(Session["rptfrdt"].ToString()) + "',101)  And  convert(datetime,'" + SqlText(Session["rpttodt"].ToString()) + "',101) order by e.empcode,e.cardno   ";
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql);
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource ReportDataSource1 = new ReportDataSource("DailyNytReportDataSet", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DailyNytReportDataSet", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/MonthlyNytReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(ReportDataSource1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
 
             }
@@ -253,8 +253,8 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             if (Session["ReportName"] == "MNytShiftReportWithDate1")
             {
 
-                string strsql = "select  Distinct ROW_NUMBER() Over (Order by empcode) As [S.N.],e.empcode  'Emp ID',e.Empname as ' First Name' ,'' as 'Middle Name' ,'' as 'Last Name', convert(char(10),IN1,120) as 'Date Of Month',convert(char(5),IN1,108)as 'Arrival Time',convert(char(5),OUT2,108) as 'Departure Time',  dbo.convertTime(t.HOURSWORKED) AS 'Total working Hrs in a day' from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(datetime,convert(varchar(10),t.dateoffice,101),101)  Between  convert(datetime,'" + SqlText(Session["rptfrdt"].ToString()) + "',101)  And  convert(datetime,'" + SqlText(Session["rpttodt"].ToString()) + "',101) order by e.empcode   ";
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), strsql);
+                string sql = "select  Distinct ROW_NUMBER() Over (Order by empcode) As [S.N.],e.empcode  'Emp ID',e.Empname as ' First Name' ,'' as 'Middle Name' ,'' as 'Last Name', convert(char(10),IN1,120) as 'Date Of Month',convert(char(5),IN1,108)as 'Arrival Time',convert(char(5),OUT2,108) as 'Departure Time',  dbo.convertTime(t.HOURSWORKED) AS 'Total working Hrs in a day' from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(datetime,convert(varchar(10),t.dateoffice,101),101)  Between  convert(datetime,'" + SqlText(Session["rptfrdt"].ToString()) + "',101)  And  convert(datetime,'" + SqlText(Session["rpttodt"].ToString()) + "',101) order by e.empcode   ";
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql);
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
                 DataGrid dg = new DataGrid
@@ -262,11 +262,11 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                     DataSource = dt
                 };
                 dg.DataBind();
-                string strExcelfilename = "BooksList-" + DateTime.Now.Date + ".xls";
-                strExcelfilename = strExcelfilename.Replace("/", "");
+                string fileName = "BooksList-" + DateTime.Now.Date + ".xls";
+                fileName = fileName.Replace("/", "");
                 Response.ClearContent();
                 Response.Buffer = true;
-                Response.AddHeader("content-disposition", "attachment; filename=" + strExcelfilename);
+                Response.AddHeader("content-disposition", "attachment; filename=" + fileName);
                 Response.ContentType = "application/vnd.ms-excel";
                 EnableViewState = false;
                 System.IO.StringWriter tw = new System.IO.StringWriter();
@@ -284,9 +284,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
 
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource RD1 = new ReportDataSource("DataSetDailyPresent", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DataSetDailyPresent", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportDailyPresent.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -296,9 +296,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
 
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource RD1 = new ReportDataSource("DailyAbsentReportDataSet", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DailyAbsentReportDataSet", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/DailyAbsentReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -308,24 +308,24 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
 
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource RD1 = new ReportDataSource("AllinOutDataSet2", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("AllinOutDataSet2", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/AllInoutReportNew.rdlc";
 
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "MonthlyPunhingreport")
             {
-                string strFromdate = "'" + Convert.ToInt32(Session["rptfrdt"].ToString().Substring(3, 2)) + "/" + Convert.ToInt32(Session["rptfrdt"].ToString().Substring(0, 2)) + "/" + Convert.ToInt32(Session["rptfrdt"].ToString().Substring(6, 4)) + "'";
-                string strTodate = "'" + Convert.ToInt32(Session["rpttodt"].ToString().Substring(3, 2)) + "/" + Convert.ToInt32(Session["rpttodt"].ToString().Substring(0, 2)) + "/" + Convert.ToInt32(Session["rpttodt"].ToString().Substring(6, 4)) + "'";
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), "SELECT     me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime], Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks], Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], " + strTodate + " AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate, Ta.LEAVECODE as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as CompanyName," + strFromdate + " as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as Branch_Name, Ta.LUNCHLATEARRIVAL,ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED,des.Desig_name,Right(CONVERT(VARCHAR(5),Ta.punch1,108),7)    as temp1,Right(CONVERT(VARCHAR(5),Ta.punch2,108),7)    as temp2,Right(CONVERT(VARCHAR(5),Ta.punch3,108),7)    as temp3,Right(CONVERT(VARCHAR(5),Ta.punch4,108),7)    as temp4,Right(CONVERT(VARCHAR(5),Ta.Punch5,108),7) as punch5,Right(CONVERT(VARCHAR(5),Ta.Punch6,108),7) as punch6,Right(CONVERT(VARCHAR(5),Ta.Punch7,108),7) as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11,108),7) as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7) as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7) as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18 FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId and des.desigid=me.desigid and convert(varchar(10),ta.dateoffice,101) between '" + SqlText(Session["rptfrdt"].ToString().Trim()) + "'  and '" + SqlText(Session["rpttodt"].ToString()) + "'  order by  dateoffice");
+                string fromDate = "'" + Convert.ToInt32(Session["rptfrdt"].ToString().Substring(3, 2)) + "/" + Convert.ToInt32(Session["rptfrdt"].ToString().Substring(0, 2)) + "/" + Convert.ToInt32(Session["rptfrdt"].ToString().Substring(6, 4)) + "'";
+                string toDate = "'" + Convert.ToInt32(Session["rpttodt"].ToString().Substring(3, 2)) + "/" + Convert.ToInt32(Session["rpttodt"].ToString().Substring(0, 2)) + "/" + Convert.ToInt32(Session["rpttodt"].ToString().Substring(6, 4)) + "'";
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), "SELECT     me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime], Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks], Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], " + toDate + " AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate, Ta.LEAVECODE as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as CompanyName," + fromDate + " as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as Branch_Name, Ta.LUNCHLATEARRIVAL,ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED,des.Desig_name,Right(CONVERT(VARCHAR(5),Ta.punch1,108),7)    as temp1,Right(CONVERT(VARCHAR(5),Ta.punch2,108),7)    as temp2,Right(CONVERT(VARCHAR(5),Ta.punch3,108),7)    as temp3,Right(CONVERT(VARCHAR(5),Ta.punch4,108),7)    as temp4,Right(CONVERT(VARCHAR(5),Ta.Punch5,108),7) as punch5,Right(CONVERT(VARCHAR(5),Ta.Punch6,108),7) as punch6,Right(CONVERT(VARCHAR(5),Ta.Punch7,108),7) as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11,108),7) as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7) as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7) as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18 FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId and des.desigid=me.desigid and convert(varchar(10),ta.dateoffice,101) between '" + SqlText(Session["rptfrdt"].ToString().Trim()) + "'  and '" + SqlText(Session["rpttodt"].ToString()) + "'  order by  dateoffice");
 
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource RD1 = new ReportDataSource("AllinOutDataSet2", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("AllinOutDataSet2", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/AllInoutReportNewMonthly.rdlc";
 
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -333,13 +333,13 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             if (Session["ReportName"] == "Accessreportwithlocation")
             {
 
-                string strsql = "select  t.MachineNo,Branch_name as Location,Empcode,empname as EmployeeName,convert(char(10),punchdatetime,103) as 'Visit-Date',convert(char(5),punchdatetime,108) as 'Visit-Time' from  tran_machinerawpunch t , mst_employee e, mst_machineType1 m ,mst_branch B where t.cardno=e.cardno and e.branchid=B.branchid    And  m.machineno=t.machineno and  convert(varchar(10),punchdatetime,101)  Between  '" + SqlText(Session["rptfrdt"].ToString()) + "' And   '" + SqlText(Session["rpttodt"].ToString()) + "' Order by Empcode , punchdatetime";
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), strsql);
+                string sql = "select  t.MachineNo,Branch_name as Location,Empcode,empname as EmployeeName,convert(char(10),punchdatetime,103) as 'Visit-Date',convert(char(5),punchdatetime,108) as 'Visit-Time' from  tran_machinerawpunch t , mst_employee e, mst_machineType1 m ,mst_branch B where t.cardno=e.cardno and e.branchid=B.branchid    And  m.machineno=t.machineno and  convert(varchar(10),punchdatetime,101)  Between  '" + SqlText(Session["rptfrdt"].ToString()) + "' And   '" + SqlText(Session["rpttodt"].ToString()) + "' Order by Empcode , punchdatetime";
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), sql);
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource ReportDataSource1 = new ReportDataSource("DailypunchingDataSet", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DailypunchingDataSet", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/AccessReportwithlocation.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(ReportDataSource1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
 
             }
@@ -349,9 +349,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.Select_DailyOverTimeReportPrint(Session["rptfrdt"].ToString());
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource RD1 = new ReportDataSource("DataSetDaily_ot_Time", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DataSetDaily_ot_Time", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportDaily_ot_Time.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -360,9 +360,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.Select_DailyOverTimeReportPrint(Session["rptfrdt"].ToString());
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource RD1 = new ReportDataSource("DataSetDailyOT", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DataSetDailyOT", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportDailyOTSummary.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -371,9 +371,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.Select_DailyDeptwiseReportPrint(Session["rptfrdt"].ToString());
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource RD1 = new ReportDataSource("DataSetDailyDepartmentwisesummary", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DataSetDailyDepartmentwisesummary", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportDailyDepartmentwisesummary.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -382,9 +382,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.Select_DailyLateArrival(Session["rptfrdt"].ToString());
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource RD1 = new ReportDataSource("DataSetDailyLateArrival", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DataSetDailyLateArrival", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportDailyLateArrival.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "DailyEarlyDeparture")
@@ -392,9 +392,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.Select_DailyEarlyDeparture(Session["rptfrdt"].ToString());
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource RD1 = new ReportDataSource("DataSetDailyEarlyDeparture", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DataSetDailyEarlyDeparture", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportDailyEarlyDeparture.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -403,9 +403,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.Select_DailyEarlyDeparture(Session["rptfrdt"].ToString());
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource RD1 = new ReportDataSource("DataSetDailyEarlyDeparture", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DataSetDailyEarlyDeparture", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportDailyEarlyDeparture.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -415,52 +415,52 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
 
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource RD1 = new ReportDataSource("DailyAll_InOutReportDataSet", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DailyAll_InOutReportDataSet", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/DailyAll_InOutReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "OutDutyReport")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString(), 3);
-                ReportDataSource RD1 = new ReportDataSource("TeaDailyReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("TeaDailyReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/OutDutyDailyReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "LunchReport")
             {
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Empname,e.empid,e.cardno,e.empname,b.shiftcode,branch_name,companyname,dept_name,desig_name ,convert(char(10),dateoffice,103) as dateoffice, '" + SqlText(Session["rptfrdt"].ToString()) + "' as fromDate,'" + SqlText(Session["rptfrdt"].ToString()) + "' as todate,CONVERT(char(5),Break1in,108) as Break1in,CONVERT(char(5),Break1out,108) as Break1out,CONVERT(char(5),Break2in,108) as Brach2in,CONVERT(char(5),Break2out,108) as Break1out,SUBSTRING(CONVERT(VARCHAR(20),(Break1out - Break1in),120),12,5)AS dur1, SUBSTRING(CONVERT(VARCHAR(20),(Break2out - Break2in),120),12,5)AS dur2,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from BreakDetails  b , mst_employee e ,temp_empid t,mst_department dept,mst_designation des, mst_company c,mst_branch b1 where e.empid=b.empid   and t.empid=e.empid and e.deptid=dept.deptid and e.desigid=des.desigid and e.companyid=c.companyid and e.branchid=b1.branchid and convert(char(10),dateoffice,101)='" + SqlText(Session["rptfrdt"].ToString()) + "'");
-                ReportDataSource RD1 = new ReportDataSource("NewBreakWiseReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("NewBreakWiseReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Report/NewBreakWiseReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "TearReport")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString(), 1);
-                ReportDataSource RD1 = new ReportDataSource("TeaDailyReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("TeaDailyReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/TeaDailyReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "MonthlyTeaReport")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), 1);
-                ReportDataSource RD1 = new ReportDataSource("TeaDailyReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("TeaDailyReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/TeaMonthlyReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "MonthlyOutDutyReport")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), 3);
-                ReportDataSource RD1 = new ReportDataSource("TeaDailyReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("TeaDailyReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/OutDutyMonthlyReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -468,9 +468,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             {
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Empname,e.empid,e.cardno,e.empname,b.shiftcode,branch_name,companyname,dept_name,desig_name ,convert(char(10),dateoffice,103) as dateoffice, '" + SqlText(Session["rptfrdt"].ToString()) + "' as fromDate,'" + SqlText(Session["rpttodt"].ToString()) + "' as todate,CONVERT(char(5),Break1in,108) as Break1in,CONVERT(char(5),Break1out,108) as Break1out,CONVERT(char(5),Break2in,108) as Brach2in,CONVERT(char(5),Break2out,108) as Break1out,SUBSTRING(CONVERT(VARCHAR(20),(Break1out - Break1in),120),12,5)AS dur1, SUBSTRING(CONVERT(VARCHAR(20),(Break2out - Break2in),120),12,5)AS dur2,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from BreakDetails  b , mst_employee e ,temp_empid t,mst_department dept,mst_designation des, mst_company c,mst_branch b1 where e.empid=b.empid   and t.empid=e.empid and e.deptid=dept.deptid and e.desigid=des.desigid and e.companyid=c.companyid and e.branchid=b1.branchid and convert(char(10),dateoffice,101) BETWEEN '" + SqlText(Session["rptfrdt"].ToString()) + "'  AND '" + SqlText(Session["rpttodt"].ToString()) + "' ORDER BY  dateoffice");
 
-                ReportDataSource RD1 = new ReportDataSource("NewBreakWiseReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("NewBreakWiseReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/monthlyNewBreakWiseReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -478,9 +478,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             {
                 DataTable dt = TelreVo.BusinessObject.Select_MonthlyManualPunch(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString());
 
-                ReportDataSource RD1 = new ReportDataSource("MonthlyManualPunchDs", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("MonthlyManualPunchDs", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/MonthlyManualPunchReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -489,9 +489,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.Select_DailyMachinePunch(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString());
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource RD1 = new ReportDataSource("DailyMachinePunchDs", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DailyMachinePunchDs", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportDailyMachinePunch.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -500,16 +500,16 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = TelreVo.BusinessObject.Select_DailyMissPunch(Session["rptfrdt"].ToString());
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource RD1 = new ReportDataSource("DailyMissingPunchDs", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("DailyMissingPunchDs", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/DailyMissingPunchReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "Monthlymainattendence")
             {
-                string strfdate, sqltdate = strfdate = Session["rptfrdt"].ToString().Substring(5, 2) + "/" + Session["rptfrdt"].ToString().Substring(8, 2) + "/" + Session["rptfrdt"].ToString().Substring(0, 4);
-                sqltdate = Session["rpttodt"].ToString().Substring(5, 2) + "/" + Session["rpttodt"].ToString().Substring(8, 2) + "/" + Session["rpttodt"].ToString().Substring(0, 4);
+                string fromDate, toDate = fromDate = Session["rptfrdt"].ToString().Substring(5, 2) + "/" + Session["rptfrdt"].ToString().Substring(8, 2) + "/" + Session["rptfrdt"].ToString().Substring(0, 4);
+                toDate = Session["rpttodt"].ToString().Substring(5, 2) + "/" + Session["rpttodt"].ToString().Substring(8, 2) + "/" + Session["rpttodt"].ToString().Substring(0, 4);
 
                 DataTable dt = null;
 
@@ -523,29 +523,29 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                     + "  ta.dateoffice  as PerformanceDate, Ta.LEAVECODE as Leave1 , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime,dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, "
                     + "  Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL ,ta.LEAVEVALUE as Cleave,ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp ,"
                     + " Day(dateoffice) as Days,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] , Ta.OUT2 AS OutTime1,Branch_Name ,c.CompanyNAme,"
-                    + " c.address as CompanyAddress,convert(char(10),'" + SqlText(strfdate) + "',103) as temp1,"
-                    + " convert(char(10),'" + SqlText(sqltdate) + "',103) as temp2,left(DATENAME(dw,dateoffice),3) "
+                    + " c.address as CompanyAddress,convert(char(10),'" + SqlText(fromDate) + "',103) as temp1,"
+                    + " convert(char(10),'" + SqlText(toDate) + "',103) as temp2,left(DATENAME(dw,dateoffice),3) "
                     + " as temp3,'t1' as temp4,'t1' as temp5,'t1' as temp6  "
                     + "FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, dbo.Mst_Department DEPT,Temp_EmpId as e, "
                     + "Mst_Branch as  b,Mst_Company as c WHERE me.empid =ta.empid and  me.empid =e.empid and me.deptid =dept.deptid and "
-                    + " convert(varchar,ta.dateoffice,101) between convert(varchar,'" + SqlText(strfdate)
-                    + "',101) and  convert(varchar,'" + SqlText(sqltdate)
+                    + " convert(varchar,ta.dateoffice,101) between convert(varchar,'" + SqlText(fromDate)
+                    + "',101) and  convert(varchar,'" + SqlText(toDate)
                     + "',101)  And  me.Branchid=b.branchID And me.CompanyId=c.CompanyID  and " +
                     " year(dateoffice)=" + Convert.ToInt32(Session["rpttodt"].ToString().Substring(0, 4)) + " order By me.empid,ta.dateoffice  ");
-                ReportDataSource RD1 = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/MonthlyAttendanceReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
             }
 
             if (Session["ReportName"] == "Monthlymainperformence")
             {
 
                 DataTable dt = TelreVo.BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RD1 = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/MonthlyPerformanceReport.rdlc";
 
 
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
 
             }
@@ -554,11 +554,11 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             {
 
                 DataTable dt = TelreVo.BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RD1 = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/VerticalMonthlyPerformanceReport.rdlc";
 
 
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
 
             }
@@ -567,11 +567,11 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             {
 
                 DataTable dt = TelreVo.BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RD1 = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/Form25.rdlc";
 
 
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
 
             }
@@ -579,11 +579,11 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             if (Session["ReportName"] == "Monthlymainovertimesummary")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RD1 = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/MonthlyPerformanceotReport.rdlc";
 
 
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -591,20 +591,20 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             {
 
                 DataTable dt = TelreVo.BusinessObject.Select_MonthlyPerformanceReport_Wstaff(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), "2");
-                ReportDataSource RD1 = new ReportDataSource("ReportSubMonthlyperformenceDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("ReportSubMonthlyperformenceDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/Report_exe_Staff_monthlyperformence.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "W-StatffWorkingDurationreport")
             {
 
                 DataTable dt = TelreVo.BusinessObject.Select_MonthlyPerformanceReport_Wstaff(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), "1");
-                ReportDataSource RD1 = new ReportDataSource("ReportSubMonthlyperformenceDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("ReportSubMonthlyperformenceDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/Report_exe_Staff_monthlyperformence.rdlc";
 
 
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
 
             }
@@ -613,9 +613,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             {
                 DataTable dt = TelreVo.BusinessObject.Select_MonthlyPersentReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
                 dt.TableName = "ss";
-                ReportDataSource RD1 = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportMonthlyPresent.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -623,42 +623,42 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             {
                 DataTable dt = TelreVo.BusinessObject.Select_MonthlyAbsentReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
                 dt.TableName = "ss";
-                ReportDataSource RD1 = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/ReportMonthlyAbsent.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "Monthlymainearlydeparture")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_MonthlyEarlydeparture(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RD1 = new ReportDataSource("ReportsubmonthlyearlydepartureDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("ReportsubmonthlyearlydepartureDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/Reportsubmonthlyearlydeparture.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "monthlymainlatearrival")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_latearrival(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RD1 = new ReportDataSource("ReportsubmonthlylatearrivalDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("ReportsubmonthlylatearrivalDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/Reportsubmonthlylatearrival.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "OptEmpwiseinExcel")
             {
-                string strfdate = Session["rptfrdt"].ToString().Replace("/", "");
-                string strtdate = Session["rptfrdt"].ToString().Replace("/", "");
+                string fromDate = Session["rptfrdt"].ToString().Replace("/", "");
+                string toDate = Session["rptfrdt"].ToString().Replace("/", "");
 
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(),
 
-                "SELECT   convert(varchar,ta.dateoffice,103) as Date, me.EmpCode AS 'Employee Code',  me.EmpName AS 'Employee Name',dept_name as Department ,convert(char(3),Ta.SHIFTATTENDED) AS Shift,  Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)   AS [OutTime],dbo.convertTime(Ta.HOURSWORKED) AS Duration,dbo.convertTime(Ta.LATEARRIVAL) AS 'Late By', dbo.convertTime(Ta.EARLYDEPARTURE) as 'Early By',CASE WHEN ta.Status='P' THEN 'Present' ELSE 'Absent' END  as Status ,dbo.convertTime(Ta.OTDURATION) AS Overtime FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between '" + SqlText(strfdate) + "' and '" + SqlText(strtdate) + "' ");
+                "SELECT   convert(varchar,ta.dateoffice,103) as Date, me.EmpCode AS 'Employee Code',  me.EmpName AS 'Employee Name',dept_name as Department ,convert(char(3),Ta.SHIFTATTENDED) AS Shift,  Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)   AS [OutTime],dbo.convertTime(Ta.HOURSWORKED) AS Duration,dbo.convertTime(Ta.LATEARRIVAL) AS 'Late By', dbo.convertTime(Ta.EARLYDEPARTURE) as 'Early By',CASE WHEN ta.Status='P' THEN 'Present' ELSE 'Absent' END  as Status ,dbo.convertTime(Ta.OTDURATION) AS Overtime FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between '" + SqlText(fromDate) + "' and '" + SqlText(toDate) + "' ");
 
                 if (dt.Rows.Count > 0)
                 {
-                    string strexe = "EmployeeLIst.xls";
+                    string fileName = "EmployeeLIst.xls";
                     System.IO.StringWriter strwrite = new System.IO.StringWriter();
                     System.Web.UI.HtmlTextWriter htmlwrite = new System.Web.UI.HtmlTextWriter(strwrite);
                     DataGrid dg = new DataGrid
@@ -668,7 +668,7 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                     dg.DataBind();
                     dg.RenderControl(htmlwrite);
                     Response.ContentType = "application/vnd.ms-excel";
-                    Response.AppendHeader("Content-Disposition", "attachment; filename=" + strexe + "");
+                    Response.AppendHeader("Content-Disposition", "attachment; filename=" + fileName + "");
                     EnableViewState = false;
                     Response.Write(strwrite.ToString());
                     Response.End();
@@ -679,16 +679,16 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             if (Session["ReportName"] == "DailyEmpDateWiseSummary")
             {
 
-                string strfdate = Session["rptfrdt"].ToString().Replace("/", "");
-                string strtdate = Session["rptfrdt"].ToString().Replace("/", "");
+                string fromDate = Session["rptfrdt"].ToString().Replace("/", "");
+                string toDate = Session["rptfrdt"].ToString().Replace("/", "");
 
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT     me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime],   Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],   Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture],   dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],isnull(Ta.OTDURATION,0) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay],    Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate,  me.companyId as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as BreakTime,  dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL,  ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED  FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between '" + SqlText(strfdate) + "' and '" + SqlText(strtdate) + "' ");
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT     me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime],   Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],   Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture],   dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],isnull(Ta.OTDURATION,0) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay],    Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate,  me.companyId as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as BreakTime,  dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL,  ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED  FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between '" + SqlText(fromDate) + "' and '" + SqlText(toDate) + "' ");
 
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource RD1 = new ReportDataSource("ReportDailyperfomenceDs1", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("ReportDailyperfomenceDs1", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/MonthlyDateWiseSummary.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
 
             }
@@ -696,9 +696,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             {
                 DataTable dt = TelreVo.BusinessObject.Select_monthlyovertimeReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
 
-                ReportDataSource RD1 = new ReportDataSource("MonthlyOvertimeDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("MonthlyOvertimeDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/MonthlyOvertimeReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -706,89 +706,89 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             if (Session["ReportName"] == "MonthlyMissPunch")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_MonthlyMissPunch(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RD1 = new ReportDataSource("MonthyMissPunchDs", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("MonthyMissPunchDs", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/MonthyMissPunchReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "MonthlyManualPunch")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_MonthlyManualPunch(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RD1 = new ReportDataSource("MonthlyManualPunchDs", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("MonthlyManualPunchDs", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/MonthlyManualPunchReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "MonthlyMachinePunch")
             {
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select ta.Tran_MachineRawPunchId,b.EmpName,b.CardNo,convert(varchar,ta.punchdatetime,103) as [PunchDate],convert(varchar(5),ta.punchdatetime,108)  as P_Day ,  ta.isManual,b.EmpCode as Paycode,ta.MachineNo  From Tran_MachineRawPunch ta ,Mst_Employee b where  b.empid in(select empid from Temp_EmpId) and  b.cardno=ta.cardno  and convert(varchar,ta.punchdatetime,101)  between '" + SqlText(Session["rptfrdt"].ToString()) + "'   and '" + SqlText(Session["rpttodt"].ToString()) + "'   Order By  ta.punchdatetime  ");
-                ReportDataSource RD1 = new ReportDataSource("MonthlyMachinePunchDs", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("MonthlyMachinePunchDs", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/MonthlyMachinePunchReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "Select_LeaveDetail")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_LeaveDetail(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString());
-                ReportDataSource RD1 = new ReportDataSource("Select_LeaveDetailReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("Select_LeaveDetailReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/Select_LeaveDetailReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "RdMonthlyLeaveDetails")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_LeaveDetail(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RD1 = new ReportDataSource("Select_LeaveDetailReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("Select_LeaveDetailReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/Monthly_LeaveDetailReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "YearlyAbsent")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_YearlyAbsentReport(Session["Year"].ToString());
-                ReportDataSource RD1 = new ReportDataSource("YearlyAbsentDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("YearlyAbsentDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/YearlyAbsentReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "Select_YearlyLeaveBal")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_YearlyLeaveBal(Convert.ToInt32(Session["Year"].ToString()));
-                ReportDataSource RD1 = new ReportDataSource("YearlyLeave_BalReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("YearlyLeave_BalReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/YearlyLeave_BalReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "YearlyPresent")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_YearlyPresentReport(Session["Year"].ToString());
-                ReportDataSource RD1 = new ReportDataSource("YearlyPresentDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("YearlyPresentDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/YearlyPresentReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "Monthlymainperformencenewfile")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_monthlysubAttendenceReportPrintSmartime(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RD1 = new ReportDataSource("Select_MonthlySubPerformanceReport_SmartimeDD", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("Select_MonthlySubPerformanceReport_SmartimeDD", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/Select_MonthlySubPerformanceReport_SmartimeNN.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "MonthlymainperformencenewfileSingle")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_monthlysubAttendenceReportPrintSmartimeSingle(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RD1 = new ReportDataSource("Select_MonthlySubPerformanceReport_SmartimeDD", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("Select_MonthlySubPerformanceReport_SmartimeDD", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/Select_MonthlySubPerformanceReport_SmartimeNNSingle.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -797,9 +797,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             if (Session["ReportName"] == "MonthlyStatement")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RD1 = new ReportDataSource("SalaryReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("SalaryReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "SalaryReports_Persian/SalaryReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -807,18 +807,18 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             if (Session["ReportName"] == "RdEsi")
             {
                 DataTable dt = TelreVo.BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
-                ReportDataSource RD1 = new ReportDataSource("SalaryMonthlyStatementDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("SalaryMonthlyStatementDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "SalaryReports_Persian/ESIReport1.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "Overtime")
             {
                 DataTable dt = TelreVo.BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
-                ReportDataSource RD1 = new ReportDataSource("SalaryMonthlyStatementDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("SalaryMonthlyStatementDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "SalaryReports_Persian/OtSalaryReport1.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -826,9 +826,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             if (Session["ReportName"] == "RdPfStatement")
             {
                 DataTable dt = TelreVo.BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
-                ReportDataSource RD1 = new ReportDataSource("SalaryMonthlyStatementDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("SalaryMonthlyStatementDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "SalaryReports_Persian/PfStatementReport1.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -836,55 +836,55 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             if (Session["ReportName"] == "RdMonthlyStatement")
             {
                 DataTable dt = TelreVo.BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
-                ReportDataSource RD1 = new ReportDataSource("MonthlySalaryStatementsDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("MonthlySalaryStatementsDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "SalaryReports_Persian/MonthlySalaryStatements.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "RdMonthlyStatement1")
             {
                 DataTable dt = TelreVo.BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
-                ReportDataSource RD1 = new ReportDataSource("MonthlySalaryStatementsDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("MonthlySalaryStatementsDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "SalaryReports_Persian/MonthlySalaryStatements1.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "Rdpayslip")
             {
                 DataTable dt = TelreVo.BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
-                ReportDataSource RD1 = new ReportDataSource("MonthlySalaryStatementsDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("MonthlySalaryStatementsDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "SalaryReports_Persian/Monthly_PaySlip.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "RdpayslipV")
             {
                 DataTable dt = TelreVo.BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
-                ReportDataSource RD1 = new ReportDataSource("MonthlySalaryStatementsDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("MonthlySalaryStatementsDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "SalaryReports_Persian/Monthly_PaySlipV.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "RDTdsDetailsReport")
             {
                 DataTable dt = TelreVo.BusinessObject.Select_TDSReport_Print(Convert.ToInt32(Session["FYear"].ToString()), Convert.ToInt32(Session["TYear"].ToString()));
-                ReportDataSource RD1 = new ReportDataSource("TdsDetailsReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("TdsDetailsReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "SalaryReports_Persian/TdsDetailsReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
             if (Session["ReportName"] == "OptLeaveTran")
             {
-                string strsql = "Select Convert(char(10),T.dateOffice,103) as DateOffice, E.Empcode as DeptId,E.EmpName,D.Dept_Name,L.LTypeCode + ' / '+ CONVERT(varchar(10), t.LeaveValue) as LTypeCode ,l.LTypeName,    C.CompanyName,B.Branch_Name   from Tran_Attendance T,Mst_Employee E,Mst_LeaveType L,Mst_Department D,Mst_Company C,Mst_Branch B,Temp_EmpId T1    WHere T.EmpId=E.EmpId and T.LeaveCode=l.LTypeCode   ANd E.DeptId=D.DeptId and    C.companyId=E.CompanyId and b.BranchId=E.BranchId  and T.EmpId=T1.EmpId      and year(t.dateoffice)=" + Convert.ToInt32(Session["year"].ToString()) + "   and Convert(char(10),T.dateOffice,112)  Between  '" + SqlText(Session["rptfrdt"].ToString()) + "' and  '" + SqlText(Session["rpttodt"].ToString()) + "'  ";
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), strsql);
-                ReportDataSource RD1 = new ReportDataSource("Monthly_Leave_TransactionDataSet", dt);
+                string sql = "Select Convert(char(10),T.dateOffice,103) as DateOffice, E.Empcode as DeptId,E.EmpName,D.Dept_Name,L.LTypeCode + ' / '+ CONVERT(varchar(10), t.LeaveValue) as LTypeCode ,l.LTypeName,    C.CompanyName,B.Branch_Name   from Tran_Attendance T,Mst_Employee E,Mst_LeaveType L,Mst_Department D,Mst_Company C,Mst_Branch B,Temp_EmpId T1    WHere T.EmpId=E.EmpId and T.LeaveCode=l.LTypeCode   ANd E.DeptId=D.DeptId and    C.companyId=E.CompanyId and b.BranchId=E.BranchId  and T.EmpId=T1.EmpId      and year(t.dateoffice)=" + Convert.ToInt32(Session["year"].ToString()) + "   and Convert(char(10),T.dateOffice,112)  Between  '" + SqlText(Session["rptfrdt"].ToString()) + "' and  '" + SqlText(Session["rpttodt"].ToString()) + "'  ";
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql);
+                ReportDataSource reportDataSource = new ReportDataSource("Monthly_Leave_TransactionDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/Monthly_Leave_Transaction.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
 
 
@@ -893,12 +893,12 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
 
             if (Session["ReportName"] == "YearlyLeaveBalance")
             {
-                string strYear = Convert.ToInt32(Session["rptfrdt"].ToString().Substring(0, 4)).ToString();
-                string strsql = "Select Distinct  Emp.EmpCode ,emp.CardNo,emp.EmpName  ,m.Opening,(select isnull(sum(LeaveValue),0) as TotalConsume from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=" + strYear + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=" + strYear + ") as Balance, m.LTypeCode as Leave ,b.Branch_Name,c.CompanyName,d.Dept_Name ,desig.Desig_Name, 'temp1' as temp1,'Temp2' as temp2 ,'Temp3' as temp3,'temp4' as temp4 from  Mst_LeaveOpening m  ,Mst_Employee Emp,Mst_Branch b,Mst_company c, Mst_Department d ,Mst_Designation desig, temp_empid tt  where  YearNo=" + strYear + "  ANd m.LTypeCode<>'' and  Emp.BranchId=b.BranchId and emp.companyid=c.companyid and emp.DeptId=d.DeptId  and emp.DesigId=desig.desigid  And m.empid=emp.EmpId   and m.empid=tt.empid ";
-                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), strsql);
-                ReportDataSource RD1 = new ReportDataSource("YearlyLeaveBalanceReportDataSet", dt);
+                string year = Convert.ToInt32(Session["rptfrdt"].ToString().Substring(0, 4)).ToString();
+                string sql = "Select Distinct  Emp.EmpCode ,emp.CardNo,emp.EmpName  ,m.Opening,(select isnull(sum(LeaveValue),0) as TotalConsume from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=" + year + ") as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=" + year + ") as Balance, m.LTypeCode as Leave ,b.Branch_Name,c.CompanyName,d.Dept_Name ,desig.Desig_Name, 'temp1' as temp1,'Temp2' as temp2 ,'Temp3' as temp3,'temp4' as temp4 from  Mst_LeaveOpening m  ,Mst_Employee Emp,Mst_Branch b,Mst_company c, Mst_Department d ,Mst_Designation desig, temp_empid tt  where  YearNo=" + year + "  ANd m.LTypeCode<>'' and  Emp.BranchId=b.BranchId and emp.companyid=c.companyid and emp.DeptId=d.DeptId  and emp.DesigId=desig.desigid  And m.empid=emp.EmpId   and m.empid=tt.empid ";
+                DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql);
+                ReportDataSource reportDataSource = new ReportDataSource("YearlyLeaveBalanceReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/YearlyLeaveBalanceReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
 
             }
@@ -907,9 +907,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
             if (Session["ReportName"] == "DailyRdPerformancewithLeave")
             {
                 DataTable dt = TelreVo.BusinessObject.MonthlyPerformanceWithLeaveReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RD1 = new ReportDataSource("MonthlyPerformanceLeaveReportDataSet", dt);
+                ReportDataSource reportDataSource = new ReportDataSource("MonthlyPerformanceLeaveReportDataSet", dt);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/DailyPerformanceLeaveReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -919,9 +919,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " Select_BreakReport_Print   '" + SqlText(Session["rptfrdt"].ToString()) + "','" + SqlText(Session["rpttodt"].ToString()) + "'");
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource RD1 = new ReportDataSource("BreaksReportDataSet", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("BreaksReportDataSet", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/BreaksReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "BreakwisePerformance")
@@ -929,9 +929,9 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " Select_BreakReport_Print   '" + SqlText(Session["rptfrdt"].ToString()) + "','" + SqlText(Session["rptfrdt"].ToString()) + "'");
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
-                ReportDataSource RD1 = new ReportDataSource("BreaksReportDataSet", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("BreaksReportDataSet", ds.Tables[0]);
                 ReportViewer1.LocalReport.ReportPath = "Persian_Report/DailyBreaksReport.rdlc";
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.LocalReport.Refresh();
             }
 
@@ -945,12 +945,12 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
 
-                ReportDataSource RD1 = new ReportDataSource("GpsDataSet", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("GpsDataSet", ds.Tables[0]);
 
                 ReportViewer1.LocalReport.ReportPath = "Gpsreport/GPSRouting.rdlc";
 
 
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.Visible = true;
                 ReportViewer1.LocalReport.Refresh();
             }
@@ -963,12 +963,12 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
 
-                ReportDataSource RD1 = new ReportDataSource("GpsDataSet", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("GpsDataSet", ds.Tables[0]);
 
                 ReportViewer1.LocalReport.ReportPath = "Gpsreport/GPSDurationReport.rdlc";
 
 
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.Visible = true;
                 ReportViewer1.LocalReport.Refresh();
             }
@@ -980,12 +980,12 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
 
-                ReportDataSource RD1 = new ReportDataSource("GpsPhotoReportDataSet", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("GpsPhotoReportDataSet", ds.Tables[0]);
 
                 ReportViewer1.LocalReport.ReportPath = "Gpsreport/GpsPhotoReport.rdlc";
 
 
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.Visible = true;
                 ReportViewer1.LocalReport.Refresh();
             }
@@ -997,12 +997,12 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
 
-                ReportDataSource RD1 = new ReportDataSource("GpsDataSet", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("GpsDataSet", ds.Tables[0]);
 
                 ReportViewer1.LocalReport.ReportPath = "Gpsreport/GPSRoutingmonthly.rdlc";
 
 
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.Visible = true;
                 ReportViewer1.LocalReport.Refresh();
             }
@@ -1015,12 +1015,12 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
 
-                ReportDataSource RD1 = new ReportDataSource("GpsDataSet", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("GpsDataSet", ds.Tables[0]);
 
                 ReportViewer1.LocalReport.ReportPath = "Gpsreport/GPSDurationMonthlyReport.rdlc";
 
 
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.Visible = true;
                 ReportViewer1.LocalReport.Refresh();
             }
@@ -1032,12 +1032,12 @@ public partial class Persian_ReportViewer : System.Web.UI.Page
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
 
-                ReportDataSource RD1 = new ReportDataSource("GpsPhotoReportDataSet", ds.Tables[0]);
+                ReportDataSource reportDataSource = new ReportDataSource("GpsPhotoReportDataSet", ds.Tables[0]);
 
                 ReportViewer1.LocalReport.ReportPath = "Gpsreport/GpsPhotoMonthlyReport.rdlc";
 
 
-                ReportViewer1.LocalReport.DataSources.Add(RD1);
+                ReportViewer1.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer1.Visible = true;
                 ReportViewer1.LocalReport.Refresh();
             }

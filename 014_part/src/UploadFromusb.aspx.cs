@@ -83,67 +83,67 @@ public partial class UploadFromUsb : System.Web.UI.Page
         if (dt.Rows.Count > 0)
         {
             string permissionNumber = "";
-            Int32 intI = 102;
-            bool f = false;
-            string per = dt.Rows[0]["per"].ToString();
+            Int32 requiredPermission = 102;
+            bool found = false;
+            string rights = dt.Rows[0]["per"].ToString();
 
-            for (int i = 0; i < per.Length; i++)
+            for (int i = 0; i < rights.Length; i++)
             {
 
-                object objChar = per[i];
-                if (objChar.ToString() == ",")
+                object chr = rights[i];
+                if (chr.ToString() == ",")
                 {
-                    if (intI == Convert.ToInt32(permissionNumber))
+                    if (requiredPermission == Convert.ToInt32(permissionNumber))
                     {
-                        f = true;
+                        found = true;
                     }
                     permissionNumber = "";
                 }
                 else
                 {
-                    permissionNumber = permissionNumber + (objChar.ToString()).Trim();
+                    permissionNumber = permissionNumber + (chr.ToString()).Trim();
                 }
             }
-            if (f == false)
+            if (found == false)
             {
                 Response.Redirect("welcome.aspx");
             }
         }
     }
 
-    private string sReplicate(string sVal, int maxlength)
+    private string sReplicate(string value, int maxlength)
     {
         int i = 0;
         string s = "";
 
-        i = maxlength - sVal.ToString().Length;
+        i = maxlength - value.ToString().Length;
         for (int j = 0; j < i; j++)
         {
             s = s + "0";
         }
-        return s + sVal.ToString().Trim();
+        return s + value.ToString().Trim();
     }
     protected void Gridview1_SelectedIndexChanged(object sender, EventArgs e)
     {
     }
 
-    private string fsplit(string ln, int no)
+    private string fsplit(string line, int index)
     {
-        int j = ln.Length;
+        int j = line.Length;
         string field = "";
         int k = 0;
         for (int m = 0; m < j; m++)
         {
            
-            if (ln.Substring(m, 1) != "\t" && k == no)
+            if (line.Substring(m, 1) != "\t" && k == index)
             {
-                field = field + ln.Substring(m, 1);
+                field = field + line.Substring(m, 1);
             }
-            if (ln.Substring(m, 1) == "\t")
+            if (line.Substring(m, 1) == "\t")
             {
                 k = k + 1;
             }
-            if (k > no)
+            if (k > index)
             {
                 return field;
             }
@@ -178,31 +178,31 @@ public partial class UploadFromUsb : System.Web.UI.Page
                     if (count > 1)
                     {
                         string[] fields = line.Split('\t');
-                        string outDate1 = fields[9].ToString();
+                        string dateText = fields[9].ToString();
 
-                        if (outDate1.StartsWith("0"))
+                        if (dateText.StartsWith("0"))
                         {
-                            outDate1 = outDate1.Remove(0);
+                            dateText = dateText.Remove(0);
                         }
-                        if (outDate1.Length > 1)
+                        if (dateText.Length > 1)
                         {
                             cardno = sReplicate(int.Parse(fields[2].ToString()).ToString(), 8);
-                            outDate1 = outDate1.Replace("/", "-");
-                            outDate1 = outDate1.Replace("\t", "");
-                            punchDate = DateTime.Parse(outDate1);
-                            DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
+                            dateText = dateText.Replace("/", "-");
+                            dateText = dateText.Replace("\t", "");
+                            punchDate = DateTime.Parse(dateText);
+                            DateTime fromDate = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
 
-                            DateTime todate1 = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
-                            todate1 = todate1.AddDays(1);
+                            DateTime toDate = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
+                            toDate = toDate.AddDays(1);
 
-                            DateTime outDatee = DateTime.Parse(outDate1.ToString());
-                            if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
+                            DateTime punchTime = DateTime.Parse(dateText.ToString());
+                            if (punchTime >= fromDate && punchTime <= toDate && int.Parse(cardno) > 0)
                             {
                                 msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
                                 ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
 
-                                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
-                                if (dtt.Rows.Count <= 0)
+                                DataTable existingPunch = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
+                                if (existingPunch.Rows.Count <= 0)
                                 {
                                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + punchDate + "','" + SqlText(txtmachineno.Text.ToString()) + "','N')");
                                 }
@@ -242,31 +242,31 @@ public partial class UploadFromUsb : System.Web.UI.Page
                     if (count > 1)
                     {
                         string[] fields = line.Split('\t');
-                        string outDate1 = fields[6].ToString();
+                        string dateText = fields[6].ToString();
 
-                        if (outDate1.StartsWith("0"))
+                        if (dateText.StartsWith("0"))
                         {
-                            outDate1 = outDate1.Remove(0);
+                            dateText = dateText.Remove(0);
                         }
-                        if (outDate1.Length > 1)
+                        if (dateText.Length > 1)
                         {
                             cardno = sReplicate(int.Parse(fields[2].ToString()).ToString(), 8);
-                            outDate1 = outDate1.Replace("/", "-");
-                            outDate1 = outDate1.Replace("\t", "");
-                            punchDate = DateTime.Parse(outDate1);
-                            DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
+                            dateText = dateText.Replace("/", "-");
+                            dateText = dateText.Replace("\t", "");
+                            punchDate = DateTime.Parse(dateText);
+                            DateTime fromDate = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
 
-                            DateTime todate1 = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
-                            todate1 = todate1.AddDays(1);
+                            DateTime toDate = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
+                            toDate = toDate.AddDays(1);
 
-                            DateTime outDatee = DateTime.Parse(outDate1.ToString());
-                            if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
+                            DateTime punchTime = DateTime.Parse(dateText.ToString());
+                            if (punchTime >= fromDate && punchTime <= toDate && int.Parse(cardno) > 0)
                             {
                                 msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
                                 ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
 
-                                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
-                                if (dtt.Rows.Count <= 0)
+                                DataTable existingPunch = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
+                                if (existingPunch.Rows.Count <= 0)
                                 {
                                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + punchDate + "','" + SqlText(txtmachineno.Text.ToString()) + "','N')");
                                 }
@@ -307,18 +307,18 @@ public partial class UploadFromUsb : System.Web.UI.Page
                         int lineLength = line.Length;
                         int lastIndex = lineLength - 1;
 
-                        string odate = line.Substring(lastIndex - 22, 20);
-                        if (odate.StartsWith("0"))
+                        string dateText = line.Substring(lastIndex - 22, 20);
+                        if (dateText.StartsWith("0"))
                         {
-                            odate = odate.Remove(0);
+                            dateText = dateText.Remove(0);
                         }
-                        if (odate.Length > 1)
+                        if (dateText.Length > 1)
                         {
-                            odate = odate.Replace("/", "-");
-                            odate = odate.Replace("\t", "");
-                            DateTime cdate = DateTime.Parse(odate);
-                            ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + cdate.ToString());
-                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_Daily_Attendance_Temp(CardNo,PunchDateTime,MachineNo) values('" + SqlText(cardno.ToString()) + "','" + cdate + "',1)");
+                            dateText = dateText.Replace("/", "-");
+                            dateText = dateText.Replace("\t", "");
+                            DateTime punchDate = DateTime.Parse(dateText);
+                            ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
+                            Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_Daily_Attendance_Temp(CardNo,PunchDateTime,MachineNo) values('" + SqlText(cardno.ToString()) + "','" + punchDate + "',1)");
                         }
                     }
                 }
@@ -353,23 +353,23 @@ public partial class UploadFromUsb : System.Web.UI.Page
                         cardno = int.Parse(cardno).ToString();
                         cardno = sReplicate(cardno, 8);
 
-                        string outDate1 = fields[6].ToString();
+                        string dateText = fields[6].ToString();
                         machineno = fields[1].ToString();
 
-                        if (outDate1.Length > 1)
+                        if (dateText.Length > 1)
                         {
-                            outDate1 = outDate1.Replace("/", "-");
-                            outDate1 = outDate1.Replace("\t", "");
-                            punchDate = DateTime.Parse(outDate1);
+                            dateText = dateText.Replace("/", "-");
+                            dateText = dateText.Replace("\t", "");
+                            punchDate = DateTime.Parse(dateText);
 
-                            DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
+                            DateTime fromDate = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
 
-                            DateTime todate1 = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
-                            todate1 = todate1.AddDays(1);
+                            DateTime toDate = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
+                            toDate = toDate.AddDays(1);
 
-                            DateTime outDatee = DateTime.Parse(outDate1.ToString());
+                            DateTime punchTime = DateTime.Parse(dateText.ToString());
 
-                            if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
+                            if (punchTime >= fromDate && punchTime <= toDate && int.Parse(cardno) > 0)
                             {
                                 msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
                                 ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
@@ -377,8 +377,8 @@ public partial class UploadFromUsb : System.Web.UI.Page
                                 {
                                     machineno = txtmachineno.Text;
                                 }
-                                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
-                                if (dtt.Rows.Count <= 0)
+                                DataTable existingPunch = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
+                                if (existingPunch.Rows.Count <= 0)
                                 {
                                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + punchDate + "','" + SqlText(machineno) + "','N')");
                                 }
@@ -406,24 +406,24 @@ public partial class UploadFromUsb : System.Web.UI.Page
             if (DropDownList1.Text == "FaceId(72-73)")
             {
                 Int32 linecount = 0, i = 0;
-                string tempstring;
+                string line;
                 StreamReader readlinecount = new StreamReader(lblfolderpath.Text.ToString().Trim());
-                while ((tempstring = readlinecount.ReadLine()) != null)
+                while ((line = readlinecount.ReadLine()) != null)
                 {
                     linecount = linecount + 1;
                 }
-                tempstring = "";
+                line = "";
                 readlinecount.Close();
 
                 StreamReader readline = new StreamReader(lblfolderpath.Text.ToString().Trim());
-                while ((tempstring = readline.ReadLine()) != null)
+                while ((line = readline.ReadLine()) != null)
                 {
                     string[] fields = new string[50000];
                     if ((i != 0) && (i != (linecount - 1)))
                     {
                         string cardno = ""; string outtime = "";
-                        fields = tempstring.Split(',');
-                        outtime = tempstring.Substring(6, 19);
+                        fields = line.Split(',');
+                        outtime = line.Substring(6, 19);
                         if (fields[2].ToString() == "")
                         {
                             cardno = fields[3].ToString();
@@ -481,29 +481,29 @@ public partial class UploadFromUsb : System.Web.UI.Page
                     count = count + 1;
                     if (count > 5)
                     {
-                        string outDate1 = line;
+                        string dateText = line;
                         string[] fields = line.Split('\t');
-                        if (outDate1.Length > 1)
+                        if (dateText.Length > 1)
                         {
 
                             cardno = sReplicate(int.Parse(fields[2].ToString()).ToString(), 8);
-                            outDate1 = (fields[9]);
-                            outDate1 = outDate1.Replace("/", "-");
-                            outDate1 = outDate1.Replace("\t", "");
-                            punchDate = DateTime.Parse(outDate1);
-                            DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
+                            dateText = (fields[9]);
+                            dateText = dateText.Replace("/", "-");
+                            dateText = dateText.Replace("\t", "");
+                            punchDate = DateTime.Parse(dateText);
+                            DateTime fromDate = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
 
-                            DateTime todate1 = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
-                            todate1 = todate1.AddDays(1);
+                            DateTime toDate = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
+                            toDate = toDate.AddDays(1);
 
-                            DateTime outDatee = DateTime.Parse(outDate1.ToString());
-                            if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
+                            DateTime punchTime = DateTime.Parse(dateText.ToString());
+                            if (punchTime >= fromDate && punchTime <= toDate && int.Parse(cardno) > 0)
                             {
                                 msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
                                 ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
 
-                                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
-                                if (dtt.Rows.Count <= 0)
+                                DataTable existingPunch = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
+                                if (existingPunch.Rows.Count <= 0)
                                 {
                                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + punchDate + "','" + SqlText(fields[1].ToString()) + "','N')");
                                 }
@@ -544,31 +544,31 @@ public partial class UploadFromUsb : System.Web.UI.Page
                             int lineLength = line.Length;
                             int lastIndex = lineLength - 1;
                             string[] fields = line.Split('\t');
-                            string odate = line.Substring(lastIndex - 22, 20);
-                            if (odate.Length > 1)
+                            string dateText = line.Substring(lastIndex - 22, 20);
+                            if (dateText.Length > 1)
                             {
                                 cardno = sReplicate(int.Parse(fields[2].ToString()).ToString(), 8);
 
-                                odate = fields[9].ToString();
+                                dateText = fields[9].ToString();
 
-                                odate = odate.Replace("/", "-");
-                                odate = odate.Replace("\t", "");
-                                punchDate = DateTime.Parse(odate);
+                                dateText = dateText.Replace("/", "-");
+                                dateText = dateText.Replace("\t", "");
+                                punchDate = DateTime.Parse(dateText);
 
-                                DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(6, 4) + "-" + txtfromData.Text.Substring(3, 2) + "-" + txtfromData.Text.Substring(0, 2));
+                                DateTime fromDate = DateTime.Parse(txtfromData.Text.Substring(6, 4) + "-" + txtfromData.Text.Substring(3, 2) + "-" + txtfromData.Text.Substring(0, 2));
 
-                                DateTime todate1 = DateTime.Parse(txttoDate.Text.Substring(6, 4) + "-" + txttoDate.Text.Substring(3, 2) + "-" + txttoDate.Text.Substring(0, 2));
-                                todate1 = todate1.AddDays(1);
+                                DateTime toDate = DateTime.Parse(txttoDate.Text.Substring(6, 4) + "-" + txttoDate.Text.Substring(3, 2) + "-" + txttoDate.Text.Substring(0, 2));
+                                toDate = toDate.AddDays(1);
 
-                                DateTime outDatee = DateTime.Parse(odate.ToString());
-                                if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
+                                DateTime punchTime = DateTime.Parse(dateText.ToString());
+                                if (punchTime >= fromDate && punchTime <= toDate && int.Parse(cardno) > 0)
                                 {
                                     msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
                                     ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
 
-                                    DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
+                                    DataTable existingPunch = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
 
-                                    if (dtt.Rows.Count <= 0)
+                                    if (existingPunch.Rows.Count <= 0)
                                     {
                                         Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual,P_Day) values('" + cardno.ToString() + "','" + punchDate + "','" + SqlText(txtmachineno.Text.ToString()) + "','N','N')");
 
@@ -614,29 +614,29 @@ public partial class UploadFromUsb : System.Web.UI.Page
                         int lineLength = line.Length;
                         int lastIndex = lineLength - 1;
                         string[] fields = line.Split('\t');
-                        string odate = line.Substring(lastIndex - 22, 20);
-                        if (odate.Length > 1)
+                        string dateText = line.Substring(lastIndex - 22, 20);
+                        if (dateText.Length > 1)
                         {
                             cardno = sReplicate(int.Parse(fields[2].ToString()).ToString(), 8);
-                            odate = fields[9].ToString();
+                            dateText = fields[9].ToString();
                             machineno = fields[1].ToString();
 
-                            odate = odate.Replace("/", "-");
-                            odate = odate.Replace("\t", "");
-                            punchDate = DateTime.Parse(odate);
-                            DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
+                            dateText = dateText.Replace("/", "-");
+                            dateText = dateText.Replace("\t", "");
+                            punchDate = DateTime.Parse(dateText);
+                            DateTime fromDate = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
 
-                            DateTime todate1 = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
-                            todate1 = todate1.AddDays(1);
+                            DateTime toDate = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
+                            toDate = toDate.AddDays(1);
 
-                            DateTime outDatee = DateTime.Parse(odate.ToString());
-                            if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
+                            DateTime punchTime = DateTime.Parse(dateText.ToString());
+                            if (punchTime >= fromDate && punchTime <= toDate && int.Parse(cardno) > 0)
                             {
                                 msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
                                 ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
 
-                                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
-                                if (dtt.Rows.Count <= 0)
+                                DataTable existingPunch = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + punchDate + "'");
+                                if (existingPunch.Rows.Count <= 0)
                                 {
                                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + punchDate + "','" + SqlText(machineno.Trim()) + "','N')");
                                 }
@@ -679,32 +679,32 @@ public partial class UploadFromUsb : System.Web.UI.Page
                     if (count > 1)
                     {
                         string[] fields = line.Split('\t');
-                        string odate = fields[7].ToString();
-                        if (odate.StartsWith("0"))
+                        string dateText = fields[7].ToString();
+                        if (dateText.StartsWith("0"))
                         {
-                            odate = odate.Remove(0);
+                            dateText = dateText.Remove(0);
                         }
-                        if (odate.Length > 1)
+                        if (dateText.Length > 1)
                         {
                             cardno = sReplicate(int.Parse(fields[2].ToString()).ToString(), 8);
-                            odate = odate.Replace("/", "-");
-                            odate = odate.Replace("\t", "");
-                            punchDate = DateTime.Parse(odate);
-                            DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
+                            dateText = dateText.Replace("/", "-");
+                            dateText = dateText.Replace("\t", "");
+                            punchDate = DateTime.Parse(dateText);
+                            DateTime fromDate = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
 
-                            DateTime todate1 = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
-                            todate1 = todate1.AddDays(1);
+                            DateTime toDate = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
+                            toDate = toDate.AddDays(1);
 
-                            DateTime outDatee = DateTime.Parse(odate.ToString());
-                            if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
+                            DateTime punchTime = DateTime.Parse(dateText.ToString());
+                            if (punchTime >= fromDate && punchTime <= toDate && int.Parse(cardno) > 0)
                             {
                                 msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
                                 ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
 
-                                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + SqlText(odate) + "'");
-                                if (dtt.Rows.Count <= 0)
+                                DataTable existingPunch = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + SqlText(dateText) + "'");
+                                if (existingPunch.Rows.Count <= 0)
                                 {
-                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + SqlText(odate) + "','" + SqlText(fields[1].ToString()) + "','N')");
+                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + SqlText(dateText) + "','" + SqlText(fields[1].ToString()) + "','N')");
                                 }
                             }
 
@@ -746,32 +746,32 @@ public partial class UploadFromUsb : System.Web.UI.Page
                     if (count > 1)
                     {
                         string[] fields = line.Split('\t');
-                        string odate = fields[6].ToString();
-                        if (odate.StartsWith("0"))
+                        string dateText = fields[6].ToString();
+                        if (dateText.StartsWith("0"))
                         {
-                            odate = odate.Remove(0);
+                            dateText = dateText.Remove(0);
                         }
-                        if (odate.Length > 1)
+                        if (dateText.Length > 1)
                         {
                             cardno = sReplicate(int.Parse(fields[2].ToString()).ToString(), 8);
-                            odate = odate.Replace("/", "-");
-                            odate = odate.Replace("\t", "");
-                            punchDate = DateTime.Parse(odate);
-                            DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
+                            dateText = dateText.Replace("/", "-");
+                            dateText = dateText.Replace("\t", "");
+                            punchDate = DateTime.Parse(dateText);
+                            DateTime fromDate = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
 
-                            DateTime todate1 = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
-                            todate1 = todate1.AddDays(1);
+                            DateTime toDate = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
+                            toDate = toDate.AddDays(1);
 
-                            DateTime outDatee = DateTime.Parse(odate.ToString());
-                            if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
+                            DateTime punchTime = DateTime.Parse(dateText.ToString());
+                            if (punchTime >= fromDate && punchTime <= toDate && int.Parse(cardno) > 0)
                             {
                                 msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
                                 ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
 
-                                DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + SqlText(odate) + "'");
-                                if (dtt.Rows.Count <= 0)
+                                DataTable existingPunch = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select cardno from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + SqlText(dateText) + "'");
+                                if (existingPunch.Rows.Count <= 0)
                                 {
-                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + SqlText(odate) + "','" + SqlText(fields[1].ToString()) + "','N')");
+                                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + SqlText(dateText) + "','" + SqlText(fields[1].ToString()) + "','N')");
                                 }
                             }
 
@@ -819,33 +819,33 @@ public partial class UploadFromUsb : System.Web.UI.Page
                         {
                             punchDateText = fields[7].ToString();
                         }
-                        string odate = punchDateText;
-                        if (odate.StartsWith("0"))
+                        string dateText = punchDateText;
+                        if (dateText.StartsWith("0"))
                         {
-                            odate = odate.Remove(0);
+                            dateText = dateText.Remove(0);
                         }
-                        if (odate.Length > 1)
+                        if (dateText.Length > 1)
                         {
                             try
                             {
                                 cardno = sReplicate(int.Parse(fields[2].ToString()).ToString(), 8);
-                                odate = odate.Replace("/", "-");
-                                odate = odate.Replace("\t", "");
-                                punchDate = DateTime.Parse(odate);
-                                DateTime fromdate1 = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
+                                dateText = dateText.Replace("/", "-");
+                                dateText = dateText.Replace("\t", "");
+                                punchDate = DateTime.Parse(dateText);
+                                DateTime fromDate = DateTime.Parse(txtfromData.Text.Substring(3, 2) + "/" + txtfromData.Text.Substring(0, 2) + "/" + txtfromData.Text.Substring(6, 4));
 
-                                DateTime todate1 = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
-                                todate1 = todate1.AddDays(1);
+                                DateTime toDate = DateTime.Parse(txttoDate.Text.Substring(3, 2) + "/" + txttoDate.Text.Substring(0, 2) + "/" + txttoDate.Text.Substring(6, 4));
+                                toDate = toDate.AddDays(1);
 
-                                DateTime outDatee = DateTime.Parse(odate.ToString());
-                                if (outDatee >= fromdate1 && outDatee <= todate1 && int.Parse(cardno) > 0)
+                                DateTime punchTime = DateTime.Parse(dateText.ToString());
+                                if (punchTime >= fromDate && punchTime <= toDate && int.Parse(cardno) > 0)
                                 {
                                     msg.Text = cardno.ToString() + "<----------------------->" + punchDate.ToString();
                                     ListBox1.Items.Add(cardno.ToString() + "<----------------------->" + punchDate.ToString());
-                                    DataTable dtt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select CardNo from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + SqlText(odate) + "'");
-                                    if (dtt.Rows.Count <= 0)
+                                    DataTable existingPunch = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select CardNo from dbo.Tran_MachineRawPunch where CardNo='" + cardno.ToString() + "' and  PunchDateTime='" + SqlText(dateText) + "'");
+                                    if (existingPunch.Rows.Count <= 0)
                                     {
-                                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + SqlText(odate) + "','" + SqlText(fields[1].ToString()) + "','N')");
+                                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "insert into dbo.Tran_MachineRawPunch(CardNo,PunchDateTime,MachineNo,ISManual) values('" + cardno.ToString() + "','" + SqlText(dateText) + "','" + SqlText(fields[1].ToString()) + "','N')");
                                     }
                                 }
                             }
@@ -925,12 +925,12 @@ public partial class UploadFromUsb : System.Web.UI.Page
                 this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
-            string pfilelog = "";
+            string filePath = "";
             if (FileUpload1.HasFile)
             {
-                string extfile;
-                extfile = Path.GetExtension(Path.GetFileName(FileUpload1.PostedFile.FileName));
-                if (extfile == ".txt" || extfile == ".TXT" || extfile == ".Txt")
+                string extension;
+                extension = Path.GetExtension(Path.GetFileName(FileUpload1.PostedFile.FileName));
+                if (extension == ".txt" || extension == ".TXT" || extension == ".Txt")
                 {
                     string UploadDirectory = "Databasebackup";
 
@@ -947,8 +947,8 @@ public partial class UploadFromUsb : System.Web.UI.Page
 
 
                     FileUpload1.PostedFile.SaveAs(UploadLocation);
-                    pfilelog = UploadLocation;
-                    lblfolderpath.Text = pfilelog;
+                    filePath = UploadLocation;
+                    lblfolderpath.Text = filePath;
                     if (DropDownList1.Text.Trim() == "Pro T52F")
                     {
                         Pro_2k();

@@ -62,37 +62,37 @@ public partial class Deviceselection_UploadUserRights : System.Web.UI.Page
         // checked. Parsing it as a number before putting it in the query keeps the SQL text
         // numeric only.
         long userId = System.Convert.ToInt64(Session["uid"].ToString().Trim(), CultureInfo.InvariantCulture);
-        DataTable dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + userId.ToString(CultureInfo.InvariantCulture) + "");
+        DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + userId.ToString(CultureInfo.InvariantCulture) + "");
         // When no user row is found, the page stays open and no redirect happens.
-        if (dt1.Rows.Count > 0)
+        if (dt.Rows.Count > 0)
         {
-            string str = "";
+            string permissionNumber = "";
             // Code 103 in the user's comma-separated "per" list grants this page. For "5,103,",
-            // the second entry sets Savechk.
-            int linkcode = 103;
-            bool Savechk = false;
-            string per = dt1.Rows[0]["per"].ToString();
-            for (int i = 0; i < per.Length; i++)
+            // the second entry sets found.
+            int requiredPermission = 103;
+            bool found = false;
+            string rights = dt.Rows[0]["per"].ToString();
+            for (int i = 0; i < rights.Length; i++)
             {
-                if (per[i].ToString() == ",")
+                if (rights[i].ToString() == ",")
                 {
                     // An entry is checked only when a comma follows it, so the stored list must
                     // end with a comma for its last code to count. An empty or non-numeric entry,
                     // as in "12,,103,", makes Convert.ToInt32 throw.
-                    if (linkcode == System.Convert.ToInt32(str))
+                    if (requiredPermission == System.Convert.ToInt32(permissionNumber))
                     {
-                        Savechk = true;
+                        found = true;
                     }
-                    str = "";
+                    permissionNumber = "";
                 }
                 else
                 {
                     // Spaces are trimmed one character at a time, so " 103 ," still builds "103"
                     // and matches.
-                    str = str + per[i].ToString().Trim();
+                    permissionNumber = permissionNumber + rights[i].ToString().Trim();
                 }
             }
-            if (Savechk == false)
+            if (found == false)
             {
                 Response.Redirect("welcome.aspx");
             }

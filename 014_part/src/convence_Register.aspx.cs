@@ -41,11 +41,11 @@ public partial class convence_Register : System.Web.UI.Page
             cmd = new SqlCommand("select id,Remakr1,Amount, CONVERT(char(10), convinceDate,103) as dd, case  when isImage =1 then 'Approved' else 'Not Approved' End as Convence_Approved_Status,CONVERT(char(10),approvedDate,103) as Approved_Date   from mst_convence_Register where  Empid=@empid  order by  convinceDate desc  ", con);
             cmd.CommandType = CommandType.Text;
             cmd.Parameters.AddWithValue("@empid", (object)Session["empid"] ?? DBNull.Value);
-            SqlDataAdapter cmda = new SqlDataAdapter(cmd);
+            SqlDataAdapter da = new SqlDataAdapter(cmd);
 
-            DataSet dt = new DataSet();
-            cmda.Fill(dt);
-            Grid1.DataSource = dt;
+            DataSet ds = new DataSet();
+            da.Fill(ds);
+            Grid1.DataSource = ds;
             Grid1.ShowHeaderWhenEmpty = true;
             Grid1.DataBind();
 

@@ -88,25 +88,25 @@ public partial class empChangepwd : System.Web.UI.Page
                     txtOld.Text).Rows.Count > 0)
                 {
                     TelreVo.BusinessObject.ChangePassword(txtNew.Text, int.Parse(Session["uid"].ToString()));
-                    string Message = "<script> alert('" + "Message: " +
+                    string script = "<script> alert('" + "Message: " +
                         "Your Password Successfully Changed" +
                         "')</script>";
-                    this.Page.RegisterStartupScript("vv", Message.ToString());
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
                 else
                 {
-                    string Message = "<script> alert('" + "Error: " +
+                    string script = "<script> alert('" + "Error: " +
                         "Your Old Password not matched to database please try again " +
                         "')</script>";
-                    this.Page.RegisterStartupScript("vv", Message.ToString());
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
 
             }
             catch(Exception ex)
             {
-                string Message = "<script> alert('" + HttpUtility.JavaScriptStringEncode(ex.Message.ToString()) +
+                string script = "<script> alert('" + HttpUtility.JavaScriptStringEncode(ex.Message.ToString()) +
                  " ')</script>";
-                this.Page.RegisterStartupScript("vv", Message.ToString());
+                this.Page.RegisterStartupScript("vv", script.ToString());
             }
         }
         else
@@ -117,25 +117,25 @@ public partial class empChangepwd : System.Web.UI.Page
                 txtOld.Text).Rows.Count > 0)
                 {
                     TelreVo.BusinessObject.Update_EmpPassword(txtNew.Text, Session["empcode"].ToString());
-                    string Message = "<script> alert('" + "Message: " +
+                    string script = "<script> alert('" + "Message: " +
                         "Your Password Successfully Changed" +
                         "')</script>";
-                    this.Page.RegisterStartupScript("vv", Message.ToString());
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
                 else
                 {
-                    string Message = "<script> alert('" + "Error: " +
+                    string script = "<script> alert('" + "Error: " +
                         "Your Old Password not matched to database please try again " +
                         "')</script>";
-                    this.Page.RegisterStartupScript("vv", Message.ToString());
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                 }
 
             }
             catch(Exception ex)
             {
-                string Message = "<script> alert('" + HttpUtility.JavaScriptStringEncode(ex.Message.ToString()) +
+                string script = "<script> alert('" + HttpUtility.JavaScriptStringEncode(ex.Message.ToString()) +
                     " ')</script>";
-                this.Page.RegisterStartupScript("vv", Message.ToString());
+                this.Page.RegisterStartupScript("vv", script.ToString());
             }
         }
     }

@@ -88,8 +88,8 @@ public partial class F_uploadUserRights : System.Web.UI.Page
             // company and branch names into them.
             try
             {
-                string S = "alter table mst_employee add  Branch_Names  nvarchar(255),CompanyNames  nvarchar(255),Dept_Names  nvarchar(255),Desig_Names  nvarchar(255)";
-                Database.ExecuteText(Session["con"].ToString(), S);
+                string sql = "alter table mst_employee add  Branch_Names  nvarchar(255),CompanyNames  nvarchar(255),Dept_Names  nvarchar(255),Desig_Names  nvarchar(255)";
+                Database.ExecuteText(Session["con"].ToString(), sql);
             }
             catch (Exception)
             {
@@ -140,18 +140,18 @@ public partial class F_uploadUserRights : System.Web.UI.Page
             SqlConnection SqlCon = new SqlConnection(Session["con"].ToString());
             SqlCon.Open();
             SqlDataAdapter SqlAdap = new SqlDataAdapter(" select  user_id,user_data  from tbl_realtime_enroll_data   ", SqlCon);
-            DataSet Dset = new DataSet();
-            SqlAdap.Fill(Dset, "s");
+            DataSet ds = new DataSet();
+            SqlAdap.Fill(ds, "s");
             SqlCon.Close();
-            if (Dset.Tables[0].Rows.Count > 0)
+            if (ds.Tables[0].Rows.Count > 0)
             {
                 // Each row has its own try/catch, so one bad blob or insert does not stop the
                 // remaining rows.
-                for (int i = 0; i < Dset.Tables[0].Rows.Count; i++)
+                for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
                 {
                     try
                     {
-                        string strEmpId = Dset.Tables[0].Rows[i]["user_id"].ToString();
+                        string strEmpId = ds.Tables[0].Rows[i]["user_id"].ToString();
 
                         int operation = 1;
                         Session["operation"] = operation.ToString();
@@ -165,25 +165,25 @@ public partial class F_uploadUserRights : System.Web.UI.Page
                         // getdata leaves its result in FKWebTools1.mPhoto, which is read a few
                         // lines below. The two calls must stay in this order and on the same
                         // thread.
-                        getdata((Byte[])Dset.Tables[0].Rows[i]["user_data"], strEmpId);
+                        getdata((Byte[])ds.Tables[0].Rows[i]["user_data"], strEmpId);
 
-                        string StrUserID = "";
+                        string userName = "";
                         try
                         {
-                            DataTable dsetEmployee = new DataTable();
+                            DataTable employeeRows = new DataTable();
                             // The display name comes from mst_employee when the card number, cast
                             // to int, matches the enroll id. Otherwise the enroll id itself is
                             // used as the name.
                             using (SqlDataAdapter EmpAdap = new SqlDataAdapter(" Select empname  from  mst_employee  where cast(cardno as int)=@EmpId", Session["con"].ToString()))
                             {
                                 EmpAdap.SelectCommand.Parameters.AddWithValue("@EmpId", strEmpId);
-                                EmpAdap.Fill(dsetEmployee);
+                                EmpAdap.Fill(employeeRows);
                             }
 
-                            StrUserID = strEmpId;
-                            if (dsetEmployee.Rows.Count > 0)
+                            userName = strEmpId;
+                            if (employeeRows.Rows.Count > 0)
                             {
-                                StrUserID = dsetEmployee.Rows[0]["empname"].ToString();
+                                userName = employeeRows.Rows[0]["empname"].ToString();
                             }
                         }
 
@@ -201,31 +201,31 @@ public partial class F_uploadUserRights : System.Web.UI.Page
 
                             try
                             {
-                                DataTable dtUserData1 = new DataTable();
+                                DataTable existingUser = new DataTable();
                                 using (SqlDataAdapter UserAdap = new SqlDataAdapter("Select UserNO from  user_info where UserNO=@UserNo", Session["con"].ToString()))
                                 {
                                     UserAdap.SelectCommand.Parameters.AddWithValue("@UserNo", strEmpId);
-                                    UserAdap.Fill(dtUserData1);
+                                    UserAdap.Fill(existingUser);
                                 }
                                 // The insert happens only when this UserNo is not yet in
                                 // user_info. Existing rows keep their old photo.
-                                if (dtUserData1.Rows.Count <= 0)
+                                if (existingUser.Rows.Count <= 0)
                                 {
                              
-                                    string deviceidsetas = Device_List.SelectedValue.ToString();
-                                    var strINsert = " Insert into user_info(DeviceSrno,UserNo,           UserName,      UserDepartment,UserPosition,CardNo,Password_1,Face ,Numberoffingerprint,UserID,ExpirationDate,OpeningTimePeriod,EffectiveTimes,status,IMageData)";
+                                    string deviceSrNo = Device_List.SelectedValue.ToString();
+                                    var insertSql = " Insert into user_info(DeviceSrno,UserNo,           UserName,      UserDepartment,UserPosition,CardNo,Password_1,Face ,Numberoffingerprint,UserID,ExpirationDate,OpeningTimePeriod,EffectiveTimes,status,IMageData)";
                                     // All columns except device, number, name and image get fixed
                                     // default values for a normal user, such as 'Yes' for Face, 0
                                     // fingerprints and no time limit.
-                                    var strvalue = " Values(@DeviceSrno,@UserNo,@UserName,' ','','00000000000000000000(0x0000000000000000)','00000000','Yes','0','Normal User','2030-12-31 23:59:59','No Limit(65535)','1','Normal',@ImageData)";
-                                    strINsert = strINsert + " " + strvalue;
+                                    var valuesSql = " Values(@DeviceSrno,@UserNo,@UserName,' ','','00000000000000000000(0x0000000000000000)','00000000','Yes','0','Normal User','2030-12-31 23:59:59','No Limit(65535)','1','Normal',@ImageData)";
+                                    insertSql = insertSql + " " + valuesSql;
 
                                     using (SqlConnection InsertCon = new SqlConnection(Session["con"].ToString()))
-                                    using (SqlCommand InsertCmd = new SqlCommand(strINsert, InsertCon))
+                                    using (SqlCommand InsertCmd = new SqlCommand(insertSql, InsertCon))
                                     {
-                                        InsertCmd.Parameters.AddWithValue("@DeviceSrno", deviceidsetas);
+                                        InsertCmd.Parameters.AddWithValue("@DeviceSrno", deviceSrNo);
                                         InsertCmd.Parameters.AddWithValue("@UserNo", strEmpId);
-                                        InsertCmd.Parameters.AddWithValue("@UserName", StrUserID);
+                                        InsertCmd.Parameters.AddWithValue("@UserName", userName);
                                         InsertCmd.Parameters.AddWithValue("@ImageData", base64Photo);
                                         InsertCon.Open();
                                         InsertCmd.ExecuteNonQuery();
@@ -466,8 +466,8 @@ public partial class F_uploadUserRights : System.Web.UI.Page
         // The service gets DeviceSrNo as a form field. The JSON postData string is built but never
         // sent.
         JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString(), ApiUrl));
-        var finalval = root.Value<string>("status");
-        if (finalval.ToString() == "success")
+        var replyStatus = root.Value<string>("status");
+        if (replyStatus.ToString() == "success")
         {
             flag = true;
         }
@@ -475,14 +475,14 @@ public partial class F_uploadUserRights : System.Web.UI.Page
         if (flag)
         {
             StatusImg.ImageUrl = "~/images/greenon.png";
-            var strSccess = "<script> alert('Message:  Device Connected Successfully')</script>";
-            this.Page.RegisterStartupScript("vv", strSccess.ToString());
+            var script = "<script> alert('Message:  Device Connected Successfully')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
 
         }
         else
         {
-            var strSccess = "<script> alert('Message:  Device Not Connected')</script>";
-            this.Page.RegisterStartupScript("vv", strSccess.ToString());
+            var script = "<script> alert('Message:  Device Not Connected')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             StatusImg.ImageUrl = "~/images/redon.png";
         }
     }
@@ -493,7 +493,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
     /// </summary>
     protected void btndeletefromdb_Click(object sender, EventArgs e)
     {
-        String strFront = "";
+        String userIds = "";
 
         foreach (GridViewRow row in Grid1.Rows)
         {
@@ -503,26 +503,26 @@ public partial class F_uploadUserRights : System.Web.UI.Page
             {
                 // Grid1's data key is converted to int, so only numeric keys fit the IN list built
                 // here.
-                strFront = strFront + Convert.ToInt32(Grid1.DataKeys[row.RowIndex].Value).ToString() + ",";
+                userIds = userIds + Convert.ToInt32(Grid1.DataKeys[row.RowIndex].Value).ToString() + ",";
             }
         }
         // Drops the trailing comma left by the loop, giving for example "5,7" for rows 5 and 7.
-        if (strFront.Length > 0 && strFront.Substring(strFront.Length - 1, 1).ToString() == ",")
+        if (userIds.Length > 0 && userIds.Substring(userIds.Length - 1, 1).ToString() == ",")
         {
-            strFront = strFront.Remove(strFront.Length - 1);
+            userIds = userIds.Remove(userIds.Length - 1);
 
         }
 
 
         try
         {
-            Database.ExecuteText(Session["con"].ToString(), " Delete from  user_info   where userno in( " + strFront + ")");
+            Database.ExecuteText(Session["con"].ToString(), " Delete from  user_info   where userno in( " + userIds + ")");
 
         }
         catch (Exception) { }
 
-        DataTable dtUsersr = Database.ExecuteTextDataTable(Session["con"].ToString(), " select cast(1 as bit) as [Select], id,UserNo,UserName,UserDepartment,UserPosition,CardNo,Password_1,Face ,Numberoffingerprint,UserID,ExpirationDate,OpeningTimePeriod,EffectiveTimes,status from  user_info  order by userno ");
-        Grid1.DataSource = dtUsersr;
+        DataTable users = Database.ExecuteTextDataTable(Session["con"].ToString(), " select cast(1 as bit) as [Select], id,UserNo,UserName,UserDepartment,UserPosition,CardNo,Password_1,Face ,Numberoffingerprint,UserID,ExpirationDate,OpeningTimePeriod,EffectiveTimes,status from  user_info  order by userno ");
+        Grid1.DataSource = users;
         Grid1.DataBind();
         Grid1.ShowHeaderWhenEmpty = true;
         Grid1.EmptyDataText = "No Data Found";
@@ -564,15 +564,15 @@ public partial class F_uploadUserRights : System.Web.UI.Page
     /// </summary>
     public static string sReplicate1(string sVal, int maxlength)
     {
-        int lnLen = 0;
-        string lstr = "";
+        int padLength = 0;
+        string padding = "";
 
-        lnLen = maxlength - sVal.ToString().Length;
-        for (int i = 0; i < lnLen; i++)
+        padLength = maxlength - sVal.ToString().Length;
+        for (int i = 0; i < padLength; i++)
         {
-            lstr = lstr + "0";
+            padding = padding + "0";
         }
-        return lstr + sVal.ToString().Trim();
+        return padding + sVal.ToString().Trim();
     }
     protected void Button2_Click(object sender, EventArgs e)
     {
@@ -597,7 +597,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
     /// </summary>
     public static string webPostMethod(string postData, string URL)
     {
-        string respstr = "";
+        string responseText = "";
         try
         {
             HttpWebRequest rqst = (HttpWebRequest)WebRequest.Create(URL);
@@ -619,7 +619,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
             Stream webstream = webresponse.GetResponseStream();
             StreamReader sreader = new StreamReader(webstream);
 
-            respstr = sreader.ReadToEnd();
+            responseText = sreader.ReadToEnd();
 
             sreader.Close();
             webstream.Close();
@@ -628,7 +628,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
         catch (Exception ex)
         {
         }
-        return respstr;
+        return responseText;
     }
 
     protected void Timer_Watch(Object sender, EventArgs e)
@@ -636,15 +636,15 @@ public partial class F_uploadUserRights : System.Web.UI.Page
          String ApiUrl = ConfigurationManager.ConnectionStrings["FcardServiceUrl"].ConnectionString + "api/Hardware/SetTime";
          String postData = "{\"DeviceSrNo\":\"" + Device_List.SelectedValue.ToString() + "\"}";
          JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim(), ApiUrl));
-         var finalval = root.Value<string>("status");
-        if (finalval.ToString() == "success")
+         var replyStatus = root.Value<string>("status");
+        if (replyStatus.ToString() == "success")
         {
-            var strSccess = "<script> alert('Message: Device Time Set Complete.')</script>";
-            this.Page.RegisterStartupScript("vv", strSccess.ToString());
+            var script = "<script> alert('Message: Device Time Set Complete.')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
         else
-        { var strSccess = "<script> alert('Message: " + finalval + " ')</script>";
-        this.Page.RegisterStartupScript("vv", strSccess.ToString());
+        { var script = "<script> alert('Message: " + replyStatus + " ')</script>";
+        this.Page.RegisterStartupScript("vv", script.ToString());
         }
     }
     /// <summary>
@@ -656,16 +656,16 @@ public partial class F_uploadUserRights : System.Web.UI.Page
         String ApiUrl = ConfigurationManager.ConnectionStrings["FcardServiceUrl"].ConnectionString + "api/Hardware/DownloadUsers";
         String postData = "{\"DeviceSrNo\":\"" + Device_List.SelectedValue.ToString() + "\"}";
         JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim(), ApiUrl));
-        var finalval = root.Value<string>("status");
-        if (finalval.ToString() == "success")
+        var replyStatus = root.Value<string>("status");
+        if (replyStatus.ToString() == "success")
         {
-            var strSccess = "<script> alert('Message: User List Downloading in Process take few second.')</script>";
-            this.Page.RegisterStartupScript("vv", strSccess.ToString());
+            var script = "<script> alert('Message: User List Downloading in Process take few second.')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
         else
         {
-            var strSccess = "<script> alert('Message: " + finalval + " ')</script>";
-            this.Page.RegisterStartupScript("vv", strSccess.ToString());
+            var script = "<script> alert('Message: " + replyStatus + " ')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
     }
     protected void checkid_CheckedChanged(object sender, EventArgs e)
@@ -792,13 +792,13 @@ public partial class F_uploadUserRights : System.Web.UI.Page
                 String ApiUrl = FcardServiceUrl + "api/Hardware/UploadUserList";
                 String postData = "{\"DeviceSrNo\":\"" + Device_List.SelectedValue.ToString() + "\"}";
                 JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim() + "&UserList=" + strUserList, ApiUrl));
-                var finalval = root.Value<string>("status");
+                var replyStatus = root.Value<string>("status");
                 System.Threading.Thread.Sleep(1000);
 
             }
         }
-        var strSccess = "<script> alert('Message: Upload user successfully')</script>";
-        this.Page.RegisterStartupScript("vv", strSccess.ToString());
+        var script = "<script> alert('Message: Upload user successfully')</script>";
+        this.Page.RegisterStartupScript("vv", script.ToString());
     }
 
     /// <summary>
@@ -823,20 +823,20 @@ public partial class F_uploadUserRights : System.Web.UI.Page
 
                 Grid1.Rows[row.RowIndex].Cells[5].Text = "success";
                 JObject root = JObject.Parse(Resultdata);
-                var finalval = root.Value<string>("status");
+                var replyStatus = root.Value<string>("status");
                 status = "success";
                 System.Threading.Thread.Sleep(2000);
             }
         }
         if (status.ToString() == "success")
         {
-            var strSccess = "<script> alert('Message: Upload user successfully')</script>";
-            this.Page.RegisterStartupScript("vv", strSccess.ToString());
+            var script = "<script> alert('Message: Upload user successfully')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
         else
         {
-            var strSccess = "<script> alert('Message:  Try again ')</script>";
-            this.Page.RegisterStartupScript("vv", strSccess.ToString());
+            var script = "<script> alert('Message:  Try again ')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
     }
     /// <summary>
@@ -845,19 +845,19 @@ public partial class F_uploadUserRights : System.Web.UI.Page
     /// </summary>
     protected void Button6_Click(object sender, EventArgs e)
     {
-        var chkcheck = 0;
+        var anySelected = 0;
         foreach (ListItem item in lstBoxTest.Items)
         {
             if (item.Selected == true)
             {
-                chkcheck = 1;
+                anySelected = 1;
             }
         }
         // Nothing is sent unless at least one target device is selected.
-        if (chkcheck == 0)
+        if (anySelected == 0)
         {
-            var strSccess = "<script> alert('Message: Please select Device from Device List')</script>";
-            this.Page.RegisterStartupScript("vv", strSccess.ToString());
+            var script = "<script> alert('Message: Please select Device from Device List')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
 
@@ -890,7 +890,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
                                     String Resultdata = webPostMethod("DeviceSrNo=" + item.Value.Trim().Trim() + "&UserList=" + strUserList1, ApiUrl);
                                     JObject root = JObject.Parse(Resultdata);
 
-                                    var finalval = root.Value<string>("status");
+                                    var replyStatus = root.Value<string>("status");
                                     System.Threading.Thread.Sleep(1000);
                                 }
                             }
@@ -912,7 +912,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
                                     String Resultdata = webPostMethod("DeviceSrNo=" + item.Value.Trim().Trim() + "&UserList=" + strUserList1, ApiUrl);
                                     JObject root = JObject.Parse(Resultdata);
 
-                                    var finalval = root.Value<string>("status");
+                                    var replyStatus = root.Value<string>("status");
                                     System.Threading.Thread.Sleep(1000);
                                 }
                             }
@@ -934,13 +934,13 @@ public partial class F_uploadUserRights : System.Web.UI.Page
         }
         if (status.ToString() == "success")
         {
-            var strSccess = "<script> alert('Message: Upload user successfully')</script>";
-            this.Page.RegisterStartupScript("vv", strSccess.ToString());
+            var script = "<script> alert('Message: Upload user successfully')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
         else
         {
-            var strSccess = "<script> alert('Message:  Try again ')</script>";
-            this.Page.RegisterStartupScript("vv", strSccess.ToString());
+            var script = "<script> alert('Message:  Try again ')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
     }
 
@@ -949,16 +949,16 @@ public partial class F_uploadUserRights : System.Web.UI.Page
         String ApiUrl = ConfigurationManager.ConnectionStrings["FcardServiceUrl"].ConnectionString + "api/Hardware/SetTime";
        String postData = "{\"DeviceSrNo\":\"" + Device_List.SelectedValue.ToString() + "\"}";
        JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim(), ApiUrl));
-       var finalval = root.Value<string>("status");
-       if (finalval.ToString() == "success")
+       var replyStatus = root.Value<string>("status");
+       if (replyStatus.ToString() == "success")
        {
-           var strSccess = "<script> alert('Message: Device Datetime Successfully. Update ')</script>";
-           this.Page.RegisterStartupScript("vv", strSccess.ToString());
+           var script = "<script> alert('Message: Device Datetime Successfully. Update ')</script>";
+           this.Page.RegisterStartupScript("vv", script.ToString());
        }
        else
        {
-           var strSccess = "<script> alert('Message: " + finalval + " ')</script>";
-           this.Page.RegisterStartupScript("vv", strSccess.ToString());
+           var script = "<script> alert('Message: " + replyStatus + " ')</script>";
+           this.Page.RegisterStartupScript("vv", script.ToString());
        }
     }
     /// <summary>
@@ -1018,7 +1018,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
                             String ApiUrl = FcardServiceUrl + "api/Hardware/DownloadPhotosFace";
                             String postData = "{\"DeviceSrNo\":\"" + Device_List.SelectedValue.ToString() + "\"}";
                             JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim() + "&UserList=" + strUserList, ApiUrl));
-                            var finalval = root.Value<string>("status");
+                            var replyStatus = root.Value<string>("status");
                             System.Threading.Thread.Sleep(5000);
                         }catch(Exception){ }
                         }
@@ -1030,7 +1030,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
                             String ApiUrl = FcardServiceUrl + "api/Hardware/DownloadPhotosFinger";
                             String postData = "{\"DeviceSrNo\":\"" + Device_List.SelectedValue.ToString() + "\"}";
                             JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim() + "&UserList=" + strUserList, ApiUrl));
-                            var finalval = root.Value<string>("status");
+                            var replyStatus = root.Value<string>("status");
                             System.Threading.Thread.Sleep(5000);
                         }catch(Exception){ }
                         }
@@ -1040,8 +1040,8 @@ public partial class F_uploadUserRights : System.Web.UI.Page
                 }
 
             }
-            var strSccess = "<script> alert('Message: Upload Download successfully Complete')</script>";
-            this.Page.RegisterStartupScript("vv", strSccess.ToString());
+            var script = "<script> alert('Message: Upload Download successfully Complete')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
     }
@@ -1052,7 +1052,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
     /// </summary>
     public static string webPost_JsonMethod(string PostJsonData, string URL)
     {
-        string respstr = "";
+        string responseText = "";
 
         try
         {
@@ -1074,7 +1074,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
             Stream webstream = webresponse.GetResponseStream();
             StreamReader sreader = new StreamReader(webstream);
 
-            respstr = sreader.ReadToEnd();
+            responseText = sreader.ReadToEnd();
 
             sreader.Close();
             webstream.Close();
@@ -1083,7 +1083,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
         catch (Exception ex)
         {
         }
-        return respstr;
+        return responseText;
     }
 
     /// <summary>
@@ -1095,15 +1095,15 @@ public partial class F_uploadUserRights : System.Web.UI.Page
         // The enroll number and user name are both required before anything is sent.
         if (txtuserid.Text.Trim() == "")
         {
-            var strSccess = "<script> alert('Message: Required Enroll Number')</script>";
-            this.Page.RegisterStartupScript("vv", strSccess.ToString());
+            var script = "<script> alert('Message: Required Enroll Number')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
 
         }
         if(txtusername.Text.Trim()=="")
         {
-            var strSccess = "<script> alert('Message: Required User Name')</script>";
-            this.Page.RegisterStartupScript("vv", strSccess.ToString());
+            var script = "<script> alert('Message: Required User Name')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
 
@@ -1131,7 +1131,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
                         photoRequest["UserName"] = txtusername.Text.ToString();
                         photoRequest["Imagedata"] = strImage;
                         JObject root = JObject.Parse(webPost_JsonMethod(photoRequest.ToString(Newtonsoft.Json.Formatting.None), ApiUrl));
-                        var finalval = root.Value<string>("status");
+                        var replyStatus = root.Value<string>("status");
                     }
                 }
 
@@ -1156,44 +1156,44 @@ public partial class F_uploadUserRights : System.Web.UI.Page
     protected void BtnRemovecard_Click(object sender, EventArgs e)
     {
         var FcardServiceUrl = ConfigurationManager.ConnectionStrings["FcardServiceUrl"].ConnectionString;
-        String strDevice = "";
+        String userIds = "";
         foreach (GridViewRow row in Grid1.Rows)
         {
             CheckBox active = (CheckBox)row.FindControl("cbRows");
 
             if (active.Checked && Grid1.DataKeys[row.RowIndex].Value.ToString() != "0")
             {
-                strDevice = strDevice + Convert.ToInt32(Grid1.DataKeys[row.RowIndex].Value).ToString() + ",";
+                userIds = userIds + Convert.ToInt32(Grid1.DataKeys[row.RowIndex].Value).ToString() + ",";
             }
         }
         // The loop leaves exactly one trailing comma, so this first check removes it. The second
         // identical check finds no comma and does nothing.
-        if (strDevice.Length > 0 && strDevice.Substring(strDevice.Length - 1, 1).ToString() == ",")
+        if (userIds.Length > 0 && userIds.Substring(userIds.Length - 1, 1).ToString() == ",")
         {
-            strDevice = strDevice.Remove(strDevice.Length - 1);
+            userIds = userIds.Remove(userIds.Length - 1);
         }
-        if (strDevice.Length > 0 && strDevice.Substring(strDevice.Length - 1, 1).ToString() == ",")
+        if (userIds.Length > 0 && userIds.Substring(userIds.Length - 1, 1).ToString() == ",")
         {
-            strDevice = strDevice.Remove(strDevice.Length - 1);
+            userIds = userIds.Remove(userIds.Length - 1);
         }
-        if (strDevice.Length > 0)
+        if (userIds.Length > 0)
         {
             String ApiUrl = FcardServiceUrl + "api/Hardware/RemoveCardList";
             String postData = "{\"DeviceSrNo\":\"" + Device_List.SelectedValue.ToString() + "\"}";
-            JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim() + "&UserList=" + strDevice, ApiUrl));
-            var finalval = root.Value<string>("status");
+            JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim() + "&UserList=" + userIds, ApiUrl));
+            var replyStatus = root.Value<string>("status");
 
 
-            if (finalval.ToString() == "success")
+            if (replyStatus.ToString() == "success")
             {
-                var strSccess = "<script> alert('Message: Card Remove successfully')</script>";
-                this.Page.RegisterStartupScript("vv", strSccess.ToString());
+                var script = "<script> alert('Message: Card Remove successfully')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
             else
             {
-                var strSccess = "<script> alert('Message: "+finalval+" ')</script>";
-                this.Page.RegisterStartupScript("vv", strSccess.ToString());
+                var script = "<script> alert('Message: "+replyStatus+" ')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
 
             }
@@ -1206,44 +1206,44 @@ public partial class F_uploadUserRights : System.Web.UI.Page
     {
        
             var FcardServiceUrl = ConfigurationManager.ConnectionStrings["FcardServiceUrl"].ConnectionString;
-            String strDevice = "";
+            String userIds = "";
             foreach (GridViewRow row in Grid1.Rows)
             {
                 CheckBox active = (CheckBox)row.FindControl("cbRows");
 
                 if (active.Checked && Grid1.DataKeys[row.RowIndex].Value.ToString() != "0")
                 {
-                    strDevice = strDevice + Convert.ToInt32(Grid1.DataKeys[row.RowIndex].Value).ToString() + ",";
+                    userIds = userIds + Convert.ToInt32(Grid1.DataKeys[row.RowIndex].Value).ToString() + ",";
                 }
             }
-            if (strDevice.Length > 0 && strDevice.Substring(strDevice.Length - 1, 1).ToString() == ",")
+            if (userIds.Length > 0 && userIds.Substring(userIds.Length - 1, 1).ToString() == ",")
             {
-                strDevice = strDevice.Remove(strDevice.Length - 1);
+                userIds = userIds.Remove(userIds.Length - 1);
             }
-            if (strDevice.Length > 0 && strDevice.Substring(strDevice.Length - 1, 1).ToString() == ",")
+            if (userIds.Length > 0 && userIds.Substring(userIds.Length - 1, 1).ToString() == ",")
             {
-                strDevice = strDevice.Remove(strDevice.Length - 1);
+                userIds = userIds.Remove(userIds.Length - 1);
             }
-            if (strDevice.Length > 0)
+            if (userIds.Length > 0)
             {
 
 
                 String ApiUrl = FcardServiceUrl + "api/Hardware/UploadCardindevice";
                 String postData = "{\"DeviceSrNo\":\"" + Device_List.SelectedValue.ToString() + "\"}";
-                JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim() + "&UserList=" + strDevice, ApiUrl));
-                var finalval = root.Value<string>("status");
+                JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim() + "&UserList=" + userIds, ApiUrl));
+                var replyStatus = root.Value<string>("status");
 
 
-                if (finalval.ToString() == "success")
+                if (replyStatus.ToString() == "success")
                 {
-                    var strSccess = "<script> alert('Message: Card Upload successfully')</script>";
-                    this.Page.RegisterStartupScript("vv", strSccess.ToString());
+                    var script = "<script> alert('Message: Card Upload successfully')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                     return;
                 }
                 else
                 {
-                    var strSccess = "<script> alert('Message: " + finalval + " ')</script>";
-                    this.Page.RegisterStartupScript("vv", strSccess.ToString());
+                    var script = "<script> alert('Message: " + replyStatus + " ')</script>";
+                    this.Page.RegisterStartupScript("vv", script.ToString());
                     return;
 
                 }
@@ -1256,42 +1256,42 @@ public partial class F_uploadUserRights : System.Web.UI.Page
     protected void BtnSetAdmin_Click(object sender, EventArgs e)
     {
         var FcardServiceUrl = ConfigurationManager.ConnectionStrings["FcardServiceUrl"].ConnectionString;
-        String strDevice = "";
+        String userIds = "";
         foreach (GridViewRow row in Grid1.Rows)
         {
             CheckBox active = (CheckBox)row.FindControl("cbRows");
 
             if (active.Checked && Grid1.DataKeys[row.RowIndex].Value.ToString() != "0")
             {
-                strDevice = strDevice + Convert.ToInt32(Grid1.DataKeys[row.RowIndex].Value).ToString() + ",";
+                userIds = userIds + Convert.ToInt32(Grid1.DataKeys[row.RowIndex].Value).ToString() + ",";
             }
         }
-        if (strDevice.Length > 0 && strDevice.Substring(strDevice.Length - 1, 1).ToString() == ",")
+        if (userIds.Length > 0 && userIds.Substring(userIds.Length - 1, 1).ToString() == ",")
         {
-            strDevice = strDevice.Remove(strDevice.Length - 1);
+            userIds = userIds.Remove(userIds.Length - 1);
         }
-        if (strDevice.Length > 0 && strDevice.Substring(strDevice.Length - 1, 1).ToString() == ",")
+        if (userIds.Length > 0 && userIds.Substring(userIds.Length - 1, 1).ToString() == ",")
         {
-            strDevice = strDevice.Remove(strDevice.Length - 1);
+            userIds = userIds.Remove(userIds.Length - 1);
         }
-        if (strDevice.Length > 0)
+        if (userIds.Length > 0)
         {
             String ApiUrl = FcardServiceUrl + "api/Hardware/Set_Remove_Admin";
             String postData = "{\"DeviceSrNo\":\"" + Device_List.SelectedValue.ToString() + "\"}";
-            JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim() + "&UserList=" + strDevice + "&Type=1", ApiUrl));
-            var finalval = root.Value<string>("status");
+            JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim() + "&UserList=" + userIds + "&Type=1", ApiUrl));
+            var replyStatus = root.Value<string>("status");
 
 
-            if (finalval.ToString() == "success")
+            if (replyStatus.ToString() == "success")
             {
-                var strSccess = "<script> alert('Message: Admin Set successfully')</script>";
-                this.Page.RegisterStartupScript("vv", strSccess.ToString());
+                var script = "<script> alert('Message: Admin Set successfully')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
             else
             {
-                var strSccess = "<script> alert('Message: " + finalval + " ')</script>";
-                this.Page.RegisterStartupScript("vv", strSccess.ToString());
+                var script = "<script> alert('Message: " + replyStatus + " ')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
 
             }
@@ -1303,42 +1303,42 @@ public partial class F_uploadUserRights : System.Web.UI.Page
     protected void BtnRemoveAdmin_Click(object sender, EventArgs e)
     {
         var FcardServiceUrl = ConfigurationManager.ConnectionStrings["FcardServiceUrl"].ConnectionString;
-        String strDevice = "";
+        String userIds = "";
         foreach (GridViewRow row in Grid1.Rows)
         {
             CheckBox active = (CheckBox)row.FindControl("cbRows");
 
             if (active.Checked && Grid1.DataKeys[row.RowIndex].Value.ToString() != "0")
             {
-                strDevice = strDevice + Convert.ToInt32(Grid1.DataKeys[row.RowIndex].Value).ToString() + ",";
+                userIds = userIds + Convert.ToInt32(Grid1.DataKeys[row.RowIndex].Value).ToString() + ",";
             }
         }
-        if (strDevice.Length > 0 && strDevice.Substring(strDevice.Length - 1, 1).ToString() == ",")
+        if (userIds.Length > 0 && userIds.Substring(userIds.Length - 1, 1).ToString() == ",")
         {
-            strDevice = strDevice.Remove(strDevice.Length - 1);
+            userIds = userIds.Remove(userIds.Length - 1);
         }
-        if (strDevice.Length > 0 && strDevice.Substring(strDevice.Length - 1, 1).ToString() == ",")
+        if (userIds.Length > 0 && userIds.Substring(userIds.Length - 1, 1).ToString() == ",")
         {
-            strDevice = strDevice.Remove(strDevice.Length - 1);
+            userIds = userIds.Remove(userIds.Length - 1);
         }
-        if (strDevice.Length > 0)
+        if (userIds.Length > 0)
         {
             String ApiUrl = FcardServiceUrl + "api/Hardware/Set_Remove_Admin";
             String postData = "{\"DeviceSrNo\":\"" + Device_List.SelectedValue.ToString() + "\"}";
-            JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim() + "&UserList=" + strDevice + "&Type=0", ApiUrl));
-            var finalval = root.Value<string>("status");
+            JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim() + "&UserList=" + userIds + "&Type=0", ApiUrl));
+            var replyStatus = root.Value<string>("status");
 
 
-            if (finalval.ToString() == "success")
+            if (replyStatus.ToString() == "success")
             {
-                var strSccess = "<script> alert('Message: Admin Remove successfully')</script>";
-                this.Page.RegisterStartupScript("vv", strSccess.ToString());
+                var script = "<script> alert('Message: Admin Remove successfully')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
             else
             {
-                var strSccess = "<script> alert('Message: " + finalval + " ')</script>";
-                this.Page.RegisterStartupScript("vv", strSccess.ToString());
+                var script = "<script> alert('Message: " + replyStatus + " ')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
 
             }
@@ -1351,41 +1351,41 @@ public partial class F_uploadUserRights : System.Web.UI.Page
     protected void Btn_Deleteuser_Click(object sender, EventArgs e)
     {
         var FcardServiceUrl = ConfigurationManager.ConnectionStrings["FcardServiceUrl"].ConnectionString;
-        String strDevice = "";
+        String userIds = "";
         foreach (GridViewRow row in Grid1.Rows)
         {
             CheckBox active = (CheckBox)row.FindControl("cbRows");
 
             if (active.Checked && Grid1.DataKeys[row.RowIndex].Value.ToString() != "0")
             {
-                strDevice = strDevice + Convert.ToInt32(Grid1.DataKeys[row.RowIndex].Value).ToString() + ",";
+                userIds = userIds + Convert.ToInt32(Grid1.DataKeys[row.RowIndex].Value).ToString() + ",";
             }
         }
-        if (strDevice.Length > 0 && strDevice.Substring(strDevice.Length - 1, 1).ToString() == ",")
+        if (userIds.Length > 0 && userIds.Substring(userIds.Length - 1, 1).ToString() == ",")
         {
-            strDevice = strDevice.Remove(strDevice.Length - 1);
+            userIds = userIds.Remove(userIds.Length - 1);
         }
-        if (strDevice.Length > 0 && strDevice.Substring(strDevice.Length - 1, 1).ToString() == ",")
+        if (userIds.Length > 0 && userIds.Substring(userIds.Length - 1, 1).ToString() == ",")
         {
-            strDevice = strDevice.Remove(strDevice.Length - 1);
+            userIds = userIds.Remove(userIds.Length - 1);
         }
-        if (strDevice.Length > 0)
+        if (userIds.Length > 0)
         {
             String ApiUrl = FcardServiceUrl + "api/Hardware/DeleteUserList";
             String postData = "{\"DeviceSrNo\":\"" + Device_List.SelectedValue.ToString() + "\"}";
-            JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim() + "&UserList=" + strDevice, ApiUrl));
-            var finalval = root.Value<string>("status");
+            JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim() + "&UserList=" + userIds, ApiUrl));
+            var replyStatus = root.Value<string>("status");
 
 
-            if (finalval.ToString() == "success")
+            if (replyStatus.ToString() == "success")
             {
-                var strSccess = "<script> alert('Message: User deleted successfully')</script>";
-                this.Page.RegisterStartupScript("vv", strSccess.ToString());
+                var script = "<script> alert('Message: User deleted successfully')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
             else { 
-                var strSccess = "<script> alert('Message: "+finalval+" ')</script>";
-                this.Page.RegisterStartupScript("vv", strSccess.ToString());
+                var script = "<script> alert('Message: "+replyStatus+" ')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
                 
             }
@@ -1400,16 +1400,16 @@ public partial class F_uploadUserRights : System.Web.UI.Page
         String ApiUrl = ConfigurationManager.ConnectionStrings["FcardServiceUrl"].ConnectionString + "api/Hardware/RepairLogIndex";
         String postData = "{\"DeviceSrNo\":\"" + Device_List.SelectedValue.ToString() + "\"}";
         JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString(), ApiUrl));
-        var finalval = root.Value<string>("status");
-        if (finalval.ToString() == "success")
+        var replyStatus = root.Value<string>("status");
+        if (replyStatus.ToString() == "success")
         {
-            var strSccess = "<script> alert('Message: Log Index Repair Complete.')</script>";
-            this.Page.RegisterStartupScript("vv", strSccess.ToString());
+            var script = "<script> alert('Message: Log Index Repair Complete.')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
         else
         {
-            var strSccess = "<script> alert('Message: " + finalval + " ')</script>";
-            this.Page.RegisterStartupScript("vv", strSccess.ToString());
+            var script = "<script> alert('Message: " + replyStatus + " ')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
     }
 
@@ -1419,39 +1419,39 @@ public partial class F_uploadUserRights : System.Web.UI.Page
     protected void Btn_Deleteuser_Click1(object sender, EventArgs e)
     {
         var FcardServiceUrl = ConfigurationManager.ConnectionStrings["FcardServiceUrl"].ConnectionString;
-        String strDevice = "";
+        String userIds = "";
         foreach (GridViewRow row in Grid1.Rows)
         {
             CheckBox active = (CheckBox)row.FindControl("cbRows");
 
             if (active.Checked && Grid1.DataKeys[row.RowIndex].Value.ToString() != "0")
             {
-                strDevice = strDevice + Convert.ToInt32(Grid1.DataKeys[row.RowIndex].Value).ToString() + ",";
+                userIds = userIds + Convert.ToInt32(Grid1.DataKeys[row.RowIndex].Value).ToString() + ",";
             }
         }
-        if (strDevice.Length > 0 && strDevice.Substring(strDevice.Length - 1, 1).ToString() == ",")
+        if (userIds.Length > 0 && userIds.Substring(userIds.Length - 1, 1).ToString() == ",")
         {
-            strDevice = strDevice.Remove(strDevice.Length - 1);
+            userIds = userIds.Remove(userIds.Length - 1);
         }
-        if (strDevice.Length > 0 && strDevice.Substring(strDevice.Length - 1, 1).ToString() == ",")
+        if (userIds.Length > 0 && userIds.Substring(userIds.Length - 1, 1).ToString() == ",")
         {
-            strDevice = strDevice.Remove(strDevice.Length - 1);
+            userIds = userIds.Remove(userIds.Length - 1);
         }
-        if (strDevice.Length > 0)
+        if (userIds.Length > 0)
         {
             String ApiUrl = FcardServiceUrl + "api/Hardware/DeleteUserList";
             String postData = "{\"DeviceSrNo\":\"" + Device_List.SelectedValue.ToString() + "\"}";
-            JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim() + "&UserList=" + strDevice, ApiUrl));
-            var finalval = root.Value<string>("status");
-             if (finalval.ToString() == "success")
+            JObject root = JObject.Parse(webPostMethod("DeviceSrNo=" + Device_List.SelectedValue.ToString().Trim() + "&UserList=" + userIds, ApiUrl));
+            var replyStatus = root.Value<string>("status");
+             if (replyStatus.ToString() == "success")
             {
-                var strSccess = "<script> alert('Message: User deleted successfully')</script>";
-                this.Page.RegisterStartupScript("vv", strSccess.ToString());
+                var script = "<script> alert('Message: User deleted successfully')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
             else { 
-                var strSccess = "<script> alert('Message: "+finalval+" ')</script>";
-                this.Page.RegisterStartupScript("vv", strSccess.ToString());
+                var script = "<script> alert('Message: "+replyStatus+" ')</script>";
+                this.Page.RegisterStartupScript("vv", script.ToString());
                 return;
                 
             }

@@ -75,23 +75,23 @@ public partial class usersList : System.Web.UI.Page
 
             if (Session["language"] != null)
             {
-                String path = Session["language"].ToString().Trim();
-                XmlTextReader xmlreader = new XmlTextReader(Server.MapPath("~/App_Data/" + path + ".xml"));
+                String language = Session["language"].ToString().Trim();
+                XmlTextReader xmlreader = new XmlTextReader(Server.MapPath("~/App_Data/" + language + ".xml"));
                 xmlreader.XmlResolver = null;
-                DataSet ds1 = new DataSet();
-                ds1.ReadXml(xmlreader);
+                DataSet ds = new DataSet();
+                ds.ReadXml(xmlreader);
                 xmlreader.Close();
-                if (ds1.Tables.Count > 0)
+                if (ds.Tables.Count > 0)
                 {
-                    txtListofUsers.Text = ds1.Tables["usersList"].Rows[0]["txtListofUsers"].ToString();
-                    Btnadd.Text = ds1.Tables["usersList"].Rows[0]["cmdadd"].ToString();
-                    BtnDel.Text = ds1.Tables["usersList"].Rows[0]["cmddel"].ToString();
-                    Button1.Text = ds1.Tables["usersList"].Rows[0]["cmdclose"].ToString();
-                    Grid1.Columns[0].HeaderText = ds1.Tables["usersList"].Rows[0]["Grid1.Columns0"].ToString();
-                    Grid1.Columns[1].HeaderText = ds1.Tables["usersList"].Rows[0]["Grid1.Columns1"].ToString();
-                    Grid1.Columns[2].HeaderText = ds1.Tables["usersList"].Rows[0]["Grid1.Columns2"].ToString();
-                    Grid1.Columns[3].HeaderText = ds1.Tables["usersList"].Rows[0]["Grid1.Columns3"].ToString();
-                    Grid1.Columns[4].HeaderText = ds1.Tables["usersList"].Rows[0]["Grid1.Columns4"].ToString();
+                    txtListofUsers.Text = ds.Tables["usersList"].Rows[0]["txtListofUsers"].ToString();
+                    Btnadd.Text = ds.Tables["usersList"].Rows[0]["cmdadd"].ToString();
+                    BtnDel.Text = ds.Tables["usersList"].Rows[0]["cmddel"].ToString();
+                    Button1.Text = ds.Tables["usersList"].Rows[0]["cmdclose"].ToString();
+                    Grid1.Columns[0].HeaderText = ds.Tables["usersList"].Rows[0]["Grid1.Columns0"].ToString();
+                    Grid1.Columns[1].HeaderText = ds.Tables["usersList"].Rows[0]["Grid1.Columns1"].ToString();
+                    Grid1.Columns[2].HeaderText = ds.Tables["usersList"].Rows[0]["Grid1.Columns2"].ToString();
+                    Grid1.Columns[3].HeaderText = ds.Tables["usersList"].Rows[0]["Grid1.Columns3"].ToString();
+                    Grid1.Columns[4].HeaderText = ds.Tables["usersList"].Rows[0]["Grid1.Columns4"].ToString();
                 }
             }
             CheckRights();
@@ -125,8 +125,8 @@ public partial class usersList : System.Web.UI.Page
     }
     public void Binddata()
     {
-        string strsqlCount = "SELECT Parent_User_Id  FROM dbo.Mst_User  where [User_Id]=" + Convert.ToInt32(Session["uid"]);
-        DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), strsqlCount);
+        string sql = "SELECT Parent_User_Id  FROM dbo.Mst_User  where [User_Id]=" + Convert.ToInt32(Session["uid"]);
+        DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql);
         if (Convert.ToString(Session["language"]) == "Chiness")
         {
             Grid1.EmptyDataText = "无数据";
@@ -138,20 +138,20 @@ public partial class usersList : System.Web.UI.Page
 
         if((dt.Rows[0]["Parent_User_Id"].ToString() != "0"))
         {
-            DataTable dtdevice = TelreVo.BusinessObject.SelectMst_UserAll();
+            DataTable users = TelreVo.BusinessObject.SelectMst_UserAll();
 
-            if (dtdevice.Rows.Count > 0)
+            if (users.Rows.Count > 0)
             {
-                Grid1.DataSource = dtdevice;
+                Grid1.DataSource = users;
                 Grid1.DataBind();
             }
 
         }
         else
         {
-            DataTable dts = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT [User_Id],[User_Login_Id],[User_Name],[User_Password],[User_Enabled],[email],[Mobile],[per]" +
+            DataTable users = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT [User_Id],[User_Login_Id],[User_Name],[User_Password],[User_Enabled],[email],[Mobile],[per]" +
             "    FROM dbo.Mst_User where User_Id=" + Convert.ToInt32(Session["uid"].ToString()) + " Order by [User_Login_Id]");
-            Grid1.DataSource = dts;
+            Grid1.DataSource = users;
             Grid1.DataBind();
         }
 
@@ -171,9 +171,9 @@ public partial class usersList : System.Web.UI.Page
 
                  if (id == 1)
                  {
-                     string aa = "<script> alert('Message: This Record Can not be delete')</script>";
+                     string script = "<script> alert('Message: This Record Can not be delete')</script>";
 
-                     this.Page.RegisterStartupScript("vv", aa.ToString());
+                     this.Page.RegisterStartupScript("vv", script.ToString());
 
                      return;
 

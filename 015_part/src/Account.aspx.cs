@@ -252,8 +252,8 @@ public partial class Account : System.Web.UI.Page
 
         if (TextBox1.Text.Trim() == "")
         {
-            string open1 = "<script> alert('Message: Required Corporate id')</script>";
-            this.Page.RegisterStartupScript("vv", open1.ToString());
+            string script = "<script> alert('Message: Required Corporate id')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
            
         }
@@ -267,11 +267,11 @@ public partial class Account : System.Web.UI.Page
             string UserNametext = "";
             try
             {
-                DataTable dt3;
-                dt3 = Database.ExecuteTextDataTable(dt.Rows[0]["SQLconstr"].ToString(), " select  User_Login_Id,User_Password from mst_user  where Parent_User_Id='1'");
-                if (dt3.Rows.Count > 0)
+                DataTable adminRows;
+                adminRows = Database.ExecuteTextDataTable(dt.Rows[0]["SQLconstr"].ToString(), " select  User_Login_Id,User_Password from mst_user  where Parent_User_Id='1'");
+                if (adminRows.Rows.Count > 0)
                 {
-                    UserNametext = " User Name :" + dt3.Rows[0]["User_Login_Id"].ToString() + ", password  :" + dt3.Rows[0]["User_Password"].ToString() + ", ";
+                    UserNametext = " User Name :" + adminRows.Rows[0]["User_Login_Id"].ToString() + ", password  :" + adminRows.Rows[0]["User_Password"].ToString() + ", ";
                 }
 
             }
@@ -286,19 +286,19 @@ public partial class Account : System.Web.UI.Page
         }
         TextBox2.Text = "";
        
-        string open2 = "<script> alert('Message:No Data Found')</script>";
-        this.Page.RegisterStartupScript("vv", open2.ToString());
+        string noDataScript = "<script> alert('Message:No Data Found')</script>";
+        this.Page.RegisterStartupScript("vv", noDataScript.ToString());
     }
     protected void Button4_Click(object sender, EventArgs e)
     {
 
         string loginid = "";
-        DataTable dt,dt2;
+        DataTable dt,accountRows;
 
         if (TextBox1.Text.Trim() == "")
         {
-            string open1 = "<script> alert('Message: Required Corporate id Or Serial no')</script>";
-            this.Page.RegisterStartupScript("vv", open1.ToString());
+            string script = "<script> alert('Message: Required Corporate id Or Serial no')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
 
@@ -309,18 +309,18 @@ public partial class Account : System.Web.UI.Page
             loginid = dt.Rows[0]["loginid"].ToString();
       
 
-            dt2 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select   SQLconstr ,CompanyName,companyPhone,CompanyEmail, Domain,convert(char(10),on_date,103) as On_date, convert(char(10),CreateDate,103) as CreateDate,users ,Partnerid from  user_info where Domain='" + SqlText(loginid) + "'");
+            accountRows = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select   SQLconstr ,CompanyName,companyPhone,CompanyEmail, Domain,convert(char(10),on_date,103) as On_date, convert(char(10),CreateDate,103) as CreateDate,users ,Partnerid from  user_info where Domain='" + SqlText(loginid) + "'");
 
-            if (dt2.Rows.Count > 0)
+            if (accountRows.Rows.Count > 0)
             {
                 string UserNametext = "";
                 try
                 {
-                    DataTable dt3;
-                    dt3 = Database.ExecuteTextDataTable(dt2.Rows[0]["SQLconstr"].ToString(), " select  User_Login_Id,User_Password from mst_user  where Parent_User_Id='1'");
-                    if (dt3.Rows.Count > 0)
+                    DataTable adminRows;
+                    adminRows = Database.ExecuteTextDataTable(accountRows.Rows[0]["SQLconstr"].ToString(), " select  User_Login_Id,User_Password from mst_user  where Parent_User_Id='1'");
+                    if (adminRows.Rows.Count > 0)
                     {
-                        UserNametext = " User Name :" + dt3.Rows[0]["User_Login_Id"].ToString() + ", password  :" + dt3.Rows[0]["User_Password"].ToString() + ", ";
+                        UserNametext = " User Name :" + adminRows.Rows[0]["User_Login_Id"].ToString() + ", password  :" + adminRows.Rows[0]["User_Password"].ToString() + ", ";
                     }
 
                 }
@@ -329,22 +329,22 @@ public partial class Account : System.Web.UI.Page
                 }
 
 
-                TextBox2.Text = "Corporate ID :" + dt2.Rows[0]["Domain"].ToString() + ", " + UserNametext + "   Account Create Date :" + dt2.Rows[0]["CreateDate"].ToString() + " , Last Renew Date:" + dt2.Rows[0]["on_date"].ToString() + ", Company Name :" + dt2.Rows[0]["CompanyName"].ToString() + ", Phoneno :" + dt2.Rows[0]["companyPhone"].ToString() + " , EmailID :" + dt2.Rows[0]["CompanyEmail"].ToString() + ", No Of Users Account : " + dt2.Rows[0]["Users"].ToString() + " , PartnerID: " + dt2.Rows[0]["Partnerid"].ToString();
+                TextBox2.Text = "Corporate ID :" + accountRows.Rows[0]["Domain"].ToString() + ", " + UserNametext + "   Account Create Date :" + accountRows.Rows[0]["CreateDate"].ToString() + " , Last Renew Date:" + accountRows.Rows[0]["on_date"].ToString() + ", Company Name :" + accountRows.Rows[0]["CompanyName"].ToString() + ", Phoneno :" + accountRows.Rows[0]["companyPhone"].ToString() + " , EmailID :" + accountRows.Rows[0]["CompanyEmail"].ToString() + ", No Of Users Account : " + accountRows.Rows[0]["Users"].ToString() + " , PartnerID: " + accountRows.Rows[0]["Partnerid"].ToString();
                
                 return;
                 
 
             }
-            string open23 = "<script> alert('Message:No Data Found')</script>";
-            this.Page.RegisterStartupScript("vv", open23.ToString());
+            string noAccountScript = "<script> alert('Message:No Data Found')</script>";
+            this.Page.RegisterStartupScript("vv", noAccountScript.ToString());
             return;
            
 
 
         }
 
-        string open2 = "<script> alert('Message:No Data Found')</script>";
-        this.Page.RegisterStartupScript("vv", open2.ToString());
+        string noDataScript = "<script> alert('Message:No Data Found')</script>";
+        this.Page.RegisterStartupScript("vv", noDataScript.ToString());
     }
     protected void Button5_Click(object sender, EventArgs e)
     {

@@ -26,28 +26,28 @@ public partial class AccountDeleteRequest : System.Web.UI.Page
     private void LoadDataIntoGridView(string filename)
     {
         StreamReader sr = new StreamReader(Server.MapPath("~/Databasebackup").ToString() + "/" + filename.Trim());
-        string Alldata = sr.ReadLine();
+        string headerLine = sr.ReadLine();
         string delimeter = DropDownList1.SelectedValue.ToString();
         if (delimeter == "Tab")
         {
             delimeter = " ";
         }
-        string[] tracelines;
+        string[] fields;
 
         if (delimeter == ",")
         {
-            tracelines = Alldata.Split(',');
+            fields = headerLine.Split(',');
         }
         else if (delimeter == ";")
         {
-            tracelines = Alldata.Split(';');
+            fields = headerLine.Split(';');
         }
         else
         {
-            tracelines = Alldata.Split('\t');
+            fields = headerLine.Split('\t');
         }
         DataTable dt = new DataTable();
-        foreach (string headercol in tracelines)
+        foreach (string headercol in fields)
         {
             dt.Columns.Add(new DataColumn(headercol));
         }
@@ -55,20 +55,20 @@ public partial class AccountDeleteRequest : System.Web.UI.Page
         {
             if (delimeter == ",")
             {
-                tracelines = sr.ReadLine().Split(',');
+                fields = sr.ReadLine().Split(',');
             }
             else if (delimeter == ";")
             {
-                tracelines = sr.ReadLine().Split(';');
+                fields = sr.ReadLine().Split(';');
             }
             else
             {
-                tracelines = sr.ReadLine().Split('\t');
+                fields = sr.ReadLine().Split('\t');
             }
-            if (tracelines.Length == dt.Columns.Count && tracelines[0].ToString().Length > 1)
+            if (fields.Length == dt.Columns.Count && fields[0].ToString().Length > 1)
             {
                 DataRow dr = dt.NewRow();
-                dr.ItemArray = tracelines;
+                dr.ItemArray = fields;
                 dt.Rows.Add(dr);
             }
         }
@@ -82,19 +82,19 @@ public partial class AccountDeleteRequest : System.Web.UI.Page
         string targetPath = "";
         if (FileUpload1.HasFile)
         {
-            string file_name = DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss");
+            string timestamp = DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss");
             string folderPath = "Databasebackup";
-            string file_name1 = file_name + Guid.NewGuid().ToString("N") + ".csv";
-            targetPath = System.IO.Path.Combine(System.IO.Path.Combine(Request.PhysicalApplicationPath, folderPath), System.IO.Path.GetFileName(file_name1));
+            string fileName = timestamp + Guid.NewGuid().ToString("N") + ".csv";
+            targetPath = System.IO.Path.Combine(System.IO.Path.Combine(Request.PhysicalApplicationPath, folderPath), System.IO.Path.GetFileName(fileName));
             FileUpload1.PostedFile.SaveAs(targetPath);
             msg.Text = "file successfully uploaded....";
-            LoadDataIntoGridView(file_name1);
+            LoadDataIntoGridView(fileName);
         }
         else
         {
             msg.Text = "Select Excel File First...";
-            string cstext1 = "<script> alert('Message: Please Select Excel File First')</script>";
-            Page.RegisterStartupScript("vv", cstext1.ToString());
+            string script = "<script> alert('Message: Please Select Excel File First')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
         }
     }
 

@@ -40,9 +40,9 @@ public partial class C_pwd : System.Web.UI.Page
         }
         else
         {
-            string mm = @"<script> alert('Message:Invalid Old Password')</script>";
+            string script = @"<script> alert('Message:Invalid Old Password')</script>";
 
-            this.Page.RegisterStartupScript("vv", mm.ToString());
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
 
     }

@@ -30,20 +30,20 @@ public partial class changepsd : System.Web.UI.Page
     protected void Button1_Click(object sender, EventArgs e)
     {
         DataTable dt = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select * from mst_user  where User_pwd ='" + SqlText(TextBox1.Text.Trim()) + "'");
-        String cstext1 = "";
+        String script = "";
         if (dt.Rows.Count > 0)
         {
             string sql = "Update Mst_user  set User_pwd='" + SqlText(TextBox2.Text.Trim()) + "' where User_pwd ='" + SqlText(TextBox1.Text.Trim()) + "'";
             Database.ExecuteText(Database._WF_APPLICATION, sql);
-            cstext1 = "<script> alert('Message: Password Update Successfully')</script>";
-            Page.RegisterStartupScript("vv", cstext1.ToString());
+            script = "<script> alert('Message: Password Update Successfully')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             TextBox1.Text = "";
             TextBox2.Text = "";
         }
         else
         {
-            cstext1 = "<script> alert('Message:Invalid Old Password')</script>";
-            Page.RegisterStartupScript("vv", cstext1.ToString());
+            script = "<script> alert('Message:Invalid Old Password')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
         }
     }
 }

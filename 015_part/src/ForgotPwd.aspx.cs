@@ -25,7 +25,7 @@ public partial class ForgotPwd : System.Web.UI.Page
 
     protected void Button1_Click(object sender, EventArgs e)
     {
-        string cstext1 = "<script> alert('Message: we have send Partner id nad password on your Email')</script>";
-        Page.RegisterStartupScript("vv", cstext1.ToString());
+        string script = "<script> alert('Message: we have send Partner id nad password on your Email')</script>";
+        Page.RegisterStartupScript("vv", script.ToString());
     }
 }

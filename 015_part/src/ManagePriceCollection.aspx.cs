@@ -27,7 +27,7 @@ public partial class Admin_ManagePriceCollection : System.Web.UI.Page
                 Response.Redirect("default.aspx");
             }
 
-            DataTable dt123;
+            DataTable priceRows;
 
            try
            {
@@ -64,25 +64,25 @@ public partial class Admin_ManagePriceCollection : System.Web.UI.Page
            catch (Exception)
            {
            }
-           dt123 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "SELECT [id],[UserDefine1],[Amount1],[UserDefine2],[Amount2],[UserDefine3],[Amount3],[UserDefine4],[Amount4],[UserDefine5],[Amount5],[UserDefine6],[Amount6] FROM [dbo].[Mst_PriceCollectionManage]");
+           priceRows = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "SELECT [id],[UserDefine1],[Amount1],[UserDefine2],[Amount2],[UserDefine3],[Amount3],[UserDefine4],[Amount4],[UserDefine5],[Amount5],[UserDefine6],[Amount6] FROM [dbo].[Mst_PriceCollectionManage]");
 
-           if (dt123.Rows.Count > 0)
+           if (priceRows.Rows.Count > 0)
            {
-               txtDefineUserCount1.Text = dt123.Rows[0]["UserDefine1"].ToString();
-               txtDefineUserCount2.Text = dt123.Rows[0]["UserDefine2"].ToString();
-               txtDefineUserCount3.Text = dt123.Rows[0]["UserDefine3"].ToString();
-               txtDefineUserCount4.Text = dt123.Rows[0]["UserDefine4"].ToString();
-               txtDefineUserCount5.Text = dt123.Rows[0]["UserDefine5"].ToString();
-               txtDefineUserCount6.Text = dt123.Rows[0]["UserDefine6"].ToString();
+               txtDefineUserCount1.Text = priceRows.Rows[0]["UserDefine1"].ToString();
+               txtDefineUserCount2.Text = priceRows.Rows[0]["UserDefine2"].ToString();
+               txtDefineUserCount3.Text = priceRows.Rows[0]["UserDefine3"].ToString();
+               txtDefineUserCount4.Text = priceRows.Rows[0]["UserDefine4"].ToString();
+               txtDefineUserCount5.Text = priceRows.Rows[0]["UserDefine5"].ToString();
+               txtDefineUserCount6.Text = priceRows.Rows[0]["UserDefine6"].ToString();
 
 
 
-               txtPrice1.Text = dt123.Rows[0]["Amount1"].ToString();
-               txtPrice2.Text = dt123.Rows[0]["Amount2"].ToString();
-               txtPrice3.Text = dt123.Rows[0]["Amount3"].ToString();
-               txtPrice4.Text = dt123.Rows[0]["Amount4"].ToString();
-               txtPrice5.Text = dt123.Rows[0]["Amount5"].ToString();
-               txtPrice6.Text = dt123.Rows[0]["Amount6"].ToString();
+               txtPrice1.Text = priceRows.Rows[0]["Amount1"].ToString();
+               txtPrice2.Text = priceRows.Rows[0]["Amount2"].ToString();
+               txtPrice3.Text = priceRows.Rows[0]["Amount3"].ToString();
+               txtPrice4.Text = priceRows.Rows[0]["Amount4"].ToString();
+               txtPrice5.Text = priceRows.Rows[0]["Amount5"].ToString();
+               txtPrice6.Text = priceRows.Rows[0]["Amount6"].ToString();
 
            }
 
@@ -152,54 +152,54 @@ public partial class Admin_ManagePriceCollection : System.Web.UI.Page
         }
         if (txtDefineUserCount1.Text.Trim() == "")
         {
-            string csname1 = "<script> alert('Define User First')</script>";
+            string script = "<script> alert('Define User First')</script>";
 
-            Page.RegisterStartupScript("vv", csname1.ToString());
+            Page.RegisterStartupScript("vv", script.ToString());
             txtDefineUserCount1.Focus();
             return;
         }
 
         if (txtDefineUserCount2.Text.Trim() == "")
         {
-            string csname1 = "<script> alert('Define User First')</script>";
+            string script = "<script> alert('Define User First')</script>";
 
-            Page.RegisterStartupScript("vv", csname1.ToString());
+            Page.RegisterStartupScript("vv", script.ToString());
             txtDefineUserCount2.Focus();
             return;
         }
 
         if (txtDefineUserCount3.Text.Trim() == "")
         {
-            string csname1 = "<script> alert('Define User First')</script>";
+            string script = "<script> alert('Define User First')</script>";
 
-            Page.RegisterStartupScript("vv", csname1.ToString());
+            Page.RegisterStartupScript("vv", script.ToString());
             txtDefineUserCount3.Focus();
             return;
         }
 
         if (txtDefineUserCount4.Text.Trim() == "")
         {
-            string csname1 = "<script> alert('Define User First')</script>";
+            string script = "<script> alert('Define User First')</script>";
 
-            Page.RegisterStartupScript("vv", csname1.ToString());
+            Page.RegisterStartupScript("vv", script.ToString());
             txtDefineUserCount4.Focus();
             return;
         }
 
         if (txtDefineUserCount5.Text.Trim() == "")
         {
-            string csname1 = "<script> alert('Define User First')</script>";
+            string script = "<script> alert('Define User First')</script>";
 
-            Page.RegisterStartupScript("vv", csname1.ToString());
+            Page.RegisterStartupScript("vv", script.ToString());
             txtDefineUserCount5.Focus();
             return;
         }
 
         if (txtDefineUserCount6.Text.Trim() == "")
         {
-            string csname1 = "<script> alert('Define User First')</script>";
+            string script = "<script> alert('Define User First')</script>";
 
-            Page.RegisterStartupScript("vv", csname1.ToString());
+            Page.RegisterStartupScript("vv", script.ToString());
             txtDefineUserCount6.Focus();
             return;
         }
@@ -214,54 +214,54 @@ public partial class Admin_ManagePriceCollection : System.Web.UI.Page
 
         if (txtPrice1.Text.Trim() == "")
         {
-            string csname1 = "<script> alert('Required price')</script>";
+            string script = "<script> alert('Required price')</script>";
 
-            Page.RegisterStartupScript("vv", csname1.ToString());
+            Page.RegisterStartupScript("vv", script.ToString());
             txtPrice1.Focus();
             return;
         }
 
         if (txtPrice2.Text.Trim() == "")
         {
-            string csname1 = "<script> alert('Required price')</script>";
+            string script = "<script> alert('Required price')</script>";
 
-            Page.RegisterStartupScript("vv", csname1.ToString());
+            Page.RegisterStartupScript("vv", script.ToString());
             txtPrice2.Focus();
             return;
         }
 
         if (txtPrice3.Text.Trim() == "")
         {
-            string csname1 = "<script> alert('Required price')</script>";
+            string script = "<script> alert('Required price')</script>";
 
-            Page.RegisterStartupScript("vv", csname1.ToString());
+            Page.RegisterStartupScript("vv", script.ToString());
             txtPrice3.Focus();
             return;
         }
 
         if (txtPrice4.Text.Trim() == "")
         {
-            string csname1 = "<script> alert('Required price')</script>";
+            string script = "<script> alert('Required price')</script>";
 
-            Page.RegisterStartupScript("vv", csname1.ToString());
+            Page.RegisterStartupScript("vv", script.ToString());
             txtPrice4.Focus();
             return;
         }
 
         if (txtPrice5.Text.Trim() == "")
         {
-            string csname1 = "<script> alert('Required price')</script>";
+            string script = "<script> alert('Required price')</script>";
 
-            Page.RegisterStartupScript("vv", csname1.ToString());
+            Page.RegisterStartupScript("vv", script.ToString());
             txtPrice5.Focus();
             return;
         }
 
         if (txtPrice6.Text.Trim() == "")
         {
-            string csname1 = "<script> alert('Required price')</script>";
+            string script = "<script> alert('Required price')</script>";
 
-            Page.RegisterStartupScript("vv", csname1.ToString());
+            Page.RegisterStartupScript("vv", script.ToString());
             txtPrice6.Focus();
             return;
         }
@@ -297,8 +297,8 @@ public partial class Admin_ManagePriceCollection : System.Web.UI.Page
             }
         }
 
-        string csname11 = "<script> alert('Message-Price Updated Done')</script>";
+        string updatedScript = "<script> alert('Message-Price Updated Done')</script>";
 
-        Page.RegisterStartupScript("vv", csname11.ToString());
+        Page.RegisterStartupScript("vv", updatedScript.ToString());
     }
 }

@@ -95,10 +95,10 @@ public class Partner_Board : System.Web.UI.Page, System.Web.SessionState.IRequir
     public static string getconstring(string loginname, string mainconstr)
     {
         string constr = "";
-        DataTable dtrg = ExecuteParamDataTable(mainconstr, "Select SQLconstr,Domain from User_Info where   len(companyPhone)> 6  and  Domain=@domain", new SqlParameter("@domain", loginname.Trim()));
-        if (dtrg.Rows.Count > 0)
+        DataTable dt = ExecuteParamDataTable(mainconstr, "Select SQLconstr,Domain from User_Info where   len(companyPhone)> 6  and  Domain=@domain", new SqlParameter("@domain", loginname.Trim()));
+        if (dt.Rows.Count > 0)
         {
-            constr = dtrg.Rows[0]["SQLconstr"].ToString();
+            constr = dt.Rows[0]["SQLconstr"].ToString();
         }
         return constr;
     }
@@ -150,29 +150,29 @@ public class Partner_Board : System.Web.UI.Page, System.Web.SessionState.IRequir
             {
             }
 
-            DataTable dt2 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select email,Companyname,Gsnno,Bankname, nameinBank,Bankphoneno,BankAcountno,IfscCode,BankAddrress, Engineer1, Engineer2, Engineer3, Engineer4, Engineer1Mobile, Engineer2Mobile, Engineer3Mobile, Engineer4Mobile from PelviTixSupportList  where  Partnerid=" + Session["Partnerid"] + "");
-            if (dt2.Rows.Count > 0)
+            DataTable partnerRows = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select email,Companyname,Gsnno,Bankname, nameinBank,Bankphoneno,BankAcountno,IfscCode,BankAddrress, Engineer1, Engineer2, Engineer3, Engineer4, Engineer1Mobile, Engineer2Mobile, Engineer3Mobile, Engineer4Mobile from PelviTixSupportList  where  Partnerid=" + Session["Partnerid"] + "");
+            if (partnerRows.Rows.Count > 0)
             {
-                txtemailid.Text = dt2.Rows[0]["email"].ToString();
+                txtemailid.Text = partnerRows.Rows[0]["email"].ToString();
 
-                lblcompany.Text = dt2.Rows[0]["Companyname"].ToString();
+                lblcompany.Text = partnerRows.Rows[0]["Companyname"].ToString();
 
-                txtbankname.Text = dt2.Rows[0]["Bankname"].ToString();
-                txtGstno.Text = dt2.Rows[0]["Gsnno"].ToString();
-                ownname.Text = dt2.Rows[0]["nameinBank"].ToString();
-                ownphone.Text = dt2.Rows[0]["Bankphoneno"].ToString();
-                ownaccount.Text = dt2.Rows[0]["BankAcountno"].ToString();
-                ownifsc.Text = dt2.Rows[0]["IfscCode"].ToString();
-                ownaddress.Text = dt2.Rows[0]["BankAddrress"].ToString();
+                txtbankname.Text = partnerRows.Rows[0]["Bankname"].ToString();
+                txtGstno.Text = partnerRows.Rows[0]["Gsnno"].ToString();
+                ownname.Text = partnerRows.Rows[0]["nameinBank"].ToString();
+                ownphone.Text = partnerRows.Rows[0]["Bankphoneno"].ToString();
+                ownaccount.Text = partnerRows.Rows[0]["BankAcountno"].ToString();
+                ownifsc.Text = partnerRows.Rows[0]["IfscCode"].ToString();
+                ownaddress.Text = partnerRows.Rows[0]["BankAddrress"].ToString();
 
-                support1.Text = dt2.Rows[0]["Engineer1"].ToString();
-                support2.Text = dt2.Rows[0]["Engineer2"].ToString();
-                support3.Text = dt2.Rows[0]["Engineer3"].ToString();
-                support4.Text = dt2.Rows[0]["Engineer4"].ToString();
-                supp1num.Text = dt2.Rows[0]["Engineer1Mobile"].ToString();
-                supp2num.Text = dt2.Rows[0]["Engineer2Mobile"].ToString();
-                supp3num.Text = dt2.Rows[0]["Engineer3Mobile"].ToString();
-                supp4num.Text = dt2.Rows[0]["Engineer4Mobile"].ToString();
+                support1.Text = partnerRows.Rows[0]["Engineer1"].ToString();
+                support2.Text = partnerRows.Rows[0]["Engineer2"].ToString();
+                support3.Text = partnerRows.Rows[0]["Engineer3"].ToString();
+                support4.Text = partnerRows.Rows[0]["Engineer4"].ToString();
+                supp1num.Text = partnerRows.Rows[0]["Engineer1Mobile"].ToString();
+                supp2num.Text = partnerRows.Rows[0]["Engineer2Mobile"].ToString();
+                supp3num.Text = partnerRows.Rows[0]["Engineer3Mobile"].ToString();
+                supp4num.Text = partnerRows.Rows[0]["Engineer4Mobile"].ToString();
                 if (ownphone.Text.Trim() == "")
                 {
                     ScriptManager.RegisterStartupScript(this, GetType(), "Pop", "showModal();", true);
@@ -228,8 +228,8 @@ public class Partner_Board : System.Web.UI.Page, System.Web.SessionState.IRequir
     protected void Grid1_RowUpdating(object sender, GridViewUpdateEventArgs e)
     {
         {
-            string catid = Grid1.DataKeys[e.RowIndex].Value.ToString();
-            Session["Domain"] = catid;
+            string domain = Grid1.DataKeys[e.RowIndex].Value.ToString();
+            Session["Domain"] = domain;
         }
     }
 
@@ -239,25 +239,25 @@ public class Partner_Board : System.Web.UI.Page, System.Web.SessionState.IRequir
         if (e.CommandName == "Show")
         {
 
-            string result = e.CommandArgument.ToString();
+            string loginName = e.CommandArgument.ToString();
             Session["selmeliowebuserACC"] = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
             string constr = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
             try
             {
-                SqlConnectionStringBuilder sqll = new SqlConnectionStringBuilder(constr);
+                SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(constr);
 
 
-                string realdbname = sqll.InitialCatalog;
+                string realdbname = builder.InitialCatalog;
 
-                Session["connn"] = getconstring(result, ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString);
+                Session["connn"] = getconstring(loginName, ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString);
 
-                DataTable dt3 = Database.ExecuteTextDataTable(Session["connn"].ToString(), "SELECT * FROM Mst_User");
-                if (dt3.Rows.Count > 0)
+                DataTable userRows = Database.ExecuteTextDataTable(Session["connn"].ToString(), "SELECT * FROM Mst_User");
+                if (userRows.Rows.Count > 0)
                 {
-                    string user = dt3.Rows[0]["User_Login_Id"].ToString();
-                    string pass = dt3.Rows[0]["User_Password"].ToString();
+                    string user = userRows.Rows[0]["User_Login_Id"].ToString();
+                    string pass = userRows.Rows[0]["User_Password"].ToString();
                     txtmessage.Text = "UserName:  " + HttpUtility.HtmlEncode(user) + "     &amp;    Password  :  " + HttpUtility.HtmlEncode(pass);
                 }
             }
@@ -308,9 +308,9 @@ public class Partner_Board : System.Web.UI.Page, System.Web.SessionState.IRequir
 
         DateTime newdate = now.AddDays(-365);
         
-        string swlekt = "select  Distinct domain from    User_info  where CONVERT(char(10),lastlogin,112) between '" + newdate.ToString("yyyyMMdd") + "' and '" + now.ToString("yyyyMMdd") + "'  and   Partnerid='" + Session["Partnerid"].ToString() + "'";
+        string query = "select  Distinct domain from    User_info  where CONVERT(char(10),lastlogin,112) between '" + newdate.ToString("yyyyMMdd") + "' and '" + now.ToString("yyyyMMdd") + "'  and   Partnerid='" + Session["Partnerid"].ToString() + "'";
 
-        Database.ExecuteTextDataTable(Database._WF_APPLICATION, swlekt);
+        Database.ExecuteTextDataTable(Database._WF_APPLICATION, query);
         DataTable dt = Database.ExecuteTextDataTable(ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, "   select   Distinct CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,  ''  as  Account_type ,convert(char(10),on_date,103) as on_date, convert(char(10), DATEADD(year, 1, on_date),103)    as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active   from user_info   where      Partnerid='" + Session["Partnerid"].ToString() + "' and  CONVERT(char(10),on_date,112)<= '" + newdate.ToString("yyyyMMdd") + "' order by  on_date  ");
         Grid1.DataSource = dt;
         Grid1.ShowHeaderWhenEmpty = true;
@@ -335,9 +335,9 @@ public class Partner_Board : System.Web.UI.Page, System.Web.SessionState.IRequir
             DateTime now = DateTime.Now;
 
             DateTime newdate = now.AddDays(-365);
-            string swlekt = "select  Distinct domain from    User_info  where CONVERT(char(10),lastlogin,112) between '" + newdate.ToString("yyyyMMdd") + "' and '" + now.ToString("yyyyMMdd") + "'  and   Partnerid='" + Session["Partnerid"].ToString() + "'";
+            string query = "select  Distinct domain from    User_info  where CONVERT(char(10),lastlogin,112) between '" + newdate.ToString("yyyyMMdd") + "' and '" + now.ToString("yyyyMMdd") + "'  and   Partnerid='" + Session["Partnerid"].ToString() + "'";
 
-            Database.ExecuteTextDataTable(Database._WF_APPLICATION, swlekt);
+            Database.ExecuteTextDataTable(Database._WF_APPLICATION, query);
             DataTable dt2 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select Distinct Domain  from  User_info where    Partnerid='" + Session["Partnerid"].ToString() + "'  and  CONVERT(char(10),on_date,112)<= '" + newdate.ToString("yyyyMMdd") + "'");
             LblLAteArrival.Text = dt2.Rows.Count.ToString();
 
@@ -367,8 +367,8 @@ public class Partner_Board : System.Web.UI.Page, System.Web.SessionState.IRequir
     protected void Grid1_RowUpdating1(object sender, GridViewUpdateEventArgs e)
     {
         {
-            string catid = Grid1.DataKeys[e.RowIndex].Value.ToString();
-            Session["Domain"] = catid;
+            string domain = Grid1.DataKeys[e.RowIndex].Value.ToString();
+            Session["Domain"] = domain;
         }
     }
 
@@ -391,10 +391,10 @@ public class Partner_Board : System.Web.UI.Page, System.Web.SessionState.IRequir
         {
 
             string loginid = e.CommandArgument.ToString();
-            DataTable dyh = ExecuteParamDataTable(Database._WF_APPLICATION, "select Active from user_info where domain=@domain", new SqlParameter("@domain", loginid.Trim()));
-            if (dyh.Rows.Count > 0)
+            DataTable statusRows = ExecuteParamDataTable(Database._WF_APPLICATION, "select Active from user_info where domain=@domain", new SqlParameter("@domain", loginid.Trim()));
+            if (statusRows.Rows.Count > 0)
             {
-                string active = dyh.Rows[0]["Active"].ToString();
+                string active = statusRows.Rows[0]["Active"].ToString();
                 if (active == "1")
                 {
                     ExecuteParamText(Database._WF_APPLICATION, "Update User_info  set Active=0 where domain=@domain", new SqlParameter("@domain", loginid.Trim()));
@@ -410,22 +410,22 @@ public class Partner_Board : System.Web.UI.Page, System.Web.SessionState.IRequir
         if (e.CommandName == "Show")
         {
 
-            string result = e.CommandArgument.ToString();
+            string loginName = e.CommandArgument.ToString();
             Session["selmeliowebuserACC"] = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
             string constr = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
             try
             {
-                SqlConnectionStringBuilder sqll = new SqlConnectionStringBuilder(constr);
-                string realdbname = sqll.InitialCatalog;
-                Session["connn"] = getconstring(result, ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString);
+                SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(constr);
+                string realdbname = builder.InitialCatalog;
+                Session["connn"] = getconstring(loginName, ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString);
 
-                DataTable dt3 = Database.ExecuteTextDataTable(Session["connn"].ToString(), "SELECT * FROM Mst_User");
-                if (dt3.Rows.Count > 0)
+                DataTable userRows = Database.ExecuteTextDataTable(Session["connn"].ToString(), "SELECT * FROM Mst_User");
+                if (userRows.Rows.Count > 0)
                 {
-                    string user = dt3.Rows[0]["User_Login_Id"].ToString();
-                    string pass = dt3.Rows[0]["User_Password"].ToString();
+                    string user = userRows.Rows[0]["User_Login_Id"].ToString();
+                    string pass = userRows.Rows[0]["User_Password"].ToString();
                     txtmessage.Text = "UserName:  " + HttpUtility.HtmlEncode(user) + "     &amp;    Password  :  " + HttpUtility.HtmlEncode(pass);
                 }
             }
@@ -453,12 +453,12 @@ public class Partner_Board : System.Web.UI.Page, System.Web.SessionState.IRequir
             {
 
 
-                SqlConnectionStringBuilder sqll = new SqlConnectionStringBuilder(dt.Rows[0]["domain"].ToString());
+                SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(dt.Rows[0]["domain"].ToString());
 
 
-                string realdbname = sqll.InitialCatalog;
-                string realdbname2 = sqll.InitialCatalog;
-                txtmessage.Text = "This Device Add in  Corporate Id : " + realdbname2.ToString();
+                string realdbname = builder.InitialCatalog;
+                string corporateId = builder.InitialCatalog;
+                txtmessage.Text = "This Device Add in  Corporate Id : " + corporateId.ToString();
             }
             else
             {
@@ -680,33 +680,33 @@ public class Partner_Board : System.Web.UI.Page, System.Web.SessionState.IRequir
 
             try
             {
-                DataTable dt2 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  PartnerId, CompanyName,city,state,Email,Gsnno,Personname,Bankphoneno as contactno,Engineer1,Engineer1Mobile,Engineer2,Engineer2Mobile,Engineer3,Engineer3Mobile,Engineer4,Engineer4Mobile  from   PelviTixSupportList where  Partnerid=" + Session["Partnerid"] + "");
-                if (dt2.Rows.Count > 0)
+                DataTable partnerRows = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  PartnerId, CompanyName,city,state,Email,Gsnno,Personname,Bankphoneno as contactno,Engineer1,Engineer1Mobile,Engineer2,Engineer2Mobile,Engineer3,Engineer3Mobile,Engineer4,Engineer4Mobile  from   PelviTixSupportList where  Partnerid=" + Session["Partnerid"] + "");
+                if (partnerRows.Rows.Count > 0)
                 {
                     {
                         try
                         {
-                            string postdatas = "CompanyName=" + dt2.Rows[0]["CompanyName"].ToString().Trim() + "" +
-                                    "&City=" + dt2.Rows[0]["city"].ToString().Trim() + "" +
-                                    "&State=" + dt2.Rows[0]["state"].ToString().Trim() + "" +
-                                    "&Email=" + dt2.Rows[0]["Email"].ToString().Trim() + "" +
+                            string postData = "CompanyName=" + partnerRows.Rows[0]["CompanyName"].ToString().Trim() + "" +
+                                    "&City=" + partnerRows.Rows[0]["city"].ToString().Trim() + "" +
+                                    "&State=" + partnerRows.Rows[0]["state"].ToString().Trim() + "" +
+                                    "&Email=" + partnerRows.Rows[0]["Email"].ToString().Trim() + "" +
                                     "&Distributorcode=" + Session["Partnerid"].ToString().Trim() + "" +
-                                    "&Engineer1=" + dt2.Rows[0]["Engineer1"].ToString() + "" +
-                                    "&EngineerMobileNo1=" + dt2.Rows[0]["Engineer1Mobile"].ToString().Trim() + "" +
-                                    "&Engineer2=" + dt2.Rows[0]["Engineer2"].ToString().Trim() + "" +
-                                    "&EngineerMobileNo2=" + dt2.Rows[0]["Engineer2Mobile"].ToString().Trim() + "" +
-                                    "&Engineer3=" + dt2.Rows[0]["Engineer3"].ToString().Trim() + "" +
-                                    "&EngineerMobileNo3=" + dt2.Rows[0]["Engineer3Mobile"].ToString().Trim() + "" +
-                                    "&Engineer4=" + dt2.Rows[0]["Engineer4"].ToString().Trim() + "" +
-                                    "&EngineerMobileNo4=" + dt2.Rows[0]["Engineer4Mobile"].ToString().Trim() + "";
-                            var httpWebRequest = (HttpWebRequest)WebRequest.Create("http://203.0.113.10/api_11676/api/dealer?" + postdatas);
+                                    "&Engineer1=" + partnerRows.Rows[0]["Engineer1"].ToString() + "" +
+                                    "&EngineerMobileNo1=" + partnerRows.Rows[0]["Engineer1Mobile"].ToString().Trim() + "" +
+                                    "&Engineer2=" + partnerRows.Rows[0]["Engineer2"].ToString().Trim() + "" +
+                                    "&EngineerMobileNo2=" + partnerRows.Rows[0]["Engineer2Mobile"].ToString().Trim() + "" +
+                                    "&Engineer3=" + partnerRows.Rows[0]["Engineer3"].ToString().Trim() + "" +
+                                    "&EngineerMobileNo3=" + partnerRows.Rows[0]["Engineer3Mobile"].ToString().Trim() + "" +
+                                    "&Engineer4=" + partnerRows.Rows[0]["Engineer4"].ToString().Trim() + "" +
+                                    "&EngineerMobileNo4=" + partnerRows.Rows[0]["Engineer4Mobile"].ToString().Trim() + "";
+                            var httpWebRequest = (HttpWebRequest)WebRequest.Create("http://203.0.113.10/api_11676/api/dealer?" + postData);
                             httpWebRequest.ContentType = "text/json";
                             httpWebRequest.Method = "PUT";
 
                             using (var streamWriter = new StreamWriter(httpWebRequest.GetRequestStream()))
                             {
 
-                                string json = postdatas;
+                                string json = postData;
 
                                 streamWriter.Write(json);
                             }
@@ -732,8 +732,8 @@ public class Partner_Board : System.Web.UI.Page, System.Web.SessionState.IRequir
             }
 
 
-            string strMessagess = "<script> alert('Message: Support Number Save successfully')</script>";
-            Page.RegisterStartupScript("vv", strMessagess.ToString());
+            string script = "<script> alert('Message: Support Number Save successfully')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
 
         }
         catch (Exception ex)
@@ -746,8 +746,8 @@ public class Partner_Board : System.Web.UI.Page, System.Web.SessionState.IRequir
             supp2num.Enabled = true;
             supp3num.Enabled = true;
             supp4num.Enabled = true;
-            string strMessagess = "<script> alert('Message: Some Error Found')</script>";
-            Page.RegisterStartupScript("vv", strMessagess.ToString());
+            string script = "<script> alert('Message: Some Error Found')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
         }
 
     }
@@ -846,11 +846,11 @@ public class Partner_Board : System.Web.UI.Page, System.Web.SessionState.IRequir
             DataTable dt = ExecuteParamDataTable(Database._WF_APPLICATION, "select * from Machinedetails  where srno=@srno", new SqlParameter("@srno", txtsearchsrno.Text.Trim()));
             if (dt.Rows.Count > 0)
             {
-                SqlConnectionStringBuilder sqll = new SqlConnectionStringBuilder(dt.Rows[0]["domain"].ToString());
-                string realdbname = sqll.InitialCatalog;
+                SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(dt.Rows[0]["domain"].ToString());
+                string realdbname = builder.InitialCatalog;
 
-                string realdbname2 = sqll.InitialCatalog;
-                txtmessage.Text = "This Device Add in  Corporate Id : " + realdbname2.ToString();
+                string corporateId = builder.InitialCatalog;
+                txtmessage.Text = "This Device Add in  Corporate Id : " + corporateId.ToString();
             }
             else
             {

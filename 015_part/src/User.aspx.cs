@@ -131,26 +131,26 @@ public partial class Admin_User : System.Web.UI.Page
             {
                 Database.ExecuteText(Database._WF_APPLICATION, "Alter table  colors Add color_tpe varchar(250), color_te  varchar(250),color_tae varchar(250), color_tle  varchar(250),color_icon_tpe varchar(250),color_icon_te varchar(250),color_icon_tae varchar(250), color_icon_tle varchar(250)");
             }
-            catch (Exception m)
+            catch (Exception ex)
             {
                 
             }
-            DataTable mdFakes = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select * from colors");
-            if (mdFakes.Rows.Count > 0)
+            DataTable colorRows = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select * from colors");
+            if (colorRows.Rows.Count > 0)
             {
-                Database.menutype = mdFakes.Rows[0]["Menutype"].ToString();
-                Database.colorcss=mdFakes.Rows[0]["colorcode"].ToString();
+                Database.menutype = colorRows.Rows[0]["Menutype"].ToString();
+                Database.colorcss=colorRows.Rows[0]["colorcode"].ToString();
 
-                if (mdFakes.Rows[0]["color_tpe"].ToString().Trim().Length > 5)
+                if (colorRows.Rows[0]["color_tpe"].ToString().Trim().Length > 5)
                 {
-                    Database.color_tpe = mdFakes.Rows[0]["color_tpe"].ToString();
-                    Database.color_te = mdFakes.Rows[0]["color_te"].ToString();
-                    Database.color_tae = mdFakes.Rows[0]["color_tae"].ToString();
-                    Database.color_tle = mdFakes.Rows[0]["color_tle"].ToString();
-                    Database.color_icon_tpe = mdFakes.Rows[0]["color_icon_tpe"].ToString();
-                    Database.color_icon_te = mdFakes.Rows[0]["color_icon_te"].ToString();
-                    Database.color_icon_tae = mdFakes.Rows[0]["color_icon_tae"].ToString();
-                    Database.color_icon_tle = mdFakes.Rows[0]["color_icon_tle"].ToString();
+                    Database.color_tpe = colorRows.Rows[0]["color_tpe"].ToString();
+                    Database.color_te = colorRows.Rows[0]["color_te"].ToString();
+                    Database.color_tae = colorRows.Rows[0]["color_tae"].ToString();
+                    Database.color_tle = colorRows.Rows[0]["color_tle"].ToString();
+                    Database.color_icon_tpe = colorRows.Rows[0]["color_icon_tpe"].ToString();
+                    Database.color_icon_te = colorRows.Rows[0]["color_icon_te"].ToString();
+                    Database.color_icon_tae = colorRows.Rows[0]["color_icon_tae"].ToString();
+                    Database.color_icon_tle = colorRows.Rows[0]["color_icon_tle"].ToString();
                 }
                 else
                 {
@@ -214,26 +214,26 @@ public partial class Admin_User : System.Web.UI.Page
                " select Distinct Domain  from  User_info ");
             LblPresent.Text = dt.Rows.Count.ToString();
         }
-        catch (Exception r)
+        catch (Exception ex)
         {
         }
         try
         {
-            DateTime date = DateTime.Now;
-            DateTime daysIn30 = date.AddDays(-15);
-            string sqlquery1 = "select  Distinct domain from    User_info  where CONVERT(char(10),lastlogin,112) between '" + daysIn30.AddDays(-30).ToString("yyyyMMdd") + "' and '" + date.ToString("yyyyMMdd") + "'  ";
+            DateTime today = DateTime.Now;
+            DateTime fifteenDaysAgo = today.AddDays(-15);
+            string regularQuery = "select  Distinct domain from    User_info  where CONVERT(char(10),lastlogin,112) between '" + fifteenDaysAgo.AddDays(-30).ToString("yyyyMMdd") + "' and '" + today.ToString("yyyyMMdd") + "'  ";
 
-            DataTable datatable1 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, sqlquery1);
-            lbltotalemp.Text = datatable1.Rows.Count.ToString();
+            DataTable regularAccounts = Database.ExecuteTextDataTable(Database._WF_APPLICATION, regularQuery);
+            lbltotalemp.Text = regularAccounts.Rows.Count.ToString();
 
-            string sqlquery = "select  Distinct domain from    User_info    where  id not in(select  Distinct id from    User_info  where CONVERT(char(10),lastlogin,112) between '" + daysIn30.AddDays(-20).ToString("yyyyMMdd") + "' and '" + date.ToString("yyyyMMdd") + "' )  and active=1";
+            string sqlquery = "select  Distinct domain from    User_info    where  id not in(select  Distinct id from    User_info  where CONVERT(char(10),lastlogin,112) between '" + fifteenDaysAgo.AddDays(-20).ToString("yyyyMMdd") + "' and '" + today.ToString("yyyyMMdd") + "' )  and active=1";
 
-            DataTable datatable2 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, sqlquery);
-            LblAbsent.Text = datatable2.Rows.Count.ToString();
+            DataTable irregularAccounts = Database.ExecuteTextDataTable(Database._WF_APPLICATION, sqlquery);
+            LblAbsent.Text = irregularAccounts.Rows.Count.ToString();
 
             LblLAteArrival.Text = expireAccount();
         }
-        catch (Exception r)
+        catch (Exception ex)
         {
         }
 
@@ -254,21 +254,21 @@ public partial class Admin_User : System.Web.UI.Page
         }
         try
         {
-            DataTable dt7 = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
+            DataTable blockedAccounts = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
                 " select Distinct Domain  from  User_info where     Active=0");
-            lblblockuser.Text = dt7.Rows.Count.ToString();
+            lblblockuser.Text = blockedAccounts.Rows.Count.ToString();
         }
-        catch (Exception ll)
+        catch (Exception ex)
         {
         }
 
         try
         {
-            DataTable dt7 = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
+            DataTable newAccounts = Database.ExecuteTextDataTable(Database._WF_APPLICATION,
                 " select Distinct Domain  from  User_info where    convert(char(10), createdate,112)='"+DateTime.Now.ToString("yyyyMMdd")+"'");
-            Label6.Text = dt7.Rows.Count.ToString();
+            Label6.Text = newAccounts.Rows.Count.ToString();
         }
-        catch (Exception ll)
+        catch (Exception ex)
         {
         }
 

@@ -56,21 +56,21 @@ public partial class ViewDailyAccount : System.Web.UI.Page
             Database.domain = System.Configuration.ConfigurationManager.ConnectionStrings["domain"].ConnectionString;
             lblcompany.Text = System.Configuration.ConfigurationManager.ConnectionStrings["CompanyName"].ConnectionString;
         
-            DataTable dtcolor = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select * from colors");
-            if (dtcolor.Rows.Count > 0) {
-                Database.menutype = dtcolor.Rows[0]["Menutype"].ToString();
-                Database.colorcss = dtcolor.Rows[0]["colorcode"].ToString();
+            DataTable colorRows = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select * from colors");
+            if (colorRows.Rows.Count > 0) {
+                Database.menutype = colorRows.Rows[0]["Menutype"].ToString();
+                Database.colorcss = colorRows.Rows[0]["colorcode"].ToString();
 
-                if (dtcolor.Rows[0]["color_tpe"].ToString().Trim().Length > 5)
+                if (colorRows.Rows[0]["color_tpe"].ToString().Trim().Length > 5)
                 {
-                    Database.color_tpe = dtcolor.Rows[0]["color_tpe"].ToString();
-                    Database.color_te = dtcolor.Rows[0]["color_te"].ToString();
-                    Database.color_tae = dtcolor.Rows[0]["color_tae"].ToString();
-                    Database.color_tle = dtcolor.Rows[0]["color_tle"].ToString();
-                    Database.color_icon_tpe = dtcolor.Rows[0]["color_icon_tpe"].ToString();
-                    Database.color_icon_te = dtcolor.Rows[0]["color_icon_te"].ToString();
-                    Database.color_icon_tae = dtcolor.Rows[0]["color_icon_tae"].ToString();
-                    Database.color_icon_tle = dtcolor.Rows[0]["color_icon_tle"].ToString();
+                    Database.color_tpe = colorRows.Rows[0]["color_tpe"].ToString();
+                    Database.color_te = colorRows.Rows[0]["color_te"].ToString();
+                    Database.color_tae = colorRows.Rows[0]["color_tae"].ToString();
+                    Database.color_tle = colorRows.Rows[0]["color_tle"].ToString();
+                    Database.color_icon_tpe = colorRows.Rows[0]["color_icon_tpe"].ToString();
+                    Database.color_icon_te = colorRows.Rows[0]["color_icon_te"].ToString();
+                    Database.color_icon_tae = colorRows.Rows[0]["color_icon_tae"].ToString();
+                    Database.color_icon_tle = colorRows.Rows[0]["color_icon_tle"].ToString();
                 }
                 else
                 {
@@ -95,7 +95,7 @@ public partial class ViewDailyAccount : System.Web.UI.Page
       
         if (Session["adminlogin"].ToString() == "yes")
         {
-            string conn = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+            string connstr = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
             string sql = "select Distinct  totaluser,SecirityAns, " +
             " CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,  totaluser as   Account_type ," +
             "convert(char(10),on_date,103) as on_date," +
@@ -113,7 +113,7 @@ public partial class ViewDailyAccount : System.Web.UI.Page
              "from user_info u  where  Convert(char(10),CreateDate,112)='" +
                DateTime.Now.ToString("yyyyMMdd") + "'    and Active=1   order by On_Date  ";
 
-            DataTable dt = Database.ExecuteTextDataTable(conn, sql);
+            DataTable dt = Database.ExecuteTextDataTable(connstr, sql);
             Grid1.DataSource = dt;
 
             Grid1.ShowHeaderWhenEmpty = true;
@@ -125,7 +125,7 @@ public partial class ViewDailyAccount : System.Web.UI.Page
         }
         else
         {
-            string conn = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
+            string connstr = System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
             string sql = "select Distinct totaluser, SecirityAns, " +
             " CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,  totaluser as   Account_type ," +
              "convert(char(10),on_date,103) as on_date," +
@@ -144,7 +144,7 @@ public partial class ViewDailyAccount : System.Web.UI.Page
               SqlText(Session["adminlogin"].ToString().Trim()) + "'  and  Convert(char(10),CreateDate,112)='" +
               DateTime.Now.ToString("yyyyMMdd") + "'   and Active=1  order by On_Date  ";
 
-            DataTable dt = Database.ExecuteTextDataTable(conn, sql);
+            DataTable dt = Database.ExecuteTextDataTable(connstr, sql);
             Grid1.DataSource = dt;
             Grid1.ShowHeaderWhenEmpty = true;
             Grid1.EmptyDataText = "No Data Found";
@@ -159,15 +159,15 @@ public partial class ViewDailyAccount : System.Web.UI.Page
     }
     protected void Button1_Click(object sender, EventArgs e)
     {
-        string fromdate1;
-        string todate1;
+        string fromDate;
+        string toDate;
 
-        int day1 = Int32.Parse(txtfromdate.Text.Substring(6, 4));
-        fromdate1 = SqlText(day1.ToString() + txtfromdate.Text.Substring(3, 2) + txtfromdate.Text.Substring(0, 2));
+        int year = Int32.Parse(txtfromdate.Text.Substring(6, 4));
+        fromDate = SqlText(year.ToString() + txtfromdate.Text.Substring(3, 2) + txtfromdate.Text.Substring(0, 2));
 
 
-        day1 = Int32.Parse(txttodate.Text.Substring(6, 4));
-        todate1 = SqlText(day1.ToString() + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2));
+        year = Int32.Parse(txttodate.Text.Substring(6, 4));
+        toDate = SqlText(year.ToString() + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2));
 
 
         if (Session["adminlogin"].ToString() == "yes")
@@ -188,7 +188,7 @@ public partial class ViewDailyAccount : System.Web.UI.Page
                           "from  RealtimeBiometricsSupportList  " +
                           "where Partnerid=u.Partnerid),'NA') as PartnerNO , remark   " +
              "from user_info u  where  Convert(char(10),CreateDate,112)  between '" +
-              fromdate1 + "' and   '" + todate1 + "'   and Active=1   order by On_Date  ");
+              fromDate + "' and   '" + toDate + "'   and Active=1   order by On_Date  ");
             Grid1.DataSource = dt;
             Grid1.ShowHeaderWhenEmpty = true;
             Grid1.EmptyDataText = "No Data Found";
@@ -217,7 +217,7 @@ public partial class ViewDailyAccount : System.Web.UI.Page
                            "where Partnerid=u.Partnerid),'NA') as PartnerNO  , remark   " +
              "from user_info u  where   type1='" +
               SqlText(Session["adminlogin"].ToString().Trim()) + "'  and  Convert(char(10),CreateDate,112)  between '" +
-              fromdate1 + "' and   '" + todate1 + "'  and Active=1  order by On_Date  ");
+              fromDate + "' and   '" + toDate + "'  and Active=1  order by On_Date  ");
             Grid1.DataSource = dt;
             Grid1.ShowHeaderWhenEmpty = true;
             Grid1.EmptyDataText = "No Data Found";
@@ -244,15 +244,15 @@ public partial class ViewDailyAccount : System.Web.UI.Page
             //To Export all pages
             Grid1.AllowPaging = false;
 
-            string fromdate1;
-            string todate1;
+            string fromDate;
+            string toDate;
 
-            int day1 = Int32.Parse(txtfromdate.Text.Substring(6, 4));
-            fromdate1 = SqlText(day1.ToString() + txtfromdate.Text.Substring(3, 2) + txtfromdate.Text.Substring(0, 2));
+            int year = Int32.Parse(txtfromdate.Text.Substring(6, 4));
+            fromDate = SqlText(year.ToString() + txtfromdate.Text.Substring(3, 2) + txtfromdate.Text.Substring(0, 2));
 
 
-            day1 = Int32.Parse(txttodate.Text.Substring(6, 4));
-            todate1 = SqlText(day1.ToString() + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2));
+            year = Int32.Parse(txttodate.Text.Substring(6, 4));
+            toDate = SqlText(year.ToString() + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2));
 
 
             if (Session["adminlogin"].ToString() == "yes")
@@ -273,7 +273,7 @@ public partial class ViewDailyAccount : System.Web.UI.Page
                               "from  RealtimeBiometricsSupportList  " +
                               "where Partnerid=u.Partnerid),'NA') as PartnerNO , remark   " +
                  "from user_info u  where  Convert(char(10),CreateDate,112)  between '" +
-                  fromdate1 + "' and   '" + todate1 + "'   and Active=1   order by On_Date  ");
+                  fromDate + "' and   '" + toDate + "'   and Active=1   order by On_Date  ");
                 Grid1.DataSource = dt;
                 Grid1.ShowHeaderWhenEmpty = true;
                 Grid1.EmptyDataText = "No Data Found";
@@ -302,7 +302,7 @@ public partial class ViewDailyAccount : System.Web.UI.Page
                                "where Partnerid=u.Partnerid),'NA') as PartnerNO  , remark   " +
                  "from user_info u  where   type1='" +
                   SqlText(Session["adminlogin"].ToString().Trim()) + "'  and  Convert(char(10),CreateDate,112)  between '" +
-                  fromdate1 + "' and   '" + todate1 + "'  and Active=1  order by On_Date  ");
+                  fromDate + "' and   '" + toDate + "'  and Active=1  order by On_Date  ");
                 Grid1.DataSource = dt;
                 Grid1.ShowHeaderWhenEmpty = true;
                 Grid1.EmptyDataText = "No Data Found";
@@ -356,15 +356,15 @@ public partial class ViewDailyAccount : System.Web.UI.Page
     }
     protected void Button2_Click(object sender, EventArgs e)
     {
-        string fromdate1;
-        string todate1;
+        string fromDate;
+        string toDate;
 
-        int day1 = Int32.Parse(txtfromdate.Text.Substring(6, 4));
-        fromdate1 = SqlText(day1.ToString() + txtfromdate.Text.Substring(3, 2) + txtfromdate.Text.Substring(0, 2));
+        int year = Int32.Parse(txtfromdate.Text.Substring(6, 4));
+        fromDate = SqlText(year.ToString() + txtfromdate.Text.Substring(3, 2) + txtfromdate.Text.Substring(0, 2));
 
 
-        day1 = Int32.Parse(txttodate.Text.Substring(6, 4));
-        todate1 = SqlText(day1.ToString() + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2));
+        year = Int32.Parse(txttodate.Text.Substring(6, 4));
+        toDate = SqlText(year.ToString() + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2));
 
 
        if (Session["adminlogin"].ToString() == "yes")
@@ -385,7 +385,7 @@ public partial class ViewDailyAccount : System.Web.UI.Page
                           "from  RealtimeBiometricsSupportList  " +
                           "where Partnerid=u.Partnerid),'NA') as PartnerNO , remark   " +
              "from user_info u  where  Convert(char(10),CreateDate,112)  between '" +
-              fromdate1 + "' and   '" + todate1 + "'   and Active=1   order by On_Date  ");
+              fromDate + "' and   '" + toDate + "'   and Active=1   order by On_Date  ");
            Grid1.DataSource = dt;
            Grid1.ShowHeaderWhenEmpty = true;
            Grid1.EmptyDataText = "No Data Found";
@@ -413,7 +413,7 @@ public partial class ViewDailyAccount : System.Web.UI.Page
                            "where Partnerid=u.Partnerid),'NA') as PartnerNO  , remark   " +
              "from user_info u  where   type1='" +
               SqlText(Session["adminlogin"].ToString().Trim()) + "'  and  Convert(char(10),CreateDate,112)  between '" +
-              fromdate1 + "' and   '" + todate1 + "'  and Active=1  order by On_Date  ");
+              fromDate + "' and   '" + toDate + "'  and Active=1  order by On_Date  ");
            Grid1.DataSource = dt;
 
            Grid1.ShowHeaderWhenEmpty = true;
@@ -445,8 +445,8 @@ public partial class ViewDailyAccount : System.Web.UI.Page
                 return;
             }
 
-            string cstext1 = "<script> alert('Account Deleted Successfully')</script>";
-            Page.RegisterStartupScript("vv", cstext1.ToString());
+            string script = "<script> alert('Account Deleted Successfully')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
         }
     }
 }

@@ -42,22 +42,22 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
 
 
             Database.domain = ConfigurationManager.ConnectionStrings["domain"].ConnectionString; lblcompany.Text = ConfigurationManager.ConnectionStrings["CompanyName"].ConnectionString;
-            DataTable dtck = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select * from colors");
-            if (dtck.Rows.Count > 0)
+            DataTable colorRows = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select * from colors");
+            if (colorRows.Rows.Count > 0)
             {
-                Database.menutype = dtck.Rows[0]["Menutype"].ToString();
-                Database.colorcss = dtck.Rows[0]["colorcode"].ToString();
+                Database.menutype = colorRows.Rows[0]["Menutype"].ToString();
+                Database.colorcss = colorRows.Rows[0]["colorcode"].ToString();
 
-                if (dtck.Rows[0]["color_tpe"].ToString().Trim().Length > 5)
+                if (colorRows.Rows[0]["color_tpe"].ToString().Trim().Length > 5)
                 {
-                    Database.color_tpe = dtck.Rows[0]["color_tpe"].ToString();
-                    Database.color_te = dtck.Rows[0]["color_te"].ToString();
-                    Database.color_tae = dtck.Rows[0]["color_tae"].ToString();
-                    Database.color_tle = dtck.Rows[0]["color_tle"].ToString();
-                    Database.color_icon_tpe = dtck.Rows[0]["color_icon_tpe"].ToString();
-                    Database.color_icon_te = dtck.Rows[0]["color_icon_te"].ToString();
-                    Database.color_icon_tae = dtck.Rows[0]["color_icon_tae"].ToString();
-                    Database.color_icon_tle = dtck.Rows[0]["color_icon_tle"].ToString();
+                    Database.color_tpe = colorRows.Rows[0]["color_tpe"].ToString();
+                    Database.color_te = colorRows.Rows[0]["color_te"].ToString();
+                    Database.color_tae = colorRows.Rows[0]["color_tae"].ToString();
+                    Database.color_tle = colorRows.Rows[0]["color_tle"].ToString();
+                    Database.color_icon_tpe = colorRows.Rows[0]["color_icon_tpe"].ToString();
+                    Database.color_icon_te = colorRows.Rows[0]["color_icon_te"].ToString();
+                    Database.color_icon_tae = colorRows.Rows[0]["color_icon_tae"].ToString();
+                    Database.color_icon_tle = colorRows.Rows[0]["color_icon_tle"].ToString();
                 }
                 else
                 {
@@ -138,11 +138,11 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
 
         string connectionString = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
-        DataTable dt1 = Database.ExecuteTextDataTable(connectionString, "select  MONTH(On_Date) as Month_number,count(Domain) as Total_User,sum(isnull(user_price,0))  as user_price  from User_info u1 where convert(char(10), On_Date, 112) < '20220331' and totaluser >0 Group by MONTH(On_Date)    order by   MONTH(On_Date)       ");
+        DataTable monthlyUsers = Database.ExecuteTextDataTable(connectionString, "select  MONTH(On_Date) as Month_number,count(Domain) as Total_User,sum(isnull(user_price,0))  as user_price  from User_info u1 where convert(char(10), On_Date, 112) < '20220331' and totaluser >0 Group by MONTH(On_Date)    order by   MONTH(On_Date)       ");
 
-        DataTable dt2 = Database.ExecuteTextDataTable(connectionString, " select    count(Domain) as Total_Num_Of_Renewval,sum(isnull(user_price,0))  as user_price  from User_info u1 where convert(char(10), On_Date, 112) < '20220331' and year(On_Date) in (2021, 2022)      and  convert(char(10), On_Date, 112) <> convert(char(10), CreateDate, 112) and totaluser >0  Group by MONTH(On_Date)   order by   MONTH(On_Date) ");
+        DataTable renewals = Database.ExecuteTextDataTable(connectionString, " select    count(Domain) as Total_Num_Of_Renewval,sum(isnull(user_price,0))  as user_price  from User_info u1 where convert(char(10), On_Date, 112) < '20220331' and year(On_Date) in (2021, 2022)      and  convert(char(10), On_Date, 112) <> convert(char(10), CreateDate, 112) and totaluser >0  Group by MONTH(On_Date)   order by   MONTH(On_Date) ");
 
-        DataTable dt3 = Database.ExecuteTextDataTable(connectionString, " select top 1 0 as Loss_User from user_info      ");
+        DataTable lossUsers = Database.ExecuteTextDataTable(connectionString, " select top 1 0 as Loss_User from user_info      ");
 
 
 
@@ -157,23 +157,23 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
         dtProduct.Columns.Add("TotallossIncome");
 
 
-        for (int iii = 0; iii < dt1.Rows.Count; iii++)
+        for (int i = 0; i < monthlyUsers.Rows.Count; i++)
         {
-            var dr1 = dtProduct.NewRow();
+            var row = dtProduct.NewRow();
             try
             {
-                dr1["Month_number"] = dt1.Rows[iii]["Month_number"].ToString();
+                row["Month_number"] = monthlyUsers.Rows[i]["Month_number"].ToString();
 
-                dr1["Total_User"] = dt1.Rows[iii]["Total_User"].ToString();  // यात नवे नविन जोडलेले ग्राहक सुजुन झालेले ग्राहक सर्व असतील
-                dr1["Total_Num_Of_Renewval"] = dt2.Rows[iii]["Total_Num_Of_Renewval"].ToString(); //ह्यात नवा नविन ग्राहक वगळुन जे नविनीकरण मागील व ह्यात झालेले सर्व
+                row["Total_User"] = monthlyUsers.Rows[i]["Total_User"].ToString();  // यात नवे नविन जोडलेले ग्राहक सुजुन झालेले ग्राहक सर्व असतील
+                row["Total_Num_Of_Renewval"] = renewals.Rows[i]["Total_Num_Of_Renewval"].ToString(); //ह्यात नवा नविन ग्राहक वगळुन जे नविनीकरण मागील व ह्यात झालेले सर्व
 
                 try
                 {
-                    if (int.Parse(dr1["Total_Num_Of_Renewval"].ToString()) > int.Parse(dr1["Total_User"].ToString()))
+                    if (int.Parse(row["Total_Num_Of_Renewval"].ToString()) > int.Parse(row["Total_User"].ToString()))
                     {
-                        string Tt = dr1["Total_User"].ToString();
-                        dr1["Total_User"] = dr1["Total_Num_Of_Renewval"].ToString();  // यात नवे नविन जोडलेले ग्राहक सुजुन झालेले ग्राहक सर्व असतील
-                        dr1["Total_Num_Of_Renewval"] = Tt; //ह्यात नवा नविन ग्राहक वगळुन जे नविनीकरण मागील व ह्यात झालेले सर्व
+                        string previousTotal = row["Total_User"].ToString();
+                        row["Total_User"] = row["Total_Num_Of_Renewval"].ToString();  // यात नवे नविन जोडलेले ग्राहक सुजुन झालेले ग्राहक सर्व असतील
+                        row["Total_Num_Of_Renewval"] = previousTotal; //ह्यात नवा नविन ग्राहक वगळुन जे नविनीकरण मागील व ह्यात झालेले सर्व
                     }
                 }
                 catch (Exception ex)
@@ -185,7 +185,7 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
                 //-------------------------------
                 try
                 {
-                    dr1["TotalRecivedIncome"] = int.Parse(dt2.Rows[iii]["user_price"].ToString()).ToString();
+                    row["TotalRecivedIncome"] = int.Parse(renewals.Rows[i]["user_price"].ToString()).ToString();
                 }
                 catch (Exception ex)
                 {
@@ -193,7 +193,7 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
 
                 try
                 {
-                    dr1["TotalExpectIncome"] = int.Parse(dt1.Rows[iii]["user_price"].ToString()).ToString();
+                    row["TotalExpectIncome"] = int.Parse(monthlyUsers.Rows[i]["user_price"].ToString()).ToString();
                 }
                 catch (Exception ex)
                 {
@@ -201,8 +201,8 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
 
                 try
                 {
-                    dr1["Loss_User"] = int.Parse(dr1["Total_User"].ToString()) - int.Parse(dr1["Total_Num_Of_Renewval"].ToString());
-                    dr1["TotallossIncome"] = (int.Parse(dt1.Rows[iii]["user_price"].ToString()) - int.Parse(dt2.Rows[iii]["user_price"].ToString())).ToString();
+                    row["Loss_User"] = int.Parse(row["Total_User"].ToString()) - int.Parse(row["Total_Num_Of_Renewval"].ToString());
+                    row["TotallossIncome"] = (int.Parse(monthlyUsers.Rows[i]["user_price"].ToString()) - int.Parse(renewals.Rows[i]["user_price"].ToString())).ToString();
                 }
                 catch (Exception ex)
                 {
@@ -210,9 +210,9 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
             }
             catch (Exception ex)
             {
-                dr1["Loss_User"] = "0";
+                row["Loss_User"] = "0";
             }
-            dtProduct.Rows.Add(dr1);
+            dtProduct.Rows.Add(row);
         }
 
         Grid1.DataSource = dtProduct;
@@ -229,11 +229,11 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
 
         string connectionString = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
-        DataTable dt1 = Database.ExecuteTextDataTable(connectionString, "select  MONTH(On_Date) as Month_number,count(Domain) as Total_User,sum(isnull(user_price,0))  as user_price  from User_info u1 where convert(char(10), On_Date, 112) > '20220331'  and totaluser >0 Group by MONTH(On_Date)  order by   MONTH(On_Date)     ");
+        DataTable monthlyUsers = Database.ExecuteTextDataTable(connectionString, "select  MONTH(On_Date) as Month_number,count(Domain) as Total_User,sum(isnull(user_price,0))  as user_price  from User_info u1 where convert(char(10), On_Date, 112) > '20220331'  and totaluser >0 Group by MONTH(On_Date)  order by   MONTH(On_Date)     ");
 
-        DataTable dt2 = Database.ExecuteTextDataTable(connectionString, " select    count(Domain) as Total_Num_Of_Renewval,sum(isnull(user_price,0))  as user_price  from User_info u1 where convert(char(10), CreateDate , 112) < '20210331'  and year(On_Date) in (2022, 2023)      and  convert(char(10), On_Date, 112) <> convert(char(10), CreateDate, 112) and totaluser >0 Group by MONTH(On_Date)  order by   MONTH(On_Date)");
+        DataTable renewals = Database.ExecuteTextDataTable(connectionString, " select    count(Domain) as Total_Num_Of_Renewval,sum(isnull(user_price,0))  as user_price  from User_info u1 where convert(char(10), CreateDate , 112) < '20210331'  and year(On_Date) in (2022, 2023)      and  convert(char(10), On_Date, 112) <> convert(char(10), CreateDate, 112) and totaluser >0 Group by MONTH(On_Date)  order by   MONTH(On_Date)");
 
-        DataTable dt3 = Database.ExecuteTextDataTable(connectionString, " select top 1 0 as Loss_User from user_info      ");
+        DataTable lossUsers = Database.ExecuteTextDataTable(connectionString, " select top 1 0 as Loss_User from user_info      ");
 
 
 
@@ -248,23 +248,23 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
         dtProduct.Columns.Add("TotallossIncome");
 
 
-        for (int iii = 0; iii < dt1.Rows.Count; iii++)
+        for (int i = 0; i < monthlyUsers.Rows.Count; i++)
         {
-            var dr1 = dtProduct.NewRow();
+            var row = dtProduct.NewRow();
             try
             {
-                dr1["Month_number"] = dt1.Rows[iii]["Month_number"].ToString();
+                row["Month_number"] = monthlyUsers.Rows[i]["Month_number"].ToString();
 
-                dr1["Total_User"] = dt1.Rows[iii]["Total_User"].ToString();  // यात नवे नविन जोडलेले ग्राहक सुजुन झालेले ग्राहक सर्व असतील
-                dr1["Total_Num_Of_Renewval"] = dt2.Rows[iii]["Total_Num_Of_Renewval"].ToString(); //ह्यात नवा नविन ग्राहक वगळुन जे नविनीकरण मागील व ह्यात झालेले सर्व
+                row["Total_User"] = monthlyUsers.Rows[i]["Total_User"].ToString();  // यात नवे नविन जोडलेले ग्राहक सुजुन झालेले ग्राहक सर्व असतील
+                row["Total_Num_Of_Renewval"] = renewals.Rows[i]["Total_Num_Of_Renewval"].ToString(); //ह्यात नवा नविन ग्राहक वगळुन जे नविनीकरण मागील व ह्यात झालेले सर्व
 
                 try
                 {
-                    if (int.Parse(dr1["Total_Num_Of_Renewval"].ToString()) > int.Parse(dr1["Total_User"].ToString()))
+                    if (int.Parse(row["Total_Num_Of_Renewval"].ToString()) > int.Parse(row["Total_User"].ToString()))
                     {
-                        string Tt = dr1["Total_User"].ToString();
-                        dr1["Total_User"] = dr1["Total_Num_Of_Renewval"].ToString();  // यात नवे नविन जोडलेले ग्राहक सुजुन झालेले ग्राहक सर्व असतील
-                        dr1["Total_Num_Of_Renewval"] = Tt; //ह्यात नवा नविन ग्राहक वगळुन जे नविनीकरण मागील व ह्यात झालेले सर्व
+                        string previousTotal = row["Total_User"].ToString();
+                        row["Total_User"] = row["Total_Num_Of_Renewval"].ToString();  // यात नवे नविन जोडलेले ग्राहक सुजुन झालेले ग्राहक सर्व असतील
+                        row["Total_Num_Of_Renewval"] = previousTotal; //ह्यात नवा नविन ग्राहक वगळुन जे नविनीकरण मागील व ह्यात झालेले सर्व
                     }
                 }
                 catch (Exception ex)
@@ -276,7 +276,7 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
                 //-------------------------------
                 try
                 {
-                    dr1["TotalRecivedIncome"] = int.Parse(dt2.Rows[iii]["user_price"].ToString()).ToString();
+                    row["TotalRecivedIncome"] = int.Parse(renewals.Rows[i]["user_price"].ToString()).ToString();
                 }
                 catch (Exception ex)
                 {
@@ -284,7 +284,7 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
 
                 try
                 {
-                    dr1["TotalExpectIncome"] = int.Parse(dt1.Rows[iii]["user_price"].ToString()).ToString();
+                    row["TotalExpectIncome"] = int.Parse(monthlyUsers.Rows[i]["user_price"].ToString()).ToString();
                 }
                 catch (Exception ex)
                 {
@@ -292,8 +292,8 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
 
                 try
                 {
-                    dr1["Loss_User"] = int.Parse(dr1["Total_User"].ToString()) - int.Parse(dr1["Total_Num_Of_Renewval"].ToString());
-                    dr1["TotallossIncome"] = (int.Parse(dt1.Rows[iii]["user_price"].ToString()) - int.Parse(dt2.Rows[iii]["user_price"].ToString())).ToString();
+                    row["Loss_User"] = int.Parse(row["Total_User"].ToString()) - int.Parse(row["Total_Num_Of_Renewval"].ToString());
+                    row["TotallossIncome"] = (int.Parse(monthlyUsers.Rows[i]["user_price"].ToString()) - int.Parse(renewals.Rows[i]["user_price"].ToString())).ToString();
                 }
                 catch (Exception ex)
                 {
@@ -301,9 +301,9 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
             }
             catch (Exception ex)
             {
-                dr1["Loss_User"] = "0";
+                row["Loss_User"] = "0";
             }
-            dtProduct.Rows.Add(dr1);
+            dtProduct.Rows.Add(row);
         }
 
         Grid1.DataSource = dtProduct;
@@ -322,11 +322,11 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
 
         string connectionString = ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString;
 
-        DataTable dt1 = Database.ExecuteTextDataTable(connectionString, "select  MONTH(On_Date) as Month_number,count(Domain) as Total_User from User_info u1 where convert(char(10), On_Date, 112) > '20220331'  and totaluser >0 Group by MONTH(On_Date)  order by   MONTH(On_Date)       ");
+        DataTable monthlyUsers = Database.ExecuteTextDataTable(connectionString, "select  MONTH(On_Date) as Month_number,count(Domain) as Total_User from User_info u1 where convert(char(10), On_Date, 112) > '20220331'  and totaluser >0 Group by MONTH(On_Date)  order by   MONTH(On_Date)       ");
 
-        DataTable dt2 = Database.ExecuteTextDataTable(connectionString, " select    count(Domain) as Total_Num_Of_Renewval from User_info u1 where convert(char(10), On_Date, 112) > '20220331' and year(On_Date) in (2022, 2023)      and  convert(char(10), On_Date, 112) <> convert(char(10), CreateDate, 112) and totaluser >0 Group by MONTH(On_Date)  order by   MONTH(On_Date) desc ");
+        DataTable renewals = Database.ExecuteTextDataTable(connectionString, " select    count(Domain) as Total_Num_Of_Renewval from User_info u1 where convert(char(10), On_Date, 112) > '20220331' and year(On_Date) in (2022, 2023)      and  convert(char(10), On_Date, 112) <> convert(char(10), CreateDate, 112) and totaluser >0 Group by MONTH(On_Date)  order by   MONTH(On_Date) desc ");
 
-        DataTable dt3 = Database.ExecuteTextDataTable(connectionString, " select top 1 0 as Loss_User from user_info      ");
+        DataTable lossUsers = Database.ExecuteTextDataTable(connectionString, " select top 1 0 as Loss_User from user_info      ");
 
 
 
@@ -341,23 +341,23 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
         dtProduct.Columns.Add("TotallossIncome");
 
 
-        for (int iii = 0; iii < dt1.Rows.Count; iii++)
+        for (int i = 0; i < monthlyUsers.Rows.Count; i++)
         {
-            var dr1 = dtProduct.NewRow();
+            var row = dtProduct.NewRow();
             try
             {
-                dr1["Month_number"] = dt1.Rows[iii]["Month_number"].ToString();
+                row["Month_number"] = monthlyUsers.Rows[i]["Month_number"].ToString();
 
-                dr1["Total_User"] = dt1.Rows[iii]["Total_User"].ToString();  // यात नवे नविन जोडलेले ग्राहक सुजुन झालेले ग्राहक सर्व असतील
-                dr1["Total_Num_Of_Renewval"] = dr1["Total_User"].ToString();
+                row["Total_User"] = monthlyUsers.Rows[i]["Total_User"].ToString();  // यात नवे नविन जोडलेले ग्राहक सुजुन झालेले ग्राहक सर्व असतील
+                row["Total_Num_Of_Renewval"] = row["Total_User"].ToString();
 
                 try
                 {
-                    if (int.Parse(dr1["Total_Num_Of_Renewval"].ToString()) > int.Parse(dr1["Total_User"].ToString()))
+                    if (int.Parse(row["Total_Num_Of_Renewval"].ToString()) > int.Parse(row["Total_User"].ToString()))
                     {
-                        string Tt = dr1["Total_User"].ToString();
-                        dr1["Total_User"] = dr1["Total_Num_Of_Renewval"].ToString();  // यात नवे नविन जोडलेले ग्राहक सुजुन झालेले ग्राहक सर्व असतील
-                        dr1["Total_Num_Of_Renewval"] = Tt;
+                        string previousTotal = row["Total_User"].ToString();
+                        row["Total_User"] = row["Total_Num_Of_Renewval"].ToString();  // यात नवे नविन जोडलेले ग्राहक सुजुन झालेले ग्राहक सर्व असतील
+                        row["Total_Num_Of_Renewval"] = previousTotal;
                     }
                 }
                 catch (Exception ex)
@@ -367,7 +367,7 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
                 //-------------------------------
                 try
                 {
-                    dr1["TotalRecivedIncome"] = (int.Parse(dr1["Total_Num_Of_Renewval"].ToString()) * 3000).ToString();
+                    row["TotalRecivedIncome"] = (int.Parse(row["Total_Num_Of_Renewval"].ToString()) * 3000).ToString();
                 }
                 catch (Exception ex)
                 {
@@ -375,7 +375,7 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
 
                 try
                 {
-                    dr1["TotalExpectIncome"] = (int.Parse(dr1["Total_User"].ToString()) * 3000).ToString();
+                    row["TotalExpectIncome"] = (int.Parse(row["Total_User"].ToString()) * 3000).ToString();
                 }
                 catch (Exception ex)
                 {
@@ -383,9 +383,9 @@ public partial class ViewProfitLoseMatrix : System.Web.UI.Page
             }
             catch (Exception ex)
             {
-                dr1["Loss_User"] = "0";
+                row["Loss_User"] = "0";
             }
-            dtProduct.Rows.Add(dr1);
+            dtProduct.Rows.Add(row);
         }
 
         Grid1.DataSource = dtProduct;

@@ -214,16 +214,16 @@ public partial class Whatsapp_Req : System.Web.UI.Page
     private void BIndGrid()
     {
 
-        DataTable dt3 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  * from Whatsapp_Request order by id desc ");
+        DataTable requests = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select  * from Whatsapp_Request order by id desc ");
 
-        Grid1.DataSource = dt3;
+        Grid1.DataSource = requests;
         Grid1.DataBind();
         Grid1.ShowHeaderWhenEmpty = true;
         Grid1.EmptyDataText = "No Data Found";
-        lbltotal.Text = "Total - " + dt3.Rows.Count;
+        lbltotal.Text = "Total - " + requests.Rows.Count;
 
-        DataTable dt31 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "Select isnull(count(id), 0) as id from Whatsapp_Request  where len(Remark) is null  ");
-        Label1.Text = "Pending - " + dt31.Rows[0]["id"].ToString(); //पेंडिग चे मोजतोय की remark is null आहे त्यांची संख्या
+        DataTable pendingRows = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "Select isnull(count(id), 0) as id from Whatsapp_Request  where len(Remark) is null  ");
+        Label1.Text = "Pending - " + pendingRows.Rows[0]["id"].ToString(); //पेंडिग चे मोजतोय की remark is null आहे त्यांची संख्या
     }
 
 
@@ -248,9 +248,9 @@ public partial class Whatsapp_Req : System.Web.UI.Page
             int i = e.RowIndex;
 
             Label lblid = Grid1.Rows[e.RowIndex].FindControl("lbl_ID") as Label;
-            TextBox txtempid = (TextBox)Grid1.Rows[i].FindControl("txtempid");
+            TextBox txtRemark = (TextBox)Grid1.Rows[i].FindControl("txtempid");
 
-            Database.ExecuteText(Database._WF_APPLICATION, "update  Whatsapp_Request set Remark='" + txtempid.Text.Trim().Replace("'", "''") + "' where id=" + lblid.Text + "");
+            Database.ExecuteText(Database._WF_APPLICATION, "update  Whatsapp_Request set Remark='" + txtRemark.Text.Trim().Replace("'", "''") + "' where id=" + lblid.Text + "");
 
         }
         catch (Exception ex)

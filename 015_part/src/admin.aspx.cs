@@ -86,7 +86,7 @@ public partial class admin : System.Web.UI.Page
             {
             }
 
-            DataTable dtcolor;
+            DataTable colorRows;
             Database.ExecuteText(Database._WF_APPLICATION, "update  User_info set lastlogin=on_date where   lastlogin is null ");
 
 
@@ -99,23 +99,23 @@ public partial class admin : System.Web.UI.Page
             catch (Exception)
             { }
 
-            dtcolor = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select * from colors");
+            colorRows = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select * from colors");
 
-            if (dtcolor.Rows.Count > 0)
+            if (colorRows.Rows.Count > 0)
             {
-                Database.menutype = dtcolor.Rows[0]["Menutype"].ToString();
-                Database.colorcss = dtcolor.Rows[0]["colorcode"].ToString();
+                Database.menutype = colorRows.Rows[0]["Menutype"].ToString();
+                Database.colorcss = colorRows.Rows[0]["colorcode"].ToString();
 
-                if (dtcolor.Rows[0]["color_tpe"].ToString().Trim().Length > 5)
+                if (colorRows.Rows[0]["color_tpe"].ToString().Trim().Length > 5)
                 {
-                    Database.color_tpe = dtcolor.Rows[0]["color_tpe"].ToString();
-                    Database.color_te = dtcolor.Rows[0]["color_te"].ToString();
-                    Database.color_tae = dtcolor.Rows[0]["color_tae"].ToString();
-                    Database.color_tle = dtcolor.Rows[0]["color_tle"].ToString();
-                    Database.color_icon_tpe = dtcolor.Rows[0]["color_icon_tpe"].ToString();
-                    Database.color_icon_te = dtcolor.Rows[0]["color_icon_te"].ToString();
-                    Database.color_icon_tae = dtcolor.Rows[0]["color_icon_tae"].ToString();
-                    Database.color_icon_tle = dtcolor.Rows[0]["color_icon_tle"].ToString();
+                    Database.color_tpe = colorRows.Rows[0]["color_tpe"].ToString();
+                    Database.color_te = colorRows.Rows[0]["color_te"].ToString();
+                    Database.color_tae = colorRows.Rows[0]["color_tae"].ToString();
+                    Database.color_tle = colorRows.Rows[0]["color_tle"].ToString();
+                    Database.color_icon_tpe = colorRows.Rows[0]["color_icon_tpe"].ToString();
+                    Database.color_icon_te = colorRows.Rows[0]["color_icon_te"].ToString();
+                    Database.color_icon_tae = colorRows.Rows[0]["color_icon_tae"].ToString();
+                    Database.color_icon_tle = colorRows.Rows[0]["color_icon_tle"].ToString();
                 }
                 else
                 {
@@ -258,11 +258,11 @@ public partial class admin : System.Web.UI.Page
 
 
                     Session["connn"] = dt.Rows[0]["SQLconstr"].ToString();
-                    DataTable dt1 = Database.ExecuteTextDataTable(Session["connn"].ToString(), "SELECT User_Login_Id,User_Password FROM Mst_User");
-                    if (dt1.Rows.Count > 0)
+                    DataTable userRows = Database.ExecuteTextDataTable(Session["connn"].ToString(), "SELECT User_Login_Id,User_Password FROM Mst_User");
+                    if (userRows.Rows.Count > 0)
                     {
-                        string User_Login_Id = dt1.Rows[0]["User_Login_Id"].ToString();
-                        string User_Password = dt1.Rows[0]["User_Password"].ToString();
+                        string User_Login_Id = userRows.Rows[0]["User_Login_Id"].ToString();
+                        string User_Password = userRows.Rows[0]["User_Password"].ToString();
                         txtmessage.Text = "UserName:  " + HttpUtility.HtmlEncode(User_Login_Id) + "     &amp;    Password  :  " + HttpUtility.HtmlEncode(User_Password) + "";
                     }
                 }
@@ -338,14 +338,14 @@ public partial class admin : System.Web.UI.Page
         {
             if (Session["adminlogin"].ToString() == "yes")
             {
-                DataTable dt2 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, " select Distinct Domain  from  User_info u where convert(char(10),CreateDate,112)='" + DateTime.Now.ToString("yyyyMMdd") + "'  and Active=1 ");
-                Label6.Text = dt2.Rows.Count.ToString();
+                DataTable newAccounts = Database.ExecuteTextDataTable(Database._WF_APPLICATION, " select Distinct Domain  from  User_info u where convert(char(10),CreateDate,112)='" + DateTime.Now.ToString("yyyyMMdd") + "'  and Active=1 ");
+                Label6.Text = newAccounts.Rows.Count.ToString();
             }
             else
             {
 
-                DataTable dt2 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, " select Distinct Domain  from  User_info u where type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "'  and  convert(char(10),CreateDate,112)='" + DateTime.Now.ToString("yyyyMMdd") + "'  and Active=1");
-                Label6.Text = dt2.Rows.Count.ToString();
+                DataTable newAccounts = Database.ExecuteTextDataTable(Database._WF_APPLICATION, " select Distinct Domain  from  User_info u where type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "'  and  convert(char(10),CreateDate,112)='" + DateTime.Now.ToString("yyyyMMdd") + "'  and Active=1");
+                Label6.Text = newAccounts.Rows.Count.ToString();
             }
         }
         catch (Exception)
@@ -375,36 +375,36 @@ public partial class admin : System.Web.UI.Page
             if (Session["adminlogin"].ToString() == "yes")
             {
 
-                DateTime EndDate_1 = DateTime.Now;
-                DateTime StartDate_15 = EndDate_1.AddDays(-15);
-                string SQl = "select  Distinct domain from    User_info  where CONVERT(char(10),lastlogin,112) between '" + StartDate_15.ToString("yyyyMMdd") + "' and '" + EndDate_1.ToString("yyyyMMdd") + "'   and  Active =1 ";
+                DateTime today = DateTime.Now;
+                DateTime fifteenDaysAgo = today.AddDays(-15);
+                string query = "select  Distinct domain from    User_info  where CONVERT(char(10),lastlogin,112) between '" + fifteenDaysAgo.ToString("yyyyMMdd") + "' and '" + today.ToString("yyyyMMdd") + "'   and  Active =1 ";
 
 
-                DataTable dt2 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, SQl);
-                lbltotalemp.Text = (dt2.Rows.Count).ToString();
+                DataTable regularAccounts = Database.ExecuteTextDataTable(Database._WF_APPLICATION, query);
+                lbltotalemp.Text = (regularAccounts.Rows.Count).ToString();
 
 
 
-                DataTable dt3 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select Distinct Domain  from  User_info where  CONVERT(char(10),lastlogin,112)<= '" + StartDate_15.ToString("yyyyMMdd") + "'  and Active =1");
-                LblAbsent.Text = (dt3.Rows.Count).ToString();
+                DataTable irregularAccounts = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select Distinct Domain  from  User_info where  CONVERT(char(10),lastlogin,112)<= '" + fifteenDaysAgo.ToString("yyyyMMdd") + "'  and Active =1");
+                LblAbsent.Text = (irregularAccounts.Rows.Count).ToString();
 
 
             }
             else
             {
 
-                DateTime EndDate_1 = DateTime.Now;
-                DateTime StartDate_15 = EndDate_1.AddDays(-15);
+                DateTime today = DateTime.Now;
+                DateTime fifteenDaysAgo = today.AddDays(-15);
 
 
-                string SQl = "select  Distinct domain from    User_info  where  type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "'  and CONVERT(char(10),lastlogin,112) between '" + StartDate_15.ToString("yyyyMMdd") + "' and '" + EndDate_1.ToString("yyyyMMdd") + "'  ";
-                DataTable dt2 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, SQl);
-                lbltotalemp.Text = (dt2.Rows.Count).ToString();
+                string query = "select  Distinct domain from    User_info  where  type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "'  and CONVERT(char(10),lastlogin,112) between '" + fifteenDaysAgo.ToString("yyyyMMdd") + "' and '" + today.ToString("yyyyMMdd") + "'  ";
+                DataTable regularAccounts = Database.ExecuteTextDataTable(Database._WF_APPLICATION, query);
+                lbltotalemp.Text = (regularAccounts.Rows.Count).ToString();
 
 
 
-                DataTable dt3 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select Distinct Domain  from  User_info where  type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "'    and  CONVERT(char(10),lastlogin,112)<= '" + StartDate_15.ToString("yyyyMMdd") + "'");
-                LblAbsent.Text = (dt3.Rows.Count).ToString();
+                DataTable irregularAccounts = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select Distinct Domain  from  User_info where  type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "'    and  CONVERT(char(10),lastlogin,112)<= '" + fifteenDaysAgo.ToString("yyyyMMdd") + "'");
+                LblAbsent.Text = (irregularAccounts.Rows.Count).ToString();
 
             }
         }
@@ -419,14 +419,14 @@ public partial class admin : System.Web.UI.Page
         {
             if (Session["adminlogin"].ToString() == "yes")
             {
-                DataTable dt5 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, " select Distinct Domain  from  User_info where     Active=0");
-                lblblockuser.Text = (dt5.Rows.Count).ToString();
+                DataTable blockedAccounts = Database.ExecuteTextDataTable(Database._WF_APPLICATION, " select Distinct Domain  from  User_info where     Active=0");
+                lblblockuser.Text = (blockedAccounts.Rows.Count).ToString();
 
             }
             else
             {
-                DataTable dt5 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, " select Distinct Domain  from  User_info where  type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "' and     Active=0");
-                lblblockuser.Text = (dt5.Rows.Count).ToString();
+                DataTable blockedAccounts = Database.ExecuteTextDataTable(Database._WF_APPLICATION, " select Distinct Domain  from  User_info where  type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "' and     Active=0");
+                lblblockuser.Text = (blockedAccounts.Rows.Count).ToString();
 
 
 
@@ -441,8 +441,8 @@ public partial class admin : System.Web.UI.Page
         {
             if (Session["adminlogin"].ToString() == "yes")
             {
-                DataTable dt5 = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"   select   Distinct totaluser, SecirityAns,CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active,   Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO ,remark   from user_info u  where  year(on_date)='" + DateTime.Now.Year + "'  and Active in(0,1) order by Domain Desc");
-                Grid1.DataSource = dt5;
+                DataTable dt = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"   select   Distinct totaluser, SecirityAns,CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active,   Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO ,remark   from user_info u  where  year(on_date)='" + DateTime.Now.Year + "'  and Active in(0,1) order by Domain Desc");
+                Grid1.DataSource = dt;
                 Grid1.ShowHeaderWhenEmpty = true;
                 Grid1.EmptyDataText = "No Data Found";
                 Grid1.DataBind();
@@ -451,8 +451,8 @@ public partial class admin : System.Web.UI.Page
             else
             {
 
-                DataTable dt5 = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"   select   Distinct totaluser, SecirityAns,CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active ,   Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO, remark from user_info  u where   type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "' and  year(on_date)='" + DateTime.Now.Year + "'  and active in(0,1) order by Domain Desc");
-                Grid1.DataSource = dt5;
+                DataTable dt = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"   select   Distinct totaluser, SecirityAns,CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active ,   Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO, remark from user_info  u where   type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "' and  year(on_date)='" + DateTime.Now.Year + "'  and active in(0,1) order by Domain Desc");
+                Grid1.DataSource = dt;
                 Grid1.ShowHeaderWhenEmpty = true;
                 Grid1.EmptyDataText = "No Data Found";
                 Grid1.DataBind();
@@ -488,17 +488,17 @@ public partial class admin : System.Web.UI.Page
 
         if (e.CommandName == "Block")
         {
-            string oasid = e.CommandArgument.ToString();
-            DataTable dt = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select Active from user_info u where domain='" + SqlText(oasid.Trim()) + "'");
+            string domain = e.CommandArgument.ToString();
+            DataTable dt = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select Active from user_info u where domain='" + SqlText(domain.Trim()) + "'");
             if (dt.Rows.Count > 0)
             {
                 if (dt.Rows[0]["Active"].ToString() == "1")
                 {
-                    Database.ExecuteText(Database._WF_APPLICATION, "Update User_info  set Active=0 where domain='" + SqlText(oasid.Trim()) + "'");
+                    Database.ExecuteText(Database._WF_APPLICATION, "Update User_info  set Active=0 where domain='" + SqlText(domain.Trim()) + "'");
                 }
                 else
                 {
-                    Database.ExecuteText(Database._WF_APPLICATION, "Update User_info  set Active=1 where domain='" + SqlText(oasid.Trim()) + "'");
+                    Database.ExecuteText(Database._WF_APPLICATION, "Update User_info  set Active=1 where domain='" + SqlText(domain.Trim()) + "'");
                 }
             }
 
@@ -564,11 +564,11 @@ public partial class admin : System.Web.UI.Page
 
 
                     Session["connn"] = dt.Rows[0]["SQLconstr"].ToString();
-                    DataTable dt1 = Database.ExecuteTextDataTable(Session["connn"].ToString(), "SELECT User_Login_Id,User_Password FROM Mst_User");
-                    if (dt1.Rows.Count > 0)
+                    DataTable userRows = Database.ExecuteTextDataTable(Session["connn"].ToString(), "SELECT User_Login_Id,User_Password FROM Mst_User");
+                    if (userRows.Rows.Count > 0)
                     {
-                        string User_Login_Id = dt1.Rows[0]["User_Login_Id"].ToString();
-                        string User_Password = dt1.Rows[0]["User_Password"].ToString();
+                        string User_Login_Id = userRows.Rows[0]["User_Login_Id"].ToString();
+                        string User_Password = userRows.Rows[0]["User_Password"].ToString();
                         txtmessage.Text = "UserName:  " + HttpUtility.HtmlEncode(User_Login_Id) + "     &amp;    Password  :  " + HttpUtility.HtmlEncode(User_Password) + "";
                     }
                 }
@@ -611,8 +611,8 @@ public partial class admin : System.Web.UI.Page
         {
             if (Session["adminlogin"].ToString() == "yes")
             {
-                DataTable dt5 = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"select Distinct totaluser, SecirityAns,CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain     ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active,Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO , remark    from user_info  u     order by Domain Desc");
-                Grid1.DataSource = dt5;
+                DataTable dt = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"select Distinct totaluser, SecirityAns,CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain     ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active,Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO , remark    from user_info  u     order by Domain Desc");
+                Grid1.DataSource = dt;
                 Grid1.ShowHeaderWhenEmpty = true;
                 Grid1.EmptyDataText = "No Data Found";
                 Grid1.DataBind();
@@ -620,8 +620,8 @@ public partial class admin : System.Web.UI.Page
             }
             else
             {
-                DataTable dt1 = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"select Distinct totaluser, SecirityAns,CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active ,Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO, remark    from user_info  u where    type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "'      order by Domain Desc");
-                Grid1.DataSource = dt1;
+                DataTable dt = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"select Distinct totaluser, SecirityAns,CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active ,Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO, remark    from user_info  u where    type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "'      order by Domain Desc");
+                Grid1.DataSource = dt;
                 Grid1.ShowHeaderWhenEmpty = true;
                 Grid1.EmptyDataText = "No Data Found";
                 Grid1.DataBind();
@@ -733,24 +733,24 @@ public partial class admin : System.Web.UI.Page
         {
             if (Session["adminlogin"].ToString() == "yes")
             {
-                DateTime EndDate_1 = DateTime.Now;
-                DateTime StartDate_15 = EndDate_1.AddDays(-15);
+                DateTime today = DateTime.Now;
+                DateTime fifteenDaysAgo = today.AddDays(-15);
 
-                DataTable dt20 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, @"   select   Distinct totaluser, SecirityAns,CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,   totaluser  as  Account_type ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active ,Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO , remark    from user_info u      where CONVERT(char(10),lastlogin,112) between '" + StartDate_15.ToString("yyyyMMdd") + "' and '" + EndDate_1.ToString("yyyyMMdd") + "'  order by on_date Desc");
-                Grid1.DataSource = dt20;
-                txtmessage.Text = "Total :" + dt20.Rows.Count.ToString();
+                DataTable dt = Database.ExecuteTextDataTable(Database._WF_APPLICATION, @"   select   Distinct totaluser, SecirityAns,CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,   totaluser  as  Account_type ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active ,Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO , remark    from user_info u      where CONVERT(char(10),lastlogin,112) between '" + fifteenDaysAgo.ToString("yyyyMMdd") + "' and '" + today.ToString("yyyyMMdd") + "'  order by on_date Desc");
+                Grid1.DataSource = dt;
+                txtmessage.Text = "Total :" + dt.Rows.Count.ToString();
                 Grid1.ShowHeaderWhenEmpty = true;
                 Grid1.EmptyDataText = "No Data Found";
                 Grid1.DataBind();
             }
             else
             {
-                DateTime EndDate_1 = DateTime.Now;
-                DateTime StartDate_15 = EndDate_1.AddDays(-15);
-                DataTable dt20 = Database.ExecuteTextDataTable(Database._WF_APPLICATION, @"   select   Distinct totaluser, SecirityAns, CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,   totaluser  as  Account_type ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active ,Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO , remark   from user_info  u     where CONVERT(char(10),lastlogin,112) between '" + StartDate_15.ToString("yyyyMMdd") + "' and '" + EndDate_1.ToString("yyyyMMdd") + "' and   type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "'  order by on_date Desc");
+                DateTime today = DateTime.Now;
+                DateTime fifteenDaysAgo = today.AddDays(-15);
+                DataTable dt = Database.ExecuteTextDataTable(Database._WF_APPLICATION, @"   select   Distinct totaluser, SecirityAns, CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,   totaluser  as  Account_type ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active ,Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO , remark   from user_info  u     where CONVERT(char(10),lastlogin,112) between '" + fifteenDaysAgo.ToString("yyyyMMdd") + "' and '" + today.ToString("yyyyMMdd") + "' and   type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "'  order by on_date Desc");
 
-                Grid1.DataSource = dt20;
-                txtmessage.Text = "Total :" + dt20.Rows.Count.ToString();
+                Grid1.DataSource = dt;
+                txtmessage.Text = "Total :" + dt.Rows.Count.ToString();
                 Grid1.ShowHeaderWhenEmpty = true;
                 Grid1.EmptyDataText = "No Data Found";
                 Grid1.DataBind();
@@ -763,24 +763,24 @@ public partial class admin : System.Web.UI.Page
     }
     protected void Button3_Click(object sender, EventArgs e)
     {
-        string sdate = TextBox3.Text.Trim();
-        string changestr = TextBox4.Text.Trim();
+        string fromDate = TextBox3.Text.Trim();
+        string toDate = TextBox4.Text.Trim();
 
-        if (sdate == "" || changestr == "" || TextBox3.Text.Length < 10 || TextBox4.Text.Length < 10)
+        if (fromDate == "" || toDate == "" || TextBox3.Text.Length < 10 || TextBox4.Text.Length < 10)
         {
             return;
         }
-        sdate = TextBox3.Text.Substring(6, 4) + TextBox3.Text.Substring(3, 2) + TextBox3.Text.Substring(0, 2);
-        changestr = TextBox4.Text.Substring(6, 4) + TextBox4.Text.Substring(3, 2) + TextBox4.Text.Substring(0, 2);
+        fromDate = TextBox3.Text.Substring(6, 4) + TextBox3.Text.Substring(3, 2) + TextBox3.Text.Substring(0, 2);
+        toDate = TextBox4.Text.Substring(6, 4) + TextBox4.Text.Substring(3, 2) + TextBox4.Text.Substring(0, 2);
 
-        if (sdate.Trim() == "" || changestr.Trim() == "")
+        if (fromDate.Trim() == "" || toDate.Trim() == "")
         {
             return;
         }
 
         if (Session["adminlogin"].ToString() == "yes")
         {
-            DataTable dt = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"select Distinct totaluser, SecirityAns, CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,  users as   Account_type ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active ,Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany, Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO, remark   from user_info u   where  Convert(char(10),on_date,112) between '" + SqlText(sdate) + "'  and    '" + SqlText(changestr) + "'  and active in(0,1)   order by On_Date  ");
+            DataTable dt = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"select Distinct totaluser, SecirityAns, CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,  users as   Account_type ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active ,Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany, Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO, remark   from user_info u   where  Convert(char(10),on_date,112) between '" + SqlText(fromDate) + "'  and    '" + SqlText(toDate) + "'  and active in(0,1)   order by On_Date  ");
             Grid1.DataSource = dt;
             txtmessage.Text="Total :" + dt.Rows.Count.ToString();
             Grid1.ShowHeaderWhenEmpty = true;
@@ -789,9 +789,9 @@ public partial class admin : System.Web.UI.Page
         }
         else
         {
-            DataTable dt1 = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"select Distinct totaluser, SecirityAns, CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,  users as   Account_type ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active ,Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO , remark from user_info u where   type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "'  and   Convert(char(10),on_date,112) between '" + SqlText(sdate) + "'  and    '" + SqlText(changestr) + "'   and active in(0,1)   order by On_Date  ");
-            Grid1.DataSource = dt1;
-            txtmessage.Text = "Total :" + dt1.Rows.Count.ToString();
+            DataTable dt = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"select Distinct totaluser, SecirityAns, CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,  users as   Account_type ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active ,Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO , remark from user_info u where   type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "'  and   Convert(char(10),on_date,112) between '" + SqlText(fromDate) + "'  and    '" + SqlText(toDate) + "'   and active in(0,1)   order by On_Date  ");
+            Grid1.DataSource = dt;
+            txtmessage.Text = "Total :" + dt.Rows.Count.ToString();
             Grid1.ShowHeaderWhenEmpty = true;
             Grid1.EmptyDataText = "No Data Found";
             Grid1.DataBind();
@@ -817,22 +817,22 @@ public partial class admin : System.Web.UI.Page
     protected void Button4_Click(object sender, EventArgs e)
     {
 
-        string sdate = TextBox3.Text.Trim();
-        string changestr = TextBox4.Text.Trim();
-        if (sdate == "" || changestr == "" || TextBox3.Text.Length < 10 || TextBox4.Text.Length < 10)
+        string fromDate = TextBox3.Text.Trim();
+        string toDate = TextBox4.Text.Trim();
+        if (fromDate == "" || toDate == "" || TextBox3.Text.Length < 10 || TextBox4.Text.Length < 10)
         {
             return;
         }
-        sdate = TextBox3.Text.Substring(6, 4) + TextBox3.Text.Substring(3, 2) + TextBox3.Text.Substring(0, 2);
-        changestr = TextBox4.Text.Substring(6, 4) + TextBox4.Text.Substring(3, 2) + TextBox4.Text.Substring(0, 2);
-        if (sdate.Trim() == "" || changestr.Trim() == "")
+        fromDate = TextBox3.Text.Substring(6, 4) + TextBox3.Text.Substring(3, 2) + TextBox3.Text.Substring(0, 2);
+        toDate = TextBox4.Text.Substring(6, 4) + TextBox4.Text.Substring(3, 2) + TextBox4.Text.Substring(0, 2);
+        if (fromDate.Trim() == "" || toDate.Trim() == "")
         {
             return;
         }
 
         if (Session["adminlogin"].ToString() == "yes")
         {
-            DataTable dt = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"select Distinct totaluser, SecirityAns, CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,  users as   Account_type ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active,   Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO , remark  from user_info u  where  Convert(char(10),CreateDate,112) between '" + SqlText(sdate) + "'  and    '" + SqlText(changestr) + "'    and active in (1,0)   order by On_Date  ");
+            DataTable dt = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"select Distinct totaluser, SecirityAns, CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,  users as   Account_type ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active,   Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO , remark  from user_info u  where  Convert(char(10),CreateDate,112) between '" + SqlText(fromDate) + "'  and    '" + SqlText(toDate) + "'    and active in (1,0)   order by On_Date  ");
             Grid1.DataSource = dt;
             txtmessage.Text = "Total :" + dt.Rows.Count.ToString();
             Grid1.ShowHeaderWhenEmpty = true;
@@ -841,9 +841,9 @@ public partial class admin : System.Web.UI.Page
         }
         else
         {
-            DataTable dt1 = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"select Distinct totaluser, SecirityAns, CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,  users as   Account_type ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active ,   Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO , remark  from user_info u where   type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "'   and  Convert(char(10),CreateDate,112) between '" + SqlText(sdate) + "'  and    '" + SqlText(changestr) + "'   and active in (1,0)   order by On_Date  ");
-            Grid1.DataSource = dt1;
-            txtmessage.Text = "Total :" + dt1.Rows.Count.ToString();
+            DataTable dt = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"select Distinct totaluser, SecirityAns, CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,  users as   Account_type ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active ,   Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO , remark  from user_info u where   type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "'   and  Convert(char(10),CreateDate,112) between '" + SqlText(fromDate) + "'  and    '" + SqlText(toDate) + "'   and active in (1,0)   order by On_Date  ");
+            Grid1.DataSource = dt;
+            txtmessage.Text = "Total :" + dt.Rows.Count.ToString();
             Grid1.ShowHeaderWhenEmpty = true;
             Grid1.EmptyDataText = "No Data Found";
             Grid1.DataBind();
@@ -909,9 +909,9 @@ public partial class admin : System.Web.UI.Page
     {
         if (Session["adminlogin"].ToString() == "yes")
         {
-            DataTable dt5 = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"select Distinct  totaluser,SecirityAns, CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,  users as   Account_type ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active,Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO , remark    from user_info u  where  Active=0    order by On_Date  ");
-            Grid1.DataSource = dt5;
-            txtmessage.Text = "Total :" + dt5.Rows.Count.ToString();
+            DataTable dt = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"select Distinct  totaluser,SecirityAns, CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,  users as   Account_type ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active,Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO , remark    from user_info u  where  Active=0    order by On_Date  ");
+            Grid1.DataSource = dt;
+            txtmessage.Text = "Total :" + dt.Rows.Count.ToString();
             Grid1.ShowHeaderWhenEmpty = true;
             Grid1.EmptyDataText = "No Data Found";
             Grid1.DataBind();
@@ -920,9 +920,9 @@ public partial class admin : System.Web.UI.Page
         else
         {
 
-            DataTable dt5 = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"select Distinct totaluser, SecirityAns, CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,  users as   Account_type ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active ,Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO , remark   from user_info u  where   type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "'  and   Active=0       order by On_Date  ");
-            Grid1.DataSource = dt5;
-            txtmessage.Text = "Total :" + dt5.Rows.Count.ToString();
+            DataTable dt = Database.ExecuteTextDataTable(System.Configuration.ConfigurationManager.ConnectionStrings["SqlConnFkWeb"].ConnectionString, @"select Distinct totaluser, SecirityAns, CompanyName,CompanyAddress,CompanyEmail,CompanyPhone,Domain,  users as   Account_type ,convert(char(10),on_date,103) as on_date,convert(char(10), DATEADD(MONTH, freesub_month , On_Date),103) as LastLogin,CASE WHEN  Active  = 1 THEN 'Active' when Active=0 then 'Block' END  as Active ,Isnull( ( select CompanyName   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerCompany,Isnull( ( select Engineer1Mobile   from  PelviTixSupportList  where Partnerid=u.Partnerid),'NA') as PartnerNO , remark   from user_info u  where   type1='" + SqlText(Session["adminlogin"].ToString().Trim()) + "'  and   Active=0       order by On_Date  ");
+            Grid1.DataSource = dt;
+            txtmessage.Text = "Total :" + dt.Rows.Count.ToString();
             Grid1.ShowHeaderWhenEmpty = true;
             Grid1.EmptyDataText = "No Data Found";
             Grid1.DataBind();
@@ -971,8 +971,8 @@ public partial class admin : System.Web.UI.Page
             this.Page.RegisterStartupScript("vv", "<script> alert('Account could not be deleted')</script>");
             return;
         }
-        string GG1 = @"<script> alert('Account Deleted Successfully')</script>";
-        this.Page.RegisterStartupScript("vv", GG1.ToString());
+        string script = @"<script> alert('Account Deleted Successfully')</script>";
+        this.Page.RegisterStartupScript("vv", script.ToString());
 
     }
     protected void Button14444_Click(object sender, EventArgs e)
@@ -987,8 +987,8 @@ public partial class admin : System.Web.UI.Page
 
             txtRemarks.Value="";
 
-            string GG11 = @"<script> alert('Message: Record Updated')</script>";
-            this.Page.RegisterStartupScript("vv", GG11.ToString());
+            string script = @"<script> alert('Message: Record Updated')</script>";
+            this.Page.RegisterStartupScript("vv", script.ToString());
         }
         catch (Exception)
         {
