@@ -41,31 +41,31 @@ public partial class DailyAccessActivity : System.Web.UI.Page
 
     private void CheckRights()
     {
-        System.Data.DataTable dtUserName = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select per from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
+        System.Data.DataTable userRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select per from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim() + "");
 
-        if (dtUserName.Rows.Count > 0)
+        if (userRows.Rows.Count > 0)
         {
-            string temp_per = "";
-            int per = 333;
-            Boolean res = false;
-            string user = dtUserName.Rows[0]["per"].ToString();
-            for (int k = 0; k < user.Length; k++)
+            string permissionNumber = "";
+            int requiredPermission = 333;
+            Boolean found = false;
+            string permissions = userRows.Rows[0]["per"].ToString();
+            for (int k = 0; k < permissions.Length; k++)
             {
-                Object ints = (Object)(user[k]);
-                if (ints.ToString() == ",")
+                Object chr = (Object)(permissions[k]);
+                if (chr.ToString() == ",")
                 {
-                    if (per == Convert.ToInt32(temp_per))
+                    if (requiredPermission == Convert.ToInt32(permissionNumber))
                     {
-                        res = true;
+                        found = true;
                     }
-                    temp_per = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    temp_per += ints.ToString().Trim();
+                    permissionNumber += chr.ToString().Trim();
                 }
             }
-            if (res == false)
+            if (found == false)
             {
                 Response.Redirect("welcome.aspx");
             }
@@ -77,65 +77,65 @@ public partial class DailyAccessActivity : System.Web.UI.Page
         try
         {
             Database.dtpublic = null;
-            System.Data.DataTable dt1 = new System.Data.DataTable();
-            dt1.TableName = "dt1";
-            dt1.Columns.Add(new System.Data.DataColumn("Empname", typeof(string)));
-            dt1.Columns.Add(new System.Data.DataColumn("Cardno", typeof(string)));
-            dt1.Columns.Add(new System.Data.DataColumn("punchdate", typeof(string)));
-            dt1.Columns.Add(new System.Data.DataColumn("InGateName", typeof(string)));
-            dt1.Columns.Add(new System.Data.DataColumn("In", typeof(string)));
-            dt1.Columns.Add(new System.Data.DataColumn("Out", typeof(string)));
-            dt1.Columns.Add(new System.Data.DataColumn("OutGateName", typeof(string)));
-            dt1.Columns.Add(new System.Data.DataColumn("Status", typeof(string)));
-            dt1.Columns.Add(new System.Data.DataColumn("FromDate", typeof(string)));
-            dt1.Columns.Add(new System.Data.DataColumn("Todate", typeof(string)));
-            dt1.Columns.Add(new System.Data.DataColumn("totalHrs", typeof(string)));
+            System.Data.DataTable activity = new System.Data.DataTable();
+            activity.TableName = "dt1";
+            activity.Columns.Add(new System.Data.DataColumn("Empname", typeof(string)));
+            activity.Columns.Add(new System.Data.DataColumn("Cardno", typeof(string)));
+            activity.Columns.Add(new System.Data.DataColumn("punchdate", typeof(string)));
+            activity.Columns.Add(new System.Data.DataColumn("InGateName", typeof(string)));
+            activity.Columns.Add(new System.Data.DataColumn("In", typeof(string)));
+            activity.Columns.Add(new System.Data.DataColumn("Out", typeof(string)));
+            activity.Columns.Add(new System.Data.DataColumn("OutGateName", typeof(string)));
+            activity.Columns.Add(new System.Data.DataColumn("Status", typeof(string)));
+            activity.Columns.Add(new System.Data.DataColumn("FromDate", typeof(string)));
+            activity.Columns.Add(new System.Data.DataColumn("Todate", typeof(string)));
+            activity.Columns.Add(new System.Data.DataColumn("totalHrs", typeof(string)));
             if (DateTime.Now.ToString("dd/MM/yyyy") != "")
             {
                 if (DateTime.Now.ToString("dd/MM/yyyy") != "")
                 {
                     string FromDate = DateTime.Now.ToString("MM/dd/yyyy");
                     string toDate = DateTime.Now.ToString("MM/dd/yyyy");
-                    System.Data.DataTable dt1age = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Distinct Cardno from tran_machinerawpunch  where    convert(char(10),punchdatetime,112) Between '" + DateTime.Now.ToString("yyyyMMdd") + "' and  '" + DateTime.Now.ToString("yyyyMMdd") + "'     and ismanual='N'  ");
-                    for (int n = 0; n <= dt1age.Rows.Count - 1; n++)
+                    System.Data.DataTable cardNumbers = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Distinct Cardno from tran_machinerawpunch  where    convert(char(10),punchdatetime,112) Between '" + DateTime.Now.ToString("yyyyMMdd") + "' and  '" + DateTime.Now.ToString("yyyyMMdd") + "'     and ismanual='N'  ");
+                    for (int n = 0; n <= cardNumbers.Rows.Count - 1; n++)
                     {
-                        DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  tran_machinerawpunchid, convert(char(10),punchdatetime,103) as punchdate,m.pwd, (select In_out from mst_machineType1  where  Machineno=t.machineno) as machineip, convert(char(5),punchdatetime,108) as punchTime,e.empname,e.empcode,e.cardno,dept_name,(select machineno from  tran_machinerawpunch where tran_machinerawpunchid=t.tran_machinerawpunchid) as Machineno from tran_machinerawpunch t,Mst_employee e,mst_department d ,mst_machineType1 m where  t.Machineno=m.machineno and  e.cardno=t.cardno and e.deptid=d.deptid    and convert(char(10),punchdatetime,112) Between '" + DateTime.Now.ToString("yyyyMMdd") + "' and  '" + DateTime.Now.ToString("yyyyMMdd") + "'      and ismanual='N'  and  t.cardno='" + dt1age.Rows[n]["Cardno"].ToString() + "'   and  e.Deptid in(" + Session["Department_per"].ToString() + ") order by   punchdatetime ");
+                        DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select  tran_machinerawpunchid, convert(char(10),punchdatetime,103) as punchdate,m.pwd, (select In_out from mst_machineType1  where  Machineno=t.machineno) as machineip, convert(char(5),punchdatetime,108) as punchTime,e.empname,e.empcode,e.cardno,dept_name,(select machineno from  tran_machinerawpunch where tran_machinerawpunchid=t.tran_machinerawpunchid) as Machineno from tran_machinerawpunch t,Mst_employee e,mst_department d ,mst_machineType1 m where  t.Machineno=m.machineno and  e.cardno=t.cardno and e.deptid=d.deptid    and convert(char(10),punchdatetime,112) Between '" + DateTime.Now.ToString("yyyyMMdd") + "' and  '" + DateTime.Now.ToString("yyyyMMdd") + "'      and ismanual='N'  and  t.cardno='" + cardNumbers.Rows[n]["Cardno"].ToString() + "'   and  e.Deptid in(" + Session["Department_per"].ToString() + ") order by   punchdatetime ");
                         if (dt.Rows.Count == 1)
                         {
-                            DataRow F1 = dt1.NewRow();
-                            F1["Empname"] = dt.Rows[0]["Empname"].ToString();
-                            F1["Cardno"] = dt.Rows[0]["Cardno"].ToString();
+                            DataRow newRow = activity.NewRow();
+                            newRow["Empname"] = dt.Rows[0]["Empname"].ToString();
+                            newRow["Cardno"] = dt.Rows[0]["Cardno"].ToString();
 
                             try
                             {
                                 if (dt.Rows[0]["machineip"].ToString().Trim() == "In")
                                 {
-                                    F1["In"] = dt.Rows[0]["punchTime"].ToString();
-                                    F1["punchdate"] = dt.Rows[0]["punchdate"].ToString();
-                                    F1["InGateName"] = dt.Rows[0]["pwd"].ToString();
+                                    newRow["In"] = dt.Rows[0]["punchTime"].ToString();
+                                    newRow["punchdate"] = dt.Rows[0]["punchdate"].ToString();
+                                    newRow["InGateName"] = dt.Rows[0]["pwd"].ToString();
                                 }
                                 else if (dt.Rows[0]["machineip"].ToString().Trim() == "Out")
                                 {
-                                    F1["out"] = dt.Rows[0]["punchTime"].ToString();
-                                    F1["punchdate"] = dt.Rows[0]["punchdate"].ToString();
-                                    F1["OutGateName"] = dt.Rows[0]["pwd"].ToString();
+                                    newRow["out"] = dt.Rows[0]["punchTime"].ToString();
+                                    newRow["punchdate"] = dt.Rows[0]["punchdate"].ToString();
+                                    newRow["OutGateName"] = dt.Rows[0]["pwd"].ToString();
                                 }
                                 else if (dt.Rows[0]["machineip"].ToString().Trim() == "In/Out")
                                 {  
-                                        F1["In"] = dt.Rows[0]["punchTime"].ToString();
-                                    F1["punchdate"] = dt.Rows[0]["punchdate"].ToString();
-                                    F1["InGateName"] = dt.Rows[0]["pwd"].ToString();
+                                        newRow["In"] = dt.Rows[0]["punchTime"].ToString();
+                                    newRow["punchdate"] = dt.Rows[0]["punchdate"].ToString();
+                                    newRow["InGateName"] = dt.Rows[0]["pwd"].ToString();
                                 }
 
-                                F1["totalHrs"] = "00:00";
-                                F1["fromDate"] = DateTime.Now.ToString("dd/MM/yyyy");
-                                F1["todate"] = DateTime.Now.ToString("dd/MM/yyyy");
-                                dt1.Rows.Add(F1);
+                                newRow["totalHrs"] = "00:00";
+                                newRow["fromDate"] = DateTime.Now.ToString("dd/MM/yyyy");
+                                newRow["todate"] = DateTime.Now.ToString("dd/MM/yyyy");
+                                activity.Rows.Add(newRow);
                             }
 
                             catch
                             {
-                                dt1.Rows.Add(F1);
+                                activity.Rows.Add(newRow);
                             }
                         }
                         else if (dt.Rows.Count > 1)
@@ -148,29 +148,29 @@ public partial class DailyAccessActivity : System.Web.UI.Page
                                     break;
                                 }
 
-                                DataRow F1 = dt1.NewRow();
+                                DataRow newRow = activity.NewRow();
                                 try
                                 {
-                                    F1["Empname"] = dt.Rows[i]["Empname"].ToString();
+                                    newRow["Empname"] = dt.Rows[i]["Empname"].ToString();
                                 }
                                 catch (Exception e1)
                                 {
                                     break;
                                 }
-                                F1["Cardno"] = dt.Rows[i]["Cardno"].ToString();
+                                newRow["Cardno"] = dt.Rows[i]["Cardno"].ToString();
 
                                 try
                                 {
                                     if (dt.Rows[i]["machineip"].ToString().Trim() == "In")
                                     {
-                                        F1["In"] = dt.Rows[i]["punchTime"].ToString();
-                                        F1["punchdate"] = dt.Rows[i]["punchdate"].ToString();
-                                        F1["InGateName"] = dt.Rows[i]["pwd"].ToString();
+                                        newRow["In"] = dt.Rows[i]["punchTime"].ToString();
+                                        newRow["punchdate"] = dt.Rows[i]["punchdate"].ToString();
+                                        newRow["InGateName"] = dt.Rows[i]["pwd"].ToString();
                                         if (dt.Rows[i]["Cardno"].ToString() == dt.Rows[i + 1]["Cardno"].ToString() && dt.Rows[i + 1]["machineip"].ToString().Trim() == "Out")
                                         {
-                                            F1["out"] = dt.Rows[i + 1]["punchTime"].ToString();
-                                            F1["punchdate"] = dt.Rows[i + 1]["punchdate"].ToString();
-                                            F1["OutGateName"] = dt.Rows[i + 1]["pwd"].ToString();
+                                            newRow["out"] = dt.Rows[i + 1]["punchTime"].ToString();
+                                            newRow["punchdate"] = dt.Rows[i + 1]["punchdate"].ToString();
+                                            newRow["OutGateName"] = dt.Rows[i + 1]["pwd"].ToString();
                                         }
                                         try
                                         {
@@ -186,9 +186,9 @@ public partial class DailyAccessActivity : System.Web.UI.Page
                                     }
                                     else if (dt.Rows[i]["machineip"].ToString().Trim() == "Out")
                                     {
-                                        F1["out"] = dt.Rows[i]["punchTime"].ToString();
-                                        F1["punchdate"] = dt.Rows[i]["punchdate"].ToString();
-                                        F1["OutGateName"] = dt.Rows[i]["pwd"].ToString();
+                                        newRow["out"] = dt.Rows[i]["punchTime"].ToString();
+                                        newRow["punchdate"] = dt.Rows[i]["punchdate"].ToString();
+                                        newRow["OutGateName"] = dt.Rows[i]["pwd"].ToString();
                                         try
                                         {
                                             if (dt.Rows[i]["machineip"].ToString().Trim() == "Out" && dt.Rows[i + 1]["machineip"].ToString().Trim() == "Out")
@@ -207,14 +207,14 @@ public partial class DailyAccessActivity : System.Web.UI.Page
                                     }
                                     else if (dt.Rows[i]["machineip"].ToString().Trim() == "In/Out")
                                     {
-                                        F1["In"] = dt.Rows[i]["punchTime"].ToString();
-                                        F1["punchdate"] = dt.Rows[i]["punchdate"].ToString();
-                                        F1["InGateName"] = dt.Rows[i]["pwd"].ToString();
+                                        newRow["In"] = dt.Rows[i]["punchTime"].ToString();
+                                        newRow["punchdate"] = dt.Rows[i]["punchdate"].ToString();
+                                        newRow["InGateName"] = dt.Rows[i]["pwd"].ToString();
                                         if (dt.Rows[i]["Cardno"].ToString() == dt.Rows[i + 1]["Cardno"].ToString() )
                                         {
-                                            F1["out"] = dt.Rows[i + 1]["punchTime"].ToString();
-                                            F1["punchdate"] = dt.Rows[i + 1]["punchdate"].ToString();
-                                            F1["OutGateName"] = dt.Rows[i + 1]["pwd"].ToString();
+                                            newRow["out"] = dt.Rows[i + 1]["punchTime"].ToString();
+                                            newRow["punchdate"] = dt.Rows[i + 1]["punchdate"].ToString();
+                                            newRow["OutGateName"] = dt.Rows[i + 1]["pwd"].ToString();
                                         }
                                         else
                                         {
@@ -223,23 +223,23 @@ public partial class DailyAccessActivity : System.Web.UI.Page
                                     }
 
 
-                                    F1["fromDate"] = DateTime.Now.ToString("dd/MM/yyyy");
-                                    F1["todate"] = DateTime.Now.ToString("dd/MM/yyyy");
-                                    dt1.Rows.Add(F1);
+                                    newRow["fromDate"] = DateTime.Now.ToString("dd/MM/yyyy");
+                                    newRow["todate"] = DateTime.Now.ToString("dd/MM/yyyy");
+                                    activity.Rows.Add(newRow);
                                 }
 
                                 catch
                                 {
-                                    dt1.Rows.Add(F1);
+                                    activity.Rows.Add(newRow);
                                 }
 
                             }
                         }
                     }
-                    if (dt1.Rows.Count > 0)
+                    if (activity.Rows.Count > 0)
                     {
-                        Database.dtpublic = dt1;
-                        GridView1.DataSource = dt1;
+                        Database.dtpublic = activity;
+                        GridView1.DataSource = activity;
                         GridView1.DataBind();
                         if (GridView1.Rows.Count > 0)
                         {

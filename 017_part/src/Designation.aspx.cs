@@ -71,18 +71,18 @@ public partial class Designation : System.Web.UI.Page
        }
        int result = 0;
        int rowid = Convert.ToInt32(Request.QueryString["RowId"].ToString());
-       string duplicatealert;
-       string duplicatealert1;
+       string insertErrorScript;
+       string updateErrorScript;
        if (rowid == 0)
        {
            try
            {
                result = BusinessObject.InsertMst_Designation(txtdesignation.Text.ToString().Trim(),txtdesgdesc.Text.ToString().Trim(),Convert.ToInt32(Session["uid"].ToString()));
            }
-           catch (Exception passwordentry)
+           catch (Exception ex)
            {
-               duplicatealert = "<script> alert('Message: Please check your input')</script>";
-               this.Page.RegisterStartupScript("vv", duplicatealert.ToString());
+               insertErrorScript = "<script> alert('Message: Please check your input')</script>";
+               this.Page.RegisterStartupScript("vv", insertErrorScript.ToString());
                return;
            }
        }
@@ -94,30 +94,30 @@ public partial class Designation : System.Web.UI.Page
            }
            catch (Exception ex)
            {
-               duplicatealert1 = "<script> alert('Message: Please check your input')</script>";
-               this.Page.RegisterStartupScript("vv", duplicatealert1.ToString());
+               updateErrorScript = "<script> alert('Message: Please check your input')</script>";
+               this.Page.RegisterStartupScript("vv", updateErrorScript.ToString());
                return;
            }
        }
-       string duplicatealert5;
+       string duplicateScript;
        if (result == 1)
        {
-           duplicatealert5 = "<script> alert('Message: This Record Alaready Exist')</script>";
-           this.Page.RegisterStartupScript("vv", duplicatealert5.ToString());
+           duplicateScript = "<script> alert('Message: This Record Alaready Exist')</script>";
+           this.Page.RegisterStartupScript("vv", duplicateScript.ToString());
            txtdesignation.Focus();
            return;
        }
-       string duplicatealert2;
+       string queryErrorScript;
        if (result == 9)
        {
-           duplicatealert2 = "<script> alert('Message: Error In Executing Query')</script>";
-           this.Page.RegisterStartupScript("vv", duplicatealert2.ToString());
+           queryErrorScript = "<script> alert('Message: Error In Executing Query')</script>";
+           this.Page.RegisterStartupScript("vv", queryErrorScript.ToString());
            txtdesignation.Focus();
            return;
        }
-       string duplicatealert3;
-       duplicatealert3 = "<script> alert('Message: Your Record Successfully Saved')</script>";
-       this.Page.RegisterStartupScript("vv", duplicatealert3.ToString());
+       string savedScript;
+       savedScript = "<script> alert('Message: Your Record Successfully Saved')</script>";
+       this.Page.RegisterStartupScript("vv", savedScript.ToString());
        Response.Redirect("DesignationList.aspx");
    }
  protected void cmdcancel_Click(object sender, EventArgs e)

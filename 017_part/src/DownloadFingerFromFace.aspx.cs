@@ -159,11 +159,11 @@ public partial class DownloadFingerFromFace : System.Web.UI.Page
                     LDev_Support.Text = dev_info["supported_enroll_data"].ToString();
 
                     DateTime time = dReader.GetDateTime(3);
-                    long ld = now.Ticks - time.Ticks;
+                    long elapsedTicks = now.Ticks - time.Ticks;
 
                     UpdateTimeTxt.Text = Convert.ToString(time);
 
-                    if (ld > 3L * 60 * 1000 * 10000)
+                    if (elapsedTicks > 3L * 60 * 1000 * 10000)
                     {
                         dReader.Close();
                         sqlstr = "UPDATE tbl_fkdevice_status SET connected='0' where device_id='" + mDeviceId.Replace("'", "''") + "'";

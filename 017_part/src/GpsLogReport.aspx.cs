@@ -47,8 +47,8 @@ public partial class GpsLogReport : System.Web.UI.Page
             {
                 try
                 {
-                    string str1 = "alter table mst_employee add  Branch_Names  nvarchar(255),CompanyNames  nvarchar(255),Dept_Names  nvarchar(255),Desig_Names  nvarchar(255)";
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), str1);
+                    string sql = "alter table mst_employee add  Branch_Names  nvarchar(255),CompanyNames  nvarchar(255),Dept_Names  nvarchar(255),Desig_Names  nvarchar(255)";
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), sql);
                 }
                 catch (Exception Ex1)
                 {
@@ -57,9 +57,9 @@ public partial class GpsLogReport : System.Web.UI.Page
                 try
                 {
 
-                    string str1 = "create Proc updateallemp as begin Update Mst_employee  set Dept_Names = dept.Dept_Name  from Mst_employee emp  INNER JOIN Mst_department dept on emp.deptid = dept.deptid; Update Mst_employee  set desig_names = dept.desig_name  from Mst_employee emp  INNER JOIN Mst_designation dept on emp.desigid = dept.desigid; Update Mst_employee  set CompanyNames = dept.CompanyName  from Mst_employee emp  INNER JOIN mst_company dept on emp.companyid = dept.companyid; Update Mst_employee  set Branch_Names = dept.Branch_Name  from Mst_employee emp  INNER JOIN mst_branch dept on emp.Branchid = dept.Branchid;  end";
+                    string sql = "create Proc updateallemp as begin Update Mst_employee  set Dept_Names = dept.Dept_Name  from Mst_employee emp  INNER JOIN Mst_department dept on emp.deptid = dept.deptid; Update Mst_employee  set desig_names = dept.desig_name  from Mst_employee emp  INNER JOIN Mst_designation dept on emp.desigid = dept.desigid; Update Mst_employee  set CompanyNames = dept.CompanyName  from Mst_employee emp  INNER JOIN mst_company dept on emp.companyid = dept.companyid; Update Mst_employee  set Branch_Names = dept.Branch_Name  from Mst_employee emp  INNER JOIN mst_branch dept on emp.Branchid = dept.Branchid;  end";
 
-                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), str1);
+                    Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), sql);
                 }
                 catch (Exception Ex2)
                 {
@@ -90,20 +90,20 @@ public partial class GpsLogReport : System.Web.UI.Page
             }
             try
             {
-                string str1 = "alter table mst_employee add  Branch_Names  nvarchar(255),CompanyNames  nvarchar(255),Dept_Names  nvarchar(255),Desig_Names  nvarchar(255)";
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), str1);
+                string sql = "alter table mst_employee add  Branch_Names  nvarchar(255),CompanyNames  nvarchar(255),Dept_Names  nvarchar(255),Desig_Names  nvarchar(255)";
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), sql);
             }
             catch (Exception Ex)
             {
             }
-            DataTable dt1 = new DataTable();
-            dt1 = null;
-            dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select    WorkHrCalc,OTFormula from   Mst_CorpPolicy ");
-            if (dt1.Rows.Count > 0)
+            DataTable corpPolicy = new DataTable();
+            corpPolicy = null;
+            corpPolicy = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select    WorkHrCalc,OTFormula from   Mst_CorpPolicy ");
+            if (corpPolicy.Rows.Count > 0)
             {
                 try
                 {
-                    int WHCP = int.Parse(dt1.Rows[0]["WorkHrCalc"].ToString());
+                    int workHrCalc = int.Parse(corpPolicy.Rows[0]["WorkHrCalc"].ToString());
                     temp_Alert = 38;
 
                 }
@@ -143,28 +143,28 @@ public partial class GpsLogReport : System.Web.UI.Page
             string Branch_per = Session["Branch_per"].ToString();
 
 
-            DataTable dt_emp;
-            string str1 = "";
+            DataTable punches;
+            string sql = "";
 
 
             string date = date1.Substring(6, 4) + date1.Substring(0, 2) + date1.Substring(3, 2);
 
-            str1 = "select  Tran_MachineRawPunchid, machineno as deviceID,cardno,convert(char(10),PunchDatetime,103) as Punch_Date,convert(char(8),PunchDatetime,108) as Punch_Time,V_name as status,v_Address as latitude ,V_Phoneno as longitude  from Tran_MachineRawPunch  where convert(char(10),punchdatetime,112)='" + date.Replace("'", "''") + "'   and len(V_name)>0 order by  PunchDatetime desc ";
+            sql = "select  Tran_MachineRawPunchid, machineno as deviceID,cardno,convert(char(10),PunchDatetime,103) as Punch_Date,convert(char(8),PunchDatetime,108) as Punch_Time,V_name as status,v_Address as latitude ,V_Phoneno as longitude  from Tran_MachineRawPunch  where convert(char(10),punchdatetime,112)='" + date.Replace("'", "''") + "'   and len(V_name)>0 order by  PunchDatetime desc ";
 
 
-            dt_emp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), str1);
-            for (int i = 0; i <= dt_emp.Rows.Count - 1; i++)
+            punches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql);
+            for (int i = 0; i <= punches.Rows.Count - 1; i++)
             {
                 try
                 {
-                    string address = ReverseGeoLoc(dt_emp.Rows[i]["latitude"].ToString(), dt_emp.Rows[i]["longitude"].ToString());
+                    string address = ReverseGeoLoc(punches.Rows[i]["latitude"].ToString(), punches.Rows[i]["longitude"].ToString());
                     if (address.Length > 500)
                     {
                         address = address.Substring(0, 490);
                     }
                     try
                     {
-                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Tran_MachineRawPunch set  GpsAddress='" + address.Replace("'", "''") + "' where Tran_MachineRawPunchid=" + Convert.ToInt64(dt_emp.Rows[i]["Tran_MachineRawPunchid"]));
+                        Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update   Tran_MachineRawPunch set  GpsAddress='" + address.Replace("'", "''") + "' where Tran_MachineRawPunchid=" + Convert.ToInt64(punches.Rows[i]["Tran_MachineRawPunchid"]));
                     }
                     catch (Exception Ex)
                     {
@@ -201,17 +201,17 @@ public partial class GpsLogReport : System.Web.UI.Page
             string Branch_per = Session["Branch_per"].ToString();
 
 
-            DataTable dt_emp;
-            string str1 = "";
+            DataTable punches;
+            string sql = "";
 
 
             string date = date1.Substring(6, 4) + date1.Substring(0, 2) + date1.Substring(3, 2);
 
-            str1 = "select  GpsAddress, machineno as deviceID,cardno,convert(char(10),PunchDatetime,103) as Punch_Date,convert(char(8),PunchDatetime,108) as Punch_Time,V_name as status,v_Address as latitude ,V_Phoneno as longitude  from Tran_MachineRawPunch  where convert(char(10),punchdatetime,112)='" + date.Replace("'", "''") + "'   and len(V_name)>0 order by  PunchDatetime desc ";
+            sql = "select  GpsAddress, machineno as deviceID,cardno,convert(char(10),PunchDatetime,103) as Punch_Date,convert(char(8),PunchDatetime,108) as Punch_Time,V_name as status,v_Address as latitude ,V_Phoneno as longitude  from Tran_MachineRawPunch  where convert(char(10),punchdatetime,112)='" + date.Replace("'", "''") + "'   and len(V_name)>0 order by  PunchDatetime desc ";
 
-            dt_emp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), str1);
+            punches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql);
 
-            Grid1.DataSource = dt_emp;
+            Grid1.DataSource = punches;
             Grid1.ShowHeaderWhenEmpty = true;
             Grid1.DataBind();
         }
@@ -230,7 +230,7 @@ public partial class GpsLogReport : System.Web.UI.Page
             
             for (int i = 0; i < Grid1.Columns.Count; i++)
             {
-                TableHeaderCell TH = new TableHeaderCell();
+                TableHeaderCell headerCell = new TableHeaderCell();
                 TextBox txtSearch = new TextBox();
                 Label lblDate = new Label();
                 if (i == 0)
@@ -238,8 +238,8 @@ public partial class GpsLogReport : System.Web.UI.Page
                     lblDate.Attributes["placeholder"] = "";
                     lblDate.Width = 30;
                     lblDate.CssClass = "search_textbox";
-                    TH.Controls.Add(lblDate);
-                    row.Controls.Add(TH);
+                    headerCell.Controls.Add(lblDate);
+                    row.Controls.Add(headerCell);
                 }
                 else if (i==1)
                 {
@@ -247,8 +247,8 @@ public partial class GpsLogReport : System.Web.UI.Page
                     txtSearch.Width = 50;
                     txtSearch.Height = 24;
                     txtSearch.CssClass = "search_textbox";
-                    TH.Controls.Add(txtSearch);
-                    row.Controls.Add(TH);
+                    headerCell.Controls.Add(txtSearch);
+                    row.Controls.Add(headerCell);
                 }
                 else if(i == 6 || i == 7 || i == 8 || i == 9 || i == 10)
                 {
@@ -256,8 +256,8 @@ public partial class GpsLogReport : System.Web.UI.Page
                     txtSearch.Width = 70;
                     txtSearch.Height = 24;
                     txtSearch.CssClass = "search_textbox";
-                    TH.Controls.Add(txtSearch);
-                    row.Controls.Add(TH);
+                    headerCell.Controls.Add(txtSearch);
+                    row.Controls.Add(headerCell);
                 }
                 else if (i == 2 || i == 3 || i == 4 || i == 5)
                 {
@@ -265,8 +265,8 @@ public partial class GpsLogReport : System.Web.UI.Page
                     txtSearch.Width = 105;
                     txtSearch.Height = 24;
                     txtSearch.CssClass = "search_textbox";
-                    TH.Controls.Add(txtSearch);
-                    row.Controls.Add(TH);
+                    headerCell.Controls.Add(txtSearch);
+                    row.Controls.Add(headerCell);
                 }
             }
             Grid1.HeaderRow.Parent.Controls.AddAt(1, row);
@@ -375,7 +375,7 @@ public partial class GpsLogReport : System.Web.UI.Page
 
 
         int j = 0;
-        string temp1 = "";
+        string address = "";
 
         HttpWebRequest request =
             (HttpWebRequest)WebRequest.Create("https://maps.googleapis.com/maps/api/geocode/json?latlng=" + longitude + "," + latitude + "&sensor=true&key=YOUR_GOOGLE_MAPS_API_KEY");
@@ -386,27 +386,27 @@ public partial class GpsLogReport : System.Web.UI.Page
             {
                 DataSet ds = new DataSet();
 
-                string line1 = "";
-                while ((line1 = sr.ReadLine()) != null)
+                string line = "";
+                while ((line = sr.ReadLine()) != null)
                 {
                     j = j + 1;
 
-                    if (line1.Length > 3)
+                    if (line.Length > 3)
                     {
-                        line1 = line1.Trim();
-                        line1 = line1.Substring(1, line1.Length - 1);
+                        line = line.Trim();
+                        line = line.Substring(1, line.Length - 1);
 
-                        if (line1.StartsWith("formatted_address"))
+                        if (line.StartsWith("formatted_address"))
                         {
 
-                            temp1 = line1.Replace("formatted_address", "");
-                            temp1 = temp1.Replace(":", "");
-                            temp1 = temp1.Trim();
-                            temp1 = temp1.Replace('"', ' ');
-                            temp1 = temp1.Trim();
-                         string[] test1 = null;
-                            test1 = temp1.Split(new char[] { ',' });
-                            temp1 = test1[1].ToString() + test1[2].ToString() + " , " + test1[3].ToString() + " , " + test1[4].ToString();
+                            address = line.Replace("formatted_address", "");
+                            address = address.Replace(":", "");
+                            address = address.Trim();
+                            address = address.Replace('"', ' ');
+                            address = address.Trim();
+                         string[] parts = null;
+                            parts = address.Split(new char[] { ',' });
+                            address = parts[1].ToString() + parts[2].ToString() + " , " + parts[3].ToString() + " , " + parts[4].ToString();
 
                             break;
                         }
@@ -417,44 +417,44 @@ public partial class GpsLogReport : System.Web.UI.Page
 
         }
 
-        return temp1;
+        return address;
 
     }
     private void CheckRights()
     {
 
-        DataTable dt_emp = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim());
-        if (dt_emp.Rows.Count > 0)
+        DataTable userRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim());
+        if (userRows.Rows.Count > 0)
         {
 
-            string temp = "";
-            int perno = 332;
-            bool perflag = false;
-            string per = dt_emp.Rows[0]["per"].ToString();
+            string permissionNumber = "";
+            int requiredPermission = 332;
+            bool found = false;
+            string per = userRows.Rows[0]["per"].ToString();
             for (int i = 0; i < per.Length; i++)
             {
-                string str1 = per[i].ToString();
+                string chr = per[i].ToString();
 
 
 
 
-                if (str1.ToString() == ",")
+                if (chr.ToString() == ",")
                 {
 
-                    if (perno == Convert.ToInt32(temp))
+                    if (requiredPermission == Convert.ToInt32(permissionNumber))
                     {
-                        perflag = true;
+                        found = true;
                     }
-                    temp = "";
+                    permissionNumber = "";
                 }
                 else
                 {
-                    temp = temp + str1.ToString().Trim();
+                    permissionNumber = permissionNumber + chr.ToString().Trim();
 
                 }
             }
 
-            if (perflag == false)
+            if (found == false)
             {
                 Response.Redirect("welcome.aspx");
             }

@@ -88,32 +88,32 @@ public partial class LeaveApplication : System.Web.UI.Page
 
             empid = Convert.ToInt32(Request.QueryString["Empid"].ToString());
             string sYear = txtfromdate.Value.Substring(6, 4).ToString();
-            DataTable dt1 = new DataTable();
-            dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select sum(m.Opening) as Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + sYear + ") as Consume,sum(m.Opening)-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + sYear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + empid + " and YearNo=" + sYear + " Group by m.LTypeCode ");
+            DataTable leaveBalances = new DataTable();
+            leaveBalances = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select sum(m.Opening) as Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + sYear + ") as Consume,sum(m.Opening)-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + sYear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + empid + " and YearNo=" + sYear + " Group by m.LTypeCode ");
 
             GridView1.EmptyDataText = "No Data Found";
-            GridView1.DataSource = dt1;
+            GridView1.DataSource = leaveBalances;
 
             GridView1.DataBind();
 
 
-            DataTable dtablereport = new DataTable();
-            dtablereport = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), @"SELECT [EmpId],[EmpName],[SuperiourName],[FatherName],Mst_Department.Dept_name as Dept_Name, [EmpCode],[CardNo],[CompanyId],[Mst_Employee].[DeptId],[DesigId],[BranchId],[OTimePoliceId],convert(char(10),[DateofJoin],103) as  [DateofJoin],[ShiftId],[ShiftType],[ShiftPatternId],[IsAutoShift],[Auto_Shifts],[FirstOffDay],[SecondOffDayType],[SecondOffDay],[HalfDayShiftId],[SecondWeekOffDays],[ShiftRemaindays],[CDays],convert(char(10),[ShiftStartDate],103) as [ShiftStartDate] ,[ShiftCode],[HalfDayShiftCode] FROM [Mst_Employee] ,Mst_Department  WHERE Mst_Department.Deptid=[Mst_Employee].DEPTID and   [EMpid] = " + empid + " ");
-            if ((dtablereport.Rows.Count > 0))
+            DataTable employeeRows = new DataTable();
+            employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), @"SELECT [EmpId],[EmpName],[SuperiourName],[FatherName],Mst_Department.Dept_name as Dept_Name, [EmpCode],[CardNo],[CompanyId],[Mst_Employee].[DeptId],[DesigId],[BranchId],[OTimePoliceId],convert(char(10),[DateofJoin],103) as  [DateofJoin],[ShiftId],[ShiftType],[ShiftPatternId],[IsAutoShift],[Auto_Shifts],[FirstOffDay],[SecondOffDayType],[SecondOffDay],[HalfDayShiftId],[SecondWeekOffDays],[ShiftRemaindays],[CDays],convert(char(10),[ShiftStartDate],103) as [ShiftStartDate] ,[ShiftCode],[HalfDayShiftCode] FROM [Mst_Employee] ,Mst_Department  WHERE Mst_Department.Deptid=[Mst_Employee].DEPTID and   [EMpid] = " + empid + " ");
+            if ((employeeRows.Rows.Count > 0))
             {
-                this.txtcardno.Text = dtablereport.Rows[0]["CardNo"].ToString();
-                this.txtpaycode.Text = dtablereport.Rows[0]["Empcode"].ToString();
-                this.txtName.Text = dtablereport.Rows[0]["empname"].ToString();
-                this.txtfarther.Text = dtablereport.Rows[0]["Fathername"].ToString();
-                if (dtablereport.Rows[0]["SuperiourName"].ToString() != "")
+                this.txtcardno.Text = employeeRows.Rows[0]["CardNo"].ToString();
+                this.txtpaycode.Text = employeeRows.Rows[0]["Empcode"].ToString();
+                this.txtName.Text = employeeRows.Rows[0]["empname"].ToString();
+                this.txtfarther.Text = employeeRows.Rows[0]["Fathername"].ToString();
+                if (employeeRows.Rows[0]["SuperiourName"].ToString() != "")
                 {
-                    Superiorid = int.Parse(dtablereport.Rows[0]["SuperiourName"].ToString());
+                    Superiorid = int.Parse(employeeRows.Rows[0]["SuperiourName"].ToString());
                 }
                 else
                 {
                     Superiorid = 1;
                 }
-                this.txtdepartment.Text = dtablereport.Rows[0]["Dept_Name"].ToString();
+                this.txtdepartment.Text = employeeRows.Rows[0]["Dept_Name"].ToString();
             }
         }
 
@@ -124,27 +124,27 @@ public partial class LeaveApplication : System.Web.UI.Page
         DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from  Mst_user Where  User_Id=" + Session["uid"].ToString().Trim());
         if (dt.Rows.Count > 0)
         {
-            String user_temp = "";
-            int user_page = (int)28;
+            String permissionNumber = "";
+            int requiredPermission = (int)28;
             bool Found = false;
             String User_Pages = dt.Rows[0]["per"].ToString();
 
             for (int i = 0; i < User_Pages.Length; i++)
             {
-                Object obj = User_Pages[i];
-                if (obj.ToString() == ",")
+                Object chr = User_Pages[i];
+                if (chr.ToString() == ",")
                 {
-                    if (user_page == Convert.ToInt32(user_temp))
+                    if (requiredPermission == Convert.ToInt32(permissionNumber))
                     {
                         Found = true;
                     }
 
-                    user_temp = "";
+                    permissionNumber = "";
                     //Split the values based on the Comma...
                 }
                 else
                 {
-                    user_temp = user_temp + obj.ToString().Trim();
+                    permissionNumber = permissionNumber + chr.ToString().Trim();
                 }
             }
 
@@ -184,36 +184,36 @@ public partial class LeaveApplication : System.Web.UI.Page
         try
         {
 
-            string leavnm = "";
+            string leaveName = "";
 
-            leavnm = cboleavename.SelectedItem.Text.ToString();
+            leaveName = cboleavename.SelectedItem.Text.ToString();
         }
-        catch (Exception te)
+        catch (Exception ex)
         {
 
-            string confirmValue1 = "<script> alert('Message: Please Create Leave Master First')</script>";
+            string script = "<script> alert('Message: Please Create Leave Master First')</script>";
 
-            Page.RegisterStartupScript("vv", confirmValue1.ToString());
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
 
-        char[] background = { '=', '<', '>' };
-        if (this.txtfromdate.Value.IndexOfAny(background) >= 0)
+        char[] invalidChars = { '=', '<', '>' };
+        if (this.txtfromdate.Value.IndexOfAny(invalidChars) >= 0)
         {
             this.txtfromdate.Value = "";
             return;
         }
-        if (this.txtdateto.Value.IndexOfAny(background) >= 0)
+        if (this.txtdateto.Value.IndexOfAny(invalidChars) >= 0)
         {
             this.txtdateto.Value = "";
             return;
         }
-        if (this.txtfarther.Text.IndexOfAny(background) >= 0)
+        if (this.txtfarther.Text.IndexOfAny(invalidChars) >= 0)
         {
             this.txtfarther.Text = "";
             return;
         }
-        if (this.txtreason.Text.IndexOfAny(background) >= 0)
+        if (this.txtreason.Text.IndexOfAny(invalidChars) >= 0)
         {
             this.txtreason.Text = "";
             return;
@@ -223,9 +223,9 @@ public partial class LeaveApplication : System.Web.UI.Page
         {
             if (TxtHours.Value == "00:00" || TxttoHours.Value == "00:00")
             {
-                string confirmValue1 = "<script> alert('Message: Specify From Time and To Time to define hourly leave duration')</script>";
+                string script = "<script> alert('Message: Specify From Time and To Time to define hourly leave duration')</script>";
 
-                Page.RegisterStartupScript("vv", confirmValue1.ToString());
+                Page.RegisterStartupScript("vv", script.ToString());
                 return;
 
             }
@@ -237,7 +237,7 @@ public partial class LeaveApplication : System.Web.UI.Page
         {
             Languages = (Session["language"]).ToString();
         }
-        catch (Exception te)
+        catch (Exception ex)
         {
             
         }
@@ -246,8 +246,8 @@ public partial class LeaveApplication : System.Web.UI.Page
 
         if (this.txtfromdate.Value.Length < 10 || this.txtdateto.Value.Length < 10)
         {
-            string confirmValue1 = "<script> alert('Message: Specify From Date and To Date')</script>";
-            Page.RegisterStartupScript("vv", confirmValue1.ToString());
+            string script = "<script> alert('Message: Specify From Date and To Date')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
 
@@ -255,45 +255,45 @@ public partial class LeaveApplication : System.Web.UI.Page
         Fromdate = this.txtfromdate.Value.ToString().Substring(6, 4) + "/" + this.txtfromdate.Value.ToString().Substring(3, 2) + "/" + this.txtfromdate.Value.ToString().Substring(0, 2);
         Todate = this.txtdateto.Value.Substring(6, 4) + "/" + this.txtdateto.Value.Substring(3, 2) + "/" + this.txtdateto.Value.Substring(0, 2);
 
-        int sink = 0;
+        int insufficientBalance = 0;
         DateTime dtFrom = DateTime.Parse(this.txtfromdate.Value.ToString().Substring(6, 4) + "/" + this.txtfromdate.Value.ToString().Substring(3, 2) + "/" + this.txtfromdate.Value.ToString().Substring(0, 2));
         int totalDays = (int)(DateTime.Parse(this.txtdateto.Value.Substring(6, 4) + "/" + this.txtdateto.Value.Substring(3, 2) + "/" + this.txtdateto.Value.Substring(0, 2)) - dtFrom).TotalDays + 1;
 
         string sYear = this.txtfromdate.Value.Substring(6, 4).ToString();
         empid = Convert.ToInt32(Request.QueryString["Empid"].ToString());
-        DataTable dt1 = new DataTable();
-        dt1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select sum(m.Opening) as Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + sYear + ") as Consume,sum(m.Opening)-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + sYear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + empid + " and YearNo=" + sYear + " Group by m.LTypeCode ");
+        DataTable leaveBalances = new DataTable();
+        leaveBalances = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select sum(m.Opening) as Opening,(select isnull(sum(LeaveAmount),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + sYear + ") as Consume,sum(m.Opening)-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=" + empid + " and year(DateOffice)=" + sYear + ") as Balance, m.LTypeCode as Leave from  Mst_LeaveOpening m  where Empid=" + empid + " and YearNo=" + sYear + " Group by m.LTypeCode ");
 
-        for (int j = 0; j < dt1.Rows.Count; j++)
+        for (int j = 0; j < leaveBalances.Rows.Count; j++)
         {
 
-            if (dt1.Rows[j]["Leave"].ToString() == cboleavename.SelectedItem.Text)
+            if (leaveBalances.Rows[j]["Leave"].ToString() == cboleavename.SelectedItem.Text)
             {
-                if (cbohalfday.Checked == true && dt1.Rows[j]["Balance"].ToString() == "0.50")
+                if (cbohalfday.Checked == true && leaveBalances.Rows[j]["Balance"].ToString() == "0.50")
                 {
-                    sink = 0;
+                    insufficientBalance = 0;
                     break;
                 }
                 else
                 {
 
-                    if (totalDays > Convert.ToInt32(dt1.Rows[j]["Balance"]))
+                    if (totalDays > Convert.ToInt32(leaveBalances.Rows[j]["Balance"]))
                     {
 
-                        Day = totalDays - Convert.ToInt32(dt1.Rows[j]["Balance"]);
+                        Day = totalDays - Convert.ToInt32(leaveBalances.Rows[j]["Balance"]);
 
-                        string confirmValue = "<script> alert('Message: You Dont have enough Leave Balance. please contact your Hr Manager or Administrator.')</script>";
-                        Page.RegisterStartupScript("vv", confirmValue.ToString());
-                        DateTime dd = dtFrom.AddDays(Day - 1);
+                        string script = "<script> alert('Message: You Dont have enough Leave Balance. please contact your Hr Manager or Administrator.')</script>";
+                        Page.RegisterStartupScript("vv", script.ToString());
+                        DateTime lastAllowedDate = dtFrom.AddDays(Day - 1);
 
-                        Todate = dd.ToString();
+                        Todate = lastAllowedDate.ToString();
 
 
-                        sink = 1;
+                        insufficientBalance = 1;
                         break;
                     }
 
-                    sink = 0;
+                    insufficientBalance = 0;
                     break;
 
 
@@ -302,17 +302,17 @@ public partial class LeaveApplication : System.Web.UI.Page
             }
             else
             {
-                sink = 1;
+                insufficientBalance = 1;
 
             }
 
         }
 
-        if (sink == 1)
+        if (insufficientBalance == 1)
         {
 
-            string confirmValue = "<script> alert('Message: You Dont have enough Leave Balance. please contact your Hr Manager or Administrator.')</script>";
-            Page.RegisterStartupScript("vv", confirmValue.ToString());
+            string script = "<script> alert('Message: You Dont have enough Leave Balance. please contact your Hr Manager or Administrator.')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
 
 
             return;
@@ -343,23 +343,23 @@ public partial class LeaveApplication : System.Web.UI.Page
 
             string sql = "SELECT [EmpId],[EmpName],[SuperiourName],[FatherName],Mst_Department.Dept_name as Dept_Name, [EmpCode],[CardNo],e.[CompanyId],e.[DeptId],[DesigId],[BranchId],[OTimePoliceId],convert(char(10),[DateofJoin],103) as  [DateofJoin],[ShiftId],c.companyName ,[ShiftType],[ShiftPatternId],[IsAutoShift],[Auto_Shifts],[FirstOffDay],[SecondOffDayType],[SecondOffDay],[HalfDayShiftId],[SecondWeekOffDays],[ShiftRemaindays],[CDays],convert(char(10),[ShiftStartDate],103) as [ShiftStartDate] ,[ShiftCode],[HalfDayShiftCode] FROM dbo.mst_employee e ,Mst_Department,Mst_Company c  WHERE c.companyId=e.companyId and Mst_Department.Deptid=e.DEPTID and   e.[Empcode] ='" + txtpaycode.Text.Replace("'", "''") + "' ORDER BY [EmpId]  ";
 
-            DataTable dtablnew = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql);
-            if ((dtablnew.Rows.Count > 0))
+            DataTable employeeRows = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql);
+            if ((employeeRows.Rows.Count > 0))
             {
-                html = html.Replace("The Realtime Biometric Co.Limited", dtablnew.Rows[0]["CompanyName"].ToString());
+                html = html.Replace("The Realtime Biometric Co.Limited", employeeRows.Rows[0]["CompanyName"].ToString());
             }
             html = html.Replace("Codehere", wrap);
 
-            DataTable dtCheckImg = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Smtp_Name,Smtp_port,Smtp_Email,smtp_pwd  from SMS_API ");
-            if (dtCheckImg.Rows.Count > 0)
+            DataTable smtpSettings = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Smtp_Name,Smtp_port,Smtp_Email,smtp_pwd  from SMS_API ");
+            if (smtpSettings.Rows.Count > 0)
             {
-                SendEmail email1 = new SendEmail();
+                SendEmail email = new SendEmail();
 
                 try
                 {
                     if (dtEmail.Rows[0]["Email"].ToString().Length > 1)
                     {
-                        email1.sendmailUser(dtEmail.Rows[0]["Email"].ToString().Trim(), html, "Leave Application Request of " + txtName.Text, HttpContext.Current.Session["con"].ToString());
+                        email.sendmailUser(dtEmail.Rows[0]["Email"].ToString().Trim(), html, "Leave Application Request of " + txtName.Text, HttpContext.Current.Session["con"].ToString());
                     }
                 }
                 catch (Exception ex)
@@ -372,7 +372,7 @@ public partial class LeaveApplication : System.Web.UI.Page
                 {
                     try
                     {
-                        email1.sendmailUser(dtCompanyEmail.Rows[0]["Email"].ToString().Trim(), html, "Leave Application Request of " + txtName.Text, HttpContext.Current.Session["con"].ToString());
+                        email.sendmailUser(dtCompanyEmail.Rows[0]["Email"].ToString().Trim(), html, "Leave Application Request of " + txtName.Text, HttpContext.Current.Session["con"].ToString());
 
                     }
                     catch (Exception ex)
@@ -380,7 +380,7 @@ public partial class LeaveApplication : System.Web.UI.Page
 
                     }
                 }
-                email1.Dispose();
+                email.Dispose();
             }
         }
 
@@ -429,18 +429,18 @@ public partial class LeaveApplication : System.Web.UI.Page
             {
                 superior = int.Parse(dtSuperior.Rows[0]["SuperiourName"].ToString());
             }
-            string query1 = "";
-            string query2 = "";
-            query1 = "INSERT INTO Mst_LeaveApplication (EmpId,Fromdate,Todate,Reason,Leaveid,Dur1, Dur2, Dur3, Dur4, ApprovedStatus, ApprovedBy, ApplicationDate,StartTime,EndTime)  ";
-            query2 = " VALUES  (" + Empid + ",'" + Fromdate.Replace("'", "''") + "','" + Todate.Replace("'", "''") + "','" + txtreason.Text.ToString().Replace("'", "''") + "'," + int.Parse(cboleavename.SelectedValue) + ",'" + Quarter + "', '" + Halfday + "', '" + Threeday + "', '" + Fullday + "','UnApproved', " + superior + ", getdate(), '" + TxtHours.Value.Replace("'", "''") + "','" + TxttoHours.Value.Replace("'", "''") + "')";
-            string query = query1 + query2;
+            string insertClause = "";
+            string valuesClause = "";
+            insertClause = "INSERT INTO Mst_LeaveApplication (EmpId,Fromdate,Todate,Reason,Leaveid,Dur1, Dur2, Dur3, Dur4, ApprovedStatus, ApprovedBy, ApplicationDate,StartTime,EndTime)  ";
+            valuesClause = " VALUES  (" + Empid + ",'" + Fromdate.Replace("'", "''") + "','" + Todate.Replace("'", "''") + "','" + txtreason.Text.ToString().Replace("'", "''") + "'," + int.Parse(cboleavename.SelectedValue) + ",'" + Quarter + "', '" + Halfday + "', '" + Threeday + "', '" + Fullday + "','UnApproved', " + superior + ", getdate(), '" + TxtHours.Value.Replace("'", "''") + "','" + TxttoHours.Value.Replace("'", "''") + "')";
+            string query = insertClause + valuesClause;
             try
             {
                 Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), query);
             }
-            catch (Exception es1)
+            catch (Exception ex)
             {
-                if (es1.Message.ToString().Contains("Invalid column name 'StartTime'."))
+                if (ex.Message.ToString().Contains("Invalid column name 'StartTime'."))
                 {
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "alter  Table  mst_LeaveApplication Add StartTime Nvarchar(7),EndTime Nvarchar(7)");
                     Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "update  mst_LeaveApplication set StartTime='00:00',EndTime='00:00'");
@@ -456,28 +456,28 @@ public partial class LeaveApplication : System.Web.UI.Page
             this.txtdateto.Value = "";
             this.txtreason.Text = "";
 
-            string confirmValue = "<script> alert('Message: Leave Application Send Successfully')</script>";
-            Page.RegisterStartupScript("vv", confirmValue.ToString());
+            string script = "<script> alert('Message: Leave Application Send Successfully')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
 
         }
         catch (Exception ex)
         {
-            string confirmValue = "<script> alert('Message: Leave Application could not be saved')</script>";
-            Page.RegisterStartupScript("vv", confirmValue.ToString());
+            string script = "<script> alert('Message: Leave Application could not be saved')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
         }
     }
     protected void txtpaycode_TextChanged(object sender, EventArgs e)
     {
-        DataTable dtablepaycode = new DataTable();
-        dtablepaycode = TelreVo.BusinessObject.Select_mst_employee_manualPunch(txtpaycode.Text);
-        if (dtablepaycode.Rows.Count > 0)
+        DataTable employeeRows = new DataTable();
+        employeeRows = TelreVo.BusinessObject.Select_mst_employee_manualPunch(txtpaycode.Text);
+        if (employeeRows.Rows.Count > 0)
         {
-            this.txtcardno.Text = dtablepaycode.Rows[0]["CardNo"].ToString();
-            empid = Convert.ToDouble(dtablepaycode.Rows[0]["Empid"].ToString());
-            this.txtName.Text = dtablepaycode.Rows[0]["empname"].ToString();
-            this.txtfarther.Text = dtablepaycode.Rows[0]["Fathername"].ToString();
-            Superiorid = int.Parse(dtablepaycode.Rows[0]["SuperiourName"].ToString());
-            this.txtdepartment.Text = dtablepaycode.Rows[0]["Dept_Name"].ToString();
+            this.txtcardno.Text = employeeRows.Rows[0]["CardNo"].ToString();
+            empid = Convert.ToDouble(employeeRows.Rows[0]["Empid"].ToString());
+            this.txtName.Text = employeeRows.Rows[0]["empname"].ToString();
+            this.txtfarther.Text = employeeRows.Rows[0]["Fathername"].ToString();
+            Superiorid = int.Parse(employeeRows.Rows[0]["SuperiourName"].ToString());
+            this.txtdepartment.Text = employeeRows.Rows[0]["Dept_Name"].ToString();
         }
         else
         {
@@ -487,9 +487,9 @@ public partial class LeaveApplication : System.Web.UI.Page
             empid = 0;
             Superiorid = 0;
             this.txtdepartment.Text = "";
-            string confirmValue1 = "<script> alert('Message: No Employee Found')</script>";
+            string script = "<script> alert('Message: No Employee Found')</script>";
 
-            Page.RegisterStartupScript("vv", confirmValue1.ToString());
+            Page.RegisterStartupScript("vv", script.ToString());
         }
 
     }

@@ -117,8 +117,8 @@ public partial class SalaryReport : System.Web.UI.Page
             //language
             if (Session["language"] != null)
             {
-                string xmldoc = Session["language"].ToString().Trim();
-                System.Xml.XmlTextReader xmlreader = new System.Xml.XmlTextReader(Server.MapPath("~/App_Data/" + xmldoc + ".xml"));
+                string language = Session["language"].ToString().Trim();
+                System.Xml.XmlTextReader xmlreader = new System.Xml.XmlTextReader(Server.MapPath("~/App_Data/" + language + ".xml"));
                 System.Data.DataSet ds = new System.Data.DataSet();
                 ds.ReadXml(xmlreader);
                 xmlreader.Close();
@@ -203,24 +203,24 @@ public partial class SalaryReport : System.Web.UI.Page
                 branchid = "0";
             }
 
-            string s2 = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + branchid + ") Order By  Branch_Name ";
-            System.Data.DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), s2);
-            Chkshiftlist.DataSource = dt2;
-            Chkshiftlist.DataTextField = dt2.Columns[1].ToString();
-            Chkshiftlist.DataValueField = dt2.Columns[0].ToString();
+            string sql = "Select  BranchId,Branch_name from   dbo.Mst_Branch where BranchId in(" + branchid + ") Order By  Branch_Name ";
+            System.Data.DataTable branches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql);
+            Chkshiftlist.DataSource = branches;
+            Chkshiftlist.DataTextField = branches.Columns[1].ToString();
+            Chkshiftlist.DataValueField = branches.Columns[0].ToString();
             Chkshiftlist.DataBind();
 
-            System.Data.DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + branchid + "))      and  Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
-            chkdepartmentlist.DataSource = dt3;
-            chkdepartmentlist.DataTextField = dt3.Columns[1].ToString();
-            chkdepartmentlist.DataValueField = dt3.Columns[0].ToString();
+            System.Data.DataTable departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + branchid + "))      and  Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
+            chkdepartmentlist.DataSource = departments;
+            chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+            chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
             chkdepartmentlist.DataBind();
             //Designation Binding
             
-            System.Data.DataTable dt4 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_designation  order by Desig_name");
-            ChkDesignationList.DataSource = dt4;
-            ChkDesignationList.DataTextField = dt4.Columns[1].ToString();
-            ChkDesignationList.DataValueField = dt4.Columns[0].ToString();
+            System.Data.DataTable designations = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_designation  order by Desig_name");
+            ChkDesignationList.DataSource = designations;
+            ChkDesignationList.DataTextField = designations.Columns[1].ToString();
+            ChkDesignationList.DataValueField = designations.Columns[0].ToString();
             ChkDesignationList.DataBind();
 
 
@@ -308,10 +308,10 @@ public partial class SalaryReport : System.Web.UI.Page
                 {
                     Session["Branch_per"] = "0";
                 }
-                System.Data.DataTable dt5 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select e.empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee  e ,dbo.Mst_SalaryDetail s where     e.empid=s.empid and  (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()   and  e.Deptid in(" + Session["Department_per"].ToString() + ") and branchid in(" + branchid + ")   " + qry1 + qry2 + qry3 + qry4 + " Order By Empname");
-                chkemployeelist.DataSource = dt5;
-                chkemployeelist.DataTextField = dt5.Columns[1].ToString();
-                chkemployeelist.DataValueField = dt5.Columns[0].ToString();
+                System.Data.DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select e.empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee  e ,dbo.Mst_SalaryDetail s where     e.empid=s.empid and  (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()   and  e.Deptid in(" + Session["Department_per"].ToString() + ") and branchid in(" + branchid + ")   " + qry1 + qry2 + qry3 + qry4 + " Order By Empname");
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
             }
             catch (Exception ex)
@@ -377,22 +377,22 @@ public partial class SalaryReport : System.Web.UI.Page
             {
                 per = "21,42,43,52,27";
             }
-            string temp = "";
-            int id = 36;
-            bool a = false;
+            string permissionNumber = "";
+            int requiredPermission = 36;
+            bool found = false;
             foreach (var ch in per)
             {
                 if (ch.ToString() == ",")
                 {
-                    if (id == Convert.ToInt32(temp)) { a = true; }
-                    temp = "";
+                    if (requiredPermission == Convert.ToInt32(permissionNumber)) { found = true; }
+                    permissionNumber = "";
                 }
                 else
                 {
-                    temp = temp + ch.ToString().Trim();
+                    permissionNumber = permissionNumber + ch.ToString().Trim();
                 }
             }
-            if (a == false)
+            if (found == false)
             {
                 Response.Redirect("welcome.aspx");
             }
@@ -418,10 +418,10 @@ public partial class SalaryReport : System.Web.UI.Page
             qry1 = qry1 + ")";
             try
             {
-                System.Data.DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch Where  (" + qry1 + ") order by Branch_Name");
-                Chkshiftlist.DataSource = dt2;
-                Chkshiftlist.DataTextField = dt2.Columns[1].ToString();
-                Chkshiftlist.DataValueField = dt2.Columns[0].ToString();
+                System.Data.DataTable branches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch Where  (" + qry1 + ") order by Branch_Name");
+                Chkshiftlist.DataSource = branches;
+                Chkshiftlist.DataTextField = branches.Columns[1].ToString();
+                Chkshiftlist.DataValueField = branches.Columns[0].ToString();
                 Chkshiftlist.DataBind();
             }
             catch (Exception)
@@ -444,10 +444,10 @@ public partial class SalaryReport : System.Web.UI.Page
             }
             try
             {
-                System.Data.DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch Where BranchId in (" + branchid + " )   order by Branch_Name");
-                Chkshiftlist.DataSource = dt2;
-                Chkshiftlist.DataTextField = dt2.Columns[1].ToString();
-                Chkshiftlist.DataValueField = dt2.Columns[0].ToString();
+                System.Data.DataTable branches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch Where BranchId in (" + branchid + " )   order by Branch_Name");
+                Chkshiftlist.DataSource = branches;
+                Chkshiftlist.DataTextField = branches.Columns[1].ToString();
+                Chkshiftlist.DataValueField = branches.Columns[0].ToString();
                 Chkshiftlist.DataBind();
             }
             catch (Exception)
@@ -455,10 +455,10 @@ public partial class SalaryReport : System.Web.UI.Page
 
             }
 
-            System.Data.DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
-            chkdepartmentlist.DataSource = dt3;
-            chkdepartmentlist.DataTextField = dt3.Columns[1].ToString();
-            chkdepartmentlist.DataValueField = dt3.Columns[0].ToString();
+            System.Data.DataTable departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
+            chkdepartmentlist.DataSource = departments;
+            chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+            chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
             chkdepartmentlist.DataBind();
         }
     }
@@ -478,10 +478,10 @@ public partial class SalaryReport : System.Web.UI.Page
             qry1 = qry1 + ")";
             try
             {
-                System.Data.DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch Where  (" + qry1 + ") Order by  Branch_Name");
-                Chkshiftlist.DataSource = dt2;
-                Chkshiftlist.DataTextField = dt2.Columns[1].ToString();
-                Chkshiftlist.DataValueField = dt2.Columns[0].ToString();
+                System.Data.DataTable branches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch Where  (" + qry1 + ") Order by  Branch_Name");
+                Chkshiftlist.DataSource = branches;
+                Chkshiftlist.DataTextField = branches.Columns[1].ToString();
+                Chkshiftlist.DataValueField = branches.Columns[0].ToString();
                 Chkshiftlist.DataBind();
             }
             catch (Exception)
@@ -492,10 +492,10 @@ public partial class SalaryReport : System.Web.UI.Page
         else
         {
 
-            System.Data.DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ")   and  Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
-            chkdepartmentlist.DataSource = dt3;
-            chkdepartmentlist.DataTextField = dt3.Columns[1].ToString();
-            chkdepartmentlist.DataValueField = dt3.Columns[0].ToString();
+            System.Data.DataTable departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ")   and  Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
+            chkdepartmentlist.DataSource = departments;
+            chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+            chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
             chkdepartmentlist.DataBind();
         }
     }
@@ -618,12 +618,12 @@ public partial class SalaryReport : System.Web.UI.Page
             {
                 Session["Branch_per"] = "0";
             }
-            System.Data.DataTable dt5 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee where  (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()     and  Deptid in(" + Session["Department_per"].ToString() + ") and Active=1   " + qry1 + qry2 + qry3 + qry4 + " Order By Empname");
-            if (dt5.Rows.Count > 0)
+            System.Data.DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee where  (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()     and  Deptid in(" + Session["Department_per"].ToString() + ") and Active=1   " + qry1 + qry2 + qry3 + qry4 + " Order By Empname");
+            if (employees.Rows.Count > 0)
             {
-                chkemployeelist.DataSource = dt5;
-                chkemployeelist.DataTextField = dt5.Columns[1].ToString();
-                chkemployeelist.DataValueField = dt5.Columns[0].ToString();
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
             }
             else
@@ -738,12 +738,12 @@ public partial class SalaryReport : System.Web.UI.Page
                 Session["Branch_per"] = "0";
                 branchid = "0";
             }
-            System.Data.DataTable dt5 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select e.empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee  e ,dbo.Mst_SalaryDetail s where   e.empid=s.empid and  (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()    and  e.Deptid in(" + Session["Department_per"].ToString() + ")  and branchid in(" + branchid + ")   " + qry1 + qry2 + qry3 + qry4 + " Order By Empname");
-            if (dt5.Rows.Count > 0)
+            System.Data.DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select e.empid,LOWER(empname) +'('+Empcode +')'   as Empname   from dbo.mst_employee  e ,dbo.Mst_SalaryDetail s where   e.empid=s.empid and  (case when   len(ReginDate)>8 then  DATEADD(DAY , 45, cast (ReginDate as datetime)) else DATEADD(DAY , 45, cast ( GETDATE() as datetime)) end ) >=GETDATE()    and  e.Deptid in(" + Session["Department_per"].ToString() + ")  and branchid in(" + branchid + ")   " + qry1 + qry2 + qry3 + qry4 + " Order By Empname");
+            if (employees.Rows.Count > 0)
             {
-                chkemployeelist.DataSource = dt5;
-                chkemployeelist.DataTextField = dt5.Columns[1].ToString();
-                chkemployeelist.DataValueField = dt5.Columns[0].ToString();
+                chkemployeelist.DataSource = employees;
+                chkemployeelist.DataTextField = employees.Columns[1].ToString();
+                chkemployeelist.DataValueField = employees.Columns[0].ToString();
                 chkemployeelist.DataBind();
             }
             else
@@ -779,10 +779,10 @@ public partial class SalaryReport : System.Web.UI.Page
             }
             try
             {
-                System.Data.DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere BranchId in (" + branchid + ")    and  Deptid in(" + Session["Department_per"].ToString() + ")  order by dept_name");
-                chkdepartmentlist.DataSource = dt3;
-                chkdepartmentlist.DataTextField = dt3.Columns[1].ToString();
-                chkdepartmentlist.DataValueField = dt3.Columns[0].ToString();
+                System.Data.DataTable departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Department Where DeptId in(Select DeptId  from Mst_Employee  WHere BranchId in (" + branchid + ")    and  Deptid in(" + Session["Department_per"].ToString() + ")  order by dept_name");
+                chkdepartmentlist.DataSource = departments;
+                chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+                chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
                 chkdepartmentlist.DataBind();
             }
             catch (Exception)
@@ -792,10 +792,10 @@ public partial class SalaryReport : System.Web.UI.Page
         }
         else
         {
-            System.Data.DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
-            chkdepartmentlist.DataSource = dt3;
-            chkdepartmentlist.DataTextField = dt3.Columns[1].ToString();
-            chkdepartmentlist.DataValueField = dt3.Columns[0].ToString();
+            System.Data.DataTable departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where    Deptid in(" + Session["Department_per"].ToString() + ") order by Dept_Name");
+            chkdepartmentlist.DataSource = departments;
+            chkdepartmentlist.DataTextField = departments.Columns[1].ToString();
+            chkdepartmentlist.DataValueField = departments.Columns[0].ToString();
             chkdepartmentlist.DataBind();
         }
     }
@@ -813,8 +813,8 @@ public partial class SalaryReport : System.Web.UI.Page
         {
 
         }
-        string rptfrdt = txtdate.Text.Substring(0, 2);
-        string rpttodt = txtdate.Text.Substring(3, 4);
+        string month = txtdate.Text.Substring(0, 2);
+        string year = txtdate.Text.Substring(3, 4);
 
         qry4 = "";
         if (optFewEmployee.Checked == true)
@@ -855,9 +855,9 @@ public partial class SalaryReport : System.Web.UI.Page
             catch (Exception)
             {
             }
-            string rptfrdt1 = txtdate.Text.Substring(0, 2);
-            string rpttodt1 = txtdate.Text.Substring(3, 4);
-            System.Data.DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT f.Description as 'Debit Ac No',a.BankAc_number as'Beneficiary Ac No',a.EmpName  as 'Beneficiary Name' ,[NetPay] as 'Amt' ,'N' as Paymode ,'" + DateTime.Now.ToString("dd-MMM-yyyy") + "' as Date,a.Bank_Ifsc_Code as  IFSC ,'' as 'Payable Location','' as 'Print Location',a.phoneno as 'Bene Mobile N',a.Emailaddress as 'Bene Email ID','' as 'Bene add1','' as 'Bene add2','' as 'Bene add3', '' as 'Bene add4' ,'' as 'Add Details 1', '' as 'Add Details 2', '' as 'Add Details 3', '' as  'Add Details 4', '' as 'Add Details 5', 'SALARY' as  Remarks FROM dbo.Mst_Employee a, dbo.Tran_PaidSalaryDetail b, dbo.Mst_Designation c, dbo.Mst_Department d, dbo.Mst_SalaryDetail e, dbo.Mst_company f, dbo.temp_empid  te WHERE  a.desigid = c.desigid and a.deptid = d.deptid  and a.empid = b.empid and a.empid = e.empid and a.companyid = f.companyid  and a.empid = te.empid and[MonthNo] = " + int.Parse(rptfrdt1) + " And[YearNo] = " + int.Parse(rpttodt1) + " order by a.empcode");
+            string uploadMonth = txtdate.Text.Substring(0, 2);
+            string uploadYear = txtdate.Text.Substring(3, 4);
+            System.Data.DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT f.Description as 'Debit Ac No',a.BankAc_number as'Beneficiary Ac No',a.EmpName  as 'Beneficiary Name' ,[NetPay] as 'Amt' ,'N' as Paymode ,'" + DateTime.Now.ToString("dd-MMM-yyyy") + "' as Date,a.Bank_Ifsc_Code as  IFSC ,'' as 'Payable Location','' as 'Print Location',a.phoneno as 'Bene Mobile N',a.Emailaddress as 'Bene Email ID','' as 'Bene add1','' as 'Bene add2','' as 'Bene add3', '' as 'Bene add4' ,'' as 'Add Details 1', '' as 'Add Details 2', '' as 'Add Details 3', '' as  'Add Details 4', '' as 'Add Details 5', 'SALARY' as  Remarks FROM dbo.Mst_Employee a, dbo.Tran_PaidSalaryDetail b, dbo.Mst_Designation c, dbo.Mst_Department d, dbo.Mst_SalaryDetail e, dbo.Mst_company f, dbo.temp_empid  te WHERE  a.desigid = c.desigid and a.deptid = d.deptid  and a.empid = b.empid and a.empid = e.empid and a.companyid = f.companyid  and a.empid = te.empid and[MonthNo] = " + int.Parse(uploadMonth) + " And[YearNo] = " + int.Parse(uploadYear) + " order by a.empcode");
             Aspose.Excel.Excel excel = new Aspose.Excel.Excel();
             string template = Server.MapPath("~/Template/") + "SALARY_ForBankUpload.xls";
             excel.Open(template);
@@ -894,45 +894,45 @@ public partial class SalaryReport : System.Web.UI.Page
             if (RdMonthlyStatement.Checked == true)
             {
                 Session["ReportName"] = "RdMonthlyStatement";
-                Session["rptfrdt"] = rptfrdt;
-                Session["rpttodt"] = rpttodt;
+                Session["rptfrdt"] = month;
+                Session["rpttodt"] = year;
             }
             if (Rd_Esi_Report.Checked == true)
             {
                 Session["ReportName"] = "Rd_Esi_Report";
-                Session["rptfrdt"] = rptfrdt;
-                Session["rpttodt"] = rpttodt;
+                Session["rptfrdt"] = month;
+                Session["rpttodt"] = year;
             }
 
             if (Rdpayslip.Checked == true)
             {
                 Session["ReportName"] = "Rdpayslip";
-                Session["rptfrdt"] = rptfrdt;
-                Session["rpttodt"] = rpttodt;
+                Session["rptfrdt"] = month;
+                Session["rpttodt"] = year;
             }
             if (RdpayslipV.Checked == true)
             {
                 Session["ReportName"] = "RdpayslipV";
-                Session["rptfrdt"] = rptfrdt;
-                Session["rpttodt"] = rpttodt;
+                Session["rptfrdt"] = month;
+                Session["rpttodt"] = year;
             }
             if (RdPfStatement.Checked == true)
             {
                 Session["ReportName"] = "RdPfStatement";
-                Session["rptfrdt"] = rptfrdt;
-                Session["rpttodt"] = rpttodt;
+                Session["rptfrdt"] = month;
+                Session["rpttodt"] = year;
             }
             if (RdEsi.Checked == true)
             {
                 Session["ReportName"] = "RdEsi";
-                Session["rptfrdt"] = rptfrdt;
-                Session["rpttodt"] = rpttodt;
+                Session["rptfrdt"] = month;
+                Session["rpttodt"] = year;
             }
             if (Overtime.Checked == true)
             {
                 Session["ReportName"] = "Overtime";
-                Session["rptfrdt"] = rptfrdt;
-                Session["rpttodt"] = rpttodt;
+                Session["rptfrdt"] = month;
+                Session["rpttodt"] = year;
             }
             if (Session["language"] == "English")
             {
@@ -996,10 +996,10 @@ public partial class SalaryReport : System.Web.UI.Page
         }
         if (SelectAllCommany.Checked == true)
         {
-            System.Data.DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
-            Chkshiftlist.DataSource = dt2;
-            Chkshiftlist.DataTextField = dt2.Columns[1].ToString();
-            Chkshiftlist.DataValueField = dt2.Columns[0].ToString();
+            System.Data.DataTable branches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select * from Mst_Branch where BranchId in(" + (Convert.ToString(Session["Branch_per"]) == "" ? "0" : Session["Branch_per"].ToString()) + ") order by CompanyID");
+            Chkshiftlist.DataSource = branches;
+            Chkshiftlist.DataTextField = branches.Columns[1].ToString();
+            Chkshiftlist.DataValueField = branches.Columns[0].ToString();
             Chkshiftlist.DataBind();
         }
     }
@@ -1131,10 +1131,10 @@ public partial class SalaryReport : System.Web.UI.Page
         }
         try
         {
-            System.Data.DataTable dt5 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct e.empid,LOWER(empname) +'('+Empcode +')'   as Empname    from dbo.mst_employee e ,dbo.Mst_SalaryDetail s where " + qry1 + qry2 + qry3 + qry4 + " And e.empid=s.empid");
-            chkemployeelist.DataSource = dt5;
-            chkemployeelist.DataTextField = dt5.Columns[1].ToString();
-            chkemployeelist.DataValueField = dt5.Columns[0].ToString();
+            System.Data.DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct e.empid,LOWER(empname) +'('+Empcode +')'   as Empname    from dbo.mst_employee e ,dbo.Mst_SalaryDetail s where " + qry1 + qry2 + qry3 + qry4 + " And e.empid=s.empid");
+            chkemployeelist.DataSource = employees;
+            chkemployeelist.DataTextField = employees.Columns[1].ToString();
+            chkemployeelist.DataValueField = employees.Columns[0].ToString();
             chkemployeelist.DataBind();
         }
         catch (Exception ex)
@@ -1274,42 +1274,42 @@ public partial class SalaryReport : System.Web.UI.Page
         try
         {
             Session["pagename"] = "SalaryReport.aspx";
-            string rptfrdt1 = "";
-            string rptfrdt = txtdate.Text.Substring(0, 2);
-            string rpttodt = txtdate.Text.Substring(3, 4);
+            string empIds = "";
+            string month = txtdate.Text.Substring(0, 2);
+            string year = txtdate.Text.Substring(3, 4);
             if (optFewEmployee.Checked == true)
             {
                 foreach (ListItem li in chkemployeelist.Items)
                 {
                     if (li.Selected == true)
                     {
-                        rptfrdt1 += li.Value + ",";
+                        empIds += li.Value + ",";
                     }
                 }
-                if (rptfrdt1[rptfrdt1.Length - 1].ToString() == ",")
+                if (empIds[empIds.Length - 1].ToString() == ",")
                 {
-                    rptfrdt1 = rptfrdt1.Remove(rptfrdt1.Length - 1);
+                    empIds = empIds.Remove(empIds.Length - 1);
                 }
             }
             else
             {
                 foreach (ListItem li in chkemployeelist.Items)
                 {
-                    rptfrdt1 = rptfrdt1 + li.Value + ",";
+                    empIds = empIds + li.Value + ",";
                 }
-                if (rptfrdt1[rptfrdt1.Length - 1].ToString() == ",")
+                if (empIds[empIds.Length - 1].ToString() == ",")
                 {
-                    rptfrdt1 = rptfrdt1.Remove(rptfrdt1.Length - 1);
+                    empIds = empIds.Remove(empIds.Length - 1);
                 }
 
             }
-            if (rptfrdt1.Length > 0)
+            if (empIds.Length > 0)
             {
-                System.Data.DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select EmailAddress ,empid from mst_employee  where empid in(" + rptfrdt1 + ")  and len(EmailAddress)>2");
-                System.Data.DataTable dtsmsemail = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Smtp_Name,Smtp_port,Smtp_Email,smtp_pwd  from SMS_API ");
+                System.Data.DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select EmailAddress ,empid from mst_employee  where empid in(" + empIds + ")  and len(EmailAddress)>2");
+                System.Data.DataTable smtpSettings = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Smtp_Name,Smtp_port,Smtp_Email,smtp_pwd  from SMS_API ");
                 for (int i = 0; i <= dt.Rows.Count - 1; i++)
                 {
-                    Email(dt.Rows[i]["EmailAddress"].ToString(), int.Parse(dt.Rows[i]["empid"].ToString()), rptfrdt, rpttodt, dtsmsemail);
+                    Email(dt.Rows[i]["EmailAddress"].ToString(), int.Parse(dt.Rows[i]["empid"].ToString()), month, year, smtpSettings);
                 }
                 string strScript = "<script> alert('Message:  Salary-Slip successfully send  ')</script>";
                 Page.RegisterStartupScript("vv", strScript.ToString());
@@ -1328,9 +1328,9 @@ public partial class SalaryReport : System.Web.UI.Page
 
     }
 
-    private void Email(string receiveremail, int empid, string monthno, string yearno, DataTable dtemail)
+    private void Email(string receiveremail, int empid, string monthno, string yearno, DataTable smtpSettings)
     {
-        if (dtemail.Rows.Count > 0)
+        if (smtpSettings.Rows.Count > 0)
         {
             DataTable dt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT a.empid,a.empname,fathername,empcode,desig_name,dept_name,e.pfno,e.esino,f.companyname,        [MonthNo],[YearNo],[MonthDay],[Present],[Absent],[WeeklyOff],[Holidays],[PaidLeave],[PayDays],[Addtion1_Rate],[Addition2_Rate],[Addition3_Rate],[Addition4_Rate],[Addition5_Rate],[Addition6_Rate],[Addition7_Rate],[Addition8_Rate],[Addition9_Rate],[Addition10_Rate],Addition1_paid as [Addition1_Paid],[Addition2_Paid],[Addition3_Paid],[Addition4_Paid], Addition5_Paid, Addition6_Paid, Addition7_Paid,Addition8_Paid, Addition9_Paid, Addition10_Paid,[PF_Ded],[EPF_Ded],[ESI_Ded], [PPF_Ded],[Ded1_Rate],[Ded2_Rate],[Ded3_Rate],[Ded4_Rate],[Ded5_Rate],[Ded1_Ded],[Ded2_Ded],[Ded3_Ded],[Ded4_Ded],[Ded5_Ded],b.FDed1, b.FDed2, b.FDed3, b.FDed4, b.FDed5,[OTHours], b.[OTRate],[OTAmount],[Tota_Earning],[Total_Ded],[NetPay], AmtInWord,f.Addition1, f.Addition2, f.Addition3, f.Addition4, f.Addition5, f.Addition6, f.Addition7, f.Addition8, f.Addition9, f.Addition10,f.Ded1, f.Ded2, f.Ded3, f.Ded4, f.Ded5, F.FDed1, F.FDed2, F.FDed3, F.FDed4, F.FDed5, TdsAmountVal, TdsRate, b.TdsAmt,'e' as c1, 'e' as c2, 's' as c3, 's' as c4, 'e' as c5, 'c' as c6, 'c' as c7, 'c' as c8, 'c' as c9, 'c' as c10, b.Loanname as c11,'c' as c12, 'c' as c13, convert(Nchar(10), getdate(), 103) as c14 FROM dbo.Mst_Employee a, dbo.Tran_PaidSalaryDetail b, dbo.Mst_Designation c, dbo.Mst_Department d, dbo.Mst_SalaryDetail e, dbo.Mst_company f, dbo.temp_empid  te WHERE   a.desigid = c.desigid and a.deptid = d.deptid  and a.empid = b.empid and a.empid = e.empid and a.companyid = f.companyid  and a.empid = te.empid and[MonthNo] = " + int.Parse(monthno) + " And[YearNo] = " + int.Parse(yearno) + "  and a.empid =" + empid + " order by a.empcode");
             Microsoft.Reporting.WebForms.ReportDataSource rds = new Microsoft.Reporting.WebForms.ReportDataSource("MonthlySalaryStatementsDataSet", dt);
@@ -1340,9 +1340,9 @@ public partial class SalaryReport : System.Web.UI.Page
             ReportViewer1.LocalReport.Refresh();
             Session["ReportName"] = "";
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
-            string fdb = builder.InitialCatalog;
+            string dbName = builder.InitialCatalog;
 
-            string f = fdb + empid.ToString() + monthno + yearno + ".pdf";
+            string fileName = dbName + empid.ToString() + monthno + yearno + ".pdf";
             try
             {
                 if (ConfigurationManager.ConnectionStrings["RequiredSSL"].ConnectionString == "1")
@@ -1355,7 +1355,7 @@ public partial class SalaryReport : System.Web.UI.Page
 
 
             string monthName = new DateTime(int.Parse(yearno), int.Parse(monthno), 1).ToString("MMMM", System.Globalization.CultureInfo.InvariantCulture);
-            string fromEmail = dtemail.Rows[0]["Smtp_Email"].ToString();
+            string fromEmail = smtpSettings.Rows[0]["Smtp_Email"].ToString();
             string toEmail = receiveremail;
             string DisplayName = "Salary-Slip for the month of : " + monthName + " , " + yearno;
             MailMessage mailMessage = new MailMessage();
@@ -1364,14 +1364,14 @@ public partial class SalaryReport : System.Web.UI.Page
             mailMessage.Subject = "Salary-Slip for the month of : " + monthName + " , " + yearno + "";
             mailMessage.SubjectEncoding = System.Text.Encoding.UTF8;
             mailMessage.Body = "Salary-Slip for the month of : " + monthName + " , " + yearno + "";
-            mailMessage.Attachments.Add(new System.Net.Mail.Attachment(ExportReportToPDF(Server.MapPath("~/Files/"), f)));
+            mailMessage.Attachments.Add(new System.Net.Mail.Attachment(ExportReportToPDF(Server.MapPath("~/Files/"), fileName)));
             mailMessage.BodyEncoding = System.Text.Encoding.UTF8;
             mailMessage.IsBodyHtml = true;
             mailMessage.Priority = MailPriority.High;
             SmtpClient smtp = new SmtpClient();
-            smtp.Credentials = new NetworkCredential(dtemail.Rows[0]["Smtp_Email"].ToString(), dtemail.Rows[0]["smtp_pwd"].ToString().Trim());
-            smtp.Port = int.Parse(dtemail.Rows[0]["Smtp_port"].ToString().Trim());
-            smtp.Host = dtemail.Rows[0]["Smtp_Name"].ToString().Trim();
+            smtp.Credentials = new NetworkCredential(smtpSettings.Rows[0]["Smtp_Email"].ToString(), smtpSettings.Rows[0]["smtp_pwd"].ToString().Trim());
+            smtp.Port = int.Parse(smtpSettings.Rows[0]["Smtp_port"].ToString().Trim());
+            smtp.Host = smtpSettings.Rows[0]["Smtp_Name"].ToString().Trim();
             smtp.EnableSsl = true;
             try
             {

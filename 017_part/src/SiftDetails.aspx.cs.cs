@@ -128,25 +128,25 @@ public partial class SiftDetails : System.Web.UI.Page
             cbohalfdayshift.DataTextField = dt.Columns[1].ToString();
             cbohalfdayshift.DataBind();
             //Second WeekOff DropDownList    
-            DataTable dtswname = TelreVo.BusinessObject.Select_IIWOtypeList();
-            cboSWOtype.DataSource = dtswname;
-            cboSWOtype.DataValueField = dtswname.Columns[0].ToString();
-            cboSWOtype.DataTextField = dtswname.Columns[1].ToString();
+            DataTable secondOffTypes = TelreVo.BusinessObject.Select_IIWOtypeList();
+            cboSWOtype.DataSource = secondOffTypes;
+            cboSWOtype.DataValueField = secondOffTypes.Columns[0].ToString();
+            cboSWOtype.DataTextField = secondOffTypes.Columns[1].ToString();
             cboSWOtype.DataBind();
             //First WeekOff DropDownList  
-            DataTable dt1week = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select 1 as DayId, 'Sunday' as DayName union all select 2 as DayId, 'Monday' as DayName union all select 3 as DayId, 'Tuesday' as DayName union all select 4 as DayId, 'Wednesday' as DayName union all select 5 as DayId, 'Thursday' as DayName union all select 6 as DayId, 'Friday' as DayName union all select 7 as DayId, 'Saturday' as DayName union all select top 1  8 as DayId, 'None' as DayName from Mst_user ");
-            cboFWOff.DataSource = dt1week;
-            cboFWOff.DataValueField = dt1week.Columns[0].ToString();
-            cboFWOff.DataTextField = dt1week.Columns[1].ToString();
+            DataTable firstOffDays = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select 1 as DayId, 'Sunday' as DayName union all select 2 as DayId, 'Monday' as DayName union all select 3 as DayId, 'Tuesday' as DayName union all select 4 as DayId, 'Wednesday' as DayName union all select 5 as DayId, 'Thursday' as DayName union all select 6 as DayId, 'Friday' as DayName union all select 7 as DayId, 'Saturday' as DayName union all select top 1  8 as DayId, 'None' as DayName from Mst_user ");
+            cboFWOff.DataSource = firstOffDays;
+            cboFWOff.DataValueField = firstOffDays.Columns[0].ToString();
+            cboFWOff.DataTextField = firstOffDays.Columns[1].ToString();
             cboFWOff.DataBind();
-            DataTable dt2week = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select 1 as DayId, 'Sunday' as DayName union all select 2 as DayId, 'Monday' as DayName union all select 3 as DayId, 'Tuesday' as DayName union all select 4 as DayId, 'Wednesday' as DayName union all select 5 as DayId, 'Thursday' as DayName union all select 6 as DayId, 'Friday' as DayName union all select 7 as DayId, 'Saturday' as DayName union all select  top 1 8 as DayId, 'None' as DayName from Mst_user ");
-            cboSWOff.DataSource = dt2week;
-            cboSWOff.DataValueField = dt2week.Columns[0].ToString();
-            cboSWOff.DataTextField = dt2week.Columns[1].ToString();
+            DataTable secondOffDays = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select 1 as DayId, 'Sunday' as DayName union all select 2 as DayId, 'Monday' as DayName union all select 3 as DayId, 'Tuesday' as DayName union all select 4 as DayId, 'Wednesday' as DayName union all select 5 as DayId, 'Thursday' as DayName union all select 6 as DayId, 'Friday' as DayName union all select 7 as DayId, 'Saturday' as DayName union all select  top 1 8 as DayId, 'None' as DayName from Mst_user ");
+            cboSWOff.DataSource = secondOffDays;
+            cboSWOff.DataValueField = secondOffDays.Columns[0].ToString();
+            cboSWOff.DataTextField = secondOffDays.Columns[1].ToString();
             cboSWOff.DataBind();
             //Data binding in selected row
-            DataTable dt3 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT MaxEarlyComming2,MaxLateGoing2, LunchDeductAccordingtopunch,LunchDeduct_lunchbreakexceeds, IsNIghtshift, twoshiftinaday,Awaaslal,dbo.FmtTime([DuplidatePunchMin]) AS [DuplidatePunchMin],dbo.FmtTime([MaxEarlyComming]) AS [MaxEarlyComming],dbo.FmtTime([MaxLateGoing]) AS [MaxLateGoing],[MinPresentForWO],[AWAasAAA],[OTFormula],[WorkHrCalc],[ShowPayroll],isnull(SalCalMode,0)as SalCalMode,AbsentonSinglePunch,shifttype  FROM dbo.mst_shift  where  shiftid=" + Convert.ToInt32(Request.QueryString["RowId"].ToString()) + " ");
-            if (dt3.Rows.Count > 0)
+            DataTable shiftSettings = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT MaxEarlyComming2,MaxLateGoing2, LunchDeductAccordingtopunch,LunchDeduct_lunchbreakexceeds, IsNIghtshift, twoshiftinaday,Awaaslal,dbo.FmtTime([DuplidatePunchMin]) AS [DuplidatePunchMin],dbo.FmtTime([MaxEarlyComming]) AS [MaxEarlyComming],dbo.FmtTime([MaxLateGoing]) AS [MaxLateGoing],[MinPresentForWO],[AWAasAAA],[OTFormula],[WorkHrCalc],[ShowPayroll],isnull(SalCalMode,0)as SalCalMode,AbsentonSinglePunch,shifttype  FROM dbo.mst_shift  where  shiftid=" + Convert.ToInt32(Request.QueryString["RowId"].ToString()) + " ");
+            if (shiftSettings.Rows.Count > 0)
             {
                 try
                 {
@@ -154,11 +154,11 @@ public partial class SiftDetails : System.Web.UI.Page
                     ChkLunchDeduct_lunchbreakexceeds.Checked = false;
                     // Lunch flags are stored as 1/0. Any other value, or a missing column caught
                     // below, leaves both unchecked.
-                    if (dt3.Rows[0]["LunchDeductAccordingtopunch"].ToString().Trim() == "1")
+                    if (shiftSettings.Rows[0]["LunchDeductAccordingtopunch"].ToString().Trim() == "1")
                     {
                         ChkLunchDeductAccordingtopunch.Checked = true;
                     }
-                    if (dt3.Rows[0]["LunchDeduct_lunchbreakexceeds"].ToString().Trim() == "1")
+                    if (shiftSettings.Rows[0]["LunchDeduct_lunchbreakexceeds"].ToString().Trim() == "1")
                     {
                         ChkLunchDeduct_lunchbreakexceeds.Checked = true;
                     }
@@ -166,9 +166,9 @@ public partial class SiftDetails : System.Web.UI.Page
                 catch (Exception ex)
                 {
                 }
-                cboisnightshift.SelectedValue = dt3.Rows[0]["IsNIghtshift"].ToString().Trim();
+                cboisnightshift.SelectedValue = shiftSettings.Rows[0]["IsNIghtshift"].ToString().Trim();
                 // TwoShiftaRoundView Check box Check value.
-                if (dt3.Rows[0]["twoshiftinaday"].ToString().Trim() == "1")
+                if (shiftSettings.Rows[0]["twoshiftinaday"].ToString().Trim() == "1")
                 {
                     CheckBox1.Checked = true;
                     DropDownList1.SelectedValue = "1";
@@ -182,19 +182,19 @@ public partial class SiftDetails : System.Web.UI.Page
                 CheckBox1.Checked = false;
                 // shifttype is 1 = rdnashift, 2 = limited shift, 0 = none. Any other value leaves
                 // the radios as the markup set them.
-                if (dt3.Rows[0]["shifttype"].ToString().Trim() == "1")
+                if (shiftSettings.Rows[0]["shifttype"].ToString().Trim() == "1")
                 {
                     rdnashift.Checked = true;
                     Rdnone.Checked = false;
                     rdlimitedshift.Checked = false;
                 }
-                else if (dt3.Rows[0]["shifttype"].ToString().Trim() == "2")
+                else if (shiftSettings.Rows[0]["shifttype"].ToString().Trim() == "2")
                 {
                     rdnashift.Checked = false;
                     rdlimitedshift.Checked = true;
                     Rdnone.Checked = false;
                 }
-                else if (dt3.Rows[0]["shifttype"].ToString().Trim() == "0")
+                else if (shiftSettings.Rows[0]["shifttype"].ToString().Trim() == "0")
                 {
                     Rdnone.Checked = true;
                     rdnashift.Checked = false;
@@ -203,7 +203,7 @@ public partial class SiftDetails : System.Web.UI.Page
 
                 // SalCalMode comes back from isnull(...,0). Only the text "False" unchecks the
                 // box; 0 or any other value checks it.
-                if (dt3.Rows[0]["SalCalMode"].ToString() == "False")
+                if (shiftSettings.Rows[0]["SalCalMode"].ToString() == "False")
                 {
                     Chkfix.Checked = false;
                 }
@@ -212,71 +212,71 @@ public partial class SiftDetails : System.Web.UI.Page
                     Chkfix.Checked = true;
                 }
 
-                txtchekmin.Text = dt3.Rows[0]["DuplidatePunchMin"].ToString();
+                txtchekmin.Text = shiftSettings.Rows[0]["DuplidatePunchMin"].ToString();
                 // A 4-character time such as "5:30" gets a leading zero so the field shows
                 // "05:30".
                 if (txtchekmin.Text.Length == 4)
                 {
                     txtchekmin.Text = "0" + txtchekmin.Text;
                 }
-                txtmaxearly.Text = dt3.Rows[0]["MaxEarlyComming"].ToString();
+                txtmaxearly.Text = shiftSettings.Rows[0]["MaxEarlyComming"].ToString();
                 if (txtmaxearly.Text.Length == 4)
                 {
                     txtmaxearly.Text = "0" + txtmaxearly.Text;
                 }
-                txtmaxrate.Text = dt3.Rows[0]["MaxLateGoing"].ToString();
+                txtmaxrate.Text = shiftSettings.Rows[0]["MaxLateGoing"].ToString();
                 if (txtmaxrate.Text.Length == 4)
                 {
                     txtmaxrate.Text = "0" + txtmaxrate.Text;
                 }
-                txtnoofweek.Value = dt3.Rows[0]["MinPresentForWO"].ToString();
+                txtnoofweek.Value = shiftSettings.Rows[0]["MinPresentForWO"].ToString();
                 // AWAasAAA and ShowPayroll must read as "True"/"False". bool.Parse throws on 1/0
                 // or null.
-                chkaaa.Checked = bool.Parse(dt3.Rows[0]["AWAasAAA"].ToString());
+                chkaaa.Checked = bool.Parse(shiftSettings.Rows[0]["AWAasAAA"].ToString());
                 try
                 {
                     // Awaaslal is stored as 1/0. A missing column is caught and leaves it
                     // unchecked.
-                    chllal.Checked = dt3.Rows[0]["Awaaslal"].ToString().Trim() == "1" ? true : false;
+                    chllal.Checked = shiftSettings.Rows[0]["Awaaslal"].ToString().Trim() == "1" ? true : false;
                 }
                 catch (Exception ex)
                 {
                     chllal.Checked = false;
                 }
-                chkpayroll.Checked = bool.Parse(dt3.Rows[0]["ShowPayroll"].ToString());
+                chkpayroll.Checked = bool.Parse(shiftSettings.Rows[0]["ShowPayroll"].ToString());
                 // Int32.Parse throws on a null OTFormula or WorkHrCalc. Values outside 1 to 3
                 // leave the radios untouched.
-                if (Int32.Parse(dt3.Rows[0]["OTFormula"].ToString()) == 1)
+                if (Int32.Parse(shiftSettings.Rows[0]["OTFormula"].ToString()) == 1)
                 {
                     optout.Checked = true;
                     optearly.Checked = false;
                     optworking.Checked = false;
                 }
-                else if (Int32.Parse(dt3.Rows[0]["OTFormula"].ToString()) == 2)
+                else if (Int32.Parse(shiftSettings.Rows[0]["OTFormula"].ToString()) == 2)
                 {
                     optworking.Checked = true;
                     optout.Checked = false;
                     optearly.Checked = false;
                 }
-                else if (Int32.Parse(dt3.Rows[0]["OTFormula"].ToString()) == 3)
+                else if (Int32.Parse(shiftSettings.Rows[0]["OTFormula"].ToString()) == 3)
                 {
                     optearly.Checked = true;
                     optworking.Checked = false;
                     optout.Checked = false;
                 }
-                if (Int32.Parse(dt3.Rows[0]["WorkHrCalc"].ToString()) == 1)
+                if (Int32.Parse(shiftSettings.Rows[0]["WorkHrCalc"].ToString()) == 1)
                 {
                     RdCalFirstinLastOut.Checked = false;
                     RdCalFirstInLastOutWithLunch.Checked = false;
                     rdcalallinout.Checked = true;
                 }
-                else if (Int32.Parse(dt3.Rows[0]["WorkHrCalc"].ToString()) == 2)
+                else if (Int32.Parse(shiftSettings.Rows[0]["WorkHrCalc"].ToString()) == 2)
                 {
                     RdCalFirstinLastOut.Checked = true;
                     RdCalFirstInLastOutWithLunch.Checked = false;
                     rdcalallinout.Checked = false;
                 }
-                else if (Int32.Parse(dt3.Rows[0]["WorkHrCalc"].ToString()) == 3)
+                else if (Int32.Parse(shiftSettings.Rows[0]["WorkHrCalc"].ToString()) == 3)
                 {
                     RdCalFirstInLastOutWithLunch.Checked = true;
                     RdCalFirstinLastOut.Checked = false;
@@ -284,74 +284,74 @@ public partial class SiftDetails : System.Web.UI.Page
                 }
                 // The stored value must match one of the list's item values, or the assignment
                 // throws.
-                chk2.SelectedValue = dt3.Rows[0]["AbsentonSinglePunch"].ToString();
+                chk2.SelectedValue = shiftSettings.Rows[0]["AbsentonSinglePunch"].ToString();
 
             }
 
-            DataTable dtunit = TelreVo.BusinessObject.SelectMst_Shift(Convert.ToInt32(Request.QueryString["RowId"].ToString()));
-            if (dtunit.Rows.Count > 0)
+            DataTable shiftTable = TelreVo.BusinessObject.SelectMst_Shift(Convert.ToInt32(Request.QueryString["RowId"].ToString()));
+            if (shiftTable.Rows.Count > 0)
             {
                //select Second week day from database
-                DataTable dt11 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select FirstOffDay,SecondOffDaytype,SecondOffDay,HalfDayShiftID,SecondWeekOffDays from Mst_shift where shiftid=" + Convert.ToInt32(Request.QueryString["RowId"].ToString()) + " ");
-                if (dt11.Rows.Count > 0)
+                DataTable offDays = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select FirstOffDay,SecondOffDaytype,SecondOffDay,HalfDayShiftID,SecondWeekOffDays from Mst_shift where shiftid=" + Convert.ToInt32(Request.QueryString["RowId"].ToString()) + " ");
+                if (offDays.Rows.Count > 0)
                 {
                     // The first off day is stored as its day name, so the item is found by text.
                     // An unmatched name gives index -1, which clears the selection.
-                    cboFWOff.SelectedIndex = cboFWOff.Items.IndexOf(cboFWOff.Items.FindByText(dt11.Rows[0]["FirstOffDay"].ToString().Trim()));
+                    cboFWOff.SelectedIndex = cboFWOff.Items.IndexOf(cboFWOff.Items.FindByText(offDays.Rows[0]["FirstOffDay"].ToString().Trim()));
                     // Stored types "None", "Half" and "Full" map to list values 1, 2 and 3.
-                    if (dt11.Rows[0]["SecondOffDayType"].ToString().Trim() == "None")
+                    if (offDays.Rows[0]["SecondOffDayType"].ToString().Trim() == "None")
                     {
                         cboSWOtype.SelectedValue = "1";
                     }
-                    if (dt11.Rows[0]["SecondOffDayType"].ToString().Trim() == "Half")
+                    if (offDays.Rows[0]["SecondOffDayType"].ToString().Trim() == "Half")
                     {
                         cboSWOtype.SelectedValue = "2";
                     }
-                    if (dt11.Rows[0]["SecondOffDayType"].ToString().Trim() == "Full")
+                    if (offDays.Rows[0]["SecondOffDayType"].ToString().Trim() == "Full")
                     {
                         cboSWOtype.SelectedValue = "3";
                     }
                     // The second off day is stored as a day name. The checks below map the name to
                     // list values 1 to 8, Sunday through None.
-                    cboSWOff.SelectedValue = dt11.Rows[0]["SecondOffDay"].ToString();
-                    cbohalfdayshift.SelectedValue = dt11.Rows[0]["HalfDayShiftId"].ToString();
-                    if (dt11.Rows[0]["SecondOffDay"].ToString().Trim() == "Sunday")
+                    cboSWOff.SelectedValue = offDays.Rows[0]["SecondOffDay"].ToString();
+                    cbohalfdayshift.SelectedValue = offDays.Rows[0]["HalfDayShiftId"].ToString();
+                    if (offDays.Rows[0]["SecondOffDay"].ToString().Trim() == "Sunday")
                     {
                         cboSWOff.SelectedValue = "1";
                     }
-                    if (dt11.Rows[0]["SecondOffDay"].ToString().Trim() == "Monday")
+                    if (offDays.Rows[0]["SecondOffDay"].ToString().Trim() == "Monday")
                     {
                         cboSWOff.SelectedValue = "2";
                     }
-                    if (dt11.Rows[0]["SecondOffDay"].ToString().Trim() == "Tuesday")
+                    if (offDays.Rows[0]["SecondOffDay"].ToString().Trim() == "Tuesday")
                     {
                         cboSWOff.SelectedValue = "3";
                     }
-                    if (dt11.Rows[0]["SecondOffDay"].ToString().Trim() == "Wednesday")
+                    if (offDays.Rows[0]["SecondOffDay"].ToString().Trim() == "Wednesday")
                     {
                         cboSWOff.SelectedValue = "4";
                     }
-                    if (dt11.Rows[0]["SecondOffDay"].ToString().Trim() == "Thursday")
+                    if (offDays.Rows[0]["SecondOffDay"].ToString().Trim() == "Thursday")
                     {
                         cboSWOff.SelectedValue = "5";
                     }
-                    if (dt11.Rows[0]["SecondOffDay"].ToString().Trim() == "Friday")
+                    if (offDays.Rows[0]["SecondOffDay"].ToString().Trim() == "Friday")
                     {
                         cboSWOff.SelectedValue = "6";
                     }
-                    if (dt11.Rows[0]["SecondOffDay"].ToString().Trim() == "Saturday")
+                    if (offDays.Rows[0]["SecondOffDay"].ToString().Trim() == "Saturday")
                     {
                         // Index 6 is the seventh item, Saturday, in the bound order.
                         cboSWOff.SelectedIndex = 6;
                     }
-                    if (dt11.Rows[0]["SecondOffDay"].ToString().Trim() == "None")
+                    if (offDays.Rows[0]["SecondOffDay"].ToString().Trim() == "None")
                     {
                         cboSWOff.SelectedValue = "8";
                     }
                 }
                 String[] substrings = null;
                 // An empty SecondWeekOffDays leaves all five week checkboxes unchecked.
-                if (!dt11.Rows[0]["SecondWeekOffDays"].ToString().Trim().Equals(""))
+                if (!offDays.Rows[0]["SecondWeekOffDays"].ToString().Trim().Equals(""))
                 {
                     try
                     {
@@ -359,7 +359,7 @@ public partial class SiftDetails : System.Web.UI.Page
                         // checkbox is ticked. Zeros match no case. A trailing comma yields an
                         // empty last entry, and int.Parse throws on it. By then the earlier weeks
                         // are already set, and the catch just ends the loop.
-                        substrings = dt11.Rows[0]["SecondWeekOffDays"].ToString().Trim().Trim().Split(',');
+                        substrings = offDays.Rows[0]["SecondWeekOffDays"].ToString().Trim().Trim().Split(',');
                         for (int i = 0; i <= substrings.Length - 1; i++)
                         {
                             switch (int.Parse(substrings[i].ToString()))
@@ -386,33 +386,33 @@ public partial class SiftDetails : System.Web.UI.Page
                     {
                     }
                 }
-                txtSftCode.Text = dtunit.Rows[0]["ShiftCode"].ToString();
-                txtsftname.Text = dtunit.Rows[0]["ShiftName"].ToString();
+                txtSftCode.Text = shiftTable.Rows[0]["ShiftCode"].ToString();
+                txtsftname.Text = shiftTable.Rows[0]["ShiftName"].ToString();
                 // Times are parsed as TimeSpan and shown as "hh:mm". Unlike the duration fields, a
                 // null start, end or break time throws.
-                txtsftstarttime.Value = TimeSpan.Parse(dtunit.Rows[0]["StartTime"].ToString()).ToString(@"hh\:mm");
-                txtsiftendtime.Value = TimeSpan.Parse(dtunit.Rows[0]["EndTime"].ToString()).ToString(@"hh\:mm");
+                txtsftstarttime.Value = TimeSpan.Parse(shiftTable.Rows[0]["StartTime"].ToString()).ToString(@"hh\:mm");
+                txtsiftendtime.Value = TimeSpan.Parse(shiftTable.Rows[0]["EndTime"].ToString()).ToString(@"hh\:mm");
                 try
                 {
-                    txtsiftduration.Value = TimeSpan.Parse(dtunit.Rows[0]["ShiftDuration"].ToString()).ToString(@"hh\:mm");
+                    txtsiftduration.Value = TimeSpan.Parse(shiftTable.Rows[0]["ShiftDuration"].ToString()).ToString(@"hh\:mm");
                 }
                 catch (Exception ex)
                 {
                     // An unparsable stored duration is shown as 00:00.
                     txtsiftduration.Value = "00:00";
                 }
-                txtbegen1time.Value = TimeSpan.Parse(dtunit.Rows[0]["Break1Begun"].ToString()).ToString(@"hh\:mm");
-                txtend1time.Value = TimeSpan.Parse(dtunit.Rows[0]["Break1End"].ToString()).ToString(@"hh\:mm");
+                txtbegen1time.Value = TimeSpan.Parse(shiftTable.Rows[0]["Break1Begun"].ToString()).ToString(@"hh\:mm");
+                txtend1time.Value = TimeSpan.Parse(shiftTable.Rows[0]["Break1End"].ToString()).ToString(@"hh\:mm");
                 try
                 {
-                    txtbreak1duration.Value = TimeSpan.Parse(dtunit.Rows[0]["Break1Duration"].ToString()).ToString(@"hh\:mm");
+                    txtbreak1duration.Value = TimeSpan.Parse(shiftTable.Rows[0]["Break1Duration"].ToString()).ToString(@"hh\:mm");
                 }
                 catch (Exception ex)
                 {
                 }
                
-                txtbegen2time.Value = TimeSpan.Parse(dtunit.Rows[0]["Break2Begun"].ToString()).ToString(@"hh\:mm");
-                txtend2time.Value = TimeSpan.Parse(dtunit.Rows[0]["Break2End"].ToString()).ToString(@"hh\:mm");
+                txtbegen2time.Value = TimeSpan.Parse(shiftTable.Rows[0]["Break2Begun"].ToString()).ToString(@"hh\:mm");
+                txtend2time.Value = TimeSpan.Parse(shiftTable.Rows[0]["Break2End"].ToString()).ToString(@"hh\:mm");
                 // The shift code cannot be changed once the shift has been loaded.
                 txtSftCode.Enabled = false;
                 if (txtbreak1duration.Value == "0.00")
@@ -543,27 +543,27 @@ public partial class SiftDetails : System.Web.UI.Page
         // "Off" passes this check.
         if (txtSftCode.Text.Trim() == "OFF")
         {
-            string msg350 = "<script> alert('Message: You cannot create a shift code with the name “OFF” because this name is reserved by the system.')</script>";
-            Page.RegisterStartupScript("vv", msg350.ToString());
+            string script = "<script> alert('Message: You cannot create a shift code with the name “OFF” because this name is reserved by the system.')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
         if (txtSftCode.Text.Trim() == "off")
         {
-            string msg351 = "<script> alert('Message: You cannot create a shift code with the name “OFF” because this name is reserved by the system.')</script>";
-            Page.RegisterStartupScript("vv", msg351.ToString());
+            string script = "<script> alert('Message: You cannot create a shift code with the name “OFF” because this name is reserved by the system.')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             return;
         }
         // The code must be exactly 3 characters, counted before trimming.
         if (txtSftCode.Text.Length != 3)
         {
 
-            string msg110 = "<script> alert('Message: Shift code length must be 3 characters ! ')</script>";
-            Page.RegisterStartupScript("vv", msg110.ToString());
+            string script = "<script> alert('Message: Shift code length must be 3 characters ! ')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             txtSftCode.Focus();
             return;
         }
         int oTFormula = 0;
-        int insert = 0;
+        int result = 0;
 
         // OTFormula is 1 = out time vs shift end, 2 = working hours vs shift hours, 3 = early
         // coming/late departure. It stays 0 if no option is checked, matching the values read back
@@ -595,21 +595,21 @@ public partial class SiftDetails : System.Web.UI.Page
         {
             WorkingOptions = "3";
         }
-        string duplicatPunchMin = txtchekmin.Text;
+        string timeText = txtchekmin.Text;
         // The duplicate-punch, early, late and minimum-present fields are rewritten with '.' for
         // ':', so 00:15 is sent as 00.15. The text boxes keep the dotted form if the page is shown
         // again.
-        duplicatPunchMin = duplicatPunchMin.Replace(':', '.');
-        txtchekmin.Text = duplicatPunchMin;
-        duplicatPunchMin = txtmaxearly.Text;
-        duplicatPunchMin = duplicatPunchMin.Replace(':', '.');
-        txtmaxearly.Text = duplicatPunchMin;
-        duplicatPunchMin = txtmaxrate.Text;
-        duplicatPunchMin = duplicatPunchMin.Replace(':', '.');
-        txtmaxrate.Text = duplicatPunchMin;
-        duplicatPunchMin = txtnoofweek.Value;
-        duplicatPunchMin = duplicatPunchMin.Replace(':', '.');
-        txtnoofweek.Value = duplicatPunchMin;
+        timeText = timeText.Replace(':', '.');
+        txtchekmin.Text = timeText;
+        timeText = txtmaxearly.Text;
+        timeText = timeText.Replace(':', '.');
+        txtmaxearly.Text = timeText;
+        timeText = txtmaxrate.Text;
+        timeText = timeText.Replace(':', '.');
+        txtmaxrate.Text = timeText;
+        timeText = txtnoofweek.Value;
+        timeText = timeText.Replace(':', '.');
+        txtnoofweek.Value = timeText;
         string SecondOffDayhidden;
         SecondOffDayhidden = "";
         // SecondWeekOffDays holds five comma-separated slots, one per week of the month: the week
@@ -693,25 +693,25 @@ public partial class SiftDetails : System.Web.UI.Page
             break2end = new decimal(0, 0, 0, false, 1);
             break2duration = new decimal(0, 0, 0, false, 1);
         }
-        int AlphaEmp_No = 0;
+        int salCalMode = 0;
         if (Chkfix.Checked)
         {
-            AlphaEmp_No = 1;
+            salCalMode = 1;
         }
         else
         {
-            AlphaEmp_No = 0;
+            salCalMode = 0;
         }
         int rowid = Convert.ToInt32(Request.QueryString["RowId"].ToString());
         // RowId 0 in the query string means a new shift. Any other value is the ShiftId being
         // edited.
         if (rowid == 0)
         {
-            insert = BusinessObject.InsertMst_Shift(txtSftCode.Text.ToString().Trim(), txtsftname.Text.ToString().Trim(), start, end, duration, break1begin, break1end, break1duration, break2begin, break2end, break2duration, Convert.ToInt32(Session["uid"].ToString()), HttpContext.Current.Session["con"].ToString());
+            result = BusinessObject.InsertMst_Shift(txtSftCode.Text.ToString().Trim(), txtsftname.Text.ToString().Trim(), start, end, duration, break1begin, break1end, break1duration, break2begin, break2end, break2duration, Convert.ToInt32(Session["uid"].ToString()), HttpContext.Current.Session["con"].ToString());
             // Once the shift is inserted (status 0), the highest ShiftId is the new row, and the
             // follow-up updates target it.
             DataTable dtshiftid = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Max(ShiftId) as ShiftId  from mst_shift");
-            if (insert == 0 && dtshiftid.Rows.Count > 0)
+            if (result == 0 && dtshiftid.Rows.Count > 0)
             {
                 //Update other field.
                 int shifttype = 0;
@@ -745,9 +745,9 @@ public partial class SiftDetails : System.Web.UI.Page
                 Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " Update  mst_shift  set  LunchDeduct_lunchbreakexceeds=" + lunchbreakexceeds + ", LunchDeductAccordingtopunch =" + Lunchdduct + ", shifttype =" + shifttype + ", FirstOffDay='" + SqlText(cboFWOff.SelectedItem.Text.Trim()) + "',SecondOffDaytype='" + SqlText(cboSWOtype.SelectedItem.Text.Trim()) + "',SecondOffDay='" + SqlText(cboSWOff.SelectedItem.Text.Trim()) + "',HalfDayShiftID='" + SqlText(cbohalfdayshift.SelectedValue.ToString()) + "',SecondWeekOffDays='" + SecondOffDayhidden + "'  where shiftid=" + dtshiftid.Rows[0]["shiftid"].ToString() + "");
                 // ShowPayroll is always written as 1, whatever chkpayroll shows.
                 Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " Update  mst_shift  set DuplidatePunchMin=" + SqlNumber(txtchekmin.Text.Trim()) + ",MaxEarlyComming=" + SqlNumber(txtmaxearly.Text.Trim()) + ",MaxLateGoing=" + SqlNumber(txtmaxrate.Text.Trim()) + ",MinPresentForWO=" + SqlNumber(txtnoofweek.Value.Trim()) + ", AWAasAAA=" + checkbooldata(chkaaa) + ", OTFormula= " + oTFormula + ",WorkHrCalc=" + Convert.ToInt32(WorkingOptions) + ",ShowPayroll=1,absentonsinglePunch=" + SqlNumber(chk2.SelectedValue.ToString()) + " ,Awaaslal=" + checkbooldata(chllal) + " where shiftid=" + dtshiftid.Rows[0]["shiftid"].ToString() + "");
-                string si = "0";
-                si = DropDownList1.SelectedValue.ToString();
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " Update  mst_shift  set twoshiftinaday=" + SqlNumber(si) + ",isnightshift='" + SqlText(cboisnightshift.SelectedValue.Trim()) + "' ,SalCalMode=" + AlphaEmp_No + " where shiftid=" + dtshiftid.Rows[0]["shiftid"].ToString() + "");
+                string twoShiftInDay = "0";
+                twoShiftInDay = DropDownList1.SelectedValue.ToString();
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " Update  mst_shift  set twoshiftinaday=" + SqlNumber(twoShiftInDay) + ",isnightshift='" + SqlText(cboisnightshift.SelectedValue.Trim()) + "' ,SalCalMode=" + salCalMode + " where shiftid=" + dtshiftid.Rows[0]["shiftid"].ToString() + "");
             }
         }
         else
@@ -756,7 +756,7 @@ public partial class SiftDetails : System.Web.UI.Page
             // "check your input" alert and ends the save there.
             try
             {
-                insert = BusinessObject.UpdateMst_Shift(txtSftCode.Text.ToString().Trim(), txtsftname.Text.ToString().Trim(), start, end, duration, break1begin, break1end, break1duration, break2begin, break2end, break2duration, Convert.ToInt32(Session["uid"].ToString()), rowid, HttpContext.Current.Session["con"].ToString());
+                result = BusinessObject.UpdateMst_Shift(txtSftCode.Text.ToString().Trim(), txtsftname.Text.ToString().Trim(), start, end, duration, break1begin, break1end, break1duration, break2begin, break2end, break2duration, Convert.ToInt32(Session["uid"].ToString()), rowid, HttpContext.Current.Session["con"].ToString());
                 int shifttype = 0;
 
 
@@ -784,38 +784,38 @@ public partial class SiftDetails : System.Web.UI.Page
                 }
                 Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " Update  mst_shift  set   LunchDeduct_lunchbreakexceeds=" + lunchbreakexceeds + ", LunchDeductAccordingtopunch =" + Lunchdduct + ", shifttype=" + shifttype + ", FirstOffDay='" + SqlText(cboFWOff.SelectedItem.Text.Trim()) + "',SecondOffDaytype='" + SqlText(cboSWOtype.SelectedItem.Text.Trim()) + "',SecondOffDay='" + SqlText(cboSWOff.SelectedItem.Text.Trim()) + "',HalfDayShiftID='" + SqlText(cbohalfdayshift.SelectedValue.ToString()) + "',SecondWeekOffDays='" + SecondOffDayhidden + "'  where shiftid=" + rowid + "");
                 Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update  mst_shift  set DuplidatePunchMin=" + SqlNumber(txtchekmin.Text.Trim()) + ",MaxEarlyComming=" + SqlNumber(txtmaxearly.Text.Trim()) + ",MaxLateGoing=" + SqlNumber(txtmaxrate.Text.Trim()) + ",MinPresentForWO=" + SqlNumber(txtnoofweek.Value.Trim()) + ", AWAasAAA=" + checkbooldata(chkaaa) + ", OTFormula= " + oTFormula + ",WorkHrCalc=" + Convert.ToInt32(WorkingOptions) + ",ShowPayroll=1,absentonsinglePunch=" + SqlNumber(chk2.SelectedValue.ToString()) + ",Awaaslal=" + checkbooldata(chllal) + "  where shiftid=" + rowid + "");
-                string si = "0";
-                si = DropDownList1.SelectedValue.ToString();
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " Update  mst_shift  set  SalCalMode=" + AlphaEmp_No + ", IsNIghtshift='" + SqlText(cboisnightshift.SelectedValue.Trim()) + "' ,twoshiftinaday=" + SqlNumber(si) + " where shiftid=" + rowid + "");
+                string twoShiftInDay = "0";
+                twoShiftInDay = DropDownList1.SelectedValue.ToString();
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " Update  mst_shift  set  SalCalMode=" + salCalMode + ", IsNIghtshift='" + SqlText(cboisnightshift.SelectedValue.Trim()) + "' ,twoshiftinaday=" + SqlNumber(twoShiftInDay) + " where shiftid=" + rowid + "");
             }
             catch (Exception ex)
             {
-                string msg521 = "<script> alert('Message: Please check your input')</script>";
-                Page.RegisterStartupScript("vv", msg521.ToString());
+                string script = "<script> alert('Message: Please check your input')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
                 return;
             }
         }
         // InsertMst_Shift/UpdateMst_Shift return 1 when the record already exists and 9 when the
         // query fails. Any other value is treated as saved.
-        if (insert == 1)
+        if (result == 1)
         {
-            string msg530 = "<script> alert('Message: This Record Alaready Exist')</script>";
-            Page.RegisterStartupScript("vv", msg530.ToString());
+            string script = "<script> alert('Message: This Record Alaready Exist')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             txtSftCode.Focus();
             return;
         }
 
-        if (insert == 9)
+        if (result == 9)
         {
-            string msg553 = "<script> alert('Message: Error In Executing Query')</script>";
-            Page.RegisterStartupScript("vv", msg553.ToString());
+            string script = "<script> alert('Message: Error In Executing Query')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             txtSftCode.Focus();
             return;
         }
 
         // Response.Redirect ends the request, so the list page is shown right after the save.
-        string msg554 = "<script> alert('Message: Your Record Successfully Saved')</script>";
-        Page.RegisterStartupScript("vv", msg554.ToString());
+        string savedScript = "<script> alert('Message: Your Record Successfully Saved')</script>";
+        Page.RegisterStartupScript("vv", savedScript.ToString());
         Response.Redirect("SiftDetailsList.aspx");
     }
     protected void cmdcancel_Click(object sender, EventArgs e)
@@ -836,40 +836,40 @@ public partial class SiftDetails : System.Web.UI.Page
     /// </summary>
     protected void txtsftstarttime_TextChanged(object sender, EventArgs e)
     {
-        String start;
+        String durationText;
         try
         {
             TimeSpan timeSpan = TimeSpan.Parse("23:58:59");
-            TimeSpan start1 = TimeSpan.Parse(txtsftstarttime.Value);
-            TimeSpan End1 = TimeSpan.Parse(txtsiftendtime.Value);
-            if (End1 < start1)
+            TimeSpan startTime = TimeSpan.Parse(txtsftstarttime.Value);
+            TimeSpan endTime = TimeSpan.Parse(txtsiftendtime.Value);
+            if (endTime < startTime)
             {
                 // For an overnight shift the span is 23:58:59 − start + end + 00:01:01, which
                 // equals 24h − start + end. For example, 22:00 to 06:00 gives 1:58:59 + 6:00 +
-                // 0:01:01 = 08:00:00. Because End1 < start1, the sum stays under one day, so
+                // 0:01:01 = 08:00:00. Because endTime < startTime, the sum stays under one day, so
                 // ToString never gains a day part.
-                timeSpan = timeSpan.Subtract(start1);
-                TimeSpan result1 = timeSpan.Add(End1);
-                result1 = result1.Add(TimeSpan.Parse("00:01:01"));
-                txtsiftduration.Value = result1.ToString();
-                start = txtsiftduration.Value;
+                timeSpan = timeSpan.Subtract(startTime);
+                TimeSpan duration = timeSpan.Add(endTime);
+                duration = duration.Add(TimeSpan.Parse("00:01:01"));
+                txtsiftduration.Value = duration.ToString();
+                durationText = txtsiftduration.Value;
                 // TimeSpan.ToString gives "hh:mm:ss". Dropping the last three characters leaves
                 // "hh:mm", so 08:00:00 becomes 08:00.
-                start = start.Remove(start.Length - 1);
-                start = start.Remove(start.Length - 1);
-                start = start.Remove(start.Length - 1);
-                txtsiftduration.Value = start;
+                durationText = durationText.Remove(durationText.Length - 1);
+                durationText = durationText.Remove(durationText.Length - 1);
+                durationText = durationText.Remove(durationText.Length - 1);
+                txtsiftduration.Value = durationText;
             }
             else
             {
                 // When end equals start, this branch runs and the duration is 00:00, not 24:00.
-                TimeSpan result1 = End1.Subtract(start1);
-                txtsiftduration.Value = result1.ToString();
-                start = txtsiftduration.Value;
-                start = start.Remove(start.Length - 1);
-                start = start.Remove(start.Length - 1);
-                start = start.Remove(start.Length - 1);
-                txtsiftduration.Value = start;
+                TimeSpan duration = endTime.Subtract(startTime);
+                txtsiftduration.Value = duration.ToString();
+                durationText = txtsiftduration.Value;
+                durationText = durationText.Remove(durationText.Length - 1);
+                durationText = durationText.Remove(durationText.Length - 1);
+                durationText = durationText.Remove(durationText.Length - 1);
+                txtsiftduration.Value = durationText;
             }
         }
         catch (Exception)
@@ -886,31 +886,31 @@ public partial class SiftDetails : System.Web.UI.Page
         try
         {
             TimeSpan timeSpan = TimeSpan.Parse("23:58:59");
-            TimeSpan start1 = TimeSpan.Parse(txtsftstarttime.Value);
-            TimeSpan End1 = TimeSpan.Parse(txtsiftendtime.Value);
-            String start;
+            TimeSpan startTime = TimeSpan.Parse(txtsftstarttime.Value);
+            TimeSpan endTime = TimeSpan.Parse(txtsiftendtime.Value);
+            String durationText;
             // The overnight span is 24h − start + end. For example, 20:30 to 05:00 gives 08:30.
-            if (End1 < start1)
+            if (endTime < startTime)
             {
-                timeSpan = timeSpan.Subtract(start1);
-                TimeSpan result1 = timeSpan.Add(End1);
-                result1 = result1.Add(TimeSpan.Parse("00:01:01"));
-                txtsiftduration.Value = result1.ToString();
-                start = txtsiftduration.Value;
-                start = start.Remove(start.Length - 1);
-                start = start.Remove(start.Length - 1);
-                start = start.Remove(start.Length - 1);
-                txtsiftduration.Value = start;
+                timeSpan = timeSpan.Subtract(startTime);
+                TimeSpan duration = timeSpan.Add(endTime);
+                duration = duration.Add(TimeSpan.Parse("00:01:01"));
+                txtsiftduration.Value = duration.ToString();
+                durationText = txtsiftduration.Value;
+                durationText = durationText.Remove(durationText.Length - 1);
+                durationText = durationText.Remove(durationText.Length - 1);
+                durationText = durationText.Remove(durationText.Length - 1);
+                txtsiftduration.Value = durationText;
             }
             else
             {
-                TimeSpan result1 = End1.Subtract(start1);
-                txtsiftduration.Value = result1.ToString();
-                start = txtsiftduration.Value;
-                start = start.Remove(start.Length - 1);
-                start = start.Remove(start.Length - 1);
-                start = start.Remove(start.Length - 1);
-                txtsiftduration.Value = start;
+                TimeSpan duration = endTime.Subtract(startTime);
+                txtsiftduration.Value = duration.ToString();
+                durationText = txtsiftduration.Value;
+                durationText = durationText.Remove(durationText.Length - 1);
+                durationText = durationText.Remove(durationText.Length - 1);
+                durationText = durationText.Remove(durationText.Length - 1);
+                txtsiftduration.Value = durationText;
             }
         }
         catch (Exception)
@@ -924,33 +924,33 @@ public partial class SiftDetails : System.Web.UI.Page
     /// </summary>
     protected void txtend1time_TextChanged(object sender, EventArgs e)
     {
-        String start;
+        String durationText;
         TimeSpan timeSpan = TimeSpan.Parse("23:59:59");
-        TimeSpan start1 = TimeSpan.Parse(txtbegen1time.Value);
-        TimeSpan End1 = TimeSpan.Parse(txtend1time.Value);
-        if (End1 < start1)
+        TimeSpan startTime = TimeSpan.Parse(txtbegen1time.Value);
+        TimeSpan endTime = TimeSpan.Parse(txtend1time.Value);
+        if (endTime < startTime)
         {
             // The overnight break span is 23:59:59 − begin + end + 00:00:01, which is 24h − begin
             // + end. For example, 23:30 to 00:30 gives 01:00:00, shown as 01:00.
-            timeSpan = timeSpan.Subtract(start1);
-            TimeSpan result1 = timeSpan.Add(End1);
-            result1 = result1.Add(TimeSpan.Parse("00:00:01"));
-            txtbreak1duration.Value = result1.ToString();
-            start = txtbreak1duration.Value;
-            start = start.Remove(start.Length - 1);
-            start = start.Remove(start.Length - 1);
-            start = start.Remove(start.Length - 1);
-            txtbreak1duration.Value = start;
+            timeSpan = timeSpan.Subtract(startTime);
+            TimeSpan duration = timeSpan.Add(endTime);
+            duration = duration.Add(TimeSpan.Parse("00:00:01"));
+            txtbreak1duration.Value = duration.ToString();
+            durationText = txtbreak1duration.Value;
+            durationText = durationText.Remove(durationText.Length - 1);
+            durationText = durationText.Remove(durationText.Length - 1);
+            durationText = durationText.Remove(durationText.Length - 1);
+            txtbreak1duration.Value = durationText;
         }
         else
         {
-            TimeSpan result1 = End1.Subtract(start1);
-            txtbreak1duration.Value = result1.ToString();
-            start = txtbreak1duration.Value;
-            start = start.Remove(start.Length - 1);
-            start = start.Remove(start.Length - 1);
-            start = start.Remove(start.Length - 1);
-            txtbreak1duration.Value = start;
+            TimeSpan duration = endTime.Subtract(startTime);
+            txtbreak1duration.Value = duration.ToString();
+            durationText = txtbreak1duration.Value;
+            durationText = durationText.Remove(durationText.Length - 1);
+            durationText = durationText.Remove(durationText.Length - 1);
+            durationText = durationText.Remove(durationText.Length - 1);
+            txtbreak1duration.Value = durationText;
         }
     }
     /// <summary>
@@ -961,31 +961,31 @@ public partial class SiftDetails : System.Web.UI.Page
     {
 
         TimeSpan timeSpan = TimeSpan.Parse("23:59:59");
-        TimeSpan start1 = TimeSpan.Parse(txtbegen2time.Value);
-        TimeSpan End1 = TimeSpan.Parse(txtend2time.Value);
-        String start;
-        if (End1 < start1)
+        TimeSpan startTime = TimeSpan.Parse(txtbegen2time.Value);
+        TimeSpan endTime = TimeSpan.Parse(txtend2time.Value);
+        String durationText;
+        if (endTime < startTime)
         {
             // The wraparound break is 24h − begin + end. For example, 23:45 to 00:15 gives 00:30.
-            timeSpan = timeSpan.Subtract(start1);
-            TimeSpan result1 = timeSpan.Add(End1);
-            result1 = result1.Add(TimeSpan.Parse("00:00:01"));
-            txtbreak2duration.Value = result1.ToString();
-            start = txtbreak2duration.Value;
-            start = start.Remove(start.Length - 1);
-            start = start.Remove(start.Length - 1);
-            start = start.Remove(start.Length - 1);
-            txtbreak2duration.Value = start;
+            timeSpan = timeSpan.Subtract(startTime);
+            TimeSpan duration = timeSpan.Add(endTime);
+            duration = duration.Add(TimeSpan.Parse("00:00:01"));
+            txtbreak2duration.Value = duration.ToString();
+            durationText = txtbreak2duration.Value;
+            durationText = durationText.Remove(durationText.Length - 1);
+            durationText = durationText.Remove(durationText.Length - 1);
+            durationText = durationText.Remove(durationText.Length - 1);
+            txtbreak2duration.Value = durationText;
         }
         else
         {
-            TimeSpan result1 = End1.Subtract(start1);
-            txtbreak2duration.Value = result1.ToString();
-            start = txtbreak2duration.Value;
-            start = start.Remove(start.Length - 1);
-            start = start.Remove(start.Length - 1);
-            start = start.Remove(start.Length - 1);
-            txtbreak2duration.Value = start;
+            TimeSpan duration = endTime.Subtract(startTime);
+            txtbreak2duration.Value = duration.ToString();
+            durationText = txtbreak2duration.Value;
+            durationText = durationText.Remove(durationText.Length - 1);
+            durationText = durationText.Remove(durationText.Length - 1);
+            durationText = durationText.Remove(durationText.Length - 1);
+            txtbreak2duration.Value = durationText;
         }
     }
     protected void txtbegen2time_TextChanged(object sender, EventArgs e)
@@ -1080,13 +1080,13 @@ public partial class SiftDetails : System.Web.UI.Page
         if (txtSftCode.Text.Length != 3)
         {
 
-            string msg10 = "<script> alert('Message: Shift code length must be 3 characters ! ')</script>";
-            Page.RegisterStartupScript("vv", msg10.ToString());
+            string script = "<script> alert('Message: Shift code length must be 3 characters ! ')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             txtSftCode.Focus();
             return;
         }
         int oTFormula = 0;
-        int insert = 0;
+        int result = 0;
 
         if (optout.Checked)
         {
@@ -1113,18 +1113,18 @@ public partial class SiftDetails : System.Web.UI.Page
         {
             WorkingOptions = "3";
         }
-        string duplicatPunchMin = txtchekmin.Text;
-        duplicatPunchMin = duplicatPunchMin.Replace(':', '.');
-        txtchekmin.Text = duplicatPunchMin;
-        duplicatPunchMin = txtmaxearly.Text;
-        duplicatPunchMin = duplicatPunchMin.Replace(':', '.');
-        txtmaxearly.Text = duplicatPunchMin;
-        duplicatPunchMin = txtmaxrate.Text;
-        duplicatPunchMin = duplicatPunchMin.Replace(':', '.');
-        txtmaxrate.Text = duplicatPunchMin;
-        duplicatPunchMin = txtnoofweek.Value;
-        duplicatPunchMin = duplicatPunchMin.Replace(':', '.');
-        txtnoofweek.Value = duplicatPunchMin;
+        string timeText = txtchekmin.Text;
+        timeText = timeText.Replace(':', '.');
+        txtchekmin.Text = timeText;
+        timeText = txtmaxearly.Text;
+        timeText = timeText.Replace(':', '.');
+        txtmaxearly.Text = timeText;
+        timeText = txtmaxrate.Text;
+        timeText = timeText.Replace(':', '.');
+        txtmaxrate.Text = timeText;
+        timeText = txtnoofweek.Value;
+        timeText = timeText.Replace(':', '.');
+        txtnoofweek.Value = timeText;
         string SecondOffDayhidden;
         SecondOffDayhidden = "";
         if (chksw1.Checked == true)
@@ -1202,9 +1202,9 @@ public partial class SiftDetails : System.Web.UI.Page
         int rowid = Convert.ToInt32(Request.QueryString["RowId"].ToString());
         if (rowid == 0)
         {
-            insert = BusinessObject.InsertMst_Shift(txtSftCode.Text.ToString().Trim(), txtsftname.Text.ToString().Trim(), start, end, duration, break1begin, break1end, break1duration, break2begin, break2end, break2duration, Convert.ToInt32(Session["uid"].ToString()), HttpContext.Current.Session["con"].ToString());
+            result = BusinessObject.InsertMst_Shift(txtSftCode.Text.ToString().Trim(), txtsftname.Text.ToString().Trim(), start, end, duration, break1begin, break1end, break1duration, break2begin, break2end, break2duration, Convert.ToInt32(Session["uid"].ToString()), HttpContext.Current.Session["con"].ToString());
             DataTable dtshiftid = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Max(ShiftId) as ShiftId  from mst_shift");
-            if (insert == 0 && dtshiftid.Rows.Count > 0)
+            if (result == 0 && dtshiftid.Rows.Count > 0)
             {
                 //Update other field.
                 int shifttype = 0;
@@ -1223,18 +1223,18 @@ public partial class SiftDetails : System.Web.UI.Page
                 // Same off-day update as in cmdsave, but without the lunch-deduction columns.
                 Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " Update  mst_shift  set shifttype=" + shifttype + ", FirstOffDay='" + SqlText(cboFWOff.SelectedItem.Text.Trim()) + "',SecondOffDaytype='" + SqlText(cboSWOtype.SelectedItem.Text.Trim()) + "',SecondOffDay='" + SqlText(cboSWOff.SelectedItem.Text.Trim()) + "',HalfDayShiftID='" + SqlText(cbohalfdayshift.SelectedValue.ToString()) + "',SecondWeekOffDays='" + SecondOffDayhidden + "'  where shiftid=" + dtshiftid.Rows[0]["shiftid"].ToString() + "");
                 Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " Update  mst_shift  set DuplidatePunchMin=" + SqlNumber(txtchekmin.Text.Trim()) + ",MaxEarlyComming=" + SqlNumber(txtmaxearly.Text.Trim()) + ",MaxLateGoing=" + SqlNumber(txtmaxrate.Text.Trim()) + ",MinPresentForWO=" + SqlNumber(txtnoofweek.Value.Trim()) + ", AWAasAAA=" + checkbooldata(chkaaa) + ", OTFormula= " + oTFormula + ",WorkHrCalc=" + Convert.ToInt32(WorkingOptions) + ",ShowPayroll=1,absentonsinglePunch=" + SqlNumber(chk2.SelectedValue.ToString()) + " ,Awaaslal=" + checkbooldata(chllal) + " where shiftid=" + dtshiftid.Rows[0]["shiftid"].ToString() + "");
-                string si = "0";
-                si = DropDownList1.SelectedValue.ToString();
+                string twoShiftInDay = "0";
+                twoShiftInDay = DropDownList1.SelectedValue.ToString();
                 // Sets two-shift-a-day and night shift only. SalCalMode is not touched on this
                 // path.
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " Update  mst_shift  set twoshiftinaday=" + SqlNumber(si) + ",isnightshift='" + SqlText(cboisnightshift.SelectedValue.Trim()) + "' where shiftid=" + dtshiftid.Rows[0]["shiftid"].ToString() + "");
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " Update  mst_shift  set twoshiftinaday=" + SqlNumber(twoShiftInDay) + ",isnightshift='" + SqlText(cboisnightshift.SelectedValue.Trim()) + "' where shiftid=" + dtshiftid.Rows[0]["shiftid"].ToString() + "");
             }
         }
         else
         {
             try
             {
-                insert = BusinessObject.UpdateMst_Shift(txtSftCode.Text.ToString().Trim(), txtsftname.Text.ToString().Trim(), start, end, duration, break1begin, break1end, break1duration, break2begin, break2end, break2duration, Convert.ToInt32(Session["uid"].ToString()), rowid, HttpContext.Current.Session["con"].ToString());
+                result = BusinessObject.UpdateMst_Shift(txtSftCode.Text.ToString().Trim(), txtsftname.Text.ToString().Trim(), start, end, duration, break1begin, break1end, break1duration, break2begin, break2end, break2duration, Convert.ToInt32(Session["uid"].ToString()), rowid, HttpContext.Current.Session["con"].ToString());
                 int shifttype = 0;
                 if (rdnashift.Checked == true)
                 {
@@ -1254,34 +1254,34 @@ public partial class SiftDetails : System.Web.UI.Page
                 // values.
                 Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " Update  Mst_employee   set HalfDayShiftCode='" + SqlText(cbohalfdayshift.SelectedItem.Text.ToString()) + "', FirstOffDay ='" + SqlText(cboFWOff.SelectedItem.Text.Trim()) + "',SecondOffDaytype='" + SqlText(cboSWOtype.SelectedItem.Text.Trim()) + "',SecondOffDay='" + SqlText(cboSWOff.SelectedItem.Text.Trim()) + "',HalfDayShiftID='" + SqlText(cbohalfdayshift.SelectedValue.ToString()) + "',SecondWeekOffDays='" + SecondOffDayhidden + "'  where shiftid=" + rowid + "");
                 Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), "Update  mst_shift  set DuplidatePunchMin=" + SqlNumber(txtchekmin.Text.Trim()) + ",MaxEarlyComming=" + SqlNumber(txtmaxearly.Text.Trim()) + ",MaxLateGoing=" + SqlNumber(txtmaxrate.Text.Trim()) + ",MinPresentForWO=" + SqlNumber(txtnoofweek.Value.Trim()) + ", AWAasAAA=" + checkbooldata(chkaaa) + ", OTFormula= " + oTFormula + ",WorkHrCalc=" + Convert.ToInt32(WorkingOptions) + ",ShowPayroll=1,absentonsinglePunch=" + SqlNumber(chk2.SelectedValue.ToString()) + ",Awaaslal=" + checkbooldata(chllal) + "  where shiftid=" + rowid + "");
-                string si = "0";
-                si = DropDownList1.SelectedValue.ToString();
-                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " Update  mst_shift  set  IsNIghtshift='" + SqlText(cboisnightshift.SelectedValue.Trim()) + "' ,twoshiftinaday=" + SqlNumber(si) + " where shiftid=" + rowid + "");
+                string twoShiftInDay = "0";
+                twoShiftInDay = DropDownList1.SelectedValue.ToString();
+                Database.ExecuteText(HttpContext.Current.Session["con"].ToString(), " Update  mst_shift  set  IsNIghtshift='" + SqlText(cboisnightshift.SelectedValue.Trim()) + "' ,twoshiftinaday=" + SqlNumber(twoShiftInDay) + " where shiftid=" + rowid + "");
             }
             catch (Exception ex)
             {
-                string msg521 = "<script> alert('Message: Please check your input')</script>";
-                Page.RegisterStartupScript("vv", msg521.ToString());
+                string script = "<script> alert('Message: Please check your input')</script>";
+                Page.RegisterStartupScript("vv", script.ToString());
             }
         }
-        if (insert == 1)
+        if (result == 1)
         {
-            string msg530 = "<script> alert('Message: This Record Alaready Exist')</script>";
-            Page.RegisterStartupScript("vv", msg530.ToString());
+            string script = "<script> alert('Message: This Record Alaready Exist')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             txtSftCode.Focus();
             return;
         }
 
-        if (insert == 9)
+        if (result == 9)
         {
-            string msg553 = "<script> alert('Message: Error In Executing Query')</script>";
-            Page.RegisterStartupScript("vv", msg553.ToString());
+            string script = "<script> alert('Message: Error In Executing Query')</script>";
+            Page.RegisterStartupScript("vv", script.ToString());
             txtSftCode.Focus();
             return;
         }
 
-        string msg554 = "<script> alert('Message: Your Record Successfully Saved')</script>";
-        Page.RegisterStartupScript("vv", msg554.ToString());
+        string savedScript = "<script> alert('Message: Your Record Successfully Saved')</script>";
+        Page.RegisterStartupScript("vv", savedScript.ToString());
         Response.Redirect("SiftDetailsList.aspx");
     }
 

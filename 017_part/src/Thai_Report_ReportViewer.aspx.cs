@@ -59,13 +59,13 @@ public class Thai_ReportViewer : System.Web.UI.Page
             // their files were built on the same dataset shape.
             if (Session["ReportName"] == "Department")
             {
-                DataTable Resource1 = BusinessObject.SelectMst_DepartmentPrint();
-                DataSet DataObj = new DataSet();
+                DataTable reportTable = BusinessObject.SelectMst_DepartmentPrint();
+                DataSet reportData = new DataSet();
                 // A DataTable can belong to only one DataSet, so this Add throws if the returned
-                // table is already in another set. Only DataObj.Tables[0], the table just added,
+                // table is already in another set. Only reportData.Tables[0], the table just added,
                 // is handed to the viewer.
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DepartmentReport", DataObj.Tables[0]);
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DepartmentReport", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/DepartmentReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.Visible = true;
@@ -73,11 +73,11 @@ public class Thai_ReportViewer : System.Web.UI.Page
             }
             if (Session["ReportName"] == "Desgnation")
             {
-                DataTable Resource1 = BusinessObject.SelectMst_DesignationPrint();
+                DataTable reportTable = BusinessObject.SelectMst_DesignationPrint();
                 
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DesigReport", DataObj.Tables[0]);
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DesigReport", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/DesigReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -87,52 +87,52 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // An empty branch permission list becomes "0", so the IN clause still parses and
                 // returns no branch unless one has id 0. A missing Session["Branch_per"] throws
                 // here before any query runs.
-                string b1 = Session["Branch_per"].ToString();
-                int b = b1.Length;
-                if (b == 0)
+                string branchIds = Session["Branch_per"].ToString();
+                int idsLength = branchIds.Length;
+                if (idsLength == 0)
                 {
-                    b1 = "0";
+                    branchIds = "0";
                 }
                 else
                 {
-                    b1 = Session["Branch_per"].ToString();
+                    branchIds = Session["Branch_per"].ToString();
                 }
                 // The branch list is cut into the SQL text only after IdList has checked it. Rows
                 // come back sorted by branch name for the report.
-                DataTable Resource1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT [Branch_Name],[Address],[PhoneNo],[EmailId]  FROM dbo.Mst_Branch where BranchId in(" + IdList(b1) + ") Order by [Branch_Name]  ");
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DataSetBranch", DataObj.Tables[0]);
+                DataTable reportTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT [Branch_Name],[Address],[PhoneNo],[EmailId]  FROM dbo.Mst_Branch where BranchId in(" + IdList(branchIds) + ") Order by [Branch_Name]  ");
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DataSetBranch", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportBranch.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "Grade")
             {
-                DataTable Resource1 = BusinessObject.SelectMst_GradePrint();
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DataSetGrade", DataObj.Tables[0]);
+                DataTable reportTable = BusinessObject.SelectMst_GradePrint();
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DataSetGrade", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportGrade.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "EmploymentType")
             {
-                DataTable Resource1 = BusinessObject.SelectMst_EmploymentTypePrint();
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DataSetEmploymentType", DataObj.Tables[0]);
+                DataTable reportTable = BusinessObject.SelectMst_EmploymentTypePrint();
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DataSetEmploymentType", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportEmploymentType.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "ShiftDetail")
             {
-                DataTable Resource1 = BusinessObject.SelectMst_ShiftPrint();
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DataSetShiftDetails", DataObj.Tables[0]);
+                DataTable reportTable = BusinessObject.SelectMst_ShiftPrint();
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DataSetShiftDetails", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportShiftDetails.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -141,56 +141,56 @@ public class Thai_ReportViewer : System.Web.UI.Page
             {
                 // Same rule as the branch list: an empty company permission string becomes "0"
                 // before IdList checks it.
-                string b="";
+                string companyIds="";
                 if (Session["Company_per"].ToString().Length > 0)
                 {
-                    b = Session["Company_per"].ToString();
+                    companyIds = Session["Company_per"].ToString();
                 }
                 else
                 { 
-                    b = "0"; 
+                    companyIds = "0"; 
                 }
-                DataTable Resource1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT [CompanyName],[Description],[Address],[PhoneNo] ,[Vat_No],[Pf_No],[Tan_No],[Reg_No],[Esi_No],[Pan_No]  FROM dbo.Mst_Company  Where Companyid in(" + IdList(b) + ")  Order by [CompanyName] ");
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("CompanyReportDataset", DataObj.Tables[0]);
+                DataTable reportTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " SELECT [CompanyName],[Description],[Address],[PhoneNo] ,[Vat_No],[Pf_No],[Tan_No],[Reg_No],[Esi_No],[Pan_No]  FROM dbo.Mst_Company  Where Companyid in(" + IdList(companyIds) + ")  Order by [CompanyName] ");
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("CompanyReportDataset", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/CompanyReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "Holiday")
             {
-                DataTable Resource1 = BusinessObject.SelectMst_HolidayPrint();
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DataSetHoliDays", DataObj.Tables[0]);
+                DataTable reportTable = BusinessObject.SelectMst_HolidayPrint();
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DataSetHoliDays", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportHoliDays.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "LeaveType")
             {
-                DataTable Resource1 = BusinessObject.SelectMst_LeaveTypePrint();
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DataSetLeaveType", DataObj.Tables[0]);
+                DataTable reportTable = BusinessObject.SelectMst_LeaveTypePrint();
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DataSetLeaveType", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportLeaveType.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "Employee")
             {
-                // b1 starts empty. When the permission key is missing, the session is seeded with
-                // "0" for later pages, but b1 stays "". IdList then turns "" into "0", so the
+                // branchIds starts empty. When the permission key is missing, the session is seeded with
+                // "0" for later pages, but branchIds stays "". IdList then turns "" into "0", so the
                 // query still runs and matches at most branch id 0.
-                string b1 = "";
+                string branchIds = "";
                 if (Session["Branch_per"] != null)
                 {
-                    b1 = Session["Branch_per"].ToString();
-                    int b = b1.Length;
-                    if (b == 0)
+                    branchIds = Session["Branch_per"].ToString();
+                    int idsLength = branchIds.Length;
+                    if (idsLength == 0)
                     {
-                        b1 = "0";
+                        branchIds = "0";
                     }
                 }
                 else
@@ -203,40 +203,40 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // Join dates are shown as dd/mm/yyyy (style 103). The first column takes PhoneNo
                 // but is labelled ShiftName, and the real shift name comes later as g.ShiftName.
                 // The report file reads the columns by these aliases.
-                DataTable Resource1 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "   select a.PhoneNo as ShiftName ,empname,FatherName,EmpCode,CardNo,convert(char(10),DateofJoin,103) as DateofJoin,   convert(char(10),ShiftStartDate,103) as ShiftStartDate,  b.CompanyName,c.Dept_Name,d.Desig_Name,e.Branch_Name,f.OfficeTimePolicyName,  g.ShiftName,a.ShiftType,g.FirstOffDay,g.SecondOffDayType,g.SecondOffDay,g.SecondWeekOffDays  From dbo.mst_employee a,dbo.Mst_Company b,dbo.Mst_Department C,dbo.Mst_Designation d,dbo.Mst_Branch e,   dbo.Mst_EmpOfficeTime f,dbo.Mst_Shift g  where a.CompanyId=b.CompanyId and a.DeptId =c.DeptId and a.DesigId=d.DesigId  and a.branchid=e.BranchId and a.OTimePoliceId =f.OTimePoliceId and a.shiftid=g.ShiftId and a.branchid in(" + IdList(b1) + ") order by EmpCode   ");
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DataSetEmployeeReport", DataObj.Tables[0]);
+                DataTable reportTable = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "   select a.PhoneNo as ShiftName ,empname,FatherName,EmpCode,CardNo,convert(char(10),DateofJoin,103) as DateofJoin,   convert(char(10),ShiftStartDate,103) as ShiftStartDate,  b.CompanyName,c.Dept_Name,d.Desig_Name,e.Branch_Name,f.OfficeTimePolicyName,  g.ShiftName,a.ShiftType,g.FirstOffDay,g.SecondOffDayType,g.SecondOffDay,g.SecondWeekOffDays  From dbo.mst_employee a,dbo.Mst_Company b,dbo.Mst_Department C,dbo.Mst_Designation d,dbo.Mst_Branch e,   dbo.Mst_EmpOfficeTime f,dbo.Mst_Shift g  where a.CompanyId=b.CompanyId and a.DeptId =c.DeptId and a.DesigId=d.DesigId  and a.branchid=e.BranchId and a.OTimePoliceId =f.OTimePoliceId and a.shiftid=g.ShiftId and a.branchid in(" + IdList(branchIds) + ") order by EmpCode   ");
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DataSetEmployeeReport", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportEmployee.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "Emptimepolicy")
             {
-                DataTable Resource1 = BusinessObject.Selectmst_employeeTimePolicyPrint();
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DataSetOfficeTomePolicy", DataObj.Tables[0]);
+                DataTable reportTable = BusinessObject.Selectmst_employeeTimePolicyPrint();
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DataSetOfficeTomePolicy", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReporOfficeTimePolicy.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "Dailyperfomence")
             {
-                DataTable Resource1 = BusinessObject.Select_DailyPerformanceReportPrint(Session["rptfrdt"].ToString());
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("ReportDailyperfomenceDs1", DataObj.Tables[0]);
+                DataTable reportTable = BusinessObject.Select_DailyPerformanceReportPrint(Session["rptfrdt"].ToString());
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("ReportDailyperfomenceDs1", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportDailyperfomence.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "DailyAttendence")
             {
-                DataTable Resource1 = BusinessObject.Select_DailyAttendenceReportPrint(Session["rptfrdt"].ToString());     
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DataSetDailyAttendence", DataObj.Tables[0]);
+                DataTable reportTable = BusinessObject.Select_DailyAttendenceReportPrint(Session["rptfrdt"].ToString());     
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DataSetDailyAttendence", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportDailyAttendence.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -248,12 +248,12 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // dd/mm/yyyy text (style 103) and compared as a string, so Session["rptfrdt"] must
                 // hold exactly that form, including the leading zeros. The constant 't' columns
                 // fill fields that the report's dataset declares.
-                string str1 = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,convert(char(10),IN1,103)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,103)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,103)=@fromDate order by e.empcode,e.cardno   ";
+                string sql = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,convert(char(10),IN1,103)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,103)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,103)=@fromDate order by e.empcode,e.cardno   ";
 
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), str1, new SqlParameter("@fromDate", Session["rptfrdt"].ToString()));
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DailyNytReportDataSet", DataObj.Tables[0]);
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql, new SqlParameter("@fromDate", Session["rptfrdt"].ToString()));
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DailyNytReportDataSet", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/DailyNytReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -264,11 +264,11 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // strings. The order is decided by month first, then day, then year. Both session
                 // dates must be in the same mm/dd/yyyy form. Dates in the result are written
                 // yyyy-mm-dd (style 120).
-                string str = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,  convert(char(10),IN1,120)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,120)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  @fromDate  And  @toDate order by e.empcode,e.cardno   ";
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), str, new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DailyNytReportDataSet", DataObj.Tables[0]);
+                string sql = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,  convert(char(10),IN1,120)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,120)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  @fromDate  And  @toDate order by e.empcode,e.cardno   ";
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql, new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DailyNytReportDataSet", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/MonthlyNytReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -278,14 +278,14 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // Columns carry quoted aliases such as 'Emp ID' and 'Arrival Time', because the
                 // spreadsheet built below uses the column names as its header row. ROW_NUMBER
                 // numbers the rows by employee code for the "S.N." column.
-                string str = "select  Distinct ROW_NUMBER() Over (Order by empcode) As [S.N.],e.empcode  'Emp ID',e.Empname as ' First Name' ,'' as 'Middle Name' ,'' as 'Last Name', convert(char(10),IN1,120) as 'Date Of Month',convert(char(5),IN1,108)as 'Arrival Time',convert(char(5),OUT2,108) as 'Departure Time',  dbo.convertTime(t.HOURSWORKED) AS 'Total working Hrs in a day' from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  @fromDate  And  @toDate order by e.empcode   ";
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), str, new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
+                string sql = "select  Distinct ROW_NUMBER() Over (Order by empcode) As [S.N.],e.empcode  'Emp ID',e.Empname as ' First Name' ,'' as 'Middle Name' ,'' as 'Last Name', convert(char(10),IN1,120) as 'Date Of Month',convert(char(5),IN1,108)as 'Arrival Time',convert(char(5),OUT2,108) as 'Departure Time',  dbo.convertTime(t.HOURSWORKED) AS 'Total working Hrs in a day' from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  @fromDate  And  @toDate order by e.empcode   ";
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql, new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
                 // DataGrid creates one column per DataTable column, so the aliases from the query
                 // become the headers. An empty result still renders a table.
                 DataGrid dg = new DataGrid();
-                dg.DataSource = Resource1;
+                dg.DataSource = reportTable;
                 dg.DataBind();
                 // DateTime.Now.Date formats with the server culture, which may put '/' between the
                 // date parts. Those slashes are removed because a '/' in the download name is not
@@ -315,20 +315,20 @@ public class Thai_ReportViewer : System.Web.UI.Page
             }
             if (Session["ReportName"] == "DailyPresent")
             {
-                DataTable Resource1 = BusinessObject.Select_DailyAbsetismReportPrint1(Session["rptfrdt"].ToString());
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DataSetDailyPresent", DataObj.Tables[0]);
+                DataTable reportTable = BusinessObject.Select_DailyAbsetismReportPrint1(Session["rptfrdt"].ToString());
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DataSetDailyPresent", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportDailyPresent.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "dailyAbsent")
             {
-                DataTable Resource1 = BusinessObject.Select_DailyAbsetismReportPrint(Session["rptfrdt"].ToString());
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DailyAbsentReportDataSet", DataObj.Tables[0]);
+                DataTable reportTable = BusinessObject.Select_DailyAbsetismReportPrint(Session["rptfrdt"].ToString());
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DailyAbsentReportDataSet", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/DailyAbsentReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -343,10 +343,10 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // 20. Manual is the four manual flags joined with commas. If any flag is null, the
                 // whole string is null under the default concatenation setting. The filter
                 // compares style 101 text (mm/dd/yyyy) with the trimmed session date.
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), "SELECT     me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime], Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks], Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate, Ta.LEAVECODE as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as CompanyName,dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as Branch_Name, Ta.LUNCHLATEARRIVAL,ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED,des.Desig_name,Right(CONVERT(VARCHAR(5),Ta.punch1,108),7)    as temp1,Right(CONVERT(VARCHAR(5),Ta.punch2,108),7)    as temp2,Right(CONVERT(VARCHAR(5),Ta.punch3,108),7)    as temp3,Right(CONVERT(VARCHAR(5),Ta.punch4,108),7)    as temp4,Right(CONVERT(VARCHAR(5),Ta.Punch5,108),7) as punch5,Right(CONVERT(VARCHAR(5),Ta.Punch6,108),7) as punch6,Right(CONVERT(VARCHAR(5),Ta.Punch7,108),7) as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11,108),7) as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7) as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7) as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18 FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId and des.desigid=me.desigid and convert(varchar(10),ta.dateoffice,101)=@fromDate", new SqlParameter("@fromDate", Session["rptfrdt"].ToString().Trim()));
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("AllinOutDataSet2", DataObj.Tables[0]);
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), "SELECT     me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime], Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks], Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate, Ta.LEAVECODE as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as CompanyName,dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as Branch_Name, Ta.LUNCHLATEARRIVAL,ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED,des.Desig_name,Right(CONVERT(VARCHAR(5),Ta.punch1,108),7)    as temp1,Right(CONVERT(VARCHAR(5),Ta.punch2,108),7)    as temp2,Right(CONVERT(VARCHAR(5),Ta.punch3,108),7)    as temp3,Right(CONVERT(VARCHAR(5),Ta.punch4,108),7)    as temp4,Right(CONVERT(VARCHAR(5),Ta.Punch5,108),7) as punch5,Right(CONVERT(VARCHAR(5),Ta.Punch6,108),7) as punch6,Right(CONVERT(VARCHAR(5),Ta.Punch7,108),7) as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11,108),7) as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7) as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7) as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18 FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId and des.desigid=me.desigid and convert(varchar(10),ta.dateoffice,101)=@fromDate", new SqlParameter("@fromDate", Session["rptfrdt"].ToString().Trim()));
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("AllinOutDataSet2", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/AllInoutReportNew.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -364,10 +364,10 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // and timeloss values are not selected in this variant. The filter itself still
                 // compares style 101 text with the unswapped session values. Rows are ordered by
                 // office date.
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), "SELECT     me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime], Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks], Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], @date2 AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate, Ta.LEAVECODE as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as CompanyName,@date1 as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as Branch_Name, Ta.LUNCHLATEARRIVAL,ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED,des.Desig_name,Right(CONVERT(VARCHAR(5),Ta.punch1,108),7)    as temp1,Right(CONVERT(VARCHAR(5),Ta.punch2,108),7)    as temp2,Right(CONVERT(VARCHAR(5),Ta.punch3,108),7)    as temp3,Right(CONVERT(VARCHAR(5),Ta.punch4,108),7)    as temp4,Right(CONVERT(VARCHAR(5),Ta.Punch5,108),7) as punch5,Right(CONVERT(VARCHAR(5),Ta.Punch6,108),7) as punch6,Right(CONVERT(VARCHAR(5),Ta.Punch7,108),7) as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11,108),7) as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7) as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7) as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18 FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId and des.desigid=me.desigid and convert(varchar(10),ta.dateoffice,101) between @fromDate  and @toDate  order by  dateoffice", new SqlParameter("@date1", date1), new SqlParameter("@date2", date2), new SqlParameter("@fromDate", Session["rptfrdt"].ToString().Trim()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("AllinOutDataSet2", DataObj.Tables[0]);
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), "SELECT     me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime], Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(7),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks], Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], @date2 AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay], Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate, Ta.LEAVECODE as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as CompanyName,@date1 as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as Branch_Name, Ta.LUNCHLATEARRIVAL,ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED,des.Desig_name,Right(CONVERT(VARCHAR(5),Ta.punch1,108),7)    as temp1,Right(CONVERT(VARCHAR(5),Ta.punch2,108),7)    as temp2,Right(CONVERT(VARCHAR(5),Ta.punch3,108),7)    as temp3,Right(CONVERT(VARCHAR(5),Ta.punch4,108),7)    as temp4,Right(CONVERT(VARCHAR(5),Ta.Punch5,108),7) as punch5,Right(CONVERT(VARCHAR(5),Ta.Punch6,108),7) as punch6,Right(CONVERT(VARCHAR(5),Ta.Punch7,108),7) as punch7,Right(CONVERT(VARCHAR(5),Ta.Punch8,108),7) as punch8,Right(CONVERT(VARCHAR(5),Ta.Punch9,108),7) as punch9,Right(CONVERT(VARCHAR(5),Ta.Punch10,108),7) as punch10,Right(CONVERT(VARCHAR(5),Ta.Punch11,108),7) as punch11,Right(CONVERT(VARCHAR(5),Ta.Punch12,108),7) as punch12,Right(CONVERT(VARCHAR(5),Ta.Punch13,108),7) as punch13,Right(CONVERT(VARCHAR(5),Ta.Punch14,108),7) as punch14,Right(CONVERT(VARCHAR(5),Ta.Punch15,108),7) as punch15,Right(CONVERT(VARCHAR(5),Ta.Punch16,108),7) as punch16,Right(CONVERT(VARCHAR(5),Ta.Punch17,108),7) as punch17,Right(CONVERT(VARCHAR(5),Ta.Punch18,108),7) as punch18 FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,dbo.Mst_Designation des,dbo.Temp_EmpId e where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId and des.desigid=me.desigid and convert(varchar(10),ta.dateoffice,101) between @fromDate  and @toDate  order by  dateoffice", new SqlParameter("@date1", date1), new SqlParameter("@date2", date2), new SqlParameter("@fromDate", Session["rptfrdt"].ToString().Trim()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("AllinOutDataSet2", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/AllInoutReportNewMonthly.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -379,72 +379,72 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // text BETWEEN, so it has the same month-first string order as the other range
                 // queries. Sorting by employee and then punch time keeps each person's visits
                 // together and in order.
-                string str1 = "select  t.MachineNo,Branch_name as Location,Empcode,empname as EmployeeName,convert(char(10),punchdatetime,103) as 'Visit-Date',convert(char(5),punchdatetime,108) as 'Visit-Time' from  tran_machinerawpunch t , mst_employee e, mst_machineType1 m ,mst_branch B where t.cardno=e.cardno and e.branchid=B.branchid    And  m.machineno=t.machineno and  convert(varchar(10),punchdatetime,101)  Between  @fromDate And   @toDate Order by Empcode , punchdatetime";
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), str1, new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DailypunchingDataSet", DataObj.Tables[0]);
+                string sql = "select  t.MachineNo,Branch_name as Location,Empcode,empname as EmployeeName,convert(char(10),punchdatetime,103) as 'Visit-Date',convert(char(5),punchdatetime,108) as 'Visit-Time' from  tran_machinerawpunch t , mst_employee e, mst_machineType1 m ,mst_branch B where t.cardno=e.cardno and e.branchid=B.branchid    And  m.machineno=t.machineno and  convert(varchar(10),punchdatetime,101)  Between  @fromDate And   @toDate Order by Empcode , punchdatetime";
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString().Trim(), sql, new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DailypunchingDataSet", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/AccessReportwithlocation.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "DailyOverTime")
             {
-                DataTable Resource1 = BusinessObject.Select_DailyOverTimeReportPrint(Session["rptfrdt"].ToString());
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DataSetDaily_ot_Time", DataObj.Tables[0]);
+                DataTable reportTable = BusinessObject.Select_DailyOverTimeReportPrint(Session["rptfrdt"].ToString());
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DataSetDaily_ot_Time", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportDaily_ot_Time.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "Dailyovertimesummay")
             {
-                DataTable Resource1 = BusinessObject.Select_DailyOverTimeReportPrint(Session["rptfrdt"].ToString());
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DataSetDailyOT", DataObj.Tables[0]);
+                DataTable reportTable = BusinessObject.Select_DailyOverTimeReportPrint(Session["rptfrdt"].ToString());
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DataSetDailyOT", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportDailyOTSummary.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "DailyDepartmentwisesummary")
             {
-                DataTable Resource1 = BusinessObject.Select_DailyDeptwiseReportPrint(Session["rptfrdt"].ToString());
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DataSetDailyDepartmentwisesummary", DataObj.Tables[0]);
+                DataTable reportTable = BusinessObject.Select_DailyDeptwiseReportPrint(Session["rptfrdt"].ToString());
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DataSetDailyDepartmentwisesummary", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportDailyDepartmentwisesummary.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "DailyLateArrival")
             {
-                DataTable Resource1 = BusinessObject.Select_DailyLateArrival(Session["rptfrdt"].ToString());
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DataSetDailyLateArrival", DataObj.Tables[0]);
+                DataTable reportTable = BusinessObject.Select_DailyLateArrival(Session["rptfrdt"].ToString());
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DataSetDailyLateArrival", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportDailyLateArrival.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "DailyEarlyDeparture")
             {
-                DataTable Resource1 = BusinessObject.Select_DailyEarlyDeparture(Session["rptfrdt"].ToString());
+                DataTable reportTable = BusinessObject.Select_DailyEarlyDeparture(Session["rptfrdt"].ToString());
 
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DataSetDailyEarlyDeparture", DataObj.Tables[0]);
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DataSetDailyEarlyDeparture", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportDailyEarlyDeparture.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "DailyEarlyDeparture")
             {
-                DataTable Resource1 = BusinessObject.Select_DailyEarlyDeparture(Session["rptfrdt"].ToString());
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DataSetDailyEarlyDeparture", DataObj.Tables[0]);
+                DataTable reportTable = BusinessObject.Select_DailyEarlyDeparture(Session["rptfrdt"].ToString());
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DataSetDailyEarlyDeparture", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportDailyEarlyDeparture.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -454,10 +454,10 @@ public class Thai_ReportViewer : System.Web.UI.Page
             {
                 // Runs a stored procedure by name as text, with the date as a named argument. The
                 // procedure decides the columns.
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Seelct_In_Out_Table_Print  @fromDate", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()));
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DailyAll_InOutReportDataSet", DataObj.Tables[0]);
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Seelct_In_Out_Table_Print  @fromDate", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()));
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DailyAll_InOutReportDataSet", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/DailyAll_InOutReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -467,8 +467,8 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // A daily break summary passes the same date as the start and end of the range.
                 // The third argument picks the break kind: 3 serves the out-duty reports and 1 the
                 // tea reports, as the paired .rdlc paths show.
-                DataTable Resource1 = BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString(), 3);
-                ReportDataSource RepDataSource = new ReportDataSource("TeaDailyReportDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString(), 3);
+                ReportDataSource RepDataSource = new ReportDataSource("TeaDailyReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/OutDutyDailyReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -480,16 +480,16 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // style 120 text, with characters 12-16 taken as hh:mm. For example, a 35-minute
                 // break gives "00:35". The select lists the alias Break1out twice and uses
                 // Brach2in, and the report's dataset is bound to these names as they stand.
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Empname,e.empid,e.cardno,e.empname,b.shiftcode,branch_name,companyname,dept_name,desig_name ,convert(char(10),dateoffice,103) as dateoffice, @fromDate as fromDate,@fromDate as todate,CONVERT(char(5),Break1in,108) as Break1in,CONVERT(char(5),Break1out,108) as Break1out,CONVERT(char(5),Break2in,108) as Brach2in,CONVERT(char(5),Break2out,108) as Break1out,SUBSTRING(CONVERT(VARCHAR(20),(Break1out - Break1in),120),12,5)AS dur1, SUBSTRING(CONVERT(VARCHAR(20),(Break2out - Break2in),120),12,5)AS dur2,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from BreakDetails  b , mst_employee e ,temp_empid t,mst_department dept,mst_designation des, mst_company c,mst_branch b1 where e.empid=b.empid   and t.empid=e.empid and e.deptid=dept.deptid and e.desigid=des.desigid and e.companyid=c.companyid and e.branchid=b1.branchid and convert(char(10),dateoffice,101)=@fromDate", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()));
-                ReportDataSource RepDataSource = new ReportDataSource("NewBreakWiseReportDataSet", Resource1);
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Empname,e.empid,e.cardno,e.empname,b.shiftcode,branch_name,companyname,dept_name,desig_name ,convert(char(10),dateoffice,103) as dateoffice, @fromDate as fromDate,@fromDate as todate,CONVERT(char(5),Break1in,108) as Break1in,CONVERT(char(5),Break1out,108) as Break1out,CONVERT(char(5),Break2in,108) as Brach2in,CONVERT(char(5),Break2out,108) as Break1out,SUBSTRING(CONVERT(VARCHAR(20),(Break1out - Break1in),120),12,5)AS dur1, SUBSTRING(CONVERT(VARCHAR(20),(Break2out - Break2in),120),12,5)AS dur2,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from BreakDetails  b , mst_employee e ,temp_empid t,mst_department dept,mst_designation des, mst_company c,mst_branch b1 where e.empid=b.empid   and t.empid=e.empid and e.deptid=dept.deptid and e.desigid=des.desigid and e.companyid=c.companyid and e.branchid=b1.branchid and convert(char(10),dateoffice,101)=@fromDate", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()));
+                ReportDataSource RepDataSource = new ReportDataSource("NewBreakWiseReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/NewBreakWiseReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "TearReport")
             {
-                DataTable Resource1 = BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString(), 1);
-                ReportDataSource RepDataSource = new ReportDataSource("TeaDailyReportDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString(), 1);
+                ReportDataSource RepDataSource = new ReportDataSource("TeaDailyReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/TeaDailyReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -498,24 +498,24 @@ public class Thai_ReportViewer : System.Web.UI.Page
             {
                 // Same summary as the tea report above, but over the full from/to range, for the
                 // monthly tea layout.
-                DataTable Resource1 = BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), 1);
-                ReportDataSource RepDataSource = new ReportDataSource("TeaDailyReportDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), 1);
+                ReportDataSource RepDataSource = new ReportDataSource("TeaDailyReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/TeaMonthlyReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "MonthlyOutDutyReport")
             {
-                DataTable Resource1 = BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), 3);
-                ReportDataSource RepDataSource = new ReportDataSource("TeaDailyReportDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_BreakSummaryReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), 3);
+                ReportDataSource RepDataSource = new ReportDataSource("TeaDailyReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/OutDutyMonthlyReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "MonthlyLunchReport")
             {
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Empname,e.empid,e.cardno,e.empname,b.shiftcode,branch_name,companyname,dept_name,desig_name ,convert(char(10),dateoffice,103) as dateoffice, @fromDate as fromDate,@toDate as todate,CONVERT(char(5),Break1in,108) as Break1in,CONVERT(char(5),Break1out,108) as Break1out,CONVERT(char(5),Break2in,108) as Brach2in,CONVERT(char(5),Break2out,108) as Break1out,SUBSTRING(CONVERT(VARCHAR(20),(Break1out - Break1in),120),12,5)AS dur1, SUBSTRING(CONVERT(VARCHAR(20),(Break2out - Break2in),120),12,5)AS dur2,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from BreakDetails  b , mst_employee e ,temp_empid t,mst_department dept,mst_designation des, mst_company c,mst_branch b1 where e.empid=b.empid   and t.empid=e.empid and e.deptid=dept.deptid and e.desigid=des.desigid and e.companyid=c.companyid and e.branchid=b1.branchid and convert(char(10),dateoffice,101) BETWEEN @fromDate  AND @toDate ORDER BY  dateoffice", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
-                ReportDataSource RepDataSource = new ReportDataSource("NewBreakWiseReportDataSet", Resource1);
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select Empname,e.empid,e.cardno,e.empname,b.shiftcode,branch_name,companyname,dept_name,desig_name ,convert(char(10),dateoffice,103) as dateoffice, @fromDate as fromDate,@toDate as todate,CONVERT(char(5),Break1in,108) as Break1in,CONVERT(char(5),Break1out,108) as Break1out,CONVERT(char(5),Break2in,108) as Brach2in,CONVERT(char(5),Break2out,108) as Break1out,SUBSTRING(CONVERT(VARCHAR(20),(Break1out - Break1in),120),12,5)AS dur1, SUBSTRING(CONVERT(VARCHAR(20),(Break2out - Break2in),120),12,5)AS dur2,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from BreakDetails  b , mst_employee e ,temp_empid t,mst_department dept,mst_designation des, mst_company c,mst_branch b1 where e.empid=b.empid   and t.empid=e.empid and e.deptid=dept.deptid and e.desigid=des.desigid and e.companyid=c.companyid and e.branchid=b1.branchid and convert(char(10),dateoffice,101) BETWEEN @fromDate  AND @toDate ORDER BY  dateoffice", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
+                ReportDataSource RepDataSource = new ReportDataSource("NewBreakWiseReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/monthlyNewBreakWiseReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -524,36 +524,36 @@ public class Thai_ReportViewer : System.Web.UI.Page
             {
                 // The daily manual-punch report reuses the monthly procedure and .rdlc with a
                 // one-day range.
-                DataTable Resource1 = BusinessObject.Select_MonthlyManualPunch(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("MonthlyManualPunchDs", Resource1);
+                DataTable reportTable = BusinessObject.Select_MonthlyManualPunch(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("MonthlyManualPunchDs", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/MonthlyManualPunchReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "DailyManualrawData")
             {
-                DataTable Resource1 = BusinessObject.Select_DailyMachinePunch(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString());
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DailyMachinePunchDs", DataObj.Tables[0]);
+                DataTable reportTable = BusinessObject.Select_DailyMachinePunch(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString());
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DailyMachinePunchDs", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportDailyMachinePunch.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "DailyMissPunch")
             {
-                DataTable Resource1 = BusinessObject.Select_DailyMissPunch(Session["rptfrdt"].ToString());
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("DailyMissingPunchDs", DataObj.Tables[0]);
+                DataTable reportTable = BusinessObject.Select_DailyMissPunch(Session["rptfrdt"].ToString());
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("DailyMissingPunchDs", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/DailyMissingPunchReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "Monthlymainperformencenewfile")
             {
-                DataTable Resource1 = BusinessObject.Select_monthlysubAttendenceReportPrintSmartime(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("Select_MonthlySubPerformanceReport_SmartimeDD", Resource1);
+                DataTable reportTable = BusinessObject.Select_monthlysubAttendenceReportPrintSmartime(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("Select_MonthlySubPerformanceReport_SmartimeDD", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/Select_MonthlySubPerformanceReport_SmartimeNN.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -561,8 +561,8 @@ public class Thai_ReportViewer : System.Web.UI.Page
 
             if (Session["ReportName"] == "MonthlymainperformencenewfileSingle")
             {
-                DataTable Resource1 = BusinessObject.Select_monthlysubAttendenceReportPrintSmartimeSingle(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("Select_MonthlySubPerformanceReport_SmartimeDD", Resource1);
+                DataTable reportTable = BusinessObject.Select_monthlysubAttendenceReportPrintSmartimeSingle(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("Select_MonthlySubPerformanceReport_SmartimeDD", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/Select_MonthlySubPerformanceReport_SmartimeNNSingle.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -570,55 +570,55 @@ public class Thai_ReportViewer : System.Web.UI.Page
 
             if (Session["ReportName"] == "Monthlymainattendence")
             {
-                string strdate; string strdate1;
-                 // strdate is assigned from rptfrdt twice; only the chained assignment's value is
-                 // kept for it, and strdate1 is then overwritten from rpttodt. Both expect
+                string fromDate; string toDate;
+                 // fromDate is assigned from rptfrdt twice; only the chained assignment's value is
+                 // kept for it, and toDate is then overwritten from rpttodt. Both expect
                  // yyyy-MM-dd input and produce MM/dd/yyyy text. Characters 5-6 give the month,
                  // 8-9 the day and 0-3 the year. Inputs shorter than 10 characters throw.
-                 strdate = strdate1 = Session["rptfrdt"].ToString().Substring(5, 2) + "/" + Session["rptfrdt"].ToString().Substring(8, 2) + "/" + Session["rptfrdt"].ToString().Substring(0, 4);
-                strdate1 = Session["rpttodt"].ToString().Substring(5, 2) + "/" + Session["rpttodt"].ToString().Substring(8, 2) + "/" + Session["rpttodt"].ToString().Substring(0, 4);
-                DataTable Resource1 = null; 
+                 fromDate = toDate = Session["rptfrdt"].ToString().Substring(5, 2) + "/" + Session["rptfrdt"].ToString().Substring(8, 2) + "/" + Session["rptfrdt"].ToString().Substring(0, 4);
+                toDate = Session["rpttodt"].ToString().Substring(5, 2) + "/" + Session["rpttodt"].ToString().Substring(8, 2) + "/" + Session["rpttodt"].ToString().Substring(0, 4);
+                DataTable reportTable = null; 
                 // @year comes from the first four characters of rpttodt and further limits rows to
                 // that calendar year, so a range that crosses a year boundary returns only the
                 // later year's days. TotalEmp counts every row in Temp_EmpId and repeats that
                 // count on each row. temp3 is the first three letters of the weekday name, which
                 // follow the SQL session language.
-                Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT   me.EmpCode   AS PayCode,me.Empname, dept.Dept_name, ta.presentvalue,Ta.OTDuration as OverTime, ta.absentvalue,ta.leaveValue as Leave,Ta.SHIFTATTENDED AS Shift,ta.HoursWorked as Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO,Right(CONVERT(VARCHAR(20),Ta.SHIFTSTARTTIME,100),7) AS [ShiftStartTime],  Ta.IN1 AS [InTime], Ta.OUT2 AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],BSalary,Ta.STATUS AS Status,  dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival], dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],Ta.EARLYARRIVAL  as [earlyarrival1],dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLunchHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay],  ta.dateoffice  as PerformanceDate, Ta.LEAVECODE as Leave1 , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime,dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL ,ta.LEAVEVALUE as Cleave,ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] , Ta.OUT2 AS OutTime1,Branch_Name ,c.CompanyNAme,c.address as CompanyAddress,convert(char(10),@fromDate,103) as temp1,convert(char(10),@toDate,103) as temp2,left(DATENAME(dw,dateoffice),3)  as temp3,'t1' as temp4,'t1' as temp5,'t1' as temp6 FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, dbo.Mst_Department DEPT,Temp_EmpId as e, Mst_Branch as  b,Mst_Company as c WHERE me.empid =ta.empid and  me.empid =e.empid and me.deptid =dept.deptid and  convert(varchar,ta.dateoffice,101) between convert(varchar,@fromDate,101) and  convert(varchar,@toDate,101)  And  me.Branchid=b.branchID And me.CompanyId=c.CompanyID  and  year(dateoffice)=@year order By me.empid,ta.dateoffice  ", new SqlParameter("@fromDate", strdate), new SqlParameter("@toDate", strdate1), new SqlParameter("@year", Session["rpttodt"].ToString().Substring(0, 4)));           
+                reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT   me.EmpCode   AS PayCode,me.Empname, dept.Dept_name, ta.presentvalue,Ta.OTDuration as OverTime, ta.absentvalue,ta.leaveValue as Leave,Ta.SHIFTATTENDED AS Shift,ta.HoursWorked as Hours_Worked,Holiday_Value as Holiday, Wo_Value as WO,Right(CONVERT(VARCHAR(20),Ta.SHIFTSTARTTIME,100),7) AS [ShiftStartTime],  Ta.IN1 AS [InTime], Ta.OUT2 AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],BSalary,Ta.STATUS AS Status,  dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival],Ta.LATEARRIVAL as [Clatearrival], dbo.convertTime(Ta.OTDURATION) AS [OTDuration1],ta.otduration as [cotduration],Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival],Ta.EARLYARRIVAL  as [earlyarrival1],dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture], ta.earlydeparture as [cearlydeparture],dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLunchHour],dbo.convertTime(Ta.OTDURATION) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay],  ta.dateoffice  as PerformanceDate, Ta.LEAVECODE as Leave1 , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,dbo.convertTime(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME)) as BreakTime,dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, Ta.LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL ,ta.LEAVEVALUE as Cleave,ta.ABSENTVALUE as CAbsent,ta.presentvalue as Cpresent,(select count(*) from  Temp_EmpId) as TotalEmp , Day(dateoffice) as Days,isnull(Right(CONVERT(VARCHAR(5),Ta.IN1,108),7),'') AS [InTime1] , Ta.OUT2 AS OutTime1,Branch_Name ,c.CompanyNAme,c.address as CompanyAddress,convert(char(10),@fromDate,103) as temp1,convert(char(10),@toDate,103) as temp2,left(DATENAME(dw,dateoffice),3)  as temp3,'t1' as temp4,'t1' as temp5,'t1' as temp6 FROM dbo.Tran_Attendance AS Ta , dbo.Mst_Employee AS me, dbo.Mst_Department DEPT,Temp_EmpId as e, Mst_Branch as  b,Mst_Company as c WHERE me.empid =ta.empid and  me.empid =e.empid and me.deptid =dept.deptid and  convert(varchar,ta.dateoffice,101) between convert(varchar,@fromDate,101) and  convert(varchar,@toDate,101)  And  me.Branchid=b.branchID And me.CompanyId=c.CompanyID  and  year(dateoffice)=@year order By me.empid,ta.dateoffice  ", new SqlParameter("@fromDate", fromDate), new SqlParameter("@toDate", toDate), new SqlParameter("@year", Session["rpttodt"].ToString().Substring(0, 4)));           
                     
                 // This branch sets the path and data source but does not call LocalReport.Refresh.
                 // The viewer renders the report when the page is sent.
-                ReportDataSource RepDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", Resource1);
+                ReportDataSource RepDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/MonthlyAttendanceReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
             }
             if (Session["ReportName"] == "Monthlymainperformence")
             {
-                DataTable Resource1 = BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/MonthlyPerformanceReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "RdVerticalPerformance")
             {
-                DataTable Resource1 = BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/VerticalMonthlyPerformanceReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "Monthlymainperformencenewfile")
             {
-                DataTable Resource1 = BusinessObject.Select_monthlysubAttendenceReportPrintSmartime(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("Select_MonthlySubPerformanceReport_SmartimeDD", Resource1);
+                DataTable reportTable = BusinessObject.Select_monthlysubAttendenceReportPrintSmartime(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("Select_MonthlySubPerformanceReport_SmartimeDD", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/Select_MonthlySubPerformanceReport_SmartimeNN.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "Monthlyform25")
             {
-                DataTable Resource1 = BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/Form25.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -626,8 +626,8 @@ public class Thai_ReportViewer : System.Web.UI.Page
            
             if (Session["ReportName"] == "Monthlymainovertimesummary")
             {
-                DataTable Resource1 = BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/MonthlyPerformanceotReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -636,52 +636,52 @@ public class Thai_ReportViewer : System.Web.UI.Page
             {
                 // The Wstaff procedure takes a staff-type code as text. "2" serves the E-staff
                 // entry and "1" the W-staff entry, and both feed the same .rdlc.
-                DataTable Resource1 = BusinessObject.Select_MonthlyPerformanceReport_Wstaff(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), "2");
-                ReportDataSource RepDataSource = new ReportDataSource("ReportSubMonthlyperformenceDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_MonthlyPerformanceReport_Wstaff(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), "2");
+                ReportDataSource RepDataSource = new ReportDataSource("ReportSubMonthlyperformenceDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/Report_exe_Staff_monthlyperformence.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "W-StatffWorkingDurationreport")
             {
-                DataTable Resource1 = BusinessObject.Select_MonthlyPerformanceReport_Wstaff(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), "1");
-                ReportDataSource RepDataSource = new ReportDataSource("ReportSubMonthlyperformenceDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_MonthlyPerformanceReport_Wstaff(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString(), "1");
+                ReportDataSource RepDataSource = new ReportDataSource("ReportSubMonthlyperformenceDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/Report_exe_Staff_monthlyperformence.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "monthlymainpresentreport")
             {
-                DataTable Resource1 = BusinessObject.Select_MonthlyPersentReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                DataTable reportTable = BusinessObject.Select_MonthlyPersentReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
                 // The table is renamed before binding. The viewer matches by the ReportDataSource
                 // name, not by TableName.
-                Resource1.TableName = "ss";
-                ReportDataSource RepDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", Resource1);
+                reportTable.TableName = "ss";
+                ReportDataSource RepDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportMonthlyPresent.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "monthlymainabsentreport")
             {
-                DataTable Resource1 = BusinessObject.Select_MonthlyAbsentReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                Resource1.TableName = "ss";
-                ReportDataSource RepDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_MonthlyAbsentReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                reportTable.TableName = "ss";
+                ReportDataSource RepDataSource = new ReportDataSource("MonthlyPerformanceReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ReportMonthlyAbsent.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "Monthlymainearlydeparture")
             {
-                DataTable Resource1 = BusinessObject.Select_MonthlyEarlydeparture(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("ReportsubmonthlyearlydepartureDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_MonthlyEarlydeparture(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("ReportsubmonthlyearlydepartureDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/Reportsubmonthlyearlydeparture.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "monthlymainlatearrival")
             {
-                DataTable Resource1 = BusinessObject.Select_latearrival(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("ReportsubmonthlylatearrivalDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_latearrival(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("ReportsubmonthlylatearrivalDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/Reportsubmonthlylatearrival.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -695,7 +695,7 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 string date1 = Session["rptfrdt"].ToString().Replace("/", "");
                 string date2 = Session["rptfrdt"].ToString().Replace("/", "");
                 DataTable dt = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT   convert(varchar,ta.dateoffice,103) as Date, me.EmpCode AS 'Employee Code',  me.EmpName AS 'Employee Name',dept_name as Department ,convert(char(3),Ta.SHIFTATTENDED) AS Shift,  Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)   AS [OutTime],dbo.convertTime(Ta.HOURSWORKED) AS Duration,dbo.convertTime(Ta.LATEARRIVAL) AS 'Late By', dbo.convertTime(Ta.EARLYDEPARTURE) as 'Early By',CASE WHEN ta.Status='P' THEN 'Present' ELSE 'Absent' END  as Status ,dbo.convertTime(Ta.OTDURATION) AS Overtime FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between @date1 and @date2 ", new SqlParameter("@date1", date1), new SqlParameter("@date2", date2));
-                DataSet DataObj = new DataSet();
+                DataSet reportData = new DataSet();
                
                 // The spreadsheet is sent only when rows exist. With no rows, nothing is written
                 // and the page goes on to render its normal layout with an empty viewer.
@@ -727,34 +727,34 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // branch name. MonthlyDateWiseSummary.rdlc reads them under those aliases.
                 string date1 = Session["rptfrdt"].ToString().Replace("/", "");
                 string date2 = Session["rptfrdt"].ToString().Replace("/", "");
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT     me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime],   Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],   Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture],   dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],isnull(Ta.OTDURATION,0) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay],    Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate,  me.companyId as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as BreakTime,  dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL,  ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED  FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between @date1 and @date2 ", new SqlParameter("@date1", date1), new SqlParameter("@date2", date2));
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("ReportDailyperfomenceDs1", DataObj.Tables[0]);
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "SELECT     me.EmpCode AS PayCode, me.CardNo, me.EmpName AS [EmployeeName],Ta.SHIFTATTENDED AS Shift,Right(CONVERT(VARCHAR(5),Ta.SHIFTSTARTTIME,108),7)  AS [ShiftStartTime],   Right(CONVERT(VARCHAR(5),Ta.IN1,108),7) AS [InTime], Ta.OUT1 AS [LunchOut], Ta.IN2 AS [LunchIn],Right(CONVERT(VARCHAR(5),Ta.OUT2,108),7)   AS [OutTime], dbo.convertTime(Ta.HOURSWORKED) AS [HoursWorks],   Ta.STATUS AS Status, dbo.convertTime(Ta.EARLYARRIVAL) AS [EarlyArrival], dbo.convertTime(Ta.LATEARRIVAL) AS [LateArrival], dbo.convertTime(Ta.EARLYDEPARTURE) AS [EarlyDeparture],   dbo.convertTime(Ta.EXCLUNCHHOURS) AS [ExcessLuncHour],isnull(Ta.OTDURATION,0) AS [OTDuration], Ta.OTAMOUNT AS [OTAmount], dbo.convertTime(Ta.OSDURATION) AS [OverStay],    Ta.IN1MANNUAL + ',' + Ta.IN2MANNUAL + ',' + Ta.OUT1MANNUAL + ',' + Ta.OUT2MANNUAL AS Manual, dbo.Mst_Department.Dept_Name  as Department, convert(varchar,ta.dateoffice,103) as PerformanceDate,  me.companyId as Leave , Ta.TOTALLOSSHRS,dbo.convertTime(datediff(mi,out1,in2)) as AccessLunch,(Select  CompanyName from  Dbo.Mst_Company Where CompanyId=me.CompanyId) as BreakTime,  dbo.convertTime((datediff(mi,out1,in2))-(datediff(mi,LUNCHSTARTTIME,LUNCHENDTIME))) as timeloss, (Select  Branch_Name  from  Dbo.Mst_Branch Where BranchId=me.BranchId) as LUNCHEARLYDEPARTURE, Ta.LUNCHLATEARRIVAL,  ta.earlyarrival,ta.earlydeparture,ta.latearrival,ta.ShiftEndTime [ShiftEndTime],ta.Remark,ta.LEAVEVALUE,ta.PRESENTVALUE,ta.ABSENTVALUE,ta.HOLIDAY_VALUE,ta.WO_VALUE,Ta.OTDURATION,ta.HOURSWORKED  FROM dbo.Tran_Attendance AS Ta ,dbo.Mst_Employee AS me, dbo.Mst_Department,Temp_EmpId e  where  me.EmpId = Ta.EmpId  and me.DeptId = dbo.Mst_Department.DeptId and Ta.EmpId = e.EmpId  and convert(varchar(10),dateoffice,112) between @date1 and @date2 ", new SqlParameter("@date1", date1), new SqlParameter("@date2", date2));
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("ReportDailyperfomenceDs1", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/MonthlyDateWiseSummary.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "MonthlyOvertimeReport")
             {
-                DataTable Resource1 = BusinessObject.Select_monthlyovertimeReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("MonthlyOvertimeDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_monthlyovertimeReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("MonthlyOvertimeDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/MonthlyOvertimeReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "MonthlyMissPunch")
             {
-                DataTable Resource1 = BusinessObject.Select_MonthlyMissPunch(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("MonthyMissPunchDs", Resource1);
+                DataTable reportTable = BusinessObject.Select_MonthlyMissPunch(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("MonthyMissPunchDs", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/MonthyMissPunchReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "MonthlyManualPunch")
             {
-                DataTable Resource1 = BusinessObject.Select_MonthlyManualPunch(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("MonthlyManualPunchDs", Resource1);
+                DataTable reportTable = BusinessObject.Select_MonthlyManualPunch(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("MonthlyManualPunchDs", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/MonthlyManualPunchReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -764,8 +764,8 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // Punches are matched to employees by card number, and only employees listed in
                 // Temp_EmpId are kept. Dates are shown as dd/mm/yyyy, P_Day holds the hh:mm time,
                 // and rows are sorted by punch time.
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select ta.Tran_MachineRawPunchId,b.EmpName,b.CardNo,convert(varchar,ta.punchdatetime,103) as [PunchDate],convert(varchar(5),ta.punchdatetime,108)  as P_Day ,  ta.isManual,b.EmpCode as Paycode,ta.MachineNo  From Tran_MachineRawPunch ta ,Mst_Employee b where  b.empid in(select empid from Temp_EmpId) and  b.cardno=ta.cardno  and convert(varchar,ta.punchdatetime,101)  between @fromDate   and @toDate   Order By  ta.punchdatetime  ", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));                
-                ReportDataSource RepDataSource = new ReportDataSource("MonthlyMachinePunchDs", Resource1);
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select ta.Tran_MachineRawPunchId,b.EmpName,b.CardNo,convert(varchar,ta.punchdatetime,103) as [PunchDate],convert(varchar(5),ta.punchdatetime,108)  as P_Day ,  ta.isManual,b.EmpCode as Paycode,ta.MachineNo  From Tran_MachineRawPunch ta ,Mst_Employee b where  b.empid in(select empid from Temp_EmpId) and  b.cardno=ta.cardno  and convert(varchar,ta.punchdatetime,101)  between @fromDate   and @toDate   Order By  ta.punchdatetime  ", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));                
+                ReportDataSource RepDataSource = new ReportDataSource("MonthlyMachinePunchDs", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/MonthlyMachinePunchReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -774,24 +774,24 @@ public class Thai_ReportViewer : System.Web.UI.Page
             {
                 // The daily leave detail passes rptfrdt as both bounds, while the monthly variant
                 // below uses the full range.
-                DataTable Resource1 = BusinessObject.Select_LeaveDetail(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("Select_LeaveDetailReportDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_LeaveDetail(Session["rptfrdt"].ToString(), Session["rptfrdt"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("Select_LeaveDetailReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/Select_LeaveDetailReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "RdMonthlyLeaveDetails")
             {
-                DataTable Resource1 = BusinessObject.Select_LeaveDetail(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("Select_LeaveDetailReportDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_LeaveDetail(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("Select_LeaveDetailReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/Monthly_LeaveDetailReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "YearlyAbsent")
             {
-                DataTable Resource1 = BusinessObject.Select_YearlyAbsentReport(Session["Year"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("YearlyAbsentDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_YearlyAbsentReport(Session["Year"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("YearlyAbsentDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/YearlyAbsentReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -800,8 +800,8 @@ public class Thai_ReportViewer : System.Web.UI.Page
             {
                 // Year must hold whole-number text. Any other value makes Convert.ToInt32 throw
                 // FormatException before the query runs.
-                DataTable Resource1 = BusinessObject.Select_YearlyLeaveBal(Convert.ToInt32(Session["Year"].ToString()));
-                ReportDataSource RepDataSource = new ReportDataSource("YearlyLeave_BalReportDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_YearlyLeaveBal(Convert.ToInt32(Session["Year"].ToString()));
+                ReportDataSource RepDataSource = new ReportDataSource("YearlyLeave_BalReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/YearlyLeave_BalReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -809,16 +809,16 @@ public class Thai_ReportViewer : System.Web.UI.Page
 
             if (Session["ReportName"] == "YearlyPresent")
             {
-                DataTable Resource1 = BusinessObject.Select_YearlyPresentReport(Session["Year"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("YearlyPresentDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_YearlyPresentReport(Session["Year"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("YearlyPresentDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/YearlyPresentReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "MonthlyStatement")
             {
-                DataTable Resource1 = BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("SalaryReportDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_monthlysubAttendenceReportPrint(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("SalaryReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/SalaryReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -829,24 +829,24 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // In the salary branches, rptfrdt and rpttodt hold numbers, not dates. Non-numeric
                 // text throws FormatException, and a value outside the Int32 range throws
                 // OverflowException.
-                DataTable Resource1 = BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
-                ReportDataSource RepDataSource = new ReportDataSource("SalaryMonthlyStatementDataSet", Resource1);
+                DataTable reportTable = BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
+                ReportDataSource RepDataSource = new ReportDataSource("SalaryMonthlyStatementDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/ESIReport1.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "Overtime")
             {
-                DataTable Resource1 = BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
-                ReportDataSource RepDataSource = new ReportDataSource("SalaryMonthlyStatementDataSet", Resource1);
+                DataTable reportTable = BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
+                ReportDataSource RepDataSource = new ReportDataSource("SalaryMonthlyStatementDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/OtSalaryReport1.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "RdPfStatement")
             {
-                DataTable Resource1 = BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
-                ReportDataSource RepDataSource = new ReportDataSource("SalaryMonthlyStatementDataSet", Resource1);
+                DataTable reportTable = BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
+                ReportDataSource RepDataSource = new ReportDataSource("SalaryMonthlyStatementDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/PfStatementReport1.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -854,32 +854,32 @@ public class Thai_ReportViewer : System.Web.UI.Page
 
             if (Session["ReportName"] == "RdMonthlyStatement")
             {
-                DataTable Resource1 = BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
-                ReportDataSource RepDataSource = new ReportDataSource("MonthlySalaryStatementsDataSet", Resource1);
+                DataTable reportTable = BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
+                ReportDataSource RepDataSource = new ReportDataSource("MonthlySalaryStatementsDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "SalaryReports/MonthlySalaryStatements.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "RdMonthlyStatement1")
             {
-                DataTable Resource1 = BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
-                ReportDataSource RepDataSource = new ReportDataSource("MonthlySalaryStatementsDataSet", Resource1);
+                DataTable reportTable = BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
+                ReportDataSource RepDataSource = new ReportDataSource("MonthlySalaryStatementsDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "SalaryReports/MonthlySalaryStatements1.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "Rdpayslip")
             {
-                DataTable Resource1 = BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
-                ReportDataSource RepDataSource = new ReportDataSource("MonthlySalaryStatementsDataSet", Resource1);
+                DataTable reportTable = BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
+                ReportDataSource RepDataSource = new ReportDataSource("MonthlySalaryStatementsDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "SalaryReports/Monthly_PaySlip.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "RdpayslipV")
             {
-                DataTable Resource1 = BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
-                ReportDataSource RepDataSource = new ReportDataSource("MonthlySalaryStatementsDataSet", Resource1);
+                DataTable reportTable = BusinessObject.SelectTran_PaidSalaryDetailPrint(Convert.ToInt32(Session["rptfrdt"].ToString()), Convert.ToInt32(Session["rpttodt"].ToString()));
+                ReportDataSource RepDataSource = new ReportDataSource("MonthlySalaryStatementsDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "SalaryReports/Monthly_PaySlipV.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -888,8 +888,8 @@ public class Thai_ReportViewer : System.Web.UI.Page
             {
                 // The TDS report reads its range from FYear and TYear, not from the report dates.
                 // Both must be integer text.
-                DataTable Resource1 = BusinessObject.Select_TDSReport_Print(Convert.ToInt32(Session["FYear"].ToString()),Convert.ToInt32(Session["TYear"].ToString()));
-                ReportDataSource RepDataSource = new ReportDataSource("TdsDetailsReportDataSet", Resource1);
+                DataTable reportTable = BusinessObject.Select_TDSReport_Print(Convert.ToInt32(Session["FYear"].ToString()),Convert.ToInt32(Session["TYear"].ToString()));
+                ReportDataSource RepDataSource = new ReportDataSource("TdsDetailsReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "SalaryReports/TdsDetailsReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -900,9 +900,9 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // shows as "code / 0.5". The date filter compares style 112 text (yyyymmdd), the
                 // form of rptfrdt and rpttodt, with BETWEEN. @year keeps the range inside one
                 // calendar year.
-                string Sqlstr = "Select Convert(char(10),T.dateOffice,103) as DateOffice, E.Empcode as DeptId,E.EmpName,D.Dept_Name,L.LTypeCode + ' / '+ CONVERT(varchar(10), t.LeaveValue) as LTypeCode ,l.LTypeName,    C.CompanyName,B.Branch_Name   from Tran_Attendance T,Mst_Employee E,Mst_LeaveType L,Mst_Department D,Mst_Company C,Mst_Branch B,Temp_EmpId T1    WHere T.EmpId=E.EmpId and T.LeaveCode=l.LTypeCode   ANd E.DeptId=D.DeptId and    C.companyId=E.CompanyId and b.BranchId=E.BranchId  and T.EmpId=T1.EmpId      and year(t.dateoffice)=@year   and Convert(char(10),T.dateOffice,112)  Between  @fromDate and  @toDate  ";
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), Sqlstr, new SqlParameter("@year", Session["year"].ToString()), new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
-                ReportDataSource RepDataSource = new ReportDataSource("Monthly_Leave_TransactionDataSet", Resource1);
+                string sql = "Select Convert(char(10),T.dateOffice,103) as DateOffice, E.Empcode as DeptId,E.EmpName,D.Dept_Name,L.LTypeCode + ' / '+ CONVERT(varchar(10), t.LeaveValue) as LTypeCode ,l.LTypeName,    C.CompanyName,B.Branch_Name   from Tran_Attendance T,Mst_Employee E,Mst_LeaveType L,Mst_Department D,Mst_Company C,Mst_Branch B,Temp_EmpId T1    WHere T.EmpId=E.EmpId and T.LeaveCode=l.LTypeCode   ANd E.DeptId=D.DeptId and    C.companyId=E.CompanyId and b.BranchId=E.BranchId  and T.EmpId=T1.EmpId      and year(t.dateoffice)=@year   and Convert(char(10),T.dateOffice,112)  Between  @fromDate and  @toDate  ";
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql, new SqlParameter("@year", Session["year"].ToString()), new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
+                ReportDataSource RepDataSource = new ReportDataSource("Monthly_Leave_TransactionDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/Monthly_Leave_Transaction.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -913,22 +913,22 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // The year is the first four characters of rptfrdt, so this report expects a
                 // year-first date there.
                 string year = Session["rptfrdt"].ToString().Substring(0, 4);
-                string strsql;
+                string sql;
                 // Balance is Opening minus the leave of that type taken in the year, with ISNULL
                 // turning "none taken" into 0. For example, an opening of 12 with 3.5 days taken
                 // gives 8.5. Rows with an empty leave type code are skipped. DISTINCT drops
                 // duplicate rows produced by the joins.
-                strsql = "Select Distinct  Emp.EmpCode ,emp.CardNo,emp.EmpName  ,m.Opening,(select isnull(sum(LeaveValue),0) as TotalConsume from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=@year) as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=@year) as Balance, m.LTypeCode as Leave ,b.Branch_Name,c.CompanyName,d.Dept_Name ,desig.Desig_Name, 'temp1' as temp1,'Temp2' as temp2 ,'Temp3' as temp3,'temp4' as temp4 from  Mst_LeaveOpening m  ,Mst_Employee Emp,Mst_Branch b,Mst_company c, Mst_Department d ,Mst_Designation desig, temp_empid tt  where  YearNo=@year  ANd m.LTypeCode<>'' and  Emp.BranchId=b.BranchId and emp.companyid=c.companyid and emp.DeptId=d.DeptId  and emp.DesigId=desig.desigid  And m.empid=emp.EmpId   and m.empid=tt.empid ";
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), strsql, new SqlParameter("@year", year));
-                ReportDataSource RepDataSource = new ReportDataSource("YearlyLeaveBalanceReportDataSet", Resource1);
+                sql = "Select Distinct  Emp.EmpCode ,emp.CardNo,emp.EmpName  ,m.Opening,(select isnull(sum(LeaveValue),0) as TotalConsume from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=@year) as Consume,m.Opening-(select isnull(sum(LeaveValue),0) as TotalConsume  from TRan_Attendance Where  LeaveCode=m.LTypeCode and Empid=Emp.empid and year(DateOffice)=@year) as Balance, m.LTypeCode as Leave ,b.Branch_Name,c.CompanyName,d.Dept_Name ,desig.Desig_Name, 'temp1' as temp1,'Temp2' as temp2 ,'Temp3' as temp3,'temp4' as temp4 from  Mst_LeaveOpening m  ,Mst_Employee Emp,Mst_Branch b,Mst_company c, Mst_Department d ,Mst_Designation desig, temp_empid tt  where  YearNo=@year  ANd m.LTypeCode<>'' and  Emp.BranchId=b.BranchId and emp.companyid=c.companyid and emp.DeptId=d.DeptId  and emp.DesigId=desig.desigid  And m.empid=emp.EmpId   and m.empid=tt.empid ";
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql, new SqlParameter("@year", year));
+                ReportDataSource RepDataSource = new ReportDataSource("YearlyLeaveBalanceReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/YearlyLeaveBalanceReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
             }
             if (Session["ReportName"] == "DailyRdPerformancewithLeave")
             {
-                DataTable Resource1 = BusinessObject.MonthlyPerformanceWithLeaveReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
-                ReportDataSource RepDataSource = new ReportDataSource("MonthlyPerformanceLeaveReportDataSet", Resource1);
+                DataTable reportTable = BusinessObject.MonthlyPerformanceWithLeaveReport(Session["rptfrdt"].ToString(), Session["rpttodt"].ToString());
+                ReportDataSource RepDataSource = new ReportDataSource("MonthlyPerformanceLeaveReportDataSet", reportTable);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/DailyPerformanceLeaveReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -936,10 +936,10 @@ public class Thai_ReportViewer : System.Web.UI.Page
             if (Session["ReportName"] == "MonthlyBreakwisePerformance")
             {
                 // Runs the break-report procedure by name over the given range.
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " Select_BreakReport_Print   @fromDate,@toDate", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("BreaksReportDataSet", DataObj.Tables[0]);
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " Select_BreakReport_Print   @fromDate,@toDate", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("BreaksReportDataSet", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/BreaksReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -948,10 +948,10 @@ public class Thai_ReportViewer : System.Web.UI.Page
             {
                 // The same procedure is given @fromDate for both arguments, so the daily layout
                 // covers one day with a single parameter.
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " Select_BreakReport_Print   @fromDate,@fromDate", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()));
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("BreaksReportDataSet", DataObj.Tables[0]);
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), " Select_BreakReport_Print   @fromDate,@fromDate", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()));
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("BreaksReportDataSet", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/DailyBreaksReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.LocalReport.Refresh();
@@ -962,10 +962,10 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // temp_empid. Only rows whose first punch falls on the mm/dd/yyyy date (style 101
                 // text) are kept. G.* passes every column of GprReportRowData through, so a column
                 // added to that table also reaches the report.
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c ,temp_empid t1 Where  E.empid=t1.empid and  e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101)=@fromDate  order by G.cardno", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()));
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("GpsDataSet", DataObj.Tables[0]);
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c ,temp_empid t1 Where  E.empid=t1.empid and  e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101)=@fromDate  order by G.cardno", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()));
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("GpsDataSet", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/GPSRouting.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.Visible = true;
@@ -975,10 +975,10 @@ public class Thai_ReportViewer : System.Web.UI.Page
             {
                 // t1 is the first punch as hh:mm and t2 the second as hh:mm:ss, so the duration
                 // layout can show both.
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(5),G.Punchdatetime1,108) as t1,convert(char(8),G.Punchdatetime2,108) as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c ,temp_empid t1 Where  E.empid=t1.empid and  e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101)=@fromDate  order by G.cardno", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()));
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("GpsDataSet", DataObj.Tables[0]);
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(5),G.Punchdatetime1,108) as t1,convert(char(8),G.Punchdatetime2,108) as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c ,temp_empid t1 Where  E.empid=t1.empid and  e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101)=@fromDate  order by G.cardno", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()));
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("GpsDataSet", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Thai_Report/GPSDurationReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.Visible = true;
@@ -989,10 +989,10 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // Only punches that have a stored image are kept, since this is the photo report.
                 // t1 joins the date (dd/mm/yyyy) and the hh:mm time, and t5 carries the location
                 // text.
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName , convert(char(10),G.Punchdatetime,103) +' '+ convert(char(5),G.Punchdatetime,108) as t1,convert(char(8),G.Punchdatetime,108) as t2,'t3' as t3,convert(char(10),g.punchdatetime,108) as t4,g.location  as t5 from Tran_ManualPunch_loc  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c ,temp_empid t1 Where  E.empid=t1.empid and  e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID  And ImageData is not null  And Convert(char(10),Punchdatetime,101)=@fromDate  order by G.cardno", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()));
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("GpsPhotoReportDataSet", DataObj.Tables[0]);
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName , convert(char(10),G.Punchdatetime,103) +' '+ convert(char(5),G.Punchdatetime,108) as t1,convert(char(8),G.Punchdatetime,108) as t2,'t3' as t3,convert(char(10),g.punchdatetime,108) as t4,g.location  as t5 from Tran_ManualPunch_loc  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c ,temp_empid t1 Where  E.empid=t1.empid and  e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID  And ImageData is not null  And Convert(char(10),Punchdatetime,101)=@fromDate  order by G.cardno", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()));
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("GpsPhotoReportDataSet", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Gpsreport/GpsPhotoReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.Visible = true;
@@ -1003,10 +1003,10 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // Unlike the daily location reports, the monthly ones do not join temp_empid and
                 // so include every employee with a card match. Rows are ordered by punch time and
                 // then card.
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101) between  @fromDate  and @toDate  order by Punchdatetime1,G.cardno", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("GpsDataSet", DataObj.Tables[0]);
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101) between  @fromDate  and @toDate  order by Punchdatetime1,G.cardno", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("GpsDataSet", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Gpsreport/GPSRoutingmonthly.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.Visible = true;
@@ -1014,10 +1014,10 @@ public class Thai_ReportViewer : System.Web.UI.Page
             }
             if (Session["ReportName"] == "RdmonthlyWorkinghrs")
             {
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(5),G.Punchdatetime1,108) as t1,convert(char(8),G.Punchdatetime2,108) as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101) between @fromDate and @toDate  order by Punchdatetime1,G.cardno", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("GpsDataSet", DataObj.Tables[0]);
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(5),G.Punchdatetime1,108) as t1,convert(char(8),G.Punchdatetime2,108) as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101) between @fromDate and @toDate  order by Punchdatetime1,G.cardno", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("GpsDataSet", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Gpsreport/GPSDurationMonthlyReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.Visible = true;
@@ -1027,10 +1027,10 @@ public class Thai_ReportViewer : System.Web.UI.Page
             {
                 // Monthly photo report: same image filter as the daily one, over the style 101
                 // BETWEEN range, with no temp_empid restriction.
-                DataTable Resource1 = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(10),G.Punchdatetime,103) +' '+ convert(char(5),G.Punchdatetime,108) as t1,convert(char(8),G.Punchdatetime,108) as t2,'t3' as t3,convert(char(10),g.punchdatetime,108) as t4,g.location  as t5 from Tran_ManualPunch_loc  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID  And ImageData is not null  And Convert(char(10),Punchdatetime,101) between @fromDate and @toDate  order by Punchdatetime,G.cardno", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
-                DataSet DataObj = new DataSet();
-                DataObj.Tables.Add(Resource1);
-                ReportDataSource RepDataSource = new ReportDataSource("GpsPhotoReportDataSet", DataObj.Tables[0]);
+                DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(10),G.Punchdatetime,103) +' '+ convert(char(5),G.Punchdatetime,108) as t1,convert(char(8),G.Punchdatetime,108) as t2,'t3' as t3,convert(char(10),g.punchdatetime,108) as t4,g.location  as t5 from Tran_ManualPunch_loc  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID  And ImageData is not null  And Convert(char(10),Punchdatetime,101) between @fromDate and @toDate  order by Punchdatetime,G.cardno", new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
+                DataSet reportData = new DataSet();
+                reportData.Tables.Add(reportTable);
+                ReportDataSource RepDataSource = new ReportDataSource("GpsPhotoReportDataSet", reportData.Tables[0]);
                 this.ReportViewer1.LocalReport.ReportPath = "Gpsreport/GpsPhotoMonthlyReport.rdlc";
                 this.ReportViewer1.LocalReport.DataSources.Add(RepDataSource);
                 this.ReportViewer1.Visible = true;

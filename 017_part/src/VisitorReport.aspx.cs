@@ -40,26 +40,26 @@ public partial class VisitorReport : System.Web.UI.Page
                BranchPermission = "0";
            }
 
-           System.Data.DataTable t = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  branchid,branch_name   from  mst_Branch where   BranchId in(" + BranchPermission + ") order by branch_name");
-           cbobranch.DataSource = t;
-           cbobranch.DataTextField = t.Columns[1].ToString();
-           cbobranch.DataValueField = t.Columns[0].ToString();
+           System.Data.DataTable branches = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  branchid,branch_name   from  mst_Branch where   BranchId in(" + BranchPermission + ") order by branch_name");
+           cbobranch.DataSource = branches;
+           cbobranch.DataTextField = branches.Columns[1].ToString();
+           cbobranch.DataValueField = branches.Columns[0].ToString();
            cbobranch.DataBind();
 
-           System.Data.DataTable dt2 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + BranchPermission + "))  and  Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
-           cbodepartment.DataSource = dt2;
-           cbodepartment.DataTextField = dt2.Columns[1].ToString();
-           cbodepartment.DataValueField = dt2.Columns[0].ToString();
+           System.Data.DataTable departments = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select Distinct * from dbo.mst_Department  where Deptid in(Select Distinct DeptID  from dbo.mst_employee Where  BranchId in(" + BranchPermission + "))  and  Deptid in(" + Session["Department_per"].ToString() + ") order by dept_name");
+           cbodepartment.DataSource = departments;
+           cbodepartment.DataTextField = departments.Columns[1].ToString();
+           cbodepartment.DataValueField = departments.Columns[0].ToString();
            cbodepartment.DataBind();
-           DataTable dt3 = BusinessObject.SelectMst_DesignationList();
-           cbodesignation.DataSource = dt3;
-           cbodesignation.DataValueField = dt3.Columns[0].ToString();
-           cbodesignation.DataTextField = dt3.Columns[1].ToString();
+           DataTable designations = BusinessObject.SelectMst_DesignationList();
+           cbodesignation.DataSource = designations;
+           cbodesignation.DataValueField = designations.Columns[0].ToString();
+           cbodesignation.DataTextField = designations.Columns[1].ToString();
            cbodesignation.DataBind();
-           System.Data.DataTable dt4 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  empid,empname+'/'+empcode as empname from  mst_employee   where   BranchId in(" + BranchPermission + ")  and  Deptid in(" + Session["Department_per"].ToString() + ") order by Empname ");
-           cboemployee.DataSource = dt4;
-           cboemployee.DataTextField = dt4.Columns[1].ToString();
-           cboemployee.DataValueField = dt4.Columns[0].ToString();
+           System.Data.DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  empid,empname+'/'+empcode as empname from  mst_employee   where   BranchId in(" + BranchPermission + ")  and  Deptid in(" + Session["Department_per"].ToString() + ") order by Empname ");
+           cboemployee.DataSource = employees;
+           cboemployee.DataTextField = employees.Columns[1].ToString();
+           cboemployee.DataValueField = employees.Columns[0].ToString();
            cboemployee.DataBind();
            try
            {
@@ -86,12 +86,12 @@ public partial class VisitorReport : System.Web.UI.Page
        string Deptcheck = "";
        string desigchecked = "";
        string desigcheck = "";
-       foreach (System.Web.UI.WebControls.ListItem fruit in cbobranch.Items)
+       foreach (System.Web.UI.WebControls.ListItem item in cbobranch.Items)
        {
-           if (fruit.Selected && IsNumericId(fruit.Value))
+           if (item.Selected && IsNumericId(item.Value))
            {
-               fruit.Value.ToString();
-               branchchecked = branchchecked + fruit.Value + ",";
+               item.Value.ToString();
+               branchchecked = branchchecked + item.Value + ",";
            }
        }
        if (branchchecked.Length > 0)
@@ -101,12 +101,12 @@ public partial class VisitorReport : System.Web.UI.Page
        }
 
 
-       foreach (System.Web.UI.WebControls.ListItem fruit in cbodepartment.Items)
+       foreach (System.Web.UI.WebControls.ListItem item in cbodepartment.Items)
        {
-           if (fruit.Selected && IsNumericId(fruit.Value))
+           if (item.Selected && IsNumericId(item.Value))
            {
-               fruit.Value.ToString();
-               departmentchecked = departmentchecked + fruit.Value + ",";
+               item.Value.ToString();
+               departmentchecked = departmentchecked + item.Value + ",";
            }
        }
        if (departmentchecked.Length > 0)
@@ -115,12 +115,12 @@ public partial class VisitorReport : System.Web.UI.Page
            Deptcheck = "  and deptid in( " + departmentchecked + ") ";
        }
 
-       foreach (System.Web.UI.WebControls.ListItem fruit in cbodesignation.Items)
+       foreach (System.Web.UI.WebControls.ListItem item in cbodesignation.Items)
        {
-           if (fruit.Selected && IsNumericId(fruit.Value))
+           if (item.Selected && IsNumericId(item.Value))
            {
-               fruit.Value.ToString();
-               desigchecked = desigchecked + fruit.Value + ",";
+               item.Value.ToString();
+               desigchecked = desigchecked + item.Value + ",";
            }
        }
        if (desigchecked.Length > 0)
@@ -129,7 +129,7 @@ public partial class VisitorReport : System.Web.UI.Page
            desigcheck = "  and Desigid in( " + desigchecked + ") ";
        }
 
-       string checked1 = BrnCheck + "  " + Deptcheck + " " + desigcheck + " ";
+       string filter = BrnCheck + "  " + Deptcheck + " " + desigcheck + " ";
 
 
        string BranchPermission = "";
@@ -147,10 +147,10 @@ public partial class VisitorReport : System.Web.UI.Page
            BranchPermission = "0";
        }
 
-       System.Data.DataTable dt4 = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  empid,empname+'/'+empcode as empname from  mst_employee   where   BranchId in(" + BranchPermission + ")  " + checked1 + "   and  Deptid in(" + Session["Department_per"].ToString() + ") order by Empname ");
-       cboemployee.DataSource = dt4;
-       cboemployee.DataTextField = dt4.Columns[1].ToString();
-       cboemployee.DataValueField = dt4.Columns[0].ToString();
+       System.Data.DataTable employees = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), "Select  empid,empname+'/'+empcode as empname from  mst_employee   where   BranchId in(" + BranchPermission + ")  " + filter + "   and  Deptid in(" + Session["Department_per"].ToString() + ") order by Empname ");
+       cboemployee.DataSource = employees;
+       cboemployee.DataTextField = employees.Columns[1].ToString();
+       cboemployee.DataValueField = employees.Columns[0].ToString();
        cboemployee.DataBind();
    }
  protected void Submit(object sender, EventArgs e)
@@ -180,12 +180,12 @@ public partial class VisitorReport : System.Web.UI.Page
            string desigcheck = "";
            string empchecked = "";
            string empcheck = "";
-           foreach (System.Web.UI.WebControls.ListItem fruit in cbobranch.Items)
+           foreach (System.Web.UI.WebControls.ListItem item in cbobranch.Items)
            {
-               if (fruit.Selected && IsNumericId(fruit.Value))
+               if (item.Selected && IsNumericId(item.Value))
                {
-                   fruit.Value.ToString();
-                   branchchecked = branchchecked + fruit.Value + ",";
+                   item.Value.ToString();
+                   branchchecked = branchchecked + item.Value + ",";
                }
            }
            if (branchchecked.Length > 0)
@@ -193,12 +193,12 @@ public partial class VisitorReport : System.Web.UI.Page
                branchchecked = branchchecked.Remove(branchchecked.Length - 1);
                BrnCheck = "  and Branchid in( " + branchchecked + ") ";
            }
-           foreach (System.Web.UI.WebControls.ListItem fruit in cbodepartment.Items)
+           foreach (System.Web.UI.WebControls.ListItem item in cbodepartment.Items)
            {
-               if (fruit.Selected && IsNumericId(fruit.Value))
+               if (item.Selected && IsNumericId(item.Value))
                {
-                   fruit.Value.ToString();
-                   departmentchecked = departmentchecked + fruit.Value + ",";
+                   item.Value.ToString();
+                   departmentchecked = departmentchecked + item.Value + ",";
                }
            }
            if (departmentchecked.Length > 0)
@@ -206,12 +206,12 @@ public partial class VisitorReport : System.Web.UI.Page
                departmentchecked = departmentchecked.Remove(departmentchecked.Length - 1);
                Deptcheck = "  and deptid in( " + departmentchecked + ") ";
            }
-           foreach (System.Web.UI.WebControls.ListItem fruit in cbodesignation.Items)
+           foreach (System.Web.UI.WebControls.ListItem item in cbodesignation.Items)
            {
-               if (fruit.Selected && IsNumericId(fruit.Value))
+               if (item.Selected && IsNumericId(item.Value))
                {
-                   fruit.Value.ToString();
-                   desigchecked = desigchecked + fruit.Value + ",";
+                   item.Value.ToString();
+                   desigchecked = desigchecked + item.Value + ",";
                }
            }
            if (desigchecked.Length > 0)
@@ -219,12 +219,12 @@ public partial class VisitorReport : System.Web.UI.Page
                desigchecked = desigchecked.Remove(desigchecked.Length - 1);
                desigcheck = "  and Desigid in( " + desigchecked + ") ";
            }
-           foreach (System.Web.UI.WebControls.ListItem fruit in cboemployee.Items)
+           foreach (System.Web.UI.WebControls.ListItem item in cboemployee.Items)
            {
-               if (fruit.Selected && IsNumericId(fruit.Value))
+               if (item.Selected && IsNumericId(item.Value))
                {
-                   fruit.Value.ToString();
-                    empchecked = empchecked + fruit.Value + ",";
+                   item.Value.ToString();
+                    empchecked = empchecked + item.Value + ",";
                }
            }
            if (empchecked.Length > 0)

@@ -162,22 +162,22 @@ namespace DeterecoNet
     public static bool drn_last_error(out string last_error)
     {
       // The native side fills a fixed 255-character buffer; the text ends at the first NUL.
-      char[] temp = new char[255];
-      bool errflag = dr_last_error(temp);
-      last_error = new string(temp).Split('\0')[0].Trim();
-      return errflag;
+      char[] buffer = new char[255];
+      bool success = dr_last_error(buffer);
+      last_error = new string(buffer).Split('\0')[0].Trim();
+      return success;
     }
 
     public static bool drn_facemodel_list(out string[] out_arr_facemodel_name)
     {
-      bool errflag;
+      bool success;
       int ptr_size = 0;
       IntPtr ptr = IntPtr.Zero;
       int i;
       // The count is fetched first because the list call takes no size and writes into a buffer
       // sized from this count.
-      errflag = dr_facemodel_list_size(out ptr_size);
-      if (errflag && ptr_size > 0)
+      success = dr_facemodel_list_size(out ptr_size);
+      if (success && ptr_size > 0)
       {
         out_arr_facemodel_name = new string[ptr_size];
         try
@@ -187,7 +187,7 @@ namespace DeterecoNet
           ptr = Marshal.AllocHGlobal(ptr_size * 50);
           // The pointer is passed by ref, so the native side may replace it; whatever it holds
           // afterwards is what gets read and then freed.
-          errflag = dr_facemodel_list(ref ptr);
+          success = dr_facemodel_list(ref ptr);
           for (i = 0; i < out_arr_facemodel_name.Length; i++)
           {
             if (i == 0)
@@ -198,8 +198,8 @@ namespace DeterecoNet
             {
               // The address goes through ToInt32, so it stays correct only while pointers fit in
               // 32 bits, as in a 32-bit process.
-              IntPtr temp = new IntPtr(ptr.ToInt32() + (i * 50));
-              out_arr_facemodel_name[i] = Marshal.PtrToStringAnsi(temp);
+              IntPtr address = new IntPtr(ptr.ToInt32() + (i * 50));
+              out_arr_facemodel_name[i] = Marshal.PtrToStringAnsi(address);
             }
           }
         }
@@ -217,23 +217,23 @@ namespace DeterecoNet
         // null, and the count's result is returned.
         out_arr_facemodel_name = new string[0];
       }
-      return errflag;
+      return success;
     }
 
     public static bool drn_webcam_list(out string[] out_arr_webcam_name)
     {
-      bool errflag;
+      bool success;
       int ptr_size = 0;
       IntPtr ptr = IntPtr.Zero;
       int i;
-      errflag = dr_webcam_list_size(out ptr_size);
-      if (errflag && ptr_size > 0)
+      success = dr_webcam_list_size(out ptr_size);
+      if (success && ptr_size > 0)
       {
         out_arr_webcam_name = new string[ptr_size];
         try
         {
           ptr = Marshal.AllocHGlobal(ptr_size * 50);
-          errflag = dr_webcam_list(ref ptr);
+          success = dr_webcam_list(ref ptr);
           for (i = 0; i < ptr_size; i++)
           {
             if (i == 0)
@@ -242,8 +242,8 @@ namespace DeterecoNet
             }
             else
             {
-              IntPtr temp = new IntPtr(ptr.ToInt32() + (i * 50));
-              out_arr_webcam_name[i] = Marshal.PtrToStringAnsi(temp);
+              IntPtr address = new IntPtr(ptr.ToInt32() + (i * 50));
+              out_arr_webcam_name[i] = Marshal.PtrToStringAnsi(address);
             }
           }
         }
@@ -259,7 +259,7 @@ namespace DeterecoNet
       {
         out_arr_webcam_name = new string[0];
       }
-      return errflag;
+      return success;
     }
 
     //use this method first
@@ -276,17 +276,17 @@ namespace DeterecoNet
 
     public static bool drn_webcam_mode_list(int webcam_id, out WebcamModeStruct[] out_webcam_mode)
     {
-      bool errflag;
+      bool success;
       int ptr_size = 0;
       IntPtr ptr_width = IntPtr.Zero;
       IntPtr ptr_height = IntPtr.Zero;
       IntPtr ptr_rate = IntPtr.Zero;
       IntPtr ptr_input = IntPtr.Zero;
       int i;
-      errflag = dr_webcam_mode_list_size(webcam_id, out ptr_size);
+      success = dr_webcam_mode_list_size(webcam_id, out ptr_size);
       // Writes the mode count and the count call's result to the console on every call.
-      Console.WriteLine(ptr_size.ToString() + errflag.ToString());
-      if (errflag && ptr_size > 0)
+      Console.WriteLine(ptr_size.ToString() + success.ToString());
+      if (success && ptr_size > 0)
       {
         out_webcam_mode = new WebcamModeStruct[ptr_size];
         try
@@ -298,7 +298,7 @@ namespace DeterecoNet
           ptr_height = Marshal.AllocHGlobal(ptr_size * 4);
           ptr_rate = Marshal.AllocHGlobal(ptr_size * 4);
 
-          errflag = dr_webcam_mode_list(webcam_id, ref ptr_width, ref ptr_height, ref ptr_rate, ref ptr_input);
+          success = dr_webcam_mode_list(webcam_id, ref ptr_width, ref ptr_height, ref ptr_rate, ref ptr_input);
           for (i = 0; i < ptr_size; i++)
           {
             if (i == 0)
@@ -345,12 +345,12 @@ namespace DeterecoNet
       {
         out_webcam_mode = new WebcamModeStruct[0];
       }
-      return errflag;
+      return success;
     }
 
     public static bool drn_webcamd_capture_image(out Image out_image, int frame_width, int frame_height)
     {
-      bool errflag = true;
+      bool success = true;
       IntPtr ptr = IntPtr.Zero;
       // One byte per pixel, so a 640 x 480 frame needs 307200 bytes; a zero or negative size skips
       // capture and returns a null image with true.
@@ -363,7 +363,7 @@ namespace DeterecoNet
           ptr = Marshal.AllocHGlobal(ptr_size);
           // The native side is given no size, so the frame width and height passed in must match
           // the mode the webcam was loaded with.
-          errflag = dr_webcamd_capture_image(ref ptr);
+          success = dr_webcamd_capture_image(ref ptr);
 
           // Copies byte by byte out of unmanaged memory so the buffer can be freed before the
           // bitmap is used.
@@ -375,8 +375,8 @@ namespace DeterecoNet
             }
             else
             {
-              IntPtr temp = new IntPtr(ptr.ToInt32() + (i));
-              image_data[i] = Marshal.ReadByte(temp);
+              IntPtr address = new IntPtr(ptr.ToInt32() + (i));
+              image_data[i] = Marshal.ReadByte(address);
             }
           }
 
@@ -394,12 +394,12 @@ namespace DeterecoNet
       {
         out_image = null;
       }
-      return errflag;
+      return success;
     }
 
     private static void ImageFromData(ref byte[] image_data, int frame_width, int frame_height, out Image img)
     {
-      Bitmap b = new Bitmap(frame_width, frame_height);
+      Bitmap bitmap = new Bitmap(frame_width, frame_height);
       int x, y;
       byte pixel;
       for (x = 0; x < frame_width; x++)
@@ -409,15 +409,15 @@ namespace DeterecoNet
           // Pixels are stored row-major, one byte each: pixel (x, y) is at index width*y + x, so
           // for a 640-wide frame, (3, 2) is byte 1283.
           pixel = image_data[(frame_width * y) + x];
-          b.SetPixel(x, y, Color.FromArgb(pixel, pixel, pixel));
+          bitmap.SetPixel(x, y, Color.FromArgb(pixel, pixel, pixel));
         }
       }
       // The bitmap is turned into a GDI handle and back into an Image, and the handle is deleted
       // right after.
-      IntPtr pImage = b.GetHbitmap();
-      img = Image.FromHbitmap(pImage);
-      DeleteObject(pImage);
-      b.Dispose();
+      IntPtr bitmapHandle = bitmap.GetHbitmap();
+      img = Image.FromHbitmap(bitmapHandle);
+      DeleteObject(bitmapHandle);
+      bitmap.Dispose();
     }
 
     private static void DataFromImage(ref Image image, int frame_width, int frame_height, out byte[] image_data)
@@ -425,22 +425,22 @@ namespace DeterecoNet
       image_data = new byte[frame_width * frame_height];
       // The image is rescaled to the given width and height before sampling, so the byte count
       // always matches what the native call is told.
-      Bitmap b = new Bitmap(image, frame_width, frame_height);
+      Bitmap bitmap = new Bitmap(image, frame_width, frame_height);
       for (int x = 0; x < frame_width; x++)
       {
         for (int y = 0; y < frame_height; y++)
         {
           // Only the red channel is kept as the grey value, so a colour image is not averaged to
           // luminance; a greyscale source gives R = G = B and loses nothing.
-          image_data[(frame_width * y) + x] = b.GetPixel(x, y).R;
+          image_data[(frame_width * y) + x] = bitmap.GetPixel(x, y).R;
         }
       }
-      b.Dispose();
+      bitmap.Dispose();
     }
 
     public static bool drn_detect_faces(ref Image image, int image_width, int image_height, out Rectangle[] out_face_rect)
     {
-      bool errflag;
+      bool success;
       IntPtr face_X_ptr = IntPtr.Zero;
       IntPtr face_Y_ptr = IntPtr.Zero;
       IntPtr face_width_ptr = IntPtr.Zero;
@@ -453,7 +453,7 @@ namespace DeterecoNet
       int face_count;
       byte[] image_data;
       DataFromImage(ref image, image_width, image_height, out image_data);
-      errflag = dr_detect_faces(image_data, image_width, image_height,
+      success = dr_detect_faces(image_data, image_width, image_height,
           ref face_X_ptr, ref face_Y_ptr, ref face_width_ptr, ref face_height_ptr,
           out face_count);
 
@@ -473,14 +473,14 @@ namespace DeterecoNet
           }
           else
           {
-            IntPtr temp1 = new IntPtr(face_X_ptr.ToInt32() + (i * 4));
-            out_face_rect[i].X = Marshal.ReadInt32(temp1);
-            IntPtr temp2 = new IntPtr(face_Y_ptr.ToInt32() + (i * 4));
-            out_face_rect[i].Y = Marshal.ReadInt32(temp2);
-            IntPtr temp3 = new IntPtr(face_width_ptr.ToInt32() + (i * 4));
-            out_face_rect[i].Width = Marshal.ReadInt32(temp3);
-            IntPtr temp4 = new IntPtr(face_height_ptr.ToInt32() + (i * 4));
-            out_face_rect[i].Height = Marshal.ReadInt32(temp4);
+            IntPtr xAddress = new IntPtr(face_X_ptr.ToInt32() + (i * 4));
+            out_face_rect[i].X = Marshal.ReadInt32(xAddress);
+            IntPtr yAddress = new IntPtr(face_Y_ptr.ToInt32() + (i * 4));
+            out_face_rect[i].Y = Marshal.ReadInt32(yAddress);
+            IntPtr widthAddress = new IntPtr(face_width_ptr.ToInt32() + (i * 4));
+            out_face_rect[i].Width = Marshal.ReadInt32(widthAddress);
+            IntPtr heightAddress = new IntPtr(face_height_ptr.ToInt32() + (i * 4));
+            out_face_rect[i].Height = Marshal.ReadInt32(heightAddress);
           }
         }
       }
@@ -503,7 +503,7 @@ namespace DeterecoNet
           Marshal.FreeHGlobal(face_height_ptr);
         }
       }
-      return errflag;
+      return success;
     }
 
     //use this method to teach faces
@@ -515,21 +515,21 @@ namespace DeterecoNet
       {
         facemodel_name = facemodel_name.Substring(0, 50);
       }
-      bool errflag = true;
+      bool success = true;
       byte[] image_data;
       DataFromImage(ref image, image_width, image_height, out image_data);
       // One call per rectangle, all for the same model; the first failure stops the loop and
       // returns false, so earlier rectangles stay applied.
       foreach (Rectangle face_rect in face_rects)
       {
-        errflag = dr_facemodel_update(image_data, image_width, image_height,
+        success = dr_facemodel_update(image_data, image_width, image_height,
           face_rect.X, face_rect.Y, face_rect.Width, face_rect.Height, facemodel_name);
-        if (!errflag)
+        if (!success)
         {
-          return errflag;
+          return success;
         }
       }
-      return errflag;
+      return success;
     }
 
     //use this method to identify faces
@@ -537,20 +537,20 @@ namespace DeterecoNet
     {
       // A 50-character buffer matches the name slot width; the name is only filled in when the
       // call returns true, otherwise it stays empty.
-      char[] temp = new char[50];
+      char[] buffer = new char[50];
       facemodel_name = "";
-      bool errflag = true;
+      bool success = true;
       byte[] image_data;
       DataFromImage(ref image, image_width, image_height, out image_data);
 
-      errflag = dr_identify_face(image_data, image_width, image_height,
+      success = dr_identify_face(image_data, image_width, image_height,
         face_rect.X, face_rect.Y, face_rect.Width, face_rect.Height, accuracy,
-        temp);
-      if (errflag)
+        buffer);
+      if (success)
       {
-        facemodel_name = new string(temp).Split('\0')[0].Trim();
+        facemodel_name = new string(buffer).Split('\0')[0].Trim();
       }
-      return errflag;
+      return success;
     }
 
   }

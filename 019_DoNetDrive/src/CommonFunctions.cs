@@ -30,8 +30,8 @@ public class CommonFunctions
         string finalimage = "";
         try
         {
-            var convert = Convert.FromBase64String(baseimage);
-            byte[] bytes =convert;
+            var decoded = Convert.FromBase64String(baseimage);
+            byte[] bytes =decoded;
             Image image;
             using (MemoryStream ms = new MemoryStream(bytes))
             using (Image loImage = Image.FromStream(ms))
@@ -43,11 +43,11 @@ public class CommonFunctions
             var  _imageHeight = 40;
             var  _imageWidth = 40;
             Bitmap outputimage = new Bitmap(_imageWidth, _imageHeight);
-            using (Graphics thegraph = Graphics.FromImage(outputimage))
+            using (Graphics graphics = Graphics.FromImage(outputimage))
             {
-                thegraph.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+                graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
 
-                thegraph.DrawImage(image, 0, 0, _imageWidth, _imageHeight);
+                graphics.DrawImage(image, 0, 0, _imageWidth, _imageHeight);
 
             }
             // From here on, image refers to the resized bitmap, so the save below writes the 40x40
@@ -56,8 +56,8 @@ public class CommonFunctions
             using (MemoryStream ms = new MemoryStream())
             {
                 image.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
-                var r1=ms.ToArray();
-                var s = Convert.ToBase64String(r1); 
+                var jpegBytes=ms.ToArray();
+                var s = Convert.ToBase64String(jpegBytes); 
                 finalimage=s;
             }
         }
@@ -191,8 +191,8 @@ public class CommonFunctions
             {
                 var ms = new MemoryStream();
                 bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-                var r1 = ms.ToArray();
-                return Convert.ToBase64String(r1);
+                var originalPng = ms.ToArray();
+                return Convert.ToBase64String(originalPng);
             }
             // The longer side sets the ratio. For example, an 800x600 image with a 200x200 box
             // gives a ratio of 0.25 and an output of 200x150; the short side is truncated, not
@@ -229,10 +229,10 @@ public class CommonFunctions
         {
             return null;
         }
-        var ms1 = new MemoryStream();
-        bmpOut.Save(ms1, System.Drawing.Imaging.ImageFormat.Png);
-        var r = ms1.ToArray();
-        return Convert.ToBase64String(r);
+        var thumbnailStream = new MemoryStream();
+        bmpOut.Save(thumbnailStream, System.Drawing.Imaging.ImageFormat.Png);
+        var thumbnailPng = thumbnailStream.ToArray();
+        return Convert.ToBase64String(thumbnailPng);
     }
 
     /// <summary>
@@ -683,19 +683,19 @@ public class CommonFunctions
 
     public static string HourMinute(string intime, string outtime)
     {
-        System.DateTime dt1 = System.DateTime.Parse(intime);
-        System.DateTime dt2 = System.DateTime.Parse(outtime);
+        System.DateTime start = System.DateTime.Parse(intime);
+        System.DateTime end = System.DateTime.Parse(outtime);
         // An out time earlier than the in time is taken as the next day. For example, in 22:00 and
         // out 02:00 gives "04:00".
-        if (dt1 > dt2)
+        if (start > end)
         {
-            dt2 = dt2.AddHours(24);
+            end = end.AddHours(24);
         }
         System.TimeSpan ts = new TimeSpan();
-        ts = dt2 - dt1;
+        ts = end - start;
         // Uses ts.Hours, so any span of 24 hours or more loses its whole days.
-        var FormatIN = ts.Hours.ToString("00") + ":" + ts.Minutes.ToString("00");
-        return FormatIN.ToString();
+        var formatted = ts.Hours.ToString("00") + ":" + ts.Minutes.ToString("00");
+        return formatted.ToString();
     }
 }
 

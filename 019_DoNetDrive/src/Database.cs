@@ -216,48 +216,48 @@ public partial class Database
     public static string uploadattendnace(string str3, string Cardno, string PunchDatetime, string machineno, string ISManual, string P_Day, string temp, string inOut, string DeviceIp_SRNo, byte[] abytLogImage)
     {
 
-        string str = "CANCEL"; string str4 = "1";
-        int[] val1 = null;
+        string reply = "CANCEL"; string machineNo = "1";
+        int[] punchResult = null;
         try
         {
             // The punch time is reformatted as "MMM dd yyyy HH:mm:ss" (a three-letter month, then
             // day, year and 24-hour time) because the procedure takes it as an NVarChar(25) and
             // casts it on the SQL side. "1" is sent as the machine number and "N" as ISManual.
             // P_Day, temp and inOut are sent empty.
-            val1 = Insert_Tran_ManualPunch_New(str3, Cardno, DateTime.Parse(PunchDatetime).ToString("MMM dd yyyy HH:mm:ss"), str4, "N", "N", "", "", DeviceIp_SRNo.Trim());
+            punchResult = Insert_Tran_ManualPunch_New(str3, Cardno, DateTime.Parse(PunchDatetime).ToString("MMM dd yyyy HH:mm:ss"), machineNo, "N", "N", "", "", DeviceIp_SRNo.Trim());
 
             // Only the -100 marker counts as a failure here. Duplicates (0) and procedure errors
             // (-1) still answer "OK", so the device treats the punch as delivered.
-            if (val1[0] == -100)
+            if (punchResult[0] == -100)
             {
-                str = "CANCEL";
+                reply = "CANCEL";
             }
             else
             {
-                str = "OK";
+                reply = "OK";
             }
         }
         catch (Exception Ex)
         {
-            str = "CANCEL";
+            reply = "CANCEL";
         }
 
 
 
-        // val1 stays null when the insert threw, so recalculation is skipped. A result of 0
+        // punchResult stays null when the insert threw, so recalculation is skipped. A result of 0
         // (duplicate) or -1 (procedure error) also skips it.
-        if (val1 != null && val1[0] > 0)
+        if (punchResult != null && punchResult[0] > 0)
         {
-            // val1[1] is the employee id looked up by card number. It is 0 when the card belongs
+            // punchResult[1] is the employee id looked up by card number. It is 0 when the card belongs
             // to no employee, and then nothing is recalculated.
-            int AttendStatus = val1[1];
-            if (AttendStatus > 0)
+            int empId = punchResult[1];
+            if (empId > 0)
             {
 
                 int IsNightshift = 0;
                 try
                 {
-                    IsNightshift = val1[5];
+                    IsNightshift = punchResult[5];
                     int isRealTimeorRepulling = 0;
                     // Recalculation runs only for punches dated today. Punches from earlier days
                     // (for example, re-pulled logs) are stored but do not trigger it.
@@ -269,11 +269,11 @@ public partial class Database
                         // day.
                         if (IsNightshift == 1)
                         {
-                            Process_Data.CalculateAttendanceFast_New2025(val1[1], DateTime.Parse(PunchDatetime).AddDays(-1), DateTime.Parse(PunchDatetime), str3, 1);
+                            Process_Data.CalculateAttendanceFast_New2025(punchResult[1], DateTime.Parse(PunchDatetime).AddDays(-1), DateTime.Parse(PunchDatetime), str3, 1);
                         }
                         else
                         {
-                            Process_Data.CalculateAttendanceFast_New2025(val1[1], DateTime.Parse(PunchDatetime), DateTime.Parse(PunchDatetime), str3, 1);
+                            Process_Data.CalculateAttendanceFast_New2025(punchResult[1], DateTime.Parse(PunchDatetime), DateTime.Parse(PunchDatetime), str3, 1);
                         }
                     }
 
@@ -288,13 +288,13 @@ public partial class Database
         }
 
 
-        return str;
+        return reply;
 
     }
 
     public static int[] Insert_Tran_ManualPunch_New(string constr, string Cardno, string PunchDatetime, string machineno, string ISManual, string P_Day, string temp, string inOut, string DeviceIp_SRNo)
     {
-        int[] Posout = new int[6];
+        int[] outputs = new int[6];
 
 
         // The cache key is the procedure name. If the parameter list below changes, the key must
@@ -334,12 +334,12 @@ public partial class Database
             // it is stored as 0. @STATUS (index 8) is parsed without that guard.
             string empid = parameter[9].Value.ToString() == "" ? "0" : parameter[9].Value.ToString();
 
-            Posout[0] = int.Parse(parameter[8].Value.ToString());
-            Posout[1] = int.Parse(empid);
-            Posout[2] = int.Parse(parameter[10].Value.ToString() == "" ? "0" : parameter[10].Value.ToString());
-            Posout[3] = int.Parse(parameter[11].Value.ToString() == "" ? "0" : parameter[11].Value.ToString());
-            Posout[4] = int.Parse(parameter[12].Value.ToString() == "" ? "0" : parameter[12].Value.ToString());
-            Posout[5] = int.Parse(parameter[13].Value.ToString() == "" ? "0" : parameter[13].Value.ToString());
+            outputs[0] = int.Parse(parameter[8].Value.ToString());
+            outputs[1] = int.Parse(empid);
+            outputs[2] = int.Parse(parameter[10].Value.ToString() == "" ? "0" : parameter[10].Value.ToString());
+            outputs[3] = int.Parse(parameter[11].Value.ToString() == "" ? "0" : parameter[11].Value.ToString());
+            outputs[4] = int.Parse(parameter[12].Value.ToString() == "" ? "0" : parameter[12].Value.ToString());
+            outputs[5] = int.Parse(parameter[13].Value.ToString() == "" ? "0" : parameter[13].Value.ToString());
 
 
             try
@@ -386,7 +386,7 @@ public partial class Database
             }
 
 
-            return Posout;
+            return outputs;
         }
         catch (SqlException e)
         {
@@ -435,7 +435,7 @@ public partial class Database
             if (e.Message.ToString() == "A network-related or instance-specific error occurred while establishing a connection to SQL Server. The server was not found or was not accessible. Verify that the instance name is correct and that SQL Server is configured to allow remote connections. (provider: SQL Network Interfaces, error: 26 - Error Locating Server/Instance Specified)")
             {
 
-                Posout[0] = -100;
+                outputs[0] = -100;
 
             }
             try
@@ -675,15 +675,15 @@ MakeOutParameter("@STATUS",SqlDbType.BigInt, 20)
     public static string sReplicate1(String sVal, int maxlength)
     {
 
-        int l = 0; string s = ""; string s1 = "";
-        l = maxlength - sVal.ToString().Length;
-        for (int i = 0; i < l; i++)
+        int padCount = 0; string zeros = ""; string padded = "";
+        padCount = maxlength - sVal.ToString().Length;
+        for (int i = 0; i < padCount; i++)
         {
-            s = s + "0";
+            zeros = zeros + "0";
         }
 
-        s1 = s + sVal.ToString().Trim();
-        return s1;
+        padded = zeros + sVal.ToString().Trim();
+        return padded;
 
     }
 

@@ -16,8 +16,8 @@ public static partial class Process_Data
 		#region "Declaration"
 
 		int checkHoliday = 0;
-		string temp = "";
-		string temp1 = "";
+		string inTemperature = "";
+		string outTemperature = "";
 		DataTable dtBreak1 = null;
 		DataTable dtBreak2 = null;
 
@@ -30,16 +30,16 @@ public static partial class Process_Data
 		DateTime CBK2beg = new DateTime();
 		DateTime CBK2end = new DateTime();
 
-		DataTable dt3;
-		DateTime dtt = DateTime.Today;
-		DataTable dtshiftinaday;
-		DateTime Odatetime = new DateTime();
-		DateTime Idatetime = new DateTime();
+		DataTable employeeSettings;
+		DateTime officeDate = DateTime.Today;
+		DataTable shifts;
+		DateTime punchWindowStart = new DateTime();
+		DateTime punchWindowEnd = new DateTime();
 
-		String I = "null";
+		String in1 = "null";
 		String In2 = "null";
 		String Out1 = "null";
-		String O = "null";
+		String out2 = "null";
 		String shiftStart = "null";
 		String shiftEnd = "null";
 		String lunchStart = "null";
@@ -48,7 +48,7 @@ public static partial class Process_Data
 		String In2Mannual = "N";
 		String Out1Mannual = "N";
 		String Out2Mannual = "N";
-		String outday = "A";
+		String dayStatus = "A";
 		Int64 WorkingDur = 0;
 		Int64 ExcLunchHr = 0;
 		Int64 OTduration = 0;
@@ -77,17 +77,17 @@ public static partial class Process_Data
 		Int64 glating = 0;
 		string punchForAttend = "";
 		Int64 ggating = 0;
-		string holidaystart = "";
-		string holidayend = "";
+		string timeText = "";
+		string dateTimeText = "";
 		string ERR = "";
-		string valHlf2 = "";
-		string fsql = "";
+		string leaveStatus = "";
+		string punchFilter = "";
 		int empRow = 0;
-		string valHlf1 = "";
+		string shiftCode = "";
 
 		#endregion
 
-		dtt = mNDate;
+		officeDate = mNDate;
 
 		string ShiftStartTime = "";
 		string ShiftEndTime = "";
@@ -95,11 +95,11 @@ public static partial class Process_Data
 		string LunchEndTime = "";
 		string sqlIn1 = "";
 		string sqlOut2 = "";
-		DataRow[] dr55 = null;
+		DataRow[] shiftRows = null;
 
 		try
 		{
-			dt3 = null;
+			employeeSettings = null;
 			DataTable dtSms = null;
 
 			using (SqlConnection sqlCon = new SqlConnection(con))
@@ -125,20 +125,20 @@ public static partial class Process_Data
 					SqlDataAdapter ad = new SqlDataAdapter(sqlcmd);
 					DataSet ds = new DataSet();
 					ad.Fill(ds);
-					dt3 = ds.Tables[0];
+					employeeSettings = ds.Tables[0];
 					dtSms = ds.Tables[1];
 					sqlCon.Close();
 				}
 			}
 
-			if (dt3.Rows.Count > 0)
+			if (employeeSettings.Rows.Count > 0)
 			{
-				bool chk_shiftname = false;
+				bool inMachinesOnly = false;
 				try
 				{
 					// The ShortLeave column decides whether only In-type machines count for the
 					// first punch. A missing column leaves the flag false.
-					chk_shiftname = dt3.Rows[0]["ShortLeave"].ToString() == "1" ? true : false;
+					inMachinesOnly = employeeSettings.Rows[0]["ShortLeave"].ToString() == "1" ? true : false;
 				}
 				catch (Exception)
 				{
@@ -147,27 +147,27 @@ public static partial class Process_Data
 				DataTable dt = null;
 				// Single quotes are doubled because cardNo is pasted into many SQL literals
 				// further down.
-				string cardNo = dt3.Rows[0]["CardNo"].ToString().Replace("'", "''");
+				string cardNo = employeeSettings.Rows[0]["CardNo"].ToString().Replace("'", "''");
 
 				checkHoliday = 1;
 
 				// Only days that already have a Tran_Attendance row are processed. This method
 				// never creates rows. The ascending order matters because the auto-shift code
 				// reads Out2 from the previous row.
-				string attendanceSql = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Shift,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + dt3.Rows[empRow]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
+				string attendanceSql = "Select distinct DateOffice,rowid,LEAVECODE,ShiftAttended,Shift,Sms1,Sms3,Sms2,latesms1,ShiftType,Reason,Out2   from  Tran_Attendance      where empid =" + employeeSettings.Rows[empRow]["EmpId"].ToString() + " and Convert(char(10), dateoffice,112) between  '" + mNDate.ToString("yyyyMMdd") + "' and  '" + MxDate.ToString("yyyyMMdd") + "'    order by dateoffice asc";
 				dt = Database.ExecuteTextDataTable(con, attendanceSql);
 
-				if (dt3.Rows[0]["IsAutoShift"].ToString() == "True")
+				if (employeeSettings.Rows[0]["IsAutoShift"].ToString() == "True")
 				{
 					// Each Auto_Shifts id goes through long.Parse before it is joined into the IN
 					// list. A blank or non-numeric entry throws, and the outer catch ends the
 					// whole run.
-					string autoShiftIds = string.Join(",", Array.ConvertAll(dt3.Rows[0]["Auto_Shifts"].ToString().Split(','), id => long.Parse(id.Trim()).ToString()));
-					dtshiftinaday = Database.ExecuteTextDataTable(con, "select * from mst_shift where ShiftId  in(" + autoShiftIds + ")");
+					string autoShiftIds = string.Join(",", Array.ConvertAll(employeeSettings.Rows[0]["Auto_Shifts"].ToString().Split(','), id => long.Parse(id.Trim()).ToString()));
+					shifts = Database.ExecuteTextDataTable(con, "select * from mst_shift where ShiftId  in(" + autoShiftIds + ")");
 				}
 				else
 				{
-					dtshiftinaday = Database.ExecuteTextDataTable(con, "Select * from mst_shift  ");
+					shifts = Database.ExecuteTextDataTable(con, "Select * from mst_shift  ");
 				}
 
 				int i = 0;
@@ -181,10 +181,10 @@ public static partial class Process_Data
 					int sms3 = 0;
 					string remark = "";
 
-					I = "null";
+					in1 = "null";
 					In2 = "null";
 					Out1 = "null";
-					O = "null";
+					out2 = "null";
 					shiftStart = "null";
 					shiftEnd = "null";
 					lunchStart = "null";
@@ -192,7 +192,7 @@ public static partial class Process_Data
 					In2Mannual = "N";
 					Out1Mannual = "N";
 					Out2Mannual = "N";
-					outday = "A";
+					dayStatus = "A";
 					ExcLunchHr = 0;
 					OTduration = 0;
 					OSduration = 0;
@@ -218,71 +218,71 @@ public static partial class Process_Data
 					glating = 0;
 					ggating = 0;
 					WorkingDur = 0;
-					holidaystart = "";
-					holidayend = "";
+					timeText = "";
+					dateTimeText = "";
 					ERR = "";
 
 					// An empty ShiftAttended that is not DBNull falls back to the "Shift" column
 					// selected in attendanceSql.
 					if (dt.Rows.Count > 0)
 					{
-						valHlf1 = dt.Rows[i]["ShiftAttended"].ToString();
+						shiftCode = dt.Rows[i]["ShiftAttended"].ToString();
 						if (dt.Rows[i]["ShiftAttended"] != DBNull.Value && dt.Rows[i]["ShiftAttended"].ToString().Trim().Equals(""))
 						{
-							valHlf1 = dt.Rows[i]["Shift"].ToString();
+							shiftCode = dt.Rows[i]["Shift"].ToString();
 						}
-						valHlf1 = valHlf1.Trim();
+						shiftCode = shiftCode.Trim();
 					}
-					dtt = DateTime.Parse(dt.Rows[i]["DateOffice"].ToString());
+					officeDate = DateTime.Parse(dt.Rows[i]["DateOffice"].ToString());
 
 					// For OFF, IGN and WO days the shift times come from the employee's default
 					// ShiftId. Every other code is looked up by Shiftcode, and a failed lookup
 					// falls back to the employee's default ShiftId.
-					if (valHlf1 == "OFF" || valHlf1 == "IGN" || valHlf1 == "WO")
+					if (shiftCode == "OFF" || shiftCode == "IGN" || shiftCode == "WO")
 					{
-						dr55 = dtshiftinaday.Select("ShiftId='" + dt3.Rows[0]["ShiftId"].ToString().Trim() + "'");
+						shiftRows = shifts.Select("ShiftId='" + employeeSettings.Rows[0]["ShiftId"].ToString().Trim() + "'");
 					}
 					else
 					{
-						if (dtshiftinaday.Rows.Count > 0)
+						if (shifts.Rows.Count > 0)
 						{
 							try
 							{
-								dr55 = dtshiftinaday.Select("Shiftcode='" + valHlf1 + "'");
-								if (valHlf1.Trim() == "OFF")
+								shiftRows = shifts.Select("Shiftcode='" + shiftCode + "'");
+								if (shiftCode.Trim() == "OFF")
 								{
-									dr55 = dtshiftinaday.Select("ShiftId='" + dt3.Rows[0]["ShiftId"].ToString().Trim() + "'");
+									shiftRows = shifts.Select("ShiftId='" + employeeSettings.Rows[0]["ShiftId"].ToString().Trim() + "'");
 								}
-								valHlf1 = dr55[0]["Shiftcode"].ToString();
+								shiftCode = shiftRows[0]["Shiftcode"].ToString();
 							}
 							catch (Exception)
 							{
-								dr55 = dtshiftinaday.Select("ShiftId='" + dt3.Rows[0]["ShiftId"].ToString().Trim() + "'");
+								shiftRows = shifts.Select("ShiftId='" + employeeSettings.Rows[0]["ShiftId"].ToString().Trim() + "'");
 							}
 						}
 					}
 
-					String logs = "";
+					String machineFilter = "";
 					int morningtime = 0;
 					// Auto shift picks the shift whose start time is closest to the first punch of
 					// the day, with both values counted as minutes past midnight.
-					if (dt3.Rows[0]["IsAutoShift"].ToString().Trim() == "True")
+					if (employeeSettings.Rows[0]["IsAutoShift"].ToString().Trim() == "True")
 					{
 						#region Auto Shift
-						dr55 = dtshiftinaday.Select("Shiftcode='" + dt3.Rows[0]["ShiftId"].ToString().Trim() + "'");
+						shiftRows = shifts.Select("Shiftcode='" + employeeSettings.Rows[0]["ShiftId"].ToString().Trim() + "'");
 
-						// ts11 runs parallel to the rows of dtshiftinaday. IndexOf later maps the
+						// shiftStartMinutes runs parallel to the rows of shifts. IndexOf later maps the
 						// closest start back to a row. If two shifts share a start time, the first
 						// one wins.
-						int[] ts11 = new int[dtshiftinaday.Rows.Count];
-						for (int ss112 = 0; ss112 <= dtshiftinaday.Rows.Count - 1; ss112++)
+						int[] shiftStartMinutes = new int[shifts.Rows.Count];
+						for (int shiftIndex = 0; shiftIndex <= shifts.Rows.Count - 1; shiftIndex++)
 						{
-							String ss1112 = CommonFunctions.FmtTime(dtshiftinaday.Rows[ss112]["StartTime"].ToString());
-							ts11[ss112] = TimeSpan.Parse(ss1112).Hours * 60 + TimeSpan.Parse(ss1112).Minutes;
+							String startText = CommonFunctions.FmtTime(shifts.Rows[shiftIndex]["StartTime"].ToString());
+							shiftStartMinutes[shiftIndex] = TimeSpan.Parse(startText).Hours * 60 + TimeSpan.Parse(startText).Minutes;
 						}
-						DateTime prevDate = dtt;
+						DateTime prevDate = officeDate;
 						prevDate = prevDate.AddDays(-1);
-						DataTable dt55 = null;
+						DataTable previousOut = null;
 						string shiftflag = "";
 						DateTime morningdatetime;
 						// A punch that counted as the previous day's out must not count again as
@@ -291,10 +291,10 @@ public static partial class Process_Data
 						// updated in memory near the end of each pass.
 						if (i == 0)
 						{
-							dt55 = Database.ExecuteTextDataTable(con, "Select min(Out2) as Out2 from tran_Attendance  where  convert(char(10),Dateoffice,112)='" + prevDate.ToString("yyyyMMdd") + "'  and  Empid=" + dt3.Rows[0]["Empid"].ToString());
-							if (dt55.Rows[0]["Out2"] != DBNull.Value)
+							previousOut = Database.ExecuteTextDataTable(con, "Select min(Out2) as Out2 from tran_Attendance  where  convert(char(10),Dateoffice,112)='" + prevDate.ToString("yyyyMMdd") + "'  and  Empid=" + employeeSettings.Rows[0]["Empid"].ToString());
+							if (previousOut.Rows[0]["Out2"] != DBNull.Value)
 							{
-								morningdatetime = DateTime.Parse(dt55.Rows[0]["Out2"].ToString());
+								morningdatetime = DateTime.Parse(previousOut.Rows[0]["Out2"].ToString());
 								// The seconds are fixed at 59 so that a later "> shiftflag" skips
 								// every punch inside the same minute as the previous out.
 								shiftflag = morningdatetime.ToString("MMM dd yyyy HH:mm:59");
@@ -310,9 +310,9 @@ public static partial class Process_Data
 						}
 						DataTable dtFirstIn = null;
 
-						if (chk_shiftname == true)
+						if (inMachinesOnly == true)
 						{
-							logs = "  and MachineNo in(select  Distinct  MachineNo  from  mst_machineType1 where in_Out in" +
+							machineFilter = "  and MachineNo in(select  Distinct  MachineNo  from  mst_machineType1 where in_Out in" +
 								"('In') )";
 						}
 
@@ -322,27 +322,27 @@ public static partial class Process_Data
 						{
 							try
 							{
-								// fsql carries the same cutoff into every punch query for this
+								// punchFilter carries the same cutoff into every punch query for this
 								// day. It is cleared at the end of the pass.
-								fsql = "and  punchdatetime>  '" + shiftflag + "'";
+								punchFilter = "and  punchdatetime>  '" + shiftflag + "'";
 								dtFirstIn = Database.ExecuteTextDataTable(con, "select " +
 								"min(convert(char(5),punchdatetime,108)) as intime from Tran_MachineRawPunch where cardno ='" +
 								cardNo + "' and  convert(char(10),punchdatetime,112) ='" +
-								dtt.Date.ToString("yyyyMMdd") + "'  and  punchdatetime >'" + shiftflag + "'" + logs);
+								officeDate.Date.ToString("yyyyMMdd") + "'  and  punchdatetime >'" + shiftflag + "'" + machineFilter);
 							}
 							catch (Exception)
 							{
 								dtFirstIn = Database.ExecuteTextDataTable(con, "select " +
 									"min(convert(char(5),punchdatetime,108)) as intime from Tran_MachineRawPunch where cardno ='" +
 									cardNo + "' and convert(char(10),punchdatetime,112) ='" +
-									dtt.Date.ToString("yyyyMMdd") + "' " + logs);
+									officeDate.Date.ToString("yyyyMMdd") + "' " + machineFilter);
 							}
 						}
 						else
 						{
 							dtFirstIn = Database.ExecuteTextDataTable(con, "select min(convert(char(5),punchdatetime,108)) as " +
 								"intime from Tran_MachineRawPunch where cardno ='" + cardNo +
-								"' and convert(char(10),punchdatetime,112) ='" + dtt.Date.ToString("yyyyMMdd") + "'" + logs);
+								"' and convert(char(10),punchdatetime,112) ='" + officeDate.Date.ToString("yyyyMMdd") + "'" + machineFilter);
 						}
 						if (dtFirstIn.Rows.Count > 0 && dtFirstIn.Rows[0]["intime"].ToString().Length > 1)
 						{
@@ -352,31 +352,31 @@ public static partial class Process_Data
 							morningtime = TimeSpan.Parse(dtFirstIn.Rows[0]["intime"].ToString()).Hours * 60 + TimeSpan.Parse(dtFirstIn.Rows[0]["intime"].ToString()).Minutes;
 						}
 
-						I = "null";
+						in1 = "null";
 						Out1 = "null";
 
 						try
 						{
-							if (valHlf1.Trim() == "OFF")
+							if (shiftCode.Trim() == "OFF")
 							{
-								int ss1 = ClosestTo(ts11, morningtime);
-								int index = Array.IndexOf(ts11, ss1);
-								string shiftct1 = dtshiftinaday.Rows[index]["ShiftCode"].ToString();
-								dr55 = dtshiftinaday.Select("Shiftcode='" + shiftct1 + "'");
+								int closestStart = ClosestTo(shiftStartMinutes, morningtime);
+								int index = Array.IndexOf(shiftStartMinutes, closestStart);
+								string closestShiftCode = shifts.Rows[index]["ShiftCode"].ToString();
+								shiftRows = shifts.Select("Shiftcode='" + closestShiftCode + "'");
 							}
 							else
 							{
 								try
 								{
-									int ss1 = ClosestTo(ts11, morningtime);
-									int index = Array.IndexOf(ts11, ss1);
-									string shiftct1 = dtshiftinaday.Rows[index]["ShiftCode"].ToString();
-									valHlf1 = shiftct1.Trim();
-									dr55 = dtshiftinaday.Select("Shiftcode='" + shiftct1 + "'");
+									int closestStart = ClosestTo(shiftStartMinutes, morningtime);
+									int index = Array.IndexOf(shiftStartMinutes, closestStart);
+									string closestShiftCode = shifts.Rows[index]["ShiftCode"].ToString();
+									shiftCode = closestShiftCode.Trim();
+									shiftRows = shifts.Select("Shiftcode='" + closestShiftCode + "'");
 								}
 								catch (Exception)
 								{
-									dr55 = dtshiftinaday.Select("Shiftcode='" + valHlf1 + "'");
+									shiftRows = shifts.Select("Shiftcode='" + shiftCode + "'");
 								}
 							}
 						}
@@ -387,61 +387,61 @@ public static partial class Process_Data
 					}
 
 					#region Shift Timing
-					string s5 = "00:00";
-					string s11 = "00:00";
+					string break2Start = "00:00";
+					string break2End = "00:00";
 					// The punch window runs from shift start minus MaxEarlyComming to shift end
 					// plus MaxLateGoing. The HH:mm values are read by fixed Substring positions,
 					// so FmtTime must return exactly "HH:mm".
-					if (dtshiftinaday.Rows.Count > 0)
+					if (shifts.Rows.Count > 0)
 					{
 						// The shift's lunch and duplicate-punch settings are copied into the
-						// employee row so that later code reads them from dt3. The copy is
+						// employee row so that later code reads them from employeeSettings. The copy is
 						// overwritten for each day.
-						dt3.Rows[0]["LunchDeduct_lunchbreakexceeds"] = dr55[0]["LunchDeduct_lunchbreakexceeds"].ToString();
-						dt3.Rows[0]["LunchDeductAccordingtopunch"] = dr55[0]["LunchDeductAccordingtopunch"].ToString();
-						dt3.Rows[0]["DuplidatePunchMin"] = dr55[0]["DuplidatePunchMin"].ToString();
+						employeeSettings.Rows[0]["LunchDeduct_lunchbreakexceeds"] = shiftRows[0]["LunchDeduct_lunchbreakexceeds"].ToString();
+						employeeSettings.Rows[0]["LunchDeductAccordingtopunch"] = shiftRows[0]["LunchDeductAccordingtopunch"].ToString();
+						employeeSettings.Rows[0]["DuplidatePunchMin"] = shiftRows[0]["DuplidatePunchMin"].ToString();
 
-						holidaystart = CommonFunctions.FmtTime(dr55[0]["StartTime"].ToString());
-						holidayend = dtt.Date.ToString("yyyy-MM-dd") + " " + holidaystart.ToString();
-						Odatetime = DateTime.Parse(holidayend);
+						timeText = CommonFunctions.FmtTime(shiftRows[0]["StartTime"].ToString());
+						dateTimeText = officeDate.Date.ToString("yyyy-MM-dd") + " " + timeText.ToString();
+						punchWindowStart = DateTime.Parse(dateTimeText);
 
-						shiftStart = holidayend;
+						shiftStart = dateTimeText;
 
-						holidaystart = CommonFunctions.FmtTime(dr55[0]["MaxEarlyComming"].ToString());
-						Odatetime = Odatetime.AddHours(-Double.Parse(holidaystart.ToString().Trim().Substring(0, 2)));
-						Odatetime = Odatetime.AddMinutes(-Double.Parse(holidaystart.ToString().Trim().Substring(3, 2)));
+						timeText = CommonFunctions.FmtTime(shiftRows[0]["MaxEarlyComming"].ToString());
+						punchWindowStart = punchWindowStart.AddHours(-Double.Parse(timeText.ToString().Trim().Substring(0, 2)));
+						punchWindowStart = punchWindowStart.AddMinutes(-Double.Parse(timeText.ToString().Trim().Substring(3, 2)));
 
-						holidaystart = CommonFunctions.FmtTime(dr55[0]["EndTime"].ToString());
-						holidayend = dtt.Date.ToString("yyyy-MM-dd") + " " + holidaystart.ToString();
-						Idatetime = DateTime.Parse(holidayend);
+						timeText = CommonFunctions.FmtTime(shiftRows[0]["EndTime"].ToString());
+						dateTimeText = officeDate.Date.ToString("yyyy-MM-dd") + " " + timeText.ToString();
+						punchWindowEnd = DateTime.Parse(dateTimeText);
 
 						// An end time earlier than the start time means the shift crosses
 						// midnight. Example: start 22.00 and end 06.00 puts the end on the next
 						// day.
-						if (decimal.Parse(dr55[0]["EndTime"].ToString()) < decimal.Parse(dr55[0]["StartTime"].ToString()))
+						if (decimal.Parse(shiftRows[0]["EndTime"].ToString()) < decimal.Parse(shiftRows[0]["StartTime"].ToString()))
 						{
-							Idatetime = Idatetime.AddDays(1);
+							punchWindowEnd = punchWindowEnd.AddDays(1);
 						}
-						shiftEnd = Idatetime.ToString("yyyy-MM-dd HH:mm:ss");
+						shiftEnd = punchWindowEnd.ToString("yyyy-MM-dd HH:mm:ss");
 
-						holidaystart = CommonFunctions.FmtTime(dr55[0]["MaxLateGoing"].ToString());
-						Idatetime = Idatetime.AddHours(Double.Parse(holidaystart.ToString().Trim().Substring(0, 2)));
-						Idatetime = Idatetime.AddMinutes(Double.Parse(holidaystart.ToString().Trim().Substring(3, 2)));
+						timeText = CommonFunctions.FmtTime(shiftRows[0]["MaxLateGoing"].ToString());
+						punchWindowEnd = punchWindowEnd.AddHours(Double.Parse(timeText.ToString().Trim().Substring(0, 2)));
+						punchWindowEnd = punchWindowEnd.AddMinutes(Double.Parse(timeText.ToString().Trim().Substring(3, 2)));
 
 						// The widened window must still end after it starts. Otherwise the late
 						// edge is moved to the next day.
-						if (Idatetime < Odatetime)
+						if (punchWindowEnd < punchWindowStart)
 						{
-							Idatetime = Idatetime.AddDays(1);
+							punchWindowEnd = punchWindowEnd.AddDays(1);
 						}
 
-						holidaystart = CommonFunctions.FmtTime(dr55[0]["Break1Begun"].ToString());
-						lunchStart = dtt.Date.ToString("yyyy-MM-dd") + " " + holidaystart.ToString();
+						timeText = CommonFunctions.FmtTime(shiftRows[0]["Break1Begun"].ToString());
+						lunchStart = officeDate.Date.ToString("yyyy-MM-dd") + " " + timeText.ToString();
 
-						holidaystart = CommonFunctions.FmtTime(dr55[0]["Break1End"].ToString());
-						lunchEnd = dtt.Date.ToString("yyyy-MM-dd") + " " + holidaystart.ToString();
+						timeText = CommonFunctions.FmtTime(shiftRows[0]["Break1End"].ToString());
+						lunchEnd = officeDate.Date.ToString("yyyy-MM-dd") + " " + timeText.ToString();
 
-						if (decimal.Parse(dr55[0]["Break1End"].ToString()) < decimal.Parse(dr55[0]["Break1Begun"].ToString()))
+						if (decimal.Parse(shiftRows[0]["Break1End"].ToString()) < decimal.Parse(shiftRows[0]["Break1Begun"].ToString()))
 						{
 							DateTime nextDay = DateTime.Parse(lunchEnd);
 							nextDay = nextDay.AddDays(1);
@@ -456,7 +456,7 @@ public static partial class Process_Data
 						ggating = glating;
 						// lunTime is the minimum break charged when both a lunch-out and a
 						// lunch-in exist.
-						lunTime = CommonFunctions.GetTotMin(dr55[0]["Break1Duration"].ToString().Trim()) + CommonFunctions.GetTotMin(dr55[0]["Break2Duration"].ToString().Trim());
+						lunTime = CommonFunctions.GetTotMin(shiftRows[0]["Break1Duration"].ToString().Trim()) + CommonFunctions.GetTotMin(shiftRows[0]["Break2Duration"].ToString().Trim());
 						// shiftDuration is the scheduled length in minutes. Example: 09:00 to
 						// 18:00 gives 540. It feeds overtime formula 2.
 						shiftDuration = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(shiftStart), DateTime.Parse(shiftEnd), FirstDayOfWeek.System, FirstWeekOfYear.System);
@@ -464,51 +464,51 @@ public static partial class Process_Data
 						#region "Break Timing"
 
 						//Break 1
-						holidaystart = CommonFunctions.FmtTime(dr55[0]["Break1Begun"].ToString());
-						lunchStart = dtt.Date.ToString("yyyy-MM-dd") + " " + holidaystart.ToString();
+						timeText = CommonFunctions.FmtTime(shiftRows[0]["Break1Begun"].ToString());
+						lunchStart = officeDate.Date.ToString("yyyy-MM-dd") + " " + timeText.ToString();
 						BK1beg = DateTime.Parse(lunchStart);
 						try
 						{
 							// ":" is turned into "." before FmtTime, which suggests FmtTime
 							// expects a dotted hours.minutes value. A failure is logged and
 							// treated as zero tolerance.
-							holidaystart = CommonFunctions.FmtTime(dr55[0]["MaxEarlyComming2"].ToString().Replace(":", "."));
+							timeText = CommonFunctions.FmtTime(shiftRows[0]["MaxEarlyComming2"].ToString().Replace(":", "."));
 						}
 						catch (Exception ex)
 						{
 							ThirtPartyApi.insert_Error("Process_Data:get shift", ex.Message.ToString(), con);
-							holidaystart = CommonFunctions.FmtTime("0.00");
+							timeText = CommonFunctions.FmtTime("0.00");
 						}
 
-						BK1beg = BK1beg.AddHours(-Double.Parse(holidaystart.ToString().Trim().Substring(0, 2)));
-						BK1beg = BK1beg.AddMinutes(-Double.Parse(holidaystart.ToString().Trim().Substring(3, 2)));
+						BK1beg = BK1beg.AddHours(-Double.Parse(timeText.ToString().Trim().Substring(0, 2)));
+						BK1beg = BK1beg.AddMinutes(-Double.Parse(timeText.ToString().Trim().Substring(3, 2)));
 
-						holidaystart = CommonFunctions.FmtTime(dr55[0]["Break1End"].ToString());
-						lunchEnd = dtt.Date.ToString("yyyy-MM-dd") + " " + holidaystart.ToString();
+						timeText = CommonFunctions.FmtTime(shiftRows[0]["Break1End"].ToString());
+						lunchEnd = officeDate.Date.ToString("yyyy-MM-dd") + " " + timeText.ToString();
 						BK1end = DateTime.Parse(lunchEnd);
 						try
 						{
-							holidaystart = CommonFunctions.FmtTime(dr55[0]["MaxLateGoing2"].ToString().Replace(":", "."));
+							timeText = CommonFunctions.FmtTime(shiftRows[0]["MaxLateGoing2"].ToString().Replace(":", "."));
 						}
 						catch (Exception)
 						{
-							holidaystart = CommonFunctions.FmtTime("0.00");
+							timeText = CommonFunctions.FmtTime("0.00");
 						}
-						BK1end = BK1end.AddHours(Double.Parse(holidaystart.ToString().Trim().Substring(0, 2)));
-						BK1end = BK1end.AddMinutes(Double.Parse(holidaystart.ToString().Trim().Substring(3, 2)));
+						BK1end = BK1end.AddHours(Double.Parse(timeText.ToString().Trim().Substring(0, 2)));
+						BK1end = BK1end.AddMinutes(Double.Parse(timeText.ToString().Trim().Substring(3, 2)));
 
 						//Break 2
-						holidaystart = CommonFunctions.FmtTime(dr55[0]["Break2Begun"].ToString());
-						s5 = holidaystart;
-						lunchStart = dtt.Date.ToString("yyyy-MM-dd") + " " + holidaystart.ToString();
+						timeText = CommonFunctions.FmtTime(shiftRows[0]["Break2Begun"].ToString());
+						break2Start = timeText;
+						lunchStart = officeDate.Date.ToString("yyyy-MM-dd") + " " + timeText.ToString();
 						BK2beg = DateTime.Parse(lunchStart);
 						try
 						{
-							holidaystart = CommonFunctions.FmtTime(dr55[0]["MaxEarlyComming2"].ToString().Replace(":", "."));
+							timeText = CommonFunctions.FmtTime(shiftRows[0]["MaxEarlyComming2"].ToString().Replace(":", "."));
 						}
 						catch (Exception)
 						{
-							holidaystart = CommonFunctions.FmtTime("0.00");
+							timeText = CommonFunctions.FmtTime("0.00");
 						}
 
 						// From here on, lunchStart and lunchEnd hold only "HH:mm" of the widened
@@ -518,19 +518,19 @@ public static partial class Process_Data
 						lunchStart = BK1beg.ToString("HH:mm");
 						lunchEnd = BK1end.ToString("HH:mm");
 
-						BK2beg = BK2beg.AddHours(-Double.Parse(holidaystart.ToString().Trim().Substring(0, 2)));
-						BK2beg = BK2beg.AddMinutes(-Double.Parse(holidaystart.ToString().Trim().Substring(3, 2)));
+						BK2beg = BK2beg.AddHours(-Double.Parse(timeText.ToString().Trim().Substring(0, 2)));
+						BK2beg = BK2beg.AddMinutes(-Double.Parse(timeText.ToString().Trim().Substring(3, 2)));
 
-						holidaystart = CommonFunctions.FmtTime(dr55[0]["Break2End"].ToString());
-						// s5 and s11 hold the Break 2 start and end as "HH:mm". The
+						timeText = CommonFunctions.FmtTime(shiftRows[0]["Break2End"].ToString());
+						// break2Start and break2End hold the Break 2 start and end as "HH:mm". The
 						// lunch-deduction code uses them as minute offsets that widen the lunch
 						// punch window.
-						s11 = holidaystart;
-						try { holidaystart = CommonFunctions.FmtTime(dr55[0]["MaxLateGoing2"].ToString().Replace(":", ".")); }
-						catch (Exception) { holidaystart = CommonFunctions.FmtTime("0.00"); }
-						BK2end = DateTime.Parse(dtt.Date.ToString("yyyy-MM-dd") + " " + s11);
-						BK2end = BK2end.AddHours(Double.Parse(holidaystart.Trim().Substring(0, 2)));
-						BK2end = BK2end.AddMinutes(Double.Parse(holidaystart.Trim().Substring(3, 2)));
+						break2End = timeText;
+						try { timeText = CommonFunctions.FmtTime(shiftRows[0]["MaxLateGoing2"].ToString().Replace(":", ".")); }
+						catch (Exception) { timeText = CommonFunctions.FmtTime("0.00"); }
+						BK2end = DateTime.Parse(officeDate.Date.ToString("yyyy-MM-dd") + " " + break2End);
+						BK2end = BK2end.AddHours(Double.Parse(timeText.Trim().Substring(0, 2)));
+						BK2end = BK2end.AddMinutes(Double.Parse(timeText.Trim().Substring(3, 2)));
 
 						#endregion
 					}
@@ -538,63 +538,63 @@ public static partial class Process_Data
 
 					#region For In/Out Time
 
-					DataTable dt1 = null;
+					DataTable punchRange = null;
 					// With ShortLeave on, intime comes only from In machines and outtime from Out
 					// machines. The Out-machine time replaces outtime only when it is later than
 					// the in time.
-					if (chk_shiftname == true)
+					if (inMachinesOnly == true)
 					{
-						dt1 = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime,max(punchdatetime) as outtime, max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + cardNo + "'" +
-							" and  punchdatetime between '" + Odatetime.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + Idatetime.ToString("MMM dd yyyy HH:mm:ss") + "'  " + fsql + "   and MachineNo in(select  Distinct  MachineNo  from  mst_machineType1 where in_Out in('In') )");
+						punchRange = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime,max(punchdatetime) as outtime, max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + cardNo + "'" +
+							" and  punchdatetime between '" + punchWindowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + punchWindowEnd.ToString("MMM dd yyyy HH:mm:ss") + "'  " + punchFilter + "   and MachineNo in(select  Distinct  MachineNo  from  mst_machineType1 where in_Out in('In') )");
 
-						DataTable dta = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime,  max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + cardNo + "' and punchdatetime between '" + Odatetime.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + Idatetime.ToString("MMM dd yyyy HH:mm:ss") + "'  " + fsql + "  and MachineNo in (select  Distinct  MachineNo " +
+						DataTable outPunchRange = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime,  max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + cardNo + "' and punchdatetime between '" + punchWindowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + punchWindowEnd.ToString("MMM dd yyyy HH:mm:ss") + "'  " + punchFilter + "  and MachineNo in (select  Distinct  MachineNo " +
 							" from mst_machineType1 where in_Out in ('Out'))");
-						if (dt1.Rows[0]["intime"] != DBNull.Value && dta.Rows[0]["outtime"] != DBNull.Value)
+						if (punchRange.Rows[0]["intime"] != DBNull.Value && outPunchRange.Rows[0]["outtime"] != DBNull.Value)
 						{
-							if (DateTime.Parse(dt1.Rows[0]["intime"].ToString()) < DateTime.Parse(dta.Rows[0]["outtime"].ToString()))
+							if (DateTime.Parse(punchRange.Rows[0]["intime"].ToString()) < DateTime.Parse(outPunchRange.Rows[0]["outtime"].ToString()))
 							{
-								dt1.Rows[0]["outtime"] = dta.Rows[0]["outtime"];
+								punchRange.Rows[0]["outtime"] = outPunchRange.Rows[0]["outtime"];
 							}
 						}
 					}
-					else if (dt3.Rows[0]["IsAutoShift"].ToString().Trim() == "True")
+					else if (employeeSettings.Rows[0]["IsAutoShift"].ToString().Trim() == "True")
 					{
-						dt1 = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + cardNo + "'" +
-								" and  punchdatetime between '" + Odatetime.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + Idatetime.ToString("MMM dd yyyy HH:mm:ss") + "'  " + fsql);
+						punchRange = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + cardNo + "'" +
+								" and  punchdatetime between '" + punchWindowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + punchWindowEnd.ToString("MMM dd yyyy HH:mm:ss") + "'  " + punchFilter);
 					}
 					else
 					{
-						dt1 = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + cardNo + "' and punchdatetime between '" + Odatetime.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + Idatetime.ToString("MMM dd yyyy HH:mm:ss") + "'  " + fsql);
+						punchRange = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + cardNo + "' and punchdatetime between '" + punchWindowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + punchWindowEnd.ToString("MMM dd yyyy HH:mm:ss") + "'  " + punchFilter);
 					}
 
 					try
 					{
-						string hf1 = "NULL";
+						string sqlNull = "NULL";
 						punchForAttend = "";
 
 						// All 16 punch columns are cleared first, so a day that now has fewer
 						// punches keeps no stale values.
-						Database.ExecuteText(con, "Update Tran_Attendance Set Punch1=" + hf1 + ",Punch2=" + hf1 + "" +
-								" ,Punch3=" + hf1 + "" +
-								" ,Punch4=" + hf1 + "" +
-								",Punch5=" + hf1 + "" +
-								" ,Punch6=" + hf1 + "" +
-								",Punch7=" + hf1 + "" +
-								",Punch8=" + hf1 + "" +
-								"  ,Punch9=" + hf1 + "" +
-								",Punch10=" + hf1 + "" +
-								" ,Punch11=" + hf1 + "" +
-								" ,Punch12=" + hf1 + "" +
-								" ,Punch13=" + hf1 + "" +
-								",Punch14=" + hf1 + "" +
-								" ,Punch15=" + hf1 + "" +
-								" ,Punch16=" + hf1 + "" +
+						Database.ExecuteText(con, "Update Tran_Attendance Set Punch1=" + sqlNull + ",Punch2=" + sqlNull + "" +
+								" ,Punch3=" + sqlNull + "" +
+								" ,Punch4=" + sqlNull + "" +
+								",Punch5=" + sqlNull + "" +
+								" ,Punch6=" + sqlNull + "" +
+								",Punch7=" + sqlNull + "" +
+								",Punch8=" + sqlNull + "" +
+								"  ,Punch9=" + sqlNull + "" +
+								",Punch10=" + sqlNull + "" +
+								" ,Punch11=" + sqlNull + "" +
+								" ,Punch12=" + sqlNull + "" +
+								" ,Punch13=" + sqlNull + "" +
+								",Punch14=" + sqlNull + "" +
+								" ,Punch15=" + sqlNull + "" +
+								" ,Punch16=" + sqlNull + "" +
 								"        where RowId=" + dt.Rows[i]["RowId"] + "");
 
-						if (dt1.Rows[0]["intime"] != DBNull.Value)
+						if (punchRange.Rows[0]["intime"] != DBNull.Value)
 						{
 							DataTable dtPunch = Database.ExecuteTextDataTable(con, "select  Distinct   punchdatetime as   punchdatetime1   from Tran_MachineRawPunch where cardno ='" + cardNo + "'" +
-							" and punchdatetime between '" + Odatetime.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + Idatetime.ToString("MMM dd yyyy HH:mm:ss") + "'  " + fsql + " order by  punchdatetime");
+							" and punchdatetime between '" + punchWindowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + punchWindowEnd.ToString("MMM dd yyyy HH:mm:ss") + "'  " + punchFilter + " order by  punchdatetime");
 							String sqlQuery = "";
 							if (dtPunch.Rows.Count > 0)
 							{
@@ -607,24 +607,24 @@ public static partial class Process_Data
 								{
 									try
 									{
-										String ptv1 = "";
+										String duplicateText = "";
 										try
 										{
-											ptv1 = dt3.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
+											duplicateText = employeeSettings.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
 										}
 										catch (Exception)
 										{
-											ptv1 = "00:01";
+											duplicateText = "00:01";
 										}
 										// Example: with DuplidatePunchMin 00.05, punches at 09:00
 										// and 09:03 (gap 3 < 5) keep only 09:00.
-										TimeSpan ts = TimeSpan.Parse(DateTime.Parse(dtPunch.Rows[h]["punchdatetime1"].ToString()).ToString("HH:mm:ss"));
-										TimeSpan tsd = TimeSpan.Parse(DateTime.Parse(dtPunch.Rows[h + 1]["punchdatetime1"].ToString()).ToString("HH:mm:ss"));
-										TimeSpan dts = TimeSpan.Parse(ptv1);
-										int gt1 = dts.Hours * 60 + dts.Minutes;
-										int g = ts.Hours * 60 + ts.Minutes;
-										int gg = tsd.Hours * 60 + tsd.Minutes;
-										if ((gg - g) < gt1 && ((gg - g) > -1))
+										TimeSpan punchTime = TimeSpan.Parse(DateTime.Parse(dtPunch.Rows[h]["punchdatetime1"].ToString()).ToString("HH:mm:ss"));
+										TimeSpan nextPunchTime = TimeSpan.Parse(DateTime.Parse(dtPunch.Rows[h + 1]["punchdatetime1"].ToString()).ToString("HH:mm:ss"));
+										TimeSpan duplicateSpan = TimeSpan.Parse(duplicateText);
+										int duplicateMinutes = duplicateSpan.Hours * 60 + duplicateSpan.Minutes;
+										int punchMinutes = punchTime.Hours * 60 + punchTime.Minutes;
+										int nextPunchMinutes = nextPunchTime.Hours * 60 + nextPunchTime.Minutes;
+										if ((nextPunchMinutes - punchMinutes) < duplicateMinutes && ((nextPunchMinutes - punchMinutes) > -1))
 										{
 											DataRow row = dtPunch.Rows[h + 1];
 											dtPunch.Rows.Remove(row);
@@ -675,10 +675,10 @@ public static partial class Process_Data
 					{
 					}
 
-					logs = "";
-					if (dt1.Rows[0]["intime"] != DBNull.Value)
+					machineFilter = "";
+					if (punchRange.Rows[0]["intime"] != DBNull.Value)
 					{
-						remark = dt1.Rows[0]["remark1"].ToString();
+						remark = punchRange.Rows[0]["remark1"].ToString();
 						// The remark is cut to 40 characters only when it is longer than 45.
 						// Remarks of 41 to 45 characters pass through unchanged.
 						if (remark.Length > 45)
@@ -686,29 +686,29 @@ public static partial class Process_Data
 							remark = remark.Substring(0, 40);
 						}
 
-						I = DateTime.Parse(dt1.Rows[0]["intime"].ToString()).ToString("yyyy-MM-dd HH:mm");
+						in1 = DateTime.Parse(punchRange.Rows[0]["intime"].ToString()).ToString("yyyy-MM-dd HH:mm");
 
 						// One punch, or first and last punches at the same instant, counts as a
 						// missed out punch.
-						if (DateTime.Parse(dt1.Rows[0]["intime"].ToString()) != DateTime.Parse(dt1.Rows[0]["outtime"].ToString()))
+						if (DateTime.Parse(punchRange.Rows[0]["intime"].ToString()) != DateTime.Parse(punchRange.Rows[0]["outtime"].ToString()))
 						{
-							Out1 = DateTime.Parse(dt1.Rows[0]["outtime"].ToString()).ToString("yyyy-MM-dd HH:mm");
+							Out1 = DateTime.Parse(punchRange.Rows[0]["outtime"].ToString()).ToString("yyyy-MM-dd HH:mm");
 
-							TimeSpan IT1 = TimeSpan.Parse(I.Substring(11, 5));
-							TimeSpan TO1 = TimeSpan.Parse(Out1.Substring(11, 5));
-							if (TO1 >= IT1)
+							TimeSpan inClock = TimeSpan.Parse(in1.Substring(11, 5));
+							TimeSpan outClock = TimeSpan.Parse(Out1.Substring(11, 5));
+							if (outClock >= inClock)
 							{
-								String tohau = dt3.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
-								TimeSpan dtpunch = TimeSpan.Parse(tohau);
-								int intpunch = dtpunch.Hours * 60 + dtpunch.Minutes;
+								String duplicateText = employeeSettings.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
+								TimeSpan duplicateSpan = TimeSpan.Parse(duplicateText);
+								int duplicateMinutes = duplicateSpan.Hours * 60 + duplicateSpan.Minutes;
 
-								int ot_st = IT1.Hours * 60 + IT1.Minutes;
-								int ot_ed = TO1.Hours * 60 + TO1.Minutes;
+								int inMinutes = inClock.Hours * 60 + inClock.Minutes;
+								int outMinutes = outClock.Hours * 60 + outClock.Minutes;
 
 								// Times are compared by time of day only. An in and out within
 								// DuplidatePunchMin of each other, for example 09:00 and 09:02
 								// with a 5-minute limit, count as a single punch.
-								if (ot_ed - ot_st <= intpunch)
+								if (outMinutes - inMinutes <= duplicateMinutes)
 								{
 									Out1 = "null";
 									ERR = "Mis Punch";
@@ -722,12 +722,12 @@ public static partial class Process_Data
 						}
 					}
 
-					// With only two punches tracked, the last punch moves to the final-out slot O
+					// With only two punches tracked, the last punch moves to the final-out slot out2
 					// and Out1 is left empty. In2 is never set in this method, so this always runs
 					// when an out exists.
-					if (O == "null" && Out1 != "null" && In2 == "null")
+					if (out2 == "null" && Out1 != "null" && In2 == "null")
 					{
-						O = Out1;
+						out2 = Out1;
 						Out1 = "null";
 					}
 
@@ -736,102 +736,102 @@ public static partial class Process_Data
 					#region Working Hours & Working Duration According To isAuto Shift
 
 					int lunchDeduct = 0;
-					string lunchin = "";
-					if (dt3.Rows[0]["IsAutoShift"].ToString().Trim() == "True")
+					string workHourCalc = "";
+					if (employeeSettings.Rows[0]["IsAutoShift"].ToString().Trim() == "True")
 					{
-						if (valHlf1.Trim() == "OFF")
+						if (shiftCode.Trim() == "OFF")
 						{
-							if (dtshiftinaday.Rows.Count > 0)
+							if (shifts.Rows.Count > 0)
 							{
-								// Both branches read WorkHrCalc from the chosen shift dr55. 1 sums
+								// Both branches read WorkHrCalc from the chosen shift shiftRows. 1 sums
 								// paired punches, 2 deducts lunch only when it runs over, and 3
 								// always deducts lunch.
-								lunchin = dr55[0]["WorkHrCalc"].ToString();
+								workHourCalc = shiftRows[0]["WorkHrCalc"].ToString();
 							}
 						}
 						else
 						{
-							if (dtshiftinaday.Rows.Count > 0)
+							if (shifts.Rows.Count > 0)
 							{
-								lunchin = dr55[0]["WorkHrCalc"].ToString();
+								workHourCalc = shiftRows[0]["WorkHrCalc"].ToString();
 							}
 						}
 					}
 					else
 					{
-						if (valHlf1.Trim() == "OFF")
+						if (shiftCode.Trim() == "OFF")
 						{
-							if (dtshiftinaday.Rows.Count > 0)
+							if (shifts.Rows.Count > 0)
 							{
-								lunchin = dr55[0]["WorkHrCalc"].ToString();
+								workHourCalc = shiftRows[0]["WorkHrCalc"].ToString();
 							}
 						}
 						else
 						{
-							if (dtshiftinaday.Rows.Count > 0)
+							if (shifts.Rows.Count > 0)
 							{
-								lunchin = dr55[0]["WorkHrCalc"].ToString();
+								workHourCalc = shiftRows[0]["WorkHrCalc"].ToString();
 							}
 						}
 					}
 
 					// RequiredPunch 0 or 1 fills a missing in or out from the shift times. A lone
 					// punch after shift end becomes the out, and the shift start becomes the in.
-					if ((dt3.Rows[empRow]["Requiredpunch"].ToString().Trim()).Equals("0") || (dt3.Rows[empRow]["Requiredpunch"].ToString().Trim()).Equals("1"))
+					if ((employeeSettings.Rows[empRow]["Requiredpunch"].ToString().Trim()).Equals("0") || (employeeSettings.Rows[empRow]["Requiredpunch"].ToString().Trim()).Equals("1"))
 					{
-						if (I == "null")
+						if (in1 == "null")
 						{
-							I = shiftStart;
-							O = shiftEnd;
+							in1 = shiftStart;
+							out2 = shiftEnd;
 						}
-						if (I != "null" && O == "null")
+						if (in1 != "null" && out2 == "null")
 						{
-							if (DateTime.Parse(I) > DateTime.Parse(shiftEnd))
+							if (DateTime.Parse(in1) > DateTime.Parse(shiftEnd))
 							{
-								O = I;
-								I = shiftStart;
+								out2 = in1;
+								in1 = shiftStart;
 							}
 							else
 							{
-								O = shiftEnd;
+								out2 = shiftEnd;
 							}
 						}
 					}
 
-					if (lunchin == "1")
+					if (workHourCalc == "1")
 					{
 						try
 						{
 							Int64 totalhours = 0;
-							DataTable dt5dd = Database.ExecuteTextDataTable(con, "select Distinct left(convert(varchar,PunchDatetime,120),16) as  punchdatetime   from Tran_MachineRawPunch where cardno ='" + cardNo + "'" + " and punchdatetime between '" + Odatetime.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + Idatetime.ToString("MMM dd yyyy HH:mm:ss") + "'" + " Order by  punchdatetime ");
-							if (dt5dd.Rows.Count > 0)
+							DataTable dayPunches = Database.ExecuteTextDataTable(con, "select Distinct left(convert(varchar,PunchDatetime,120),16) as  punchdatetime   from Tran_MachineRawPunch where cardno ='" + cardNo + "'" + " and punchdatetime between '" + punchWindowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + punchWindowEnd.ToString("MMM dd yyyy HH:mm:ss") + "'" + " Order by  punchdatetime ");
+							if (dayPunches.Rows.Count > 0)
 							{
-								if (dt5dd.Rows.Count >= 2)
+								if (dayPunches.Rows.Count >= 2)
 								{
-									for (int h5 = 0; h5 < dt5dd.Rows.Count - 1; h5++)
+									for (int h5 = 0; h5 < dayPunches.Rows.Count - 1; h5++)
 									{
 										try
 										{
-											String ptv1d = "";
+											String duplicateText = "";
 											try
 											{
-												ptv1d = dtshiftinaday.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
+												duplicateText = shifts.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
 											}
 											catch (Exception)
 											{
-												ptv1d = "00:01";
+												duplicateText = "00:01";
 											}
-											TimeSpan tsd1 = TimeSpan.Parse(DateTime.Parse(dt5dd.Rows[h5]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
-											TimeSpan tsd12 = TimeSpan.Parse(DateTime.Parse(dt5dd.Rows[h5 + 1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
-											TimeSpan dts1 = TimeSpan.Parse(ptv1d);
-											int gt11 = dts1.Hours * 60 + dts1.Minutes;
-											int g1d = tsd1.Hours * 60 + tsd1.Minutes;
-											int gg1 = tsd12.Hours * 60 + tsd12.Minutes;
-											if ((gg1 - g1d) < gt11 && ((gg1 - g1d) > -1))
+											TimeSpan punchTime = TimeSpan.Parse(DateTime.Parse(dayPunches.Rows[h5]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
+											TimeSpan nextPunchTime = TimeSpan.Parse(DateTime.Parse(dayPunches.Rows[h5 + 1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
+											TimeSpan duplicateSpan = TimeSpan.Parse(duplicateText);
+											int duplicateMinutes = duplicateSpan.Hours * 60 + duplicateSpan.Minutes;
+											int punchMinutes = punchTime.Hours * 60 + punchTime.Minutes;
+											int nextPunchMinutes = nextPunchTime.Hours * 60 + nextPunchTime.Minutes;
+											if ((nextPunchMinutes - punchMinutes) < duplicateMinutes && ((nextPunchMinutes - punchMinutes) > -1))
 											{
-												DataRow row = dt5dd.Rows[h5 + 1];
-												dt5dd.Rows.Remove(row);
-												dt5dd.AcceptChanges();
+												DataRow row = dayPunches.Rows[h5 + 1];
+												dayPunches.Rows.Remove(row);
+												dayPunches.AcceptChanges();
 												h5 = h5 - 1;
 											}
 										}
@@ -842,34 +842,34 @@ public static partial class Process_Data
 									// Punches are paired in order as in/out: (0,1), (2,3) and so
 									// on. An odd leftover punch is ignored. Example: 09:00, 13:00,
 									// 13:30, 18:00 gives 240 + 270 = 510 minutes.
-									for (int i55 = 0; i55 < dt5dd.Rows.Count - 1; i55 = i55 + 2)
+									for (int i55 = 0; i55 < dayPunches.Rows.Count - 1; i55 = i55 + 2)
 									{
-										String ptv1dd = "";
+										String duplicateText = "";
 										try
 										{
-											ptv1dd = dtshiftinaday.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
+											duplicateText = shifts.Rows[0]["DuplidatePunchMin"].ToString().Replace(".", ":");
 										}
 										catch (Exception)
 										{
-											ptv1dd = "00:01";
+											duplicateText = "00:01";
 										}
-										TimeSpan tsd1dd = TimeSpan.Parse(DateTime.Parse(dt5dd.Rows[i55]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
-										TimeSpan tsd75 = TimeSpan.Parse(DateTime.Parse(dt5dd.Rows[i55 + 1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
-										TimeSpan dts1dd = TimeSpan.Parse(ptv1dd);
-										int gt11dd = dts1dd.Hours * 60 + dts1dd.Minutes;
-										int g1ddad = tsd1dd.Hours * 60 + tsd1dd.Minutes;
-										int gg1ddad = tsd75.Hours * 60 + tsd75.Minutes;
+										TimeSpan punchTime = TimeSpan.Parse(DateTime.Parse(dayPunches.Rows[i55]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
+										TimeSpan nextPunchTime = TimeSpan.Parse(DateTime.Parse(dayPunches.Rows[i55 + 1]["punchdatetime"].ToString()).ToString("HH:mm:ss"));
+										TimeSpan duplicateSpan = TimeSpan.Parse(duplicateText);
+										int duplicateMinutes = duplicateSpan.Hours * 60 + duplicateSpan.Minutes;
+										int punchMinutes = punchTime.Hours * 60 + punchTime.Minutes;
+										int nextPunchMinutes = nextPunchTime.Hours * 60 + nextPunchTime.Minutes;
 										// When a pair is closer than the duplicate limit, its
 										// minutes still count, and the index moves one extra step
 										// so the next pair starts one row later.
-										if ((gg1ddad - g1ddad) < gt11dd && ((gg1ddad - g1ddad) > 0))
+										if ((nextPunchMinutes - punchMinutes) < duplicateMinutes && ((nextPunchMinutes - punchMinutes) > 0))
 										{
-											totalhours = totalhours + DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(DateTime.Parse(dt5dd.Rows[i55]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), DateTime.Parse(DateTime.Parse(dt5dd.Rows[i55 + 1]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), FirstDayOfWeek.System, FirstWeekOfYear.System);
+											totalhours = totalhours + DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(DateTime.Parse(dayPunches.Rows[i55]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), DateTime.Parse(DateTime.Parse(dayPunches.Rows[i55 + 1]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), FirstDayOfWeek.System, FirstWeekOfYear.System);
 											i55 = i55 + 1;
 										}
 										else
 										{
-											totalhours = totalhours + DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(DateTime.Parse(dt5dd.Rows[i55]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), DateTime.Parse(DateTime.Parse(dt5dd.Rows[i55 + 1]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), FirstDayOfWeek.System, FirstWeekOfYear.System);
+											totalhours = totalhours + DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(DateTime.Parse(dayPunches.Rows[i55]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), DateTime.Parse(DateTime.Parse(dayPunches.Rows[i55 + 1]["punchdatetime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss")), FirstDayOfWeek.System, FirstWeekOfYear.System);
 										}
 									}
 								}
@@ -882,13 +882,13 @@ public static partial class Process_Data
 						}
 					}
 
-					if (lunchin == "3")
+					if (workHourCalc == "3")
 					{
-						if (O != "null")
+						if (out2 != "null")
 						{
 							try
 							{
-								WorkingDur = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(I), DateTime.Parse(O), FirstDayOfWeek.System, FirstWeekOfYear.System);
+								WorkingDur = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(in1), DateTime.Parse(out2), FirstDayOfWeek.System, FirstWeekOfYear.System);
 							}
 							catch (Exception)
 							{ }
@@ -896,31 +896,31 @@ public static partial class Process_Data
 
 						try
 						{
-							if (dt3.Rows[0]["LunchDeductAccordingtopunch"].ToString() == "1")
+							if (employeeSettings.Rows[0]["LunchDeductAccordingtopunch"].ToString() == "1")
 							{
-								TimeSpan bk11 = TimeSpan.Parse(lunchStart);
-								TimeSpan bk21 = TimeSpan.Parse(lunchEnd);
+								TimeSpan breakStart = TimeSpan.Parse(lunchStart);
+								TimeSpan breakEnd = TimeSpan.Parse(lunchEnd);
 								// When the break crosses midnight, Subtract gives a negative span,
 								// and its hours and minutes come out negative.
-								lunchDeduct = bk21.Subtract(bk11).Hours * 60 + bk21.Subtract(bk11).Minutes;
-								int var_tot12 = TimeSpan.Parse(s5).Hours * 60 + TimeSpan.Parse(s5).Minutes;
-								int var_tot11 = TimeSpan.Parse(s11).Hours * 60 + TimeSpan.Parse(s11).Minutes;
-								DateTime date1 = DateTime.Parse(shiftStart);
-								DateTime time1 = DateTime.Parse(date1.ToString("yyyy-MM-dd") + " " + lunchStart);
-								DateTime l2 = time1.AddMinutes(-var_tot12);
-								DateTime date2 = DateTime.Parse(shiftEnd);
-								DateTime time2 = DateTime.Parse(date2.ToString("yyyy-MM-dd") + " " + lunchEnd);
-								DateTime l1 = time2.AddMinutes(var_tot11);
+								lunchDeduct = breakEnd.Subtract(breakStart).Hours * 60 + breakEnd.Subtract(breakStart).Minutes;
+								int break2StartMinutes = TimeSpan.Parse(break2Start).Hours * 60 + TimeSpan.Parse(break2Start).Minutes;
+								int break2EndMinutes = TimeSpan.Parse(break2End).Hours * 60 + TimeSpan.Parse(break2End).Minutes;
+								DateTime shiftStartDate = DateTime.Parse(shiftStart);
+								DateTime lunchStartAt = DateTime.Parse(shiftStartDate.ToString("yyyy-MM-dd") + " " + lunchStart);
+								DateTime windowStart = lunchStartAt.AddMinutes(-break2StartMinutes);
+								DateTime shiftEndDate = DateTime.Parse(shiftEnd);
+								DateTime lunchEndAt = DateTime.Parse(shiftEndDate.ToString("yyyy-MM-dd") + " " + lunchEnd);
+								DateTime windowEnd = lunchEndAt.AddMinutes(break2EndMinutes);
 
-								DataTable dta1 = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + cardNo + "'" +
-											" and  punchdatetime between '" + l2.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + l1.ToString("MMM dd yyyy HH:mm:ss") + "'   ");
-								if (dta1.Rows[0]["intime"] != DBNull.Value)
+								DataTable lunchPunches = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + cardNo + "'" +
+											" and  punchdatetime between '" + windowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + windowEnd.ToString("MMM dd yyyy HH:mm:ss") + "'   ");
+								if (lunchPunches.Rows[0]["intime"] != DBNull.Value)
 								{
-									if (DateTime.Parse(dta1.Rows[0]["intime"].ToString()) != DateTime.Parse(dta1.Rows[0]["outtime"].ToString()))
+									if (DateTime.Parse(lunchPunches.Rows[0]["intime"].ToString()) != DateTime.Parse(lunchPunches.Rows[0]["outtime"].ToString()))
 									{
-										TimeSpan ittm = TimeSpan.Parse(DateTime.Parse(dta1.Rows[0]["intime"].ToString()).ToString("HH:mm"));
-										TimeSpan otttm = TimeSpan.Parse(DateTime.Parse(dta1.Rows[0]["outtime"].ToString()).ToString("HH:mm"));
-										int total = otttm.Subtract(ittm).Hours * 60 + otttm.Subtract(ittm).Minutes;
+										TimeSpan firstLunchPunch = TimeSpan.Parse(DateTime.Parse(lunchPunches.Rows[0]["intime"].ToString()).ToString("HH:mm"));
+										TimeSpan lastLunchPunch = TimeSpan.Parse(DateTime.Parse(lunchPunches.Rows[0]["outtime"].ToString()).ToString("HH:mm"));
+										int total = lastLunchPunch.Subtract(firstLunchPunch).Hours * 60 + lastLunchPunch.Subtract(firstLunchPunch).Minutes;
 										// When punches inside the lunch window cover more than the
 										// scheduled break, lunchDeduct becomes only the overrun.
 										// Example: a 60-minute scheduled break and punches 75
@@ -941,9 +941,9 @@ public static partial class Process_Data
 							}
 							else
 							{
-								TimeSpan bk11 = TimeSpan.Parse(lunchStart);
-								TimeSpan bk21 = TimeSpan.Parse(lunchEnd);
-								lunchDeduct = bk21.Subtract(bk11).Hours * 60 + bk21.Subtract(bk11).Minutes;
+								TimeSpan breakStart = TimeSpan.Parse(lunchStart);
+								TimeSpan breakEnd = TimeSpan.Parse(lunchEnd);
+								lunchDeduct = breakEnd.Subtract(breakStart).Hours * 60 + breakEnd.Subtract(breakStart).Minutes;
 
 								if (WorkingDur > lunchDeduct)
 								{
@@ -959,13 +959,13 @@ public static partial class Process_Data
 						}
 					}
 
-					if (lunchin == "2")
+					if (workHourCalc == "2")
 					{
-						if (O != "null")
+						if (out2 != "null")
 						{
 							try
 							{
-								WorkingDur = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(I), DateTime.Parse(O), FirstDayOfWeek.System, FirstWeekOfYear.System);
+								WorkingDur = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(in1), DateTime.Parse(out2), FirstDayOfWeek.System, FirstWeekOfYear.System);
 							}
 							catch (Exception)
 							{ }
@@ -974,28 +974,28 @@ public static partial class Process_Data
 						{
 							// WorkHrCalc 2 subtracts only the lunch time beyond the scheduled
 							// break, and only when LunchDeduct_lunchbreakexceeds is 1.
-							if (dt3.Rows[0]["LunchDeduct_lunchbreakexceeds"].ToString() == "1")
+							if (employeeSettings.Rows[0]["LunchDeduct_lunchbreakexceeds"].ToString() == "1")
 							{
-								TimeSpan bk11 = TimeSpan.Parse(lunchStart);
-								TimeSpan bk21 = TimeSpan.Parse(lunchEnd);
-								lunchDeduct = bk21.Subtract(bk11).Hours * 60 + bk21.Subtract(bk11).Minutes;
-								int var_tot12 = TimeSpan.Parse(s5).Hours * 60 + TimeSpan.Parse(s5).Minutes;
-								int var_tot11 = TimeSpan.Parse(s11).Hours * 60 + TimeSpan.Parse(s11).Minutes;
-								DateTime date1 = DateTime.Parse(shiftStart);
-								DateTime time1 = DateTime.Parse(date1.ToString("yyyy-MM-dd") + " " + lunchStart);
-								DateTime l2 = time1.AddMinutes(-var_tot12);
-								DateTime date2 = DateTime.Parse(shiftEnd);
-								DateTime time2 = DateTime.Parse(date2.ToString("yyyy-MM-dd") + " " + lunchEnd);
-								DateTime l1 = time2.AddMinutes(var_tot11);
-								DataTable dta1 = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + cardNo + "'" +
-											" and  punchdatetime between '" + l2.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + l1.ToString("MMM dd yyyy HH:mm:ss") + "'   ");
-								if (dta1.Rows[0]["intime"] != DBNull.Value)
+								TimeSpan breakStart = TimeSpan.Parse(lunchStart);
+								TimeSpan breakEnd = TimeSpan.Parse(lunchEnd);
+								lunchDeduct = breakEnd.Subtract(breakStart).Hours * 60 + breakEnd.Subtract(breakStart).Minutes;
+								int break2StartMinutes = TimeSpan.Parse(break2Start).Hours * 60 + TimeSpan.Parse(break2Start).Minutes;
+								int break2EndMinutes = TimeSpan.Parse(break2End).Hours * 60 + TimeSpan.Parse(break2End).Minutes;
+								DateTime shiftStartDate = DateTime.Parse(shiftStart);
+								DateTime lunchStartAt = DateTime.Parse(shiftStartDate.ToString("yyyy-MM-dd") + " " + lunchStart);
+								DateTime windowStart = lunchStartAt.AddMinutes(-break2StartMinutes);
+								DateTime shiftEndDate = DateTime.Parse(shiftEnd);
+								DateTime lunchEndAt = DateTime.Parse(shiftEndDate.ToString("yyyy-MM-dd") + " " + lunchEnd);
+								DateTime windowEnd = lunchEndAt.AddMinutes(break2EndMinutes);
+								DataTable lunchPunches = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime,max(IsManual) as IsManual,isnull(max(remark ),'') as remark1 from Tran_MachineRawPunch where cardno ='" + cardNo + "'" +
+											" and  punchdatetime between '" + windowStart.ToString("MMM dd yyyy HH:mm:ss") + "' and '" + windowEnd.ToString("MMM dd yyyy HH:mm:ss") + "'   ");
+								if (lunchPunches.Rows[0]["intime"] != DBNull.Value)
 								{
-									if (DateTime.Parse(dta1.Rows[0]["intime"].ToString()) != DateTime.Parse(dta1.Rows[0]["outtime"].ToString()))
+									if (DateTime.Parse(lunchPunches.Rows[0]["intime"].ToString()) != DateTime.Parse(lunchPunches.Rows[0]["outtime"].ToString()))
 									{
-										TimeSpan ittm = TimeSpan.Parse(DateTime.Parse(dta1.Rows[0]["intime"].ToString()).ToString("HH:mm"));
-										TimeSpan otttm = TimeSpan.Parse(DateTime.Parse(dta1.Rows[0]["outtime"].ToString()).ToString("HH:mm"));
-										int total = otttm.Subtract(ittm).Hours * 60 + otttm.Subtract(ittm).Minutes;
+										TimeSpan firstLunchPunch = TimeSpan.Parse(DateTime.Parse(lunchPunches.Rows[0]["intime"].ToString()).ToString("HH:mm"));
+										TimeSpan lastLunchPunch = TimeSpan.Parse(DateTime.Parse(lunchPunches.Rows[0]["outtime"].ToString()).ToString("HH:mm"));
+										int total = lastLunchPunch.Subtract(firstLunchPunch).Hours * 60 + lastLunchPunch.Subtract(firstLunchPunch).Minutes;
 										if (total > lunchDeduct)
 										{
 											lunchDeduct = total - lunchDeduct;
@@ -1019,16 +1019,16 @@ public static partial class Process_Data
 					#region set status values if Absent,Present Halfday,Off Day
 					// A week-off day with punches becomes POW, and its hours are recomputed from
 					// the raw in and out, replacing any lunch-adjusted value.
-					if (valHlf1 == "OFF")
+					if (shiftCode == "OFF")
 					{
 						WoValue = 1;
-						outday = "WO";
-						if (I != "null")
+						dayStatus = "WO";
+						if (in1 != "null")
 						{
-							outday = "POW";
-							if (O != "null")
+							dayStatus = "POW";
+							if (out2 != "null")
 							{
-								WorkingDur = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(I), DateTime.Parse(O), FirstDayOfWeek.System, FirstWeekOfYear.System);
+								WorkingDur = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(in1), DateTime.Parse(out2), FirstDayOfWeek.System, FirstWeekOfYear.System);
 								if (In2 != "null")
 								{
 									glating = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(Out1), DateTime.Parse(In2), FirstDayOfWeek.System, FirstWeekOfYear.System);
@@ -1041,37 +1041,37 @@ public static partial class Process_Data
 							}
 						}
 					}
-					else if (I != "null")
+					else if (in1 != "null")
 					{
-						if (I != "null" && O == "null")
+						if (in1 != "null" && out2 == "null")
 						{
 							EarlyArrival = 0;
-							outday = "P";
+							dayStatus = "P";
 							PresentValue = 1;
 							Int64 sqlLate = 0;
 							// This condition is always true, because a value cannot equal both
 							// "IGN" and "OFF".
-							if (valHlf1 != "IGN" || valHlf1 != "OFF")
+							if (shiftCode != "IGN" || shiftCode != "OFF")
 							{
 								// A positive difference means the in punch came before shift
 								// start. Example: in 08:50 against a 09:00 start gives
 								// EarlyArrival 10. Lateness is recorded only when it exceeds the
 								// LateHour grace.
-								sqlLate = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(I), DateTime.Parse(shiftStart), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
+								sqlLate = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(in1), DateTime.Parse(shiftStart), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
 								if (sqlLate > 0)
 								{
 									EarlyArrival = sqlLate;
 								}
-								else if (Math.Abs(sqlLate) > CommonFunctions.GetTotMin(dt3.Rows[0]["LateHour"].ToString()))
+								else if (Math.Abs(sqlLate) > CommonFunctions.GetTotMin(employeeSettings.Rows[0]["LateHour"].ToString()))
 								{
 									LateArrival = Math.Abs(sqlLate);
 								}
 							}
 						}
 
-						if (O != "null" && I != "null")
+						if (out2 != "null" && in1 != "null")
 						{
-							Int64 sqlLate = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(I), DateTime.Parse(shiftStart), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
+							Int64 sqlLate = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(in1), DateTime.Parse(shiftStart), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
 							if (sqlLate > 0)
 							{
 								EarlyArrival = sqlLate;
@@ -1089,49 +1089,49 @@ public static partial class Process_Data
 
 						try
 						{
-							string pp = dt3.Rows[0]["PresentDuration"].ToString();
-							string gh = dt3.Rows[0]["HalfDayWorkHour"].ToString();
-							string ga = dt3.Rows[0]["HalfDayAbsentHour"].ToString();
-							// gh is overwritten with HalfDayAbsentHour, so HalfDayWorkHour is
+							string presentText = employeeSettings.Rows[0]["PresentDuration"].ToString();
+							string halfDayText = employeeSettings.Rows[0]["HalfDayWorkHour"].ToString();
+							string halfDayAbsentText = employeeSettings.Rows[0]["HalfDayAbsentHour"].ToString();
+							// halfDayText is overwritten with HalfDayAbsentHour, so HalfDayWorkHour is
 							// never used and halfdayhour equals halfdayabsenthour.
-							gh = ga;
-							gh = gh.Replace(".", ":");
-							ga = ga.Replace(".", ":");
-							pp = pp.Replace(".", ":");
-							TimeSpan ts = TimeSpan.Parse(gh);
+							halfDayText = halfDayAbsentText;
+							halfDayText = halfDayText.Replace(".", ":");
+							halfDayAbsentText = halfDayAbsentText.Replace(".", ":");
+							presentText = presentText.Replace(".", ":");
+							TimeSpan halfDaySpan = TimeSpan.Parse(halfDayText);
 							int halfdayabsenthour = 0;
-							TimeSpan tabs = TimeSpan.Parse(ga);
-							halfdayabsenthour = tabs.Hours * 60 + tabs.Minutes;
-							int halfdayhour = ts.Hours * 60 + ts.Minutes;
-							TimeSpan tspre = TimeSpan.Parse(pp);
-							int presenthour = tspre.Hours * 60 + tspre.Minutes;
+							TimeSpan halfDayAbsentSpan = TimeSpan.Parse(halfDayAbsentText);
+							halfdayabsenthour = halfDayAbsentSpan.Hours * 60 + halfDayAbsentSpan.Minutes;
+							int halfdayhour = halfDaySpan.Hours * 60 + halfDaySpan.Minutes;
+							TimeSpan presentSpan = TimeSpan.Parse(presentText);
+							int presenthour = presentSpan.Hours * 60 + presentSpan.Minutes;
 
 							// These checks run in order and later ones win. At least presenthour
 							// gives P. Less than presenthour gives P/2, so exactly presenthour
 							// stays P. Below halfdayabsenthour gives A. Example: with
 							// PresentDuration 08:00 and HalfDayAbsentHour 04:00, 300 minutes gives
 							// P/2 and 200 minutes gives A.
-							if (WorkingDur >= presenthour && valHlf1 != "OFF")
+							if (WorkingDur >= presenthour && shiftCode != "OFF")
 							{
-								outday = "P";
+								dayStatus = "P";
 								PresentValue = 1;
 								AbsentValue = 0;
 							}
-							if ((WorkingDur < presenthour) && (presenthour >= halfdayhour) && (halfdayhour >= 0 && valHlf1 != "OFF"))
+							if ((WorkingDur < presenthour) && (presenthour >= halfdayhour) && (halfdayhour >= 0 && shiftCode != "OFF"))
 							{
-								outday = "P/2";
+								dayStatus = "P/2";
 								PresentValue = 0.5;
 								AbsentValue = 0.5;
 							}
 
-							if ((WorkingDur < halfdayabsenthour) && valHlf1 != "OFF")
+							if ((WorkingDur < halfdayabsenthour) && shiftCode != "OFF")
 							{
-								outday = "A";
+								dayStatus = "A";
 								PresentValue = 0;
 								AbsentValue = 1;
 							}
 
-							if (outday == "A")
+							if (dayStatus == "A")
 							{
 								ERR = "";
 							}
@@ -1140,43 +1140,43 @@ public static partial class Process_Data
 						{
 						}
 
-						if (I != "null" && O == "null")
+						if (in1 != "null" && out2 == "null")
 						{
 							// absentonsinglePunch decides a lone in punch: 1 makes the day absent,
 							// 2 makes it a half day, and anything else makes it present with the
 							// remark MIS.
-							if (dt3.Rows[0]["absentonsinglePunch"].ToString() == "1")
+							if (employeeSettings.Rows[0]["absentonsinglePunch"].ToString() == "1")
 							{
 								PresentValue = 0;
 								AbsentValue = 1;
-								outday = "A";
+								dayStatus = "A";
 								ERR = "Due to Single Punch";
 							}
-							else if (dt3.Rows[0]["absentonsinglePunch"].ToString() == "2")
+							else if (employeeSettings.Rows[0]["absentonsinglePunch"].ToString() == "2")
 							{
 								PresentValue = 0.5;
 								AbsentValue = 0.5;
-								outday = "P/2";
+								dayStatus = "P/2";
 								ERR = "Due to Single Punch";
 							}
 							else
 							{
 								EarlyArrival = 0;
-								outday = "P";
+								dayStatus = "P";
 								ERR = "MIS";
 								AbsentValue = 0;
 								PresentValue = 1;
 							}
 
 							Int64 sqlLateSingle = 0;
-							if (valHlf1 != "IGN")
+							if (shiftCode != "IGN")
 							{
-								sqlLateSingle = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(I), DateTime.Parse(shiftStart), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
+								sqlLateSingle = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(in1), DateTime.Parse(shiftStart), FirstDayOfWeek.Monday, FirstWeekOfYear.System);
 								if (sqlLateSingle > 0)
 								{
 									EarlyArrival = sqlLateSingle;
 								}
-								else if (Math.Abs(sqlLateSingle) > CommonFunctions.GetTotMin(dt3.Rows[0]["LateHour"].ToString()))
+								else if (Math.Abs(sqlLateSingle) > CommonFunctions.GetTotMin(employeeSettings.Rows[0]["LateHour"].ToString()))
 								{
 									LateArrival = Math.Abs(sqlLateSingle);
 								}
@@ -1186,7 +1186,7 @@ public static partial class Process_Data
 						{
 							#region "Missing IN or OUT"
 
-							if (O != "null" && I != "null")
+							if (out2 != "null" && in1 != "null")
 							{
 								if (In2 != "null")
 								{
@@ -1201,7 +1201,7 @@ public static partial class Process_Data
 							// Late, early-leave, lunch and overtime figures are computed only when
 							// worked minutes reach PresentDuration. Shorter days keep the status
 							// set above.
-							if (valHlf1 != "IGN" && WorkingDur >= CommonFunctions.GetTotMin(dt3.Rows[empRow]["PresentDuration"].ToString()))
+							if (shiftCode != "IGN" && WorkingDur >= CommonFunctions.GetTotMin(employeeSettings.Rows[empRow]["PresentDuration"].ToString()))
 							{
 								if (In2 != "null" && Out1 != "null" && lunchStart != "null")
 								{
@@ -1220,44 +1220,44 @@ public static partial class Process_Data
 										ExcLunchHr = glating - ggating;
 									}
 								}
-								lateComing = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(I), DateTime.Parse(shiftStart), FirstDayOfWeek.System, FirstWeekOfYear.System);
+								lateComing = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(in1), DateTime.Parse(shiftStart), FirstDayOfWeek.System, FirstWeekOfYear.System);
 								if (lateComing > 0)
 								{
 									EarlyArrival = lateComing;
 								}
-								else if (Math.Abs(lateComing) > CommonFunctions.GetTotMin(dt3.Rows[empRow]["latehour"].ToString()))
+								else if (Math.Abs(lateComing) > CommonFunctions.GetTotMin(employeeSettings.Rows[empRow]["latehour"].ToString()))
 								{
 									LateArrival = Math.Abs(lateComing);
 								}
 
-								earlyGoing = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(shiftEnd), DateTime.Parse(O), FirstDayOfWeek.System, FirstWeekOfYear.System);
+								earlyGoing = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(shiftEnd), DateTime.Parse(out2), FirstDayOfWeek.System, FirstWeekOfYear.System);
 								// Leaving before shift end is recorded only when it is more than
 								// EarlyHour minutes early.
-								if (earlyGoing < 0 && Math.Abs(earlyGoing) > CommonFunctions.GetTotMin(dt3.Rows[empRow]["EarlyHour"].ToString()))
+								if (earlyGoing < 0 && Math.Abs(earlyGoing) > CommonFunctions.GetTotMin(employeeSettings.Rows[empRow]["EarlyHour"].ToString()))
 								{
 									EarlyDeparture = Math.Abs(earlyGoing);
 								}
-								outday = "P";
+								dayStatus = "P";
 								PresentValue = 1;
 
-								if (dt3.Rows[empRow]["OverTime"].ToString().Trim().ToUpper().Equals("TRUE"))
+								if (employeeSettings.Rows[empRow]["OverTime"].ToString().Trim().ToUpper().Equals("TRUE"))
 								{
-									if (dt3.Rows[empRow]["otFormula"].ToString().Trim().Equals("1"))
+									if (employeeSettings.Rows[empRow]["otFormula"].ToString().Trim().Equals("1"))
 									{
 										// otFormula 1 counts minutes after shift end. Formula 2
 										// counts worked minutes minus the scheduled length.
 										// Formula 3 counts early arrival plus minutes after shift
 										// end, minus excess lunch. A negative result is clamped to
 										// 0.
-										OTduration = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(shiftEnd), DateTime.Parse(O), FirstDayOfWeek.System, FirstWeekOfYear.System);
+										OTduration = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(shiftEnd), DateTime.Parse(out2), FirstDayOfWeek.System, FirstWeekOfYear.System);
 									}
-									else if (dt3.Rows[empRow]["otFormula"].ToString().Trim().Equals("2"))
+									else if (employeeSettings.Rows[empRow]["otFormula"].ToString().Trim().Equals("2"))
 									{
 										OTduration = WorkingDur - shiftDuration;
 									}
-									else if (dt3.Rows[empRow]["otFormula"].ToString().Trim().Equals("3"))
+									else if (employeeSettings.Rows[empRow]["otFormula"].ToString().Trim().Equals("3"))
 									{
-										OTduration = EarlyArrival + DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(shiftEnd), DateTime.Parse(O), FirstDayOfWeek.System, FirstWeekOfYear.System) - ExcLunchHr;
+										OTduration = EarlyArrival + DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(shiftEnd), DateTime.Parse(out2), FirstDayOfWeek.System, FirstWeekOfYear.System) - ExcLunchHr;
 									}
 									if (OTduration < 0)
 									{
@@ -1265,7 +1265,7 @@ public static partial class Process_Data
 									}
 									// OtAmount equals minutes times otrate / 60. Example: 90
 									// minutes at rate 120 gives 180.
-									OtAmount = Double.Parse(OTduration.ToString()) * (Double.Parse(dt3.Rows[empRow]["otrate"].ToString()) / 60);
+									OtAmount = Double.Parse(OTduration.ToString()) * (Double.Parse(employeeSettings.Rows[empRow]["otrate"].ToString()) / 60);
 								}
 							}
 							#endregion
@@ -1280,7 +1280,7 @@ public static partial class Process_Data
 					LunchEndTime = "";
 					try
 					{
-						if (valHlf1.Trim() != "OFF")
+						if (shiftCode.Trim() != "OFF")
 						{
 							// The shift times are rewritten as MM/dd/yyyy HH:mm by fixed character
 							// positions, so shiftStart and shiftEnd must be "yyyy-MM-dd HH:mm..."
@@ -1313,7 +1313,7 @@ public static partial class Process_Data
 					#region Two Shift In A Day
 					try
 					{
-						if (dt3.Rows[0]["twoShiftinaday"].ToString().Trim() == "1")
+						if (employeeSettings.Rows[0]["twoShiftinaday"].ToString().Trim() == "1")
 						{
 							// The CBK values take the first and last punch of each break window
 							// for Break1in, Break1Out, Break2in and Break2Out.
@@ -1345,9 +1345,9 @@ public static partial class Process_Data
 								}
 							}
 						}
-						if (dt3.Rows[0]["twoShiftinaday"].ToString().Trim() == "1")
+						if (employeeSettings.Rows[0]["twoShiftinaday"].ToString().Trim() == "1")
 						{
-							dtBreak2 = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno ='" + cardNo + "' and punchdatetime Between  '" + BK2beg.ToString("yyyy-MM-dd HH:mm") + "' and '" + BK2end.ToString("yyyy-MM-dd HH:mm") + "'  " + fsql);
+							dtBreak2 = Database.ExecuteTextDataTable(con, "select min(punchdatetime) as intime, max(punchdatetime) as outtime from Tran_MachineRawPunch where cardno ='" + cardNo + "' and punchdatetime Between  '" + BK2beg.ToString("yyyy-MM-dd HH:mm") + "' and '" + BK2end.ToString("yyyy-MM-dd HH:mm") + "'  " + punchFilter);
 							if (dtBreak2.Rows[0]["intime"] != DBNull.Value)
 							{
 								CBK2beg = DateTime.Parse(dtBreak2.Rows[0]["intime"].ToString());
@@ -1371,18 +1371,18 @@ public static partial class Process_Data
 
 					sqlIn1 = "";
 					sqlOut2 = "";
-					if (I != "null")
+					if (in1 != "null")
 					{
-						sqlIn1 = I;
+						sqlIn1 = in1;
 						sqlIn1 = "'" + sqlIn1 + "'";
 					}
 					else
 					{
 						sqlIn1 = "null";
 					}
-					if (O != "null")
+					if (out2 != "null")
 					{
-						sqlOut2 = O;
+						sqlOut2 = out2;
 						sqlOut2 = "'" + sqlOut2 + "'";
 					}
 					else
@@ -1407,7 +1407,7 @@ public static partial class Process_Data
 					}
 					TotalLoss = LateArrival + EarlyDeparture + LunchLateArrival + LunchEarlyDeparture;
 					// From here on, these values carry their SQL quotes. Any Substring on them is
-					// offset by one, for example I.Substring(12,5) is the HH:mm part.
+					// offset by one, for example in1.Substring(12,5) is the HH:mm part.
 					if (shiftStart != "null")
 					{
 						shiftStart = "'" + shiftStart + "'";
@@ -1424,30 +1424,30 @@ public static partial class Process_Data
 					{
 						lunchEnd = "'" + lunchEnd + "'";
 					}
-					if (I != "null")
+					if (in1 != "null")
 					{
-						I = "'" + I + "'";
+						in1 = "'" + in1 + "'";
 					}
 					if (In2 != "null")
 					{
 						In2 = "'" + In2 + "'";
 					}
-					if (O != "null")
+					if (out2 != "null")
 					{
-						O = "'" + O + "'";
+						out2 = "'" + out2 + "'";
 					}
 
 					#region Late Arrival
-					if (I != "null")
+					if (in1 != "null")
 					{
 						try
 						{
 							string shiftStartValue = shiftStart.Substring(1, shiftStart.Length - 2);
 							string shiftStartHm = shiftStart.Substring(12, 5);
-							string inHm = I.Substring(12, 5);
-							string inValue = I.Substring(1, I.Length - 2);
-							string lateHour = dt3.Rows[0]["LateHour"].ToString().Replace(".", ":");
-							string earlyHour = dt3.Rows[0]["EarlyHour"].ToString().Replace(".", ":");
+							string inHm = in1.Substring(12, 5);
+							string inValue = in1.Substring(1, in1.Length - 2);
+							string lateHour = employeeSettings.Rows[0]["LateHour"].ToString().Replace(".", ":");
+							string earlyHour = employeeSettings.Rows[0]["EarlyHour"].ToString().Replace(".", ":");
 							// The whole grace in minutes is used, so only a grace of 00:00
 							// disables late marking.
 							int lateGrace = (int)TimeSpan.Parse(lateHour).TotalMinutes;
@@ -1498,7 +1498,7 @@ public static partial class Process_Data
 					#endregion
 
 					#region Week Off
-					if (valHlf1.Trim() == "OFF")
+					if (shiftCode.Trim() == "OFF")
 					{
 						int offChkLate = 0;
 						try
@@ -1506,7 +1506,7 @@ public static partial class Process_Data
 							// chkativelate 0 turns a week-off day into a plain WO and moves any
 							// worked minutes into overtime. Punches still change the status to
 							// POW.
-							offChkLate = int.Parse(dt3.Rows[0]["chkativelate"].ToString());
+							offChkLate = int.Parse(employeeSettings.Rows[0]["chkativelate"].ToString());
 						}
 						catch (Exception)
 						{
@@ -1520,16 +1520,16 @@ public static partial class Process_Data
 							WoValue = 1;
 							OTduration = WorkingDur;
 							OSduration = WorkingDur;
-							outday = "WO";
+							dayStatus = "WO";
 							ERR = "Week OFF";
 						}
 						if (offChkLate == 1)
 						{
 							AbsentValue = 1;
 						}
-						if (I != "null")
+						if (in1 != "null")
 						{
-							outday = "POW";
+							dayStatus = "POW";
 						}
 					}
 					#endregion
@@ -1539,13 +1539,13 @@ public static partial class Process_Data
 					// each day.
 					if (checkHoliday == 1)
 					{
-						dt1 = Database.ExecuteTextDataTable(con, "SELECT holidaydate as holidayDate,Empid,IsAdjustment  from dbo.Mst_Holiday where convert(char(8),holidaydate,112)='" + dtt.ToString("yyyyMMdd") + "'");
-						if (dt1.Rows.Count > 0)
+						punchRange = Database.ExecuteTextDataTable(con, "SELECT holidaydate as holidayDate,Empid,IsAdjustment  from dbo.Mst_Holiday where convert(char(8),holidaydate,112)='" + officeDate.ToString("yyyyMMdd") + "'");
+						if (punchRange.Rows.Count > 0)
 						{
 							isAdjustment = 0;
 							try
 							{
-								DataTable dtholiday = Database.ExecuteTextDataTable(con, "Select  * from  dbo.Mst_Holiday  Where  cast(Empid as nvarchar(max)) like '%" + dt3.Rows[0]["Empid"].ToString() + "%'  and convert(char(8),holidaydate,112)='" + dtt.ToString("yyyyMMdd") + "'");
+								DataTable dtholiday = Database.ExecuteTextDataTable(con, "Select  * from  dbo.Mst_Holiday  Where  cast(Empid as nvarchar(max)) like '%" + employeeSettings.Rows[0]["Empid"].ToString() + "%'  and convert(char(8),holidaydate,112)='" + officeDate.ToString("yyyyMMdd") + "'");
 								if (dtholiday.Rows.Count > 0)
 								{
 									if (dtholiday.Rows[0]["IsAdjustment"].ToString() == "True" || dtholiday.Rows[0]["IsAdjustment"].ToString() == "1")
@@ -1557,11 +1557,11 @@ public static partial class Process_Data
 										isAdjustment = 0;
 									}
 									string[] holidayEmpIds = dtholiday.Rows[0]["empid"].ToString().Split(new[] { ',' }, StringSplitOptions.None);
-									string stringToFind = dt3.Rows[0]["Empid"].ToString();
+									string stringToFind = employeeSettings.Rows[0]["Empid"].ToString();
 									string foundEmpId = Array.Find(holidayEmpIds, element => element == stringToFind);
 									// isworkingholiday holds over to later days whenever it is not
 									// reassigned.
-									if (dt1.Rows.Count > 0 && dt3.Rows[0]["Empid"].ToString().Trim() == foundEmpId)
+									if (punchRange.Rows.Count > 0 && employeeSettings.Rows[0]["Empid"].ToString().Trim() == foundEmpId)
 									{
 										isworkingholiday = true;
 									}
@@ -1588,19 +1588,19 @@ public static partial class Process_Data
 						{
 							HolidayValue = 1;
 							AbsentValue = 0;
-							outday = "HLD";
+							dayStatus = "HLD";
 							ERR = "Holiday";
-							if (I != "null")
+							if (in1 != "null")
 							{
 								HolidayValue = 1;
 								PresentValue = 0;
-								outday = "POH";
+								dayStatus = "POH";
 								ERR = "POH";
-								if (O != "null")
+								if (out2 != "null")
 								{
 									try
 									{
-										WorkingDur = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(I), DateTime.Parse(O), FirstDayOfWeek.System, FirstWeekOfYear.System);
+										WorkingDur = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(in1), DateTime.Parse(out2), FirstDayOfWeek.System, FirstWeekOfYear.System);
 									}
 									catch (Exception)
 									{
@@ -1609,14 +1609,14 @@ public static partial class Process_Data
 									{
 										glating = DateAndTime.DateDiff(DateInterval.Minute, DateTime.Parse(Out1), DateTime.Parse(In2), FirstDayOfWeek.System, FirstWeekOfYear.System);
 										WorkingDur = WorkingDur - glating;
-										if (dt3.Rows[empRow]["OverStay"].ToString().Trim().ToUpper().Equals("TRUE"))
+										if (employeeSettings.Rows[empRow]["OverStay"].ToString().Trim().ToUpper().Equals("TRUE"))
 										{
 											OSduration = WorkingDur;
 										}
-										if (dt3.Rows[empRow]["OverTime"].ToString().Trim().ToUpper().Equals("TRUE"))
+										if (employeeSettings.Rows[empRow]["OverTime"].ToString().Trim().ToUpper().Equals("TRUE"))
 										{
 											OTduration = WorkingDur;
-											OtAmount = Double.Parse(OTduration.ToString()) * (Double.Parse(dt3.Rows[empRow]["otrate"].ToString()) / 60);
+											OtAmount = Double.Parse(OTduration.ToString()) * (Double.Parse(employeeSettings.Rows[empRow]["otrate"].ToString()) / 60);
 										}
 									}
 									if (WorkingDur > 0)
@@ -1637,9 +1637,9 @@ public static partial class Process_Data
 					// crosses a year end. Only the first matching row is used.
 					dtleave = Database.ExecuteTextDataTable(con, "select Paid,LeaveID,Dur2,b.LTypeCode,Dur1,Dur2,Dur4,Dur3,Holiday as isholiday,Weekoff as iswo from " +
 								"  Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112)" +
-								" <='" + dtt.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dtt.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<="
+								" <='" + officeDate.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + officeDate.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<="
 								+ leaveDate.Year.ToString() + "  and  year(Todate)>=" + leaveDate.Year.ToString() + "  ANd Empid=" +
-								dt3.Rows[0]["empid"].ToString());
+								employeeSettings.Rows[0]["empid"].ToString());
 					if (dtleave.Rows.Count > 0)
 					{
 						// Leave keeps a holiday or week-off flag only when the leave type allows
@@ -1667,7 +1667,7 @@ public static partial class Process_Data
 							AbsentValue = 0;
 							PresentValue = 0;
 							ERR = dtleave.Rows[0]["LTypeCode"].ToString();
-							outday = dtleave.Rows[0]["LTypeCode"].ToString();
+							dayStatus = dtleave.Rows[0]["LTypeCode"].ToString();
 							try
 							{
 								Database.ExecuteTextDataTable(con, "Update Tran_attendance set LeaveValue=1,leaveamount=1,LeaveCode= '" + dtleave.Rows[0]["LTypeCode"].ToString().Replace("'", "''") + "' where RowID=" + dt.Rows[i]["RowId"].ToString());
@@ -1681,21 +1681,21 @@ public static partial class Process_Data
 						if (dtleave.Rows[0]["Dur2"].ToString().Trim() == "Half Day")
 						{
 							LeaveValue = 0.5;
-							if (I == "null")
+							if (in1 == "null")
 							{
 								AbsentValue = 0.5;
 								PresentValue = 0;
 								ERR = "A-" + dtleave.Rows[0]["LTypeCode"].ToString();
-								outday = "A-" + dtleave.Rows[0]["LTypeCode"].ToString();
-								valHlf2 = outday;
+								dayStatus = "A-" + dtleave.Rows[0]["LTypeCode"].ToString();
+								leaveStatus = dayStatus;
 							}
 							else
 							{
 								AbsentValue = 0;
 								PresentValue = 0.5;
 								ERR = "P/2-" + dtleave.Rows[0]["LTypeCode"].ToString();
-								outday = "P/2-" + dtleave.Rows[0]["LTypeCode"].ToString();
-								valHlf2 = outday;
+								dayStatus = "P/2-" + dtleave.Rows[0]["LTypeCode"].ToString();
+								leaveStatus = dayStatus;
 							}
 							try
 							{
@@ -1707,14 +1707,14 @@ public static partial class Process_Data
 						}
 						if (dtleave.Rows[0]["Dur1"].ToString().Trim() == "Quarter")
 						{
-							if (I == "null")
+							if (in1 == "null")
 							{
 								LeaveValue = 0.25;
 								AbsentValue = 0.75;
 								PresentValue = 0;
 								ERR = "A-" + dtleave.Rows[0]["LTypeCode"].ToString();
-								outday = "A-" + dtleave.Rows[0]["LTypeCode"].ToString();
-								valHlf2 = outday;
+								dayStatus = "A-" + dtleave.Rows[0]["LTypeCode"].ToString();
+								leaveStatus = dayStatus;
 							}
 							else
 							{
@@ -1722,8 +1722,8 @@ public static partial class Process_Data
 								AbsentValue = 0;
 								PresentValue = 0.75;
 								ERR = "P-" + dtleave.Rows[0]["LTypeCode"].ToString();
-								outday = "P-" + dtleave.Rows[0]["LTypeCode"].ToString();
-								valHlf2 = outday;
+								dayStatus = "P-" + dtleave.Rows[0]["LTypeCode"].ToString();
+								leaveStatus = dayStatus;
 							}
 							try
 							{
@@ -1735,14 +1735,14 @@ public static partial class Process_Data
 						}
 						if (dtleave.Rows[0]["Dur3"].ToString().Trim() == "Three Fourth")
 						{
-							if (I == "null")
+							if (in1 == "null")
 							{
 								LeaveValue = 0.75;
 								AbsentValue = 0.25;
 								PresentValue = 0;
 								ERR = "A-" + dtleave.Rows[0]["LTypeCode"].ToString();
-								outday = "A-" + dtleave.Rows[0]["LTypeCode"].ToString();
-								valHlf2 = outday;
+								dayStatus = "A-" + dtleave.Rows[0]["LTypeCode"].ToString();
+								leaveStatus = dayStatus;
 							}
 							else
 							{
@@ -1750,8 +1750,8 @@ public static partial class Process_Data
 								AbsentValue = 0;
 								PresentValue = 0.25;
 								ERR = "P-" + dtleave.Rows[0]["LTypeCode"].ToString();
-								outday = "P-" + dtleave.Rows[0]["LTypeCode"].ToString();
-								valHlf2 = outday;
+								dayStatus = "P-" + dtleave.Rows[0]["LTypeCode"].ToString();
+								leaveStatus = dayStatus;
 							}
 							try
 							{
@@ -1768,21 +1768,21 @@ public static partial class Process_Data
 							AbsentValue = 1;
 							PresentValue = 0;
 							LeaveValue = 0;
-							outday = dtleave.Rows[0]["LTypeCode"].ToString();
+							dayStatus = dtleave.Rows[0]["LTypeCode"].ToString();
 							ERR = dtleave.Rows[0]["LTypeCode"].ToString();
 						}
 					}
 					#endregion
 
 					#region Week Off Rules
-					if (valHlf1.Trim() == "OFF")
+					if (shiftCode.Trim() == "OFF")
 					{
-						decimal minPresentForWo = decimal.Parse(dt3.Rows[empRow]["MinPresentForWO"].ToString().Trim());
-						DateTime weekEnd = DateTime.Parse(dtt.ToString("yyyy-MM-dd"));
+						decimal minPresentForWo = decimal.Parse(employeeSettings.Rows[empRow]["MinPresentForWO"].ToString().Trim());
+						DateTime weekEnd = DateTime.Parse(officeDate.ToString("yyyy-MM-dd"));
 						// The week is the 7 days ending on this date, today included. Its summed
 						// PresentValue must reach MinPresentForWO for the week off to stand.
 						DateTime weekStart = weekEnd.AddDays(-6);
-						DataTable dtWeek = Database.ExecuteTextDataTable(con, "Select isnull(sum(presentvalue),0)  as total from tran_Attendance where convert(char(10), dateoffice,112)   between  '" + weekStart.ToString("yyyyMMdd") + "' and  '" + weekEnd.ToString("yyyyMMdd") + "'  and Empid=" + dt3.Rows[empRow]["Empid"].ToString());
+						DataTable dtWeek = Database.ExecuteTextDataTable(con, "Select isnull(sum(presentvalue),0)  as total from tran_Attendance where convert(char(10), dateoffice,112)   between  '" + weekStart.ToString("yyyyMMdd") + "' and  '" + weekEnd.ToString("yyyyMMdd") + "'  and Empid=" + employeeSettings.Rows[empRow]["Empid"].ToString());
 						if (dtWeek.Rows.Count > 0)
 						{
 							try
@@ -1801,11 +1801,11 @@ public static partial class Process_Data
 								if (leaveNotWo == 0)
 								{
 									WoValue = 1;
-									outday = "WO";
+									dayStatus = "WO";
 								}
-								if (I != "null")
+								if (in1 != "null")
 								{
-									outday = "POW";
+									dayStatus = "POW";
 								}
 							}
 							else if (leaveNotWo == 0)
@@ -1814,18 +1814,18 @@ public static partial class Process_Data
 								AbsentValue = 1;
 								PresentValue = 0;
 								WoValue = 0;
-								outday = "A";
+								dayStatus = "A";
 							}
 						}
 						// AWAasAAA: a week off with no punches, holiday or leave on the day before
 						// or after is marked absent.
-						if (dt3.Rows[empRow]["AWAasAAA"].ToString() == "True")
+						if (employeeSettings.Rows[empRow]["AWAasAAA"].ToString() == "True")
 						{
-							if (valHlf1 == "OFF")
+							if (shiftCode == "OFF")
 							{
-								DateTime dayBefore = DateTime.Parse(dtt.ToString("yyyy-MM-dd"));
+								DateTime dayBefore = DateTime.Parse(officeDate.ToString("yyyy-MM-dd"));
 								dayBefore = dayBefore.AddDays(-1);
-								DateTime dayAfter = DateTime.Parse(dtt.ToString("yyyy-MM-dd"));
+								DateTime dayAfter = DateTime.Parse(officeDate.ToString("yyyy-MM-dd"));
 								dayAfter = dayAfter.AddDays(1);
 								// The punch count spans from the start of the day before to 23:59
 								// of the day after, so punches on the week-off day itself also
@@ -1851,10 +1851,10 @@ public static partial class Process_Data
 									}
 									if (dtAround.Rows[0]["empid"].ToString().Trim() == "0")
 									{
-										dtAround = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayBefore.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayBefore.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + dayBefore.Year.ToString() + "  and  year(Todate)>=" + dayBefore.Year.ToString() + "  ANd Empid=" + dt3.Rows[0]["empid"].ToString());
+										dtAround = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayBefore.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayBefore.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + dayBefore.Year.ToString() + "  and  year(Todate)>=" + dayBefore.Year.ToString() + "  ANd Empid=" + employeeSettings.Rows[0]["empid"].ToString());
 										if (dtAround.Rows[0]["empid"].ToString().Trim() == "0")
 										{
-											dtAround = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayAfter.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayAfter.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + dayAfter.Year.ToString() + "  and  year(Todate)>=" + dayAfter.Year.ToString() + "  ANd Empid=" + dt3.Rows[0]["empid"].ToString());
+											dtAround = Database.ExecuteTextDataTable(con, "select count(Paid) as  empid from   Mst_LeaveApplication ,Mst_LeaveType b Where    b.LeaveTypeId=Leaveid and  convert(char(10),Fromdate,112) <='" + dayAfter.ToString("yyyyMMdd") + "' and  convert(char(10),Todate,112) >='" + dayAfter.ToString("yyyyMMdd") + "' and ApprovedStatus='Approved' and   year(Fromdate)<=" + dayAfter.Year.ToString() + "  and  year(Todate)>=" + dayAfter.Year.ToString() + "  ANd Empid=" + employeeSettings.Rows[0]["empid"].ToString());
 										}
 									}
 								}
@@ -1869,7 +1869,7 @@ public static partial class Process_Data
 										AbsentValue = 1;
 										PresentValue = 0;
 										WoValue = 0;
-										outday = "A";
+										dayStatus = "A";
 									}
 									else
 									{
@@ -1877,10 +1877,10 @@ public static partial class Process_Data
 										AbsentValue = 0;
 										PresentValue = 0;
 										WoValue = 1;
-										outday = "WO";
+										dayStatus = "WO";
 										if (OTduration > 0)
 										{
-											outday = "POW";
+											dayStatus = "POW";
 										}
 									}
 								}
@@ -1890,7 +1890,7 @@ public static partial class Process_Data
 									AbsentValue = 1;
 									PresentValue = 0;
 									WoValue = 0;
-									outday = "A";
+									dayStatus = "A";
 								}
 							}
 						}
@@ -1920,13 +1920,13 @@ public static partial class Process_Data
 
 					// The procedure returns HLAasAAA as the constant 'False', so this block does
 					// not run when settings come from Process_Data_1.
-					if (dt3.Rows[empRow]["HLAasAAA"].ToString() == "True")
+					if (employeeSettings.Rows[empRow]["HLAasAAA"].ToString() == "True")
 					{
 						if (isworkingholiday)
 						{
-							DateTime dayBefore = DateTime.Parse(dtt.ToString("yyyy-MM-dd"));
+							DateTime dayBefore = DateTime.Parse(officeDate.ToString("yyyy-MM-dd"));
 							dayBefore = dayBefore.AddDays(-1);
-							DateTime dayAfter = DateTime.Parse(dtt.ToString("yyyy-MM-dd"));
+							DateTime dayAfter = DateTime.Parse(officeDate.ToString("yyyy-MM-dd"));
 							dayAfter = dayAfter.AddDays(1);
 							DataTable dtAround = Database.ExecuteTextDataTable(con, "select count(cardno) as empid from Tran_MachineRawPunch where cardno ='" + cardNo + "' and  punchdatetime  Between  '" + dayBefore.ToString("MMM dd yyyy HH:mm") + "' and '" + dayAfter.ToString("MMM dd yyyy 23:59") + "' ");
 							if (dtAround.Rows.Count > 0)
@@ -1937,18 +1937,18 @@ public static partial class Process_Data
 									AbsentValue = 1;
 									PresentValue = 0;
 									HolidayValue = 0;
-									outday = "A";
+									dayStatus = "A";
 								}
 								else
 								{
 									ERR = "";
 									AbsentValue = 0;
 									PresentValue = 0;
-									outday = "HLD";
+									dayStatus = "HLD";
 									HolidayValue = 1;
 									if (OTduration > 0)
 									{
-										outday = "POH";
+										dayStatus = "POH";
 									}
 								}
 							}
@@ -1958,7 +1958,7 @@ public static partial class Process_Data
 								PresentValue = 0;
 								AbsentValue = 1;
 								HolidayValue = 0;
-								outday = "A";
+								dayStatus = "A";
 							}
 						}
 					}
@@ -1969,7 +1969,7 @@ public static partial class Process_Data
 						{
 							// Overtime at or below IgnoreOTSetting is dropped on ordinary days.
 							// Example: a setting of 00:15 removes 10 minutes of overtime.
-							TimeSpan ignoreOt = TimeSpan.Parse(dt3.Rows[0]["IgnoreOTSetting"].ToString());
+							TimeSpan ignoreOt = TimeSpan.Parse(employeeSettings.Rows[0]["IgnoreOTSetting"].ToString());
 							int ignoreOtMinutes = ignoreOt.Hours * 60 + ignoreOt.Minutes;
 							if (OTduration <= ignoreOtMinutes)
 							{
@@ -1981,7 +1981,7 @@ public static partial class Process_Data
 						{
 						}
 					}
-					if (outday == "POH" && WorkingDur > 0)
+					if (dayStatus == "POH" && WorkingDur > 0)
 					{
 						OTduration = WorkingDur;
 						OSduration = WorkingDur;
@@ -1993,25 +1993,25 @@ public static partial class Process_Data
 					if (process == 1)
 					{
 						byte[] bytes = null;
-						string p_str = "";
-						string name = "";
+						string photoBase64 = "";
+						string thumbnail = "";
 						try
 						{
 							// The profile picture is turned into a 25x25 thumbnail for admin push
 							// notifications. Any failure leaves the image blank.
-							if (!string.IsNullOrEmpty(dt3.Rows[0]["profilePic"].ToString()))
+							if (!string.IsNullOrEmpty(employeeSettings.Rows[0]["profilePic"].ToString()))
 							{
-								bytes = (byte[])dt3.Rows[0]["profilePic"];
-								p_str = Convert.ToBase64String(bytes, 0, bytes.Length);
-								name = CommonFunctions.CreateThumbnail(p_str, 25, 25);
+								bytes = (byte[])employeeSettings.Rows[0]["profilePic"];
+								photoBase64 = Convert.ToBase64String(bytes, 0, bytes.Length);
+								thumbnail = CommonFunctions.CreateThumbnail(photoBase64, 25, 25);
 							}
 							else
 							{
-								name = "";
+								thumbnail = "";
 							}
 						}
 						catch
-						{ name = ""; }
+						{ thumbnail = ""; }
 
 						try
 						{
@@ -2025,7 +2025,7 @@ public static partial class Process_Data
 									string result2;
 									try
 									{
-										if (I != "null")
+										if (in1 != "null")
 										{
 											// late arrival alert
 											if (dt.Rows[i]["latesms1"].ToString() == "0" && dtSms.Rows[0]["LateStat"].ToString() == "1" && LateArrival > 0 && dt.Rows[i]["Sms3"].ToString() == "0")
@@ -2041,29 +2041,29 @@ public static partial class Process_Data
 												{
 													if (dtSms.Rows[0]["chtemp"].ToString().Trim() == "1")
 													{
-														// temp is reset to empty for each day and never
+														// inTemperature is reset to empty for each day and never
 														// filled, so with chtemp 1 the name is not filled in
 														// here.
-														if (temp.Length > 1)
+														if (inTemperature.Length > 1)
 														{
-															sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[empRow]["Empname"].ToString()); sendsmsstring = sendsmsstring.Replace("BodyTemp#", temp == null ? "" : temp);
+															sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[empRow]["Empname"].ToString()); sendsmsstring = sendsmsstring.Replace("BodyTemp#", inTemperature == null ? "" : inTemperature);
 														}
 													}
 													else
-													{ sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[empRow]["Empname"].ToString()); }
+													{ sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[empRow]["Empname"].ToString()); }
 												}
 												catch (Exception)
 												{
-													sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[empRow]["Empname"].ToString());
+													sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[empRow]["Empname"].ToString());
 												}
-												sendsmsstring = sendsmsstring.Replace("Date#", " " + I.Substring(1, 10));
-												sendsmsstring = sendsmsstring.Replace("Time#", " " + I.Substring(12, 5));
+												sendsmsstring = sendsmsstring.Replace("Date#", " " + in1.Substring(1, 10));
+												sendsmsstring = sendsmsstring.Replace("Time#", " " + in1.Substring(12, 5));
 												sendsmsapi = sendsmsapi.Replace("MSG", sendsmsstring);
-												sendsmsapi = sendsmsapi.Replace("MNO", dt3.Rows[empRow]["PhoneNo"].ToString());
+												sendsmsapi = sendsmsapi.Replace("MNO", employeeSettings.Rows[empRow]["PhoneNo"].ToString());
 												attdate = "";
 												if (dtSms.Rows[0]["Active"].ToString().Trim() == "1")
 												{
-													if (dt3.Rows[0]["PhoneNo"].ToString().Length > 9)
+													if (employeeSettings.Rows[0]["PhoneNo"].ToString().Length > 9)
 													{
 														SendSms.Late_Sms(sendsmsapi, "", dt.Rows[i]["RowId"].ToString(), con, sendsmsstring);
 														// The late flag is set in memory so the in-punch
@@ -2074,12 +2074,12 @@ public static partial class Process_Data
 
 													try
 													{
-														DataTable telegramAPi = Database.ExecuteTextDataTable(con, "select distinct  User_login_id TeleGramapi,chatid  from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dt3.Rows[0]["BranchId"].ToString() + " and len(TeleGramapi)>10 and len(chatid)>2");
+														DataTable telegramAPi = Database.ExecuteTextDataTable(con, "select distinct  User_login_id TeleGramapi,chatid  from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + employeeSettings.Rows[0]["BranchId"].ToString() + " and len(TeleGramapi)>10 and len(chatid)>2");
 														if (telegramAPi.Rows.Count > 0)
 														{
 															for (int telApi = 0; telApi <= telegramAPi.Rows.Count - 1; telApi++)
 															{
-																SendSms.TelegramSendMessagetoAdmin(dt.Rows[i]["RowId"].ToString(), con, telegramAPi.Rows[telApi]["TeleGramapi"].ToString(), telegramAPi.Rows[telApi]["chatid"].ToString(), sendsmsstring, attdate, dt3.Rows[0]["empname"].ToString());
+																SendSms.TelegramSendMessagetoAdmin(dt.Rows[i]["RowId"].ToString(), con, telegramAPi.Rows[telApi]["TeleGramapi"].ToString(), telegramAPi.Rows[telApi]["chatid"].ToString(), sendsmsstring, attdate, employeeSettings.Rows[0]["empname"].ToString());
 															}
 														}
 													}
@@ -2087,9 +2087,9 @@ public static partial class Process_Data
 													{ }
 													try
 													{
-														if (dt3.Rows[0]["TeleGramapi"].ToString().Length > 9)
+														if (employeeSettings.Rows[0]["TeleGramapi"].ToString().Length > 9)
 														{
-															SendSms.TelegramSendMessageLate(dt.Rows[i]["RowId"].ToString(), con, dt3.Rows[0]["TeleGramapi"].ToString(), dt3.Rows[0]["chatid"].ToString(), sendsmsstring, attdate, dt3.Rows[0]["empname"].ToString());
+															SendSms.TelegramSendMessageLate(dt.Rows[i]["RowId"].ToString(), con, employeeSettings.Rows[0]["TeleGramapi"].ToString(), employeeSettings.Rows[0]["chatid"].ToString(), sendsmsstring, attdate, employeeSettings.Rows[0]["empname"].ToString());
 														}
 													}
 													catch (Exception)
@@ -2098,42 +2098,42 @@ public static partial class Process_Data
 												}
 												else if (dtSms.Rows[0]["Active"].ToString().Trim() == "3")
 												{
-													sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[0]["Empname"].ToString());
-													sendsmsstring = sendsmsstring.Replace("Date#", " " + I.Substring(1, 10));
-													sendsmsstring = sendsmsstring.Replace("Time#", " " + I.Substring(12, 5));
-													if (dt3.Rows[0]["adminnotification"].ToString() == "1")
+													sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[0]["Empname"].ToString());
+													sendsmsstring = sendsmsstring.Replace("Date#", " " + in1.Substring(1, 10));
+													sendsmsstring = sendsmsstring.Replace("Time#", " " + in1.Substring(12, 5));
+													if (employeeSettings.Rows[0]["adminnotification"].ToString() == "1")
 													{
-														if (dt3.Rows[0]["type"].ToString() == "1")
+														if (employeeSettings.Rows[0]["type"].ToString() == "1")
 														{
 															CommonFunctions gc = new CommonFunctions();
-															gc.SendNotificationFromFirebaseCloud(sendsmsstring, dt3.Rows[0]["DeviceToken"].ToString(), "notification", 0, "");
+															gc.SendNotificationFromFirebaseCloud(sendsmsstring, employeeSettings.Rows[0]["DeviceToken"].ToString(), "notification", 0, "");
 															Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + dt.Rows[i]["RowId"].ToString());
 															smsLate = 1;
 														}
-														if (dt3.Rows[0]["type"].ToString() == "2")
+														if (employeeSettings.Rows[0]["type"].ToString() == "2")
 														{
 															CommonFunctions gc = new CommonFunctions();
-															gc.SendNotificationFromFirebaseCloud(sendsmsstring, dt3.Rows[0]["DeviceToken"].ToString(), "notification", 0, "");
+															gc.SendNotificationFromFirebaseCloud(sendsmsstring, employeeSettings.Rows[0]["DeviceToken"].ToString(), "notification", 0, "");
 														}
 													}
-													DataTable dds = Database.ExecuteTextDataTable(con, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dt3.Rows[0]["BranchId"].ToString() + "  and len(DeviceToken)>10");
-													if (dds.Rows.Count > 0)
+													DataTable adminUsers = Database.ExecuteTextDataTable(con, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + employeeSettings.Rows[0]["BranchId"].ToString() + "  and len(DeviceToken)>10");
+													if (adminUsers.Rows.Count > 0)
 													{
-														for (int i5d = 0; i5d <= dds.Rows.Count - 1; i5d++)
+														for (int i5d = 0; i5d <= adminUsers.Rows.Count - 1; i5d++)
 														{
-															if (dds.Rows[i5d]["adminnotification"].ToString() == "1")
+															if (adminUsers.Rows[i5d]["adminnotification"].ToString() == "1")
 															{
-																if (dds.Rows[i5d]["type"].ToString() == "1")
+																if (adminUsers.Rows[i5d]["type"].ToString() == "1")
 																{
 																	CommonFunctions gc = new CommonFunctions();
-																	gc.SendNotificationFromFirebaseCloud(sendsmsstring, dds.Rows[i5d]["DeviceToken"].ToString(), "Biometric Attendance", 1, name);
+																	gc.SendNotificationFromFirebaseCloud(sendsmsstring, adminUsers.Rows[i5d]["DeviceToken"].ToString(), "Biometric Attendance", 1, thumbnail);
 																	Database.ExecuteText(con, "update Tran_Attendance Set latesms1=1 WHere RowId=" + dt.Rows[i]["RowId"].ToString());
 																	smsLate = 1;
 																}
-																if (dds.Rows[i5d]["type"].ToString() == "2")
+																if (adminUsers.Rows[i5d]["type"].ToString() == "2")
 																{
 																	CommonFunctions gc = new CommonFunctions();
-																	gc.SendNotificationFromFirebaseCloud(sendsmsstring, dds.Rows[i5d]["DeviceToken"].ToString(), "Biometric Attendance", 1, name);
+																	gc.SendNotificationFromFirebaseCloud(sendsmsstring, adminUsers.Rows[i5d]["DeviceToken"].ToString(), "Biometric Attendance", 1, thumbnail);
 																}
 															}
 														}
@@ -2154,32 +2154,32 @@ public static partial class Process_Data
 												{
 													if (dtSms.Rows[0]["chtemp"].ToString().Trim() == "1")
 													{
-														if (temp.Length > 1)
+														if (inTemperature.Length > 1)
 														{
-															sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[0]["Empname"].ToString()); sendsmsstring = sendsmsstring.Replace("BodyTemp#", temp == null ? "" : temp);
+															sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[0]["Empname"].ToString()); sendsmsstring = sendsmsstring.Replace("BodyTemp#", inTemperature == null ? "" : inTemperature);
 														}
 													}
 													else
-													{ sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[0]["Empname"].ToString()); }
+													{ sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[0]["Empname"].ToString()); }
 												}
 												catch (Exception)
 												{
-													sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[0]["Empname"].ToString());
+													sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[0]["Empname"].ToString());
 												}
-												sendsmsstring = sendsmsstring.Replace("Date#", " " + I.Substring(1, 10));
-												sendsmsstring = sendsmsstring.Replace("Time#", " " + I.Substring(12, 5));
+												sendsmsstring = sendsmsstring.Replace("Date#", " " + in1.Substring(1, 10));
+												sendsmsstring = sendsmsstring.Replace("Time#", " " + in1.Substring(12, 5));
 												sendsmsapi = sendsmsapi.Replace("MSG", sendsmsstring);
-												sendsmsapi = sendsmsapi.Replace("MNO", dt3.Rows[0]["PhoneNo"].ToString());
+												sendsmsapi = sendsmsapi.Replace("MNO", employeeSettings.Rows[0]["PhoneNo"].ToString());
 												if (dtSms.Rows[0]["Active"].ToString().Trim() == "1")
 												{
 													try
 													{
-														DataTable telegramAPi = Database.ExecuteTextDataTable(con, "select distinct  User_login_id ,TeleGramapi,chatid  from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dt3.Rows[0]["BranchId"].ToString() + " and len(TeleGramapi)>10 and len(chatid)>2");
+														DataTable telegramAPi = Database.ExecuteTextDataTable(con, "select distinct  User_login_id ,TeleGramapi,chatid  from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + employeeSettings.Rows[0]["BranchId"].ToString() + " and len(TeleGramapi)>10 and len(chatid)>2");
 														if (telegramAPi.Rows.Count > 0)
 														{
 															for (int telApi = 0; telApi <= telegramAPi.Rows.Count - 1; telApi++)
 															{
-																SendSms.TelegramSendMessagetoAdmin(dt.Rows[i]["RowId"].ToString(), con, telegramAPi.Rows[telApi]["TeleGramapi"].ToString(), telegramAPi.Rows[telApi]["chatid"].ToString(), sendsmsstring, N_O, dt3.Rows[0]["empname"].ToString());
+																SendSms.TelegramSendMessagetoAdmin(dt.Rows[i]["RowId"].ToString(), con, telegramAPi.Rows[telApi]["TeleGramapi"].ToString(), telegramAPi.Rows[telApi]["chatid"].ToString(), sendsmsstring, N_O, employeeSettings.Rows[0]["empname"].ToString());
 															}
 														}
 													}
@@ -2188,15 +2188,15 @@ public static partial class Process_Data
 
 													try
 													{
-														if (dt3.Rows[empRow]["TeleGramapi"].ToString().Length > 9)
+														if (employeeSettings.Rows[empRow]["TeleGramapi"].ToString().Length > 9)
 														{
-															SendSms.TelegramSendMessageinSms(dt.Rows[i]["RowId"].ToString(), con, dt3.Rows[0]["TeleGramapi"].ToString(), dt3.Rows[0]["chatid"].ToString(), sendsmsstring, N_O, dt3.Rows[0]["empname"].ToString());
+															SendSms.TelegramSendMessageinSms(dt.Rows[i]["RowId"].ToString(), con, employeeSettings.Rows[0]["TeleGramapi"].ToString(), employeeSettings.Rows[0]["chatid"].ToString(), sendsmsstring, N_O, employeeSettings.Rows[0]["empname"].ToString());
 														}
 													}
 													catch (Exception)
 													{ }
 
-													if (dt3.Rows[empRow]["PhoneNo"].ToString().Length > 9)
+													if (employeeSettings.Rows[empRow]["PhoneNo"].ToString().Length > 9)
 													{
 														if (dt.Rows[i]["latesms1"].ToString() == "0")
 														{
@@ -2207,40 +2207,40 @@ public static partial class Process_Data
 												}
 												else if (dtSms.Rows[0]["Active"].ToString().Trim() == "3")
 												{
-													sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[0]["Empname"].ToString());
-													sendsmsstring = sendsmsstring.Replace("Date#", " " + I.Substring(1, 10));
-													sendsmsstring = sendsmsstring.Replace("Time#", " " + I.Substring(12, 5));
-													if (dt3.Rows[0]["adminnotification"].ToString() == "1")
+													sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[0]["Empname"].ToString());
+													sendsmsstring = sendsmsstring.Replace("Date#", " " + in1.Substring(1, 10));
+													sendsmsstring = sendsmsstring.Replace("Time#", " " + in1.Substring(12, 5));
+													if (employeeSettings.Rows[0]["adminnotification"].ToString() == "1")
 													{
-														if (dt3.Rows[0]["type"].ToString() == "1")
+														if (employeeSettings.Rows[0]["type"].ToString() == "1")
 														{
 															CommonFunctions gc = new CommonFunctions();
-															gc.SendNotificationFromFirebaseCloud(sendsmsstring, dt3.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
+															gc.SendNotificationFromFirebaseCloud(sendsmsstring, employeeSettings.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
 															Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dt.Rows[i]["RowId"].ToString());
 															smsIn = 1;
 														}
-														if (dt3.Rows[0]["type"].ToString() == "2")
+														if (employeeSettings.Rows[0]["type"].ToString() == "2")
 														{
 															CommonFunctions gc = new CommonFunctions();
-															gc.SendNotificationFromFirebaseCloud(sendsmsstring, dt3.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
+															gc.SendNotificationFromFirebaseCloud(sendsmsstring, employeeSettings.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
 															Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dt.Rows[i]["RowId"].ToString());
 															smsIn = 1;
 														}
 													}
-													DataTable dds = Database.ExecuteTextDataTable(con, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dt3.Rows[0]["BranchId"].ToString());
-													if (dds.Rows.Count > 0 && dds.Rows[0]["adminnotification"].ToString() == "1")
+													DataTable adminUsers = Database.ExecuteTextDataTable(con, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + employeeSettings.Rows[0]["BranchId"].ToString());
+													if (adminUsers.Rows.Count > 0 && adminUsers.Rows[0]["adminnotification"].ToString() == "1")
 													{
-														if (dds.Rows[0]["type"].ToString() == "1")
+														if (adminUsers.Rows[0]["type"].ToString() == "1")
 														{
 															CommonFunctions gc = new CommonFunctions();
-															gc.SendNotificationFromFirebaseCloud(sendsmsstring, dds.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, name);
+															gc.SendNotificationFromFirebaseCloud(sendsmsstring, adminUsers.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, thumbnail);
 															Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dt.Rows[i]["RowId"].ToString());
 															smsIn = 1;
 														}
-														if (dds.Rows[0]["type"].ToString() == "2")
+														if (adminUsers.Rows[0]["type"].ToString() == "2")
 														{
 															CommonFunctions gc = new CommonFunctions();
-															gc.SendNotificationFromFirebaseCloud(sendsmsstring, dds.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, name);
+															gc.SendNotificationFromFirebaseCloud(sendsmsstring, adminUsers.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, thumbnail);
 															Database.ExecuteText(con, "update Tran_Attendance Set Sms1=1 WHere RowId=" + dt.Rows[i]["RowId"].ToString());
 															smsIn = 1;
 														}
@@ -2257,7 +2257,7 @@ public static partial class Process_Data
 									try
 									{
 										// out punch alert
-										if (O != "null")
+										if (out2 != "null")
 										{
 											string sendsmsapi = "";
 											string sendsmsstring = "";
@@ -2266,7 +2266,7 @@ public static partial class Process_Data
 												if (dtSms.Rows[0]["andriodstate"].ToString() == "1")
 												{
 													DataTable dt_lastpunch = Database.ExecuteTextDataTable(con, "Select Tran_MachineRawPunchid, cardno from  Tran_MachineRawPunch Where cardno='" + cardNo + "' and convert(char(10),punchdatetime,112)=" +
-											" '" + dtt.ToString("yyyyMMdd") + "' Order by  punchdatetime Desc ");
+											" '" + officeDate.ToString("yyyyMMdd") + "' Order by  punchdatetime Desc ");
 													if (dt_lastpunch.Rows.Count > 0)
 													{
 														// An even number of punches that day is treated as
@@ -2284,17 +2284,17 @@ public static partial class Process_Data
 															{
 																if (dtSms.Rows[0]["chtemp"].ToString().Trim() == "1")
 																{
-																	sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[0]["Empname"].ToString()); sendsmsstring = sendsmsstring.Replace("BodyTemp#", temp == null ? "" : temp);
+																	sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[0]["Empname"].ToString()); sendsmsstring = sendsmsstring.Replace("BodyTemp#", inTemperature == null ? "" : inTemperature);
 																}
 																else
-																{ sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[0]["Empname"].ToString()); }
+																{ sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[0]["Empname"].ToString()); }
 															}
 															catch (Exception)
 															{
-																sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[0]["Empname"].ToString());
+																sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[0]["Empname"].ToString());
 															}
-															sendsmsstring = sendsmsstring.Replace("Date#", " " + O.Substring(1, 10));
-															sendsmsstring = sendsmsstring.Replace("Time#", " " + O.Substring(12, 5));
+															sendsmsstring = sendsmsstring.Replace("Date#", " " + out2.Substring(1, 10));
+															sendsmsstring = sendsmsstring.Replace("Time#", " " + out2.Substring(12, 5));
 														}
 														else
 														{
@@ -2307,18 +2307,18 @@ public static partial class Process_Data
 															{
 																if (dtSms.Rows[0]["chtemp"].ToString().Trim() == "1")
 																{
-																	sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[0]["Empname"].ToString()); sendsmsstring = sendsmsstring.Replace("BodyTemp#", temp1 == null ? "" : temp1);
+																	sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[0]["Empname"].ToString()); sendsmsstring = sendsmsstring.Replace("BodyTemp#", outTemperature == null ? "" : outTemperature);
 																}
 																else
-																{ sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[0]["Empname"].ToString()); }
+																{ sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[0]["Empname"].ToString()); }
 															}
 															catch (Exception)
 															{
-																sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[0]["Empname"].ToString());
+																sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[0]["Empname"].ToString());
 															}
 
-															sendsmsstring = sendsmsstring.Replace("Date#", " " + O.Substring(1, 10));
-															sendsmsstring = sendsmsstring.Replace("Time#", " " + O.Substring(12, 5));
+															sendsmsstring = sendsmsstring.Replace("Date#", " " + out2.Substring(1, 10));
+															sendsmsstring = sendsmsstring.Replace("Time#", " " + out2.Substring(12, 5));
 														}
 													}
 												}
@@ -2334,30 +2334,30 @@ public static partial class Process_Data
 													{
 														if (dtSms.Rows[0]["chtemp"].ToString().Trim() == "1")
 														{
-															sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[0]["Empname"].ToString()); sendsmsstring = sendsmsstring.Replace("BodyTemp#", temp1 == null ? "" : temp1);
+															sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[0]["Empname"].ToString()); sendsmsstring = sendsmsstring.Replace("BodyTemp#", outTemperature == null ? "" : outTemperature);
 														}
 														else
-														{ sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[0]["Empname"].ToString()); }
+														{ sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[0]["Empname"].ToString()); }
 													}
 													catch (Exception)
 													{
-														sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[empRow]["Empname"].ToString());
+														sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[empRow]["Empname"].ToString());
 													}
-													sendsmsstring = sendsmsstring.Replace("Date#", " " + O.Substring(1, 10));
-													sendsmsstring = sendsmsstring.Replace("Time#", " " + O.Substring(12, 5));
+													sendsmsstring = sendsmsstring.Replace("Date#", " " + out2.Substring(1, 10));
+													sendsmsstring = sendsmsstring.Replace("Time#", " " + out2.Substring(12, 5));
 												}
 												sendsmsapi = sendsmsapi.Replace("MSG", sendsmsstring);
-												sendsmsapi = sendsmsapi.Replace("MNO", dt3.Rows[empRow]["PhoneNo"].ToString());
+												sendsmsapi = sendsmsapi.Replace("MNO", employeeSettings.Rows[empRow]["PhoneNo"].ToString());
 												if (dtSms.Rows[0]["Active"].ToString().Trim() == "1")
 												{
 													try
 													{
-														DataTable telegramAPi = Database.ExecuteTextDataTable(con, "select distinct  User_login_id ,TeleGramapi,chatid  from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dt3.Rows[0]["BranchId"].ToString() + " and len(TeleGramapi)>10 and len(chatid)>2");
+														DataTable telegramAPi = Database.ExecuteTextDataTable(con, "select distinct  User_login_id ,TeleGramapi,chatid  from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + employeeSettings.Rows[0]["BranchId"].ToString() + " and len(TeleGramapi)>10 and len(chatid)>2");
 														if (telegramAPi.Rows.Count > 0)
 														{
 															for (int telApi = 0; telApi <= telegramAPi.Rows.Count - 1; telApi++)
 															{
-																SendSms.TelegramSendMessagetoAdmin(dt.Rows[i]["RowId"].ToString(), con, telegramAPi.Rows[telApi]["TeleGramapi"].ToString(), telegramAPi.Rows[telApi]["chatid"].ToString(), sendsmsstring, result2, dt3.Rows[empRow]["empname"].ToString());
+																SendSms.TelegramSendMessagetoAdmin(dt.Rows[i]["RowId"].ToString(), con, telegramAPi.Rows[telApi]["TeleGramapi"].ToString(), telegramAPi.Rows[telApi]["chatid"].ToString(), sendsmsstring, result2, employeeSettings.Rows[empRow]["empname"].ToString());
 															}
 														}
 													}
@@ -2366,9 +2366,9 @@ public static partial class Process_Data
 
 													try
 													{
-														if (dt3.Rows[empRow]["TeleGramapi"].ToString().Length > 9)
+														if (employeeSettings.Rows[empRow]["TeleGramapi"].ToString().Length > 9)
 														{
-															SendSms.TelegramSendMessageOutSms(dt.Rows[i]["RowId"].ToString(), con, dt3.Rows[empRow]["TeleGramapi"].ToString(), dt3.Rows[empRow]["chatid"].ToString(), sendsmsstring, result2, dt3.Rows[empRow]["empname"].ToString());
+															SendSms.TelegramSendMessageOutSms(dt.Rows[i]["RowId"].ToString(), con, employeeSettings.Rows[empRow]["TeleGramapi"].ToString(), employeeSettings.Rows[empRow]["chatid"].ToString(), sendsmsstring, result2, employeeSettings.Rows[empRow]["empname"].ToString());
 														}
 													}
 													catch (Exception)
@@ -2376,7 +2376,7 @@ public static partial class Process_Data
 												}
 												if (dtSms.Rows[0]["Active"].ToString().Trim() == "1")
 												{
-													if (dt3.Rows[empRow]["PhoneNo"].ToString().Length > 9)
+													if (employeeSettings.Rows[empRow]["PhoneNo"].ToString().Length > 9)
 													{
 														SendSms.Present_OutSms(sendsmsapi, "", dt.Rows[i]["RowId"].ToString(), con, sendsmsstring);
 														smsOut = 1;
@@ -2385,34 +2385,34 @@ public static partial class Process_Data
 												else if (dtSms.Rows[0]["Active"].ToString().Trim() == "3")
 												{
 													smsOut = 1;
-													sendsmsstring = sendsmsstring.Replace("Name#", " " + dt3.Rows[empRow]["Empname"].ToString());
-													sendsmsstring = sendsmsstring.Replace("Date#", " " + O.Substring(1, 10));
-													sendsmsstring = sendsmsstring.Replace("Time#", " " + O.Substring(12, 5));
-													if (dt3.Rows[empRow]["adminnotification"].ToString() == "1")
+													sendsmsstring = sendsmsstring.Replace("Name#", " " + employeeSettings.Rows[empRow]["Empname"].ToString());
+													sendsmsstring = sendsmsstring.Replace("Date#", " " + out2.Substring(1, 10));
+													sendsmsstring = sendsmsstring.Replace("Time#", " " + out2.Substring(12, 5));
+													if (employeeSettings.Rows[empRow]["adminnotification"].ToString() == "1")
 													{
-														if (dt3.Rows[empRow]["type"].ToString() == "1")
+														if (employeeSettings.Rows[empRow]["type"].ToString() == "1")
 														{
 															CommonFunctions gc = new CommonFunctions();
-															gc.SendNotificationFromFirebaseCloud(sendsmsstring, dt3.Rows[empRow]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
+															gc.SendNotificationFromFirebaseCloud(sendsmsstring, employeeSettings.Rows[empRow]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
 														}
-														if (dt3.Rows[empRow]["type"].ToString() == "2")
+														if (employeeSettings.Rows[empRow]["type"].ToString() == "2")
 														{
 															CommonFunctions gc = new CommonFunctions();
-															gc.SendNotificationFromFirebaseCloud(sendsmsstring, dt3.Rows[empRow]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
+															gc.SendNotificationFromFirebaseCloud(sendsmsstring, employeeSettings.Rows[empRow]["DeviceToken"].ToString(), "Biometric Attendance", 0, "");
 														}
 													}
-													DataTable dds = Database.ExecuteTextDataTable(con, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + dt3.Rows[0]["BranchId"].ToString());
-													if (dds.Rows.Count > 0 && dds.Rows[0]["adminnotification"].ToString() == "1")
+													DataTable adminUsers = Database.ExecuteTextDataTable(con, "select  item,DeviceToken,type,adminnotification from mst_user cross apply [dbo].[SplitString](Branch_per,',') where item=" + employeeSettings.Rows[0]["BranchId"].ToString());
+													if (adminUsers.Rows.Count > 0 && adminUsers.Rows[0]["adminnotification"].ToString() == "1")
 													{
-														if (dds.Rows[0]["type"].ToString() == "1")
+														if (adminUsers.Rows[0]["type"].ToString() == "1")
 														{
 															CommonFunctions gc = new CommonFunctions();
-															gc.SendNotificationFromFirebaseCloud(sendsmsstring, dds.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, name);
+															gc.SendNotificationFromFirebaseCloud(sendsmsstring, adminUsers.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, thumbnail);
 														}
-														if (dds.Rows[0]["type"].ToString() == "2")
+														if (adminUsers.Rows[0]["type"].ToString() == "2")
 														{
 															CommonFunctions gc = new CommonFunctions();
-															gc.SendNotificationFromFirebaseCloud(sendsmsstring, dds.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, name);
+															gc.SendNotificationFromFirebaseCloud(sendsmsstring, adminUsers.Rows[0]["DeviceToken"].ToString(), "Biometric Attendance", 1, thumbnail);
 														}
 													}
 												}
@@ -2448,7 +2448,7 @@ public static partial class Process_Data
 						int chkativelate = 0;
 						try
 						{
-							chkativelate = int.Parse(dt3.Rows[0]["chkativelate"].ToString());
+							chkativelate = int.Parse(employeeSettings.Rows[0]["chkativelate"].ToString());
 						}
 						catch (Exception)
 						{
@@ -2458,35 +2458,35 @@ public static partial class Process_Data
 						int chkActiveEralygoing = 0;
 						try
 						{
-							chkActiveEralygoing = int.Parse(dt3.Rows[0]["chkActiveEralygoing"].ToString());
+							chkActiveEralygoing = int.Parse(employeeSettings.Rows[0]["chkActiveEralygoing"].ToString());
 						}
 						catch (Exception)
 						{
 							chkActiveEralygoing = 0;
 						}
 
-						int wd1 = 0;
-						if (LateArrival > 0 && valHlf1 != "OFF")
+						int lateCounts = 0;
+						if (LateArrival > 0 && shiftCode != "OFF")
 						{
-							wd1 = 1;
+							lateCounts = 1;
 							ddg1 = 1;
 						}
-						else if (chkativelate == 1 && valHlf1 == "OFF")
+						else if (chkativelate == 1 && shiftCode == "OFF")
 						{
-							wd1 = 1;
+							lateCounts = 1;
 							ddg1 = 1;
 						}
 						else
 						{
-							wd1 = 0;
+							lateCounts = 0;
 							ddg1 = PresentValue;
 						}
 
-						if (EarlyDeparture > 0 && valHlf1 != "OFF")
+						if (EarlyDeparture > 0 && shiftCode != "OFF")
 						{
 							ddg2 = 1;
 						}
-						else if (chkActiveEralygoing == 1 && valHlf1 == "OFF")
+						else if (chkActiveEralygoing == 1 && shiftCode == "OFF")
 						{
 							ddg2 = 1;
 						}
@@ -2495,7 +2495,7 @@ public static partial class Process_Data
 							ddg2 = PresentValue;
 						}
 
-						if (LateArrival > 0 && dt3.Rows.Count > 0 && wd1 == 1)
+						if (LateArrival > 0 && employeeSettings.Rows.Count > 0 && lateCounts == 1)
 						{
 							try
 							{
@@ -2503,104 +2503,104 @@ public static partial class Process_Data
 								Int64 Lateresult2 = 0;
 								Int64 Lateresult3 = 0;
 								Int64 Lateresult4 = 0;
-								TimeSpan fndvalue1 = TimeSpan.Parse(dt3.Rows[0]["txtLate1"].ToString());
-								TimeSpan fndvalue2 = TimeSpan.Parse(dt3.Rows[0]["txtLate2"].ToString());
-								TimeSpan fndvalue3 = TimeSpan.Parse(dt3.Rows[0]["txtLate3"].ToString());
-								TimeSpan fndvalue4 = TimeSpan.Parse(dt3.Rows[0]["txtLate4"].ToString());
-								Lateresult1 = fndvalue1.Hours * 60 + fndvalue1.Minutes;
-								Lateresult2 = fndvalue2.Hours * 60 + fndvalue2.Minutes;
-								Lateresult3 = fndvalue3.Hours * 60 + fndvalue3.Minutes;
-								Lateresult4 = fndvalue4.Hours * 60 + fndvalue4.Minutes;
+								TimeSpan lateTier1 = TimeSpan.Parse(employeeSettings.Rows[0]["txtLate1"].ToString());
+								TimeSpan lateTier2 = TimeSpan.Parse(employeeSettings.Rows[0]["txtLate2"].ToString());
+								TimeSpan lateTier3 = TimeSpan.Parse(employeeSettings.Rows[0]["txtLate3"].ToString());
+								TimeSpan lateTier4 = TimeSpan.Parse(employeeSettings.Rows[0]["txtLate4"].ToString());
+								Lateresult1 = lateTier1.Hours * 60 + lateTier1.Minutes;
+								Lateresult2 = lateTier2.Hours * 60 + lateTier2.Minutes;
+								Lateresult3 = lateTier3.Hours * 60 + lateTier3.Minutes;
+								Lateresult4 = lateTier4.Hours * 60 + lateTier4.Minutes;
 								// The four late tiers are checked in order and a later tier
 								// overrides an earlier one. The kept share is "." followed by (100
 								// - cut). Example: a cut of 25 gives .75 present. A cut of 95
 								// gives ".5", which is 0.5, not 0.05.
-								if (LateArrival > Lateresult1 && ddg1 == 1 && Int32.Parse(dt3.Rows[0]["cboLateded1"].ToString().Trim()) > 0 && !isworkingholiday)
+								if (LateArrival > Lateresult1 && ddg1 == 1 && Int32.Parse(employeeSettings.Rows[0]["cboLateded1"].ToString().Trim()) > 0 && !isworkingholiday)
 								{
-									int tt1;
-									tt1 = 100;
-									tt1 = tt1 - Int32.Parse(dt3.Rows[0]["cboLateded1"].ToString().Trim());
-									PresentValue = Double.Parse("." + tt1.ToString());
+									int keptPercent;
+									keptPercent = 100;
+									keptPercent = keptPercent - Int32.Parse(employeeSettings.Rows[0]["cboLateded1"].ToString().Trim());
+									PresentValue = Double.Parse("." + keptPercent.ToString());
 									AbsentValue = 1 - PresentValue;
-									outday = "P/LT";
+									dayStatus = "P/LT";
 									if (PresentValue > 0.5)
 									{
-										outday = "P-LT";
+										dayStatus = "P-LT";
 									}
 									else if (PresentValue <= 0.5 && PresentValue > 0)
 									{
-										outday = "P/2-LT";
+										dayStatus = "P/2-LT";
 									}
 									else
 									{
-										outday = "A-LT";
+										dayStatus = "A-LT";
 									}
 									ERR = "Due to late Arrival";
 								}
-								if (LateArrival > Lateresult2 && ddg1 == 1 && Int32.Parse(dt3.Rows[0]["cboLateded2"].ToString().Trim()) > 0 && !isworkingholiday)
+								if (LateArrival > Lateresult2 && ddg1 == 1 && Int32.Parse(employeeSettings.Rows[0]["cboLateded2"].ToString().Trim()) > 0 && !isworkingholiday)
 								{
-									int tt1;
-									tt1 = 100;
-									tt1 = tt1 - Int32.Parse(dt3.Rows[0]["cboLateded2"].ToString().Trim());
-									PresentValue = Double.Parse("." + tt1.ToString());
+									int keptPercent;
+									keptPercent = 100;
+									keptPercent = keptPercent - Int32.Parse(employeeSettings.Rows[0]["cboLateded2"].ToString().Trim());
+									PresentValue = Double.Parse("." + keptPercent.ToString());
 									AbsentValue = 1 - PresentValue;
-									outday = "P/LT";
+									dayStatus = "P/LT";
 									if (PresentValue > 0.5)
 									{
-										outday = "P-LT";
+										dayStatus = "P-LT";
 									}
 									else if (PresentValue <= 0.5 && PresentValue > 0)
 									{
-										outday = "P/2-LT";
+										dayStatus = "P/2-LT";
 									}
 									else
 									{
-										outday = "A-LT";
+										dayStatus = "A-LT";
 									}
 									ERR = "Due to late Arrival";
 								}
-								if (LateArrival > Lateresult3 && ddg1 == 1 && Int32.Parse(dt3.Rows[0]["cboLateded3"].ToString().Trim()) > 0 && !isworkingholiday)
+								if (LateArrival > Lateresult3 && ddg1 == 1 && Int32.Parse(employeeSettings.Rows[0]["cboLateded3"].ToString().Trim()) > 0 && !isworkingholiday)
 								{
-									int tt1;
-									tt1 = 100;
-									tt1 = tt1 - Int32.Parse(dt3.Rows[0]["cboLateded3"].ToString().Trim());
-									PresentValue = Double.Parse("." + tt1.ToString());
+									int keptPercent;
+									keptPercent = 100;
+									keptPercent = keptPercent - Int32.Parse(employeeSettings.Rows[0]["cboLateded3"].ToString().Trim());
+									PresentValue = Double.Parse("." + keptPercent.ToString());
 									AbsentValue = 1 - PresentValue;
-									outday = "P/LT";
+									dayStatus = "P/LT";
 									if (PresentValue > 0.5)
 									{
-										outday = "P-LT";
+										dayStatus = "P-LT";
 									}
 									else if (PresentValue <= 0.5 && PresentValue > 0)
 									{
-										outday = "P/2-LT";
+										dayStatus = "P/2-LT";
 									}
 									else
 									{
-										outday = "A-LT";
+										dayStatus = "A-LT";
 									}
 									ERR = "Due to late Arrival";
 								}
 								// Only the fourth late tier is skipped on week-off days.
-								if (LateArrival > Lateresult4 && ddg1 == 1 && Int32.Parse(dt3.Rows[0]["cboLateded4"].ToString().Trim()) > 0 && valHlf1 != "OFF" && !isworkingholiday)
+								if (LateArrival > Lateresult4 && ddg1 == 1 && Int32.Parse(employeeSettings.Rows[0]["cboLateded4"].ToString().Trim()) > 0 && shiftCode != "OFF" && !isworkingholiday)
 								{
-									int tt1;
-									tt1 = 100;
-									tt1 = tt1 - Int32.Parse(dt3.Rows[0]["cboLateded4"].ToString().Trim());
-									PresentValue = Double.Parse("." + tt1.ToString());
+									int keptPercent;
+									keptPercent = 100;
+									keptPercent = keptPercent - Int32.Parse(employeeSettings.Rows[0]["cboLateded4"].ToString().Trim());
+									PresentValue = Double.Parse("." + keptPercent.ToString());
 									AbsentValue = 1 - PresentValue;
-									outday = "P/LT";
+									dayStatus = "P/LT";
 									if (PresentValue > 0.5)
 									{
-										outday = "P-LT";
+										dayStatus = "P-LT";
 									}
 									else if (PresentValue <= 0.5 && PresentValue > 0)
 									{
-										outday = "P/2-LT";
+										dayStatus = "P/2-LT";
 									}
 									else
 									{
-										outday = "A-LT";
+										dayStatus = "A-LT";
 									}
 									ERR = "Due to late Arrival";
 								}
@@ -2610,7 +2610,7 @@ public static partial class Process_Data
 							}
 							wm = PresentValue;
 						}
-						if (EarlyDeparture > 0 && dt3.Rows.Count > 0 && ddg2 == 1)
+						if (EarlyDeparture > 0 && employeeSettings.Rows.Count > 0 && ddg2 == 1)
 						{
 							try
 							{
@@ -2618,103 +2618,103 @@ public static partial class Process_Data
 								Int64 Earlyresult2 = 0;
 								Int64 Earlyresult3 = 0;
 								Int64 Earlyresult4 = 0;
-								TimeSpan fndvalue1 = TimeSpan.Parse(dt3.Rows[0]["txtEalry1"].ToString());
-								TimeSpan fndvalue2 = TimeSpan.Parse(dt3.Rows[0]["txtEalry2"].ToString());
-								TimeSpan fndvalue3 = TimeSpan.Parse(dt3.Rows[0]["txtEalry3"].ToString());
-								TimeSpan fndvalue4 = TimeSpan.Parse(dt3.Rows[0]["txtEalry4"].ToString());
-								Earlyresult1 = fndvalue1.Hours * 60 + fndvalue1.Minutes;
-								Earlyresult2 = fndvalue2.Hours * 60 + fndvalue2.Minutes;
-								Earlyresult3 = fndvalue3.Hours * 60 + fndvalue3.Minutes;
-								Earlyresult4 = fndvalue4.Hours * 60 + fndvalue4.Minutes;
-								if (EarlyDeparture > Earlyresult1 && ddg2 == 1 && Int32.Parse(dt3.Rows[0]["cboEarlyded1"].ToString().Trim()) > 0 && !isworkingholiday)
+								TimeSpan earlyTier1 = TimeSpan.Parse(employeeSettings.Rows[0]["txtEalry1"].ToString());
+								TimeSpan earlyTier2 = TimeSpan.Parse(employeeSettings.Rows[0]["txtEalry2"].ToString());
+								TimeSpan earlyTier3 = TimeSpan.Parse(employeeSettings.Rows[0]["txtEalry3"].ToString());
+								TimeSpan earlyTier4 = TimeSpan.Parse(employeeSettings.Rows[0]["txtEalry4"].ToString());
+								Earlyresult1 = earlyTier1.Hours * 60 + earlyTier1.Minutes;
+								Earlyresult2 = earlyTier2.Hours * 60 + earlyTier2.Minutes;
+								Earlyresult3 = earlyTier3.Hours * 60 + earlyTier3.Minutes;
+								Earlyresult4 = earlyTier4.Hours * 60 + earlyTier4.Minutes;
+								if (EarlyDeparture > Earlyresult1 && ddg2 == 1 && Int32.Parse(employeeSettings.Rows[0]["cboEarlyded1"].ToString().Trim()) > 0 && !isworkingholiday)
 								{
-									int tt;
-									tt = 100;
-									tt = tt - Int32.Parse(dt3.Rows[0]["cboEarlyded1"].ToString().Trim());
-									PresentValue = Double.Parse("." + tt.ToString());
+									int keptPercent;
+									keptPercent = 100;
+									keptPercent = keptPercent - Int32.Parse(employeeSettings.Rows[0]["cboEarlyded1"].ToString().Trim());
+									PresentValue = Double.Parse("." + keptPercent.ToString());
 									AbsentValue = 1 - PresentValue;
-									outday = "P/EG";
+									dayStatus = "P/EG";
 									wm1 = PresentValue;
 									if (PresentValue > 0.5)
 									{
-										outday = "P-EG";
+										dayStatus = "P-EG";
 									}
 									else if (PresentValue <= 0.5 && PresentValue > 0)
 									{
-										outday = "P/2-EG";
+										dayStatus = "P/2-EG";
 									}
 									else
 									{
-										outday = "A-EG";
+										dayStatus = "A-EG";
 									}
 									ERR = "Due to Early Going";
 								}
-								if (EarlyDeparture > Earlyresult2 && ddg2 == 1 && Int32.Parse(dt3.Rows[0]["cboEarlyded2"].ToString().Trim()) > 0 && !isworkingholiday)
+								if (EarlyDeparture > Earlyresult2 && ddg2 == 1 && Int32.Parse(employeeSettings.Rows[0]["cboEarlyded2"].ToString().Trim()) > 0 && !isworkingholiday)
 								{
-									int tt;
-									tt = 100;
-									tt = tt - Int32.Parse(dt3.Rows[0]["cboEarlyded2"].ToString().Trim());
-									PresentValue = Double.Parse("." + tt.ToString());
+									int keptPercent;
+									keptPercent = 100;
+									keptPercent = keptPercent - Int32.Parse(employeeSettings.Rows[0]["cboEarlyded2"].ToString().Trim());
+									PresentValue = Double.Parse("." + keptPercent.ToString());
 									AbsentValue = 1 - PresentValue;
-									outday = "P/EG";
+									dayStatus = "P/EG";
 									wm1 = PresentValue;
 									if (PresentValue > 0.5)
 									{
-										outday = "P-EG";
+										dayStatus = "P-EG";
 									}
 									else if (PresentValue <= 0.5 && PresentValue > 0)
 									{
-										outday = "P/2-EG";
+										dayStatus = "P/2-EG";
 									}
 									else
 									{
-										outday = "A-EG";
+										dayStatus = "A-EG";
 									}
 									ERR = "Due to Early Going";
 								}
-								if (EarlyDeparture > Earlyresult3 && ddg2 == 1 && Int32.Parse(dt3.Rows[0]["cboEarlyded3"].ToString().Trim()) > 0 && !isworkingholiday)
+								if (EarlyDeparture > Earlyresult3 && ddg2 == 1 && Int32.Parse(employeeSettings.Rows[0]["cboEarlyded3"].ToString().Trim()) > 0 && !isworkingholiday)
 								{
-									int tt;
-									tt = 100;
-									tt = tt - Int32.Parse(dt3.Rows[0]["cboEarlyded3"].ToString().Trim());
-									PresentValue = Double.Parse("." + tt.ToString());
+									int keptPercent;
+									keptPercent = 100;
+									keptPercent = keptPercent - Int32.Parse(employeeSettings.Rows[0]["cboEarlyded3"].ToString().Trim());
+									PresentValue = Double.Parse("." + keptPercent.ToString());
 									AbsentValue = 1 - PresentValue;
-									outday = "P/EG";
+									dayStatus = "P/EG";
 									wm1 = PresentValue;
 									if (PresentValue > 0.5)
 									{
-										outday = "P-EG";
+										dayStatus = "P-EG";
 									}
 									else if (PresentValue <= 0.5 && PresentValue > 0)
 									{
-										outday = "P/2-EG";
+										dayStatus = "P/2-EG";
 									}
 									else
 									{
-										outday = "A-EG";
+										dayStatus = "A-EG";
 									}
 									ERR = "Due to Early Going";
 								}
-								if (EarlyDeparture > Earlyresult4 && ddg2 == 1 && Int32.Parse(dt3.Rows[0]["cboEarlyded4"].ToString().Trim()) > 0 && !isworkingholiday)
+								if (EarlyDeparture > Earlyresult4 && ddg2 == 1 && Int32.Parse(employeeSettings.Rows[0]["cboEarlyded4"].ToString().Trim()) > 0 && !isworkingholiday)
 								{
-									int tt;
-									tt = 100;
-									tt = tt - Int32.Parse(dt3.Rows[0]["cboEarlyded4"].ToString().Trim());
-									PresentValue = Double.Parse("." + tt.ToString());
+									int keptPercent;
+									keptPercent = 100;
+									keptPercent = keptPercent - Int32.Parse(employeeSettings.Rows[0]["cboEarlyded4"].ToString().Trim());
+									PresentValue = Double.Parse("." + keptPercent.ToString());
 									AbsentValue = 1 - PresentValue;
-									outday = "P/EG";
+									dayStatus = "P/EG";
 									wm1 = PresentValue;
 									if (PresentValue > 0.5)
 									{
-										outday = "P-EG";
+										dayStatus = "P-EG";
 									}
 									else if (PresentValue <= 0.5 && PresentValue > 0)
 									{
-										outday = "P/2-EG";
+										dayStatus = "P/2-EG";
 									}
 									else
 									{
-										outday = "A-EG";
+										dayStatus = "A-EG";
 									}
 									ERR = "Due to Early Going";
 								}
@@ -2775,17 +2775,17 @@ public static partial class Process_Data
 					}
 					remark = "";
 
-					double fdecpres = 0;
-					double fdecpres1 = 0;
-					double fdecAbs = 0;
+					double ot1 = 0;
+					double ot2 = 0;
+					double ot3 = 0;
 
 					// Ot1 is 1.5 times the overtime minutes on a normal day. Ot2 and Ot3 are 3
 					// times the minutes on week-off and holiday days, and there all worked minutes
 					// move into overtime.
 					if (HolidayValue == 0 && WoValue == 0 && OTduration > 0)
 					{
-						fdecpres = (int)OTduration;
-						fdecpres = (fdecpres) * 1.5;
+						ot1 = (int)OTduration;
+						ot1 = (ot1) * 1.5;
 					}
 					if (WoValue == 1)
 					{
@@ -2793,8 +2793,8 @@ public static partial class Process_Data
 						WorkingDur = 0;
 						if (OTduration > 0)
 						{
-							fdecpres1 = (int)OTduration;
-							fdecpres1 = (fdecpres1) * 3;
+							ot2 = (int)OTduration;
+							ot2 = (ot2) * 3;
 						}
 					}
 					if (HolidayValue == 1)
@@ -2803,14 +2803,14 @@ public static partial class Process_Data
 						WorkingDur = 0;
 						if (OTduration > 0)
 						{
-							fdecAbs = (int)OTduration;
-							fdecAbs = (fdecAbs) * 3;
+							ot3 = (int)OTduration;
+							ot3 = (ot3) * 3;
 						}
 					}
 
 					// RoundClock takes overtime out of HoursWorked, so the two are not counted
 					// twice.
-					if (bool.Parse(dt3.Rows[0]["RoundClock"].ToString()) && OTduration > 0 && WorkingDur > 0)
+					if (bool.Parse(employeeSettings.Rows[0]["RoundClock"].ToString()) && OTduration > 0 && WorkingDur > 0)
 					{
 						WorkingDur = WorkingDur - OTduration;
 					}
@@ -2822,10 +2822,10 @@ public static partial class Process_Data
 
 					// A partial-leave status replaces the status. "-LT" is added to the remark in
 					// both branches, and the late minutes are cleared.
-					if (valHlf2.Length > 1)
+					if (leaveStatus.Length > 1)
 					{
-						ERR = valHlf2;
-						outday = valHlf2;
+						ERR = leaveStatus;
+						dayStatus = leaveStatus;
 						if (LateArrival > 1)
 						{
 							LateArrival = 0;
@@ -2839,11 +2839,11 @@ public static partial class Process_Data
 
 					if (ERR.Trim() == "" && LateArrival > 0)
 					{
-						ERR = outday + "-LT";
+						ERR = dayStatus + "-LT";
 					}
-					if (outday.Trim() == "P" && LateArrival > 0)
+					if (dayStatus.Trim() == "P" && LateArrival > 0)
 					{
-						outday = outday + "-LT";
+						dayStatus = dayStatus + "-LT";
 					}
 
 					// The quoted out is "null" (4 characters) when missing and a quoted timestamp
@@ -2864,7 +2864,7 @@ public static partial class Process_Data
 					{
 						punchForAttend = punchForAttend.Substring(0, 3999);
 					}
-					valHlf2 = "";
+					leaveStatus = "";
 					if (sqlOut2.Length > 10)
 					{
 						try
@@ -2876,15 +2876,15 @@ public static partial class Process_Data
 						catch (Exception)
 						{ }
 					}
-					string strsma = "   Update Tran_Attendance Set Ot1=" + fdecpres.ToString() + ",Ot2=" + fdecpres1.ToString() + ",Ot3=" +
-							fdecAbs.ToString() + ", in_temp ='" + temp + "',out_temp ='" + temp1 + "', ShiftStartTime=" +
+					string updateSql = "   Update Tran_Attendance Set Ot1=" + ot1.ToString() + ",Ot2=" + ot2.ToString() + ",Ot3=" +
+							ot3.ToString() + ", in_temp ='" + inTemperature + "',out_temp ='" + outTemperature + "', ShiftStartTime=" +
 							ShiftStartTime + ", ShiftEndTime=" + ShiftEndTime + ",LunchStartTime=" + LunchStartTime + ", " +
-							"LunchEndTime=" + LunchEndTime + ", HoursWorked=" + WorkingDur.ToString() + ",ExcLunchHours=" + ExcLunchHr.ToString() + ",OtDuration=" + OTduration.ToString() + ", OsDuration=" + OSduration.ToString() + ",OtAmount=" + OtAmount.ToString() + ", EarlyArrival=" + EarlyArrival.ToString() + ",EarlyDeparture=" + EarlyDeparture.ToString() + ",LateArrival=" + LateArrival.ToString() + ", LunchEarlyDeparture=" + LunchEarlyDeparture.ToString() + ", LunchLateArrival=" + LunchLateArrival.ToString() + ",TotalLossHrs=" + TotalLoss.ToString() + ",Status='" + outday.Replace("'", "''") + "',ShiftAttended='" + valHlf1.Replace("'", "''") + "',In1=" + sqlIn1 + ",In2=" + In2 + ",out1=" + Out1 + ",Out2=" + sqlOut2 + ",In1Mannual='" + In1Mannual + "',In2Mannual='" + In2Mannual + "',Out1Mannual='" + Out1Mannual + "',Out2Mannual='" + Out2Mannual + "', leaveamount=" + LeaveValue.ToString() + ", LeaveValue=" + LeaveValue.ToString() + ",PresentValue=" + PresentValue.ToString() + ",AbsentValue=" + AbsentValue.ToString() + ",Holiday_Value=" + HolidayValue.ToString() + ",Wo_Value=" + WoValue.ToString() + ", Sms1=" + smsIn.ToString() + ",Sms2=" + smsOut.ToString() + ",latesms1=" + smsLate.ToString() + ", Sms3=" + sms3.ToString() + ", OutWorkDuration =" + outworkdur.ToString() + ",Remark='" + ERR.Replace("'", "''") + "', allpunchs='" + punchForAttend + "' " +
+							"LunchEndTime=" + LunchEndTime + ", HoursWorked=" + WorkingDur.ToString() + ",ExcLunchHours=" + ExcLunchHr.ToString() + ",OtDuration=" + OTduration.ToString() + ", OsDuration=" + OSduration.ToString() + ",OtAmount=" + OtAmount.ToString() + ", EarlyArrival=" + EarlyArrival.ToString() + ",EarlyDeparture=" + EarlyDeparture.ToString() + ",LateArrival=" + LateArrival.ToString() + ", LunchEarlyDeparture=" + LunchEarlyDeparture.ToString() + ", LunchLateArrival=" + LunchLateArrival.ToString() + ",TotalLossHrs=" + TotalLoss.ToString() + ",Status='" + dayStatus.Replace("'", "''") + "',ShiftAttended='" + shiftCode.Replace("'", "''") + "',In1=" + sqlIn1 + ",In2=" + In2 + ",out1=" + Out1 + ",Out2=" + sqlOut2 + ",In1Mannual='" + In1Mannual + "',In2Mannual='" + In2Mannual + "',Out1Mannual='" + Out1Mannual + "',Out2Mannual='" + Out2Mannual + "', leaveamount=" + LeaveValue.ToString() + ", LeaveValue=" + LeaveValue.ToString() + ",PresentValue=" + PresentValue.ToString() + ",AbsentValue=" + AbsentValue.ToString() + ",Holiday_Value=" + HolidayValue.ToString() + ",Wo_Value=" + WoValue.ToString() + ", Sms1=" + smsIn.ToString() + ",Sms2=" + smsOut.ToString() + ",latesms1=" + smsLate.ToString() + ", Sms3=" + sms3.ToString() + ", OutWorkDuration =" + outworkdur.ToString() + ",Remark='" + ERR.Replace("'", "''") + "', allpunchs='" + punchForAttend + "' " +
 							"where RowId=" + dt.Rows[i]["RowId"];
 
 					try
 					{
-						Database.ExecuteText(con, strsma);
+						Database.ExecuteText(con, updateSql);
 					}
 					catch (Exception ex)
 					{
@@ -2916,15 +2916,15 @@ public static partial class Process_Data
 					}
 
 					punchForAttend = "";
-					fsql = "";
+					punchFilter = "";
 					ShiftStartTime = "";
 					ShiftEndTime = "";
 					LunchStartTime = "";
 					LunchEndTime = "";
 					sqlIn1 = "";
 					sqlOut2 = "";
-					temp = "";
-					temp1 = "";
+					inTemperature = "";
+					outTemperature = "";
 					isAdjustment = 0;
 
 					i = i + 1;

@@ -41,18 +41,18 @@ public static partial class Process_Data
     public static string sReplicate1(string sVal, int maxlength)
     {
         int scount = 0;
-        string XX = "";
-        string sRecNo = "";
+        string zeros = "";
+        string padded = "";
         scount = maxlength - sVal.ToString().Length;
 
         for (int i = 0; i < scount; i++)
         {
-            XX = XX + ("0");
+            zeros = zeros + ("0");
         }
 
-        sRecNo = XX + sVal.ToString().Trim();
+        padded = zeros + sVal.ToString().Trim();
 
-        return sRecNo;
+        return padded;
     }
 
     /// <summary>
@@ -72,9 +72,9 @@ public static partial class Process_Data
 
         try
         {
-            DataTable _dt = Database.ExecuteTextDataTable(constr, "select empid from mst_employee where  cardno='" + sReplicate1(cardno.Trim(), 8).Replace("'", "''") + "' ");
+            DataTable existingRows = Database.ExecuteTextDataTable(constr, "select empid from mst_employee where  cardno='" + sReplicate1(cardno.Trim(), 8).Replace("'", "''") + "' ");
 
-            if (_dt.Rows.Count <= 0)
+            if (existingRows.Rows.Count <= 0)
             {
 
                 Database.ExecuteText(constr, " Insert  into  [Mst_Employee]([EmpName],FatherName  ,[EmpCode],[pwd] ,[CardNo] ,[CompanyId],[DeptId] ,[DesigId] ,[BranchId] ,[OTimePoliceId] ,[DateofJoin],[ReginDate] ,[SuperiourName] ,[ShiftId] ,[ShiftType] ,[ShiftPatternId] ,[IsAutoShift] ,[Auto_Shifts],[FirstOffDay] ,[SecondOffDayType] ,[SecondOffDay],[HalfDayShiftId] ,[SecondWeekOffDays] ,[ShiftRemaindays] ,[CDays],[ShiftStartDate] ,[ShiftCode] ,[HalfDayShiftCode] ,[ImagePath] ,[active] ,[On_Date] ,[By_User] ,[BSalary],[LeaveActive] ,[LaveBalance]  ,[CorpPolicyid],[DateofBirth],[GPSActive] ,[cardno1] ,[Validitystart] ,[Validityend] ,[WeekTimeZone] ,[WeekTimeZone2] ,[WeekTimeZone3] ,[WeekTimeZone4] ,[Branch_Names] ,[CompanyNames] ,[Dept_Names] ,[Desig_Names]) select   '" + user_name.Trim().Replace("'", "''") + "' ,'' ,'" + cardno.Trim().Replace("'", "''") + "','" + cardno.Trim().Replace("'", "''") + "' ,'" + sReplicate1(cardno.Trim(), 8).Replace("'", "''") + "' ,[CompanyId],[DeptId] ,[DesigId] ,[BranchId] ,[OTimePoliceId] ,[DateofJoin],[ReginDate] ,[SuperiourName] ,[ShiftId] ,[ShiftType] ,[ShiftPatternId] ,[IsAutoShift] ,[Auto_Shifts],[FirstOffDay] ,[SecondOffDayType] ,[SecondOffDay],[HalfDayShiftId] ,[SecondWeekOffDays] ,[ShiftRemaindays] ,[CDays],[ShiftStartDate] ,[ShiftCode] ,[HalfDayShiftCode] ,[ImagePath] ,[active] ,[On_Date] ,[By_User] ,[BSalary],[LeaveActive] ,[LaveBalance]  ,[CorpPolicyid],[DateofBirth],[GPSActive] ,[cardno1] ,[Validitystart] ,[Validityend] ,[WeekTimeZone] ,[WeekTimeZone2] ,[WeekTimeZone3] ,[WeekTimeZone4] ,[Branch_Names] ,[CompanyNames] ,[Dept_Names] ,[Desig_Names] from mst_employee  where empid =(select min(empid) from mst_employee where active=1)");
@@ -131,11 +131,11 @@ public static partial class Process_Data
         string strSql = null;
 
         // ------------ check data exist in tran Attendance or not
-        DataTable dtss = Database.ExecuteTextDataTable(con, "select empid from Tran_Attendance where year(dateoffice) =" + mNDate.Year.ToString() + " and empid=" + eEmpId.ToString() + " and month(dateoffice) =" + mNDate.Month.ToString());
+        DataTable existingAttendance = Database.ExecuteTextDataTable(con, "select empid from Tran_Attendance where year(dateoffice) =" + mNDate.Year.ToString() + " and empid=" + eEmpId.ToString() + " and month(dateoffice) =" + mNDate.Month.ToString());
 
         // If the month already has attendance rows, nothing is done unless Gendateshift is
         // nonzero. A nonzero value regenerates the month and overwrites the existing rows.
-        if (dtss.Rows.Count > 0 && Gendateshift == 0)
+        if (existingAttendance.Rows.Count > 0 && Gendateshift == 0)
         {
             return;
         }
@@ -149,26 +149,26 @@ public static partial class Process_Data
 
         DataTable Dts = new DataTable();
         DataTable dtPre;
-        TimeSpan dd;
-        DateTime Tmp_MonthStartDate = DateTime.Today;
+        TimeSpan span;
+        DateTime currentDate = DateTime.Today;
         int IMon;
         DateTime OMonthStartdate = DateTime.Today;
         DateTime OMonthenddate = DateTime.Today;
         int ShiftDays = 7;
-        string RSFt = "";
+        string shiftPattern = "";
         int ind = 0;
         string LtypeAnnual = "N";
         string Inc = "";
-        string Pvalue = "";
+        string dayName = "";
         string DayShift = "";
 
-        string Shiftx = "";
+        string shiftCode = "";
 
         // IMon is not read later in this method.
-        dd = MxDate - mNDate;
-        IMon = dd.Days;
+        span = MxDate - mNDate;
+        IMon = span.Days;
 
-        Tmp_MonthStartDate = mNDate;
+        currentDate = mNDate;
 
         List<string> wofndays = new List<string>();
 
@@ -212,7 +212,7 @@ public static partial class Process_Data
 
                     ShiftDays = 7;
 
-                    Shiftx = dtPre.Rows[i]["ShiftCode"].ToString();
+                    shiftCode = dtPre.Rows[i]["ShiftCode"].ToString();
 
 
                     if(dtPre.Rows[i]["ShiftType"].ToString() =="Fixed")
@@ -220,7 +220,7 @@ public static partial class Process_Data
                         ShiftDays = 7;
                         // A fixed shift repeats its own code three times, so the 4-character
                         // stepping always lands on the same code.
-                        RSFt = Shiftx +"," +Shiftx+"," +Shiftx;
+                        shiftPattern = shiftCode +"," +shiftCode+"," +shiftCode;
                     }
                     else if (dtPre.Rows[i]["ShiftType"].ToString() == "Rotational")
                     {
@@ -229,19 +229,19 @@ public static partial class Process_Data
                         // and the pattern string comes from ShiftPatternId. Later blocks use CDays
                         // (see after the inner loop).
                         ShiftDays =int.Parse( dtPre.Rows[i]["ShiftRemaindays"].ToString());
-                        RSFt = dtPre.Rows[i]["ShiftPatternId"].ToString();
+                        shiftPattern = dtPre.Rows[i]["ShiftPatternId"].ToString();
 
                     }
                     else
                     {
 
                         ShiftDays = 7;
-                        RSFt = Shiftx + "," + Shiftx + "," + Shiftx;
+                        shiftPattern = shiftCode + "," + shiftCode + "," + shiftCode;
                     }
 
                     // InStr returns a 1-based position, or 0 when the code is missing from the
                     // pattern. In that case the pattern starts from its first code.
-                    ind = Strings.InStr(RSFt, Shiftx, CompareMethod.Text);
+                    ind = Strings.InStr(shiftPattern, shiftCode, CompareMethod.Text);
 
 
                     if(ind <= 0)
@@ -250,7 +250,7 @@ public static partial class Process_Data
                     }
 
 
-                    Tmp_MonthStartDate = CDate;
+                    currentDate = CDate;
                     Status = "";
                     W_O = 0;
                     Abs = 0;
@@ -259,33 +259,33 @@ public static partial class Process_Data
                     // Each pass of the outer loop covers one block of the pattern. The inner loop
                     // fills days until the block's day count runs out or the month ends, then the
                     // index moves on to the next shift code.
-                    while (Tmp_MonthStartDate.Date.Month == CDate.Month && Tmp_MonthStartDate.Date.Year == CDate.Year)
+                    while (currentDate.Date.Month == CDate.Month && currentDate.Date.Year == CDate.Year)
                     {
-                        while ((ShiftDays > 0) && Tmp_MonthStartDate.Date.Month == CDate.Month && Tmp_MonthStartDate.Date.Year == CDate.Year)
+                        while ((ShiftDays > 0) && currentDate.Date.Month == CDate.Month && currentDate.Date.Year == CDate.Year)
                         {
                             // On the first day of the month, each monthly-accrual leave type with
                             // a positive CarryLeave sets that month's opening for the employee. An
                             // existing row is updated and a new row is inserted otherwise.
-                            if (Tmp_MonthStartDate.Date.Day == 1)
+                            if (currentDate.Date.Day == 1)
                             {
                                 try
                                 {
-                                    DataTable Ltdts = Database.ExecuteTextDataTable(con, "\tSELECT [LeaveTypeId],[LTypeCode],[LTypeName],CarryLeave FROM [Mst_LeaveType]  where AccrualType='Monthly' Order by[LeaveTypeId]");
+                                    DataTable leaveTypes = Database.ExecuteTextDataTable(con, "\tSELECT [LeaveTypeId],[LTypeCode],[LTypeName],CarryLeave FROM [Mst_LeaveType]  where AccrualType='Monthly' Order by[LeaveTypeId]");
 
-                                    if (Ltdts.Rows.Count > 0)
+                                    if (leaveTypes.Rows.Count > 0)
                                     {
-                                        for (int il = 0; il <= Ltdts.Rows.Count - 1; il++)
+                                        for (int il = 0; il <= leaveTypes.Rows.Count - 1; il++)
                                         {
-                                            if(decimal.Parse(Ltdts.Rows[il]["CarryLeave"].ToString()) > 0)
+                                            if(decimal.Parse(leaveTypes.Rows[il]["CarryLeave"].ToString()) > 0)
                                             {
 
-                                                DataTable _DT = Database.ExecuteTextDataTable(con, " select empid from Mst_LeaveOpening where empid = " + eEmpId.ToString() + " and yearno = " + Tmp_MonthStartDate.Date.Year.ToString() + " and Month_No = " + Tmp_MonthStartDate.Date.Month.ToString() + "   and LtypeCode='"+ Ltdts.Rows[il]["LTypeCode"].ToString().Replace("'", "''") + "'");
+                                                DataTable openingRows = Database.ExecuteTextDataTable(con, " select empid from Mst_LeaveOpening where empid = " + eEmpId.ToString() + " and yearno = " + currentDate.Date.Year.ToString() + " and Month_No = " + currentDate.Date.Month.ToString() + "   and LtypeCode='"+ leaveTypes.Rows[il]["LTypeCode"].ToString().Replace("'", "''") + "'");
                                                  
-                                                if (_DT.Rows.Count > 0)
+                                                if (openingRows.Rows.Count > 0)
                                                 {
                                                     try
                                                     {
-                                                        Database.ExecuteText(con, "update Mst_LeaveOpening set  Opening=" + decimal.Parse(Ltdts.Rows[il]["CarryLeave"].ToString()) + "  where empid = " + eEmpId.ToString() + " and yearno = " + Tmp_MonthStartDate.Date.Year.ToString() + " and Month_No = " + Tmp_MonthStartDate.Date.Month.ToString() + "   and LtypeCode='" + Ltdts.Rows[il]["LTypeCode"].ToString().Replace("'", "''") + "'");
+                                                        Database.ExecuteText(con, "update Mst_LeaveOpening set  Opening=" + decimal.Parse(leaveTypes.Rows[il]["CarryLeave"].ToString()) + "  where empid = " + eEmpId.ToString() + " and yearno = " + currentDate.Date.Year.ToString() + " and Month_No = " + currentDate.Date.Month.ToString() + "   and LtypeCode='" + leaveTypes.Rows[il]["LTypeCode"].ToString().Replace("'", "''") + "'");
                                                     }
                                                     catch (Exception ex)
                                                     {
@@ -297,7 +297,7 @@ public static partial class Process_Data
                                                 }
                                                 else
                                                 {
-                                                    Database.ExecuteText(con, "insert into  Mst_LeaveOpening(empid, LeaveTypeId, YearNo, Opening, LtypeCode, Month_No) Values("+ eEmpId.ToString()+"," + Ltdts.Rows[il]["LeaveTypeId"].ToString() + ","+ Tmp_MonthStartDate.Date.Year.ToString() + ", "+ decimal.Parse(Ltdts.Rows[il]["CarryLeave"].ToString() ) +",'"+Ltdts.Rows[il]["LTypeCode"].ToString().Replace("'", "''") + "',"+ Tmp_MonthStartDate.Date.Month.ToString() + ")");
+                                                    Database.ExecuteText(con, "insert into  Mst_LeaveOpening(empid, LeaveTypeId, YearNo, Opening, LtypeCode, Month_No) Values("+ eEmpId.ToString()+"," + leaveTypes.Rows[il]["LeaveTypeId"].ToString() + ","+ currentDate.Date.Year.ToString() + ", "+ decimal.Parse(leaveTypes.Rows[il]["CarryLeave"].ToString() ) +",'"+leaveTypes.Rows[il]["LTypeCode"].ToString().Replace("'", "''") + "',"+ currentDate.Date.Month.ToString() + ")");
 
 
                                                 }
@@ -345,15 +345,15 @@ public static partial class Process_Data
 
 
 
-                            if (Tmp_MonthStartDate.Day == 1)
+                            if (currentDate.Day == 1)
                             {
                                 off = 0;
                             }
 
 
-                            Pvalue = Tmp_MonthStartDate.ToString("dddd");
+                            dayName = currentDate.ToString("dddd");
 
-                            if (Pvalue == dtPre.Rows[i]["FirstOffDay"].ToString().Trim())
+                            if (dayName == dtPre.Rows[i]["FirstOffDay"].ToString().Trim())
                             {
                                 DayShift = "OFF";
                                 if (LtypeAnnual != "Y")
@@ -366,7 +366,7 @@ public static partial class Process_Data
                                 }
                             }
 
-                            else if (Pvalue == dtPre.Rows[i]["SecondOffDay"].ToString().Trim())
+                            else if (dayName == dtPre.Rows[i]["SecondOffDay"].ToString().Trim())
                             {
                                 // `off` counts how many times the second off weekday has occurred
                                 // in the month. The count resets on day 1, so the 2nd Saturday
@@ -417,7 +417,7 @@ public static partial class Process_Data
 
                                             // This branch slices at `ind - 1`, the same as the
                                             // usual day slice.
-                                            DayShift = RSFt.Substring(ind - 1, 3);
+                                            DayShift = shiftPattern.Substring(ind - 1, 3);
                                         }
 
 
@@ -437,7 +437,7 @@ public static partial class Process_Data
                                 // index from InStr, so `ind - 1` converts it to a 0-based offset.
                                 // For the pattern "GEN,NGT,MOR", ind 1 gives "GEN" and ind 5 gives
                                 // "NGT".
-                                DayShift = RSFt.Substring(ind-1 , 3);
+                                DayShift = shiftPattern.Substring(ind-1 , 3);
                             }
 
 
@@ -466,30 +466,30 @@ public static partial class Process_Data
                             // ending with the rest. The slice is kept if nothing matches.
                             if(DayShift.Contains(","))
                             {
-                                string SS0 = DayShift;
-                                SS0 = SS0.Remove(SS0.Length - 1);
-                                DataTable dtsc = Database.ExecuteTextDataTable(con, "Select ShiftCode from  Mst_Shift  Where ShiftCode  like '%" + SS0.Trim().Replace("'", "''")+"'");
+                                string trimmedCode = DayShift;
+                                trimmedCode = trimmedCode.Remove(trimmedCode.Length - 1);
+                                DataTable shiftMatches = Database.ExecuteTextDataTable(con, "Select ShiftCode from  Mst_Shift  Where ShiftCode  like '%" + trimmedCode.Trim().Replace("'", "''")+"'");
 
-                                if (dtsc.Rows.Count >0)
+                                if (shiftMatches.Rows.Count >0)
                                 {
-                                    DayShift = dtsc.Rows[0]["ShiftCode"].ToString();
+                                    DayShift = shiftMatches.Rows[0]["ShiftCode"].ToString();
 
                                 }
                             }
 
 
-                            DataTable dtz = Database.ExecuteTextDataTable(con, "Select Rowid from Tran_Attendance Where Empid=" + dtPre.Rows[i]["EmpId"].ToString() + "  And  convert(char(10), dateoffice,112)= '" + Tmp_MonthStartDate.ToString("yyyyMMdd") + "'");
-                            if (dtz.Rows.Count > 0)
+                            DataTable attendanceRows = Database.ExecuteTextDataTable(con, "Select Rowid from Tran_Attendance Where Empid=" + dtPre.Rows[i]["EmpId"].ToString() + "  And  convert(char(10), dateoffice,112)= '" + currentDate.ToString("yyyyMMdd") + "'");
+                            if (attendanceRows.Rows.Count > 0)
                             {
                                 // If a day has duplicate rows, the first one is deleted, but the
                                 // update that follows still targets that same deleted Rowid. Note
                                 // that the UPDATE text is only queued here, while the DELETE runs
                                 // at once.
-                                if (dtz.Rows.Count > 1)
+                                if (attendanceRows.Rows.Count > 1)
                                 {
                                     try
                                     {
-                                        Database.ExecuteText(con, "Delete from Tran_Attendance where  Rowid=" + dtz.Rows[0]["Rowid"].ToString() + " ");
+                                        Database.ExecuteText(con, "Delete from Tran_Attendance where  Rowid=" + attendanceRows.Rows[0]["Rowid"].ToString() + " ");
 
                                     }
                                     catch (Exception ex)
@@ -502,20 +502,20 @@ public static partial class Process_Data
                                  // Updating an existing row also clears its punches and computed
                                  // durations, so a regenerated day is reset to the planned shift
                                  // with no attendance.
-                                 strSql = "update  Tran_Attendance set EmpId=" + dtPre.Rows[i]["EmpId"].ToString() + ",DateOffice='" + Tmp_MonthStartDate.ToString("MMM dd yyyy") + "',Shift='" + DayShift.Replace("'", "''") + "',ShiftAttended='" + DayShift.Replace("'", "''") + "',Status='" + Status + "',WO_Value=" + W_O.ToString() + ",AbsentValue=" + Abs.ToString() + ", in1=null ,out2=null, allpunchs='',latesms1=0,sms1=2,sms2=0,sms3=0, HOURSWORKED=0,LATEARRIVAL=0,EARLYARRIVAL=0,EARLYDEPARTURE=0,OTDURATION=0,OSDURATION=0 ,Punch1=" + sDT + ",Punch2=" + sDT + " ,Punch3=" + sDT + " ,Punch4=" + sDT + ",Punch5=" + sDT + " ,Punch6=" + sDT + ",Punch7=" + sDT + ",Punch8=" + sDT + "  ,Punch9=" + sDT + ",Punch10=" + sDT + " ,Punch11=" + sDT + " ,Punch12=" + sDT + " ,Punch13=" + sDT + ",Punch14=" + sDT + " ,Punch15=" + sDT + " ,Punch16=" + sDT + ",Remark=''   where  Rowid=" + dtz.Rows[0]["Rowid"].ToString() + "  ";
+                                 strSql = "update  Tran_Attendance set EmpId=" + dtPre.Rows[i]["EmpId"].ToString() + ",DateOffice='" + currentDate.ToString("MMM dd yyyy") + "',Shift='" + DayShift.Replace("'", "''") + "',ShiftAttended='" + DayShift.Replace("'", "''") + "',Status='" + Status + "',WO_Value=" + W_O.ToString() + ",AbsentValue=" + Abs.ToString() + ", in1=null ,out2=null, allpunchs='',latesms1=0,sms1=2,sms2=0,sms3=0, HOURSWORKED=0,LATEARRIVAL=0,EARLYARRIVAL=0,EARLYDEPARTURE=0,OTDURATION=0,OSDURATION=0 ,Punch1=" + sDT + ",Punch2=" + sDT + " ,Punch3=" + sDT + " ,Punch4=" + sDT + ",Punch5=" + sDT + " ,Punch6=" + sDT + ",Punch7=" + sDT + ",Punch8=" + sDT + "  ,Punch9=" + sDT + ",Punch10=" + sDT + " ,Punch11=" + sDT + " ,Punch12=" + sDT + " ,Punch13=" + sDT + ",Punch14=" + sDT + " ,Punch15=" + sDT + " ,Punch16=" + sDT + ",Remark=''   where  Rowid=" + attendanceRows.Rows[0]["Rowid"].ToString() + "  ";
                                 Updsql = Updsql + strSql;
 
                             }
                             else
                             {
-                                strSql = "Insert Into Tran_Attendance (EmpId,DateOffice,Shift,ShiftAttended,Status,WO_Value,AbsentValue) Values(" + dtPre.Rows[i]["EmpId"].ToString() + ",'" + Tmp_MonthStartDate.ToString("MMM dd yyyy") + "','" + DayShift.Replace("'", "''") + "','" + DayShift.Replace("'", "''") + " ','" + Status + "'," + W_O.ToString() + "," + Abs.ToString() + ")";
+                                strSql = "Insert Into Tran_Attendance (EmpId,DateOffice,Shift,ShiftAttended,Status,WO_Value,AbsentValue) Values(" + dtPre.Rows[i]["EmpId"].ToString() + ",'" + currentDate.ToString("MMM dd yyyy") + "','" + DayShift.Replace("'", "''") + "','" + DayShift.Replace("'", "''") + " ','" + Status + "'," + W_O.ToString() + "," + Abs.ToString() + ")";
                                 Updsql = Updsql + strSql;
 
                             }
 
                             Inc = "";
                             ShiftDays = ShiftDays - 1;
-                            Tmp_MonthStartDate = Tmp_MonthStartDate.AddDays(1);
+                            currentDate = currentDate.AddDays(1);
                         }
 
                         // Every block after the first uses CDays as its length. A value of zero or
@@ -531,7 +531,7 @@ public static partial class Process_Data
                         // and the index wraps to 1 once it goes past the end of the string.
                         ind = ind + 4;
 
-                        if(ind > RSFt.Length)
+                        if(ind > shiftPattern.Length)
                         {
                             ind = 1;
                         }
@@ -539,7 +539,7 @@ public static partial class Process_Data
                         // This also resets to the first code when the next slice is blank.
                         // Substring throws if fewer than 3 characters remain after the trimmed
                         // index, and the outer catch rethrows that as a DatabaseException.
-                        if(RSFt.ToString().Trim().Substring( ind - 1, 3) =="   ")
+                        if(shiftPattern.ToString().Trim().Substring( ind - 1, 3) =="   ")
                         {
                             ind = 1;
                         }

@@ -190,10 +190,10 @@ public class SendSms
             request.Timeout = 5000;
             HttpWebResponse rsp = (HttpWebResponse)request.GetResponse();
             Stream data = rsp.GetResponseStream();
-            StreamReader reader1 = new StreamReader(data);
-            string outcsv = reader1.ReadToEnd();
+            StreamReader reader = new StreamReader(data);
+            string responseText = reader.ReadToEnd();
             data.Close();
-            reader1.Close();
+            reader.Close();
         }
         catch (Exception ex)
         {
@@ -228,10 +228,10 @@ public class SendSms
             request.Timeout = 5000;
             HttpWebResponse rsp = (HttpWebResponse)request.GetResponse();
             Stream data = rsp.GetResponseStream();
-            StreamReader reader1 = new StreamReader(data);
-            string outcsv = reader1.ReadToEnd();
+            StreamReader reader = new StreamReader(data);
+            string responseText = reader.ReadToEnd();
             data.Close();
-            reader1.Close();
+            reader.Close();
         }
         catch (Exception ex)
         {
@@ -262,10 +262,10 @@ public class SendSms
             request.Timeout = 5000;
             HttpWebResponse rsp = (HttpWebResponse)request.GetResponse();
             Stream data = rsp.GetResponseStream();
-            StreamReader reader1 = new StreamReader(data);
-            string outcsv = reader1.ReadToEnd();
+            StreamReader reader = new StreamReader(data);
+            string responseText = reader.ReadToEnd();
             data.Close();
-            reader1.Close();
+            reader.Close();
         }
         catch (Exception ex)
         {
@@ -296,10 +296,10 @@ public class SendSms
             request.Timeout = 5000;
             HttpWebResponse rsp = (HttpWebResponse)request.GetResponse();
             Stream data = rsp.GetResponseStream();
-            StreamReader reader1 = new StreamReader(data);
-            string outcsv = reader1.ReadToEnd();
+            StreamReader reader = new StreamReader(data);
+            string responseText = reader.ReadToEnd();
             data.Close();
-            reader1.Close();
+            reader.Close();
         }
         catch (Exception ex)
         {

@@ -28,8 +28,8 @@ namespace ObraTo.Controllers
             string status="";
             
 
-             SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+             SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
@@ -53,12 +53,12 @@ namespace ObraTo.Controllers
             string status="";
             
 
-              SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+              SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
-                objser.DownloadUser(DeviceSrNo.Trim());
+                deviceManager.DownloadUser(DeviceSrNo.Trim());
 
            }
            else
@@ -80,12 +80,12 @@ namespace ObraTo.Controllers
             string apistatus ="";
             string status="";
             
-              SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+              SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
-               objser.SetTime(DeviceSrNo.Trim());
+               deviceManager.SetTime(DeviceSrNo.Trim());
            }
            else
            {
@@ -106,8 +106,8 @@ namespace ObraTo.Controllers
             string apistatus ="";
             string status="";
             
-              SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+              SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
@@ -116,16 +116,16 @@ namespace ObraTo.Controllers
                {
                 string connectionstring = Database._WF_APPLICATION;
             
-                System.Data.DataTable  dt1=Database.ExecuteTextDataTable  (connectionstring, "Select m.Domain  from  MachineDetails m,User_info u Where m.Active=1 and   Srno='" +  SqlText(DeviceSrNo.Trim())  + "'   and m.loginID=u.Domain  and   DATEDIFF(DAY, u.On_Date , GETDATE()) <400");
-                if(dt1.Rows.Count>0)
+                System.Data.DataTable  machines=Database.ExecuteTextDataTable  (connectionstring, "Select m.Domain  from  MachineDetails m,User_info u Where m.Active=1 and   Srno='" +  SqlText(DeviceSrNo.Trim())  + "'   and m.loginID=u.Domain  and   DATEDIFF(DAY, u.On_Date , GETDATE()) <400");
+                if(machines.Rows.Count>0)
                 {
-                    string CompanyDomain =  dt1.Rows[0]["Domain"].ToString().Trim();
+                    string CompanyDomain =  machines.Rows[0]["Domain"].ToString().Trim();
 
                  System.Data.DataTable  dt=Database.ExecuteTextDataTable  (CompanyDomain, "select    UserNo,userName, Face     from   user_info  Where    UserNo='"   + SqlText(UserList)  +    "' and Face='Yes'");
                     if(dt.Rows.Count>0)
                     {
 
-                objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[0]["UserNo"].ToString(),dt.Rows[0]["userName"].ToString(),1);
+                deviceManager.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[0]["UserNo"].ToString(),dt.Rows[0]["userName"].ToString(),1);
 
                 }
                 }
@@ -157,8 +157,8 @@ namespace ObraTo.Controllers
             string apistatus ="";
             string status="";
             
-              SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+              SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
@@ -167,15 +167,15 @@ namespace ObraTo.Controllers
                {
                 string connectionstring = Database._WF_APPLICATION;
             
-                System.Data.DataTable  dt1=Database.ExecuteTextDataTable  (connectionstring, "Select m.Domain  from  MachineDetails m,User_info u Where m.Active=1 and   Srno='" +  SqlText(DeviceSrNo.Trim())  + "'   and m.loginID=u.Domain  and   DATEDIFF(DAY, u.On_Date , GETDATE()) <400");
-                if(dt1.Rows.Count>0)
+                System.Data.DataTable  machines=Database.ExecuteTextDataTable  (connectionstring, "Select m.Domain  from  MachineDetails m,User_info u Where m.Active=1 and   Srno='" +  SqlText(DeviceSrNo.Trim())  + "'   and m.loginID=u.Domain  and   DATEDIFF(DAY, u.On_Date , GETDATE()) <400");
+                if(machines.Rows.Count>0)
                 {
-                    string CompanyDomain =  dt1.Rows[0]["Domain"].ToString().Trim();
+                    string CompanyDomain =  machines.Rows[0]["Domain"].ToString().Trim();
 
                  System.Data.DataTable  dt=Database.ExecuteTextDataTable  (CompanyDomain, "select    UserNo,userName, Face,Numberoffingerprint     from   user_info  Where    UserNo='"   + SqlText(UserList)  +    "' and cast (Numberoffingerprint as int)>0");
                     if(dt.Rows.Count>0)
                     {
-                objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[0]["UserNo"].ToString(),dt.Rows[0]["userName"].ToString(),2);
+                deviceManager.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[0]["UserNo"].ToString(),dt.Rows[0]["userName"].ToString(),2);
                 }
                 }
                 
@@ -204,8 +204,8 @@ namespace ObraTo.Controllers
             string apistatus ="";
             string status="";
             
-              SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+              SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
@@ -214,10 +214,10 @@ namespace ObraTo.Controllers
                {
                 string connectionstring = Database._WF_APPLICATION;
             
-                System.Data.DataTable  dt1=Database.ExecuteTextDataTable  (connectionstring, "Select m.Domain  from  MachineDetails m,User_info u Where m.Active=1 and   Srno='" +  SqlText(DeviceSrNo.Trim())  + "'   and m.loginID=u.Domain  and   DATEDIFF(DAY, u.On_Date , GETDATE()) <400");
-                if(dt1.Rows.Count>0)
+                System.Data.DataTable  machines=Database.ExecuteTextDataTable  (connectionstring, "Select m.Domain  from  MachineDetails m,User_info u Where m.Active=1 and   Srno='" +  SqlText(DeviceSrNo.Trim())  + "'   and m.loginID=u.Domain  and   DATEDIFF(DAY, u.On_Date , GETDATE()) <400");
+                if(machines.Rows.Count>0)
                 {
-                    string CompanyDomain =  dt1.Rows[0]["Domain"].ToString().Trim();
+                    string CompanyDomain =  machines.Rows[0]["Domain"].ToString().Trim();
 
                  System.Data.DataTable  dt=Database.ExecuteTextDataTable  (CompanyDomain, "select     UserNo,userName, Face,Numberoffingerprint     from   user_info  Where    UserNo='"   + SqlText(UserList)  +    "'");
                     if(dt.Rows.Count>0)
@@ -226,13 +226,13 @@ namespace ObraTo.Controllers
                         {
                               if(dt.Rows[i]["Face"].ToString()=="Yes")
                               {
-objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i]["userName"].ToString(),1);
+deviceManager.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i]["userName"].ToString(),1);
                               }
 
                             if(int.Parse(dt.Rows[i]["Numberoffingerprint"].ToString())>0)
                             {
 
-objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i]["userName"].ToString(),2);
+deviceManager.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i]["userName"].ToString(),2);
                             }
                         }
 
@@ -266,12 +266,12 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
             string status="";
             
 
-           SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+           SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
-               objser.DeleteUserList(DeviceSrNo.Trim(), UserList);
+               deviceManager.DeleteUserList(DeviceSrNo.Trim(), UserList);
            }
            else
            {
@@ -293,12 +293,12 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
             string status="";
             
 
-           SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+           SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
-               objser.UploadUserList(DeviceSrNo.Trim(), UserList);
+               deviceManager.UploadUserList(DeviceSrNo.Trim(), UserList);
                
            }
            else
@@ -321,13 +321,13 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
             string status="";
             
 
-           SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+           SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
 
-               objser.Set_Remove_Admin(DeviceSrNo.Trim(), UserList,Type);
+               deviceManager.Set_Remove_Admin(DeviceSrNo.Trim(), UserList,Type);
                
            }
            else
@@ -351,12 +351,12 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
             string status="";
             
 
-           SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+           SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
-               objser.UploadCardindevice(DeviceSrNo.Trim(), UserList);
+               deviceManager.UploadCardindevice(DeviceSrNo.Trim(), UserList);
                
            }
            else
@@ -378,12 +378,12 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
             string status="";
             
 
-           SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+           SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
-               objser.RemovecardList(DeviceSrNo.Trim(), UserList);
+               deviceManager.RemovecardList(DeviceSrNo.Trim(), UserList);
                
            }
            else
@@ -412,13 +412,13 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
 
 
 
-           SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+           SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
 
-               objser.UploadUserfromphoto(DeviceSrNo,Empid,UserName,Imagedata);
+               deviceManager.UploadUserfromphoto(DeviceSrNo,Empid,UserName,Imagedata);
                
            }
            else
@@ -442,12 +442,12 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
             string status="";
             
 
-           SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+           SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
-               objser.UploadUserEnrolldataFace(DeviceSrNo.Trim(), UserList);
+               deviceManager.UploadUserEnrolldataFace(DeviceSrNo.Trim(), UserList);
                
            }
            else
@@ -468,12 +468,12 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
             string status="";
             
 
-           SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+           SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
-               objser.UploadUserEnrolldataFinger(DeviceSrNo.Trim(), UserList);
+               deviceManager.UploadUserEnrolldataFinger(DeviceSrNo.Trim(), UserList);
                
            }
            else
@@ -497,12 +497,12 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
             string status="";
             
 
-           SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+           SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
-               objser.UploadUserList(DeviceSrNo.Trim(), UserList);
+               deviceManager.UploadUserList(DeviceSrNo.Trim(), UserList);
              
                
            }
@@ -532,12 +532,12 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
             string status="";
             
 
-           SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+           SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
-               objser.Removeadmin(DeviceSrNo.Trim(), UserList);
+               deviceManager.Removeadmin(DeviceSrNo.Trim(), UserList);
                
            }
            else
@@ -558,12 +558,12 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
             string status="";
             
 
-           SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+           SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
-               objser.DownloadLogs(DeviceSrNo.Trim());
+               deviceManager.DownloadLogs(DeviceSrNo.Trim());
            }
            else
            {
@@ -582,12 +582,12 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
             string status="";
             
 
-           SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+           SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
-               objser.DownloadLogsAll(DeviceSrNo.Trim());
+               deviceManager.DownloadLogsAll(DeviceSrNo.Trim());
            }
            else
            {
@@ -606,12 +606,12 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
             string status="";
             
 
-           SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+           SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
-               objser.RepairLogIndex(DeviceSrNo.Trim());
+               deviceManager.RepairLogIndex(DeviceSrNo.Trim());
            }
            else
            {
@@ -629,8 +629,8 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
         {
             string[] _str = new string[5];
             string apistatus ="";
-            SearchTest objser = new SearchTest();
-             return  objser.ReadTimeGroupOld(DeviceSrNo.Trim());
+            SearchTest deviceManager = new SearchTest();
+             return  deviceManager.ReadTimeGroupOld(DeviceSrNo.Trim());
         }
 
         [HttpPost]
@@ -640,8 +640,8 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
         {
             string[] _str = new string[5];
             string apistatus ="";
-            SearchTest objser = new SearchTest();
-             return  objser.ReadTimeGroup(DeviceSrNo.Trim());    
+            SearchTest deviceManager = new SearchTest();
+             return  deviceManager.ReadTimeGroup(DeviceSrNo.Trim());    
         }
 
            [HttpPost]
@@ -651,8 +651,8 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
         {
             string[] _str = new string[5];
             string apistatus ="";
-            SearchTest objser = new SearchTest();
-             return  objser.WriteTimeGroup(DeviceSrNo.Trim(),JsonData);   
+            SearchTest deviceManager = new SearchTest();
+             return  deviceManager.WriteTimeGroup(DeviceSrNo.Trim(),JsonData);   
         }
 
            [HttpPost]
@@ -662,8 +662,8 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
         {
             string[] _str = new string[5];
             string apistatus ="";
-            SearchTest objser = new SearchTest();
-             return  objser.ClearTimeGroup(DeviceSrNo.Trim());    
+            SearchTest deviceManager = new SearchTest();
+             return  deviceManager.ClearTimeGroup(DeviceSrNo.Trim());    
         }
 
          [HttpPost]
@@ -676,12 +676,12 @@ objser.DdownloadEnrollPhoto(DeviceSrNo,dt.Rows[i]["UserNo"].ToString(),dt.Rows[i
             string status="";
             
 
-           SearchTest objser = new SearchTest();
-           int result= objser.connect_device(DeviceSrNo.Trim());
+           SearchTest deviceManager = new SearchTest();
+           int result= deviceManager.connect_device(DeviceSrNo.Trim());
            if(result ==1)
            {
                status = "{\"status\": \"success\"}";
-               objser.OpenDoor(DeviceSrNo.Trim());
+               deviceManager.OpenDoor(DeviceSrNo.Trim());
            }
            else
            {

@@ -26,14 +26,14 @@ namespace DoNetDrive.Protocol.Door.Test.Language
             xDoc.Load(sFile);
             XmlElement xRoot = xDoc.DocumentElement;
 
-            foreach (XmlNode xn in xRoot.ChildNodes)
+            foreach (XmlNode elementNode in xRoot.ChildNodes)
             {
-                Dictionary<string, string> dItem = new Dictionary<string, string>();
-                UILanguage.Add(xn.Name, dItem);
+                Dictionary<string, string> nodeTexts = new Dictionary<string, string>();
+                UILanguage.Add(elementNode.Name, nodeTexts);
 
-                foreach (XmlNode cxn in xn.ChildNodes)
+                foreach (XmlNode node in elementNode.ChildNodes)
                 {
-                    dItem.Add(cxn.Name, cxn.Attributes["value"].Value);
+                    nodeTexts.Add(node.Name, node.Attributes["value"].Value);
                 }
             }
         }
@@ -48,11 +48,11 @@ namespace DoNetDrive.Protocol.Door.Test.Language
         {
             if (UILanguage.ContainsKey(sElementKey))
             {
-                Dictionary<string, string> dItem = UILanguage[sElementKey];
+                Dictionary<string, string> nodeTexts = UILanguage[sElementKey];
 
-                if (dItem.ContainsKey(sNodeKey))
+                if (nodeTexts.ContainsKey(sNodeKey))
                 {
-                    return dItem[sNodeKey];
+                    return nodeTexts[sNodeKey];
                 }
             }
 
