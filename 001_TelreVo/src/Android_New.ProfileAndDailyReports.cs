@@ -409,7 +409,7 @@ public partial class Android_New : System.Web.Services.WebService
         {
 
             strvalue[22] = dt1.Rows[0]["AttendanceMode"].ToString();
-            strvalue[21] = "1";
+            strvalue[21] = Database.ExecuteTextDataTable(strconn, "select isnull(DeviceToken,'') as DeviceToken from Mst_employee where EmpCode=@EmpCode", new SqlParameter[] { new SqlParameter("@EmpCode", Empcode) }).Rows[0]["DeviceToken"].ToString().Trim() == DeviceToken.Trim() ? "1" : "0";
 
 
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(strconn);

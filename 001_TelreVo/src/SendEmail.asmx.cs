@@ -478,7 +478,7 @@ public class SendEmail : System.Web.Services.WebService
         //Instantiate a new instance of SmtpClient 
         SmtpClient smtp = new SmtpClient();
         //Set the credentials inside a NetworkCredential object    
-        smtp.Credentials = new System.Net.NetworkCredential("info@partner-mail.example", "YOUR_SMTP_PASSWORD");
+        smtp.Credentials = new System.Net.NetworkCredential("info@partner-mail.example", ConfigurationManager.ConnectionStrings["partnerpwd"].ConnectionString);
         smtp.Port = 587;
         smtp.Host = "smtp.office365.com";
         smtp.EnableSsl = true;

@@ -252,7 +252,7 @@ public partial class ChangeShiftNew : System.Web.UI.Page
                             string database = builder.InitialCatalog;
 
                             System.IO.Directory.CreateDirectory(Server.MapPath("~/UserPhoto/" + database));
-                            System.IO.File.WriteAllBytes(Server.MapPath("~/UserPhoto/" + database +"/"    + employeePhotos.Rows[i]["empcode"].ToString().Trim() + ".Jpg"), imgDatas);
+                            System.IO.File.WriteAllBytes(Server.MapPath("~/UserPhoto/" + database +"/"    + System.IO.Path.GetFileName(employeePhotos.Rows[i]["empcode"].ToString().Trim()) + ".Jpg"), imgDatas);
 
                             string url = "~/UserPhoto/" + database + "/" + employeePhotos.Rows[i]["empcode"].ToString().Trim() + ".Jpg";
                         }

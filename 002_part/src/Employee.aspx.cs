@@ -1428,7 +1428,7 @@ public partial class Employee : System.Web.UI.Page
                         {
                             SqlConnectionStringBuilder cs = new SqlConnectionStringBuilder(HttpContext.Current.Session["con"].ToString());
                             var name = cs.InitialCatalog;
-                            File.WriteAllBytes(Server.MapPath("~/UserPhoto/" + name + "/" + Txtpaycode.Text.Trim() + ".Jpg"), Database.Picdata);
+                            File.WriteAllBytes(Server.MapPath("~/UserPhoto/" + name + "/" + Path.GetFileName(Txtpaycode.Text.Trim()) + ".Jpg"), Database.Picdata);
                         }
                         Database.Picdata = null;
                     }

@@ -451,7 +451,7 @@ public partial class MachineManagement : System.Web.UI.Page
             catch (Exception ex)
             {
 
-                string stscript = "<script> alert('Message: " + ex.ToString() + "')</script>";
+                string stscript = "<script> alert('Message: " + HttpUtility.JavaScriptStringEncode(ex.ToString()) + "')</script>";
                 this.Page.RegisterStartupScript("vv", stscript.ToString());
                 return;
             }
@@ -491,7 +491,7 @@ public partial class MachineManagement : System.Web.UI.Page
                     }
                     catch (Exception) { }
                 }
-                string stscript = "<script> alert('Message: " + ex.ToString() + "')</script>";
+                string stscript = "<script> alert('Message: " + HttpUtility.JavaScriptStringEncode(ex.ToString()) + "')</script>";
                 this.Page.RegisterStartupScript("vv", stscript.ToString());
             }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Web;
 using System.Web.Security;
@@ -29,12 +30,12 @@ public partial class changepsd : System.Web.UI.Page
     }
     protected void Button1_Click(object sender, EventArgs e)
     {
-        DataTable dt = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select * from mst_user  where User_pwd ='" + SqlText(TextBox1.Text.Trim()) + "'");
+        DataTable dt = Database.ExecuteTextDataTable(Database._WF_APPLICATION, "select * from mst_user  where User_pwd ='" + SqlText(TextBox1.Text.Trim()) + "' and UserName=@UserName", new SqlParameter[] { new SqlParameter("@UserName", Session["adminuser"].ToString()) });
         String script = "";
         if (dt.Rows.Count > 0)
         {
-            string sql = "Update Mst_user  set User_pwd='" + SqlText(TextBox2.Text.Trim()) + "' where User_pwd ='" + SqlText(TextBox1.Text.Trim()) + "'";
-            Database.ExecuteText(Database._WF_APPLICATION, sql);
+            string sql = "Update Mst_user  set User_pwd='" + SqlText(TextBox2.Text.Trim()) + "' where User_pwd ='" + SqlText(TextBox1.Text.Trim()) + "' and UserName=@UserName";
+            Database.ExecuteTextDataTable(Database._WF_APPLICATION, sql, new SqlParameter[] { new SqlParameter("@UserName", Session["adminuser"].ToString()) });
             script = "<script> alert('Message: Password Update Successfully')</script>";
             Page.RegisterStartupScript("vv", script.ToString());
             TextBox1.Text = "";

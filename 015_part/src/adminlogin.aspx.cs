@@ -6,7 +6,7 @@ using System.Data.SqlClient;
 /// <summary>
 /// Vendor back-office sign-in (missing from the code): the first setter of Session["adminlogin"], which
 /// admin.aspx and the other back-office pages read. The user name and password are those of the master
-/// database's Mst_user (UserName, User_pwd), which ChangePwd updates.
+/// database's Mst_user (UserName, User_pwd), which ChangePwd updates for the user signed in here (Session["adminuser"]).
 /// </summary>
 public partial class adminlogin : System.Web.UI.Page
 {
@@ -23,6 +23,7 @@ public partial class adminlogin : System.Web.UI.Page
         if (dt.Rows.Count > 0)
         {
             Session["adminlogin"] = "yes";
+            Session["adminuser"] = dt.Rows[0]["UserName"].ToString();
             Response.Redirect("admin.aspx");
         }
         wrongpass.Text = "Login Id Or Password does not exist !";

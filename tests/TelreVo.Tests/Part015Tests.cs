@@ -332,7 +332,7 @@ namespace TelreVo.Tests
         }
 
         // The vendor admin changes the back-office password (a wrong old one is
-        // refused; another back-office user keeps its own) and signs in with the new one; the test
+        // refused, and so is another back-office user's; that user keeps its own) and signs in with the new one; the test
         // puts the old one back.
         [Fact]
         public async Task BackOfficePasswordIsChanged()
@@ -343,6 +343,7 @@ namespace TelreVo.Tests
                 Data.Table(Data.Master, "insert into Mst_user(UserName,User_pwd) values('support','Support9')");
                 Page page = await site.Get("ChangePwd.aspx");
                 Assert.Contains("Message:Invalid Old Password", Alerts(await Click(site, page, "Button1", ("TextBox1", "nope"), ("TextBox2", "Vendor2"))));
+                Assert.Contains("Message:Invalid Old Password", Alerts(await Click(site, page, "Button1", ("TextBox1", "Support9"), ("TextBox2", "Vendor2"))));
                 Page changed = await Click(site, page, "Button1", ("TextBox1", AdminPassword), ("TextBox2", "Vendor2"));
                 Assert.Contains("Message: Password Update Successfully", Alerts(changed));
                 try

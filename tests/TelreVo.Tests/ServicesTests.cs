@@ -632,9 +632,11 @@ namespace TelreVo.Tests
             string token = "token-" + company;
             Assert.Equal("username is invalid", await Text("RegisterAdminforNotification", ("loginname", company), ("username", "E9"), ("Mobileno", ""), ("DeviceToken", token), ("type", 1)));
             Assert.Equal("Done", await Text("RegisterAdminforNotification", ("loginname", company), ("username", "E1"), ("Mobileno", ""), ("DeviceToken", token), ("type", 1)));
-            async Task<string> valid(string deviceToken) => JsonDocument.Parse(await Text("GetEmpPhoto_User", ("loginname", company), ("Empcode", "E1"), ("DeviceToken", deviceToken))).RootElement.GetProperty("ValidUser").GetString();
+            async Task<string> valid(string deviceToken, string method = "GetEmpPhoto_User") => JsonDocument.Parse(await Text(method, ("loginname", company), ("Empcode", "E1"), ("DeviceToken", deviceToken))).RootElement.GetProperty("ValidUser").GetString();
             Assert.Equal("1", await valid(token));
             Assert.Equal("0", await valid("another-phone"));
+            Assert.Equal("1", await valid(token, "GetEmpPhoto_User_New"));
+            Assert.Equal("0", await valid("another-phone", "GetEmpPhoto_User_New"));
             Assert.Equal("1", (await Post("Android_New.asmx", "Log_Out", ("loginname", company), ("username", "E1"), ("pwd", ""), ("UserType", "User"))).Value);
             Assert.Equal("0", await valid(token));
         }
