@@ -383,7 +383,7 @@ public partial class Android_New : System.Web.Services.WebService
         DataTable dt1 = null;
         try
         {
-            dt1 = Database.ExecuteTextDataTable(strconn, " Select empid,  isnull(GPSActive,0) as GPSActive , isnull( branch_access,0) as branch_access ,isnull(AttendanceMode,'GPS Attendance') as  AttendanceMode,  ProfilePic ,isnull( minuts,0) as minuts ,lat,log,Arera,chk1,chk2,chk3,chk4,chk5,lat2,log2,lat3,log3,lat4,log4,lat5,log5,e.Branchid from Mst_employee e ,mst_branch b Where e.branchid=b.branchid and  EmpCode='" + EscapeSqlText(Empcode) + "'  and  e.active=1");
+            dt1 = Database.ExecuteTextDataTable(strconn, " Select empid,  isnull(GPSActive,0) as GPSActive , isnull( branch_access,0) as branch_access ,isnull(AttendanceMode,'GPS Attendance') as  AttendanceMode,  ProfilePic ,isnull( minuts,0) as minuts ,isnull(DeviceToken,'') as DeviceToken,lat,log,Arera,chk1,chk2,chk3,chk4,chk5,lat2,log2,lat3,log3,lat4,log4,lat5,log5,e.Branchid from Mst_employee e ,mst_branch b Where e.branchid=b.branchid and  EmpCode='" + EscapeSqlText(Empcode) + "'  and  e.active=1");
         }
         catch (Exception ex)
         {
@@ -394,7 +394,7 @@ public partial class Android_New : System.Web.Services.WebService
 
                     Database.ExecuteText(strconn, "Alter Table Mst_employee  Add  AttendanceMode Nvarchar(50)");
                     Database.ExecuteText(strconn, "update  Mst_employee  set   AttendanceMode='GPS Attendance'");
-                    dt1 = Database.ExecuteTextDataTable(strconn, " Select empid, isnull(GPSActive,0) as GPSActive , isnull( branch_access,0) as branch_access ,isnull( AttendanceMode,'GPS Attendance') as  AttendanceMode,  ProfilePic,minuts,lat,log,Arera,chk1,chk2,chk3,chk4,chk5,lat2,log2,lat3,log3,lat4,log4,lat5,log5,e.Branchid from Mst_employee e ,mst_branch b " +
+                    dt1 = Database.ExecuteTextDataTable(strconn, " Select empid, isnull(GPSActive,0) as GPSActive , isnull( branch_access,0) as branch_access ,isnull( AttendanceMode,'GPS Attendance') as  AttendanceMode,  ProfilePic,minuts,isnull(DeviceToken,'') as DeviceToken,lat,log,Arera,chk1,chk2,chk3,chk4,chk5,lat2,log2,lat3,log3,lat4,log4,lat5,log5,e.Branchid from Mst_employee e ,mst_branch b " +
                      "Where e.branchid=b.branchid and  EmpCode='" + EscapeSqlText(Empcode) + "'  and  e.active=1");
 
                 }
@@ -409,7 +409,7 @@ public partial class Android_New : System.Web.Services.WebService
         {
 
             strvalue[22] = dt1.Rows[0]["AttendanceMode"].ToString();
-            strvalue[21] = Database.ExecuteTextDataTable(strconn, "select isnull(DeviceToken,'') as DeviceToken from Mst_employee where EmpCode=@EmpCode", new SqlParameter[] { new SqlParameter("@EmpCode", Empcode) }).Rows[0]["DeviceToken"].ToString().Trim() == DeviceToken.Trim() ? "1" : "0";
+            strvalue[21] = dt1.Rows[0]["DeviceToken"].ToString().Trim() == DeviceToken.Trim() ? "1" : "0";
 
 
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(strconn);
