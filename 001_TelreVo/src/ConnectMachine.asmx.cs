@@ -17,6 +17,7 @@ public class ConnectMachine : System.Web.Services.WebService
 
     // The database server the fixed addresses stood for: a setting that points at this machine.
     private static readonly string DbServer = System.Configuration.ConfigurationManager.ConnectionStrings["DbServer"].ConnectionString;
+    private static readonly string DbPassword = System.Configuration.ConfigurationManager.ConnectionStrings["DbPassword"].ConnectionString;
 
     private static string BuildConnectionString(string server, string database)
     {
@@ -24,7 +25,7 @@ public class ConnectMachine : System.Web.Services.WebService
         builder.DataSource = server;
         builder.InitialCatalog = database;
         builder.UserID = "sa";
-        builder.Password = "<db-password>";
+        builder.Password = DbPassword;
         return builder.ConnectionString;
     }
 
@@ -194,15 +195,15 @@ public class ConnectMachine : System.Web.Services.WebService
                 ExecuteCommand(con, "insert into Tran_MachineRawPunch(cardno,PunchDateTime,machineno,ISManual) values(@cardno,@punchdatetime,@machineno,'N')", new SqlParameter("@cardno", CardNo.Trim()), new SqlParameter("@punchdatetime", punchDateTime), new SqlParameter("@machineno", machineNo));
                 
                                 System.Data.DataTable OfficeTime =
-                    Database.ExecuteTextDataTable(Session["con"].ToString(), "Select * from Mst_EmpOfficeTime ");
+                    Database.ExecuteTextDataTable(con, "Select * from Mst_EmpOfficeTime ");
 
 
                                 System.Data.DataTable smsapi =
-                    Database.ExecuteTextDataTable(Session["con"].ToString(), "Select * from  Sms_Api");
+                    Database.ExecuteTextDataTable(con, "Select * from  Sms_Api");
 
 
                 System.Data.DataTable shift =
-                    Database.ExecuteTextDataTable(Session["con"].ToString(), "Select * from mst_shift order by shiftcode");
+                    Database.ExecuteTextDataTable(con, "Select * from mst_shift order by shiftcode");
                 System.Data.DataTable employeeRows =
                     QueryTable(con, "Select  * from  Dbo.Mst_Employee where  cardno=@cardno", new SqlParameter("@cardno", CardNo.Trim()));
 

@@ -30,7 +30,7 @@ public class Vtp : System.Web.Services.WebService
     public string[] VTPIMEICheck(string IMEINo)
     {
         string[] Res = new string[1];
-        string con = "SERVER =" + System.Configuration.ConfigurationManager.ConnectionStrings["DbServer"].ConnectionString + ";Database=selmeliowebuser;uid=sa;pwd=<PASSWORD>;MultipleActiveResultSets=True;";
+        string con = "SERVER =" + System.Configuration.ConfigurationManager.ConnectionStrings["DbServer"].ConnectionString + ";Database=selmeliowebuser;uid=sa;pwd=" + System.Configuration.ConfigurationManager.ConnectionStrings["DbPassword"].ConnectionString + ";MultipleActiveResultSets=True;";
         try
         {
             int rowCount = CountImeiRows(con, IMEINo.Trim());

@@ -17,6 +17,6 @@ public partial class test : System.Web.UI.Page
             Response.StatusCode = 401;
             return;
         }
-        TelreVo.BusinessObject.Insert_Tran_ManualPunch("Data Source=" + System.Configuration.ConfigurationManager.ConnectionStrings["DbServer"].ConnectionString + ";Initial Catalog=appdb;User ID=sa;Password=<password>;Min Pool Size=0;Max Pool Size=2000000;Pooling=true;MultipleActiveResultSets=True;", "00000001", "Mar 01 2022 23:50:04", "1", "N", "N", "", "", "RSS1100921");
+        TelreVo.BusinessObject.Insert_Tran_ManualPunch("Data Source=" + System.Configuration.ConfigurationManager.ConnectionStrings["DbServer"].ConnectionString + ";Initial Catalog=appdb;User ID=sa;Password=" + System.Configuration.ConfigurationManager.ConnectionStrings["DbPassword"].ConnectionString + ";Min Pool Size=0;Max Pool Size=2000000;Pooling=true;MultipleActiveResultSets=True;", "00000001", "Mar 01 2022 23:50:04", "1", "N", "N", "", "", "RSS1100921");
 }
 }

@@ -28,6 +28,25 @@ namespace TelreVo.Tests
             }
         }
 
+        // Calls a service method that takes a DataTable, which only SOAP carries; returns its result.
+        private static async Task<string> Soap(string service, string method, DataTable table, params (string Name, object Value)[] fields)
+        {
+            System.IO.StringWriter xml = new System.IO.StringWriter();
+            new System.Xml.Serialization.XmlSerializer(typeof(DataTable)).Serialize(xml, table);
+            string rows = string.Concat(XElement.Parse(xml.ToString()).Nodes()).Replace("<" + table.DataSet.DataSetName + ">", "<" + table.DataSet.DataSetName + " xmlns=\"\">");
+            XElement call = new XElement(XName.Get(method, "http://tempuri.org/"), fields.Select(f => new XElement(XName.Get(f.Name, "http://tempuri.org/"), f.Value)));
+            string body = "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" + call.ToString().Replace("xmlns=\"http://tempuri.org/\">", "xmlns=\"http://tempuri.org/\"><dt>" + rows + "</dt>") + "</soap:Body></soap:Envelope>";
+            using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient { BaseAddress = Site.BaseUrl })
+            using (System.Net.Http.StringContent content = new System.Net.Http.StringContent(body, System.Text.Encoding.UTF8, "text/xml"))
+            {
+                content.Headers.Add("SOAPAction", "\"http://tempuri.org/" + method + "\"");
+                System.Net.Http.HttpResponseMessage reply = await client.PostAsync(service, content);
+                string text = await reply.Content.ReadAsStringAsync();
+                Assert.True(reply.StatusCode == HttpStatusCode.OK, method + ": " + text);
+                return XDocument.Parse(text).Descendants(XName.Get(method + "Result", "http://tempuri.org/")).Single().Value;
+            }
+        }
+
         // The mobile API (Android_New.asmx): a string reply.
         private static async Task<string> Text(string method, params (string Name, object Value)[] fields)
         {
@@ -529,7 +548,7 @@ namespace TelreVo.Tests
 
         // A device client uploads punches (one already there is not stored twice) and
         // reads a device's punches and an employee's day back; a day's in and out entered for an
-        // employee replace that day's earlier entry.
+        // employee replace that day's earlier entry; a batch of punches is uploaded and calculated.
         [Fact]
         public async Task DeviceClientUploadsPunches()
         {
@@ -549,6 +568,13 @@ namespace TelreVo.Tests
                     ("In", inTime), ("Out", outTime), ("loginname", company))).Value);
             DataTable entered = Data.Table(company, "select convert(char(5),PunchDatetime,108) as T from Tran_MachineRawPunch where IsManual='P' order by PunchDatetime");
             Assert.Equal(new[] { "09:20", "18:05" }, entered.Rows.Cast<DataRow>().Select(r => r["T"].ToString()));
+            DataTable upload = new DataTable("Punch");
+            new DataSet("NewDataSet").Tables.Add(upload);
+            foreach (string column in new[] { "CardNo", "PunchDate", "Punchtime", "Machineno" })
+                upload.Columns.Add(column);
+            upload.Rows.Add("00000101", day.ToString("yyyy-MM-dd"), "18:30:00", "7");
+            Assert.Equal("1", await Soap("ConnectMachine.asmx", "SetDatasms", upload, ("mno", 7), ("con", connection)));
+            Assert.Equal(1, Data.Table(company, "select CardNo from Tran_MachineRawPunch where IsManual='N'").Rows.Count);
         }
 
         // A device's punches on the days asked are exported from the punch database.
