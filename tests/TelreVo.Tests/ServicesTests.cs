@@ -28,14 +28,16 @@ namespace TelreVo.Tests
             }
         }
 
-        // Calls a service method that takes a DataTable, which only SOAP carries; returns its result.
+        // Calls a service method whose DataTable parameter, dt, only SOAP carries; returns its result.
         private static async Task<string> Soap(string service, string method, DataTable table, params (string Name, object Value)[] fields)
         {
+            XNamespace ns = "http://tempuri.org/";
             System.IO.StringWriter xml = new System.IO.StringWriter();
             new System.Xml.Serialization.XmlSerializer(typeof(DataTable)).Serialize(xml, table);
-            string rows = string.Concat(XElement.Parse(xml.ToString()).Nodes()).Replace("<" + table.DataSet.DataSetName + ">", "<" + table.DataSet.DataSetName + " xmlns=\"\">");
-            XElement call = new XElement(XName.Get(method, "http://tempuri.org/"), fields.Select(f => new XElement(XName.Get(f.Name, "http://tempuri.org/"), f.Value)));
-            string body = "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" + call.ToString().Replace("xmlns=\"http://tempuri.org/\">", "xmlns=\"http://tempuri.org/\"><dt>" + rows + "</dt>") + "</soap:Body></soap:Envelope>";
+            XElement dt = XElement.Parse(xml.ToString());
+            dt.Name = ns + "dt";
+            XElement call = new XElement(ns + method, dt, fields.Select(f => new XElement(ns + f.Name, f.Value)));
+            string body = "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" + call + "</soap:Body></soap:Envelope>";
             using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient { BaseAddress = Site.BaseUrl })
             using (System.Net.Http.StringContent content = new System.Net.Http.StringContent(body, System.Text.Encoding.UTF8, "text/xml"))
             {
@@ -43,7 +45,7 @@ namespace TelreVo.Tests
                 System.Net.Http.HttpResponseMessage reply = await client.PostAsync(service, content);
                 string text = await reply.Content.ReadAsStringAsync();
                 Assert.True(reply.StatusCode == HttpStatusCode.OK, method + ": " + text);
-                return XDocument.Parse(text).Descendants(XName.Get(method + "Result", "http://tempuri.org/")).Single().Value;
+                return XDocument.Parse(text).Descendants(ns + (method + "Result")).Single().Value;
             }
         }
 
@@ -548,7 +550,7 @@ namespace TelreVo.Tests
 
         // A device client uploads punches (one already there is not stored twice) and
         // reads a device's punches and an employee's day back; a day's in and out entered for an
-        // employee replace that day's earlier entry; a batch of punches is uploaded and calculated.
+        // employee replace that day's earlier entry; a batch of punches is uploaded.
         [Fact]
         public async Task DeviceClientUploadsPunches()
         {
