@@ -639,7 +639,7 @@ public class Arabic_Emp_ReportViewer : System.Web.UI.Page
 
             if (Session["ReportName"] == "MonthlyMachinePunch")
             {
-                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select ta.Tran_MachineRawPunchId,b.EmpName,b.CardNo,convert(varchar,ta.punchdatetime,103) as [PunchDate],convert(varchar(5),ta.punchdatetime,108)  as P_Day ,  ta.isManual,b.EmpCode as Paycode,ta.MachineNo  From Tran_MachineRawPunch ta ,Mst_Employee b where  b.empid in(select empid from Temp_EmpId) and  b.cardno=ta.cardno  and convert(varchar,ta.punchdatetime,103)  between convert(varchar,'" + SqlText(Session["rptfrdt"].ToString()) + "',103)and convert(varchar,'" + SqlText(Session["rpttodt"].ToString()) + "',103)   Order By  ta.punchdatetime  ");
+                DataTable dt = Database.ExecuteTextDataTable(System.Web.HttpContext.Current.Session["con"].ToString(), "Select ta.Tran_MachineRawPunchId,b.EmpName,b.CardNo,convert(varchar,ta.punchdatetime,103) as [PunchDate],convert(varchar(5),ta.punchdatetime,108)  as P_Day ,  ta.isManual,b.EmpCode as Paycode,ta.MachineNo  From Tran_MachineRawPunch ta ,Mst_Employee b where  b.empid in(select empid from Temp_EmpId) and  b.cardno=ta.cardno  and convert(varchar,ta.punchdatetime,101)  between convert(varchar,'" + SqlText(Session["rptfrdt"].ToString()) + "',103)and convert(varchar,'" + SqlText(Session["rpttodt"].ToString()) + "',103)   Order By  ta.punchdatetime  ");
                 ReportDataSource rds = new ReportDataSource("MonthlyMachinePunchDs", dt);
                 ReportViewer1.LocalReport.ReportPath = "Arabic_Report/MonthlyMachinePunchReport.rdlc";
                 ReportViewer1.LocalReport.DataSources.Add(rds);

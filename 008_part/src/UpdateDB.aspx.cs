@@ -695,7 +695,7 @@ public partial class updatedb : System.Web.UI.Page
     {
         try
         {
-            Database.ExecuteTextDataTable(Session["con"].ToString(), " update   mst_Employee  set   ReginDate='1900-01-01' where  len(ReginDate)>5  ");
+            Database.ExecuteTextDataTable(Session["con"].ToString(), " update   mst_Employee  set   ReginDate='1900-01-01' where  isdate(ReginDate)=0  ");
             Database.ExecuteTextDataTable(Session["con"].ToString(), "  ALTER TABLE Mst_Employee ALTER COLUMN   ReginDate  datetime ");
             Database.ExecuteTextDataTable(Session["con"].ToString(), " update   mst_Employee  set   ReginDate=null where  year(ReginDate)=1900  and Active=1 ");
             Database.ExecuteTextDataTable(Session["con"].ToString(), " update   mst_Employee  set   ReginDate='1900-01-01' where   ReginDate is NULL and Active=0   ");

@@ -997,7 +997,7 @@ public partial class ReportViewer_Chinese : System.Web.UI.Page
 
             if (Session["ReportName"] == "rdDistance")
             {
-                DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=e.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101)=@fromDate  order by G.cardno", new SqlParameter[] { new SqlParameter("@fromDate", Session["rptfrdt"].ToString()) });
+                DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101)=@fromDate  order by G.cardno", new SqlParameter[] { new SqlParameter("@fromDate", Session["rptfrdt"].ToString()) });
 
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
@@ -1012,7 +1012,7 @@ public partial class ReportViewer_Chinese : System.Web.UI.Page
 
             if (Session["ReportName"] == "RdWorkinghrs")
             {
-                DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(5),G.Punchdatetime1,108) as t1,convert(char(8),G.Punchdatetime2,108) as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=e.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101)=@fromDate  order by G.cardno", new SqlParameter[] { new SqlParameter("@fromDate", Session["rptfrdt"].ToString()) });
+                DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(5),G.Punchdatetime1,108) as t1,convert(char(8),G.Punchdatetime2,108) as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101)=@fromDate  order by G.cardno", new SqlParameter[] { new SqlParameter("@fromDate", Session["rptfrdt"].ToString()) });
 
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
@@ -1043,7 +1043,7 @@ public partial class ReportViewer_Chinese : System.Web.UI.Page
 
             if (Session["ReportName"] == "rdmonthlyDistance")
             {
-                DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=e.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101) between  @fromDate  and @toDate  order by Punchdatetime1,G.cardno", new SqlParameter[] { new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()) });
+                DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,'t1' as t1,'t2' as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101) between  @fromDate  and @toDate  order by Punchdatetime1,G.cardno", new SqlParameter[] { new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()) });
 
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
@@ -1058,7 +1058,7 @@ public partial class ReportViewer_Chinese : System.Web.UI.Page
 
             if (Session["ReportName"] == "RdmonthlyWorkinghrs")
             {
-                DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(5),G.Punchdatetime1,108) as t1,convert(char(8),G.Punchdatetime2,108) as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=e.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101) between @fromDate and @toDate  order by Punchdatetime1,G.cardno", new SqlParameter[] { new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()) });
+                DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(5),G.Punchdatetime1,108) as t1,convert(char(8),G.Punchdatetime2,108) as t2,'t3' as t3,'t4' as t4,'t5' as t5 from GprReportRowData  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID And Convert(char(10),Punchdatetime1,101) between @fromDate and @toDate  order by Punchdatetime1,G.cardno", new SqlParameter[] { new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()) });
 
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
@@ -1073,7 +1073,7 @@ public partial class ReportViewer_Chinese : System.Web.UI.Page
 
             if (Session["ReportName"] == "RdmonthlyOtherReport")
             {
-                DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(10),G.Punchdatetime,103) +' '+ convert(char(5),G.Punchdatetime,108) as t1,convert(char(8),G.Punchdatetime,108) as t2,'t3' as t3,convert(char(10),g.punchdatetime,108) as t4,g.location  as t5 from Tran_ManualPunch_loc  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=e.branchID And e.companyId=c.companyID  And ImageData is not null  And Convert(char(10),Punchdatetime,101) between @fromDate and @toDate  order by Punchdatetime,G.cardno", new SqlParameter[] { new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()) });
+                DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), "select G.*,E.empname,e.empcode,e.phoneno,Dis.Desig_name,D.dept_name,b.Branch_Name,c.companyName ,convert(char(10),G.Punchdatetime,103) +' '+ convert(char(5),G.Punchdatetime,108) as t1,convert(char(8),G.Punchdatetime,108) as t2,'t3' as t3,convert(char(10),g.punchdatetime,108) as t4,g.location  as t5 from Tran_ManualPunch_loc  G, mst_employee E, Mst_department  d,Mst_designation Dis,Mst_Branch B,Mst_company c Where e.cardno=G.cardno And e.deptid=d.deptid And e.DesigID=Dis.DesigID And e.branchId=b.branchID And e.companyId=c.companyID  And ImageData is not null  And Convert(char(10),Punchdatetime,101) between @fromDate and @toDate  order by Punchdatetime,G.cardno", new SqlParameter[] { new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()) });
 
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);

@@ -244,6 +244,8 @@ public partial class VisitorReport : System.Web.UI.Page
        }
        catch (Exception ex)
        {
+           string script = "<script> alert('Message: Please check your input')</script>";
+           Page.RegisterStartupScript("vv", script.ToString());
        }
    }
 

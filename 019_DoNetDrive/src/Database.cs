@@ -396,8 +396,9 @@ public partial class Database
             // and then the procedure.
             if (e.Message.ToString().Contains("Invalid object name 'Third_PartyApi'."))
             {
-                // Each setup step has its own try, so an object that already exists does not stop
-                // the remaining steps.
+                // Each setup step has its own try, so a column or procedure that already exists does
+                // not stop the remaining steps. A table that cannot be made ends the call here, as the
+                // retry would meet the same error again.
                 try
                 {
                     ExecuteText(constr, " Alter Table  mst_shift Add IsNIghtshift Nvarchar(15)   ");
@@ -416,7 +417,7 @@ public partial class Database
                 }
                 catch (Exception ex)
                 {
-
+                    throw new DatabaseException("Error in Insert_Tran_ManualPunch_New_2026_1 ", e);
                 }
                 try
                 {

@@ -35,7 +35,7 @@ namespace TelreVo.Tests
         }
 
         // The employee report chosen on Master.aspx in an Arabic session opens the Arabic
-        // viewer with the employees and their shift type.
+        // viewer with the employees and their shift type; so does the day's in/out report with its punches.
         [Fact]
         public async Task ArabicEmployeeReportListsTheEmployees()
         {
@@ -46,6 +46,12 @@ namespace TelreVo.Tests
             Page report = await Click(site, await site.Get("Master.aspx"), "cmdsave", new Dictionary<string, string> { ["master"] = "optEmployee" });
             Assert.Equal("Arabic_ReportViewer.aspx", report.Path, ignoreCase: true);
             Assert.Matches("Asha Rao .*101 .*Fixed", report.Text);
+            // The day's in/out report (Emp_Daily) lists the day's punch.
+            Data.Table(db, "insert into Tran_MachineRawPunch(CardNo, PunchDatetime, MachineNo, IsManual) values('101', @t, '7', 'N')", ("@t", DateTime.Today.AddHours(9).AddMinutes(5)));
+            Page page = await site.Get("Emp_Daily.aspx");
+            report = await site.PostBack(page, "ctl00$body$cmdShowReport", new Dictionary<string, string> { ["ctl00$body$report"] = "AllIn_OutReport", ["ctl00$body$txtdate"] = DateTime.Today.ToString("dd/MM/yyyy") });
+            Assert.Equal("Arabic_ReportViewer.aspx", report.Path, ignoreCase: true);
+            Assert.Contains("Asha Rao 101 " + DateTime.Today.ToString("dd/MM/yyyy") + " 09:05", report.Text);
         }
 
         // For the chosen employees the admin switches GPS tracking on and moves their
@@ -233,7 +239,7 @@ namespace TelreVo.Tests
 
         // The admin upgrades the company's database in one click, twice: it says so,
         // the company's data stays, and the first rows a new company gets (company, branch, shift,
-        // administrator ...) are not added a second time.
+        // administrator ...) are not added a second time; converting the leaving dates keeps them.
         [Fact]
         public async Task AdminUpgradesTheDatabaseTwice()
         {
@@ -250,6 +256,9 @@ namespace TelreVo.Tests
             }
             Assert.Equal("1,1,1,1,1,1,1,1,1", Counts());
             Assert.Equal("admin", Data.Table(db, "select User_Login_Id from Mst_User").Rows[0][0]);
+            Data.Table(db, "update Mst_Employee set Active=0, ReginDate='2026-11-30'");
+            await Click(site, await site.Get("UpdateDB.aspx"), "Button2");
+            Assert.Equal(new DateTime(2026, 11, 30), Convert.ToDateTime(Data.Table(db, "select ReginDate from Mst_Employee").Rows[0][0]));
         }
 
         // The admin imports employees from the CSV template: a new one is created with

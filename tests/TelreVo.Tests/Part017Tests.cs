@@ -71,7 +71,8 @@ namespace TelreVo.Tests
         }
 
         // In a company with visitor access (VisitorAccess 1) two visitors
-        // are registered on Vtms.aspx and the visitor report lists and exports them; with 0 the
+        // are registered on Vtms.aspx and the visitor report lists and exports them (and refuses a
+        // search without dates); with 0 the
         // visitor pages send the admin back to the dashboard.
         [Fact]
         public async Task VisitorsAreRegisteredAndReported()
@@ -102,6 +103,9 @@ namespace TelreVo.Tests
                 string[] lines = csv.Html.Split("\r\n", StringSplitOptions.RemoveEmptyEntries);
                 Assert.StartsWith("Photo,Visitor,Contact Number,Company,", lines[0]);
                 Assert.Equal(new[] { "Omar Guest,5550002,Acme,Meeting", "Vera Visitor,5550001,Acme,Meeting" }, lines.Skip(1).Select(l => string.Join(",", l.Split(',').Skip(1).Take(4))));
+                // A search without its dates is refused with a message.
+                Page undated = await Submit(site, "VisitorReport.aspx", "btnSubmit", ("txtfromdate", ""), ("txttodate", ""));
+                Assert.Contains("Message: Please check your input", Alerts(undated));
             }
         }
 
