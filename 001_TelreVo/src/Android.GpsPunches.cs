@@ -629,9 +629,10 @@ public partial class Android : System.Web.Services.WebService
         string xmlString = "";
         string Branch_per = "";
         string Department_per = "";
-        DataTable Dt = null;
+        DataTable Dt = new DataTable();
         string[] da = null;
         da = Date1.Split('/');
+        Date1 = sReplicate(da[0].ToString(), 2) + "/" + sReplicate(da[1].ToString(), 2) + "/" + da[2].ToString();
 
         string tran_string = "";
         if (loginname.ToUpper() == "5550123456")

@@ -482,6 +482,10 @@ public partial class Android : System.Web.Services.WebService
                     sBranch_per = "0";
                 }
             }
+            else
+            {
+                sBranch_per = "0";
+            }
 
         }
         else
@@ -535,10 +539,8 @@ public partial class Android : System.Web.Services.WebService
 
             if (dtCompany.Rows.Count > 0)
             {
-                int iResult = TelreVo.BusinessObject.InsertMst_Branchandroid(BranchName, BranchAddress, "", "", int.Parse(dtCompany.Rows[0]["CompanyId"].ToString()), int.Parse(dtCompany.Rows[0]["CompanyId"].ToString()), sdocSQLconnection);
-
-
                 DataTable dt = Database.ExecuteTextDataTable(sdocSQLconnection, "select isnull(max(BranchId),0) as branchid from dbo.mst_Branch");
+                int iResult = TelreVo.BusinessObject.InsertMst_Branchandroid(BranchName, BranchAddress, "", "", int.Parse(dtCompany.Rows[0]["CompanyId"].ToString()), int.Parse(dtCompany.Rows[0]["CompanyId"].ToString()), sdocSQLconnection);
 
                 try
                 {

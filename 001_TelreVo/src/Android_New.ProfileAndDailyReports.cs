@@ -691,9 +691,10 @@ public partial class Android_New : System.Web.Services.WebService
         String strxml = "";
         String comp = "";
         String dept = "";
-        DataTable dt1 = null;
+        DataTable dt1 = new DataTable();
 
         string[] str1 = Date1.Split('/');
+        Date1 = sReplicate(str1[0].ToString(), 2) + "/" + sReplicate(str1[1].ToString(), 2) + "/" + str1[2].ToString();
         String strconn = "";
         if (loginname == "5550100200")
         {

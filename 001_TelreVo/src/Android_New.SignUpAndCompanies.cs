@@ -526,6 +526,8 @@ public partial class Android_New : System.Web.Services.WebService
                     Company_Per = "0";
                 }
             }
+            else
+            { Company_Per = "0"; }
         }
         else
         { Company_Per = "0"; }
@@ -590,8 +592,8 @@ public partial class Android_New : System.Web.Services.WebService
             DataTable dtCompanyId = QueryWithParameters(Constr, "Select CompanyId from mst_company  where companyname=@CompanyName", new Dictionary<string, object> { { "@CompanyName", CompanyNAme.Trim() } });
             if (dtCompanyId.Rows.Count > 0)
             {
-                int insertResult = TelreVo.BusinessObject.InsertMst_Branchandroid(BranchName, BranchAddress, PhoneNo, EmailId, int.Parse(dtCompanyId.Rows[0]["CompanyId"].ToString()), int.Parse(dtCompanyId.Rows[0]["CompanyId"].ToString()), Constr);
                 DataTable dt = Database.ExecuteTextDataTable(Constr, "select isnull(max(BranchId),0) as branchid from dbo.mst_Branch");
+                int insertResult = TelreVo.BusinessObject.InsertMst_Branchandroid(BranchName, BranchAddress, PhoneNo, EmailId, int.Parse(dtCompanyId.Rows[0]["CompanyId"].ToString()), int.Parse(dtCompanyId.Rows[0]["CompanyId"].ToString()), Constr);
 
                 try
                 {

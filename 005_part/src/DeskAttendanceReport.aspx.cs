@@ -220,7 +220,7 @@ public partial class DeskAttendanceReport : System.Web.UI.Page, IRequiresSession
                 // Persian input is expected as yyyy?MM?dd with the year at 0–3, month at 5–6 and
                 // day at 8–9. On a parse failure the text is left as it was and still passed to
                 // Binddata.
-                txtdate.Text = Database.getEnglishDate(txtdate.Text.Substring(0, 4), txtdate.Text.Substring(5, 2), txtdate.Text.Substring(8, 2), "MM/dd/yyyy");
+                txtdate.Text = Database.getEnglishDate(txtdate1.Text.Substring(0, 4), txtdate1.Text.Substring(5, 2), txtdate1.Text.Substring(8, 2), "MM/dd/yyyy");
 
 
             }

@@ -139,6 +139,11 @@ public partial class Map2 : System.Web.UI.Page
     protected void cmdShowReport_Click(object sender, EventArgs e)
     {
         string strworkingbranch = Session["Branch_per"].ToString();
+        if (txttodate.Text.Length < 10)
+        {
+            this.Page.RegisterStartupScript("vv", "<script> alert('Message: Please check your input')</script>");
+            return;
+        }
 
         string fullfromdate = (txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2)).Replace("'", "''");
         string fulltodate = (txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2)).Replace("'", "''");
@@ -162,6 +167,11 @@ public partial class Map2 : System.Web.UI.Page
     {
 
         Hidden1.Value = "1";
+        if (txttodate.Text.Length < 10)
+        {
+            this.Page.RegisterStartupScript("vv", "<script> alert('Message: Please check your input')</script>");
+            return;
+        }
         string fulltodate = (txttodate.Text.Substring(6, 4) + txttodate.Text.Substring(3, 2) + txttodate.Text.Substring(0, 2)).Replace("'", "''");
         string fullfromdate = fulltodate;
         try

@@ -172,7 +172,7 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
                 txtpaycode.Text = employeeRows.Rows[0]["Empcode"].ToString();
                 txtName.Text = employeeRows.Rows[0]["empname"].ToString();
                 txtfarther.Text = employeeRows.Rows[0]["Fathername"].ToString();
-                Superiorid = int.Parse(employeeRows.Rows[0]["SuperiourName"].ToString());
+                Superiorid = employeeRows.Rows[0]["SuperiourName"].ToString() != "" ? int.Parse(employeeRows.Rows[0]["SuperiourName"].ToString()) : 1;
                 txtdepartment.Text = employeeRows.Rows[0]["Dept_Name"].ToString();
             }
 
@@ -502,7 +502,7 @@ public partial class Emp_LeaveApplication : System.Web.UI.Page
             ViewState["empid"] = Convert.ToDouble(emp.Rows[0]["Empid"].ToString());
             txtName.Text = emp.Rows[0]["empname"].ToString();
             txtfarther.Text = emp.Rows[0]["Fathername"].ToString();
-            Superiorid = int.Parse(emp.Rows[0]["SuperiourName"].ToString());
+            Superiorid = emp.Rows[0]["SuperiourName"].ToString() != "" ? int.Parse(emp.Rows[0]["SuperiourName"].ToString()) : 1;
             txtdepartment.Text = emp.Rows[0]["Dept_Name"].ToString();
         }
         else

@@ -1431,6 +1431,8 @@ public partial class AssineBatchShift : System.Web.UI.Page
                 }
                 catch (Exception ex)
                 {
+                    ClientScript.RegisterStartupScript(GetType(), "vv", "<script> alert('Message: Please check your input')</script>");
+                    return;
                 }
             }
         }

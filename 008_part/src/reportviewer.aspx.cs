@@ -297,11 +297,11 @@ public partial class ReportViewer_vietnamese : System.Web.UI.Page
 
             if (Session["ReportName"] == "MNytShiftReportWithDate")
             {
-                // Style 101 turns dateoffice into mm/dd/yyyy text, and BETWEEN compares those
-                // strings. Both session dates must therefore use the same mm/dd/yyyy layout. Here
+                // The office date and both session dates (mm/dd/yyyy, style 101) are compared as
+                // dates. Here
                 // Datein and DateOut use style 120, unlike the style 103 used in the daily
                 // version.
-                string query = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,  convert(char(10),IN1,120)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,120)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  '" + SqlText(Session["rptfrdt"].ToString()) + "'  And  '" + SqlText(Session["rpttodt"].ToString()) + "'order by e.empcode,e.cardno   ";
+                string query = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,  convert(char(10),IN1,120)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,120)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(datetime,convert(varchar(10),t.dateoffice,101),101)  Between  convert(datetime,'" + SqlText(Session["rptfrdt"].ToString()) + "',101)  And  convert(datetime,'" + SqlText(Session["rpttodt"].ToString()) + "',101)order by e.empcode,e.cardno   ";
                 DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(),query);
                 DataSet ds = new DataSet();
                 ds.Tables.Add(dt);
@@ -317,7 +317,7 @@ public partial class ReportViewer_vietnamese : System.Web.UI.Page
                 // ROW_NUMBER numbers the rows by empcode to give the serial column. The quoted
                 // aliases become the spreadsheet headings exactly as written, including the
                 // leading space in ' First Name'.
-                string query = "select  Distinct ROW_NUMBER() Over (Order by empcode) As [S.N.],e.empcode  'Emp ID',e.Empname as ' First Name' ,'' as 'Middle Name' ,'' as 'Last Name', convert(char(10),IN1,120) as 'Date Of Month',convert(char(5),IN1,108)as 'Arrival Time',convert(char(5),OUT2,108) as 'Departure Time',  dbo.convertTime(t.HOURSWORKED) AS 'Total working Hrs in a day' from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  '" + SqlText(Session["rptfrdt"].ToString()) + "'  And  '" + SqlText(Session["rpttodt"].ToString()) + "'order by e.empcode   ";
+                string query = "select  Distinct ROW_NUMBER() Over (Order by empcode) As [S.N.],e.empcode  'Emp ID',e.Empname as ' First Name' ,'' as 'Middle Name' ,'' as 'Last Name', convert(char(10),IN1,120) as 'Date Of Month',convert(char(5),IN1,108)as 'Arrival Time',convert(char(5),OUT2,108) as 'Departure Time',  dbo.convertTime(t.HOURSWORKED) AS 'Total working Hrs in a day' from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(datetime,convert(varchar(10),t.dateoffice,101),101)  Between  convert(datetime,'" + SqlText(Session["rptfrdt"].ToString()) + "',101)  And  convert(datetime,'" + SqlText(Session["rpttodt"].ToString()) + "',101)order by e.empcode   ";
                 DataTable dt = Database.ExecuteTextDataTable(Session["con"].ToString(), query);
                 DataSet ds1 = new DataSet();
                 ds1.Tables.Add(dt);

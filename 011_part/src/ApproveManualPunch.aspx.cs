@@ -243,7 +243,9 @@ public partial class ApproveManualPunch : System.Web.UI.Page
                                 Process_Data.CalculateAttendanceFast(int.Parse(employeeRows.Rows[0]["Empid"].ToString()), dtdate, dtdate, HttpContext.Current.Session["con"].ToString(), smsapi, dtshift, 0, 0);
                             }
                             catch (Exception eee)
-                            { }
+                            {
+                                this.Page.RegisterStartupScript("vv", "<script> alert('Message: Punch approved, but the attendance of the day could not be processed')</script>");
+                            }
                         }
 
                         Database.ExecuteText(System.Web.HttpContext.Current.Session["con"].ToString(), " Update Tran_ManualPunch_loc Set temp2=1  Where id=" + id + "");

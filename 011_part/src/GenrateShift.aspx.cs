@@ -865,7 +865,7 @@ public partial class GenrateShift : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-        Label3.Text = "Shift Genrate Successfully ";
+        Label3.Text = "Please check your input";
         }
     }
     protected void ChkProcess_CheckedChanged(object sender, EventArgs e)
@@ -1176,7 +1176,7 @@ public partial class GenrateShift : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            Label3.Text = "Process Data Successfully ";
+            Label3.Text = "Please check your input";
         }
 
     }

@@ -269,10 +269,9 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
             #region Monthly Nyt Start
             if (Convert.ToString(Session["ReportName"]) == "MNytShiftReportWithDate")
             {
-                // Style 101 gives mm/dd/yyyy text, and BETWEEN compares it as a string. rptfrdt
-                // and rpttodt must use that form, and the order is by month, then day, then year
-                // as characters.
-                string query = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,  convert(char(10),IN1,120)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,120)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  '" + SqlText(Session["rptfrdt"]) + "'  And  '" + SqlText(Session["rpttodt"]) + "'order by e.empcode,e.cardno   ";
+                // rptfrdt and rpttodt are read as mm/dd/yyyy (style 101) and compared with the
+                // office date as dates.
+                string query = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,  convert(char(10),IN1,120)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,120)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(datetime,convert(varchar(10),t.dateoffice,101),101)  Between  convert(datetime,'" + SqlText(Session["rptfrdt"]) + "',101)  And  convert(datetime,'" + SqlText(Session["rpttodt"]) + "',101)order by e.empcode,e.cardno   ";
                 DataTable outdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
                 DataSet ds = new DataSet();
                 ds.Tables.Add(outdt);
@@ -284,8 +283,8 @@ public partial class ReportViewer_Spanish : System.Web.UI.Page
             if (Convert.ToString(Session["ReportName"]) == "MNytShiftReportWithDate1")
             {
                 // This branch skips the viewer and sends the rows as an Excel download. It uses
-                // the same text-date range as the monthly night-shift report above.
-                string query = "select  Distinct ROW_NUMBER() Over (Order by empcode) As [S.N.],e.empcode  'Emp ID',e.Empname as ' First Name' ,'' as 'Middle Name' ,'' as 'Last Name', convert(char(10),IN1,120) as 'Date Of Month',convert(char(5),IN1,108)as 'Arrival Time',convert(char(5),OUT2,108) as 'Departure Time',  dbo.convertTime(t.HOURSWORKED) AS 'Total working Hrs in a day' from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  '" + SqlText(Session["rptfrdt"]) + "'  And  '" + SqlText(Session["rpttodt"]) + "'order by e.empcode   ";
+                // the same date range as the monthly night-shift report above.
+                string query = "select  Distinct ROW_NUMBER() Over (Order by empcode) As [S.N.],e.empcode  'Emp ID',e.Empname as ' First Name' ,'' as 'Middle Name' ,'' as 'Last Name', convert(char(10),IN1,120) as 'Date Of Month',convert(char(5),IN1,108)as 'Arrival Time',convert(char(5),OUT2,108) as 'Departure Time',  dbo.convertTime(t.HOURSWORKED) AS 'Total working Hrs in a day' from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(datetime,convert(varchar(10),t.dateoffice,101),101)  Between  convert(datetime,'" + SqlText(Session["rptfrdt"]) + "',101)  And  convert(datetime,'" + SqlText(Session["rpttodt"]) + "',101)order by e.empcode   ";
                 DataTable outdt = Database.ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), query);
                 DataSet ds = new DataSet();
                 ds.Tables.Add(outdt);

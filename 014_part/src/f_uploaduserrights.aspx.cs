@@ -591,7 +591,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
 
 
     /// <summary>
-    /// Posts form-encoded data and returns the body. Any error returns an empty string. The timeout
+    /// Posts form-encoded data and returns the body. Any error returns a "status" of "Device service error". The timeout
     /// is 600000 ms, or 10 minutes, because device operations behind the service can be slow.
     /// Callers parse the result as JSON and read "status".
     /// </summary>
@@ -627,6 +627,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            responseText = new JObject(new JProperty("status", "Device service error")).ToString();
         }
         return responseText;
     }
@@ -1048,7 +1049,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
 
     /// <summary>
     /// Same as webPostMethod but sends a JSON body and uses the default timeout. Any error returns
-    /// an empty string.
+    /// the same "status" of "Device service error".
     /// </summary>
     public static string webPost_JsonMethod(string PostJsonData, string URL)
     {
@@ -1082,6 +1083,7 @@ public partial class F_uploadUserRights : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            responseText = new JObject(new JProperty("status", "Device service error")).ToString();
         }
         return responseText;
     }

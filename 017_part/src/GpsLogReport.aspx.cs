@@ -294,7 +294,7 @@ public partial class GpsLogReport : System.Web.UI.Page
         {
             try
             {
-                txtdate.Text = Database.getEnglishDate(txtdate.Text.Substring(0, 4), txtdate.Text.Substring(5, 2), txtdate.Text.Substring(8, 2), "MM/dd/yyyy");
+                txtdate.Text = Database.getEnglishDate(txtdate1.Text.Substring(0, 4), txtdate1.Text.Substring(5, 2), txtdate1.Text.Substring(8, 2), "MM/dd/yyyy");
             }
             catch (Exception Ex)
             {

@@ -476,7 +476,7 @@ public partial class LeaveApplication : System.Web.UI.Page
             empid = Convert.ToDouble(employeeRows.Rows[0]["Empid"].ToString());
             this.txtName.Text = employeeRows.Rows[0]["empname"].ToString();
             this.txtfarther.Text = employeeRows.Rows[0]["Fathername"].ToString();
-            Superiorid = int.Parse(employeeRows.Rows[0]["SuperiourName"].ToString());
+            Superiorid = employeeRows.Rows[0]["SuperiourName"].ToString() != "" ? int.Parse(employeeRows.Rows[0]["SuperiourName"].ToString()) : 1;
             this.txtdepartment.Text = employeeRows.Rows[0]["Dept_Name"].ToString();
         }
         else

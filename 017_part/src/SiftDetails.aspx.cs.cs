@@ -177,7 +177,6 @@ public partial class SiftDetails : System.Web.UI.Page
                 {
                     DropDownList1.SelectedValue = "0";
                 }
-                DropDownList1.SelectedValue = "0";
                 //Always Conting Chceked Box value.
                 CheckBox1.Checked = false;
                 // shifttype is 1 = rdnashift, 2 = limited shift, 0 = none. Any other value leaves

@@ -260,11 +260,10 @@ public class Thai_ReportViewer : System.Web.UI.Page
             }
             if (Session["ReportName"] == "MNytShiftReportWithDate")
             {
-                // The office date is compared as mm/dd/yyyy text (style 101), so BETWEEN works on
-                // strings. The order is decided by month first, then day, then year. Both session
-                // dates must be in the same mm/dd/yyyy form. Dates in the result are written
+                // Both session dates are read as mm/dd/yyyy (style 101) and compared with the
+                // office date as dates. Dates in the result are written
                 // yyyy-mm-dd (style 120).
-                string sql = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,  convert(char(10),IN1,120)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,120)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  @fromDate  And  @toDate order by e.empcode,e.cardno   ";
+                string sql = "select  Distinct Empname,e.cardno,e.empcode,d.dept_name,CompanyNAme,Branch_name,  convert(char(10),IN1,120)as Datein,convert(char(5),IN1,108)as Timein,convert(char(10),OUT2,120)as DateOut,convert(char(5),OUT2,108) as TimeOut,'t' as temp1, 't' as temp2, 't' as temp3, 't' as temp4, 't' as temp5,'t' as temp6 from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(datetime,convert(varchar(10),t.dateoffice,101),101)  Between  convert(datetime,@fromDate,101)  And  convert(datetime,@toDate,101) order by e.empcode,e.cardno   ";
                 DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql, new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
                 DataSet reportData = new DataSet();
                 reportData.Tables.Add(reportTable);
@@ -278,7 +277,7 @@ public class Thai_ReportViewer : System.Web.UI.Page
                 // Columns carry quoted aliases such as 'Emp ID' and 'Arrival Time', because the
                 // spreadsheet built below uses the column names as its header row. ROW_NUMBER
                 // numbers the rows by employee code for the "S.N." column.
-                string sql = "select  Distinct ROW_NUMBER() Over (Order by empcode) As [S.N.],e.empcode  'Emp ID',e.Empname as ' First Name' ,'' as 'Middle Name' ,'' as 'Last Name', convert(char(10),IN1,120) as 'Date Of Month',convert(char(5),IN1,108)as 'Arrival Time',convert(char(5),OUT2,108) as 'Departure Time',  dbo.convertTime(t.HOURSWORKED) AS 'Total working Hrs in a day' from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(varchar(10),t.dateoffice,101)  Between  @fromDate  And  @toDate order by e.empcode   ";
+                string sql = "select  Distinct ROW_NUMBER() Over (Order by empcode) As [S.N.],e.empcode  'Emp ID',e.Empname as ' First Name' ,'' as 'Middle Name' ,'' as 'Last Name', convert(char(10),IN1,120) as 'Date Of Month',convert(char(5),IN1,108)as 'Arrival Time',convert(char(5),OUT2,108) as 'Departure Time',  dbo.convertTime(t.HOURSWORKED) AS 'Total working Hrs in a day' from tran_Attendance t,mst_employee E,mst_department d, Temp_empid t1,Mst_company c, Mst_Branch B1 Where d.deptid=e.deptid ANd  e.empid=t.empid And e.empid=t1.empid  ANd e.companyid=c.companyId And  e.Branchid=b1.BranchId And convert(datetime,convert(varchar(10),t.dateoffice,101),101)  Between  convert(datetime,@fromDate,101)  And  convert(datetime,@toDate,101) order by e.empcode   ";
                 DataTable reportTable = ExecuteTextDataTable(HttpContext.Current.Session["con"].ToString(), sql, new SqlParameter("@fromDate", Session["rptfrdt"].ToString()), new SqlParameter("@toDate", Session["rpttodt"].ToString()));
                 DataSet reportData = new DataSet();
                 reportData.Tables.Add(reportTable);

@@ -408,7 +408,7 @@ public static partial class Process_Data
                                             }
                                             else
                                             {
-                                                DayShift = "OFF";
+                                                DayShift = shiftPattern.Substring(ind - 1, 3);
                                             }
                                         }
                                         else

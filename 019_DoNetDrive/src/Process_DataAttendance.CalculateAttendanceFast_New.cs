@@ -10,9 +10,9 @@ using WebApplication1.Models;
     {
         /// <summary>
         /// Recalculates every Tran_Attendance row of one active employee between mNDate and MxDate,
-        /// one row per day, and saves the results. It always returns "1". Almost every failure is
-        /// caught and dropped, so a bad setting or a missing row ends the work quietly and does not
-        /// raise an error.
+        /// one row per day, and saves the results. It returns "1", or "0" when a failure ends the
+        /// work early (the later days' updates are then not saved). Most other failures are
+        /// caught and dropped.
         /// </summary>
         public static string CalculateAttendanceFast_New(double eEmpId, DateTime mNDate, DateTime MxDate, string con, int process, int RequiredGenrateshift, int smsapiactive, int isholiday = 1)
         {
@@ -2696,6 +2696,7 @@ using WebApplication1.Models;
             }
             catch (Exception)
             {
+                return "0";
             }
             return "1";
         }

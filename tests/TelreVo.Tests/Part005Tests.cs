@@ -110,7 +110,7 @@ namespace TelreVo.Tests
         }
 
         // The admin approves a day's mobile punch (it becomes a manual raw punch, the
-        // attendance of the day is worked out) and deletes another.
+        // attendance of the day is worked out) and deletes another; a Persian date picks another day.
         [Fact]
         public async Task AdminApprovesAndDeletesMobilePunches()
         {
@@ -133,6 +133,13 @@ namespace TelreVo.Tests
                 after = await Click(site, page, "BtnDel", new Dictionary<string, string> { [RowBox(page, "Gate 13:10")] = "on" });
                 Assert.DoesNotContain("Gate 13:10", after.Html);
                 Assert.Equal(1, Data.Table(db, "select count(*) from Tran_ManualPunch_loc").Rows[0][0]);
+                // In a Persian session the day is picked in the Persian calendar.
+                System.DateTime yesterday = System.DateTime.Today.AddDays(-1);
+                Data.Table(db, "insert into Tran_ManualPunch_loc(Cardno, PunchDatetime, location, AttendanceType) values('101', @t, 'Gate yesterday', 1)", ("@t", yesterday.AddHours(8)));
+                await site.PostBack(await site.Get("loginnew.aspx"), "Button1", new Dictionary<string, string> { ["ddlLanguage"] = "Persian" });
+                System.Globalization.PersianCalendar persian = new System.Globalization.PersianCalendar();
+                page = await Click(site, await site.Get("ApprovePunch.aspx"), null, new Dictionary<string, string> { ["txtdate1"] = persian.GetYear(yesterday) + "/" + persian.GetMonth(yesterday).ToString("00") + "/" + persian.GetDayOfMonth(yesterday).ToString("00") }, "txtdate1");
+                Assert.Contains("Gate yesterday", page.Html);
             }
         }
 

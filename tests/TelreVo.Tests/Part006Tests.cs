@@ -344,7 +344,7 @@ namespace TelreVo.Tests
         }
 
         // The second map page shows the markers of one employee's GPS punches of the day
-        // when the employee is picked.
+        // when the employee is picked; a short date is refused.
         [Fact]
         public async Task SecondMapShowsAnEmployeesMarkers()
         {
@@ -352,6 +352,8 @@ namespace TelreVo.Tests
             using (site)
             {
                 string today = await GpsPunches(site, db);
+                Page shortDate = await Click(site, await site.Get("Map2.aspx"), "cmdShowReport", new Dictionary<string, string> { ["txttodate"] = "1/1/2020" });
+                Assert.Contains("alert('Message: Please check your input')", shortDate.Html);
                 Page page = await Click(site, await site.Get("Map2.aspx"), "cmdShowReport", new Dictionary<string, string> { ["txttodate"] = today });
                 string empId = Regex.Match(page.Html, @"<option value=""(\d+)"">Asha/101</option>").Groups[1].Value;
                 Page markers = await Click(site, page, null, new Dictionary<string, string> { ["cbodeptname"] = empId, ["txtdate"] = today }, "cbodeptname");

@@ -97,7 +97,7 @@ namespace TelreVo.Tests
 
         // An employee applies for leave on the site: the application is kept unapproved
         // under his id, shown for approval, and mailed to the heads of his branch and department; a
-        // request beyond his leave balance is refused.
+        // request beyond his leave balance is refused; he has no superior set.
         [Fact]
         public async Task EmployeeAppliesForLeave()
         {
@@ -116,6 +116,7 @@ namespace TelreVo.Tests
             await Click(site, page, "cmdsave", new Dictionary<string, string> { ["txtleavecode"] = "CL", ["txtleavename"] = "Casual Leave", ["Chkpaid"] = "on" });
             string phone = Companies.Unique("8");
             int empId = await AddEmployee(site, db, "Asha Rao", "101", phone);
+            Data.Table(db, "update Mst_Employee set SuperiourName=null where EmpId=@e", ("@e", empId));
             page = await site.Get("LeaveBalance_Entry.aspx");
             await Click(site, page, "cmdchangeshift", new Dictionary<string, string> { ["txt1"] = "2" });
 

@@ -134,7 +134,7 @@ namespace TelreVo.Tests
 
         // The admin generates a month's duty roster: a day's row for every day of
         // the month, the weekly offs OFF and the other days the employee's shift; generating
-        // again replaces the rows; no date, no roster.
+        // again replaces the rows; no date or a month it can't read, no roster; half-day Saturdays.
         [Fact]
         public async Task AdminGeneratesTheMonthsDutyRoster()
         {
@@ -149,6 +149,8 @@ namespace TelreVo.Tests
                 Page page = await site.Get("GenrateShift.aspx");
                 Page noDate = await site.PostBack(page, Main + "cmdsave");
                 Assert.Equal("Message: Select Month First", Alert(noDate));
+                Page badDate = await site.PostBack(page, Main + "cmdsave", new Dictionary<string, string> { [Main + "TxtfromDate"] = first.ToString("MMMM yyyy", System.Globalization.CultureInfo.InvariantCulture) });
+                Assert.Equal("Please check your input", badDate.TextOf("ctl00_MainContent_Label3").Trim());
                 Assert.Equal(0, Data.Table(database, "select count(*) from Tran_Attendance where " + lastMonth, range).Rows[0][0]);
 
                 Dictionary<string, string> month = new Dictionary<string, string> { [Main + "TxtfromDate"] = first.AddDays(14).ToString("dd/MM/yyyy") };
@@ -161,6 +163,14 @@ namespace TelreVo.Tests
                 int sundays = Enumerable.Range(0, days).Count(d => first.AddDays(d).DayOfWeek == DayOfWeek.Sunday);
                 Assert.Equal((days, days, first, sundays), (Convert.ToInt32(roster[0]), Convert.ToInt32(roster[1]), Convert.ToDateTime(roster[2]), Convert.ToInt32(roster[3])));
                 Assert.Equal(days - sundays, Data.Table(database, "select count(*) from Tran_Attendance where Shift='GEN' and " + lastMonth, range).Rows[0][0]);
+
+                // A half-day second weekly off on the 2nd and 4th Saturdays: those take the half-day shift, the other Saturdays the shift.
+                Data.Table(database, "insert into Mst_Shift(ShiftCode, ShiftName, StartTime, EndTime, ShiftDuration, ShiftType) values ('HD', 'Half Day', 9.00, 13.00, 4.00, 'Fixed')");
+                Data.Table(database, "update Mst_Employee set SecondOffDayType='Half', SecondOffDay='Saturday', SecondWeekOffDays='2,4,', HalfDayShiftCode='HD' where EmpId=@e", ("@e", empId));
+                await site.PostBack(page, Main + "cmdsave", month);
+                string saturdays = string.Join(",", Data.Table(database, "select Shift from Tran_Attendance where datename(weekday, DateOffice)='Saturday' and " + lastMonth + " order by DateOffice", range)
+                    .Rows.Cast<DataRow>().Take(4).Select(r => r[0].ToString().Trim()));
+                Assert.Equal("GEN,HD,GEN,HD", saturdays);
             }
         }
 

@@ -111,7 +111,7 @@ namespace TelreVo.Tests
 
         // A night shift is added with its times and listed; a code that is not three
         // characters is refused; the shift opens for editing with its times and Update saves a
-        // change; a code already used is refused and changes no shift.
+        // change, keeping its two shifts a day; a code already used is refused and changes no shift.
         [Fact]
         public async Task ShiftIsAddedAndUpdated()
         {
@@ -126,13 +126,14 @@ namespace TelreVo.Tests
                 Assert.Contains("NGT Night 22.00 6.00 8.00", list.Text);
 
                 int id = Convert.ToInt32(Data.Table(db, "select ShiftId from mst_shift where ShiftCode='NGT'").Rows[0][0]);
+                Data.Table(db, "update mst_shift set twoshiftinaday=1 where ShiftId=@s", ("@s", id));
                 Page edit = await site.Get("SiftDetails.aspx?RowId=" + id);
                 Assert.True(edit.Status == HttpStatusCode.OK, edit.Message);
                 Assert.Equal("22:00", edit.Control(M + "txtsftstarttime")["value"]);
                 Assert.Equal("08:00", edit.Control(M + "txtsiftduration")["value"]);
                 await site.PostBack(edit, M + "Button1", new Dictionary<string, string> { [M + "txtsftname"] = "Night Shift" });
-                Assert.Equal("Night Shift/Yes", Data.Table(db, "select ShiftName, IsNIghtshift from mst_shift where ShiftId=@s", ("@s", id))
-                    .AsEnumerable().Select(r => r[0] + "/" + r[1]).Single());
+                Assert.Equal("Night Shift/Yes/1", Data.Table(db, "select ShiftName, IsNIghtshift, twoshiftinaday from mst_shift where ShiftId=@s", ("@s", id))
+                    .AsEnumerable().Select(r => r[0] + "/" + r[1] + "/" + r[2]).Single());
                 Page used = await Submit(site, "SiftDetails.aspx?RowId=0", "cmdsave", ("txtSftCode", "NGT"), ("txtsftname", "Late"));
                 Assert.Contains("This Record Alaready Exist", Alerts(used));
                 // The refused form (a day shift) leaves the newest shift as it was.

@@ -170,7 +170,8 @@ namespace TelreVo.Tests
 
         // The daily report lists each employee's times, status and hours for a day;
         // the monthly one sums each employee's present days; an employee sees his own month; the
-        // temperature report lists the day's device punches with a body temperature.
+        // temperature report lists the day's device punches with a body temperature (the day sent
+        // without leading zeros), and is empty for a name that is no user.
         [Fact]
         public async Task DailyAndMonthlyReports()
         {
@@ -194,12 +195,13 @@ namespace TelreVo.Tests
             Assert.Equal("P", own.Single(r => r.Element("DateOFFICE").Value == day.ToString("dd/MM/yyyy")).Element("status").Value.Trim());
             // A device's punch with the temperature it took, and its photo.
             Data.Table(company, "insert into Tran_MachineRawPunch(CardNo, PunchDatetime, MachineNo, IsManual, temp) values('00000101', @t, 1, 'N', '36.5C'); " +
-                "insert into Temprature_data(Imagedata, tran_machinerawpunch) values('', SCOPE_IDENTITY())", ("@t", day.ToString("yyyy-MM-dd ") + "08:55"));
+                "insert into Temprature_data(Imagedata, tran_machinerawpunch) values('', SCOPE_IDENTITY())", ("@t", day.ToString("yyyy-01-05 ") + "08:55"));
             foreach (string service in new[] { "Android_New.asmx", "Android.asmx" })
             {
-                XElement temperature = Rows((await Post(service, "Daily_Temp_Report", ("loginname", company), ("username", "boss"), ("Date1", day.ToString("dd/MM/yyyy")))).Value).Single();
+                XElement temperature = Rows((await Post(service, "Daily_Temp_Report", ("loginname", company), ("username", "boss"), ("Date1", "5/1/" + day.Year))).Value).Single();
                 Assert.Equal("E1", temperature.Element("Emp_x0020_Code").Value);
                 Assert.Equal("08:55:00", temperature.Element("Punch_Time").Value);
+                Assert.Empty(Rows((await Post(service, "Daily_Temp_Report", ("loginname", company), ("username", "nobody"), ("Date1", "05/01/" + day.Year))).Value));
             }
         }
 
@@ -297,7 +299,8 @@ namespace TelreVo.Tests
         }
 
         // Companies and branches are added from the app; a new branch joins the
-        // admin's branches and belongs to the company named.
+        // admin's branches (the only one where the company had none) and belongs to the company
+        // named; a user given no company lists none.
         [Fact]
         public async Task CompaniesAndBranchesAreAdded()
         {
@@ -311,6 +314,14 @@ namespace TelreVo.Tests
             XElement north = Rows(await Text("BranchList", ("loginname", company), ("username", "boss"))).Single(r => r.Element("Branch_Name").Value == "North");
             Assert.Equal("Second Co", north.Element("CompanyName").Value);
             Assert.Equal("1,2", Data.Table(company, "select Branch_per from Mst_User where User_Login_Id='boss'").Rows[0][0]);
+            // A company left with no branch: the first new one is the admin's only branch.
+            Data.Table(company, "delete from Mst_Branch; update Mst_User set Branch_per='' where User_Login_Id='boss'");
+            Assert.Equal("Inserted", (await Strings("Insert_Branch", ("loginname", company), ("username", "boss"), ("CompanyNAme", "Second Co"),
+                ("BranchName", "South"), ("BranchAddress", "4 Road"), ("PhoneNo", "2"), ("EmailId", "south@example.com"), ("lat", "28.6"), ("log", "77.2"), ("Arera", "100"), ("chk1", "1")))[0]);
+            Assert.Equal(Data.Table(company, "select BranchId from Mst_Branch where Branch_Name='South'").Rows[0][0].ToString(), Data.Table(company, "select Branch_per from Mst_User where User_Login_Id='boss'").Rows[0][0]);
+            // A user given no company sees none.
+            Data.Table(company, "update Mst_User set Company_per='' where User_Login_Id='boss'");
+            Assert.DoesNotContain("Second Co", await Text("Select_All_Company", ("loginname", company), ("username", "boss")));
         }
 
         // Departments and designations are added, renamed and listed; a name already
